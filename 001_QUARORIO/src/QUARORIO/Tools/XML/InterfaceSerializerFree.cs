@@ -1,0 +1,148 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+using System.Xml.Schema;
+using System.Reflection;
+using QUARORIO.Util.Interfaces;
+
+namespace QUARORIO.Tools.XML
+{
+	/// <summary>
+	/// This serializer converts from/to XML using the types that are effective at serialization time.
+	/// This is different to the variant, because we don't cache the xml content of the node to be
+	/// serialized. It will be embedded into the larger readed xml without own root node - 
+	/// that's what Free stands for.
+	/// </summary> 
+	/// 
+	/// <typeparam name="T">expected return type upon deserialization</typeparam>
+	[BasicTools.Logging.Log("Xml")]
+	public class InterfaceSerializerFree<T> : BasicTools.TraceBase<InterfaceSerializerFree<T>>, IXmlSerializable
+	{
+		#region conversion operators
+		public static implicit operator InterfaceSerializerFree<T>( T node )
+		{
+			if( node != null )
+				return new InterfaceSerializerFree<T>( node );
+			else
+				return null;
+		}
+
+		public static implicit operator T( InterfaceSerializerFree<T> serializer )
+		{
+			if( serializer != null )
+				return serializer.Node;
+			else
+				return default(T);
+		}
+		#endregion conversion operators
+
+		#region ctor
+		public InterfaceSerializerFree() {}
+
+		public InterfaceSerializerFree( T node )
+		{
+			_node = node;
+		}
+		#endregion ctor
+
+		#region properties
+		public T Node
+		{
+			get
+			{
+				return _node;
+			}
+		}
+		#endregion properties
+
+		#region IXmlSerializable 
+		/// <summary>
+		/// As of .NET 2.0 always returns null
+		/// </summary>
+		public XmlSchema GetSchema()
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// Restore the instance using type information from the XML content
+		/// </summary>
+		public void ReadXml(XmlReader reader)
+		{
+			// reader sticks to parent -> create subtree
+			try
+			{
+				using (XmlReader subReader = reader.ReadSubtree())
+				{
+					subReader.ReadStartElement();
+					string strAssembly = subReader.GetAttribute( "assembly" );
+					if (String.IsNullOrEmpty(strAssembly))
+					{
+						subReader.MoveToContent();
+						strAssembly = subReader.GetAttribute( "assembly" );
+						if (String.IsNullOrEmpty(strAssembly))
+						{
+							Trace(BasicTools.Logging.TraceLevels.Error, "ReadXml: XML seems to have incorrect structure. Deserialization skipped.");
+							return;
+						}
+					}
+
+					Assembly activeAssembly = Assembly.Load( strAssembly );
+					string typeName = subReader.GetAttribute( "type" );
+					Type type = activeAssembly.GetType( typeName );
+					if ( type == null || !typeof(T).IsAssignableFrom( type ) )
+						throw new InvalidOperationException( String.Format( "Type '{0}' cannot be deserialized as '{1}'.", typeName, typeof(T) ) );
+					XmlSerializer serializer = new XmlSerializer( type );
+
+					_node = (T) serializer.Deserialize( subReader );
+				}
+			}
+			finally
+			{
+				reader.ReadEndElement();
+			}
+
+			if (_node is ISerializeEventProvider)
+				((ISerializeEventProvider) _node).AfterDeserialization();
+		}
+        
+		public void WriteXml(XmlWriter writer)
+		{
+			if (_node == null)
+				return;
+
+			if( _node is ISerializeEventProvider )
+				((ISerializeEventProvider)_node).BeforeSerialization();
+
+			Type type = _node.GetType();
+
+			XmlDocument doc = new XmlDocument();
+			try
+			{
+				using ( XmlWriter tempWriter = doc.CreateNavigator().AppendChild() )
+				{
+					XmlSerializer serializer = new XmlSerializer( type );
+					serializer.Serialize( tempWriter, _node );
+				}
+			}
+			catch(Exception ex)
+			{
+				this.Trace(ex, "WriteXml");
+				return;
+			}
+
+			// we write a multiple roots!
+			writer.WriteStartElement(doc.DocumentElement.Name);
+			writer.WriteAttributeString( "assembly", type.Assembly.GetName().Name );
+			writer.WriteAttributeString( "type", type.ToString() );
+			doc.DocumentElement.WriteContentTo(writer);
+			writer.WriteEndElement();
+		}
+
+		#endregion IXmlSerializable
+
+		#region member fields
+		private T _node;
+		#endregion member fields
+	}
+}

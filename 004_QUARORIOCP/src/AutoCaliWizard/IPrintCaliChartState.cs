@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+
+namespace QUARORIO.CP.AutoCaliWizard
+{
+    /// <summary>
+    /// State that prints the chart, page by page.
+    /// </summary>
+    public interface IPrintCaliChartState : IAutoCaliWizardState
+    {
+        List<CaliIterationRowData> CaliIterationData
+        {
+            get;
+        }
+
+        /// <summary>
+        /// Page being printed, out of MaxCaliChartPages.
+        /// </summary>
+        int CurrentCaliChartPageNum
+        {
+            get;
+        }
+
+        int MaxCaliChartPages
+        {
+            get;
+        }
+
+        event EventHandler<EventArgs> UserSelectedChanged;
+    }
+}

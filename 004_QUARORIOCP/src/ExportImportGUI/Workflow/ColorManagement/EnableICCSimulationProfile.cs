@@ -1,0 +1,7 @@
+namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
+{
+    /// <summary>
+    /// Switches the ICC simulation profile on or off for the given file.
+    /// </summary>
+    public delegate void EnableICCSimulationProfile(bool enable, string fileName);
+}

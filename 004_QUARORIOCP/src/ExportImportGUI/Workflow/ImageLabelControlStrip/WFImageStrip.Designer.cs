@@ -1,0 +1,34 @@
+namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageLabelControlStrip
+{
+    partial class WFImageStrip
+    {
+        private System.ComponentModel.IContainer components;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // WFImageStrip
+            // 
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
+            this.BackColor = System.Drawing.Color.White;
+            this.Font = new System.Drawing.Font("Verdana", 8.25F);
+            this.Name = "WFImageStrip";
+            this.Size = new System.Drawing.Size(587, 447);
+            this.ResumeLayout(false);
+        }
+
+        #endregion
+    }
+}

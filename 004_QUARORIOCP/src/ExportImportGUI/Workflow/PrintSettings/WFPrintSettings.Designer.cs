@@ -1,0 +1,46 @@
+namespace QUARORIO.CP.ExportImportGUI.Workflow.PrintSettings
+{
+    partial class WFPrintSettings
+    {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // WFPrintSettings
+            // 
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
+            this.BackColor = System.Drawing.Color.White;
+            this.Font = new System.Drawing.Font("Verdana", 8.25F);
+            this.Name = "WFPrintSettings";
+            this.Size = new System.Drawing.Size(587, 447);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}

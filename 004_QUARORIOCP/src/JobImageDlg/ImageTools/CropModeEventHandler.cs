@@ -1,0 +1,7 @@
+namespace QUARORIO.CP.JobImageDlg.ImageTools
+{
+    /// <summary>
+    /// Handles a change of crop mode.
+    /// </summary>
+    internal delegate void CropModeEventHandler(object sender, CropModeEventArgs args);
+}

@@ -1,0 +1,11 @@
+namespace QUARORIO.CP.ToolBox
+{
+    /// <summary>
+    /// Whether file paths are relative or absolute.
+    /// </summary>
+    public enum FilePathMode
+    {
+        Relative,
+        Absolute
+    }
+}

@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace QUARORIO.CP.Amazon.Interfaces
+{
+    /// <summary>
+    /// Order as returned by the cloud; a set hotfolder name or both ids decide how it is printed.
+    /// </summary>
+    public class AmazonOrder
+    {
+        public string id { get; set; }
+
+        public Guid? hotfolderId { get; set; }
+
+        public Guid? workflowId { get; set; }
+
+        public string thirdPartyID { get; set; }
+
+        public string thirdPartyPayload { get; set; }
+
+        public string bucket { get; set; }
+
+        public int? copies { get; set; }
+
+        public List<OrderFile> files { get; set; }
+
+        public string hotfolder { get; set; }
+
+        public string jobticket { get; set; }
+
+        public string orderToken { get; set; }
+    }
+
+    /// <summary>
+    /// Pair of hotfolder and workflow ids as returned in list queries.
+    /// </summary>
+    public class AmazonHfWf
+    {
+        [JsonProperty("hotfolderId")]
+        public Guid? hotfolderId;
+
+        [JsonProperty("workflowId")]
+        public Guid? workflowId;
+    }
+
+    public class AmazonHfWfList
+    {
+        [JsonProperty("items")]
+        public List<AmazonHfWf> Items;
+    }
+
+    public class AmazonActions
+    {
+        [JsonProperty("items")]
+        public List<AmazonAction> Items;
+    }
+
+    public class AmazonOrders
+    {
+        [JsonProperty("items")]
+        public List<AmazonOrder> Items;
+    }
+
+
+    /// <summary>
+    /// Query text is fixed; _command is not used by CreateQuery.
+    /// </summary>
+    public class GraphQLOrderListRequest : GraphQLQuery
+    {
+        private const string _command = "listOrders";
+
+        public override string CreateQuery()
+        {
+            // Does not request hotfolderId, workflowId, copies or orderToken, so those stay null
+            // in listed orders.
+            return "query listOrders { listOrders { items { id, cpId, hotfolder, jobticket, thirdPartyID, thirdPartyPayload, bucket, files { key, FileName, FileType, FileSize, MD5Checksum } } } }";
+        }
+    }
+}

@@ -1,0 +1,28 @@
+namespace QUARORIO.CP.Amazon
+{
+    internal class XmlTag
+    {
+        /// <summary>
+        /// Unmapped tags, including None, give an empty string; WriteGenericList uses that to mean
+        /// no parent node.
+        /// </summary>
+        public static string TagToString(XmlTags tag) => tag switch
+        {
+            XmlTags.ProfileInfo => "ProfileInfo",
+            XmlTags.Checksum => "Checksum",
+            XmlTags.ProofType => "ProofType",
+            XmlTags.Channels => "Channels",
+            XmlTags.ChannelName => "ChannelName",
+            XmlTags.ErrorItem => "ErrorItem",
+            XmlTags.ValidationResults => "ValidationResults",
+            XmlTags.ValidationType => "ValidationType",
+            XmlTags.CpId => "cpID",
+            _ => string.Empty
+        };
+        /// <summary>
+        /// The closing tag uses the enum name, not TagToString, so it only matches where the two
+        /// spell the same; CpId would close as "CpId" against an opening "cpID".
+        /// </summary>
+        public static string ToXml(XmlTags tag, string value) => $"<{TagToString(tag)}>{System.Security.SecurityElement.Escape(value)}</{tag}>";
+    }
+}

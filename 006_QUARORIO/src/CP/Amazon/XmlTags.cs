@@ -1,0 +1,18 @@
+namespace QUARORIO.CP.Amazon
+{
+    /// <summary>
+    /// Values start at 1, so a default of 0 does not match any tag.
+    /// </summary>
+    internal enum XmlTags
+    {
+        ProfileInfo = 1,
+        Checksum = 2,
+        ProofType = 3,
+        Channels = 4,
+        ChannelName = 5,
+        ErrorItem = 6,
+        ValidationResults = 7,
+        ValidationType = 8,
+        CpId = 9
+    }
+}

@@ -1,0 +1,47 @@
+using System.Windows.Forms;
+using System.Drawing;
+using System.IO;
+
+namespace QUARORIO.CP.Tools
+{
+    public class ImageListHelper
+    {
+        /// <summary>
+        /// The resource is looked up in the assembly of the caller, so path must be a manifest
+        /// resource name in that assembly.
+        /// </summary>
+        public static bool AddImage(string path, ImageList list)
+        {
+            Stream st = System.Reflection.Assembly.GetCallingAssembly().
+                GetManifestResourceStream(path);
+
+            if (st == null)
+                return false;
+
+            Bitmap bm = new Bitmap(st);
+
+            if (bm == null)
+                return false;
+
+            list.Images.Add(bm);
+
+            return true;
+        }
+
+        /// <summary>
+        /// Adds images to the image list
+        /// </summary>
+        /// <param name="paths">list of paths</param>
+        public static bool AddImages(string[] paths, ImageList list)
+        {
+            // Stops at the first missing resource; images added before it stay in the list.
+            for (int i = 0; i < paths.Length; i++)
+            {
+                if (!AddImage(paths[i], list))
+                    return false;
+            }
+
+            return true;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CPTools.Controller.LogsProcessing
+{
+    public interface IQuarorioAssemblyAbout
+    {
+        void MakeAboutCheckXml(string path);
+    }
+}

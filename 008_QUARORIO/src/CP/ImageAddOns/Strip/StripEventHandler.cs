@@ -1,0 +1,9 @@
+using QUARORIO.Production;
+
+namespace QUARORIO.CP.ImageAddOns.Strip
+{
+    /// <summary>
+    /// Raised by the strip add-on control.
+    /// </summary>
+    public delegate void StripEventHandler(object sender, StripEventArgs e);
+}

@@ -1,0 +1,159 @@
+using QUARORIO.CP.Boundaries;
+using QUARORIO.Dialog;
+using QUARORIO.CP.Revulytics;
+using QUARORIO.CP.Validation;
+using QUARORIO.Tools.Attributes;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using BasicTools.Help;
+using QUARORIO.Caching.Interfaces;
+using QUARORIO.CPTypes.Label.Mvc.Controllers;
+
+namespace QUARORIO.CP.Labels.View
+{
+    /// <summary>
+    /// Dialog page that hosts the shared label editor for images. F1 opens context help for this
+    /// control.
+    /// </summary>
+    [QUARORIOContextHelp("81")]
+    public class QuarorioImageLabelsV3View : UserControl, IControlExtender, IDialogControlInit<QUARORIO.Caching.Interfaces.IJobElement>
+    {
+        /// <summary>
+        /// Fresh for every instance, so two open pages never share an ID.
+        /// </summary>
+        private readonly Guid _controlID;
+        private readonly IQuarorioLabelController<IJobElement> _controller;
+        private IDialogController<IJobElement> _dialogController;
+        private IContainer components;
+        private QuarorioLabelsV3View _quarorioLabelsView;
+
+        public QuarorioImageLabelsV3View(IQuarorioLabelController<IJobElement> labelController)
+        {
+            InitializeComponent();
+            _controlID = Guid.NewGuid();
+            _controller = labelController;
+        }
+
+        public event EventHandler<EventArgs> ShowLabelTemplatesEdit;
+
+        private void OnShowLabelTemplatesEdit() {
+            if (ShowLabelTemplatesEdit != null) {
+                ShowLabelTemplatesEdit(this, EventArgs.Empty);
+            }
+        }
+
+        #region IDialogControlInit Members
+
+        public Guid ControlID {
+            get { return _controlID; }
+        }
+
+        public List<UpdateGroup> GroupIDList {
+            get { return _controller.GroupIDList; }
+            // Assigning throws. The list is always read from the label controller.
+            set { throw new Exception("The method or operation is not implemented."); }
+        }
+
+        public bool UICheckerEnable {
+            get { return true; }
+            set { throw new Exception("The method or operation is not implemented."); }
+        }
+
+        /// <summary>
+        /// The filter is not consulted, so any update refreshes the whole view.
+        /// </summary>
+        public void UpdateData(List<Guid> filter) {
+            _controller.UpdateView();
+        }
+
+        /// <summary>
+        /// Must run before Activate or DeActivate, which dereference _dialogController. A second
+        /// call subscribes the handler twice.
+        /// </summary>
+        public void Init(IDialogController<IJobElement> controller) {
+            _dialogController = controller;
+
+            _quarorioLabelsView.ShowLabelTemplatesEdit += _quarorioLabelsView_ShowLabelTemplatesEdit;
+            _controller.Init(controller.CPSystem.SystemDB.Entities.LabelTemplates, controller.CPSystem.SystemDefaults, controller.CPSystem.JobManager,
+                controller.CPSystem.SystemPools.Units, controller.SelectionProvider.DataRoot, _quarorioLabelsView, controller.SelectionProvider, 
+                controller.Bundler, controller.OverrideLabelVersion); 
+        }
+
+        private void _quarorioLabelsView_ShowLabelTemplatesEdit(object sender, EventArgs e)
+        {
+            // Listeners run synchronously, so any template edits they make are done before the
+            // editor re-reads its model and the view refreshes.
+            OnShowLabelTemplatesEdit();
+            _quarorioLabelsView.UpdateModelFromOutside();
+            _controller.UpdateView();
+        }
+        
+
+        public void Activate()
+        {
+            // Pairs with LogOut in DeActivate. Every activation is also counted in analytics.
+            _dialogController.GUIUpdater.LogIn(this);
+            _dialogController.CPSystem.Revulytics.TrackEvent(EventGroup.QUARORIOControl, EventName.QuarorioLabelsV3View);
+        }
+
+        public void DeActivate()
+        {
+            _dialogController.GUIUpdater.LogOut(this);
+        }
+        #endregion
+
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            // Only plain F1 matches. F1 with modifiers goes on to the base handler.
+            if (keyData == Keys.F1)
+            {
+                QuarorioRipHelp.Instance.ShowContextHelp(this, this);
+                // Returning true stops further processing of the key.
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            // Child controls such as the editor are disposed by the base class through Controls.
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(QuarorioImageLabelsV3View));
+            _quarorioLabelsView = new QuarorioLabelsV3View();
+            SuspendLayout();
+            _quarorioLabelsView.BackColor = Color.White;
+            resources.ApplyResources(_quarorioLabelsView, "_quarorioLabelsView");
+            _quarorioLabelsView.Name = "_quarorioLabelsView";
+            AutoScaleMode = AutoScaleMode.None;
+            BackColor = Color.Transparent;
+            Controls.Add(_quarorioLabelsView);
+            Name = "QuarorioImageLabelsView";
+            resources.ApplyResources(this, "$this");
+            ResumeLayout(false);
+        }
+
+        #region IControlExtender Members
+
+        bool IControlExtender.IsHandleCreated {
+            get { return IsHandleCreated; }
+        }
+
+        event EventHandler IControlExtender.HandleCreated {
+            add { HandleCreated += value; }
+            remove { HandleCreated -= value; }
+        }
+
+        #endregion
+    }
+}

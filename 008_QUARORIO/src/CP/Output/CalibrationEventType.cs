@@ -1,0 +1,11 @@
+namespace QUARORIO.CP.Output
+{
+    public enum CalibrationEventType
+    {
+        Calibrate,
+        AutoCaliWizard,
+        CheckCali,
+        WhiteLin,
+        CaliImport
+    }
+}

@@ -1,0 +1,14 @@
+using QUARORIO.Processing.CTO.XML.MediaExchangeV1_2;
+using QUARORIO.CP.Printer;
+
+namespace QUARORIO.CP.Dialogs.Interfaces
+{
+    /// <summary>
+    /// Controller half of the media exchange printer dialog; it receives its view through Init.
+    /// </summary>
+    public interface IMediaExchangePrinterDialogController
+    {
+        void Init(IMediaExchangePrinterDialogView view);
+        void UpdateModelFromView(IMediaExchangePrinterDialogModel model);
+    }
+}

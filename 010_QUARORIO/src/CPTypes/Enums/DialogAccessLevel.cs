@@ -1,0 +1,7 @@
+namespace QUARORIO.CPTypes.Enums
+{
+    /// <summary>
+    /// Ordered from least to most access: ReadOnly is 0 and FullAccess is 2.
+    /// </summary>
+    public enum DialogAccessLevel { ReadOnly, PartialAccess, FullAccess }
+}

@@ -1,0 +1,7 @@
+namespace QUARORIO.CPTypes.Enums
+{
+    /// <summary>
+    /// Now is 0 and therefore the default for uninitialised fields.
+    /// </summary>
+    public enum MediaExchangeType { Now, Later, Never }
+}

@@ -1,0 +1,13 @@
+namespace QUARORIO.CPTypes.FileLoadService
+{
+    public enum WellKnownInitializationError
+    {
+        /// <summary>
+        /// Ok is 0, so a default value reports no error.
+        /// </summary>
+        Ok,
+        DownloadFailed,
+        XmlParsingFailed,
+        Other
+    }
+}

@@ -1,0 +1,70 @@
+namespace QUARORIO.CPTypes.Image
+{
+    public class ChannelOrder
+    {
+        public enum Method
+        {
+            /// <summary>
+            /// take data from OpenColorProfile Db
+            /// this method will be the default if a openColorProfile is available
+            /// </summary>
+            FromOpenColorProofStandard = 0,
+            /// <summary>
+            /// Custom order set manually either in a projcet file or in the GUI
+            /// </summary>
+            Custom = 1,
+            /// <summary>
+            /// info exists and is chosen manually
+            /// </summary>
+            FromXmp = 2 ,
+            /// <summary>
+            /// info exists and is chosen manually
+            /// </summary>
+            FromPdf2 = 3,
+            /// <summary>
+            /// Default channel order (C,M,Y,K,&lt;SPOT1&gt;,...)
+            /// </summary>
+            Default = 4,
+            /// <summary>
+            /// This value has no case in GetPreserveColorOrder4Val, so it gives false.
+            /// </summary>
+            FromFileOrFromOpenColorProofStandard=5,
+        }
+        
+
+        public static string GetUIString4Val(Method val)
+        {
+            // Returns the enum identifier, not a localized text.
+            return val.ToString();
+        }
+
+
+        /// <summary>
+        /// This is true only for FromXmp, FromPdf2 and Custom. Any other value, including unlisted
+        /// ones, gives false.
+        /// </summary>
+        public static bool GetPreserveColorOrder4Val(ChannelOrder.Method val)
+        {
+		    bool preserve = false;
+		    switch (val)
+		    {
+			    case Method.FromOpenColorProofStandard:
+				    preserve = false;
+				    break;
+			    case Method.Default:
+				    preserve = false;
+				    break;
+			    case Method.FromXmp:
+				    preserve = true;
+				    break;
+			    case Method.FromPdf2:
+				    preserve = true;
+				    break;
+			    case Method.Custom:
+				    preserve = true;
+				    break;
+		    }
+		    return preserve;
+	    }
+    }
+}

@@ -1,0 +1,14 @@
+namespace QUARORIO.CPTypes
+{
+  /// <summary>
+  /// Explicitly numbered. Unknown=0 is the default, so an unset job type reads as Unknown.
+  /// </summary>
+  public enum JobType
+  {
+    Unknown = 0,
+    Manual = 1,
+    Workflow = 2,
+    Remote = 3,
+    StandardApi = 4
+  }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.InteropServices;
+
+namespace QUARORIO.CPTypes.QuarorioResult
+{
+    /// <summary>
+    /// Values are explicit ints exposed to COM; never renumber existing members.
+    /// </summary>
+    [Guid("662DECD2-3A9D-4af9-9F59-0C00C53A2F3D")]
+    public enum QuarorioResultCategory : int
+    {
+        Unspecified = 0,
+        Success = 1,
+        Trace = 2,
+        Warning = 3,
+        Error = 4
+    }
+}

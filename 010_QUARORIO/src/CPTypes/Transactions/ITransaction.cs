@@ -1,0 +1,10 @@
+namespace QUARORIO.CPTypes.Transactions
+{
+	/// <summary>
+	/// Disposable, so a caller can bound the transaction's lifetime with a using block.
+	/// </summary>
+	public interface ITransaction : System.IDisposable
+	{
+		string Name { get; }
+	}
+}

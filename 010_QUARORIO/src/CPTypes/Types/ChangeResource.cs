@@ -1,0 +1,23 @@
+namespace QUARORIO.CPTypes.Types
+{
+	/// <summary>
+	/// Type of change resource request 
+	/// </summary>
+	public enum ChangeResource
+	{
+		/// <summary>
+		/// Unknown
+		/// </summary>
+		Unknown = 0,
+
+		/// <summary>
+		/// Resource is printer advanced properties
+		/// </summary>
+		PrinterAdvanced = 1,
+
+		/// <summary>
+		/// Resource is printer type conversion properties
+		/// </summary>
+		PrinterTypeConversion = 2
+	}
+}

@@ -1,0 +1,11 @@
+namespace QUARORIO.CPTypes.Types
+{
+	public enum InternalMeasurementDeviceBackings
+	{
+		/// <summary>
+		/// Black is 0 here but 1 in StandardProofControlBacking; map, don't cast.
+		/// </summary>
+		BlackBacking = 0,
+		WhiteBacking = 1,
+	}
+}

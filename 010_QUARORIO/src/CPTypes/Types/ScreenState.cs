@@ -1,0 +1,31 @@
+using QUARORIO.Tools.Attributes;
+using System;
+using System.Runtime.InteropServices;
+
+namespace QUARORIO.CPTypes.Types
+{
+	/// <summary>
+	/// type of screen of an page item
+	/// </summary>
+	[Guid("2EF9BCD9-4D77-4c1d-94CB-53C3805D5A03")]
+	public enum ScreenState
+	{
+		/// <summary>
+		/// no screen
+		/// </summary>
+		[QUARORIOLabel("Unknown", ResourceType = typeof(Properties.Resources), SearchValue = "Unknown")]
+		sptNo = 0,
+
+		/// <summary>
+		/// linework
+		/// </summary>
+		[QUARORIOLabel("LineWork", ResourceType = typeof(Properties.Resources), SearchValue = "LineWork")]
+		sptFull = 1,
+		
+		/// <summary>
+		/// screen
+		/// </summary>
+		[QUARORIOLabel("Screen", ResourceType = typeof(Properties.Resources), SearchValue = "Screen")]
+		sptScreen = 2
+	}
+}

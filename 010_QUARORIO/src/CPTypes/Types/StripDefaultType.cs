@@ -1,0 +1,11 @@
+namespace QUARORIO.CPTypes.Types
+{
+	public enum StripDefaultType
+	{
+		/// <summary>
+		/// Implicit values: Default is 0, Regular is 1. Append new members at the end.
+		/// </summary>
+		Default,
+		Regular
+	}
+}

@@ -1,0 +1,13 @@
+namespace QUARORIO.CPTypes
+{
+    /// <summary>
+    /// Error is 0 here, the reverse of the severity order in QuarorioExportImportMessageType.
+    /// </summary>
+    public enum WarningType
+    {
+        Error = 0,
+        Warning = 1,
+        Information = 2,
+        Unknown = 3
+    }
+}

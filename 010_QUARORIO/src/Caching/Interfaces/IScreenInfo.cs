@@ -1,0 +1,26 @@
+using QUARORIO.BasicTypes.Types;
+using QUARORIO.CP.Proxy;
+using QUARORIO.CP.Validation;
+using QUARORIO.CPTypes;
+using QUARORIO.CPTypes.Utils;
+using Types = QUARORIO.CPTypes.Types;
+
+namespace QUARORIO.Caching.Interfaces
+{
+    /// <summary>
+    /// One screen's frequency, angle, unit and type, all tagged ScreenInfo. ModeOfLastSearch
+    /// carries no tag.
+    /// </summary>
+    public interface IScreenInfo
+    {
+        [ValidationUseCase(UseCase = UpdateUseCase.ScreenInfo)]
+        double ScreenFreq { get; set; }       
+        [ValidationUseCase(UseCase = UpdateUseCase.ScreenInfo)]
+        double ScreenAngle { get; set; }
+        [ValidationUseCase(UseCase = UpdateUseCase.ScreenInfo)]
+        ScreenSizeUnit FreqUnit { get; set; }
+        [ValidationUseCase(UseCase = UpdateUseCase.ScreenInfo)]
+        Types.ScreenState ScreenType { get; set; }
+        SearchMode ModeOfLastSearch { get; set; }        
+    }
+}

@@ -1,0 +1,26 @@
+namespace DbSetup.Migration.Controller
+{
+    public class StandardDetailController : ControllerBase
+    { 
+
+        #region IMigrationRun Members
+
+        /// <summary>
+        /// Returns the EntityType 
+        /// </summary>
+        public override Data.EntityType EntityType
+        {
+            get { return Data.EntityType.StandardDetails; }
+        }
+
+        /// <summary>
+        /// Used bare in SQL text, so it must stay a valid, schema-qualified table name.
+        /// </summary>
+        protected override string TableName
+        {
+            get { return "dbo.StandardDetails"; }
+        }
+
+        #endregion
+    }
+}

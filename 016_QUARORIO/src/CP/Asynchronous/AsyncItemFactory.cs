@@ -1,0 +1,19 @@
+using QUARORIO.CPTypes.Asynchronous;
+using QUARORIO.Tools.XML;
+
+namespace QUARORIO.CP.Asynchronous
+{
+    /// <summary>
+    /// Turns serialized XML back into an async work item.
+    /// </summary>
+    public class AsyncItemFactory
+    {
+        public static IAsyncItem CreateAsyncItemFromXml(string inXml)
+        {
+            object obj = GenericXmlTypeClassSerializer.LoadXmlFromString(inXml);
+            // Returns null when the XML deserializes to a type that is not an IAsyncItem.
+            IAsyncItem output = obj as IAsyncItem;
+            return output;
+        }
+    }
+}

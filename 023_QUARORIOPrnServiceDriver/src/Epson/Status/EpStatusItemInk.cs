@@ -1,0 +1,70 @@
+using BasicTypes;
+
+using QUARORIO.CP.Printer;
+using QUARORIO.PrnShared.Api.Printer;
+
+namespace QUARORIO.PrnService.Driver.Epson.Status
+{
+    class EpStatusItemInk : IInkStatus
+    {
+        public InkColorEnum Color
+        {
+            get
+            {
+                return _color;
+            }
+        }
+
+        public int Level
+        {
+            get
+            {
+                return _level;
+            }
+        }
+
+        public EpStatusItemInk(InkColorEnum color, int level)
+        {
+            _color = color;
+            _level = level;
+        }
+
+        /// <summary>
+        /// Builds an entry from one 4-byte record of the status message; only the name byte and the
+        /// remaining byte are used, so inkColor and capacity have no effect.
+        /// </summary>
+        public EpStatusItemInk(byte inkName, byte inkColor, byte remaining, byte capacity)
+        {
+            switch (inkName)
+            {
+                case 0x00: _color = InkColorEnum.UNKNOWN; break;		// Matte Black 1
+                case 0x01: _color = InkColorEnum.BLACK_PHOTO; break;		// Photo Black 1
+                case 0x03: _color = InkColorEnum.CYAN; break;		// C2
+                case 0x04: _color = InkColorEnum.MAGENTA; break;		// M2
+                case 0x05: _color = InkColorEnum.YELLOW; break;		// Y2
+                case 0x06: _color = InkColorEnum.EXTRA_DARK_PHOTO_CYAN; break;		// C1
+                case 0x07: _color = InkColorEnum.EXTRA_DARK_PHOTO_MAGENTA; break;		// M1
+                case 0x0a: _color = InkColorEnum.RED; break;		// Red
+                case 0x0b: _color = InkColorEnum.VIVID_YELLOW; break;		// Vivid Yellow
+                case 0x0c: _color = InkColorEnum.VIVID_MAGENTA; break;		// Vibrant M2
+                case 0x0d: _color = InkColorEnum.ORANGE; break;		// Orange
+                case 0x0f: _color = InkColorEnum.LIGHT_CYAN; break;		// LC1
+                case 0x10: _color = InkColorEnum.LIGHT_MAGENTA; break;	// LM1
+                case 0x11: _color = InkColorEnum.GREEN; break;		// Green
+                case 0x12: _color = InkColorEnum.VIOLET; break;		// Violet
+                case 0x13: _color = InkColorEnum.GRAY; break;		// LK2
+                case 0x14: _color = InkColorEnum.LIGHT_GRAY; break;	// MK2
+                // Codes that are not listed map to UNKNOWN, and so does 0x00; the caller drops
+                // UNKNOWN entries, which makes these cartridges vanish from the list.
+                default: _color = InkColorEnum.UNKNOWN; break;		// Unknown (not supported)
+            }
+
+            // The remaining byte is stored as it arrives, so Level is always 0..255 and no scaling
+            // against capacity takes place.
+            _level = remaining;
+        }
+
+        private InkColorEnum _color;
+        private int _level;
+    }
+}

@@ -1,0 +1,7 @@
+namespace QUARORIO.PrnService.Driver.HP.LFP
+{
+    interface IHpHwCancelableJob
+    {
+        void Cancel();
+    }
+}

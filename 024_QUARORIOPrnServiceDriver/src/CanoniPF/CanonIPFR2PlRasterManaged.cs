@@ -1,0 +1,69 @@
+namespace QUARORIO.PrnService.Driver.CanoniPF
+{
+    using System;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+    using System.Runtime.ExceptionServices;
+    using System.Runtime.InteropServices.ComTypes;
+    using QUARORIO.PrnService.Driver.Common;
+    using Api = QUARORIO.PrnShared.Api;
+
+    public partial class CanonIPFR2PlRasterManaged : Raster2PrnLanguageFrontend
+    {
+        protected ICanonCpca _cpca;
+
+        protected System.ValueType _pIUnknRaster;
+
+        protected unsafe ATL.HandleValue* _comPtrRaster;
+
+        protected unsafe quarorio.PixelLib.DotProofPattern* _pattern;
+
+        protected unsafe ATL.FormatPair* _patternHolder;
+        
+        protected Api.IImageInfo _imageParams;
+
+        protected Api.Capabilities.ICapPrintmode _printMode;
+
+        protected Api.Capabilities.ICapChannelCount _channels;
+
+        protected int _preScaleX;
+
+        protected int _preScaleY;
+        
+        void ReleaseNative()
+        {
+            DisposeNative();
+        }
+        
+        /// <summary>
+        /// Both branches release native state before base disposal, and base disposal runs even if
+        /// that release throws.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    DisposeNative();
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                try
+                {
+                    DisposeNative();
+                }
+                finally
+                {
+                    base.Dispose(false);
+                }
+            }
+        }
+    }
+}

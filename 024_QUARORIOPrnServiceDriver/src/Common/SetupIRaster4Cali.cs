@@ -1,0 +1,38 @@
+namespace QUARORIO.PrnService.Driver.Common
+{
+    using System;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+    using System.Runtime.ExceptionServices;
+    using System.Runtime.InteropServices.ComTypes;
+    using QUARORIO.PrnService.Driver.Common;
+    using PrnShared.Api.Capabilities;
+    using PrnShared.Api;
+
+
+    public class SetupIRaster4Cali
+    {
+
+        /// <summary>
+        /// Negative HRESULTs are failures, so they become a COMException that keeps the code.
+        /// </summary>
+        private static void HandleComException(int hr)
+        {
+            if (hr < 0)
+            {
+                throw new COMException("COM failure in SetupIRaster4Cali", hr);
+            }
+        }
+
+        /// <summary>
+        /// Turns a failed native check into a managed exception.
+        /// </summary>
+        private static void HandleAssertIsTrue([MarshalAs(UnmanagedType.U1)] bool ok)
+        {
+            if (!ok)
+            {
+                throw new ApplicationException("Assertion failure in SetupIRaster4Cali");
+            }
+        }
+    }
+}

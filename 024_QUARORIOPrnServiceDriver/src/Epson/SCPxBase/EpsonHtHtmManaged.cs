@@ -1,0 +1,80 @@
+using System;
+using QUARORIO.PrnService.Driver.Common;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace QUARORIO.PrnService.Driver.Epson.SCPxBase
+{
+    public partial class EpsonHtHtmManaged : IEpsonPrintInterface
+    {
+        #region Constructor
+
+        /// <summary>
+        /// Private so that we only get offered an HTM connection.
+        /// </summary>
+        /// <param name="epPrint">Unmanaged print interface.</param>
+        private unsafe EpsonHtHtmManaged(EpsonPrintInterfaceUnmanaged* epPrint)
+        {
+            // Stores the pointer as given; this wrapper releases it on Dispose.
+            _epPrint = epPrint;
+        }
+
+        #endregion
+
+        #region Private Member Variables
+
+        private unsafe EpsonPrintInterfaceUnmanaged* _epPrint;
+
+        #endregion
+
+        #region IEpsonPrintInterface Members
+
+        #region IDisposable Members
+
+        /// <summary>
+        /// Deterministic cleanup.
+        /// </summary>
+        /// <param name="manual">Managed called from Dispose method (true-not by destructor).</param>
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool manual)
+        {
+            // Same release on both paths, so a finalizer run still frees the native interface.
+            if (manual)
+            {
+                // Unmanaged part
+                ReleaseUnmanaged();
+            }
+            else
+            {
+                // Unmanaged part
+                ReleaseUnmanaged();
+            }
+        }
+
+        /// <summary>
+        /// Deterministic cleanup the unmanaged part.
+        /// </summary>
+        public void Dispose()
+        {
+            // Suppresses finalization once cleanup has run.
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        #endregion
+
+        #region IEpsonPrintInterface Members
+
+        /// <summary>
+        /// Returns the raw pointer; it stays valid only until this object is disposed.
+        /// </summary>
+        public virtual unsafe EpsonPrintInterfaceUnmanaged* GetUnmanaged()
+        {
+            return _epPrint;
+        }
+
+        #endregion
+
+        #endregion
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using quarorio.PixelLib;
+using QUARORIO.PrnService.Driver.Common;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace QUARORIO.PrnService.Driver.HP.LFP
+{
+    public partial class HpZ9PrintManaged : IHpzPrintInterface
+    {
+        #region Constructor
+
+        /// <summary>
+        /// Private so that we only get offered an HTM connection.
+        /// </summary>
+        /// <param name="hpPrint">Unmanaged print interface.</param>
+        private unsafe HpZ9PrintManaged(HpPrintInterfaceUnmanaged* hpPrint)
+        {
+            // Stores the pointer as given; released on Dispose.
+            _hpPrint = hpPrint;
+        }
+
+        #endregion
+
+        #region Private Member Variables
+
+        private unsafe HpPrintInterfaceUnmanaged* _hpPrint;
+
+        #endregion
+
+        #region IHpPrintInterface Members
+        
+        #region IDisposable Members
+
+        /// <summary>
+        /// Deterministic cleanup.
+        /// </summary>
+        /// <param name="manual">Managed called from Dispose method (true-not by destructor).</param>
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool manual)
+        {
+            // Both paths release the native print interface.
+            if (manual)
+            {
+                // Unmanaged part
+                ReleaseUnmanaged();
+            }
+            else
+            {
+                // Unmanaged part
+                ReleaseUnmanaged();
+            }
+        }
+
+        /// <summary>
+        /// Deterministic cleanup the unmanaged part.
+        /// </summary>
+        public void Dispose()
+        {
+            // Suppresses finalization after explicit cleanup.
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        #endregion
+
+        #region IHpPrintInterface Members
+
+        /// <summary>
+        /// Returns the raw pointer without transferring ownership.
+        /// </summary>
+        public virtual unsafe HpPrintInterfaceUnmanaged* GetUnmanaged()
+        {
+            return _hpPrint;
+        }
+
+        #endregion
+
+        #endregion
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+using System.Drawing.Imaging;
+
+using QUARORIO.PrnShared.Api;
+using QUARORIO.PrnShared.Api.Capabilities;
+using QUARORIO.PrnService.Driver.Common;
+using System.Runtime.ExceptionServices;
+
+namespace QUARORIO.PrnService.Driver.HP.LFP
+{
+    /// <summary>
+    /// A class to represent the Hp raster byte stream.
+    /// </summary>
+    public partial class HpzR2PlRasterManaged : Raster2PrnLanguageFrontend
+    {
+        #region Public Methods
+
+        /// <summary>
+        /// Interface for API things utilizing 
+        /// </summary>
+        /// <param name="epPrintInterface"></param>
+        public void SetPrintInterface(IHpzPrintInterface epPrintInterface)
+        {
+            // Stored only; replaces any earlier interface.
+            _hpPrintInterface = epPrintInterface;
+        }
+
+        #endregion
+
+        #region Protected Members
+
+        protected unsafe ATL.HandleValue* _comPtrRaster = null;
+
+        protected ValueType _pIUnknRaster = null;
+
+        protected IImageInfo _imageParams;
+
+        protected ICapPrintmode _printMode;
+
+        protected ICapChannelCount _channels;
+
+        /// <summary>
+        /// Default prescale factors of 0.
+        /// </summary>
+        protected int _preScaleX = 0;
+
+        protected int _preScaleY = 0;
+
+        protected IHpzPrintInterface _hpPrintInterface;
+
+        #endregion
+
+        #region Temporary Methods
+
+        #region IDisposable Members
+
+        /// <summary>
+        /// Dispose.
+        /// </summary>
+        /// <param name="disposing">in managed state or not.</param>
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose(bool disposing)
+        {
+            // Own native parts are released first, then the base frees the shared counterpart.
+            if (disposing)
+            {
+                try
+                {
+                    // Unmanaged part
+                    ReleaseUnmanaged();
+                }
+                finally
+                {
+                    // In finally so the base cleanup runs even when the release here throws.
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                try
+                {
+                    // Unmanaged part
+                    ReleaseUnmanaged();
+                }
+                finally
+                {
+                    base.Dispose(false);
+                }
+            }
+        }
+
+        #endregion
+
+        #endregion
+    }
+}

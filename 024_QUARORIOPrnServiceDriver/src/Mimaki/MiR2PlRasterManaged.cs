@@ -1,0 +1,79 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using QUARORIO.PrnService.Driver.Common;
+using QUARORIO.PrnShared;
+using QUARORIO.PrnShared.Api;
+using QUARORIO.PrnShared.Api.Capabilities;
+namespace QUARORIO.PrnService.Driver.Mimaki
+{
+	public partial class MiR2PlRasterManaged : Raster2PrnLanguageFrontend
+	{
+		[HandleProcessCorruptedStateExceptions]
+		
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			// Native resources are released first; the finally block makes sure base disposal runs
+			// even if the release throws.
+			if (disposing)
+			{
+				try
+				{
+					ReleaseResources();
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+
+				return;
+			}
+
+			try
+			{
+				ReleaseResources();
+
+			}
+			finally
+			{
+                base.Dispose(false);
+            }
+
+		}
+
+		/// <summary>
+		/// Replaces any existing native channel mask with a new copy of the array; a null array
+		/// throws at Length after the old mask is already freed.
+		/// </summary>
+		public unsafe void SetChannelMask(int[] channels)
+		{
+			void* ptr = null;
+			void* ptr2 = _channelMask;
+			if (ptr2 != null)
+			{
+				Module1.Delete((void*)ptr2);
+			}
+			ulong length = (ulong)channels.Length;
+			// Guards the byte count against 64-bit overflow: lengths over 2^62-1 request
+			// ulong.MaxValue so the allocation fails instead of wrapping. Example: 4 channels need
+			// 16 bytes.
+			ulong num = (length <= 4611686018427387903uL) ? (length * 4uL) : ulong.MaxValue;
+			ptr = Module1.Allocate(num);
+			_channelMask = (int*)ptr;
+			IntPtr destination = (IntPtr)ptr;
+			Marshal.Copy(channels, 0, destination, channels.Length);
+			GC.KeepAlive(this);
+		}
+
+		protected unsafe HandleValue* _comPtrRaster;
+		protected ValueType _pIUnknRaster;
+		protected IImageInfo _imageParams;
+		protected ICapPrintmode _printMode;
+		protected ICapChannelCount _channelCount;
+		protected unsafe int* _channelMask;
+		protected int _preScaleX;
+		protected int _preScaleY;
+		protected int _colorMode;
+	}
+}

@@ -1,0 +1,12 @@
+namespace QUARORIO.PrnShared.Api.Capabilities
+{
+  /// <summary>
+  /// Proofing style that selects profiles, resolution and distortions.
+  /// </summary>
+  public enum ProofType
+  {
+    DotProof,
+    ContoneProof,
+    FormProof
+  }
+}

@@ -1,0 +1,15 @@
+using QUARORIO.PrnShared.Api.CpAction;
+using QUARORIO.PrnShared.Common;
+using QUARORIO.PrnShared.Common.CpAction;
+using QUARORIO.PrnShared.Common.Db;
+using SCH = QUARORIO.PrnShared.Canon.Ipf.Ipf3x0S.IpfSchedulerDefs;
+
+namespace QUARORIO.PrnShared.Canon.Ipf
+{
+    /// <summary>
+    /// Maintenance action with no parameters. The type itself selects the operation.
+    /// </summary>
+    public class CnMaintenanceCalibration : CpActionBase, IcpMaintenance
+    {
+    }
+}

@@ -1,0 +1,23 @@
+namespace QUARORIO.PrnShared.Epson
+{
+    /// <summary>
+    /// Values are sparse; Unknown is -1 and Error is 0, matching the numbering style of EpErrorId.
+    /// </summary>
+    public enum EpStateId
+    {
+        Unknown = -1,
+        Error = 0,
+        Busy = 2,
+        Wait = 3,
+        Idle = 4,
+        PrintDisabled = 5,
+        InkDrying = 6,
+        Cleaning = 7,
+        ShutDown = 10,
+        Waiting4Paper = 11,
+        PaperInitializing = 12,
+        Waiting4Heater = 14,
+        PrinterInitializing = 15,
+        InkCirculation = 18
+    }
+}

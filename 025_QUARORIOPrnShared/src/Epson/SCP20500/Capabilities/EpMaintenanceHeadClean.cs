@@ -1,0 +1,12 @@
+using QUARORIO.PrnShared.Api.CpAction;
+using QUARORIO.PrnShared.Common.CpAction;
+
+namespace QUARORIO.PrnShared.Epson.SCP20500.Capabilities
+{
+    /// <summary>
+    /// A marker action with no settings. Its type alone selects head cleaning.
+    /// </summary>
+    public class EpMaintenanceHeadClean : CpActionBase, IcpMaintenance
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace QUARORIO.PrnShared.Epson.SCP5300.Capabilities
+{
+    public enum EpDotSize
+    {
+        VSD1 = 0x11,
+        VSD5 = 0x15,
+        VSD6 = 6,
+        VSD7 = 0x17,
+        VSD8 = 0x18
+    }
+}

@@ -1,0 +1,42 @@
+using QUARORIO.PrnShared.Api.CpAction;
+using QUARORIO.PrnShared.Common.CpAction;
+using QUARORIO.PrnShared.Annotation;
+using QUARORIO.CPTypes.Types;
+
+namespace QUARORIO.PrnShared.Epson.SCPx300.CpAction
+{
+    /// <summary>
+    /// Job hardware settings: no measurement device, backing autodetected or taken from the
+    /// application, and automatic cutting on by default.
+    /// </summary>
+    public class EpCpPrintJobPageHwSettings : CpPrintJobPageHwSettings
+	{
+		#region MEMBER
+		private InternalMeasurementDevices _measurementDevice = InternalMeasurementDevices.None;
+
+		private InternalMeasurementDeviceBackings _deviceBacking = InternalMeasurementDeviceBackings.AutodetectOrApplication;
+		private bool _autoCut = true;
+
+		#endregion
+		#region IEpCpPrintJobPageHwSettings Members
+
+		public InternalMeasurementDevices MeasurementDevice
+		{
+			get { return _measurementDevice; }
+			set { _measurementDevice = value; }
+		}
+
+		public InternalMeasurementDeviceBackings MeasurementDeviceBacking
+		{
+			get { return _deviceBacking; }
+			set { _deviceBacking = value; }
+		}
+
+		public bool AutoCut
+		{
+			get { return _autoCut; }
+			set { _autoCut = value; }
+		}
+        #endregion
+    }
+}

@@ -1,0 +1,46 @@
+using System.ComponentModel;
+using QUARORIO.CPTypes;
+using QUARORIO.CPTypes.Printer;
+using QUARORIO.PrnShared.Api.CpAction;
+using QUARORIO.PrnShared.Common.Attributes;
+using QUARORIO.PrnShared.Properties;
+
+namespace QUARORIO.PrnShared.Epson.SCS.Api
+{
+    /// <summary>
+    /// Has the print-category members only, with no drying settings.
+    /// </summary>
+    public interface IEpCpAdvancedPaper : IAdvancedPaperWithParent, IAdvancedPaperLegacy
+    {
+        [Category(Consts.Print), DisplayName("Platen Gap"), Description("Platen Gap Mode")]
+        int PlatenGapInt { get; set; }
+
+        [Category(Consts.Print), DisplayName("Roll Tension"), Description("Roll Tension Level")]
+        int RollTensionInt { get; set; }
+
+        [Category(Consts.Print), DisplayName("Paper thickness"), Description("Paper thickness")]
+        double PaperThickness { get; set; }
+        
+        /// <summary>
+        /// Shown only when Advanced.Epson.VacuumVisible allows it.
+        /// </summary>
+        [Category(Consts.Print), DisplayName("Vacuum"), Description("Vacuum level"), Bindable("Advanced.Epson.VacuumVisible")]
+        int Vacuum { get; set; }
+
+        [Category(Consts.Print), DisplayName("Paper feed adjustment"), Description("Paper feed adjustment method")]
+        PaperFeedAdjustmentMode PaperFeedAdjustmentMode { get; set; }
+
+
+        /// <summary>
+        /// Shown only when Advanced.Epson.FeedingAdjustmentOffsetVisible allows it.
+        /// </summary>
+        [Category(Consts.Print), DisplayName("Feeding Adjustment Offset"), Description("Feeding adjustment amount"),Bindable("Advanced.Epson.FeedingAdjustmentOffsetVisible")]
+        int FeedingAdjustmentOffset { get; set; }
+
+        /// <summary>
+        /// Read-only in the grid.
+        /// </summary>
+        [Category(Consts.Print), DisplayName("Feeding Adjustment"), Description("Feeding adjustment level"), IsReadOnly]
+        int FeedingAdjustment { get; set; }
+    }
+}

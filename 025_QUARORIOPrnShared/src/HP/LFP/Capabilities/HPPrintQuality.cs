@@ -1,0 +1,17 @@
+using System.Xml.Serialization;
+
+namespace QUARORIO.PrnShared.HP.LFP.Capabilities
+{
+    public enum HPPrintQuality
+    {
+        /// <summary>
+        /// NULL serializes as an empty XML value, so an empty element reads back as NULL.
+        /// </summary>
+        [XmlEnum("")]
+        NULL,
+        AUTOSELECT,
+        DRAFT,
+        NORMAL,
+        HIGH
+    }
+}

@@ -1,0 +1,28 @@
+using QUARORIO.CP.Printer;
+using QUARORIO.PrnShared.Dto.Utilities;
+using QUARORIO.PrnShared.Printer.Copy;
+
+namespace QUARORIO.PrnShared.Printer
+{
+    /// <summary>
+    /// Marks copies as produced by the host: HostBasedCopy always reports true.
+    /// </summary>
+    internal class HostBasedCopyCreator : QUARORIO.PrnShared.Api.Capabilities.ICapCopyCreator
+    {
+        #region ICapCopy Members
+
+        public bool HostBasedCopy { get { return true; } }
+        #endregion
+    }
+
+    /// <summary>
+    /// Marks copies as produced by the printer itself: HostBasedCopy always reports false.
+    /// </summary>
+    internal class PrinterBasedCopyCreator : QUARORIO.PrnShared.Api.Capabilities.ICapCopyCreator
+    {
+        #region ICapCopy Members
+
+        public bool HostBasedCopy { get { return false; } }
+        #endregion
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using QUARORIO.PrnShared.Printer;
+using QUARORIO.PrnShared.Api.Capabilities;
+using QUARORIO.PrnShared.Printer.Interfaces;
+using QUARORIO.PrnShared.Properties;
+
+namespace QUARORIO.PrnShared.Roland.VersaUV.Capabilities
+{
+    /// <summary>
+    /// Same lookups as Rl2Printing, but the config comes from ExternalFiles.PrnConfigRlCO, which
+    /// must parse as a Guid.
+    /// </summary>
+    public class RlCOPrinting : Printer.Printing, IRlBasePrinting
+    {
+        public RlCOPrinting(String modelName)
+            : base(modelName, new Guid(ExternalFiles.PrnConfigRlCO))
+        {
+        }
+
+        protected override Type ManufacturerType
+        {
+            get { return typeof(Rl2Manufacturer); }
+        }
+
+        public RlPrintModeBase GetDefaultSettings(ICapPaper paper, RlColorModeEnum colorMode, Int64 ResolutionId)
+        {
+            Rl2PrintMode ret = null;
+            // The last matching mode wins. Null is returned if none matches.
+            Array.ForEach(GetPrintmodes(paper), pm =>
+            {
+                Rl2PrintMode rlPrintmode = pm as Rl2PrintMode;
+
+                if (rlPrintmode != null && rlPrintmode.ColorMode == colorMode && rlPrintmode.ResolutionId == ResolutionId)
+                {
+                    // The three settings are copied onto the clone explicitly after cloning.
+                    ret = (Rl2PrintMode) rlPrintmode.Clone();
+                    ret.Overprint = rlPrintmode.Overprint;
+                    ret.BiDir = rlPrintmode.BiDir;
+                    ret.ScanSpeed = rlPrintmode.ScanSpeed;
+                }
+            });
+            return ret;
+        }
+
+        public List<long> GetResolutionList(ICapPaper paper, RlColorModeEnum colorMode)
+        {
+            List<Int64> resList = new List<Int64>();
+            Array.ForEach(GetPrintmodes(paper), pm =>
+            {
+                Rl2PrintMode rlPrintmode = pm as Rl2PrintMode;
+
+                // Each resolution appears once, in first-seen order.
+                if (rlPrintmode != null && rlPrintmode.ColorMode == colorMode && !resList.Contains(rlPrintmode.ResolutionId))
+                {
+                    resList.Add(rlPrintmode.ResolutionId);
+                }
+            });
+            return resList;
+        }
+
+        public List<int> GetOverprintList(ICapPaper paper, RlColorModeEnum colorMode, Int64 ResolutionId)
+        {
+            List<int> resList = new List<int>();
+            Array.ForEach(GetPrintmodes(paper), pm =>
+            {
+                Rl2PrintMode rlPrintmode = pm as Rl2PrintMode;
+
+                // Each overprint count appears once. The list is empty when nothing matches.
+                if (rlPrintmode != null && rlPrintmode.ColorMode == colorMode && rlPrintmode.ResolutionId == ResolutionId && !resList.Contains(rlPrintmode.Overprint))
+                {
+                    resList.Add(rlPrintmode.Overprint);
+                }
+            });
+            return resList;
+        }        
+    }
+}

@@ -1,0 +1,31 @@
+namespace QUARORIO.Shared.Measurement
+{
+    /// <summary>
+    /// Values are explicit and not contiguous (0, 3, 4, 10), so never derive a value from a
+    /// member's position.
+    /// </summary>
+    public enum ProfileType
+    {
+        /// <summary>Not identifiable yet or depending on actual use!</summary>
+        UnknownProfile = 0,
+        Mx3Profile = 3,
+        Mx4Profile = 4,
+        MxcProfile = 10
+    }
+    /// <summary>
+    /// Values are implicit, 0 to 4, in the order declared.
+    /// </summary>
+    public enum PreLinState
+    {
+        NotStarted = 0,
+        //Not created...
+        InProgress,
+        //Running...
+        InError,
+        //Last step was in error
+        Finished,
+        //Finnished...
+        ThresholdsNotReached,
+        //Thresholds not reached
+    }
+}

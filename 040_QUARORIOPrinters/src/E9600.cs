@@ -1,0 +1,35 @@
+using QUARORIO.CP.Target;
+using QUARORIO.CP.Printer;
+using BasicTools.Logging;
+using QUARORIO.CP.Printer.PrinterFactoryUtil;
+using QUARORIO.Tools.Packages;
+using QUARORIO.CP.Printer.TargetPolicy;
+using QUARORIO.PrnShared;
+using QUARORIO.PrnShared.OTF;
+using BasicTypes;
+using QUARORIO.CP.Printer.PrinterBase;
+using QUARORIO.PrnShared.Utils;
+using QUARORIO.Tools.Attributes;
+using QUARORIO.Localized.Resources.Properties;
+using QUARORIO.CPTypes.PresetsCache;
+using QUARORIO.Tools.OriginInfo;
+using QUARORIO.CP.Printer.PrinterBase.Statuses;
+
+namespace QUARORIO.Printers
+{
+    /// <summary>
+    /// Driver for this model on Ex600Base; unlike E7600 it keeps the base capabilities.
+    /// </summary>
+    [QUARORIOLabel("Epson Stylus Pro 9600", ResourceType = typeof(Resources),
+        SearchValue = "EpsonStylusPro9600")]
+    [QUARORIOId("77519BDB-D622-42b1-B1E2-B512BCBFC1E9")]
+    [QUARORIOLicense(1509)]
+    [QUARORIOImage("EPSON_9600")]
+	public class E9600 : Ex600Base
+	{
+        public E9600()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace QUARORIO.ServiceTools
+{
+    public interface IArgumentProvider
+    {
+        string Argument { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace QUARORIO.ServiceTools
+{
+    public interface IRegistrar
+    {
+        void Register();
+
+        void Unregister();
+    }
+}

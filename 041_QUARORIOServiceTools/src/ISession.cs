@@ -1,0 +1,11 @@
+namespace QUARORIO.ServiceTools
+{
+    internal interface ISession
+    {
+        void LogIn(int processId);
+
+        void SignalPrinterChanges();
+
+        void LogOut(int processId);
+    }
+}

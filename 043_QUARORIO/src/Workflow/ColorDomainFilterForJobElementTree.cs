@@ -1,0 +1,272 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Diagnostics;
+
+using QUARORIO.Caching.Interfaces;
+using QUARORIO.Caching.JobElements;
+using QUARORIO.BasicTypes.Types;
+
+using LRes = QUARORIO.Localized.Resources.Properties;
+using T = QUARORIO.Types;
+using CGTypes = QUARORIO.CPTypes.Types;
+using BsTools = BasicTools;
+using QUARORIO.CPTypes.StaticFct;
+
+using QUARORIO.CPTypes.QuarorioResult;
+
+
+namespace QUARORIO.Workflow
+{
+    [BsTools.Logging.Log("Workflow")]
+    internal class ColorDomainFilterForJobElementTree : BsTools.TraceBase<ColorDomainFilterForJobElementTree>, T.IFilterJobElementTree
+    {
+        #region private fields
+
+        private T.IFilterJobElementTree _nextFilter;
+
+        private List<T.WorkflowColorSpace> _colorSpaceFilterCollection;
+        private List<T.WorkflowColorDepth> _colorDepthFilterCollection;
+       
+        #endregion
+
+        #region C'tors
+
+        private ColorDomainFilterForJobElementTree(List<T.WorkflowColorSpace> colorSpaceFilterCollection, List<T.WorkflowColorDepth> colorDepthFilterCollection)
+        {
+            this._colorSpaceFilterCollection = colorSpaceFilterCollection;
+            this._colorDepthFilterCollection = colorDepthFilterCollection;
+        }    
+
+        #endregion C'tors
+
+        internal static IQuarorioResult Create(List<T.WorkflowColorSpace> colorSpaceFilterCollection, List<T.WorkflowColorDepth> colorDepthFilterCollection, out bool necessary, out T.IFilterJobElementTree filter)
+        {
+            necessary = false;
+            filter = null;
+           
+            // When every colour space enum value is selected, the colour filter would pass
+            // everything, so no filter is built. This relies on the list holding no duplicates.
+            if (colorSpaceFilterCollection != null && colorSpaceFilterCollection.Count == Enum.GetValues(typeof(T.WorkflowColorSpace)).GetLength(0))
+            {
+                necessary = false;
+                return QuarorioResultFactory.GetSuccess();
+            }
+            // When the depth selection is only 1 bit per channel, no filter is built and colour
+            // spaces are not checked at all, even if some are listed.
+            if (colorDepthFilterCollection != null && colorDepthFilterCollection.Count == 1 && colorDepthFilterCollection.Contains(T.WorkflowColorDepth.ColorDepth1BPC))
+            {
+                necessary = false;
+                return QuarorioResultFactory.GetSuccess();
+            }
+           
+            necessary = true;
+            filter = new ColorDomainFilterForJobElementTree(colorSpaceFilterCollection, colorDepthFilterCollection);
+            return QuarorioResultFactory.GetSuccess();
+        }
+
+        #region T.IFilterJobElementTree
+
+        T.IFilterJobElementTree T.IFilterJobElementTree.NextFilter
+        {
+            get { return  _nextFilter; }
+            set { _nextFilter = value; }
+        }
+
+        IQuarorioResult T.IFilterJobElementTree.AcceptJobElementTree(IJobElement jobElementTree, out bool acceptedByFilter)
+        {
+            acceptedByFilter = false;
+            try
+            {
+                TraceIf(jobElementTree == null, BsTools.Logging.TraceLevels.Severe, "AcceptJobElementTree: Variable jobElementTree is null.");
+
+                // With no colour spaces selected, every tree is rejected, and the depth check
+                // below is never reached.
+                if (_colorSpaceFilterCollection == null || _colorSpaceFilterCollection.Count == 0)//filter inactive
+                {
+                    acceptedByFilter = false;
+                    return QuarorioResultFactory.GetSuccess();
+                }
+
+                IChilds jobElementTreeWithChilds = null;
+                if (jobElementTree is IChilds)
+                {
+                    jobElementTreeWithChilds = jobElementTree as IChilds;
+                }
+
+                IImage rootImage = null;
+                if (jobElementTreeWithChilds != null)
+                {
+                    // When several children are images, the last one is used as the root image.
+                    foreach (IJobElement actChild in jobElementTreeWithChilds.ReadOnlyChildsList)
+                    {
+                        if (actChild is IImage)
+                        {
+                            rootImage = actChild as IImage;
+                        }
+                    }
+                }
+
+              // This runs before the null check further down. If no image child was found,
+              // rootImage is null here and the call ends in the catch block as an error result.
+              CGTypes.ColorSpace rootImageColorSpace = ColorspaceFromChannels.GetColorSpace(rootImage.Channels);
+
+
+                List<ChannelType> channelTypesFromCollection = null;
+                List<IChannel> channelCollection = null;
+
+                if (rootImage != null)
+                {
+                    channelCollection = new List<IChannel>(rootImage.Channels);
+                    channelTypesFromCollection = new List<ChannelType>();
+
+                    foreach (IChannel actChanel in channelCollection)
+                    {
+                        channelTypesFromCollection.Add(actChanel.ColorDefinition.ChannelColor);
+                    }
+                }
+
+                if (channelTypesFromCollection == null)
+                {
+                    Trace(BsTools.Logging.TraceLevels.Severe, "AcceptJobElementTree: Variable channelTypeCollection is null.");
+                }
+                else if (channelTypesFromCollection.Count <= 0)
+                {
+                    Trace(BsTools.Logging.TraceLevels.Severe, "AcceptJobElementTree: Variable channelTypeCollection is empty.");
+                }
+
+                if (channelCollection == null)
+                {
+                    Trace(BsTools.Logging.TraceLevels.Severe, "AcceptJobElementTree: Variable channelCollection is null.");
+                }
+                else if (channelCollection.Count <= 0)
+                {
+                    Trace(BsTools.Logging.TraceLevels.Severe, "AcceptJobElementTree: Variable channelCollection is empty.");
+                }
+              
+                if (rootImage != null)
+                {
+                    bool accepted = false;
+                    foreach (T.WorkflowColorSpace currentWorkflowColorspace in _colorSpaceFilterCollection)
+                    {
+                        switch (currentWorkflowColorspace)
+                        {
+                            case T.WorkflowColorSpace.CMYK:
+                                // A CMYK selection also accepts ICC-based Lab images.
+                                if (rootImageColorSpace == CGTypes.ColorSpace.DeviceCMYK
+                                    || rootImageColorSpace == CGTypes.ColorSpace.ICCBasedCMYK
+                                    || rootImageColorSpace == CGTypes.ColorSpace.ICCBasedLab
+                                    )
+                                {
+                                    accepted = true;
+                                }
+                                break;
+                              case T.WorkflowColorSpace.Lab:
+                                if (rootImageColorSpace == CGTypes.ColorSpace.ICCBasedLab)
+                                {
+                                    accepted = true;
+                                }
+                                break;
+                            case T.WorkflowColorSpace.RGB:
+                                if (rootImageColorSpace == CGTypes.ColorSpace.ICCBasedRGB)
+                                {
+                                    accepted = true;
+                                }
+                                break;
+                             case T.WorkflowColorSpace.GRAY:
+                                if (rootImageColorSpace == CGTypes.ColorSpace.ICCBasedGray)
+                                {
+                                    accepted = true;
+                                }
+                                break;
+                            case T.WorkflowColorSpace.Separation:
+                                // An image with no channels counts as all-separation, because the
+                                // loop finds nothing to disprove it.
+                                bool allSeparations = true;
+                                foreach (ChannelType actChannelType in channelTypesFromCollection)
+                                {
+                                    if (actChannelType != ChannelType.Separation)
+                                    {
+                                        allSeparations = false;
+                                        break;
+                                    }
+                                }
+                                if (allSeparations)
+                                {
+                                    accepted = true;
+                                }
+                                break;
+                            default:
+                                accepted = false;
+                                break;
+                        }
+
+                        if (accepted)
+                        {
+                            acceptedByFilter = true;
+                            break;
+                        }
+                    }
+
+                    // The depth list is an alternative route: an image that failed the
+                    // colour-space checks can still pass if it has 1 bit per channel. Any other
+                    // depth entry never accepts.
+                    if (!acceptedByFilter && _colorDepthFilterCollection != null)
+                    {   
+                        foreach (T.WorkflowColorDepth currentColorDepthFilter in _colorDepthFilterCollection)
+                        {
+                            if (currentColorDepthFilter == T.WorkflowColorDepth.ColorDepth1BPC)
+                            {
+                                if (rootImage.SourceImageDescription.BitsPerChannel == 1)
+                                {
+                                    accepted = true;
+                                }
+                            }
+                            else //currentColorDepthFilter is WorkflowColorDepth.ColorDepth8_16or32BPC
+                            {
+                                accepted = false;
+                            }
+
+                            if (accepted)
+                            {
+                                acceptedByFilter = true;
+                                break;
+                            }
+                        }
+                    }
+                }
+          
+                // The message text dereferences rootImage whether or not the condition holds.
+                TraceIf(rootImage != null, BsTools.Logging.TraceLevels.Info0, "accepted: " + acceptedByFilter.ToString() + "root image file:" + rootImage.FilePathName);
+
+                //pdf files should be accepted always
+                if (rootImage.SourceImageDescription.FileTypeEnum == QUARORIO.CPTypes.ImageTypes.FileType.pdfV1_3)
+                {
+                    acceptedByFilter = true;
+                }
+
+                if (!acceptedByFilter)
+                {
+                    return QuarorioResultFactory.GetSuccess();
+                }
+
+                if (_nextFilter != null)
+                {
+                    // An accepted tree then has to pass the rest of the chain as well, and the
+                    // final result comes from the last filter that runs.
+                    return _nextFilter.AcceptJobElementTree(jobElementTree, out acceptedByFilter);
+                }
+
+                return QuarorioResultFactory.GetSuccess();
+            }
+            catch (Exception ex)
+            {
+                acceptedByFilter = false;
+                return (QuarorioResultFactory.GetErrorFromException(ex));
+            }
+
+          }
+
+        #endregion T.IFilterJobElementTree
+    }
+}
