@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.CP.Printer;
 using BasicTools;
-using QUARORIO.Win32;
 using System.Windows.Forms;
 
 namespace QUARORIO.Printers

@@ -2,7 +2,6 @@ using QUARORIO.Tools.Attributes;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.PrnShared.Printer;
-using QUARORIO.Win32;
 using QUARORIO.PrnShared.Api.Printer;
 using BasicTools;
 

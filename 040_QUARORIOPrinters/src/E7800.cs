@@ -1,23 +1,16 @@
-using QUARORIO.CP.Target;
 using QUARORIO.CP.Printer;
 using BasicTools.Logging;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
-using QUARORIO.Tools.Packages;
-using QUARORIO.CP.Printer.TargetPolicy;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.OTF;
-using BasicTypes;
-using QUARORIO.CP.Printer.PrinterBase;
+using static QUARORIO.CP.Printer.PrinterBase;
 using QUARORIO.PrnShared.Utils;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.CPTypes.PresetsCache;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.PaperSettings;
-using QUARORIO.CPTypes.Profiles;
-using QUARORIO.Tools.OriginInfo;
 using QUARORIO.CP.Printer.PrinterBase.Statuses;
 
 namespace QUARORIO.Printers

@@ -1,18 +1,12 @@
-using QUARORIO.CP.Target;
 using QUARORIO.CP.Printer;
 using BasicTools.Logging;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
-using QUARORIO.Tools.Packages;
-using QUARORIO.CP.Printer.TargetPolicy;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.OTF;
-using BasicTypes;
-using QUARORIO.CP.Printer.PrinterBase;
+using static QUARORIO.CP.Printer.PrinterBase;
 using QUARORIO.PrnShared.Utils;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.CPTypes.PresetsCache;
-using QUARORIO.Tools.OriginInfo;
 using QUARORIO.CP.Printer.PrinterBase.Statuses;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
 

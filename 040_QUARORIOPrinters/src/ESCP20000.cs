@@ -1,12 +1,9 @@
-using BasicTypes;
 
 using QUARORIO.Localized.Resources.Properties;
 
 using QUARORIO.CP.Printer;
-using QUARORIO.MeasDev.CalibrationCheck;
 
 using QUARORIO.Tools.XML;
-using QUARORIO.Tools.Math;
 using QUARORIO.Tools.Attributes;
 
 using QUARORIO.Printers.IntegratedMeasurementDevices;

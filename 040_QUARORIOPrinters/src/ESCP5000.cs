@@ -1,17 +1,13 @@
 using System;
 using System.Reflection;
 
-using BasicTypes;
-using QUARORIO.CP.Location;
 
 using QUARORIO.Localized.Resources.Properties;
 
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.Scheduler;
-using QUARORIO.CPTypes.SettingsDefinition;
 
 using QUARORIO.Tools.XML;
-using QUARORIO.Tools.Math;
 using QUARORIO.Tools.Attributes;
 
 using QUARORIO.Printers.IntegratedMeasurementDevices;

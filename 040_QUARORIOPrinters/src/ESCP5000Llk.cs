@@ -9,26 +9,15 @@ using QUARORIO.BasicTypes.Printer;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.Controls;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Printer.PrinterBase;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
-using QUARORIO.CP.Printer.Traits;
+using static QUARORIO.CP.Printer.PrinterBase;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.CPTypes.Printer;
-using QUARORIO.EM.Spectrometer;
-using QUARORIO.Instrument;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.MeasureDevices.Colorimeter;
-using QUARORIO.MeasureDevices.Colorimeter.HyTune;
-using QUARORIO.MeasureDevices.Scanner.GretagScanner;
-using QUARORIO.PhysicalMeasurementDevices;
-using QUARORIO.PrinterCapabilities;
 using QUARORIO.Printers;
 using QUARORIO.Printers.Epson.x900;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Win32Util;
 using System.Windows.Forms;
-using QUARORIO.Printers.Signator;
-using QUARORIO.MeasureDevices.Scanner.EpsonScanner;
 
 namespace QUARORIO.Printers
 {

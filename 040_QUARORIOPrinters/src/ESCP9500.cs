@@ -1,6 +1,6 @@
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.JobTemplate;
 using QUARORIO.CPTypes.Types;

@@ -5,33 +5,20 @@ using System.Reflection;
 using System.Threading;
 using System.IO;
 using QUARORIO.Tools.XML;
-using QUARORIO.CPEpson;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.JobDescription;
 using QUARORIO.CPTypes.Printer;
-using QUARORIO.Point2D;
-using QUARORIO.CP.Conversion;
 using BasicTools.Util;
 using BasicTools.Logging;
 using QUARORIO.CP.Job;
-using BraraNexCommonDefinitions;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
 using QUARORIO.Geometrics;
 using QUARORIO.CPTypes.JobTemplate;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
-using QUARORIO.CPTypes.Instrument;
-using QUARORIO.Printers.Oce;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.Printers.Epson.x900;
-using QUARORIO.Tools.Windows.QUARORIOFloatRating;
-using QUARORIO.Tools.ColorRatingEx2;
-using QUARORIO.Tools.ColorRatingEx2.Export;
 using QUARORIO.CPTypes;
-using QUARORIO.PluginSystem;
-using QUARORIO.Tools.Windows.UserControls;
-using QUARORIO.CP.Markings.Parser;
 
 namespace QUARORIO.Printers
 {

@@ -1,13 +1,9 @@
 using System;
 using System.IO;
 
-using BasicTypes;
 
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Location;
 using QUARORIO.CPTypes.Printer;
-using QUARORIO.CP.Measuring;
-using QUARORIO.CPTypes.MediaWeb;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.System;
 
@@ -16,7 +12,6 @@ using QUARORIO.Localized.Resources.Properties;
 using HPGLFile = QUARORIO.CPTypes.HPGL.File;
 
 using QUARORIO.Tools.XML;
-using QUARORIO.Tools.Math;
 using QUARORIO.Tools.Attributes;
 
 using QUARORIO.CPTypes.Scheduler;

@@ -13,7 +13,6 @@ namespace QUARORIO.Printers
     using QUARORIO.PrnShared.Epson.SCPx300.CpAction;
     using QUARORIO.PrnShared.Epson.SCPx300.Capabilities;
     using QUARORIO.Tools.Attributes;
-    using QUARORIO.Tools.Logger;
     using QUARORIO.Tools.XML;
     using QUARORIO.CP.CaliContainers;
     using QUARORIO.Printers.Adapter;

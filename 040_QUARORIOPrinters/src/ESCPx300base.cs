@@ -19,10 +19,8 @@ using QUARORIO.Printers.Epson.SC_Px300;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
 using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Printer.Profile;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.PrnShared.Printer;
-using QUARORIO.Printers.Custom;
 using System;
 
 namespace QUARORIO.Printers
@@ -83,15 +81,11 @@ namespace QUARORIO.Printers
         /// In connection with sepo we need this property. It is only used in case of calibration on the mapper side
         ///  or Update on the printer side over Gang
         /// </summary>
-        [QUARORIODisplay(Name = "Maximum dE for Pre-Linearization",
-            CategoryName = "Auto Calibration",
-            Description = "The maximum dE for Pre-Linearization.",
-            Priority = 4,
+        [QUARORIODisplay("Maximum dE for Pre-Linearization", "Auto Calibration", "The maximum dE for Pre-Linearization.", Priority = 4,
             ResourceType = typeof(QUARORIO.Localized.Resources.Properties.Resources),
             DisplayNameSearchValue = "MaxDeltaEForPreLin",
             CategoryNameSearchValue = "AutoCalibration_PropertyGroup",
-            DisplayDescriptionSearchValue = "MaxDeltaEForPreLinearization"
-            )]
+            DisplayDescriptionSearchValue = "MaxDeltaEForPreLinearization")]
         [QUARORIOEnumGroup("PreLinearization")]
         [QUARORIO.Tools.XML.QUARORIOXmlSerializeProperty(NodePath = "Extra|PrinterSpecifics", NodeName = "PreLinearizationMaxDeltaE")]
         public override double PreLinearizationMaxDeltaE
@@ -114,10 +108,7 @@ namespace QUARORIO.Printers
         /// In connection with sepo we need this property. It is only used in case of calibration on the mapper side
         ///  or Update on the printer side over Gang
         /// </summary>
-        [QUARORIODisplay(Name = "Maximum Average dE for Pre-Linearization",
-        CategoryName = "Auto Calibration",
-        Description = "The average dE for Pre-Linearization.",
-        Priority = 3,
+        [QUARORIODisplay("Maximum Average dE for Pre-Linearization", "Auto Calibration", "The average dE for Pre-Linearization.", Priority = 3,
         ResourceType = typeof(QUARORIO.Localized.Resources.Properties.Resources),
         DisplayNameSearchValue = "MaxAverageDeltaEForPreLin",
         CategoryNameSearchValue = "AutoCalibration_PropertyGroup",
@@ -144,10 +135,7 @@ namespace QUARORIO.Printers
         /// In connection with sepo we need this property. It is only used in case of calibration on the mapper side
         ///  or Update on the printer side over Gang
         /// </summary>
-        [QUARORIODisplay(Name = "Max. Iterations",
-        CategoryName = "Auto Calibration",
-        Description = "The maximum number of auto calibration iterations.",
-        Priority = 1,
+        [QUARORIODisplay("Max. Iterations", "Auto Calibration", "The maximum number of auto calibration iterations.", Priority = 1,
         ResourceType = typeof(QUARORIO.Localized.Resources.Properties.Resources),
         DisplayNameSearchValue = "MaxIterations",
         CategoryNameSearchValue = "AutoCalibration_PropertyGroup",
@@ -375,9 +363,9 @@ namespace QUARORIO.Printers
             /*
              * Extra properties start here
              */
-            [QUARORIODisplay(ResourceType = typeof(QUARORIO.Localized.Resources.Properties.Resources), CategoryNameSearchValue = "PrinterSettings", 
-                        DisplayNameSearchValue = "PrintingDirection", Name = "Printing",
-                        Description = "Printing direction.", DisplayDescriptionSearchValue = "UniOrBiDirPrinting", CategoryName = "Printer Settings", Priority = 4, SourceName = "GetPrintingDirections", ShortDescSource = "GetPrintingDirectionShortDesc")]
+            [QUARORIODisplay("Printing", "Printer Settings", "Printing direction.", ResourceType = typeof(QUARORIO.Localized.Resources.Properties.Resources), CategoryNameSearchValue = "PrinterSettings", 
+                        DisplayNameSearchValue = "PrintingDirection", 
+                        DisplayDescriptionSearchValue = "UniOrBiDirPrinting", Priority = 4, SourceName = "GetPrintingDirections", ShortDescSource = "GetPrintingDirectionShortDesc")]
             [QUARORIOEnumGroup("Settings")]
             public string BiDirectionActive
             {
@@ -647,9 +635,9 @@ namespace QUARORIO.Printers
             /// <summary>
             /// Gets and sets the measurement device
             /// </summary>
-            [QUARORIODisplay(ResourceType = typeof(QUARORIO.Localized.Resources.Properties.Resources), CategoryNameSearchValue = "PrinterSettings",
-                        DisplayNameSearchValue = "PrinterDialog_PropertyEditorField_DefaultMeasuringDevice", Name = "Default Measuring Device",
-                        Description = "Type of measurementDevice.", DisplayDescriptionSearchValue = "MeasurementDeviceDescription", CategoryName = "Printer Settings", Priority = 5, SourceName = "GetDevice")]
+            [QUARORIODisplay("Default Measuring Device", "Printer Settings", "Type of measurementDevice.", ResourceType = typeof(QUARORIO.Localized.Resources.Properties.Resources), CategoryNameSearchValue = "PrinterSettings",
+                        DisplayNameSearchValue = "PrinterDialog_PropertyEditorField_DefaultMeasuringDevice", 
+                        DisplayDescriptionSearchValue = "MeasurementDeviceDescription", Priority = 5, SourceName = "GetDevice")]
             [QUARORIOEnumGroup("InternalMeasurementDevice")]
             [QUARORIO.Tools.XML.QUARORIOXmlSerializeProperty(NodePath = "ExpectedMeasurementDevice", NodeName = "MeasurementDevice")]
             public Types.InternalMeasurementDevices MeasurementDevice
@@ -678,9 +666,9 @@ namespace QUARORIO.Printers
             /// <summary>
             /// Gets and sets the measurement backing
             /// </summary>
-            [QUARORIODisplay(ResourceType = typeof(QUARORIO.Localized.Resources.Properties.Resources), CategoryNameSearchValue = "PrinterSettings",
-                        DisplayNameSearchValue = "MeasurementDeviceBacking", Name = "Measurement Device Backing",
-                        Description = "Measurement Device Backing.", DisplayDescriptionSearchValue = "MeasurementDeviceBackingDescription", CategoryName = "Printer Settings", Priority = 4, SourceName = "GetBacking")]
+            [QUARORIODisplay("Measurement Device Backing", "Printer Settings", "Measurement Device Backing.", ResourceType = typeof(QUARORIO.Localized.Resources.Properties.Resources), CategoryNameSearchValue = "PrinterSettings",
+                        DisplayNameSearchValue = "MeasurementDeviceBacking", 
+                        DisplayDescriptionSearchValue = "MeasurementDeviceBackingDescription", Priority = 4, SourceName = "GetBacking")]
             [QUARORIOEnumGroup("HardwareInternalDevice")]
             [QUARORIO.Tools.XML.QUARORIOXmlSerializeProperty(NodePath = "ExpectedMeasurementDevice", NodeName = "Backing")]
             public Types.InternalMeasurementDeviceBackings MeasurementDeviceBacking
@@ -707,9 +695,9 @@ namespace QUARORIO.Printers
             /// <summary>
             /// Gets and sets the 'Automatic Cut'-property.
             /// </summary>
-            [QUARORIODisplay(ResourceType = typeof(QUARORIO.Localized.Resources.Properties.Resources), CategoryNameSearchValue = "Paper",
-                        DisplayNameSearchValue = "AutomaticCut", Name = "Automatic Cut",
-                        Description = "Enables the printer to cut the paper automatically after printing.", DisplayDescriptionSearchValue = "EnablesPrinterToCutPaper", CategoryName = "Paper", Priority = 11)]
+            [QUARORIODisplay("Automatic Cut", "Paper", "Enables the printer to cut the paper automatically after printing.", ResourceType = typeof(QUARORIO.Localized.Resources.Properties.Resources), CategoryNameSearchValue = "Paper",
+                        DisplayNameSearchValue = "AutomaticCut", 
+                        DisplayDescriptionSearchValue = "EnablesPrinterToCutPaper", Priority = 11)]
             [QUARORIOEnumGroup("Processing")]
             [QUARORIO.Tools.XML.QUARORIOXmlSerializeProperty(NodeName = "AutoCut")]
             public virtual bool AutoCut

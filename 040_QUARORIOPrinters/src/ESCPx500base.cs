@@ -5,7 +5,7 @@ using System.Reflection;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.JobTemplate;
 using QUARORIO.CPTypes.Printer;

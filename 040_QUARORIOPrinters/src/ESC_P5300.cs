@@ -12,11 +12,9 @@ using QUARORIO.CPTypes.System;
 using QUARORIO.PrnShared.Epson;
 using QUARORIO.PrnShared.Epson.EMX;
 using QUARORIO.Printers.Adapter;
-using QUARORIO.Printers.Epson.EMX;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;
-using QUARORIO.Utils;
 
 using EpEMX = QUARORIO.PrnShared.Epson.EMX;
 using EpRules = QUARORIO.Printers.Epson.PrinterRules;

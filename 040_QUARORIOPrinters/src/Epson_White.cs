@@ -8,7 +8,6 @@ using QUARORIO.CPTypes.Printer;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
-using QUARORIO.PrinterCapabilities;
 using QUARORIO.Tools;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;

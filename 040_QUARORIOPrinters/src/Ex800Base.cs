@@ -1,18 +1,13 @@
 using System.Reflection;
 
-using BasicTypes;
-using QUARORIO.CP.Location;
 using QUARORIO.CPTypes.Printer;
-using QUARORIO.CPTypes.Printer.PrinterConfigurations.PrintmodeConfigurations;
 using QUARORIO.Tools.XML;
-using QUARORIO.Tools.Xsl;
 using QUARORIO.Tools.Attributes;
 
 using QUARORIO.Localized.Resources.Properties;
 
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.Scheduler;
-using QUARORIO.CPTypes.SettingsDefinition;
 
 namespace QUARORIO.Printers
 {

@@ -7,7 +7,6 @@ using QUARORIO.CP.Printer;
 using QUARORIO.Localized.Resources;
 using QUARORIO_PrinterRemote;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
-using QUARORIO.Printers.MainMaintenanceOperations;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;
 

@@ -1,12 +1,9 @@
 using System.Xml.Serialization;
-using QUARORIO.BasicTools.Collections;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.CP.Printer;
-using QUARORIO.CPTypes.PrinterAgent;
 using QUARORIO.CPTypes.System;
-using QUARORIO.PrinterCapabilities;
 using GuidValue = System.Guid;
 using System;
 

@@ -1,29 +1,20 @@
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Target;
-using QUARORIO.CP.Printer.PrinterBase;
+using static QUARORIO.CP.Printer.PrinterBase;
 using QUARORIO.PrnShared;
 using BasicTools.Logging;
 using System;
 using System.Reflection;
-using CSCommon.ArrayDataConvert;
 using QUARORIO.PrnShared.OTF;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
-using QUARORIO.CP.Printer.TargetPolicy;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.PrnShared.Utils;
-using BasicTypes;
-using QUARORIO.Tools.Packages;
-using CSCommon.PathUtilEx;
-using QUARORIO.Tools.MarshalUtils;
 using System.Xml.XPath;
 using QUARORIO.CPTypes.Printer;
-using QUARORIO.CP.Printer.Target.PrinterPitt;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared.ConfigAgent.Service;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
 using QUARORIO.Localized.Resources.Properties;
-using CsCommon.EStrings;
 using QUARORIO.CP.Printer.PrinterBase.Statuses;
 
 namespace QUARORIO.Printers

@@ -21,7 +21,7 @@ using QUARORIO.Geometrics;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
 using QUARORIO.BasicTypes.States;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.CPTypes.ProductInfo;

@@ -1,16 +1,14 @@
 using System.Windows;
 using System.Reflection;
 
-using QUARORIO.CP.Printer.Schemas;
 using QUARORIO.Tools;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Localized.Resources.Properties;
 
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 
 using Tools = QUARORIO.Tools;
-using QUARORIO.CP.Printer.Factories.V1;
 
 namespace QUARORIO.Printers
 {

@@ -1,15 +1,13 @@
 using System;
 using System.Reflection;
-using QUARORIO.CP.Printer.Schemas;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Tools;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.Tools.XML;
 
 using Tools = QUARORIO.Tools;
-using QUARORIO.CP.Printer.Factories.V1;
 
 namespace QUARORIO.Printers
 {

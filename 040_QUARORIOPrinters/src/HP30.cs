@@ -4,13 +4,11 @@ using System.Reflection;
 using Res = QUARORIO.Localized.Resources.Properties.Resources;
 
 
-using QUARORIO.CP.Printer.Schemas;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 
 using Tools = QUARORIO.Tools;
-using QUARORIO.CP.Printer.Factories.V1;
 
 namespace QUARORIO.Printers
 {

@@ -1,13 +1,11 @@
 using System.Drawing.Design;
 
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.BasicTypes;
-using QUARORIO.Tools.Serializer;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.BraraNexDAL;
 
 namespace QUARORIO.Printers
 {

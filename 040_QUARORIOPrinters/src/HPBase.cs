@@ -4,12 +4,10 @@ using System.Drawing.Design;
 using System.Reflection;
 
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
-using QUARORIO.Tools.Serializer;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.BraraNexDAL;
 
 namespace QUARORIO.Printers
 {

@@ -14,7 +14,6 @@ using QUARORIO.PrnShared.HP.CPAction;
 using QUARORIO.PrnShared.HP.LFP.Capabilities;
 using QUARORIO.Printers.Adapter;
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Tools.Rs;
 using QUARORIO.Tools.XML;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CPTypes;
@@ -22,7 +21,6 @@ using QUARORIO.CPTypes.Printer;
 using QUARORIO.CPTypes.Scheduler;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CPTypes.Windows;
 using QUARORIO.DeviceCalibration;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
 using QUARORIO.Localized.Resources.Properties;
@@ -442,7 +440,7 @@ namespace QUARORIO.Printers
 			}
 		}
 
-		[QUARORIODisplay("Enable Calibration Pre-Check", DisplayNameSearchValue = "AutoCaliEnableAutoCaliPreCheck", ResourceType = typeof(Resources), CategoryName = "Automatic Calibration Scheduler", CategoryNameSearchValue = "AutomaticCalibrationScheduler", Description = "Enable Automatic Calibration Pre-Check.", DisplayDescriptionSearchValue = "", Priority = 6)]
+		[QUARORIODisplay("Enable Calibration Pre-Check", "Automatic Calibration Scheduler", "Enable Automatic Calibration Pre-Check.", DisplayNameSearchValue = "AutoCaliEnableAutoCaliPreCheck", ResourceType = typeof(Resources), CategoryNameSearchValue = "AutomaticCalibrationScheduler", DisplayDescriptionSearchValue = "", Priority = 6)]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.ScheduledMaintenance)]
 		public bool AutoCaliEnableCaliPreCheck
 		{
@@ -479,7 +477,7 @@ namespace QUARORIO.Printers
 		/// Gets or sets the automatic cali pre check threshold.
 		/// </summary>
 		/// <value>The automatic cali pre check threshold.</value>
-		[QUARORIODisplay("Calibration Pre-Check Threshold", DisplayNameSearchValue = "AutoCaliPreCheckThreshold", ResourceType = typeof(Resources), CategoryName = "Automatic Calibration Scheduler", CategoryNameSearchValue = "AutomaticCalibrationScheduler", Description = "Calibration Pre-Check Threshold", DisplayDescriptionSearchValue = "", Priority = 5)]
+		[QUARORIODisplay("Calibration Pre-Check Threshold", "Automatic Calibration Scheduler", "Calibration Pre-Check Threshold", DisplayNameSearchValue = "AutoCaliPreCheckThreshold", ResourceType = typeof(Resources), CategoryNameSearchValue = "AutomaticCalibrationScheduler", DisplayDescriptionSearchValue = "", Priority = 5)]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.ScheduledMaintenance)]
 		public double AutoCaliPreCheckThreshold
 		{
@@ -542,7 +540,7 @@ namespace QUARORIO.Printers
 		/// <summary>
 		/// Gets or sets the calibration set used for automatic calibration.
 		/// </summary>
-		[QUARORIODisplay("Do Auto Calibration", DisplayNameSearchValue = "DoAutoCalibration", ResourceType = typeof(Resources), CategoryName = "Automatic Calibration Scheduler", CategoryNameSearchValue = "AutomaticCalibrationScheduler", Description = "Perform an auto calibration.", DisplayDescriptionSearchValue = "",
+		[QUARORIODisplay("Do Auto Calibration", "Automatic Calibration Scheduler", "Perform an auto calibration.", DisplayNameSearchValue = "DoAutoCalibration", ResourceType = typeof(Resources), CategoryNameSearchValue = "AutomaticCalibrationScheduler", DisplayDescriptionSearchValue = "",
 			SourceName = "RetrieveCaliSets", Priority = 4)]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.ScheduledMaintenance)]
 		public Guid AutoCaliDisplay
@@ -563,7 +561,7 @@ namespace QUARORIO.Printers
 			}
 		}
 
-		[QUARORIODisplay("Do Auto Calibration", DisplayNameSearchValue = "DoAutoCalibration", ResourceType = typeof(Resources), CategoryName = "Calibration Verification Scheduler", CategoryNameSearchValue = "CaliVerificationScheduler", Description = "Perform an auto calibration.", DisplayDescriptionSearchValue = "",
+		[QUARORIODisplay("Do Auto Calibration", "Calibration Verification Scheduler", "Perform an auto calibration.", DisplayNameSearchValue = "DoAutoCalibration", ResourceType = typeof(Resources), CategoryNameSearchValue = "CaliVerificationScheduler", DisplayDescriptionSearchValue = "",
 			 SourceName = "RetrieveCaliSetsForCaliVerification", Priority = 4)]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.AutoCaliVerification)]
 		public Guid AutoCaliVerificationDisplay
@@ -610,7 +608,7 @@ namespace QUARORIO.Printers
 		/// Gets or sets the repeat interval in weeks.
 		/// </summary>
 		/// <value>The repeat interval in weeks.</value>
-		[QUARORIODisplay("Repeat interval (weeks)", DisplayNameSearchValue = "AutoCaliRepeatIntervalInWeeks", ResourceType = typeof(Resources), CategoryName = "Automatic Calibration Scheduler", CategoryNameSearchValue = "AutomaticCalibrationScheduler", Description = "Frequency of Automatic Calibration in weeks.", DisplayDescriptionSearchValue = "", Priority = 3, MinimumValueMethod = "MinIntervalInWeeks", MaximumValueMethod = "MaxIntervalInWeeks")]
+		[QUARORIODisplay("Repeat interval (weeks)", "Automatic Calibration Scheduler", "Frequency of Automatic Calibration in weeks.", DisplayNameSearchValue = "AutoCaliRepeatIntervalInWeeks", ResourceType = typeof(Resources), CategoryNameSearchValue = "AutomaticCalibrationScheduler", DisplayDescriptionSearchValue = "", Priority = 3, MinimumValueMethod = "MinIntervalInWeeks", MaximumValueMethod = "MaxIntervalInWeeks")]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.ScheduledMaintenance)]
 		public int AutoCaliRepeatIntervalWeeksDisplay
 		{
@@ -634,7 +632,7 @@ namespace QUARORIO.Printers
 			}
 		}
 
-		[QUARORIODisplay("Repeat interval (weeks)", DisplayNameSearchValue = "AutoCaliRepeatIntervalInWeeks", ResourceType = typeof(Resources), CategoryName = "Calibration Verification Scheduler", CategoryNameSearchValue = "CaliVerificationScheduler", Description = "Frequency of Calibration Verification in weeks.", DisplayDescriptionSearchValue = "", Priority = 3, MinimumValueMethod = "MinIntervalInWeeks", MaximumValueMethod = "MaxIntervalInWeeks")]
+		[QUARORIODisplay("Repeat interval (weeks)", "Calibration Verification Scheduler", "Frequency of Calibration Verification in weeks.", DisplayNameSearchValue = "AutoCaliRepeatIntervalInWeeks", ResourceType = typeof(Resources), CategoryNameSearchValue = "CaliVerificationScheduler", DisplayDescriptionSearchValue = "", Priority = 3, MinimumValueMethod = "MinIntervalInWeeks", MaximumValueMethod = "MaxIntervalInWeeks")]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.AutoCaliVerification)]
 		public int CaliVerificationRepeatIntervalWeeks
 		{
@@ -659,7 +657,7 @@ namespace QUARORIO.Printers
 			}
 		}
 
-		[QUARORIODisplay("Day of the Week", DisplayNameSearchValue = "AutoCaliDaysInWeek", ResourceType = typeof(Resources), CategoryName = "Calibration Verification Scheduler", CategoryNameSearchValue = "CaliVerificationScheduler", Description = "Frequency of Automatic Calibration inside one week.", DisplayDescriptionSearchValue = "", Priority = 2)]
+		[QUARORIODisplay("Day of the Week", "Calibration Verification Scheduler", "Frequency of Automatic Calibration inside one week.", DisplayNameSearchValue = "AutoCaliDaysInWeek", ResourceType = typeof(Resources), CategoryNameSearchValue = "CaliVerificationScheduler", DisplayDescriptionSearchValue = "", Priority = 2)]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.AutoCaliVerification)]
 		public SelectedDaysInWeek SelectedDaysForCaliVerification
 		{
@@ -677,7 +675,7 @@ namespace QUARORIO.Printers
 			}
 		}
 
-		[QUARORIODisplay("Day of the Week", DisplayNameSearchValue = "AutoCaliDaysInWeek", ResourceType = typeof(Resources), CategoryName = "Automatic Calibration Scheduler", CategoryNameSearchValue = "AutomaticCalibrationScheduler", Description = "Frequency of Automatic Calibration inside one week.", DisplayDescriptionSearchValue = "", Priority = 2)]
+		[QUARORIODisplay("Day of the Week", "Automatic Calibration Scheduler", "Frequency of Automatic Calibration inside one week.", DisplayNameSearchValue = "AutoCaliDaysInWeek", ResourceType = typeof(Resources), CategoryNameSearchValue = "AutomaticCalibrationScheduler", DisplayDescriptionSearchValue = "", Priority = 2)]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.ScheduledMaintenance)]
 		public SelectedDaysInWeek SelectedDays
 		{
@@ -765,7 +763,7 @@ namespace QUARORIO.Printers
 			set { DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out _startTimeForCaliVerification); }
 		}
 
-		[QUARORIODisplay("Start at (24 h Time Format)", DisplayNameSearchValue = "AutoCaliStartTime", ResourceType = typeof(Resources), CategoryName = "Calibration Verification Scheduler", CategoryNameSearchValue = "CaliVerificationScheduler", Description = "The time the Calibration Verification should start(24 hour clock).", DisplayDescriptionSearchValue = "", Priority = 1)]
+		[QUARORIODisplay("Start at (24 h Time Format)", "Calibration Verification Scheduler", "The time the Calibration Verification should start(24 hour clock).", DisplayNameSearchValue = "AutoCaliStartTime", ResourceType = typeof(Resources), CategoryNameSearchValue = "CaliVerificationScheduler", DisplayDescriptionSearchValue = "", Priority = 1)]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.AutoCaliVerification)]
 		public string CaliVerificationStartTimeDisplay
 		{
@@ -787,7 +785,7 @@ namespace QUARORIO.Printers
 			}
 		}
 
-		[QUARORIODisplay("Start at (24 h Time Format)", DisplayNameSearchValue = "AutoCaliStartTime", ResourceType = typeof(Resources), CategoryName = "Automatic Calibration Scheduler", CategoryNameSearchValue = "AutomaticCalibrationScheduler", Description = "The time the Automatic Calibration should start(24 hour clock).", DisplayDescriptionSearchValue = "", Priority = 1)]
+		[QUARORIODisplay("Start at (24 h Time Format)", "Automatic Calibration Scheduler", "The time the Automatic Calibration should start(24 hour clock).", DisplayNameSearchValue = "AutoCaliStartTime", ResourceType = typeof(Resources), CategoryNameSearchValue = "AutomaticCalibrationScheduler", DisplayDescriptionSearchValue = "", Priority = 1)]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.ScheduledMaintenance)]
 		public string AutoCaliStartTimeDisplay
 		{
@@ -957,7 +955,7 @@ namespace QUARORIO.Printers
 		/// Defines witch constraints should be use for auto calibration: the threshold from the printer instance, or the one from calibration set.
 		/// </summary>
 		/// <value></value>
-		[QUARORIODisplay("prefer common auto cali thresholds", DisplayNameSearchValue = "PreferThisAutoCaliThresholds", ResourceType = typeof(Resources), CategoryName = "Automatic Calibration Constraints", CategoryNameSearchValue = "AutoCalibrationConstraints", Description = "prefer common auto cali thresholds instead of given by calibration set", DisplayDescriptionSearchValue = "",
+		[QUARORIODisplay("prefer common auto cali thresholds", "Automatic Calibration Constraints", "prefer common auto cali thresholds instead of given by calibration set", DisplayNameSearchValue = "PreferThisAutoCaliThresholds", ResourceType = typeof(Resources), CategoryNameSearchValue = "AutoCalibrationConstraints", DisplayDescriptionSearchValue = "",
 			 SourceName = "GetAutoCalibrationConstraintsFct", Priority = 5)]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.AutoCalibrationConstraints)]
 		[QUARORIOXmlSerializeProperty(NodeName = "AutoCalibrationConstraints")]
@@ -986,7 +984,7 @@ namespace QUARORIO.Printers
 		/// <summary>
 		/// avg delta E to achieve by auto calibration
 		/// </summary>
-		[QUARORIODisplay("average delta E", DisplayNameSearchValue = "AutoCaliWizard_AverageDeltaE", ResourceType = typeof(Resources), CategoryName = "Automatic Calibration Constraints", CategoryNameSearchValue = "AutoCalibrationConstraints", Description = "average delta E if Auto Calibration Constraints are prefered", DisplayDescriptionSearchValue = "", Priority = 3)]
+		[QUARORIODisplay("average delta E", "Automatic Calibration Constraints", "average delta E if Auto Calibration Constraints are prefered", DisplayNameSearchValue = "AutoCaliWizard_AverageDeltaE", ResourceType = typeof(Resources), CategoryNameSearchValue = "AutoCalibrationConstraints", DisplayDescriptionSearchValue = "", Priority = 3)]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.AutoCalibrationConstraints_Dependent)]
 		[QUARORIOXmlSerializeProperty(NodeName = "AverageDeltaE")]
 		public double AverageDeltaE
@@ -1008,7 +1006,7 @@ namespace QUARORIO.Printers
 		/// <summary>
 		/// avg delta L to achieve by auto calibration
 		/// </summary>
-		[QUARORIODisplay("average delta L", DisplayNameSearchValue = "AutoCaliWizard_AverageDeltaL", ResourceType = typeof(Resources), CategoryName = "Automatic Calibration Constraints", CategoryNameSearchValue = "AutoCalibrationConstraints", Description = "average delta L if Auto Calibration Constraints are prefered", DisplayDescriptionSearchValue = "", Priority = 1)]
+		[QUARORIODisplay("average delta L", "Automatic Calibration Constraints", "average delta L if Auto Calibration Constraints are prefered", DisplayNameSearchValue = "AutoCaliWizard_AverageDeltaL", ResourceType = typeof(Resources), CategoryNameSearchValue = "AutoCalibrationConstraints", DisplayDescriptionSearchValue = "", Priority = 1)]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.AutoCalibrationConstraints_Dependent)]
 		[QUARORIOXmlSerializeProperty(NodeName = "AverageDeltaL")]
 		public double AverageDeltaL
@@ -1029,7 +1027,7 @@ namespace QUARORIO.Printers
 		/// <summary>
 		/// max delta E to achieve by auto calibration
 		/// </summary>
-		[QUARORIODisplay("max delta E", DisplayNameSearchValue = "AutoCaliWizard_MaxDeltaE", ResourceType = typeof(Resources), CategoryName = "Automatic Calibration Constraints", CategoryNameSearchValue = "AutoCalibrationConstraints", Description = "max delta E if Auto Calibration Constraints are prefered", DisplayDescriptionSearchValue = "", Priority = 4)]
+		[QUARORIODisplay("max delta E", "Automatic Calibration Constraints", "max delta E if Auto Calibration Constraints are prefered", DisplayNameSearchValue = "AutoCaliWizard_MaxDeltaE", ResourceType = typeof(Resources), CategoryNameSearchValue = "AutoCalibrationConstraints", DisplayDescriptionSearchValue = "", Priority = 4)]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.AutoCalibrationConstraints_Dependent)]
 		[QUARORIOXmlSerializeProperty(NodeName = "MaxDeltaE")]
 		public double MaxDeltaE
@@ -1049,7 +1047,7 @@ namespace QUARORIO.Printers
 		/// <summary>
 		/// max delta L to achieve by auto calibration
 		/// </summary>
-		[QUARORIODisplay("max delta L", DisplayNameSearchValue = "AutoCaliWizard_MaxDeltaL", ResourceType = typeof(Resources), CategoryName = "Automatic Calibration Constraints", CategoryNameSearchValue = "AutoCalibrationConstraints", Description = "max delta L if Auto Calibration Constraints are prefered", DisplayDescriptionSearchValue = "", Priority = 2)]
+		[QUARORIODisplay("max delta L", "Automatic Calibration Constraints", "max delta L if Auto Calibration Constraints are prefered", DisplayNameSearchValue = "AutoCaliWizard_MaxDeltaL", ResourceType = typeof(Resources), CategoryNameSearchValue = "AutoCalibrationConstraints", DisplayDescriptionSearchValue = "", Priority = 2)]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.AutoCalibrationConstraints_Dependent)]
 		[QUARORIOXmlSerializeProperty(NodeName = "MaxDeltaL")]
 		public double MaxDeltaL
@@ -1071,7 +1069,7 @@ namespace QUARORIO.Printers
 		/// Behaviour if calibration is set to outdated. Either start an automatic calibration, or simply set current print instacne to not usable.
 		/// </summary>
 		/// <value></value>
-		[QUARORIODisplay("Start Automatic Calibration", DisplayNameSearchValue = "AutomaticActions_StartAutoCaliWizardIfCaliStatusIsSetToOutdated", ResourceType = typeof(Resources), CategoryName = "Automatic Actions when Calibration Set Status is Changed to \"Not Calibrated\"", CategoryNameSearchValue = "AutomaticActions", Description = "Start an automatic calibration if calibration is set to outdated.", DisplayDescriptionSearchValue = "", Priority = 5)]
+		[QUARORIODisplay("Start Automatic Calibration", "Automatic Actions when Calibration Set Status is Changed to \"Not Calibrated\"", "Start an automatic calibration if calibration is set to outdated.", DisplayNameSearchValue = "AutomaticActions_StartAutoCaliWizardIfCaliStatusIsSetToOutdated", ResourceType = typeof(Resources), CategoryNameSearchValue = "AutomaticActions", DisplayDescriptionSearchValue = "", Priority = 5)]
 		[QUARORIOEnumGroup(QUARORIOEnumGroupItem.AutomaticActions)]
 		[QUARORIOXmlSerializeProperty(NodeName = "StartAutoCaliWizardForCalibrationOutdated")]
 		public bool StartAutoCaliWizardForCalibrationOutdated

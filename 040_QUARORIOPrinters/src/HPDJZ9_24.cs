@@ -1,6 +1,4 @@
-using ConfigurationForLFP;
 using QUARORIO.CP.Printer;
-using QUARORIO.CPTypes.Attributes;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
 using QUARORIO.Tools.Attributes;

@@ -8,13 +8,10 @@ using QUARORIO.BasicTypes.States;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.Tools;
-using QUARORIO.CP.Tools.Logging;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.IO;
 using QUARORIO.CPTypes.JobTemplate;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.CPTypes.Printer.Epson;
-using QUARORIO.CPTypes.PrinterJob;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Printers.Adapter;
@@ -28,11 +25,8 @@ using QUARORIO.PrnShared.HP.LFP.Capabilities;
 using QUARORIO.PrnShared.HP.LFP.CpAction;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared.Printer.ConfigurationSources;
-using QUARORIO.Shared.Tools.ExportImport;
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Tools.Attributes.TypeConverter;
 using QUARORIO.Tools.XML;
-using QUARORIO.Win32.Env;
 
 namespace QUARORIO.Printers
 {

@@ -1,5 +1,4 @@
 using BasicTools.Logging;
-using ConfigurationForLFP;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.Printers.Adapter;

@@ -1,11 +1,9 @@
 using System.Drawing.Design;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.BraraNexDAL;
 
 using QUARORIO.BasicTypes;
-using QUARORIO.Tools.Serializer;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.ProductInfo;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using CaliType = QUARORIO.CP.Printer.CaliType;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.Tools.Attributes;

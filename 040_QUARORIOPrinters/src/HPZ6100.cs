@@ -11,10 +11,8 @@ using QUARORIO.Tools.Attributes;
 using QUARORIO.CP.Printer;
 using BasicTools;
 using QUARORIO.Tools.XML;
-using QUARORIO.CP.Paper;
 using CP = QUARORIO.CP.Printer.PrinterBase;
 using HPZRes = QUARORIO.Localized.Resources.Properties.Resources;
-using QUARORIO.CP.Exceptions;
 
 namespace QUARORIO.Printers
 {

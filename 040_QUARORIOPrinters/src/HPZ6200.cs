@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.Tools.Attributes;

@@ -12,7 +12,6 @@ using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Printers.HPZ_Series;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
 using QUARORIO.CPTypes.Scheduler;
-using QUARORIO.Printers.HPZSeries;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;
 

@@ -6,7 +6,6 @@ using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.Printer;
-using HPZSeriesBase;
 
 namespace QUARORIO.Printers
 {

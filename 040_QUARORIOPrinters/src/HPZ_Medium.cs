@@ -1,5 +1,4 @@
 using System;
-using QUARORIO.CP.Printer.Schemas;
 
 namespace QUARORIO.Printers
 {

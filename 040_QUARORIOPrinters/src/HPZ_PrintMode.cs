@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Xml;
-using QUARORIO.CP.Printer.Schemas;
 using QUARORIO.CP.Printer;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;

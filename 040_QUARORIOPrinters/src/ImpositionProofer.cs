@@ -1,4 +1,3 @@
-using ConfigurationForLFP;
 using QUARORIO.CP.Printer;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.PrnShared.Api.CpAction;

@@ -4,7 +4,6 @@ namespace QUARORIO.Printers
 	using QUARORIO.CP.Printer;
 	using System.Collections.Generic;
 
-	using QUARORIO.CPTypes.Printer.PrinterSpecifics;
 	using QUARORIO.PrnShared;
 	using QUARORIO.Tools.Attributes;
 	using QUARORIO.Tools.XML;

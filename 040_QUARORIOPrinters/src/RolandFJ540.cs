@@ -5,8 +5,6 @@ namespace QUARORIO.Printers
 
 	using System.Collections.Generic;
 
-	using QUARORIO.CPTypes.Printer.PrinterFactoryUtil;
-	using QUARORIO.CPTypes.Printer.PrinterSpecifics;
 	using QUARORIO.PrnShared;
 	using QUARORIO.Tools;
 	using QUARORIO.Tools.Attributes;

@@ -7,7 +7,6 @@ using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Uitls;
 using QUARORIO.PrnShared.Common.Settings;
 using QUARORIO.PrnShared.Api.Settings;
-using QUARORIO.DriverTemplate.Api.PanelCards.Settings;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Tools.Attributes;
 

@@ -23,7 +23,7 @@ using QUARORIO.CPInterop;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.Image.ChannelOrder;
+using static QUARORIO.CPTypes.Image.ChannelOrder;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
@@ -32,6 +32,7 @@ using QUARORIO.Interfaces.QuarorioResult;
 using QUARORIO.Types;
 using Enumerable = System.Linq.Enumerable;
 using QUARORIO.UIErrorUpdater;
+using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
 
 namespace QUARORIO.Workflow
 {

@@ -1,6 +1,5 @@
 using QUARORIO.CPTypes;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.CaliSets;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.PrnShared.Api.CpAction;

@@ -1,7 +1,6 @@
 using QUARORIO.Tools.Attributes;
 using QUARORIO.CPTypes;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.CaliSets;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.PrnShared.Common.CpAction;

@@ -2,7 +2,6 @@ using System;
 
 using QUARORIO.CPTypes;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.CaliSets;
 using QUARORIO.Localized.Resources.Properties;
 using System.Reflection;
 using QUARORIO.CPTypes.Printer;

@@ -4,7 +4,6 @@ using System.Reflection;
 
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.ResultPages;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Printers.Adapter;
 
@@ -15,7 +14,6 @@ using QUARORIO.PrnShared.Canon.CpAction;
 using QUARORIO.PrnShared.Canon.HwAction;
 using QUARORIO.PrnShared.HwAction.GCM;
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Tools.Types;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.PrnShared.Api.HwAction;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
@@ -23,9 +21,7 @@ using QUARORIO.Tools.XML;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.CPTypes.Job;
-using QUARORIO.CPTypes.Api;
 using QUARORIO.CPTypes.Printer;
-using QUARORIO.CP.ErrorHandling;
 
 namespace QUARORIO.Printers.CanoniPF
 {

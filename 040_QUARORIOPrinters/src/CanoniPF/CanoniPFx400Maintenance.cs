@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using QUARORIO.CPTypes.Core;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Api.Capabilities;	

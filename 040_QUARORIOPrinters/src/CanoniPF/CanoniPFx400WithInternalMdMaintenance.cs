@@ -4,7 +4,6 @@ using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Persistence;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.DeviceCalibration;
 using QUARORIO.Tools.Attributes;

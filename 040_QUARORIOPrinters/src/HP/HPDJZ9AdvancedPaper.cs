@@ -7,7 +7,6 @@ using QUARORIO.PrnShared.HP.LFP.Capabilities;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Tools.XML.Serialization;
 
 
 namespace QUARORIO.Printers.HP

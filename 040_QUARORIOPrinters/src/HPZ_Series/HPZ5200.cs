@@ -1,5 +1,4 @@
-using QUARORIO.CP.InkCharacterisation;
-using QUARORIO.CP.Printer.PrinterBase;
+using static QUARORIO.CP.Printer.PrinterBase;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.CP.Printer;
 using ResProxy = QUARORIO.Localized.Resources.Properties.Resources;

@@ -1,4 +1,4 @@
-using QUARORIO.CP.Printer.PrinterBase;
+using static QUARORIO.CP.Printer.PrinterBase;
 using QUARORIO.Tools.Attributes;
 using ResProxy = QUARORIO.Localized.Resources.Properties.Resources;
 

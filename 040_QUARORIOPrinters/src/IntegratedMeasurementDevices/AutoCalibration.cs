@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using QUARORIO.Geometrics;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.DeviceCalibration;
-using QUARORIO.CPTypes.Proof;
 
 namespace QUARORIO.Printers.IntegratedMeasurementDevices
 {

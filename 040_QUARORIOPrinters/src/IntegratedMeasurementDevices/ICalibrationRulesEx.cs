@@ -1,10 +1,8 @@
 using System.Runtime.InteropServices;
 
 
-using BasicTypes;
 using QUARORIO.BasicTypes;
 using QUARORIO.DeviceCalibration;
-using QUARORIO.PrintingUnit.Productpublished;
 
 
 namespace QUARORIO.Printers.IntegratedMeasurementDevices

@@ -6,7 +6,6 @@ namespace QUARORIO.Printers.PrinterUtilities
 
     using QUARORIO.CP.Zeroconfig;
     using QUARORIO.CP.Zeroconfig.Interfaces;
-    using QUARORIO.Tools.FileTools;
     using QUARORIO.Tools;
     using QUARORIO.CP.Printer;
     using QUARORIO.CPTypes.Printer;

@@ -1,6 +1,6 @@
 using System.Reflection;
 using QUARORIO.CPTypes.Printer.Cutting;
-using QUARORIO.CPTypes.Printer.Cutting.Blades;
+using static QUARORIO.CPTypes.Printer.Cutting.Blades;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common.Serialization;

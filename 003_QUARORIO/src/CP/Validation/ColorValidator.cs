@@ -26,7 +26,7 @@ using QUARORIO.Tools.Attributes;
 using QUARORIO.Types;
 using QUARORIO.UIErrorUpdater;
 using QUARORIO.CPTypes.ProductInfo;
-using QUARORIO.CPTypes.WrapperFactorySingleton;
+using static QUARORIO.CPTypes.WrapperFactorySingleton;
 using QUARORIO.CPTypes.Helpers;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes;

@@ -15,6 +15,9 @@ using QUARORIO.BasicTypes.Types;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     using Localized.Resources.Properties;
     /// <summary>
     /// Adds the image layout position offset to the layout

@@ -10,6 +10,7 @@ using QUARORIO.CP.SpotColors;
 using QUARORIO.CP.Standard;
 using QUARORIO.Localized.Resources;
 using QUARORIO.CPTypes.System;
+using ISpotColorCache = QUARORIO.Caching.ISpotColorCache;
 
 namespace QUARORIO.CacheStructure.Controllers
 {

@@ -13,6 +13,7 @@ using QUARORIO.Types;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Job = QUARORIO.Caching.JobElements.Job;
     #region Visitor
 
     /// <summary>

@@ -10,6 +10,8 @@ using QUARORIO.CP.SpotColors;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
     #region Visitor
 
     /// <summary>

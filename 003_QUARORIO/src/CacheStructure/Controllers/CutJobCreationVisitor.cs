@@ -17,12 +17,15 @@ using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Printer.Cutting;
 using QUARORIO.CPTypes.ImageTypes;
-using QUARORIO.CPTypes.Printer.Cutting.Blades;
+using static QUARORIO.CPTypes.Printer.Cutting.Blades;
 using QUARORIO.BasicTools;
 using QUARORIO.Tools.XML;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
   internal class CutJobCreationVisitor : IVisitorLauncher<IJobElement>, IVisitor, IRelatedJobsVisitor, ISyncVisitor
   {
 

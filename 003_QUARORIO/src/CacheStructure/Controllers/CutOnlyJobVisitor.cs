@@ -8,6 +8,8 @@ using QUARORIO.Caching.JobElements;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
 	/// <summary>
 	/// Marks a job as cutting-only when at least one cut channel has cutting enabled and no other
 	/// channel is enabled anywhere in the job.

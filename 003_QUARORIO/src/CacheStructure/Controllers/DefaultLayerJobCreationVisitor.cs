@@ -16,6 +16,9 @@ using System.IO;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// this visitor is used to create all layer jobs necessaries for a color process that
     /// contains layers. This operation will be only checked if the job contains no layer.

@@ -11,6 +11,8 @@ using QUARORIO.CPTypes.Types;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
     /// <summary>
     /// Points spot-colour channels found in an Esko database at a new database path, walking the
     /// whole job tree.

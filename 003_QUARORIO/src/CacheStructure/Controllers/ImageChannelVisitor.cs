@@ -18,6 +18,7 @@ using QUARORIO.CPTypes.Helpers;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// This class is used to work with the ColordDefinition of the new Image's Channels.
     /// </summary>

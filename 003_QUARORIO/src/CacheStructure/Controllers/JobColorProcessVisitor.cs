@@ -23,6 +23,7 @@ using BasicTools.Logging;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Job = QUARORIO.Caching.JobElements.Job;
     [Log("Calibration")]
     class JobColorProcessVisitor : VisitorBase<JobColorProcessVisitor>, IVisitorLauncher<IJob>, IRelatedJobsVisitor
     {

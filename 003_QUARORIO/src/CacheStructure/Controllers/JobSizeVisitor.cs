@@ -10,6 +10,9 @@ using System.Drawing;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// Visitor that sizes a job to the printable paper area and flags frames lying outside the
     /// page; only VisitJob is handled, other element visits throw.

@@ -8,6 +8,9 @@ using System.Collections.Generic;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// Visitor that stores the available spot colour sets on a job; every element other than a job
     /// returns success unchanged.

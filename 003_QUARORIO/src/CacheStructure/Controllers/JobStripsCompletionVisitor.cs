@@ -21,6 +21,9 @@ using BasicTools.Logging;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     [Log("Strip")]
     sealed class JobStripsCompletionVisitor : VisitorBase<JobStripsCompletionVisitor>, IVisitorLauncher<IJob>
     {

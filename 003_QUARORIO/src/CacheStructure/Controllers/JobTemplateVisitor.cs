@@ -8,7 +8,6 @@ using QUARORIO.CacheStructure.Utilities;
 using QUARORIO.Caching;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.JobTemplate;
-using PelreVan = QUARORIO.Tools.XML.Xml;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CP;
 using QUARORIO.CP.Printer;
@@ -26,6 +25,7 @@ using BasicTools.Logging;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Job = QUARORIO.Caching.JobElements.Job;
     [Log("Job")]
     internal class JobTemplateVisitor : VisitorBase<JobTemplateVisitor>,
                                     IVisitorLauncher<IJobElement>

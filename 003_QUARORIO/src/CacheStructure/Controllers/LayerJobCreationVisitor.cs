@@ -15,6 +15,7 @@ using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.StaticFct;
 using JobElements = QUARORIO.Caching.JobElements;
 using ColorDefinition = QUARORIO.CPTypes.ColorDefinition;
+using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
 
 namespace QUARORIO.CacheStructure.Controllers
 {

@@ -19,6 +19,7 @@ using QUARORIO.PrnShared.Roland.VersaUV.Capabilities;
 using System.Linq;
 using JobElements = QUARORIO.Caching.JobElements;
 using ColorDefinition = QUARORIO.CPTypes.ColorDefinition;
+using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
 
 namespace QUARORIO.CacheStructure.Controllers
 {

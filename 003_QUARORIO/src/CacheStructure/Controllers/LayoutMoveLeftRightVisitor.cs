@@ -11,6 +11,7 @@ using QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Job = QUARORIO.Caching.JobElements.Job;
 	internal partial class LayoutMoveLeftRightVisitor : IVisitorLauncher<IJob>, IVisitor
 	{
 		private AlignmentMode _alignmentMode;

@@ -18,6 +18,9 @@ using QUARORIO.Caching.Managers;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// Base for visitors that lay out a job. The constructor computes the print area at once, so a
     /// derived visitor starts with _PrintArea and _PrintAreaUnitID already set.

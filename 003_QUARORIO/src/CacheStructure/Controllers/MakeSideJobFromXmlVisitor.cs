@@ -12,6 +12,9 @@ using QUARORIO.Tools;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// Rebuilds a SideJob from XML under a "SideJobs" root. Each child holds a "SideJob" element
     /// and a "ChildsList" element. If several entries exist, the last one wins.

@@ -26,6 +26,8 @@ using QUARORIO.Printers.IntegratedMeasurementDevices;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
     /// <summary>
     /// Layout visitor that packs a job's image frames into the printer's measurable area with
     /// MeasurableAreaEnhancedPacking, then updates roll add-ons from the resulting union rectangle.

@@ -12,6 +12,9 @@ using QUARORIO.Caching.JobElements;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// Copies the printer's expected measurement device into the job's advanced printer settings
     /// when the two differ. Only Job and JobRoot are handled, and the other element types throw.

@@ -10,6 +10,9 @@ using QUARORIO.Caching.JobElements;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// Starts colour profile creation for images whose colour process uses a measurement condition
     /// with an MXN value. Frames, jobs and the root are walked recursively, and strips and labels

@@ -15,6 +15,9 @@ using QUARORIO.Caching.JobElements;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
    /// <summary>
    /// Fits a job's paper settings to its printer and paper. It rewrites the advanced printer XML,
    /// clamps the borderless flags, and sets every margin in the layout's length unit.

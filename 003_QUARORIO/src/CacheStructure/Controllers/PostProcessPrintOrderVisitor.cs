@@ -16,6 +16,9 @@ using QuarorioResult = QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// This visitor is used to determine (prepare) for differences between operating systems in the printorder to allow the caching code to use
     /// the same handling for mac and windows.\n

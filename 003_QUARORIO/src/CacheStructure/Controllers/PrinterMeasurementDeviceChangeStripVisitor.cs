@@ -6,7 +6,7 @@ using QUARORIO.Caching.Globals;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CacheStructure.Controllers;
 using QUARORIO.Localized.Resources;
-using QUARORIO.Printers.Ex900Base;
+using static QUARORIO.Printers.Ex900Base;
 using QUARORIO.Processing;
 using System;
 using System.Collections.Generic;

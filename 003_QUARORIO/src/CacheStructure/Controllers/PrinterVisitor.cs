@@ -20,6 +20,9 @@ using QUARORIO.CPTypes.ColorSpace;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
 	/// <summary>
 	/// All actions verifying the set printer in this job and adjusting paper specifications accordingly
 	/// </summary>

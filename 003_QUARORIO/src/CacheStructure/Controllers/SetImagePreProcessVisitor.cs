@@ -17,6 +17,9 @@ using QUARORIO.CPTypes.ImageTypes;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// Visitor that decides per image whether colour pre-conversion is needed before proofing. It
     /// is stateful: a disabled preprocess flag and the shared profile-info object persist across

@@ -15,6 +15,9 @@ using QUARORIO.CPTypes.StaticFct;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// Visits a print job twice, first writing normal cut files and then mirrored ones, and reports
     /// every written path as XML. Each call to Start resets all collected state.

@@ -7,6 +7,9 @@ using QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// Passes only side jobs and cut images to the injected visitor. All other element kinds, apart
     /// from layer jobs, throw.

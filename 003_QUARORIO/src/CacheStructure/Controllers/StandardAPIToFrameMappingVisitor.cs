@@ -1,5 +1,8 @@
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
 	using QUARORIO.BasicTypes.Types;
 	using QUARORIO.Caching;
 	using QUARORIO.Caching.Controllers;
@@ -17,7 +20,7 @@ namespace QUARORIO.CacheStructure.Controllers
 	using QUARORIO.CPTypes.ColorProcessing;
 	using QUARORIO.CPTypes.QuarorioResult;
 	using QUARORIO.CPTypes.Helpers;
-	using QUARORIO.CPTypes.Image.ChannelOrder;
+	using static QUARORIO.CPTypes.Image.ChannelOrder;
 	using QUARORIO.CPTypes.ProductInfo;
 	using QUARORIO.CPTypes.System;
 	using QUARORIO.CPTypes.Types;

@@ -12,6 +12,7 @@ using QUARORIO.BasicTypes.Types;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// Completes strips and job strips from the strip library of their measurement device: name,
     /// file, type, channels with screen info, size and one-bit file.

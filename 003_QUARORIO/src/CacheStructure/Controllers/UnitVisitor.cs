@@ -10,6 +10,9 @@ using QUARORIO.CPTypes.StaticFct;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     [System.Runtime.InteropServices.ComVisible(false)]
     public class UnitVisitor : IVisitorLauncher<IJobElement>, IVisitor, IRelatedJobsVisitor
     {

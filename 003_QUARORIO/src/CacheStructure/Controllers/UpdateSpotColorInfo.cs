@@ -10,6 +10,8 @@ using QUARORIO.CPTypes.Classes;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// Public wrapper around the internal UpdateSpotColorInfo; every member forwards to the single
     /// internal instance built in the constructor, so outside callers never touch the internal

@@ -1,5 +1,9 @@
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using ISpotColorCache = QUARORIO.Caching.ISpotColorCache;
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     using System;
     using System.Collections.Generic;
     using System.Drawing;
@@ -23,12 +27,12 @@ namespace QUARORIO.CacheStructure.Controllers
     using QUARORIO.CPTypes.System;
     using QUARORIO.CPTypes.ColorDefinition;
     using QUARORIO.CPTypes.SpotColors;
-    using QUARORIO.CPTypes.WrapperFactorySingleton;
+    using static QUARORIO.CPTypes.WrapperFactorySingleton;
     using QUARORIO.CPTypes.Layers;
     using QUARORIO.BasicTypes.Definitions;
     using QUARORIO.BasicTypes.Types;
     using QUARORIO.Controls;
-    using QUARORIO.CPTypes.StaticFct.ImageXMPUtilities;
+    using static QUARORIO.CPTypes.StaticFct.ImageXMPUtilities;
     using QUARORIO.CPTypes.Types;
     using QUARORIO.CPTypes.ColorProcessing;
     using QUARORIO.CPTypes.StaticFct;

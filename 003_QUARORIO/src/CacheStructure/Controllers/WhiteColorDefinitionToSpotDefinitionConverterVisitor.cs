@@ -13,6 +13,9 @@ using QUARORIO.CPTypes.Interfaces;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// This class converts jobs that have spotcolor definitions for white based on the old format into jobs
     /// that use mixed cmyk/spot colors for the internal definition of white. This is necessary because jobs

@@ -15,6 +15,9 @@ using QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     ///<summary>
     /// GRAPH-8807
     ///This class is part of the back migration mechanism. It detects the spot colors that couldn't be found in db

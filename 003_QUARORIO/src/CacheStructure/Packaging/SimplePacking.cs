@@ -12,6 +12,7 @@ using QUARORIO.CPTypes.Types;
 
 namespace QUARORIO.CacheStructure.Packaging
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
     /// <summary>
     /// A simple packing algorithm, which places the frames from the origin to the right boundary of the available area and then begins a new line below all frames placed so far.
     /// </summary>

@@ -26,6 +26,7 @@ using QUARORIO.UIErrorUpdater;
 using ColorSpace = QUARORIO.CPTypes.Types.ColorSpace;
 using IJob = QUARORIO.Caching.Interfaces.IJob;
 using SharpnessMethodType = QUARORIO.Types.SharpnessMethodType;
+using Sharpening = QUARORIO.CPTypes.Classes.JobTicket.Sharpening;
 
 namespace QUARORIO.CacheStructure.Validator
 {

@@ -6,7 +6,7 @@ using System.Xml;
 using QUARORIO.Caching.Attributes;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;
-using QUARORIO.Caching.JobElements.SourceImageDescription;
+using static QUARORIO.Caching.JobElements.SourceImageDescription;
 using QUARORIO.Caching.Utilities;
 using QUARORIO.Caching.Globals;
 using QUARORIO.CacheStructure.Controllers.Channels;

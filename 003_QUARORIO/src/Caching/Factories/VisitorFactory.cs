@@ -30,6 +30,7 @@ using QUARORIO.Db.Utilities;
 using QUARORIO.Interfaces.QuarorioResult;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.Workflow;
+using IVisitor = QUARORIO.Caching.Interfaces.IVisitor;
 
 namespace QUARORIO.Caching.Factories
 {

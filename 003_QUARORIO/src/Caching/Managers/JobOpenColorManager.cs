@@ -16,7 +16,7 @@ namespace QUARORIO.Caching.Managers
     using QUARORIO.CP.Standard;
     using QUARORIO.CP.SpotColors;
     using QUARORIO.CacheStructure.Image.Channel;
-    using QUARORIO.CPTypes.Image.ChannelOrder;
+    using static QUARORIO.CPTypes.Image.ChannelOrder;
     using QUARORIO.Controls;
     using QUARORIO.Caching.QueueManagment;
     using QUARORIO.CP.CaliContainers;

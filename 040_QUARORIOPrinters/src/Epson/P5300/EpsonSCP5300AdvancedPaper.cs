@@ -8,7 +8,6 @@ using QUARORIO.Printers.Adapter;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Epson.Epp;
 
-using QUARORIO.CP.Utilities.Log;
 
 namespace QUARORIO.Printers.Epson.P5300
 {

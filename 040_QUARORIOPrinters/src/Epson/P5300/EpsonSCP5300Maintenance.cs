@@ -7,7 +7,6 @@ using QUARORIO.Printers.Adapter;
 using QUARORIO.PrnShared.Api.Capabilities;
 
 using QUARORIO.Tools.Attributes;
-using QUARORIO.CP.Utilities.Log;
 
 using QUARORIO.PrnShared.Epson.SCP5300.Capabilities;
 

@@ -1,9 +1,8 @@
 using System;
 using QUARORIO.Printers.Adapter;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.CP.Printer.PrinterBase;
+using static QUARORIO.CP.Printer.PrinterBase;
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Tools.XML.Serialization;
 
 namespace QUARORIO.Printers.Epson.SCS
 {

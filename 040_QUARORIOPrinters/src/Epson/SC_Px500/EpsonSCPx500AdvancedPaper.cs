@@ -5,9 +5,7 @@ using System.Runtime.InteropServices;
 using QUARORIO.Localized.Resources.Properties;
 
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Logging;
 using QUARORIO.CPTypes.Printer;
-using QUARORIO.PrinterCapabilities;
 using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.Epp;
 using QUARORIO.PrnShared.Epp.Api.Public;

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;
-using QUARORIO.Tools.XML.Serialization;
 
 namespace QUARORIO.Printers.Epson.x900
 {

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;
-using QUARORIO.Tools.XML.Serialization;
 
 namespace QUARORIO.Printers.Epson.x900
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using QUARORIO.CP.Printer;
-using QUARORIO.Localized.Resources.Value;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Api.Printer;
 using QUARORIO.PrnShared.Mimaki.JV33.Api;

@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.PrnShared.Roland.Api;
-using QUARORIO.CP.Printer.Media;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.PrnShared.Roland;
 using QUARORIO.Tools.Attributes;

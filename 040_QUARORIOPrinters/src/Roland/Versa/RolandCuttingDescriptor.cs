@@ -6,7 +6,7 @@ using System.Xml;
 using BasicTools.Logging;
 using QUARORIO.BasicTools;
 using QUARORIO.CPTypes.Printer.Cutting;
-using QUARORIO.CPTypes.Printer.Cutting.Blades;
+using static QUARORIO.CPTypes.Printer.Cutting.Blades;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common.Serialization;
 using QUARORIO.Tools.Attributes;

@@ -12,20 +12,14 @@ using QUARORIO.Tools.XML;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Printers.Adapter;
 using QUARORIO.PrnShared.Roland.CpAction;
-using QUARORIO.CP.Printer.PrinterFactoryUtil;
+using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.Printers.Process;
 using QUARORIO.PrnShared.Roland.Versa;
 using QUARORIO.PrnShared.Roland.VersaCamm;
-using QUARORIO.CPTypes.CaliSetInstanceSettings;
-using QUARORIO.CP.Printer.PrinterBase;
+using static QUARORIO.CP.Printer.PrinterBase;
 using RolandICollection = QUARORIO.PrnShared.Roland.ICollection;
-using QUARORIO.CPTypes.PrinterTypeSettings.Roland;
 using QUARORIO.CPTypes.Printer;
-using QUARORIO.Printers.Process.Roland;
-using QUARORIO.Tools.Localization.Attributes;
 using System.Windows.Forms;
-using QUARORIO.Printers.Adapter.Roland;
 using System.Runtime;
 
 #endregion

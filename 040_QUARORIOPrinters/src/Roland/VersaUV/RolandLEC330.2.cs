@@ -3,14 +3,10 @@ namespace QUARORIO.Printers.Roland.VersaUV
     using QUARORIO.PrnShared.Api.CpAction;
     using QUARORIO.PrnShared.Api.Capabilities;
     using QUARORIO.PrnShared.Printers.Capabilities;
-    using QUARORIO.CP.Formats.Image;
     using QUARORIO.Tools.Attributes;
     using QUARORIO.PrnShared.Printers;
-    using QUARORIO.CxFormats.Image;
     using QUARORIO.Printers.Roland.Versa;
-    using QUARORIO.Tools.ThreadTools;
     using QUARORIO.Localized.Resources;
-    using QUARORIO.Printers.Adapter.SharedTypes;
     using QUARORIO.PrnShared.Api.CpAction.Exceptions;
     using BasicTools.Logging;
     using QUARORIO.Tools.XML;

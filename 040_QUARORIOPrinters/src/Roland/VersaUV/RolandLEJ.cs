@@ -14,7 +14,6 @@ using QUARORIO.PrnShared.Roland;
 using QUARORIO.Printers.Adapter;
 using QUARORIO.Printers.Roland.Versa;
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Tools.Attributes.Condition;
 using QUARORIO.Tools.XML;
 using QUARORIO.PrnShared.Roland.VersaUV;
 using QUARORIO.PrnShared.Roland.VersaUV.Capabilities;

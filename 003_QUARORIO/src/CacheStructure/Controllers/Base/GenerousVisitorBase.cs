@@ -5,6 +5,9 @@ using QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.CacheStructure.Controllers.Base
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// Base for visitors that walk the whole job tree: each public Visit method runs its
     /// overridable Intern hook and only descends into the children when that hook succeeds. T is

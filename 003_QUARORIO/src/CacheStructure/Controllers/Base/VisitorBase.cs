@@ -5,6 +5,9 @@ using QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.CacheStructure.Controllers.Base
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// Visitor whose Visit methods all succeed without doing anything; subclasses override the ones
     /// they need. T is the concrete visitor type itself.

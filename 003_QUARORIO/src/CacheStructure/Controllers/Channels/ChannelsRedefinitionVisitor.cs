@@ -21,6 +21,9 @@ using QUARORIO.CacheStructure.JobManagers;
 
 namespace QUARORIO.CacheStructure.Controllers.Channels
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     /// <summary>
     /// Walks a job tree to apply a channel redefinition from the reference channels to the matching
     /// image channels, and records the resulting transition and print-order change.

@@ -28,6 +28,9 @@ using QUARORIO.CacheStructure.ProjectContexts;
 using BasicTools.Logging;
 
 namespace QUARORIO.CacheStructure.Controllers.Channels {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
+    using Job = QUARORIO.Caching.JobElements.Job;
+    using Strip = QUARORIO.Caching.JobElements.Strip;
 	//=========================================================================================
 	internal class ChannelsReorderVisitor : QUARORIO.Caching.Interfaces.IVisitorLauncher<QUARORIO.Caching.Interfaces.IJobElement>
 	, IVisitor

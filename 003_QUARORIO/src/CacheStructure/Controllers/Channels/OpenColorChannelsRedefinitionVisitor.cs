@@ -1,5 +1,6 @@
 namespace QUARORIO.CacheStructure.Controllers.Channels
 {
+    using Strip = QUARORIO.Caching.JobElements.Strip;
     #region Using Directives
 
     using System;

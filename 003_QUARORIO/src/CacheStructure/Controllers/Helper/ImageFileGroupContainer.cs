@@ -12,6 +12,7 @@ using System.IO;
 
 namespace QUARORIO.CacheStructure.Controllers.Helper
 {
+    using Frame = QUARORIO.Caching.JobElements.Frame;
     /// <summary>
     /// Groups a frame's image files and builds extra info per image, keeping only the most recently
     /// built image.

@@ -7,7 +7,6 @@ using QUARORIO.Tools.XML;
 using QUARORIO.Tools.Attributes;
 using System.Drawing.Printing;
 using System.Reflection;
-using QUARORIO.Win32.Wrappers;
 using System.IO;
 using System.Diagnostics;
 

@@ -1,0 +1,56 @@
+namespace QUARORIO.BasicTypes.States
+{
+    /// <summary>
+    /// State of a printer queue.
+    /// </summary>
+    public enum QueueStatus
+    {
+        Undefined,
+        Error,
+        Closed,
+        Printing,
+        Paused,
+        Deleted,
+        Idle,
+        Ready,
+        Held,
+        StopPrint,
+        Inactive,
+        Offline,
+        Enabled,
+        Disabled,
+        PrintingQueued,
+        PrintingBusy,
+        Lock,
+        Stopping,
+        Hold,
+        Sync,
+        PC_Disabled,
+        Holding,
+        Starved,
+        PrintingAborted,
+        PrintingError,
+        PrintingPended,
+        Busy,
+        Scheduling,
+        PS_Idle,
+        PS_ClosedDueToInk,
+        Running,
+        PrinterError,
+        Free,
+        ManagedByBraraNexSoftware,
+        Active,
+        InputRequired,
+        RestartAfterError,
+        WaitingForPaper,
+        Stopped,
+        LeadsheetError,
+        Operational,
+        PLOTTER,
+        disabled,
+        autoStarting,
+        ReGrip,
+        Off,
+        Proofing
+    }
+}
