@@ -44,6 +44,16 @@ namespace QUARORIO.Printers
 		public abstract class PrintmodeConfigurationForCaliset : PrinterBase.PrintmodeConfigurationForCaliset
 		{
 			/// <summary>
+			/// Stored mode values of the resolutions the models offer, in ascending resolution.
+			/// </summary>
+			protected enum PrintmodeSelectionIndices
+			{
+				Resolution300,
+				Resolution600,
+				Resolution1200
+			}
+
+			/// <summary>
 			/// Default for HP models: only four-color printing, with the stored color forced to
 			/// match.
 			/// </summary>

@@ -1,20 +1,11 @@
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.ClassExtensions;
-using QUARORIO.CPTypes.EventArg;
-using QUARORIO.CPTypes.Data.Lookuptables;
 using System.Security.Cryptography;
-using QUARORIO.CPTypes.CustomException;
-using QUARORIO.CPTypes.Data;
-using QUARORIO.CPTypes.Definitions;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;
-using QUARORIO.CPTypes.ModifiableEntities;
-using QUARORIO.CPTypes.Attributes;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.Classes.JobTicket;
-using QUARORIO.Processing.ComInterface;
 
 namespace QUARORIO.Types
 {

@@ -7,7 +7,6 @@ using QUARORIO.CacheStructure;
 using QUARORIO.CacheStructure.Controllers;
 using QUARORIO.CacheStructure.Controllers.Base;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.Model.BaseTypes.Helpers;
 using System;
 using System.Runtime.InteropServices;
 

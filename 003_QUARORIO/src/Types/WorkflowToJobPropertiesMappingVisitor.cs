@@ -7,7 +7,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using BasicTools.Logging;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.BasicTypes.Types.PPF;
 using QUARORIO.CacheStructure;
 using QUARORIO.CacheStructure.Controllers;
 using QUARORIO.CacheStructure.Controllers.Base;

@@ -6,7 +6,7 @@ namespace QUARORIO.CPTypes
   /// The Guid fixes this enum's COM identity. Values are implicit, Minimum=0 through Maximum=4, so
   /// inserting a member renumbers every member after it.
   /// </summary>
-  [System.Runtime.InteropServices.Guid("29BAE97F-6BEC-4dfa-B7BA-596D93025013")]
+  [global::System.Runtime.InteropServices.Guid("29BAE97F-6BEC-4dfa-B7BA-596D93025013")]
   public enum ImagePreviewQuality
   {
     /// <summary>

@@ -150,7 +150,7 @@ namespace QUARORIO.CPTypes
             return profileInfo;
         }
 
-        public Int32 ColorConvertPreview(string colorXML, string imgXML, Int32 inputLength, Byte[] inArray, Int32 inLength, out Byte[] rawConvertedImageData, out System.Drawing.Color paperTint )
+        public Int32 ColorConvertPreview(string colorXML, string imgXML, Int32 inputLength, Byte[] inArray, Int32 inLength, out Byte[] rawConvertedImageData, out global::System.Drawing.Color paperTint )
         {
             Byte iR, iG, iB;
             Int32 ret = _hfTools.ColorConvertPreview(colorXML, imgXML, inputLength, inArray, inLength, out rawConvertedImageData, out iR, out iG, out iB );
@@ -160,7 +160,7 @@ namespace QUARORIO.CPTypes
             return ret;
         }
 
-        public Int32 ColorConvertPreviewA(string colorXML, string imgXML, int inputLength, byte[] inArray, int inLength, out Byte[] rawConvertedImageData, out Byte[] rawConvertedAImageData, out System.Drawing.Color paperTint)
+        public Int32 ColorConvertPreviewA(string colorXML, string imgXML, int inputLength, byte[] inArray, int inLength, out Byte[] rawConvertedImageData, out Byte[] rawConvertedAImageData, out global::System.Drawing.Color paperTint)
         {
 
             Byte iR, iG, iB;

@@ -176,12 +176,12 @@ namespace QUARORIO.CPTypes
 
             #endregion
 
-            public Int32 ColorConvertPreview(string colorXML, string imgXML, Int32 inputLength, Byte[] inArray, Int32 inLength, out Byte[] rawConvertedImageData, out System.Drawing.Color paperTint)
+            public Int32 ColorConvertPreview(string colorXML, string imgXML, Int32 inputLength, Byte[] inArray, Int32 inLength, out Byte[] rawConvertedImageData, out global::System.Drawing.Color paperTint)
             {
                 return _interopFactory.ColorConvertPreview(colorXML, imgXML, inputLength, inArray, inLength, out rawConvertedImageData, out paperTint);
             }
 
-            public Int32 ColorConvertPreviewA(string colorXML, string imgXML, Int32 inputLength, Byte[] inArray, Int32 inLength, out Byte[] rawConvertedImageData, out Byte[] rawConvertedAImageData, out System.Drawing.Color paperTint)
+            public Int32 ColorConvertPreviewA(string colorXML, string imgXML, Int32 inputLength, Byte[] inArray, Int32 inLength, out Byte[] rawConvertedImageData, out Byte[] rawConvertedAImageData, out global::System.Drawing.Color paperTint)
             {
                 return _interopFactory.ColorConvertPreviewA(colorXML, imgXML, inputLength, inArray, inLength, out rawConvertedImageData, out rawConvertedAImageData, out paperTint);
             }

@@ -8,7 +8,6 @@ using BasicTools.Logging;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CacheStructure.Controllers;
-using QUARORIO.CacheStructure.Properties;
 using QUARORIO.CacheStructure.Utilities;
 using QUARORIO.CacheStructure.Validator;
 using QUARORIO.CP.Standard;

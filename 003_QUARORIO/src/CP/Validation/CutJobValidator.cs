@@ -7,18 +7,15 @@ using BasicTools.Logging;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.BasicTypes.Types;
 
-using Printers.Types;
 
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.CacheStructure.Validator;
-using QUARORIO.CacheStructure.Validator.Interfaces;
 
 using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.Caching.Managers;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Layers;
-using QUARORIO.CPTypes.Printers;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;

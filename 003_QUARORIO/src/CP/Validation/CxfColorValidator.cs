@@ -7,11 +7,8 @@ using QUARORIO.Caching.Interfaces;
 using QUARORIO.CacheStructure;
 using QUARORIO.CacheStructure.Utilities;
 using QUARORIO.CacheStructure.Validator;
-using QUARORIO.CacheStructure.Validator.Interfaces;
 using QUARORIO.CP.Validation.Interfaces;
-using QUARORIO.CPTypes.CxFColorDefinition;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.Jobs;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.UIErrorUpdater;
 

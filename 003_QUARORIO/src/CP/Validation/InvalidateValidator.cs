@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CacheStructure.Validator;
-using QUARORIO.CacheStructure.Validator.Interfaces;
 using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.UIErrorUpdater;

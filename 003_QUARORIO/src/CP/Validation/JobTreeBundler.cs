@@ -6,11 +6,9 @@ using System.Threading;
 using BasicTools;
 using BasicTools.Logging;
 using QUARORIO.CacheStructure;
-using QUARORIO.CacheStructure.Core;
 using QUARORIO.CacheStructure.Utilities;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CP.Proxy;
-using QUARORIO.CPTypes.Collections;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CP.Validation.Interfaces;
 

@@ -4,17 +4,14 @@ using System.Linq;
 using BasicTools.Logging;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CacheStructure.Validator;
-using QUARORIO.CacheStructure.Validator.Interfaces;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.UIErrorUpdater;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.Printers;
 using QUARORIO.CPTypes.Layers;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Caching.Managers;
-using QUARORIO.CPTypes.Color;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.BasicTypes.Types;
 namespace QUARORIO.CP.Validation

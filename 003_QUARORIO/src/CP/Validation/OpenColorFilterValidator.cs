@@ -4,7 +4,6 @@ using QUARORIO.Caching.Interfaces;
 using QUARORIO.CP.Validation;
 using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.UIErrorUpdater;
-using QUARORIO.CacheStructure.Core;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Localized.Resources.Properties;

@@ -1,7 +1,5 @@
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CacheStructure.Validator;
-using QUARORIO.CacheStructure.Validator.Validator;
-using QUARORIO.Consts.ColorMgmt;
 using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.StaticFct;

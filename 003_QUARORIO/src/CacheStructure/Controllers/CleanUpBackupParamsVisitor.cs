@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using QUARORIO.Caching.Globals;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.CacheStructure.CPControl;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Interfaces.QuarorioResult;
 using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;

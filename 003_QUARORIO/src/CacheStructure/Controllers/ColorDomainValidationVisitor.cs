@@ -21,15 +21,7 @@ using QUARORIO.ColorDomain;
 using QUARORIO.Tools.XML;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.Caching.Interfaces.CacheFactories;
-using QUARORIO.Caching.Controllers.Helpers;
-using QUARORIO.Caching.Controllers.HelperElements;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.CACM.AuditTrail;
-using QUARORIO.BasicTools.Obfuscate;
-using QUARORIO.Caching.Session;
-using QUARORIO.Caching.Common.Common;
-using QUARORIO.Caching.Globals.Constants;
 using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
 
 

@@ -5,13 +5,10 @@ using System.Text;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.BasicTypes.States;
-using QUARORIO.Caching.ColorProcessing;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.Caching.Factories;
-using QUARORIO.CacheStructure.Base;
 using QUARORIO.BasicTypes;
 using QUARORIO.Caching.Globals;
-using QUARORIO.Caching.Common;
 using System.IO;
 
 namespace QUARORIO.CacheStructure.Controllers

@@ -2,7 +2,6 @@ using System;
 using QUARORIO.CP.Validation;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.UIErrorUpdater;
-using QUARORIO.ErrorIds;
 
 //since this class is similar to ErrorBase class we disable the warning given by Sonar (Fix for TFS 22622)
 #pragma warning disable 693

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using QUARORIO.CP.Channel;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.BasicTypes.Types;

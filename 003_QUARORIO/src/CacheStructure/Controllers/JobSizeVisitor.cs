@@ -2,7 +2,6 @@ using QUARORIO.Caching.Globals;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.CacheStructure.Utilities;
-using QUARORIO.CPTypes.Configuration;
 using QUARORIO.CPTypes.QuarorioResult;
 using System;
 using System.Diagnostics;

@@ -14,7 +14,6 @@ using QUARORIO.Caching.JobElements;
 using QUARORIO.CacheStructure.Controllers.Base;
 using System.Diagnostics;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.CPTypes.Constants;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CacheStructure.Image.Channel;
 using BasicTools.Logging;

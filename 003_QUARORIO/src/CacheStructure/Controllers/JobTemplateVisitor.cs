@@ -14,7 +14,6 @@ using QUARORIO.CP.Printer;
 using QUARORIO.CP.Standard;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.CPTypes.JobElements;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.Tools.XML;

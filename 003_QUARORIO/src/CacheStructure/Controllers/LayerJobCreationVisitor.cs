@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 
-using Quarorio.CPTypes;
 
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using QUARORIO.CacheStructure.Managers;
 using QUARORIO.Caching.Globals;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;

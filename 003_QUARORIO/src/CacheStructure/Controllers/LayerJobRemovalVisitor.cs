@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Xml;
 
-using Quarorio.CPTypes;
 
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Interfaces.QuarorioResult;

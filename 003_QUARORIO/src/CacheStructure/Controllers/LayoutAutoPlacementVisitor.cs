@@ -6,14 +6,11 @@ using System.Drawing;
 using QUARORIO.CacheStructure.Packaging;
 using System.Collections;
 using QUARORIO.CPTypes.StaticFct;
-using QUARORIO.CacheStructure.Packaging.Results.EventAgents;
 using QUARORIO.BasicTypes.Types;
 using System.Diagnostics;
 using QUARORIO.Caching.Globals;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
-using QUARORIO.CacheStructure.Packaging.Results.EventAgents.IterationDecider;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.CacheStructure.Packaging.Results.EventAgents.IterationDecider.IterationEndedDecider;
 
 namespace QUARORIO.CacheStructure.Controllers
 {

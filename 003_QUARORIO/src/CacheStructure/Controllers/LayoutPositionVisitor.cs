@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 
-using Quarorio.CPTypes;
 
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes.QuarorioResult;

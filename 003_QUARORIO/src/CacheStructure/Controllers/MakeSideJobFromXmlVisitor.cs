@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 
 using QUARORIO.Caching.JobElements;
-using QUARORIO.Caching.Definitions;
 using QUARORIO.Caching;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Tools.XML;

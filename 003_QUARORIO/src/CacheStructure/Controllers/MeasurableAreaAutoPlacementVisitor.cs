@@ -12,7 +12,6 @@ using QUARORIO.CPTypes.ImagePlacement;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.RemoteObjectLib.StaticFct;
 using QUARORIO.CacheStructure.Packaging;
 using QUARORIO.CacheStructure.Strip;
 using QUARORIO.CacheStructure.Utilities;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QUARORIO.CacheStructure.Managers;
 using QUARORIO.CacheStructure.Packaging;
 using QUARORIO.Caching.Globals;
 using QUARORIO.Caching.Interfaces;

@@ -9,7 +9,6 @@ using QUARORIO.CacheStructure.Utilities;
 using QUARORIO.CacheStructure.Controllers.Helper;
 using QUARORIO.CPInterop;
 using QUARORIO.CPTypes.Image;
-using QUARORIO.Localization;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.Caching.Controllers;
 using QuarorioResult = QUARORIO.CPTypes.QuarorioResult;

@@ -7,7 +7,6 @@ using QUARORIO.Caching.Interfaces;
 using QUARORIO.CacheStructure.Controllers;
 using QUARORIO.Localized.Resources;
 using static QUARORIO.Printers.Ex900Base;
-using QUARORIO.Processing;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -16,7 +16,6 @@ using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Printer;
 
 using QUARORIO.CPTypes.ColorDefinition;
-using QUARORIO.CPTypes.ColorSpace;
 
 namespace QUARORIO.CacheStructure.Controllers
 {

@@ -6,7 +6,6 @@ using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CacheStructure.Controllers.Base;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.ColorSpace;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.UIErrorUpdater;
 using QUARORIO.CPTypes.Types;

@@ -6,7 +6,6 @@ using System.Text;
 using System.Xml;
 
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.Caching.Helpers;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.CPTypes.QuarorioResult;

@@ -26,7 +26,6 @@ namespace QUARORIO.CacheStructure.Controllers
 	using QUARORIO.CPTypes.Types;
 	using QUARORIO.Db;
 	using QUARORIO.Localized.Resources.Properties;
-	using QUARORIO.Processing.ComInterface;
 	using QUARORIO.Types;
 	using System;
 	using System.Collections.Generic;

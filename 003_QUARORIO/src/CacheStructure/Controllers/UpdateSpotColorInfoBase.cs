@@ -17,7 +17,6 @@ namespace QUARORIO.CacheStructure.Controllers
     using QUARORIO.CacheStructure.Utilities;
     using QUARORIO.CacheStructure.Controllers.Helper;
     using QUARORIO.CacheStructure.Image.Channel;
-    using QUARORIO.CacheStructure.SpotColor;
     using QUARORIO.CP.CaliContainers;
     using QUARORIO.CP.Printer;
     using QUARORIO.CPTypes;
@@ -38,11 +37,10 @@ namespace QUARORIO.CacheStructure.Controllers
     using QUARORIO.CPTypes.StaticFct;
     using System.IO;
     using QUARORIO.CPTypes.ProductInfo;
-    using QUARORIO.CP.Printer.Factories;
     using QUARORIO.CP.Proxy;
     using QUARORIO.Db;
     using global::BasicTools;
-    using BasicTools.Logging;
+    using global::BasicTools.Logging;
 
     [Log("SpotColor")]
     internal class UpdateSpotColorInfoBase : TraceBase<UpdateSpotColorInfoBase>, IVisitorLauncher<IJobElement>, IVisitor, ISyncVisitor

@@ -1,5 +1,3 @@
-using BasicTools.BasicTypes;
-using BasicTools.BasicTypes.UndoRedo;
 using BasicTools.Logging;
 using System;
 using System.Collections;

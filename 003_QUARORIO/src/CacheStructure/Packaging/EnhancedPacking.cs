@@ -5,7 +5,6 @@ using System.Drawing;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CacheStructure.Utilities;
-using QUARORIO.Localized.Resources.Extensions;
 using System.Windows.Forms;
 using System.Linq;
 

@@ -10,7 +10,6 @@ using QUARORIO.Caching.Globals;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.Preview;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.RemoteObjectLib.DBTypes;
 #endregion
 
 namespace QUARORIO.CacheStructure.Strip

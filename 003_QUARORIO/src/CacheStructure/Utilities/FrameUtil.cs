@@ -17,7 +17,6 @@ using System.Windows.Forms;
 using System.Xml;
 using QUARORIO.Tools;
 using QUARORIO.Tools.XML;
-using QUARORIO.Tools.String;
 using QUARORIO.CPTypes.Classes.JobTicket;
 
 

@@ -1,7 +1,6 @@
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.ImagePlacement;
-using QUARORIO.CPTypes.Constants;
 using System;
 using System.Drawing;
 using QUARORIO.CPTypes.StaticFct;

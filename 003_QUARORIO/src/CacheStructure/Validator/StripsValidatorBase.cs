@@ -6,7 +6,6 @@ using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.Helpers;
-using QUARORIO.CPTypes.SettingsTypes;
 using QUARORIO.CP.Standard;
 
 using QUARORIO.CPTypes.System;

@@ -13,7 +13,6 @@ using QUARORIO.CacheStructure.Controllers.Channels;
 using QUARORIO.CP;
 using QUARORIO.CPInterop;
 using QUARORIO.CPTypes.Interfaces;
-using QUARORIO.Caching.Controllers.Channels;
 using QUARORIO.CPTypes.QuarorioResult;
 
 using QUARORIO.BasicTypes.Types;

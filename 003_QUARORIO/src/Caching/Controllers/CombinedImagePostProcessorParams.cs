@@ -1,19 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using BasicTools.BasicTypes;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.EvaluationBase;
 using QUARORIO.Tools.XML;
 using QUARORIO.Caching.Globals;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;
-using QUARORIO.CP.Log;
 using QUARORIO.CP.Proxy;
 using QUARORIO.CacheStructure.Controllers;
 using QUARORIO.Caching;
-using QUARORIO.CPTypes.ScitexTypes;
 
 namespace QUARORIO.Caching.Controllers
 {

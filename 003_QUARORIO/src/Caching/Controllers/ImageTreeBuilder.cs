@@ -1,7 +1,7 @@
 namespace QUARORIO.Caching.Controllers
 {
     using BasicTools;
-    using BasicTools.Logging;
+    using global::BasicTools.Logging;
     using CPTypes;
     using CPTypes.Image;
     using CPTypes.StaticFct;

@@ -5,8 +5,8 @@ using System.Xml;
 
 namespace QUARORIO.Caching.Controllers
 {
-    [BasicTools.Logging.Log("Image")]
-    internal class ImageTreeBuilderObject : BasicTools.TraceBase<ImageTreeBuilderObject>,
+    [global::BasicTools.Logging.Log("Image")]
+    internal class ImageTreeBuilderObject : global::BasicTools.TraceBase<ImageTreeBuilderObject>,
         Interfaces.IImageTreeBuilder
     {
         #region constants

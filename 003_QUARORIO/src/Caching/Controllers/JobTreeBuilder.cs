@@ -12,8 +12,6 @@ using System.Windows.Forms;
 using QUARORIO.CP;
 using QUARORIO.Db;
 using QUARORIO.Util;
-using QUARORIO.Util.DB;
-using QUARORIO.Util.GUI;
 using QUARORIO.Util.Interfaces;
 using QUARORIO.CPInterop;
 using QUARORIO.CPTypes;
@@ -24,18 +22,15 @@ using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.ColorDefinition;
-using QUARORIO.CPTypes.Helpers.BruttoNetto;
 using QUARORIO.CPTypes.MarkerTypes;
 using QUARORIO.CPTypes.Helpers;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.BasicTypes.Types;
 
-using QUARORIO.CPTypesWrapper;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.Standard;
 using QUARORIO.CP.SpotColors;
-using QUARORIO.CP.Wrapper;
 
 using QUARORIO.Types;
 using PelreVan.JobTemplateParams;
@@ -50,7 +45,6 @@ using QUARORIO.Localized.Resources.Properties;
 
 using BasicTools;
 using BasicTools.Logging;
-using BasicTools.TraceDb;
 using BasicTools.Util;
 
 using QUARORIO.Tools;

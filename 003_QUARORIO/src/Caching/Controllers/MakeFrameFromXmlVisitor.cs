@@ -5,7 +5,6 @@ using System.Xml;
 using QUARORIO.Caching.Globals;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.ColorProcessing;
-using QUARORIO.EvaluationBase;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.Proxy;
 using QUARORIO.Tools;

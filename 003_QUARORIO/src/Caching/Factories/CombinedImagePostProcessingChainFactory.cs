@@ -4,7 +4,6 @@ using System.Reflection;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPInterop;
-using QUARORIO.CPTypes.Attributes;
 using QUARORIO.Caching.Attributes;
 using QUARORIO.Caching.Interfaces;
 

@@ -2,24 +2,14 @@ using System;
 using System.Collections.Generic;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP;
-using QUARORIO.CP.ColorProfile;
-using QUARORIO.CP.ColorProfileSpace;
 using QUARORIO.CPInterop;
-using QUARORIO.CPTypes.IccMatch;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.CPTypes.CacheTypes.PackageTypes;
-using QUARORIO.CPTypes.BasicTypes;
 using QUARORIO.CPTypes.Printer;
-using QUARORIO.CPTypes.Configuration;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Util.Interfaces;
 using QUARORIO.Db;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CPTypes.Types.Pdf;
-using QUARORIO.CPTypes.SoftProof;
-using QUARORIO.CPTypes.PackageManifest;
 using QUARORIO.Caching.Controllers;
-using QUARORIO.CP.Controls;
 using QUARORIO.Caching.JobElements;
 
 namespace QUARORIO.Caching.Factories

@@ -9,7 +9,6 @@ using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.CacheStructure;
 using QUARORIO.CP;
-using QUARORIO.CP.Layers;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPInterop;
 using QUARORIO.CPTypes.Classes;

@@ -1,13 +1,10 @@
 using System;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.CP.Controls;
 using QUARORIO.CP.Proxy;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.CPTypes.CacheTypes.PackageTypes;
 using System.Xml.Serialization;
 using QUARORIO.CP;
 using QUARORIO.CP.Workflow;
-using QUARORIO.CP.ColorProfile;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPInterop;
 

@@ -8,9 +8,7 @@ using System.Collections.Generic;
 using QUARORIO.Tools.XML;
 using System.Xml.Schema;
 using System.Xml;
-using QUARORIO.Tools.Constants;
 
-using BTC = BasicTools.Constants;
 
 namespace QUARORIO.Caching.JobElements
 {

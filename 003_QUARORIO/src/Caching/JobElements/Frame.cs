@@ -7,7 +7,6 @@ using ICloneable = System.ICloneable;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.MarkerTypes;
 using BasicTools.Version;
-using BasicTypes.Extensions.Lists;
 
 namespace QUARORIO.Caching.JobElements
 {

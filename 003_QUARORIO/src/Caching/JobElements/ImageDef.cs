@@ -4,17 +4,11 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 
 using QUARORIO.CP;
-using QUARORIO.CP.TrapezieDistortion;
 using QUARORIO.CPTypes;
-using QUARORIO.CP.Geometry;
-using QUARORIO.CP.ImageOperations;
-using QUARORIO.CPTypes.Main;
 using QUARORIO.Tools.XML;
 using QUARORIO.CPTypes.Image;
-using QUARORIO.CP.ImageOperations.Formats;
 using QUARORIO.CP.Standard;
 using QUARORIO.CPTypes.ColorProcessing;
-using QUARORIO.CPTypes.ColorProcessing.ColorProcessHelper;
 using QUARORIO.CPTypes.RippedImage;
 using QUARORIO.CPTypes.Types;
 
@@ -22,18 +16,13 @@ using System.Collections;
 using System.Xml;
 using QUARORIO.Tools;
 using QUARORIO.CP.Proxy;
-using QUARORIO.CP.Exceptions;
 using QUARORIO.CPTypes.Interfaces;
-using QUARORIO.CP.Pdf;
 using QUARORIO.CP.Validation;
-using QUARORIO.CPTypes.CSV;
 using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Core.FileHandling;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.Controls;
-using QUARORIO.Core;
 using System.Linq;
 
 namespace QUARORIO.Caching.JobElements

@@ -5,24 +5,14 @@ using QUARORIO.XmlClasses;
 using QUARORIO.CP;
 using QUARORIO.CPTypes;
 using System.Collections;
-using QUARORIO.CP.Shared;
-using QUARORIO.CPTypes.ImageGeometry.GEO;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CP.SpotColors;
-using QUARORIO.CPTypes.Color5;
 using QUARORIO.CPTypes.ColorProcessing;
-using QUARORIO.CPTypes.Color5.Header;
 
-using BTC = BasicTools.Constants;
-using QUARORIO.Tools.Constants;
-using BasicTools.BaseObjects.XmlHelpers;
 using BasicTools.Logging;
 
-using BasicTools.Serialization;
 using QUARORIO.CP.Proxy;
 using System.Runtime.InteropServices;
-using BasicTools.Environment;
-using QUARORIO.Tools.Environment;
 using QUARORIO.Tools.XML;
 using QUARORIO.CP.Printer;
 using QUARORIO.Caching.Managers;

@@ -1,13 +1,9 @@
 using System;
 using System.Linq;
-using BasicTools.Environment;
 using BasicTools.Logging;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.Layers;
-using QUARORIO.Tools.Configuration;
-using QUARORIO.Tools.Constants;
-using QUARORIO.Tools.Environment;
 using QUARORIO.XmlClasses;
 using QUARORIO.Caching.Managers;
 

@@ -9,7 +9,6 @@ using QUARORIO.Tools.XML;
 using QUARORIO.BasicTypes;
 using QUARORIO.Util.Interfaces;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.BasicTypes.Extensions;
 
 namespace QUARORIO.Caching.JobElements
 {

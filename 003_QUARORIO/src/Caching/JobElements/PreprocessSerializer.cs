@@ -1,8 +1,6 @@
 using System.Xml;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using QUARORIO.CP.TrapezieDistortion;
-using QUARORIO.CP.Sharpening;
 using QUARORIO.CPTypes;
 using QUARORIO.Tools.XML;
 using QUARORIO.CPTypes.ColorProcessing;

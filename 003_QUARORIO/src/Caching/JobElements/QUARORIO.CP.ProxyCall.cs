@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using QUARORIO.CP.Proxy;
-using QUARORIO.CP.Proxy.Sync;
 using QUARORIO.CP.Validation; 
 
 

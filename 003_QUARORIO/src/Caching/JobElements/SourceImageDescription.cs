@@ -9,8 +9,6 @@ using QUARORIO.CPTypes.ImageTypes;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes.SpotColors;
 using QUARORIO.Tools.XML;
-using QUARORIO.CPTypes.CXF;
-using QUARORIO.CPTypes.Classes.InkbookXMP;
 using System.Collections;
 
 namespace QUARORIO.Caching.JobElements

@@ -9,9 +9,7 @@ using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.ImageTypes;
 using QUARORIO.CPTypes.SpotColors;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.CPTypes.CXF;
 using QUARORIO.Tools.XML;
-using QUARORIO.CPTypes.Classes.InkbookXMP;
 
 namespace QUARORIO.Caching.JobElements
 {

@@ -8,7 +8,6 @@ using QUARORIO.Tools.XML;
 using QUARORIO.BasicTypes.Types;
 using System.Xml;
 using QUARORIO.CPTypes.SpotColors;
-using QUARORIO.CPTypes.CXF;
 
 namespace QUARORIO.Caching.JobElements
 {

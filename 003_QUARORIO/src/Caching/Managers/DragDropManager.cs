@@ -7,10 +7,7 @@ namespace QUARORIO.Caching.Managers
 	using CP.SpotColors;
 	using CP.Standard;
     using CPTypes.System;
-    using Caching.Entities;
     using Caching.Interfaces;
-    using Caching.General;
-    using Caching.Maps.DataSets;
     
     /// <summary>
     /// This class is used to manage the drag&drop operations within the caching objects

@@ -22,7 +22,6 @@ using QUARORIO.Types;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.Caching.Controllers;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
-using QUARORIO.CPTypes.Parameters.Evaluation.EvalResult;
 
 namespace QUARORIO.Caching.Managers
 {

@@ -9,7 +9,6 @@ namespace QUARORIO.Caching.Managers
     using QUARORIO.CPTypes.Interfaces;
     using QUARORIO.CPTypes.Classes;
     using QUARORIO.CPTypes.System;
-    using QUARORIO.Caching.Messaging.Contracts;
     using BasicTools;
     using QuarorioResult = QUARORIO.Interfaces.QuarorioResult.IQuarorioResult;
     using QUARORIO.CP.Proxy;
@@ -18,7 +17,6 @@ namespace QUARORIO.Caching.Managers
     using QUARORIO.CacheStructure.Image.Channel;
     using static QUARORIO.CPTypes.Image.ChannelOrder;
     using QUARORIO.Controls;
-    using QUARORIO.Caching.QueueManagment;
     using QUARORIO.CP.CaliContainers;
     using QUARORIO.Tools.XML;
     using QUARORIO.CPTypes.SpotColors;

@@ -1,17 +1,12 @@
 using System.Collections.Generic;
 using QUARORIO.Caching.Interfaces;
 using BasicTools.Logging;
-using QUARORIO.CP.Colors;
-using QUARORIO.CP.Media;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Interface;
 using BasicTools;
 using QUARORIO.CPTypes.QuarorioResult;
 using BT = BasicTools;
 using QUARORIO.Localized.Resources.Properties;
-using GT = QUARORIO.CPTypes.Jobs;
-using QUARORIO.CPTypes.Jobs.Settings;
 using QUARORIO.PrnShared;
 
 namespace QUARORIO.Caching.Managers

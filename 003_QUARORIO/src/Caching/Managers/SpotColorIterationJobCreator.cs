@@ -1,27 +1,15 @@
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;
-using QUARORIO.Caching.Visitors;
 using QUARORIO.CP.Channels.Model;
 using QUARORIO.CP.Printer;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.BasicTools.Util;
-using QUARORIO.Caching.Analyzers;
-using QUARORIO.Caching.Analyzers.AutoPlacementRuleObjects;
-using QUARORIO.Caching.Database;
-using QUARORIO.Caching.Defines;
 using QUARORIO.Caching.Factories;
-using QUARORIO.Caching.ObjectGenerators;
-using QUARORIO.Caching.PrintEngines;
 using QUARORIO.CacheStructure;
-using QUARORIO.CP.Paper;
-using QUARORIO.BasicTypes.Database3dTypes;
-using QUARORIO.BasicTypes.PdfExporterTypes;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Printer;
-using QUARORIO.CPTypes.PrintEngines;
-using QUARORIO.CPTypes.Proof;
 using QUARORIO.CPTypes.SpotColorIteration;
 using QUARORIO.CPTypes.SpotColors;
 using QUARORIO.CPTypes.Strip;
@@ -29,12 +17,8 @@ using QUARORIO.CPTypes.Types;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CPTypes.Tool;
-using QUARORIO.CPTypes.VisitorSystem;
 using QUARORIO.CPTypes.Workflow;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.QuarorioConst;
-using QUARORIO.JobInfoTypes;
 using System.Collections.Generic;
 using System.Text;
 using System.Drawing;
@@ -428,7 +412,7 @@ namespace QUARORIO.Caching.Managers
             {
                 res = _jobManager.AutoPlacement(job, CuttingOptimization.Undefined, AutoPlacementMode.Undefined, _cpSystem.VisitorSystem.ImagePlacement);
 
-                QUARORIO.Caching.Visitors.JobAddOnLayoutPositionVisitor jobAddOnLayoutPositionVisitor =
+                IVisitorLauncher<IJob> jobAddOnLayoutPositionVisitor =
                     VisitorFactory.GetJobAddOnLayoutPositionVisitor(_cpSystem.WorkflowSystem.WorkflowPools, _cpSystem.SystemDefaults);
 
                 res = jobAddOnLayoutPositionVisitor.Start(job);
@@ -441,7 +425,7 @@ namespace QUARORIO.Caching.Managers
             IQuarorioResult res = QuarorioResultFactory.GetError(QuarorioResultType.UnexpectedError);
             foreach (IJob job in jobs)
             {
-                DotProofEnablerVisitor dotProofEnablerVisitor = VisitorFactory.GetDotProofEnablerVisitor(_cpSystem);
+                IVisitorLauncher<IJobElement> dotProofEnablerVisitor = VisitorFactory.GetDotProofEnablerVisitor(_cpSystem);
                 res = dotProofEnablerVisitor.Start(job);
             }
             return res;

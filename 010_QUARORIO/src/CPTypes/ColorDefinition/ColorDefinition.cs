@@ -1193,7 +1193,7 @@ namespace QUARORIO.CPTypes.ColorDefinition
         /// ColorType is saved by member name in XML, so renaming a member breaks loading existing
         /// data. The Guid attribute fixes the enum's COM identity.
         /// </summary>
-        [System.Runtime.InteropServices.Guid("76443C07-6E6E-4035-9C59-803DB1AEFA12")]
+        [global::System.Runtime.InteropServices.Guid("76443C07-6E6E-4035-9C59-803DB1AEFA12")]
         public enum colorType
         {
             fromDB,
@@ -1204,7 +1204,7 @@ namespace QUARORIO.CPTypes.ColorDefinition
 
         private class ColorDefinitionXmlProcessor : XmlProcessor
         {
-            private static readonly System.Xml.Xsl.XslCompiledTransform _transformer;
+            private static readonly global::System.Xml.Xsl.XslCompiledTransform _transformer;
             /// <summary>
             /// Compiled once, on first use of this class, and shared by every later TransformOnLoad
             /// call.

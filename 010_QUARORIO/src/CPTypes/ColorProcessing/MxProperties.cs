@@ -1,8 +1,8 @@
 namespace QUARORIO.CPTypes.ColorProcessing
 {
-    using System;
-    using System.IO;
-    using System.Xml.Serialization;
+    using global::System;
+    using global::System.IO;
+    using global::System.Xml.Serialization;
 
     using QUARORIO.BasicTypes.Interfaces;
     using QUARORIO.CPTypes.Interfaces;

@@ -16,7 +16,7 @@ namespace QUARORIO.CPTypes.CustomStrip4PrinterMeasureDevice
         /// </summary>
         private const string FileName = "CustomChartData.xml";
 
-        public bool DeleteStrips(System.Collections.Generic.List<System.Guid> stripDatabaseIDs, IPathTranslate pathTranslate)
+        public bool DeleteStrips(global::System.Collections.Generic.List<global::System.Guid> stripDatabaseIDs, IPathTranslate pathTranslate)
         {
             return DeleteStrips(stripDatabaseIDs, pathTranslate, FileName);
         }

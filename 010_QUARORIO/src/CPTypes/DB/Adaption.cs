@@ -64,7 +64,7 @@ namespace QUARORIO.CPTypes.DB
         // Logic: subscribtion attaches event handler adapter and stores it in the dictionary.
         //        unsubscribtion PEEKs event handler adapter and detaches it.
         //        dispose RELEASEes event handler adapter, if a connection still uses it, subscribtion will create new adapter afterwards.
-        private readonly System.Collections.Concurrent.ConcurrentDictionary<Action<IEnumerable<string>>, SqlCeInfoMessageEventHandler> _eventAdapters =
+        private readonly global::System.Collections.Concurrent.ConcurrentDictionary<Action<IEnumerable<string>>, SqlCeInfoMessageEventHandler> _eventAdapters =
                                     new System.Collections.Concurrent.ConcurrentDictionary<Action<IEnumerable<string>>, SqlCeInfoMessageEventHandler>();
 
         public DbAdaptionCe(DbProviderFactory factory, bool useLegacySql) : base(factory)

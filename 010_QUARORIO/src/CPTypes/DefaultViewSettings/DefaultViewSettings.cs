@@ -130,7 +130,7 @@ namespace QUARORIO.CPTypes.DefaultViewSettings
         /// attribute, so renaming this method breaks the list. It is built on first call and
         /// cached, and both arguments are unused.
         /// </summary>
-        public QUARORIOPropertyItemCollection GetLandingPages(object target, System.Reflection.PropertyInfo property)
+        public QUARORIOPropertyItemCollection GetLandingPages(object target, global::System.Reflection.PropertyInfo property)
         {
             if (_landingPageValues == null)
             {
@@ -160,7 +160,7 @@ namespace QUARORIO.CPTypes.DefaultViewSettings
         /// attribute. It is built once and cached, so rule sets added later appear only in a new
         /// instance. None is always the first entry.
         /// </summary>
-        public QUARORIOPropertyItemCollection GetChannelMappingRuleSetPages(object target, System.Reflection.PropertyInfo property)
+        public QUARORIOPropertyItemCollection GetChannelMappingRuleSetPages(object target, global::System.Reflection.PropertyInfo property)
         {
             if (_channelMappingRuleSetValues == null)
             {

@@ -5,7 +5,7 @@ namespace QUARORIO.CPTypes.ExportImport
     /// <summary>
     /// Manage the finalized imported action Finalize event infos
     /// </summary>
-    [System.Runtime.InteropServices.Guid("CFB203AC-245B-4A84-811B-538130FDAF3E")]
+    [global::System.Runtime.InteropServices.Guid("CFB203AC-245B-4A84-811B-538130FDAF3E")]
     public class QuarorioExportImportJobImportFinalizedEventArgs : EventArgs
     {
         private QuarorioExportImportConstantsEnums.QuarorioActionType _actionType;

@@ -19,11 +19,11 @@ namespace QUARORIO.CPTypes.Interfaces
     /// </summary>
     public class OutputConditionMeasurement
     {
-        [System.Xml.Serialization.XmlElement(ElementName = "device")]
+        [global::System.Xml.Serialization.XmlElement(ElementName = "device")]
         public string OpenColorDevice;
-        [System.Xml.Serialization.XmlElement(ElementName = "subType")]
+        [global::System.Xml.Serialization.XmlElement(ElementName = "subType")]
         public string OpenColorDeviceSubType;
-        [System.Xml.Serialization.XmlElement(ElementName = "mode")]
+        [global::System.Xml.Serialization.XmlElement(ElementName = "mode")]
         public string Mode;
 
         /// <summary>
@@ -170,28 +170,28 @@ namespace QUARORIO.CPTypes.Interfaces
     /// </summary>
     public class OutputConditionCreationData
     {
-        [System.Xml.Serialization.XmlElement(ElementName = "name")]
+        [global::System.Xml.Serialization.XmlElement(ElementName = "name")]
         public string Name;
-        [System.Xml.Serialization.XmlElement(ElementName = "userComment")]
+        [global::System.Xml.Serialization.XmlElement(ElementName = "userComment")]
         public string Comment;
-        [System.Xml.Serialization.XmlElement(ElementName = "printerTypeID")]
+        [global::System.Xml.Serialization.XmlElement(ElementName = "printerTypeID")]
         public QUARORIO.CP.Dialogs.OpenColorNamedXmlNode<Guid> PrinterType;
-        [System.Xml.Serialization.XmlElement(ElementName = "paperTypeID")]
+        [global::System.Xml.Serialization.XmlElement(ElementName = "paperTypeID")]
         public QUARORIO.CP.Dialogs.OpenColorNamedXmlNode<Guid> PaperType;
-        [System.Xml.Serialization.XmlArray(ElementName = "printModes")]
-        [System.Xml.Serialization.XmlArrayItem(ElementName = "printMode")]
+        [global::System.Xml.Serialization.XmlArray(ElementName = "printModes")]
+        [global::System.Xml.Serialization.XmlArrayItem(ElementName = "printMode")]
         public List<QUARORIO.CP.Dialogs.OpenColorNamedXmlNode<string>> PrintModes;
-        [System.Xml.Serialization.XmlElement(ElementName = "measurement")]
+        [global::System.Xml.Serialization.XmlElement(ElementName = "measurement")]
         public OutputConditionMeasurement Measurment;
         /// <summary>
         /// Excluded from XML, so the measured data travels only in memory. The file reference goes
         /// in CGATSFile.
         /// </summary>
-        [System.Xml.Serialization.XmlIgnore()]
+        [global::System.Xml.Serialization.XmlIgnore()]
         public string MeasuredCGATSData;
-        [System.Xml.Serialization.XmlElement(ElementName = "cgatsFile")]
+        [global::System.Xml.Serialization.XmlElement(ElementName = "cgatsFile")]
         public string CGATSFile;
-        [System.Xml.Serialization.XmlElement(ElementName = "creationParameters")]
+        [global::System.Xml.Serialization.XmlElement(ElementName = "creationParameters")]
         public QUARORIO.CP.Dialogs.OutputConditionContext CreationParameters;
         /// <summary>
         /// Collections and nested objects start non-null, so callers can fill them without null
@@ -818,7 +818,7 @@ namespace QUARORIO.CPTypes.Interfaces
 
         private readonly directions m_Direction;
         private readonly steps m_Step;
-        private readonly System.Windows.Forms.Keys m_Modifiers;
+        private readonly global::System.Windows.Forms.Keys m_Modifiers;
 
         #endregion
 
@@ -827,14 +827,14 @@ namespace QUARORIO.CPTypes.Interfaces
         /// <summary>
         /// Step defaults to a single line.
         /// </summary>
-        public NextItemEventArgs(directions direction, System.Windows.Forms.Keys modifiers)
+        public NextItemEventArgs(directions direction, global::System.Windows.Forms.Keys modifiers)
         {
             m_Direction = direction;
             m_Step = steps.line;
             m_Modifiers = modifiers;
         }
 
-        public NextItemEventArgs(directions direction, steps step, System.Windows.Forms.Keys modifiers)
+        public NextItemEventArgs(directions direction, steps step, global::System.Windows.Forms.Keys modifiers)
         {
             m_Direction = direction;
             m_Step = step;
@@ -855,7 +855,7 @@ namespace QUARORIO.CPTypes.Interfaces
             get { return m_Step; }
         }
 
-        public System.Windows.Forms.Keys Modifiers
+        public global::System.Windows.Forms.Keys Modifiers
         {
             get { return m_Modifiers; }
         }

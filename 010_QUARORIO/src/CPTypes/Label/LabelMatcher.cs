@@ -98,7 +98,7 @@ namespace QUARORIO.CPTypes.Label
 	/// XML root for a set of label templates. The list is written inside a "LabelTemplates"
 	/// element.
 	/// </summary>
-	[Serializable(), System.Xml.Serialization.XmlRootAttribute("RootTemplates")]
+	[Serializable(), global::System.Xml.Serialization.XmlRootAttribute("RootTemplates")]
 	public class LabelTemplates : QUARORIO.Util.Interfaces.ISerializeEventProvider
 	{
 		private List<LabelTemplate> _templates;
@@ -121,7 +121,7 @@ namespace QUARORIO.CPTypes.Label
 		}
 		#endregion
 
-		[System.Xml.Serialization.XmlArray("LabelTemplates")]
+		[global::System.Xml.Serialization.XmlArray("LabelTemplates")]
 		public List<LabelTemplate> Templates
 		{
 			get { return _templates; }
@@ -175,7 +175,7 @@ namespace QUARORIO.CPTypes.Label
 			set { _categoryType = value; }
 		}
 
-		[System.Xml.Serialization.XmlArray("Labels"), System.Xml.Serialization.XmlArrayItem("ContentType")]
+		[global::System.Xml.Serialization.XmlArray("Labels"), global::System.Xml.Serialization.XmlArrayItem("ContentType")]
 		public List<LabelContentType> Labels
 		{
 			get { return _labels; }
@@ -186,21 +186,21 @@ namespace QUARORIO.CPTypes.Label
 		/// CommentText, LogoImagePathName and IsCustom are not written to XML. After loading they
 		/// hold their defaults and must be set again.
 		/// </summary>
-		[System.Xml.Serialization.XmlIgnore]
+		[global::System.Xml.Serialization.XmlIgnore]
 		public string CommentText
 		{
 			get { return _commentText; }
 			set { _commentText = value; }
 		}
 
-		[System.Xml.Serialization.XmlIgnore]
+		[global::System.Xml.Serialization.XmlIgnore]
 		public string LogoImagePathName
 		{
 			get { return _logoImagePathName; }
 			set { _logoImagePathName = value; }
 		}
 
-		[System.Xml.Serialization.XmlIgnore]
+		[global::System.Xml.Serialization.XmlIgnore]
 		public bool IsCustom
 		{
 			get { return _isCustom; }
@@ -235,7 +235,7 @@ namespace QUARORIO.CPTypes.Label
 	/// The XML element names (ShowType, ContentType, ...) differ from the property names. Renaming
 	/// a property keeps the stored format, but changing an attribute does not.
 	/// </summary>
-	[Serializable, System.Xml.Serialization.XmlRootAttribute("LabelType")]
+	[Serializable, global::System.Xml.Serialization.XmlRootAttribute("LabelType")]
 	public class LabelType
 	{
 		#region Fields
@@ -277,28 +277,28 @@ namespace QUARORIO.CPTypes.Label
 
 		#region Properties
 
-		[System.Xml.Serialization.XmlElement("ShowType")]
+		[global::System.Xml.Serialization.XmlElement("ShowType")]
 		public LabelShowType LabelShowType
 		{
 			get { return _show; }
 			set { _show = value; }
 		}
 
-		[System.Xml.Serialization.XmlElement("ContentType")]
+		[global::System.Xml.Serialization.XmlElement("ContentType")]
 		public LabelContentType LabelContentType
 		{
 			get { return _content; }
 			set { _content = value; }
 		}
 
-		[System.Xml.Serialization.XmlElement("GroupType")]
+		[global::System.Xml.Serialization.XmlElement("GroupType")]
 		public LabelGroupType LabelGroupType
 		{
 			get { return _group; }
 			set { _group = value; }
 		}
 
-		[System.Xml.Serialization.XmlElement("CategoryType")]
+		[global::System.Xml.Serialization.XmlElement("CategoryType")]
 		public LabelCategoryType LabelCategoryType
 		{
 			get { return _category; }

@@ -97,7 +97,7 @@ namespace QUARORIO.CPTypes.ProductInfo
     /// The Guid attribute fixes this enum's COM identity. LCS_OEM_QUARORIO = 0 is also the value an
     /// unset field holds, and the other partners take 1 to 4 in declaration order.
     /// </summary>
-    [System.Runtime.InteropServices.Guid("2463B941-C521-4afc-A924-CC2181CF6ECA")]
+    [global::System.Runtime.InteropServices.Guid("2463B941-C521-4afc-A924-CC2181CF6ECA")]
     public enum OEMPartners
     {
         LCS_OEM_QUARORIO = 0,               //Default

@@ -19,7 +19,7 @@ namespace QUARORIO.CPTypes.RippedImage
 
     [Serializable]
     [XmlRoot("RippedImage")]
-    [System.Runtime.InteropServices.Guid("D0F39BAF-26A6-46b1-92E8-710DD05DE714")]
+    [global::System.Runtime.InteropServices.Guid("D0F39BAF-26A6-46b1-92E8-710DD05DE714")]
     public class RippedImage : IRippedImage
     {
         private List<FilePathName> _filePaths;

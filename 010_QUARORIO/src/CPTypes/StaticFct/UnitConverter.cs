@@ -185,7 +185,7 @@ namespace QUARORIO.CPTypes.StaticFct
         /// Linear search over the dictionary. If several units share the Guid, the first in
         /// enumeration order wins. No match throws ArgumentException.
         /// </summary>
-        public static LengthUnit GetUnitFromID(Guid guid, System.Collections.Generic.Dictionary<LengthUnit, Guid> _unitList)
+        public static LengthUnit GetUnitFromID(Guid guid, global::System.Collections.Generic.Dictionary<LengthUnit, Guid> _unitList)
         {
             foreach (KeyValuePair<LengthUnit, Guid> item in _unitList)
             {

@@ -138,14 +138,14 @@ namespace QUARORIO.CPTypes.Strip
 			/// </summary>       
 			[Guid("79890265-32F4-4b60-980E-4D69765070C2")] // Static GUID only for COM - DO NOT CHANGE
 			[Serializable()]
-			public delegate void ImportStripEvent(System.Object sender, EventArgs e);
+			public delegate void ImportStripEvent(global::System.Object sender, EventArgs e);
 
 			/// <summary>
 			/// EventHandler to notify the client that onImport was fired in import_strip.
 			/// </summary>      
 			[Guid("701D911B-4645-4f7b-BF3F-D575F838CCE8")]  // Static GUID only for COM - DO NOT CHANGE
 			[Serializable()]
-			public delegate void ImportStripResultEvent(System.Object sender, ImportStripResultArgs e);
+			public delegate void ImportStripResultEvent(global::System.Object sender, ImportStripResultArgs e);
 
 			#endregion
 
@@ -257,7 +257,7 @@ namespace QUARORIO.CPTypes.Strip
 		/// </summary>
 		[Guid("061F86AC-3D6F-44e6-84B4-F4E6A0A30B7C")] // Static GUID only for COM - DO NOT CHANGE
 		[Serializable()]
-		public delegate void DeleteStrip(System.Object sender, DeleteStripArgs e);
+		public delegate void DeleteStrip(global::System.Object sender, DeleteStripArgs e);
 
 		/// <summary>
 		/// Event Argument.

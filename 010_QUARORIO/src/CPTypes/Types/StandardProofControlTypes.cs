@@ -17,7 +17,7 @@ namespace QUARORIO.CPTypes.Types
         /// <summary>
         /// Only strings convert in; any other source type reports false.
         /// </summary>
-        public override bool CanConvertFrom(ITypeDescriptorContext context, System.Type sourceType)
+        public override bool CanConvertFrom(ITypeDescriptorContext context, global::System.Type sourceType)
         {
             if (sourceType == typeof(string))
             {
@@ -95,7 +95,7 @@ namespace QUARORIO.CPTypes.Types
         public override object ConvertTo(ITypeDescriptorContext context,
                                          CultureInfo culture,
                                          object value,
-                                         System.Type destinationType)
+                                         global::System.Type destinationType)
         {
             if (value == null)
                 return "";
@@ -125,7 +125,7 @@ namespace QUARORIO.CPTypes.Types
     /// </summary>
     public class StandardProofControlBackingTypeConverter : TypeConverter
     {
-        public override bool CanConvertFrom(ITypeDescriptorContext context, System.Type sourceType)
+        public override bool CanConvertFrom(ITypeDescriptorContext context, global::System.Type sourceType)
         {
             if (sourceType == typeof(string))
             {
@@ -178,7 +178,7 @@ namespace QUARORIO.CPTypes.Types
         public override object ConvertTo(ITypeDescriptorContext context,
                                          CultureInfo culture,
                                          object value,
-                                         System.Type destinationType)
+                                         global::System.Type destinationType)
         {
             if (value == null)
                 return string.Empty;

@@ -437,7 +437,7 @@ namespace QUARORIO.CPTypes.Workflow
             }
         }
 
-        public System.Guid StripType
+        public global::System.Guid StripType
         {
             get { return _stripType; }
             set

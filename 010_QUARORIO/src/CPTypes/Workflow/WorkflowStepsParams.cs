@@ -698,7 +698,7 @@ namespace QUARORIO.CPTypes.Workflow
 		/// <summary>
 		/// Any change to the standards list counts as a change of the whole step.
 		/// </summary>
-		private void _standards_ListChanged(object sender, System.ComponentModel.ListChangedEventArgs e)
+		private void _standards_ListChanged(object sender, global::System.ComponentModel.ListChangedEventArgs e)
 		{
             if (FileOutStepChangedEvent != null)
 				FileOutStepChangedEvent(this);
@@ -732,7 +732,7 @@ namespace QUARORIO.CPTypes.Workflow
         /// <summary>
         /// the collection containing the FileOut processing steps.
         /// </summary>
-        private System.Collections.ArrayList _baseList = new System.Collections.ArrayList();
+        private global::System.Collections.ArrayList _baseList = new global::System.Collections.ArrayList();
 
         private bool _plugged = false;
         #endregion

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Linq;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.Channels.Model;
-using QUARORIO.CP.Job.Validation;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.SpotColors;

@@ -6,24 +6,17 @@ using System.Diagnostics;
 using System.Linq;
 
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.BasicTypes.XMLSerialization;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Helpers;
 using QUARORIO.CPTypes.System;
-using QUARORIO.Caching.ConstOptions;
 using QUARORIO.Caching.Controllers;
-using QUARORIO.Caching.DataClasses;
-using QUARORIO.Caching.FileProcessing.Exceptions;
 using QUARORIO.Caching.Globals;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.Caching.Managers;
-using QUARORIO.CacheStructure.DataClasses;
-using QUARORIO.CacheStructure.Documentation;
 using QUARORIO.CacheStructure.JobManagers;
-using QUARORIO.CacheStructure.ProjectContexts;
 
 using BasicTools.Logging;
 

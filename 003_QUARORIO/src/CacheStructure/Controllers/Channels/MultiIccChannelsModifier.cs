@@ -11,22 +11,14 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
     using QUARORIO.Caching.JobElements;
     using QUARORIO.CP.Channels;
     using QUARORIO.CP.Channels.Model;
-    using QUARORIO.CP.Color.Evaluation.Data;
-    using QUARORIO.CP.Data;
-    using QUARORIO.CP.Stripping;
     using QUARORIO.CPInterop;
     using QUARORIO.CPTypes;
     using QUARORIO.CPTypes.Classes;
     using QUARORIO.CPTypes.ColorProcessing;
-    using QUARORIO.CPTypes.Controllers;
-    using QUARORIO.CPTypes.Controllers.Color.Info;
-    using QUARORIO.CPTypes.Controllers.Color.ViewModel;
     using QUARORIO.CPTypes.Interfaces;
     using QUARORIO.CPTypes.StaticFct;
     using QUARORIO.CPTypes.System;
     using QUARORIO.CPTypes.Types;
-    using QUARORIO.CommonTypes;
-    using QUARORIO.ControlWindows.UIData;
     using QUARORIO.Localized.Resources.Properties;
     using QUARORIO.CacheStructure.Utilities;
 

@@ -12,12 +12,8 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
     using QUARORIO.Caching.Interfaces;
     using QUARORIO.Caching.JobElements;
     using QUARORIO.CP.Channels.Model;
-    using QUARORIO.CP.Color.Evaluation.Data;
-    using QUARORIO.CP.Stripping;
     using QUARORIO.CPTypes;
     using QUARORIO.CPTypes.Classes;
-    using QUARORIO.CPTypes.Controllers;
-    using QUARORIO.CPTypes.Controllers.Color.Info;
     using QUARORIO.CPTypes.QuarorioResult;
     using QUARORIO.CPTypes.System;
     using QUARORIO.CacheStructure.Utilities;

@@ -18,7 +18,7 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
     /// VisitImageChannelsIntern.
     /// </summary>
     [Log("Channels")]
-    abstract internal class PrintOrderVisitorBase : BasicTools.TraceBase<PrintOrderVisitorBase>
+    abstract internal class PrintOrderVisitorBase : global::BasicTools.TraceBase<PrintOrderVisitorBase>
     {
         /// <summary>
         /// The four process channel types in CMYK order.

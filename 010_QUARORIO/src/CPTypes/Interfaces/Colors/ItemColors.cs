@@ -1,6 +1,6 @@
 namespace QUARORIO.CPTypes.Interfaces.Colors
 {
-    using System.Drawing;
+    using global::System.Drawing;
     /// <summary>
     /// Shared static fields, not constants: assigning one changes the colour for all items drawn
     /// afterwards.

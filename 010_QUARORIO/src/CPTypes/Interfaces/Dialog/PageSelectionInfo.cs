@@ -5,7 +5,7 @@ namespace QUARORIO.CPTypes.Interfaces.Dialog
     /// <summary>
     /// Holder class for PageSelection info
     /// </summary>
-    [System.Runtime.InteropServices.Guid("42BD0D00-934B-4b67-A8B0-9AD8F465BEB4")]
+    [global::System.Runtime.InteropServices.Guid("42BD0D00-934B-4b67-A8B0-9AD8F465BEB4")]
     public class PageSelectionInfo : IPageSelectionInfo
     {
         private string _fileName;
@@ -60,12 +60,12 @@ namespace QUARORIO.CPTypes.Interfaces.Dialog
             set { _allPages = value; }
         }
 
-        private System.Collections.Generic.List<string> _pages;
+        private global::System.Collections.Generic.List<string> _pages;
 
         /// <summary>
         /// Gets or sets pages
         /// </summary>
-        public System.Collections.Generic.List<string> Pages
+        public global::System.Collections.Generic.List<string> Pages
         {
             get { return _pages; }
             set { _pages = value; }
