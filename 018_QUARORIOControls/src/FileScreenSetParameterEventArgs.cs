@@ -1,8 +1,5 @@
 using System;
 using System.Windows.Forms;
-using QUARORIO.GalvaFen.Controls.Interfaces;
-using QUARORIO.GalvaFen.Common;
-using QUARORIO.GalvaFen.Common.Interfaces;
 
 namespace QUARORIO.Controls
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ScreenEdit;
+using static QUARORIO.Controls.ScreenEdit;
 using QUARORIO.BasicTypes.Types;
 
 namespace QUARORIO.Controls

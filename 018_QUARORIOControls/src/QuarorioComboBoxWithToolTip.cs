@@ -60,6 +60,10 @@ public class QuarorioComboBoxWithToolTip: ComboBox
     //refresh the tool-tip
     void RefreshToolTip(IntPtr lbhWnd)
     {
+        // Derived combos can switch the item tool-tips off.
+        if (!ToolTipsEnabled)
+            return;
+
         //initialize the tool-tip if its null
         if (_toolTip == null)
             _toolTip = new ToolTipWindow();
@@ -194,6 +198,14 @@ public class QuarorioComboBoxWithToolTip: ComboBox
             _toolTip.Hide();
     }
 #endregion
+
+    /// <summary>
+    /// Gets whether the tool-tip for item texts wider than the control is shown.
+    /// </summary>
+    protected virtual bool ToolTipsEnabled
+    {
+        get { return true; }
+    }
 
     ToolTipWindow _toolTip;
 }

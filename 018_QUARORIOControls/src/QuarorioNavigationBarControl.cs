@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-using QUARORIO.CP.Types.Interop;
 
 #endregion
 

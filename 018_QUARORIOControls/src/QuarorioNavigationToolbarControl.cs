@@ -5,9 +5,8 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing;
 using System.Windows.Forms;
-using QUARORIO.GalvaFen.Controls.Interfaces;
-using QUARORIO.GalvaFen.Common.Interfaces;
 using System.Windows.Forms.Design;
+using PropertyChangedEventArgs = QUARORIO.Controls.ImageLayout.PropertyChangedEventArgs;
 
 namespace QUARORIO.Controls
 {

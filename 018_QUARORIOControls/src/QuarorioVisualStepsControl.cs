@@ -6,6 +6,7 @@ using System.Drawing;
 using System.ComponentModel;
 using BasicTools;
 using BasicTools.Logging;
+using PropertyChangedEventArgs = QUARORIO.Controls.ImageLayout.PropertyChangedEventArgs;
 
 namespace QUARORIO.Controls
 {

@@ -1,6 +1,4 @@
 namespace QUARORIO.Localized.Resources.Properties {
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("DMKSoftware.CodeGenerators.Tools.StronglyTypedResourceBuilderEx", "2.6.0.0")]
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Reflection.ObfuscationAttribute(Exclude=true, ApplyToMembers=true)]
     public partial class Resources {
 

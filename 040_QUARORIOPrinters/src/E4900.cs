@@ -10,7 +10,6 @@ using QUARORIO.CPTypes.Printer;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.PrnShared;
-using QUARORIO.PrnShared.OTF;
 using QUARORIO.PrnShared.Utils;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
 using QUARORIO.Tools.Attributes;
@@ -19,7 +18,6 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Text;
 
-using ADC = QUARORIO.PrnShared.ArrayDataConvert;
 
 namespace QUARORIO.Printers
 {

@@ -2,7 +2,6 @@ using QUARORIO.CP.Printer;
 using BasicTools.Logging;
 using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.PrnShared;
-using QUARORIO.PrnShared.OTF;
 using static QUARORIO.CP.Printer.PrinterBase;
 using QUARORIO.PrnShared.Utils;
 using QUARORIO.Tools.Attributes;
@@ -11,7 +10,6 @@ using QUARORIO.CPTypes.Printer;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.PaperSettings;
-using QUARORIO.CP.Printer.PrinterBase.Statuses;
 
 namespace QUARORIO.Printers
 {

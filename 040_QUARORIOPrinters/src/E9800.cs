@@ -2,12 +2,10 @@ using QUARORIO.CP.Printer;
 using BasicTools.Logging;
 using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.PrnShared;
-using QUARORIO.PrnShared.OTF;
 using static QUARORIO.CP.Printer.PrinterBase;
 using QUARORIO.PrnShared.Utils;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.CP.Printer.PrinterBase.Statuses;
 
 namespace QUARORIO.Printers
 {

@@ -3,7 +3,6 @@ using System.Drawing.Drawing2D;
 using System.Xml.Serialization;
 using QUARORIO.BasicTools;
 using QUARORIO.BasicTypes;
-using QUARORIO.BasicTypes.Printer;
 using QUARORIO.Controls;
 using QUARORIO.CP.Printer;
 using static QUARORIO.CP.Printer.PrinterBase;

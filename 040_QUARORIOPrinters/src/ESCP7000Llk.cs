@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using QUARORIO.BasicTools;
 using QUARORIO.BasicTypes;
-using QUARORIO.BasicTypes.Printer;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.Controls;
 using QUARORIO.CP.Printer;

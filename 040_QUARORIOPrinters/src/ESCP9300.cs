@@ -1,6 +1,5 @@
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.Printer;
-using QUARORIO.PrnShared.Internal;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.CPTypes.Printer.Epson;
 using QUARORIO.Printers.IntegratedMeasurementDevices;

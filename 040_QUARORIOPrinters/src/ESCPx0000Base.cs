@@ -1560,7 +1560,7 @@ namespace QUARORIO.Printers
 			{
 				// With the dot license and a non-dot calibration type, dot proofing is allowed.
 				// Otherwise it is allowed only for form calibration or when no paper is selected.
-				if (Environment.ProductInfo.IsLicenseAvailable(ProductInfo.Licenses.DotEmulation) && GetRequiredCalibrationType() != CaliType.Dot)
+				if (Environment.ProductInfo.IsLicenseAvailable(QUARORIO.CPTypes.ProductInfo.Licenses.DotEmulation) && GetRequiredCalibrationType() != CaliType.Dot)
 					return true;
 
 				//For a new paper AND Dotproofing licence is not available -> we have to do form proof, but we are able to select dot proofs in the printer settings

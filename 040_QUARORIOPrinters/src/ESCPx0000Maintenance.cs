@@ -9,7 +9,6 @@ using QUARORIO.CPTypes.System;
 
 using QUARORIO.Localized.Resources.Properties;
 
-using HPGLFile = QUARORIO.CPTypes.HPGL.File;
 
 using QUARORIO.Tools.XML;
 using QUARORIO.Tools.Attributes;

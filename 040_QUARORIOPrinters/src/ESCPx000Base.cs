@@ -41,6 +41,15 @@ namespace QUARORIO.Printers
     [QUARORIO.Tools.Attributes.FactoryProductVariantAttribute(typeof(PrinterBase.JobSettings), typeof(JobSettings))]
     public abstract class ESCPx000Base : EpsonBase, QUARORIO.CPTypes.Printer.IInternalMeasDevPrinter, QUARORIO.CPTypes.Printer.Epson.IAutomatedPaperFeedAdjustment
     {
+        /// <summary>
+        /// Sort groups of the print mode list: stock modes first, QUARORIO modes after them.
+        /// </summary>
+        protected enum PrintModeGroups
+        {
+            Group1,
+            Group2
+        }
+
         private SnmpProperties _snmpProperties;
 
         protected const string ORANGE_STR = "o";
@@ -448,7 +457,7 @@ namespace QUARORIO.Printers
 
                 try
                 {
-                    string strCmd = GetCommandXML(PRINT_STATUS_EX_COMMAND);
+                    string strCmd = GetCommandXML(PRINT_STATUS_EX_COMMAND, null);
 
                     lock (_biDiAccessLock)
                     {
@@ -536,7 +545,7 @@ namespace QUARORIO.Printers
                         return false;
                 }
 
-                string strCmd = GetCommandXML(INK_STATUS_COMMAND);
+                string strCmd = GetCommandXML(INK_STATUS_COMMAND, null);
 
                 lock (_biDiAccessLock)
                 {

@@ -9,7 +9,6 @@ using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Epson;
 using QUARORIO.PrnShared.Epson.SCPx300.CpAction;
 using QUARORIO.PrnShared.Epson.SCPx300.Capabilities;
-using QUARORIO.PrnShared.Internal;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.Printers.Adapter;
 using QUARORIO.Tools.Attributes;
@@ -38,6 +37,14 @@ namespace QUARORIO.Printers
     [FactoryProductVariant(typeof(IAdvancedPaperContainer), typeof(EpCpAdvancedPaper))]
     abstract class ESCPx300base : EpsonAdapterBase, IInternalMeasDevPrinter, QUARORIO.CPTypes.Printer.Epson.IAutomatedPaperFeedAdjustment
     {
+        /// <summary>
+        /// Inks the models offer.
+        /// </summary>
+        protected enum InkTypes
+        {
+            UltraChromePro10Ink
+        }
+
         private SnmpProperties _snmpProperties;
         protected static IInkColorDomain s_inkColorDomain;
         protected static IInkColorDomain s_inkColorDomainEpson;
@@ -601,10 +608,10 @@ namespace QUARORIO.Printers
                 if (this._connectedMeassureDevices.Count == 0)
                 {
                     //Fallback
-                    result.Add(new QUARORIOPropertyItem(QUARORIO.Localized.Resources.Properties.Resources.NoInternalDevice, Types.InternalMeasurementDevices.NoDevice));
-                    result.Add(new QUARORIOPropertyItem(QUARORIO.Localized.Resources.Properties.Resources.InternalDeviceILS30M0, Types.InternalMeasurementDevices.ILS30TypeM0));
-                    result.Add(new QUARORIOPropertyItem(QUARORIO.Localized.Resources.Properties.Resources.InternalDeviceILS30M1, Types.InternalMeasurementDevices.ILS30TypeM1));
-                    result.Add(new QUARORIOPropertyItem(QUARORIO.Localized.Resources.Properties.Resources.InternalDeviceILS30M2, Types.InternalMeasurementDevices.ILS30TypeM2));
+                    result.Add(new QUARORIOPropertyItem(QUARORIO.Localized.Resources.Properties.Resources.NoInternalDevice, CPTypes.Types.InternalMeasurementDevices.NoDevice));
+                    result.Add(new QUARORIOPropertyItem(QUARORIO.Localized.Resources.Properties.Resources.InternalDeviceILS30M0, CPTypes.Types.InternalMeasurementDevices.ILS30_M0));
+                    result.Add(new QUARORIOPropertyItem(QUARORIO.Localized.Resources.Properties.Resources.InternalDeviceILS30M1, CPTypes.Types.InternalMeasurementDevices.ILS30_M1));
+                    result.Add(new QUARORIOPropertyItem(QUARORIO.Localized.Resources.Properties.Resources.InternalDeviceILS30M2, CPTypes.Types.InternalMeasurementDevices.ILS30_M2));
                 }
                 else
                 {
@@ -627,8 +634,8 @@ namespace QUARORIO.Printers
             {
                 return new QUARORIOPropertyItemCollection() 
                 {
-                    {QUARORIO.Localized.Resources.Properties.Resources.MeasurementDevice_BlackBacking, Types.InternalMeasurementDeviceBackings.BacklingBlack},
-                    {QUARORIO.Localized.Resources.Properties.Resources.MeasurementDevice_WhiteBacking, Types.InternalMeasurementDeviceBackings.BacklingWhite}
+                    {QUARORIO.Localized.Resources.Properties.Resources.MeasurementDevice_BlackBacking, CPTypes.Types.InternalMeasurementDeviceBackings.BlackBacking},
+                    {QUARORIO.Localized.Resources.Properties.Resources.MeasurementDevice_WhiteBacking, CPTypes.Types.InternalMeasurementDeviceBackings.WhiteBacking}
                 };
             }
 
@@ -640,7 +647,7 @@ namespace QUARORIO.Printers
                         DisplayDescriptionSearchValue = "MeasurementDeviceDescription", Priority = 5, SourceName = "GetDevice")]
             [QUARORIOEnumGroup("InternalMeasurementDevice")]
             [QUARORIO.Tools.XML.QUARORIOXmlSerializeProperty(NodePath = "ExpectedMeasurementDevice", NodeName = "MeasurementDevice")]
-            public Types.InternalMeasurementDevices MeasurementDevice
+            public CPTypes.Types.InternalMeasurementDevices MeasurementDevice
             {
                 get
                 {
@@ -651,7 +658,7 @@ namespace QUARORIO.Printers
                     {
                         return ((EpCpPrintJobPageHwSettings)HwJobSettings.HwPageSettings[0]).MeasurementDevice;
                     }
-                    return Types.InternalMeasurementDevices.NoDevice;
+                    return CPTypes.Types.InternalMeasurementDevices.NoDevice;
                 }
                 set
                 {
@@ -671,7 +678,7 @@ namespace QUARORIO.Printers
                         DisplayDescriptionSearchValue = "MeasurementDeviceBackingDescription", Priority = 4, SourceName = "GetBacking")]
             [QUARORIOEnumGroup("HardwareInternalDevice")]
             [QUARORIO.Tools.XML.QUARORIOXmlSerializeProperty(NodePath = "ExpectedMeasurementDevice", NodeName = "Backing")]
-            public Types.InternalMeasurementDeviceBackings MeasurementDeviceBacking
+            public CPTypes.Types.InternalMeasurementDeviceBackings MeasurementDeviceBacking
             {
                 get
                 {
@@ -679,7 +686,7 @@ namespace QUARORIO.Printers
                     {
                         return ((EpCpPrintJobPageHwSettings)HwJobSettings.HwPageSettings[0]).MeasurementDeviceBacking;
                     }
-                    return Types.InternalMeasurementDeviceBackings.BacklingWhite;
+                    return CPTypes.Types.InternalMeasurementDeviceBackings.WhiteBacking;
                 }
                 set
                 {

@@ -11,13 +11,13 @@ using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.System;
 using QUARORIO.PrnShared.Epson;
 using QUARORIO.PrnShared.Epson.EMX;
+using QUARORIO.Printers.Epson.EMX;
 using QUARORIO.Printers.Adapter;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;
 
 using EpEMX = QUARORIO.PrnShared.Epson.EMX;
-using EpRules = QUARORIO.Printers.Epson.PrinterRules;
 using ICP = QUARORIO.CPTypes;
 using System.Linq;
 using QUARORIO.Localized.Resources.Properties;
@@ -31,7 +31,7 @@ namespace QUARORIO.Printers
 {
     [QUARORIOLabel("Epson SCP5300", ResourceType = typeof(Resources), SearchValue = "EpsonSCP5300")]
     [QUARORIOId("6A9C9294-9E65-48BB-834A-E74941A015CC")]
-    [QUARORIOLicense(CPTypes.ProductInfo.Licenses.SCP5300)]
+    [QUARORIOLicense((uint)CPTypes.ProductInfo.Licenses.LCS_PRINTER_EPSON_P5300)]
     [QUARORIOImage("Epson_SCP5300")]
     [FactoryProductVariant(typeof(QUARORIO.CP.Printer.PrinterBase.PrinterModelCapabilities), typeof(ESC_P5300.PrinterModelCapabilities))]
     [FactoryProductVariant(typeof(QUARORIO.CP.Printer.PrinterBase.InstanceConfigurationForCaliset), typeof(ESC_P5300.InstanceConfigurationForCaliset))]
@@ -107,7 +107,7 @@ namespace QUARORIO.Printers
             {
                 try
                 {
-                    QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting printingCaps = PrinterModel.GetPrintingCapabilities() as QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting;
+                    QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting printingCaps = PrinterModel.GetPrintingCapabilities(null, null) as QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting;
                     
                     EmxImporter eImporter = new EmxImporter(system, PrinterTypeID, emxFile, printingCaps.PrintModes, printingCaps.Papers,
                         GetRelativePrinterCalisetDirectory());
@@ -133,10 +133,10 @@ namespace QUARORIO.Printers
                 results.Add(masterBinding);
 
                 Guid selectedPmId = masterBinding.CurrentPrintmodeConfigurationForCaliset.PrintModeGuid;
-                var printingCaps = PrinterModel.GetPrintingCapabilities() as QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting;
+                var printingCaps = PrinterModel.GetPrintingCapabilities(null, null) as QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting;
                 var pm = printingCaps.PrintModes.First(pmTmp => pmTmp.Id.Equals(selectedPmId)) as QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrintMode;
 
-                List<object> pps = system.SystemPools.PrinterPaperPool.GetPrinterInstancePaper(masterBinding.Media.PaperType, PrinterTypeID).GetPropertyInstances("PrinterTypePaper");
+                List<object> pps = system.SystemPools.PrinterPaperPool.GetPrinterInstancePaper(masterBinding.Media.PaperType, PrinterTypeID, Guid.Empty).GetPropertyInstances("PrinterTypePaper");
                 PropertyInfo pi = pps[0].GetType().GetProperty("ParentPaper");
                 // Only the first PrinterTypePaper instance is used to find the parent paper; an
                 // empty list throws, and a missing ParentPaper property makes pi null.
@@ -175,7 +175,7 @@ namespace QUARORIO.Printers
 
             public bool IsValidPrintMode4CCW(Guid pmId)
             {
-                var printingCaps = PrinterModel.GetPrintingCapabilities() as QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting;
+                var printingCaps = PrinterModel.GetPrintingCapabilities(null, null) as QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting;
                 // First throws when no print mode has this id, so the null check below only
                 // catches a mode of another type.
                 var pm = printingCaps.PrintModes.First(pmTmp => pmTmp.Id.Equals(pmId)) as QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrintMode;
@@ -699,7 +699,7 @@ namespace QUARORIO.Printers
 
         public virtual List<ICP.Printer.Paper.SyncMediaGUIContainer> GetSyncMedia()
         {
-            QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting printingCaps = Model.PrinterModel.GetPrintingCapabilities() as QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting;
+            QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting printingCaps = Model.PrinterModel.GetPrintingCapabilities(null, null) as QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting;
 
             List<ICP.Printer.Paper.SyncMediaGUIContainer> result = new List<ICP.Printer.Paper.SyncMediaGUIContainer>();
             try
@@ -731,7 +731,7 @@ namespace QUARORIO.Printers
                         {
                             status = ICP.Printer.Paper.MediaSyncStatus.SlotEmpty;
                             var printerPaper = PrinterPaperPool.GetPrinterInstancePaper(paperType.ID,
-                                Model.PrinterTypeID);
+                                Model.PrinterTypeID, Guid.Empty);
                             // ConfigurationIgnored is reported only when the stored paper's parent
                             // matches the slot's base media; a different parent leaves the status
                             // at SlotEmpty.
@@ -792,7 +792,7 @@ namespace QUARORIO.Printers
                     return Guid.Empty;
                 }
 
-                QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting printingCaps = Model.PrinterModel.GetPrintingCapabilities() as QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting;
+                QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting printingCaps = Model.PrinterModel.GetPrintingCapabilities(null, null) as QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting;
 
                 Guid baseMediaGUID = printingCaps.GetBaseMediaId((EpPaperBaseMedia)_printerLocalData.CpsList.Cps[slotNo - 1].BaseMedia);
 
@@ -867,7 +867,7 @@ namespace QUARORIO.Printers
                     Directory.CreateDirectory(profileDir);
                 }
        
-                QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting printingCaps = Model.PrinterModel.GetPrintingCapabilities() as QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting;
+                QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting printingCaps = Model.PrinterModel.GetPrintingCapabilities(null, null) as QUARORIO.PrnShared.Epson.SCP5300.Capabilities.EpPrinting;
                 foreach (var profile in dict)
                 {
                     try
@@ -887,7 +887,7 @@ namespace QUARORIO.Printers
                         // exist yet.
                         this.InstalledPrinter.BeginExecute(writeIccJob);
 
-                        Trace.WriteLine(string.Format("Reached state '{0}'", writeIccJob.State));
+                        System.Diagnostics.Trace.WriteLine(string.Format("Reached state '{0}'", writeIccJob.State));
 
                     }
                     catch (Exception e)

@@ -5,8 +5,6 @@ using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Common.Capabilities;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Uitls;
-using QUARORIO.PrnShared.Common.Settings;
-using QUARORIO.PrnShared.Api.Settings;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Tools.Attributes;
 
@@ -21,7 +19,14 @@ namespace QUARORIO.Printers
 
         CMYKLcLmLkORMt,
 
-        CMYKLcLmLkORW
+        CMYKLcLmLkORW,
+
+        /// <summary>
+        /// The two ink sets of the Mutoh VJ models, which use this enum's first two values.
+        /// </summary>
+        CMYK_GlW = 0,
+
+        CMYK_OReGlW = 1
     }
 
     /// <summary>

@@ -171,7 +171,7 @@ namespace QUARORIO.Printers
         /// </summary>
         protected QUARORIO.CP.Printer.PrinterStatusEnum _printStatus = QUARORIO.CP.Printer.PrinterStatusEnum.UnDefinedState;
 
-        protected QUARORIO.CP.Printer.PrinterBase.MaintenanceFunctions _maintenanceFct;
+        protected MaintenanceFunctions _maintenanceFct;
 
         #region Auto calibration
         /// <summary>
@@ -283,16 +283,16 @@ namespace QUARORIO.Printers
         }
 
         [QUARORIO.Tools.Attributes.QUARORIODisplay("Maintenance Function", "Auto Calibration", "AutoCali Wizard maintenance function.", SourceName = "GetMaintenanceFct", Priority = 5, ResourceType = typeof(QUARORIO.Localized.Resources.Properties.Resources), DisplayNameSearchValue = "MaintencanceFct_MaintenanceFuction", CategoryNameSearchValue = "AutoCalibration_PropertyGroup", DisplayDescriptionSearchValue = "MaintencanceFct_MaintenanceFuctionDescription"), QUARORIO.Tools.Attributes.QUARORIOEnumGroup("AutoCalibration"), QUARORIO.Tools.XML.QUARORIOXmlSerializeProperty(NodePath = "Extra|PrinterSpecifics", NodeName = "MaintenanceFunction")]
-        public virtual QUARORIO.CP.Printer.PrinterBase.MaintenanceFunctions MaintenanceFct
+        public virtual MaintenanceFunctions MaintenanceFct
         {
             get
             {
                 // Any stored value other than the auto nozzle clean becomes NoMaintenance on read.
                 // This keeps the getter within the two choices offered by GetMaintenanceFct, even
                 // if a serialized file holds another value.
-                if (QUARORIO.CP.Printer.PrinterBase.MaintenanceFunctions.EpsonAutoNozzleCleanBeforePrint != _maintenanceFct)
+                if (MaintenanceFunctions.EpsonAutoNozzleCleanBeforePrint != _maintenanceFct)
                 {
-                    return CP.Printer.PrinterBase.MaintenanceFunctions.NoMaintenance;
+                    return MaintenanceFunctions.NoMaintenance;
                 }
                 return _maintenanceFct;
             }
@@ -310,8 +310,8 @@ namespace QUARORIO.Printers
         {
             return new QUARORIO.Tools.Attributes.QUARORIOPropertyItemCollection
                                 {
-                                    { QUARORIO.Localized.Resources.Properties.Resources.MaintencanceFct_No, CP.Printer.PrinterBase.MaintenanceFunctions.NoMaintenance},
-                                    { QUARORIO.Localized.Resources.Properties.Resources.AutoNozzleClean, CP.Printer.PrinterBase.MaintenanceFunctions.EpsonAutoNozzleCleanBeforePrint}
+                                    { QUARORIO.Localized.Resources.Properties.Resources.MaintencanceFct_No, MaintenanceFunctions.NoMaintenance},
+                                    { QUARORIO.Localized.Resources.Properties.Resources.AutoNozzleClean, MaintenanceFunctions.EpsonAutoNozzleCleanBeforePrint}
                                 };
         }
 
@@ -363,7 +363,7 @@ namespace QUARORIO.Printers
                 }
                 catch (System.Exception e)
                 {
-                    Trace(BasicTools.Logging.TraceLevels.Error, "EpsonBase::InitRemoteAccessObject(): " + e.Message);
+                    Trace(global::BasicTools.Logging.TraceLevels.Error, "EpsonBase::InitRemoteAccessObject(): " + e.Message);
                     _remoteAccessObj = null;
                     return false;
                 }
@@ -396,7 +396,7 @@ namespace QUARORIO.Printers
                 }
                 catch (System.Exception e)
                 {
-                    BasicTools.Logging.Logging.Log(e);
+                    global::BasicTools.Logging.Logging.Log(e);
                 }
             }
             if (!string.IsNullOrEmpty(result))
@@ -533,7 +533,7 @@ namespace QUARORIO.Printers
                     case _errorSOCKETRECEIVETIMEOUT:            //SOCKET - TIMEOUT
                         return true;
                     default:
-                        BasicTools.Logging.Logging.LogMessage(string.Format("Unhandled Remote Access Error: {0}", errorCode));
+                        global::BasicTools.Logging.Logging.LogMessage(string.Format("Unhandled Remote Access Error: {0}", errorCode));
                         break;
                 }
             }
@@ -777,10 +777,10 @@ namespace QUARORIO.Printers
                         // serial and firmware values and is mapped onto synthetic states instead.
                         if ((noParams == 0) && (IsSNMPError(errCode)))
                         {
-                            BasicTools.Logging.Logging.Log("Ignore SNMP error start", BasicTools.Logging.ColorProofProductThread.ProofMessenger, logName);
+                            global::BasicTools.Logging.Logging.Log("Ignore SNMP error start", global::BasicTools.Logging.ColorProofProductThread.ProofMessenger, logName);
 
                             string command = QUARORIO.Tools.XML.XmlTool.ReadXmlNode(reply, _errStr);
-                            BasicTools.Logging.Logging.Log(string.Format("SNMP error: {0}", command), BasicTools.Logging.ColorProofProductThread.ProofMessenger, logName);
+                            global::BasicTools.Logging.Logging.Log(string.Format("SNMP error: {0}", command), global::BasicTools.Logging.ColorProofProductThread.ProofMessenger, logName);
                             if (command.Equals(_snmpAuthentionFailed))
                             {
                                 //failed
@@ -800,7 +800,7 @@ namespace QUARORIO.Printers
                                 {
                                     if (System.DateTime.MinValue == _sleepingTime)
                                     {
-                                        BasicTools.Logging.Logging.Log(string.Format("SNMP Error Reset sleeping time {0}", System.DateTime.Now.ToString()), BasicTools.Logging.ColorProofProductThread.ProofMessenger, logName);
+                                        global::BasicTools.Logging.Logging.Log(string.Format("SNMP Error Reset sleeping time {0}", System.DateTime.Now.ToString()), global::BasicTools.Logging.ColorProofProductThread.ProofMessenger, logName);
                                         _sleepingTime = System.DateTime.Now;
                                         //sleeping
                                         printerState = 19;
@@ -811,12 +811,12 @@ namespace QUARORIO.Printers
                                         // Truncated to whole minutes, so 2 minutes 59 seconds
                                         // counts as 2.
                                         int minutes = (int)diff.TotalMinutes;
-                                        BasicTools.Logging.Logging.Log(string.Format("SNMP Error Sleeping Time {0}", minutes), BasicTools.Logging.ColorProofProductThread.ProofMessenger, logName);
+                                        global::BasicTools.Logging.Logging.Log(string.Format("SNMP Error Sleeping Time {0}", minutes), global::BasicTools.Logging.ColorProofProductThread.ProofMessenger, logName);
                                         if (_sleepingMinConst > (minutes))
                                         {
                                             //sleeping
                                             printerState = 19;
-                                            BasicTools.Logging.Logging.Log(string.Format("Ignore SNMP error set to sleeping", replyXml), BasicTools.Logging.ColorProofProductThread.ProofMessenger, logName);
+                                            global::BasicTools.Logging.Logging.Log(string.Format("Ignore SNMP error set to sleeping", replyXml), global::BasicTools.Logging.ColorProofProductThread.ProofMessenger, logName);
                                         }
                                         else
                                         {
@@ -967,7 +967,7 @@ namespace QUARORIO.Printers
                         // whole reply is logged for diagnosis.
                         if (printerState == 0)
                         {
-                            BasicTools.Logging.Logging.Log(string.Format("Status Callback FatalError: {0}", replyXml), BasicTools.Logging.ColorProofProductThread.ProofMessenger, logName);
+                            global::BasicTools.Logging.Logging.Log(string.Format("Status Callback FatalError: {0}", replyXml), global::BasicTools.Logging.ColorProofProductThread.ProofMessenger, logName);
                         }
                         SetPrinterStateAndError(deviceState, printerState, printerError);
                     }
@@ -982,7 +982,7 @@ namespace QUARORIO.Printers
             }
             catch (System.Exception exc)
             {                
-                BasicTools.Logging.Logging.LogException(exc);
+                global::BasicTools.Logging.Logging.LogException(exc);
             }
         }
         /// <summary>
@@ -1264,7 +1264,7 @@ namespace QUARORIO.Printers
             }
             catch (System.Exception exc)
             {                
-                BasicTools.Logging.Logging.LogException(exc);
+                global::BasicTools.Logging.Logging.LogException(exc);
             }
         }
         #endregion

@@ -11,7 +11,7 @@ namespace QUARORIO.Printers
 {
 	[QUARORIOLabel("Epson Stylus Pro 7880", ResourceType = typeof(Resources), SearchValue = "EpsonStylusPro7880")]
 	[QUARORIOId("74473714-9175-449a-85C8-5DD8946F9ED0")]
-	[QUARORIOLicense((uint) ServiceId.Prod_7880)]
+	[QUARORIOLicense((uint) CPTypes.ProductInfo.Licenses.LCS_PRINTER_EPSON7880)]
 	[QUARORIOImage("EPSON_78xx_74xx")]
 	public class E7880 : Ex880Base
 	{
@@ -23,7 +23,7 @@ namespace QUARORIO.Printers
 	/// </summary>
 	[QUARORIOLabel("Epson Stylus Pro 4880", ResourceType = typeof(Resources), SearchValue = "EpsonStylusPro4880")]
 	[QUARORIOId("884F690C-2C88-4bc4-A778-8BB9A94F4494")]
-	[QUARORIOLicense((uint)ServiceId.Prod_4880)]
+	[QUARORIOLicense((uint)CPTypes.ProductInfo.Licenses.LCS_PRINTER_EPSON4880)]
 	[QUARORIOImage("EPSON_4xx0")]
 	[FactoryProductVariant(typeof(PrinterBase.JobSettings), typeof(JobSettings))]
 	public class E4880 : Ex880Base
@@ -76,7 +76,7 @@ namespace QUARORIO.Printers
 
 	[QUARORIOLabel("Epson Stylus Pro 9880", ResourceType = typeof(Resources), SearchValue = "EpsonStylusPro9880")]
 	[QUARORIOId("A47C0677-66C2-468a-B2E7-E643DB93D74F")]
-	[QUARORIOLicense((uint)ServiceId.Prod_9880)]
+	[QUARORIOLicense((uint)CPTypes.ProductInfo.Licenses.LCS_PRINTER_EPSON9880)]
 	[QUARORIOImage("EPSON_98xx_94xx")]
 	public class E9880 : Ex880Base
 	{
@@ -84,7 +84,7 @@ namespace QUARORIO.Printers
 
 	[QUARORIOLabel("Epson Stylus Pro 11880", ResourceType = typeof(Resources), SearchValue = "EpsonStylusPro11880")]
 	[QUARORIOId("8811C125-4BC6-4609-A2C5-5E5B748F1426")]
-	[QUARORIOLicense((uint)ServiceId.Prod_11880)]
+	[QUARORIOLicense((uint)CPTypes.ProductInfo.Licenses.LCS_PRINTER_EPSON11880)]
 	[QUARORIOImage("EPSON_11880")]
     [FactoryProductVariant(typeof(PrinterBase.InstanceConfigurationForCaliset), typeof(InstanceConfigurationForCaliset))]
     [FactoryProductVariant(typeof(PrinterBase.PrintmodeConfigurationForCaliset), typeof(PrintmodeConfigurationForCaliset))]

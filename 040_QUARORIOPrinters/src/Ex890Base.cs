@@ -4,7 +4,6 @@ using QUARORIO.PrnShared;
 using BasicTools.Logging;
 using System;
 using System.Reflection;
-using QUARORIO.PrnShared.OTF;
 using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.PrnShared.Utils;
 using System.Xml.XPath;
@@ -12,10 +11,8 @@ using QUARORIO.CPTypes.Printer;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.PrnShared.Printer;
-using QUARORIO.PrnShared.ConfigAgent.Service;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.CP.Printer.PrinterBase.Statuses;
 
 namespace QUARORIO.Printers
 {

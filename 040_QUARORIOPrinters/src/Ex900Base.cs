@@ -153,12 +153,12 @@ namespace QUARORIO.Printers
                         {
                             // Due time 0 starts the first status poll immediately; later polls
                             // follow at the status update interval.
-                            _statusTimer = new System.Threading.Timer(new TimerCallback(this.UpdateStatusData), null, 0, PrinterBase.STATUS_UPDATE_TIME_MS);
+                            _statusTimer = new System.Threading.Timer(new TimerCallback(this.UpdateStatusData), null, 0, EpsonBase.STATUS_UPDATE_TIME_MS);
                         }
                         else
                         {
                             // An existing timer is restarted immediately rather than recreated.
-                            _statusTimer.Change(0, PrinterBase.STATUS_UPDATE_TIME_MS);
+                            _statusTimer.Change(0, EpsonBase.STATUS_UPDATE_TIME_MS);
                         }
                     }
 
@@ -166,11 +166,11 @@ namespace QUARORIO.Printers
                     {
                         if(_inkTimer == null)
                         {
-                            _inkTimer = new System.Threading.Timer(new TimerCallback(this.UpdateInkData), null, 0, PrinterBase.INK_UPDATE_TIME_MS);
+                            _inkTimer = new System.Threading.Timer(new TimerCallback(this.UpdateInkData), null, 0, EpsonBase.INK_UPDATE_TIME_MS);
                         }
                         else
                         {
-                            _inkTimer.Change(0, PrinterBase.INK_UPDATE_TIME_MS);
+                            _inkTimer.Change(0, EpsonBase.INK_UPDATE_TIME_MS);
                         }
                     }
                 }
@@ -572,7 +572,7 @@ namespace QUARORIO.Printers
                     {
                         // On failure, the status is set to offline and communication error, and
                         // polling resumes after one full interval.
-                        this._statusTimer.Change(PrinterBase.STATUS_UPDATE_TIME_MS, PrinterBase.STATUS_UPDATE_TIME_MS);
+                        this._statusTimer.Change(EpsonBase.STATUS_UPDATE_TIME_MS, EpsonBase.STATUS_UPDATE_TIME_MS);
                     }
                 }
                 this.CheckErrorState(PrinterErrorStatus.COMMUNICATION_ERROR);
@@ -595,10 +595,10 @@ namespace QUARORIO.Printers
 
                 try
                 {
-                    string commandList = this.GetCommandXML(PrinterBase.PRINT_STATUS_EX_COMMAND, null);
+                    string commandList = this.GetCommandXML(EpsonBase.PRINT_STATUS_EX_COMMAND, null);
                     lock (this._biDiAccessLock)
                     {
-                        QUARORIO_ERROR errorValue = this._biDiAccessObj.sendCmdEx(ref commandList, true, true, new fAsyncSend(this.StatusCallback), PrinterBase.REMOTE_TIME_OUT);
+                        QUARORIO_ERROR errorValue = this._biDiAccessObj.sendCmdEx(ref commandList, true, true, new fAsyncSend(this.StatusCallback), EpsonBase.REMOTE_TIME_OUT);
                         goon = (errorValue == QUARORIO_ERROR.NO_ERROR);
                         // SNMP errors are traced as warnings; other failures are traced as errors.
                         this.TraceIf(errorValue == QUARORIO_ERROR.CMD_SNMP, TraceLevels.Warning, _snmpErrorStr);
@@ -643,7 +643,7 @@ namespace QUARORIO.Printers
                 {
                     if (this._inkTimer != null)
                     {
-                        this._inkTimer.Change(PrinterBase.INK_UPDATE_TIME_MS, PrinterBase.INK_UPDATE_TIME_MS);
+                        this._inkTimer.Change(EpsonBase.INK_UPDATE_TIME_MS, EpsonBase.INK_UPDATE_TIME_MS);
                     }
                 }
             }
@@ -663,12 +663,12 @@ namespace QUARORIO.Printers
                     }
                 }
 
-                string commandList = this.GetCommandXML(PrinterBase.INK_STATUS_COMMAND, null);
+                string commandList = this.GetCommandXML(EpsonBase.INK_STATUS_COMMAND, null);
                 lock (this._biDiAccessLock)
                 {
                     // The access object is not checked for null; a link closed in the meantime
                     // throws, which the catch turns into false.
-                    if (this._biDiAccessObj.sendCmdEx(ref commandList, true, true, new fAsyncSend(this.InkAmountCallback), PrinterBase.REMOTE_TIME_OUT) != QUARORIO_ERROR.NO_ERROR)
+                    if (this._biDiAccessObj.sendCmdEx(ref commandList, true, true, new fAsyncSend(this.InkAmountCallback), EpsonBase.REMOTE_TIME_OUT) != QUARORIO_ERROR.NO_ERROR)
                     {
                         return false;
                     }

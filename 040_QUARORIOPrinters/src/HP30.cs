@@ -49,10 +49,10 @@ namespace QUARORIO.Printers
                 QUARORIOPropertyItemCollection retVal = new QUARORIOPropertyItemCollection();
                 // Three 600 dpi modes and a 1200 dpi mode use plain indices 0 to 3; SetResolution
                 // relies on index 3 being the only 1200 dpi entry.
-                retVal.Add(Res.Resolution_600dpiMaxSpeed, 0);
-                retVal.Add(Res.Resolution_600dpiProductivity, 1);
-                retVal.Add(Res.Resolution_600dpiMaxQuality, 2);
-                retVal.Add(Res.Resolution_1200dpi, 3);
+                retVal.Add(QUARORIO.Localized.Resources.Properties.Resources.Resolution_600dpiMaxSpeed, 0);
+                retVal.Add(QUARORIO.Localized.Resources.Properties.Resources.Resolution_600dpiProductivity, 1);
+                retVal.Add(QUARORIO.Localized.Resources.Properties.Resources.Resolution_600dpiMaxQuality, 2);
+                retVal.Add(QUARORIO.Localized.Resources.Properties.Resources.Resolution_1200dpi, 3);
 
                 if ((_mode < 0) || 
                     (_mode > 3))
@@ -69,8 +69,8 @@ namespace QUARORIO.Printers
             public override QUARORIOPropertyItemCollection GetColors(object target, PropertyInfo property)
             {
                 QUARORIOPropertyItemCollection retVal = new QUARORIOPropertyItemCollection();
-                retVal.Add(Res.ColMode_4c, ColorModes.Colors4);
-                retVal.Add(Res.ColMode_6c, ColorModes.Colors6);
+                retVal.Add(QUARORIO.Localized.Resources.Properties.Resources.ColMode_4c, ColorModes.Colors4);
+                retVal.Add(QUARORIO.Localized.Resources.Properties.Resources.ColMode_6c, ColorModes.Colors6);
                 // Every call resets the colour mode to four colours, replacing any earlier
                 // six-colour choice.
                 _color = ColorModes.Colors4;

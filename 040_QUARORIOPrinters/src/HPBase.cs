@@ -17,6 +17,15 @@ namespace QUARORIO.Printers
     [FactoryProductVariant(typeof(PrinterBase.JobSettings), typeof(JobSettings))]
 	public abstract class HPBase : PrinterBase
 	{
+		/// <summary>
+		/// Stored ink values of the HP models that offer a single ink.
+		/// </summary>
+		protected enum InkGroup
+		{
+			Dye,
+			Hp90DyeInk
+		}
+
 		#region Connection
 		/// <summary>
 		/// Built once on first request and then reused, so CurrentConnection is set only at that

@@ -24,7 +24,6 @@ using QUARORIO.PrnShared.HP;
 using QUARORIO.PrnShared.HP.LFP.Capabilities;
 using QUARORIO.PrnShared.HP.LFP.CpAction;
 using QUARORIO.PrnShared.Printer;
-using QUARORIO.PrnShared.Printer.ConfigurationSources;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;
 
@@ -429,7 +428,7 @@ namespace QUARORIO.Printers
 
 				// DotProof requires an HP printmode flagged as a driver mode with DotProof
 				// available, plus the matching license.
-				return printmode != null && printmode.QuarorioPrintMode && printmode.DpAvailable && Environment.ProductInfo.IsLicenseAvailable(ProductInfo.Licenses.ProofingQuarorioDirect);
+				return printmode != null && printmode.QuarorioPrintMode && printmode.DpAvailable && Environment.ProductInfo.IsLicenseAvailable(QUARORIO.CPTypes.ProductInfo.Licenses.ProofingQuarorioDirect);
 			}
 
 			#endregion
@@ -540,7 +539,7 @@ namespace QUARORIO.Printers
 
 			public override AdvancedPaperBase CreateAdvancedPaperUiFrontend(Guid paperType)
 			{
-				PaperSettings.PaperTypeClass paperClass = Environment.PaperPool.GetPaperType(paperType);
+				CPTypes.PaperSettings.PaperTypeClass paperClass = Environment.PaperPool.GetPaperType(paperType);
 				// The name and custom flag are set only when the paper pool knows this paper type.
 				HPDJZ9AdvancedPaper paperSettings = base.CreateAdvancedPaperUiFrontend(paperType) as HPDJZ9AdvancedPaper;
 				if (paperClass != null)

@@ -66,7 +66,7 @@ namespace QUARORIO.Printers
 	[ComVisible(false)]
 	[QUARORIOLabel("HP Z3200 24\"", ResourceType = typeof(Resources), SearchValue = "HpZ3200_24")]
 	[QUARORIOId( "5493817C-02B9-484a-90F0-16AEF3A7AC7B" )]
-	[QUARORIOLicense( (uint) Licenses.HpZ3200_24 ) ]
+	[QUARORIOLicense( (uint) Licenses.LCS_PRINTER_HPZ3200_24 ) ]
 	[QUARORIOImage("HP_Z3100")]
 	public class HPZ3200_24 : HPZ3200
 	{
@@ -81,7 +81,7 @@ namespace QUARORIO.Printers
 	[ComVisible( false ) ]
 	[QUARORIOLabel("HP Z3200 44\"", ResourceType = typeof(Resources), SearchValue = "HpZ3200_44")]
 	[QUARORIOId( "44970A03-60BB-4452-B833-B4064F86D2DE" )]
-	[QUARORIOLicense( (uint) Licenses.HpZ3200_44 ) ]
+	[QUARORIOLicense( (uint) Licenses.LCS_PRINTER_HPZ3200_44 ) ]
 	[QUARORIOImage("HP_Z3100")]
     public class HPZ3200_44 : HPZ3200
 	{

@@ -329,7 +329,7 @@ namespace QUARORIO.Printers
     [ComVisible(false)]
     [QUARORIOLabel("HP Z6200 42\"", ResourceType = typeof(Resources), SearchValue = "HPZ6200_42")]
     [QUARORIOId("6B63CA8C-4CAF-4589-A487-8BD84C59C24A")]
-    [QUARORIOLicense((uint)Licenses.HpZ6200_42)]
+    [QUARORIOLicense((uint)Licenses.LCS_PRINTER_HPZ6200_42)]
     [QUARORIOImage("HPZ6200_40")]
     public class HPZ6200_42 : HPZ6200
     {
@@ -345,7 +345,7 @@ namespace QUARORIO.Printers
     [ComVisible(false)]
     [QUARORIOLabel("HP Z6200 60\"", ResourceType = typeof(Resources), SearchValue = "HPZ6200_60")]
     [QUARORIOId("A9B6FC26-1926-4d74-B6F2-71B060724073")]
-    [QUARORIOLicense((uint)Licenses.HpZ6200_60)]
+    [QUARORIOLicense((uint)Licenses.LCS_PRINTER_HPZ6200_60)]
     [QUARORIOImage("HPZ6200_60")]
     public class HPZ6200_60 : HPZ6200
     {

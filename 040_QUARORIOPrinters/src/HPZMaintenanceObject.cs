@@ -116,7 +116,7 @@ namespace QUARORIO.Printers
 		[QUARORIOView("QuarorioButtonViewControl", true, 20, "Name=AlignPrintHeads")]
 		[QUARORIODisplay("Align Print Heads", "Utilities", "Aligns the print heads.", ResourceType = typeof(Resources), DisplayNameSearchValue = "AlignPrintHeads", CategoryNameSearchValue = "Utilities", DisplayDescriptionSearchValue = "")]
 		[QUARORIOEnumGroup("Maintenance")]
-		[Maintenance((MaintenanceFunctions)PrinterMaintenance.FunctionFamily.AlignPrintHeads)]
+		[Maintenance(MaintenanceFunctions.AlignPrintHeads)]
 		public string AlignPrintHeads
 		{
 			// The getter always returns an empty string, so the property works as a trigger. Any
@@ -188,7 +188,7 @@ namespace QUARORIO.Printers
 		[QUARORIOView("QuarorioButtonViewControl", true, 20, "Name=CaliPaperAdvance")]
 		[QUARORIODisplay("Calibrate Paper Advance", "Utilities", "Calibrate paper advance.", ResourceType = typeof(Resources), DisplayNameSearchValue = "CalibratePaperAdvance", CategoryNameSearchValue = "Utilities", DisplayDescriptionSearchValue = "")]
 		[QUARORIOEnumGroup("Maintenance")]
-		[Maintenance((MaintenanceFunctions)PrinterMaintenance.FunctionFamily.CalibratePaperFeed)]
+		[Maintenance(MaintenanceFunctions.CalibratePaperFeed)]
 		public string CaliPaperAdvance
 		{
 			get { return string.Empty; }
@@ -234,7 +234,7 @@ namespace QUARORIO.Printers
 		[QUARORIOView("QuarorioButtonViewControl", true, 20, "Name=HPColorCalibration")]
 		[QUARORIODisplay("Color Calibration", "Utilities", "Calibrates the printer color system", ResourceType = typeof(Resources), DisplayNameSearchValue = "HPColorCalibration", CategoryNameSearchValue = "Utilities", DisplayDescriptionSearchValue = "")]
 		[QUARORIOEnumGroup("Maintenance")]
-		[Maintenance((MaintenanceFunctions)PrinterMaintenance.FunctionFamily.ColorCalibration)]
+		[Maintenance(MaintenanceFunctions.ColorCalibration)]
 		public string HPColorCalibration
 		{
 			get { return string.Empty; }

@@ -20,7 +20,7 @@ namespace QUARORIO.Printers
         #region Fields
 
         bool                                _cloneable;
-        IMediaConfiguration                 _mediaConfig;
+        HPZSeriesBase.IMediaConfiguration                 _mediaConfig;
         /// <summary>
         /// HP_ID_DEFAULT_STR means no parent paper is chosen, and the default print modes apply.
         /// </summary>
@@ -118,7 +118,7 @@ namespace QUARORIO.Printers
         {
             // Needs the media configuration passed in by Begin; outside a Begin/End pair
             // HpzBaseMediaConfig is null.
-            IPaperPrinmodesQuery paperPrintModes = HpzBaseMediaConfig.Model.PaperPrintModeList;
+            HPZSeriesBase.IPaperPrinmodesQuery paperPrintModes = HpzBaseMediaConfig.Model.PaperPrintModeList;
 
             QUARORIOPropertyItemCollection result = new QUARORIOPropertyItemCollection();
             // The default entry is always first, so result.Count == 1 below means no cloneable
@@ -169,7 +169,7 @@ namespace QUARORIO.Printers
             return new HPZ_AdvancedPaper(PaperType, this);
         }
 
-        protected IMediaConfiguration HpzBaseMediaConfig
+        protected HPZSeriesBase.IMediaConfiguration HpzBaseMediaConfig
         {
             get { return _mediaConfig; }
         }
@@ -179,7 +179,7 @@ namespace QUARORIO.Printers
         /// </summary>
         void INeedsMediaConfigDuringEditing.Begin(PrinterBase.IMediaConfiguration mediaConfig)
         {
-            _mediaConfig = mediaConfig as IMediaConfiguration;
+            _mediaConfig = mediaConfig as HPZSeriesBase.IMediaConfiguration;
         }
 
         void INeedsMediaConfigDuringEditing.End()

@@ -5,8 +5,6 @@ using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Common.Capabilities;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Uitls;
-using QUARORIO.PrnShared.Common.Settings;
-using QUARORIO.PrnShared.Api.Settings;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Tools.Attributes;
 

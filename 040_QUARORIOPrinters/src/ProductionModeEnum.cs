@@ -5,15 +5,13 @@ using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Common.Capabilities;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Uitls;
-using QUARORIO.PrnShared.Common.Settings;
-using QUARORIO.PrnShared.Api.Settings;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Tools.Attributes;
 
 namespace QUARORIO.Printers
 {
     /// <summary>
-    /// Explicit values 0 and 1 keep each mode stable if the members are reordered.
+    /// Explicit values keep each mode stable if the members are reordered.
     /// </summary>
     public enum ProductionModeEnum
     {
@@ -25,5 +23,13 @@ namespace QUARORIO.Printers
         /// This mode is useful in production of good quality printouts
         /// </summary>
         HighQuality = 1,
+        /// <summary>
+        /// Quality mode of the models that name it so; not offered in the HighQuality/HighSpeed lists
+        /// </summary>
+        Quality = 2,
+        /// <summary>
+        /// The printer chooses the mode
+        /// </summary>
+        Auto = 3,
     }
 }

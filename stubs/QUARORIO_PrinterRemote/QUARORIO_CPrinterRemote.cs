@@ -1,7 +1,8 @@
 // Stand-in for the printer remote-access component (QUARORIO_PrinterRemote) through which the
 // Epson and HP printer models talk to the printer (status, ink levels, maintenance commands).
 // No printer is attached here: init/cancel/close do nothing and every command answers that the
-// printer gives no status (SNMP_NOT_AVAILABLE), so callers take their "printer not reachable" path.
+// printer gives no status (SNMP_NOT_AVAILABLE), so callers take their "printer not reachable" path;
+// the USB device list is empty.
 using System;
 
 namespace QUARORIO_PrinterRemote
@@ -37,7 +38,12 @@ namespace QUARORIO_PrinterRemote
         }
     }
 
-    public class QUARORIO_CPrinterRemote
+    public interface QUARORIO_IPrinterRemoteAdd
+    {
+        void GetUSBPrintDevices(ref string usbXml);
+    }
+
+    public class QUARORIO_CPrinterRemote : QUARORIO_IPrinterRemoteAdd
     {
         private string _initXml;
 
@@ -60,6 +66,12 @@ namespace QUARORIO_PrinterRemote
         public QUARORIO_ERROR sendCmd(ref string commandXml, bool wait, bool async, Delegate callback, int timeOut)
         {
             return QUARORIO_ERROR.SNMP_NOT_AVAILABLE;
+        }
+
+        /// <summary>No USB printer is attached: the device list stays empty.</summary>
+        public void GetUSBPrintDevices(ref string usbXml)
+        {
+            usbXml = string.Empty;
         }
 
         public QUARORIO_ERROR sendCmdEx(ref string commandXml, bool wait, bool async, Delegate callback, int timeOut)

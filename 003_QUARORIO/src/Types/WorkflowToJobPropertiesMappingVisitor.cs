@@ -23,7 +23,6 @@ using QUARORIO.CPTypes.ImageTypes;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
-using IImageDef = QUARORIO.Caching.JobElements.IImageDef;
 using ImageDef = QUARORIO.Caching.JobElements.ImageDef;
 using ImageTool = QUARORIO.CPTypes.Helpers.ImageTool;
 using RipProperties = QUARORIO.Caching.JobElements.RipProperties;

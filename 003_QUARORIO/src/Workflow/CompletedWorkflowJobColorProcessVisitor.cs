@@ -41,7 +41,7 @@ namespace QUARORIO.Workflow
 	/// </summary>
 	[System.Runtime.InteropServices.ComVisible(false)]
 	[global::BasicTools.Logging.Log("Workflow")]
-	internal class CompletedWorkflowJobColorProcessVisitor : global::BasicTools.TraceBase<CompletedWorkflowJobColorProcessVisitor>, IVisitorLauncher<IJobElement>, IVisitor
+	internal class CompletedWorkflowJobColorProcessVisitor : global::BasicTools.TraceBase<CompletedWorkflowJobColorProcessVisitor>, IVisitorLauncher<IJobElement>, QUARORIO.Caching.Interfaces.IVisitor
 	{
 		/// <summary>
 		/// Set by VisitJob on each run and read by every later visit, so the visit order must start

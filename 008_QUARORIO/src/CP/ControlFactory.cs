@@ -7,7 +7,6 @@ using QuarorioResult = QUARORIO.Interfaces.QuarorioResult;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.CPTypes.Interfaces.Controller;
 using QUARORIO.CPTypes.Interfaces.Controller.Patterns;
-using QUARORIO.Interfaces.Controller;
 
 
 namespace QUARORIO.CP

@@ -18,12 +18,10 @@ using QUARORIO.CP.Proxy;
 using QUARORIO.CP.Printer;
 using BasicTools.Help;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.ConfigurationTypes.XMLRepositories;
 using QUARORIO.CPTypes.ImageTypes;
 
 using QUARORIO.Tools;
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Tools.Checker;
 using QUARORIO.Tools.InvokeCheck;
 using QUARORIO.Tools.Registry;
 using QUARORIO.Localized.Resources;
@@ -37,7 +35,6 @@ using QUARORIO.CPTypes.Types;
 using QUARORIO.CP.Revulytics;
 
 using ImageFct = QUARORIO.CPTypes.Helpers.ImageTool;
-using CP.Dialogs;
 using QUARORIO.CPTypes.CustomStrip4PrinterMeasureDevice;
 using QUARORIO.CP.CaliContainers;
 

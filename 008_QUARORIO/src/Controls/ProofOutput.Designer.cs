@@ -5,7 +5,6 @@ using BasicTools.Help;
 using System.ComponentModel;
 using QUARORIO.Dialog;
 using QUARORIO.Tools.UI;
-using QUARORIO.Tools.Drawing;
 using System.Drawing;
 using QUARORIO.Controls;
 

@@ -10,6 +10,7 @@ using QUARORIO.CPTypes.System;
 using QUARORIO.FilterEngine;
 using QUARORIO.Tools.InvokeCheck;
 using QUARORIO.CPTypes.QuarorioResult;
+using IListSource = QUARORIO.CPTypes.Interfaces.IListSource;
 
 namespace QUARORIO.Controls
 {

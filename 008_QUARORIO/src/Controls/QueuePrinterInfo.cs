@@ -5,7 +5,6 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using BasicTools.Logging;
 using CPTools.ProductInfo.Boundaries;
-using QUARORIO.BasicTypes.Paper;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.InfoDetails;

@@ -4,18 +4,10 @@ using QUARORIO;
 using QUARORIO.CP;
 using QUARORIO.CPTypes;
 using QUARORIO.Caching.Controller.Preview;
-using BraraNex;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Controls;
-using BraraNex.Color;
-using BraraNexDAL;
-using QUARORIO.Shared.Tools.Export;
 
 using QUARORIO.Caching.Interfaces;
-using BraraNex.Interface.Source;
-using BraraNex.Color.Converter;
-using QUARORIO.Preview.Mixed.Container;
-using QUARORIO.Production;
 
 namespace QUARORIO.Preview
 {

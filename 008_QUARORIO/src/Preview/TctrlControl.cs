@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using QUARORIO.Preview.Mixed;
 using QUARORIO.BasicTypes.Types;
 using System.Windows.Forms.DataVisualization.Charting;
 using QUARORIO.Localized.Resources.Properties;

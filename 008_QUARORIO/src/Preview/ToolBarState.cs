@@ -1,12 +1,10 @@
 using System.Windows.Forms;
 
 using QUARORIO.CP.Controller;
-using QUARORIO.CP.HttpConnection;
 using QUARORIO.CP.Queue;
 using QUARORIO.CPTypes;
 using QUARORIO.Caching.Controller.Preview;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Controls.MpcControl.Interface;
 
 namespace QUARORIO.Preview
 {

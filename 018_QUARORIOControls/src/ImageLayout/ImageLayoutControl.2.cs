@@ -7,22 +7,14 @@ using System.Drawing.Drawing2D;
 
 using QUARORIO.Tools.Attributes;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.BasicTypes.Extensions;
 using QUARORIO.CPTypes.Interfaces.Dialog;
 
 using QUARORIO.Tools;
-using QUARORIO.Tools.Constants;
-using QUARORIO.Tools.Extensions;
 using QUARORIO.Tools.InvokeCheck;
 
 using QUARORIO.Controls.Properties;
-using QUARORIO.Controls.Interfaces;
 
-using QUARORIO.Caching.Library.DBValues;
-using QUARORIO.Caching.Controller.Common;
 using QUARORIO.Caching.Controller.Preview;
-using QUARORIO.Caching.Controller.Preview.Paper;
-using QUARORIO.Caching.Controller.Preview.Preview;
 
 namespace QUARORIO.Controls.ImageLayout
 {
@@ -33,10 +25,9 @@ namespace QUARORIO.Controls.ImageLayout
     {
         #region Events
 
-        private delegate bool AddRemoveItemsDelegate(ILayoutPreview layoutPreview);
         private bool RemoveLayout(ILayoutPreview layoutPreview)
         {
-            bool? invoke = this.InvokeRequiredShort();
+            bool? invoke = InvokeCheck.InvokeRequiredShort(this);
             // A null result from InvokeRequiredShort makes the method return false without
             // removing anything.
             if(!invoke.HasValue)
@@ -343,7 +334,7 @@ namespace QUARORIO.Controls.ImageLayout
 
         public void FitToWindow()
         {
-            bool? invokeCheck = this.InvokeRequiredShort();
+            bool? invokeCheck = InvokeCheck.InvokeRequiredShort(this);
             // A null invoke check falls through to a direct call, unlike in RemoveLayout.
             // Cross-thread calls are queued with BeginInvoke and return before the fit happens.
             if(invokeCheck != null && invokeCheck.Value == true)
@@ -419,7 +410,7 @@ namespace QUARORIO.Controls.ImageLayout
 
         public void FitToWidth()
         {
-            bool? invokeCheck = this.InvokeRequiredShort();
+            bool? invokeCheck = InvokeCheck.InvokeRequiredShort(this);
             if(invokeCheck != null && invokeCheck.Value == true)
             {
                 this.BeginInvoke(new FitToWidthDelegate(FitToWidthInvoked));
@@ -464,7 +455,7 @@ namespace QUARORIO.Controls.ImageLayout
 
         public void FitToHeight()
         {
-            bool? invokeCheck = this.InvokeRequiredShort();
+            bool? invokeCheck = InvokeCheck.InvokeRequiredShort(this);
             if(invokeCheck != null && invokeCheck.Value == true)
             {
                 this.BeginInvoke(new FitToHeightDelegate(FitToHeightInvoked));

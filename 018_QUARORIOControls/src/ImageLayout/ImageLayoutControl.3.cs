@@ -11,17 +11,10 @@ using System.Windows.Forms;
 
 using QUARORIO.Caching.Controller.Preview;
 using QUARORIO.Controls.ImageLayout;
-using QUARORIO.CPTypes.Helper;
 using QUARORIO.CPTypes.Interfaces.Dialog;
-using QUARORIO.CPTypes.TypeConverter;
-using QUARORIO.Graphic.Utilities;
-using QUARORIO.Logging;
-using QUARORIO.Processing;
-using QUARORIO.Service.Interfaces;
 using QUARORIO.Tools;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.InvokeCheck;
-using QUARORIO.Tools.MicrosoftExtensions.System.Windows.Forms;
 
 namespace QUARORIO.Controls.ImageLayout
 {

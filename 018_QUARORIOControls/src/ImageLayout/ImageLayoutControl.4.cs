@@ -15,7 +15,6 @@ using QUARORIO.Tools.Attributes;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Interfaces.Dialog;
 
-using QUARORIO.Controls.ImageLayout.Events;
 
 namespace QUARORIO.Controls.ImageLayout
 {

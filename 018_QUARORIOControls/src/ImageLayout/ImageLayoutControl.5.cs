@@ -1,10 +1,7 @@
 using QUARORIO.CP.Preview;
-using QUARORIO.CPTypes.Constants;
 using QUARORIO.CPTypes.Interfaces.Dialog;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.CPTypes.Localization;
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Caching.Tools;
 using Microsoft.VisualBasic.Devices;
 using System;
 using System.Collections.Generic;
@@ -12,14 +9,11 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Windows.Forms;
-using QUARORIO.CP.Preview.Properties;
 using QUARORIO.Caching.Controller.Preview;
-using QUARORIO.Caching.Views.MediaSourceView;
 
 
 namespace QUARORIO.Controls.ImageLayout
 {    
-    [QUARORIOContextHelp("18")]
     public partial class ImageLayoutControl : UserControl, IImageLayoutControl, IPreviewItemAccess, IErrorPoolSubscriber, IUpdateValidationVisualization
     {
         #region event handler logic scaling

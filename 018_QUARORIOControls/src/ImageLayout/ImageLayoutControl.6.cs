@@ -9,14 +9,11 @@ using System.ComponentModel.Design;
 using System.Linq;
 using System.Diagnostics;
 
-using CPObj = QUARORIO.CPTypes.CPTypesConstants.Object;
 
-using QUARORIO.Logging;
 using QUARORIO.Caching.Controller.Preview;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Interfaces.Dialog;
 using QUARORIO.Properties;
-using QUARORIO.Resources;
 using QUARORIO.Controls.Properties;
 using QUARORIO.Tools.Attributes;
 

@@ -21,63 +21,30 @@ using System.Drawing.Drawing2D;
 #region QUARORIO usings
 
 using QUARORIO.Caching.Controller.Preview;
-using QUARORIO.Caching.Controller.PugsJob;
 
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Interfaces.Dialog;
 
-using Quarorio.CoreCmpWrap;
-using Quarorio.CoreCmpWrap.QuarorioCoreTypes;
 
 using QUARORIO.BasicTypes;
-using QUARORIO.BasicTypes.Pages;
 using QUARORIO.BasicTypes.States;
 
-using QUARORIO.GalvaFen.DataAccess;
 
-using QUARORIO.Controls.ImageLayout.ImageLayout_QuarorioCoreGlue.PostScriptDecomposer;
 
 using QUARORIO.Tools;
 using BasicTools;
 using BasicTools.Help;
 
-using QUARORIO.Tools.Constants.Job;
-using QUARORIO.Tools.Constants.Media;
-using QUARORIO.Tools.Constants.Color;
 
-using QUARORIO.Tools.Constants.CollectConstants;
-using QUARORIO.Tools.Constants.CollectConstants.BasicExtendedColorSpaces;
 
-using QUARORIO.Tools.Extensions;
-using QUARORIO.Tools.Extensions.CPTypes;
 
-using QUARORIO.Tools.GUITools;
-using QUARORIO.Tools.GUITools.Rendering.Collections;
-using QUARORIO.Tools.GUITools.Rendering.Extensions;
-using QUARORIO.Tools.GUITools.Rendering.Colors.Interfaces;
 
-using QUARORIO.Tools.GUITools.Rendering.Colors.Colorimetrics;
-using QUARORIO.Tools.GUITools.Rendering.Colors.Colorimetrics.Objects;
 
-using QUARORIO.Tools.GUITools.Rendering.Colors.Colorimetrics.RGBState;
-using QUARORIO.Tools.GUITools.Rendering.Colors.Native.RGBState.Profiles;
-using QUARORIO.Tools.GUITools.Rendering.Colors.Native.RGBState.Collections;
 
-using QUARORIO.Tools.GUITools.Rendering.Colors.Colorimetrics.CMYKState;
-using QUARORIO.Tools.GUITools.Rendering.Colors.Native.CMYKState.Profiles;
-using QUARORIO.Tools.GUITools.Rendering.Colors.Native.CMYKState.Collections;
 
-using QUARORIO.Tools.GUITools.Rendering.Colors.Colorimetrics.Gray8BitState;
-using QUARORIO.Tools.GUITools.Rendering.Collections.Collections.Preview;
-using QUARORIO.Tools.GUITools.Rendering.Collections.Collections.Colors;
-using QUARORIO.Tools.GUITools.Rendering.Collections.Collections.MediaInfo;
 
 using QUARORIO.Tools.Attributes;
 
-using QUARORIO.Controls.ImageLayout.Tools.Extensions;
-using QUARORIO.Tools.GUITools.Controls.FormWindowManager.Interfaces;
-using QUARORIO.Controls.ImageLayout.Tools.Objects_Drawing;
-using QUARORIO.Tools.Devices;
 
 #endregion
 

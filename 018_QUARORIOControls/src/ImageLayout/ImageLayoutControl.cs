@@ -11,7 +11,6 @@ using QUARORIO.CPTypes.ImagePlacement;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Caching.Controller.Preview;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.CPTypes.Extensions.ImagePlacement;
 using QUARORIO.CPTypes.Interfaces.Dialog;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.InvokeCheck;

@@ -9,6 +9,7 @@ using QUARORIO.BasicTypes.States;
 using QUARORIO.Caching.Controller.Preview;
 using BasicTools.Help;
 using QUARORIO.Tools.Attributes;
+using FrameInfoHelper = QUARORIO.CPTypes.FrameInfoHelper;
 
 namespace QUARORIO.Controls.ImageList
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
-using BasicTypes;
-using QUARORIO.Controls.GlobalInterface;
 
 namespace QUARORIO.Controls.OptionGroupBox
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using PropertyChangedEventArgs = QUARORIO.Controls.ImageLayout.PropertyChangedEventArgs;
 
 namespace QUARORIO.Controls.OverviewTable
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using PropertyChangedEventArgs = QUARORIO.Controls.ImageLayout.PropertyChangedEventArgs;
 
 namespace QUARORIO.Controls.OverviewTable
 {

@@ -1,3 +1,4 @@
+using PropertyChangedEventArgs = QUARORIO.Controls.ImageLayout.PropertyChangedEventArgs;
 namespace QUARORIO.Controls.OverviewTable
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using QUARORIO.PrnService.Api.CpAction.Mixed;
 using QUARORIO.PrnService.Driver.Common.HostLabelJob;
 using QUARORIO.PrnService.Driver.Common.HostRip;
 using QUARORIO.PrnShared.Api;

@@ -1,4 +1,3 @@
-using QUARORIO.PrnService.Api.CpAction.Mixed;
 using QUARORIO.PrnService.Driver.Common.HostMeasurement;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;

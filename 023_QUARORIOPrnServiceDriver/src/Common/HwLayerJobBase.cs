@@ -1,5 +1,4 @@
 using QUARORIO.PrnShared.Common;
-using QUARORIO.PrnShared.Types;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 

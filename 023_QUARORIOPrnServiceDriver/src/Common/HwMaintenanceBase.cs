@@ -1,7 +1,6 @@
 using System;
 
 using QUARORIO.PrnShared.Api;
-using QUARORIO.PrnShared.Api.Cutting;
 
 namespace QUARORIO.PrnService.Driver.Common
 {

@@ -1,8 +1,6 @@
 namespace QUARORIO.PrnService.Driver.Common
 {
-    using BasicTypes.Definitions;
     using CPTypes;
-    using CPTypes.Device;
     using CPTypes.System;
     using PrnShared.Api;
     using PrnShared.Api.CpAction;

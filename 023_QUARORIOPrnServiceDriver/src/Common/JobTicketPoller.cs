@@ -6,7 +6,6 @@ using QUARORIO.PrnService.Driver.Common.Db;
 using QUARORIO.PrnService.Driver.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Uitls;
-using QUARORIO.PrnService.Driver.Api.Exceptions;
 using QUARORIO.BasicTypes.Interfaces;
 using QUARORIO.PrnShared.Api;
 

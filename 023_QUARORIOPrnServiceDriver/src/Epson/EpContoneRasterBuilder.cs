@@ -4,8 +4,6 @@ using QUARORIO.PrnService.Driver.Common.Config;
 using QUARORIO.PrnService.Driver.Api;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.CPInterop.RasterLib;
-using QUARORIO.PrnService.Driver.Api.Capabilities;
-using QUARORIO.PrnShared.Api.Drivers;
 
 namespace QUARORIO.PrnService.Driver.Epson
 {

@@ -1,11 +1,9 @@
 using QUARORIO.CPInterop.RasterLib;
 using QUARORIO.PrnService.Driver.Api;
-using QUARORIO.PrnService.Driver.Api.Capabilities;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnService.Driver.Common.Config;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.Drivers;
 
 namespace QUARORIO.PrnService.Driver.Epson
 {

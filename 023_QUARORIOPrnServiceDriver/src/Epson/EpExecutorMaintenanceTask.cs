@@ -1,8 +1,6 @@
-using QUARORIO.PrnService.Driver.Printer.EasyViewWeb;
 using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.Dashboard;
 using QUARORIO.PrnShared.Epson;
 using QUARORIO.PrnShared.Printer;
 

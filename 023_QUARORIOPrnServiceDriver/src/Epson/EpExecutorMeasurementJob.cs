@@ -5,7 +5,6 @@ namespace QUARORIO.PrnService.Driver.Epson
     using QUARORIO.PrnService.Driver.Common;
     using QUARORIO.PrnService.Driver.Common.HostMeasurement;
     using QUARORIO.PrnShared.Api;
-    using QUARORIO.PrnShared.Appl.Root;
     using QUARORIO.PrnShared.Api.CpAction;
     using QUARORIO.PrnService.Driver.Spooler;
 

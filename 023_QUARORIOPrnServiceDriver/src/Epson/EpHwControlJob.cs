@@ -6,7 +6,6 @@ using QUARORIO.PrnService.Driver.Epson.Status;
 using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Common.Mail;
 using QUARORIO.PrnShared.Uitls;
 
 namespace QUARORIO.PrnService.Driver.Epson

@@ -87,6 +87,14 @@ namespace QUARORIO.PrnService.Driver.Epson
             return new MeasurementStream(base.AllocJobStream(ctx), ctx);
         }
 
+        /// <summary>
+        /// Maintenance jobs never use the measurement protocol, so they get a plain job stream.
+        /// </summary>
+        public IDualStream AllocMaintenanceJobStream(ExecutionContextDual ctx)
+        {
+            return base.AllocJobStream(ctx);
+        }
+
         private MeasurementStream _depositedStream;
 
         public void DepositJobStreamForReuse(MeasurementStream s)

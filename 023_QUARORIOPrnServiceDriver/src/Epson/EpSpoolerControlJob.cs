@@ -5,9 +5,7 @@ using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common;
-using QUARORIO.PrnShared.Settings;
 using QUARORIO.PrnShared.Uitls;
-using QUARORIO.PrnShared.Common.Mail;
 using QUARORIO.PrnShared.Api.Printer;
 using QUARORIO.PrnShared.Epson;
 

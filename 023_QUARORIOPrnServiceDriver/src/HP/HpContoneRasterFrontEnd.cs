@@ -6,7 +6,6 @@ using QUARORIO.PrnService.Driver.HP.LFP;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.PrnShared.HP.L25500.Capabilities;
-using PrnTypes.Capabilities;
 
 
 namespace QUARORIO.PrnService.Driver.HP

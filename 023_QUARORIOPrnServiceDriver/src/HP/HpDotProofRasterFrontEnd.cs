@@ -1,6 +1,5 @@
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnService.Driver.HP.LFP;
-using QUARORIO.PrnService.DriverMixed;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 
@@ -14,7 +13,7 @@ namespace QUARORIO.PrnService.Driver.HP
 
         public override HpzR2PlRasterManaged CreateRasterManaged(ExecutionContextDual ctx, IDualStream stream, IImageInfo imageInfo, IcpPrintJobPageCalisetHwSettings caliSettings)
         {
-            IPatternHolder patternHolder = _pattern.PatternHolder;
+            DotProofPatternHolder patternHolder = _pattern.PatternHolder;
             // Both counts must agree before a converter is built. The image's input channels are
             // checked against the pattern's input colors, and the calibrated output channels
             // against its output colors. A mismatch on either stops the page with a

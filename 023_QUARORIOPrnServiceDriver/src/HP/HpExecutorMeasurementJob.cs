@@ -1,6 +1,5 @@
 using System;
 using QUARORIO.PrnService.Driver.Api;
-using QUARORIO.PrnService.Driver.Api.Executor;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnService.Driver.Common.HostMeasurement;
 using QUARORIO.PrnService.Driver.Printer;

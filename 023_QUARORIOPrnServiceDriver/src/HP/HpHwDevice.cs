@@ -1,5 +1,4 @@
 using System.Threading;
-using QUARORIO.PrnShared.Api.FrontEnd;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Uitls;
@@ -12,17 +11,6 @@ using System.Net;
 
 namespace QUARORIO.PrnService.Driver.HP
 {
-    /// <summary>
-    /// Contract for device objects that supply a status server and hand out job streams, with an
-    /// optional single-slot deposit for reusing a stream.
-    /// </summary>
-    public interface IHpDevice
-    {
-        IHpStatusServer GetStatusServer(ExecutionContextDual ctx);
-        MeasurementStream AllocJobStream(ExecutionContextDual ctx, bool measurementRequested, bool labelRequested);
-        void DepositJobStreamForReuse(MeasurementStream s);
-        MeasurementStream ReuseJobStream();
-    }
     /// <summary>
     /// Device base that adds measurement-aware job streams and a single deposited stream slot to
     /// the shared hardware device.
@@ -100,6 +88,14 @@ namespace QUARORIO.PrnService.Driver.HP
             return measurementAvailable
                 ? new MeasurementStream(hpm, ctx, _measurementQueue, labelRequested)
                 : new MeasurementStream(base.AllocJobStream(ctx), ctx);
+        }
+
+        /// <summary>
+        /// Maintenance jobs never use the measurement protocol, so they get a plain job stream.
+        /// </summary>
+        public IDualStream AllocMaintenanceJobStream(ExecutionContextDual ctx)
+        {
+            return base.AllocJobStream(ctx);
         }
 
         public void DepositJobStreamForReuse(MeasurementStream s)

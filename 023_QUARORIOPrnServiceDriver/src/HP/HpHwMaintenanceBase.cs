@@ -1,7 +1,6 @@
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnService.Driver.HP.LFP;
-using QUARORIO.PrnService.Driver.HP.PDL.Settings;
 
 namespace QUARORIO.PrnService.Driver.HP
 {

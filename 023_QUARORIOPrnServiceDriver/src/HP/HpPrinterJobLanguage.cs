@@ -8,10 +8,8 @@ using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.FrontEnd;
 using QUARORIO.PrnShared.HP.L25500.Capabilities;
 using QUARORIO.PrnShared.Printer;
-using PrnTypes.Capabilities;
 
 namespace QUARORIO.PrnService.Driver.HP
 {

@@ -6,7 +6,6 @@ namespace QUARORIO.PrnService.Driver.Imposition
 	using QUARORIO.PrnService.Driver.Common;
 	using QUARORIO.PrnShared.Api;
 	using QUARORIO.PrnShared.Api.CpAction;
-	using QUARORIO.PrnShared.Api.Common.CpAction;
     using QUARORIO.PrnShared.Common;
     
     /// <summary>

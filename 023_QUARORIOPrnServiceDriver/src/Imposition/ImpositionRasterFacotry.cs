@@ -9,7 +9,6 @@ namespace QUARORIO.PrnService.Driver.Imposition
 	using QUARORIO.PrnShared.Api.Capabilities;
 	using QUARORIO.PrnShared.Api.CpAction;
 	using QUARORIO.PrnShared.Common.Capabilities;
-    using QUARORIO.PrnShared.Api.Common.CpAction;
 
     /// <summary>
     /// Supplies the contone raster and the pre-scale factors that the imposition path uses.

@@ -8,14 +8,12 @@ using QUARORIO.PrnService.Driver.Api;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnService.Driver.Mutoh.Api;
 using QUARORIO.PrnService.Driver.Mutoh.VS628MP;
-using QUARORIO.PrnService.Properties;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.PrnShared.Mutoh;
 using QUARORIO.PrnShared.Mutoh.Capabilities;
 using QUARORIO.PrnShared.Mutoh.CpAction;
-using QUARORIO.PrnShared.Mutoh.Utilities;
 using QUARORIO.PrnShared.Printer;
 using BasicTools.Logging;
 

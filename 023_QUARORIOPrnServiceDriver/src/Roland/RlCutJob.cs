@@ -4,7 +4,6 @@ using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Common.CpAction;
-using QUARORIO.PrnShared.Components.Mixed.ClassUtil;
 using QUARORIO.PrnService.Driver.Api;
 using System.IO;
 using QUARORIO.PrnShared.Roland.CpAction;

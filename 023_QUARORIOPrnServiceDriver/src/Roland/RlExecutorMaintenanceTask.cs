@@ -1,15 +1,11 @@
 using BasicTypes;
 using CPTypes;
-using QUARORIO.BasicTypes.Session;
 using QUARORIO.PrnService.Driver.Common.HostRip;
 using QUARORIO.PrnService.Driver.Printer;
-using QUARORIO.PrnSessionService;
 using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Roland.Capabilities;
-using CpMixed;
-using CpMixed.Drawing;
 using QUARORIO.BasicTypes.States;
 using System.Diagnostics.Tracing;
 

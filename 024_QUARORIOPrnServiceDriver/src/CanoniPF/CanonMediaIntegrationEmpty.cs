@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using QUARORIO.PrnShared.Api;
-using QUARORIO.PrnShared.Mixed.MediaServer;
 
 namespace QUARORIO.PrnService.Driver.CanoniPF
 {

@@ -14,7 +14,7 @@ namespace QUARORIO.PrnService.Driver.CanoniPF
         /// <summary>
         /// Kept only in memory; starts Off and is never sent to a device.
         /// </summary>
-        private SpectroMode _spectroMode = SpectroMode.Off;
+        private SpectroMode _spectroMode = SpectroMode.SPECTRO_OFF;
 
         public override SpectroState GetSpectroState()
         {

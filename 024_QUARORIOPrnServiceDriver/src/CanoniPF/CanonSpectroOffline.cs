@@ -19,7 +19,7 @@ namespace QUARORIO.PrnService.Driver.CanoniPF
         /// Method to return spectro mode
         /// </summary>
         /// <returns>Spectro mode returned from offline spectro</returns>
-        public virtual SpectroMode GetSpectroMode() { return SpectroMode.Off; }
+        public virtual SpectroMode GetSpectroMode() { return SpectroMode.SPECTRO_OFF; }
 
         /// <summary>
         /// Method to return state change from Spectro State

@@ -66,7 +66,7 @@ namespace QUARORIO.PrnService.Driver.Mimaki
 			GC.KeepAlive(this);
 		}
 
-		protected unsafe HandleValue* _comPtrRaster;
+		protected unsafe ATL.HandleValue* _comPtrRaster;
 		protected ValueType _pIUnknRaster;
 		protected IImageInfo _imageParams;
 		protected ICapPrintmode _printMode;

@@ -6,7 +6,7 @@ namespace QUARORIO.PrnService.Driver.Roland
     using System.Runtime.ExceptionServices;
     using System.Runtime.InteropServices.ComTypes;
     using QUARORIO.PrnService.Driver.Common;
-    using Api = QUARORIO.PrnShared.Api;
+    using PrnApi = QUARORIO.PrnShared.Api;
 
     public partial class RlR2PlRasterManaged : Raster2PrnLanguageFrontend
     {
@@ -14,11 +14,11 @@ namespace QUARORIO.PrnService.Driver.Roland
 
         protected System.ValueType _pIUnknRaster;
 
-        protected Api.IImageInfo _imageParams;
+        protected PrnApi.IImageInfo _imageParams;
 
-        protected Api.Capabilities.ICapPrintmode _printMode;
+        protected PrnApi.Capabilities.ICapPrintmode _printMode;
 
-        protected Api.Capabilities.ICapChannelCount _channels;
+        protected PrnApi.Capabilities.ICapChannelCount _channels;
 
         protected int _preScaleX;
 
@@ -98,11 +98,11 @@ namespace QUARORIO.PrnService.Driver.Roland
 
         protected System.ValueType _pIUnknRaster;
 
-        protected Api.IImageInfo _imageParams;
+        protected PrnApi.IImageInfo _imageParams;
 
-        protected Api.Capabilities.ICapPrintmode _printMode;
+        protected PrnApi.Capabilities.ICapPrintmode _printMode;
 
-        protected Api.Capabilities.ICapChannelCount _channels;
+        protected PrnApi.Capabilities.ICapChannelCount _channels;
 
         protected int _preScaleX;
 

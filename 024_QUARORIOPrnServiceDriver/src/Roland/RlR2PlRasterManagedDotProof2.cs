@@ -5,7 +5,7 @@ namespace QUARORIO.PrnService.Driver.Roland
     using System.Runtime.ExceptionServices;
     using System.Runtime.InteropServices.ComTypes;
     using QUARORIO.PrnService.Driver.Common;
-    using Api = QUARORIO.PrnShared.Api;
+    using PrnApi = QUARORIO.PrnShared.Api;
     
     public class RlR2PlRasterManagedDotProof2 : RlR2PlRasterManaged2
     {
@@ -15,7 +15,7 @@ namespace QUARORIO.PrnService.Driver.Roland
         /// Stores the native pattern pointer after base construction. The pattern stays owned by
         /// its holder.
         /// </summary>
-        public unsafe RlR2PlRasterManagedDotProof2(Api.ExecutionContextDual ctx, Api.IDualStream stream, IRasterObj raster, Api.IImageInfo imageParams, Api.Capabilities.ICapPrintmode printMode, Api.Capabilities.ICapChannelCount channels, IPattern pattern)
+        public unsafe RlR2PlRasterManagedDotProof2(PrnApi.ExecutionContextDual ctx, PrnApi.IDualStream stream, IRasterObj raster, PrnApi.IImageInfo imageParams, PrnApi.Capabilities.ICapPrintmode printMode, PrnApi.Capabilities.ICapChannelCount channels, IPattern pattern)
             : base(ctx, stream, raster, imageParams, printMode, channels)
         {
             bool disposingOnException = false;

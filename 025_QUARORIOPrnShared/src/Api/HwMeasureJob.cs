@@ -1,11 +1,9 @@
 using QUARORIO.BasicTypes.States;
-using QUARORIO.CPTypes.Capabilities;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api.CpAction;
 using System;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Strip;
-using QUARORIO.Hw.Common.Types;
 using QUARORIO.PrnShared.Common.Db;
 using QUARORIO.CPTypes.Printer;
 

@@ -3,12 +3,9 @@ using System.Threading;
 using System.Timers;
 using QUARORIO.BasicTools;
 using QUARORIO.CP.Printer;
-using QUARORIO.CPTypes.PortClasses;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Canon.Api;
-using QUARORIO.PrnShared.Canon.API.SdkWrapper;
 using QUARORIO.PrnShared.Common.CpAction;
-using QUARORIO.Shared.Tools.ExportImportTool.Errors;
 
 namespace QUARORIO.PrnShared.Api
 {

@@ -3,9 +3,6 @@ using System.IO.Compression;
 
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common.CpAction;
-using QUARORIO.PrnShared.Api.Correction;
-using QUARORIO.PrnShared.Common.Correction;
-using QUARORIO.PrnShared.Mixed;
 using System.Collections.Concurrent;
 
 

@@ -1,18 +1,13 @@
 using System;
 using System.Collections.Generic;
 
-using QUARORIO.Tools.Common.XsdXml;
 
 using CpTypes = QUARORIO.PrnShared.Common.CpAction;
 using Capabilities = QUARORIO.PrnShared.Api.Capabilities;
-using Correction = QUARORIO.PrnShared.Api.Correction;
 using PrnTypes = QUARORIO.CPTypes.Printer;
-using CommonCorrection = QUARORIO.PrnShared.Common.Correction;
 using QUARORIO.PrnShared.Common;
-using QUARORIO.PrnShared.Mixed;
 using System.Collections.Concurrent;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.Correction;
 
 
 

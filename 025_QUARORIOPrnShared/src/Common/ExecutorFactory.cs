@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using QUARORIO.GalvaFen.Common;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Uitls;
@@ -70,6 +69,10 @@ namespace QUARORIO.PrnShared.Common
     /// </summary>
     class ExecutorOverDbBase : ActionExecutorBase
     {
+        /// <summary>
+        /// ThreadPool: Execute polls on a pool thread; CollectionExecution: the shared collection thread polls.
+        /// </summary>
+        public enum Strategy { ThreadPool, CollectionExecution }
 
         /// <summary>
         /// True until the first DoIteration call, so the cancel check and the move to processing

@@ -1,6 +1,4 @@
 using QUARORIO.CP.Printer;
-using QUARORIO.PrnShared.Dto.Utilities;
-using QUARORIO.PrnShared.Printer.Copy;
 
 namespace QUARORIO.PrnShared.Printer
 {

@@ -2,12 +2,8 @@ using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.Types;
 using QUARORIO.PrnShared.Common.Db;
 using QUARORIO.PrnShared.Printer;
-using QUARORIO.PrnShared.Work;
-using BasicTypes.Collections;
-using CpMixed;
 
 namespace QUARORIO.PrnShared.Roland
 {

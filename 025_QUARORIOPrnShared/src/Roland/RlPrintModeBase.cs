@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.Tools.XML;
-using BasicTypes.Collections;
 using QUARORIO.PrnShared.Printer;
 
 namespace QUARORIO.PrnShared.Roland

@@ -5,14 +5,12 @@ using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Api.Capabilities;	
 using QUARORIO.PrnShared.Canon.Ipf;
 using QUARORIO.PrnShared.Canon.Ipf.Capabilities;
-using QUARORIO.PrnShared.Common.Product;
 using QUARORIO.PrnShared.Uitls;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;
 using QUARORIO.Localized.Resources.Properties;
 using Resources = QUARORIO.Localized.Resources.Properties.Resources;
 using QUARORIO.Printers.Adapter;
-using ProductMethods = QUARORIO.PrnShared.Common.Product.ProductMethods;
 
 namespace QUARORIO.Printers.CanoniPF
 {

@@ -39,6 +39,14 @@ namespace QUARORIO.Printers.HP
 	internal class HPL25500_60 : AdapterBase
 	{
 		/// <summary>
+		/// Stored ink value of the latex ink, the only ink the model offers.
+		/// </summary>
+		protected enum InksEnum
+		{
+			HP_Latex
+		}
+
+		/// <summary>
 		/// Status fields below are written by Status_Changed on status request callbacks and read
 		/// by the public properties; always access them under _statusLock.
 		/// </summary>

@@ -10,7 +10,7 @@ namespace QUARORIO.Printers.IntegratedMeasurementDevices
     /// and are never null unless set to null.
     /// </summary>
     [ComVisible(false)]
-    class PrinterInternalMeasurementDeviceConstraints : IPrinterInternalMeasurementDeviceConstraints
+    partial class PrinterInternalMeasurementDeviceConstraints : IPrinterInternalMeasurementDeviceConstraints
     {
         /// <summary>
         /// Gets or sets a value indicating whether internal measurement device supports sheet printing.

@@ -63,7 +63,7 @@ namespace QUARORIO.Printers.PrinterUtilities
             }
             catch (Exception ex)
             {
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
             }
         }
 
@@ -194,7 +194,7 @@ namespace QUARORIO.Printers.PrinterUtilities
             if (papers != null)
                 ctpPapers.AddRange(papers);
 
-            papers = GetNativePapersFromPrinter(new QUARORIO.Printers.Epson.SureColorS9900.E9900(), cpSystem);
+            papers = GetNativePapersFromPrinter(new QUARORIO.Printers.E9900(), cpSystem);
             if (papers != null)
                 ctpPapers.AddRange(papers);
 

@@ -220,7 +220,7 @@ using QUARORIO.PrnShared.Epson.SCP20500; using QUARORIO.PrnShared.Epson;using QU
   }
 
   public virtual List<global::QUARORIO.CPTypes.Printer.Paper.SyncMediaGUIContainer> GetSyncMedia(){
-   var capPrinting = (Model.PrinterModel.GetPrintingCapabilities() as EpPrinting);
+   var capPrinting = (Model.PrinterModel.GetPrintingCapabilities(null, null) as EpPrinting);
 
    List<global::QUARORIO.CPTypes.Printer.Paper.SyncMediaGUIContainer> result = new List<SyncMediaGUIContainer>();
    try {
@@ -244,7 +244,7 @@ using QUARORIO.PrnShared.Epson.SCP20500; using QUARORIO.PrnShared.Epson;using QU
       var pt = this.PaperPool.GetPaperType(cps.CpsName);
       if (pt != null) {
        syncStatus = MediaSyncStatus.Synchronized;
-       var pObj = PrinterPaperPool.GetPrinterInstancePaper(pt.ID, this.Model.PrinterTypeID);
+       var pObj = PrinterPaperPool.GetPrinterInstancePaper(pt.ID, this.Model.PrinterTypeID, Guid.Empty);
        // ExactParent is stricter than Synchronized: the pool paper must also have the printer's
        // base media as its parent paper.
        if (pObj.AdvancedSettings is IAdvancedPaperWithParent && (pObj.AdvancedSettings as IAdvancedPaperWithParent).ParentPaper == guid) {
@@ -290,7 +290,7 @@ using QUARORIO.PrnShared.Epson.SCP20500; using QUARORIO.PrnShared.Epson;using QU
      return Guid.Empty;
     }
 
-    var baseMedia = (Model.PrinterModel.GetPrintingCapabilities() as EpPrinting).GetBaseMediaId((EpPaperBaseMedia)_printerLocalData.CpsList.Cps[slotNo - 1].BaseMedia);
+    var baseMedia = (Model.PrinterModel.GetPrintingCapabilities(null, null) as EpPrinting).GetBaseMediaId((EpPaperBaseMedia)_printerLocalData.CpsList.Cps[slotNo - 1].BaseMedia);
     int mpsId = _printerLocalData.CpsList.Cps[slotNo - 1].ID; 
     // An empty string stands in for a missing timestamp so the importer never receives null.
     var timestamp = "";
@@ -353,7 +353,7 @@ using QUARORIO.PrnShared.Epson.SCP20500; using QUARORIO.PrnShared.Epson;using QU
     if (!System.IO.Directory.Exists(calisetDirectory))
      System.IO.Directory.CreateDirectory(calisetDirectory);
 
-    var capPrinting = (Model.PrinterModel.GetPrintingCapabilities() as EpPrinting);
+    var capPrinting = (Model.PrinterModel.GetPrintingCapabilities(null, null) as EpPrinting);
 
     foreach (var item in incompleteMaps) {
      try {
@@ -440,7 +440,7 @@ using QUARORIO.PrnShared.Epson.SCP20500; using QUARORIO.PrnShared.Epson;using QU
 
    public IQuarorioResult ImportEmx(ICPSystem system, string emxFile) {
     try {
-     var pCapabilities = PrinterModel.GetPrintingCapabilities() as EpPrinting;
+     var pCapabilities = PrinterModel.GetPrintingCapabilities(null, null) as EpPrinting;
      var emxImport = new EmxImporter(system, PrinterTypeID, emxFile, pCapabilities.PrintModes, pCapabilities.Papers, GetRelativePrinterCalisetDirectory());
      return emxImport.ConfigureMediaCali();
     } catch(Exception e) {
@@ -454,12 +454,12 @@ using QUARORIO.PrnShared.Epson.SCP20500; using QUARORIO.PrnShared.Epson;using QU
     result.Add(masterBinding);
 
     var selectedPmId = masterBinding.CurrentPrintmodeConfigurationForCaliset.PrintModeGuid;
-    var pCapabilities = PrinterModel.GetPrintingCapabilities() as EpPrinting;
+    var pCapabilities = PrinterModel.GetPrintingCapabilities(null, null) as EpPrinting;
     // First throws if the selected print mode id is not among the model's print modes.
     var selectedPm = pCapabilities.PrintModes.First(pm => pm.Id.Equals(selectedPmId)) as EpPrintMode;
 
     var propertyInstances = system.SystemPools.PrinterPaperPool.GetPrinterInstancePaper(
-             masterBinding.Media.PaperType, this.PrinterTypeID).GetPropertyInstances("PrinterTypePaper");
+             masterBinding.Media.PaperType, this.PrinterTypeID, Guid.Empty).GetPropertyInstances("PrinterTypePaper");
     // Assumes the paper carries at least one PrinterTypePaper property instance exposing a Guid
     // ParentPaper property, read by reflection.
     var pTypePaper = propertyInstances[0];
@@ -492,7 +492,7 @@ using QUARORIO.PrnShared.Epson.SCP20500; using QUARORIO.PrnShared.Epson;using QU
    }
 
    public bool IsValidPrintMode4CCW(Guid pmId) {
-    var pCapabilities = PrinterModel.GetPrintingCapabilities() as EpPrinting;
+    var pCapabilities = PrinterModel.GetPrintingCapabilities(null, null) as EpPrinting;
     // First throws for an unknown id before the null check is reached; the null check only covers
     // a mode that is not an EpPrintMode.
     var ePrintMode = (pCapabilities.PrintModes.First(pm => pm.Id.Equals(pmId))) as EpPrintMode;

@@ -52,6 +52,43 @@ namespace BasicTools.Logging
     /// Represents a thread that does not derive from ColorProofProductThread. Example: 
     /// Any HashCalculatorThread will be identified as Independend
     ///</summary>
-    Independend
+    Independend,
+
+    /// <summary>
+    /// further threads that log into their own file
+    /// </summary>
+    GUI_MAIN,
+    StandardBaseCom,
+    None,
+    PrinterConnectionWatch,
+    ProofMessenger,
+    Main,
+    ColorProof,
+    GalvaFen,
+    Core,
+    Processing,
+    Nesting,
+    Undefined,
+    Red,
+    Driver_1,
+    NonSpecificProcess,
+    ExportImportTool,
+    Workflow,
+    ExportMeasurementService,
+    DefaultCP,
+    ConsoleApp1,
+    blank,
+    cyan,
+    EpsonDriver,
+    Driver,
+    Print,
+    DbSyncThread,
+    ArtistProduct,
+    Telemetry,
+    eCPMain,
+    CPSystem,
+    CP2013,
+    Contract,
+    Example
   }	
 }

@@ -218,7 +218,7 @@ namespace QUARORIO.CP.Validation
 
 
             //check if screen resolution is correct
-            if (image.ColorProcess.TypeOfProfile == ProfileType.OUT && image.ColorProcess.ProofType == ProofMethod.FULLYSIMULATED)
+            if (image.ColorProcess.TypeOfProfile == ProfileType.OUT && image.ColorProcess.ProofType == (int)OneBitProofType.DotProof)
             {
                 // _profileInfo was set from this same image's colour process in Validate.
                 var profileInfo = _profileInfo.OutParams;

@@ -15,7 +15,7 @@ using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.Validation;
 using QUARORIO.CPTypes.ColorProcessing;
-using QUARORIO.CPTypes.ColorProcessing.ProfileCOMInfo.OutputParams;
+using static QUARORIO.CPTypes.ColorProcessing.ProfileCOMInfo.OutputParams;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.ImageTypes;
 using QUARORIO.CPTypes.Types;

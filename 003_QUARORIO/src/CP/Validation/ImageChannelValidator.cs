@@ -104,7 +104,7 @@ namespace QUARORIO.CP.Validation
 						IMXN mxd = image.ColorProcess.UsedProfile as IMXN;
 						// The dot proof profile is used only for digital proofs; otherwise, or
 						// when it is empty, the contone profile is used.
-						if (!string.IsNullOrEmpty(mxd.DotProofProfile) && image.ColorProcess.ProofType == EnumProofType.DigitalProof)
+						if (!string.IsNullOrEmpty(mxd.DotProofProfile) && image.ColorProcess.ProofType == (int)OneBitProofType.DotProof)
 						{
 							profile = mxd.DotProofProfile;
 						}
@@ -227,7 +227,7 @@ namespace QUARORIO.CP.Validation
 							if (imageChannelsList[index].ColorDefinition.ColorType == CPTypes.ColorDefinition.ColorDefinition.colorType.SpotColor)
 							{
 								IImage iimage = jobElement as IImage;
-								if (iimage != null && iimage.ColorProcess.ProofType == EnumProofType.DigitalProof)
+								if (iimage != null && iimage.ColorProcess.ProofType == (int)OneBitProofType.DotProof)
 								{
 									MultiColourICCError<IJobElement> err = new MultiColourICCError<IJobElement>(jobElement);
 									err.Description = string.Format(Resources.Err_MultiColourICCProofNotFoundImageChannels, jobElement.FilePathName, imageChannelsList[index].ChannelName);
@@ -259,7 +259,7 @@ namespace QUARORIO.CP.Validation
 					// otherwise, matching the profile kind.
 					if (chName.StartsWith("Multi ICC:") && isMultiIccChannel)
 					{
-						if (imageObj.ColorProcess.ProofType == EnumProofType.DigitalProof)
+						if (imageObj.ColorProcess.ProofType == (int)OneBitProofType.DotProof)
 						{
 							chName = chName.Replace("Multi ICC:", "MXD:");
 						}

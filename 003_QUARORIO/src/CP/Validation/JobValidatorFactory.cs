@@ -59,6 +59,15 @@ namespace QUARORIO.CP.Validation
         }
 
         /// <summary>
+        /// Jobs are validated when they change, never periodically, so no update group has
+        /// periodic job validators.
+        /// </summary>
+        public List<IValidator<IJobElement>> GetValidatorsForPeriodicValidation(UpdateGroup updateGroup)
+        {
+            return new List<IValidator<IJobElement>>();
+        }
+
+        /// <summary>
         /// Builds the validator list for one update group. The first entry is what GetValidator
         /// returns for the group itself. That entry is null for the groups GetValidator skips, and
         /// the null stays in the list. The strip channel and image add-ons validators are appended

@@ -555,7 +555,7 @@ namespace QUARORIO.CacheStructure.Validator
             if (sharpening != null && sharpening.CurrentSharpness != SharpnessMethodType.None)
             {
                 if (image.ColorProcess != null &&
-                    image.ColorProcess.ProofType == ILF.ProofType.MonitorFile)
+                    image.ColorProcess.ProofType == (int)OneBitProofType.DotProof)
                 {
                     var result = new JobCommonError<Caching.Interfaces.IJobElement>
                     {
@@ -564,7 +564,7 @@ namespace QUARORIO.CacheStructure.Validator
                         Description = Resources.ErrMsg_NoSharpDP,
                     };
 
-                    // Sharpening is rejected for monitor file proofs. The return skips the range
+                    // Sharpening is rejected for dot proofs. The return skips the range
                     // checks, so this is the only error in that case.
                     valRes.errors.Add(result);
                     return;
@@ -768,7 +768,7 @@ namespace QUARORIO.CacheStructure.Validator
 
                 case ProfileType.MXN:
                     var MXN = image.ColorProcess.UsedProfile as IMXN;
-                    if (image.ColorProcess.ProofType == ILF.ProofType.MonitorFile)
+                    if (image.ColorProcess.ProofType == (int)OneBitProofType.DotProof)
                     {
                         if (cm.ProfileName != MXN.DotProofProfile)
                         {
@@ -802,7 +802,7 @@ namespace QUARORIO.CacheStructure.Validator
                     break;
                 case ProfileType.MX:
                     var MX = image.ColorProcess.UsedProfile as IMX;
-                    if (image.ColorProcess.ProofType == ILF.ProofType.MonitorFile)
+                    if (image.ColorProcess.ProofType == (int)OneBitProofType.DotProof)
                     {
                         if (cm.ProfileName != MX.DotProofProfile)
                         {

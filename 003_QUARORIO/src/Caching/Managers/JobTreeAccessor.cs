@@ -565,7 +565,7 @@ namespace QUARORIO.Caching.Managers
             {
                 // Screening proofs skip the L/P CMYK calculation. Strips pass their colour process
                 // but never calculate it.
-                calculateLPcmyk = (((IImage)jobElement).ColorProcess.ProofType == BraraNexProofType.Screening ? false : true);
+                calculateLPcmyk = (((IImage)jobElement).ColorProcess.ProofType == (int)OneBitProofType.DotProof ? false : true);
                 colorProcess = ((IImage)jobElement).ColorProcess;
             }
 
@@ -2256,7 +2256,7 @@ namespace QUARORIO.Caching.Managers
 
         #region GetColorProofConstraints
 
-        private IQuarorioResult GetColorProofConstraints(JobElementFactory jobElementFactory,
+        internal IQuarorioResult GetColorProofConstraints(JobElementFactory jobElementFactory,
             DefaultAdditionalJobElements defaultAdditionalJobElements, Guid unitID, string sDefJobElementsXml,
             Dictionary<LengthUnit, Guid> unitList, GUIControlingElement[] guiCtrlElements,
             ScaleOption defaultsvaleType)

@@ -1,5 +1,4 @@
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.DictionaryValues;
 using QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.CP.ColorConversion

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using QUARORIO.CPTypes.Printer.Cutting;
-using QUARORIO.CPTypes.Printer.Cutting.Blades;
+using static QUARORIO.CPTypes.Printer.Cutting.Blades;
 using QUARORIO.CP.Definitions;
 
 namespace QUARORIO.CP.Cut

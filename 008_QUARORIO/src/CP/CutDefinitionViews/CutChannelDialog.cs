@@ -16,7 +16,7 @@ namespace QUARORIO.CP.CutDefinitionViews
     using BasicTypes;
     using QUARORIO.CPTypes.Interfaces;
     using QUARORIO.CPTypes.Printer.Cutting;
-    using QUARORIO.CPTypes.Printer.Cutting.Blades;
+    using static QUARORIO.CPTypes.Printer.Cutting.Blades;
 
     /// <summary>
     /// Cutting descriptor dialog

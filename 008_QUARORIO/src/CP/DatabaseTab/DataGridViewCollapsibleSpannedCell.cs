@@ -9,7 +9,6 @@ using CPTools.ProductInfo.Boundaries;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.ProductInfo;
-using QUARORIO.Preview.Tools.ExportImportTool;
 using QUARORIO.CP.GUIElements;
 
 namespace QUARORIO.CP.DatabaseTab

@@ -8,12 +8,7 @@ using CPTools.ProductInfo.Boundaries;
 using QUARORIO.Controls;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CPTypes.Analysis.Printer;
-using QUARORIO.CPTypes.Analysis;
-using QUARORIO.CPTypes.Analysis.ServerConfiguration;
-using QUARORIO.CPTypes.Analysis.Job;
 using QUARORIO.CPTypes;
-using BraraNex.IO;
 using DrawingSizeType = System.Drawing.Size;
 
 

@@ -5,9 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Analysis;
-using QUARORIO.CPTypes.Analysis.Job;
-using QUARORIO.CPTypes.Analysis.Printer;
 using QUARORIO.CP.CaliContainers;
 
 using CPTools.ProductInfo.Boundaries;

@@ -16,7 +16,6 @@ using BasicTools.Logging;
 using BasicTools.Help;
 using System.ComponentModel;
 using QUARORIO.Tools.Attributes;
-using BasicTypes.CustomEventArgs;
 using general = global::CPTools.ProductInfo.Boundaries;
 
 namespace QUARORIO.CP.Dialogs
@@ -110,7 +109,7 @@ namespace QUARORIO.CP.Dialogs
 
         #region Variables
 
-        private Dialogs.ICaliSetCtrlController _controller;
+        private Dialogs.Interfaces.ICaliSetCtrlController _controller;
         private ICaliContainerFilter _filter;
         private List<Guid> _installedPrinterList;
         private List<CaliContainer> _currentContainerList;
@@ -217,7 +216,7 @@ namespace QUARORIO.CP.Dialogs
 
         #region Init/UpdateUI
 
-        public void Init(Dialogs.ICaliSetCtrlController controller)
+        public void Init(Dialogs.Interfaces.ICaliSetCtrlController controller)
         {
             controller.Trace(TraceLevels.Debug, "Init");
             _controller = controller;

@@ -11,7 +11,6 @@ using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.GUITools;
-using QUARORIO.GUITools.Design;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Controls;
 using System.ComponentModel;

@@ -1,6 +1,5 @@
 using QUARORIO.CP.Controller;
 using QUARORIO.Colors.SpotColors.Dialogs;
-using QUARORIO.CPTypes.ImportInterface;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CP.SpotColors;
 

@@ -12,26 +12,14 @@ using QUARORIO.CP.Standard;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Db;
-using QUARORIO.Db.DBCommon;
-using QUARORIO.Db.DBPersistence;
-using QUARORIO.Db.SqlServer.Query.Common;
-using QUARORIO.Db.SqlServer.Query.RenderJob;
-using QUARORIO.Exceptions;
 using QUARORIO.Interfaces;
-using QUARORIO.Interfaces.CollectionHandling;
-using QUARORIO.Interfaces.DataProviders;
 using QUARORIO.Interfaces.QuarorioResult;
 using QUARORIO.Localized.Resources;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Preview;
-using QUARORIO.Shared.Utils;
-using QUARORIO.WebService.Client.ColorServer;
-using QUARORIO.WebService.Client.ColorServer.Classes;
 using QUARORIO.Controls.Common;
 using QUARORIO.Controls.PropertyControls.Grid;
-using QUARORIO.Processing;
-using QUARORIO.Shared.ReturnValueHandler;
-using QUARORIO.Shared.Messages;
+using Keys = System.Windows.Forms.Keys;
 
 namespace QUARORIO.CP.Dialogs
 {

@@ -21,7 +21,6 @@ using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.Tools.ControlUtilties.QATools;
 using QUARORIO.Controls;
 using QUARORIO.Dialogs;
 using QUARORIO.UIErrorUpdater;

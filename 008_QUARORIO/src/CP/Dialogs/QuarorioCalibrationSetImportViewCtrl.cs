@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using QUARORIO.CP.CaliContainers.Interfaces;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Dialogs.Interfaces;
-using QUARORIO.CP.Manager;
-using QUARORIO.CP.Manager.Interfaces;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Controls;

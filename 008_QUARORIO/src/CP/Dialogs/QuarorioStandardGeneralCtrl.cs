@@ -6,7 +6,6 @@ using QUARORIO.CP.Standard;
 using QUARORIO.CPTypes.CommonComparer;
 using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.System;
-using QUARORIO.Enums;
 using QUARORIO.Localized.Resources.Properties;
 using System;
 using System.Collections.Generic;

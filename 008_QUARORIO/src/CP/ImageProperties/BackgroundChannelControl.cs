@@ -19,6 +19,7 @@ using System.IO;
 using QUARORIO.Caching;
 using QUARORIO.CP.Properties;
 using QUARORIO.Controls;
+using ISpotColorCache = QUARORIO.CPTypes.System.ISpotColorCache;
 // ReSharper disable BitwiseOperatorOnEnumWithoutFlags
 
 namespace QUARORIO.CP.ImageProperties

@@ -16,9 +16,8 @@ namespace QUARORIO.CP.QuarorioComboBoxes
     using QUARORIO.Tools.Registry;
     using QUARORIO.CP.Controls;
 
-    using TraceRL = BasicTools.TraceBase<BasicTools.Logging.RetainedLogEntryTrace>;
-    using QUARORIOTrace = BasicTools.TraceBase<BasicTools.Logging.GenericTrace>;
-    using QAmode = Tools.ControlUtilties.QAmode;
+    using QUARORIOTrace = global::BasicTools.TraceBase<global::BasicTools.Logging.GenericTrace>;
+    using QAmode = QUARORIO.Tools.ControlUtilties.QAmode;
     
     public partial class QuarorioComboBoxWithRecentItems : UserControl
     {
@@ -598,7 +597,7 @@ namespace QUARORIO.CP.QuarorioComboBoxes
                     {
                         // Items with an empty ID, such as the "Custom" entry, never enter the MRU
                         // list, and reordering happens only in production mode.
-                        if (selected.ComboItem.ID != Guid.Empty && QATools.Settings.Mode == QAmode.production)
+                        if (selected.ComboItem.ID != Guid.Empty && QATools.Settings.Mode == QAmode.Disabled)
                         {
                             MRUListMoveItemOnTop(selected.ComboItem.ID);
                         }

@@ -11,7 +11,6 @@ using QUARORIO.CP.GUIElements;
 using QUARORIO.CP.Printer;
 
 using QUARORIO.CPTypes.Types;
-using QUARORIO.CPTypes.Utils.Common;
 using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.Interfaces.ImpositionProofer;
 using QUARORIO.CPTypes.System;

@@ -1,5 +1,5 @@
 using System.Drawing;
-using QUARORIO.CPTypes.ColorProcessing.ProfileCOMInfo;
+using static QUARORIO.CPTypes.ColorProcessing.ProfileCOMInfo;
 
 using QUARORIO.CPTypes.ProductInfo;
 

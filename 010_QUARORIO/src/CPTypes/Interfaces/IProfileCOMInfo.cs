@@ -1,4 +1,4 @@
-using QUARORIO.CPTypes.ColorProcessing.ProfileCOMInfo;
+using static QUARORIO.CPTypes.ColorProcessing.ProfileCOMInfo;
 
 namespace QUARORIO.CPTypes.Interfaces
 {

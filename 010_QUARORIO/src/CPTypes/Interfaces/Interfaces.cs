@@ -361,23 +361,6 @@ namespace QUARORIO.CPTypes.Interfaces
         #endregion
     }
 
-    /// <summary>
-    /// T is limited to value types.
-    /// </summary>
-    public class QueueSplitterPosEventArg<T> : EventArgs where T : struct
-    {
-        public readonly T SplitterPosition;
-
-        #region Constructor
-
-        public QueueSplitterPosEventArg(T splitterPosition)
-        {
-            SplitterPosition = splitterPosition;
-        }
-
-        #endregion
-    }
-
     public class QueueJobInfoEventArg : EventArgs
     {
         private QueuejobInfo _jobInfo;

@@ -1,3 +1,4 @@
+using System;
 using QUARORIO.Caching.JobListView;
 
 namespace QUARORIO.CPTypes.JobList

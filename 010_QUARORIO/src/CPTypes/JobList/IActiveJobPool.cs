@@ -1,3 +1,4 @@
+using System;
 namespace QUARORIO.CPTypes.JobList
 {
     public interface IActiveJobPool

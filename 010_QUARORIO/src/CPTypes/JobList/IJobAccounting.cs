@@ -1,3 +1,4 @@
+using System;
 using QUARORIO.Db;
 using QUARORIO.CPTypes.QuarorioResult;
 

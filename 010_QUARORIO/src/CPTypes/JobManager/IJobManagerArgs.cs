@@ -1,3 +1,4 @@
+using System;
 namespace QUARORIO.CPTypes.JobManager
 {
     public interface IJobManagerArgs

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.CPTypes.Image.ChannelOrder;
+using static QUARORIO.CPTypes.Image.ChannelOrder;
 using QUARORIO.CPTypes.System;
 using static QUARORIO.CPTypes.Image.ChannelOrder.Method;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.QuarorioResult;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.QuarorioResult;

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.Xml;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.CP.Tools.ImageCOMInfo;
+using static QUARORIO.CP.Tools.ImageCOMInfo;
 using QUARORIO.CPInterop;
 using QUARORIO.CPTypes.ImageTypes;
 using QUARORIO.CPTypes.StaticFct;

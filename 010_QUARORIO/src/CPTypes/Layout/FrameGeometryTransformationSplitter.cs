@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
-using QUARORIO.CP.Tools.ImageCOMInfo;
+using static QUARORIO.CP.Tools.ImageCOMInfo;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPInterop;

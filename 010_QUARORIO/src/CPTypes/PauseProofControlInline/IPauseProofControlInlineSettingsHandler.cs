@@ -1,3 +1,4 @@
+using System;
 namespace QUARORIO.CPTypes.PauseProofControlInline
 {
     public interface IPauseProofControlInlineSettingsHandler

@@ -6,6 +6,7 @@ using QUARORIO.CPTypes.Types;
 
 namespace QUARORIO.CPTypes.ProductInfo
 {
+    using Image = global::System.Drawing.Image;
     public interface IDongleSecurity
     {
         string SerialNumber { get; }

@@ -32,17 +32,4 @@ namespace QUARORIO.CPTypes.QuarorioResult
             set;
         }
     }
-
-    public interface IQuarorioResultArgs
-    {
-        object ResultArgs
-        {
-            get;
-        }
-
-        /// <summary>
-        /// Takes a format string from the caller instead of producing fixed text.
-        /// </summary>
-        string FormatUserMessage(string formatString);
-    }
 }

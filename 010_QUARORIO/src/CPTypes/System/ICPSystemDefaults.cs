@@ -187,7 +187,7 @@ namespace QUARORIO.CPTypes.System
         /// </summary>
         void Init(ICPSystem cpSystem);
 
-        event EventHandler<PropertyValueChangedEventArgs> OnAutomaticallyInstallUpdates;
+        event EventHandler<QUARORIO.Controls.PropertyControls.PropertyValueChangedEventArgs> OnAutomaticallyInstallUpdates;
 
         event EventHandler<EventArgs> OCBatchIpUpdateEditInvoked;
         #endregion

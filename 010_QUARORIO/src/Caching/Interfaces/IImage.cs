@@ -13,7 +13,7 @@ using QUARORIO.Types;
 using QUARORIO.CPTypes.RippedImage;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.Interfaces;
-using QUARORIO.CPTypes.Image.ChannelOrder;
+using static QUARORIO.CPTypes.Image.ChannelOrder;
 
 namespace QUARORIO.Caching.Interfaces
 {

@@ -8,6 +8,7 @@ using QUARORIO.Cache.Interface;
 
 namespace QUARORIO.Caching.Preview
 {
+    using Image = global::System.Drawing.Image;
 	[BasicTools.Logging.Log("Preview")]
     public class PreviewServiceSingleton
 	{

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Drawing;
-using QUARORIO.CPTypes.Arguments;
-using QUARORIO.CPTypes.Delegates;
 using System.Globalization;
 
 using Convert = System.Convert;
@@ -14,8 +12,6 @@ using Path = System.IO.Path;
 using File = System.IO.File;
 using Directory = System.IO.Directory;
 using QUARORIO.CPTypes;
-using BasicTypes;
-using QUARORIO.CPTypes.Attributes;
 using QUARORIO.CPTypes.Scheduler;
 using BasicTools.FilePaths;
 

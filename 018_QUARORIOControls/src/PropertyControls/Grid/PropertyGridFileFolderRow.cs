@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Tools.ExtensionMethods;
 using QUARORIO.Controls.Properties;
 
 namespace QUARORIO.Controls.PropertyControls.Grid

@@ -5,9 +5,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 
-using QUARORIO.GalvaFen.Common;
 using QUARORIO.Controls;
-using QUARORIO.Controls.PropertyEditor;
 using QUARORIO.Tools.Attributes;
 
 namespace QUARORIO.Controls.PropertyControls.Grid

@@ -7,8 +7,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Globalization;
 
-using QUARORIO.Controls.PropertyControls.Grid.Designer;
-using QUARORIO.GalvaFen.Common;
 using QUARORIO.Tools.Attributes;
 namespace QUARORIO.Controls.PropertyControls.Grid
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using QUARORIO.Controls;
-using QUARORIO.GalvaFen.Common;
 using QUARORIO.CPTypes.Scheduler;
 
 namespace QUARORIO.Controls.PropertyControls.Grid

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using QUARORIO.Controls.Tools;
 using QUARORIO.Controls.WorkflowView.ControlParts;
 using QUARORIO.Controls.WorkflowView.Enums;
 using QUARORIO.Controls.WorkflowView.Interfaces;
 using QUARORIO.Controls.WorkflowView.Classes;
-using QUARORIO.Controls.Utils;
 using QUARORIO.Controls.Properties;
 
 using System.Management;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using QUARORIO.Controls.WorkflowView.Enums;
-using QUARORIO.Controls.WorkflowView.Interface;
 
 namespace QUARORIO.Controls.WorkflowView.ControlParts
 {

@@ -3,12 +3,10 @@ using System.Threading;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnService.Driver.Common;
-using QUARORIO.PrnService.Driver.Common.CtSupport;
 using QUARORIO.Shared.Tools;
 
 namespace QUARORIO.PrnService.Driver.Canon.Ipf
 {
-	using QUARORIO.System.IO;
 
 	internal class CanoniPFExecutorForSinglePrint : ExecutorForSinglePrintBase
 	{

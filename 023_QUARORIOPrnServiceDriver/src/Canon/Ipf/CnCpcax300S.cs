@@ -1,7 +1,5 @@
-using QUARORIO.PrnShared.Api.PrnDataModel;
 using QUARORIO.PrnShared.Api.CpAction;
 
-using QUARORIO.PrnService.DriverMixed;
 
 using QUARORIO.PrnService.Driver.CanoniPF;
 

@@ -1,9 +1,7 @@
 using QUARORIO.PrnService.Driver.CanoniPF;
 
-using QUARORIO.PrnService.DriverMixed;
 
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.PrnDataModel;
 
 namespace QUARORIO.PrnService.Driver.Canon.Ipf
 {

@@ -1,6 +1,5 @@
 using QUARORIO.PrnService.Driver.CanoniPF;
 
-using QUARORIO.PrnService.DriverMixed;
 
 using QUARORIO.PrnShared.Api.CpAction;
 

@@ -1,12 +1,9 @@
-using QUARORIO.PrnService.DriverMixed;
-using QUARORIO.PrnService.DriverMixed.CanoniPF;
 
 using QUARORIO.PrnService.Driver.CanoniPF;
 
 using QUARORIO.PrnShared.Api.CpAction;
 
 using QUARORIO.Shared;
-using QUARORIO.PrnShared.Api.PrnDataModel;
 
 namespace QUARORIO.PrnService.Driver.Canon.Ipf
 {

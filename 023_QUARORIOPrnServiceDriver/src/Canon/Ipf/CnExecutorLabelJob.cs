@@ -5,7 +5,6 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf
 {
 	using QUARORIO.PrnService.Driver.Common;
 	using QUARORIO.PrnShared;
-	using QUARORIO.System.IO;
 
 	internal class CnExecutorLabelJob : ExecutorForLabelJobBase
 	{

@@ -8,7 +8,6 @@ using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Canon.Api;
 using QUARORIO.PrnShared.Canon.Ipf;
-using QUARORIO.PrnService.Driver.Util;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnService.Driver.CanoniPF;
 

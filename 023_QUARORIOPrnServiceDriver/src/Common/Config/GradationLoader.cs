@@ -17,7 +17,7 @@ namespace QUARORIO.PrnService.Driver.Common.Config
     {
     }
     protected ProofType _proofType = ProofType.Half;
-    List<Gradations.Channel> _channelList = new List<Gradations.Channel>();
+    List<Common.Gradations.Channel> _channelList = new List<Common.Gradations.Channel>();
     private int _dotSizes = 1;
     public GradationLoader(IcpPrintJobPageCalisetHwSettings caliSettings, ProofType proofType)
     {
@@ -112,7 +112,7 @@ namespace QUARORIO.PrnService.Driver.Common.Config
 
         if (curr != null)
         {
-          AddChannel(new Gradations.Channel(ExternalFileReader.ReadFile(curr.Id)));
+          AddChannel(new Common.Gradations.Channel(ExternalFileReader.ReadFile(curr.Id)));
         }
         else
         {
@@ -120,7 +120,7 @@ namespace QUARORIO.PrnService.Driver.Common.Config
           BasicTools.Logging.Logging.LogMessage(string.Format("Pos={0}. Gradation file missing.", channel));
           // A channel without a gradation file still gets a linear curve so the channel count and
           // order stay intact.
-          AddChannel(Gradations.Channel.GetLinear(_caliSettings.Printmode.OutputBitDepth));
+          AddChannel(Common.Gradations.Channel.GetLinear(_caliSettings.Printmode.OutputBitDepth));
         }
       }
     }

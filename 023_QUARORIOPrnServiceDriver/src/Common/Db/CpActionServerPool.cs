@@ -10,7 +10,6 @@ using QUARORIO.PrnService.Common.CpAction;
 using QUARORIO.PrnService.Driver.Common.Config;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Common.Db.Stubs;
 using QUARORIO.PrnShared.Common.Db;
 using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.PrnShared.Properties;

@@ -4,7 +4,6 @@ using QUARORIO.PrnService.Driver.Common.HostRip;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Common.Misc;
 using QUARORIO.PrnShared.Uitls;
 
 namespace QUARORIO.PrnService.Driver.Common.HostLabelJob

@@ -6,7 +6,6 @@ using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnService.Driver.Common;
 
 using QUARORIO.CPInterop;
-using ChannelDiggerBridge;
 using QUARORIO.PrnShared.Api.CpAction;
 
 

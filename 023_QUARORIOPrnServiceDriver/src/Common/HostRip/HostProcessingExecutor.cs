@@ -11,7 +11,6 @@ using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Canon.Ipf.Capabilities;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Common.CpAction;
-using QUARORIO.PrnShared.Mixed;
 using QUARORIO.PrnShared.Uitls;
 using RlPrintModeXi = QUARORIO.PrnShared.Roland.VersaCamm.CapabilitiesXi.RlPrintMode;
 using RlPrintModeProofJetF780 = QUARORIO.PrnShared.Roland.VersaCamm.CapabilitiesProofJetF780.RlPrintMode;

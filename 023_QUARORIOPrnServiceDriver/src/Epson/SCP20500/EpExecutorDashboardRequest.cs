@@ -6,7 +6,6 @@ using QUARORIO.PrnShared.Epson.EMX;
 using QUARORIO.PrnShared.Epson.SCS;
 using QUARORIO.PrnService.Driver.Printer;
 using QUARORIO.PrnShared.Uitls;
-using QUARORIO.PrnShared.Api.CpStatusMonitor;
 
 namespace QUARORIO.PrnService.Driver.Epson.SCP20500
 {

@@ -4,7 +4,6 @@ using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnService.Driver.Api;
 using QUARORIO.PrnService.Driver.Epson;
-using QUARORIO.PrnService.Driver.Epson.Common;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Epson.SCS;

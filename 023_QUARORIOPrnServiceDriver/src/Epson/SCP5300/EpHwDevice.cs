@@ -4,7 +4,6 @@ using BasicTools.Logging;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnService.Driver.Epson.Status;
 using QUARORIO.PrnService.Driver.Epson.SCPx300;
-using QUARORIO.PrnService.Driver.Util;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common;

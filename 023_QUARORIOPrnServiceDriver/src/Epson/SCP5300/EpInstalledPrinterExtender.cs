@@ -2,7 +2,6 @@ using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Common.Capabilities;
 using QUARORIO.PrnShared.Epson;
-using QUARORIO.PrnShared.Epson.SCS.HTM2.Capabilities;
 using QUARORIO.PrnShared.Epson.SCP20500;
 
 namespace QUARORIO.PrnService.Driver.Epson.SCP5300

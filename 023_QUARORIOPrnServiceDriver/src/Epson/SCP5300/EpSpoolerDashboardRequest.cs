@@ -1,6 +1,5 @@
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.CpStatusMonitor;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnService.Driver.Printer;
 

@@ -18,7 +18,6 @@ using QUARORIO.PrnShared.Epson;
 using QUARORIO.PrnShared.Epson.SCPx300;
 using QUARORIO.PrnShared.Epson.SCPx300.Capabilities;
 using QUARORIO.PrnShared.Epson.SCPx300.CpAction;
-using QUARORIO.PrnShared.Epson.SCPx300.EpAction;
 using QUARORIO.PrnShared.Printer;
 
 namespace QUARORIO.PrnService.Driver.Epson.SCPx300

@@ -5,19 +5,15 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using QUARORIO.PrnSdKit;
 using QUARORIO.PrnService.Driver.Epson.SCPx300;
 using QUARORIO.PrnService.Driver.Epson.SCPxBase;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.Hardware;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Epson.SCPx300.Api;
 using QUARORIO.PrnShared.Epson.SCPx300.Capabilities;
-using QUARORIO.PrnShared.Exceptions;
 using QUARORIO.PrnShared.Printer;
-using QUARORIO.Tools.log;
 using QUARORIO.Tools.XML;
 
 namespace QUARORIO.PrnService.Driver.Epson.SCPx300

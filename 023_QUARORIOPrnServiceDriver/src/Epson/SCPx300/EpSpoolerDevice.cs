@@ -4,7 +4,6 @@ using QUARORIO.PrnService.Driver.Epson.Status;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Printer;
-using QUARORIO.PrnShared.Spooler;
 
 namespace QUARORIO.PrnService.Driver.Epson.SCPx300
 {

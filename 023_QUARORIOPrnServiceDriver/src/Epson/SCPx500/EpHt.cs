@@ -5,7 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using BasicTools.Version;
-using Quarorio.PrnService.Driver.Epson.SCPxBase;
+using QUARORIO.PrnService.Driver.Epson.SCPxBase;
 using QUARORIO.PrnService.Driver.Epson.SCPxBase;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;

@@ -1,6 +1,6 @@
 using System;
 using System.Xml;
-using Quarorio.PrnService.Driver.Epson.SCPxBase;
+using QUARORIO.PrnService.Driver.Epson.SCPxBase;
 using QUARORIO.PrnService.Driver.Epson.SCPxBase;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;

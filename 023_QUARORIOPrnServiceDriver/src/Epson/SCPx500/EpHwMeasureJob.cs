@@ -6,10 +6,8 @@ using System.Xml.Schema;
 using BasicTools;
 using BasicTools.Logging;
 using BasicTools.Util;
-using BasicTools.IO;
 
 using QUARORIO.BasicTypes;
-using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.BasicTypes.States;
 
 using QUARORIO.CPTypes;

@@ -1,15 +1,10 @@
 using System;
 using QUARORIO.PrnService.Driver.Api;
 using QUARORIO.PrnService.Driver.Common;
-using QUARORIO.PrnService.Driver.Printer.RasterFactoryBase;
-using QUARORIO.PrnShared.Api.Action;
+using static QUARORIO.PrnService.Driver.Printer.RasterFactoryBase;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Api.Capabilities;
-using QUARORIO.PrnShared.Api.Constants;
-using QUARORIO.PrnShared.Api.Job;
-using QUARORIO.PrnShared.Epson.Common;
 using QUARORIO.PrnShared.Epson.SCPx500.Capabilities;
-using QUARORIO.PrnShared.Mixed.Common.Xml;
 using QUARORIO.PrnShared.Printer;
 
 namespace QUARORIO.PrnService.Driver.Epson.SCPx500

@@ -4,7 +4,6 @@ using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Epson.EMX;
 using QUARORIO.PrnService.Driver.Epson.SCSMixed;
-using QUARORIO.PrnShared.Discovery;
 using QUARORIO.PrnShared.Epson.HTM2.Capabilities;
 using BasicTools.Logging;
 

@@ -6,8 +6,6 @@ using QUARORIO.PrnService.Driver.Printer;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common;
-using QUARORIO.PrnShared.Discovery;
-using QUARORIO.PrnShared.Epson.Discovery;
 using QUARORIO.PrnShared.Epson.EMX;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared.Uitls;

@@ -1,8 +1,5 @@
 using BasicTools.Logging;
-using QUARORIO.PrnService.Driver.Epson.EMX;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Discovery;
-using QUARORIO.PrnShared.Epson.Infra;
 
 using QUARORIO.PrnShared.Epson.EMX;
 using System.Threading;

@@ -1,4 +1,3 @@
-using QUARORIO.Cutting.Mixed;
 using QUARORIO.PrnService.Driver.Api;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnShared.Api;

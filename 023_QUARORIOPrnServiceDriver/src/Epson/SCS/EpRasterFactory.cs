@@ -3,7 +3,7 @@ using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Printer;
 
 using QUARORIO.PrnService.Driver.Printer;
-using QUARORIO.PrnService.Driver.Printer.RasterFactoryBase;
+using static QUARORIO.PrnService.Driver.Printer.RasterFactoryBase;
 
 using QUARORIO.PrnShared.Epson.HTM2.Capabilities;
 

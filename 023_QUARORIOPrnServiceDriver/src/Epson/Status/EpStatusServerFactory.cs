@@ -1,7 +1,6 @@
 using System;
 using QUARORIO.PrnService.Driver.Common;
 
-using QUARORIO.PrnShared.Epson.Database;
 using QUARORIO.PrnShared.Epson.SCS;
 
 namespace QUARORIO.PrnService.Driver.Epson.Status

@@ -1,8 +1,6 @@
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnShared.Printer;
-using QUARORIO.PrnShared.Connection;
-using QUARORIO.PrnService.Driver.Event;
 using QUARORIO.PrnService.Driver.Printer;
 
 namespace QUARORIO.PrnService.Driver.HP.L25500

@@ -1,14 +1,12 @@
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnService.Driver.Printer;
 using QUARORIO.PrnShared.Common;
-using QUARORIO.PrnShared.Common.Mail;
 using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.Api.CpAction;
 using System.Collections.Generic;
 using QUARORIO.PrnShared.HP.L25500.Capabilities;
 using QUARORIO.PrnShared.HP;
 using QUARORIO.PrnShared.Uitls;
-using QUARORIO.PrnShared.HP.L25500.HardwareSettings;
 using QUARORIO.PrnShared.Api.Printer;
 
 namespace QUARORIO.PrnService.Driver.HP.L25500

@@ -2,11 +2,8 @@ using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.HP;
 using QUARORIO.PrnShared.HP.L25500.Capabilities;
-using QUARORIO.PrnShared.HP.L25500.HardwareSettings;
-using QUARORIO.PrnShared.HP.CpCapabilities;
 using QUARORIO.PrnShared.Uitls;
 using QUARORIO.PrnService.Driver.Printer;
-using QUARORIO.PrnService.Driver.HP.L25500.Status;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnShared.Common.Capabilities;
 

@@ -6,10 +6,8 @@ using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.HP;
 using QUARORIO.PrnShared.HP.L25500.Capabilities;
-using QUARORIO.PrnShared.HP.L25500.HardwareSettings;
 using QUARORIO.PrnShared.Uitls;
 
-using QUARORIO.PrnService.Driver.HP.L25500.Status;
 
 namespace QUARORIO.PrnService.Driver.HP.L25500
 {

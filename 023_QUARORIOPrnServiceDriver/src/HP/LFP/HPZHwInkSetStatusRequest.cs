@@ -2,17 +2,12 @@ using System.Collections.Generic;
 
 using QUARORIO.PrnService.Driver.Printer;
 using QUARORIO.PrnService.Driver.Common;
-using QUARORIO.PrnService.Driver.Common.WebAccess;
 
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.Status;
-using QUARORIO.PrnShared.Common.Utils;
-using QUARORIO.PrnShared.Exceptions;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared.Uitls;
 
-using QUARORIO.CPTypes.Hardware.Printers;
 
 using BasicTools.Util;
 using QUARORIO.PrnShared.Api.Printer;

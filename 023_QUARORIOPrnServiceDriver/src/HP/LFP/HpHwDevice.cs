@@ -1,6 +1,5 @@
 using System.Runtime.Remoting;
 using BasicTools.Logging;
-using QUARORIO.PrnService.Driver.Measurement;
 using QUARORIO.PrnService.Driver.Printer;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;

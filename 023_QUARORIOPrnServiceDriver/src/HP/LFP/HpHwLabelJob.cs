@@ -1,9 +1,6 @@
 using BasicTools.Util;
-using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.LFP.CpAction;
-using QUARORIO.PrnShared.Helpers;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.Tools;
 

@@ -1,5 +1,4 @@
 using System;
-using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Measurement;

@@ -1,17 +1,12 @@
 using System;
 using QUARORIO.PrnService.Driver.Api;
-using QUARORIO.PrnService.Driver.Api.Retry;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnService.Driver.HP.Status;
 using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.Retry;
-using QUARORIO.PrnShared.Api.Status;
 using QUARORIO.PrnShared.Common.CpAction;
-using QUARORIO.PrnShared.Common.Utils;
-using QUARORIO.PrnShared.Engine;
 using QUARORIO.PrnShared.HP.LFP.CpAction;
 using QUARORIO.PrnShared.Uitls;
 using BasicTools.Util;

@@ -6,8 +6,6 @@ using QUARORIO.PrnService.Driver.Spooler;
 using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.Status;
-using QUARORIO.PrnService.Driver.Common.Status;
 using QUARORIO.PrnShared.HP;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared.Uitls;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Sheetmedia;
 using QUARORIO.PrnShared.HP.LFP;
 
 namespace QUARORIO.PrnService.Driver.HP.Status

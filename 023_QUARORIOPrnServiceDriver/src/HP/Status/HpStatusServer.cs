@@ -6,14 +6,10 @@ using Lextm.SharpSnmpLib;
 using Lextm.SharpSnmpLib.Security;
 
 using QUARORIO.PrnShared.Api;
-using QUARORIO.CP.Sheetmedia;
 using QUARORIO.CP.Printer;
 using QUARORIO.PrnShared.Uitls;
-using QUARORIO.PrnShared.Api.Drivers;
 using QUARORIO.PrnShared.Api.Printer;
 using QUARORIO.PrnService.Driver.Common;
-using QUARORIO.PrnShared.Api.Cl2;
-using QUARORIO.PrnShared.Mixed.Api.Drivers;
 using System.Linq;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.HP;

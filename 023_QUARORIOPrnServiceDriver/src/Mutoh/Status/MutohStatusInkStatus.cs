@@ -2,7 +2,6 @@ namespace QUARORIO.PrnService.Driver.Mutoh.Status
 {
     using QUARORIO.CP;
     using QUARORIO.PrnShared.Api.Printer;
-    using QUARORIO.PrnShared.Interop.Printer;
     using System;
     using System.Collections.Generic;
     using System.Linq;

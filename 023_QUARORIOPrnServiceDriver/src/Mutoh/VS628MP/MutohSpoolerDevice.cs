@@ -2,10 +2,7 @@ using QUARORIO.PrnService.Driver.Mutoh.Status;
 using QUARORIO.PrnService.Driver.Spooler;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Printer;
-using QUARORIO.Cutting.Mixed;
-using QUARORIO.Shared.Exception;
 using QUARORIO.PrnShared.Api.CpAction;
-using Driver_Exceptions = QUARORIO.PrnService.Driver.Api.v1_0.Exceptions;
 
 namespace QUARORIO.PrnService.Driver.Mutoh.VS628MP
 {

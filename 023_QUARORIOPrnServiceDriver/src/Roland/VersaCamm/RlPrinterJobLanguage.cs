@@ -1,5 +1,4 @@
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Printer.Resolutions;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Api.Printer;
 using QUARORIO.PrnShared.Roland.VersaCamm;

@@ -4,7 +4,6 @@ using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Common.Capabilities;
 using QUARORIO.PrnShared.Roland;
-using PrnSessionService;
 
 namespace QUARORIO.PrnService.Driver.Roland.VersaUV
 {

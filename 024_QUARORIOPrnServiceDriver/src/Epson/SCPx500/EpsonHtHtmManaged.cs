@@ -4,7 +4,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 
-using QUARORIO.PrnService.Driver.Epson.UnManaged;
 
 #endregion
 

@@ -3,7 +3,6 @@
 using System;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using QUARORIO.PrnService.Driver.Epson.UnManaged;
 
 #endregion
 

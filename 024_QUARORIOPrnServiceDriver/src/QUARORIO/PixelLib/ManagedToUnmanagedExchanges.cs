@@ -11,7 +11,7 @@ internal struct _SECURITY_ATTRIBUTES
 	private long _storage;
 }
 
-namespace QUARORIO.PixelLib
+namespace quarorio.PixelLib
 {
 	/// <summary>
 	/// Opaque 16-byte native layout; the size must match the native definition or copies and

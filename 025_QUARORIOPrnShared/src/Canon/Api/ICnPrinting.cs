@@ -1,4 +1,3 @@
-using QUARORIO.CP.CaptureDefinition;
 using QUARORIO.PrnShared.Api.Capabilities;
 
 namespace QUARORIO.PrnShared.Canon.Api

@@ -7,15 +7,12 @@ using QUARORIO.PrnShared.Common.CpAction;
 
 using QUARORIO.PrnShared.Api.Capabilities;
 
-using QUARORIO.PrnShared.Correction;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Canon.Api;
 
 using QUARORIO.PrnShared.Printer;
-using QUARORIO.PrnShared.Mixed;
 
 using QUARORIO.CPTypes.Printer;
-using QUARORIO.CPTypes.DevCtrl.Inline;
 
 using PrnTypes = QUARORIO.CPTypes.Printer;
 using QUARORIO.CPTypes.Types;

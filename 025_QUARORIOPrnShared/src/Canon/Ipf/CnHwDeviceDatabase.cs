@@ -3,16 +3,10 @@ using QUARORIO.CP.Printer;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.Log;
-using QUARORIO.PrnShared.Canon.Ipf.Ipf3x0S;
-using QUARORIO.PrnShared.Canon.Ipf.Ipf3x0S.WnProcess;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Common.Db;
-using QUARORIO.PrnShared.Common.Serializer;
-using QUARORIO.PrnShared.Device;
 using QUARORIO.PrnShared.Printer;
 using ACTION = QUARORIO.PrnShared.Common.CpAction;
-using SCH = QUARORIO.PrnShared.Canon.Ipf.Ipf3x0S.IpfSchedulerDefs; 
 
 namespace QUARORIO.PrnShared.Canon.Ipf
 {

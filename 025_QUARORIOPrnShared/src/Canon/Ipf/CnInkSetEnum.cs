@@ -1,6 +1,5 @@
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common.Types;
-using QUARORIO.Tools.Serialization;
 
 namespace QUARORIO.PrnShared.Canon.Ipf
 {

@@ -2,11 +2,9 @@ using QUARORIO.CP.Printer;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.Log;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Common.Db;
 using QUARORIO.PrnShared.Printer;
-using SCH = QUARORIO.PrnShared.Canon.Ipf.Ipf3x0S.IpfSchedulerDefs;
 namespace QUARORIO.PrnShared.Canon.Ipf
 {
     /// <summary>

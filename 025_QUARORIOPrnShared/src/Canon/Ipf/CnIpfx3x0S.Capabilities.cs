@@ -1,10 +1,8 @@
 using QUARORIO.CP.Printer;
 using QUARORIO.PrnShared.Api.Capabilities;
-using QUARORIO.PrnShared.Mixed;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared.Canon.Ipf.Capabilities;
 
-using CM = QUARORIO.PrnShared.Canon.Ipf.Ipf3x0S;
 
 namespace QUARORIO.PrnShared.Canon.Ipf
 {

@@ -2,7 +2,6 @@ using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.PrnShared.Common.Db;
-using SCH = QUARORIO.PrnShared.Canon.Ipf.Ipf3x0S.IpfSchedulerDefs;
 
 namespace QUARORIO.PrnShared.Canon.Ipf
 {

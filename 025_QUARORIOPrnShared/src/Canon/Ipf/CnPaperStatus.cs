@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using CP;
 using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.PrnShared.Common.Types;
 

@@ -1,17 +1,11 @@
 using System;
 using System.Reflection;
 using FileIO = System.IO.File;
-using CommonV5;
-using CP;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.Extensibility;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.PrnShared.Common.Types;
 using QUARORIO.PrnShared.Printer;
-using QUARORIO.PrnShared.Printer.Capabilities;
-using ObjectCollection = MLifter.Generics.ObjectCollection<object>;
-using QUARORIO.PrnShared.Canon.Ipf.Ipf3x0S;
 using QUARORIO.CP.Printer;
 
 namespace QUARORIO.PrnShared.Canon.Ipf

@@ -6,14 +6,8 @@ using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Common;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.PrnShared.Common.ControlDevices;
 using QUARORIO.PrnShared.Uitls;
-using QUARORIO.Common.Xml;
 using BT = QUARORIO.BasicTypes.Types;
-using QUARORIO.PrnShared.Common.ControlDevices.MeasureDeviceSpecial;
-using QUARORIO.PrnShared.Mixed.Misc;
-using QUARORIO.PrnShared.Api.ControlDevices;
-using QUARORIO.PrnShared.Common.ControlDevices.oemColorBlindness;
 
 namespace QUARORIO.PrnShared.Common.CpAction {
 	#region CpMeasureJob

@@ -9,6 +9,7 @@ using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Canon.Ipf.Capabilities;
 using QUARORIO.BasicTypes.States;
+using QUARORIO.CPTypes;
 using QUARORIO.Tools.XML;
 
 namespace QUARORIO.PrnShared.Common.CpAction

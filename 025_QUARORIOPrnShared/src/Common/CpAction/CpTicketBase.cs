@@ -17,7 +17,7 @@ namespace QUARORIO.PrnShared.Common.CpAction
         DateTime _created;
         int _prioriy;
         string _optionalSerialNr;
-        QUARORIO.BasicTypes.States.PrintJobPurpose _printJobType;
+        QUARORIO.CPTypes.PrintJobPurpose _printJobType;
         CpCancellationReason _cancellationReason;
 
 
@@ -171,7 +171,7 @@ namespace QUARORIO.PrnShared.Common.CpAction
             }
         }
 
-        public QUARORIO.BasicTypes.States.PrintJobPurpose PrintJobType
+        public QUARORIO.CPTypes.PrintJobPurpose PrintJobType
         {
             get
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using QUARORIO.GalvaFen.Common;
 using BasicTools.Logging;
 using System.Diagnostics;
 using QUARORIO.BasicTypes.Interfaces;
@@ -10,7 +9,7 @@ using QUARORIO.PrnShared.Api.CpAction;
 namespace QUARORIO.PrnShared.Common.Db
 {
     [Log("CpActionClientPool")]
-    public class CpActionClientPoolTrace : BasicTools.TraceBase<CpActionClientPoolTrace>
+    public class CpActionClientPoolTrace : global::BasicTools.TraceBase<CpActionClientPoolTrace>
     {
         /// <summary>
         /// Placeholders {0}, {1} and {3} are filled by the trace base; {2} is left out of this

@@ -3,7 +3,6 @@ using System;
 using QUARORIO.BasicTypes.Interfaces;
 using QUARORIO.PrnShared.Uitls;
 using System.Data.SqlClient;
-using QUARORIO.PrnShared.Service;
 using BasicTools;
 using BasicTools.Logging;
 using static BasicTools.Logging.Logging;

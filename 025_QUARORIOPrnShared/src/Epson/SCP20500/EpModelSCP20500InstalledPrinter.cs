@@ -1,6 +1,5 @@
 using System;
 
-using CPTypes = QUARORIO.PrnShared.CPTypes;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Common.Capabilities;

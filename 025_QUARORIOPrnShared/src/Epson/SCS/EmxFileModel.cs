@@ -1,5 +1,6 @@
 using System.Xml.Serialization;
 using QUARORIO.PrnShared.Epson.SCS.Capabilities;
+using QUARORIO.PrnShared.Epson.EMX;
 
 namespace QUARORIO.PrnShared.Epson.SCS
 {

@@ -1,9 +1,7 @@
-using QUARORIO.BasicTypes.CtpJob.IPCJobInfo;
 using QUARORIO.PrnShared.Common.Capabilities;
 using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.PrnShared.Api.CpAction;
 using System;
-using QUARORIO.PrnShared.Epson.Common;
 using QUARORIO.PrnShared.Epson.SCS.Capabilities;
 
 namespace QUARORIO.PrnShared.Epson.SCS

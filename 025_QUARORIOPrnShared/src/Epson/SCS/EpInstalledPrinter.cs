@@ -1,12 +1,11 @@
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Common;
-using QUARORIO.PrnShared.Common.AddOn;
 using QUARORIO.PrnShared.Common.Db;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared.Api.CpAction;
 
-namespace QUARORIO.PrnShared.Epson.SCS
+namespace QUARORIO.PrnShared.Epson
 {
     /// <summary>
     /// A class that implements IInstalledPrinter

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Common.Capabilities;
-using QUARORIO.PrnShared.Common.JobTicket;
-using QUARORIO.PrnShared.Common.JobTicket.Retstat;
 using QUARORIO.PrnShared.Epson.HTM2.Capabilities;
 using QUARORIO.PrnShared.Epson.SCS.Capabilities;
 

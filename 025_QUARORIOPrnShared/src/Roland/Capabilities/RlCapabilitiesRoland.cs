@@ -4,10 +4,8 @@ using System;
 using System.Xml.Serialization;
 
 using CP = QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.Device;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Common.CpAction;
-using QUARORIO.PrnShared.Common.Device;
 
 using QUARORIO.PrnShared.Printer;
 using PNSC = QUARORIO.PrnShared.Api.Capabilities;
@@ -17,6 +15,7 @@ using CC = QUARORIO.PrnShared.Common.Capabilities;
 
 namespace QUARORIO.PrnShared.Roland.Capabilities
 {
+	using CP = QUARORIO.PrnShared.Api.CpAction; // QUARORIO.CP would hide the file-level alias
 	class Rl2Maintenance : PNSC.ICapMaintenance
 	{
 		#region Static Members      

@@ -1,6 +1,6 @@
 using System.Text;
 using QUARORIO.CPTypes.Printer.Cutting;
-using QUARORIO.CPTypes.Printer.Cutting.Blades;
+using static QUARORIO.CPTypes.Printer.Cutting.Blades;
 using QUARORIO.PrnShared.Roland.Api;
 using QUARORIO.Tools.XML;
 using System.Xml.Serialization;

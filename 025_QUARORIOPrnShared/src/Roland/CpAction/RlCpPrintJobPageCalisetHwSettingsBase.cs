@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Xml.Serialization;
 using QUARORIO.PrnShared.Api;
-using QUARORIO.PrnShared.Api.Exceptions;
 using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared.Roland.Api;

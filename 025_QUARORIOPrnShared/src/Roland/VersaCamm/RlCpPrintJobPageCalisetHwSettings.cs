@@ -1,14 +1,11 @@
 using System.Xml.Serialization;
-using BasicTypes.Initialization;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.CpActionCallback;
 using QUARORIO.PrnShared.Roland.Api.VersaCamm;
 using QUARORIO.PrnShared.Roland.CpAction;
 using QUARORIO.PrnShared.Roland.VersaCamm.Capabilities;
 using QUARORIO.PrnShared.Roland.VersaCamm.CapabilitiesXi;
-using QUARORIO.PrnShared.Work;
 using QUARORIO.PrnShared.Roland.VersaCamm.CapabilitiesProofJetF780;
 using QUARORIO.PrnShared.Printer;
 

@@ -1,13 +1,10 @@
 using System.Xml.Serialization;
-using BasicTypes.Initialization;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.CpActionCallback;
 using QUARORIO.PrnShared.Roland.Api.VersaCamm;
 using QUARORIO.PrnShared.Roland.CpAction;
 using QUARORIO.PrnShared.Roland.VersaCamm.Capabilities;
-using QUARORIO.PrnShared.Work;
 using QUARORIO.Tools.XML;
 
 namespace QUARORIO.PrnShared.Roland.VersaCamm

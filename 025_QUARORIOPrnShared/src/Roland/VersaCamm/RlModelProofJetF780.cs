@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using BasicTypes.Initialization;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Roland.VersaCamm.CapabilitiesProofJetF780;
 using QUARORIO.PrnShared.Roland.Api.VersaCamm;
-using QUARORIO.PrnShared.Work;
 using QUARORIO.PrnShared.Common;
 
 namespace QUARORIO.PrnShared.Roland.VersaCamm

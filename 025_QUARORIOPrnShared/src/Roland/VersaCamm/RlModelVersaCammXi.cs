@@ -1,11 +1,9 @@
 using System.Collections.Generic;
-using BasicTypes.Initialization;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Roland.VersaCamm.CapabilitiesXi;
 using QUARORIO.PrnShared.Roland.Api.VersaCamm;
-using QUARORIO.PrnShared.Work;
 
 namespace QUARORIO.PrnShared.Roland.VersaCamm
 {

@@ -1,10 +1,7 @@
 using System;
-using BasicTypes.Initialization;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
-using QUARORIO.PrnShared.Api.Types;
 using QUARORIO.PrnShared.Common;
-using QUARORIO.PrnShared.Printer.Template;
 
 namespace QUARORIO.PrnShared.Roland.VersaCamm
 {

@@ -5,7 +5,6 @@ using QUARORIO.CPTypes.Printer;
 
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
-using QUARORIO.PrnShared.Api.Common;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Common.Capabilities;
 using QUARORIO.PrnShared.Printer;

@@ -8,7 +8,7 @@ namespace QUARORIO.Snippets
     /// </summary>
     [NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 2104)]
     [UnsafeValueType]
-    internal struct UnmanagedException
+    public struct UnmanagedException
     {
         private long dummy;
     }

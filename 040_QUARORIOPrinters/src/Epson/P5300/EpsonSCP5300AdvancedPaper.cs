@@ -6,7 +6,6 @@ using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.Printers.Adapter;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Epson.Epp;
 
 
 namespace QUARORIO.Printers.Epson.P5300

@@ -4,8 +4,6 @@ using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.Papers;
-using QUARORIO.PrnShared.Epson.SCS.Papers;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Printers.Adapter;
 using QUARORIO.CP.Printer;

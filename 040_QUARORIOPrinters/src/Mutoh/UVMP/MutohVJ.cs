@@ -247,9 +247,9 @@ namespace QUARORIO.Printers.Mutoh.UVMP
         /// Creates specified maintenance task.
         /// </summary>
         /// <returns>Maintenance task.</returns>
-        protected MutohMaintenance CreateMaintenance()
+        protected QUARORIO.Printers.Mutoh.MutohMaintenance CreateMaintenance()
         {
-            return new MutohMaintenance(this);
+            return new QUARORIO.Printers.Mutoh.MutohMaintenance(this);
         }
 
         //// Methods

@@ -17,7 +17,6 @@ using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.PrnShared.Roland.Versa;
 using QUARORIO.PrnShared.Roland.VersaCamm;
 using static QUARORIO.CP.Printer.PrinterBase;
-using RolandICollection = QUARORIO.PrnShared.Roland.ICollection;
 using QUARORIO.CPTypes.Printer;
 using System.Windows.Forms;
 using System.Runtime;

@@ -295,8 +295,8 @@ namespace QUARORIO.Printers.Roland.VersaCamm
                     List<string> supportedColors = new List<string>();
 
                     IInkColorDomain inkColorDomain = null;
-                    RlPrintMode printMode;
-                    printMode = ((CpPrintJobPageCalisetHwSettings)RlHwCalisetSettings).Printmode as RlPrintMode;
+                    QUARORIO.PrnShared.Roland.VersaCamm.Capabilities.RlPrintMode printMode;
+                    printMode = ((CpPrintJobPageCalisetHwSettings)RlHwCalisetSettings).Printmode as QUARORIO.PrnShared.Roland.VersaCamm.Capabilities.RlPrintMode;
 
                     // With no Roland print mode selected, the full printer-type domain applies.
                     if (printMode == null)

@@ -3,10 +3,7 @@ namespace QUARORIO.Printers.Roland.VersaUV
     using System.Runtime.InteropServices;
     
     using QUARORIO.Tools.Attributes;
-    using QUARORIO.PrnShared.Printers.Capabilities;
-    using QUARORIO.PrnShared.Printers.Actions;
     using QUARORIO.PrnShared.Api.Capabilities;
-    using QUARORIO.PrnShared.Printers;
     using QUARORIO.Localized.Resources;
     using QUARORIO.PrnShared.Api.CpAction;
     using QUARORIO.Tools.XML;

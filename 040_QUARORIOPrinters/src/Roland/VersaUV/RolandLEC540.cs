@@ -3,7 +3,6 @@ namespace QUARORIO.Printers.Roland.VersaUV
     using QUARORIO.Printers.Roland.Versa;
     using QUARORIO.PrnShared.Api.Capabilities;
     using QUARORIO.PrnShared.Api.CpAction;
-    using QUARORIO.PrnShared.Printers.Capabilities;
     using QUARORIO.Tools.Attributes;
     using QUARORIO.Tools.XML;
 

@@ -291,7 +291,7 @@ namespace QUARORIO.Printers.Roland.VersaUV
             }
 
 
-            internal override string GetPreferredColorizedPdfSourceString()
+            internal string GetPreferredColorizedPdfSourceString()
             {
                 // Printer supports both (CMYK and extended CMYK).
                 // Extended CMYK could be feed to printer only if white Ink is present,

@@ -17,7 +17,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// </summary>
         /// <param name="category">type of result</param>
         /// <param name="ex">exception</param>
-        public QuarorioContextResult(Interfaces.QuarorioResult.IQuarorioResultCategory category, Exception ex)
+        public QuarorioContextResult(QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory category, Exception ex)
             :base(category,ex)
         {
         }
@@ -27,7 +27,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// </summary>
         /// <param name="category">type of result</param>
         /// <param name="type">result identification</param>
-        public QuarorioContextResult(Interfaces.QuarorioResult.IQuarorioResultCategory category, Interfaces.QuarorioResult.IQuarorioResultType type)
+        public QuarorioContextResult(QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory category, QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType type)
             :base(category,type)
         {
         }
@@ -36,7 +36,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// Initialize result form 
         /// </summary>
         /// <param name="result"></param>
-        public QuarorioContextResult(Interfaces.QuarorioResult.IQuarorioResult result)
+        public QuarorioContextResult(QUARORIO.Interfaces.QuarorioResult.IQuarorioResult result)
             : base(result.ResultCategory, result.Type)
         {
             // Shares the source's nested list rather than copying it, so changes through either
@@ -51,7 +51,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// <summary>
         /// Context is set after the copy made by the chained constructor.
         /// </summary>
-        public QuarorioContextResult(Interfaces.QuarorioResult.IQuarorioResult result, object context)
+        public QuarorioContextResult(QUARORIO.Interfaces.QuarorioResult.IQuarorioResult result, object context)
             : this(result)
         {
             _context = context;
@@ -63,7 +63,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// <param name="category">type of result</param>
         /// <param name="ex">exception</param>
         /// <param name="context">context of the result</param>
-        public QuarorioContextResult(Interfaces.QuarorioResult.IQuarorioResultCategory category, Exception ex, object context)
+        public QuarorioContextResult(QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory category, Exception ex, object context)
             : this(category, ex)
         {
             _context = context;
@@ -75,7 +75,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// <param name="category">type of result</param>
         /// <param name="type">result identification</param>
         /// <param name="context">context of the result</param>
-        public QuarorioContextResult(Interfaces.QuarorioResult.IQuarorioResultCategory category, Interfaces.QuarorioResult.IQuarorioResultType type, object context)
+        public QuarorioContextResult(QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory category, QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType type, object context)
             : this(category, type)
         {
             _context = context;

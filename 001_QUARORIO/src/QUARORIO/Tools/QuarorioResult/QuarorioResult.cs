@@ -8,7 +8,7 @@ namespace QUARORIO.Tools.QuarorioResult
     /// <summary>
     /// Class InvalidFileResultArg
     /// </summary>
-    public class InvalidFileResultArg : Interfaces.QuarorioResult.IQuarorioResultArgs
+    public class InvalidFileResultArg : QUARORIO.Interfaces.QuarorioResult.IQuarorioResultArgs
     {
         /// <summary>
         /// Filename of the invalid file
@@ -67,7 +67,7 @@ namespace QUARORIO.Tools.QuarorioResult
     /// Represents an exception on the result stack
     /// </summary>
     [ComVisible(false)]
-    public class ExceptionResultArgs : Interfaces.QuarorioResult.IQuarorioResultArgs
+    public class ExceptionResultArgs : QUARORIO.Interfaces.QuarorioResult.IQuarorioResultArgs
     {
         private Exception _exception;
 
@@ -88,7 +88,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// Gets the result args.
         /// </summary>
         /// <value>The result args.</value>
-        object Interfaces.QuarorioResult.IQuarorioResultArgs.ResultArgs
+        object QUARORIO.Interfaces.QuarorioResult.IQuarorioResultArgs.ResultArgs
         {
             // Exposes the exception object itself, so callers can cast back to Exception and read
             // its inner exceptions or stack.
@@ -100,7 +100,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// </summary>
         /// <param name="formatString">The format string.</param>
         /// <returns></returns>
-        string Interfaces.QuarorioResult.IQuarorioResultArgs.FormatUserMessage(string formatString)
+        string QUARORIO.Interfaces.QuarorioResult.IQuarorioResultArgs.FormatUserMessage(string formatString)
         {
             // The format string is ignored; the exception's own message is returned unchanged
             // whatever is passed.
@@ -180,7 +180,7 @@ namespace QUARORIO.Tools.QuarorioResult
     /// Represents the result of an operation
     /// </summary>
     [ComVisible(false)]
-    internal class QuarorioResult : Interfaces.QuarorioResult.IQuarorioResult
+    internal class QuarorioResult : QUARORIO.Interfaces.QuarorioResult.IQuarorioResult
     {
         #region IComparable<IQuarorioResult> and IEquatable<IQuarorioResult> Members
 
@@ -189,7 +189,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// </summary>
         /// <param name="result">The result.</param>
         /// <returns></returns>
-        public int CompareTo(Interfaces.QuarorioResult.IQuarorioResult result)
+        public int CompareTo(QUARORIO.Interfaces.QuarorioResult.IQuarorioResult result)
         {
             if (result == null)
                 return 1;
@@ -235,7 +235,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// </summary>
         /// <param name="other">The other.</param>
         /// <returns></returns>
-        public bool Equals(Interfaces.QuarorioResult.IQuarorioResult other)
+        public bool Equals(QUARORIO.Interfaces.QuarorioResult.IQuarorioResult other)
         {
             bool result;
             int r;
@@ -252,12 +252,12 @@ namespace QUARORIO.Tools.QuarorioResult
         /// <summary>
         /// Type of this result
         /// </summary>
-        protected Interfaces.QuarorioResult.IQuarorioResultType _ResultType;
+        protected QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType _ResultType;
 
         /// <summary>
         /// Arguments of the result
         /// </summary>
-        protected Interfaces.QuarorioResult.IQuarorioResultArgs _Result;
+        protected QUARORIO.Interfaces.QuarorioResult.IQuarorioResultArgs _Result;
 
         /// <summary>
         /// The user message
@@ -272,12 +272,12 @@ namespace QUARORIO.Tools.QuarorioResult
         /// <summary>
         /// Result category
         /// </summary>
-        protected Interfaces.QuarorioResult.IQuarorioResultCategory _ResultCategory = QuarorioResultCategory.Unspecified;
+        protected QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory _ResultCategory = QuarorioResultCategory.Unspecified;
 
         /// <summary>
         /// Nested results
         /// </summary>
-        protected IList<Interfaces.QuarorioResult.IQuarorioResult> _NestedResults = new List<Interfaces.QuarorioResult.IQuarorioResult>();
+        protected IList<QUARORIO.Interfaces.QuarorioResult.IQuarorioResult> _NestedResults = new List<QUARORIO.Interfaces.QuarorioResult.IQuarorioResult>();
         #endregion
 
         #region constructors
@@ -292,7 +292,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// </summary>
         /// <param name="category">type of result</param>
         /// <param name="ex">exception</param>
-        public QuarorioResult(Interfaces.QuarorioResult.IQuarorioResultCategory category, Exception ex)
+        public QuarorioResult(QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory category, Exception ex)
         {
             // Unspecified is reserved as the initial value of the field, so constructors refuse it
             // to guarantee every built result has a real category.
@@ -321,7 +321,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// </summary>
         /// <param name="category">type of result</param>
         /// <param name="resultType">result identification</param>
-        public QuarorioResult(Interfaces.QuarorioResult.IQuarorioResultCategory category, Interfaces.QuarorioResult.IQuarorioResultType resultType)
+        public QuarorioResult(QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory category, QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType resultType)
         {
             if (QuarorioResultCategory.Unspecified == category)
                 throw new ArgumentException("QuarorioResult constructor: invalid result category passed!", "category");
@@ -372,7 +372,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// Gets or sets the result category.
         /// </summary>
         /// <value>The result category.</value>
-        public Interfaces.QuarorioResult.IQuarorioResultCategory ResultCategory
+        public QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory ResultCategory
         {
             get { return _ResultCategory; }
             // Category and type can be changed only inside this assembly, so outside code cannot
@@ -384,7 +384,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// Gets or sets the type.
         /// </summary>
         /// <value>The type.</value>
-        public Interfaces.QuarorioResult.IQuarorioResultType Type
+        public QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType Type
         {
             get { return _ResultType; }
             internal set { _ResultType = value; }
@@ -394,7 +394,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// Gets the nested results.
         /// </summary>
         /// <value>The nested results.</value>
-        public IList<Interfaces.QuarorioResult.IQuarorioResult> NestedResults
+        public IList<QUARORIO.Interfaces.QuarorioResult.IQuarorioResult> NestedResults
         {
             // Returns the live list, not a copy; adding to it changes this result, and a context
             // result built from it shares the same list.
@@ -443,7 +443,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// Gets or sets the result.
         /// </summary>
         /// <value>The result.</value>
-        public Interfaces.QuarorioResult.IQuarorioResultArgs Result
+        public QUARORIO.Interfaces.QuarorioResult.IQuarorioResultArgs Result
         {
             get { return _Result; }
             set { _Result = value; }

@@ -10,7 +10,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// <summary>
         /// Operation succeeded
         /// </summary>
-        public static Interfaces.QuarorioResult.IQuarorioResultCategory Success
+        public static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory Success
         {
             get { return _success; }
         }
@@ -18,35 +18,35 @@ namespace QUARORIO.Tools.QuarorioResult
         /// Each category is one shared instance created once per application domain; identity
         /// comparisons elsewhere rely on that.
         /// </summary>
-        private static Interfaces.QuarorioResult.IQuarorioResultCategory _success = new ResultCategory("Success");
+        private static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory _success = new ResultCategory("Success");
         /// <summary>
         /// Operation failed
         /// </summary>
-        public static Interfaces.QuarorioResult.IQuarorioResultCategory Error
+        public static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory Error
         {
             get { return _error; }
         }
-        private static Interfaces.QuarorioResult.IQuarorioResultCategory _error = new ResultCategory("Error");
+        private static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory _error = new ResultCategory("Error");
         /// <summary>
         /// Warning
         /// </summary>
-        public static Interfaces.QuarorioResult.IQuarorioResultCategory Warning
+        public static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory Warning
         {
             get { return _warning; }
         }
-        private static Interfaces.QuarorioResult.IQuarorioResultCategory _warning = new ResultCategory("Warning");
+        private static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory _warning = new ResultCategory("Warning");
         /// <summary>
         /// Trace
         /// </summary>
-        public static Interfaces.QuarorioResult.IQuarorioResultCategory Trace
+        public static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory Trace
         {
             get { return _trace; }
         }
-        private static Interfaces.QuarorioResult.IQuarorioResultCategory _trace = new ResultCategory("Trace");
+        private static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory _trace = new ResultCategory("Trace");
         /// <summary>
         /// Used to initialize Result
         /// </summary>
-        public static Interfaces.QuarorioResult.IQuarorioResultCategory Unspecified
+        public static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory Unspecified
         {
             get { return _unspecified; }
         }
@@ -54,6 +54,6 @@ namespace QUARORIO.Tools.QuarorioResult
         /// Never accepted by the result constructors; it marks a result that has not been given a
         /// real category.
         /// </summary>
-        private static Interfaces.QuarorioResult.IQuarorioResultCategory _unspecified = new ResultCategory("Unspecified");
+        private static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultCategory _unspecified = new ResultCategory("Unspecified");
     }
 }

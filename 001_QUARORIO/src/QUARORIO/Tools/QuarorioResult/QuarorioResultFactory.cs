@@ -63,7 +63,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// <param name="type">The type.</param>
         /// <param name="context">The context.</param>
         /// <returns></returns>
-        public static Interfaces.QuarorioResult.IQuarorioContextResult GetContextResult(IQuarorioResultCategory category,
+        public static QUARORIO.Interfaces.QuarorioResult.IQuarorioContextResult GetContextResult(IQuarorioResultCategory category,
                                                                               IQuarorioResultType type, object context)
         {
             return new QuarorioContextResult(category, type, context);
@@ -416,23 +416,23 @@ namespace QUARORIO.Tools.QuarorioResult
                 contextResult.Context = warnings;
                 // Messages are joined with a trailing space each, e.g. "a" and "b" give "a b ".
                 // With no children the result is a Success with an empty message.
-                warnings.ForEach(delegate(Interfaces.QuarorioResult.IQuarorioResult r) { contextResult.UserMessage += r.UserMessage + " "; });
+                warnings.ForEach(delegate(QUARORIO.Interfaces.QuarorioResult.IQuarorioResult r) { contextResult.UserMessage += r.UserMessage + " "; });
             }
             else if (contextResult.IsError)
             {
                 contextResult.Context = errors;
-                errors.ForEach(delegate(Interfaces.QuarorioResult.IQuarorioResult r) { contextResult.UserMessage += r.UserMessage + " "; });
+                errors.ForEach(delegate(QUARORIO.Interfaces.QuarorioResult.IQuarorioResult r) { contextResult.UserMessage += r.UserMessage + " "; });
             }
             else if (contextResult.Succeeded)
             {
                 contextResult.Context = context;
-                context.ForEach(delegate(Interfaces.QuarorioResult.IQuarorioResult r) { contextResult.UserMessage += r.UserMessage + " "; });
+                context.ForEach(delegate(QUARORIO.Interfaces.QuarorioResult.IQuarorioResult r) { contextResult.UserMessage += r.UserMessage + " "; });
             }
 
             // A context already set on the input overrides the list gathered above.
-            if (result is Interfaces.QuarorioResult.IQuarorioContextResult)
+            if (result is QUARORIO.Interfaces.QuarorioResult.IQuarorioContextResult)
             {
-                Interfaces.QuarorioResult.IQuarorioContextResult cR = result as Interfaces.QuarorioResult.IQuarorioContextResult;
+                QUARORIO.Interfaces.QuarorioResult.IQuarorioContextResult cR = result as QUARORIO.Interfaces.QuarorioResult.IQuarorioContextResult;
                 if (cR.Context != null)
                 {
                     contextResult.Context = cR.Context;

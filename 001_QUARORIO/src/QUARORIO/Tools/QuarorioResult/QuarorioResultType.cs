@@ -12,7 +12,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// <summary>
         /// Result type Exception
         /// </summary>
-        public static Interfaces.QuarorioResult.IQuarorioResultType Exception
+        public static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType Exception
         {
             get { return _exception; }
         }
@@ -20,51 +20,51 @@ namespace QUARORIO.Tools.QuarorioResult
         /// Every built-in type has an empty message, so results built from these keep an empty
         /// message unless one is set.
         /// </summary>
-        private static Interfaces.QuarorioResult.IQuarorioResultType _exception = new ResultType("Exception", "");
+        private static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType _exception = new ResultType("Exception", "");
         /// <summary>
         /// Result type Success
         /// </summary>
-        public static Interfaces.QuarorioResult.IQuarorioResultType Success
+        public static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType Success
         {
             get { return _success; }
         }
-        private static Interfaces.QuarorioResult.IQuarorioResultType _success = new ResultType("Success", "");
+        private static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType _success = new ResultType("Success", "");
         /// <summary>
         /// Custom type 
         /// </summary>
-        public static Interfaces.QuarorioResult.IQuarorioResultType Custom
+        public static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType Custom
         {
             get { return _custom; }
         }
-        private static Interfaces.QuarorioResult.IQuarorioResultType _custom = new ResultType("Custom", "");
+        private static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType _custom = new ResultType("Custom", "");
         /// <summary>
         /// Unknwon type
         /// </summary>
-        public static Interfaces.QuarorioResult.IQuarorioResultType UnknownError
+        public static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType UnknownError
         {
             get { return _unknownError; }
         }
-        private static Interfaces.QuarorioResult.IQuarorioResultType _unknownError = new ResultType("UnknownError", "");
+        private static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType _unknownError = new ResultType("UnknownError", "");
         /// <summary>
         /// Success result with warnings inside
         /// </summary>
-        public static Interfaces.QuarorioResult.IQuarorioResultType SucceededWithWarning
+        public static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType SucceededWithWarning
         {
             get { return _succeededWithWarning; }
         }
-        private static Interfaces.QuarorioResult.IQuarorioResultType _succeededWithWarning = new ResultType("SucceededWithWarning", "");
+        private static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType _succeededWithWarning = new ResultType("SucceededWithWarning", "");
         /// <summary>
         /// Succeeded / failed operation with interior subcomopents that are yet failed
         /// </summary>
-        public static Interfaces.QuarorioResult.IQuarorioResultType OneOrMoreNestedErrors
+        public static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType OneOrMoreNestedErrors
         {
             get { return _nestedError; }
         }
-        private static Interfaces.QuarorioResult.IQuarorioResultType _nestedError = new ResultType("OneOrMoreNestedErrors", "");
+        private static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType _nestedError = new ResultType("OneOrMoreNestedErrors", "");
         /// <summary>
         /// Operation depends of a preceeding one - which has failed before
         /// </summary>
-        public static Interfaces.QuarorioResult.IQuarorioResultType DepenencyError
+        public static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType DepenencyError
         {
             get { return _dependencyError; }
         }
@@ -72,7 +72,7 @@ namespace QUARORIO.Tools.QuarorioResult
         /// The property name is spelled differently from the type text; the text is what ToString
         /// and CompareTo use.
         /// </summary>
-        private static Interfaces.QuarorioResult.IQuarorioResultType _dependencyError = new ResultType("DependencyError", "");
+        private static QUARORIO.Interfaces.QuarorioResult.IQuarorioResultType _dependencyError = new ResultType("DependencyError", "");
 
 
     }

@@ -14,8 +14,8 @@ namespace QUARORIO.Tools.XML
 	/// </summary> 
 	/// 
 	/// <typeparam name="T">expected return type upon deserialization</typeparam>
-	[BasicTools.Logging.Log("Xml")]
-	public class InterfaceSerializer<T> : BasicTools.TraceBase<InterfaceSerializer<T>>, IXmlSerializable
+	[global::BasicTools.Logging.Log("Xml")]
+	public class InterfaceSerializer<T> : global::BasicTools.TraceBase<InterfaceSerializer<T>>, IXmlSerializable
 	{
 		#region conversion operators
 		public static implicit operator InterfaceSerializer<T>( T node )

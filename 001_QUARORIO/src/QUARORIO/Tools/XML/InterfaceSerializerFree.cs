@@ -15,8 +15,8 @@ namespace QUARORIO.Tools.XML
 	/// </summary> 
 	/// 
 	/// <typeparam name="T">expected return type upon deserialization</typeparam>
-	[BasicTools.Logging.Log("Xml")]
-	public class InterfaceSerializerFree<T> : BasicTools.TraceBase<InterfaceSerializerFree<T>>, IXmlSerializable
+	[global::BasicTools.Logging.Log("Xml")]
+	public class InterfaceSerializerFree<T> : global::BasicTools.TraceBase<InterfaceSerializerFree<T>>, IXmlSerializable
 	{
 		#region conversion operators
 		public static implicit operator InterfaceSerializerFree<T>( T node )
@@ -82,7 +82,7 @@ namespace QUARORIO.Tools.XML
 						strAssembly = subReader.GetAttribute( "assembly" );
 						if (String.IsNullOrEmpty(strAssembly))
 						{
-							Trace(BasicTools.Logging.TraceLevels.Error, "ReadXml: XML seems to have incorrect structure. Deserialization skipped.");
+							Trace(global::BasicTools.Logging.TraceLevels.Error, "ReadXml: XML seems to have incorrect structure. Deserialization skipped.");
 							return;
 						}
 					}

@@ -10,8 +10,8 @@ namespace QUARORIO.Tools.XML
 	/// XmlSerializer will write a section of the string as XML nodes instead
 	/// of the default behaviour of escaping the section as XML strings.
 	/// </summary>
-	[BasicTools.Logging.Log("Xml")]
-	public class SubXmlString : BasicTools.TraceBase<SubXmlString>, IXmlSerializable
+	[global::BasicTools.Logging.Log("Xml")]
+	public class SubXmlString : global::BasicTools.TraceBase<SubXmlString>, IXmlSerializable
 	{
 		#region conversion operators
 		public static implicit operator SubXmlString(string subXml)

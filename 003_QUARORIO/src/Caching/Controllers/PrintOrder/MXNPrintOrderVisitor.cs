@@ -39,7 +39,7 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
             // tried.
             if (!String.IsNullOrEmpty(mxn.DotProofProfile))
             {
-                if (image.ColorProcess.ProofType == ProofingType.Halftone ||
+                if (image.ColorProcess.ProofType == (int)QUARORIO.CPTypes.Types.OneBitProofType.DotProof ||
                     String.IsNullOrEmpty(mxn.ContoneProfile))
                 {
                     proofProfileChannelsPrintOrderCollection = this.GetNormalizedProfileColors(mxn.DotProofProfile);

@@ -7,7 +7,6 @@ using QUARORIO.CP.Channels.Model;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.Validation;
 using QUARORIO.CP.Validation.Interfaces;
-using QUARORIO.CPTools.Interfaces;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.Interfaces;
@@ -16,7 +15,6 @@ using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.SpotColors;
 using QUARORIO.BasicTypes;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.Caching.CachingTypes;
 using QUARORIO.CP.Cut;
 
 namespace QUARORIO.CP.Channels.Controllers

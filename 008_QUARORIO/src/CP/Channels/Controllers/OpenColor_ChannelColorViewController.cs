@@ -6,11 +6,8 @@ using QUARORIO.CP.Cut;
 using QUARORIO.CP.Channels.Model;
 using QUARORIO.CP.Channels.Interfaces;
 using QUARORIO.CP.Validation.Interfaces;
-using QUARORIO.CP.Channels.Properties;
 using QUARORIO.CP.Validation;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Caching.Data;
-using QUARORIO.Shared.Tools.Server;
 
 namespace QUARORIO.CP.Channels.Controllers
 {

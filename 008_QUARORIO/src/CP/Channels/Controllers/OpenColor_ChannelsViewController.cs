@@ -2,29 +2,15 @@ using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.CPTypes.Image;
-using QUARORIO.CP.Inputs.GroupedInput;
-using QUARORIO.CP.Router;
-using QUARORIO.Shared.Tools.Server;
 using QUARORIO.CP.Boundaries;
-using QUARORIO.Caching.QuarorioImageUtil;
-using QUARORIO.CP.Inputs;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.Caching.Data;
 using System.Windows.Forms;
 using QUARORIO.CP.Cut;
 using QUARORIO.CPTypes.System;
-using QUARORIO.BasicControls.Configuration;
 using QUARORIO.CP.Validation;
 using QUARORIO.CP.Channels.Interfaces;
 using QUARORIO.CP.Channels.Model;
-using QUARORIO.CP.Channels.Properties;
 using QUARORIO.CPTypes.ColorProcessing;
-using QUARORIO.CPTypes.ColorManagement.Interfaces.Color;
-using QUARORIO.CPTypes.Image.Interfaces;
-using QUARORIO.CP.Prexport.Options;
-using QUARORIO.CPTypes.Color.Define.Data;
-using QUARORIO.CPTypes.Custom;
-using QUARORIO.Database;
 using NLog;
 
 namespace QUARORIO.CP.Channels.Controllers
@@ -119,17 +105,17 @@ namespace QUARORIO.CP.Channels.Controllers
             int currentTableItemIndex = 0;
             foreach (IChannelTableItem tableItem in _channelTableItems)
             {
-                if (tableItem is ChannelTableItemMxnProof)
+                if (tableItem is ChannelTableItemMxProof)
                 {
                     bool isPreviousCompatible = false;
                     bool isNextCompatible = false;
-                    if (currentTableItemIndex > 0 && (_channelTableItems[currentTableItemIndex - 1] is ChannelTableItemMxnProof))
+                    if (currentTableItemIndex > 0 && (_channelTableItems[currentTableItemIndex - 1] is ChannelTableItemMxProof))
                     {
                         isPreviousCompatible = true;
                     }
                     // The last row has no next neighbour, so the index bound check must come
                     // before the lookup.
-                    if (currentTableItemIndex < _channelTableItems.Count - 1 && (tableItem is ChannelTableItemMxnProof) && (_channelTableItems[currentTableItemIndex + 1] is ChannelTableItemMxnProof))
+                    if (currentTableItemIndex < _channelTableItems.Count - 1 && (tableItem is ChannelTableItemMxProof) && (_channelTableItems[currentTableItemIndex + 1] is ChannelTableItemMxProof))
                     {
                         isNextCompatible = true;
                     }

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using QUARORIO.CP.Output;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.JobFile;
-using QUARORIO.Production;
 using QUARORIO.Caching.Interfaces;
 
 namespace QUARORIO.CP.Channels.Interfaces

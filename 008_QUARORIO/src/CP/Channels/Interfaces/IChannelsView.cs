@@ -1,22 +1,16 @@
 using System.Collections.Generic;
 using QUARORIO.Controls;
-using QUARORIO.CP.Channels.Controller.CommandParameters;
 using QUARORIO.CP.Channels.Model;
 using QUARORIO.CP.Cut;
-using QUARORIO.CP.OpenColorValidation;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CP.Standard;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Image;
-using QUARORIO.CPTypes.Image.ChannelOrder;
+using static QUARORIO.CPTypes.Image.ChannelOrder;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.System;
-using QUARORIO.Production;
-using Hqn;
-using Hqn.Channels;
-using Hqn.Extensions;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CP.Revulytics;
 

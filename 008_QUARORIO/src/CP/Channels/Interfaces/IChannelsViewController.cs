@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using QUARORIO.Controls;
 using QUARORIO.CP.Channels.View;
-using QUARORIO.CPTypes.Image.ChannelOrder;
+using static QUARORIO.CPTypes.Image.ChannelOrder;
 using QUARORIO.Caching.Interfaces;
 
 namespace QUARORIO.CP.Channels.Interfaces

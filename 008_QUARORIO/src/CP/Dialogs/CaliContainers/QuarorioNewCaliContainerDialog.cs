@@ -5,10 +5,6 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using BasicControls.BasicDataTypes;
-using BasicGUIControls.BasicDataTypes;
-using BasicControls.BasicInterfaces;
-using CPTypes;
 using QUARORIO.CPTools.Controls;
 using QUARORIO.CP;
 using QUARORIO.CP.CaliContainers;
@@ -31,7 +27,6 @@ using QUARORIO.Interfaces.QuarorioResult;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.UIErrorUpdater;
-using QUARORIO.CPTools.Controls.Common.ControlUpdateUIInterfaces;
 using CPTools.ProductInfo.Boundaries;
 using BasicTools.Help;
 

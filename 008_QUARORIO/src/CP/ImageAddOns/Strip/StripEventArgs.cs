@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.CanvasUI.Common;
 using QUARORIO.CPTypes.ColorProcessing;
 
 namespace QUARORIO.CP.ImageAddOns.Strip

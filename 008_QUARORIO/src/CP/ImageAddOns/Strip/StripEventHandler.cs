@@ -1,4 +1,3 @@
-using QUARORIO.Production;
 
 namespace QUARORIO.CP.ImageAddOns.Strip
 {

@@ -1,6 +1,5 @@
 using QUARORIO.CP.Boundaries;
 using QUARORIO.CP.CaliContainers;
-using QUARORIO.CP.Link;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.Validation;
 using QUARORIO.CPTypes.ColorProcessing;

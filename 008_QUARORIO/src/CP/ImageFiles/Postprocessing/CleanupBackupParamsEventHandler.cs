@@ -1,4 +1,3 @@
-using QUARORIO.CPTypes.DictionaryValues;
 using QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.CP.ImageFiles.Postprocessing

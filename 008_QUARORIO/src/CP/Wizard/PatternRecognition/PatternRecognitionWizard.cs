@@ -13,7 +13,6 @@ using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ProductInfo;
 using System.Drawing;
 using QUARORIO.SDK.Controls;
-using QUARORIO.Shared.Tools.BrandPalette;
 using QUARORIO.Types;
 
 namespace QUARORIO.CP.Wizard.PatternRecognition

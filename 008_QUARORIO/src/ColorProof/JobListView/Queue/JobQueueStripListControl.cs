@@ -6,7 +6,6 @@ using System.Collections;
 using System.Drawing.Drawing2D;
 using BasicTools.DragDrop;
 using QUARORIO.Controls;
-using QUARORIO.GalvaFen.Common;
 using QUARORIO.Selection;
 using QUARORIO.Tools.InvokeCheck;
 

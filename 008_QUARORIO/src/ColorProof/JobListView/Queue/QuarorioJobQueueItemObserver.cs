@@ -8,8 +8,6 @@ using BasicTools;
 using BasicTools.Logging;
 using Caching = QUARORIO.Caching;
 using Cachestruc = QUARORIO.CacheStructure;
-using ComInterface = QUARORIO.Processing.ComInterface;
-using Previewcachestruc = QUARORIO.Caching.CacheStructure;
 using Localization = QUARORIO.Localized.Resources.Properties;
 using CPTypes = QUARORIO.CPTypes;
 

@@ -15,12 +15,12 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Controls;
-using QUARORIO.ICCUtils;
 using QUARORIO.Selection;
 using QUARORIO.Tools;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.InvokeCheck;
 using BasicTools.DragDrop;
+using IListSource = QUARORIO.CPTypes.Interfaces.IListSource;
 
 namespace QUARORIO.ColorProof.JobListView.Queue
 {   

@@ -12,7 +12,6 @@ using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.System;
-using QUARORIO.Caching.Cache;
 using QUARORIO.Caching.Controller.Preview;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobListView;

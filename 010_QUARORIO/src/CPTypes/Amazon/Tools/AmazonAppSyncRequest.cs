@@ -38,7 +38,7 @@ namespace QUARORIO.CPTypes.Amazon.Tools
             _module = module;
         }
 
-        public AmazonAppSyncRequest(IStatusProvider provider) : this()
+        internal AmazonAppSyncRequest(IStatusProvider provider) : this()
         {
             _provider = provider;
         }

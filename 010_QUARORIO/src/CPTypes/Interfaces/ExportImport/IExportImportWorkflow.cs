@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using QUARORIO.Types;
 
 namespace QUARORIO.CPTypes.Interfaces.ExportImport

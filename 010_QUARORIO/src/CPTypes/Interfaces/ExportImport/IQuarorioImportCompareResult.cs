@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 namespace QUARORIO.CPTypes.Interfaces.ExportImport
 {
     using ExportImport = QUARORIO.CPTypes.ExportImport;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using QUARORIO.CPTypes.ExportImport;
 
 namespace QUARORIO.CPTypes.Interfaces.ExportImport

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 namespace QUARORIO.CPTypes.Interfaces.GamutViewer
 {
     public interface IGamutViewerSettings

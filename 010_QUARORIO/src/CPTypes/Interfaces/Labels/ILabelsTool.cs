@@ -1,3 +1,4 @@
+using System;
 using QUARORIO.Caching.Interfaces;
 
 namespace QUARORIO.CPTypes.Interfaces.Labels

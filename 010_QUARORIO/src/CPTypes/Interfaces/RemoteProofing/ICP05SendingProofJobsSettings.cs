@@ -1,3 +1,4 @@
+using System;
 namespace QUARORIO.CPTypes.Interfaces.RemoteProofing
 {
     public interface ICP05SendingProofJobsSettings

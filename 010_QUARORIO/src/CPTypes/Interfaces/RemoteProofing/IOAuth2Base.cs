@@ -1,3 +1,4 @@
+using System;
 using QUARORIO.CPTypes.RemoteProofing;
 
 namespace QUARORIO.CPTypes.Interfaces.RemoteProofing;

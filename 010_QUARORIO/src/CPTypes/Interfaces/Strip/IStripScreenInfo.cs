@@ -1,3 +1,4 @@
+using System;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes.Types;
 

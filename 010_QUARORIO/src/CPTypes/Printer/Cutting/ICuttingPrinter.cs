@@ -1,7 +1,7 @@
 using QUARORIO.CP.ConfigIds;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.PaperSettings;
-using QUARORIO.CPTypes.Printer.Cutting.Blades;
+using static QUARORIO.CPTypes.Printer.Cutting.Blades;
 using QUARORIO.CPTypes.Types;
 
 namespace QUARORIO.CPTypes.Printer.Cutting

@@ -1,6 +1,6 @@
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.PaperSettings;
-using QUARORIO.CPTypes.Printer.Cutting.Blades;
+using static QUARORIO.CPTypes.Printer.Cutting.Blades;
 using QUARORIO.CPTypes.Types;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-using QUARORIO.CPTypes.Printer.Cutting.Blades;
+using static QUARORIO.CPTypes.Printer.Cutting.Blades;
 
 namespace QUARORIO.CPTypes.Printer.Cutting
 {

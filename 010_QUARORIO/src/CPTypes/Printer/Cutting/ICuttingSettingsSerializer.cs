@@ -1,4 +1,4 @@
-using QUARORIO.CPTypes.Printer.Cutting.Blades;
+using static QUARORIO.CPTypes.Printer.Cutting.Blades;
 using System.Collections.Generic;
 
 namespace QUARORIO.CPTypes.Printer.Cutting

@@ -4,6 +4,7 @@ using System.Drawing;
 
 namespace QUARORIO.Caching.Controller.Preview
 {
+    using Image = global::System.Drawing.Image;
     public interface ILayoutPreview
     {
         bool IsInteractive { get; }

@@ -3,6 +3,7 @@ using QUARORIO.Caching.Model;
 
 namespace QUARORIO.Caching.Controller.Preview
 {
+    using Image = global::System.Drawing.Image;
     public class LayoutPreviewEventArgsWithDispose : LayoutPreviewEventArgs, System.IDisposable
     {
         public LayoutPreviewEventArgsWithDispose(ILayoutPreview iLayout, Image image) : base(iLayout, image)

@@ -5,6 +5,7 @@ using QUARORIO.CPTypes;
 
 namespace QUARORIO.Caching.Controller.Preview
 {
+    using Image = global::System.Drawing.Image;
     /// <summary>
     ///     Event with preview image as parameter
     /// </summary>

@@ -6,13 +6,11 @@ using System.Text;
 using System.Windows.Forms;
 using System.Resources;
 using System.Drawing;
-using QUARORIO.BasicTools.Collections;
 using QUARORIO.BasicTools.Caches;
 using QUARORIO.CPTypes.Job;
 using QUARORIO.CPTypes.Interfaces;
 using System.Reflection;
 using QUARORIO.CP.JobGridView;
-using QUARORIO.CPTypes.Models;
 using QUARORIO.Controls.Properties;
 namespace QUARORIO.ColorProof.JobGridView
 {

@@ -1,5 +1,4 @@
 using QUARORIO.BasicTools;
-using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Measurement;
 using QUARORIO.PrnService.Driver.Canon.Ipf.x400;

@@ -332,7 +332,7 @@ namespace QUARORIO.PrnService.Driver.HP.LFP.WebAccess
 	}
 
 	[XmlRoot(ElementName="System", IsNullable = true)]
-	public class System {
+	public class SystemInfo {
 		[XmlElement(ElementName="Locale", IsNullable = true)]
 		public string Locale { get; set; }
 
@@ -415,10 +415,10 @@ namespace QUARORIO.PrnService.Driver.HP.LFP.WebAccess
 		public string ShowJobAccounting { get; set; }
 
 /// <summary>
-/// Type here resolves to the System class declared in this namespace.
+/// Type here is the SystemInfo class declared in this namespace (element name System).
 /// </summary>
 [XmlElement(ElementName="System", IsNullable = true)]
-		public System System { get; set; }
+		public SystemInfo System { get; set; }
 
 [XmlElement(ElementName="Calibrations", IsNullable = true)]
 		public Calibrations Calibrations { get; set; }

@@ -1,6 +1,5 @@
 using System;
 using QUARORIO.PrnService.Driver.Roland.Api;
-using QUARORIO.PrnService.Driver.Api.Exception;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;

@@ -1,5 +1,4 @@
 using QUARORIO.PrnService.Driver.Roland.Api;
-using QUARORIO.PrnService.Driver.Api.Exception;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;

@@ -1,5 +1,3 @@
-using Cutting = QUARORIO.Cutting;
-using QUARORIO.PrnService.App.Driver;
 using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Api.Capabilities;

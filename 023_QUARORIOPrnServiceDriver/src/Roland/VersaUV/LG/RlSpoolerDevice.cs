@@ -1,9 +1,7 @@
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Api.IpcChannel;
 using QUARORIO.PrnService.Driver.Api;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
-using QUARORIO.PrnService.Driver.Api.Exception;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared.Common.Capabilities;
 

@@ -1,6 +1,5 @@
 using QUARORIO.PrnService.Driver.Api;
 using QUARORIO.PrnShared.Api.CpAction;
-using QUARORIO.PrnShared.Assemblies.CpAction;
 
 namespace QUARORIO.PrnService.Driver.Roland.VersaUV.VG3
 {

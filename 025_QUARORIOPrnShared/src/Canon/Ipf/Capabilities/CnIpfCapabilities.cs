@@ -26,7 +26,7 @@ namespace QUARORIO.PrnShared.Canon.Ipf.Capabilities
         /// <summary>
         /// Any call throws, so callers must not rely on this check.
         /// </summary>
-        public bool IsExecutable(Api.CpAction.IcpStatusRequest cpStatusRequest)
+        public bool IsExecutable(PrnShared.Api.CpAction.IcpStatusRequest cpStatusRequest)
         {
             throw new Exception("The method or operation is not implemented.");
         }
@@ -101,7 +101,7 @@ namespace QUARORIO.PrnShared.Canon.Ipf.Capabilities
                 new AvailableMaintenance(typeof(CnMaintenanceMediaFeedAmountAdjustment))
             };
 
-        public bool IsExecutable(Api.CpAction.IcpMaintenance cpMaintenanceJob)
+        public bool IsExecutable(PrnShared.Api.CpAction.IcpMaintenance cpMaintenanceJob)
         {
             throw new Exception("The method or operation is not implemented.");
         }

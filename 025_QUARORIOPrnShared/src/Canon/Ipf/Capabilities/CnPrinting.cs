@@ -6,7 +6,6 @@ using PrnTypes = QUARORIO.CPTypes.Printer;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.Canon.Api;
-using QUARORIO.PrnShared.Correction;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Properties;
 using QUARORIO.PrnShared.Common;

@@ -1,11 +1,9 @@
 using System;
-using QUARORIO.BasicTypes.Content;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Printer;
 using ColorType = System.Int32;
 using System.Xml.Serialization;
-using QUARORIO.PrnShared.Epson.HTM2.InvalidSeps;
 
 namespace QUARORIO.PrnShared.Epson.HTM2.Capabilities
 {

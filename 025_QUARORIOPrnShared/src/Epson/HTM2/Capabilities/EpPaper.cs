@@ -1,6 +1,4 @@
 using System;
-using QUARORIO.BasicTypes.Content;
-using QUARORIO.BasicTypes.Logging;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Printer;
 using System.Xml.Serialization;

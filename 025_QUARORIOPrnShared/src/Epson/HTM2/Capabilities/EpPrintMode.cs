@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QUARORIO.BasicTypes.Content;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Printer;

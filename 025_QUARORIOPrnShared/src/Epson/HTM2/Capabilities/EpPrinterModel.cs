@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using QUARORIO.BasicTypes.Logging;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared.Api.Capabilities;
 

@@ -1,11 +1,6 @@
 using System;
-using QUARORIO.BasicTypes.Content;
-using QUARORIO.BasicTypes.Logging;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Printer;
-using QUARORIO.PrnShared.Configuration;
-using QUARORIO.PrnShared.Common.JobTicket;
-using QUARORIO.PrnShared.Common.TypeExtensions;
 using QUARORIO.PrnShared.Properties;
 
 namespace QUARORIO.PrnShared.Epson.HTM2.Capabilities

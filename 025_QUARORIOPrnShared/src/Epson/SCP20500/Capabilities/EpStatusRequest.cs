@@ -22,7 +22,7 @@ namespace QUARORIO.PrnShared.Epson.SCP20500.Capabilities
 	    /// <summary>
 	    /// Always throws, so callers cannot ask this class whether a request can run.
 	    /// </summary>
-	    public bool IsExecutable(Api.CpAction.IcpStatusRequest cpStatusRequest)
+	    public bool IsExecutable(PrnShared.Api.CpAction.IcpStatusRequest cpStatusRequest)
 	    {
 	        throw new Exception("The method or operation is not implemented.");
 	    }

@@ -1,6 +1,5 @@
 using QUARORIO.CPTypes.Types;
 using QUARORIO.PrnShared.Api;
-using QUARORIO.PrnShared.CPTypes;
 using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.PrnShared.Epson.SCP20500.Capabilities;
 using ExternalFiles = QUARORIO.PrnShared.Properties.ExternalFiles;

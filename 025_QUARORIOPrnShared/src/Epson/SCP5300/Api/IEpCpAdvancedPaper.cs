@@ -3,6 +3,7 @@ using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common.Attributes;
+using BindableAttribute = QUARORIO.PrnShared.Common.Attributes.BindableAttribute;
 using QUARORIO.PrnShared.Properties;
 
 namespace QUARORIO.PrnShared.Epson.SCP5300.Api

@@ -1,4 +1,3 @@
-using QUARORIO.PrnShared.Annotation;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common.CpAction;

@@ -1,6 +1,5 @@
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common.CpAction;
-using QUARORIO.PrnShared.Annotation;
 using QUARORIO.CPTypes.Types;
 
 namespace QUARORIO.PrnShared.Epson.SCPx300.CpAction

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using QUARORIO.PrnShared.Annotation;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Printer;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared.Api.Capabilities;
-using QUARORIO.PrnShared.Printer.Interfaces;
 using QUARORIO.PrnShared.Properties;
 
 namespace QUARORIO.PrnShared.Roland.VersaUV.Capabilities

@@ -1,4 +1,5 @@
 using QUARORIO.Types;
+using Enums = QUARORIO.Types.Enums;
 
 namespace QUARORIO.CP.Dialogs.StandardDialog.Helper
 {

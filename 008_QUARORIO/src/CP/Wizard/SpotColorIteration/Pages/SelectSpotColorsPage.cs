@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using CPTools.ProductInfo.Boundaries;
 using QUARORIO.CP.Definitions;
-using QUARORIO.CP.Wizard.SpotColorIteration.Common;
 using QUARORIO.CP.Wizard.SpotColorIteration.Persistence;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.CustomStrip4PrinterMeasureDevice;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using CPTools.ProductInfo.Boundaries;
-using QUARORIO.CP.Dialogs.Controls.Localisation;
 using QUARORIO.CP.Dialogs.Interfaces;
 using QUARORIO.CP.Dialogs.RepositoryExchangeDlg;
 using QUARORIO.CPTools.Controls.Properties;

@@ -1,10 +1,6 @@
 using System.Windows.Forms;
 
 using QUARORIO.CPTypes.Enums;
-using QUARORIO.CPTypes.JobCreator;
-using QUARORIO.CPTypes.DTO.JobCreator;
-using QUARORIO.CPTypes.Types.JobCreator;
-using QUARORIO.CPTypes.DTO.EDPCD;
 using QUARORIO.SDK.Controls;
 using QUARORIO.CPTypes.Interfaces.Controller.Upload;
 

@@ -1,0 +1,14 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace QUARORIO.PrnService.Driver.HP.LFP
+{
+    [StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass]
+    public struct HpMeasurementUnmanaged
+    {
+        /// <summary>
+        /// Native HP measurement interface; only its address is kept.
+        /// </summary>
+        private long _storage;
+    }
+}
