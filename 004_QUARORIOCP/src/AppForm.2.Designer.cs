@@ -8,7 +8,7 @@ namespace QUARORIO.CP
             // 
             // mRemoveSpotColorContextMenuItem
             // 
-            this.mRemoveSpotColorContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mRemoveSpotColorContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mRemoveSpotColorContextMenuItem, "mRemoveSpotColorContextMenuItem");
             this.mRemoveSpotColorContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mRemoveSpotColorContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_delete;
@@ -19,7 +19,7 @@ namespace QUARORIO.CP
             // 
             // mEditSpotColorContextMenuItem
             // 
-            this.mEditSpotColorContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mEditSpotColorContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mEditSpotColorContextMenuItem, "mEditSpotColorContextMenuItem");
             this.mEditSpotColorContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mEditSpotColorContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_edit;
@@ -30,7 +30,7 @@ namespace QUARORIO.CP
             // 
             // mOptimizeSpotColorContextMenuItem
             // 
-            this.mOptimizeSpotColorContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mOptimizeSpotColorContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mOptimizeSpotColorContextMenuItem, "mOptimizeSpotColorContextMenuItem");
             this.mOptimizeSpotColorContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mOptimizeSpotColorContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.spotcolor_optimize;
@@ -41,7 +41,7 @@ namespace QUARORIO.CP
             // 
             // mSpotColorContextMenuSeparator1
             // 
-            this.mSpotColorContextMenuSeparator1.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
+            this.mSpotColorContextMenuSeparator1.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
             this.mSpotColorContextMenuSeparator1.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(200)))), ((int)(((byte)(200)))), ((int)(((byte)(200)))));
             this.mSpotColorContextMenuSeparator1.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
             this.mSpotColorContextMenuSeparator1.Name = "mSpotColorContextMenuSeparator1";
@@ -49,7 +49,7 @@ namespace QUARORIO.CP
             // 
             // mExportSpotColorContextMenuItem
             // 
-            this.mExportSpotColorContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mExportSpotColorContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mExportSpotColorContextMenuItem, "mExportSpotColorContextMenuItem");
             this.mExportSpotColorContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mExportSpotColorContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_export;
@@ -60,7 +60,7 @@ namespace QUARORIO.CP
             // 
             // mUploadSpotColorContextMenuItem
             // 
-            this.mUploadSpotColorContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mUploadSpotColorContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mUploadSpotColorContextMenuItem, "mUploadSpotColorContextMenuItem");
             this.mUploadSpotColorContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mUploadSpotColorContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Upload_to_Connect;
@@ -71,7 +71,7 @@ namespace QUARORIO.CP
             // 
             // mSpotColorMoreImportItem
             // 
-            this.mSpotColorMoreImportItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
+            this.mSpotColorMoreImportItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
             resources.ApplyResources(this.mSpotColorMoreImportItem, "mSpotColorMoreImportItem");
             this.mSpotColorMoreImportItem.ForeColor = System.Drawing.Color.Black;
             this.mSpotColorMoreImportItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_import;
@@ -97,7 +97,7 @@ namespace QUARORIO.CP
             // 
             // mAddStripsContextMenuItem
             // 
-            this.mAddStripsContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mAddStripsContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mAddStripsContextMenuItem, "mAddStripsContextMenuItem");
             this.mAddStripsContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mAddStripsContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_add;
@@ -108,7 +108,7 @@ namespace QUARORIO.CP
             // 
             // mEditStripsContextMenuItem
             // 
-            this.mEditStripsContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mEditStripsContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mEditStripsContextMenuItem, "mEditStripsContextMenuItem");
             this.mEditStripsContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mEditStripsContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_edit;
@@ -119,7 +119,7 @@ namespace QUARORIO.CP
             // 
             // mRemoveStripsContextMenuItem
             // 
-            this.mRemoveStripsContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mRemoveStripsContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mRemoveStripsContextMenuItem, "mRemoveStripsContextMenuItem");
             this.mRemoveStripsContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mRemoveStripsContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_delete;
@@ -130,7 +130,7 @@ namespace QUARORIO.CP
             // 
             // mStripsContextMenuSeparator1
             // 
-            this.mStripsContextMenuSeparator1.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
+            this.mStripsContextMenuSeparator1.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
             this.mStripsContextMenuSeparator1.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(200)))), ((int)(((byte)(200)))), ((int)(((byte)(200)))));
             this.mStripsContextMenuSeparator1.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
             this.mStripsContextMenuSeparator1.Name = "mStripsContextMenuSeparator1";
@@ -138,7 +138,7 @@ namespace QUARORIO.CP
             // 
             // mImportStripsContextMenuItem
             // 
-            this.mImportStripsContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mImportStripsContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mImportStripsContextMenuItem, "mImportStripsContextMenuItem");
             this.mImportStripsContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mImportStripsContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_import;
@@ -149,7 +149,7 @@ namespace QUARORIO.CP
             // 
             // mExportStripsContextMenuItem
             // 
-            this.mExportStripsContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mExportStripsContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mExportStripsContextMenuItem, "mExportStripsContextMenuItem");
             this.mExportStripsContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mExportStripsContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_export;
@@ -160,7 +160,7 @@ namespace QUARORIO.CP
             // 
             // mMainSplitContainer
             // 
-            this.mMainSplitContainer.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.windowContentBackground);
+            this.mMainSplitContainer.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.windowContentBackground);
             resources.ApplyResources(this.mMainSplitContainer, "mMainSplitContainer");
             this.mMainSplitContainer.Name = "mMainSplitContainer";
             // 
@@ -215,7 +215,7 @@ namespace QUARORIO.CP
             // 
             // mAddHotfolderContextMenuItem
             // 
-            this.mAddHotfolderContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mAddHotfolderContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mAddHotfolderContextMenuItem, "mAddHotfolderContextMenuItem");
             this.mAddHotfolderContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mAddHotfolderContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_add;
@@ -227,7 +227,7 @@ namespace QUARORIO.CP
             // 
             // mDuplicateHotfolderContextMenuItem
             // 
-            this.mDuplicateHotfolderContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mDuplicateHotfolderContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mDuplicateHotfolderContextMenuItem, "mDuplicateHotfolderContextMenuItem");
             this.mDuplicateHotfolderContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mDuplicateHotfolderContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_duplicate;
@@ -239,7 +239,7 @@ namespace QUARORIO.CP
             // 
             // mRemoveHotfolderContextMenuItem
             // 
-            this.mRemoveHotfolderContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mRemoveHotfolderContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mRemoveHotfolderContextMenuItem, "mRemoveHotfolderContextMenuItem");
             this.mRemoveHotfolderContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mRemoveHotfolderContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_remove;
@@ -251,7 +251,7 @@ namespace QUARORIO.CP
             // 
             // mEditHotfolderContextMenuItem
             // 
-            this.mEditHotfolderContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mEditHotfolderContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mEditHotfolderContextMenuItem, "mEditHotfolderContextMenuItem");
             this.mEditHotfolderContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mEditHotfolderContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_edit;
@@ -264,14 +264,14 @@ namespace QUARORIO.CP
             // mHotfolderContextSeparator1
             // 
             resources.ApplyResources(this.mHotfolderContextSeparator1, "mHotfolderContextSeparator1");
-            this.mHotfolderContextSeparator1.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
+            this.mHotfolderContextSeparator1.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
             this.mHotfolderContextSeparator1.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(200)))), ((int)(((byte)(200)))), ((int)(((byte)(200)))));
             this.mHotfolderContextSeparator1.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
             this.mHotfolderContextSeparator1.Name = "mHotfolderContextSeparator1";
             // 
             // mHoldHotfolderContextMenuItem
             // 
-            this.mHoldHotfolderContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mHoldHotfolderContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mHoldHotfolderContextMenuItem, "mHoldHotfolderContextMenuItem");
             this.mHoldHotfolderContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mHoldHotfolderContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Hotfolder_hold;
@@ -283,7 +283,7 @@ namespace QUARORIO.CP
             // 
             // mContinueHotfolderContextMenuItem
             // 
-            this.mContinueHotfolderContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mContinueHotfolderContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mContinueHotfolderContextMenuItem, "mContinueHotfolderContextMenuItem");
             this.mContinueHotfolderContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mContinueHotfolderContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfoldercontinue;
@@ -295,7 +295,7 @@ namespace QUARORIO.CP
             // 
             // mImportHotfolderContextMenuItem
             // 
-            this.mImportHotfolderContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mImportHotfolderContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mImportHotfolderContextMenuItem, "mImportHotfolderContextMenuItem");
             this.mImportHotfolderContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mImportHotfolderContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_import;
@@ -307,7 +307,7 @@ namespace QUARORIO.CP
             // 
             // mExportHotfolderContextMenuItem
             // 
-            this.mExportHotfolderContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mExportHotfolderContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mExportHotfolderContextMenuItem, "mExportHotfolderContextMenuItem");
             this.mExportHotfolderContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mExportHotfolderContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_export;
@@ -319,7 +319,7 @@ namespace QUARORIO.CP
             // 
             // mMigrateHotfolderContextMenuItem
             // 
-            this.mMigrateHotfolderContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mMigrateHotfolderContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mMigrateHotfolderContextMenuItem, "mMigrateHotfolderContextMenuItem");
             this.mMigrateHotfolderContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mMigrateHotfolderContextMenuItem.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
@@ -331,14 +331,14 @@ namespace QUARORIO.CP
             // mHotfolderContextSeparator2
             // 
             resources.ApplyResources(this.mHotfolderContextSeparator2, "mHotfolderContextSeparator2");
-            this.mHotfolderContextSeparator2.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
+            this.mHotfolderContextSeparator2.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
             this.mHotfolderContextSeparator2.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(200)))), ((int)(((byte)(200)))), ((int)(((byte)(200)))));
             this.mHotfolderContextSeparator2.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
             this.mHotfolderContextSeparator2.Name = "mHotfolderContextSeparator2";
             // 
             // mRescanHotfolderContextMenuItem
             // 
-            this.mRescanHotfolderContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mRescanHotfolderContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mRescanHotfolderContextMenuItem, "mRescanHotfolderContextMenuItem");
             this.mRescanHotfolderContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mRescanHotfolderContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0389_080430_Rescan;
@@ -364,9 +364,9 @@ namespace QUARORIO.CP
             // 
             // mWorkflowPrinterHoldToolStripMenuItem
             // 
-            this.mWorkflowPrinterHoldToolStripMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mWorkflowPrinterHoldToolStripMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mWorkflowPrinterHoldToolStripMenuItem, "mWorkflowPrinterHoldToolStripMenuItem");
-            this.mWorkflowPrinterHoldToolStripMenuItem.ForeColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
+            this.mWorkflowPrinterHoldToolStripMenuItem.ForeColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
             this.mWorkflowPrinterHoldToolStripMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_hold;
             this.mWorkflowPrinterHoldToolStripMenuItem.Name = "mWorkflowPrinterHoldToolStripMenuItem";
             this.mWorkflowPrinterHoldToolStripMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
@@ -375,9 +375,9 @@ namespace QUARORIO.CP
             // 
             // mWorkflowPrinterContinueToolStripMenuItem
             // 
-            this.mWorkflowPrinterContinueToolStripMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mWorkflowPrinterContinueToolStripMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mWorkflowPrinterContinueToolStripMenuItem, "mWorkflowPrinterContinueToolStripMenuItem");
-            this.mWorkflowPrinterContinueToolStripMenuItem.ForeColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
+            this.mWorkflowPrinterContinueToolStripMenuItem.ForeColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
             this.mWorkflowPrinterContinueToolStripMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_continue;
             this.mWorkflowPrinterContinueToolStripMenuItem.Name = "mWorkflowPrinterContinueToolStripMenuItem";
             this.mWorkflowPrinterContinueToolStripMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
@@ -387,16 +387,16 @@ namespace QUARORIO.CP
             // mWorkflowPrinterToolStripSeparator
             // 
             resources.ApplyResources(this.mWorkflowPrinterToolStripSeparator, "mWorkflowPrinterToolStripSeparator");
-            this.mWorkflowPrinterToolStripSeparator.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
+            this.mWorkflowPrinterToolStripSeparator.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
             this.mWorkflowPrinterToolStripSeparator.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(200)))), ((int)(((byte)(200)))), ((int)(((byte)(200)))));
             this.mWorkflowPrinterToolStripSeparator.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
             this.mWorkflowPrinterToolStripSeparator.Name = "mWorkflowPrinterToolStripSeparator";
             // 
             // mWorkflowConfigurePrinterToolStripMenuItem
             // 
-            this.mWorkflowConfigurePrinterToolStripMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mWorkflowConfigurePrinterToolStripMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mWorkflowConfigurePrinterToolStripMenuItem, "mWorkflowConfigurePrinterToolStripMenuItem");
-            this.mWorkflowConfigurePrinterToolStripMenuItem.ForeColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
+            this.mWorkflowConfigurePrinterToolStripMenuItem.ForeColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
             this.mWorkflowConfigurePrinterToolStripMenuItem.Image = global::QUARORIO.CP.Properties.Resources.ConfigPrinter;
             this.mWorkflowConfigurePrinterToolStripMenuItem.Name = "mWorkflowConfigurePrinterToolStripMenuItem";
             this.mWorkflowConfigurePrinterToolStripMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
@@ -405,9 +405,9 @@ namespace QUARORIO.CP
             // 
             // mWorkflowPrinterChangeMediaToolStripMenuItem
             // 
-            this.mWorkflowPrinterChangeMediaToolStripMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mWorkflowPrinterChangeMediaToolStripMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mWorkflowPrinterChangeMediaToolStripMenuItem, "mWorkflowPrinterChangeMediaToolStripMenuItem");
-            this.mWorkflowPrinterChangeMediaToolStripMenuItem.ForeColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
+            this.mWorkflowPrinterChangeMediaToolStripMenuItem.ForeColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
             this.mWorkflowPrinterChangeMediaToolStripMenuItem.Image = global::QUARORIO.CP.Properties.Resources.ChangeMedia;
             this.mWorkflowPrinterChangeMediaToolStripMenuItem.Name = "mWorkflowPrinterChangeMediaToolStripMenuItem";
             this.mWorkflowPrinterChangeMediaToolStripMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
@@ -416,9 +416,9 @@ namespace QUARORIO.CP
             // 
             // mWorkflowCalibratePrinterToolStripMenuItem
             // 
-            this.mWorkflowCalibratePrinterToolStripMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mWorkflowCalibratePrinterToolStripMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mWorkflowCalibratePrinterToolStripMenuItem, "mWorkflowCalibratePrinterToolStripMenuItem");
-            this.mWorkflowCalibratePrinterToolStripMenuItem.ForeColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
+            this.mWorkflowCalibratePrinterToolStripMenuItem.ForeColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
             this.mWorkflowCalibratePrinterToolStripMenuItem.Image = global::QUARORIO.CP.Properties.Resources.StartCali;
             this.mWorkflowCalibratePrinterToolStripMenuItem.Name = "mWorkflowCalibratePrinterToolStripMenuItem";
             this.mWorkflowCalibratePrinterToolStripMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
@@ -440,9 +440,9 @@ namespace QUARORIO.CP
             // 
             // mWorkflowOverviewAddHotFolderToolStripMenuItem
             // 
-            this.mWorkflowOverviewAddHotFolderToolStripMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mWorkflowOverviewAddHotFolderToolStripMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mWorkflowOverviewAddHotFolderToolStripMenuItem, "mWorkflowOverviewAddHotFolderToolStripMenuItem");
-            this.mWorkflowOverviewAddHotFolderToolStripMenuItem.ForeColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
+            this.mWorkflowOverviewAddHotFolderToolStripMenuItem.ForeColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
             this.mWorkflowOverviewAddHotFolderToolStripMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_add;
             this.mWorkflowOverviewAddHotFolderToolStripMenuItem.Name = "mWorkflowOverviewAddHotFolderToolStripMenuItem";
             this.mWorkflowOverviewAddHotFolderToolStripMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
@@ -451,9 +451,9 @@ namespace QUARORIO.CP
             // 
             // mWorkflowOverviewImportHotFolderToolStripMenuItem
             // 
-            this.mWorkflowOverviewImportHotFolderToolStripMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mWorkflowOverviewImportHotFolderToolStripMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mWorkflowOverviewImportHotFolderToolStripMenuItem, "mWorkflowOverviewImportHotFolderToolStripMenuItem");
-            this.mWorkflowOverviewImportHotFolderToolStripMenuItem.ForeColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
+            this.mWorkflowOverviewImportHotFolderToolStripMenuItem.ForeColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
             this.mWorkflowOverviewImportHotFolderToolStripMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_import;
             this.mWorkflowOverviewImportHotFolderToolStripMenuItem.Name = "mWorkflowOverviewImportHotFolderToolStripMenuItem";
             this.mWorkflowOverviewImportHotFolderToolStripMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
@@ -463,16 +463,16 @@ namespace QUARORIO.CP
             // mWorkflowOverviewToolStripSeparator
             // 
             resources.ApplyResources(this.mWorkflowOverviewToolStripSeparator, "mWorkflowOverviewToolStripSeparator");
-            this.mWorkflowOverviewToolStripSeparator.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
+            this.mWorkflowOverviewToolStripSeparator.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
             this.mWorkflowOverviewToolStripSeparator.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(200)))), ((int)(((byte)(200)))), ((int)(((byte)(200)))));
             this.mWorkflowOverviewToolStripSeparator.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
             this.mWorkflowOverviewToolStripSeparator.Name = "mWorkflowOverviewToolStripSeparator";
             // 
             // mWorkflowOverviewAddWorkflowToolStripMenuItem
             // 
-            this.mWorkflowOverviewAddWorkflowToolStripMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mWorkflowOverviewAddWorkflowToolStripMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mWorkflowOverviewAddWorkflowToolStripMenuItem, "mWorkflowOverviewAddWorkflowToolStripMenuItem");
-            this.mWorkflowOverviewAddWorkflowToolStripMenuItem.ForeColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
+            this.mWorkflowOverviewAddWorkflowToolStripMenuItem.ForeColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
             this.mWorkflowOverviewAddWorkflowToolStripMenuItem.Image = global::QUARORIO.CP.Properties.Resources.workflow_add;
             this.mWorkflowOverviewAddWorkflowToolStripMenuItem.Name = "mWorkflowOverviewAddWorkflowToolStripMenuItem";
             this.mWorkflowOverviewAddWorkflowToolStripMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
@@ -481,9 +481,9 @@ namespace QUARORIO.CP
             // 
             // mWorkflowOverviewImportWorkflowToolStripMenuItem
             // 
-            this.mWorkflowOverviewImportWorkflowToolStripMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
+            this.mWorkflowOverviewImportWorkflowToolStripMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelected);
             resources.ApplyResources(this.mWorkflowOverviewImportWorkflowToolStripMenuItem, "mWorkflowOverviewImportWorkflowToolStripMenuItem");
-            this.mWorkflowOverviewImportWorkflowToolStripMenuItem.ForeColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
+            this.mWorkflowOverviewImportWorkflowToolStripMenuItem.ForeColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowText);
             this.mWorkflowOverviewImportWorkflowToolStripMenuItem.Image = global::QUARORIO.CP.Properties.Resources.workflow_import;
             this.mWorkflowOverviewImportWorkflowToolStripMenuItem.Name = "mWorkflowOverviewImportWorkflowToolStripMenuItem";
             this.mWorkflowOverviewImportWorkflowToolStripMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
@@ -653,7 +653,7 @@ namespace QUARORIO.CP
             // 
             // mPapersMoreAddQuarorioItem
             // 
-            this.mPapersMoreAddQuarorioItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
+            this.mPapersMoreAddQuarorioItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
             resources.ApplyResources(this.mPapersMoreAddQuarorioItem, "mPapersMoreAddQuarorioItem");
             this.mPapersMoreAddQuarorioItem.ForeColor = System.Drawing.Color.Black;
             this.mPapersMoreAddQuarorioItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_sys_papers_media_add;
@@ -664,7 +664,7 @@ namespace QUARORIO.CP
             // 
             // mPapersMoreAddItem
             // 
-            this.mPapersMoreAddItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
+            this.mPapersMoreAddItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
             resources.ApplyResources(this.mPapersMoreAddItem, "mPapersMoreAddItem");
             this.mPapersMoreAddItem.ForeColor = System.Drawing.Color.Black;
             this.mPapersMoreAddItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_sys_papers_media_add;
@@ -675,7 +675,7 @@ namespace QUARORIO.CP
             // 
             // mPapersMoreSync
             // 
-            this.mPapersMoreSync.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
+            this.mPapersMoreSync.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
             resources.ApplyResources(this.mPapersMoreSync, "mPapersMoreSync");
             this.mPapersMoreSync.ForeColor = System.Drawing.Color.Black;
             this.mPapersMoreSync.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_sys_papers_media_add;
@@ -686,7 +686,7 @@ namespace QUARORIO.CP
             // 
             // mPapersMoreImportEmx
             // 
-            this.mPapersMoreImportEmx.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
+            this.mPapersMoreImportEmx.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.worflowItemSelectedDark);
             resources.ApplyResources(this.mPapersMoreImportEmx, "mPapersMoreImportEmx");
             this.mPapersMoreImportEmx.ForeColor = System.Drawing.Color.Black;
             this.mPapersMoreImportEmx.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_sys_papers_media_add;

@@ -3,45 +3,18 @@ using System.IO;
 
 using QUARORIO.CP;
 using QUARORIO.CP.Properties;
-using QUARORIO.CP.StatusBars;
 using QUARORIO.CP.Workflow;
-using QUARORIO.CP.HelpConstants;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.Shared;
-using QUARORIO.CPTypes.Performance;
-using QUARORIO.CPTypes.MediaCategory;
-using QUARORIO.CP.ImportExport;
-using QUARORIO.CP.AddPrinterWizard;
 using Measure = QUARORIO.CP.Dialogs.Measurement;
-using QUARORIO.CP.MediaRecipes;
 using QUARORIO.Shared.Measurement;
-using QUARORIO.CP.Forms;
-using QUARORIO.CP.ResolutionRecipes;
-using QUARORIO.CP.MediaSize;
-using QUARORIO.CP.SealingTests;
-using QUARORIO.CP.SealingWizard;
-using QUARORIO.CP.Spectro;
 using QUARORIO.CPTypes;
-using QUARORIO.CP.AddPrinterWizManager;
-using QUARORIO.CP.CalibrationWizard;
-using QUARORIO.CP.ClickTest;
-using QUARORIO.CP.Contracts;
-using QUARORIO.CP.PluginHost;
 using QUARORIO.Controls;
-using QUARORIO.Controls.ToolStripControls;
-using QUARORIO.Controls.ImageEditor;
 using QUARORIO.Dialogs;
-using QUARORIO.ImageStuff;
-using QUARORIO.CPTypes.Localisation;
-using QUARORIO.CPTypes.Printers;
 using QUARORIO.Shared.Tools;
-using QUARORIO.CP.Dialogs.ToolTips;
-using QUARORIO.CP.Localization;
 using QUARORIO.CPTools;
-using QUARORIO.CPTypes.Reporting;
 using File = System.IO.File;
 #if !PROOFBIOLIVE
-using QUARORIO.CP.CaliBasicWizard;
 #endif
 namespace QUARORIO.CP
 {
@@ -52,7 +25,7 @@ namespace QUARORIO.CP
 	{
 		private void HideInteractiveMenuItems()
 		{
-			if (_system.ProductInfo.IsLicenseAvailable(ProductInfo.Licenses.Interactive))
+			if (_system.ProductInfo.IsLicenseAvailable(CPTypes.ProductInfo.Licenses.LCS_MODULE_INTERACTIVE))
 			{
 				return;
 			}
@@ -80,7 +53,7 @@ namespace QUARORIO.CP
 
 		private void HideWorkflowMenuItems()
 		{
-			if (_system.ProductInfo.IsLicenseAvailable(ProductInfo.Licenses.Workflow))
+			if (_system.ProductInfo.IsLicenseAvailable(CPTypes.ProductInfo.Licenses.LCS_MODULE_WORKFLOW))
 			{
 				return;
 			}

@@ -15,8 +15,6 @@ using QUARORIO.CPTypes;
 using QUARORIO.CP.CaliWizardTools;
 using QUARORIO.CP.Tools;
 using QUARORIO.CP.Controller;
-using QUARORIO.CP.Dialogs.RepositoryFile;
-using QUARORIO.CP.Dialogs.CalibrationWizard;
 using QUARORIO.CP.RemoteCaliWizard;
 using QUARORIO.CP.NamedPipe;
 using QUARORIO.CP.Calibration;

@@ -8,10 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using CPTools.ProductInfo.Boundaries;
-using QUARORIO.CP.Info;
-using QUARORIO.CP.View;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.ControllerInfo;
 using QUARORIO.CPTypes.ProductInfo;
 using System.ComponentModel;
 
@@ -27,11 +24,11 @@ namespace QUARORIO.CP
         private void InitializeComponentPart5()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AppForm));
-            this.mWorkflowContextSeparator4.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
+            this.mWorkflowContextSeparator4.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
             this.mWorkflowContextSeparator4.ForeColor = System.Drawing.Color.FromArgb(200, 200, 200);
             this.mWorkflowContextSeparator4.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
             this.mWorkflowContextSeparator4.Name = "mWorkflowContextSeparator4";
-            this.mRescanUnrecContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mRescanUnrecContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mRescanUnrecContextMenuItem, "mRescanUnrecContextMenuItem");
             this.mRescanUnrecContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mRescanUnrecContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0389_080430_Rescan;
@@ -51,7 +48,7 @@ namespace QUARORIO.CP
             resources.ApplyResources(this.mPrinterContextMenuStrip, "mPrinterContextMenuStrip");
             this.mPrinterContextMenuStrip.Tag = "Printer";
             this.mPrinterContextMenuStrip.Opening += new System.ComponentModel.CancelEventHandler(this.ContextMenu_UpdateUI);
-            this.mAddPrinterContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mAddPrinterContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mAddPrinterContextMenuItem, "mAddPrinterContextMenuItem");
             this.mAddPrinterContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mAddPrinterContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_output_printer_add;
@@ -59,7 +56,7 @@ namespace QUARORIO.CP
             this.mAddPrinterContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mAddPrinterContextMenuItem.Tag = "Printer.Add";
             this.mAddPrinterContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mDuplicatePrinterContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mDuplicatePrinterContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mDuplicatePrinterContextMenuItem, "mDuplicatePrinterContextMenuItem");
             this.mDuplicatePrinterContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mDuplicatePrinterContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_output_printer_duplicate;
@@ -67,7 +64,7 @@ namespace QUARORIO.CP
             this.mDuplicatePrinterContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mDuplicatePrinterContextMenuItem.Tag = "Printer.Duplicate";
             this.mDuplicatePrinterContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mRemovePrinterContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mRemovePrinterContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mRemovePrinterContextMenuItem, "mRemovePrinterContextMenuItem");
             this.mRemovePrinterContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mRemovePrinterContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_remove;
@@ -76,11 +73,11 @@ namespace QUARORIO.CP
             this.mRemovePrinterContextMenuItem.Tag = "Printer.Remove";
             this.mRemovePrinterContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
             resources.ApplyResources(this.mPrinterContextSeparator1, "mPrinterContextSeparator1");
-            this.mPrinterContextSeparator1.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
+            this.mPrinterContextSeparator1.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
             this.mPrinterContextSeparator1.ForeColor = System.Drawing.Color.FromArgb(200, 200, 200);
             this.mPrinterContextSeparator1.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
             this.mPrinterContextSeparator1.Name = "mPrinterContextSeparator1";
-            this.mHoldPrinterContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mHoldPrinterContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mHoldPrinterContextMenuItem, "mHoldPrinterContextMenuItem");
             this.mHoldPrinterContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mHoldPrinterContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_hold;
@@ -88,7 +85,7 @@ namespace QUARORIO.CP
             this.mHoldPrinterContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mHoldPrinterContextMenuItem.Tag = "Printer.Hold";
             this.mHoldPrinterContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mContinuePrinterContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mContinuePrinterContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mContinuePrinterContextMenuItem, "mContinuePrinterContextMenuItem");
             this.mContinuePrinterContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mContinuePrinterContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_continue;
@@ -96,7 +93,7 @@ namespace QUARORIO.CP
             this.mContinuePrinterContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mContinuePrinterContextMenuItem.Tag = "Printer.Continue";
             this.mContinuePrinterContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mJobPropertiesContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mJobPropertiesContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mJobPropertiesContextMenuItem, "mJobPropertiesContextMenuItem");
             this.mJobPropertiesContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mJobPropertiesContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Job_properties;
@@ -104,7 +101,7 @@ namespace QUARORIO.CP
             this.mJobPropertiesContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mJobPropertiesContextMenuItem.Tag = "Image.Properties";
             this.mJobPropertiesContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mQueueJobPropertiesContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mQueueJobPropertiesContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mQueueJobPropertiesContextMenuItem, "mQueueJobPropertiesContextMenuItem");
             this.mQueueJobPropertiesContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mQueueJobPropertiesContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Job_properties;
@@ -112,7 +109,7 @@ namespace QUARORIO.CP
             this.mQueueJobPropertiesContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mQueueJobPropertiesContextMenuItem.Tag = "JobQueue.Properties";
             this.mQueueJobPropertiesContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mDuplicateJobContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mDuplicateJobContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mDuplicateJobContextMenuItem, "mDuplicateJobContextMenuItem");
             this.mDuplicateJobContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mDuplicateJobContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.system_duplicate;
@@ -120,7 +117,7 @@ namespace QUARORIO.CP
             this.mDuplicateJobContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mDuplicateJobContextMenuItem.Tag = "Image.Duplicate";
             this.mDuplicateJobContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mGamutViewerJobContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mGamutViewerJobContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mGamutViewerJobContextMenuItem, "mGamutViewerJobContextMenuItem");
             this.mGamutViewerJobContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mGamutViewerJobContextMenuItem.Name = "mGamutViewerJobContextMenuItem";
@@ -128,11 +125,11 @@ namespace QUARORIO.CP
             this.mGamutViewerJobContextMenuItem.Tag = "Image.GamutViewer";
             this.mGamutViewerJobContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
             resources.ApplyResources(this.mJobListViewContextSeparator1, "mJobListViewContextSeparator1");
-            this.mJobListViewContextSeparator1.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
+            this.mJobListViewContextSeparator1.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
             this.mJobListViewContextSeparator1.ForeColor = System.Drawing.Color.FromArgb(200, 200, 200);
             this.mJobListViewContextSeparator1.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
             this.mJobListViewContextSeparator1.Name = "mJobListViewContextSeparator1";
-            this.mCancelJobContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mCancelJobContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mCancelJobContextMenuItem, "mCancelJobContextMenuItem");
             this.mCancelJobContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mCancelJobContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Job_cancel;
@@ -140,7 +137,7 @@ namespace QUARORIO.CP
             this.mCancelJobContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mCancelJobContextMenuItem.Tag = "Image.Cancel";
             this.mCancelJobContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mQueueCancelJobContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mQueueCancelJobContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mQueueCancelJobContextMenuItem, "mQueueCancelJobContextMenuItem");
             this.mQueueCancelJobContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mQueueCancelJobContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Job_cancel;
@@ -148,7 +145,7 @@ namespace QUARORIO.CP
             this.mQueueCancelJobContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mQueueCancelJobContextMenuItem.Tag = "JobQueue.Cancel";
             this.mQueueCancelJobContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mDeleteJobContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mDeleteJobContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mDeleteJobContextMenuItem, "mDeleteJobContextMenuItem");
             this.mDeleteJobContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mDeleteJobContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Job_delete;
@@ -156,7 +153,7 @@ namespace QUARORIO.CP
             this.mDeleteJobContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mDeleteJobContextMenuItem.Tag = "Image.Delete";
             this.mDeleteJobContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mQueueDeleteJobContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mQueueDeleteJobContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mQueueDeleteJobContextMenuItem, "mQueueDeleteJobContextMenuItem");
             this.mQueueDeleteJobContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mQueueDeleteJobContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Job_delete;
@@ -164,7 +161,7 @@ namespace QUARORIO.CP
             this.mQueueDeleteJobContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mQueueDeleteJobContextMenuItem.Tag = "JobQueue.Delete";
             this.mQueueDeleteJobContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mQueueExportJobContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mQueueExportJobContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mQueueExportJobContextMenuItem, "mQueueExportJobContextMenuItem");
             this.mQueueExportJobContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mQueueExportJobContextMenuItem.Name = "mQueueExportJobContextMenuItem";
@@ -189,7 +186,7 @@ namespace QUARORIO.CP
             this.mJobListViewContextMenuStrip.Name = "jobListViewItemMenuStrip";
             resources.ApplyResources(this.mJobListViewContextMenuStrip, "mJobListViewContextMenuStrip");
             this.mJobListViewContextMenuStrip.Opening += new System.ComponentModel.CancelEventHandler(this.ContextMenu_UpdateUI);
-            this.mCreateJobContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mCreateJobContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mCreateJobContextMenuItem, "mCreateJobContextMenuItem");
             this.mCreateJobContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mCreateJobContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Job_create;
@@ -197,7 +194,7 @@ namespace QUARORIO.CP
             this.mCreateJobContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mCreateJobContextMenuItem.Tag = "Job.CreateJob";
             this.mCreateJobContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mPrintJobContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mPrintJobContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mPrintJobContextMenuItem, "mPrintJobContextMenuItem");
             this.mPrintJobContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mPrintJobContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Job_print;
@@ -205,7 +202,7 @@ namespace QUARORIO.CP
             this.mPrintJobContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mPrintJobContextMenuItem.Tag = "Image.Print";
             this.mPrintJobContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mHoldJobContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mHoldJobContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mHoldJobContextMenuItem, "mHoldJobContextMenuItem");
             this.mHoldJobContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mHoldJobContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Job_hold;
@@ -213,14 +210,14 @@ namespace QUARORIO.CP
             this.mHoldJobContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mHoldJobContextMenuItem.Tag = "Image.Hold";
             this.mHoldJobContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mSaveAsJobContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mSaveAsJobContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mSaveAsJobContextMenuItem, "mSaveAsJobContextMenuItem");
             this.mSaveAsJobContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mSaveAsJobContextMenuItem.Name = "mSaveAsJobContextMenuItem";
             this.mSaveAsJobContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mSaveAsJobContextMenuItem.Tag = "Image.SaveAs";
             this.mSaveAsJobContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mSendToJobContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mSendToJobContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mSendToJobContextMenuItem, "mSendToJobContextMenuItem");
             this.mSendToJobContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mSendToJobContextMenuItem.Name = "mSendToJobContextMenuItem";
@@ -228,11 +225,11 @@ namespace QUARORIO.CP
             this.mSendToJobContextMenuItem.Tag = "Image.SendTo";
             this.mSendToJobContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
             resources.ApplyResources(this.mJobListViewContextSeparator2, "mJobListViewContextSeparator2");
-            this.mJobListViewContextSeparator2.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
+            this.mJobListViewContextSeparator2.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
             this.mJobListViewContextSeparator2.ForeColor = System.Drawing.Color.FromArgb(200, 200, 200);
             this.mJobListViewContextSeparator2.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
             this.mJobListViewContextSeparator2.Name = "mJobListViewContextSeparator2";
-            this.mQueuePrintJobContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mQueuePrintJobContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mQueuePrintJobContextMenuItem, "mQueuePrintJobContextMenuItem");
             this.mQueuePrintJobContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mQueuePrintJobContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Job_print;
@@ -240,7 +237,7 @@ namespace QUARORIO.CP
             this.mQueuePrintJobContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mQueuePrintJobContextMenuItem.Tag = "JobQueue.Print";
             this.mQueuePrintJobContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mQueueHoldJobContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mQueueHoldJobContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mQueueHoldJobContextMenuItem, "mQueueHoldJobContextMenuItem");
             this.mQueueHoldJobContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mQueueHoldJobContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Job_hold;
@@ -260,7 +257,7 @@ namespace QUARORIO.CP
             resources.ApplyResources(this.mStandardContextMenuStrip, "mStandardContextMenuStrip");
             this.mStandardContextMenuStrip.Tag = "Standard";
             this.mStandardContextMenuStrip.Opening += new System.ComponentModel.CancelEventHandler(this.ContextMenu_UpdateUI);
-            this.mDuplicateStandardContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mDuplicateStandardContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mDuplicateStandardContextMenuItem, "mDuplicateStandardContextMenuItem");
             this.mDuplicateStandardContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mDuplicateStandardContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_system_duplicate;
@@ -268,7 +265,7 @@ namespace QUARORIO.CP
             this.mDuplicateStandardContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mDuplicateStandardContextMenuItem.Tag = "Standard.Duplicate";
             this.mDuplicateStandardContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mRemoveStandardContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mRemoveStandardContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mRemoveStandardContextMenuItem, "mRemoveStandardContextMenuItem");
             this.mRemoveStandardContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mRemoveStandardContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_delete;
@@ -276,7 +273,7 @@ namespace QUARORIO.CP
             this.mRemoveStandardContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mRemoveStandardContextMenuItem.Tag = "Standard.Remove";
             this.mRemoveStandardContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mEditStandardContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mEditStandardContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mEditStandardContextMenuItem, "mEditStandardContextMenuItem");
             this.mEditStandardContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mEditStandardContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_edit;
@@ -284,12 +281,12 @@ namespace QUARORIO.CP
             this.mEditStandardContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mEditStandardContextMenuItem.Tag = "Standard.Properties";
             this.mEditStandardContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mStandardContextMenuSeparator1.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
+            this.mStandardContextMenuSeparator1.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
             this.mStandardContextMenuSeparator1.ForeColor = System.Drawing.Color.FromArgb(200, 200, 200);
             this.mStandardContextMenuSeparator1.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
             this.mStandardContextMenuSeparator1.Name = "mStandardContextMenuSeparator1";
             resources.ApplyResources(this.mStandardContextMenuSeparator1, "mStandardContextMenuSeparator1");
-            this.mExportStandardContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mExportStandardContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mExportStandardContextMenuItem, "mExportStandardContextMenuItem");
             this.mExportStandardContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mExportStandardContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_export;
@@ -297,7 +294,7 @@ namespace QUARORIO.CP
             this.mExportStandardContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mExportStandardContextMenuItem.Tag = "Standard.Export";
             this.mExportStandardContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mUploadStandardContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mUploadStandardContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mUploadStandardContextMenuItem, "mUploadStandardContextMenuItem");
             this.mUploadStandardContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mUploadStandardContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Upload_to_Connect;
@@ -305,7 +302,7 @@ namespace QUARORIO.CP
             this.mUploadStandardContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mUploadStandardContextMenuItem.Tag = "Standard.Upload";
             this.mUploadStandardContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mStandardMoreImportItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
+            this.mStandardMoreImportItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
             resources.ApplyResources(this.mStandardMoreImportItem, "mStandardMoreImportItem");
             this.mStandardMoreImportItem.ForeColor = System.Drawing.Color.Black;
             this.mStandardMoreImportItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_import;
@@ -325,7 +322,7 @@ namespace QUARORIO.CP
             resources.ApplyResources(this.mCaliContainerContextMenuStrip, "mCaliContainerContextMenuStrip");
             this.mCaliContainerContextMenuStrip.Tag = "CaliContainer";
             this.mCaliContainerContextMenuStrip.Opening += new System.ComponentModel.CancelEventHandler(this.ContextMenu_UpdateUI);
-            this.mDuplicateCaliContainerContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mDuplicateCaliContainerContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mDuplicateCaliContainerContextMenuItem, "mDuplicateCaliContainerContextMenuItem");
             this.mDuplicateCaliContainerContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mDuplicateCaliContainerContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_system_duplicate;
@@ -333,7 +330,7 @@ namespace QUARORIO.CP
             this.mDuplicateCaliContainerContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mDuplicateCaliContainerContextMenuItem.Tag = "CaliContainer.Duplicate";
             this.mDuplicateCaliContainerContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mRemoveCaliContainerContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mRemoveCaliContainerContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mRemoveCaliContainerContextMenuItem, "mRemoveCaliContainerContextMenuItem");
             this.mRemoveCaliContainerContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mRemoveCaliContainerContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_delete;
@@ -341,7 +338,7 @@ namespace QUARORIO.CP
             this.mRemoveCaliContainerContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mRemoveCaliContainerContextMenuItem.Tag = "CaliContainer.Remove";
             this.mRemoveCaliContainerContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mEditCaliContainerContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mEditCaliContainerContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mEditCaliContainerContextMenuItem, "mEditCaliContainerContextMenuItem");
             this.mEditCaliContainerContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mEditCaliContainerContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_edit;
@@ -349,12 +346,12 @@ namespace QUARORIO.CP
             this.mEditCaliContainerContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mEditCaliContainerContextMenuItem.Tag = "CaliContainer.Properties";
             this.mEditCaliContainerContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mCaliContainerContextMenuSeparator1.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
+            this.mCaliContainerContextMenuSeparator1.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
             this.mCaliContainerContextMenuSeparator1.ForeColor = System.Drawing.Color.FromArgb(200, 200, 200);
             this.mCaliContainerContextMenuSeparator1.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
             this.mCaliContainerContextMenuSeparator1.Name = "mCaliContainerContextMenuSeparator1";
             resources.ApplyResources(this.mCaliContainerContextMenuSeparator1, "mCaliContainerContextMenuSeparator1");
-            this.mExportCaliContainerContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mExportCaliContainerContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mExportCaliContainerContextMenuItem, "mExportCaliContainerContextMenuItem");
             this.mExportCaliContainerContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mExportCaliContainerContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_export;
@@ -362,7 +359,7 @@ namespace QUARORIO.CP
             this.mExportCaliContainerContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mExportCaliContainerContextMenuItem.Tag = "CaliContainer.Export";
             this.mExportCaliContainerContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mUploadCaliContainerContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mUploadCaliContainerContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mUploadCaliContainerContextMenuItem, "mUploadCaliContainerContextMenuItem");
             this.mUploadCaliContainerContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mUploadCaliContainerContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.Upload_to_Connect;
@@ -370,7 +367,7 @@ namespace QUARORIO.CP
             this.mUploadCaliContainerContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mUploadCaliContainerContextMenuItem.Tag = "CaliContainer.Upload";
             this.mUploadCaliContainerContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mCaliContainerMoreImportItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
+            this.mCaliContainerMoreImportItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
             resources.ApplyResources(this.mCaliContainerMoreImportItem, "mCaliContainerMoreImportItem");
             this.mCaliContainerMoreImportItem.ForeColor = System.Drawing.Color.Black;
             this.mCaliContainerMoreImportItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_import;
@@ -414,7 +411,7 @@ namespace QUARORIO.CP
             resources.ApplyResources(this.mPapersContextMenuStrip, "mPapersContextMenuStrip");
             this.mPapersContextMenuStrip.Tag = "Papers";
             this.mPapersContextMenuStrip.Opening += new System.ComponentModel.CancelEventHandler(this.ContextMenu_UpdateUI);
-            this.mDuplicatePaperContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mDuplicatePaperContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mDuplicatePaperContextMenuItem, "mDuplicatePaperContextMenuItem");
             this.mDuplicatePaperContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mDuplicatePaperContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_sys_papers_media_duplicate;
@@ -422,7 +419,7 @@ namespace QUARORIO.CP
             this.mDuplicatePaperContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mDuplicatePaperContextMenuItem.Tag = "Papers.Duplicate";
             this.mDuplicatePaperContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mRemovePaperContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mRemovePaperContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mRemovePaperContextMenuItem, "mRemovePaperContextMenuItem");
             this.mRemovePaperContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mRemovePaperContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_delete;
@@ -430,7 +427,7 @@ namespace QUARORIO.CP
             this.mRemovePaperContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mRemovePaperContextMenuItem.Tag = "Papers.Remove";
             this.mRemovePaperContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mEditPaperContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mEditPaperContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mEditPaperContextMenuItem, "mEditPaperContextMenuItem");
             this.mEditPaperContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mEditPaperContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_sys_papers_media_edit;
@@ -438,12 +435,12 @@ namespace QUARORIO.CP
             this.mEditPaperContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mEditPaperContextMenuItem.Tag = "Papers.Properties";
             this.mEditPaperContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mPapersContextMenuSeparator1.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
+            this.mPapersContextMenuSeparator1.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
             this.mPapersContextMenuSeparator1.ForeColor = System.Drawing.Color.FromArgb(200, 200, 200);
             this.mPapersContextMenuSeparator1.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
             this.mPapersContextMenuSeparator1.Name = "mPapersContextMenuSeparator1";
             resources.ApplyResources(this.mPapersContextMenuSeparator1, "mPapersContextMenuSeparator1");
-            this.mPapersExportContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mPapersExportContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mPapersExportContextMenuItem, "mPapersExportContextMenuItem");
             this.mPapersExportContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mPapersExportContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_export;
@@ -451,13 +448,13 @@ namespace QUARORIO.CP
             this.mPapersExportContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mPapersExportContextMenuItem.Tag = "Papers.Export";
             this.mPapersExportContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mPapersContextMenuSeparator2.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
+            this.mPapersContextMenuSeparator2.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
             this.mPapersContextMenuSeparator2.ForeColor = System.Drawing.Color.FromArgb(200, 200, 200);
             this.mPapersContextMenuSeparator2.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
             this.mPapersContextMenuSeparator2.Name = "mPapersContextMenuSeparator2";
             resources.ApplyResources(this.mPapersContextMenuSeparator2, "mPapersContextMenuSeparator2");
             this.mPapersContextMenuSeparator2.Tag = "";
-            this.mAdvancedPaperContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mAdvancedPaperContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mAdvancedPaperContextMenuItem, "mAdvancedPaperContextMenuItem");
             this.mAdvancedPaperContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mAdvancedPaperContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_sys_papers_media_advanced;
@@ -465,7 +462,7 @@ namespace QUARORIO.CP
             this.mAdvancedPaperContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mAdvancedPaperContextMenuItem.Tag = "Papers.Advanced";
             this.mAdvancedPaperContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mSizePaperContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mSizePaperContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mSizePaperContextMenuItem, "mSizePaperContextMenuItem");
             this.mSizePaperContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mSizePaperContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_sys_papers_media_size;
@@ -473,7 +470,7 @@ namespace QUARORIO.CP
             this.mSizePaperContextMenuItem.Padding = new System.Windows.Forms.Padding(0, 2, 0, 2);
             this.mSizePaperContextMenuItem.Tag = "Papers.Sizes";
             this.mSizePaperContextMenuItem.Click += new System.EventHandler(this.Menu_Click);
-            this.mPapersMoreImportItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
+            this.mPapersMoreImportItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.SecondaryBackColor);
             resources.ApplyResources(this.mPapersMoreImportItem, "mPapersMoreImportItem");
             this.mPapersMoreImportItem.ForeColor = System.Drawing.Color.Black;
             this.mPapersMoreImportItem.Image = global::QUARORIO.CP.Properties.Resources.hotfolder_import;
@@ -494,7 +491,7 @@ namespace QUARORIO.CP
             resources.ApplyResources(this.mSpotColorContextMenuStrip, "mSpotColorContextMenuStrip");
             this.mSpotColorContextMenuStrip.Tag = "SpotColor";
             this.mSpotColorContextMenuStrip.Opening += new System.ComponentModel.CancelEventHandler(this.ContextMenu_UpdateUI);
-            this.mDuplicateSpotColorContextMenuItem.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
+            this.mDuplicateSpotColorContextMenuItem.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.PrimaryBackColor);
             resources.ApplyResources(this.mDuplicateSpotColorContextMenuItem, "mDuplicateSpotColorContextMenuItem");
             this.mDuplicateSpotColorContextMenuItem.ForeColor = System.Drawing.Color.Black;
             this.mDuplicateSpotColorContextMenuItem.Image = global::QUARORIO.CP.Properties.Resources._0320_070612_system_duplicate;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using CPTools.ProductInfo.Boundaries;
 using QUARORIO.CP.Properties;
 using QUARORIO.CPTools;
-using QUARORIO.CPTools.Controller;
 using QUARORIO.CPTypes.ProductInfo;
 
 namespace QUARORIO.CP

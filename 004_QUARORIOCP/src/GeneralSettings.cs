@@ -14,7 +14,6 @@ using QUARORIO.BasicTypes.Types;
 using QUARORIO.BasicTools;
 using QUARORIO.Util.Interfaces;
 
-using QUARORIO.CPTypes.Devices;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using ProductInfo = QUARORIO.CPTypes.ProductInfo.ProductInfo;
 using Licenses = QUARORIO.CPTypes.ProductInfo.Licenses;
@@ -25,7 +24,6 @@ using QUARORIO.CPTypes.ImagePlacement;
 using QUARORIO.CPTypes.JobFileWatcher;
 using QUARORIO.CPTypes.ICCDefaults;
 using QUARORIO.CPTypes.Interfaces.SystemAlertEmail;
-using QUARORIO.CPTypes.Log;
 using QUARORIO.CPTypes;
 using QUARORIO.Tools;
 using QUARORIO.Tools.Attributes;

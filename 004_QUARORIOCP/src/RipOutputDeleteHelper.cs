@@ -4,8 +4,6 @@ using System.IO;
 using QUARORIO.CPTypes.Rip;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Tools.XML;
-using QUARORIO.Tools.DB;
-using QUARORIO.Interfaces.Db;
 
 namespace QUARORIO.CP
 {

@@ -10,11 +10,8 @@ using QUARORIO.CPTools.Scheduler;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.ProductInfo;
-using QUARORIO.CPTypes.ProductInfo.ProductStates;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.Printers;
 using QUARORIO.CPTypes.Scheduler;
-using QUARORIO.CPTypes.SystemProStates.ProStates;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.SchedulerTasks;
 

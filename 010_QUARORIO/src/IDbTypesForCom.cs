@@ -1,7 +1,6 @@
 using System; // for Guid
 using QUARORIO.Db;
 
-using QUARORIO.CPTypes.Interfaces.DataPortal;
 
 namespace QUARORIO
 {

@@ -1,9 +1,7 @@
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.BasicTypes.Types;
 using System.ComponentModel.Design.Serialization;
-using QUARORIO.CPTypes.XmlHelper;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.Utils;
 
 namespace QUARORIO
 {

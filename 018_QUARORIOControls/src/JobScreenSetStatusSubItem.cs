@@ -165,7 +165,7 @@ namespace QUARORIO.Controls
             // 
             this.mPictureBox.Anchor = ((AnchorStyles)((((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right)));
             this.mPictureBox.BackgroundImage = Resources.Accept_Disabled;
-            this.mPictureBox.BackgroundImageLayout = ImageLayout.Center;
+            this.mPictureBox.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.mPictureBox.Location = new Point(0, 0);
             this.mPictureBox.Margin = new Padding(0);
             this.mPictureBox.Name = "mPictureBox";

@@ -91,7 +91,7 @@ namespace QUARORIO.Controls
             // 
             this.mDownButton.BackColor = System.Drawing.Color.Transparent;
             this.mDownButton.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("mDownButton.BackgroundImage")));
-            this.mDownButton.BackgroundImageLayout = ImageLayout.Center;
+            this.mDownButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.mDownButton.Location = new System.Drawing.Point(DEF_SPIN_BTN_X_LOC, 27);
             this.mDownButton.Name = "mDownButton";
             this.mDownButton.Size = new System.Drawing.Size(26, 15);
@@ -103,7 +103,7 @@ namespace QUARORIO.Controls
             // 
             this.mUpButton.BackColor = System.Drawing.Color.Transparent;
             this.mUpButton.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("mUpButton.BackgroundImage")));
-            this.mUpButton.BackgroundImageLayout = ImageLayout.Center;
+            this.mUpButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.mUpButton.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(155)))), ((int)(((byte)(159)))), ((int)(((byte)(202)))));
             this.mUpButton.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(195)))), ((int)(((byte)(220)))), ((int)(((byte)(222)))));
             this.mUpButton.Location = new System.Drawing.Point(DEF_SPIN_BTN_X_LOC, 6);

@@ -480,7 +480,7 @@ namespace QUARORIO.Controls
         {
             switch (mWarningDescriptions[iIndex].Type)
             { 
-                case WarningType.Info:
+                case WarningType.Information:
                     mErrorLabel.Text = QuarorioControlResources.QuarorioWarningControl_lblError_info;
                     break;
                 case WarningType.Warning:
@@ -569,7 +569,7 @@ namespace QUARORIO.Controls
             
             switch (iWarningType)
             {
-                case WarningType.Info:
+                case WarningType.Information:
                     mLeftButton.Picture = Properties.Resources.imginfo;
                     break;
                 case WarningType.Warning:

@@ -351,7 +351,7 @@ namespace QUARORIO.Controls
       this.mAngleLabel.UseCompatibleTextRendering = true;
       this.mAngleLabel.MouseClick += new MouseEventHandler(this.MouseClicked);
       this.mComboPictureBox.BackgroundImage = (Image) Properties.Resources.QUARORIOCombo;
-      this.mComboPictureBox.BackgroundImageLayout = ImageLayout.Center;
+      this.mComboPictureBox.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
       this.mComboPictureBox.Dock = DockStyle.Right;
       this.mComboPictureBox.Location = new Point(114, 1);
       this.mComboPictureBox.Margin = new Padding(1, 2, 10, 3);
@@ -361,7 +361,7 @@ namespace QUARORIO.Controls
       this.mComboPictureBox.TabStop = false;
       this.mComboPictureBox.MouseClick += new MouseEventHandler(this.MouseClicked);
       this.mSpinPictureBox.BackgroundImage = (Image) Properties.Resources.QUARORIOSpin;
-      this.mSpinPictureBox.BackgroundImageLayout = ImageLayout.Center;
+      this.mSpinPictureBox.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
       this.mSpinPictureBox.Dock = DockStyle.Right;
       this.mSpinPictureBox.ImeMode = ImeMode.NoControl;
       this.mSpinPictureBox.Location = new Point(99, 1);

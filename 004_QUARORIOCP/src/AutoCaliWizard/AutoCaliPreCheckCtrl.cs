@@ -6,7 +6,6 @@ using QUARORIO.CP.Properties;
 using QUARORIO.GUITools;
 using QUARORIO.GUITools.CustomGridView;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.Measure;
 using Resources = QUARORIO.Localized.Resources.Properties.Resources;
 
 namespace QUARORIO.CP.AutoCaliWizard

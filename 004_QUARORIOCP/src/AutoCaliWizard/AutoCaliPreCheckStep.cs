@@ -14,10 +14,8 @@ using BasicTools;
 using BasicTools.Logging;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.CP.CaliContainers;
-using QUARORIO.CP.Measure;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.CP.JobPlanner.Links;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.QuarorioResult;
@@ -29,7 +27,6 @@ using QUARORIO.Db;
 using QUARORIO.DeviceCalibration;
 using QUARORIO.Printers;
 using QUARORIO.Shared.Measurement;
-using QUARORIO.Synchronizer;
 using QUARORIO.Tools;
 using Task = System.Threading.Tasks.Task;
 

@@ -3,7 +3,6 @@ using QUARORIO.CP.AutoCaliWizard;
 using QUARORIO.Printers;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CPTypes.ErrorCodeDefinitions;
 using QUARORIO.CP.Printer;
 
 namespace QUARORIO.CP.AutoCaliWizard

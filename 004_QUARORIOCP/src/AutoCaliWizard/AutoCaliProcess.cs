@@ -9,7 +9,6 @@ using QUARORIO.CPTypes.Printer;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.CP.CaliWizardTools;
-using QUARORIO.CP.CaliWzDisplayParams;
 using QUARORIO.Dialogs.CaliWizard;
 using QUARORIO.DeviceCalibration;
 using QUARORIO.Localized.Resources.Properties;

@@ -5,7 +5,6 @@ using QUARORIO.CP.AutoCaliWizard;
 using QUARORIO.Tools;
 using System.Threading;
 using QUARORIO.Printers;
-using QUARORIO.AddPrinterWizManager;
 using QUARORIO.CP.Properties;
 using QUARORIO.CPTypes;
 using QUARORIO.Shared.Measurement;

@@ -1,18 +1,13 @@
 using System;
 using System.Drawing;
-using QUARORIO.AddPrinterWizManager;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.TestFormGenerator;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.States;
-using QUARORIO.Exceptions;
 using QUARORIO.Localized.Resources;
 using QUARORIO.Shared.Measurement.Controls;
 using QUARORIO.Shared.Measurement;
-using QUARORIO.CBD;
 using QUARORIO.CPTypes.System;
 using System.Diagnostics;
 

@@ -3,12 +3,9 @@ using System.Drawing;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.TestFormGenerator;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.States;
 using QUARORIO.Localized.Resources;
 using QUARORIO.Shared.Measurement;
-using QUARORIO.CBD;
 
 namespace QUARORIO.CP.AutoCaliWizard
 {

@@ -1,7 +1,6 @@
 using System.Runtime.InteropServices;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.Shared.Measurement;
-using QUARORIO.CPTypes.Interfaces.Measurement;
 using QUARORIO.CPTypes.Types;
 namespace QUARORIO.CP.AutoCaliWizard
 {

@@ -6,21 +6,11 @@ using QUARORIO.CP.AutoCaliWizard.Interfaces;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.ConsistencyCheck;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.ProcessInterface;
 using QUARORIO.Shared.Measurement;
-using QUARORIO.Shared.Measurement.ColorValue;
-using QUARORIO.Shared.Measurement.PrimeColorCalc;
-using BraraNexDevice;
-using BraraNexDevice.Mixed;
 using QUARORIO.Printers;
-using QUARORIO.CPTypes.Rendering;
-using QUARORIO.CPTypes.Serializables.Printers;
 using QUARORIO.CP.Dialogs;
-using QUARORIO.CP.Configuration;
 using QUARORIO.Controls;
-using QUARORIO.CP.CaliIterationError;
 using QUARORIO.CP.JobImageDlg;
-using QUARORIO.CPTypes.Interfaces.Measurement;
 using QUARORIO.Dialogs.CaliWizard;
 
 namespace QUARORIO.CP.AutoCaliWizard

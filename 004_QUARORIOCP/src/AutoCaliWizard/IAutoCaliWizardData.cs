@@ -3,16 +3,13 @@ using System.Runtime.InteropServices;
 
 using QUARORIO.CP.ConsistencyCheck;
 using QUARORIO.CP.Dialogs;
-using QUARORIO.CP.Dialogs.JobImage;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CP.JobImageDlg;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.ProcessInterface;
 using QUARORIO.Printers;
 using QUARORIO.Shared.Measurement;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.CP.PreLinCheckCompHandling;
 
 namespace QUARORIO.CP.AutoCaliWizard
 {

@@ -1,18 +1,12 @@
 using System;
 using System.Runtime.InteropServices;
-using QUARORIO.CP.AutoCaliWizard.ProcessSteps;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.ConsistencyCheck;
 using QUARORIO.CP.Printer;
 using QUARORIO.Printers;
 using QUARORIO.Shared.Measurement;
-using QUARORIO.Shared.Measurement.Settings;
-using QUARORIO.CPTypes.Serializables.Printers;
-using QUARORIO.CP.Configuration;
-using QUARORIO.CPTypes.Interfaces.Measurement;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.CPTypes.States.CaliWizard;
 
 namespace QUARORIO.CP.AutoCaliWizard
 {

@@ -1,5 +1,4 @@
 using System;
-using QUARORIO.AddPrinterWizManager;
 
 namespace QUARORIO.CP.AutoCaliWizard
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ValleTro.Controls.Table.Elements;
 
 namespace QUARORIO.CP.AutoCaliWizard
 {

@@ -2,7 +2,6 @@ using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Printers;
-using QUARORIO.Synchronizer;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

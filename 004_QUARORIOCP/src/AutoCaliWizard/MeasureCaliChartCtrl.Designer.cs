@@ -1,7 +1,3 @@
-using QUARORIO.Automation.Library;
-using QUARORIO.CP.Process.Assistant.Wizards;
-using QUARORIO.CP.Process.Assistant.Wizards.States;
-using QUARORIO.GUITools.Controls;
 using QUARORIO.GUITools.CustomGridView;
 using QUARORIO.Localized.Resources.Properties;
 using System;

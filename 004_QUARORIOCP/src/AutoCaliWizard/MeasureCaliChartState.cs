@@ -1,4 +1,3 @@
-using QUARORIO.CP.AutoCaliWizard.Interface;
 using System;
 using System.Collections.Generic;
 using QUARORIO.Controls;

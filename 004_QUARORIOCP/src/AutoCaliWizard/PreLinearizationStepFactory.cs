@@ -6,14 +6,10 @@ using QUARORIO.BasicTypes.States;
 using QUARORIO.Localized.Resources;
 using QUARORIO.Shared.Measurement;
 using System.Resources;
-using QUARORIO.CP.Printer.Vendors.HPPLotter;
 using System.IO;
 using System.Windows.Forms;
-using QUARORIO.CP.CaliContainers.HPZ3100CaliContainer;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Shared.Tools;
-using QUARORIO.CP.CaliContainers.PrinterSpecific;
-using QUARORIO.CP.GMGUI.DeviceHandling;
 
 
 namespace QUARORIO.CP.AutoCaliWizard

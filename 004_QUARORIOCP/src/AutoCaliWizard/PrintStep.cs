@@ -7,13 +7,9 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Localized.Resources;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.Shared.Measurement;
-using QUARORIO.Interfaces.PaperSettings;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CP.AutoCaliWizard;
-using QUARORIO.Exceptions;
-using QUARORIO.CP.TestFormGenerator.Controls;
-using QUARORIO.CP.GMGUI.DeviceHandling;
 using System.Diagnostics;
 
 namespace QUARORIO.CP.AutoCaliWizard

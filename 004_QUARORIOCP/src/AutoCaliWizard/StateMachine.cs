@@ -1,22 +1,17 @@
 using System;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.ErrorCodeDefinitions;
 using QUARORIO.CP.AutoCaliWizard;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.Dialogs;
 using System.Windows.Forms;
-using CalibrationGUI;
 using QUARORIO.Shared.Measurement;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Events;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Printers;
-using QUARORIO.CP.Dialogs.Calibration;
 using System.Collections.Concurrent;
 using QUARORIO.Dialogs.CaliWizard;
 using static QUARORIO.CP.Dialogs.Calibration.Confirmation.MaintenanceSelectionPopup;
 using QUARORIO.Shared.Tools.Net;
-using QUARORIO.CP.Dialogs.Controls;
 using QUARORIO.Shared.Tools;
 using System.Runtime.ConstrainedExecution;
 

@@ -4,7 +4,6 @@ using CPRemoteTypes;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Tools.XML;
 using QUARORIO.CPTypes.PaperSettings;
-using QUARORIO.SharedAppDomain;
 using QUARORIO.CP.RemoteCaliWizard;
 using System.Threading;
 using BasicTools.Logging;

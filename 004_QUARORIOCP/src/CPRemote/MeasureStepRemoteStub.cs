@@ -11,7 +11,6 @@ using CPRemoteTypes;
 
 using RemoteTools.RemoteEvents;
 using RemoteTools.RemoteProperties;
-using ValleTro.Controls.Table.Elements;
 using QUARORIO.Shared.Measurement.Events;
 
 namespace CPRemote

@@ -9,7 +9,6 @@ using QUARORIO.CPTypes.System;
 using QUARORIO.Interfaces.QuarorioResult;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Localized.ExceptionStrings;
 
 using CPRemoteTypes;
 

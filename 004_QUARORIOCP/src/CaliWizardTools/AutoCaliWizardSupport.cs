@@ -18,7 +18,6 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Shared.Measurement.Events;
-using QUARORIO.Shared.Tools.Helper;
 using QUARORIO.Tools;
 using System.Xml;
 using QUARORIO.CP.Calibration;

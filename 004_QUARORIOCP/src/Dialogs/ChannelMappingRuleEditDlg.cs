@@ -16,7 +16,6 @@ using QUARORIO.Caching.Interfaces;
 using QUARORIO.Colors;
 using QUARORIO.Colors.SpotColors.Dialogs;
 using QUARORIO.Controls;
-using QUARORIO.CP.Dialogs.ChannelMapping;
 using QUARORIO.CP.QuarorioComboBoxes;
 using QUARORIO.CP.Properties;
 using QUARORIO.CPTypes;

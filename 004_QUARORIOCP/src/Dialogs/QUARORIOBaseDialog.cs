@@ -6,7 +6,6 @@ using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.CP.GUIElements;
 using QUARORIO.Controls;
 using QUARORIO.Dialogs;
-using QUARORIO.Shared.Definitions;
 
 namespace QUARORIO.CP.Dialogs
 {

@@ -9,7 +9,6 @@ using QuarorioContextHelpExtension = BasicTools.Help.Extensions.QuarorioContextH
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Types;
-using QUARORIO.Types.ExportImport;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Dialogs;
 using QUARORIO.Controls;

@@ -12,7 +12,6 @@ using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ExportImport;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
-using QUARORIO.CPTypes.Processing;
 using QUARORIO.Tools.Attributes;
 using BasicTools.Help;
 using BasicTools.Logging;

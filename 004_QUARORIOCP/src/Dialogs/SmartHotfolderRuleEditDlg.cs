@@ -1,4 +1,3 @@
-using BasicTypes.Binding;
 using System.Linq;
 using System.Windows.Forms;
 using BasicTools.Help;
@@ -25,7 +24,6 @@ using CPTools.ProductInfo.Boundaries;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.GUITools.CustomGridView;
-using QUARORIO.Serializers.JobSubmitJSON;
 
 namespace QUARORIO.CP.Dialogs
 {

@@ -1,5 +1,4 @@
 using QUARORIO.Types;
-using BraraNexDAL;
 using System;
 using System.Collections.Generic;
 using System.IO;

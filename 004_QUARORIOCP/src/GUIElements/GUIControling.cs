@@ -9,7 +9,6 @@ using System.Diagnostics;
 using QUARORIO.Controls.WorkflowView.Enums;
 using QUARORIO.Controls.WorkflowView;
 using QUARORIO.Controls;
-using QUARORIO.CP.Workflows;
 using BasicTools.DragDrop;
 using QUARORIO.CP.Printer;
 
@@ -19,7 +18,6 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Selection;
 using QUARORIO.CP.Queue;
 using QUARORIO.ColorProof.JobListView.Queue;
-using QUARORIO.Interfaces.Selection;
 using QUARORIO.CP.DragDrop;
 using QUARORIO.FilterEngine;
 using QUARORIO.CP.Cache;

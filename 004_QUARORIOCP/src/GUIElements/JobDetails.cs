@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using QUARORIO.CP.GUIElements.Shared_GUIs;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Tools.Attributes;
 using System.Windows.Forms;
@@ -12,7 +11,6 @@ using PreviewViewer = ColorProof.PreviewViewer;
 using CPColor = QUARORIO.CPTypes.ProductInfo.ProductColors;
 using QUARORIO.Controls;
 using Localized = QUARORIO.Localized;
-using QUARORIO.CpMixed;
 
 namespace QUARORIO.CP.GUIElements
 {

@@ -9,9 +9,7 @@ using System.IO;
 using QUARORIO.CPTypes;
 using QUARORIO.Localized.Resources;
 using QUARORIO.ColorProof;
-using QUARORIO.ColorProof.Windows;
 using QUARORIO.Caching.Controller.Preview;
-using BraraNex.Resources;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CP.JobImageDlg;
 using QUARORIO.Caching.Interfaces;
@@ -31,18 +29,12 @@ using QUARORIO.CPTypes.JobProgressTracker;
 using QUARORIO.Db;
 using System.Xml;
 using QUARORIO.CP.CaliContainers;
-using QUARORIO.JobProtocol.XMLStructure;
 using System.Threading;
 using BasicTools.Logging;
 using QUARORIO.CP.GUIElements.Helper;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Dialogs.JobMultiply;
-using QUARORIO.CP.Layers;
-using QUARORIO.JobProtocol.XMLStructure.Constants;
 using System.Xml.XPath;
-using QUARORIO.CP.ImageDlg;
 using System.Diagnostics;
-using QUARORIO.Selection.JobList;
 using CPTools.ProductInfo.Boundaries;
 
 namespace QUARORIO.CP.GUIElements

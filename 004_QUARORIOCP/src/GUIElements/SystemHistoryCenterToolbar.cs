@@ -7,16 +7,10 @@ using CPTools.ProductInfo.Boundaries;
 using QUARORIO.CP.Definitions;
 using QUARORIO.CP.Properties;
 using QUARORIO.CPTypes.ProductInfo;
-using QUARORIO.CPTypes.User;
 using QUARORIO.Controls;
-using QUARORIO.CP.Dialogs.AppEvents;
-using QUARORIO.CP.PrinterSpecifics.EFI;
-using QUARORIO.CPTools.Controller;
-using QUARORIO.CPTools.UI;
 using QUARORIO.Localized;
 using QUARORIO.Localized.Resources;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CP.Dialogs.Job;
 using QUARORIO.FilterEngine;
 
 namespace QUARORIO.CP.GUIElements

@@ -8,7 +8,6 @@ using QUARORIO.CP.Standard;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ProductInfo;
 using CPTools.Controls;
-using QUARORIO.CP.Security;
 using CPTools.ProductInfo.Boundaries;
 using QUARORIO.Controls;
 

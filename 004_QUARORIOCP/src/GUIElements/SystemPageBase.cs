@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Controls.PropertyControls;
-using QUARORIO.LocalUserManagement.Models;
 using QUARORIO.Tools.XML;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.Dialogs;

@@ -5,23 +5,17 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Drawing;
 using System.ComponentModel;
-using QUARORIO.Localized.Resources.Language;
 using QUARORIO.Controls.PropertyControls;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Controls;
-using BasicTools.Printing;
 using QUARORIO.Dialogs;
 using BasicTools.Logging;
-using BasicTools.Languaging;
 using CPH = CPTools.CPHints;
 using QUARORIO.CP.Properties;
 using CPTools;
 using CPTools.ProductInfo.Boundaries;
 using Newtonsoft.Json.Linq;
-using BasicTypes.DataTransport.System;
 using QUARORIO.CPTypes.ProductInfo;
-using QUARORIO.LocalUserManagement.Models;
-using CPTools.Signing;
 using CPTools.Controller;
 
 namespace QUARORIO.CP.GUIElements

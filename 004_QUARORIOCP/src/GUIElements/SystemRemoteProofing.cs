@@ -10,7 +10,6 @@ using QUARORIO.CPTypes.ExportImport;
 
 using QUARORIO.Dialogs;
 
-using QUARORIO.Tools.Helpers;
 using QUARORIO.Tools.XML;
 using QUARORIO.Tools.Attributes;
 

@@ -10,11 +10,9 @@ using System.Threading.Tasks;
 using QUARORIO.GUITools.ListView;
 using QUARORIO.Dialogs.CaliWizard;
 using QUARORIO.CP.AppForm;
-using QUARORIO.CP.Controls;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.CP.ExportImportGUI.General;
 using QUARORIO.CP.Strip;
-using QUARORIO.CP.Strip.CustomDotProofStrip;
 using QUARORIO.CP.Strip.StripsTD;
 using QUARORIO.CP.Strips.StripsTD;
 using QUARORIO.CP.Strip.StripTD;
@@ -27,10 +25,8 @@ using QUARORIO.CPTypes.System;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Selection;
 
-using BraraNex;
 
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Tools.RefreshControl;
 using BasicTools.Help;
 using BasicTools.Logging;
 using System.Diagnostics.CodeAnalysis;

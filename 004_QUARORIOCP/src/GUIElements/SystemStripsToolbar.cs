@@ -4,7 +4,6 @@ namespace QUARORIO.CP.GUIElements
 
     using Controller;
     using QUARORIO.CP.AppForm.Controller.CPSystem;
-    using QUARORIO.CP.GUIElements.Interfaces;
     using QUARORIO.CPTypes;
     using QUARORIO.Localized.Resources.Properties;
     using System;

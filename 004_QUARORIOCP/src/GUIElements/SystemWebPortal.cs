@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QUARORIO.CP.Controllers;
 using QUARORIO.Tools;
 using QUARORIO.CPTypes.Common;
 using QUARORIO.CPTypes.System;

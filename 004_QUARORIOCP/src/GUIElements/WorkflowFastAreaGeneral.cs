@@ -11,7 +11,6 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.JobProtocol;
 using QUARORIO.Types;
 using QUARORIO.WorkflowProtocol;
-using QUARORIO.CP.Dialogs.JobMultiply;
 
 namespace QUARORIO.CP.GUIElements
 {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CP.CommandFactories.Tasks;
 using QUARORIO.CP.Labels.View;
 using QUARORIO.CP.Printer;
 using QUARORIO.BasicTypes.Types;

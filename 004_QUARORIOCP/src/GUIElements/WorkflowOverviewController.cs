@@ -8,7 +8,6 @@ using System.Threading;
 
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CP.GUIElements.WorkflowTab.ExpandPersistor;
-using QUARORIO.CP.GUIElements.WorkflowView.DataModel;
 using QUARORIO.CP.Printer;
 using QUARORIO.Controls.WorkflowView.DataModel;
 using QUARORIO.Controls.WorkflowView.EventArguments;
@@ -20,11 +19,9 @@ using QUARORIO.Controls;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.CP.UserActionScheduler;
 using QUARORIO.Db;
-using QUARORIO.Common.UI.WorkflowOverview.UI;
 using QUARORIO.CPTypes;
 using QUARORIO.FilterEngine;
 using QUARORIO.Types;
-using QUARORIO.CPTypes.System.UpdateItems;
 using QUARORIO.BasicTypes.States;
 using Logging = BasicTools.Logging;
 

@@ -2,20 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using BasicTools.Help;
-using QUARORIO.CP.GUIElements.Toolbars;
-using QUARORIO.CPTools.Controller.Controls;
-using QUARORIO.CPTypes.Devices;
 using QUARORIO.CPTools.Controls;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.BasicTypes.Interfaces;
-using QUARORIO.BasicTypes.Structs;
 using QUARORIO.BasicTypes.States;
-using QUARORIO.CpMixed.Measurement;
 using QUARORIO.CP.Printer;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.CPTypes.Interfaces.PrinterAddons;
 namespace QUARORIO.CP.GUIElements
 {
     [QUARORIOContextHelp("22")]

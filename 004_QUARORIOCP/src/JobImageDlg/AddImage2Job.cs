@@ -6,32 +6,20 @@ using QUARORIO.CP.Standard;
 using QUARORIO.Caching.Controllers;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;
-using QUARORIO.Caching.JobElements.Devices;
 using QUARORIO.CP.Boundaries;
-using QUARORIO.CP.CaliWizard;
-using QUARORIO.CP.GUIControling;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.CP.Dialogs.OpenImageDlg;
 using QUARORIO.CP.Proxy;
 using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Caches;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.CPTypes.UI;
-using QUARORIO.CP.Measure;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.Localized.Resources.Properties.Common;
-using QUARORIO.Processing;
-using QUARORIO.Processing.Interfaces;
-using QUARORIO.Shared.Base.Step.Interfaces;
 using QUARORIO.Shared.Measurement;
-using QUARORIO.CP.Errors;
 using QUARORIO.CP.Validation;
 using QUARORIO.Shared.Tools;
-using QUARORIO.Shared.Base.Step;
 
 namespace QUARORIO.CP.JobImageDlg
 {

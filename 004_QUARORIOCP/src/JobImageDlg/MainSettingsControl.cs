@@ -13,7 +13,6 @@ using QUARORIO.CP.Channels;
 using QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW;
 using QUARORIO.CP.JobImageDlg.Job;
 using QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips;
-using QUARORIO.CP.JobImageDlg.Printer;
 using QUARORIO.CP.LayeredPrinting;
 using QUARORIO.CP.Validation;
 using QUARORIO.Controls;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using QUARORIO.CP.Validation;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.CP.Validation.UIUpdate;
 using QUARORIO.Dialog;
 
 namespace QUARORIO.CP.JobImageDlg

@@ -4,7 +4,6 @@ using System.Linq;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CP.Printer.PrinterBase;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Shared.Characterisation;
 using QUARORIO.CPTypes;
 
 namespace QUARORIO.CP.JobImageDlg

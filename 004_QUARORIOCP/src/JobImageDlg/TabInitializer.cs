@@ -16,10 +16,7 @@ using System.Drawing;
 
 #endregion
 
-using QUARORIO.CP.BasicTypes;
 using QUARORIO.CPTypes.System;
-using QUARORIO.Dialogs.CaliWizard.ControlDlg;
-using QUARORIO.CP.JobImageDlg.Interfaces;
 
 namespace QUARORIO.CP.JobImageDlg
 {

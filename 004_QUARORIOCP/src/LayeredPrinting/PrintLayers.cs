@@ -6,11 +6,9 @@ using BasicTools.Help;
 using QUARORIO.CP.Boundaries;
 using QUARORIO.Dialog;
 using QUARORIO.Tools.Attributes;
-using JobImageDialogController;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CP.Validation;
 using QUARORIO.CPTypes.Layers;
-using QUARORIO.CP.LayeredPrinting.LayerController;
 using System.Drawing;
 using QUARORIO.CPTypes.System;
 

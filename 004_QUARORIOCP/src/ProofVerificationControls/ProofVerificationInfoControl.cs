@@ -14,7 +14,6 @@ using QUARORIO.CPTypes.ProofControlAddOn;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Interfaces.QuarorioResult;
-using PrintJob;
 using Resources = QUARORIO.Localized.Resources.Properties.Resources;
 
 namespace QUARORIO.CP.ProofVerificationControls

@@ -1,5 +1,4 @@
 using System;
-using QUARORIO.CPTypes.System.CMM.Cali;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Printer;
 

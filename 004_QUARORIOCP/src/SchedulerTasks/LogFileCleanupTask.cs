@@ -1,5 +1,4 @@
 using System.IO;
-using FilterEngine;
 using QUARORIO.CPTypes.System;
 
 namespace QUARORIO.CP.SchedulerTasks

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.CP.Strip.CustomDotProofStrip;
 using System.Xml;
 using QUARORIO.Tools.XML;
 using QUARORIO.BasicTypes.Types;

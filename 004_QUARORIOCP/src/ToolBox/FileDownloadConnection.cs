@@ -9,8 +9,6 @@ namespace QUARORIO.CP.ToolBox
     using QUARORIO.CPTypes.Interfaces.FileLoadService;
     using QUARORIO.CPTypes.Types;
 
-    using BasicTools.Version;
-    using CPTools.Updates;
     using System.IO;
 
     #endregion

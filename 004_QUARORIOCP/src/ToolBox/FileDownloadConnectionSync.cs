@@ -10,8 +10,6 @@ namespace QUARORIO.CP.ToolBox
     using QUARORIO.CPTypes.Types;
     using QUARORIO.CP.ConsistencyCheck;
 
-    using BasicTools.Version;
-    using CPTools.Updates;
     #endregion
 
 

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using BasicTools.Help;
 using CPTools;
 using CPTools.ProductInfo.Boundaries;
-using CPTypes;
 using QUARORIO.CP.Definitions;
 using QUARORIO.Controls;
 using QUARORIO.CPTypes.System;

@@ -14,7 +14,6 @@ using BasicTools.Help;
 using CPTools.ProductInfo.Boundaries;
 using QUARORIO.Tools.InvokeCheck;
 using QUARORIO.CPTypes.ProductInfo;
-using QUARORIO.CP.TimeUnitStrings;
 
 namespace QUARORIO.CP.Workflow
 {

@@ -5,17 +5,14 @@ using System.Collections.Generic;
 using BasicTools;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.Boundaries;
-using QUARORIO.CP.Validation.Dependents;
 using QUARORIO.Nesting;
 using QUARORIO.Tools.ControlUtilties;
 using QUARORIO.Tools.InvokeCheck;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Types;
-using QUARORIO.CPTools.Controller;
 using QUARORIO.CPTools.Controls;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.ProductInfo;
-using QUARORIO.CPTypes.ProductInfo.ProductStates;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.UIErrorUpdater;
@@ -24,8 +21,6 @@ using CPTools.ProductInfo.Boundaries;
 using BasicTools.Help;
 using QUARORIO.CP.Workflow.AddNestingTemplateDialog;
 using Microsoft.Win32;
-using QUARORIO.CPTypes.QuarorioResult.Msg;
-using QUARORIO.CPTypes.ProductInfo.ProductMsg;
 
 namespace QUARORIO.CP.Workflow
 {

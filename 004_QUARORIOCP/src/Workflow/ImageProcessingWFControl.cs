@@ -4,7 +4,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
-using QUARORIO.CP.Controls;
 using QUARORIO.CP.Boundaries;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ProductInfo;

@@ -12,15 +12,10 @@ using CPTools.ProductInfo.Boundaries;
 using QUARORIO.CP.Validation;
 using QUARORIO.Controls;
 using QUARORIO.Localized.Resources.Properties;
-using CPTools.Settings.Boundaries;
-using CPTools.Controls.Rendering;
 using CPTools.Controls;
 
-using QUARORIO.CP.Controls;
-using QUARORIO.CP.Platforms.Win;
 using QUARORIO.Dialog;
 using QUARORIO.CP.Boundaries;
-using QUARORIO.Shared.Measurement.Devices.MeasurementDevices;
 
 #endregion
 

@@ -19,7 +19,6 @@ namespace QUARORIO.CP.Workflow
     using QUARORIO.Dialog;
     using QUARORIO.Tools.Attributes;
     using QUARORIO.Types;
-    using QUARORIO.Util.Base;
     using QUARORIO.Util.Interfaces;
 
     using System.Collections;

@@ -156,7 +156,7 @@ namespace QUARORIO.Controls
         [DefaultValue(null),
         Description("An ImageList component which provides the images displayed beside nodes in the control."),
         Category("Appearance")]
-        public ImageList Images
+        public System.Windows.Forms.ImageList Images
         {
             get { return _dropDown.Images; }
             set { _dropDown.Images = value; }

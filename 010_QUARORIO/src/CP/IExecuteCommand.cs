@@ -1,7 +1,5 @@
 using System;
-using QUARORIO.CPTypes.UI;
 using QUARORIO.CP.Proxy;
-using QUARORIO.CP.Proxy.Commands;
 
 namespace QUARORIO.CP
 {

@@ -1,6 +1,5 @@
 using QUARORIO.CPInterop;
 using QUARORIO.CPTypes.ColorProcessing;
-using QUARORIO.CPTypes.ColorProcessing.HeidelProfile;
 using static QUARORIO.CPTypes.ColorProcessing.ProfileCOMInfo;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.ProductInfo;

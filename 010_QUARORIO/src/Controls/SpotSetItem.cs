@@ -7,11 +7,9 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-using QUARORIO.CP.Common;
 using QUARORIO.CP.Proxy;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPTypes.SpotColors;
-using QUARORIO.Tools.Generic;
 using QUARORIO.Tools.XML;
 
 namespace QUARORIO.Controls

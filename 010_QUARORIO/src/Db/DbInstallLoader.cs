@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Data.SqlServerCe;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes.DB;

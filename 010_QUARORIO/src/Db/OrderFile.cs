@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using QUARORIO.CPTypes.RaiseEvents;
 
 namespace QUARORIO.Db
 {

@@ -3,7 +3,6 @@ namespace QUARORIO.Types
     using System;
 
     using QUARORIO.CP.Proxy;
-    using QUARORIO.CP.Proxy.CoreUtilities;
 
     /// <summary>
     /// Serializable sync item that holds whether channel mapping is on and which rule set is

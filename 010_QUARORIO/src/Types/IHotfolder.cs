@@ -4,7 +4,6 @@ using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.Proxy;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Workflow;
-using QUARORIO.Workflow.Enums;
 
 namespace QUARORIO.Types
 {

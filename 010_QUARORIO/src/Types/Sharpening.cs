@@ -3,7 +3,6 @@ namespace QUARORIO.Types
     using System;
 
     using QUARORIO.CP.Proxy;
-    using QUARORIO.CP.Proxy.CoreUtilities;
 
     /// <summary>
     /// Serializable sharpening settings. RGB and CMYK each have a simple sharpness level and

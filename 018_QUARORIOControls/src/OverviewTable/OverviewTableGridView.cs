@@ -119,6 +119,21 @@ namespace QUARORIO.Controls.OverviewTable
         /// <summary>Gets or sets the image of rows with a warning.</summary>
         public Image RowWarningImage { get; set; }
 
+        /// <summary>Gets or sets the image of output columns with an error.</summary>
+        public Image OutputColumnErrorImage { get; set; }
+
+        /// <summary>Gets or sets the image of held output columns.</summary>
+        public Image OutputColumnHoldedImage { get; set; }
+
+        /// <summary>Gets or sets the image of output columns in process.</summary>
+        public Image OutputColumnInProcessImage { get; set; }
+
+        /// <summary>Gets or sets the image of output columns with a warning.</summary>
+        public Image OutputColumnWarningImage { get; set; }
+
+        /// <summary>Gets or sets the image of output columns whose printer needs a calibration.</summary>
+        public Image OutputColumnNotCalibratedImage { get; set; }
+
         #endregion Properties
 
         #region Overrides

@@ -1,5 +1,6 @@
 namespace QUARORIO.PrnService.Driver.Common
 {
+    using BasicTypes.Definitions;
     using CPTypes;
     using CPTypes.System;
     using PrnShared.Api;

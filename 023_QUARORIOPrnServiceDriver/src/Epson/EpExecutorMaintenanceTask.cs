@@ -1,3 +1,4 @@
+using QUARORIO.PrnService.Driver.Printer;
 using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;

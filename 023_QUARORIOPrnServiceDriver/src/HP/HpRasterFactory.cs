@@ -18,6 +18,16 @@ namespace QUARORIO.PrnService.Driver.HP
             return new HpContoneRasterBuilderExternal(caliSettings);
         }
 
+        /// <summary>
+        /// The dot-proof raster is built for the factory's proof type, as HpRasterConfig does.
+        /// </summary>
+        protected override IRasterObjContainer CreateDotProofRasterBuilder(IcpPrintJobPageCalisetHwSettings caliSettings)
+        {
+            HpDotProofRasterBuilderExternal builder = new HpDotProofRasterBuilderExternal();
+            builder.CreateRaster(caliSettings, _proofType);
+            return builder;
+        }
+
         protected override IRasterFrontEnd CreateContoneRasterFrontEnd()
         {
             return new HpContoneRasterFrontEnd(Raster);

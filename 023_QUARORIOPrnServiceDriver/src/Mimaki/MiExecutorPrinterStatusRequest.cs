@@ -21,5 +21,17 @@ namespace QUARORIO.PrnService.Driver.Mimaki
         }
 
       
+
+        /// <summary>
+        /// Copies the status and error code the hardware request last read into the response.
+        /// </summary>
+        protected override void OnStatusChanged(object sender, System.EventArgs e)
+        {
+            QUARORIO.PrnShared.Mimaki.MiPrinterStatusRequest status = action.Response.Current as QUARORIO.PrnShared.Mimaki.MiPrinterStatusRequest;
+            MiHwPrinterStatusRequest hwStatus = sender as MiHwPrinterStatusRequest;
+
+            status.Status = hwStatus.PrinterStatus;
+            status.ErrorCode = hwStatus.ErrorStatus;
+        }
     }
 }

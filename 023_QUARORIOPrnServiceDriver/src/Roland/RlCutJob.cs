@@ -45,6 +45,24 @@ namespace QUARORIO.PrnService.Driver.Roland
             get { return CutJob.CombinedPathFile + ".hpgl"; }
         }
 
+        /// <summary>
+        /// The HPGL content of all input files, one after the other; a file that cannot be read
+        /// adds nothing.
+        /// </summary>
+        public byte[] ToRdgl()
+        {
+            using (MemoryStream rdgl = new MemoryStream())
+            {
+                foreach (String inputCutFile in InputCutFiles)
+                {
+                    Byte[] hpglContent = GetHpglContent(inputCutFile);
+                    if (hpglContent != null)
+                        rdgl.Write(hpglContent, 0, hpglContent.Length);
+                }
+                return rdgl.ToArray();
+            }
+        }
+
         private Byte[] GetHpglContent(String filePath)
         {
             try

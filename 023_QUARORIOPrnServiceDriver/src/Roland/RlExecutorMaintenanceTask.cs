@@ -1,5 +1,3 @@
-using BasicTypes;
-using CPTypes;
 using QUARORIO.PrnService.Driver.Common.HostRip;
 using QUARORIO.PrnService.Driver.Printer;
 using QUARORIO.PrnShared;

@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using CPTypes;
 using QUARORIO.PrnService.Driver.Api;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnService.Driver.Common.HostRip;
@@ -9,7 +8,6 @@ using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Printer;
 using QUARORIO.PrnShared.Api.CpAction;
-using BasicTypes;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.PrnShared.Roland.VersaUV.Capabilities;
 using QUARORIO.BasicTypes.Interfaces;

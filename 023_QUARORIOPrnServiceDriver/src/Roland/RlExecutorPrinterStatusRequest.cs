@@ -22,5 +22,16 @@ namespace QUARORIO.PrnService.Driver.Roland
 		}
 
 		#endregion
+
+		/// <summary>
+		/// Copies the status the hardware request last read into the response.
+		/// </summary>
+		protected override void OnStatusChanged(object sender, System.EventArgs e)
+		{
+			QUARORIO.PrnShared.Printer.PrinterStatus status = action.Response.Current as QUARORIO.PrnShared.Printer.PrinterStatus;
+			RlHwPrinterStatusRequest hwStatus = sender as RlHwPrinterStatusRequest;
+
+			status.Status = hwStatus.PrinterStatus;
+		}
 	}
 }

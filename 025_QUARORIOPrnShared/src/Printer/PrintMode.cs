@@ -114,6 +114,15 @@ namespace QUARORIO.PrnShared.Printer
         }
 
         /// <summary>
+        /// true if dot proofs can be made with the mode: it is enabled for them and names dot proof files.
+        /// </summary>
+        [XmlIgnore]
+        public bool DpAvailable
+        {
+            get { return DpEnabled && ExternalFiles != null && ExternalFiles.DotProofFiles != null; }
+        }
+
+        /// <summary>
         /// Gradation, distortion and pattern files of the contone and dot proof processing.
         /// </summary>
         public virtual ExternalFiles ExternalFiles

@@ -20,6 +20,7 @@ namespace QUARORIO.PrnShared.Printer
         private Manufacturer _manufacturer;
         private Model _model;
         private Dictionary<string, List<int>> _papersAndPrintModes;
+        private IEnumerable<ICapOption> _options = new ICapOption[0];
 
         protected Printing(Guid configFileId)
             : this(null, configFileId)
@@ -92,6 +93,15 @@ namespace QUARORIO.PrnShared.Printer
         }
 
         /// <summary>
+        /// The options installed on the printer (e.g. the ink set); they restrict the print modes
+        /// offered from now on.
+        /// </summary>
+        public void SetOption(IEnumerable<ICapOption> installed)
+        {
+            _options = installed ?? new ICapOption[0];
+        }
+
+        /// <summary>
         /// The print modes the paper allows, in the order of the configuration; none for an unknown
         /// paper.
         /// </summary>
@@ -101,7 +111,20 @@ namespace QUARORIO.PrnShared.Printer
             List<int> indexes;
             if (paperName == null || !_papersAndPrintModes.TryGetValue(paperName, out indexes))
                 return new ICapPrintmode[0];
-            return indexes.ConvertAll<ICapPrintmode>(i => _model.PrintModes[i]).ToArray();
+            List<PrintMode> modes = indexes.ConvertAll(i => _model.PrintModes[i]);
+
+            // With an installed ink set that the model lists, only the modes of that ink set remain.
+            InkSetPrintModes inkSetModes = null;
+            foreach (ICapOption option in _options)
+            {
+                ICapInkSet inkSet = option as ICapInkSet;
+                if (inkSet != null && _model.InkSetPrintModes != null)
+                    inkSetModes = Array.Find(_model.InkSetPrintModes, i => i.InkSetName == inkSet.Name) ?? inkSetModes;
+            }
+            if (inkSetModes != null && inkSetModes.PrintModeIds != null)
+                modes = modes.FindAll(pm => Array.IndexOf(inkSetModes.PrintModeIds, pm.Id) >= 0);
+
+            return modes.ConvertAll<ICapPrintmode>(pm => pm).ToArray();
         }
 
         /// <summary>

@@ -38,6 +38,14 @@ namespace QUARORIO.BasicTypes.Interfaces
 
         public PrintJobPurpose PrintJobPurpose { get; set; }
 
+        /// <summary>
+        /// One-line description for the trace.
+        /// </summary>
+        public string Dump
+        {
+            get { return $"JobId={JobId}, PrinterId={PrinterId}, State={State}, Purpose={PrintJobPurpose}, Priority={Priority}, Created={Created:o}, SerialNr={SerialNr}"; }
+        }
+
         public EssentialJobInfo Clone()
         {
             return (EssentialJobInfo)MemberwiseClone();

@@ -20,10 +20,10 @@ using QUARORIO.CPTypes.Types;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.UIErrorUpdater;
-using Properties = QUARORIO.Localized.Resources.Properties;
 
 namespace QUARORIO.CP.Validation
 {
+    using Properties = QUARORIO.Localized.Resources.Properties;
     class ChannelValidator : IValidator<IJobElement>
     {
         private ISpotSetTool _spotSetTool;

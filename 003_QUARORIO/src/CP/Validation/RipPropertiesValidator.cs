@@ -15,6 +15,7 @@ using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
 
 namespace QUARORIO.CP.Validation
 {
+    using Properties = QUARORIO.Localized.Resources.Properties;
     using Types = QUARORIO.CPTypes.Types;
     using BasicTypes = QUARORIO.BasicTypes.Types;
     using ImageTypes = QUARORIO.CPTypes.ImageTypes;

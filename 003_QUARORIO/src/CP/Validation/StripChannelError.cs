@@ -1,12 +1,9 @@
 using System;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using ProofControl.EvaluationBase;
 using QUARORIO.Caching;
 using QUARORIO.UIErrorUpdater;
 using QUARORIO.Caching.Interfaces;
-using BasicTypes;
-using CPTypes;
 using QUARORIO.Localized.Resources;
 using QUARORIO.Printers;
 using QUARORIO.Tools;

@@ -21,7 +21,7 @@ namespace QUARORIO.CacheStructure.Controllers
     /// contains layers. This operation will be only checked if the job contains no layer.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    internal class DefaultLayerJobCreationVisitor : IVisitorLauncher<IJobElement>, IRelatedJobsVisitor
+    internal class DefaultLayerJobCreationVisitor : IVisitorLauncher<IJobElement>, IRelatedJobsVisitor, IVisitor
     {
 
         /// <param name="printerPool"></param>

@@ -16,7 +16,7 @@ namespace QUARORIO.CacheStructure.Controllers
     /// Points spot-colour channels found in an Esko database at a new database path, walking the
     /// whole job tree.
     /// </summary>
-    public class EskoArtWorkRootFolderReplacementVisitor : IVisitorLauncher<IJobElement>
+    public class EskoArtWorkRootFolderReplacementVisitor : IVisitorLauncher<IJobElement>, IVisitor
     {
         #region Constructors
         public EskoArtWorkRootFolderReplacementVisitor(string newSpotDbPath, string spotSet, SpotDbType spotType)

@@ -58,7 +58,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 return QuarorioResultFactory.GetCustomError("Job add-ons could not be placed.");
 
             PrinterBase printer = _printerPool != null ? _printerPool.GetPrinter(job.Printer) : null;
-            IPrinterInternalMeasurementDeviceConstraints constraints = printer != null ? printer.MeasureDeviceConstraints : null;
+            IPrinterInternalMeasurementDeviceConstraints constraints = printer != null && printer.Model != null ? printer.Model.MeasureDeviceConstraints : null;
             if (constraints == null)
                 return QuarorioResultFactory.GetSuccess();
 

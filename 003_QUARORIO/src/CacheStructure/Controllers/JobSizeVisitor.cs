@@ -16,7 +16,7 @@ namespace QUARORIO.CacheStructure.Controllers
     /// Visitor that sizes a job to the printable paper area and flags frames lying outside the
     /// page; only VisitJob is handled, other element visits throw.
     /// </summary>
-    class JobSizeVisitor : IVisitorLauncher<IJob>
+    class JobSizeVisitor : IVisitorLauncher<IJob>, IVisitor
     {
         #region [ Members ]
 

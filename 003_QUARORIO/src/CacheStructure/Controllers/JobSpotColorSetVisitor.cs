@@ -15,7 +15,7 @@ namespace QUARORIO.CacheStructure.Controllers
     /// Visitor that stores the available spot colour sets on a job; every element other than a job
     /// returns success unchanged.
     /// </summary>
-    class JobSpotColorSetVisitor : IVisitorLauncher<IJobElement>
+    class JobSpotColorSetVisitor : IVisitorLauncher<IJobElement>, IVisitor
     {
         #region [ Constants ]
 

@@ -58,6 +58,12 @@ namespace QUARORIO.CacheStructure.Controllers
         /// The printer calibrations of the system the job belongs to.
         /// </summary>
         public IPrinterCalibrationPool PrinterCalibrationPool { get; set; }
+
+        /// <summary>
+        /// Only the label changed: the images keep their sizes and only the frames are sized
+        /// again from their children.
+        /// </summary>
+        public bool OnlyLabelChanged { get; set; }
         #endregion
 
         #region Visitor Methods
@@ -136,7 +142,7 @@ namespace QUARORIO.CacheStructure.Controllers
         /// </summary>
         public IQuarorioResult VisitImage(ImageDef image)
         {
-            if (image.Layout == null || image.SourceImageDescription == null)
+            if (OnlyLabelChanged || image.Layout == null || image.SourceImageDescription == null)
                 return QuarorioResultFactory.GetSuccess();
 
             EnsureUnit(image.Layout);

@@ -25,7 +25,7 @@ namespace QUARORIO.CacheStructure.Controllers
     /// Base for visitors that lay out a job. The constructor computes the print area at once, so a
     /// derived visitor starts with _PrintArea and _PrintAreaUnitID already set.
     /// </summary>
-    public abstract class LayoutVisitor<T> : IVisitorLauncher<T>
+    public abstract class LayoutVisitor<T> : IVisitorLauncher<T>, IVisitor
     {
         protected IJob _JobRoot;
         protected Guid _PrintAreaUnitID;

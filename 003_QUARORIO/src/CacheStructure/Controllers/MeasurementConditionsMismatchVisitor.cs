@@ -19,7 +19,7 @@ namespace QUARORIO.CacheStructure.Controllers
     /// Copies the printer's expected measurement device into the job's advanced printer settings
     /// when the two differ. Only Job and JobRoot are handled, and the other element types throw.
     /// </summary>
-    internal class MeasurementConditionsMismatchVisitor : IVisitorLauncher<IJobElement>
+    internal class MeasurementConditionsMismatchVisitor : IVisitorLauncher<IJobElement>, IVisitor
     {
         private readonly ICPSystem _cpSystem;
 

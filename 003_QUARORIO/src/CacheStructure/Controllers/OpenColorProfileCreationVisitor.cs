@@ -18,7 +18,7 @@ namespace QUARORIO.CacheStructure.Controllers
     /// with an MXN value. Frames, jobs and the root are walked recursively, and strips and labels
     /// are ignored.
     /// </summary>
-    internal class OpenColorProfileCreationVisitor : IVisitorLauncher<IJobElement>
+    internal class OpenColorProfileCreationVisitor : IVisitorLauncher<IJobElement>, IVisitor
     {
         private readonly IStandardPool _standardPool;
         private readonly IJobOpenColorService _openColorService;

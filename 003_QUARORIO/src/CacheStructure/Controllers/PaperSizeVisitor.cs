@@ -22,7 +22,7 @@ namespace QUARORIO.CacheStructure.Controllers
    /// Fits a job's paper settings to its printer and paper. It rewrites the advanced printer XML,
    /// clamps the borderless flags, and sets every margin in the layout's length unit.
    /// </summary>
-   internal class PaperSizeVisitor : IVisitorLauncher<IJob>
+   internal class PaperSizeVisitor : IVisitorLauncher<IJob>, IVisitor
     {
        private IPrinterPool _printerPool;
        private IPaperPool _paperPool;

@@ -21,7 +21,7 @@ namespace QUARORIO.CacheStructure.Controllers
     /// the same handling for mac and windows.\n
     /// With this pass of the visitor, the caching code trys to find and extract the ink sequence from (windows or mac spot color) files.
     /// </summary>
-    class PostProcessOpenColorPrintOrderVisitor : IVisitorLauncher<IJobElement>
+    class PostProcessOpenColorPrintOrderVisitor : IVisitorLauncher<IJobElement>, IVisitor
     {
         /// <summary>
         /// Start to visit all elements in the structure tree and set the internal colordefinition.PrintOrder of all childchannels

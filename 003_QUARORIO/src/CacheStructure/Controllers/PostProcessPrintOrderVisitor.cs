@@ -23,7 +23,7 @@ namespace QUARORIO.CacheStructure.Controllers
     /// the same handling for mac and windows.\n
     /// With this pass of the visitor, the caching code trys to find and extract the ink sequence from (windows or mac spot color) files.
     /// </summary>
-    class PostProcessPrintOrderVisitor : IVisitorLauncher<IJobElement>
+    class PostProcessPrintOrderVisitor : IVisitorLauncher<IJobElement>, IVisitor
     {
         /// <summary>
         /// Kept for passing to the image file group container when it is built from the first image

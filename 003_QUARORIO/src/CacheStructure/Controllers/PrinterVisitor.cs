@@ -296,7 +296,7 @@ namespace QUARORIO.CacheStructure.Controllers
 						}
 						IList<string> supportedInks = new List<string>();
 						IList<string> simpleInks = new List<string>();
-						IQuarorioResult res = _inkPool.GetCapabilitiesForPrinter(printerCaliset.CurrentPrintmodeConfigurationForCaliset.CurrentChoosenInkColorDomain, out supportedInks, out simpleInks);
+						IQuarorioResult res = _inkPool.GetCapabilitiesForPrinter(printerCaliset.CurrentPrintmodeConfigurationForCaliset.CurrentChoosenInkColorDomain, ref supportedInks, ref simpleInks);
 						if (printerCaliset.CurrentPrintmodeConfigurationForCaliset.CurrentChoosenInkColorDomain.InkColorDomainMemberCollection.Count
 							 == 1 && simpleInks.Count == 1 && simpleInks[0] == ink)
 						{

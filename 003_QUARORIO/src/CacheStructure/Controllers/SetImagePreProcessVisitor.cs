@@ -25,7 +25,7 @@ namespace QUARORIO.CacheStructure.Controllers
     /// is stateful: a disabled preprocess flag and the shared profile-info object persist across
     /// every element it visits.
     /// </summary>
-    public class SetImagePreProcessVisitor : IVisitorLauncher<IJobElement>
+    public class SetImagePreProcessVisitor : IVisitorLauncher<IJobElement>, IVisitor
     {
         /// <summary>
         /// Cleared by SetTemplateInfo for calibration templates; once false, Start returns success

@@ -11,5 +11,9 @@ namespace QUARORIO.CacheStructure.Controllers
         Unique = 0,
         AddFile = 1,
         ChangeStandard = 2,
+        /// <summary>
+        /// A stored job is loaded: its channels are read, the print orders stay as stored.
+        /// </summary>
+        LoadJob = 3,
     }
 }

@@ -150,7 +150,7 @@ namespace QUARORIO.CacheStructure.Packaging
             System.Drawing.Rectangle rotatedSize = new System.Drawing.Rectangle();
             // If the size cannot be read, Size.Empty is returned, giving zero width, height and
             // area.
-            if (!EnhancedPackingHelper.GetLayoutSizeRectangles(frame, ref unRotatedSize, ref rotatedSize).Succeeded)
+            if (!EnhancedPackingHelper.GetLayoutSizeRectangles(frame, ref unRotatedSize, ref rotatedSize, LengthUnit.mm).Succeeded)
                 return System.Drawing.Size.Empty;
 
             return unRotatedSize.Size;
@@ -168,7 +168,7 @@ namespace QUARORIO.CacheStructure.Packaging
         {
             System.Drawing.Rectangle unRotatedSize = new System.Drawing.Rectangle();
             System.Drawing.Rectangle rotatedSize = new System.Drawing.Rectangle();
-            if (!EnhancedPackingHelper.GetLayoutSizeRectangles(frame, ref unRotatedSize, ref rotatedSize).Succeeded)
+            if (!EnhancedPackingHelper.GetLayoutSizeRectangles(frame, ref unRotatedSize, ref rotatedSize, LengthUnit.mm).Succeeded)
                 return System.Drawing.Size.Empty;
 
             // A 90 degree turn swaps width and height, so the rotated rectangle is used. 0 and 180

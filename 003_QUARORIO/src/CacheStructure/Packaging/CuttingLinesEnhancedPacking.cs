@@ -278,7 +278,7 @@ namespace QUARORIO.CacheStructure.Packaging
                 {
                     if (_operationInfo != null)
                     {
-                        _operationInfo(1, string.Empty, out cancel);
+                        _operationInfo(1, string.Empty, ref cancel);
                     }
                 }
                 catch (Exception)
@@ -712,7 +712,7 @@ namespace QUARORIO.CacheStructure.Packaging
                 bool cancel = false;
                 // The callback can ask to cancel. This is signalled by throwing, which unwinds
                 // through the packing loop and its handler.
-                _operationInfo(progress, processingText, out cancel);
+                _operationInfo(progress, processingText, ref cancel);
                 if (cancel)
                 {
                     throw new JobElementOperationCanceledException();

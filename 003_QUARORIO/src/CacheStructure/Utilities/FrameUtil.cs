@@ -33,7 +33,7 @@ namespace QUARORIO.CacheStructure.Utilities
         /// strip a specials frame, a label a label frame. A null frame, a frame with no children,
         /// or any other first child gives NotSupported.
         /// </summary>
-        public static FrameType GetFrameType(QUARORIO.Caching.Interfaces.IFrame frame)
+        public static FrameType GetFrameType(this QUARORIO.Caching.Interfaces.IFrame frame)
         {
             QUARORIO.CPTypes.Types.FrameType frameType = QUARORIO.CPTypes.Types.FrameType.NotSupported;
 
@@ -181,7 +181,7 @@ namespace QUARORIO.CacheStructure.Utilities
         /// <summary>
         /// Returns the first image child, or null when the element is not an image frame.
         /// </summary>
-        public static QUARORIO.Caching.Interfaces.IImage GetImageFromFrame(IJobElement frame)
+        public static QUARORIO.Caching.Interfaces.IImage GetImageFromFrame(this IJobElement frame)
         {
             if (!IsImageFrame(frame))
             {

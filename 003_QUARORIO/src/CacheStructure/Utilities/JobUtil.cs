@@ -248,6 +248,19 @@ namespace QUARORIO.CacheStructure.Utilities
 			return QuarorioResultFactory.GetSuccess();
 		}
 
+		/// <summary>
+		/// Reads only the job itself, without its frames. Returns null when the job cannot be read.
+		/// </summary>
+		public static IJob RetrieveJobWithoutFrames( Guid jobId, QUARORIO.Db.IDbGUI dbGui )
+		{
+			IJob job = null;
+			if( jobId == Guid.Empty || dbGui == null || !dbGui.ReadJob( jobId, out job ) )
+			{
+				return null;
+			}
+			return job;
+		}
+
 		public static StandardProofControlFilter GetMeasurementDeviceFilterForJob( IJob job )
 		{
 			List<ActiveStrip> activStrips = new List<ActiveStrip>();

@@ -24,7 +24,7 @@ namespace QUARORIO.CacheStructure.Utilities
             return ImagePlacement.GetRectInt(inVal);
         }
 
-        public static double GetRectDouble(int inVal)
+        public static double GetRectDouble(this int inVal)
         {
             return ImagePlacement.GetRectDouble(inVal);
         }
@@ -33,7 +33,7 @@ namespace QUARORIO.CacheStructure.Utilities
         /// The rectangle fits only when clipping it to the area leaves its size unchanged, so both
         /// its position and its size count.
         /// </summary>
-        public static bool RectFitOnArea(Rectangle rect, Rectangle area)
+        public static bool RectFitOnArea(this Rectangle rect, Rectangle area)
         {
             Rectangle newRect = new Rectangle(rect.X, rect.Y, rect.Width, rect.Height);
             newRect.Intersect(area);
@@ -129,7 +129,7 @@ namespace QUARORIO.CacheStructure.Utilities
             return limitedArea;
         }
 
-        public static Rectangle GetRectFromLayout(IJobElement element)
+        public static Rectangle GetRectFromLayout(this IJobElement element)
         {
             ILayout layout = element.Layout;
 

@@ -13,6 +13,7 @@ using QUARORIO.CPTypes.Helpers;
 
 namespace QUARORIO.CacheStructure.Validator
 {
+    using Properties = QUARORIO.Localized.Resources.Properties;
     /// <summary>
     /// Runs the job-level ID checks and then every job and frame validator the factory provides. It
     /// stops at the first result that did not succeed; a validation problem is instead added as an

@@ -14,9 +14,11 @@ using QUARORIO.CPTypes.Helpers;
 using QUARORIO.CPTypes.QuarorioResult;
 
 using QUARORIO.Localized.Resources;
+using QUARORIO.CPTypes.System;
 
 namespace QUARORIO.CacheStructure.Validator
 {
+    using Properties = QUARORIO.Localized.Resources.Properties;
     /// <summary>
     /// Checks only the first image child of a frame or sheet. With no image, success is returned
     /// and no result entry is added.

@@ -29,6 +29,7 @@ using ProofControl.EvaluationBase.WedgeClasses;
 
 namespace QUARORIO.CacheStructure.Validator
 {
+    using Properties = QUARORIO.Localized.Resources.Properties;
     /// <summary>
     /// Base for validators that check a job's strips against the built-in measurement device, its
     /// filter and backing, and the strip's colour standard. Subclasses supply the strip lookup and

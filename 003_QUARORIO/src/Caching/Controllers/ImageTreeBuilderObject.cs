@@ -334,7 +334,7 @@ namespace QUARORIO.Caching.Controllers
                         else
                         {
                             Guid stId = Guid.Empty;
-                            bool res = _db.GetStandardIdByName(sourceImageDescription.ProcessDefinition.ColorManagement.StandardName, out stId);
+                            bool res = _db.GetStandardIdByName(sourceImageDescription.ProcessDefinition.ColorManagement.StandardName, ref stId);
                             if (res && !stId.Equals(Guid.Empty))
                             {
                                 sourceImageDescription.ProcessDefinition.ColorManagement.StandardId = stId;

@@ -6,6 +6,7 @@ using System.Xml;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.CPTypes.QuarorioResult;
+using QUARORIO.Tools.XML;
 
 namespace QUARORIO.Caching.Controllers
 {
@@ -26,7 +27,7 @@ namespace QUARORIO.Caching.Controllers
         /// a channel of its own; otherwise the channels of the image are written with the file
         /// channels they map to. With sortChannels the channels are written in print order.
         /// </summary>
-        public static IQuarorioResult SaveImageTreeXml(XmlWriter writer, IImage image, bool flattenLayers, bool sortChannels, Guid workflowId, out int numberOfChannels)
+        public static IQuarorioResult SaveImageTreeXml(XmlTextWriterString writer, IImage image, bool flattenLayers, bool sortChannels, Guid workflowId, out int numberOfChannels)
         {
             numberOfChannels = 0;
             if (writer == null || image == null)
@@ -203,7 +204,7 @@ namespace QUARORIO.Caching.Controllers
         /// Writes one Channels element per channel of the job strip; the strip file is the only
         /// file, so channel i is made of channel i of that file.
         /// </summary>
-        public static void WriteChannelsForJobStrips(XmlWriter writer, IJobStrip jobStrip)
+        public static void WriteChannelsForJobStrips(XmlTextWriterString writer, IJobStrip jobStrip)
         {
             if (writer == null || jobStrip == null || jobStrip.Channels == null)
             {
@@ -267,7 +268,7 @@ namespace QUARORIO.Caching.Controllers
             return channel.ColorDefinition != null ? channel.ColorDefinition.PrintOrder : int.MaxValue;
         }
 
-        private static void WriteChannel(XmlWriter writer, IChannel channel, List<KeyValuePair<IImage, int>> parts)
+        private static void WriteChannel(XmlTextWriterString writer, IChannel channel, List<KeyValuePair<IImage, int>> parts)
         {
             writer.WriteStartElement(ChannelsNode);
             WriteChannelProperties(writer, channel);
@@ -278,7 +279,7 @@ namespace QUARORIO.Caching.Controllers
             writer.WriteEndElement();
         }
 
-        private static void WriteChannel(XmlWriter writer, IChannel channel, Guid fileID, int fileChannel)
+        private static void WriteChannel(XmlTextWriterString writer, IChannel channel, Guid fileID, int fileChannel)
         {
             writer.WriteStartElement(ChannelsNode);
             WriteChannelProperties(writer, channel);
@@ -286,7 +287,7 @@ namespace QUARORIO.Caching.Controllers
             writer.WriteEndElement();
         }
 
-        private static void WriteChannelProperties(XmlWriter writer, IChannel channel)
+        private static void WriteChannelProperties(XmlTextWriterString writer, IChannel channel)
         {
             writer.WriteElementString("channelName", channel.ChannelName ?? string.Empty);
             writer.WriteElementString("idChannel", channel.ID.ToString());
@@ -297,7 +298,7 @@ namespace QUARORIO.Caching.Controllers
             }
         }
 
-        private static void WritePart(XmlWriter writer, Guid fileID, int fileChannel)
+        private static void WritePart(XmlTextWriterString writer, Guid fileID, int fileChannel)
         {
             writer.WriteStartElement("Parts");
             writer.WriteElementString("idFile", fileID.ToString());

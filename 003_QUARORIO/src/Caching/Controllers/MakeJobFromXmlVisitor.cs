@@ -186,7 +186,7 @@ namespace QUARORIO.Caching.Controllers
     /// Serializes a job, then appends SideJobs, LayerJobs and VersionInfo just before the job's
     /// closing tag. Per-run state lives in fields, so one instance must not run Start concurrently.
     /// </summary>
-    public class GetXmlFromJobVisitor:IVisitorLauncher<IJob, string>, IRelatedJobsVisitor
+    public class GetXmlFromJobVisitor:IVisitorLauncher<IJob, string>, IRelatedJobsVisitor, IVisitor
     {
         internal static string s_versionInfoNodeBegin = "<VersionInfo>";
         private static string s_versionInfoNodeEnd = "</VersionInfo>";

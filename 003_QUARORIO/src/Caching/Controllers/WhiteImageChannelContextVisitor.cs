@@ -12,7 +12,7 @@ namespace QUARORIO.Caching.Controllers
     /// Updates the print order of the channels of an image if 
     /// the color value description of one of its channels contains white.
     /// </summary>
-    class WhiteImageChannelContextVisitor : IVisitorLauncher<IJobElement>
+    class WhiteImageChannelContextVisitor : IVisitorLauncher<IJobElement>, IVisitor
     {
         #region Fields
         private IJobElement _additionalJobElement = null;

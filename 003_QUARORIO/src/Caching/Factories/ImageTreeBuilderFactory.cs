@@ -125,7 +125,7 @@ namespace QUARORIO.Caching.Factories
         /// Only ImageDef instances are updated; null or other IImage implementations are left
         /// unchanged.
         /// </summary>
-        internal static void SetDefaults(IImage image, IRipProperties ripProperties, QUARORIO.CP.Printer.PrinterBase.PrinterModelCapabilities printerModel, Dictionary<Guid, RipResParams> defaultPrinterRipRes)
+        internal static void SetDefaults(IImage image, IRipProperties ripProperties, QUARORIO.CP.Printer.PrinterBase.PrinterModelCapabilities printerModel, Dictionary<Guid, RipResParams> defaultPrinterRipRes = null)
         {
             if (image == null) return;
             ImageDef derivedImage = image as ImageDef;

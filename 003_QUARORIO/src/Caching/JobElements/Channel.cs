@@ -3,7 +3,7 @@ using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.ColorDefinition;
 using System.Xml;
 using System.Xml.Serialization;
-using BasicTypes.Types;
+using QUARORIO.BasicTypes.Types;
 using QUARORIO.Caching.Image;
 using ICloneable = System.ICloneable;
 using IComparable = System.IComparable;

@@ -16,6 +16,7 @@ using QUARORIO.Tools;
 using QUARORIO.Tools.XML;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CP.Proxy;
+using QUARORIO.CPTypes;
 
 namespace QUARORIO.Caching.JobElements
 {
@@ -57,9 +58,9 @@ namespace QUARORIO.Caching.JobElements
         private double m_outOfGamutLowerBoundary = 0.30;
         private double m_outOfGamutUpperBoundary = 2.0;
 
-		private ProofControlAddOnProcessingMode m_measureReportLabelPrintMode = ProofControlAddOnProcessingMode.Automatic;
+		private ProofControlAddOnProcessingMode m_measureReportLabelPrintMode = ProofControlAddOnProcessingMode.Always;
 
-        private ProofControlAddOnProcessingMode m_measureReportExternalPrinter = ProofControlAddOnProcessingMode.Automatic;
+        private ProofControlAddOnProcessingMode m_measureReportExternalPrinter = ProofControlAddOnProcessingMode.Always;
 
         private ICollection<ISpotMeasure> m_spotMeasureList = new List<ISpotMeasure>();
 

@@ -100,6 +100,23 @@ namespace QUARORIO.Caching.Managers
         }
 
         /// <summary>
+        /// Sets the software filter of the internally measured strips of the frame to the one
+        /// the printer's measurement device prefers.
+        /// </summary>
+        public static void StartPreferedSoftwareFilterVisitor(IFrame frame, QUARORIO.CP.Printer.PrinterBase printer, IStripPool stripPool, IStandardPool stdPool)
+        {
+            if (frame == null || printer == null)
+            {
+                return;
+            }
+            IQuarorioResult result = VisitorFactory.GetPreferedSoftwareFilterVisitor(stripPool, stdPool, printer).Start(frame);
+            if (!result.Succeeded)
+            {
+                global::BasicTools.Logging.Logging.LogResult(result);
+            }
+        }
+
+        /// <summary>
         /// Adds a job strip made from the template strip (and its own frame) to the job, with the
         /// default job elements of the given defaults XML.
         /// </summary>

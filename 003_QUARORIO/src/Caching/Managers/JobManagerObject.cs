@@ -6,6 +6,7 @@ using PelreVan.JobTemplateParams;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CacheStructure;
 using QUARORIO.CacheStructure.Controllers;
+using QUARORIO.CacheStructure.Image.Channel;
 using QUARORIO.CacheStructure.JobManagers;
 using QUARORIO.CacheStructure.Utilities;
 using QUARORIO.CacheStructure.Validator;
@@ -100,7 +101,7 @@ namespace QUARORIO.Caching.Managers
             IQuarorioResult result = QuarorioResultFactory.GetSuccess();
             if (!string.IsNullOrEmpty(templateXml))
             {
-                result = new JobTemplateVisitor(templateXml, _cpSystem).Start(importedJob);
+                result = ((IVisitorLauncher<IJobElement>)new JobTemplateVisitor(templateXml, _cpSystem)).Start(importedJob);
                 if (!result.Succeeded)
                 {
                     return result;
@@ -249,7 +250,7 @@ namespace QUARORIO.Caching.Managers
             IQuarorioResult result = _cpSystem.JobAccessor.CloneJobs(new List<IJob> { job }, out clones);
             if (!result.Succeeded || clones == null || clones.Count != 1)
             {
-                return result.Succeeded ? QuarorioResultFactory.GetError(QuarorioResultType.cloneFailed) : result;
+                return result.Succeeded ? QuarorioResultFactory.GetCustomError("Job could not be cloned") : result;
             }
 
             result = _cpSystem.JobAccessor.ChangeJobIDs(clones[0]);
@@ -507,7 +508,7 @@ namespace QUARORIO.Caching.Managers
             {
                 return result;
             }
-            return VisitorFactory.GetUpdateSpotColorInfoVisitor(_cpSystem, null, spotSetItems).Start(frame);
+            return VisitorFactory.GetUpdateSpotColorInfoVisitor(_cpSystem, ChannelMappingProvider.Create(), spotSetItems).Start(frame);
         }
 
         public IQuarorioResult AddFileToImage(string fileName, ref IImage rootImage, IJob job)
@@ -849,7 +850,7 @@ namespace QUARORIO.Caching.Managers
                 {
                     continue;
                 }
-                foreach (IError<IJobElement> error in validatorResult.errors)
+                foreach (var error in validatorResult.errors)
                 {
                     hasError = true;
                     IQuarorioResult errorResult = QuarorioResultFactory.GetCustomError(error.Description);
@@ -917,7 +918,8 @@ namespace QUARORIO.Caching.Managers
             }
             IList<IFrame> scanFrames = frames ?? JobTreeFilter<IFrame>.FilterJobTree(job);
             IVisitorLauncher<IFrame> channelVisitor = VisitorFactory.GetImageChannelVisitor(_cpSystem);
-            IVisitorLauncher<IJobElement> spotVisitor = VisitorFactory.GetUpdateSpotColorInfoVisitor(_cpSystem, channelMapping, job.SpotSetItems);
+            IChannelMappingProvider mapping = channelMapping != null ? channelMapping : ChannelMappingProvider.Create();
+            IVisitorLauncher<IJobElement> spotVisitor = VisitorFactory.GetUpdateSpotColorInfoVisitor(_cpSystem, mapping, job.SpotSetItems);
             foreach (IFrame frame in scanFrames)
             {
                 if (!FrameUtil.IsImageFrame(frame))

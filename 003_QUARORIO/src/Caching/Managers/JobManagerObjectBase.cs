@@ -22,6 +22,7 @@ using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Localized;
 using QUARORIO.Localized.Resources.Properties;
+using System.Linq;
 
 namespace QUARORIO.Caching.Managers
 {
@@ -135,7 +136,7 @@ namespace QUARORIO.Caching.Managers
             {
                 if (child is IFrame && (child as IFrame).GetFrameType() == FrameType.JobFrameMask)
                 {
-                    var label = (child as IFrame).ReadOnlyChildsList.Find(x => x is ILabel) as ILabel;
+                    var label = (child as IFrame).ReadOnlyChildsList.FirstOrDefault(x => x is ILabel) as ILabel;
                     if (label != null)
                     {
                         // do not call visitor for job frame mask, has to be done after HQ labels, internal strips and external strips are built

@@ -9,7 +9,7 @@ namespace QUARORIO.Caching.Managers
     using QUARORIO.CPTypes.Interfaces;
     using QUARORIO.CPTypes.Classes;
     using QUARORIO.CPTypes.System;
-    using BasicTools;
+    using global::BasicTools;
     using QuarorioResult = QUARORIO.Interfaces.QuarorioResult.IQuarorioResult;
     using QUARORIO.CP.Proxy;
     using QUARORIO.CP.Standard;

@@ -13,7 +13,6 @@ using QUARORIO.CP.Properties;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CPTypes.System.Interfaces;
 using QUARORIO.Shared.Tools;
 using QUARORIO.Tools.ControlUtilties;
 #endregion

@@ -3,15 +3,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using BasicTypes.Diagnostics;
-using BasicTypes.Errors;
 using BasicTools.Logging;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Errors;
 using QUARORIO.CPTypes.ExportImport;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
-using QUARORIO.CP.JobHandling;
-using QUARORIO.Shared.Tools.ExportImportTool;
 using QUARORIO.CP.Dialogs;
 using System.Collections.Generic;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using QUARORIO.CP.Validation;
-using QUARORIO.CPTypes.ProductInfo.Boundaries;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Types;
 using QUARORIO.Db;

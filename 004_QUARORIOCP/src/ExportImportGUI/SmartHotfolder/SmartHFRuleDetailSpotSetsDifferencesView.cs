@@ -1,16 +1,13 @@
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.Dialogs;
-using QUARORIO.ExportImport.Tools.Extensions;
 using QUARORIO.GUITools.CustomGridView;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using QUARORIO.ExportImport.Tools.Common;
 using QUARORIO.CPTypes.ProductInfo;
 using CPTools.ProductInfo.Boundaries;
 using QUARORIO.CP.ExportImportGUI.General;
-using QUARORIO.Published.Images;
 using QUARORIO.Localized.Resources.Properties;
 
 namespace QUARORIO.CP.ExportImportGUI.SmartHotfolder

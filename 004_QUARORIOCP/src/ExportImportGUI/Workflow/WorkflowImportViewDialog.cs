@@ -7,13 +7,11 @@ using QUARORIO.CP.Dialogs;
 using QUARORIO.CP.JobImageDlg;
 using System.Xml;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
-using QUARORIO.Analyzer;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CP.Standard;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CPTypes.ProductInfo;
-using QUARORIO.CP.ExportImportGUI.Preferences;
 using QUARORIO.CP.ExportImportGUI.General;
 
 namespace QUARORIO.CP.ExportImportGUI.Workflow

@@ -4,11 +4,9 @@ using System.Drawing;
 using QUARORIO.Controls;
 using QUARORIO.CP.AppForm.Controller;
 using QUARORIO.CP.AppForm.Controller.MenuActions;
-using QUARORIO.CP.Classes;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.CP.AppForm.Controller.ShowForm;
 using QUARORIO.CP.AppForm.Controller.CPSystem;
-using QUARORIO.CP.Plugins.ToolBar;
 
 
 namespace QUARORIO.CP.GUIElements.DatabaseTab

@@ -1,5 +1,4 @@
 using QUARORIO.ColorProof.JobGridView;
-using QUARORIO.CP.Core.Utility;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.ProofControlAddOn;
 using System;

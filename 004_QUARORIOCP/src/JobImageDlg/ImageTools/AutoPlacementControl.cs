@@ -9,7 +9,6 @@ using QUARORIO.BasicTypes.Types;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Controls;
 using QUARORIO.CP.Boundaries;
-using QUARORIO.CP.Boundaries.Enum;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.CP.Revulytics;
 using QUARORIO.CP.Validation;

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using System.Xml;
 using QUARORIO.Controls;
 using QUARORIO.CPInterop;
-using QUARORIO.CP.JobImageDlg.Boundaries;
-using QUARORIO.CP.JobImageDlg.ImageTools.ImageToolsTypes;
 using QUARORIO.CP.Definitions;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.StaticFct;

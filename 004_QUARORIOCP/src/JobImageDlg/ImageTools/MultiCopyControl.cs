@@ -6,21 +6,15 @@ using System.Windows.Forms;
 
 using QUARORIO.CP;
 
-using BasicTools.CpTreeUtils;
 using BasicTools.Help;
-using BasicTools.Print;
 
-using CP.GuiTools;
 
 using CPTools.ProductInfo;
 
 using QUARORIO.CP.Boundaries;
-using QUARORIO.CP.Controllers;
 using QUARORIO.CP.Dialogs;
 
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Caching.Objects;
-using QUARORIO.Caching.Interfaces.Pit;
 using QUARORIO.Caching.Controllers;
 
 using QUARORIO.Dialog;
@@ -34,11 +28,8 @@ using QUARORIO.CP.Validation;
 using QUARORIO.CP.Properties;
 using QUARORIO.CP.Revulytics;
 
-using QUARORIO.CP.JobImageDlg.Classes;
 
-using QUARORIO.Shared.Tools.Extensions;
 
-using QUARORIO.Utilities;
 
 namespace QUARORIO.CP.JobImageDlg.ImageTools
 {

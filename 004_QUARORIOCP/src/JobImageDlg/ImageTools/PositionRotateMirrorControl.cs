@@ -15,7 +15,6 @@ using QUARORIO.Controls;
 using QUARORIO.Localized.Resources;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Tools.InvokeCheck;
-using QUARORIO.Utility;
 
 namespace QUARORIO.CP.JobImageDlg.ImageTools
 {

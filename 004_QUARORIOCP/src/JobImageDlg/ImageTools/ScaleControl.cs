@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CP.Boundaries;
-using QUARORIO.CP.Commands;
-using QUARORIO.CP.JobImageDlg.Controller;
 using QUARORIO.CP.Properties;
 using QUARORIO.CP.Validation;
 using QUARORIO.CP.Validation.Interfaces;
@@ -19,7 +17,6 @@ using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.InvokeCheck;
 using static QUARORIO.CP.Revulytics.EventGroup;
 using static QUARORIO.CP.Revulytics.EventName;
-using QUARORIO.CPTypes.CPLogging;
 
 namespace QUARORIO.CP.JobImageDlg.ImageTools
 {

@@ -12,14 +12,12 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools {
     using QUARORIO.Caching.Interfaces;
     using QUARORIO.CP.Revulytics;
 
-    using BasicTools.Help;
 
 	using QUARORIO.Controls;
 	using QUARORIO.Dialog;
 	using QUARORIO.Localized.Resources.Properties;
 
 	using QUARORIO.Tools.Attributes;
-	using QUARORIO.ValidationWrapper.Enum;
 
 	/// <summary>
 	/// Describes a control used for zoom

@@ -3,7 +3,6 @@ using System.Drawing;
 using QUARORIO.Caching.Controller.Preview;
 using QUARORIO.CP.Boundaries;
 using QUARORIO.CPTypes.Interfaces.Dialog;
-using QUARORIO.DialogController.Preview;
 using QUARORIO.Interfaces.QuarorioResult;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes;

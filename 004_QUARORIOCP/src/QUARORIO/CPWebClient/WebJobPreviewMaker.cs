@@ -1,4 +1,3 @@
-using QUARORIO.CP.Image;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.CPWebClient;
 using QUARORIO.CPTypes.QuarorioResult;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using QUARORIO.CP.Validation;
 using QUARORIO.CP.Boundaries;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Constants;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Dialog;
 using QUARORIO.Types;

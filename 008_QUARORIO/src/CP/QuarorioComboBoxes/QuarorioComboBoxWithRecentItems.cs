@@ -14,7 +14,6 @@ namespace QUARORIO.CP.QuarorioComboBoxes
     using QUARORIO.Localized.Resources.Properties;
     using QUARORIO.Tools.ControlUtilties;
     using QUARORIO.Tools.Registry;
-    using QUARORIO.CP.Controls;
 
     using QUARORIOTrace = global::BasicTools.TraceBase<global::BasicTools.Logging.GenericTrace>;
     using QAmode = QUARORIO.Tools.ControlUtilties.QAmode;
@@ -573,6 +572,56 @@ namespace QUARORIO.CP.QuarorioComboBoxes
         void _comboBoxInternal_TextChanged(object sender, EventArgs e)
         {
             base.OnTextChanged(e);
+        }
+
+        /// <summary>
+        /// Draws one entry: its glyph when glyphs are shown, its text (the MRU heading in bold)
+        /// and, below entries that have one, the separator line. The edit part of the combo shows
+        /// no separator.
+        /// </summary>
+        void _comboBoxInternal_DrawItem(object sender, DrawItemEventArgs e)
+        {
+            e.DrawBackground();
+            if (e.Index < 0 || e.Index >= _comboBoxInternal.Items.Count)
+            {
+                return;
+            }
+            ComboItemWrapper wrapper = _comboBoxInternal.Items[e.Index] as ComboItemWrapper;
+            if (wrapper == null)
+            {
+                return;
+            }
+
+            Rectangle bounds = e.Bounds;
+            int textLeft = bounds.Left;
+            if (IsGlyphVisible)
+            {
+                IGlyphedComboItem glyphed = wrapper.ComboItem as IGlyphedComboItem;
+                if (glyphed != null && glyphed.Image != null)
+                {
+                    e.Graphics.DrawImage(glyphed.Image, new Rectangle(bounds.Left + _glyphMargin, bounds.Top + (bounds.Height - _glyphSize) / 2, _glyphSize, _glyphSize));
+                }
+                textLeft += _glyphSize + 2 * _glyphMargin;
+            }
+
+            Font boldFont = wrapper.Role == ComboItemRole.MruTitle ? BoldTheFont(e.Font) : null;
+            TextRenderer.DrawText(e.Graphics, _comboBoxInternal.GetItemText(wrapper), boldFont ?? e.Font,
+                new Rectangle(textLeft, bounds.Top, bounds.Right - textLeft, bounds.Height), e.ForeColor,
+                TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+            if (boldFont != null)
+            {
+                boldFont.Dispose();
+            }
+
+            if (wrapper.HasSeparatorBelow && (e.State & DrawItemState.ComboBoxEdit) == 0)
+            {
+                using (Pen pen = new Pen(SeparatorColor, SeparatorWidth))
+                {
+                    pen.DashStyle = SeparatorStyle;
+                    e.Graphics.DrawLine(pen, bounds.Left + SeparatorMargin, bounds.Bottom - SeparatorWidth, bounds.Right - SeparatorMargin, bounds.Bottom - SeparatorWidth);
+                }
+            }
+            e.DrawFocusRectangle();
         }
 
         #endregion

@@ -1,7 +1,5 @@
-using QUARORIO.BasicTypes.Parameters;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.CaliContainers.Interfaces;
-using QUARORIO.CPTypes.Helper;
 using QUARORIO.CPTypes.System;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QUARORIO.CP.DownloadManager;
 using QUARORIO.CPTypes;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.SpotColors;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using QUARORIO.CP.ConsistencyCheck;
 using QUARORIO.CPTypes.EntityChange;
-using QUARORIO.CPTypes.PrinterClasses;
 using QUARORIO.CPTypes;
 
 namespace QUARORIO.CP.Controller

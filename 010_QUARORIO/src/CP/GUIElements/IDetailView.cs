@@ -1,4 +1,3 @@
-using QUARORIO.CP.ViewModels;
 
 namespace QUARORIO.CP.GUIElements
 {

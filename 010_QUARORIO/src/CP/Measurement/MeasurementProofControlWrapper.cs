@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
 
-using QUARORIO.Data;
-using QUARORIO.Data.Ucp;
-using QUARORIO.Types.XmlValues;
 using QUARORIO.Types.Enums;
 using QUARORIO.CPTypes.Types;
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
-using QUARORIO.CPTypes.Patterns;
 using QUARORIO.CPTypes;
 
 namespace QUARORIO.CP.Patterns

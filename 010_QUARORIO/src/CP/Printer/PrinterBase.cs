@@ -25,8 +25,6 @@ namespace QUARORIO.CP.Printer
     using QUARORIO.CPTypes.PaperSettings;
     using QUARORIO.CPTypes.Properties;
     using QUARORIO.CPTypes.ProductInfo;
-    using QUARORIO.CP.Printer.Filters;
-    using QUARORIO.CP.Interfaces;
     using QUARORIO.Printers.IntegratedMeasurementDevices;
     using QUARORIO.Tools.Attributes;
     using QUARORIO.Tools.XML;
@@ -501,7 +499,7 @@ namespace QUARORIO.CP.Printer
             set { _stripXml = value; }
         }
 
-        protected ProductInfo.IProductInfo ProductInfo
+        protected IProductInfo ProductInfo
         {
             get { return _environment.ProductInfo; }
         }

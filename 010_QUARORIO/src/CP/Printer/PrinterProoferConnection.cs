@@ -6,10 +6,8 @@ using System.Xml.Serialization;
 using QUARORIO.Tools.XML;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Controls.PropertyControls;
-using QUARORIO.CPTypes.TypeDefinitions.Interfaces;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Controls;
-using QUARORIO.Exceptions;
 
 namespace QUARORIO.CP.Printer
 {

@@ -1,5 +1,4 @@
 using QUARORIO.Tools.XML;
-using QUARORIO.CPTypes.TypeDefinitions.Interfaces;
 
 namespace QUARORIO.CP.Printer
 {

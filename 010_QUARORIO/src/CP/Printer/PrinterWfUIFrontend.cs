@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using BasicTypes;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.Tools.Attributes;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using BasicTools.Logging;
-using BasicTypes;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes;

@@ -8,7 +8,6 @@ using QUARORIO.BasicTools.Caches;
 using QUARORIO.Caching;
 using QUARORIO.CP.Validation;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Caching.Tools;
 
 namespace QUARORIO.CP.Proxy
 {

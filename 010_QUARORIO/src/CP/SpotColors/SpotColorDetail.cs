@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using QUARORIO.Tools.XML;
-using QUARORIO.Zip;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.SpotColors;
 using QUARORIO.CPTypes.System;

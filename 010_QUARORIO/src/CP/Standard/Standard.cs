@@ -8,7 +8,6 @@ using QUARORIO.CP.CaliContainers;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.XML;
-using QUARORIO.CP.InkLimitation;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Properties;
 

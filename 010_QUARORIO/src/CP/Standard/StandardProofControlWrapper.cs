@@ -6,7 +6,6 @@ using System.Text;
 using System.Xml;
 
 using System.Globalization;
-using QUARORIO.CPTypes.Utils;
 using QUARORIO.Types.Enums;
 using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.BasicTypes.Types;

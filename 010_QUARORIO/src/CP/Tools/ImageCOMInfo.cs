@@ -12,6 +12,7 @@ using QUARORIO.BasicTypes;
 using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPInterop;
+using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 using QUARORIO.CPTypes;
 using QUARORIO.Tools.XML;
 

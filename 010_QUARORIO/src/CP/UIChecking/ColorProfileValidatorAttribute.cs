@@ -1,11 +1,4 @@
-using QUARORIO.CacheBase;
-using QUARORIO.CPTypes.EnumImplementation;
-using QUARORIO.CP.DAL;
-using QUARORIO.CPTypes.Interfaces.PrintQueue;
 using QUARORIO.CP.Proxy;
-using QUARORIO.CP.Proxy.ObjectContainment;
-using QUARORIO.CP.Proxy.SystemPreferences;
-using QUARORIO.CP.Proxy.UserInterface;
 using QUARORIO.CPTypes;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes.Interfaces;

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Text.RegularExpressions;
-using QUARORIO.CacheBase;
 using QUARORIO.CPTypes;
 
 namespace QUARORIO.CP.UIChecking

@@ -1,13 +1,6 @@
 using System;
 using System.Reflection;
-using QUARORIO.CPTypes.EnumImplementation;
-using QUARORIO.CP.DAL;
-using QUARORIO.CPTypes.Interfaces.PrintQueue;
 using QUARORIO.CP.Proxy;
-using QUARORIO.CP.Proxy.ObjectContainment;
-using QUARORIO.CP.Proxy.Subscription;
-using QUARORIO.CP.Proxy.SystemPreferences;
-using QUARORIO.CP.Proxy.UserInterface;
 using QUARORIO.CPTypes;
 
 namespace QUARORIO.CP.UIChecking

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Caching.Interfaces;
+using QUARORIO.ColorProof.JobListView.Queue;
 
 namespace QUARORIO.CPTypes.CPWebClient
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Caching.Interfaces;
+using QUARORIO.ColorProof.JobListView.Queue;
 
 namespace QUARORIO.CPTypes.CPWebClient
 {

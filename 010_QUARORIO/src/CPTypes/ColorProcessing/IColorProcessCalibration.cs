@@ -2,7 +2,6 @@ using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CCEnvironment;
 using System;
 
 using QUARORIO.Db;

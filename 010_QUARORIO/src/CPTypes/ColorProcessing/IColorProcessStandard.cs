@@ -1,7 +1,6 @@
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.Proxy;
 using QUARORIO.CP.Standard;
-using QUARORIO.CCEnvironment;
 using QUARORIO.CPTypes.QuarorioResult;
 
 using System;

@@ -1,7 +1,6 @@
 using QUARORIO.CP.Proxy;
 using QUARORIO.CP.UIChecking;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.CCEnvironment;
 
 using QUARORIO.BasicTypes.Types;
 

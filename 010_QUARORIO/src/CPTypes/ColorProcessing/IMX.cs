@@ -1,6 +1,5 @@
 using QUARORIO.CP.Proxy;
 using QUARORIO.CP.UIChecking;
-using QUARORIO.CCEnvironment;
 
 namespace QUARORIO.CPTypes.ColorProcessing
 {

@@ -2,7 +2,6 @@ using System;
 
 using QUARORIO.CP.Proxy;
 using QUARORIO.CP.UIChecking;
-using QUARORIO.CCEnvironment;
 
 namespace QUARORIO.CPTypes.ColorProcessing
 {

@@ -1,4 +1,3 @@
-using QUARORIO.CCEnvironment;
 using QUARORIO.CP.Proxy;
 
 namespace QUARORIO.CPTypes.ColorProcessing

@@ -6,7 +6,6 @@ using QUARORIO.CPTypes.Asynchronous;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.Db;
-using QUARORIO.Db.Common;
 
 namespace QUARORIO.CPTypes.ColorProcessing
 {

@@ -1,4 +1,3 @@
-using QUARORIO.Tools.Controls;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using QUARORIO.Tools.Controls;
 using System;
 
 namespace QUARORIO.CPTypes.FileLoadService

@@ -1,6 +1,5 @@
 using QUARORIO.BasicTypes;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.Tools.Controls;
 using System;
 using System.Collections.Generic;
 

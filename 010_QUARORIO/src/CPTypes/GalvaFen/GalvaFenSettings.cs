@@ -1,7 +1,6 @@
 using System;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.CPTypes.Interfaces.GalvaFen;
-using QUARORIO.Tools.Attributes.QUARORIOExtensionMethods;
 using QUARORIO.CPTypes.Properties;
 
 namespace QUARORIO.CPTypes.GalvaFen

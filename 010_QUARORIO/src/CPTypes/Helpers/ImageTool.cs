@@ -7,7 +7,6 @@ using System.Xml;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.ColorProcessing;
-using QUARORIO.CPTypes.ColorSpaces;
 using QUARORIO.CPTypes.ImageTypes;
 using QUARORIO.CPTypes.SpotColors;
 using QUARORIO.CPTypes.StaticFct;

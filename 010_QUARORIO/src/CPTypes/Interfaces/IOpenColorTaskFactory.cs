@@ -1,6 +1,7 @@
 using System;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.Image;
+using QUARORIO.Caching.Interfaces;
 
 namespace QUARORIO.CPTypes.Interfaces
 {

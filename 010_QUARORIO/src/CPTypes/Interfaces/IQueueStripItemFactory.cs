@@ -3,12 +3,7 @@ using System.Windows.Forms;
 using QUARORIO.Selection;
 using QUARORIO.Cache.Interface;
 using QUARORIO.CacheStructure.Job;
-using BasicTypes.CommandFactory;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.CPTypes.Interfaces.Scheduler;
-using BasicTypes.HostInformation;
-using CPTypes.BackgroundJob.Interfaces;
-using QUARORIO.CPTypes.Interfaces.QuarorioControl;
 
 namespace QUARORIO.CPTypes.Interfaces
 {

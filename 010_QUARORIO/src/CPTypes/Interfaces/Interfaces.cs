@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.Web;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CPTypes.JobManager;
-using QUARORIO.SimulationTypes;
 
 
 namespace QUARORIO.CPTypes.Interfaces

@@ -7,7 +7,6 @@ using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPInterop;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.ImageTypes;
-using QUARORIO.CPTypes.Layout.Exceptions;
 using QUARORIO.CPTypes.Rip;
 using QUARORIO.Tools.XML;
 

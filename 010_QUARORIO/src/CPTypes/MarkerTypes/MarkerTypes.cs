@@ -8,10 +8,8 @@ using QUARORIO.CP.Proxy;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.DataAccess.Proxy;
 using QUARORIO.Util;
 using QUARORIO.Util.Interfaces;
-using QUARORIO.CP.Util;
 using QUARORIO.Caching.Interfaces;
 
 namespace QUARORIO.CPTypes.MarkerTypes

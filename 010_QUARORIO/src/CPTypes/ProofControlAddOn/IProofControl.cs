@@ -1,6 +1,5 @@
 using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.CP.JobPreFlight;
 using QUARORIO.CPTypes.QuarorioResult;
 using System;
 using System.Collections.Generic;

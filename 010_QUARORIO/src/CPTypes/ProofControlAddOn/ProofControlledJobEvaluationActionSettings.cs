@@ -1,6 +1,5 @@
 using QUARORIO.Db;
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Tools.Editors;
 using QUARORIO.CPTypes.Properties;
 
 namespace QUARORIO.CPTypes.ProofControlAddOn

@@ -1,5 +1,4 @@
 using System;
-using QUARORIO.CP.SDK;
 using System.Collections.Generic;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.CP.Printer;

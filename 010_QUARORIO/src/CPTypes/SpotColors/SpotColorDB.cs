@@ -5,13 +5,11 @@ using QUARORIO.CP.SpotColors;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CP.Util;
 using QUARORIO.Controls;
 using BasicTools.Logging;
 using BasicTools;
 using System.IO;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.DataAccess.Spot_Color_DB;
 
 namespace QUARORIO.CPTypes.SpotColors
 {

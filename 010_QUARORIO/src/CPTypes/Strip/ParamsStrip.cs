@@ -5,6 +5,7 @@ using QUARORIO.BasicTools;
 using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPInterop;
+using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 using QUARORIO.CPTypes.Interfaces.Strip;
 using QUARORIO.CPTypes.Properties;
 using QUARORIO.CPTypes.Types;

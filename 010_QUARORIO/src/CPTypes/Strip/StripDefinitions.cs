@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using BasicTools.Logging;
-using BasicTools.Logging.Extensions;
 using QUARORIO.BasicTools;
 using QUARORIO.CPTypes.Interfaces.Strip;
 using QUARORIO.CPTypes.Properties;

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using BasicTools.Logging;
-using BasicTools.Logging.Extensions;
 
 namespace QUARORIO.CPTypes.Strip
 {

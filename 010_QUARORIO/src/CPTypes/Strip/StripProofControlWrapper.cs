@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using System.Collections.Generic;
-using QUARORIO.Tools.CRC;
 
 namespace QUARORIO.CPTypes.Strip
 {

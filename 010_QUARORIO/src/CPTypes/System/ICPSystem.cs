@@ -1,7 +1,5 @@
 using QUARORIO.BasicTypes.Interfaces;
-using QUARORIO.BasicTypes.Interfaces.Settings;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Caching.Interfaces.PriceManagement;
 using QUARORIO.CP;
 using QUARORIO.CP.Amazon;
 using QUARORIO.CP.Calibration;
@@ -10,7 +8,6 @@ using QUARORIO.CP.Revulytics;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPInterop;
 using QUARORIO.CPTypes.Asynchronous;
-using QUARORIO.CPTypes.Calibration;
 using QUARORIO.CPTypes.CaliWizard;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.DefaultViewSettings;

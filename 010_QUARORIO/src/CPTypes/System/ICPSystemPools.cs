@@ -1,6 +1,5 @@
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.MeasureStep.ChartRepository;
-using QUARORIO.Project.Repository.RemoteSite;
 using QUARORIO.Selection;
 
 namespace QUARORIO.CPTypes.System

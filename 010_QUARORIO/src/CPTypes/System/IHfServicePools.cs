@@ -4,7 +4,6 @@ using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CP.Strip;
 using QUARORIO.CPTypes.Layers;
-using QUARORIO.Printer;
 
 namespace QUARORIO.CPTypes.System
 {

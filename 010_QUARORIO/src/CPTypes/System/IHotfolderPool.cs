@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Types;
-using QUARORIO.XmlClasses.SmartHF;
 
 namespace QUARORIO.CPTypes.System
 {

@@ -1,5 +1,4 @@
 using System;
-using QUARORIO.Caching.Exceptions;
 using QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.CPTypes.System

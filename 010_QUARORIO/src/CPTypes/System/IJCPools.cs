@@ -5,7 +5,6 @@ using QUARORIO.CPTypes.JobTemplate;
 using QUARORIO.CPTypes.Layers;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.Printer;
 
 namespace QUARORIO.CPTypes.System
 {

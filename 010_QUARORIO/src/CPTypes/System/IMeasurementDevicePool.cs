@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CPTypes.Types;
-using Strip = QUARORIO.CP.Strip.Strip;
 
 namespace QUARORIO.CPTypes.System
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.BlackPointComp;
 using QUARORIO.CP.DatabaseTab;
 using QUARORIO.CP.Patterns;
-using QUARORIO.CPTypes.Exceptions;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.Types;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using QUARORIO.Types;
-using QUARORIO.Caching.Types;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CP.Patterns;

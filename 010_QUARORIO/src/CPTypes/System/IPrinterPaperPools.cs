@@ -1,6 +1,5 @@
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.Printer;
 
 namespace QUARORIO.CPTypes.System
 {

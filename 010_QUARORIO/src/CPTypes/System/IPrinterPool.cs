@@ -9,8 +9,6 @@ using QUARORIO.CPTypes.Printer;
 using QUARORIO.CPTypes.Types;
 using System;
 using System.Collections.Generic;
-using PrinterEntityCollection = QUARORIO.CP.Printer.PrinterEntityCollection;
-using PrinterErrorStatesCollection = QUARORIO.CP.Printer.PrinterErrorStatesCollection;
 
 namespace QUARORIO.CPTypes.System
 {

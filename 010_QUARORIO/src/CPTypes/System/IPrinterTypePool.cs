@@ -7,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using PrinterEntityCollection = QUARORIO.CP.Printer.PrinterEntityCollection;
 
 namespace QUARORIO.CPTypes.System
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using QUARORIO.CPInterop;
 using QUARORIO.CP.Printer;
-using QUARORIO.CPTypes.RemoteControl;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces.Dialog;

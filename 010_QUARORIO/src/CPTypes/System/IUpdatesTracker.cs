@@ -1,5 +1,4 @@
 using System.Collections.Concurrent;
-using QUARORIO.CPTypes.System.Admin;
 
 namespace QUARORIO.CPTypes.System
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DBAccess;
 using QUARORIO.CPTypes.Types;
 
 namespace QUARORIO.CPTypes.UploadContainerWizard

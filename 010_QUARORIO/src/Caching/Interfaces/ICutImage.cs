@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using QUARORIO.BasicTypes.Interface;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes.Types;

@@ -1,6 +1,5 @@
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPInterop;
-using QUARORIO.CPTypes.StandardColorDefinition;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.SmartHotfolder;
 using QUARORIO.Util.Interfaces;

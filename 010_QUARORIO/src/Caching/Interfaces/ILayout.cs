@@ -6,14 +6,11 @@ using QUARORIO.CPTypes.Transform;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using QUARORIO.CPTypes.PDF;
-using QUARORIO.Tools.Enum;
-using ModifyType = QUARORIO.CP.Proxy.ModifyType;
-using Types = QUARORIO.CPTypes.Types;
 using Rectangle = System.Drawing.Rectangle;
 
 namespace QUARORIO.Caching.Interfaces
 {
+    using Types = QUARORIO.CPTypes.Types;
     /// <summary>
     /// Geometry of a placed element. Members tagged Layout or LayoutTranslation belong to that
     /// validation use case. Only OffsetX and OffsetY are tagged LayoutTranslation.

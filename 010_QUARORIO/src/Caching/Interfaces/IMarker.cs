@@ -2,10 +2,7 @@ using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.Proxy;
 using QUARORIO.CP.Validation;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.PJT;
-using QUARORIO.CPTypes.Utils;
 using System.Collections.Generic;
-using static QUARORIO.CP.Constants.PJT;
 
 namespace QUARORIO.Caching.Interfaces
 {

@@ -2,8 +2,6 @@ using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.Proxy;
 using QUARORIO.CP.Validation;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Measurement;
-using QUARORIO.CPTypes.Utils;
 
 namespace QUARORIO.Caching.Interfaces
 {

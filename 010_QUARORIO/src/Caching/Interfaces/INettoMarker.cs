@@ -1,10 +1,7 @@
 using QUARORIO.CP.Proxy;
 using QUARORIO.CP.Validation;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.PJT;
-using QUARORIO.CPTypes.Utils;
 
-using static QUARORIO.CP.Constants.PJT;
 
 namespace QUARORIO.Caching.Interfaces
 {

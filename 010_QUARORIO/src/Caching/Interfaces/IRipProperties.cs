@@ -3,14 +3,13 @@ using QUARORIO.CP.Proxy;
 using QUARORIO.CP.Validation;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Rip;
-using QUARORIO.CPTypes.Utils;
 using System;
 using System.Collections.Generic;
 
-using Types = QUARORIO.CPTypes.Types;
 
 namespace QUARORIO.Caching.Interfaces
 {
+    using Types = QUARORIO.CPTypes.Types;
     /// <summary>
     /// Rasterising settings. Members tagged RIP belong to that validation use case.
     /// </summary>

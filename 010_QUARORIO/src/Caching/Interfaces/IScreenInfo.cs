@@ -2,11 +2,10 @@ using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.Proxy;
 using QUARORIO.CP.Validation;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Utils;
-using Types = QUARORIO.CPTypes.Types;
 
 namespace QUARORIO.Caching.Interfaces
 {
+    using Types = QUARORIO.CPTypes.Types;
     /// <summary>
     /// One screen's frequency, angle, unit and type, all tagged ScreenInfo. ModeOfLastSearch
     /// carries no tag.

@@ -2,13 +2,13 @@ using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.Proxy;
 using QUARORIO.CP.Validation;
 
-using Types = QUARORIO.CPTypes.Types;
 using System;
 using System.Drawing;
 using System.Xml.Serialization;
 
 namespace QUARORIO.Caching.Interfaces
 {
+    using Types = QUARORIO.CPTypes.Types;
     /// <summary>
     /// One channel of a screen set. Nominal and actual angle and frequency are kept side by side.
     /// </summary>

@@ -4,7 +4,6 @@ using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.Classes.JobTicket;
 using System;
 using System.Collections.Generic;
-using QUARORIO.Tools.Enum;
 using FileType = QUARORIO.CPTypes.ImageTypes.FileType;
 
 namespace QUARORIO.Caching.Interfaces
@@ -79,7 +78,7 @@ namespace QUARORIO.Caching.Interfaces
         /// <summary>
         /// Image file has already process information about separation.
         /// </summary>
-        ImageTypes.PreseparationValue IsPreseparated { get; set; }
+        CPTypes.ImageTypes.PreseparationValue IsPreseparated { get; set; }
 
         /// <summary>
         /// Representation of the file type as Guid. Is defined in the Type Table. 

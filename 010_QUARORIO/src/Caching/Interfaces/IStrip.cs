@@ -2,17 +2,14 @@ using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.Proxy;
 using QUARORIO.CP.Validation;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.PJT;
-using QUARORIO.CPTypes.SideJbAddOns;
-using QUARORIO.CPTypes.Utils;
 using System;
 using System.Windows.Forms;
-using Types = QUARORIO.CPTypes.Types;
 
 // ReSharper disable InconsistentNaming
 
 namespace QUARORIO.Caching.Interfaces
 {
+    using Types = QUARORIO.CPTypes.Types;
     /// <summary>
     /// Shared strip settings. StripColorspace has only a getter, yet it carries a Common tag.
     /// </summary>

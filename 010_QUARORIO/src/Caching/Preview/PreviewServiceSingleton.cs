@@ -9,7 +9,7 @@ using QUARORIO.Cache.Interface;
 namespace QUARORIO.Caching.Preview
 {
     using Image = global::System.Drawing.Image;
-	[BasicTools.Logging.Log("Preview")]
+	[global::BasicTools.Logging.Log("Preview")]
     public class PreviewServiceSingleton
 	{
 		/// <summary>
@@ -40,8 +40,8 @@ namespace QUARORIO.Caching.Preview
 
 		}
 
-		[BasicTools.Logging.Log("Preview")]
-		private class PreviewService : BasicTools.TraceBase<PreviewService>, IPreviewService
+		[global::BasicTools.Logging.Log("Preview")]
+		private class PreviewService : global::BasicTools.TraceBase<PreviewService>, IPreviewService
 		{
 			private readonly object _lockObject;
 			private readonly Queue<Guid> _highPriorityRequests;

@@ -80,6 +80,37 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf
 
 	    #endregion
 
+	    #region Wrapper initialisation
+
+	    /// <summary>
+	    /// Creates the CPCA implementation and hands it the job: print mode, paper and job name.
+	    /// suppressCut keeps the printer from cutting after the job. Derived jobs add their own
+	    /// settings after calling this.
+	    /// </summary>
+	    public virtual void InitWrapper(bool suppressCut)
+	    {
+	        _cpca = DoCreateWrapper();
+
+	        CanonCpcaManaged cpca = _cpca as CanonCpcaManaged;
+	        if (_printMode != null)
+	        {
+	            cpca.PathMode = _printMode.PassMode;
+	            cpca.Quality = (short)_printMode.PrintQuality;
+	            cpca.OptimizedLevel = (short)_printMode.OptimizeFlag;
+	        }
+	        if (_paper != null)
+	        {
+	            cpca.MediumType = _paper.PaperType;
+	            cpca.MediumTypeEx = _paper.PaperTypeEx;
+	            cpca.MediaGuid = _paper.PaperGuid;
+	            cpca.Borderless = _paper.Borderless;
+	        }
+	        cpca.NoAutoCut = suppressCut;
+	        cpca.JobName = _job.JobName;
+	    }
+
+	    #endregion
+
 	    #region Wrapper generation
 
 	    /// <summary>

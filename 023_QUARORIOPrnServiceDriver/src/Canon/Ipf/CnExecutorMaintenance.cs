@@ -1,6 +1,7 @@
 using System;
 
 using QUARORIO.PrnShared.Api;
+using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Canon.Api;
 using QUARORIO.PrnShared.Canon.Ipf;
 using QUARORIO.PrnService.Driver.Canon.Api;

@@ -42,5 +42,18 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf
              });
             return customPapers;
         }
+    
+        /// <summary>
+        /// Copies the integration result into the response, with the printer papers that the
+        /// media library does not know as custom papers.
+        /// </summary>
+        protected override void OnStatusChanged(object sender, EventArgs e)
+        {
+            CnMediaIntegration status = action.Response.Current as CnMediaIntegration;
+            CnHwMediaIntegrationRequest hwStatus = sender as CnHwMediaIntegrationRequest;
+
+            status.MediaStatus = hwStatus.IntegrationStatus;
+            status.CustomPapers = FilterCustomPapers(hwStatus.PrinterMediaList, Action.Printer.GetPrintingCapabilities().Papers);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Canon.Ipf;
@@ -24,6 +25,18 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf
         protected override void InitStatus()
         {
             (action.Response.Current as CnPrinterStatus).PrinterStatus = CnHwPrinterStatusRequest.DefaultState;
+        }
+    
+        /// <summary>
+        /// Copies the state the hardware request last read into the response.
+        /// </summary>
+        protected override void OnStatusChanged(object sender, EventArgs e)
+        {
+            CnPrinterStatus status = action.Response.Current as CnPrinterStatus;
+            CnHwPrinterStatusRequest hwStatus = sender as CnHwPrinterStatusRequest;
+
+            status.PrinterStatus = hwStatus.PrinterStatus;
+            status.PrinterTopCommonStatusCode = hwStatus.PrinterTopCommonStatusCode;
         }
     }
 }

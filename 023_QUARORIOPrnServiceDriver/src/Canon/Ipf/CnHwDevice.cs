@@ -3,6 +3,7 @@ using System.Net;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnService.Driver.CanoniPF;
 using QUARORIO.PrnShared.Api;
+using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared.Common;
 using QUARORIO.PrnShared.Canon.Ipf;

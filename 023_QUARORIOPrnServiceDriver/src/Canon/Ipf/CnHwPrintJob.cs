@@ -1,4 +1,5 @@
 using QUARORIO.PrnShared;
+using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api.CpAction;
 

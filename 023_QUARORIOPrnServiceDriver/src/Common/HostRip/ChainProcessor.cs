@@ -6,6 +6,7 @@ using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnService.Driver.Common;
 
 using QUARORIO.CPInterop;
+using ChannelDiggerBridge;
 using QUARORIO.PrnShared.Api.CpAction;
 
 
@@ -58,7 +59,7 @@ namespace QUARORIO.PrnService.Driver.Common.HostRip
         }
 
 
-        public IProgress<ProgressPhases> Progress
+        public PrnShared.Api.IProgress<ProgressPhases> Progress
         {
             get
             {

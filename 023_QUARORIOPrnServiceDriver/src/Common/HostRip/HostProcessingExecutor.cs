@@ -202,7 +202,7 @@ namespace QUARORIO.PrnService.Driver.Common.HostRip
         /// <summary>
         /// Using the Host, is possible to obtain the progress from the CP API.
         /// </summary>
-        public IProgress<States> Progress
+        public PrnShared.Api.IProgress<States> Progress
         {
             get
             {

@@ -1,4 +1,5 @@
 using System;
+using QUARORIO.PrnService.Driver.Epson.SCSMixed;
 //
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Api;

@@ -11,7 +11,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCP20500
     /// Picks the device type from the connection: a TCP connection talks to the printer directly,
     /// anything else goes through the spooler.
     /// </summary>
-    internal class EpInstalledPrinterExtender : EpInstalledPrinter
+    internal abstract class EpInstalledPrinterExtender : EpInstalledPrinter
     {
         #region Overrides of QUARORIO.PrnShared.Api.CpAction.CpInstalledPrinter
 

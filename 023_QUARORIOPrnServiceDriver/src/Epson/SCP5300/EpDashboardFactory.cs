@@ -1,4 +1,5 @@
 using System;
+using QUARORIO.PrnService.Driver.Epson.SCSMixed;
 using QUARORIO.PrnShared.Epson.EMX;
 using QUARORIO.PrnShared.Uitls;
 

@@ -1,4 +1,5 @@
 using System;
+using QUARORIO.PrnService.Driver.Epson.SCSMixed;
 using System.Runtime.CompilerServices;
 using BasicTools.Logging;
 using QUARORIO.PrnService.Driver.Common;

@@ -10,7 +10,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCP5300
 	/// <summary>
 	/// Prn_Service OOP connection code.
 	/// </summary>
-	internal class EpInstalledPrinterExtender : EpInstalledPrinter
+	internal abstract class EpInstalledPrinterExtender : EpInstalledPrinter
 	{
 		/// <summary>
 		/// Same connection-based choice as the other model's extender, here building this model's

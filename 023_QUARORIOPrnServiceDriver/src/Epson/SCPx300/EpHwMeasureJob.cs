@@ -1,6 +1,7 @@
 using BasicTools;
 using BasicTools.Logging;
 using QUARORIO.BasicTypes;
+using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Types;
@@ -233,6 +234,19 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
                 }
 
                 return ret;
+            }
+        }
+
+        /// <summary>
+        /// Drying before the measurement is the paper's air drying time after the end of printing,
+        /// in seconds; a paper without Epson advanced settings has none.
+        /// </summary>
+        public override int DryingTime
+        {
+            get
+            {
+                var advPaper = _job.Pages[0].HwPageSettings.HwCalisetSettings.AdvancedPaper as QUARORIO.PrnShared.Epson.SCPx300.Api.IEpCpAdvancedPaper;
+                return advPaper != null ? advPaper.AirDryingTime : 0;
             }
         }
 

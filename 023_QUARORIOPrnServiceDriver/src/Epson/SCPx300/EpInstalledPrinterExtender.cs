@@ -15,7 +15,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
     /// Chooses the hardware device by connection type: TCP connections get the network device and
     /// every other connection goes through the spooler.
     /// </summary>
-    internal class EpInstalledPrinterExtender : EpInstalledPrinter
+    internal abstract class EpInstalledPrinterExtender : EpInstalledPrinter
     {
         protected EpInstalledPrinterExtender()
         {

@@ -9,6 +9,7 @@ using BasicTools.Util;
 
 using QUARORIO.BasicTypes;
 using QUARORIO.BasicTypes.States;
+using QUARORIO.BasicTypes.Definitions;
 
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Types;
@@ -240,6 +241,19 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
 			Dispose();
 		}
 
+
+		/// <summary>
+		/// Drying before the measurement is the paper's air drying time after the end of printing,
+		/// in seconds; a paper without Epson advanced settings has none.
+		/// </summary>
+		public override int DryingTime
+		{
+			get
+			{
+				var advPaper = _job.Pages[0].HwPageSettings.HwCalisetSettings.AdvancedPaper as QUARORIO.PrnShared.Epson.SCPx500.Api.IEpCpAdvancedPaper;
+				return advPaper != null ? advPaper.AirDryingTime : 0;
+			}
+		}
 
 		public override int MeasurementTime
 		{

@@ -4,7 +4,7 @@ using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Common.Capabilities;
 
 namespace QUARORIO.PrnService.Driver.Epson.SCPx500;
-internal class EpInstalledPrinterExtender : QUARORIO.PrnShared.Epson.EpInstalledPrinter
+internal abstract class EpInstalledPrinterExtender : QUARORIO.PrnShared.Epson.EpInstalledPrinter
 {
 	public new class Extender : QUARORIO.PrnShared.Epson.EpInstalledPrinter.Extender
 	{

@@ -34,6 +34,38 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
             return _printer.GetType().Name;
         }
 
+        private MeasurementStream _depositedStream;
+
+        /// <summary>
+        /// Keeps one stream for the next job; a stream that was deposited and never reused is
+        /// disposed.
+        /// </summary>
+        public void DepositJobStreamForReuse(MeasurementStream s)
+        {
+            var already = System.Threading.Interlocked.Exchange(ref _depositedStream, s);
+            if (already != null)
+            {
+                already.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Takes the deposited stream; null if none was deposited.
+        /// </summary>
+        public MeasurementStream ReuseJobStream()
+        {
+            return System.Threading.Interlocked.Exchange(ref _depositedStream, null);
+        }
+
+        /// <summary>
+        /// A spooled printer has no network status connection, so each call gets a new,
+        /// unconnected status server.
+        /// </summary>
+        public IEpStatusServer GetStatusServer(ExecutionContextDual ctx)
+        {
+            return new EpStatusServer();
+        }
+
         protected override IExecutorFactory CreateExecutorFactory()
         {
             return new EpExecutorFactory();

@@ -1,4 +1,5 @@
 using System;
+using QUARORIO.PrnService.Driver.Epson.SCSMixed;
 using BasicTools.Logging;
 using QUARORIO.PrnService.Driver;
 using QUARORIO.PrnService.Driver.Printer;

@@ -7,7 +7,7 @@ using QUARORIO.PrnShared.Epson.SCS;
 
 namespace QUARORIO.PrnService.Driver.Epson.SCS
 {
-	internal class EpInstalledPrinterExtender : EpInstalledPrinter
+	internal abstract class EpInstalledPrinterExtender : EpInstalledPrinter
 	{
 		protected EpInstalledPrinterExtender() { }
 

@@ -1,6 +1,7 @@
 using QUARORIO.BasicTypes;
 using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.Api;
+using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Epson.HTM2.Capabilities;
 using QUARORIO.PrnShared.Printer;

@@ -1,4 +1,3 @@
-using BasicTypes;
 
 using QUARORIO.CP.Printer;
 using QUARORIO.PrnShared.Api.Printer;

@@ -3,7 +3,6 @@ using System.CodeDom;
 using System.Text;
 using System.Xml.Linq;
 
-using BasicTypes;
 
 using CPTools.ProductInfo;
 

@@ -2,6 +2,7 @@ using QUARORIO.PrnShared;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.HP;
+using QUARORIO.PrnShared.HP.CpActions;
 using QUARORIO.PrnShared.HP.L25500.Capabilities;
 using QUARORIO.PrnShared.Uitls;
 using System.Xml;

@@ -1,4 +1,5 @@
 using BasicTools.Util;
+using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Printer;

@@ -1,4 +1,5 @@
 using System;
+using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Measurement;
@@ -115,6 +116,15 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
             _job = null;
 
             Dispose();
+        }
+
+        /// <summary>
+        /// The HP printer dries the chart as part of its own measuring run and reports no separate
+        /// drying phase, so there is no drying time to wait for.
+        /// </summary>
+        public override int DryingTime
+        {
+            get { return 0; }
         }
 
         /// <summary>

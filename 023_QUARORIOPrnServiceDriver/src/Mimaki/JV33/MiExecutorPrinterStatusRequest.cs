@@ -21,6 +21,18 @@ namespace QUARORIO.PrnService.Driver.Mimaki.JV33
 		{
 			return new QUARORIO.PrnShared.Mimaki.MiPrinterStatusRequest();
 		}
+
+		/// <summary>
+		/// Copies the status and error code the hardware request last read into the response.
+		/// </summary>
+		protected override void OnStatusChanged(object sender, System.EventArgs e)
+		{
+			QUARORIO.PrnShared.Mimaki.MiPrinterStatusRequest status = action.Response.Current as QUARORIO.PrnShared.Mimaki.MiPrinterStatusRequest;
+			MiHwPrinterStatusRequest hwStatus = sender as MiHwPrinterStatusRequest;
+
+			status.Status = hwStatus.PrinterStatus;
+			status.ErrorCode = hwStatus.ErrorStatus;
+		}
 	}
 
 	class MiExecutorInkSetStatusRequest : ExecutorStatusRequestBase

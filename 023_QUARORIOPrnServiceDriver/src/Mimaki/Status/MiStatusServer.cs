@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using QUARORIO.PrnShared.Api;
+using QUARORIO.PrnShared.Mimaki.Capabilities;
 using System.Globalization;
 
 namespace QUARORIO.PrnService.Driver.Mimaki.Status

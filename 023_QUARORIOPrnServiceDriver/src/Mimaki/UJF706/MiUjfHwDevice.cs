@@ -6,6 +6,7 @@ using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Printer;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Printer;
+using QUARORIO.PrnShared.Mimaki.Capabilities;
 using QUARORIO.PrnShared.Common.Capabilities;
 
 namespace QUARORIO.PrnService.Driver.Mimaki.UJF706

@@ -6,7 +6,7 @@ using QUARORIO.PrnShared.Mutoh;
 
 namespace QUARORIO.PrnService.Driver.Mutoh.VS628MP
 {
-	public class MutohInstalledPrinterExtender : MutohInstalledPrinter
+	public abstract class MutohInstalledPrinterExtender : MutohInstalledPrinter
 	{
 		protected MutohInstalledPrinterExtender()
 		{

@@ -1,4 +1,3 @@
-using CPTypes;
 using QUARORIO.PrnService.Driver.Api;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;

@@ -1,4 +1,3 @@
-using BasicTypes;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Roland.VersaUV.Capabilities;
 

@@ -12,6 +12,10 @@ namespace QUARORIO.PrnShared.Api.CpAction
     Cancelling,
     Cancelled,
     Failed,
-    Hold
+    Hold,
+    /// <summary>
+    /// No state known (e.g. an action read back without one); such actions are not written to the pool.
+    /// </summary>
+    Unspecified
   }
 }

@@ -134,8 +134,8 @@ namespace QUARORIO.PrnShared.Canon.CpAction
         /// values.
         /// </summary>
         bool _autoCut = true;
-        InternalMeasurementDevices _measurementDevice = InternalMeasurementDevices.Default;
-        InternalMeasurementDeviceBackings _deviceBacking = InternalMeasurementDeviceBackings.Default;
+        InternalMeasurementDevices _measurementDevice = InternalMeasurementDevices.NoDevice;
+        InternalMeasurementDeviceBackings _deviceBacking = InternalMeasurementDeviceBackings.BlackBacking;
     
         public bool AutoCut { get { return _autoCut; } set { _autoCut = value; } }
         public InternalMeasurementDevices MeasurementDevice { get { return _measurementDevice; } set { _measurementDevice = value; } }

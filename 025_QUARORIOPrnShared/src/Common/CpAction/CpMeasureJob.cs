@@ -15,7 +15,7 @@ namespace QUARORIO.PrnShared.Common.CpAction {
 	[XmlRootAttribute(ElementName = "MeasureJob"), SerializableAttribute()]
 	public class CpMeasureJob : CpActionBase, IcpMeasureJob {
 
-		private StandardProofControlFilter _preferedSWFilter = StandardProofControlFilter.None;
+		private StandardProofControlFilter _preferedSWFilter = StandardProofControlFilter.NotDefined;
 		private Guid _measureJobID = Guid.Empty;
 
 		public CpMeasureJob()
@@ -71,7 +71,7 @@ namespace QUARORIO.PrnShared.Common.CpAction {
 		{
 			// Offsets in inches are turned into millimetres, e.g. 2 in becomes 50.8; calling this
 			// twice would scale them again.
-			if (cp05SpreadSettings.PageSizeUnit == BT.LengthUnit.@in) 
+			if (cp05SpreadSettings.PageSizeUnit == BT.LengthUnit.inch) 
 			{
 				IcpMeasureChart[] _charts = this.MeasureCharts;
 
@@ -87,7 +87,7 @@ namespace QUARORIO.PrnShared.Common.CpAction {
 
 			// A filter already set is kept; otherwise the first non-None filter from image strips
 			// wins, and job strips are read only if none is found.
-			if (PreferedSWFilter == StandardProofControlFilter.None) 
+			if (PreferedSWFilter == StandardProofControlFilter.NotDefined) 
 			{
 				foreach (var img in cp05SpreadSettings.Images)
 				{
@@ -95,13 +95,13 @@ namespace QUARORIO.PrnShared.Common.CpAction {
 					{
 						foreach (IcpStrip strip in img.Strips)
 						{
-							if (strip.MeasureParameter != null && strip.MeasureParameter.PreferedSoftwareFilter != StandardProofControlFilter.None && PreferedSWFilter == StandardProofControlFilter.None)
+							if (strip.MeasureParameter != null && strip.MeasureParameter.PreferedSoftwareFilter != StandardProofControlFilter.NotDefined && PreferedSWFilter == StandardProofControlFilter.NotDefined)
 								PreferedSWFilter = strip.MeasureParameter.PreferedSoftwareFilter;
 						}
 					}
 				}
 
-				if (PreferedSWFilter == StandardProofControlFilter.None && cp05SpreadSettings.JobStrips != null)
+				if (PreferedSWFilter == StandardProofControlFilter.NotDefined && cp05SpreadSettings.JobStrips != null)
 				{
 					foreach (IcpJobStrip jbStrip in cp05SpreadSettings.JobStrips)
 					{
@@ -109,7 +109,7 @@ namespace QUARORIO.PrnShared.Common.CpAction {
 						{
 							foreach (IcpStrip strip in jbStrip.Strips)
 							{
-								if (strip.MeasureParameter != null && strip.MeasureParameter.PreferedSoftwareFilter != StandardProofControlFilter.None && PreferedSWFilter == StandardProofControlFilter.None)
+								if (strip.MeasureParameter != null && strip.MeasureParameter.PreferedSoftwareFilter != StandardProofControlFilter.NotDefined && PreferedSWFilter == StandardProofControlFilter.NotDefined)
 									PreferedSWFilter = strip.MeasureParameter.PreferedSoftwareFilter;
 							}
 						}

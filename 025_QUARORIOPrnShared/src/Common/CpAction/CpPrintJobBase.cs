@@ -7,6 +7,7 @@ using System.Text;
 
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
+using QUARORIO.PrnShared.Api.Capabilities;
 using QUARORIO.PrnShared.Canon.Ipf.Capabilities;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.CPTypes;

@@ -24,12 +24,12 @@ namespace QUARORIO.PrnShared.Epson.SCS
             new ICapConnection[] { ConnectionFactory.SpoolerConnection, ConnectionFactory.TcpConnection };
         public ICapConnection[] SupportedConnections { get { return s_supportedConnections; } }
 
-        static readonly ICapOption[] s_supportedOptions = new ICapOption[] { new EpInkSet() };
+        static readonly ICapOption[] s_supportedOptions = new ICapOption[] { new Capabilities.EpInkSet() };
 		public ICapOption[] SupportedOptions { get { return s_supportedOptions; } }
 
         static readonly ICapStatusRequest s_statusRequest = new EpStatusRequest();
 
-        private static readonly ICapCopyCreator s_copyCreator = new HostBasedCopyCreator();
+        private static readonly ICapCopyCreator s_copyCreator = new Printer.HostBasedCopyCreator();
 
         /// <summary>
         /// Returns the same shared maintenance object whatever the connection or the installed

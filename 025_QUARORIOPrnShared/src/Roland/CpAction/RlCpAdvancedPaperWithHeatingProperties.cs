@@ -74,7 +74,7 @@ namespace QUARORIO.PrnShared.Roland.CpAction
 			get
 			{
 				StringBuilder sb = new StringBuilder();
-				if (PrintHeaterMode == RlHeaterMode.Panel)
+				if (PrintHeaterMode == RlHeaterMode.Default)
 				{
 					sb.Append("PANEL");
 				}
@@ -96,7 +96,7 @@ namespace QUARORIO.PrnShared.Roland.CpAction
 			get
 			{
 				StringBuilder sb = new StringBuilder();
-				if (DryerMode == RlHeaterMode.Panel)
+				if (DryerMode == RlHeaterMode.Default)
 				{
 					sb.Append("PANEL");
 				}

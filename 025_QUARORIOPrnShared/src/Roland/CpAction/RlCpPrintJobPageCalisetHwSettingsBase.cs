@@ -45,7 +45,7 @@ namespace QUARORIO.PrnShared.Roland.CpAction
 			{
 				// The paper is cloned so the printer's shared paper object stays unchanged. The
 				// clone is then passed through ModifyPaperProperties for subclass changes.
-				RlPaperBase clonedPaper = _paper.Clone() as RlPaperBase;
+				RlPaperBase clonedPaper = ((RlPaperBase)_paper).Clone() as RlPaperBase;
 				
 				// "-999" tells the printer that no feed adjustment is set. Invariant culture keeps
 				// the decimal point, so 0.15 is written as "0.15" and never "0,15".

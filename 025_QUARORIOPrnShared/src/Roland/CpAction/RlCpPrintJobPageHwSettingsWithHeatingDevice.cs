@@ -25,7 +25,7 @@ namespace QUARORIO.PrnShared.Roland.CpAction
                 // enum values, gives "0".
                 switch (DryingFeed)
                 {
-                    case RlDryingFeedEnum.Panel:
+                    case RlDryingFeedEnum.Default:
                         return "PANEL";
                     case RlDryingFeedEnum.On:
                         return "130";

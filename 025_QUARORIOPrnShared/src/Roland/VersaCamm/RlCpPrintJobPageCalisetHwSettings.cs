@@ -8,6 +8,8 @@ using QUARORIO.PrnShared.Roland.VersaCamm.Capabilities;
 using QUARORIO.PrnShared.Roland.VersaCamm.CapabilitiesXi;
 using QUARORIO.PrnShared.Roland.VersaCamm.CapabilitiesProofJetF780;
 using QUARORIO.PrnShared.Printer;
+using RlPaper = QUARORIO.PrnShared.Roland.VersaCamm.Capabilities.RlPaper;
+using RlPrintMode = QUARORIO.PrnShared.Roland.VersaCamm.Capabilities.RlPrintMode;
 
 namespace QUARORIO.PrnShared.Roland.VersaCamm
 {

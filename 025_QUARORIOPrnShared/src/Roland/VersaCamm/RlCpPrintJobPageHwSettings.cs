@@ -33,7 +33,7 @@ namespace QUARORIO.PrnShared.Roland.VersaCamm
                 // Panel defers to the printer panel. On sends "100". Every other value sends "0".
                 switch (DryingFeed)
                 {
-                    case RlDryingFeedEnum.Panel:
+                    case RlDryingFeedEnum.Default:
                         return "PANEL";
                     case RlDryingFeedEnum.On:
                         return "100";

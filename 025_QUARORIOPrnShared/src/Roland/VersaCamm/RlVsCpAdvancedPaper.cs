@@ -70,7 +70,7 @@ namespace QUARORIO.PrnShared.Roland.VersaCamm
                 // plain number, for example "35".
                 switch (PrintHeaterMode)
                 {
-                    case RlHeaterMode.Panel:
+                    case RlHeaterMode.Default:
                         attrib.Append("PANEL");
                         break;
                     case RlHeaterMode.Off:
@@ -92,7 +92,7 @@ namespace QUARORIO.PrnShared.Roland.VersaCamm
                 var attrib = new StringBuilder();
                 switch (DryerMode)
                 {
-                    case RlHeaterMode.Panel:
+                    case RlHeaterMode.Default:
                         attrib.Append("PANEL");
                         break;
                     case RlHeaterMode.Off:

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Resources;
-using QUARORIO.Tools.Caches;
+using QUARORIO.BasicTools.Caches;
 
 namespace QUARORIO.Tools.Attributes
 {

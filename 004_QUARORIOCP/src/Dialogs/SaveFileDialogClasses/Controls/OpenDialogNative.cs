@@ -1,7 +1,6 @@
 using BasicTools;
 using BasicTools.Help;
 using BasicTools.Logging;
-using QUARORIO.CP.Dialogs.SaveFileDialogClasses.Controls.Enums;
 using QUARORIO.Win32;
 using System;
 using System.Drawing;

@@ -1,4 +1,3 @@
-using BasicTypes.Binding;
 using QUARORIO.CPTypes.Classes;
 using System.Collections.Generic;
 using System.Linq;

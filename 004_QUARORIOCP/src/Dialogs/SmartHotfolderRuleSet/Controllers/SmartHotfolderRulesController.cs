@@ -6,7 +6,6 @@ using QUARORIO.CP.Dialogs.SmartHotfolderRuleSet.Model;
 using QUARORIO.CP.Dialogs.SmartHotfolderRuleSet.Views;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Classes;
-using QUARORIO.CPTypes.ExportImport.Handler;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Db;

@@ -1,4 +1,3 @@
-using QUARORIO.CP.Dialogs.ChannelMapping;
 
 namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
 {

@@ -1,5 +1,4 @@
 using QUARORIO.CP.Definitions;
-using QUARORIO.CP.Dialogs.ChannelMapping;
 using QUARORIO.CP.Validation;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.Image.ChannelOrder;

@@ -2,8 +2,6 @@ using QUARORIO.CP.ExportImportGUI.General;
 using System.Drawing;
 using System.Windows.Forms;
 using BasicTools.FileHash;
-using QUARORIO.CP.ExportImportGUI.ColorProof;
-using QUARORIO.CP.ExportImportGUI.Interfaces;
 using QUARORIO.CPTypes.Types;
 
 namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement

@@ -2,7 +2,6 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.GeneralInputSettings
 {
     using System.ComponentModel;
     using System.Windows.Forms;
-    using BasicTools.Help;
 
     [QUARORIO.Tools.Attributes.QUARORIOContextHelp("26")]
     public class WFGeneralInputSettingsViewControl : UserControl

@@ -5,7 +5,6 @@ using Response = QUARORIO.CP.ExportImportGUI.General.Response;
 using TableLayoutControl = QUARORIO.CP.ExportImportGUI.General.TableLayoutControl;
 
 using QUARORIO.CPTypes.System;
-using QUARORIO.CPTypes.Classes.ExportImport;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.Types;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using QUARORIO.CP.ExportImportGUI.General;
-using QUARORIO.CP.ExportImportGUI.Tree;
 using QUARORIO.CPTools.Controls.Properties;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Dialogs;

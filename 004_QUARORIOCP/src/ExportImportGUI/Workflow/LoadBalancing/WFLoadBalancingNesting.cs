@@ -3,9 +3,7 @@ using QUARORIO.CP.ExportImportGUI.General;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Types;
-using QUARORIO.CPTypes.Workflow.Nestings.TemplateCreation;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CPTools.Controller;
 using QUARORIO.Controls;
 
 namespace QUARORIO.CP.ExportImportGUI.Workflow.LoadBalancing

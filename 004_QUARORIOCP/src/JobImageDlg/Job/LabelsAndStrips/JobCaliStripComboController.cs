@@ -1,5 +1,4 @@
 using QUARORIO.CP.CaliContainers;
-using QUARORIO.CP.DataCacheReader;
 using QUARORIO.CP.Definitions;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.System;
@@ -10,7 +9,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.Design;
 using QUARORIO.Tools.Attributes;
 
 namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips

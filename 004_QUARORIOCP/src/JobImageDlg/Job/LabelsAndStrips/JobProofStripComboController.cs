@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Definitions;
-using QUARORIO.CP.JobImageDlg.Job.Common;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Caching.Interfaces;

@@ -12,7 +12,6 @@ using QUARORIO.CP.Controller;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.CP.Dialogs.Interfaces;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Rules;
 using QUARORIO.CP.Validation.Interfaces;
 using ControlResources = QUARORIO.CPTools.Controls.Properties.Resources;
 using QUARORIO.CPTypes;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using BasicTools.Logging;
 using QUARORIO.CP.Boundaries;
 using QUARORIO.CP.CaliContainers;
-using QUARORIO.CP.Controls.Interfaces;
 using QUARORIO.CP.Definitions;
 using QUARORIO.CP.Revulytics;
 using QUARORIO.CP.Validation.Interfaces;

@@ -2,9 +2,7 @@ using BasicTools;
 using QUARORIO.CP.ConsistencyCheck;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CP.Standard;
-using QUARORIO.CPTypes.Controllers;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.CPTypes.Wrapper;
 using BasicTools.Persistence;
 
 namespace QUARORIO.CP.Controller.MultiColorProofStandard

@@ -1,4 +1,3 @@
-using QUARORIO.Processing.CTO.XML.MediaExchangeV1_2;
 using QUARORIO.CP.Printer;
 
 namespace QUARORIO.CP.Dialogs.Interfaces

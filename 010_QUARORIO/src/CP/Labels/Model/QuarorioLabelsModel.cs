@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using QUARORIO.BasicTypes.Types;
-using BasicTools.Localization;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.Tools.QUARORIOFont;
 

@@ -1,11 +1,7 @@
 using System;
 using System.Windows.Forms;
-using QUARORIO.Processing.ComInterface;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.QuarorioResult;
-using PrinterType = QUARORIO.CPTypes.PrinterType;
-using QUARORIO.Processing.ComInterface.PrinterProfileService;
-using QUARORIO.CPTypes.Uncalibrate;
 
 namespace QUARORIO.CP.Wizard.SpotColorIteration
 {  

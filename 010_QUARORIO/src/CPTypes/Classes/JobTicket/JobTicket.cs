@@ -378,7 +378,7 @@ namespace QUARORIO.CPTypes.Classes.JobTicket
         /// <summary>
         /// With no initializer, CurrentSharpness holds the enum value 0 until it is set.
         /// </summary>
-        private Types.SharpnessMethodType _currentSharpness;
+        private QUARORIO.Types.SharpnessMethodType _currentSharpness;
         private int _sharpnessRGB = -1;
         private int _sharpnessCMYK = -1;
         private int _unsharpAmountCMYK = -1;

@@ -3,7 +3,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using QUARORIO.Tools.Attributes;
 using System.IO;
-using QUARORIO.Tools.Attributes.QUARORIOExtensionMethods;
 
 namespace QUARORIO.CPTypes.GalvaFen.DTO
 {

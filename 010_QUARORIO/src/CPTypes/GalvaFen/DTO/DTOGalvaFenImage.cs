@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Tools.Attributes.QUARORIOExtensionMethods;
 
 namespace QUARORIO.CPTypes.GalvaFen.DTO
 {

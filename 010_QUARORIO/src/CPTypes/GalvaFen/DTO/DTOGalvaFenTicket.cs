@@ -4,7 +4,6 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Tools.Attributes.QUARORIOExtensionMethods;
 
 namespace QUARORIO.CPTypes.GalvaFen.DTO
 {

@@ -1,5 +1,4 @@
 using QUARORIO.Tools.Attributes;
-using QUARORIO.Tools.Attributes.QUARORIOExtensionMethods;
 using QUARORIO.CPTypes.Properties;
 
 namespace QUARORIO.CPTypes.Interfaces.EntityUpdateSystem

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.Classes;
-using QUARORIO.CPTypes.Types.SpotColors;
 
 namespace QUARORIO.CPTypes.Interfaces.ExportImport
 {

@@ -1,3 +1,4 @@
+using System;
 namespace QUARORIO.CPTypes.Interfaces.ImpositionProofer
 {
     public interface ISpoolerDocumentPropertiesPersistance

@@ -5,7 +5,6 @@ using System.IO;
 using System.Xml;
 using QUARORIO.BasicTools;
 using QUARORIO.CP.Labels;
-using QUARORIO.Win32Util;
 
 namespace QUARORIO.CPTypes.Printer.Cutting
 {

@@ -1,4 +1,3 @@
-using QUARORIO.CP.ConfigIds;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.PaperSettings;
 using static QUARORIO.CPTypes.Printer.Cutting.Blades;

@@ -1,5 +1,4 @@
 using System.Drawing;
-using QUARORIO.Caching.Model;
 
 namespace QUARORIO.Caching.Controller.Preview
 {

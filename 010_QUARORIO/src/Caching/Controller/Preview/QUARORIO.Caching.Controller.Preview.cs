@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using QUARORIO.Caching.Controller.Properties;
 using QUARORIO.CPTypes;
 
 namespace QUARORIO.Caching.Controller.Preview

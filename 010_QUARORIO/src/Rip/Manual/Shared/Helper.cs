@@ -1,6 +1,5 @@
 using System;
 using System.Net.NetworkInformation;
-using QUARORIO.Rip.Manual.Common.Interfaces;
 
 namespace QUARORIO.Rip.Manual.Shared
 {

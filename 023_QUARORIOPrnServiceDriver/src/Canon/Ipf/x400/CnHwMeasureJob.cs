@@ -1,4 +1,5 @@
 using QUARORIO.BasicTools;
+using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Measurement;
 using QUARORIO.PrnService.Driver.Canon.Ipf.x400;
@@ -238,7 +239,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf.x400
             continue;
           }
           
-          List<CIELab> labList = charts.GetLabData(spectroData);
+          List<Lab> labList = charts.GetLabData(spectroData);
           if (labList.Count != spectroData.Length)
           {
             Logger.LogError("HwMeasureJob: incorrect number of lab sambles {0} != {1}. ID = {2}.", 
@@ -290,7 +291,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf.x400
     /// Builds a D50, 2-degree wrapper holding the spectrum, the patch channel values and Lab values
     /// for each sample.
     /// </summary>
-    private void FillSpectroData(IcpPrintJob job, IcpMeasureChart chart, SpectroData spectroData, List<CIELab> labList)
+    private void FillSpectroData(IcpPrintJob job, IcpMeasureChart chart, SpectroData spectroData, List<Lab> labList)
     {
       MeasurementDataWrapper2 wrapper = new MeasurementDataWrapper2(
         D50ConstStr,

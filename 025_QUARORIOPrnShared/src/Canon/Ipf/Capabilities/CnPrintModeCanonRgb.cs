@@ -25,7 +25,7 @@ namespace QUARORIO.PrnShared.Canon.Ipf.Capabilities
             OutputBitDepth = mode.RgbBits;
             OptimizedLevel = (CnOptimizedLevel)mode.OptimizeFlag;
             // A true Bidir flag gives bidirectional printing and false gives unidirectional.
-            BiDir = (BiDirection)(mode.Bidir ? BiDirection.BiDirectional : BiDirection.UniDirectional);
+            BiDir = (BiDirection)(mode.Bidir ? BiDirection.ON : BiDirection.OFF);
             PrintQuality = mode.PrintQuality;
             OptimizeFlag = mode.OptimizeFlag;
             // When dot placement accuracy is requested, the pass mode is 0x08; otherwise it is 0.
@@ -33,7 +33,7 @@ namespace QUARORIO.PrnShared.Canon.Ipf.Capabilities
             VerticalResolution = mode.ResolutionVertical;
             HorizontalResolution = mode.ResolutionHorizontal;
             // An RgbBits value of zero requires XCG calibration; any other value requires ICC.
-            RequiredCaliType = mode.RgbBits == 0 ? ProfileExtensionType.mptXCG : ProfileExtensionType.mptICC;
+            RequiredCaliType = mode.RgbBits == 0 ? ProfileExtensionType.mptXCG : ProfileExtensionType.ICC;
             SetProcessingResolutionDpi(mode.ProcessingResolutionDpi);
             _outputResolutionId = (CnOutResolution)mode.OutputReso;
             _outputChannels = (short)mode.OutputColors;

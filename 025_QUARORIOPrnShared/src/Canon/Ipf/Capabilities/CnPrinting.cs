@@ -27,7 +27,7 @@ namespace QUARORIO.PrnShared.Canon.Ipf.Capabilities
 		private Dictionary<Guid, int> _printModeMap = new Dictionary<Guid, int>();
 
 		public CnPrinting() :
-			base(new Guid(ExternalFiles.PrnConfigCn))
+			base(new Guid(Properties.ExternalFiles.PrnConfigCn))
 		{
 			// The abstract MediaLibName is called from the constructor, so a derived override runs
 			// before that class's own constructor body and must not depend on fields it sets

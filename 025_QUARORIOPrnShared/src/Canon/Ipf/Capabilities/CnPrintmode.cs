@@ -201,9 +201,9 @@ namespace QUARORIO.PrnShared.Canon.Ipf.Capabilities
 
         public override double ProcessingResolutionDpi(ProofType forProofStyle)
         {
-            // Device proofs always process at 1200 dpi; other proof types use the adjustable
+            // Dot proofs always process at 1200 dpi; other proof types use the adjustable
             // default, 600 unless set.
-            return forProofStyle == ProofType.DeviceProof ? DpResolutionDpi : _defaultResolution;
+            return forProofStyle == ProofType.DotProof ? DpResolutionDpi : _defaultResolution;
         }
 
         public void SetProcessingResolutionDpi(double value)

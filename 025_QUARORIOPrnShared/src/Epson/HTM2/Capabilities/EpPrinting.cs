@@ -12,7 +12,7 @@ namespace QUARORIO.PrnShared.Epson.HTM2.Capabilities
     public class EpPrinting : Printing
     {
         public EpPrinting(string modelName)
-            : base(modelName, new Guid(ExternalFiles.PrnConfigEpScs))
+            : base(modelName, new Guid(Properties.ExternalFiles.PrnConfigEpScs))
         {}
 
         /// <summary>

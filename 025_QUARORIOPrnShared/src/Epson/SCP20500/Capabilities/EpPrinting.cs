@@ -8,7 +8,7 @@ namespace QUARORIO.PrnShared.Epson.SCP20500.Capabilities
     public class EpPrinting : Printing
     {
         public EpPrinting(string modelName)
-            : base( modelName, new Guid(ExternalFiles.PrnConfigEpPrintModesOnly) )
+            : base( modelName, new Guid(Properties.ExternalFiles.PrnConfigEpPrintModesOnly) )
         {
         }
 

@@ -14,8 +14,8 @@ namespace QUARORIO.PrnShared.Epson.SCP20500.CpAction
         /// <summary>
         /// Starts with no device selected, a white backing and auto cut on.
         /// </summary>
-        private InternalMeasurementDevices _measurementDevice = InternalMeasurementDevices.NOT_SELECTED;
-        private InternalMeasurementDeviceBackings _deviceBacking = InternalMeasurementDeviceBackings.WHITE;
+        private InternalMeasurementDevices _measurementDevice = InternalMeasurementDevices.NoDevice;
+        private InternalMeasurementDeviceBackings _deviceBacking = InternalMeasurementDeviceBackings.WhiteBacking;
         private bool _autoCut = true;
 
         public InternalMeasurementDevices MeasurementDevice

@@ -11,8 +11,8 @@ namespace QUARORIO.PrnShared.Epson.SCP5300.CpAction
         /// <summary>
         /// Internal measurement and backing are off unless set.
         /// </summary>
-        private InternalMeasurementDevices _measurementDevice = InternalMeasurementDevices.Off;
-        private InternalMeasurementDeviceBackings _deviceBacking = InternalMeasurementDeviceBackings.Off;
+        private InternalMeasurementDevices _measurementDevice = InternalMeasurementDevices.NoDevice;
+        private InternalMeasurementDeviceBackings _deviceBacking = InternalMeasurementDeviceBackings.BlackBacking;
         /// <summary>
         /// AutoCut defaults to true, so media is cut after printing unless disabled.
         /// </summary>

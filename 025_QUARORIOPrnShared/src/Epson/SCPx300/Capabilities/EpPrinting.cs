@@ -42,7 +42,7 @@ namespace QUARORIO.PrnShared.Epson.SCPx300.Capabilities
         /// </summary>
         /// <param name="modelName">The epson model name</param>
         public EpPrinting(string modelName)
-            : base(modelName, new Guid(ExternalFiles.PrnConfigEp2G))
+            : base(modelName, new Guid(Properties.ExternalFiles.PrnConfigEp2G))
         {
         }
 

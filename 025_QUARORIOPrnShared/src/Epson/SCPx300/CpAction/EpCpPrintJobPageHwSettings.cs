@@ -11,9 +11,9 @@ namespace QUARORIO.PrnShared.Epson.SCPx300.CpAction
     public class EpCpPrintJobPageHwSettings : CpPrintJobPageHwSettings
 	{
 		#region MEMBER
-		private InternalMeasurementDevices _measurementDevice = InternalMeasurementDevices.None;
+		private InternalMeasurementDevices _measurementDevice = InternalMeasurementDevices.NoDevice;
 
-		private InternalMeasurementDeviceBackings _deviceBacking = InternalMeasurementDeviceBackings.AutodetectOrApplication;
+		private InternalMeasurementDeviceBackings _deviceBacking = InternalMeasurementDeviceBackings.BlackBacking;
 		private bool _autoCut = true;
 
 		#endregion

@@ -131,7 +131,7 @@ namespace QUARORIO.PrnShared.Epson.SCPx500.Capabilities
 		/// </summary>
 		public override double ProcessingResolutionDpi(ProofType forProofStyle)
 		{
-			if (forProofStyle == ProofType.HalftoneProof && this.QuarorioPrintMode)
+			if (forProofStyle == ProofType.DotProof && this.QuarorioPrintMode)
                 return Math.Min(this.HtResolutionH, this.HtResolutionV);
 			else
                 return Math.Min(this.HorizontalResolution, this.VerticalResolution);
@@ -214,7 +214,7 @@ namespace QUARORIO.PrnShared.Epson.SCPx500.Capabilities
 		public override ICapExternalFile GetExternalDistortion(ProofType proofType)
 		{
 			// Halftone proofs outside the product's own mode use the contone distortion file.
-			if (!this.QuarorioPrintMode && proofType == ProofType.HalftoneProof)
+			if (!this.QuarorioPrintMode && proofType == ProofType.DotProof)
 				return ExternalFiles.ContoneFiles.Distortions;
 			else
 				return base.GetExternalDistortion(proofType);

@@ -12,8 +12,8 @@ namespace QUARORIO.PrnShared.Epson.SCPx500.CpAction
         /// <summary>
         /// Defaults: inline measurement device, black backing, auto cut on.
         /// </summary>
-        private InternalMeasurementDevices _measurementDevice = InternalMeasurementDevices.Inline;
-        private InternalMeasurementDeviceBackings _deviceBacking = InternalMeasurementDeviceBackings.Black;
+        private InternalMeasurementDevices _measurementDevice = InternalMeasurementDevices.InternalDevice;
+        private InternalMeasurementDeviceBackings _deviceBacking = InternalMeasurementDeviceBackings.BlackBacking;
         private bool _autoCut = true;
 
         public InternalMeasurementDevices MeasurementDevice

@@ -49,7 +49,7 @@ namespace QUARORIO.PrnShared.HP.L25500.Capabilities
 			set { base.Papers = value; }
 		}
 
-		[XmlElement(ElementName = "PrintMode", Type = typeof(PrintMode))]
+		[XmlElement(ElementName = "PrintMode", Type = typeof(HpPrintMode))]
 		public override PrintMode[] PrintModes
 		{
 			get { return base.PrintModes; }

@@ -164,7 +164,7 @@ namespace QUARORIO.PrnShared.HP.LFP.CpAction
 		/// <summary>
 		/// A new page defaults to the HP_V3H device and to automatic cutting.
 		/// </summary>
-		private InternalMeasurementDevices _measurementDevice = InternalMeasurementDevices.HP_V3H;
+		private InternalMeasurementDevices _measurementDevice = InternalMeasurementDevices.InternalMeasDevHP;
 		private InternalMeasurementDeviceBackings _deviceBacking;
 		private bool _autoCut = true;
 

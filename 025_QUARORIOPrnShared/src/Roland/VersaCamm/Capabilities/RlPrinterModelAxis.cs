@@ -134,8 +134,6 @@ namespace QUARORIO.PrnShared.Roland.VersaCamm.Capabilities
 				switch (_colorMode)
 				{
 					case RlColorModeEnum.CMYKLcLmLk: return 4; // this is at the expense of the black channel
-					case RlColorModeEnum.ColorLc6Lm9Lk3: return 5;
-					case RlColorModeEnum.ColorLc6Lm6Lk3: return 5;
 					// Fallback by output channel count: 6 gives 4, 8 gives 6, and any other count
 					// gives 5.
 					default: return OutputChannels == 6 ? 4 : OutputChannels == 8 ? 6 : 5;

@@ -14,7 +14,7 @@ namespace QUARORIO.PrnShared.Roland.VersaUV.Capabilities
     public class Rl2Printing : Printer.Printing, IRlBasePrinting
     {
         public Rl2Printing(String modelName)
-            : base(modelName, new Guid(ExternalFiles.PrnConfigRl2Lec))
+            : base(modelName, new Guid(Properties.ExternalFiles.PrnConfigRl2Lec))
         {
         }
 

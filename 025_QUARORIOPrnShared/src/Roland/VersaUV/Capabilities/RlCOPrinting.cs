@@ -14,7 +14,7 @@ namespace QUARORIO.PrnShared.Roland.VersaUV.Capabilities
     public class RlCOPrinting : Printer.Printing, IRlBasePrinting
     {
         public RlCOPrinting(String modelName)
-            : base(modelName, new Guid(ExternalFiles.PrnConfigRlCO))
+            : base(modelName, new Guid(Properties.ExternalFiles.PrnConfigRlCO))
         {
         }
 

@@ -14,7 +14,7 @@ namespace QUARORIO.PrnShared.Roland.VersaUV.Capabilities
     public class RlLGPrinting : Printer.Printing, IRlBasePrinting
     {
         public RlLGPrinting(String modelName)
-            : base(modelName, new Guid(ExternalFiles.PrnConfigRlLG))
+            : base(modelName, new Guid(Properties.ExternalFiles.PrnConfigRlLG))
         {
         }
 

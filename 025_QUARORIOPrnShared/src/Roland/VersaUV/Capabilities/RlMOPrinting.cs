@@ -15,7 +15,7 @@ namespace QUARORIO.PrnShared.Roland.VersaUV.Capabilities
     public class RlMOPrinting : Printing, IRlBasePrinting, ICapPrintingRotary
     {
         public RlMOPrinting(string modelName)
-            : base(modelName, new Guid(ExternalFiles.PrnConfigRlMO))
+            : base(modelName, new Guid(Properties.ExternalFiles.PrnConfigRlMO))
         {
         }
 

@@ -17,7 +17,7 @@ namespace QUARORIO.PrnShared.Roland.VersaUV.Capabilities
         /// new Guid throws FormatException if the configured string is not a valid GUID.
         /// </summary>
         public RlPrinting(string modelName)
-            : base(modelName, new Guid(ExternalFiles.PrnConfigRlLec))
+            : base(modelName, new Guid(Properties.ExternalFiles.PrnConfigRlLec))
         {
         }
 

@@ -14,7 +14,7 @@ namespace QUARORIO.PrnShared.Roland.VersaUV.Capabilities
     public class RlVG3Printing : Printer.Printing, IRlBasePrinting
     {
         public RlVG3Printing(String modelName)
-            : base(modelName, new Guid(ExternalFiles.PrnConfigRlVG3))
+            : base(modelName, new Guid(Properties.ExternalFiles.PrnConfigRlVG3))
         {
         }
 

@@ -10,7 +10,6 @@ using System.Drawing;
 using QUARORIO.BasicTools;
 using BasicTools.Help;
 
-using QUARORIO.CommonDialogs;
 using QUARORIO.Controls;
 using QUARORIO.Dialog;
 using QUARORIO.Tools.Attributes;
@@ -28,8 +27,6 @@ using QUARORIO.CPTypes.Types;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.Helpers;
 
-using QUARORIO.Shared.Interfaces;
-using QUARORIO.ExportImport.QuarorioData.Helpers;
 using QUARORIO.CP.Revulytics;
 using QUARORIO.CP.Standard;
 

@@ -11,7 +11,6 @@ using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP;
 using QUARORIO.CP.Boundaries;
 using QUARORIO.CP.UIChecking;
-using QUARORIO.CPTools.Includes;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.QuarorioResult;

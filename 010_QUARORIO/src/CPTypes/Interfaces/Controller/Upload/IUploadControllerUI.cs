@@ -1,4 +1,3 @@
-using QUARORIO.CPTypes.Entity;
 using QUARORIO.CPTypes.FileLoadService;
 using QUARORIO.CPTypes.Interfaces.FileLoadService;
 using QUARORIO.CPTypes.UploadContainerWizard;

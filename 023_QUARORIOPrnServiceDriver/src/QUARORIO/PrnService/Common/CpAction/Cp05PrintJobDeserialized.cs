@@ -8,6 +8,7 @@ namespace QUARORIO.PrnService.Common.CpAction
 	using System.Collections.Generic;
 	using QUARORIO.PrnShared.Api.CpAction;
 	using QUARORIO.PrnShared.Common.CpAction;
+	using QUARORIO.CPTypes;
 
 	using QUARORIO.BasicTypes.Types;
     using QUARORIO.CPTypes.Types;

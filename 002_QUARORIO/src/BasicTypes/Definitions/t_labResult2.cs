@@ -1,0 +1,23 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace QUARORIO.BasicTypes.Definitions
+{
+    /// <summary>
+    /// The channel values of one patch of a measuring chart: CMYK and up to four more channels
+    /// (-1 where the colour has none).
+    /// </summary>
+    [Serializable]
+    [StructLayout(LayoutKind.Sequential)]
+    public struct t_labResult2
+    {
+        public double c;
+        public double m;
+        public double y;
+        public double k;
+        public double ch5;
+        public double ch6;
+        public double ch7;
+        public double ch8;
+    }
+}

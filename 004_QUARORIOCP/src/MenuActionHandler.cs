@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using QUARORIO.CP.Controller;
+using QUARORIO.CP.Dialogs;
+using QUARORIO.CP.ExportImportGUI.General;
+using QUARORIO.CP.GUIElements;
+using QUARORIO.CPTypes.Interfaces.AdminPassword;
+using QUARORIO.CPTypes.Interfaces.ExportImport;
+using QUARORIO.CPTypes.System;
+
+namespace QUARORIO.CP
+{
+    /// <summary>
+    /// Handles the commands of the main menu that belong to the application itself (exit, admin
+    /// mode and password, opening images, importing jobs) and raises them as events for the main
+    /// window.
+    /// </summary>
+    public class MenuActionHandler : IMenuActionHandler
+    {
+        #region constants
+
+        private const string FILE_EXIT = "File.Exit";
+        private const string FILE_OPEN = "File.Open";
+        private const string FILE_IMPORT_COLLECTION = "File.ImportCollection";
+        private const string SYSTEM_DIVERSE = "System.Diverse";
+        private const string SYSTEM_ADMIN_MODE = "System.AdminMode";
+        private const string SYSTEM_ADMIN_PASSWORD = "System.AdminPassword";
+        private const string SYSTEM_NO_PASSWORD = "System.NoPassword";
+
+        #endregion
+
+        #region delegates and events
+
+        public delegate void UserModeChangedEvent();
+        public delegate void AdminPasswordChangeEvent();
+        public delegate void RemoveAdminPassEvent();
+
+        public event AddPrinterEvent OnAddPrinter;
+        public event DiverseEvent OnDiverse;
+        public event ShutDownEvent OnShutDown;
+        public event UserModeChangedEvent OnUserModeChanged;
+        public event AdminPasswordChangeEvent OnAdminPasswordChange;
+        public event RemoveAdminPassEvent OnRemoveAdminPass;
+
+        #endregion
+
+        #region fields
+
+        private readonly GUIControling _controling;
+        private readonly ControllerFactory _controller;
+        private readonly ICPSystem _cpSystem;
+
+        #endregion
+
+        public MenuActionHandler(GUIControling controling, ControllerFactory controller)
+        {
+            _controling = controling;
+            _controller = controller;
+            _cpSystem = controller.CPSystem;
+        }
+
+        #region properties
+
+        public IMenuController MenuControl
+        {
+            get { return _controller.MenuController; }
+        }
+
+        /// <summary>
+        /// Files dropped on (or handed over to) the application; the next OpenImage or ImportJob
+        /// takes them instead of asking for files, and clears them.
+        /// </summary>
+        public List<FileInfo> DroppedFiles { get; set; }
+
+        /// <summary>
+        /// The printer the dropped images go to (Guid.Empty: the user chooses).
+        /// </summary>
+        public Guid PrinterID { get; set; }
+
+        /// <summary>
+        /// The standard of the dropped images (Guid.Empty: the user chooses).
+        /// </summary>
+        public Guid StandardID { get; set; }
+
+        #endregion
+
+        /// <summary>
+        /// Connects the menu controller to the system and registers the commands of this handler.
+        /// </summary>
+        public bool Init()
+        {
+            MenuController menuController = MenuControl as MenuController;
+            if (menuController == null)
+                return false;
+
+            menuController.Init(_cpSystem);
+            MenuControl.RegisterForExecuteCommand(FILE_EXIT, new ExecuteCommandDelegate(Exit));
+            MenuControl.RegisterForExecuteCommand(FILE_OPEN, new ExecuteCommandDelegate(OpenImage));
+            MenuControl.RegisterForExecuteCommand(FILE_IMPORT_COLLECTION, new ExecuteCommandDelegate(ImportJob));
+            MenuControl.RegisterForExecuteCommand(SYSTEM_DIVERSE, new ExecuteCommandDelegate(Diverse));
+            MenuControl.RegisterForExecuteCommand(SYSTEM_ADMIN_MODE, new ExecuteCommandDelegate(ToggleAdminMode));
+            MenuControl.RegisterForExecuteCommand(SYSTEM_ADMIN_PASSWORD, new ExecuteCommandDelegate(ChangeAdminPassword));
+            MenuControl.RegisterForExecuteCommand(SYSTEM_NO_PASSWORD, new ExecuteCommandDelegate(RemoveAdminPassword));
+            MenuControl.RegisterForUpdateUI(SYSTEM_ADMIN_MODE, new UpdateUIDelegate(UpdateAdminMode));
+            MenuControl.RegisterForUpdateUI(SYSTEM_NO_PASSWORD, new UpdateUIDelegate(UpdateNoPassword));
+            return true;
+        }
+
+        #region commands
+
+        private void Exit(object sender, EventArgs e)
+        {
+            if (OnShutDown != null)
+                OnShutDown();
+        }
+
+        private void Diverse(object sender, EventArgs e)
+        {
+            if (OnDiverse != null)
+                OnDiverse();
+        }
+
+        /// <summary>
+        /// Leaves admin mode at once; entering it asks for the admin password where one is set.
+        /// </summary>
+        private void ToggleAdminMode(object sender, EventArgs e)
+        {
+            if (!_cpSystem.AdminMode)
+            {
+                IAdminPasswordController passwordController = _controller.GetAdminPasswordController();
+                if (!string.IsNullOrEmpty(passwordController.GetCurrentPassword()))
+                {
+                    using (QuarorioEnterPasswordDialog dlg = new QuarorioEnterPasswordDialog(passwordController))
+                    {
+                        if (dlg.ShowDialog() != DialogResult.OK)
+                            return;
+                    }
+                }
+            }
+
+            _cpSystem.AdminMode = !_cpSystem.AdminMode;
+            if (OnUserModeChanged != null)
+                OnUserModeChanged();
+        }
+
+        private void ChangeAdminPassword(object sender, EventArgs e)
+        {
+            using (QuarorioChangePasswordDialog dlg = new QuarorioChangePasswordDialog(_controller.GetAdminPasswordController()))
+            {
+                if (dlg.ShowDialog() != DialogResult.OK)
+                    return;
+            }
+
+            if (OnAdminPasswordChange != null)
+                OnAdminPasswordChange();
+        }
+
+        private void RemoveAdminPassword(object sender, EventArgs e)
+        {
+            _controller.GetAdminPasswordController().RemovePassword();
+            if (OnRemoveAdminPass != null)
+                OnRemoveAdminPass();
+        }
+
+        private void UpdateAdminMode(UpdateUIStruct uiStruct)
+        {
+            uiStruct.Checked = _cpSystem.AdminMode;
+        }
+
+        private void UpdateNoPassword(UpdateUIStruct uiStruct)
+        {
+            uiStruct.Enabled = _cpSystem.AdminMode && !string.IsNullOrEmpty(_controller.GetAdminPasswordController().GetCurrentPassword());
+        }
+
+        /// <summary>
+        /// Opens images (the dropped files, or those the user picks) for printing.
+        /// </summary>
+        public void OpenImage(object sender, EventArgs e)
+        {
+            List<FileInfo> files = DroppedFiles;
+            DroppedFiles = null;
+
+            using (Dialogs.OpenImageDlg.OpenImageDlg dlg = new Dialogs.OpenImageDlg.OpenImageDlg(_cpSystem, files, PrinterID, StandardID))
+            {
+                dlg.ShowDialog();
+            }
+            PrinterID = Guid.Empty;
+            StandardID = Guid.Empty;
+        }
+
+        /// <summary>
+        /// Imports job files: the dropped (or handed over) ones, else one the user picks.
+        /// </summary>
+        public void ImportJob(object sender, EventArgs e)
+        {
+            List<FileInfo> files = DroppedFiles;
+            DroppedFiles = null;
+
+            if (files == null || files.Count == 0)
+            {
+                IExportImportJob job = _cpSystem.ExportImportEngine.CreateExportImportJob();
+                using (ImportJobControl dlg = new ImportJobControl())
+                {
+                    dlg.ExportImportJob = job;
+                    dlg.ProductIcon = _cpSystem.ProductInfo.ProductIcon;
+                    if (dlg.ShowDialog() != DialogResult.OK)
+                        return;
+                }
+                ImportJob(job);
+                return;
+            }
+
+            foreach (FileInfo file in files)
+            {
+                IExportImportJob job = _cpSystem.ExportImportEngine.CreateExportImportJob();
+                job.FileName = file;
+                ImportJob(job);
+            }
+        }
+
+        private void ImportJob(IExportImportJob job)
+        {
+            using (QuarorioExportImportProgressDialog dlg = new QuarorioExportImportProgressDialog(_cpSystem, job, ExportImportEnum.Import))
+            {
+                dlg.ShowDialog();
+            }
+        }
+
+        #endregion
+    }
+}

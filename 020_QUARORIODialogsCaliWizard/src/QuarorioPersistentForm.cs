@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace QUARORIO.Dialogs
+{
+	/// <summary>
+	/// Base form of the program's dialogs and windows: it keeps its placement (position, size and
+	/// window state) for the running session, per form type, and takes it again when shown anew.
+	/// </summary>
+	public class QuarorioPersistentForm : Form
+	{
+		private static readonly Dictionary<string, Rectangle> s_bounds = new Dictionary<string, Rectangle>();
+		private static readonly Dictionary<string, FormWindowState> s_states = new Dictionary<string, FormWindowState>();
+
+		protected override void OnLoad(EventArgs e)
+		{
+			string key = GetType().FullName;
+			lock (s_bounds)
+			{
+				Rectangle bounds;
+				if (s_bounds.TryGetValue(key, out bounds) && Screen.AllScreens.Length > 0)
+				{
+					foreach (Screen screen in Screen.AllScreens)
+					{
+						if (screen.WorkingArea.IntersectsWith(bounds))
+						{
+							StartPosition = FormStartPosition.Manual;
+							Bounds = bounds;
+							WindowState = s_states[key];
+							break;
+						}
+					}
+				}
+			}
+			base.OnLoad(e);
+		}
+
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			lock (s_bounds)
+			{
+				string key = GetType().FullName;
+				s_bounds[key] = WindowState == FormWindowState.Normal ? Bounds : RestoreBounds;
+				s_states[key] = WindowState == FormWindowState.Minimized ? FormWindowState.Normal : WindowState;
+			}
+			base.OnFormClosed(e);
+		}
+	}
+}
