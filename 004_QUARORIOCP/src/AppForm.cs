@@ -249,7 +249,7 @@ namespace QUARORIO.CP
             }
             catch (Exception ex)
             {
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
                 MessageBox.Show(this, Localized.Resources.Properties.Resources.ProfileEditor_StartErrorFormat(path),
                     _system.ProductInfo.ProductCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

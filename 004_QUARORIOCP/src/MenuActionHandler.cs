@@ -182,7 +182,7 @@ namespace QUARORIO.CP
             List<FileInfo> files = DroppedFiles;
             DroppedFiles = null;
 
-            using (Dialogs.OpenImageDlg.OpenImageDlg dlg = new Dialogs.OpenImageDlg.OpenImageDlg(_cpSystem, files, PrinterID, StandardID))
+            using (Dialogs.OpenImageDlg.OpenImageDlg dlg = new Dialogs.OpenImageDlg.OpenImageDlg(_cpSystem, Dialogs.OpenImageDlg.OpenImageDlg.OpenImageDlgMode.CreateJob, null, files, PrinterID, StandardID))
             {
                 dlg.ShowDialog();
             }

@@ -26,6 +26,7 @@ using QUARORIO.CPTypes.Types;
 using QUARORIO.Tools.XML;
 using QUARORIO.Caching.Interfaces;
 using System.IO;
+using QUARORIO.Controls;
 
 namespace QUARORIO.CP
 {

@@ -72,7 +72,7 @@ namespace QUARORIO.Controls
             this.mFormatSubItem.Anchor = ((System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right));
             this.mFormatSubItem.BackColor = System.Drawing.Color.Transparent;
             this.mFormatSubItem.EditView = false;
-            this.mFormatSubItem.FormatUnit = QUARORIO.BasicTypes.Types.ScreenSizeUnit.Mm;
+            this.mFormatSubItem.FormatUnit = QUARORIO.BasicTypes.Types.ScreenSizeUnit.lpcm;
             this.mFormatSubItem.FormatValue = 0d;
             this.mFormatSubItem.Location = new System.Drawing.Point(142, 2);
             this.mFormatSubItem.Margin = new System.Windows.Forms.Padding(0);
@@ -116,7 +116,7 @@ namespace QUARORIO.Controls
             this.mScreenedSubItem.Name = "mScreenedSubItem";
             this.mScreenedSubItem.Padding = new System.Windows.Forms.Padding(3, 1, 3, 1);
             this.mScreenedSubItem.ReadOnly = false;
-            this.mScreenedSubItem.ScreenedValue = ScreenState.SCState_Thru;
+            this.mScreenedSubItem.ScreenedValue = ScreenState.sptFull;
             this.mScreenedSubItem.ScreenedValues = null;
             this.mScreenedSubItem.ShowToolTips = true;
             this.mScreenedSubItem.Size = new System.Drawing.Size(176, 21);

@@ -62,7 +62,7 @@ namespace QUARORIO.Controls
         {
             get
             {
-                CPTypes.Types.ScreenState _value = CPTypes.Types.ScreenState.NotSpecified;
+                CPTypes.Types.ScreenState _value = CPTypes.Types.ScreenState.sptNo;
                 if (mScreenedComboBox.SelectedItem != null)
                 {
                     _value = ((QUARORIO.CP.Definitions.ComboItem<QUARORIO.CPTypes.Types.ScreenState>)mScreenedComboBox.SelectedItem).ID;
@@ -171,11 +171,11 @@ namespace QUARORIO.Controls
         {
             // Once a known state is selected, NotSpecified can no longer be chosen again from the
             // list.
-            if (ScreenedValue != CPTypes.Types.ScreenState.NotSpecified)
+            if (ScreenedValue != CPTypes.Types.ScreenState.sptNo)
             {
                     foreach (QUARORIO.CP.Definitions.ComboItem<QUARORIO.CPTypes.Types.ScreenState> _comboItem in mScreenedComboBox.Items)
                     {
-                        if (_comboItem.ID == QUARORIO.CPTypes.Types.ScreenState.NotSpecified)
+                        if (_comboItem.ID == QUARORIO.CPTypes.Types.ScreenState.sptNo)
                         {
                             // Break is required: removing from Items while enumerating would
                             // invalidate the foreach.

@@ -321,6 +321,7 @@ namespace QUARORIO.Controls
             label.MouseLeave += new EventHandler(HeaderMouseLeave);
             header.Controls.Add(label);
             header.Tag = page;
+            label.Paint += new PaintEventHandler(HeaderPaint);
             label.Tag = page;
 
             page.PanelHeader = header;
@@ -412,6 +413,14 @@ namespace QUARORIO.Controls
                 }
             }
             _contentPanel.Invalidate();
+            if (ConnectSelectedTab)
+            {
+                foreach (QuarorioTabPage page in _tabPages)
+                {
+                    if (page.PanelHeaderLabel != null)
+                        page.PanelHeaderLabel.Invalidate();
+                }
+            }
         }
 
         /// <summary>
@@ -597,6 +606,38 @@ namespace QUARORIO.Controls
         {
             using (Pen pen = new Pen(Enabled ? _borderColor : _borderDisabledColor))
                 e.Graphics.DrawRectangle(pen, 0, 0, _contentPanel.Width - 1, _contentPanel.Height - 1);
+
+            // Connected tabs: the selected tab opens into the content area, without a line between.
+            QuarorioTabPage selected = SelectedTab as QuarorioTabPage;
+            if (ConnectSelectedTab && selected != null && selected.PanelHeader != null && selected.PanelHeader.Visible)
+            {
+                using (Pen pen = new Pen(_headerSelectedColor))
+                    e.Graphics.DrawLine(pen, selected.PanelHeader.Left + 1, 0, selected.PanelHeader.Right - 2, 0);
+            }
+        }
+
+        /// <summary>
+        /// Gets whether the selected tab is drawn joined to the content area.
+        /// </summary>
+        protected virtual bool ConnectSelectedTab
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// Draws the frame of the selected tab when it is joined to the content area.
+        /// </summary>
+        private void HeaderPaint(object sender, PaintEventArgs e)
+        {
+            Control header = (Control)sender;
+            if (!ConnectSelectedTab || header.Tag != SelectedTab)
+                return;
+            using (Pen pen = new Pen(Enabled ? _borderColor : _borderDisabledColor))
+            {
+                e.Graphics.DrawLine(pen, 0, 0, header.Width - 1, 0);
+                e.Graphics.DrawLine(pen, 0, 0, 0, header.Height - 1);
+                e.Graphics.DrawLine(pen, header.Width - 1, 0, header.Width - 1, header.Height - 1);
+            }
         }
 
         protected override void OnEnabledChanged(EventArgs e)

@@ -16,6 +16,7 @@ using QUARORIO.CPTypes.Types;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.Caching.JobElements;
+using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 
 namespace QUARORIO.Caching
 {

@@ -33,6 +33,7 @@ using QUARORIO.Types;
 using Enumerable = System.Linq.Enumerable;
 using QUARORIO.UIErrorUpdater;
 using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
+using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 
 namespace QUARORIO.Workflow
 {

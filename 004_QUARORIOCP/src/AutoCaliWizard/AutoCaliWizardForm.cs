@@ -9,6 +9,7 @@ using QUARORIO.Dialogs;
 using QUARORIO.Shared.Measurement;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.InvokeCheck;
+using QUARORIO.AddPrinterWizManager;
 using Resources = QUARORIO.CP.Properties.Resources;
 
 namespace QUARORIO.CP.AutoCaliWizard

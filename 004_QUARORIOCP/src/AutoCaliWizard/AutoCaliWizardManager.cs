@@ -11,6 +11,7 @@ using QUARORIO.Shared.Measurement;
 using System.Windows.Forms;
 using BasicTools.Logging;
 using System.Runtime.CompilerServices;
+using QUARORIO.AddPrinterWizManager;
 using LocalizedResources = QUARORIO.Localized.Resources.Properties.Resources;
 
 namespace QUARORIO.CP.AutoCaliWizard

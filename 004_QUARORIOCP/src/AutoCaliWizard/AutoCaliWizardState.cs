@@ -10,6 +10,7 @@ using QUARORIO.Shared.Measurement.Controls;
 using QUARORIO.Shared.Measurement;
 using QUARORIO.CPTypes.System;
 using System.Diagnostics;
+using QUARORIO.AddPrinterWizManager;
 
 namespace QUARORIO.CP.AutoCaliWizard
 {

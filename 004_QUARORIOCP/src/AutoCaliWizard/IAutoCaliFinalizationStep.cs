@@ -1,6 +1,7 @@
 using System.Runtime.InteropServices;
 using QUARORIO.CPTypes;
 using QUARORIO.Shared.Measurement;
+using QuarorioResult = QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.CP.AutoCaliWizard
 {

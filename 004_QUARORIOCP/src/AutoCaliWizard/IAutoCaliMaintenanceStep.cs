@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using QUARORIO.CP.AutoCaliWizard.Interfaces;
 using QUARORIO.CPTypes;
 using QUARORIO.Printers;
+using QuarorioResult = QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.CP.AutoCaliWizard
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using QUARORIO.CPTypes;
+using QuarorioResult = QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.CP.AutoCaliWizard
 {

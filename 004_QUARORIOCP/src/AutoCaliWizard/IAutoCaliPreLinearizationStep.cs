@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using QUARORIO.CPTypes;
 using QUARORIO.Shared.Measurement;
+using QuarorioResult = QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.CP.AutoCaliWizard
 {

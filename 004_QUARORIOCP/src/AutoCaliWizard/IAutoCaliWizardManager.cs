@@ -1,4 +1,5 @@
 using System;
+using QUARORIO.AddPrinterWizManager;
 
 namespace QUARORIO.CP.AutoCaliWizard
 {

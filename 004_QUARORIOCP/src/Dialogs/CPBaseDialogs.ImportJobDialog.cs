@@ -11,6 +11,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using QUARORIO.Types;
+using QUARORIO.CP.Dialogs.SaveFileDialogClasses.Controls;
 
 #endregion Using
 
@@ -47,7 +48,7 @@ namespace QUARORIO.CP.Dialogs
                // twice because the pattern and the label both need it.
                dlgOpen.Filter = String.Format("{0} (*{1})|*{2}", Resources.ColorProofJobFileFilter, JOB_FILE_EXTENSION, JOB_FILE_EXTENSION);
             }
-            catch (ArgumentException ex){ BasicTools.Logging.Logging.LogException(ex); }
+            catch (ArgumentException ex){ global::BasicTools.Logging.Logging.LogException(ex); }
 
             ContextHelpId                 = "3";
             OpenImgDlgMode                = OpenImageDlg.OpenImageDlg.OpenImageDlgMode.ImportExport;

@@ -8,6 +8,7 @@ using BasicTools.Logging;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.Localized.Resources.Properties;
 using BasicTools;
+using QUARORIO.CP.Dialogs.SaveFileDialogClasses.Controls;
 
 namespace QUARORIO.CP.Dialogs
 {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.ComponentModel;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
+using QUARORIO.CP.Dialogs.SaveFileDialogClasses.Controls;
 
 namespace QUARORIO.CP.Dialogs
 {

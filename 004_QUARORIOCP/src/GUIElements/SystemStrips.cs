@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 using QUARORIO.GUITools.ListView;
 using QUARORIO.Dialogs.CaliWizard;
-using QUARORIO.CP.AppForm;
+using static QUARORIO.CP.AppForm;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.CP.ExportImportGUI.General;
 using QUARORIO.CP.Strip;

@@ -3,7 +3,6 @@ namespace QUARORIO.CP.GUIElements
     #region Using Directives
 
     using Controller;
-    using QUARORIO.CP.AppForm.Controller.CPSystem;
     using QUARORIO.CPTypes;
     using QUARORIO.Localized.Resources.Properties;
     using System;
@@ -141,9 +140,9 @@ namespace QUARORIO.CP.GUIElements
             // A missing "ShowAllItems" key or a value that isn't "true" or "false"
             // (case-insensitive) leaves this false. TryParse also writes false when parsing fails.
             bool blnAllItems = false;
-            if (SystemDefaults.Config.AppSettings.Settings["ShowAllItems"] != null)
+            if (AppForm.Controller.CPSystem.SystemDefaults.Config.AppSettings.Settings["ShowAllItems"] != null)
             {
-                bool.TryParse(SystemDefaults.Config.AppSettings.Settings["ShowAllItems"].Value, out blnAllItems);
+                bool.TryParse(AppForm.Controller.CPSystem.SystemDefaults.Config.AppSettings.Settings["ShowAllItems"].Value, out blnAllItems);
             }
             // Only here is the factory-strip group made visible and given its button, so btnAddTD
             // appears only when the setting is true.

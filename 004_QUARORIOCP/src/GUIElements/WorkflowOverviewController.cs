@@ -17,7 +17,7 @@ using QUARORIO.CPTypes.Interfaces.ImpositionProofer;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Controls;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.CP.UserActionScheduler;
+using static QUARORIO.CP.UserActionScheduler;
 using QUARORIO.Db;
 using QUARORIO.CPTypes;
 using QUARORIO.FilterEngine;

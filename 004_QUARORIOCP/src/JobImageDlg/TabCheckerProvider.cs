@@ -2,9 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using QUARORIO.CPTypes.ProductInfo;
-using QUARORIO.CP.Printer.PrinterBase;
+using static QUARORIO.CP.Printer.PrinterBase;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes;
+using ImageTypes = QUARORIO.CPTypes.ImageTypes;
 
 namespace QUARORIO.CP.JobImageDlg
 {

@@ -11,10 +11,9 @@ using QUARORIO.CPTypes;
 using QUARORIO.CP.Printer;
 using QUARORIO.Printers;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CP.AppForm.Controling;
 using QUARORIO.CP.Calibration;
 using QUARORIO.CP.Standard;
-using QUARORIO.CP.AppForm;
+using static QUARORIO.CP.AppForm;
 
 namespace QUARORIO.CP.SchedulerTasks
 {

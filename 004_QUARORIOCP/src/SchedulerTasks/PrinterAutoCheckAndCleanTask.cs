@@ -5,7 +5,6 @@ using BasicTools;
 using BasicTools.Logging;
 using QUARORIO.CPTools.EventsCalculateScheduler;
 using QUARORIO.CPTools.Scheduler;
-using QUARORIO.CP.AppForm.Controling;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.ProductInfo;

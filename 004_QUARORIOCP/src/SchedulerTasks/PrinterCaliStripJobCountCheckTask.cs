@@ -6,7 +6,7 @@ using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.CaliContainers;
-using QUARORIO.CP.AppForm;
+using static QUARORIO.CP.AppForm;
 
 namespace QUARORIO.CP.SchedulerTasks
 {

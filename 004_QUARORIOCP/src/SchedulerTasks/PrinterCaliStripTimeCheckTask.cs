@@ -10,7 +10,7 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTools.EventsCalculateScheduler;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.CaliContainers;
-using QUARORIO.CP.AppForm;
+using static QUARORIO.CP.AppForm;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Printers;
 using QUARORIO.CP.Standard;

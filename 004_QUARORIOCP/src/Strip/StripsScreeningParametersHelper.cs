@@ -2,13 +2,14 @@ using BasicTools.Logging;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CP.Tools;
-using QUARORIO.CPTypes.Strip.ParamsStrip;
+using static QUARORIO.CPTypes.Strip.ParamsStrip;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using QUARORIO.CPTypes.Strip;
 
 namespace QUARORIO.CP.Strip
 {

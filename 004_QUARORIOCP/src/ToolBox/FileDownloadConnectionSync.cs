@@ -1,3 +1,4 @@
+using CPTools.Updates;
 namespace QUARORIO.CP.ToolBox
 {
     #region Using Directives

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using QUARORIO.CP.AppForm.Controller;
 using QUARORIO.CP.Boundaries;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.CP.JobImageDlg;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using BasicTools.Help;
 using CPTools.ProductInfo.Boundaries;
-using QUARORIO.CP.AppForm.Controller;
 using QUARORIO.CP.Boundaries;
 using QUARORIO.CP.Validation;
 using QUARORIO.Controls;

@@ -265,7 +265,7 @@ namespace QUARORIO.Controls.ImageLayout
                 heightSum += lopPreview.Frame.Height;
 
                 //Set radio button to default unit if it's a upload JDF
-                if (lopPreview.PreviewUnit == LengthUnit.Millimeter)
+                if (lopPreview.PreviewUnit == LengthUnit.mm)
                 {
                     // Only the unit of the last preview decides the padding added below. An empty
                     // list counts as not millimetres.
@@ -315,14 +315,14 @@ namespace QUARORIO.Controls.ImageLayout
             // The zoom limits are fed to ConvertLength from inch to millimetre for inch paper, so
             // step, minimum and maximum scale with that conversion. Any other unit uses 0.05 to 5
             // directly.
-            if (_unitPool != null && _paperView.Paper.Unit == LengthUnit.Inch)
+            if (_unitPool != null && _paperView.Paper.Unit == LengthUnit.inch)
             {
                 Dictionary<LengthUnit, Guid> pool = _unitPool.GetPoolDic();
                 // Step and minimum take the same value, so one zoom-out step from the first step
                 // reaches the floor.
-                _zoomStep = (float)_unitPool.ConvertLength(pool[LengthUnit.Inch], pool[LengthUnit.Millimeter], 0.05d);
-                _zoomIndexMin = (float)_unitPool.ConvertLength(pool[LengthUnit.Inch], pool[LengthUnit.Millimeter], 0.05d);
-                _zoomIndexMax = (float)_unitPool.ConvertLength(pool[LengthUnit.Inch], pool[LengthUnit.Millimeter], 5d);
+                _zoomStep = (float)_unitPool.ConvertLength(pool[LengthUnit.inch], pool[LengthUnit.mm], 0.05d);
+                _zoomIndexMin = (float)_unitPool.ConvertLength(pool[LengthUnit.inch], pool[LengthUnit.mm], 0.05d);
+                _zoomIndexMax = (float)_unitPool.ConvertLength(pool[LengthUnit.inch], pool[LengthUnit.mm], 5d);
             }
             else
             {
@@ -355,7 +355,7 @@ namespace QUARORIO.Controls.ImageLayout
             // offset 50 and paper 450 at 2 px/unit give zoom (1000 - 100) / 900 = 1.0.
             float zoomX = (Width - 2 * _paperOffset) / (_paperView.Paper.Width * _pixelsPerUnit);
 
-            if (_paperView.Paper.PaperType == PaperType.Sheetfed)
+            if (_paperView.Paper.PaperType == PaperType.Sheet)
             {
                 // The vertical space subtracts offset, border, margin and one extra pixel,
                 // matching the padding in SetPreferredSize. The smaller of the two factors wins,
@@ -567,7 +567,7 @@ namespace QUARORIO.Controls.ImageLayout
             }
 
             //Draw the line break
-            if (_showLineBreak && _paperView.Paper.PaperType == PaperType.Rollfed) // line break can only be drawed for Rollfed Printers
+            if (_showLineBreak && _paperView.Paper.PaperType == PaperType.Roll) // line break can only be drawed for Rollfed Printers
                 DrawLineBreak(g);
             //------------------------------------------------------
 
@@ -577,7 +577,7 @@ namespace QUARORIO.Controls.ImageLayout
             }
 
             // The default mode also draws a selection lasso while the mouse is held down.
-            if (_currentWorkMode == ImageLayoutConstants.WorkMode.Default && _isMouseDown)
+            if (_currentWorkMode == ImageLayoutConstants.WorkMode.Work && _isMouseDown)
             {
                 DrawZoomLaso(this.PointToClient(Control.MousePosition), g);
             }
@@ -643,7 +643,7 @@ namespace QUARORIO.Controls.ImageLayout
         private void DrawMargin(Graphics g, MarginLine marginLine, bool hover)
         {
             // Roll paper has no bottom edge, so its bottom margin is never drawn.
-            if (_paperView.Paper.PaperType == PaperType.Rollfed && marginLine.MarginType == ImageLayoutConstants.MarginType.Bottom)
+            if (_paperView.Paper.PaperType == PaperType.Roll && marginLine.MarginType == ImageLayoutConstants.MarginType.Bottom)
             {
                 return;
             }
@@ -749,7 +749,7 @@ namespace QUARORIO.Controls.ImageLayout
             zoomedScrollStepX = _paperOffset - _scrollStepX;
             zoomedScrollStepY = _paperOffset - _scrollStepY;
 
-            if (_imageView == ImageLayoutConstants.LayoutImageView.Normal)
+            if (_imageView == ImageLayoutConstants.LayoutImageView.PaperCut)
             {
                 // The clip bounds are in paper units. The fallback branch uses control pixels
                 // instead, so it clips against a different scale.

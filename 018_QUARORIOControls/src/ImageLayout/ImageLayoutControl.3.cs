@@ -1134,18 +1134,18 @@ namespace QUARORIO.Controls.ImageLayout
                             // If layout preview was clicked, process accordingly
                             switch (_processingAction)
                             {
-                                case ImageLayoutConstants.ProcessingAction.Rotate:
-                                case ImageLayoutConstants.ProcessingAction.RotateRightAnchor:
-                                case ImageLayoutConstants.ProcessingAction.RotateBottomAnchor:
-                                case ImageLayoutConstants.ProcessingAction.RotateLeftAnchor:
+                                case ImageLayoutConstants.ProcessingAction.RotateUpperLeft:
+                                case ImageLayoutConstants.ProcessingAction.RotateUpperRight:
+                                case ImageLayoutConstants.ProcessingAction.RotateLowerRight:
+                                case ImageLayoutConstants.ProcessingAction.RotateLowerLeft:
                                     {
                                         RotateLayout(point);
                                         break;
                                     }
-                                case ImageLayoutConstants.ProcessingAction.CropRectangleBottomRight:
-                                case ImageLayoutConstants.ProcessingAction.CropRectangleBottomLeft:
-                                case ImageLayoutConstants.ProcessingAction.CropRectangleTopRight:
-                                case ImageLayoutConstants.ProcessingAction.CropRectangleTopLeft:
+                                case ImageLayoutConstants.ProcessingAction.CropRight:
+                                case ImageLayoutConstants.ProcessingAction.CropBottom:
+                                case ImageLayoutConstants.ProcessingAction.CropTop:
+                                case ImageLayoutConstants.ProcessingAction.CropLeft:
                                     {
                                         CropLayout(point); 
                                         break;

@@ -199,7 +199,7 @@ namespace QUARORIO.Controls.ImageLayout
 
                 // On Web paper the bottom edge can never be dragged past the paper's BottomMargin
                 // value.
-                if (_paperView.Paper.PaperType == PaperType.Web)
+                if (_paperView.Paper.PaperType == PaperType.Roll)
                 {
                     if (bottom > _paperView.Paper.BottomMargin)
                         bottom = _paperView.Paper.BottomMargin;
@@ -252,7 +252,7 @@ namespace QUARORIO.Controls.ImageLayout
             if (top < -3)
                 top = -3;
 
-            if (_paperView.Paper.PaperType == PaperType.Web)
+            if (_paperView.Paper.PaperType == PaperType.Roll)
             {
                 if (top > _paperView.Paper.BottomMargin)
                     top = _paperView.Paper.BottomMargin;
@@ -335,7 +335,7 @@ namespace QUARORIO.Controls.ImageLayout
             if (bottom < -3)
                 bottom = -3;
 
-            if (_paperView.Paper.PaperType == PaperType.Web)
+            if (_paperView.Paper.PaperType == PaperType.Roll)
             {
                 if (bottom > _paperView.Paper.BottomMargin)
                     bottom = _paperView.Paper.BottomMargin;
@@ -494,7 +494,7 @@ namespace QUARORIO.Controls.ImageLayout
             if (bottom < 0)
                 bottom = 0;
 
-            if (_paperView.Paper.PaperType == PaperType.Web)
+            if (_paperView.Paper.PaperType == PaperType.Roll)
             {
                 if (bottom > _paperView.Paper.BottomMargin)
                     bottom = _paperView.Paper.BottomMargin;

@@ -54,7 +54,7 @@ namespace QUARORIO.Controls.ImageLayout
                     SetZoomOutCursor();
                     break;
 
-                case ImageLayoutConstants.WorkMode.Select:
+                case ImageLayoutConstants.WorkMode.Work:
                     Microsoft.VisualBasic.Devices.Keyboard keyboard = new Microsoft.VisualBasic.Devices.Keyboard();
                     // In select mode the cursor is left alone while Ctrl is held, so a cursor set
                     // for a Ctrl action is kept.
@@ -247,7 +247,7 @@ namespace QUARORIO.Controls.ImageLayout
             float calcPaperY = 0;
             float calcPaperWidth = 0;
             float calcPaperHeight = 0;
-            if (_imageView == ImageLayoutConstants.LayoutImageView.Fit)
+            if (_imageView == ImageLayoutConstants.LayoutImageView.PaperCut)
             {
                 calcPaperX = _paperOffset - _scrollStepX;
                 calcPaperY = _paperOffset - _scrollStepY;

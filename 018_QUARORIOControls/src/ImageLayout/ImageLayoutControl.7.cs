@@ -586,7 +586,7 @@ namespace QUARORIO.Controls.ImageLayout
         /// </summary>
         private void ProcessKey()
         {
-            if (!(this._currentWorkMode == ImageLayoutConstants.WorkMode.Default))
+            if (!(this._currentWorkMode == ImageLayoutConstants.WorkMode.Work))
             {
                 Microsoft.VisualBasic.Devices.Keyboard keyboard = new Microsoft.VisualBasic.Devices.Keyboard();
 
@@ -655,7 +655,7 @@ namespace QUARORIO.Controls.ImageLayout
                         }
                         break;
 
-                    case ImageLayoutConstants.WorkMode.Default:
+                    case ImageLayoutConstants.WorkMode.Work:
                         break;
 
                     default:

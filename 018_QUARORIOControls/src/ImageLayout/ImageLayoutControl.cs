@@ -648,7 +648,7 @@ namespace QUARORIO.Controls.ImageLayout
                 var result = _paperView.Paper.Height;
                 // For a roll, the usable job height is the cut position, not the paper's height.
                 // Changing LineBreakPosition therefore refits the job size.
-                if (_paperView.Paper.PaperType == PaperType.LineBreak)
+                if (_paperView.Paper.PaperType == PaperType.Roll)
                 {
                     result = _lineBreakPosition;
                 }

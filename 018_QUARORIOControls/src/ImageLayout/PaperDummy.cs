@@ -46,9 +46,9 @@ namespace QUARORIO.Controls.ImageLayout {
 
         public float FixedLength {
             get {
-                // Reads -1 unless the paper type is Fixed. The stored length is kept, so switching
-                // back to Fixed restores it.
-                if (_paperType != PaperType.Fixed) {
+                // Reads -1 unless the paper type is Sheet. The stored length is kept, so switching
+                // back to Sheet restores it.
+                if (_paperType != PaperType.Sheet) {
                     return -1;
                 }
                 return _fixedLength;
@@ -137,8 +137,8 @@ namespace QUARORIO.Controls.ImageLayout {
         }
 
         private void InitData() {
-            // Default is an infinite white 230 x 340 paper in centimetres.
-            _paperType = PaperType.Infinite;
+            // Default is a roll of white 230 x 340 paper in millimetres.
+            _paperType = PaperType.Roll;
             _color = Color.White;
             _width = 230;
             _height = 340;
@@ -150,7 +150,7 @@ namespace QUARORIO.Controls.ImageLayout {
             _bottomMargin = 330;
             _leftMargin = 10;
             _rightMargin = 220;
-            _unit = LengthUnit.Cm;
+            _unit = LengthUnit.mm;
         }
 
         #region IPaper Members

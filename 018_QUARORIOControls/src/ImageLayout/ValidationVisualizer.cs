@@ -410,9 +410,9 @@ namespace QUARORIO.Controls.ImageLayout
               // runs.
               for (int i = 0; i < _errorList.GetNumberOfErrors(); i++)
             {
-                if (_errorList.GetErrorMessageRank(i) == MsgRank.MSGRANK_ERROR)
+                if (_errorList.GetErrorMessageRank(i) == MsgRank.Error)
                 {
-                    if ((UpdateGroup)_errorList.GetErrorGroup(i) == UpdateGroup.QUARORIO_Job_Layouts)
+                    if ((UpdateGroup)_errorList.GetErrorGroup(i) == UpdateGroup.Job_Layout)
                     {
                         hasJobLayouError = true;
                     }
@@ -427,7 +427,7 @@ namespace QUARORIO.Controls.ImageLayout
             elementAndHighestWarningMessage = new Dictionary<Guid, string>();
             for (int i = 0; i < _errorList.GetNumberOfErrors(); i++)
             {
-                if (_errorList.GetErrorMessageRank(i) == MsgRank.MSGRANK_WARNING &&
+                if (_errorList.GetErrorMessageRank(i) == MsgRank.Warning &&
                     !elementAndHighestWarningMessage.ContainsKey(_errorList.GetElementID(i)))
                 {
                     elementAndHighestWarningMessage.Add(_errorList.GetElementID(i), _errorList.GetErrorDescription(i));
@@ -439,7 +439,7 @@ namespace QUARORIO.Controls.ImageLayout
             elementAndHighestInfoMessage = new Dictionary<Guid, string>();
             for (int i = 0; i < _errorList.GetNumberOfErrors(); i++)
             {
-                if (_errorList.GetErrorMessageRank(i) == MsgRank.MSGRANK_INFO &&
+                if (_errorList.GetErrorMessageRank(i) == MsgRank.Info &&
                     !elementAndHighestInfoMessage.ContainsKey(_errorList.GetElementID(i)))
                 {
                     elementAndHighestInfoMessage.Add(_errorList.GetElementID(i), _errorList.GetErrorDescription(i));

@@ -47,7 +47,7 @@ namespace QUARORIO.Controls.PropertyControls
         private bool _editableLists = false;
 
         private bool _showPropertyEditorGroup = false;
-        private PropertyEditorConstants.BoolDisplayType _questionType = PropertyEditorConstants.BoolDisplayType.Checkbox;
+        private PropertyEditorConstants.BoolDisplayType _questionType = PropertyEditorConstants.BoolDisplayType.CheckBox;
         private bool _checkBoxOnLeft = false;
         private bool _redraw = false;
         private bool _valueChanged = false;

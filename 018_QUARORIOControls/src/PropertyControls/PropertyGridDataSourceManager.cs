@@ -967,7 +967,7 @@ namespace QUARORIO.Controls.PropertyControls
                                 referencedPropertyStatus = PropertyEditorConstants.ReferencedBoolPropertyStatus.ReferencingItself;
                                 break;
                             }
-                            referencedPropertyStatus = (bool)property.GetValue(propertyObject) ? PropertyEditorConstants.ReferencedBoolPropertyStatus.ReferencingDefinedTrueBoolValue : PropertyEditorConstants.ReferencedBoolPropertyStatus.ReferencingDefinedFalseBoolValue;
+                            referencedPropertyStatus = (bool)property.GetValue(propertyObject) ? PropertyEditorConstants.ReferencedBoolPropertyStatus.True : PropertyEditorConstants.ReferencedBoolPropertyStatus.False;
                             break;
                         }
                     }

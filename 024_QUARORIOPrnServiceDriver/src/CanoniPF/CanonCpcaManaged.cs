@@ -327,6 +327,30 @@ namespace QUARORIO.PrnService.Driver.CanoniPF
         /// <summary>
         /// Only native cleanup happens here, whatever the value of disposing.
         /// </summary>
+        #region Image data
+
+        // The Canon CPCA library that wraps the job settings and the raster data into the
+        // printer's job format is not present: an image cannot be started or ended, and no data
+        // is produced for the printer (outData is left as passed in).
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool StartImage(ref byte[] outData)
+        {
+            return false;
+        }
+
+        public virtual void WriteData(byte[] inData, ref byte[] outData)
+        {
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool EndImage(ref byte[] outData)
+        {
+            return false;
+        }
+
+        #endregion
+
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {

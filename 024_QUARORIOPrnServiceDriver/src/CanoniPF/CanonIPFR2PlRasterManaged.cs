@@ -65,5 +65,18 @@ namespace QUARORIO.PrnService.Driver.CanoniPF
                 }
             }
         }
+
+        #region R2PL Construction
+
+        /// <summary>
+        /// The native raster-to-printer-language converter is not present here, so no unmanaged
+        /// counterpart is created.
+        /// </summary>
+        protected override unsafe Raster2PrnLanguageBase* CreateUnmanagedR2PL()
+        {
+            return null;
+        }
+
+        #endregion
     }
 }

@@ -18,6 +18,22 @@ namespace QUARORIO.PrnService.Driver.CanoniPF
         private static unsafe char* s_libName;
 
         /// <summary>
+        /// The printer's media tool library is not present, so it cannot be initialised for the
+        /// printer; the integration reports the initialisation error.
+        /// </summary>
+        public CanonMediaIntegration1(string name, string ipAdress)
+        {
+            _errorCode = CanonMitStatus.InitializationError;
+        }
+
+        /// <summary>
+        /// No library was loaded, so nothing native is released.
+        /// </summary>
+        private void ReleaseUnmanaged()
+        {
+        }
+
+        /// <summary>
         /// Always returns null, so callers must handle a null list rather than an empty one.
         /// </summary>
         public override System.Collections.Generic.List<QUARORIO.PrnService.Driver.CanoniPF.ICanonMediaInformation> GetMediaInformationList(QUARORIO.PrnShared.Api.ExecutionContextDual ctx) { return null; }

@@ -24,6 +24,30 @@ namespace QUARORIO.PrnService.Driver.CanoniPF
         private static unsafe char* s_libName;
 
         /// <summary>
+        /// The printer's media tool library is not present, so it cannot be initialised for the
+        /// printer; the integration reports the initialisation error.
+        /// </summary>
+        public CanonMediaIntegration2(string name, string ipAdress)
+        {
+            _errorCode = CanonMitStatus.InitializationError;
+        }
+
+        /// <summary>
+        /// No library was loaded, so nothing native is released.
+        /// </summary>
+        private void ReleaseUnmanaged()
+        {
+        }
+
+        /// <summary>
+        /// Without the library no media can be read from the printer.
+        /// </summary>
+        public override System.Collections.Generic.List<ICanonMediaInformation> GetMediaInformationList(ExecutionContextDual ctx)
+        {
+            return new System.Collections.Generic.List<ICanonMediaInformation>();
+        }
+
+        /// <summary>
         /// Lets corrupted-state exceptions such as access violations reach exception handlers in
         /// this method on .NET Framework 4.x, where they are otherwise not delivered to managed
         /// code.

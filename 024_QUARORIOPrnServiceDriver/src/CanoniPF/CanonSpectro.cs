@@ -11,6 +11,35 @@ namespace QUARORIO.PrnService.Driver.CanoniPF
             _printerAddress = printerAdress;
         }
 
+        // The spectrophotometer is reached through the Canon IOS library, which is not present:
+        // it is reported unavailable and off, a mode change answers with the IOS error code (3)
+        // and no measurement data is delivered.
+
+        public virtual SpectroState GetSpectroState()
+        {
+            return SpectroState.Unavailable;
+        }
+
+        public virtual SpectroMode GetSpectroMode()
+        {
+            return SpectroMode.SPECTRO_OFF;
+        }
+
+        public virtual int ChangeSpectroMode(SpectroMode mode)
+        {
+            return 3;
+        }
+
+        public virtual int GetMeasurementDataSize()
+        {
+            return 0;
+        }
+
+        public virtual int GetMeasurementData(IntPtr dataBuffer, int dataSize)
+        {
+            return 0;
+        }
+
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual bool IsAvailable()
         {

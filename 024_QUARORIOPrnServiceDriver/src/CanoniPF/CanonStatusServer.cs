@@ -207,6 +207,129 @@ namespace QUARORIO.PrnService.Driver.CanoniPF
 		/// The job log is capped at 10 records; the static mutex starts null and the reference
 		/// counter at zero.
 		/// </summary>
+		#region Printer connection
+
+		// The Canon IOS library that talks to the printer over the network is not present, so
+		// no connection can be established: the server stays offline, requests to the printer
+		// report failure and no job log is read.
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool EstablishStatusRequestConnection(string ipAddress, QUARORIO.PrnShared.Api.ExecutionContextDual ctx)
+		{
+			SetStateOffline();
+			return false;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool ReadInkStatus(QUARORIO.PrnShared.Api.ExecutionContextDual ctx)
+		{
+			return false;
+		}
+
+		public virtual void ReadPrinterState(QUARORIO.PrnShared.Api.ExecutionContextDual ctx)
+		{
+			SetStateOffline();
+		}
+
+		/// <summary>
+		/// Without a connection no job of this server is on the printer, so there is nothing to
+		/// cancel.
+		/// </summary>
+		public virtual void CancelJob(Guid guidJob, QUARORIO.PrnShared.Api.ExecutionContextDual ctx)
+		{
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool HeadClean(QUARORIO.PrnShared.Api.ExecutionContextDual ctx)
+		{
+			return false;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool NozzleCheck(QUARORIO.PrnShared.Api.ExecutionContextDual ctx) { return NozzleCheck(); }
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool HeadAlignStandard(QUARORIO.PrnShared.Api.ExecutionContextDual ctx) { return HeadAlignStandard(); }
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool HeadAlignAdvanced(QUARORIO.PrnShared.Api.ExecutionContextDual ctx) { return HeadAlignAdvanced(); }
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool HeadAlignExpansion(QUARORIO.PrnShared.Api.ExecutionContextDual ctx) { return HeadAlignExpansion(); }
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool HeadAlignSimple(QUARORIO.PrnShared.Api.ExecutionContextDual ctx) { return HeadAlignSimple(); }
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool HeadAlignStandardX400(QUARORIO.PrnShared.Api.ExecutionContextDual ctx) { return HeadAlignStandardX400(); }
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool HeadAlignInitial(QUARORIO.PrnShared.Api.ExecutionContextDual ctx) { return HeadAlignInitial(); }
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool MediaFeedAmountAdjustment(QUARORIO.PrnShared.Api.ExecutionContextDual ctx) { return MediaFeedAmountAdjustment(); }
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool Calibration(QUARORIO.PrnShared.Api.ExecutionContextDual ctx) { return Calibration(); }
+
+		/// <summary>
+		/// A test print needs the printer connection, so it is not sent.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		private bool TestPrint(int command)
+		{
+			return false;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		private bool TestPrintEx(int command)
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// Leaves the ref strings as the caller passed them.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool GetInfo(ref string printerModel, ref string serialNo, ref string version, ref string libVersion, QUARORIO.PrnShared.Api.ExecutionContextDual ctx)
+		{
+			return false;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool GetLoadedMediaInfo(ref List<CanonTrayInfo> trayInfoList, QUARORIO.PrnShared.Api.ExecutionContextDual ctx)
+		{
+			return false;
+		}
+
+		public virtual ICanonJobStatus GetJobStatus(Guid guidJob, QUARORIO.PrnShared.Api.ExecutionContextDual ctx)
+		{
+			return new CanonJobStatus(this, guidJob);
+		}
+
+		/// <summary>
+		/// No job log can be read, so the job's status stays as it is.
+		/// </summary>
+		public virtual void UpdateJobStatusInformation(ICanonJobStatus info, QUARORIO.PrnShared.Api.ExecutionContextDual ctx)
+		{
+		}
+
+		protected virtual void ProcessJobLogList(CanonJobStatus job)
+		{
+		}
+
+		private unsafe void ReleaseResources()
+		{
+			if (_spectroServer != null)
+			{
+				_spectroServer.Dispose();
+				_spectroServer = null;
+			}
+			_printerAddress = null;
+		}
+
+		#endregion
+
 		static CanonStatusServer()
 		{
 			_logMaxRecordCount = 10;

@@ -52,6 +52,20 @@ namespace QUARORIO.PrnService.Driver.Common
         /// </returns>
         protected abstract unsafe Raster2PrnLanguageBase* CreateUnmanagedR2PL();
 
+        /// <summary>
+        /// The native converter is the sink the raster lines of a page are written to; the
+        /// container is null-backed while no converter exists.
+        /// </summary>
+        public unsafe RasterDataSinkContainer GetRasterDataSinkContainer()
+        {
+            return new RasterDataSinkContainer((IRasterDataSink*)_r2pl);
+        }
+
+        private unsafe void ReleaseUnmanaged()
+        {
+            _r2pl = null;
+        }
+
         #region IDisposable Members
 
         /// <summary>

@@ -317,5 +317,18 @@ namespace QUARORIO.PrnService.Driver.Imposition
         /// </summary>
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         private unsafe delegate void WriteCtLineCallbackDel(byte* bits);
+
+        #region R2PL Construction
+
+        /// <summary>
+        /// The native raster-to-printer-language converter is not present here, so no unmanaged
+        /// counterpart is created.
+        /// </summary>
+        protected override unsafe Raster2PrnLanguageBase* CreateUnmanagedR2PL()
+        {
+            return null;
+        }
+
+        #endregion
     }
 }

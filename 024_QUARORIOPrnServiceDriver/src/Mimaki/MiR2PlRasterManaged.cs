@@ -75,5 +75,18 @@ namespace QUARORIO.PrnService.Driver.Mimaki
 		protected int _preScaleX;
 		protected int _preScaleY;
 		protected int _colorMode;
+
+        #region R2PL Construction
+
+        /// <summary>
+        /// The native raster-to-printer-language converter is not present here, so no unmanaged
+        /// counterpart is created.
+        /// </summary>
+        protected override unsafe Raster2PrnLanguageBase* CreateUnmanagedR2PL()
+        {
+            return null;
+        }
+
+        #endregion
 	}
 }

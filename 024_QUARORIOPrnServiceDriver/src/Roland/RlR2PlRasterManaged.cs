@@ -90,6 +90,19 @@ namespace QUARORIO.PrnService.Driver.Roland
                 }
             }
         }
+
+        #region R2PL Construction
+
+        /// <summary>
+        /// The native raster-to-printer-language converter is not present here, so no unmanaged
+        /// counterpart is created.
+        /// </summary>
+        protected override unsafe Raster2PrnLanguageBase* CreateUnmanagedR2PL()
+        {
+            return null;
+        }
+
+        #endregion
     }
 
     public partial class RlR2PlRasterManaged2 : Raster2PrnLanguageFrontend
@@ -166,5 +179,18 @@ namespace QUARORIO.PrnService.Driver.Roland
                 }
             }
         }
+
+        #region R2PL Construction
+
+        /// <summary>
+        /// The native raster-to-printer-language converter is not present here, so no unmanaged
+        /// counterpart is created.
+        /// </summary>
+        protected override unsafe Raster2PrnLanguageBase* CreateUnmanagedR2PL()
+        {
+            return null;
+        }
+
+        #endregion
     }
 }

@@ -9,6 +9,14 @@ namespace QUARORIO.PrnShared.Printer
 {
     public class PrinterStatus : CpResponseBase, IPrinterStatus
     {
+        /// <summary>
+        /// Printer state codes as the status servers report them (4: ready and idle).
+        /// </summary>
+        public enum States
+        {
+            Ready = 4
+        }
+
         #region Member variables
 
         protected int _status;

@@ -296,7 +296,7 @@ namespace QUARORIO.CP.Validation
 
                 foreach (StripDesc descInfo in descs)
                 {
-                    IStrip strip = descInfo.Strip;
+                    IStrip strip = (IStrip)descInfo.Strip;
 
                     IValidatorResult<IJobElement> valRes = new ValidationResult<IJobElement>(strip, UpdateGroup.MEASUREMENTSTRIP);
                     valResults.Add(valRes);
@@ -886,7 +886,7 @@ namespace QUARORIO.CP.Validation
                 IStrip stripBase = null;
                 foreach (StripDesc descInfo in strips)
                 {
-                    stripBase = descInfo.Strip;
+                    stripBase = (IStrip)descInfo.Strip;
 
                     if (stripBase.Enable)
                     {
@@ -1117,7 +1117,7 @@ namespace QUARORIO.CP.Validation
             // An unknown device id is logged and the strip is skipped instead of raising an error.
             if (_selectedStripDevice == null)
             {
-                BasicTools.Logging.Logging.LogMessage($"deviceInfo is null for id: {((IStrip)strip).MeasurementDevice}");
+                global::BasicTools.Logging.Logging.LogMessage($"deviceInfo is null for id: {((IStrip)strip).MeasurementDevice}");
                 
                 return false;
             }

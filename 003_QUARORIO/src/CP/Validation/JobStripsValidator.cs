@@ -21,6 +21,7 @@ using QUARORIO.UIErrorUpdater;
 
 namespace QUARORIO.CP.Validation
 {
+    using Types = QUARORIO.CPTypes.Types;
   /// <exclude/>
   internal class JobStripsValidator : StripsValidatorBase, IValidator<IJobElement>
   {
@@ -823,7 +824,7 @@ namespace QUARORIO.CP.Validation
       _selectedStripDevice = _devicePool.GetMeasurementDevice(((IJobStrip)strip).MeasurementDevice);
       if (_selectedStripDevice == null)
       {
-        BasicTools.Logging.Logging.LogMessage("deviceInfo is null for id: " + ((IJobStrip)strip).MeasurementDevice.ToString());
+        global::BasicTools.Logging.Logging.LogMessage("deviceInfo is null for id: " + ((IJobStrip)strip).MeasurementDevice.ToString());
         return false;
       }
       return true;

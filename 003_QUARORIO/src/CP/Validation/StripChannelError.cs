@@ -25,7 +25,7 @@ namespace QUARORIO.CP.Validation
         {
              // Files the error under product correctness at error level with priority one; the
              // message text comes from localized resources.
-             _groupID = QUARORIO.UIErrorUpdater.UpdateGroup.Product_correctness;
+             _groupID = UpdateGroup.Product_correctness;
              _msgRank = QUARORIO.UIErrorUpdater.MsgRank.Error;
             _description = QUARORIO.Localized.Resources.Properties.Resources.ErrorMsg_ImageStrips;
             _priority = 1;

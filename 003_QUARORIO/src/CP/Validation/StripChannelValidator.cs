@@ -215,7 +215,7 @@ namespace QUARORIO.CP.Validation
 			  return result;
 
 			// Every job strip gets its own result entry, even when no error is added.
-			IValidatorResult<IJobElement> validationResult = new ValidationResult<IJobElement>(jobProofStrip, QUARORIO.CP.UpdateGroup.ChangedImageStrip);
+			IValidatorResult<IJobElement> validationResult = new ValidationResult<IJobElement>(jobProofStrip, UpdateGroup.ChangedImageStrip);
 			valResults.Add(validationResult);
 
 			QUARORIO.CPTypes.ColorProcessing.ProfileCOMInfo profileInfo = QUARORIO.CPTypes.WrapperFactorySingleton.Factory.CreateProfileCOMInfo();
@@ -308,7 +308,7 @@ namespace QUARORIO.CP.Validation
 				{
 					// Every enabled strip gets a result entry, even when no error is added, so its
 					// previous display state is replaced.
-					IValidatorResult<IJobElement> validationResult = new ValidationResult<IJobElement>(strip, QUARORIO.CP.UpdateGroup.ChangedImageStrip);
+					IValidatorResult<IJobElement> validationResult = new ValidationResult<IJobElement>(strip, UpdateGroup.ChangedImageStrip);
 					valResults.Add(validationResult);
 
 					///Do nothing if one is not measurable

@@ -104,7 +104,7 @@ namespace QUARORIO.CacheStructure.Controllers
 					continue;
 				}
 
-				result = QUARORIO.Caching.Interfaces.VisitChildPattern.VisitChild(this, childElement);
+				result = VisitChildPattern.VisitChild(this, childElement);
 
 				if (result.IsError)
 				{

@@ -23,6 +23,7 @@ using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes.Types;
 using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
+using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 
 
 namespace QUARORIO.CacheStructure.Controllers

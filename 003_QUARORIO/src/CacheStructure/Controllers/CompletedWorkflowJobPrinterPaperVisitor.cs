@@ -318,7 +318,7 @@ namespace QUARORIO.CacheStructure.Controllers
         /// </summary>
         private CPTypes.ColorProcessing.IColorProcessCalibration GetCalibration(CP.Printer.IPrinterPaper printerPaper, CP.Printer.PrinterBase printer)
         {
-            CPTypes.ColorProcessing.IColorProcessCalibration cali = new CP.Standard.ColorProcessCalibration();
+            CPTypes.ColorProcessing.IColorProcessCalibration cali = new CP.Proxy.ColorProcessCalibration();
             cali.SetDefaultCalibrationSystemNotDeactivated(_printerPool, _caliContainerPool,
                 printerPaper.PaperTypeID, printerPaper.PrinterID);
             cali.Hardware = printer.GetHardwareXml();

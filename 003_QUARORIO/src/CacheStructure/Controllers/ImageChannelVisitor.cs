@@ -15,6 +15,7 @@ using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Helpers;
+using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 
 namespace QUARORIO.CacheStructure.Controllers
 {

@@ -21,6 +21,7 @@ using QUARORIO.CPTypes.Printer;
 using QUARORIO.CPInterop;
 using QUARORIO.CPTypes.System;
 using BasicTools.Logging;
+using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
@@ -222,7 +223,7 @@ namespace QUARORIO.CacheStructure.Controllers
             {
                 //Check for cali definition
                 var caliContainerId = new Guid(_jobTemplateParams.CalibrationSettings.CaliContainerID);
-                var colorProcess = new ColorProcessCalibration();
+                var colorProcess = new QUARORIO.CP.Proxy.ColorProcessCalibration();
                 //StandardDeviceLink profile in JobContext
                 if (!string.IsNullOrEmpty(_jobTemplateParams.CalibrationSettings.CaliContainerBinding))
                 {

@@ -219,7 +219,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
                     if (hwSettingsNode != null)
                     {
-                        var deserializeHwORObj = Helper.XmlFragment2Object<InterfaceSerializerOfIcpPrintJobPageCalisetHwSettings>(hwSettingsNode.OuterXml);
+                        var deserializeHwORObj = QUARORIO.PrnShared.Common.Serialization.Helper.XmlFragment2Object<InterfaceSerializerOfIcpPrintJobPageCalisetHwSettings>(hwSettingsNode.OuterXml);
 
                         var lsHwSet = deserializeHwORObj.Node as RlLecCpPrintJobPageCalisetHwSettings;
                         if (lsHwSet != null && lsHwSet.ColorMode == RlColorModeEnum.Primer)

@@ -267,7 +267,7 @@ namespace QUARORIO.CacheStructure.Controllers
             this.Trace(global::BasicTools.Logging.TraceLevels.Verbose, "VisitStrip");
             // The result of this call is returned only at the end; the helper and sync steps still
             // run even if it failed.
-            var result = this.UpdateColorDefinition(strip);
+            var result = this.UpdateColorDefinition(strip, null, false, null);
 
             var impAddOnHelper = new ImageAddOnHelper(_currentFrame, _stripPool);
             impAddOnHelper.CompleteSpotStrip(strip);

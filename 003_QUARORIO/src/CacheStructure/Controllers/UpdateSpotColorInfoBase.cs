@@ -784,7 +784,7 @@ namespace QUARORIO.CacheStructure.Controllers
             {
                 // Contone jobs use the contone profile, all others the dot proof profile.
                 string proofProfile = image.ColorProcess.ProofType == (int)ProofType.CONTONE ? ((IMX)usedProfile).ContoneProfile : ((IMX)usedProfile).DotProofProfile;
-                ProfileCOMInfo profileInfo = Factory.CreateProfileCOMInfo();
+                ProfileCOMInfo profileInfo = WrapperFactorySingleton.Factory.CreateProfileCOMInfo();
                 if (profileInfo.GetProfileInfo(proofProfile) && profileInfo.OutParams != null && profileInfo.OutParams.IsValid)
                 {
                     IList<IChannel> channels = null;

@@ -96,7 +96,7 @@ namespace QUARORIO.CacheStructure.Validator
                                             // Loading the image checks that the file is a readable
                                             // image; it is disposed at once so the file is not
                                             // kept locked.
-                                            Image.FromFile(logoPath).Dispose();
+                                            System.Drawing.Image.FromFile(logoPath).Dispose();
                                         }
                                         catch (Exception e)
                                         {

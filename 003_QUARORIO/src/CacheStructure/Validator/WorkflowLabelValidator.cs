@@ -15,6 +15,7 @@ using QUARORIO.BasicTypes.Types;
 
 namespace QUARORIO.CacheStructure.Validator
 {
+    using Image = System.Drawing.Image;
     /// <summary>
     /// Validates a workflow's default image label; problems with the logo file are reported as
     /// warnings and never fail the validation result.

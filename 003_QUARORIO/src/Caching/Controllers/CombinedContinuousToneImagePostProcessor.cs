@@ -18,6 +18,7 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Tools.XML;
+using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 
 namespace QUARORIO.Caching.Controllers
 {

@@ -18,6 +18,7 @@ using QUARORIO.CPTypes.SpotColors;
 using QUARORIO.Tools.XML;
 
 using QUARORIO.CPInterop;
+using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 
 namespace QUARORIO.Caching.Controllers
 {

@@ -102,7 +102,7 @@ namespace QUARORIO.Caching.Controllers
             ref QUARORIO.Caching.Interfaces.IImage rootImage
         )
         {
-            Trace(BasicTools.Logging.TraceLevels.Debug, ".CreateImageTree()");
+            Trace(global::BasicTools.Logging.TraceLevels.Debug, ".CreateImageTree()");
 
             // The wrapper factory singleton is rebuilt from the interop tools on every call, so
             // later wrapper creation in this job uses this builder's interop.
@@ -303,7 +303,7 @@ namespace QUARORIO.Caching.Controllers
         /// <param name="rootImage"></param>
         private void SetRootImageProperties(QUARORIO.Caching.Interfaces.ImageFileGroup imageFileGroup, Interfaces.ProccessingParamsIDs imageProccessingParameters, bool dontRipPhotoshopEps, ref QUARORIO.Caching.Interfaces.IImage rootImage)
         {
-            Trace(BasicTools.Logging.TraceLevels.Debug, "SetRootImageProperties()");
+            Trace(global::BasicTools.Logging.TraceLevels.Debug, "SetRootImageProperties()");
 
             var imageInfoFromFile = imageFileGroup.ImageFilesGroup.files.@file;
 
@@ -416,7 +416,7 @@ namespace QUARORIO.Caching.Controllers
         /// <returns></returns>
         private CPTypes.QuarorioResult.IQuarorioResult CreateImageSubTree(QUARORIO.XmlClasses.ImageCombinations.t_ImageFileHierachy childsInfoFromFile, Interfaces.ProccessingParamsIDs imageProccessingParameters, QUARORIO.Caching.Interfaces.IImage parentImage, Interfaces.IRipProperties ripProperties, CP.Printer.PrinterBase.PrinterModelCapabilities printerModel)
         {
-            Trace(BasicTools.Logging.TraceLevels.Debug, ".CreateImageSubTree()");
+            Trace(global::BasicTools.Logging.TraceLevels.Debug, ".CreateImageSubTree()");
             // Exceptional case: No child image info, this occurs for instance in combined image
             if (childsInfoFromFile == null)
             {
@@ -487,7 +487,7 @@ namespace QUARORIO.Caching.Controllers
         /// <returns></returns>
         private CPTypes.QuarorioResult.IQuarorioResult SetChildImageProperties(QUARORIO.XmlClasses.ImageCombinations.t_ImageFileHierachyFile imageInfoFromFile, Interfaces.ProccessingParamsIDs imageProccessingParameters, Interfaces.IRipProperties ripProperties, ref QUARORIO.Caching.Interfaces.IImage image)
         {
-            Trace(BasicTools.Logging.TraceLevels.Debug, ".SetChildImageProperties()");
+            Trace(global::BasicTools.Logging.TraceLevels.Debug, ".SetChildImageProperties()");
 
             CPTypes.QuarorioResult.IQuarorioResult res;
 
@@ -534,7 +534,7 @@ namespace QUARORIO.Caching.Controllers
         /// <returns></returns>
         private CPTypes.QuarorioResult.IQuarorioResult DeriveAndCompleteImageProperties(QUARORIO.Caching.Interfaces.IImage image, CacheStructure.Image.Channel.ChannelMappingProvider channelMapping)
         {
-            Trace(BasicTools.Logging.TraceLevels.Debug, ".DeriveAndCompleteImageProperties()");
+            Trace(global::BasicTools.Logging.TraceLevels.Debug, ".DeriveAndCompleteImageProperties()");
 
             CPTypes.QuarorioResult.IQuarorioResult res = CPTypes.QuarorioResult.QuarorioResultFactory.GetError(CPTypes.QuarorioResult.QuarorioResultType.UNKOWN);
 
@@ -569,7 +569,7 @@ namespace QUARORIO.Caching.Controllers
                 _imageProccessingParameters.CaliContainerID != Guid.Empty && this._caliContainerPool != null)
             {
                 CP.CaliContainers.CaliContainer.Binding bind = _caliContainerPool.GetCaliContainerBinding(_imageProccessingParameters.CaliContainerID);
-                TraceIf((bind == null), BasicTools.Logging.TraceLevels.Warning, "Binding not found: " +
+                TraceIf((bind == null), global::BasicTools.Logging.TraceLevels.Warning, "Binding not found: " +
                     this._imageProccessingParameters.CaliContainerID.ToString());
                 if (bind != null)
                 {
@@ -580,7 +580,7 @@ namespace QUARORIO.Caching.Controllers
                 _imageProccessingParameters.CaliContainerID != Guid.Empty && this._caliContainerPool != null)
             {
                 CP.CaliContainers.CaliContainer.Binding bind = _caliContainerPool.GetCaliContainerBinding(_imageProccessingParameters.CaliContainerID);
-                TraceIf((bind == null), BasicTools.Logging.TraceLevels.Warning, "Binding not found: " +
+                TraceIf((bind == null), global::BasicTools.Logging.TraceLevels.Warning, "Binding not found: " +
                     this._imageProccessingParameters.CaliContainerID.ToString());
                 if (bind != null)
                 {
@@ -611,7 +611,7 @@ namespace QUARORIO.Caching.Controllers
             // Temp: The ColorPreprocessObjek creation should be taken over by the import ObjektFactory
             if (CPTypes.Helpers.ImageTool.IsRipCandidate(image))
             {
-                CPTypes.Helpers.ColorPreprocessTool.SetColorPreProcess(image);
+                CPTypes.Helpers.ColorPreprocessTool.SetColorPreProcess(image, CPTypes.StaticFct.ColorspaceFromChannels.GetColorSpace(image.Channels), null);
             }
 
             CPTypes.Types.MxProfileType mxProfType = CPTypes.Helpers.ImageTool.GetStandardMxProfileType(image.ColorProcess);

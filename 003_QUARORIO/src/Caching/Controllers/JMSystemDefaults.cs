@@ -73,7 +73,7 @@ namespace QUARORIO.Caching.Controllers
                 }
                 catch (Exception ex)
                 {
-                    BasicTools.Logging.Logging.LogException(ex);
+                    global::BasicTools.Logging.Logging.LogException(ex);
                 }
             }
         }

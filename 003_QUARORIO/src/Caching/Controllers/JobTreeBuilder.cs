@@ -1071,7 +1071,7 @@ namespace QUARORIO.Caching.Controllers
             job.PaperSizeID = printer.Media.PaperSize;
             job.State = PrintStatus.Undefined;
 
-            ColorProcessCalibration cpCali = new ColorProcessCalibration();
+            QUARORIO.CP.Proxy.ColorProcessCalibration cpCali = new QUARORIO.CP.Proxy.ColorProcessCalibration();
 
             result = cpCali.SetCalibrationBindingSystem(_iPools.PrinterPool, _iPools.CaliContainers,
                                          _jobProccessingParameters.CaliContainerID, jobProccessingParameters.PrinterID);

@@ -263,6 +263,22 @@ namespace QUARORIO.Caching.Controllers
     public static class SyncReflector<T> where T : class
     {
         /// <summary>
+        /// Gives the item the bundler and links its tree again. Returns false when it is no
+        /// synchronised item.
+        /// </summary>
+        public static bool DoSync(object item, IBundler<T> bundler)
+        {
+            SyncItemBase syncItem = item as SyncItemBase;
+            if (syncItem == null)
+            {
+                return false;
+            }
+            syncItem.Bundler = bundler;
+            SyncReflector.LinkChildren(syncItem, bundler, SyncReflector.NewVisitedSet(syncItem));
+            return true;
+        }
+
+        /// <summary>
         /// Links child (and its tree) to parent with the given bundler. Returns false when either
         /// of them is no synchronised item.
         /// </summary>

@@ -76,7 +76,7 @@ namespace QUARORIO.Caching.JobElements
 
 		protected QUARORIO.Caching.Interfaces.IJobPaperSettings _paperSettings = new JobPaperSettings();
 
-		protected QUARORIO.CPTypes.ColorProcessing.IColorProcessCalibration _colorProcess = new QUARORIO.CP.Standard.ColorProcessCalibration();
+		protected QUARORIO.CPTypes.ColorProcessing.IColorProcessCalibration _colorProcess = new QUARORIO.CP.Proxy.ColorProcessCalibration();
 
 		protected System.DateTime _created = DateTime.Now;
 
@@ -111,7 +111,7 @@ namespace QUARORIO.Caching.JobElements
 			this.AutoPlacement = source.AutoPlacement;
 			this.AutoFinish = source.AutoFinish;
 			this.SerialNumber = source.SerialNumber;
-			this._colorProcess = new QUARORIO.CP.Standard.ColorProcessCalibration(source.ColorProcess);
+			this._colorProcess = new QUARORIO.CP.Proxy.ColorProcessCalibration(source.ColorProcess);
 			this.Message = source.Message;
 			this.Comment = source.Comment;
 			this.State = source.State;

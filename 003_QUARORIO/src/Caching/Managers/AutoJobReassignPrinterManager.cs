@@ -71,10 +71,10 @@ namespace QUARORIO.Caching.Managers
             // No eligible job means nothing is tried and no handler is subscribed.
             if (jobId == Guid.Empty)
             {
-                return ReassignResult.ReassignNoJobs;
+                return ReassignResult.NoReassignment;
             }
 
-            var retVal = ReassignResult.ReassignFailed;
+            var retVal = ReassignResult.Fail;
             var alternatePrinters = new List<Guid>();
             GetCompatiblePrintersSortedByArea(printerId, alternatePrinters);
 
@@ -86,7 +86,7 @@ namespace QUARORIO.Caching.Managers
                 {
                     if (result.SuccessfulyReassigned.Contains(jobId))
                     {
-                        retVal = ReassignResult.ReassignSuccessful;
+                        retVal = ReassignResult.Success;
                     }
                 }
                 catch (Exception exp)
@@ -126,8 +126,8 @@ namespace QUARORIO.Caching.Managers
                     {
                         // Checked at the top of each pass so the loop stops after the first
                         // printer that accepted the job; a failed attempt leaves retVal as
-                        // ReassignFailed and the next printer is tried.
-                        if (retVal == ReassignResult.ReassignSuccessful)
+                        // Fail and the next printer is tried.
+                        if (retVal == ReassignResult.Success)
                         {
                             break;
                         }
@@ -235,7 +235,7 @@ namespace QUARORIO.Caching.Managers
 
                 }
             }
-            // Returns Guid.Empty when no job qualified; the caller treats that as ReassignNoJobs.
+            // Returns Guid.Empty when no job qualified; the caller treats that as NoReassignment.
             if (!string.IsNullOrEmpty(Id))
                 jobId = new Guid(Id);
             return jobId;

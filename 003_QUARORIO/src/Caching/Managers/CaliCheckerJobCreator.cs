@@ -120,7 +120,7 @@ namespace QUARORIO.Caching.Managers
                 // still created.
                 if (!updateResult.Succeeded)
                 {
-                    BasicTools.Logging.Logging.Log(updateResult);
+                    global::BasicTools.Logging.Logging.Log(updateResult);
                 }
             }
 

@@ -473,7 +473,7 @@ namespace QUARORIO.Caching.Managers
             {
                 if(child is ILabel)
                 {
-                    IList<ILabelElement> labtElements = (child as ILabel).LabelElement;
+                    IEnumerable<ILabelElement> labtElements = (child as ILabel).LabelElement;
                     foreach (var labelElement in labtElements)
                     {
                         if (labelElement.ContentType == BasicTypes.Types.LabelContentType.UserText)

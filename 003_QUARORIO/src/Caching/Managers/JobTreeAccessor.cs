@@ -44,6 +44,7 @@ using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Tools.XML;
 using QUARORIO.Types;
 using QUARORIO.Util.Interfaces;
+using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 
 namespace QUARORIO.Caching.Managers
 {

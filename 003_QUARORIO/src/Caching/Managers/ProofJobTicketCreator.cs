@@ -17,6 +17,7 @@ using QUARORIO.XmlClasses.ImageCombinations;
 
 namespace QUARORIO.Caching.Managers
 {
+    using Image = QUARORIO.CPTypes.Classes.JobTicket.Image;
     [Log("Jobticket")]
     public class ProofJobTicketCreator : TraceBase<ProofJobTicketCreator>, IProofJobTicketCreator
     {

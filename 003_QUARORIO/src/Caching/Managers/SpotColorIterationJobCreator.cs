@@ -394,7 +394,7 @@ namespace QUARORIO.Caching.Managers
             spotDb.Init(param.SpotColorItems);
             job.SpotSetItems = spotDb.SpotSetItems;
 
-            QUARORIO.Caching.Visitors.UpdateSpotColorInfoVisitor UpdateSpotColorInfoVisitor = VisitorFactory.GetUpdateSpotColorInfoVisitor(_cpSystem);
+            IVisitorLauncher<IJobElement> UpdateSpotColorInfoVisitor = VisitorFactory.GetUpdateSpotColorInfoVisitor(_cpSystem);
             // This refreshes the spot colour info in the job tree against the new SpotSetItems. A
             // failure here ends the mapping for this job.
             IQuarorioResult res = UpdateSpotColorInfoVisitor.Start(job);

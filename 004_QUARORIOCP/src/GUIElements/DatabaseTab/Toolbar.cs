@@ -2,11 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using QUARORIO.Controls;
-using QUARORIO.CP.AppForm.Controller;
-using QUARORIO.CP.AppForm.Controller.MenuActions;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.CP.AppForm.Controller.ShowForm;
-using QUARORIO.CP.AppForm.Controller.CPSystem;
 
 
 namespace QUARORIO.CP.GUIElements.DatabaseTab
@@ -152,9 +148,9 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             // the checkbox is hidden. Boolean.TryParse ignores case, so "True" and "true" both
             // show it.
             bool showAllItems = false;
-            if (SystemDefaults.Config.AppSettings.Settings["ShowAllItems"] != null)
+            if (AppForm.Controller.CPSystem.SystemDefaults.Config.AppSettings.Settings["ShowAllItems"] != null)
             {
-                Boolean.TryParse(SystemDefaults.Config.AppSettings.Settings["ShowAllItems"].Value, out showAllItems);
+                Boolean.TryParse(AppForm.Controller.CPSystem.SystemDefaults.Config.AppSettings.Settings["ShowAllItems"].Value, out showAllItems);
             }
 
             chkShowDisabled.Visible = showAllItems;

@@ -13,7 +13,7 @@ using QUARORIO.Caching.Interfaces;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CP.Tools.ImageCOMInfo;
+using static QUARORIO.CP.Tools.ImageCOMInfo;
 
 namespace QUARORIO.CP.JobImageDlg.ImageTools
 {

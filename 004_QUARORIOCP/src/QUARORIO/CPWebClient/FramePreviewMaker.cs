@@ -12,6 +12,7 @@ using QUARORIO.CPTypes.CPWebClient;
 using System.Collections.Generic;
 using BasicTools.Logging;
 using QUARORIO.CPTypes.QuarorioResult;
+using QUARORIO.ColorProof.JobListView.Queue;
 
 namespace QUARORIO.CPWebClient
 {

@@ -8,6 +8,7 @@ using QUARORIO.Caching.JobElements;
 using System;
 using System.Collections.Generic;
 using BasicTools.Logging;
+using QUARORIO.ColorProof.JobListView.Queue;
 
 namespace QUARORIO.CPWebClient
 {

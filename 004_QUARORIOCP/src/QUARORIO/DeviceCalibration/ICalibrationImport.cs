@@ -1,6 +1,7 @@
 using System;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes;
+using QuarorioResult = QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.DeviceCalibration
 {

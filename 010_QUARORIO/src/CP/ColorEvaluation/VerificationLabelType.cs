@@ -13,6 +13,8 @@ namespace QUARORIO.CP.ColorEvaluation
         SpotIterationFulltone,
         SpotIterationGradient,
         MultiColorICC,
-        MxN
+        MxN,
+        ConventionalNoVerification,
+        HeadersOnly
     }
 }

@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Data.SqlServerCe;
 using System.Linq;
 using QUARORIO.CPTypes.Interfaces.Db;
-using QUARORIO.CPTypes.Shared;
 
 namespace QUARORIO.CPTypes.DB
 {

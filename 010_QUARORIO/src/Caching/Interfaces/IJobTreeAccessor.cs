@@ -18,7 +18,6 @@ using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.CP;
-using CPArgs = QUARORIO.CP.Args;
 
 namespace QUARORIO.Caching.Interfaces
 {   

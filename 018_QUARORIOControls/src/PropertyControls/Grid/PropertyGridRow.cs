@@ -17,6 +17,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
     using QUARORIO.Tools.Attributes;
 
     using QUARORIO.Controls.Properties;
+    using PropertyValueChangedEventArgs = QUARORIO.Controls.PropertyControls.PropertyValueChangedEventArgs;
 
     #endregion
 

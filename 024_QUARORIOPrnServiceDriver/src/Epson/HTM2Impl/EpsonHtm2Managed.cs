@@ -65,5 +65,51 @@ namespace QUARORIO.PrnService.Driver.Epson.HTM2Impl
         #endregion
 
         #endregion
+
+        #region Print data
+
+        // The Epson print SDK that turns job XML and raster data into printer commands is not
+        // present, so no native print interface exists (_epPrint stays null): a job cannot be
+        // started and every step reports failure, which the callers turn into a failed job.
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool StartJob()
+        {
+            return false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool StartPage()
+        {
+            return false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool EndPage([MarshalAs(UnmanagedType.U1)] bool normal)
+        {
+            return false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool EndJob()
+        {
+            return false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool SendBytes(byte[] data)
+        {
+            return false;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Nothing native was created, so releasing only clears the pointer.
+        /// </summary>
+        private unsafe void ReleaseUnmanaged()
+        {
+            _epPrint = null;
+        }
     }
 }

@@ -77,5 +77,60 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
         #endregion
 
         #endregion
+
+        #region Print data
+
+        // The HP print SDK that packs job XML and raster data into the printer's job format is not
+        // present, so no native job packer exists (_hpPrint stays null): a job cannot be started
+        // and every step reports failure, which the callers turn into a failed job.
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool StartJob()
+        {
+            return false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool StartPage()
+        {
+            return false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool EndPage([MarshalAs(UnmanagedType.U1)] bool normal)
+        {
+            return false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool EndJob()
+        {
+            return false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool CancelJob()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Leaves the status as handed in.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool GetJobStatus(ref string status)
+        {
+            return false;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Nothing native was created, so releasing only clears the pointer.
+        /// </summary>
+        private unsafe void ReleaseUnmanaged()
+        {
+            _hpPrint = null;
+        }
     }
 }

@@ -193,7 +193,7 @@ namespace QUARORIO.PrnService.Driver.Common
 		public override bool CanRead { get { return false; } }
 		public override bool CanSeek { get { return false; } }
 		public override bool CanWrite { get { return true; } }
-		public override long Position { set { throw new System.InvalidOperationException("The method or operation is not implemented."); } }
+		public override long Position { get { throw new System.NotSupportedException("The stream does not support seeking."); } set { throw new System.InvalidOperationException("The method or operation is not implemented."); } }
 		public override int Read(byte[] buffer, int offset, int count) { throw new System.InvalidOperationException("The method or operation is not implemented."); }
 		public override long Seek(long offset, System.IO.SeekOrigin origin) { throw new System.InvalidOperationException("The method or operation is not implemented."); }
 		public override void SetLength(long value) { throw new System.InvalidOperationException("The method or operation is not implemented."); }
@@ -218,6 +218,52 @@ namespace QUARORIO.PrnService.Driver.Common
 				// Runs even if the field cleanup throws, so the base stream is always disposed.
 				base.Dispose(disposing);
 			}
+		}
+
+		/// <summary>
+		/// The native stream the data is written through; derived streams set it.
+		/// </summary>
+		protected unsafe QUARORIO.PrnShared.Api.IUnmanagedStream* _unmanaged;
+		protected QUARORIO.PrnShared.Api.ExecutionContextDual _ctx;
+		protected QUARORIO.PrnShared.Api.ProgressManaged<ProgressPhases> _progress;
+
+		public override unsafe QUARORIO.PrnShared.Api.IUnmanagedStream* GetUnmanagedStream()
+		{
+			return _unmanaged;
+		}
+
+		/// <summary>
+		/// Created on first use; it starts in the Idle phase.
+		/// </summary>
+		public override QUARORIO.PrnShared.Api.IProgress<ProgressPhases> Progress
+		{
+			get { return _progress ?? (_progress = new QUARORIO.PrnShared.Api.ProgressManaged<ProgressPhases>()); }
+		}
+
+		/// <summary>
+		/// Not seekable, so no length is known.
+		/// </summary>
+		public override long Length { get { throw new System.NotSupportedException("The stream does not support seeking."); } }
+
+		/// <summary>
+		/// The data goes through the native output stream of the printer connection, which is not
+		/// present here; writing therefore fails with an IOException.
+		/// </summary>
+		public override void Write(byte[] buffer, int offset, int count)
+		{
+			throw new System.IO.IOException("The printer output stream is not available.");
+		}
+
+		/// <summary>
+		/// Nothing is buffered here.
+		/// </summary>
+		public override void Flush()
+		{
+		}
+
+		private unsafe void DisposeUnmanagedFields()
+		{
+			_unmanaged = null;
 		}
 	}
 	#endregion

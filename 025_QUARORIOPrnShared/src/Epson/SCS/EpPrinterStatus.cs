@@ -1,7 +1,8 @@
 using QUARORIO.PrnShared.Printer;
 using QUARORIO.PrnShared.Api;
+using QUARORIO.PrnShared.Epson.SCS;
 
-namespace QUARORIO.PrnShared.Epson.SCS
+namespace QUARORIO.PrnShared.Epson
 {
     public class EpPrinterStatus : PrinterStatus
     {

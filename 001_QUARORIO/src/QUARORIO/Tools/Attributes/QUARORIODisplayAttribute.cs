@@ -46,6 +46,10 @@ namespace QUARORIO.Tools.Attributes
 		/// Null arguments become empty strings so the getters and IsGroupable can compare with
 		/// string.Empty without null checks.
 		/// </summary>
+		public QUARORIODisplayAttribute() : this(null, null, null)
+		{
+		}
+
 		public QUARORIODisplayAttribute(string displayName, string categoryName, string displayDescription)
 		{
 			_display = string.Empty;
@@ -112,6 +116,11 @@ namespace QUARORIO.Tools.Attributes
 				// value changed.
 				return _display;
 			}
+			set
+			{
+				_display = value ?? string.Empty;
+				_resourceResolutionUpToDate = false;
+			}
 		}
 
 		/// <summary>
@@ -126,6 +135,11 @@ namespace QUARORIO.Tools.Attributes
 
 				return _category;
 			}
+			set
+			{
+				_category = value ?? string.Empty;
+				_resourceResolutionUpToDate = false;
+			}
 		}
 
 		/// <summary>
@@ -139,6 +153,11 @@ namespace QUARORIO.Tools.Attributes
 				SetLabel();
 				
 				return _description;
+			}
+			set
+			{
+				_description = value ?? string.Empty;
+				_resourceResolutionUpToDate = false;
 			}
 		}
 

@@ -1,5 +1,6 @@
 namespace QUARORIO.CacheStructure.Controllers.Channels
 {
+    using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
     #region Using Directives
 
     using System;

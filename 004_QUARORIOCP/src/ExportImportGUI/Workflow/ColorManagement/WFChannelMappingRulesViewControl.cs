@@ -1,7 +1,7 @@
 using QUARORIO.CP.Definitions;
 using QUARORIO.CP.Validation;
 using QUARORIO.CPTypes.Classes;
-using QUARORIO.CPTypes.Image.ChannelOrder;
+using static QUARORIO.CPTypes.Image.ChannelOrder;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Types;
 using System;

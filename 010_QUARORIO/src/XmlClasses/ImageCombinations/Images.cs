@@ -1,0 +1,101 @@
+using System;
+using System.ComponentModel;
+using System.Xml.Serialization;
+
+namespace QUARORIO.XmlClasses.ImageCombinations
+{
+    /// <remarks>
+    /// The Images XML the image tools return when they combine loose files into images: one
+    /// Image element per combined image.
+    /// </remarks>
+    [SerializableAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(AnonymousType=true)]
+    [XmlRootAttribute(Namespace="", IsNullable=false)]
+    public class Images {
+
+        /// <remarks/>
+        [XmlElementAttribute("Image", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ImagesImage[] Image { get; set; }
+    }
+
+    /// <remarks>
+    /// One combined image: its main file (with the files of its sub-images) and its colours.
+    /// </remarks>
+    [SerializableAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(AnonymousType=true)]
+    public class ImagesImage {
+
+        /// <remarks/>
+        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ImagesImageFiles files { get; set; }
+
+        /// <remarks/>
+        [XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [XmlArrayItemAttribute("color", Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        public string[] colors { get; set; }
+    }
+
+    /// <remarks/>
+    [SerializableAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(AnonymousType=true)]
+    public class ImagesImageFiles {
+
+        /// <remarks/>
+        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public t_ImageFileHierachyFile file { get; set; }
+    }
+
+    /// <remarks>
+    /// A list of image files, each possibly with files of its own.
+    /// </remarks>
+    [SerializableAttribute()]
+    [DesignerCategoryAttribute("code")]
+    public class t_ImageFileHierachy {
+
+        /// <remarks/>
+        [XmlElementAttribute("file", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public t_ImageFileHierachyFile[] files { get; set; }
+    }
+
+    /// <remarks>
+    /// One image file: its path, the image information XML the image tools read from it, the
+    /// password of a protected file, and the files that belong to it.
+    /// </remarks>
+    [SerializableAttribute()]
+    [DesignerCategoryAttribute("code")]
+    public class t_ImageFileHierachyFile {
+
+        /// <remarks/>
+        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public string FileName { get; set; }
+
+        /// <remarks/>
+        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public string Password { get; set; }
+
+        /// <remarks/>
+        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public string ImageInfo { get; set; }
+
+        /// <remarks>
+        /// The same image information XML as ImageInfo.
+        /// </remarks>
+        [XmlIgnoreAttribute()]
+        public string ImageInfoXml {
+            get {
+                return this.ImageInfo;
+            }
+        }
+
+        /// <remarks/>
+        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public t_ImageFileHierachy SubImages { get; set; }
+
+        /// <remarks/>
+        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public t_ImageFileHierachy files { get; set; }
+    }
+}
