@@ -21,6 +21,7 @@ using QUARORIO.CPTypes.SpotColors;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Tools.XML;
+using File = System.IO.File;
 
 public class SourceImageDescriptionReader
 {

@@ -303,7 +303,7 @@ namespace QUARORIO.CP
             AutoCaliWizardSupport autoCaliWizardSupport = new AutoCaliWizardSupport();
 
             _system = new CPSystem(pInfo, System.Windows.Forms.Application.StartupPath,
-                new QUARORIO.ExportImport.QuarorioExportImportEngine((new BasicTools.Version.VersionReader()).ProductVersion),
+                new QUARORIO.ExportImport.QuarorioExportImportEngine((new global::BasicTools.Version.VersionReader()).ProductVersion),
                 new QUARORIO.ExportImport.BackupRestoreEngine(), 
                 QUARORIO.CPTools.Scheduler.AutoActionScheduler.Instance, autoCaliWizardSupport, null);
             autoCaliWizardSupport.Init(_system);
@@ -544,8 +544,8 @@ namespace QUARORIO.CP
             }
             catch (Exception ex)
             {
-                BasicTools.Logging.Logging.LogException(ex);
-                BasicTools.Logging.Logging.Log("Major ImpositionProofer Problems");
+                global::BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.Log("Major ImpositionProofer Problems");
             }
 
             //check if the Licence contains Newspaper Printing after database import and restart of CP is done
@@ -572,7 +572,7 @@ namespace QUARORIO.CP
         {
             // The local repository is only checked when there is no internet connection. With a
             // connection the method returns at once and no dialog appears.
-            if (BasicTools.Network.InternetConnectionCheck.IsInternetConnectionAvailable()){return;}
+            if (global::BasicTools.Network.InternetConnectionCheck.IsInternetConnectionAvailable()){return;}
 
             string repositoryPath = string.Empty;
             try

@@ -84,7 +84,7 @@ namespace QUARORIO.CP
                         {
                             // Exceptions are logged here because an unhandled exception on a pool
                             // thread would end the process.
-                            BasicTools.Logging.Logging.LogException(e);
+                            global::BasicTools.Logging.Logging.LogException(e);
                         }
                     });
                 }

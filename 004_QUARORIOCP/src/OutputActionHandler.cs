@@ -894,7 +894,7 @@ namespace QUARORIO.CP
                 System.IO.FileInfo fi = new System.IO.FileInfo(jobElement.FilePathName);
                 System.IO.DirectoryInfo imageDir = fi.Directory;
                 System.IO.DirectoryInfo root = imageDir.Root;
-                string commonAppDataPath = BasicTools.SoftwareSuiteEnvironment.GetAppDataPathForSuite();
+                string commonAppDataPath = global::BasicTools.SoftwareSuiteEnvironment.GetAppDataPathForSuite();
                 string testChartsDirName = "Testcharts";
                 do
                 {

@@ -13,6 +13,7 @@ using QUARORIO.Localized.Resources.Properties;
 using BasicTools.Logging;
 using QUARORIO.Printers;
 using QUARORIO.CPTypes.Printer;
+using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
 
 namespace QUARORIO.CP
 {
@@ -22,7 +23,7 @@ namespace QUARORIO.CP
     /// </summary>
     [LogAttribute("Calibration")]
     [ComVisible(false)]
-    public class PrinterCaliCheckTask : BasicTools.TraceBase<PrinterCaliCheckTask>, ITask
+    public class PrinterCaliCheckTask : global::BasicTools.TraceBase<PrinterCaliCheckTask>, ITask
     {
         #region Members
 

@@ -72,10 +72,12 @@ namespace QUARORIO.Controls
             get { return _showCheckBox; }
             set
             {
+                bool changed = _showCheckBox != value;
                 _showCheckBox = value;
                 _checkBox.Visible = value;
                 _checkBox.Text = Text;
-                UpdateContentEnabled();
+                if (changed)
+                    UpdateContentEnabled();
                 Invalidate();
             }
         }
@@ -115,7 +117,8 @@ namespace QUARORIO.Controls
                         other.Checked = false;
                 }
             }
-            UpdateContentEnabled();
+            if (_showCheckBox)
+                UpdateContentEnabled();
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ using System;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.ExportImport;
-using QUARORIO.CPTypes.ExportImport.QuarorioExportImportConstantsEnums;
+using static QUARORIO.CPTypes.ExportImport.QuarorioExportImportConstantsEnums;
 
 namespace QUARORIO.ExportImport
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CPTypes.ExportImport;
-using QUARORIO.CPTypes.ExportImport.QuarorioExportImportConstantsEnums;
+using static QUARORIO.CPTypes.ExportImport.QuarorioExportImportConstantsEnums;
 using QUARORIO.CPTypes.Interfaces.ConversionRules;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.CPTypes.PaperSettings;

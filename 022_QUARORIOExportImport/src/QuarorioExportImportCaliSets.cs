@@ -6,7 +6,6 @@ using System.Text;
 using System.Xml;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Entities;
 using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.ExportImport;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
@@ -17,8 +16,6 @@ using QUARORIO.ExportImport.ComparerClasses;
 using QUARORIO.ExportImport.ComparerClasses.Factory;
 using QUARORIO.ExportImport.CommonHelpers;
 using QUARORIO.ExportImport.Interfaces;
-using QUARORIO.ExportImport.Utils;
-using QUARORIO.ExportImport.Migration;
 using QUARORIO.Interfaces.QuarorioResult;
 using QUARORIO.Shared.Tools.ExportImportTool;
 
@@ -409,7 +406,7 @@ namespace QUARORIO.ExportImport
             {
                 // Save errors are logged and then swallowed, so the import carries on with the
                 // next steps.
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
             }
         }
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using QUARORIO.CPTypes.ExportImport;
-using QUARORIO.CPTypes.ExportImport.QuarorioExportImportConstantsEnums;
+using static QUARORIO.CPTypes.ExportImport.QuarorioExportImportConstantsEnums;
 
 namespace QUARORIO.ExportImport
 {

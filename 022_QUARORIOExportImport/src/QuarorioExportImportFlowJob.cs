@@ -7,7 +7,7 @@ using QUARORIO.CPTypes.Classes.JobTicket;
 using QUARORIO.CPTypes.ExportImport;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
-using QUARORIO.CPTypes.ExportImport.QuarorioExportImportConstantsEnums;
+using static QUARORIO.CPTypes.ExportImport.QuarorioExportImportConstantsEnums;
 using QUARORIO.ExportImport.Interfaces;
 using QUARORIO.Caching.Interfaces;
 using System.IO;
@@ -17,7 +17,6 @@ using System.Linq;
 using BasicTools.Logging;
 using QUARORIO.Shared.Tools.ExportImportTool;
 using QUARORIO.CP.Printer;
-using QUARORIO.CPTypes.Classes.PrinterSettings;
 using QUARORIO.Tools;
 
 namespace QUARORIO.ExportImport

@@ -1,3 +1,4 @@
+using QUARORIO.Shared.Tools.ExportImportTool;
 using System;
 using System.Collections;
 using System.Collections.Generic;

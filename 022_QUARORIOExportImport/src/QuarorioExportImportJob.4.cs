@@ -1,3 +1,4 @@
+using QUARORIO.Shared.Tools.ExportImportTool;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,14 +15,12 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.Enums;
-using QUARORIO.CPTypes.QuarorioResult.EnumType;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.ExportImport.ComparerClasses.Factory;
 using QUARORIO.ExportImport.Interfaces;
 using QUARORIO.Tools.XML;
-using QUARORIO.Enums;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CP.SpotColors;
 using System.Linq;
@@ -110,7 +109,7 @@ namespace QUARORIO.ExportImport
                     // A detail qualifies only if it is linked to the requested calibration and has
                     // a non-default proof style, the printer supports dot proofs, or its MX data
                     // has a contone node.
-                    if (caliContainerID == caliId && (detail.ProofStyle != default(ProofStyles)
+                    if (caliContainerID == caliId && (detail.ProofStyle != 0
                         || isDotProofSuportedByPrinter || ContainsContoneNode(detail.MX)))
                     {
                         // The first qualifying detail is kept as a fallback; a later one replaces
@@ -709,7 +708,7 @@ namespace QUARORIO.ExportImport
 
                 if (activeLabel != null && activeLabel.Active && !(activeLabel.LabelTemplateId == Guid.Empty))
                 {
-                    LabelTemplateEntity activeLabelTemplate = GetRelatedLabelTemplateEntity(activeLabel, Types.LabelCategoryType.ExportVariableLabel);
+                    LabelTemplateEntity activeLabelTemplate = GetRelatedLabelTemplateEntity(activeLabel, BasicTypes.Types.LabelCategoryType.ExportVariableLabel);
 
                     if (activeLabelTemplate != null && activeLabelTemplate.UserDefined)
                     {
@@ -728,7 +727,7 @@ namespace QUARORIO.ExportImport
                     if (!(label.LabelTemplateId == Guid.Empty) && !(label == activeLabel) && label.Active)
                     {
                         LabelTemplateEntity labelTemplateEntity = GetRelatedLabelTemplateEntity(label,
-                                                                                                Types.
+                                                                                                BasicTypes.Types.
                                                                                                     LabelCategoryType.
                                                                                                     InfoLabel);
                         
@@ -751,7 +750,7 @@ namespace QUARORIO.ExportImport
         /// Returns null when the stored template does not match the label's content, so an
         /// out-of-date template is not exported.
         /// </summary>
-        private LabelTemplateEntity GetRelatedLabelTemplateEntity(ILabel label, Types.LabelCategoryType labelCategoryType)
+        private LabelTemplateEntity GetRelatedLabelTemplateEntity(ILabel label, BasicTypes.Types.LabelCategoryType labelCategoryType)
         {
             LabelTemplateEntity labelTemplateEntity = ExportImportSystem.SystemDB.Entities.LabelTemplates.GetSingleLabelTemplate(label.LabelTemplateId);
             if(!DoesLabelTemplateMatchesLabelsContent(label, labelCategoryType))
@@ -761,7 +760,7 @@ namespace QUARORIO.ExportImport
             return labelTemplateEntity;
         }
 
-        private bool DoesLabelTemplateMatchesLabelsContent(ILabel label, Types.LabelCategoryType labelCategoryType)
+        private bool DoesLabelTemplateMatchesLabelsContent(ILabel label, BasicTypes.Types.LabelCategoryType labelCategoryType)
         {
             // Matches only if a matching template has the label's template ID and its designer
             // file equals the label's file by hash.

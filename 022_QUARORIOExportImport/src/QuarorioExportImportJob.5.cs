@@ -1,23 +1,18 @@
 #region "Using Directives"
 
+using QUARORIO.Shared.Tools.ExportImportTool;
 using System;
 using System.Globalization;
 using System.Xml;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CP.CaliContainers;
-using QUARORIO.CP.ColorProcessing;
 using QUARORIO.CPTypes.ExportImport;
 using QUARORIO.Shared;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.Standard;
 using QUARORIO.CP.SpotColors;
-using QUARORIO.CPTypes.Interfaces.NotificationProperty;
 using QUARORIO.CPTypes.Interfaces.RemoteProofing;
-using QUARORIO.CPTypes.Types.RemoteProofing;
-using QUARORIO.CPTypes.ToolWorkflow;
-using QUARORIO.Processing.ComInterface;
-using BraraNex.ColorManagement.Job;
 
 #endregion "using"
 

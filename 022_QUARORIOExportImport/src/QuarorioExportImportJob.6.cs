@@ -1,3 +1,4 @@
+using QUARORIO.Shared.Tools.ExportImportTool;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +12,6 @@ using QUARORIO.CPTypes.ExportImport;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.CPTypes.ProductInfo;
-using QUARORIO.ExportImport.Properties;
 using QUARORIO.Tools.XML;
 using QUARORIO.Util.Interfaces;
 

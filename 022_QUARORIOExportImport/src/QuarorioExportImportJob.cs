@@ -1,54 +1,29 @@
 using BasicTools.Logging;
 using QUARORIO.BasicTypes;
-using QUARORIO.BasicTypes.Helper.Measure;
-using QUARORIO.BasicTypes.ICCProfile;
-using QUARORIO.BasicTypes.ICCProfile.IccProfile2;
-using QUARORIO.BasicTypes.SpecialTypes;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.Caching;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Controls;
-using QUARORIO.CP.QuarorioWindows.Base;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CP.Standard;
-using QUARORIO.CP.Validators;
-using QUARORIO.CP.ZUMServer.QuarorioObjects;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.Common;
 using QUARORIO.CPTypes.CustomStrip4PrinterMeasureDevice;
-using QUARORIO.CPTypes.CustomStrip4PrinterMeasureDevice.TileReplication;
-using QUARORIO.CPTypes.DataAccess;
 using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.ExportImport;
-using QUARORIO.CPTypes.ExportImport.JDF;
 using QUARORIO.CPTypes.QuarorioResult;
+using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
-using QUARORIO.CPTypes.Objects;
 using QUARORIO.CPTypes.System;
 using QUARORIO.ExportImport.Interfaces;
 using QUARORIO.ExportImport.RemoteProofingLoadingBalancing;
-using QUARORIO.ExportImport.RemoteProofingLoadingBalancing.AdvancedLoadbalancingEngine.LoadBalancingDevices;
-using QUARORIO.ExportImport.RemoteProofingLoadingBalancing.AdvancedLoadbalancingEngine.LoadBalancingDevices.Bases;
-using QUARORIO.ExportImport.RemoteProofingLoadingBalancing.AdvancedLoadbalancingEngine.LoadBalancingDevices.Interfaces;
-using QUARORIO.ExportImport.RemoteProofingLoadingBalancing.AdvancedLoadbalancingEngine.Strip;
-using QUARORIO.ExportImport.RemoteProofingLoadingBalancing.Enums;
-using QUARORIO.ExportImport.RemoteProofingLoadingBalancing.Interfaces;
-using QUARORIO.Globalization;
 using QUARORIO.Interfaces;
-using QUARORIO.OpenColor;
-using QUARORIO.Processing.OpenColor.Interfaces;
-using QUARORIO.Resources;
 using QUARORIO.Shared;
 using QUARORIO.Shared.Tools.ExportImportTool;
-using QUARORIO.Shared.Tools.Generic;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Util.Interfaces;
-using IccProfileLib;
-using Remoting;
-using Remoting.DataTypes.LegacyFeatures;
-using Remoting.RemotingMethods.Jobs;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -56,8 +31,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Xml;
-using ProductInfo = QUARORIO.CP.ProductInfo;
-using CalibrationFileToUse = QUARORIO.CPTypes.ExportImport.QuarorioExportImportConstantsEnums.CalibrationFileToUse;
 
 namespace QUARORIO.ExportImport
 {
@@ -66,7 +39,7 @@ namespace QUARORIO.ExportImport
     * and importing QUARORIO Proof Jobs using the CAXF (Color Agent eXchange Format)
     ==============================================================================*/
 
-    public partial class QuarorioExportImportJob : QuarorioBaseExportImportTask, IExportImportJob
+    public partial class QuarorioExportImportJob : QuarorioBaseExportImportTask, IExportImportJob, IProgress
     {
         const string _embeddedStr = "Embedded";
         private bool _printDirectly = false;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using QUARORIO.CP.Shared;
-using QUARORIO.CP.Shared.Components;
 using QUARORIO.CPTypes.ExportImport;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.CPTypes.PaperSettings;

@@ -7,7 +7,7 @@ using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.ExportImport;
-using QUARORIO.CPTypes.ExportImport.QuarorioExportImportConstantsEnums;
+using static QUARORIO.CPTypes.ExportImport.QuarorioExportImportConstantsEnums;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.System;
 using QUARORIO.ExportImport.Interfaces;

@@ -96,6 +96,24 @@ namespace QUARORIO.ExportImport
             }
         }
 
+        public static string CompareDataTypeInstance_IdenticalDeactivatedItem {
+            get {
+                return ResourceManager.GetString("CompareDataTypeInstance_IdenticalDeactivatedItem", resourceCulture);
+            }
+        }
+
+        public static string CompareDataTypeInstance_IdenticalItem {
+            get {
+                return ResourceManager.GetString("CompareDataTypeInstance_IdenticalItem", resourceCulture);
+            }
+        }
+
+        public static string CompareDataTypeInstance_IdenticalReadOnlyItem {
+            get {
+                return ResourceManager.GetString("CompareDataTypeInstance_IdenticalReadOnlyItem", resourceCulture);
+            }
+        }
+
         public static string CompareDataTypeInstance_ImportPossible {
             get {
                 return ResourceManager.GetString("CompareDataTypeInstance_ImportPossible", resourceCulture);
@@ -231,6 +249,12 @@ namespace QUARORIO.ExportImport
         public static string ImportMessage_ImportNotPossible_CompatiblePrinterDoesNotExistOnSystem {
             get {
                 return ResourceManager.GetString("ImportMessage_ImportNotPossible_CompatiblePrinterDoesNotExistOnSystem", resourceCulture);
+            }
+        }
+
+        public static string ImportPaperTypeIsMissing {
+            get {
+                return ResourceManager.GetString("ImportPaperTypeIsMissing", resourceCulture);
             }
         }
 
@@ -861,6 +885,12 @@ namespace QUARORIO.ExportImport
         public static string QuarorioExportImport_InvalidXmlFile {
             get {
                 return ResourceManager.GetString("QuarorioExportImport_InvalidXmlFile", resourceCulture);
+            }
+        }
+
+        public static string QuarorioExportImport_WarningCalibrationIsUsedByWorkflows {
+            get {
+                return ResourceManager.GetString("QuarorioExportImport_WarningCalibrationIsUsedByWorkflows", resourceCulture);
             }
         }
 

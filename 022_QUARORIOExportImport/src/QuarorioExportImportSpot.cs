@@ -5,18 +5,15 @@ namespace QUARORIO.ExportImport
   using QUARORIO.CP.CaliContainers;
   using QUARORIO.CP.SpotColors;
   using QUARORIO.CPTypes;
-  using QUARORIO.CPTypes.ConversionEnums;
   using QUARORIO.CPTypes.ExportImport;
   using QUARORIO.CPTypes.Interfaces.ConversionRules;
   using QUARORIO.CPTypes.Interfaces.ExportImport;
   using QUARORIO.CPTypes.PaperSettings;
   using QUARORIO.CPTypes.SpotColors;
   using QUARORIO.CPTypes.System;
-  using QUARORIO.ExportImport.ActivationStarter;
   using QUARORIO.ExportImport.ComparerClasses.Factory;
   using QUARORIO.ExportImport.CommonHelpers;
   using QUARORIO.ExportImport.Interfaces;
-  using QUARORIO.Processing;
   using QUARORIO.Shared.Tools;
   using QUARORIO.Shared.Tools.ExportImportTool;
   using System;

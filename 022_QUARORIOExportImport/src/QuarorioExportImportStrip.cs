@@ -9,7 +9,6 @@ using QUARORIO.CPTypes.Types;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.ExportImport.CommonHelpers;
-using QUARORIO.Processing.ComInterface.HF;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,8 +20,6 @@ using System.Xml.XPath;
 using QUARORIO.Shared.Tools.ExportImportTool;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.ExportImport.Interfaces;
-using QUARORIO.CPTypes.Interfaces.Measuring;
-using QUARORIO.Processing.ComInterface;
 using QUARORIO.ExportImport.ComparerClasses;
 
 namespace QUARORIO.ExportImport

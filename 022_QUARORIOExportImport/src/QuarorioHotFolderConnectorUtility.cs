@@ -1,4 +1,3 @@
-using QUARORIO.CP.DbLib;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,3 @@
-using QUARORIO.CP.DbLib;
 using QUARORIO.CPTypes.System;
 using System.Windows.Forms;
 using Win32Util;

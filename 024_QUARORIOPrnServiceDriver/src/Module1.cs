@@ -1549,4 +1549,61 @@ internal partial class Module1
 	{
 		return _Arg;
 	}
+	/// <summary>
+	/// operator new: a block of the given size from the native heap. A size that cannot be
+	/// allocated throws OutOfMemoryException, as bad_alloc does.
+	/// </summary>
+	internal unsafe static void* New(ulong size)
+	{
+		if (size > (ulong)long.MaxValue)
+		{
+			throw new System.OutOfMemoryException();
+		}
+		return (void*)Marshal.AllocHGlobal((System.IntPtr)(long)size);
+	}
+
+	/// <summary>
+	/// operator new[]: same as New.
+	/// </summary>
+	internal unsafe static void* Allocate(ulong size)
+	{
+		return New(size);
+	}
+
+	/// <summary>
+	/// operator delete; null is ignored.
+	/// </summary>
+	internal unsafe static void Delete(void* pointer)
+	{
+		if (pointer != null)
+		{
+			Marshal.FreeHGlobal((System.IntPtr)pointer);
+		}
+	}
+
+	/// <summary>
+	/// Sized operator delete; the size is not needed to free the block.
+	/// </summary>
+	internal unsafe static void delete(void* pointer, ulong size)
+	{
+		Delete(pointer);
+	}
+
+	internal unsafe static void DeleteSized(void* pointer, ulong size)
+	{
+		Delete(pointer);
+	}
+
+	/// <summary>
+	/// Whether User Account Control is switched on (EnableLUA in the system policies); false
+	/// where the setting does not exist.
+	/// </summary>
+	internal static bool IsUACEnabled()
+	{
+		using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Policies\System"))
+		{
+			object value = key != null ? key.GetValue("EnableLUA") : null;
+			return value is int && (int)value != 0;
+		}
+	}
 }

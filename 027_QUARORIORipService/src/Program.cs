@@ -38,7 +38,7 @@ namespace QUARORIO.Rip.Service
 				IServer server = null;
 
 				// Create commandline registrar
-				IRegistrar registrar = new Registrar();
+				IRegistrar registrar = new ServiceTools.Standalone.Registrar();
 
 				// Run initialization which will register ClientProxies of all possibly used Clients...
 				CommandLineArguments args = CommandLineArguments.Process(inArgs, ref registrar);
@@ -46,15 +46,15 @@ namespace QUARORIO.Rip.Service
 				// ... after successful Client registration, client invocations can be received
 				switch (args.Purpose)
 				{
-					// The purpose comes from the command line. The form-based option is not
-					// supported and leaves server null, so the process exits without serving.
-					case CommandLineArguments.StartPurpose.ServiceStoppableServer:
+					// The purpose comes from the command line. An unrecognized option leaves
+					// server null, so the process exits without serving.
+					case CommandLineArguments.StartPurpose.Server:
 						server = new StoppableServer(typeof(Program).Namespace, ref service, args);
 						break;
-					case CommandLineArguments.StartPurpose.ServiceConsoleStandaloneServer:
+					case CommandLineArguments.StartPurpose.Standalone:
 						server = new ServiceTools.Standalone.Server(ref service, args);
 						break;
-					case CommandLineArguments.StartPurpose.ServiceFormStandaloneServer:
+					case CommandLineArguments.StartPurpose.Unknown:
 						MessageBox.Show(Application.ExecutablePath + " Unrcognized startup option");
 						break;
 				}

@@ -3,8 +3,8 @@ namespace QUARORIO.Rip.Service
     using System;
     using System.Net.Sockets;
 
-    using BasicTools.Logging;
-    using QUARORIO.Rip.ManualNormalizer;
+    using global::BasicTools.Logging;
+    using QUARORIO.ServiceTools.Remoting.Connection;
     using QUARORIO.SDK.RIP.RIPTypes;
 
     /// <summary>
@@ -66,12 +66,9 @@ namespace QUARORIO.Rip.Service
                 normalizerProperties.ScaleFactor = ripJob.RipDescription.ScaleFactor;
                 normalizerProperties.IccProfileFolder = _ripDataAccessor.ServerDescription.IccProfileFolder.FullName;
 
-                var cacheManagedConnector = new QUARORIO.CP.Rip.ManualNormalizerClientManaged()
-                                                {
-                                                    InputFile = ripJob.InputPSFileLocation.FullName
-                                                };
+                var cacheManagedConnector = new ManualNormalizerPipeClient();
 
-                string cacheFile = cacheManagedConnector.GetNormalizedFileFromCache(normalizerProperties);
+                string cacheFile = cacheManagedConnector.GetNormalizedFileFromCacheClient(ripJob.InputPSFileLocation.FullName, normalizerProperties);
 
                 // A path returned for a file that no longer exists on disk counts as a miss.
                 if (!string.IsNullOrEmpty(cacheFile) && System.IO.File.Exists(cacheFile))
@@ -130,13 +127,9 @@ namespace QUARORIO.Rip.Service
                 normalizerProperties.ScaleFactor = ripJob.RipDescription.ScaleFactor;
                 normalizerProperties.IccProfileFolder = _ripDataAccessor.ServerDescription.IccProfileFolder.FullName;
 
-                var cacheManagedConnector = new QUARORIO.CP.Rip.ManualNormalizerClientManaged()
-                                                {
-                                                    InputFile = ripJob.InputPSFileLocation.FullName,
-                                                    OutputFileName = ripJob.InputPdfFileLocation.FullName
-                                                };
+                var cacheManagedConnector = new ManualNormalizerPipeClient();
 
-                cacheManagedConnector.InsertFileInCache(normalizerProperties);
+                cacheManagedConnector.InsertFileInCacheClient(ripJob.InputPSFileLocation.FullName, ripJob.InputPdfFileLocation.FullName, normalizerProperties);
             }
             catch (SocketException socketException)
             {

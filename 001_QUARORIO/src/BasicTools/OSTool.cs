@@ -65,7 +65,7 @@ namespace BasicTools
 				//Initialize the OperatingSystem class from the System namespace.
 				OperatingSystem operatingSystem = Environment.OSVersion;
 				//The Version of the operating system installed on the computer.
-				Version operatingSystemVersion = operatingSystem.Version;
+				System.Version operatingSystemVersion = operatingSystem.Version;
 
 				// On the Win32Windows platform only minor versions 10 and 90 are recognised; other
 				// values fall through to the exception below.

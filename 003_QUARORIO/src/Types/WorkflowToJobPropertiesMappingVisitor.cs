@@ -363,7 +363,7 @@ namespace QUARORIO.Types
                     var ripList = GetRipList();
                     // The extension test is case-sensitive, so ".PDF" does not count as a PDF
                     // here.
-                    var isDotProoof8BitPdf = _workflow.ColorManagementSettings.ColorProcess.ProofType == ProofType.DotProof &&
+                    var isDotProoof8BitPdf = _workflow.ColorManagementSettings.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof &&
                                              System.IO.Path.GetExtension(image.FilePathName) == ".pdf" &&
                                              image.SourceImageDescription.BitsPerChannel == 8;
                     // spotOrderNumber is the 1-based count of spot channels seen so far, including

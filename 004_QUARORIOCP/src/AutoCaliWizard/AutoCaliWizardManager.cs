@@ -22,7 +22,7 @@ namespace QUARORIO.CP.AutoCaliWizard
     /// views display.
     /// </summary>
     [Log("AutoCaliWizard")]
-    public class AutoCaliWizardManager : BasicTools.TraceBase<AutoCaliWizardManager>,
+    public class AutoCaliWizardManager : global::BasicTools.TraceBase<AutoCaliWizardManager>,
         IAutoCaliWizardManager
     {
         #region Public Properties

@@ -1614,7 +1614,7 @@ namespace QUARORIO.CP.AutoCaliWizard
                 if (cpSystem != null)
                 {
                     ret.Add("Serial", cpSystem.ProductInfo.SerialNumber);
-                    ret.Add("Version", new BasicTools.Version.VersionReader().ProductVersionStr);
+                    ret.Add("Version", new global::BasicTools.Version.VersionReader().ProductVersionStr);
 
                     string paperTypeName = autoCaliProcess.Printer.Media.GetPaperTypeName();
                     if (!String.IsNullOrEmpty(paperTypeName))

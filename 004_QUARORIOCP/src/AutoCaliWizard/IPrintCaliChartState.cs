@@ -6,13 +6,8 @@ namespace QUARORIO.CP.AutoCaliWizard
     /// <summary>
     /// State that prints the chart, page by page.
     /// </summary>
-    public interface IPrintCaliChartState : IAutoCaliWizardState
+    public partial interface IPrintCaliChartState : IAutoCaliWizardState
     {
-        List<CaliIterationRowData> CaliIterationData
-        {
-            get;
-        }
-
         /// <summary>
         /// Page being printed, out of MaxCaliChartPages.
         /// </summary>
@@ -25,7 +20,5 @@ namespace QUARORIO.CP.AutoCaliWizard
         {
             get;
         }
-
-        event EventHandler<EventArgs> UserSelectedChanged;
     }
 }

@@ -74,7 +74,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 
         #region Public methods
 
-        public IQuarorioResult StartMaintenance(AutoCaliWizardData stateData, Synchronizer jobSync, Synchronizer printerSync)
+        public IQuarorioResult StartMaintenance(AutoCaliWizardData stateData, QUARORIO.Synchronizer.Synchronizer jobSync, QUARORIO.Synchronizer.Synchronizer printerSync)
         {
             // Removing before adding keeps exactly one subscription per event if StartMaintenance
             // is called more than once. The same handler serves both printer and print-status
@@ -345,8 +345,8 @@ namespace QUARORIO.CP.AutoCaliWizard
         private MaintenanceFunctions _maintenanceFct;
         private PrinterBase _printer;
         
-        protected Synchronizer _jobSync;
-        protected Synchronizer _printerSync;
+        protected QUARORIO.Synchronizer.Synchronizer _jobSync;
+        protected QUARORIO.Synchronizer.Synchronizer _printerSync;
         protected AutoCaliWizardData _stateData;
 
         // Auto cal states

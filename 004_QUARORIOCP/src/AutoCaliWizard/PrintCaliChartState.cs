@@ -4,7 +4,7 @@ using QUARORIO.Shared.Measurement;
 
 namespace QUARORIO.CP.AutoCaliWizard
 {
-    public interface IPrintCaliChartState : IAutoCaliWizardState
+    public partial interface IPrintCaliChartState : IAutoCaliWizardState
     {
         event EventHandler<EventArgs> IterationUpdate;
         event EventHandler<EventArgs> ProgressUpdate;

@@ -410,7 +410,7 @@ namespace QUARORIO.CP.Dialogs
             // stops further key processing.
             if (keyData == Keys.F1)
             {
-                BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
+                global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
                 return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);

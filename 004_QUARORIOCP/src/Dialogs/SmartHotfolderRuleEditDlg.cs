@@ -24,6 +24,7 @@ using CPTools.ProductInfo.Boundaries;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.GUITools.CustomGridView;
+using BasicTypes.Binding;
 
 namespace QUARORIO.CP.Dialogs
 {

@@ -255,7 +255,7 @@ namespace QUARORIO.CP.GUIElements
             {
                 // Passing this lets the help look up the context id from the attribute on this
                 // class.
-                BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
+                global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
                 return true;
             }
 

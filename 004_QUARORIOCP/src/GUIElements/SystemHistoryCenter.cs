@@ -16,6 +16,7 @@ using QUARORIO.GUITools.CustomGridView;
 using QUARORIO.Localized.Resources.Properties;
 using CPTools.ProductInfo.Boundaries;
 using CPTools;
+using BasicTypes.Binding;
 
 namespace QUARORIO.CP.GUIElements
 {

@@ -14,21 +14,6 @@ using QUARORIO.Controls;
 namespace QUARORIO.CP.GUIElements
 {
 	/// <summary>
-	/// Defines the possible System page categories
-    /// </summary>
-	public enum SystemCategory
-	{
-        /// <summary>
-        /// No category
-        /// </summary>
-        None,
-		/// <summary>
-		/// the color conversion policy page
-		/// </summary>
-		ColorConversionPolicy
-	}
-
-	/// <summary>
 	/// Hosts the system settings tabs. Optional tabs are added only when licensed, so a page's tab
 	/// index is not fixed and is looked up through _pagesAndIndices.
 	/// </summary>

@@ -9,6 +9,7 @@ using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.Dialogs;
 using CPTools;
 using CPTools.ProductInfo.Boundaries;
+using PropertyValueChangedEventArgs = QUARORIO.Controls.PropertyControls.PropertyValueChangedEventArgs;
 
 namespace QUARORIO.CP.GUIElements
 {

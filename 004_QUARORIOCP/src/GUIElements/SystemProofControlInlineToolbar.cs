@@ -78,7 +78,7 @@ namespace QUARORIO.CP.GUIElements
                 {
                     // Exceptions are logged and swallowed, because an unhandled exception on a
                     // pool thread would end the process.
-                    BasicTools.Logging.Logging.LogException(ex);
+                    global::BasicTools.Logging.Logging.LogException(ex);
                 }
             }));
         }

@@ -124,7 +124,7 @@ namespace QUARORIO.CP.GUIElements
         {
             // This must run after InitializeComponent, which sets BackColor to a fixed colour; the
             // current product palette colour replaces it.
-            this.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(global::QUARORIO.CPTypes.ProductInfo.ProductColors.SubTabControlBGColor);
+            this.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(global::QUARORIO.CPTypes.ProductInfo.ProductColors.SubTabControlBGColor);
         }
 
         private void InitializeButton()

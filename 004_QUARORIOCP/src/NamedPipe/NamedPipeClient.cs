@@ -26,7 +26,7 @@ namespace QUARORIO.CP.NamedPipe
 				{
 					if (message != "stop_server")
 					{
-						BasicTools.Logging.Logging.LogException(ex);
+						global::BasicTools.Logging.Logging.LogException(ex);
 					}
 				}
 			}

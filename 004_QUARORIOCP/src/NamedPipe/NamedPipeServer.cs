@@ -50,7 +50,7 @@ namespace QUARORIO.CP.NamedPipe
 			}
 			catch (Exception ex)
 			{
-				BasicTools.Logging.Logging.LogException(ex);
+				global::BasicTools.Logging.Logging.LogException(ex);
 			}
 		}
 
@@ -66,7 +66,7 @@ namespace QUARORIO.CP.NamedPipe
 				}
 				catch (Exception e)
 				{
-					BasicTools.Logging.Logging.LogException(e);
+					global::BasicTools.Logging.Logging.LogException(e);
 				}
 			}
 		}
@@ -89,7 +89,7 @@ namespace QUARORIO.CP.NamedPipe
 				}
 				catch (Exception e)
 				{
-					BasicTools.Logging.Logging.LogException(e);
+					global::BasicTools.Logging.Logging.LogException(e);
 				}
 			}
 		}
@@ -109,7 +109,7 @@ namespace QUARORIO.CP.NamedPipe
 				}
 				catch (Exception e)
 				{
-					BasicTools.Logging.Logging.LogException(e);
+					global::BasicTools.Logging.Logging.LogException(e);
 				}
 			}
 		}

@@ -6,14 +6,9 @@ using System.Runtime.CompilerServices;
 
 namespace QUARORIO.CP.Properties;
 
-[CompilerGenerated]
-[GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.10.0.0")]
-internal sealed class Settings : ApplicationSettingsBase
+// The rest of Settings (its generated attributes and Default) is in 006_QUARORIO/src/CP/Properties/Settings.Designer.cs.
+internal sealed partial class Settings : ApplicationSettingsBase
 {
-	private static Settings defaultInstance = (Settings)(object)ApplicationSettingsBase.Synchronized((SettingsBase)(object)new Settings());
-
-	public static Settings Default => defaultInstance;
-
 	[UserScopedSetting]
 	[DebuggerNonUserCode]
 	[DefaultSettingValue("True")]

@@ -10,7 +10,7 @@ using QUARORIO.Localized.Resources.Properties;
 
 namespace QUARORIO.CP.SchedulerTasks
 {    
-    public class AutoJobReassignPrinterTask : TraceBase<SendUsageStatisticsTask>, ITask
+    public class AutoJobReassignPrinterTask : TraceBase<AutoJobReassignPrinterTask>, ITask
     {
         private QUARORIO.CPTypes.System.ICPSystem _system;
         

@@ -81,7 +81,7 @@ namespace QUARORIO.CP.SchedulerTasks
             {
                 // A failed delete is logged and skipped so the rest of the folder is still
                 // processed.
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
             }
         }
     }

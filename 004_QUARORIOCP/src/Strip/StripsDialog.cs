@@ -254,12 +254,12 @@ namespace QUARORIO.CP.Strip
 
         private void helpToolStripButton_Click(object sender, EventArgs e)
         {
-            BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, "71");
+            global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, "71");
         }
 
         private void showHelpToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, "71");
+            global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, "71");
         }
 
         private void tableLayoutPanel_CellPaint(object sender, TableLayoutCellPaintEventArgs e)
@@ -478,7 +478,7 @@ namespace QUARORIO.CP.Strip
         {
             if (keyData == Keys.F1)
             {
-                BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, "71");
+                global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, "71");
                 return true;
             }
             // Escape closes with the Cancel result, and the key is still passed on to the base

@@ -255,7 +255,7 @@ namespace QUARORIO.CP.ToolBox
                 // wait until it ends.
                 lock (_fileList) //lock during Updater updates
                 {
-                    IPortal updaterPortal = CPTools.Updates.Portal.Instance;
+                    IPortal updaterPortal = global::CPTools.Updates.Portal.Instance;
                     ProductContext prodContext = new ProductContext();
                     prodContext.Name = _downloadProduct;
                     prodContext.Version = new VersionReader().ProductVersion;
@@ -271,12 +271,12 @@ namespace QUARORIO.CP.ToolBox
                     if (initResult == WellKnownInitializationError.Done)
                     {
                         // Create list of temporary objects
-                        List<CPTools.Updates.FileRequest> fileModels =
-                            _fileList.ConvertAll<CPTools.Updates.FileRequest>(
-                                x => new CPTools.Updates.FileRequest(x, ""));
+                        List<global::CPTools.Updates.FileRequest> fileModels =
+                            _fileList.ConvertAll<global::CPTools.Updates.FileRequest>(
+                                x => new global::CPTools.Updates.FileRequest(x, ""));
 
-                        IEnumerable<KeyValuePair<CPTools.Updates.FileRequest, WellKnownUpdateError>> result =
-                            updaterPortal.Update(fileModels, new CPTools.Updates.ProgressChangedDelegate(ProgressUpdate));
+                        IEnumerable<KeyValuePair<global::CPTools.Updates.FileRequest, WellKnownUpdateError>> result =
+                            updaterPortal.Update(fileModels, new global::CPTools.Updates.ProgressChangedDelegate(ProgressUpdate));
 
                         // Every entry returned is reported as an error. Null means success. An
                         // empty non-null result produces no message at all.
@@ -325,7 +325,7 @@ namespace QUARORIO.CP.ToolBox
             }
         }
 
-        protected virtual void ProgressUpdate(object sender, CPTools.Updates.ProgressChangedEventArgs e)
+        protected virtual void ProgressUpdate(object sender, global::CPTools.Updates.ProgressChangedEventArgs e)
         {
             if(ProgressChanged != null)
             {

@@ -147,7 +147,7 @@ namespace QUARORIO.CP.ToolBox
             }
             catch (Exception ex)
             {
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
                 return false;
             }
         }
@@ -165,7 +165,7 @@ namespace QUARORIO.CP.ToolBox
                 // Held for the whole pass, so Reset and Add from other threads wait until it ends.
                 lock (_fileList) //lock during Updater updates
                 {
-                    IPortal updaterPortal = CPTools.Updates.Portal.Instance;
+                    IPortal updaterPortal = global::CPTools.Updates.Portal.Instance;
                     ProductContext prodContext = new ProductContext();
                     prodContext.Name = DownloadProduct;
                     prodContext.Version = new VersionReader().ProductVersion;
@@ -182,9 +182,9 @@ namespace QUARORIO.CP.ToolBox
                     if (initResult == WellKnownInitializationError.Done)
                     {
                         // Create list of temporary objects
-                        List<CPTools.Updates.FileRequest> fileModels =
+                        List<global::CPTools.Updates.FileRequest> fileModels =
                             _fileList.ConvertAll(
-                                x => new CPTools.Updates.FileRequest(x, ""));
+                                x => new global::CPTools.Updates.FileRequest(x, ""));
 
                         if (fileModels == null || fileModels.Count == 0)
                         {
@@ -193,7 +193,7 @@ namespace QUARORIO.CP.ToolBox
                         }
                         else
                         {
-                            IEnumerable<KeyValuePair<CPTools.Updates.FileRequest, WellKnownUpdateError>> result =
+                            IEnumerable<KeyValuePair<global::CPTools.Updates.FileRequest, WellKnownUpdateError>> result =
                                 updaterPortal.Update(fileModels, ProgressUpdate);
 
                             // Each entry returned is a failure. Null means all succeeded. An empty
@@ -226,7 +226,7 @@ namespace QUARORIO.CP.ToolBox
             }
             catch (Exception ex)
             {
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
                 // Logged, then shown without the error flag.
                 OnUIMessage(this, new MessageEventArgs(ex.Message));
             }
@@ -273,7 +273,7 @@ namespace QUARORIO.CP.ToolBox
             UIMessage?.Invoke(this, e);
         }
 
-        protected virtual void ProgressUpdate(object sender, CPTools.Updates.ProgressChangedEventArgs e)
+        protected virtual void ProgressUpdate(object sender, global::CPTools.Updates.ProgressChangedEventArgs e)
         {
             ProgressChanged?.Invoke(this, new QUARORIO.CP.ConsistencyCheck.ProgressChangedEventArgs(e.TotalProgressPercent));
         }

@@ -937,7 +937,7 @@ namespace QUARORIO.CP.Workflow
         {
             if (keyData == Keys.F1)
             {
-                BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
+                global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
                 return true;
             }
 

@@ -583,7 +583,7 @@ namespace QUARORIO.CP.Workflow
             if (keyData == Keys.F1)
             {
                 // Returning true marks F1 as handled, so parent controls do not also open help.
-                BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
+                global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
                 return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);

@@ -405,7 +405,7 @@ namespace QUARORIO.CP.Workflow
                 }
                 catch (Exception ex)
                 {
-                    BasicTools.Logging.Logging.LogException(ex);
+                    global::BasicTools.Logging.Logging.LogException(ex);
                 }
                 finally
                 {
@@ -459,12 +459,12 @@ namespace QUARORIO.CP.Workflow
 
         private void helpToolStripButton_Click(object sender, EventArgs e)
         {
-            BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
+            global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
         }
 
         private void showHelpToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
+            global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
         }
 
         private void saveToolStripMenuItem_Click(object sender, EventArgs e)
@@ -565,7 +565,7 @@ namespace QUARORIO.CP.Workflow
         {
             if (keyData == Keys.F1)
             {
-                BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
+                global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
                 return true;
             }
 

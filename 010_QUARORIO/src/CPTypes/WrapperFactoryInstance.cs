@@ -156,7 +156,7 @@ namespace QUARORIO.CPTypes
             Int32 ret = _hfTools.ColorConvertPreview(colorXML, imgXML, inputLength, inArray, inLength, out rawConvertedImageData, out iR, out iG, out iB );
             // The interop call reports the paper tint as separate bytes. FromArgb with three
             // components gives an alpha of 255.
-            paperTint = System.Drawing.Color.FromArgb(iR, iG, iB);
+            paperTint = global::System.Drawing.Color.FromArgb(iR, iG, iB);
             return ret;
         }
 
@@ -165,7 +165,7 @@ namespace QUARORIO.CPTypes
 
             Byte iR, iG, iB;
             Int32 ret = _hfTools.ColorConvertPreviewA(colorXML, imgXML, inputLength, inArray, inLength, out rawConvertedImageData, out rawConvertedAImageData, out iR, out iG, out iB );
-            paperTint = System.Drawing.Color.FromArgb( iR, iG, iB );
+            paperTint = global::System.Drawing.Color.FromArgb( iR, iG, iB );
             return ret;
         }
         private string GetFilePathNameFromXml(string inParamsXml)

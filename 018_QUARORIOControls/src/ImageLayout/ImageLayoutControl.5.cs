@@ -926,7 +926,7 @@ namespace QUARORIO.Controls.ImageLayout
                         if (((action == ImageLayoutConstants.ProcessingAction.CropLeft && matching == (Convert.ToDecimal(cachedFrame.X) + Convert.ToDecimal(cachedFrame.Width))) ||
                             action == ImageLayoutConstants.ProcessingAction.CropRight && matching == Convert.ToDecimal(cachedFrame.X)))
                         {
-                            AddZoomedLayoutPointsHorizontal(calc, matching, zoomUnit, selectedFrame, cachedFrame, ref top, calcCoordinatesSize, calccoordinatesmouse);
+                            AddZoomedLayoutPointsHorizontal(calc, matching, zoomUnit, selectedFrame, cachedFrame, ref top, calcCoordinatesSize, calccoordinatesmouse, calcCoordinatesSize);
                         }
                         else if ((zoomUnit * calc > (zoomUnit * matching - _magnetisePixel)) &&
                                   (zoomUnit * calc < (zoomUnit * matching + _magnetisePixel)) && _useMagnetOnLeft && calc == calccoordinatesmouse)
@@ -956,7 +956,7 @@ namespace QUARORIO.Controls.ImageLayout
                         if (((action == ImageLayoutConstants.ProcessingAction.CropTop && matching == (Convert.ToDecimal(cachedFrame.Y) + Convert.ToDecimal(cachedFrame.Height))) ||
                             action == ImageLayoutConstants.ProcessingAction.CropBottom && matching == Convert.ToDecimal(cachedFrame.Y)))
                         {
-                            AddZoomedLayoutPointsVertical(calc, matching, zoomUnit, selectedFrame, cachedFrame, ref calcCoordinates, calcCoordinatesSize, calccoordinatesmouse);
+                            AddZoomedLayoutPointsVertical(calc, matching, zoomUnit, selectedFrame, cachedFrame, ref calcCoordinates, calcCoordinatesSize, calccoordinatesmouse, calcCoordinatesSize);
                         }
                         else if ((zoomUnit * calc > (zoomUnit * matching - _magnetisePixel)) &&
                                   (zoomUnit * calc < (zoomUnit * matching + _magnetisePixel)) && _useMagnetOnTop && calc == calccoordinatesmouse)
@@ -1026,7 +1026,7 @@ namespace QUARORIO.Controls.ImageLayout
                 // they are being moved.
                 if ((mLine != null) && (procAction == ImageLayoutConstants.ProcessingAction.Move))  // a magnetic line is selected
                 {
-                    if (mLine.Orientation == Orientation.Horizontal)
+                    if (mLine.Orientation == ImageLayoutConstants.Orientation.Horizontal)
                         this.Cursor = Cursors.HSplit;
                     else
                         this.Cursor = Cursors.VSplit;

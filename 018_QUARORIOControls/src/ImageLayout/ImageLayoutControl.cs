@@ -678,7 +678,7 @@ namespace QUARORIO.Controls.ImageLayout
             // The control passes itself in three roles: item access, redraw target and error
             // subscriber. The visualizer calls back into Draw and GetLayoutPreviewCollection from
             // other threads.
-            this._validationVisualizerController = ValidationVisualizer.Create((IPreviewItemAccess)this, (IUpdateValidationVisualization)this, this);
+            this._validationVisualizerController = ValidationVisualizer.Create(this, (IPreviewItemAccess)this, (IUpdateValidationVisualization)this);
             if (this._validationVisualizerController == null)
             {
                 throw new NullReferenceException();

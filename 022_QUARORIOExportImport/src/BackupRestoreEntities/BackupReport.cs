@@ -368,12 +368,12 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                             }
                             else
                             {
-                                BasicTools.Logging.Logging.LogMessage("Invalid CaliContainerNotDeactivated XML node.");
+                                global::BasicTools.Logging.Logging.LogMessage("Invalid CaliContainerNotDeactivated XML node.");
                             }
 						}
 						catch (Exception exc)
 						{
-							BasicTools.Logging.Logging.LogException(exc);
+							global::BasicTools.Logging.Logging.LogException(exc);
 						}
 					}
 
@@ -423,12 +423,12 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                                 }
                                 else
                                 {
-                                    BasicTools.Logging.Logging.LogMessage("Invalid CaliContainerRule XML node.");
+                                    global::BasicTools.Logging.Logging.LogMessage("Invalid CaliContainerRule XML node.");
                                 }
                             }
                             catch (Exception exc)
                             {
-                                BasicTools.Logging.Logging.LogException(exc);
+                                global::BasicTools.Logging.Logging.LogException(exc);
                             }
                         }
 
@@ -582,7 +582,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                         }
                         catch (Exception exc)
                         {
-                            BasicTools.Logging.Logging.LogException(exc);
+                            global::BasicTools.Logging.Logging.LogException(exc);
                         }
                     }
                 }
@@ -777,7 +777,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 
             if (!_cpSystem.SystemDB.DBGUI.ReadColorConversionPolicy(inputCS, outputCS, out policy, out policyProfile, out renderingInt).Succeeded)
 			{
-				BasicTools.Logging.Logging.LogMessage("QuarorioExportImportColorConversionPolicy - Unable to read all policies from database.");
+				global::BasicTools.Logging.Logging.LogMessage("QuarorioExportImportColorConversionPolicy - Unable to read all policies from database.");
 			}
 			else
 			{

@@ -7,7 +7,6 @@ using QUARORIO.Tools.XML;
 using QUARORIO.Types;
 using QUARORIO.CPTypes.ExportImport;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CPTypes.PoolItem;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Interfaces.QuarorioResult;
 using QUARORIO.Nesting;

@@ -21,7 +21,6 @@ using QUARORIO.Db;
 using QUARORIO.ExportImport.CommonHelpers;
 using QUARORIO.ExportImport.Interfaces;
 using QUARORIO.Interfaces.QuarorioResult;
-using QUARORIO.Logging;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Win32.Wrappers;
 using QUARORIO.CPTypes;

@@ -199,12 +199,12 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 							}
 							else
 							{
-								BasicTools.Logging.Logging.LogMessage("Invalid SpotColorDetailNotDeactivated XML node.");
+								global::BasicTools.Logging.Logging.LogMessage("Invalid SpotColorDetailNotDeactivated XML node.");
 							}
 						}
 						catch (Exception e)
 						{
-							BasicTools.Logging.Logging.LogException(e);
+							global::BasicTools.Logging.Logging.LogException(e);
 						}
 					}
 				}

@@ -12,7 +12,6 @@ using QUARORIO.ExportImport.CommonHelpers;
 using QUARORIO.Tools.XML;
 using BT = BasicTools.Logging.Logging;
 using QUARORIO_Language = QUARORIO.Localized.Resources.Properties.Resources;
-using QUARORIO.Interfaces.ExportImport;
 
 namespace QUARORIO.ExportImport.BackupRestoreEntities
 {

@@ -87,7 +87,7 @@ namespace QUARORIO.ExportImport.CommonHelpers
                     }
                     catch (Exception e)
                     {
-                        BasicTools.Logging.Logging.LogException(e);
+                        global::BasicTools.Logging.Logging.LogException(e);
                     }
                     if (!string.IsNullOrEmpty(profileGamutPath) && !System.IO.File.Exists(profileGamutPath))
                     {
@@ -103,7 +103,7 @@ namespace QUARORIO.ExportImport.CommonHelpers
                         }
                         catch (Exception ex)
                         {
-                            BasicTools.Logging.Logging.LogException(ex);
+                            global::BasicTools.Logging.Logging.LogException(ex);
                         }
                         XmlNode workingPath = null;
                         if (originalProfilePaths != null)
@@ -129,7 +129,7 @@ namespace QUARORIO.ExportImport.CommonHelpers
                             }
                             catch (Exception ex)
                             {
-                                BasicTools.Logging.Logging.LogException(ex);
+                                global::BasicTools.Logging.Logging.LogException(ex);
                             }
                         }
                     }
@@ -144,7 +144,7 @@ namespace QUARORIO.ExportImport.CommonHelpers
                     }
                     catch (Exception e)
                     {
-                        BasicTools.Logging.Logging.LogException(e);
+                        global::BasicTools.Logging.Logging.LogException(e);
                     }
                     if (!string.IsNullOrEmpty(profileGamutPath) && !System.IO.File.Exists(profileGamutPath))
                     {
@@ -158,7 +158,7 @@ namespace QUARORIO.ExportImport.CommonHelpers
                         }
                         catch (Exception ex)
                         {
-                            BasicTools.Logging.Logging.LogException(ex);
+                            global::BasicTools.Logging.Logging.LogException(ex);
                         }
                         XmlNode workingPath = null;
                         if (originalProfilePaths != null)
@@ -185,7 +185,7 @@ namespace QUARORIO.ExportImport.CommonHelpers
                             }
                             catch (Exception ex)
                             {
-                                BasicTools.Logging.Logging.LogException(ex);
+                                global::BasicTools.Logging.Logging.LogException(ex);
                             }
                         }
 
@@ -211,7 +211,7 @@ namespace QUARORIO.ExportImport.CommonHelpers
                 }
                 catch (Exception e)
                 {
-                    BasicTools.Logging.Logging.LogException(e);
+                    global::BasicTools.Logging.Logging.LogException(e);
                 }
                 if (!String.IsNullOrEmpty(gammut) && !System.IO.File.Exists(gammut))
                 {

@@ -14,7 +14,6 @@ using QUARORIO.ExportImport.Interfaces;
 using QUARORIO.Tools.XML;
 using QUARORIO.Types;
 
-using QUARORIO_Localized_Resources;
 
 namespace QUARORIO.ExportImport.CommonHelpers
 {

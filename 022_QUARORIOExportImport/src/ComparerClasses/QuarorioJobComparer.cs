@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.Interfaces;
-using QUARORIO.ExportImport.CPConstants;
 using QUARORIO.ExportImport.ComparerClasses.HelperClasses;
 
 namespace QUARORIO.ExportImport.ComparerClasses

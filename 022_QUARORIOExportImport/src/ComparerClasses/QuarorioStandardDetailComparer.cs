@@ -6,7 +6,6 @@ using QUARORIO.ExportImport.ComparerClasses.Constants;
 using QUARORIO.ExportImport.ComparerClasses.HelperClasses;
 using QUARORIO.ExportImport.Enums;
 using QUARORIO.ExportImport.Interfaces;
-using QUARORIO.Processing.ComInterface;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

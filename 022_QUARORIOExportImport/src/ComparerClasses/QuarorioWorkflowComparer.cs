@@ -15,7 +15,6 @@ using QUARORIO.Controls;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.Label;
-using QUARORIO.CPTypes.MeasurementTool;
 using QUARORIO.CPTypes.Rip;
 using QUARORIO.CPTypes.System;
 

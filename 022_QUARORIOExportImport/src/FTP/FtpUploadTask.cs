@@ -6,7 +6,7 @@ namespace QUARORIO.ExportImport.FTP
     using QUARORIO.CPTypes;
     using QUARORIO.CPTypes.ExportImport;
     using QUARORIO.CPTypes.Interfaces.ExportImport;
-    using BasicTools.Logging;
+    using global::BasicTools.Logging;
 
     using System.Xml;
     using System.Xml.Schema;

@@ -40,7 +40,7 @@ namespace QUARORIO.ExportImport.FTP
         #endregion
 
         private QUARORIO.Db.IDbCommon _dbCommon;
-        private BasicTools.Ftp.IFtpClient _ftpClient;
+        private global::BasicTools.Ftp.IFtpClient _ftpClient;
         #endregion
 
         #region construction...
@@ -197,7 +197,7 @@ namespace QUARORIO.ExportImport.FTP
             _filter = @"*";
             _errorAlreadyOccured = false;
 
-            _ftpClient = new BasicTools.Ftp.QuarorioFtpClient();
+            _ftpClient = new global::BasicTools.Ftp.QuarorioFtpClient();
             _ftpClient.Host = _ftpDownloadServerUrl;
             _ftpClient.Port = _ftpDownloadPort;
             _ftpClient.UserName = _ftpDownloadUserName;
@@ -281,7 +281,7 @@ namespace QUARORIO.ExportImport.FTP
                                             }
                                             else
                                             {
-                                                BasicTools.Logging.Logging.LogMessage(message);
+                                                global::BasicTools.Logging.Logging.LogMessage(message);
                                                 // try to download the file with the overwrite argument false.
                                                 if (_ftpClient.Download(sourcePath, destinationPath, out message, false))
                                                 {
@@ -303,12 +303,12 @@ namespace QUARORIO.ExportImport.FTP
                     }
                     else
                     {
-                        BasicTools.Logging.Logging.LogMessage(message);
+                        global::BasicTools.Logging.Logging.LogMessage(message);
                     }
                 }
                 catch (Exception ex)
                 {
-                    BasicTools.Logging.Logging.LogException(ex);
+                    global::BasicTools.Logging.Logging.LogException(ex);
 
                     // ErrorOccurred is raised at most once for the life of the engine, because the
                     // flag is never cleared. Later failures are only logged.

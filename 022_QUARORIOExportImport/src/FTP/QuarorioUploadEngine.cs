@@ -5,6 +5,7 @@ using QUARORIO.ExportImport.Interfaces;
 using QUARORIO.Db;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using BasicTools.Ftp;
+using BasicTools;
 using System.Threading;
 using System.IO;
 using QUARORIO.CPTypes;

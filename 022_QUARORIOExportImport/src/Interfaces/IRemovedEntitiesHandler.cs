@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Standard;
-using QUARORIO.CPTypes.Enums.Standard;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Interfaces.QuarorioResult;
 using QUARORIO.CPTypes.PaperSettings;
-using QUARORIO.CP.PaperSettings;
 
 namespace QUARORIO.ExportImport.Interfaces
 {

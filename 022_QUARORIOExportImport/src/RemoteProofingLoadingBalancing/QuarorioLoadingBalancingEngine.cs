@@ -219,7 +219,7 @@ namespace QUARORIO.ExportImport.RemoteProofingLoadingBalancing
             var printArea = GetPrintableArea(job, printerLoadBalancingData.PrinterPaperSizeId, printerLoadBalancingData.PrinterID, jobUnt, out printableWidth);
             if (!printArea.Succeeded)
             {
-                BasicTools.Logging.Logging.Log(printArea);
+                global::BasicTools.Logging.Logging.Log(printArea);
                 // If the printable area cannot be computed, the full printer paper width is used
                 // instead.
                 printableWidth = printerLoadBalancingData.PrinterPaperWidth;
@@ -1216,7 +1216,7 @@ namespace QUARORIO.ExportImport.RemoteProofingLoadingBalancing
                 var result = _cpSystem.JobAccessor.ChangePaperSize(job, _finalLoadBalancingData.PrinterPaperSizeId, _cpSystem, _cpSystem.SystemDefaults);
                 if (!result.Succeeded)
                 {
-                    BasicTools.Logging.Logging.LogMessage("Failed to finish UpdateJobCalibrationsData for imported job");
+                    global::BasicTools.Logging.Logging.LogMessage("Failed to finish UpdateJobCalibrationsData for imported job");
                 }
             }
 

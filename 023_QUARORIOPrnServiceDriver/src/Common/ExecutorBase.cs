@@ -18,6 +18,8 @@ namespace QUARORIO.PrnService.Driver.Common
 
         private readonly Thread _executionThread;
 
+        private readonly ManualResetEvent _completeEvent = new ManualResetEvent(false);
+
         protected ExecutorBase()
         {
             // Created here so that a derived constructor can name it; started by Start.
@@ -84,6 +86,23 @@ namespace QUARORIO.PrnService.Driver.Common
                 HandleUnhandledException(ex);
                 _state.Promote(StateFailed);
             }
+            finally
+            {
+                _completeEvent.Set();
+            }
+        }
+
+        /// <summary>
+        /// Set once the body has ended, however it ended.
+        /// </summary>
+        public WaitHandle AsyncWaitHandle
+        {
+            get { return _completeEvent; }
+        }
+
+        public bool IsCompleted
+        {
+            get { return _completeEvent.WaitOne(0, false); }
         }
 
         protected virtual void HandleUnhandledException(Exception ex)
@@ -104,11 +123,36 @@ namespace QUARORIO.PrnService.Driver.Common
         }
 
         /// <summary>
+        /// Waits for one of the handles like WaitHandle.WaitAny and gives its index, or
+        /// WaitHandle.WaitTimeout; a cancel request ends the wait with CancellationException.
+        /// </summary>
+        protected int WaitAny(WaitHandle[] waitHandles, int millisecondsTimeout)
+        {
+            WaitHandle[] all = new WaitHandle[waitHandles.Length + 1];
+            all[0] = CancelRequestEvent;
+            Array.Copy(waitHandles, 0, all, 1, waitHandles.Length);
+            int index = WaitHandle.WaitAny(all, millisecondsTimeout, false);
+            if (index == 0)
+            {
+                throw new CancellationException();
+            }
+            return index == WaitHandle.WaitTimeout ? WaitHandle.WaitTimeout : index - 1;
+        }
+
+        /// <summary>
         /// Long background work runs below normal priority, so the service stays responsive.
         /// </summary>
         protected void DropPriority()
         {
             Thread.CurrentThread.Priority = ThreadPriority.BelowNormal;
+        }
+
+        /// <summary>
+        /// Back to normal priority, e.g. while feeding data to a printer that waits for it.
+        /// </summary>
+        protected void RestorePriority()
+        {
+            Thread.CurrentThread.Priority = ThreadPriority.Normal;
         }
     }
 }

@@ -14,6 +14,8 @@ namespace QUARORIO.PrnService.Driver.Common
 
         private WinSpoolStreamFrontend _winSpoolerStream;
 
+        private readonly object _streamCreate = new object();
+
         public HwServerDeviceBase()
         {
             _fileStream = null;

@@ -78,5 +78,29 @@ namespace QUARORIO.PrnService.Driver.CanoniPF
         }
 
         #endregion
+
+        /// <summary>
+        /// Keeps the CPCA job wrapper the converted data goes through, the page's image
+        /// description, print mode and channels, and the pre-scale of the rasterizer.
+        /// </summary>
+        public CanonIPFR2PlRasterManaged(Api.ExecutionContextDual ctx, Api.IDualStream stream, ICanonCpca cpca, IRasterObj raster, Api.IImageInfo imageParams, Api.Capabilities.ICapPrintmode printMode, Api.Capabilities.ICapChannelCount channels)
+            : base(ctx, stream)
+        {
+            _cpca = cpca;
+            _imageParams = imageParams;
+            _printMode = printMode;
+            _channels = channels;
+            _preScaleX = raster.PreScaleX;
+            _preScaleY = raster.PreScaleY;
+        }
+
+        /// <summary>
+        /// Nothing native was created (see CreateUnmanagedR2PL), so only the raster reference is
+        /// dropped.
+        /// </summary>
+        private void DisposeNative()
+        {
+            _pIUnknRaster = null;
+        }
     }
 }

@@ -12,6 +12,11 @@ namespace QUARORIO.PrnService.Driver.CanoniPF
         ReadMediaError = 102,
         OutOfMemoryError = 103,
         MediaUpdateError = 104,
-        MctInstallationError = 105
+        MctInstallationError = 105,
+        // Results under the names the media integration request uses; kNoError is Success.
+        kNoError = Success,
+        kNoConnection = 106,
+        kPrinterOffline = 107,
+        kNotSync = 108
     }
 }

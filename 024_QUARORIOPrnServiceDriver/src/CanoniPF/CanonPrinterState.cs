@@ -16,6 +16,14 @@ namespace QUARORIO.PrnService.Driver.CanoniPF
         Interaction = 8,
         Maintenance = 9,
         ServiceCall = 10,
-        Cancelling = 11
+        Cancelling = 11,
+        // States under the names the status requests and the exclusive mode use.
+        Idle = 12,
+        Processing = 13,
+        Paused = 14,
+        Processing_Cancel = 15,
+        Busy = 16,
+        kPrintActive = 17,
+        kWaitUserOutputLoop = 18
     }
 }

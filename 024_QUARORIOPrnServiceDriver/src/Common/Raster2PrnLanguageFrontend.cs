@@ -61,7 +61,7 @@ namespace QUARORIO.PrnService.Driver.Common
             return new RasterDataSinkContainer((IRasterDataSink*)_r2pl);
         }
 
-        private unsafe void ReleaseUnmanaged()
+        protected unsafe void ReleaseUnmanaged()
         {
             _r2pl = null;
         }

@@ -34,5 +34,26 @@ namespace QUARORIO.PrnService.Driver.Common
                 throw new ApplicationException("Assertion failure in SetupIRaster4Cali");
             }
         }
+
+        // The linearization curves and dot-proof thresholds are handed to the rasterizer through
+        // the calibration interface of the RIP engine's raster object. That engine is not present
+        // here, so its stand-in raster object offers no such interface.
+
+        /// <summary>
+        /// Reports that no linearization was set up, so the caller runs the raster without a
+        /// linearization curve.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static bool DoSetupIRasterLinearization(object raster, string calibrationFileName, string channelMap)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// The thresholds cannot be handed on; the raster keeps its own.
+        /// </summary>
+        public static void DoSetupThresholds(object raster, int[] thresholds)
+        {
+        }
     }
 }

@@ -128,5 +128,22 @@ namespace QUARORIO.PrnService.Driver.Epson
         }
 
         #endregion
+
+        /// <summary>
+        /// Keeps the page's image description, print mode and channels, and the pre-scale of the
+        /// rasterizer (none without a raster object).
+        /// </summary>
+        public EpR2PlRasterManaged(ExecutionContextDual ctx, IDualStream stream, IRasterObj raster, IImageInfo imageParams, ICapPrintmode printMode, ICapChannelCount channels)
+            : base(ctx, stream)
+        {
+            _imageParams = imageParams;
+            _printMode = printMode;
+            _channels = channels;
+            if (raster != null)
+            {
+                _preScaleX = raster.PreScaleX;
+                _preScaleY = raster.PreScaleY;
+            }
+        }
     }
 }

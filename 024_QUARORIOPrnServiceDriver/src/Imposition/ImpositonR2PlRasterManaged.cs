@@ -330,5 +330,32 @@ namespace QUARORIO.PrnService.Driver.Imposition
         }
 
         #endregion
+
+        /// <summary>
+        /// Keeps the page's image description, print mode and channels, and the spooler job
+        /// settings: orientation, spooler, job name and the input and output ICC profiles.
+        /// </summary>
+        public ImpositonR2PlRasterManaged(Api.ExecutionContextDual ctx, Api.IDualStream stream, IRasterObj raster, Api.IImageInfo imageParams, Api.Capabilities.ICapPrintmode printMode, Api.Capabilities.ICapChannelCount channelCount, bool landscapeOrientation, string spoolerName, string jobName, string inputICCprofile, string outputICCprofile)
+            : base(ctx, stream)
+        {
+            _imageParams = imageParams;
+            _printMode = printMode;
+            _channelCount = channelCount;
+            _landscapeOrientation = landscapeOrientation;
+            _spoolerName = spoolerName;
+            _jobName = jobName;
+            _inputICCprofile = inputICCprofile;
+            _outputICCprofile = outputICCprofile;
+        }
+
+        /// <summary>
+        /// Nothing native was created (see CreateUnmanagedR2PL), so only the references are
+        /// dropped.
+        /// </summary>
+        private unsafe void DisposeNative()
+        {
+            _impR2Pl = null;
+            _pIUnknRaster = null;
+        }
     }
 }

@@ -88,5 +88,22 @@ namespace QUARORIO.PrnService.Driver.Mimaki
         }
 
         #endregion
+
+        /// <summary>
+        /// Keeps the page's image description, print mode and channels, and the pre-scale of the
+        /// rasterizer (none without a raster object).
+        /// </summary>
+        public MiR2PlRasterManaged(ExecutionContextDual ctx, IDualStream stream, IRasterObj raster, IImageInfo imageParams, ICapPrintmode printMode, ICapChannelCount channels)
+            : base(ctx, stream)
+        {
+            _imageParams = imageParams;
+            _printMode = printMode;
+            _channelCount = channels;
+            if (raster != null)
+            {
+                _preScaleX = raster.PreScaleX;
+                _preScaleY = raster.PreScaleY;
+            }
+        }
 	}
 }

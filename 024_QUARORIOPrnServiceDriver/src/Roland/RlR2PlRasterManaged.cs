@@ -103,6 +103,32 @@ namespace QUARORIO.PrnService.Driver.Roland
         }
 
         #endregion
+
+        /// <summary>
+        /// Keeps the page's image description, print mode and channels, and the pre-scale of the
+        /// rasterizer (none without a raster object).
+        /// </summary>
+        public RlR2PlRasterManaged(PrnApi.ExecutionContextDual ctx, PrnApi.IDualStream stream, IRasterObj raster, PrnApi.IImageInfo imageParams, PrnApi.Capabilities.ICapPrintmode printMode, PrnApi.Capabilities.ICapChannelCount channels)
+            : base(ctx, stream)
+        {
+            _imageParams = imageParams;
+            _printMode = printMode;
+            _channels = channels;
+            if (raster != null)
+            {
+                _preScaleX = raster.PreScaleX;
+                _preScaleY = raster.PreScaleY;
+            }
+        }
+
+        /// <summary>
+        /// Nothing native was created (see CreateUnmanagedR2PL), so only the raster reference is
+        /// dropped.
+        /// </summary>
+        private void DisposeNative()
+        {
+            _pIUnknRaster = null;
+        }
     }
 
     public partial class RlR2PlRasterManaged2 : Raster2PrnLanguageFrontend
@@ -192,5 +218,31 @@ namespace QUARORIO.PrnService.Driver.Roland
         }
 
         #endregion
+
+        /// <summary>
+        /// Keeps the page's image description, print mode and channels, and the pre-scale of the
+        /// rasterizer (none without a raster object).
+        /// </summary>
+        public RlR2PlRasterManaged2(PrnApi.ExecutionContextDual ctx, PrnApi.IDualStream stream, IRasterObj raster, PrnApi.IImageInfo imageParams, PrnApi.Capabilities.ICapPrintmode printMode, PrnApi.Capabilities.ICapChannelCount channels)
+            : base(ctx, stream)
+        {
+            _imageParams = imageParams;
+            _printMode = printMode;
+            _channels = channels;
+            if (raster != null)
+            {
+                _preScaleX = raster.PreScaleX;
+                _preScaleY = raster.PreScaleY;
+            }
+        }
+
+        /// <summary>
+        /// Nothing native was created (see CreateUnmanagedR2PL), so only the raster reference is
+        /// dropped.
+        /// </summary>
+        private void DisposeNative()
+        {
+            _pIUnknRaster = null;
+        }
     }
 }

@@ -108,7 +108,7 @@ namespace QUARORIO.Shared.Tools.Net.Email
                     // For a non-SMTP provider, the sender and all To recipients are replaced by
                     // the signed-in user's address, so the mail goes to that user. Any given To
                     // list is discarded here.
-                    if (OAuth2.tokenResponse?.Provider != EmailProviders.Smtp)
+                    if (OAuth2.tokenResponse?.Provider != EmailProviders.None)
                     {
                         var authEmail = OAuth2.GetUserData().Email;
                         if (!string.IsNullOrEmpty(authEmail))
@@ -156,7 +156,7 @@ namespace QUARORIO.Shared.Tools.Net.Email
                 mailMessage.Body = body;
                 AddAttachments(mailMessage.Attachments, attachmentPaths);
 
-                if (OAuth2?.tokenResponse != null && OAuth2.tokenResponse?.Provider != EmailProviders.Smtp)
+                if (OAuth2?.tokenResponse != null && OAuth2.tokenResponse?.Provider != EmailProviders.None)
                 {
                     OAuth2.SendEmailByToken(OAuth2.tokenResponse.AccessToken, to, subject, body, isHtml, cc, bcc, attachmentPaths);
                 }
@@ -223,7 +223,7 @@ namespace QUARORIO.Shared.Tools.Net.Email
 
                 // Unlike the synchronous path, the override also requires a valid JWT. To is
                 // replaced only when it is missing or its first entry is empty.
-                if (OAuth2?.tokenResponse != null && OAuth2.tokenResponse?.Provider != EmailProviders.Smtp &&
+                if (OAuth2?.tokenResponse != null && OAuth2.tokenResponse?.Provider != EmailProviders.None &&
                     OAuth2?.IsJwtValid == true)
                 {
                     var authEmail = OAuth2.GetUserData().Email;
@@ -268,7 +268,7 @@ namespace QUARORIO.Shared.Tools.Net.Email
                 mailMessage.Body = body;
                 AddAttachments(mailMessage.Attachments, attachmentPaths);
 
-                if (OAuth2?.tokenResponse != null && OAuth2.tokenResponse?.Provider != EmailProviders.Smtp)
+                if (OAuth2?.tokenResponse != null && OAuth2.tokenResponse?.Provider != EmailProviders.None)
                 {
                     // This blocks until the provider send finishes. The provider's returned string
                     // becomes this method's result.

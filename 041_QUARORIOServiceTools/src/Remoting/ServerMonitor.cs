@@ -156,7 +156,7 @@ namespace QUARORIO.ServiceTools.Remoting
         {
             // While shutting down, a process that has already gone counts as shut down, and
             // GetProcessById throws ArgumentException for a process that no longer exists.
-            if (_status == ServerMonitorStatus.Shutting || _status == ServerMonitorStatus.ShutDownFailed)
+            if (_status == ServerMonitorStatus.Terminating || _status == ServerMonitorStatus.DidNotTerminate)
             {
                 try
                 {
@@ -164,7 +164,7 @@ namespace QUARORIO.ServiceTools.Remoting
                 }
                 catch (ArgumentException)
                 {
-                    _status = ServerMonitorStatus.ShutDown;
+                    _status = ServerMonitorStatus.NotRunning;
                     //Node is shut down
                     return true;
                 }
@@ -178,7 +178,7 @@ namespace QUARORIO.ServiceTools.Remoting
             // every other state.
             if (!CheckConnection())
             {
-                _status = ServerMonitorStatus.ShutDown;
+                _status = ServerMonitorStatus.NotRunning;
                 return false;
             }
 
@@ -186,7 +186,7 @@ namespace QUARORIO.ServiceTools.Remoting
             {
                 // While shutting down, a reply from the server must not move the status back to
                 // Running.
-                if (_status != ServerMonitorStatus.Shutting && _status != ServerMonitorStatus.ShutDownFailed)
+                if (_status != ServerMonitorStatus.Terminating && _status != ServerMonitorStatus.DidNotTerminate)
                 {
                     _status = ServerMonitorStatus.Running;
                 }
@@ -195,9 +195,9 @@ namespace QUARORIO.ServiceTools.Remoting
             {
                 if (_status == ServerMonitorStatus.Running)
                 {
-                    _status = ServerMonitorStatus.Failed;
+                    _status = ServerMonitorStatus.UnexpectedlyTerminated;
                 }
-                else if (_status == ServerMonitorStatus.Shutting || _status == ServerMonitorStatus.ShutDownFailed)
+                else if (_status == ServerMonitorStatus.Terminating || _status == ServerMonitorStatus.DidNotTerminate)
                 {
                     try
                     {
@@ -205,7 +205,7 @@ namespace QUARORIO.ServiceTools.Remoting
                     }
                     catch (ArgumentException)
                     {
-                        _status = ServerMonitorStatus.ShutDown;
+                        _status = ServerMonitorStatus.NotRunning;
                         //Node is shut down
                     }
                     catch
@@ -213,9 +213,9 @@ namespace QUARORIO.ServiceTools.Remoting
                         //Node is still alive
                     }
                 }
-                else if (_status != ServerMonitorStatus.Starting && _status != ServerMonitorStatus.StartUpFailed)
+                else if (_status != ServerMonitorStatus.Starting && _status != ServerMonitorStatus.DidNotStart)
                 {
-                    _status = ServerMonitorStatus.ShutDown;
+                    _status = ServerMonitorStatus.NotRunning;
                     _processId = 0;
                 }
             }
@@ -223,17 +223,17 @@ namespace QUARORIO.ServiceTools.Remoting
             if (_status == ServerMonitorStatus.Starting)
             {
                 // For example, with StartUpTimeOut 3, a start at 10:00:00 UTC becomes
-                // StartUpFailed from 10:00:03 if Running has not been reached.
+                // DidNotStart from 10:00:03 if Running has not been reached.
                 if (_beginTransientState.AddSeconds(_startUpTimeOut) <= DateTime.UtcNow)
                 {
-                    _status = ServerMonitorStatus.StartUpFailed;
+                    _status = ServerMonitorStatus.DidNotStart;
                 }
             }
-            else if (_status == ServerMonitorStatus.Shutting)
+            else if (_status == ServerMonitorStatus.Terminating)
             {
                 if (_beginTransientState.AddSeconds(_shutDownTimeOut) <= DateTime.UtcNow)
                 {
-                    _status = ServerMonitorStatus.ShutDownFailed;
+                    _status = ServerMonitorStatus.DidNotTerminate;
                 }
             }
             return true;
@@ -280,7 +280,7 @@ namespace QUARORIO.ServiceTools.Remoting
             catch
             {
                 // After an exception, one more probe is made after 5 seconds, but the status is
-                // set to ShutDown and false is returned whatever that probe shows.
+                // set to NotRunning and false is returned whatever that probe shows.
                 try
                 {
                     if (_pipeClient != null)
@@ -300,7 +300,7 @@ namespace QUARORIO.ServiceTools.Remoting
                 {
 
                 }
-                _status = ServerMonitorStatus.ShutDown;
+                _status = ServerMonitorStatus.NotRunning;
                 return false;
             }
 
@@ -367,11 +367,11 @@ namespace QUARORIO.ServiceTools.Remoting
 
                 var response = _pipeClient.Send(message, _serverName + "_" + _processId.ToString(), 1003);
 
-				// Shutting starts only when the server acknowledges the request, and Check then
+				// Terminating starts only when the server acknowledges the request, and Check then
 				// waits for the process to exit, within ShutDownTimeOut.
 				if (response != null && response.ResponseStatus == PipeResponseStatus.Success)
 				{
-					_status = ServerMonitorStatus.Shutting;
+					_status = ServerMonitorStatus.Terminating;
 					_beginTransientState = DateTime.UtcNow;
 					return true;
 				}

@@ -4,7 +4,7 @@ namespace BasicTools.Ftp
 {
 	/// <summary>
 	/// A client of one FTP server (Host, Port, UserName, Password). Every operation returns false
-	/// on failure and gives the server's (or the error's) message.
+	/// on failure and gives the server's (or the error's) message; on success the message is empty.
 	/// </summary>
 	public interface IFtpClient : IDisposable
 	{
@@ -31,6 +31,7 @@ namespace BasicTools.Ftp
 		bool Download(string sourcePath, string destinationPath, out string message, bool overwrite);
 		bool DeleteFile(string sourcePath, string remoteDirectory, out string message);
 		bool GetFileModificationTime(string fileName, string remoteDirectory, out DateTime modificationTime, out string message);
+		bool GetFileSize(string fileName, string remoteDirectory, out long fileSize, out string message);
 
 		void CancelUpload();
 		void CancelDownload();

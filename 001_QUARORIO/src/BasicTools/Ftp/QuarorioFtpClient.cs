@@ -85,6 +85,11 @@ namespace BasicTools.Ftp
 		{
 			_cancelUpload = false;
 			message = string.Empty;
+			if (!File.Exists(filePath))
+			{
+				message = string.Format(global::BasicTools.Properties.Resources.FtpClient_UploadFileDoNotExist, filePath);
+				return false;
+			}
 			try
 			{
 				FileInfo file = new FileInfo(filePath);
@@ -161,8 +166,6 @@ namespace BasicTools.Ftp
 						}
 						target.Write(buffer, 0, read);
 					}
-					if (!_cancelDownload)
-						message = response.StatusDescription;
 				}
 				if (_cancelDownload)
 				{
@@ -209,7 +212,27 @@ namespace BasicTools.Ftp
 				using (FtpWebResponse response = (FtpWebResponse)request.GetResponse())
 				{
 					modificationTime = response.LastModified;
-					message = response.StatusDescription;
+					message = string.Empty;
+					return true;
+				}
+			}
+			catch (Exception ex)
+			{
+				message = GetMessage(ex);
+				return false;
+			}
+		}
+
+		public bool GetFileSize(string fileName, string remoteDirectory, out long fileSize, out string message)
+		{
+			fileSize = 0;
+			try
+			{
+				FtpWebRequest request = CreateRequest(CombinePath(remoteDirectory, fileName), WebRequestMethods.Ftp.GetFileSize);
+				using (FtpWebResponse response = (FtpWebResponse)request.GetResponse())
+				{
+					fileSize = response.ContentLength;
+					message = string.Empty;
 					return true;
 				}
 			}
@@ -261,7 +284,7 @@ namespace BasicTools.Ftp
 							files.Add(Path.GetFileName(line.TrimEnd('/')));
 					}
 					_lastStatus = response.StatusCode;
-					message = response.StatusDescription;
+					message = string.Empty;
 				}
 				fileList = files.ToArray();
 				return true;
@@ -278,8 +301,8 @@ namespace BasicTools.Ftp
 			using (FtpWebResponse response = (FtpWebResponse)request.GetResponse())
 			{
 				_lastStatus = response.StatusCode;
-				message = response.StatusDescription;
-				_state.StatusDescription = message;
+				_state.StatusDescription = response.StatusDescription;
+				message = string.Empty;
 				return true;
 			}
 		}
@@ -320,16 +343,48 @@ namespace BasicTools.Ftp
 			return dir + "/" + path.TrimStart('/');
 		}
 
+		/// <summary>
+		/// the user's message for a failed request
+		/// </summary>
 		private string GetMessage(Exception ex)
 		{
 			WebException webEx = ex as WebException;
-			FtpWebResponse response = webEx != null ? webEx.Response as FtpWebResponse : null;
+			if (webEx == null)
+				return ex.Message;
+			FtpWebResponse response = webEx.Response as FtpWebResponse;
 			if (response != null)
 			{
 				_lastStatus = response.StatusCode;
-				return response.StatusDescription;
+				switch (response.StatusCode)
+				{
+					case FtpStatusCode.NotLoggedIn:
+						return global::BasicTools.Properties.Resources.FtpClient_UserNameOrPasswordIncorrect;
+					case FtpStatusCode.ActionNotTakenFileUnavailable:
+					case FtpStatusCode.ActionNotTakenFileUnavailableOrBusy:
+						return global::BasicTools.Properties.Resources.FtpClient_FileUnavailable;
+					case FtpStatusCode.ActionNotTakenFilenameNotAllowed:
+					case FtpStatusCode.ActionAbortedLocalProcessingError:
+						return global::BasicTools.Properties.Resources.FtpClient_NoValidPermissions;
+					default:
+						return response.StatusDescription;
+				}
 			}
-			return ex.Message;
+			switch (webEx.Status)
+			{
+				case WebExceptionStatus.NameResolutionFailure:
+					return global::BasicTools.Properties.Resources.FtpClient_FtpServerNameCouldNotBeResolved;
+				case WebExceptionStatus.ConnectFailure:
+					return global::BasicTools.Properties.Resources.FtpClient_UnableToConnectToFtpServer;
+				case WebExceptionStatus.Timeout:
+					return global::BasicTools.Properties.Resources.FtpClient_FtpServerUnreachable;
+				case WebExceptionStatus.ConnectionClosed:
+				case WebExceptionStatus.ReceiveFailure:
+				case WebExceptionStatus.SendFailure:
+				case WebExceptionStatus.ServerProtocolViolation:
+					return global::BasicTools.Properties.Resources.FtpClient_ServerProtocolError;
+				default:
+					return ex.Message;
+			}
 		}
 
 		private void OnProgressChanged(int percent, double speed)

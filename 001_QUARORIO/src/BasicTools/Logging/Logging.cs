@@ -18,6 +18,11 @@ namespace BasicTools.Logging
 		private const string Separator = " | ";
 
 		/// <summary>
+		/// the thread of the main ColorProof program
+		/// </summary>
+		public const ColorProofProductThread COLORPROOF_PRODUCT_THREAD = ColorProofProductThread.ColorProofMain;
+
+		/// <summary>
 		/// text that each new log file starts with (product, printers, workflows …)
 		/// </summary>
 		public static void SetPreHeaderMessage(string message)

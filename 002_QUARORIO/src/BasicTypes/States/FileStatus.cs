@@ -1,11 +1,16 @@
 namespace QUARORIO.BasicTypes.States
 {
     /// <summary>
-    /// Processing state of a file in the database (stored as its number).
+    /// Processing state of a file in the database (stored as its number). The states before
+    /// deleted (added, changed, updated, New) are those of a file whose processing has not started.
     /// </summary>
     public enum FileStatus
     {
+        added,
+        changed,
+        updated,
         New,
+        deleted,
         Error,
         InUnrecognizedBackup,
         Combined,
@@ -15,13 +20,9 @@ namespace QUARORIO.BasicTypes.States
         InBackup,
         CanCombine,
         Finished,
-        added,
-        deleted,
-        changed,
         InvalidPageNumber,
         Registered,
         Copied,
-        updated,
         ACQUIRE,
         REJECTTED,
         ERRDELETE,

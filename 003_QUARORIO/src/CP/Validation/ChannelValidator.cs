@@ -730,7 +730,7 @@ namespace QUARORIO.CP.Validation
 
                             // Proof type selects between the dot-proof and the contone profile
                             // name.
-                            string jobProfileUsed = jobElement.ColorProcess.ProofType == ProofType.DotProof ? profile.DotProofProfile : profile.ContoneProfile;
+                            string jobProfileUsed = jobElement.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof ? profile.DotProofProfile : profile.ContoneProfile;
                             if (_profileInfo.GetProfileInfo(jobProfileUsed))
                             {
                                 ProfileCOMInfo.OutputParams outputParams = _profileInfo.OutParams;
@@ -829,14 +829,14 @@ namespace QUARORIO.CP.Validation
             IMX mxProfile = jobElement.ColorProcess.UsedProfile as IMX;
             if (mxProfile != null)
             {
-                jobProfileUsed = jobElement.ColorProcess.ProofType == ProofType.DotProof ? mxProfile.DotProofProfile : mxProfile.ContoneProfile;
+                jobProfileUsed = jobElement.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof ? mxProfile.DotProofProfile : mxProfile.ContoneProfile;
             }                        
             else
             {
                 IMXN mxnProfile = jobElement.ColorProcess.UsedProfile as IMXN;
                 if (mxnProfile != null) 
                 {
-                    jobProfileUsed = jobElement.ColorProcess.ProofType == ProofType.DotProof ? mxnProfile.DotProofProfile : mxnProfile.ContoneProfile;
+                    jobProfileUsed = jobElement.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof ? mxnProfile.DotProofProfile : mxnProfile.ContoneProfile;
                 }
             }                        
 

@@ -18,6 +18,7 @@ using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
 using QUARORIO.Tools;
 using QUARORIO.UIErrorUpdater;
+using QUARORIO.BasicTypes.Types;
 
 namespace QUARORIO.CP.Validation
 {

@@ -465,7 +465,7 @@ namespace QUARORIO.CP.Validation
 							{
 								// For spot color strips, missing CMYK is reported only when the
 								// proof type is DotContent.
-								if (!haveAllCMYKChannel && image.ColorProcess.ProofType == QUARORIO.CPTypes.GUI.ProofType.DotContent)
+								if (!haveAllCMYKChannel && image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
 								{
 									StripChannelError<IJobElement> de = new StripChannelError<IJobElement>(strip);
 									de.Rank = QUARORIO.UIErrorUpdater.MsgRank.HighError;

@@ -402,9 +402,9 @@ namespace QUARORIO.CacheStructure.Controllers
                 }
 
                 //Printer did not support dotproof, switch to contone
-                if (image.ColorProcess.ProofType == ProofType.DotProof && !isDotProofSupportedByPrinter)
+                if (image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof && !isDotProofSupportedByPrinter)
                 {
-                    image.ColorProcess.ProofType = ProofType.ContoneProof;
+                    image.ColorProcess.ProofType = (int)global::QUARORIO.CPTypes.Types.OneBitProofType.Descreening;
                 }
 
                 switch (image.ColorProcess.TypeOfProfile)
@@ -430,7 +430,7 @@ namespace QUARORIO.CacheStructure.Controllers
                             // profile is cleared.
                             if (newStdDetailID == Guid.Empty)
                             {
-                                if (image.ColorProcess.ProofType == ProofType.DotProof)
+                                if (image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
                                 {
                                     mxCurrentColorSetting.ContoneProfile = mxCurrentColorSetting.DotProofProfile;
                                 }
@@ -469,7 +469,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
                             if (newStdDetailID == Guid.Empty)
                             {
-                                if (image.ColorProcess.ProofType == ProofType.DotProof)
+                                if (image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
                                 {
                                     mxCurrentColorSetting.ContoneProfile = mxCurrentColorSetting.DotProofProfile;
                                 }

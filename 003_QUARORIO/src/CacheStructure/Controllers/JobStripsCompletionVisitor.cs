@@ -17,6 +17,7 @@ using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CacheStructure.Image.Channel;
 using BasicTools.Logging;
+using QUARORIO.BasicTypes.Types;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
@@ -248,9 +249,9 @@ namespace QUARORIO.CacheStructure.Controllers
                 }
                 // A one-bit strip is forced to Contone when its parent proofs contone, whatever
                 // the standard set.
-                if (jobStrip.IsOneBit && parent.ColorProcess.ProofType == ProofType.Contone)
+                if (jobStrip.IsOneBit && parent.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.Descreening)
                 {
-                   jobStrip.ColorProcess.ProofType = ProofType.Contone;
+                   jobStrip.ColorProcess.ProofType = (int)global::QUARORIO.CPTypes.Types.OneBitProofType.Descreening;
                 }
 
                 // Background channels come from the parent image. A failure is only traced and
@@ -265,9 +266,9 @@ namespace QUARORIO.CacheStructure.Controllers
                 SyncJobStripCustomProofStandardFromRootImages(jobStrip);
                 // After syncing, Contone is kept only for one-bit strips; any other strip is
                 // switched to Proof.
-                if (jobStrip.ColorProcess.ProofType == ProofType.Contone && !jobStrip.IsOneBit)
+                if (jobStrip.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.Descreening && !jobStrip.IsOneBit)
                 {
-                    jobStrip.ColorProcess.ProofType = ProofType.Proof;
+                    jobStrip.ColorProcess.ProofType = (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof;
                 }
                 return QuarorioResultFactory.GetSuccess();
             }

@@ -325,7 +325,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 // proof types do the reverse.
                 case ProfileType.Mx:
                     var iMx = image.ColorProcess.UsedProfile as IMX;
-                    if (image.ColorProcess.ProofType == ProofType.DotProof)
+                    if (image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
                     {
                         colorTargetName = iMx.DotProofProfile;
                         if (string.IsNullOrEmpty(colorTargetName))
@@ -356,7 +356,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
                 case ProfileType.MxN:
                     var iMxn = image.ColorProcess.UsedProfile as IMXN;
-                    if (image.ColorProcess.ProofType == ProofType.DotProof)
+                    if (image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
                     {
                         colorTargetName = iMxn.DotProofProfile;
                         if (string.IsNullOrEmpty(colorTargetName))

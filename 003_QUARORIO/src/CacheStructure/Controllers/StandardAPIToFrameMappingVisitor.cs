@@ -1,5 +1,6 @@
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using File = System.IO.File;
     using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
     using Frame = QUARORIO.Caching.JobElements.Frame;
     using Job = QUARORIO.Caching.JobElements.Job;

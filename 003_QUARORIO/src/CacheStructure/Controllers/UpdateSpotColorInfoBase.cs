@@ -1,5 +1,6 @@
 namespace QUARORIO.CacheStructure.Controllers
 {
+    using File = System.IO.File;
     using ISpotColorCache = QUARORIO.Caching.ISpotColorCache;
     using Frame = QUARORIO.Caching.JobElements.Frame;
     using Job = QUARORIO.Caching.JobElements.Job;
@@ -783,7 +784,7 @@ namespace QUARORIO.CacheStructure.Controllers
             if (usedProfile.ProfileType == ProfileType.PROOF_PROFILE)
             {
                 // Contone jobs use the contone profile, all others the dot proof profile.
-                string proofProfile = image.ColorProcess.ProofType == (int)ProofType.CONTONE ? ((IMX)usedProfile).ContoneProfile : ((IMX)usedProfile).DotProofProfile;
+                string proofProfile = image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.Descreening ? ((IMX)usedProfile).ContoneProfile : ((IMX)usedProfile).DotProofProfile;
                 ProfileCOMInfo profileInfo = WrapperFactorySingleton.Factory.CreateProfileCOMInfo();
                 if (profileInfo.GetProfileInfo(proofProfile) && profileInfo.OutParams != null && profileInfo.OutParams.IsValid)
                 {
@@ -846,7 +847,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 {
                     return result;
                 }
-                _currentPrintersColorDomain = InkColorDomainFactory.ExtendForLayerCapabilities(printerCaliSetBinding.CurrentPrintmodeConfigurationForCaliset.CurrentChoosenInkColorDomain, job);
+                _currentPrintersColorDomain = InkColorDomainFactory.ExtendForLayerCapabilities(printerCaliSetBinding.CurrentPrintmodeConfigurationForCaliset.CurrentChoosenInkColorDomain, (QUARORIO.CPTypes.Layers.ILayerJobsAccess)job);
             }
             return QuarorioResultFactory.GetSuccess();
         }

@@ -38,7 +38,7 @@ namespace QUARORIO.CacheStructure.Controllers
         /// Taken from the root job in Create and overwritten by each visited Job, so the background
         /// conversion uses the purpose of the enclosing job.
         /// </summary>
-        QUARORIO.CPTypes.PrintJobPurpose _jobPurpose;
+        BasicTypes.States.PrintJobPurpose _jobPurpose;
 
         /// <summary>
         /// Instantiate a WhiteColorDefinitionToSpotDefinitionConverterVisitor.

@@ -134,7 +134,7 @@ namespace QUARORIO.CacheStructure.Packaging
 
             // Auto orientation always re-enables rotating large images, whatever was set through
             // RotateLargeImages.
-            if (_orientation == ImageOrientation.Auto)
+            if (_orientation == ImageOrientation.ioAuto)
                 _rotateLargeImages = true;
         }
 
@@ -238,7 +238,7 @@ namespace QUARORIO.CacheStructure.Packaging
                 // A recommended orientation per frame is computed up front only in Auto mode with
                 // no cutting optimization. In every other case the list stays empty, and each
                 // frame gets RecRotation.none.
-                if (_orientation == ImageOrientation.Auto && _cuttingOptimization == CuttingOptimization.None)
+                if (_orientation == ImageOrientation.ioAuto && _cuttingOptimization == CuttingOptimization.None)
                 {
                     recRotationList = EnhancedPackingHelper.GetRecommendedOrientation(sortedFrames, _printArea,
                         _defaultUnit, _frameDistance.X, _frameDistance.Y);
@@ -336,7 +336,7 @@ namespace QUARORIO.CacheStructure.Packaging
             }
 
             // do the rotation now, dependent of the decision
-            if (_orientation == ImageOrientation.Auto)
+            if (_orientation == ImageOrientation.ioAuto)
             {
                 // In Auto mode doRotation means the chosen slot wants the frame in its other
                 // orientation, so the item is swapped once more. If it was rotated before, this
@@ -750,13 +750,13 @@ namespace QUARORIO.CacheStructure.Packaging
                     break;
             }
 
-            if (_orientation == ImageOrientation.NoRotation)
+            if (_orientation == ImageOrientation.ioNoRotate)
             {
                 // No rotation allowed -> choose it unrotated
                 turnImage = false;
                 allowRotation = false;
             }
-            else if (_orientation == ImageOrientation.Rotation)
+            else if (_orientation == ImageOrientation.ioReset)
             {
                 // Rotation allowed -> rotate with recommended orientation list or chose it unrotated
                 turnImage = rotated;
@@ -764,7 +764,7 @@ namespace QUARORIO.CacheStructure.Packaging
                 // rotated, and the search may not change this any more.
                 allowRotation = false;
             }
-            else if (_orientation == ImageOrientation.Vertical)
+            else if (_orientation == ImageOrientation.ioPortrait)
             {
                 // Vertical and Horizontal modes turn the frame when the image's own orientation
                 // differs from the requested one. The search may not turn it back.
@@ -775,7 +775,7 @@ namespace QUARORIO.CacheStructure.Packaging
                 }
                 allowRotation = false;
             }
-            else if (_orientation == ImageOrientation.Horizontal)
+            else if (_orientation == ImageOrientation.ioLandscape)
             {
                 if (dictionary[frame.ID].ImageOrientation != Orientation.Horizontal)
                 {
@@ -784,7 +784,7 @@ namespace QUARORIO.CacheStructure.Packaging
                 }
                 allowRotation = false;
             }
-            else if (_orientation == ImageOrientation.Auto)
+            else if (_orientation == ImageOrientation.ioAuto)
             {
                 switch (recRotation)
                 {
@@ -1021,16 +1021,16 @@ namespace QUARORIO.CacheStructure.Packaging
             }
             switch (_orientation)
             {
-                case ImageOrientation.Horizontal:
-                case ImageOrientation.Vertical:
-                case ImageOrientation.Rotation:
-                case ImageOrientation.NoRotation:
+                case ImageOrientation.ioLandscape:
+                case ImageOrientation.ioPortrait:
+                case ImageOrientation.ioReset:
+                case ImageOrientation.ioNoRotate:
                     if (sinkedDoRotation == true)
                     {
                         return false;
                     }
                     break;
-                case ImageOrientation.Auto:
+                case ImageOrientation.ioAuto:
                 default:
                     // this is alright
                     break;

@@ -143,7 +143,7 @@ namespace QUARORIO.CacheStructure.Packaging
 
 			// Automatic orientation needs large frames to be rotatable, so this setting overrides
 			// RotateLargeImages on every Init.
-			if (_orientation == ImageOrientation.ApplyAutomatically)
+			if (_orientation == ImageOrientation.ioAuto)
 			{
 				_rotateLargeImages = true;
 			}
@@ -260,7 +260,7 @@ namespace QUARORIO.CacheStructure.Packaging
 				IQuarorioResult result =  QuarorioResultFactory.GetSuccess();
 				List<KeyValuePair<Guid, RecRotation>> recRotations = new List<KeyValuePair<Guid, RecRotation>>();
 
-				if (_orientation == ImageOrientation.ApplyAutomatically)
+				if (_orientation == ImageOrientation.ioAuto)
 				{
 					// These recommendations are only used for automatic orientation. A frame
 					// missing from this list falls back to the per-frame search in
@@ -346,7 +346,7 @@ namespace QUARORIO.CacheStructure.Packaging
 				}
 			}
 
-			if (_orientation == ImageOrientation.ApplyAutomatically)
+			if (_orientation == ImageOrientation.ioAuto)
 			{
 				// sizeRotateNecessary means the area was found with FrameSizeRotated. Calling
 				// Rotate again makes FrameSize the size that actually fits, reversing the earlier
@@ -613,17 +613,17 @@ namespace QUARORIO.CacheStructure.Packaging
 					break;
 			}
 
-			if (_orientation == ImageOrientation.DoNotApplyAutomatically)
+			if (_orientation == ImageOrientation.ioNoRotate)
 			{
 				doRotation = false;
 				allowRotation = false;
 			}
-			else if (_orientation == ImageOrientation.ManualOrientation)
+			else if (_orientation == ImageOrientation.ioReset)
 			{
 				doRotation = rotated;
 				allowRotation = false;
 			}
-			else if (_orientation == ImageOrientation.LandscapeImages)
+			else if (_orientation == ImageOrientation.ioLandscape)
 			{
 				if (dictionary[frame.ID].ImageOrientation == Orientation.Horizontal)
 					doRotation = true;
@@ -632,7 +632,7 @@ namespace QUARORIO.CacheStructure.Packaging
 
 				allowRotation = false;
 			}
-			else if (_orientation == ImageOrientation.PortraitImages)
+			else if (_orientation == ImageOrientation.ioPortrait)
 			{
 				if (dictionary[frame.ID].ImageOrientation == Orientation.Horizontal)
 					doRotation = false;
@@ -640,7 +640,7 @@ namespace QUARORIO.CacheStructure.Packaging
 					doRotation = true;
 				allowRotation = false;
 			}
-			else if (_orientation == ImageOrientation.ApplyAutomatically)
+			else if (_orientation == ImageOrientation.ioAuto)
 			{
 				switch (recRotation)
 				{
@@ -854,10 +854,10 @@ namespace QUARORIO.CacheStructure.Packaging
 
 			switch (_orientation)
 			{
-				case ImageOrientation.ManualOrientation:
-				case ImageOrientation.DoNotApplyAutomatically:
-				case ImageOrientation.LandscapeImages:
-				case ImageOrientation.PortraitImages:
+				case ImageOrientation.ioReset:
+				case ImageOrientation.ioNoRotate:
+				case ImageOrientation.ioLandscape:
+				case ImageOrientation.ioPortrait:
 
 					if (sinkedDoRotation)
 					{
@@ -865,7 +865,7 @@ namespace QUARORIO.CacheStructure.Packaging
 					}
 					break;
 
-				case ImageOrientation.ApplyAutomatically:
+				case ImageOrientation.ioAuto:
 					break;
 			}
 

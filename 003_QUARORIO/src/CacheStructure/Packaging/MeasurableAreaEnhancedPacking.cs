@@ -124,7 +124,7 @@ namespace QUARORIO.CacheStructure.Packaging
 			_rotFrameRects = new Dictionary<Guid, Rectangle>();
 			// In Auto mode large frames must be allowed to rotate, so this overrides any value set
 			// earlier. It runs again on every pack because PackFramesInternal calls Init.
-			if (_orientation == ImageOrientation.Auto)
+			if (_orientation == ImageOrientation.ioAuto)
 			{
 				//Force frames to be rotated if too large
 				_rotateLargeImages = true;
@@ -362,7 +362,7 @@ namespace QUARORIO.CacheStructure.Packaging
 			IQuarorioResult res = QuarorioResultFactory.GetSuccess();
 
 				List<KeyValuePair<Guid, RecRotation>> recommendedOrientationList = new List<KeyValuePair<Guid, RecRotation>>();
-			if (_orientation == ImageOrientation.Auto)
+			if (_orientation == ImageOrientation.ioAuto)
 			{
 				recommendedOrientationList = EnhancedPackingHelper.GetRecommendedOrientation(framesList, _printArea, _defaultUnit, _frameDistance.X, _frameDistance.Y);
 			}
@@ -433,7 +433,7 @@ namespace QUARORIO.CacheStructure.Packaging
 				if (sinked) { EnhancedPackingLogger.WriteDebugMessage("Found sinkable frame at " + index); }
 			}
 
-			if (_orientation == ImageOrientation.Auto)
+			if (_orientation == ImageOrientation.ioAuto)
 			{
 				// The search found the other orientation better, so the rotation is flipped.
 				// "rotated" is left stale on the first branch, but it is not read afterwards.
@@ -682,17 +682,17 @@ namespace QUARORIO.CacheStructure.Packaging
 
 			// Every fixed orientation mode turns off free rotation during the area search. Only
 			// Auto with no recommendation keeps it allowed.
-			if (_orientation == ImageOrientation.NoRotation)
+			if (_orientation == ImageOrientation.ioNoRotate)
 			{
 				doRotation = false;
 				allowRotation = false;
 			}
-			else if (_orientation == ImageOrientation.KeepSets)
+			else if (_orientation == ImageOrientation.ioReset)
 			{
 				doRotation = rotated;
 				allowRotation = false;
 			}
-			else if (_orientation == ImageOrientation.Portrait)
+			else if (_orientation == ImageOrientation.ioPortrait)
 			{
 				if (dictionary[frame.ID].ImageOrientation != Orientation.Vertical)
 				{
@@ -700,7 +700,7 @@ namespace QUARORIO.CacheStructure.Packaging
 				}
 				allowRotation = false;
 			}
-			else if (_orientation == ImageOrientation.Landscape)
+			else if (_orientation == ImageOrientation.ioLandscape)
 			{
 				if (dictionary[frame.ID].ImageOrientation != Orientation.Horizontal)
 				{
@@ -708,7 +708,7 @@ namespace QUARORIO.CacheStructure.Packaging
 				}
 				allowRotation = false;
 			}
-			else if (_orientation == ImageOrientation.Auto)
+			else if (_orientation == ImageOrientation.ioAuto)
 			{
 				switch (recRotation)
 				{
@@ -937,10 +937,10 @@ namespace QUARORIO.CacheStructure.Packaging
 			int unsinkedBottom;
 			switch (_orientation)
 			{
-				case ImageOrientation.Landscape:
-				case ImageOrientation.Portrait:
-				case ImageOrientation.NoRotation:
-				case ImageOrientation.KeepSets:
+				case ImageOrientation.ioLandscape:
+				case ImageOrientation.ioPortrait:
+				case ImageOrientation.ioNoRotate:
+				case ImageOrientation.ioReset:
 					// Fixed orientation modes refuse a sink that would need a rotation.
 					if (sinkedDoRotation)
 					{

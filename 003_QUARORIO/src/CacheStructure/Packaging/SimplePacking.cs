@@ -453,9 +453,9 @@ namespace QUARORIO.CacheStructure.Packaging
                 }
                 else
                 {
-                    LengthUnit unitOne = StaticFct.UnitConverter.GetUnitFromID(xLayout.UnitID, _unitList);
-                    LengthUnit unitTwo = StaticFct.UnitConverter.GetUnitFromID(yLayout.UnitID, _unitList);
-                    h1 = StaticFct.UnitConverter.Convert(h1, unitOne, unitTwo);
+                    LengthUnit unitOne = QUARORIO.CPTypes.StaticFct.UnitConverter.GetUnitFromID(xLayout.UnitID, _unitList);
+                    LengthUnit unitTwo = QUARORIO.CPTypes.StaticFct.UnitConverter.GetUnitFromID(yLayout.UnitID, _unitList);
+                    h1 = QUARORIO.CPTypes.StaticFct.UnitConverter.Convert(h1, unitOne, unitTwo);
                 }
             }
 

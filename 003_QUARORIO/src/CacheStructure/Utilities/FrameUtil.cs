@@ -71,7 +71,7 @@ namespace QUARORIO.CacheStructure.Utilities
             return ImageTool.IsRipCandidate(image);
         }
 
-        public static string GetImageName(IFrame frame)
+        public static string GetImageName(this IFrame frame)
         {
             QUARORIO.Caching.Interfaces.IImage image = GetImageFromFrame(frame);
             if (image != null)
@@ -79,7 +79,7 @@ namespace QUARORIO.CacheStructure.Utilities
             return "";
         }
 
-        public static string GetImagePageNo(IFrame frame)
+        public static string GetImagePageNo(this IFrame frame)
         {
             QUARORIO.Caching.Interfaces.IImage image = GetImageFromFrame(frame);
             if (image != null)

@@ -43,7 +43,7 @@ namespace QUARORIO.CacheStructure.Utilities
             string profile;
             // The dot proof profile is used for dot proofs and the default proof type; every other
             // proof type uses the contone profile.
-            if (image.ColorProcess.ProofType == ProofType.DotProofOrDefault)
+            if (image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
             {
                 profile = muxableColorProcess.DotProofProfile;
             }

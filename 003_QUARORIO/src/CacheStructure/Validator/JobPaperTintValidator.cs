@@ -141,7 +141,7 @@ namespace QUARORIO.CacheStructure.Validator
                                     IMX internalProfile = image.ColorProcess.UsedProfile as IMX;
                                     // Dot proofs use the dot proof profile, all others the contone
                                     // profile.
-                                    string profile = (ProofType.Dotproof == image.ColorProcess.ProofType) ? 
+                                    string profile = ((int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof == image.ColorProcess.ProofType) ? 
                                                         internalProfile.DotProofProfile : internalProfile.ContoneProfile;
                                     if (_profileInfo.GetProfileInfo(profile))
                                     {

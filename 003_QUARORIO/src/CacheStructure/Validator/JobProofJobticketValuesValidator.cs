@@ -28,6 +28,7 @@ using Sharpening = QUARORIO.CPTypes.Classes.JobTicket.Sharpening;
 
 namespace QUARORIO.CacheStructure.Validator
 {
+    using File = System.IO.File;
     /// <summary>
     /// Validates the proof-related settings of a job before it is created or imported. Every
     /// problem becomes a high-rank error in the CreateOrImportJob group, added to the one result

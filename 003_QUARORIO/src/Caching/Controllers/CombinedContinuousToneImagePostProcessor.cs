@@ -22,6 +22,8 @@ using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 
 namespace QUARORIO.Caching.Controllers
 {
+    using XmlText = System.Xml.XmlText;
+    using FileInfo = QUARORIO.Caching.JobElements.SourceImageDescription.FileInfo;
     /// <summary>
     /// Chained post-processor for a combined image built from several separation files; see
     /// IsResponsible in the base class.

@@ -178,11 +178,11 @@ namespace QUARORIO.Caching.Controllers
             {
                 if (image.SourceImageDescription.ProcessDefinition != null && image.SourceImageDescription.ProcessDefinition.ColorManagement != null)
                 {
-                    isDotProofAvailable = image.ColorProcess.ProofType == ProofType.DotProof;
+                    isDotProofAvailable = image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof;
                 }
                 else
                 {
-                    isDotProofAvailable = _currentWorkflow.ColorManagementSettings.ColorProcess.ProofType == ProofType.DotProof;
+                    isDotProofAvailable = _currentWorkflow.ColorManagementSettings.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof;
                 }
             }
 
@@ -190,11 +190,11 @@ namespace QUARORIO.Caching.Controllers
 			IsDotProofAvailable(image, _productInfo, ref isDotProofAvailable);
 			if (isDotProofAvailable)
 			{
-				image.ColorProcess.ProofType = ProofType.DotProof;
+				image.ColorProcess.ProofType = (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof;
 			}
 			else
 			{
-				image.ColorProcess.ProofType = ProofType.Standard;
+				image.ColorProcess.ProofType = (int)global::QUARORIO.CPTypes.Types.OneBitProofType.Descreening;
 			}
 
 			return QuarorioResultFactory.GetSuccess();
@@ -211,22 +211,22 @@ namespace QUARORIO.Caching.Controllers
             {
                 if (image.SourceImageDescription.ProcessDefinition != null && image.SourceImageDescription.ProcessDefinition.ColorManagement != null)
                 {
-                    isDotProofAvailable = image.ColorProcess.ProofType == ProofType.DotProof;
+                    isDotProofAvailable = image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof;
                 }
                 else
                 {
-                    isDotProofAvailable = _currentWorkflow.ColorManagementSettings.ColorProcess.ProofType == ProofType.DotProof;
+                    isDotProofAvailable = _currentWorkflow.ColorManagementSettings.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof;
                 }
 			}
 
 			IsDotProofAvailable(image, _productInfo, ref isDotProofAvailable);
 			if (isDotProofAvailable)
 			{
-				image.ColorProcess.ProofType = ProofType.DotProof;
+				image.ColorProcess.ProofType = (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof;
 			}
 			else
 			{
-				image.ColorProcess.ProofType = ProofType.Standard;
+				image.ColorProcess.ProofType = (int)global::QUARORIO.CPTypes.Types.OneBitProofType.Descreening;
 			}
 
 			return QuarorioResultFactory.GetSuccess();

@@ -1,5 +1,6 @@
 namespace QUARORIO.Caching.Controllers
 {
+    using ColorProcessing = QUARORIO.CPTypes.ColorProcessing;
     using BasicTools;
     using global::BasicTools.Logging;
     using CPTypes;
@@ -77,7 +78,7 @@ namespace QUARORIO.Caching.Controllers
             }
             catch (Exception ex)
             {
-                TraceBase<ImageTreeBuilderObject>.StaticTrace(ex, "ImageTreeBuilder.UpdatePrintOrder");
+                global::BasicTools.TraceBase<ImageTreeBuilderObject>.StaticTrace(ex, "ImageTreeBuilder.UpdatePrintOrder");
                 // Rethrown after tracing so callers still see the original failure with its stack.
                 throw;
             }

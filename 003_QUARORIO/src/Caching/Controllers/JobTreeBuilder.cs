@@ -1247,7 +1247,7 @@ namespace QUARORIO.Caching.Controllers
             // are parsed from their text.
             if (defaultJobTemplParams != null && defaultJobTemplParams.CleanupBackupParams != null)
             {
-                ICleanupBackupParams cleanupBackup = new CleanupBackupParams();
+                ICleanupBackupParams cleanupBackup = new QUARORIO.Caching.JobElements.CleanupBackupParams();
 
                 cleanupBackup.DeleteFile = defaultJobTemplParams.CleanupBackupParams.DeleteFile;
                 cleanupBackup.DeleteFileTime = defaultJobTemplParams.CleanupBackupParams.DeleteFileTime;

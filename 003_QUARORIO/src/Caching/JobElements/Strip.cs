@@ -231,7 +231,7 @@ namespace QUARORIO.Caching.JobElements
         public InterfaceSerializer<IIndexChannelDefinition> IndexChannelSerialize
         {
             get { return new InterfaceSerializer<IIndexChannelDefinition>(m_indexChannel); }
-            set { this.m_indexChannel = ((IInterfaceSerializer<IIndexChannelDefinition>)value).Node; }
+            set { this.m_indexChannel = value.Node; }
         }
 
 		/// <summary>
@@ -356,21 +356,21 @@ namespace QUARORIO.Caching.JobElements
 		public InterfaceSerializer<ILayout> LayoutSerialize
 		{
 			get { return new InterfaceSerializer<ILayout>(this.m_layout); }
-			set { this.m_layout = ((IInterfaceSerializer<ILayout>)value).Node; }
+			set { this.m_layout = value.Node; }
 		}
 
 		[XmlElement("Channels"), SyncParentIgnore]
 		public CollectionInterfaceSerializer<ICollection<IChannel>, IChannel> ChannelsSerialize
 		{
 			get { return new CollectionInterfaceSerializer<ICollection<IChannel>, IChannel>(this.m_channels); }
-			set { this.m_channels = ((ICollectionInterfaceSerializer<ICollection<IChannel>, IChannel>)value).Node; }
+			set { this.m_channels = value.Node; }
 		}
 
 		[XmlElement("SpotMeasure"), SyncParentIgnore]
 		public CollectionInterfaceSerializer<ICollection<ISpotMeasure>, ISpotMeasure> SpotMeasureSerialize
 		{
 			get { return new CollectionInterfaceSerializer<ICollection<ISpotMeasure>, ISpotMeasure>(this.m_spotMeasureList); }
-			set { this.m_spotMeasureList = ((ICollectionInterfaceSerializer<ICollection<ISpotMeasure>, ISpotMeasure>)value).Node; }
+			set { this.m_spotMeasureList = value.Node; }
 		}
 
 		/// <summary>

@@ -158,7 +158,7 @@ namespace QUARORIO.Caching.Managers
                 // assignments below throw.
                 QUARORIO.CPTypes.ColorProcessing.IMXN mxn = image.ColorProcess.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IMXN;
 
-                if (image.ColorProcess.ProofType == ProofControl.BaseTypes.ProofType.Dot)
+                if (image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
                 {
                     mxn.DotProofProfile = profileResult.FileName;
                 }
@@ -182,7 +182,7 @@ namespace QUARORIO.Caching.Managers
 
                     QUARORIO.CPTypes.ColorProcessing.IMXN mxn = image.ColorProcess.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IMXN;
 
-                    if (image.ColorProcess.ProofType == ProofControl.BaseTypes.ProofType.Dot)
+                    if (image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
                     {
                         mxn.DotProofProfile = profileResult.FileName;
                     }
@@ -220,7 +220,7 @@ namespace QUARORIO.Caching.Managers
             {
                 return ;
             }
-            if (image.ColorProcess.ProofType == ProofControl.BaseTypes.ProofType.Dot)
+            if (image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
             {
                 mxn.DotProofProfile = profileResult.FileName;
             }

@@ -2393,7 +2393,7 @@ namespace QUARORIO.Caching.Managers
 
             if (xmlSharpeningNode != null)
             {
-                defaultAdditionalJobElements.DefaultSharpening = GenericXmlClassSerializer<Sharpening>.LoadXmlFromString(xmlSharpeningNode.OuterXml);
+                defaultAdditionalJobElements.DefaultSharpening = GenericXmlClassSerializer<QUARORIO.Types.Sharpening>.LoadXmlFromString(xmlSharpeningNode.OuterXml);
             }
 
             // get strips

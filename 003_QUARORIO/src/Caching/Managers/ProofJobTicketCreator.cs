@@ -204,7 +204,7 @@ namespace QUARORIO.Caching.Managers
                         {
                             case ProfileType.IMX1:
                                 var pdf10Profiles = workflow.ColorManagementSettings.ColorProcess.UsedProfile as IMX;
-                                if (workflow.ColorManagementSettings.ColorProcess.ProofType == ProofType.Dotproof)
+                                if (workflow.ColorManagementSettings.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
                                 {
                                     profileName = pdf10Profiles.DotProofProfile;
                                 }
@@ -215,7 +215,7 @@ namespace QUARORIO.Caching.Managers
                                 break;
                             case ProfileType.IMX1N:
                                 var pdf10NProfiles = workflow.ColorManagementSettings.ColorProcess.UsedProfile as IMXN;
-                                if (workflow.ColorManagementSettings.ColorProcess.ProofType == ProofType.Dotproof)
+                                if (workflow.ColorManagementSettings.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
                                 {
                                     profileName = pdf10NProfiles.DotProofProfile;
                                 }

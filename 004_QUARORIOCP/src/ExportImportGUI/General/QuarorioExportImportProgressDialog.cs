@@ -481,7 +481,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
             }
             catch (Exception ex)
             {
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
             }
         }
 
@@ -515,7 +515,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
             }
             catch (Exception ex)
             {
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
             }
         }
 
@@ -538,7 +538,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
             }
             catch (Exception ex)
             {
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
             }
         }
 
@@ -591,7 +591,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
             }
             catch (Exception ex)
             {
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
             }
         }
 

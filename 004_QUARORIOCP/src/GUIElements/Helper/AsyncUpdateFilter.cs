@@ -7,7 +7,7 @@ using BasicTools.Logging;
 namespace QUARORIO.CP.GUIElements.Helper
 {
     [Log("AsyncUpdateFilter")]
-    class AsyncUpdateFilterTrace : BasicTools.TraceBase<AsyncUpdateFilterTrace>
+    class AsyncUpdateFilterTrace : global::BasicTools.TraceBase<AsyncUpdateFilterTrace>
     {
     }
 
@@ -154,7 +154,7 @@ namespace QUARORIO.CP.GUIElements.Helper
             }
             catch (Exception ex)
             {
-                BasicTools.Logging.Logging.Log(ex, default(ColorProofProductThread), gCommandFailures);
+                global::BasicTools.Logging.Logging.Log(ex, default(ColorProofProductThread), gCommandFailures);
             }
             lock (_lock)
             {
@@ -274,7 +274,7 @@ namespace QUARORIO.CP.GUIElements.Helper
                 catch (Exception ex)
                 {
                     const string gCommandFailures = "Failure in UI referesher";
-                    BasicTools.Logging.Logging.Log(ex, default(ColorProofProductThread), gCommandFailures);
+                    global::BasicTools.Logging.Logging.Log(ex, default(ColorProofProductThread), gCommandFailures);
                 }
 
                 lock (_lock)
@@ -289,7 +289,7 @@ namespace QUARORIO.CP.GUIElements.Helper
             catch (Exception ex)
             {
                 const string gCommandFailures = "General failure then trying to do refresh.";
-                BasicTools.Logging.Logging.Log(ex, default(ColorProofProductThread), gCommandFailures);
+                global::BasicTools.Logging.Logging.Log(ex, default(ColorProofProductThread), gCommandFailures);
             }
         }
     }

@@ -211,7 +211,7 @@ namespace QUARORIO.CP.GUIElements.JobGridView
                 }
                 catch (Exception ex)
                 {
-                    BasicTools.Logging.Logging.Log(ex);
+                    global::BasicTools.Logging.Logging.Log(ex);
                     resultJobName = _jobName;
                 }
                 return resultJobName;
@@ -241,7 +241,7 @@ namespace QUARORIO.CP.GUIElements.JobGridView
                 }
                 catch (Exception ex)
                 {
-                    BasicTools.Logging.Logging.Log(ex);
+                    global::BasicTools.Logging.Logging.Log(ex);
                     resultJobName = _jobName;
                 }
                 return resultJobName;

@@ -21,12 +21,12 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 	#region ----------------------------------   CenterControl   ----------------------------------
 
 	[QUARORIOContextHelp("18")]
-	public class CenterControl : UserControl, QUARORIO.Dialog.IControlExtender, IDialogControlInit<Interfaces.IJobElement>
+	public class CenterControl : UserControl, QUARORIO.Dialog.IControlExtender, IDialogControlInit<Caching.Interfaces.IJobElement>
 	{
 		private List<UpdateGroup> _groupIDList = new List<UpdateGroup>();
 		private Guid _controlID = new Guid("{DCE28B4D-1DC7-46ba-B52B-B6DBEA30E551}");
-		private IDialogController<Interfaces.IJobElement> _dialogController;
-		private IList<Interfaces.IJobElement> _selectedFrames = new List<Interfaces.IJobElement>();
+		private IDialogController<Caching.Interfaces.IJobElement> _dialogController;
+		private IList<Caching.Interfaces.IJobElement> _selectedFrames = new List<Caching.Interfaces.IJobElement>();
 
 		private IContainer components;
 		private System.Windows.Forms.Button _buttonCenterH;
@@ -173,16 +173,16 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 			// no frame and do nothing.
 			_selectedFrames.Clear();
 
-			IList<Interfaces.IJobElement> selection = GetSelection();
+			IList<Caching.Interfaces.IJobElement> selection = GetSelection();
 
 			if (selection == null)
 			{
 				this.Enabled = false;
 				return;
 			}
-			foreach (Interfaces.IJobElement element in selection)
+			foreach (Caching.Interfaces.IJobElement element in selection)
 			{
-				if (element is Interfaces.IFrame)
+				if (element is Caching.Interfaces.IFrame)
 				{
 					_selectedFrames.Add(element);
 				}
@@ -245,13 +245,13 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 		/// Return IList of IJobElementS that are selected
 		/// </summary>
 		/// <returns></returns>
-		private IList<Interfaces.IJobElement> GetSelection()
+		private IList<Caching.Interfaces.IJobElement> GetSelection()
 		{
 			if (_dialogController == null)
 			{
 				return null;
 			}
-			IList<Interfaces.IJobElement> list = new List<Interfaces.IJobElement>();
+			IList<Caching.Interfaces.IJobElement> list = new List<Caching.Interfaces.IJobElement>();
 			IQuarorioResult result;
 			result = _dialogController.SelectionProvider.GetSelection(ref list);
 			// A failed call and an empty selection are both returned as null, so callers treat
@@ -277,11 +277,11 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 			}
 
 			//assume that the data root is the job
-			Interfaces.IJobElement jobElement = _dialogController.SelectionProvider.DataRoot;
-			Interfaces.IJob job = null;
-			if (jobElement is Interfaces.IJob)
+			Caching.Interfaces.IJobElement jobElement = _dialogController.SelectionProvider.DataRoot;
+			Caching.Interfaces.IJob job = null;
+			if (jobElement is Caching.Interfaces.IJob)
 			{
-				job = jobElement as Interfaces.IJob;
+				job = jobElement as Caching.Interfaces.IJob;
 
 			}
 			if (job == null)
@@ -306,8 +306,8 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 		}
 		private bool IsFixedLengthPaper()
 		{
-			Interfaces.IJobElement jobElement = _dialogController.SelectionProvider.DataRoot;
-			Interfaces.IJob job = jobElement as Interfaces.IJob;
+			Caching.Interfaces.IJobElement jobElement = _dialogController.SelectionProvider.DataRoot;
+			Caching.Interfaces.IJob job = jobElement as Caching.Interfaces.IJob;
 			return job.PaperSettings.FixedLength;
 		}
 		/// <summary>
@@ -315,8 +315,8 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 		/// </summary>
 		private bool IsRollPaper()
 		{
-			Interfaces.IJobElement jobElement = _dialogController.SelectionProvider.DataRoot;
-			Interfaces.IJob job = jobElement as Interfaces.IJob;
+			Caching.Interfaces.IJobElement jobElement = _dialogController.SelectionProvider.DataRoot;
+			Caching.Interfaces.IJob job = jobElement as Caching.Interfaces.IJob;
 			bool rollPaper = _dialogController.CPSystem.SystemPools.PaperPool.IsPaperSizeRoll(job.PaperSizeID);
 			return rollPaper;
 		}
@@ -326,7 +326,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 		/// <param name="frame"></param>
 		/// <param name="horizontal"></param>
 		/// <param name="vertical"></param>
-		private void CenterFrame(Interfaces.IJobElement frame, bool horizontal, bool vertical)
+		private void CenterFrame(Caching.Interfaces.IJobElement frame, bool horizontal, bool vertical)
 		{
 			RectangleF printableArea;
 			IQuarorioResult result = GetJobsPrintableArea(true, out printableArea);

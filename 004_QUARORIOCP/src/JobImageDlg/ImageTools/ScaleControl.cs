@@ -905,7 +905,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 					}
 					catch (Exception ex)
 					{
-						BasicTools.Logging.Logging.LogException(ex);
+						global::BasicTools.Logging.Logging.LogException(ex);
 						// Do not care.
 					}
 				}
@@ -1050,7 +1050,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 		{
             if (keyData == Keys.F1)
             {
-                BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(this, this);
+                global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(this, this);
                 return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);

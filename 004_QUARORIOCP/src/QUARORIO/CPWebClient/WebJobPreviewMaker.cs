@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using BasicTools.Logging;
 using QUARORIO.ColorProof.JobListView.Queue;
+using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
 
 namespace QUARORIO.CPWebClient
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
+using QUARORIO.CP.Amazon.Interfaces;
 
 namespace QUARORIO.CP.Amazon
 {

@@ -3,13 +3,11 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Runtime.CompilerServices;
 using BasicTools;
-using BasicTools.UtilityClasses;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Standard;
 using QUARORIO.CPTypes;
 using Newtonsoft.Json;
 using BasicTools.Logging;
-using QUARORIO.BasicTypes.Util;
 
 namespace QUARORIO.CP.Amazon
 {

@@ -1,6 +1,4 @@
-using QUARORIO.CP.Menus;
 using QUARORIO.CP.Printer;
-using QUARORIO.CP.Settings.Interfaces;
 using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.System;

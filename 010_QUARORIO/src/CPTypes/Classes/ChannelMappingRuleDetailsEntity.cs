@@ -615,7 +615,7 @@ namespace QUARORIO.CPTypes.Classes
 
             try
             {
-                var xmlDoc = new System.Xml.XmlDocument();
+                var xmlDoc = new global::System.Xml.XmlDocument();
                 xmlDoc.LoadXml(GetXml());
                 documentElement = xmlDoc.DocumentElement.OuterXml;
             }

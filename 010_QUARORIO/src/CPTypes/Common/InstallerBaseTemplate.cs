@@ -42,7 +42,7 @@ namespace QUARORIO.CPTypes.Common
                 this.Install();
                 this.Commit();
             }
-            catch (System.Exception ex)
+            catch (global::System.Exception ex)
             {
                 //Something went wrong, log it now
                 Logging.LogException(ex);
@@ -53,7 +53,7 @@ namespace QUARORIO.CPTypes.Common
                     // sees false.
                     Rollback();
                 }
-                catch (System.Exception exRB)
+                catch (global::System.Exception exRB)
                 {
                     Logging.LogException(exRB);
                     //that could be serious, but nothing we can do here
@@ -72,7 +72,7 @@ namespace QUARORIO.CPTypes.Common
                 //basically, call the entire uninstallation process here
                 this.Uninstall();
             }
-            catch (System.Exception ex)
+            catch (global::System.Exception ex)
             {
                 //Something went wrong, log it now
                 Logging.LogException(ex);

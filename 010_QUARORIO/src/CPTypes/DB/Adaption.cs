@@ -64,7 +64,7 @@ namespace QUARORIO.CPTypes.DB
         //        unsubscribtion PEEKs event handler adapter and detaches it.
         //        dispose RELEASEes event handler adapter, if a connection still uses it, subscribtion will create new adapter afterwards.
         private readonly global::System.Collections.Concurrent.ConcurrentDictionary<Action<IEnumerable<string>>, SqlCeInfoMessageEventHandler> _eventAdapters =
-                                    new System.Collections.Concurrent.ConcurrentDictionary<Action<IEnumerable<string>>, SqlCeInfoMessageEventHandler>();
+                                    new global::System.Collections.Concurrent.ConcurrentDictionary<Action<IEnumerable<string>>, SqlCeInfoMessageEventHandler>();
 
         public DbAdaptionCe(DbProviderFactory factory, bool useLegacySql) : base(factory)
         {
@@ -274,21 +274,21 @@ namespace QUARORIO.CPTypes.DB
 
         public override DbExceptionInterpretation InterpretException(DbException exception)
         {
-            if (exception is System.Data.SQLite.SQLiteException liteException)
+            if (exception is global::System.Data.SQLite.SQLiteException liteException)
             {
                 // Keeps only the primary result code and drops the extended bits. For example, 517
                 // & 0xFF = 5, which is Busy.
                 const uint SQLITE_EXCEPTION_CODE_MASK = 0xFF; // as per https://system.data.sqlite.org/index.html/artifact/bc8ac87dc0c8b3d4
 
-                var nativeError = (System.Data.SQLite.SQLiteErrorCode)((uint)liteException.ErrorCode & SQLITE_EXCEPTION_CODE_MASK);
+                var nativeError = (global::System.Data.SQLite.SQLiteErrorCode)((uint)liteException.ErrorCode & SQLITE_EXCEPTION_CODE_MASK);
 
                 // Maps a lock on a table inside the same database to LockTimeout.
-                if (nativeError == System.Data.SQLite.SQLiteErrorCode.Locked)
+                if (nativeError == global::System.Data.SQLite.SQLiteErrorCode.Locked)
                     return DbExceptionInterpretation.LockTimeout;
 
                 // Maps a database file held by another connection or process to
                 // FileSharingViolation.
-                if (nativeError == System.Data.SQLite.SQLiteErrorCode.Busy)
+                if (nativeError == global::System.Data.SQLite.SQLiteErrorCode.Busy)
                     return DbExceptionInterpretation.FileSharingViolation;
 
                 return DbExceptionInterpretation.Regular;

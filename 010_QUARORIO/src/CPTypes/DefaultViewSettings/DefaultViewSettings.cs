@@ -191,7 +191,7 @@ namespace QUARORIO.CPTypes.DefaultViewSettings
                         }
                         catch(Exception ex)
                         {
-                            BasicTools.Logging.Logging.LogException(ex);
+                            global::BasicTools.Logging.Logging.LogException(ex);
                         }
                     }
                 }

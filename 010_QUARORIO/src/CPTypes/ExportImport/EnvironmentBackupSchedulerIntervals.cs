@@ -478,7 +478,7 @@ namespace QUARORIO.CPTypes.ExportImport
         {
             get
             {
-                var version = new BasicTools.Version.VersionReader().ProductVersionStr;
+                var version = new global::BasicTools.Version.VersionReader().ProductVersionStr;
                 var date = DateTime.Now;
 
                 // Month and day are not zero-padded (month 3, day 7 give "-3-7"). The serial

@@ -68,7 +68,7 @@ namespace QUARORIO.CPTypes.FileLoadService
                 string msg = string.Empty;
                 errors.ForEach((s) =>
                 {
-                    msg += s + System.Environment.NewLine;
+                    msg += s + global::System.Environment.NewLine;
                 });
 
                 return msg;

@@ -45,7 +45,7 @@ namespace QUARORIO.CPTypes.Label
         private void ConvertDate()
         {
             CultureInfo MSDynamicsCulture = CultureInfo.InvariantCulture;
-            var convertedDate = System.DateTime.Parse(_dateToConvertString, MSDynamicsCulture.DateTimeFormat);
+            var convertedDate = global::System.DateTime.Parse(_dateToConvertString, MSDynamicsCulture.DateTimeFormat);
             // Relies on _converterThread still being assigned; see the reset after Join.
             _convertedDate = convertedDate.ToString(_converterThread.CurrentCulture.DateTimeFormat.ShortDatePattern);
             _converterThreadTerminated = true;

@@ -6,7 +6,6 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.Db;
-using QUARORIO.Util.Plugin;
 using QUARORIO.Tools.XML;
 using QUARORIO.Caching.Interfaces;
 

@@ -153,7 +153,7 @@ namespace QUARORIO.CPTypes.ProofControlAddOn
             try
             {
                 // Get all spooler installed on this machine and add names as items
-                foreach (String printer in System.Drawing.Printing.PrinterSettings.InstalledPrinters)
+                foreach (String printer in global::System.Drawing.Printing.PrinterSettings.InstalledPrinters)
                 {
                     spoolerList.Add(printer, printer);
                 }

@@ -455,7 +455,7 @@ namespace QUARORIO.CPTypes.ProofControlAddOn
             {
                 // Guid.Empty is treated as "no id yet". The setter accepts it but the getter
                 // rejects it.
-                if (this._id == Guid.Empty) throw new System.ArgumentException("Use Create with Guid!");
+                if (this._id == Guid.Empty) throw new global::System.ArgumentException("Use Create with Guid!");
                 return this._id;
             }
             set { this._id = value; }

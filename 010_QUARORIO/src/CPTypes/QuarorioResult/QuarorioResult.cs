@@ -184,7 +184,7 @@ namespace QUARORIO.CPTypes.QuarorioResult
 
 			if (string.IsNullOrEmpty(_stackTrace))
 			{
-				System.Diagnostics.StackTrace st = new System.Diagnostics.StackTrace();
+				global::System.Diagnostics.StackTrace st = new global::System.Diagnostics.StackTrace();
 				_stackTrace = st.ToString();
 			}
 		}
@@ -296,7 +296,7 @@ namespace QUARORIO.CPTypes.QuarorioResult
 			// empty one.
 			if (QuarorioResultCategory.Error == category && string.IsNullOrEmpty(_stackTrace))
 			{
-				System.Diagnostics.StackTrace st = new System.Diagnostics.StackTrace();
+				global::System.Diagnostics.StackTrace st = new global::System.Diagnostics.StackTrace();
 				_stackTrace = st.ToString();
 			}
 		}

@@ -54,7 +54,7 @@ namespace QUARORIO.CPTypes.Repository
             {
                 // Failure returns an empty string and leaves the cache empty, so the next call
                 // tries again.
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
                 return string.Empty;
             }
 

@@ -39,7 +39,7 @@ namespace QUARORIO.CPTypes.Rip
                 if (String.IsNullOrEmpty(_previewImagesFolder))
                     return String.Empty;
                 else
-                    return System.IO.Path.Combine(_path, _previewImagesFolder);
+                    return global::System.IO.Path.Combine(_path, _previewImagesFolder);
             }
         }
 
@@ -58,7 +58,7 @@ namespace QUARORIO.CPTypes.Rip
                 if (String.IsNullOrEmpty(_tempFolder))
                     return String.Empty;
                 else
-                    return System.IO.Path.Combine(_path, _tempFolder);
+                    return global::System.IO.Path.Combine(_path, _tempFolder);
             }
         }
 
@@ -78,7 +78,7 @@ namespace QUARORIO.CPTypes.Rip
                 if (String.IsNullOrEmpty(_normalizerOutputLocation))
                     return String.Empty;
                 else
-                    return System.IO.Path.Combine(_path, _normalizerOutputLocation);
+                    return global::System.IO.Path.Combine(_path, _normalizerOutputLocation);
             }
         }
 
@@ -89,7 +89,7 @@ namespace QUARORIO.CPTypes.Rip
         {
             get
             {
-                return System.IO.Path.Combine(_path, _file);
+                return global::System.IO.Path.Combine(_path, _file);
             }
         }
 
@@ -119,7 +119,7 @@ namespace QUARORIO.CPTypes.Rip
         {
             _path = path;
             // The file is always Resources\RipProperties.xml below the given path.
-            _file = System.IO.Path.Combine(DefaultPath, DefaultFile);
+            _file = global::System.IO.Path.Combine(DefaultPath, DefaultFile);
             InitIntern();
         }
 

@@ -49,9 +49,9 @@ namespace QUARORIO.CPTypes.StaticFct
                 {
                     if (!string.IsNullOrEmpty(completeColorXmpNode))
                     {
-                        System.Xml.XmlDocument xmlDocumentXmpData = Tools.XML.XmlUtil.GetXmlDocumentFromString(completeColorXmpNode);
+                        global::System.Xml.XmlDocument xmlDocumentXmpData = Tools.XML.XmlUtil.GetXmlDocumentFromString(completeColorXmpNode);
 
-                        System.Xml.XmlNamespaceManager xmlNsManagerForXmpData = new System.Xml.XmlNamespaceManager(xmlDocumentXmpData.NameTable);
+                        global::System.Xml.XmlNamespaceManager xmlNsManagerForXmpData = new global::System.Xml.XmlNamespaceManager(xmlDocumentXmpData.NameTable);
                         xmlNsManagerForXmpData.AddNamespace("mmcPrint", XMPDummyNamespaceValue);
                         xmlNsManagerForXmpData.AddNamespace("rdf", XMPDummyNamespaceValue);
                                                 
@@ -61,9 +61,9 @@ namespace QUARORIO.CPTypes.StaticFct
                         string printOrderXPath = "mmcPrint:printOrderSet";
 
                         //always have to iterate all rdf:description elements com as MatchMyColour we not know where data is exactly located
-                        foreach (System.Xml.XmlNode rdfDescriptionNode in xmlDocumentXmpData.GetElementsByTagName("rdf:Description"))
+                        foreach (global::System.Xml.XmlNode rdfDescriptionNode in xmlDocumentXmpData.GetElementsByTagName("rdf:Description"))
                         {
-                            System.Xml.XmlNode printOrderSetNode = rdfDescriptionNode.SelectSingleNode(printOrderXPath, xmlNsManagerForXmpData);
+                            global::System.Xml.XmlNode printOrderSetNode = rdfDescriptionNode.SelectSingleNode(printOrderXPath, xmlNsManagerForXmpData);
                             if (null != printOrderSetNode)
                             {
                                 string printOrderSetValue = printOrderSetNode.InnerText;
@@ -72,7 +72,7 @@ namespace QUARORIO.CPTypes.StaticFct
                                     // Case-insensitive match against "true", so "True" or "TRUE"
                                     // count while "1" or "yes" do not. The first match ends the
                                     // search.
-                                    if (System.Boolean.TrueString.ToLowerInvariant() == printOrderSetValue.ToLowerInvariant())
+                                    if (global::System.Boolean.TrueString.ToLowerInvariant() == printOrderSetValue.ToLowerInvariant())
                                     {
                                         printOrderAuthor = true;
                                         //Print order defined by XMP
@@ -83,14 +83,14 @@ namespace QUARORIO.CPTypes.StaticFct
                         }
                     }
                 }
-                catch (System.Xml.XPath.XPathException ex)
+                catch (global::System.Xml.XPath.XPathException ex)
                 {
                     Logging.LogException(ex);
                     // Only XPath and XML exceptions are caught here. They are logged and reported
                     // as no print order.
                     printOrderAuthor = false;
                 }
-                catch (System.Xml.XmlException ex)
+                catch (global::System.Xml.XmlException ex)
                 {
                     Logging.LogException(ex);
                     printOrderAuthor = false;
@@ -102,9 +102,9 @@ namespace QUARORIO.CPTypes.StaticFct
                 {
                     if (!string.IsNullOrEmpty(completeColorXmpNode))
                     {
-                        System.Xml.XmlDocument xmlDocumentXmpData = Tools.XML.XmlUtil.GetXmlDocumentFromString(completeColorXmpNode);
+                        global::System.Xml.XmlDocument xmlDocumentXmpData = Tools.XML.XmlUtil.GetXmlDocumentFromString(completeColorXmpNode);
 
-                        System.Xml.XmlNamespaceManager xmlNsManagerForXmpData = new System.Xml.XmlNamespaceManager(xmlDocumentXmpData.NameTable);
+                        global::System.Xml.XmlNamespaceManager xmlNsManagerForXmpData = new global::System.Xml.XmlNamespaceManager(xmlDocumentXmpData.NameTable);
   
                         xmlNsManagerForXmpData.AddNamespace("egGr", XMPDummyNamespaceValue);
                         xmlNsManagerForXmpData.AddNamespace("rdf", XMPDummyNamespaceValue);
@@ -114,9 +114,9 @@ namespace QUARORIO.CPTypes.StaticFct
                         string printOrderXPath = "egGr:inks";
 
                         //always have to iterate all rdf:description elements com as MatchMyColour we not know where data is exactly located
-                        foreach (System.Xml.XmlNode rdfDescriptionNode in xmlDocumentXmpData.GetElementsByTagName("rdf:Description"))
+                        foreach (global::System.Xml.XmlNode rdfDescriptionNode in xmlDocumentXmpData.GetElementsByTagName("rdf:Description"))
                         {
-                            System.Xml.XmlNode printOrderSetNode = rdfDescriptionNode.SelectSingleNode(printOrderXPath, xmlNsManagerForXmpData);
+                            global::System.Xml.XmlNode printOrderSetNode = rdfDescriptionNode.SelectSingleNode(printOrderXPath, xmlNsManagerForXmpData);
                             if (null != printOrderSetNode)
                             {
                                 printOrderAuthor = true;
@@ -126,12 +126,12 @@ namespace QUARORIO.CPTypes.StaticFct
                         }
                     }
                 }
-                catch (System.Xml.XPath.XPathException ex)
+                catch (global::System.Xml.XPath.XPathException ex)
                 {
                     Logging.LogException(ex);
                     printOrderAuthor = false;
                 }
-                catch (System.Xml.XmlException ex)
+                catch (global::System.Xml.XmlException ex)
                 {
                     Logging.LogException(ex);
                     printOrderAuthor = false;
@@ -162,42 +162,42 @@ namespace QUARORIO.CPTypes.StaticFct
                     string xmp = sourceImageDescription.XMP;
                     if (!string.IsNullOrEmpty(xmp))
                     {
-                        System.Xml.XmlDocument xmlDocumentOfXmpData = Tools.XML.XmlUtil.GetXmlDocumentFromString(xmp);
+                        global::System.Xml.XmlDocument xmlDocumentOfXmpData = Tools.XML.XmlUtil.GetXmlDocumentFromString(xmp);
 
-                        System.Xml.XmlNamespaceManager xmlNsManagerForThumbnailImage = new System.Xml.XmlNamespaceManager(xmlDocumentOfXmpData.NameTable);
+                        global::System.Xml.XmlNamespaceManager xmlNsManagerForThumbnailImage = new global::System.Xml.XmlNamespaceManager(xmlDocumentOfXmpData.NameTable);
                         xmlNsManagerForThumbnailImage.AddNamespace("mmcPrint", XMPDummyNamespaceValue);
                         xmlNsManagerForThumbnailImage.AddNamespace("egGr", XMPDummyNamespaceValue);
                         xmlNsManagerForThumbnailImage.AddNamespace("egInk", XMPDummyNamespaceValue);
                         xmlNsManagerForThumbnailImage.AddNamespace("rdf", XMPDummyNamespaceValue);
 
                         //always have to iterate all rdf:description elements com as MatchMyColour we not know where data is exactly located
-                        foreach (System.Xml.XmlNode rdfDescriptionNode in xmlDocumentOfXmpData.GetElementsByTagName("rdf:Description"))
+                        foreach (global::System.Xml.XmlNode rdfDescriptionNode in xmlDocumentOfXmpData.GetElementsByTagName("rdf:Description"))
                         {
                             #region MatchMyColor
                             // Within each description MatchMyColor is checked before Esko.
                             // completeColorXmpNode is overwritten by every later description that
                             // has channels.
-                            System.Xml.XmlNode matchMyColorChannelsNode = rdfDescriptionNode.SelectSingleNode("mmcPrint:channels", xmlNsManagerForThumbnailImage);
+                            global::System.Xml.XmlNode matchMyColorChannelsNode = rdfDescriptionNode.SelectSingleNode("mmcPrint:channels", xmlNsManagerForThumbnailImage);
                             if (null != matchMyColorChannelsNode)
                             {
                                 //use the entire node to look for page transitions (since different vendors have different XPATH templates)   
                                 completeColorXmpNode = rdfDescriptionNode.OuterXml;
 
-                                System.Xml.XmlNodeList colorNameNodeList = matchMyColorChannelsNode.SelectNodes("rdf:Seq/rdf:li", xmlNsManagerForThumbnailImage);
+                                global::System.Xml.XmlNodeList colorNameNodeList = matchMyColorChannelsNode.SelectNodes("rdf:Seq/rdf:li", xmlNsManagerForThumbnailImage);
                                 if (null != colorNameNodeList)
                                 {
                                     xmpColorDefinitionsByVendorLut.Add(new KeyValuePair<XMPVendor, IDictionary<string, string>>(XMPVendor.MatchMyColor, new Dictionary<string, string>()));
 
-                                    foreach (System.Xml.XmlNode pageColorNode in colorNameNodeList)
+                                    foreach (global::System.Xml.XmlNode pageColorNode in colorNameNodeList)
                                     {
-                                        System.Xml.XmlNode pageColorNameAsNode = pageColorNode.SelectSingleNode("mmcPrint:name", xmlNsManagerForThumbnailImage);
+                                        global::System.Xml.XmlNode pageColorNameAsNode = pageColorNode.SelectSingleNode("mmcPrint:name", xmlNsManagerForThumbnailImage);
                                         string pageColorNameAsStr = string.Empty;
                                         if (null != pageColorNameAsNode)
                                         {
                                             pageColorNameAsStr = pageColorNameAsNode.InnerText;
                                         }
 
-                                        System.Xml.XmlNode colibriColorNode = pageColorNode.SelectSingleNode("mmcPrint:colibriStandard", xmlNsManagerForThumbnailImage);
+                                        global::System.Xml.XmlNode colibriColorNode = pageColorNode.SelectSingleNode("mmcPrint:colibriStandard", xmlNsManagerForThumbnailImage);
                                         if (null != colibriColorNode)
                                         {
                                             string xmpColorName = colibriColorNode.SelectSingleNode("mmcPrint:name", xmlNsManagerForThumbnailImage).InnerText;
@@ -220,7 +220,7 @@ namespace QUARORIO.CPTypes.StaticFct
                             #endregion MatchMyColor
 
                             #region Esko
-                            System.Xml.XmlNode eskoChannelsNode = rdfDescriptionNode.SelectSingleNode("egGr:inks", xmlNsManagerForThumbnailImage);
+                            global::System.Xml.XmlNode eskoChannelsNode = rdfDescriptionNode.SelectSingleNode("egGr:inks", xmlNsManagerForThumbnailImage);
                             // Esko is read only while no description has been captured yet. An
                             // earlier MatchMyColor or Esko match therefore blocks it, and the Esko
                             // list comes from a single description.
@@ -229,14 +229,14 @@ namespace QUARORIO.CPTypes.StaticFct
                                 //safty as we will take the first found definition only 
                                 completeColorXmpNode = rdfDescriptionNode.OuterXml;
 
-                                System.Xml.XmlNodeList colorNameNodeList = eskoChannelsNode.SelectNodes("rdf:Seq/rdf:li", xmlNsManagerForThumbnailImage);
+                                global::System.Xml.XmlNodeList colorNameNodeList = eskoChannelsNode.SelectNodes("rdf:Seq/rdf:li", xmlNsManagerForThumbnailImage);
                                 if (null != colorNameNodeList)
                                 {
                                     xmpColorDefinitionsByVendorLut.Add(new KeyValuePair<XMPVendor, IDictionary<string, string>>(XMPVendor.Esko, new Dictionary<string, string>()));
 
-                                    foreach (System.Xml.XmlNode pageColorNode in colorNameNodeList)
+                                    foreach (global::System.Xml.XmlNode pageColorNode in colorNameNodeList)
                                     {
-                                        System.Xml.XmlNode pageColorNameAsNode = pageColorNode.SelectSingleNode("egInk:name", xmlNsManagerForThumbnailImage);
+                                        global::System.Xml.XmlNode pageColorNameAsNode = pageColorNode.SelectSingleNode("egInk:name", xmlNsManagerForThumbnailImage);
                                         string pageColorNameAsStr = string.Empty;
                                         if (null != pageColorNameAsNode)
                                         {
@@ -257,14 +257,14 @@ namespace QUARORIO.CPTypes.StaticFct
                         }
                     }
                 }
-                catch (System.Xml.XPath.XPathException ex)
+                catch (global::System.Xml.XPath.XPathException ex)
                 {
                     Logging.LogException(ex);
                     // Only the dictionary is emptied here. completeColorXmpNode keeps any
                     // description already captured, and the method still returns success.
                     xmpColorDefinitionsByVendorLut.Clear();
                 }
-                catch (System.Xml.XmlException ex)
+                catch (global::System.Xml.XmlException ex)
                 {
                     Logging.LogException(ex);
                     xmpColorDefinitionsByVendorLut.Clear();
@@ -295,34 +295,34 @@ namespace QUARORIO.CPTypes.StaticFct
                     string xmp = (image.SourceImageDescription as IXMPSourceImageDescription).XMP;
                     if (!string.IsNullOrEmpty(xmp))
                     {
-                        System.Xml.XmlDocument xmlDocumentXmp = Tools.XML.XmlUtil.GetXmlDocumentFromString(xmp);
+                        global::System.Xml.XmlDocument xmlDocumentXmp = Tools.XML.XmlUtil.GetXmlDocumentFromString(xmp);
 
-                        System.Xml.XmlNamespaceManager xmlNsManagerForThumbnailImage = new System.Xml.XmlNamespaceManager(xmlDocumentXmp.NameTable);
+                        global::System.Xml.XmlNamespaceManager xmlNsManagerForThumbnailImage = new global::System.Xml.XmlNamespaceManager(xmlDocumentXmp.NameTable);
                         xmlNsManagerForThumbnailImage.AddNamespace("mmcColor", XMPDummyNamespaceValue);
                         xmlNsManagerForThumbnailImage.AddNamespace("rdf", XMPDummyNamespaceValue);
 
                         string deviceTransitionXpAth = @"mmcColor:colors";
 
                         //always have to iterate all rdf:description elements com as MatchMyColour we not know where data is exactly located
-                        foreach (System.Xml.XmlNode rdfDescriptionNode in xmlDocumentXmp.GetElementsByTagName("rdf:Description"))
+                        foreach (global::System.Xml.XmlNode rdfDescriptionNode in xmlDocumentXmp.GetElementsByTagName("rdf:Description"))
                         {
                             // Only the mmcColor:colors sequence is read, and it is always stored
                             // under the MatchMyColor key. completeColorXmpNode ends up holding the
                             // last description that has it.
-                            System.Xml.XmlNode xmlNodeDeviceTransition = rdfDescriptionNode.SelectSingleNode(deviceTransitionXpAth, xmlNsManagerForThumbnailImage);
+                            global::System.Xml.XmlNode xmlNodeDeviceTransition = rdfDescriptionNode.SelectSingleNode(deviceTransitionXpAth, xmlNsManagerForThumbnailImage);
                             if (null != xmlNodeDeviceTransition)
                             {
                                 //use the entire node to look for page transitions (since different vendors have different XPATH templates)   
                                 completeColorXmpNode = rdfDescriptionNode.OuterXml;
 
-                                System.Xml.XmlNodeList colorNameNodeList = xmlNodeDeviceTransition.SelectNodes("rdf:Seq/rdf:li", xmlNsManagerForThumbnailImage);
+                                global::System.Xml.XmlNodeList colorNameNodeList = xmlNodeDeviceTransition.SelectNodes("rdf:Seq/rdf:li", xmlNsManagerForThumbnailImage);
                                 if (null != colorNameNodeList)
                                 {
                                     xmpColorDefinitionsByVendorLut.Add(new KeyValuePair<XMPVendor, IDictionary<string, string>>(XMPVendor.MatchMyColor, new Dictionary<string, string>()));
 
-                                    foreach (System.Xml.XmlNode pageColorNode in colorNameNodeList)
+                                    foreach (global::System.Xml.XmlNode pageColorNode in colorNameNodeList)
                                     {
-                                        System.Xml.XmlNode pageColorNameAsNode = pageColorNode.SelectSingleNode("mmcColor:name", xmlNsManagerForThumbnailImage);
+                                        global::System.Xml.XmlNode pageColorNameAsNode = pageColorNode.SelectSingleNode("mmcColor:name", xmlNsManagerForThumbnailImage);
                                         if (null != pageColorNameAsNode)
                                         {
                                             // Each value is the full XML of its li element, not
@@ -339,12 +339,12 @@ namespace QUARORIO.CPTypes.StaticFct
                         }
                     }
                 }
-                catch (System.Xml.XPath.XPathException ex)
+                catch (global::System.Xml.XPath.XPathException ex)
                 {
                     Logging.LogException(ex);
                     xmpColorDefinitionsByVendorLut.Clear();
                 }
-                catch (System.Xml.XmlException ex)
+                catch (global::System.Xml.XmlException ex)
                 {
                     Logging.LogException(ex);
                     // As above, the dictionary is emptied but completeColorXmpNode stays as

@@ -3,7 +3,6 @@ using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.Tools;
-using QUARORIO.Tools.Data;
 using QUARORIO.Tools.XML;
 using System;
 using System.Collections.Generic;

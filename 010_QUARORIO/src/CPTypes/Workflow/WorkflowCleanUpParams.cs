@@ -507,7 +507,7 @@ namespace QUARORIO.CPTypes.Workflow
                     _deleteNonImagesTime = XmlTool.ReadXmlNodeInt(cleanUpNode, "nonImagesTimeOut", 60);
                 }
             }
-            catch (System.Xml.XmlException e)
+            catch (global::System.Xml.XmlException e)
             {
                 // Only XmlException is caught. On this path no change event is raised and the
                 // fields hold the Reset defaults.

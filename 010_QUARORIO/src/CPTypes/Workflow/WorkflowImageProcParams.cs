@@ -277,7 +277,7 @@ namespace QUARORIO.CPTypes.Workflow
 					_sharpness3D = XmlTool.ReadXmlNodeInt(node, "Sharpness3D", 0);
 				}
 			}
-			catch (System.Xml.XmlException e)
+			catch (global::System.Xml.XmlException e)
 			{
 				Trace.TraceError(string.Format("{0}: {1}: {2}", this.GetType().ToString(), "LoadFromXML", e.Message));
 				return false;

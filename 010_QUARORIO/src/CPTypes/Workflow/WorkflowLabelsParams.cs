@@ -1180,7 +1180,7 @@ namespace QUARORIO.CPTypes.Workflow
             }
             catch (XmlException xmlEx)
             {
-                System.Diagnostics.Trace.TraceError(string.Format("{0}: {1}: {2}", GetType().ToString(), "LoadFromXML", xmlEx.Message));
+                global::System.Diagnostics.Trace.TraceError(string.Format("{0}: {1}: {2}", GetType().ToString(), "LoadFromXML", xmlEx.Message));
                 return false;
             }
             // This raises the event even when FireChangedEvent is false, unlike the property
@@ -1317,7 +1317,7 @@ namespace QUARORIO.CPTypes.Workflow
             }
             catch (XmlException xmlEx)
             {
-                System.Diagnostics.Trace.TraceError(string.Format("{0}: {1}: {2}", GetType().ToString(), "SaveToXML", xmlEx.Message));
+                global::System.Diagnostics.Trace.TraceError(string.Format("{0}: {1}: {2}", GetType().ToString(), "SaveToXML", xmlEx.Message));
                 return false;
             }
 

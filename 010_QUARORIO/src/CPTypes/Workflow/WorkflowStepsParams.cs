@@ -53,7 +53,7 @@ namespace QUARORIO.CPTypes.Workflow
             _standards.Add(new WorkflowStandards());
 
             //events
-            _standards.ListChanged += new System.ComponentModel.ListChangedEventHandler(_standards_ListChanged);
+            _standards.ListChanged += new global::System.ComponentModel.ListChangedEventHandler(_standards_ListChanged);
         }
         #endregion
 
@@ -444,7 +444,7 @@ namespace QUARORIO.CPTypes.Workflow
                 // defaults and raises the event.
                 if (node == null)
                 {
-                    Trace.WriteLine(System.String.Format("{0}: {1}: {2}", this.GetType().ToString(), "LoadFromXML", "node is null"));
+                    Trace.WriteLine(global::System.String.Format("{0}: {1}: {2}", this.GetType().ToString(), "LoadFromXML", "node is null"));
                 }
                 else
                 {
@@ -462,7 +462,7 @@ namespace QUARORIO.CPTypes.Workflow
                     XmlNode nodesub = XmlTool.GetXmlNode(node, @"Standard");
                     if (nodesub == null)
                     {
-                        Trace.WriteLine(System.String.Format("{0}: {1}: {2}", this.GetType().ToString(), "LoadFromXML", "standard node is null"));
+                        Trace.WriteLine(global::System.String.Format("{0}: {1}: {2}", this.GetType().ToString(), "LoadFromXML", "standard node is null"));
                     }
                     else
                     {
@@ -646,7 +646,7 @@ namespace QUARORIO.CPTypes.Workflow
             {
                 if (!_nameSameAsInput && this._name == String.Empty)
                     return false;
-                if (this._destinationFolder == string.Empty || !System.IO.Directory.Exists(this._destinationFolder))
+                if (this._destinationFolder == string.Empty || !global::System.IO.Directory.Exists(this._destinationFolder))
                     return false;
 
 

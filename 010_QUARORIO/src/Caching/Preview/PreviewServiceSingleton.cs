@@ -9,6 +9,7 @@ using QUARORIO.Cache.Interface;
 namespace QUARORIO.Caching.Preview
 {
     using Image = global::System.Drawing.Image;
+    using BasicTools = global::BasicTools;
 	[global::BasicTools.Logging.Log("Preview")]
     public class PreviewServiceSingleton
 	{

@@ -4,7 +4,6 @@ using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.System;
 using QUARORIO.ExportImport.ComparerClasses.Constants;
 using QUARORIO.CPTypes.Printer;
-using QUARORIO.Caching.Model;
 using QUARORIO.Caching.Interfaces;
 using System;
 

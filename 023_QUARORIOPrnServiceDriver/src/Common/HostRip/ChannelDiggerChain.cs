@@ -6,6 +6,7 @@ using QUARORIO.BasicTypes;
 using QUARORIO.BasicTypes.Interfaces;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPInterop;
+using ChannelDiggerBridge;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.PrnService.Common;
 using QUARORIO.PrnShared.Api.Capabilities;
@@ -120,31 +121,31 @@ namespace QUARORIO.PrnService.Driver.Common.HostRip
             bool isSameId = false;
             switch (currentChannnelInfo.ChType)
             {
-                case ChannelType.Cyan:
+                case CPInterop.ChannelType.Cyan:
                     if(currentNewChannelID == "devm::cyan")
                     {
                         isSameId = true;
                     }
                     break;
-                case ChannelType.Magenta:
+                case CPInterop.ChannelType.Magenta:
                     if(currentNewChannelID == "devm::magenta")
                     {
                         isSameId = true;
                     }
                     break;
-                case ChannelType.Yellow:
+                case CPInterop.ChannelType.Yellow:
                     if(currentNewChannelID == "devm::yellow")
                     {
                         isSameId = true;
                     }
                     break;
-                case ChannelType.Black:
+                case CPInterop.ChannelType.Black:
                     if(currentNewChannelID == "devm::black")
                     {
                         isSameId = true;
                     }
                     break;
-                case ChannelType.Spotter:
+                case CPInterop.ChannelType.Spotter:
                     // A spot channel matches only by its non-empty spot name.
                     if(!string.IsNullOrEmpty(currentChannnelInfo.SpotName) && currentNewChannelID == currentChannnelInfo.SpotName)
                     {

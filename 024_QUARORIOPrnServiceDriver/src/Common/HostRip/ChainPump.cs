@@ -54,6 +54,15 @@ namespace QUARORIO.PrnService.Driver.Common.HostRip
             get { return mOverrideMessage; }
             set { mOverrideMessage = value; }
         }
+
+        /// <summary>
+        /// A COM call of the chain failed with the HRESULT hr; causedIn names the interface.
+        /// </summary>
+        public ChainPumpComException(int hr, string causedIn)
+            : base(string.Empty, new System.Runtime.InteropServices.COMException(null, hr))
+        {
+            _causedIn = causedIn;
+        }
     }
 
     /// <summary>
@@ -162,6 +171,27 @@ namespace QUARORIO.PrnService.Driver.Common.HostRip
             _progress = null;
             // Volatile so a null or changed pointer written on one thread is seen on others.
             _unmanaged = null;
+        }
+
+        /// <summary>
+        /// Progress of the pumping; null while no native pump reports it.
+        /// </summary>
+        public QUARORIO.PrnShared.Api.IProgress<ProgressPhases> Progress
+        {
+            get { return _progress; }
+        }
+
+        // The native pump that moves the image lines from the reading chain into a writer or the
+        // printer's raster sink is part of the RIP engine, which is not present here.
+
+        public void PumpChain(object read, IHwPrintJob hwJob, int bytesPerLine, int height, int outputHeight)
+        {
+            throw new InvalidOperationException("The RIP engine is not available; no image lines can be pumped to the printer.");
+        }
+
+        public void PumpChain(object read, object write, int bytesPerLine, int height, int outputHeight)
+        {
+            throw new InvalidOperationException("The RIP engine is not available; no image lines can be pumped to the writer.");
         }
     }
 }

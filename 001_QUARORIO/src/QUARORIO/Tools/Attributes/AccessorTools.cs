@@ -9,7 +9,7 @@ namespace QUARORIO.Tools.Attributes
         /// Returns the public method with these exact parameter types only if its return type
         /// matches exactly. A derived return type does not count.
         /// </summary>
-        internal static MethodInfo ReflectSignatur(Type type, string methodName, Type expectedReturnType, Type[] expectedParameterTypes)
+        internal static MethodInfo ReflectSignatur(Type type, string methodName, Type expectedReturnType, params Type[] expectedParameterTypes)
         {
             if (!string.IsNullOrEmpty(methodName))
             {

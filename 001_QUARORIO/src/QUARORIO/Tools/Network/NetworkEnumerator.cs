@@ -49,7 +49,7 @@ namespace QUARORIO.Tools.Network
             {
                 if ((int)ErrorCodes.ACCESS_DENIED == (int)_retVal)
                 {
-                    errorMsg = BasicTools.Properties.Resources.AccessDenied;
+                    errorMsg = global::BasicTools.Properties.Resources.AccessDenied;
                     return false;  //Access denied errors are caught at the file operation that are carried out
                 }
                 else if ((int)ErrorCodes.ERROR_EXTENDED_ERROR == (int)_retVal)

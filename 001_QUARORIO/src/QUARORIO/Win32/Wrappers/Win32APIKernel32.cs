@@ -28,6 +28,13 @@ namespace QUARORIO.Win32.Wrappers
 		public static extern int ReadProcessMemory(IntPtr hProcess, IntPtr lpBaseAddress, IntPtr lpBuffer, int nSize, ref uint lpNumberOfBytesRead);
 
 		[DllImport(Kernel32, SetLastError = true)]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		public static extern bool AllocConsole();
+
+		[DllImport(Kernel32)]
+		public static extern IntPtr GetConsoleWindow();
+
+		[DllImport(Kernel32, SetLastError = true)]
 		public static extern int WriteProcessMemory(IntPtr hProcess, IntPtr lpBaseAddress, IntPtr lpBuffer, int nSize, ref uint lpNumberOfBytesWritten);
 	}
 }

@@ -59,7 +59,7 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
                     var mxn = image.ColorProcess.UsedProfile as IMXN;
 
                     // preference is dot proof if proof
-                    if (!string.IsNullOrEmpty(mxn.DotProofProfile) && image.ColorProcess.ProofType == ProofType.Actual)
+                    if (!string.IsNullOrEmpty(mxn.DotProofProfile) && image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
                     {
                         iccProfileFileName = mxn.DotProofProfile;
                     }
@@ -153,7 +153,7 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
                     var mxn = image.ColorProcess.UsedProfile as IMXN;
                     // MXN uses the dot proof profile for an actual proof or when contone is empty;
                     // the dot proof name may itself be empty, which only strips the prefixes.
-                    if (image.ColorProcess.ProofType == ProofType.Actual || string.IsNullOrEmpty(mxn.ContoneProfile))
+                    if (image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof || string.IsNullOrEmpty(mxn.ContoneProfile))
                     {
                         ModifyImageChannelsForMultiICCColorProof(
                         mxn.DotProofProfile,

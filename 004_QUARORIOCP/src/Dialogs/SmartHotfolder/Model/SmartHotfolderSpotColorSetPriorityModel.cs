@@ -1,6 +1,7 @@
 using QUARORIO.CPTypes.Classes;
 using System.Collections.Generic;
 using System.Linq;
+using BasicTypes.Binding;
 
 namespace QUARORIO.CP.Dialogs.SmartHotfolder.Model
 {

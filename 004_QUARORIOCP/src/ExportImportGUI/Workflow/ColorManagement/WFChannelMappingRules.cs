@@ -2,7 +2,6 @@
 
 using AppEnv = QUARORIO.CP.ExportImportGUI.General.QuarorioExportImportGUIConstants;
 using Interfaces = QUARORIO.CPTypes.Interfaces;
-using Response = QUARORIO.CP.ExportImportGUI.General.Response;
 using TableLayoutControl = QUARORIO.CP.ExportImportGUI.General.TableLayoutControl;
 
 using QUARORIO.CPTypes.Classes;

@@ -264,7 +264,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
         {
             if (keyData == Keys.F1)
             {
-                BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
+                global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
                 return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);

@@ -1,7 +1,6 @@
 #region Imports
 
 using AppEnv = QUARORIO.CP.ExportImportGUI.General.QuarorioExportImportGUIConstants;
-using Response = QUARORIO.CP.ExportImportGUI.General.Response;
 using TableLayoutControl = QUARORIO.CP.ExportImportGUI.General.TableLayoutControl;
 
 using QUARORIO.CPTypes.System;

@@ -227,7 +227,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.PrintSettings
         {
             if (keyData == Keys.F1)
             {
-                var helpInstance = BasicTools.Help.QuarorioRipHelp.Instance;
+                var helpInstance = global::BasicTools.Help.QuarorioRipHelp.Instance;
                 // The help topic comes from the context-help attribute on this class, which is why
                 // this control is passed in.
                 helpInstance.ShowContextHelp(null, this);

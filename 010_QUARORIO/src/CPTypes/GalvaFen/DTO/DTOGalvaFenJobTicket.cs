@@ -138,10 +138,10 @@ namespace QUARORIO.CPTypes.GalvaFen.DTO
             /// </summary>
             public void SetXml(string xml)
             {
-                using (System.IO.StringReader reader = new System.IO.StringReader(xml))
+                using (global::System.IO.StringReader reader = new global::System.IO.StringReader(xml))
                 {
-                    System.Xml.XmlReader xmlReader = System.Xml.XmlReader.Create(reader);
-                    System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(DTOGalvaFenJobTicketContext));
+                    global::System.Xml.XmlReader xmlReader = global::System.Xml.XmlReader.Create(reader);
+                    global::System.Xml.Serialization.XmlSerializer serializer = new global::System.Xml.Serialization.XmlSerializer(typeof(DTOGalvaFenJobTicketContext));
 
                     object data = serializer.Deserialize(xmlReader);
 
@@ -158,9 +158,9 @@ namespace QUARORIO.CPTypes.GalvaFen.DTO
 
             public string GetXml()
             {
-                using (System.IO.TextWriter sw = new System.IO.StringWriter())
+                using (global::System.IO.TextWriter sw = new global::System.IO.StringWriter())
                 {
-                    System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(DTOGalvaFenJobTicketContext));
+                    global::System.Xml.Serialization.XmlSerializer serializer = new global::System.Xml.Serialization.XmlSerializer(typeof(DTOGalvaFenJobTicketContext));
                     serializer.Serialize(sw, this);
 
                     return sw.ToString();

@@ -107,7 +107,7 @@ namespace QUARORIO.CPTypes.Interfaces.Dialog
         /// </summary>
         public PageSelectionInfo()
         {
-            _pages = new System.Collections.Generic.List<string>();
+            _pages = new global::System.Collections.Generic.List<string>();
         }
 
         /// <summary>
