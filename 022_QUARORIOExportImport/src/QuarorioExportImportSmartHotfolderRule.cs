@@ -275,13 +275,13 @@ namespace QUARORIO.ExportImport
 
                 // compare the imported and targeted SHFR, and get the list of differences
                 List<KeyValuePair<string, string>> diffs;
-                CompareResult compareResultOutcome = ComparerFactory.Instance.CreateSmartHotfolderRuleComparer().CompareTo(_smartHotfolderRule, targetSHFR, out diffs);
+                ComparerClasses.Constants.QuarorioComparerConstantsEnums.QuarorioCompareResult compareResultOutcome = (ComparerClasses.Constants.QuarorioComparerConstantsEnums.QuarorioCompareResult)ComparerFactory.Instance.CreateSmartHotfolderRuleComparer().CompareTo(_smartHotfolderRule, targetSHFR, out diffs);
 
                 compareResult.DataTypeDifferences = diffs;
 
-                // Only a MoreRecent outcome can overwrite; any other outcome is treated as
+                // Only a NotEqual outcome can overwrite; any other outcome is treated as
                 // identical and blocks import.
-                if (compareResultOutcome == CompareResult.MoreRecent)
+                if (compareResultOutcome == ComparerClasses.Constants.QuarorioComparerConstantsEnums.QuarorioCompareResult.NotEqual)
                 {
                     List<Guid> selectedShfrList = new List<Guid>();
                     selectedShfrList.Add(_smartHotfolderRule.ID);

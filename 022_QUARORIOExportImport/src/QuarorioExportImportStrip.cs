@@ -393,7 +393,7 @@ namespace QUARORIO.ExportImport
 				XmlDocument xmlDoc = new XmlDocument();
 				xmlDoc.LoadXml(_stripCache.Xml);
 
-				AddChartTagResult chartTagAddResult = CommonStripHelpers.AddChartTag(xmlDoc, ExportImportSystem, _stripCache.ID, this._stripCache.Name);
+				QUARORIO.CPTypes.QuarorioResult.IQuarorioResult chartTagAddResult = CommonStripHelpers.AddChartTag(xmlDoc, ExportImportSystem, _stripCache.ID, this._stripCache.Name);
 
 				if (chartTagAddResult.Category != QUARORIO.CPTypes.QuarorioResult.QuarorioResultCategory.Success)
 				{

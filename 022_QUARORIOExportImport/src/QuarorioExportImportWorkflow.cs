@@ -20,6 +20,7 @@ using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.ExportImport;
+using static QUARORIO.CPTypes.ExportImport.QuarorioExportImportConstantsEnums;
 using QUARORIO.CPTypes.Interfaces.ConversionRules;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.CPTypes.Interfaces.RemoteProofing;

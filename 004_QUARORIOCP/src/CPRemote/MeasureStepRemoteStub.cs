@@ -12,6 +12,7 @@ using CPRemoteTypes;
 using RemoteTools.RemoteEvents;
 using RemoteTools.RemoteProperties;
 using QUARORIO.Shared.Measurement.Events;
+using ValleTro.Controls.Table.Elements;
 
 namespace CPRemote
 {

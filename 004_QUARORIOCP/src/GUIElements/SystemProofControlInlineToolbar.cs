@@ -1,6 +1,5 @@
 using System;
 using QUARORIO.CPTypes.System;
-using Interop.ChooseLngLib;
 using System.Windows.Forms;
 using System.Threading;
 using System.Drawing;

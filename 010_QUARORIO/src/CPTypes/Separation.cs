@@ -7,6 +7,7 @@ namespace QUARORIO.CPTypes
   {
     AllToCmykSepFiles,
     AllToRgbSepFiles,
-    AllSep
+    AllSep,
+    AllToDefault
   }
 }

@@ -437,10 +437,10 @@ namespace QUARORIO.ExportImport.ComparerClasses
             if (aStdDetail.InstallationVersion != bStdDetail.InstallationVersion)
                     return 1;
 
-            // Runs only when everything above matched. Any result other than EqualContinue is
+            // Runs only when everything above matched. Any result other than Equal is
             // passed back as its integer value, so callers may receive codes other than 0 and 1.
             QuarorioComparerConstantsEnums.QuarorioCompareResult currentUpgradeReason = QuarorioComparerHelper.CheckRelatedCalibrationSets(aStdDetail.CaliContainerIDs, bStdDetail.CaliContainerIDs);
-            if (currentUpgradeReason != QuarorioComparerConstantsEnums.QuarorioCompareResult.EqualContinue)
+            if (currentUpgradeReason != QuarorioComparerConstantsEnums.QuarorioCompareResult.Equal)
             {
                 result = (int)currentUpgradeReason;
             }
@@ -517,7 +517,7 @@ namespace QUARORIO.ExportImport.ComparerClasses
             // The calibration-set check also appends its differences to the list, labelled as
             // belonging to a Standard.
             QuarorioComparerConstantsEnums.QuarorioCompareResult currentUpgradeReason = QuarorioComparerHelper.CheckRelatedCalibrationSets(aStdDetail.CaliContainerIDs, bStdDetail.CaliContainerIDs, QuarorioExportImportResource.Standard, differences);
-            if (currentUpgradeReason != QuarorioComparerConstantsEnums.QuarorioCompareResult.EqualContinue)
+            if (currentUpgradeReason != QuarorioComparerConstantsEnums.QuarorioCompareResult.Equal)
             {
                 // This replaces the accumulated result, including a 1 set by an earlier field. The
                 // caller then sees the calibration-set code instead.

@@ -26,6 +26,7 @@ namespace QUARORIO.ExportImport.FTP
         private FtpUploadStatus _ftpUploadStatus;
         private int _progressPercent;
         private double _uploadSpeed;
+        private bool _isCancelled;
         /// <summary>
         /// DateTime.MaxValue marks a task that has not completed yet.
         /// </summary>
@@ -75,6 +76,7 @@ namespace QUARORIO.ExportImport.FTP
             this._ftpUploadStatus = ftpUploadTask.FtpUploadStatus;
             this._progressPercent = ftpUploadTask.ProgressPercent;
             this._uploadSpeed = ftpUploadTask.UploadSpeed;
+            this._isCancelled = ftpUploadTask.IsCancelled;
             this._completedTime = ftpUploadTask.CompletedTime;            
         }
 
@@ -183,6 +185,18 @@ namespace QUARORIO.ExportImport.FTP
             set
             {
                 this._uploadSpeed = value;
+            }
+        }
+
+        public bool IsCancelled
+        {
+            get
+            {
+                return this._isCancelled;
+            }
+            set
+            {
+                this._isCancelled = value;
             }
         }
 

@@ -111,7 +111,7 @@ namespace QUARORIO.ExportImport.FTP
                         {
                             if (_firstStart)
                             {
-                                if (_state == ServiceState.Unknown)
+                                if (_state == ServiceState.Init)
                                 {
                                     SetState(ServiceState.Setup);
                                 }

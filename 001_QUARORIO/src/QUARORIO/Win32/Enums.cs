@@ -81,4 +81,14 @@ namespace QUARORIO.Win32
 		ERROR_NO_MORE_ITEMS = 259,
 		ERROR_EXTENDED_ERROR = 1208
 	}
+
+	/// <summary>
+	/// Virtual-key codes of the mouse buttons (GetKeyState).
+	/// </summary>
+	public enum VirtualKeys
+	{
+		VK_LBUTTON = 0x01,
+		VK_RBUTTON = 0x02,
+		VK_MBUTTON = 0x04
+	}
 }

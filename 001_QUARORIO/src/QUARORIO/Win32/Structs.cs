@@ -32,6 +32,24 @@ namespace QUARORIO.Win32
 			right = rectangle.Right;
 			bottom = rectangle.Bottom;
 		}
+
+		/// <summary>
+		/// the width; setting it moves the right edge
+		/// </summary>
+		public int Width
+		{
+			get { return right - left; }
+			set { right = left + value; }
+		}
+
+		/// <summary>
+		/// the height; setting it moves the bottom edge
+		/// </summary>
+		public int Height
+		{
+			get { return bottom - top; }
+			set { bottom = top + value; }
+		}
 	}
 
 	/// <summary>

@@ -63,7 +63,16 @@ namespace QUARORIO.BasicTypes.Types
         Left,
         Right,
         Top,
-        Bottom
+        Bottom,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        Strip_placed_at_BOTTOM = Bottom,
+        Strip_placed_at_RIGHT = Right,
+        Strip_placed_at_LEFT = Left,
+        Strip_placed_at_TOP = Top,
+        Label_placed_at_right = Right,
+        Label_Placed_at_bottom = Bottom
     }
 
 
@@ -71,7 +80,12 @@ namespace QUARORIO.BasicTypes.Types
     public enum SptType
     {
         sptScreen,
-        sptSolid
+        sptSolid,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        UseByDefault = sptScreen,
+        DefaultSpt = sptScreen
     }
 
     /// <summary>
@@ -94,7 +108,11 @@ namespace QUARORIO.BasicTypes.Types
     public enum MarkerLineType
     {
         Solid,
-        Dash
+        Dash,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        Type1 = Solid
     }
 
     /// <summary>
@@ -109,7 +127,30 @@ namespace QUARORIO.BasicTypes.Types
         ioPortrait,
         ioLandscape,
         ioNoRotate,
-        ioReset
+        ioReset,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        AlreadyLandscape,
+        PortraitAndFlip,
+        ReverseLandscape,
+        Rotate90Degrees,
+        Undefined,
+        Landscape = ioLandscape,
+        Portrait = ioPortrait,
+        NoRotate = ioNoRotate,
+        Auto = ioAuto,
+        Automatic = ioAuto,
+        Default = ioAuto,
+        IO_Portrait = ioPortrait,
+        IO_Landscape = ioLandscape,
+        IO_Auto = ioAuto,
+        IO_None = ioNoRotate,
+        None = ioNoRotate,
+        NeverRotated = ioNoRotate,
+        BothNotRotated = ioNoRotate,
+        ForcePortrait = ioPortrait,
+        ForceLandscape = ioLandscape
     }
 
     [Guid("8BDB4954-BC19-4dab-A0B1-088EDA7BD530")]
@@ -117,7 +158,16 @@ namespace QUARORIO.BasicTypes.Types
     {
         oioNoRotate,
         oioPortrait,
-        oioLandscape
+        oioLandscape,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        AlreadyLandscape,
+        Rotate90,
+        Rotate270,
+        NoRotate = oioNoRotate,
+        ForcePortrait = oioPortrait,
+        ForceLandscape = oioLandscape
     }
 
     [Guid("A0E858D8-1692-4b5c-A692-6A61F0269909")]
@@ -126,7 +176,18 @@ namespace QUARORIO.BasicTypes.Types
         mirNone,
         mirHorizontal,
         mirVertical,
-        mirBoth
+        mirBoth,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        M_NONE = mirNone,
+        None = mirNone,
+        M_HOR = mirHorizontal,
+        Horizontally = mirHorizontal,
+        M_VER = mirVertical,
+        Vertically = mirVertical,
+        M_BOTH = mirBoth,
+        Both = mirBoth
     }
 
     /// <summary>
@@ -184,7 +245,11 @@ namespace QUARORIO.BasicTypes.Types
         Unknown = 0,
         Unsupported,
         Mandatory,
-        Optional
+        Optional,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        Show
     }
 
     [Guid("C1E05931-C973-49d0-81DE-145F52756CC0")]
@@ -199,7 +264,18 @@ namespace QUARORIO.BasicTypes.Types
     {
         hfsmStandard,
         hfsmFull,
-        hfsmAdaptive
+        hfsmAdaptive,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        SearchPreferred,
+        Diamond,
+        HighSpeed,
+        HighQuality,
+        Standard = hfsmStandard,
+        StandartMode = hfsmStandard,
+        FullSizeMode = hfsmFull,
+        AdaptiveMode = hfsmAdaptive
     }
 
     [Guid("47BAA3FD-784B-4a89-B82D-28DD05F686F7")]
@@ -241,7 +317,37 @@ namespace QUARORIO.BasicTypes.Types
         JobStandardStrip,
         JobCalibrationStrip,
         JobProfileStrip,
-        ImageStandardStrip
+        ImageStandardStrip,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        LiveProof,
+        Proofing,
+        ProofingAndProofMetadata,
+        Proof,
+        CaliControl,
+        CreateMxn,
+        Control,
+        Measurement,
+        Separation,
+        ColorProcess,
+        ColorProcessWithIndexChannel,
+        Linearization,
+        CaliOnProof,
+        CaliOnly,
+        StripProcessTypeProofControl,
+        CreateMxnPdf,
+        Copy,
+        AllImages,
+        FastRIP,
+        StripProcessTypeNone = Unknown,
+        CalibrationStrip = JobCalibrationStrip,
+        StripProcessTypeJobCalibration = JobCalibrationStrip,
+        PrinterCalibration = JobCalibrationStrip,
+        Calibration = JobCalibrationStrip,
+        ProfilingGenericStrip = JobProfileStrip,
+        JobProof = JobStandardStrip,
+        Proofstrip = JobStandardStrip
     }
 
     [Guid("B37B3357-D560-4d78-81EF-0FC79DCE124B")]
@@ -250,7 +356,20 @@ namespace QUARORIO.BasicTypes.Types
         markNo,
         markInside,
         markOutside,
-        markBoth
+        markBoth,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        TopRight,
+        Always,
+        NoPaperTint,
+        Cross,
+        CropCross,
+        None = markNo,
+        DoNotAppear = markNo,
+        Inside = markInside,
+        Outside = markOutside,
+        UpperAndLower = markBoth
     }
 
 
@@ -267,7 +386,41 @@ namespace QUARORIO.BasicTypes.Types
         cspAuto,
         cspShort,
         cspLongShort,
-        cspLeft
+        cspLeft,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        Top,
+        Landscape,
+        Long,
+        Portrait,
+        LongEdge,
+        CaliStripTopProofStrip,
+        Trailer,
+        RightCenteredLength,
+        RightCenteredWidth,
+        TopLeft,
+        Calibration,
+        ProofStripTopCaliStrip,
+        Outside,
+        InsideOnColorPatch,
+        InsideSprintHorizontal,
+        InsideSprintVertical,
+        Inside,
+        BottomRight,
+        AnchorRight,
+        Bottom = cspBottom,
+        Down = cspBottom,
+        Below = cspBottom,
+        Right = cspRight,
+        Left = cspLeft,
+        Auto = cspAuto,
+        Short = cspShort,
+        ShortEdge = cspShort,
+        NotSet = cspNone,
+        No = cspNone,
+        Up = Top,
+        Above = Top
     } ;
 
     [Guid("B85DD8DD-7D04-4512-B23D-A52FD2B9603A")]
@@ -275,14 +428,32 @@ namespace QUARORIO.BasicTypes.Types
     {
         spmWithout,
         spmWithColorProfile,
-        spmWithPrintercali
+        spmWithPrintercali,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        NoColorManagement = spmWithout,
+        WithProfileAndPrinterCalibration = spmWithColorProfile,
+        WithPrinterCalibration = spmWithPrintercali
     };
 
     [Guid("0E11279F-605C-46f7-A3A0-65981345AF3B")]
     public enum SpotCombineType
     {
         ctAdd,
-        ctMultiply
+        ctMultiply,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        KEEP,
+        Undefined,
+        CombineBeforeHT,
+        Source,
+        Opaque,
+        KnockOut,
+        ColorMaskCombine,
+        Multiply = ctMultiply,
+        Normal = ctAdd
     }
 
 
@@ -302,7 +473,19 @@ namespace QUARORIO.BasicTypes.Types
         Rgb,
         Gray,
         Separation,
-        Custom
+        Custom,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        AllSeparationCMYK,
+        DeviceN,
+        OutputColorSpaceMultiChannel,
+        Pantone_x3,
+        CMYK = Cmyk,
+        DeviceCmyk = Cmyk,
+        OutputColorSpaceCMYK = Cmyk,
+        RGB = Rgb,
+        DeviceSeparation = Separation
     }
 
     [Guid("EB83484D-435C-4837-A4CE-624ADCFB6C51")]
@@ -315,7 +498,28 @@ namespace QUARORIO.BasicTypes.Types
         ICC,
         Mxc,
         Mxn,
-        Mxd
+        Mxd,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        Calib5,
+        ContoneandDotProof,
+        MxnDotProofProfile,
+        mptXCG,
+        Calib5fG,
+        Calib5fD,
+        HTM2,
+        EPL2,
+        OEMGMGDriver,
+        OEM,
+        CT,
+        MeasurementType,
+        PJTF,
+        Defaultconfiguration,
+        PrintProfile,
+        MonoPrintProfile,
+        LightnessLinearizationProfile,
+        PreLinForCanonIPF
     }
 
     [Guid("C33FDB39-922F-488a-B6CF-2193292910C6")]
@@ -323,21 +527,82 @@ namespace QUARORIO.BasicTypes.Types
     public enum LengthUnit
     {
         mm,
-        inch
+        inch,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        MetreUnit,
+        Meters,
+        Micron,
+        Point,
+        Tenth_Millimeters,
+        InLP,
+        Unknown,
+        NotSet,
+        Undefined,
+        Inch = inch,
+        INCH = inch,
+        Inches = inch,
+        InchUnit = inch,
+        luInch = inch,
+        Imperial = inch,
+        Millimeter = mm,
+        MM = mm,
+        Millimeters = mm,
+        Milimeter = mm,
+        MilliMeters = mm,
+        MILLIMETER = mm,
+        MilliMeter = mm,
+        millimeter = mm,
+        Millimetre = mm,
+        UNIT_POINT = Point
     }
 
     [Guid("D722F402-75B8-489a-B3B9-183F8FD89264")]
     public enum ResolutionUnit
     {
         ppm,
-        dpi
+        dpi,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        DotPerCentimeter,
+        cm,
+        PixelPerLength,
+        PixelPerAreaInch,
+        DPI = dpi,
+        DotPerInch = dpi,
+        DotsPerInch = dpi,
+        PPI = dpi,
+        pixelsPerInch = dpi,
+        ruPixelPerInch = dpi,
+        Inches = dpi
     }
 
     [Guid("BF94FB8A-B426-4be8-9659-F607F982AFE5")]
     public enum ScreenSizeUnit
     {
         lpcm,
-        lpi
+        lpi,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        CentimeterPerProcessInch,
+        MM,
+        Microns,
+        LPI = lpi,
+        Lpi = lpi,
+        LPi = lpi,
+        ssLpi = lpi,
+        suLpi = lpi,
+        ScreenSizeUnitLPI = lpi,
+        Linesperinch = lpi,
+        Inch = lpi,
+        inch = lpi,
+        Imperial = lpi,
+        LinesPerCm = lpcm,
+        Cm = lpcm,
+        Mm = MM
     }
 
     [Guid("B2F7E9A6-A73F-4b76-9BCB-290675B396EB")]
@@ -348,7 +613,37 @@ namespace QUARORIO.BasicTypes.Types
         lImgRotateAndScale,
         lImgCenterAndCrop,
         lImgScale,
-        lImgTiling
+        lImgTiling,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        Tumble90,
+        MiddleBottom,
+        MiddleTop,
+        AbsoluteCenter,
+        TilingSizeBased,
+        ResizeImageDependingPrintOutSize,
+        NeverResizeAndPrintLarge,
+        ResizeToNextSmallerSupportedMedia,
+        Allow_Rotate_KeepOrientation,
+        Force_Rotate,
+        NeverPrintLarge,
+        PortraitAndFlipped,
+        PortraitAndFlippedForbidden,
+        PortraitForced,
+        LandscapeAndFlipped,
+        LandscapeAndFlippedForbidden,
+        LandscapeForced,
+        Tile = lImgTiling,
+        Rotate = lImgRotate,
+        Allow_Rotate = lImgRotate,
+        CentreCrop = lImgCenterAndCrop,
+        CentreCropRotate = lImgRotateCenterAndCrop,
+        RotateCentreCrop = lImgRotateCenterAndCrop,
+        ScaleToFit = lImgScale,
+        FitToPrintable = lImgScale,
+        ShrinkToPrintingArea = lImgScale,
+        RotateScaleToFit = lImgRotateAndScale
     }
 
     [Guid("847297FB-8169-4208-A7A4-9C6467D9236C")]
@@ -357,7 +652,47 @@ namespace QUARORIO.BasicTypes.Types
         rot0,
         rot90,
         rot180,
-        rot270
+        rot270,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        Portrait,
+        Landscape,
+        AutoPortrait,
+        doNotCare,
+        forceNinetyDeg,
+        Hor,
+        Ver,
+        MaxHor,
+        R0 = rot0,
+        eNotRotated = rot0,
+        None = rot0,
+        Normal = rot0,
+        RotationNone = rot0,
+        NoRotation = rot0,
+        upright = rot0,
+        Original = rot0,
+        Default = rot0,
+        R90 = rot90,
+        e90 = rot90,
+        Rotation90 = rot90,
+        ROTATE_90 = rot90,
+        RotationCW90 = rot90,
+        Rotated90CW = rot90,
+        Right90 = rot90,
+        Rotate90right = rot90,
+        ninetyDeg = rot90,
+        R180 = rot180,
+        e180 = rot180,
+        Up180 = rot180,
+        Rotated180 = rot180,
+        R270 = rot270,
+        e270_counterclockwize = rot270,
+        Rotation270 = rot270,
+        ROTATE_270 = rot270,
+        Left90 = rot270,
+        Rotated90CCW = rot270,
+        Rotate90Left = rot270
     }
 
     [Guid("7B6E77A0-6883-445b-90A3-5E7454E5970E")]
@@ -379,7 +714,11 @@ namespace QUARORIO.BasicTypes.Types
         pdftTIFF,
         pdftScitexCT,
         pdftJPEG,
-        pdftPhotoEps
+        pdftPhotoEps,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        TIFF = pdftTIFF
     }
 
     [Guid("51312BA8-EAF8-44ef-B738-64409C5128FC")]
@@ -387,7 +726,22 @@ namespace QUARORIO.BasicTypes.Types
     {
         DefinedProfile,
         EmbeddedIfDefined,
-        Embedded
+        Embedded,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        AsIs,
+        Apply,
+        UseIfAvail = EmbeddedIfDefined,
+        Defined = DefinedProfile,
+        UseStandard = DefinedProfile,
+        Ignore = DefinedProfile,
+        No = DefinedProfile,
+        Use = Embedded,
+        EmbeddedOnly = Embedded,
+        Yes = Embedded,
+        UseImageDefined = Embedded,
+        UseFileDefined = Embedded
     }
 
     [Guid("682FF0AA-F3BA-4bc9-AA2E-EC40BE207034")]
@@ -425,7 +779,20 @@ namespace QUARORIO.BasicTypes.Types
     public enum PDFProcessing
     {
         No,
-        XoneXthree
+        XoneXthree,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        ConversionIfNeeded,
+        PrefarablyColorimetric,
+        PrefarablyGeomitric,
+        Init4Box,
+        None = No,
+        DontConvert = No,
+        PDFX1_PDFX3 = XoneXthree,
+        Convert = XoneXthree,
+        AlwaysConvert = XoneXthree,
+        On = XoneXthree
     }
 
     [Guid("871A75F9-CD03-4dbd-8E42-91424E62AAB4")]
@@ -433,7 +800,11 @@ namespace QUARORIO.BasicTypes.Types
     {
         pcUncoded,
         pcOriginal,
-        pcFlate
+        pcFlate,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        Flate = pcFlate
     }
 
     [Guid("B85F4281-1021-4529-B25B-520EC37C7B2B")]
@@ -442,7 +813,11 @@ namespace QUARORIO.BasicTypes.Types
         icUncoded,
         icOriginal,
         icFlate,
-        icDCT
+        icDCT,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        Flate = icFlate
     }
 
     [Guid("1281C37D-2233-40E3-AC74-D9616B429120")]
@@ -451,6 +826,15 @@ namespace QUARORIO.BasicTypes.Types
         V1,
         V2,
         V3,
-        Unknown
+        Unknown,
+        /// <summary>
+        /// The names other parts use: another name of a value above, or a further value.
+        /// </summary>
+        ImageBasedLabel,
+        v46,
+        Version4,
+        NotSpecified = Unknown,
+        v2 = V2,
+        Version30 = V3
     }
 }

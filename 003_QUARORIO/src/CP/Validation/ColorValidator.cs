@@ -32,6 +32,7 @@ using QUARORIO.CPTypes;
 
 namespace QUARORIO.CP.Validation
 {
+    using Settings = QUARORIO.CacheStructure.Properties.Settings;
     /// <summary>
     /// Validates colour settings for a job or image. Results are collected per element in
     /// valResults. Errors found in the data are added as messages, and a failed IQuarorioResult is

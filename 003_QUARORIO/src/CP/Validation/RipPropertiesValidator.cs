@@ -175,7 +175,7 @@ namespace QUARORIO.CP.Validation
             // A screen set is required in Separation mode when ScreenSet is the empty Guid. The
             // same error is raised in Proof mode whenever the proof type is Dot.
             if ((image.RipProperties.RipOutputMode == Types.RipOutputMode.Separation && image.RipProperties.ScreenSet == System.Guid.Empty) ||
-                (image.RipProperties.RipOutputMode == Types.RipOutputMode.Proof && image.ColorProcess.ProofType == (int)DotProof.Type.Dot))
+                (image.RipProperties.RipOutputMode == Types.RipOutputMode.Proof && image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof))
             {
                 //At least one Screen Set should be selected
                 ColorError<IJobElement> error = new ColorError<IJobElement>(image);
@@ -407,7 +407,7 @@ namespace QUARORIO.CP.Validation
                 }
             }
 
-            if (image.ColorProcess.TypeOfProfile == ColorProcessing.ProfileType.Print  && image.ColorProcess.ProofType == (Int32)DotProof.Type.Dot)
+            if (image.ColorProcess.TypeOfProfile == ColorProcessing.ProfileType.Print  && image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
             {
                 ColorProcessing.ProfileCOMInfo oPrintProfileInfo = Helpers.ImageTool.ExtractProfileInfo(image.ColorProcess);
 

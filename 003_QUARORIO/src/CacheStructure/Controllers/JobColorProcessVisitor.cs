@@ -539,7 +539,7 @@ namespace QUARORIO.CacheStructure.Controllers
                     {
                         // A dot proof detail is allowed only if the printer supports dot proof or
                         // the detail also supports contone.
-                        if (stdDetail.ProofStyle != ProfileUsage.DotProof || isDotProofSuportedByPrinter || stdDetail.IsContoneSupported)
+                        if (stdDetail.ProofStyle != (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof || isDotProofSuportedByPrinter || stdDetail.IsContoneSupported)
                         {
                             if (outStdDetailID.Equals(Guid.Empty))
                             {

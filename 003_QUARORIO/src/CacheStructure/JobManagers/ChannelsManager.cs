@@ -498,7 +498,7 @@ namespace QUARORIO.CacheStructure.JobManagers
                     bool lastChannelOrderMethodIsChanged = image.LastChannelOrderCreationMethodIsChanged && sortMethod == ChannelOrder.Method.CH_ORDER_SYSTEM;
                     // Force for a new print order, force for new cache due to a change of channel structure
                     if ((!printOrderIsIdentical || !mciccPseudoChannelsFoundInMxn) | lastChannelOrderMethodIsChanged)
-                        _iSystem.OpenColorService.StartProfileCreatorsForImage((IJob)startNodeJobElement, image, sortMethod, true);
+                        _iSystem.OpenColorService.StartProfileCreatorsForImage((IJob)startNodeJobElement, image, sortMethod, true, null);
                 }
                 // The print-order visitor runs once, after all images, over the whole start node.
                 var visitor = VisitorFactory.GetOpenColorPrintOrderVisitor(_iSystem);

@@ -3,7 +3,8 @@ namespace QUARORIO.CacheStructure.Properties
     /// <summary>
     /// Application settings of the job cache: the rip defaults of new images (antialiasing, its
     /// quality, the Photoshop EPS option and the resolution in dpi) and the colour name of the
-    /// placeholder spot channels of image strips.
+    /// placeholder spot channels of image strips; and whether MXN profiles are checked against
+    /// printer families, media and print modes.
     /// </summary>
     internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
     {
@@ -55,6 +56,17 @@ namespace QUARORIO.CacheStructure.Properties
         {
             get { return ((string)(this["FreeSpotColor"])); }
             set { this["FreeSpotColor"] = value; }
+        }
+
+        /// <summary>
+        /// When set, an MXN profile is not checked against the printer families, media and print
+        /// modes it names.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool SupressMxnValidationOfPrinterMediaPrintmode
+        {
+            get { return ((bool)(this["SupressMxnValidationOfPrinterMediaPrintmode"])); }
         }
     }
 }

@@ -307,7 +307,7 @@ namespace QUARORIO.Caching.Managers
             // Restarts for each job, so frame names are numbered from 1 within every job.
             int frameNo = 0;
 
-            StringLogicalComparer logicalComparer;
+            IComparer<string> logicalComparer;
 
             foreach (ImageDef imagedef in imagedefs)
             {

@@ -272,9 +272,9 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 		/// Replaced images are disposed, so the Resources getters are assumed to return a new
 		/// instance on each call.
 		/// </summary>
-		private void SetButtonConnectImage(Image img)
+		private void SetButtonConnectImage(System.Drawing.Image img)
 		{
-			Image oldImg = m_buttonConnect.Image;
+			System.Drawing.Image oldImg = m_buttonConnect.Image;
 
 			if (oldImg != img)
 			{

@@ -20,6 +20,15 @@ namespace QUARORIO.CP.CaliContainers
         private readonly ICaliContainerIDsContainer _detail;
         #endregion
 
+        /// <summary>
+        /// Starts with the IDs the detail holds; the detail is kept to store the changes.
+        /// </summary>
+        public CaliContainerCancelableCollectionProxy(QUARORIO.CPTypes.System.ICaliContainerPool caliContainerPool, ICaliContainerIDsContainer detail)
+            : base(caliContainerPool, detail.CaliContainerIDs)
+        {
+            _detail = detail;
+        }
+
         #region ICaliContainerCollection Members
 
         #region ICaliContainerCancelableCollection Members

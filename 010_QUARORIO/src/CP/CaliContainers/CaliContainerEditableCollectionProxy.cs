@@ -21,6 +21,15 @@ namespace QUARORIO.CP.CaliContainers
 
         #endregion
 
+        /// <summary>
+        /// Starts with the IDs the detail holds; the detail is kept to store the changes.
+        /// </summary>
+        public CaliContainerEditableCollectionProxy(QUARORIO.CPTypes.System.ICaliContainerPool caliContainerPool, ICaliContainerIDsContainer detail)
+            : base(caliContainerPool, detail.CaliContainerIDs)
+        {
+            _detail = detail;
+        }
+
         #region ICaliContainerCollection Members
 
         #region ICaliContainerEditableCollection Members

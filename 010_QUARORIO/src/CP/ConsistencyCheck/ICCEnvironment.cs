@@ -47,6 +47,10 @@ namespace QUARORIO.CP.ConsistencyCheck
         Error,
         DbAutoRepair,
         DownloadAutoRepair,
-        DeleteAutoRepair
+        DeleteAutoRepair,
+        DownloadManualRepair,
+        RerenderSpot,
+        RerenderColorverif,
+        RerenderSpotImages
     }
 }

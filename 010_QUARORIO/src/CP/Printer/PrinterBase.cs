@@ -3185,7 +3185,7 @@ namespace QUARORIO.CP.Printer
                 // The width is converted from the size's own unit to inches. Example: 610 mm gives
                 // 610 / 25.4 ≈ 24.02 in. An unknown size returns an error and leaves the width at
                 // 0.
-                currentPaperWidth = units.ConvertLength(paperSizeSettings.Unit, units.GetLengthUnitID(LengthUnit.Inch), paperSizeSettings.Width);
+                currentPaperWidth = units.ConvertLength(paperSizeSettings.Unit, units.GetLengthUnitID(QUARORIO.BasicTypes.Types.LengthUnit.Inch), paperSizeSettings.Width);
 
                 return QuarorioResultFactory.GetSuccess();
             }

@@ -546,7 +546,7 @@ namespace QUARORIO.CP.Proxy
 				int index = 0;
 				foreach (ValidationUseCase useCase in useAtts)
 				{
-					if (useCase.UseCase != UpdateUseCase.NoElement)
+					if (useCase.UseCase != UpdateUseCase.NotDefined)
 					{
 						if (retVal == null)
 						{

@@ -71,7 +71,7 @@ namespace QUARORIO.CPTypes.ColorDefinition
         private string _valueNode;
 
         private int _printOrder = -1;
-        private DeviceType _deviceType = DeviceType.Unknown;
+        private DeviceType _deviceType = DeviceType.UNKNOWN;
         private StandardProofControlFilter _preferredFilter;
         private bool _isPreferredFilterUnsupported;
         private bool _isSpotColorOptimized;

@@ -536,7 +536,7 @@ namespace QUARORIO.CPTypes.ColorProcessing
                         // binding matches all three at once: an active printer type the profile
                         // lists, an active medium the profile lists, and a print-mode string the
                         // profile lists.
-                        foreach (var calibration in caliContainers.Where(c => c.ActivationStatus == ActivationState.Enabled))
+                        foreach (var calibration in caliContainers.Where(c => c.ActivationStatus == ActivationStatus.Activated))
                         {
                             if (calibration.Bindings.Any(binding => activePrinterTypes.Contains(binding.PrinterType) && profileInfo.OutParams.IccInfo.Printers.ContainsKey(binding.PrinterType) &&
                                                                   activeMedia.Contains(binding.PaperType) && profileInfo.OutParams.IccInfo.Media.ContainsKey(binding.PaperType) &&
@@ -576,7 +576,7 @@ namespace QUARORIO.CPTypes.ColorProcessing
                 if (profileInfo.OutParams.IsValid)
                     if (profileInfo.OutParams.IccInfo.Printers.Count > 0 && profileInfo.OutParams.IccInfo.Media.Count > 0 && profileInfo.OutParams.IccInfo.PrintModes.Count > 0)
                     {
-                        foreach (var calibration in caliContainers.Where(c => c.ActivationStatus == ActivationState.Enabled))
+                        foreach (var calibration in caliContainers.Where(c => c.ActivationStatus == ActivationStatus.Activated))
                         {
                             if (calibration.Bindings.Any(binding => activePrinterTypes.Contains(binding.PrinterType) && profileInfo.OutParams.IccInfo.Printers.ContainsKey(binding.PrinterType) &&
                                                                   activeMedia.Contains(binding.PaperType) && profileInfo.OutParams.IccInfo.Media.ContainsKey(binding.PaperType) &&
@@ -614,7 +614,7 @@ namespace QUARORIO.CPTypes.ColorProcessing
                 if (profileInfo.OutParams.IsValid)
                     if (profileInfo.OutParams.IccInfo.Printers.Count > 0 && profileInfo.OutParams.IccInfo.Media.Count > 0 && profileInfo.OutParams.IccInfo.PrintModes.Count > 0)
                     {
-                        foreach (var calibration in caliContainers.Where(c => c.ActivationStatus == ActivationState.Enabled))
+                        foreach (var calibration in caliContainers.Where(c => c.ActivationStatus == ActivationStatus.Activated))
                         {
                             if (calibration.Bindings.Any(binding => activePrinterTypes.Contains(binding.PrinterType) && profileInfo.OutParams.IccInfo.Printers.ContainsKey(binding.PrinterType) &&
                                                                   activeMedia.Contains(binding.PaperType) && profileInfo.OutParams.IccInfo.Media.ContainsKey(binding.PaperType) &&
@@ -729,7 +729,7 @@ namespace QUARORIO.CPTypes.ColorProcessing
                 if (profileInfo.OutParams.IsValid)
                     if (profileInfo.OutParams.IccInfo.Printers.Count > 0 && profileInfo.OutParams.IccInfo.Media.Count > 0 && profileInfo.OutParams.IccInfo.PrintModes.Count > 0)
                     {
-                        foreach (var calibration in caliContainers.Where(c => c.ActivationStatus == ActivationState.Enabled))
+                        foreach (var calibration in caliContainers.Where(c => c.ActivationStatus == ActivationStatus.Activated))
                         {
                             if (calibration.Bindings.Any(binding => activePrinterTypes.Contains(binding.PrinterType) && profileInfo.OutParams.IccInfo.Printers.ContainsKey(binding.PrinterType) &&
                                                                   activeMedia.Contains(binding.PaperType) && profileInfo.OutParams.IccInfo.Media.ContainsKey(binding.PaperType) &&
@@ -767,7 +767,7 @@ namespace QUARORIO.CPTypes.ColorProcessing
                 if (profileInfo.OutParams.IsValid)
                     if (profileInfo.OutParams.IccInfo.Printers.Count > 0 && profileInfo.OutParams.IccInfo.Media.Count > 0 && profileInfo.OutParams.IccInfo.PrintModes.Count > 0)
                     {
-                        foreach (var calibration in caliContainers.Where(c => c.ActivationStatus == ActivationState.Enabled))
+                        foreach (var calibration in caliContainers.Where(c => c.ActivationStatus == ActivationStatus.Activated))
                         {
                             if (calibration.Bindings.Any(binding => activePrinterTypes.Contains(binding.PrinterType) && profileInfo.OutParams.IccInfo.Printers.ContainsKey(binding.PrinterType) &&
                                                                   activeMedia.Contains(binding.PaperType) && profileInfo.OutParams.IccInfo.Media.ContainsKey(binding.PaperType) &&
@@ -804,7 +804,7 @@ namespace QUARORIO.CPTypes.ColorProcessing
                 if (profileInfo.OutParams.IsValid)
                     if (profileInfo.OutParams.IccInfo.Printers.Count > 0 && profileInfo.OutParams.IccInfo.Media.Count > 0 && profileInfo.OutParams.IccInfo.PrintModes.Count > 0)
                     {
-                        foreach (var calibration in caliContainers.Where(c => c.ActivationStatus == ActivationState.Enabled))
+                        foreach (var calibration in caliContainers.Where(c => c.ActivationStatus == ActivationStatus.Activated))
                         {
                             if (calibration.Bindings.Any(binding => activePrinterTypes.Contains(binding.PrinterType) && profileInfo.OutParams.IccInfo.Printers.ContainsKey(binding.PrinterType) &&
                                                                   activeMedia.Contains(binding.PaperType) && profileInfo.OutParams.IccInfo.Media.ContainsKey(binding.PaperType) &&

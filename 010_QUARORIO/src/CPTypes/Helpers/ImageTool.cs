@@ -98,7 +98,7 @@ namespace QUARORIO.CPTypes.Helpers
                 var mx = colorProcessStandard.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IMX;
 
                 
-                if (colorProcessStandard.ProofType == OneBitProofType.Dots)
+                if (colorProcessStandard.ProofType == (int)OneBitProofType.DotProof)
                     profileName = mx.DotProofProfile;
                 else profileName = mx.ContoneProfile;
 
@@ -323,7 +323,7 @@ namespace QUARORIO.CPTypes.Helpers
                     var mx = colorProcessStandard.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IMX;
 
                     profileName = mx.ContoneProfile;
-                    if (!string.IsNullOrEmpty(mx.DotProofProfile) && colorProcessStandard.ProofType == OneBitProofType.Dots)
+                    if (!string.IsNullOrEmpty(mx.DotProofProfile) && colorProcessStandard.ProofType == (int)OneBitProofType.DotProof)
                         profileName = mx.DotProofProfile;
 
                     break;
@@ -337,7 +337,7 @@ namespace QUARORIO.CPTypes.Helpers
 
                     profileName = mxn.ContoneProfile;
 
-                    if (!string.IsNullOrEmpty(mxn.DotProofProfile) && colorProcessStandard.ProofType == OneBitProofType.Dots)
+                    if (!string.IsNullOrEmpty(mxn.DotProofProfile) && colorProcessStandard.ProofType == (int)OneBitProofType.DotProof)
                         profileName = mxn.DotProofProfile;
 
                     break;
@@ -683,7 +683,7 @@ namespace QUARORIO.CPTypes.Helpers
             }
 
             // True only for Dots; every other proof type counts as contone.
-            if( image.ColorProcess.ProofType == OneBitProofType.Dots )
+            if( image.ColorProcess.ProofType == (int)OneBitProofType.DotProof )
                 return true;
             else
                 return false;

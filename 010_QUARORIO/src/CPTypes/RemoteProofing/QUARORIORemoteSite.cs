@@ -440,7 +440,7 @@ namespace QUARORIO.CPTypes.RemoteProofing
                 _colorManagement = value;
 
                 // set also the job config to be read only
-                if (value == ColorManagementType.Link)
+                if (value == ColorManagementType.LinkToColorProfiles)
                     this.ReadOnlyJobAndImageSettings = true;
             }
         }

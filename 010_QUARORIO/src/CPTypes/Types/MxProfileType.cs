@@ -56,7 +56,8 @@ namespace QUARORIO.CPTypes.Types
 		/// Unknown
 		/// </summary>
 		[QUARORIOLabel("Unknown", ResourceType = typeof(Properties.Resources), SearchValue = "Unknown")]
-		typUnknown = -1
+		typUnknown = -1,
+		typContoneRGB = 6
 
 
 	}

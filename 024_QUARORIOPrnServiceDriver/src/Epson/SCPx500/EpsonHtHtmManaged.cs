@@ -112,5 +112,22 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
         {
             _epPrint = null;
         }
+
+        #region Creation
+
+        // Without the Epson print SDK no native print interface can be created for the stream, so
+        // the wrapper holds none and reports every print step as failed.
+
+        public static unsafe EpsonHtHtmManaged CreateHt(QUARORIO.PrnShared.Api.IDualStream stream, string xml)
+        {
+            return new EpsonHtHtmManaged((EpsonPrintInterfaceUnmanaged*)null);
+        }
+
+        public static unsafe EpsonHtHtmManaged CreateHtm(QUARORIO.PrnShared.Api.IDualStream stream, string xml, [MarshalAs(UnmanagedType.U1)] bool usingMeasurementProtocol)
+        {
+            return new EpsonHtHtmManaged((EpsonPrintInterfaceUnmanaged*)null);
+        }
+
+        #endregion
     }
 }

@@ -132,5 +132,27 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
         {
             _hpPrint = null;
         }
+
+        #region SDK
+
+        // The HP print SDK is not present: it cannot be initialised, and a job packer created for
+        // a stream holds no native packer and reports every print step as failed.
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static bool InitHpSDK()
+        {
+            return false;
+        }
+
+        public static void TerminateHpSDK()
+        {
+        }
+
+        public static unsafe HpZ9PrintManaged CreateJobPacker(QUARORIO.PrnShared.Api.IDualStream stream, string jobXml, [MarshalAs(UnmanagedType.U1)] bool usingMeasurementProtocol)
+        {
+            return new HpZ9PrintManaged((HpPrintInterfaceUnmanaged*)null);
+        }
+
+        #endregion
     }
 }

@@ -52,6 +52,14 @@ namespace QUARORIO.Tools.Attributes
 		}
 
 		/// <summary>
+		/// true for the string type
+		/// </summary>
+		public static bool IsString(Type type)
+		{
+			return type == typeof(string);
+		}
+
+		/// <summary>
 		/// true for an array type
 		/// </summary>
 		public static bool IsArray(Type type)

@@ -17,6 +17,7 @@ using QUARORIO.CPTypes.ImageTypes;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CacheStructure.JobManagers;
+using QUARORIO.CPTypes.Types;
 
 namespace QUARORIO.CacheStructure.Controllers.Channels
 {

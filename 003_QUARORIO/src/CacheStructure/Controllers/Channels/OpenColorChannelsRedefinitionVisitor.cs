@@ -107,7 +107,7 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
 
             if ((reCreateIccProfile && !mcIccChannelsFound) || _currentFrame.ChildsList.Any(ch => { var s = ch as Strip; return s != null && s.Enable; }))
             {
-                _iSystem.OpenColorService.StartProfileCreatorsForImage(_startNodeJobElement, image, image.LastChannelOrderCreationMethod, true);
+                _iSystem.OpenColorService.StartProfileCreatorsForImage(_startNodeJobElement as IJob, image, image.LastChannelOrderCreationMethod, true, null);
             }
 
             if (createIccProfile)

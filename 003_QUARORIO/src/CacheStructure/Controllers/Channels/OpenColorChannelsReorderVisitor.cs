@@ -79,7 +79,7 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
 
                 if (changeChannelOrderFlag)
                 {
-                    _iSystem.OpenColorService.StartProfileCreatorsForImage(_startNodeJobElement, image, image.LastChannelOrderCreationMethod, true);
+                    _iSystem.OpenColorService.StartProfileCreatorsForImage(_startNodeJobElement as IJob, image, image.LastChannelOrderCreationMethod, true, null);
                 }
             }
             else
