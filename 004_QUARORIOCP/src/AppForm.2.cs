@@ -6,7 +6,6 @@ using QUARORIO.CP.Properties;
 using QUARORIO.CP.Workflow;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.Shared;
-using Measure = QUARORIO.CP.Dialogs.Measurement;
 using QUARORIO.Shared.Measurement;
 using QUARORIO.CPTypes;
 using QUARORIO.Controls;

@@ -10,7 +10,6 @@ using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTools;
 using QUARORIO.CPTools.Controls;
-using CpMesure = QUARORIO.Shared.Measurement.Controls.Calibration;
 using QUARORIO.Shared.Tools.Net;
 using QUARORIO.Dialogs;
 using QUARORIO.Dialogs.CaliWizard;

@@ -15,7 +15,6 @@ using QUARORIO.BasicTools;
 using QUARORIO.Util.Interfaces;
 
 using QUARORIO.CPTypes.Interfaces.ExportImport;
-using ProductInfo = QUARORIO.CPTypes.ProductInfo.ProductInfo;
 using Licenses = QUARORIO.CPTypes.ProductInfo.Licenses;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.DefaultViewSettings;
@@ -36,7 +35,6 @@ using QUARORIO.CP.Properties;
 using QUARORIO.Caching.Interfaces;
 
 using EventsHelper = QUARORIO.Tools.EventsHelper;
-using XmlSerializer = QUARORIO.Tools.XML.XmlSerializer;
 using Timer = System.Timers.Timer;
 
 namespace QUARORIO.CP

@@ -1,4 +1,3 @@
-using System.Data.SqlServerCe;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 

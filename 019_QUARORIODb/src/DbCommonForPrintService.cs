@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Data;
 
 using BasicTools;
-using BasicTools.Threads;
 using BasicTools.Logging;
 using QUARORIO.BasicTools.Caches;
 
@@ -19,21 +18,16 @@ using QUARORIO.CPTypes.QuarorioResult;
 
 using QUARORIO.Util.Interfaces;
 
-using QUARORIO.Processing.Interfaces;
 using QUARORIO.Caching.Interfaces;
 
 using QUARORIO.Db.JobTree;
-using QUARORIO.Db.ExtraDAL;
 
 using QUARORIO.Db.StateMachines.Job;
 using QUARORIO.Db.PrinterRelated;
-using QUARORIO.Db.ProofLight.WhiteProof;
 using QUARORIO.Db.RipRelated;
 using QUARORIO.JobProtocoler;
 using QUARORIO.Db.Entities;
 
-using QUARORIO.Db.ProofAspect.WhiteProof;
-using QUARORIO.Db.BasicConfiguration;
 
 using QUARORIO.Db.StateMachines.Frame;
 

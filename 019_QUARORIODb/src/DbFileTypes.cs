@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Data;
 
-using ExtraDb;
 using QUARORIO.CPTypes.DB;
 using QUARORIO.Db.Utilities;
 using QUARORIO.Tools.XML;

@@ -121,7 +121,7 @@ namespace QUARORIO.Db
         }
 
         // ------------------------------------------------ implementation: IDbInfoDetails
-        CP.IDbInfoCache IDbInfoDetails.CreateDbInfoCache
+        Caching.IDbInfoCache IDbInfoDetails.CreateDbInfoCache
         {
             get
             {
@@ -130,7 +130,7 @@ namespace QUARORIO.Db
             }
         }
 
-        CP.IDbInfoCache IDbInfoDetails.CreateNonCachingDbInfo
+        Caching.IDbInfoCache IDbInfoDetails.CreateNonCachingDbInfo
         {
             get
             {
@@ -198,7 +198,7 @@ namespace QUARORIO.Db
             }
         }
 
-        private class NoncachingIDbInfoCache : CP.IDbInfoCache, IDbReadInfo
+        private class NoncachingIDbInfoCache : Caching.IDbInfoCache, IDbReadInfo
         {
             // --------------------------------------------------------------- members
             private readonly IDbReadInfo _dbInfo;
@@ -218,7 +218,7 @@ namespace QUARORIO.Db
             /// <summary>
             /// Does nothing, because this wrapper holds no cached state that would need resetting.
             /// </summary>
-            void CP.IDbInfoCache.NextRound()
+            void Caching.IDbInfoCache.NextRound()
             {
             }
 

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using BasicTools.DB;
 using BasicTools.Logging;
-using QUARORIO.Addons;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.CPInterop;
 using QUARORIO.CPTypes.DB;
@@ -13,7 +11,6 @@ using QUARORIO.Db.Entities;
 using QUARORIO.Db.JobTree;
 using QUARORIO.Db.Measurement;
 using QUARORIO.Db.ProofControlAddOn;
-using QUARORIO.DbLight;
 using QUARORIO.JobProtocol;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes;

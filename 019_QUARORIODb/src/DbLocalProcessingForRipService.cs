@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Diagnostics;
-using ExtraDb;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.DB;
 using QUARORIO.Db.Entities;

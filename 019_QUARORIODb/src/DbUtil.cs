@@ -4,7 +4,6 @@ using System.Data.Common;
 using BasicTools.Logging;
 
 using QUARORIO.BasicTypes.Types;
-using ExtraDAL;
 using QUARORIO.CPTypes.DB;
 using QUARORIO.Util.Interfaces;
 

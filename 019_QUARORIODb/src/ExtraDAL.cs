@@ -6,12 +6,10 @@ using System.Linq;
 using System.Text;
 
 using QUARORIO.BasicTypes.States;
-using QUARORIO.Cutting.Mixed;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.DB;
 using QUARORIO.CPTypes.Interfaces.Db;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Processing.ComInterface.Common.Db;
 using QUARORIO.Types;
 
 namespace QUARORIO.Db

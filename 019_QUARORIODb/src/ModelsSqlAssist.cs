@@ -286,7 +286,7 @@ namespace QUARORIO.Db
 		/// <param name="colValue">Column value</param>
 		/// <param name="colType">SQL type of bytes column (Defines if it's ntext or image)</param>
 		/// <returns>true - successful</returns>
-		public bool AddBinaryColumn(string colName, byte[] colValue, SqlDbType colType)
+		public bool AddBinaryColumn(string colName, byte[] colValue, SqlDbType colType = SqlDbType.Image)
 		{
 			if (string.IsNullOrEmpty(colName) || string.IsNullOrEmpty(_table)) { return false; }
 			_columns.Add(new QUARORIOBinaryColumn(_table, colName, colValue, colType));
@@ -317,7 +317,7 @@ namespace QUARORIO.Db
 		/// <param name="colName">Column name</param>
 		/// <param name="sortAscending">Sorting type</param>
 		/// <returns>bool - successfull</returns>
-		public bool AddSortingColumn(string colName, bool sortAscending)
+		public bool AddSortingColumn(string colName, bool sortAscending = true)
 		{
 			if (string.IsNullOrEmpty(colName) || string.IsNullOrEmpty(_table)) { return false; }
 			QUARORIOSelectColumn column = new QUARORIOSelectColumn(_table, colName);
@@ -340,7 +340,7 @@ namespace QUARORIO.Db
 		/// <param name="colComp">Comparation</param>
 		/// <param name="bAnd">true - column should be combined with prev. column by AND; otherwise - by OR</param>
 		/// <returns>bool - successfull</returns>
-		public bool AddNumericCondition(string colName, int? colValue, Comparasion colComp, bool bAnd)
+		public bool AddNumericCondition(string colName, int? colValue, Comparasion colComp = Comparasion.equal, bool bAnd = true)
 		{
 			if (string.IsNullOrEmpty(colName) || string.IsNullOrEmpty(_table)) { return false; }
 			QUARORIONumericColumn column = new QUARORIONumericColumn(this._table, colName, colValue);
@@ -360,7 +360,7 @@ namespace QUARORIO.Db
 		/// <param name="colComp">Comparation</param>
 		/// <param name="bAnd">true - column should be combined with prev. column by AND; otherwise - by OR</param>
 		/// <returns>bool - successfull</returns>
-		public bool AddDoubleCondition(string colName, double? colValue, Comparasion colComp, bool bAnd)
+		public bool AddDoubleCondition(string colName, double? colValue, Comparasion colComp = Comparasion.equal, bool bAnd = true)
 		{
 			if (string.IsNullOrEmpty(colName) || string.IsNullOrEmpty(_table)) { return false; }
 			QUARORIODoubleColumn column = new QUARORIODoubleColumn(this._table, colName, colValue);
@@ -387,7 +387,7 @@ namespace QUARORIO.Db
 		/// <param name="colComp">Comparation</param>
 		/// <param name="bAnd">true - column should be combined with prev. column by AND; otherwise - by OR</param>
 		/// <returns>bool - successfull</returns>
-		public bool AddStringCondition(string colName, string colValue, Comparasion colComp, bool bAnd)
+		public bool AddStringCondition(string colName, string colValue, Comparasion colComp = Comparasion.equal, bool bAnd = true)
 		{
 			if (string.IsNullOrEmpty(colName) || string.IsNullOrEmpty(_table)) { return false; }
 			QUARORIOStringColumn column = new QUARORIOStringColumn(this._table, colName, colValue);
@@ -421,7 +421,7 @@ namespace QUARORIO.Db
 		/// <param name="colComp">Comparation</param>
 		/// <param name="bAnd">true - column should be combined with prev. column by AND; otherwise - by OR</param>
 		/// <returns>bool - successfull</returns>
-		public bool AddStringCondition(string colName, System.Enum colValue, Comparasion colComp, bool bAnd)
+		public bool AddStringCondition(string colName, System.Enum colValue, Comparasion colComp = Comparasion.equal, bool bAnd = true)
 		{
 			if (string.IsNullOrEmpty(colName) || string.IsNullOrEmpty(_table)) { return false; }
 			QUARORIOStringEnumColumn column = new QUARORIOStringEnumColumn(this._table, colName, colValue);
@@ -438,7 +438,7 @@ namespace QUARORIO.Db
 		/// <param name="colComp">Comparation</param>
 		/// <param name="bAnd">true - column should be combined with prev. column by AND; otherwise - by OR</param>
 		/// <returns>bool - successfull</returns>
-		public bool AddGuidCondition(string colName, Guid? colValue, Comparasion colComp, bool bAnd)
+		public bool AddGuidCondition(string colName, Guid? colValue, Comparasion colComp = Comparasion.equal, bool bAnd = true)
 		{
 			if (string.IsNullOrEmpty(colName) || string.IsNullOrEmpty(_table)) { return false; }
 			QUARORIOGuidColumn column = new QUARORIOGuidColumn(this._table, colName, colValue);
@@ -455,7 +455,7 @@ namespace QUARORIO.Db
 		/// <param name="colComp">Comparation</param>
 		/// <param name="bAnd">true - column should be combined with prev. column by AND; otherwise - by OR</param>
 		/// <returns>bool - successfull</returns>
-		public bool AddDateTimeCondition(string colName, DateTime? colValue, Comparasion colComp, bool bAnd)
+		public bool AddDateTimeCondition(string colName, DateTime? colValue, Comparasion colComp = Comparasion.equal, bool bAnd = true)
 		{
 			if (string.IsNullOrEmpty(colName) || string.IsNullOrEmpty(_table)) { return false; }
 			QUARORIODateTimeColumn column = new QUARORIODateTimeColumn(this._table, colName, colValue);

@@ -123,7 +123,7 @@ namespace QUARORIO.Db
             }
         }
 
-        internal void LogStatementSuccess(string statement, IEnumerable<DbParameter> parameters)
+        internal void LogStatementSuccess(string statement, IEnumerable<DbParameter> parameters = null)
         {
             // The message is built only on a path that uses it, so the single-line conversion is
             // skipped entirely when logging is off.
@@ -154,7 +154,7 @@ namespace QUARORIO.Db
             }
         }
 
-        internal void LogStatementFailure(Exception ex, string statement, IEnumerable<DbParameter> parameters)
+        internal void LogStatementFailure(Exception ex, string statement, IEnumerable<DbParameter> parameters = null)
         {
             string Message()
             {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using BasicTools;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Abstraction;
 
 namespace QUARORIO.Db
 {

@@ -3,7 +3,6 @@ using System.Threading;
 using BasicTools;
 using BasicTools.Logging;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Abstraction;
 using QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.Db
@@ -84,7 +83,17 @@ namespace QUARORIO.Db
 
 			private static readonly ExceptionBehaviour<T> s_Escalate;
 
+			public static ExceptionBehaviour<T> CreateForResult(T value)
+			{
+				return new ExceptionBehaviour<T>(value);
+			}
+
 		}
+
+		/// <summary>
+		/// Marker that converts to the behaviour which rethrows once the retry limit is reached.
+		/// </summary>
+		public readonly struct ExceptionBehaviourEscalate { }
 
 		public static readonly ExceptionBehaviourEscalate EscalateException;
 		/// <summary>

@@ -58,7 +58,7 @@ namespace QUARORIO.ExportImport
         protected override void SerializationMarkResources()
         {
             OnJobChanged(string.Format(QuarorioExportImportResource.QuarorioExportImportProgressBar_ObjectFilesArchived, QuarorioExportImportResource.CaliSet),
-                        QuarorioExportImportMessageType.Information);
+                        QuarorioExportImportMessageType.Regular);
             
             try
             {
@@ -453,7 +453,7 @@ namespace QUARORIO.ExportImport
                         // passes the printer check.
                         foreach (var message in checkAndUpdateResult.NestedResults)
                         {
-                            OnJobChanged(message.UserMessage, QuarorioExportImportMessageType.Information);
+                            OnJobChanged(message.UserMessage, QuarorioExportImportMessageType.Regular);
                         }
 
                         // Search for a cali container
@@ -549,7 +549,7 @@ namespace QUARORIO.ExportImport
                                         string message = string.Format(QuarorioExportImportResource.
                                                             QuarorioExportImport_WarningCalibrationIsUsedByWorkflows, sb);
 
-                                        OnJobChanged(message, QuarorioExportImportMessageType.Information);
+                                        OnJobChanged(message, QuarorioExportImportMessageType.Regular);
 
                                     }
                                     else if (!this.CheckExistanceOfCaliContainerPaperTypes())

@@ -414,7 +414,7 @@ namespace QUARORIO.ExportImport
             // Workflows are written in sorted order. On import, their IDs are read back from
             // "Hotfolder/AttachedWorkflows/WorkflowID", so these element names must stay in step
             // with that path.
-            List<IWorkflow> worklows = SystemPools.WorkflowPool.GetAllWorkflowsForHotfolderSorted(_hotfolder.ID);
+            IList<IWorkflow> worklows = SystemPools.WorkflowPool.GetAllWorkflowsForHotfolderSorted(_hotfolder.ID);
 
             foreach (IWorkflow wf in worklows)
             {

@@ -96,7 +96,7 @@ namespace QUARORIO.ExportImport
                                                 {
                                                     OnJobChanged(
                                                         string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivateSpotColor, spotSetdetail.ParentName),
-                                                        CPTypes.Enums.QuarorioExportImportMessageType.Info);
+                                                        CPTypes.Enums.QuarorioExportImportMessageType.Regular);
                                                 }
 
                                                 // The dictionary value is the spot color name, which
@@ -211,7 +211,7 @@ namespace QUARORIO.ExportImport
             } // Paper Set inactive
             else if (exportJobUsedPaper.ActivationStatus == CPTypes.ActivationStatus.Inactive)
             {
-                OnJobChanged(string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivatePaperType, exportJobUsedPaper.Name), CPTypes.Enums.QuarorioExportImportMessageType.Info);
+                OnJobChanged(string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivatePaperType, exportJobUsedPaper.Name), CPTypes.Enums.QuarorioExportImportMessageType.Regular);
                 _papersForActivation.Add(exportJobUsedPaper);
             }
 
@@ -281,7 +281,7 @@ namespace QUARORIO.ExportImport
                 {
                     if (usedCalibration.ActivationStatus == CPTypes.ActivationStatus.Inactive)
                     {
-                        OnJobChanged(string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivateCalibration, usedCalibration.Name + " " + usedCalibration.Version), CPTypes.Enums.QuarorioExportImportMessageType.Info);
+                        OnJobChanged(string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivateCalibration, usedCalibration.Name + " " + usedCalibration.Version), CPTypes.Enums.QuarorioExportImportMessageType.Regular);
                         _calibrationsForActivation.Add(usedCalibration);
                     }
                 }
@@ -415,11 +415,11 @@ namespace QUARORIO.ExportImport
 
                             if (isObsoleteOpenColorStandard)
                             {
-                                OnJobChanged(QuarorioExportImportResource.QuarorioExportImportJob_Import_UnsupportedOpenColorStandardVersion, CPTypes.Enums.QuarorioExportImportMessageType.Info);
+                                OnJobChanged(QuarorioExportImportResource.QuarorioExportImportJob_Import_UnsupportedOpenColorStandardVersion, CPTypes.Enums.QuarorioExportImportMessageType.Regular);
                             }
                             else
                             {
-                                OnJobChanged(QuarorioExportImportResource.QuarorioExportImportJob_Import_OpenColorCreateMXN, CPTypes.Enums.QuarorioExportImportMessageType.Info);
+                                OnJobChanged(QuarorioExportImportResource.QuarorioExportImportJob_Import_OpenColorCreateMXN, CPTypes.Enums.QuarorioExportImportMessageType.Regular);
                                 // Profile creation runs with the channel order method set above,
                                 // so an image switched from OCIO gets the user-defined order.
                                 ExportImportSystem.OpenColorService.StartProfileCreatorsForImage(_importExportJob, image, image.LastChannelOrderCreationMethod, true, null);

@@ -197,7 +197,7 @@ namespace QUARORIO.ExportImport
         #endregion
         private void SetDisableModificationsAfterImport()
         {
-            OnJobChanged(QuarorioExportImportResource.QuarorioExportImportProgressBar_XMLLoaded, QuarorioExportImportMessageType.None);
+            OnJobChanged(QuarorioExportImportResource.QuarorioExportImportProgressBar_XMLLoaded, QuarorioExportImportMessageType.Regular);
 
             //Get disableModification Node
             XmlNode xmlNode = _resourceXml.SelectSingleNode("/Job/DisableModificationAfterJobImport");
@@ -208,7 +208,7 @@ namespace QUARORIO.ExportImport
             // of falling back to false.
             if (Boolean.TryParse(xmlNode.InnerText, out disableModificationAfterJobImportValue))
             {
-                OnJobChanged(QuarorioExportImportResource.QuarorioExportImportProgressBar_ReadingXml, QuarorioExportImportMessageType.None);
+                OnJobChanged(QuarorioExportImportResource.QuarorioExportImportProgressBar_ReadingXml, QuarorioExportImportMessageType.Regular);
                 _disableModificationAfterJobImport = disableModificationAfterJobImportValue;
             }
             else

@@ -417,7 +417,7 @@ namespace QUARORIO.ExportImport
         {
             // Order of activation: papers, calibrations, standards, spot colours, so entities
             // exist before those that refer to them; progress values mark each stage.
-            OnJobChanged(QuarorioExportImportResource.QuarorioExportImportHotfolder_SavingInDatabase, QuarorioExportImportMessageType.Info);
+            OnJobChanged(QuarorioExportImportResource.QuarorioExportImportHotfolder_SavingInDatabase, QuarorioExportImportMessageType.Regular);
 
             _papersForActivation.ForEach(x => ExportImportSystem.EntityUpdate.Activation.Activate((IEntity)x));
             OnProgressChanged(10);
@@ -578,11 +578,11 @@ namespace QUARORIO.ExportImport
                 string jobXml = string.Empty;
 
                 // get the xml for the export
-                OnJobChanged(QuarorioExportImportResource.QuarorioExportImportProgressBar_ExportStarted, QuarorioExportImportMessageType.Info);
+                OnJobChanged(QuarorioExportImportResource.QuarorioExportImportProgressBar_ExportStarted, QuarorioExportImportMessageType.Regular);
 
                 if (ExportImportSystem.JobAccessor.GetJobXml(_importExportJob, out jobXml).Succeeded)
                 {
-                    OnJobChanged(QuarorioExportImportResource.QuarorioExportImportProgressBar_JobXmlLoaded, QuarorioExportImportMessageType.Info);
+                    OnJobChanged(QuarorioExportImportResource.QuarorioExportImportProgressBar_JobXmlLoaded, QuarorioExportImportMessageType.Regular);
 
                     if (!string.IsNullOrEmpty(jobXml))
                     {

@@ -506,7 +506,7 @@ namespace QUARORIO.ExportImport
 
                 if (!spotColorsObtainingResult.Succeeded)
                 {
-                    QuarorioResultLogging.Log(spotColorsObtainingResult);
+                    QuarorioResultLogging.Log(spotColorsObtainingResult, ColorProofProductThread.ExportImportTool);
                     throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.PreprocessSpotColorSettingsExportFailed, QuarorioExportImportResource.QuarorioExportImportJob_PrepareSpotColorSettings_SpotColorSettingsExportFailed);
                 }
 
@@ -523,7 +523,7 @@ namespace QUARORIO.ExportImport
 
                     if (!spotColorsObtainingResult.Succeeded)
                     {
-                        QuarorioResultLogging.Log(spotColorsObtainingResult);
+                        QuarorioResultLogging.Log(spotColorsObtainingResult, ColorProofProductThread.ExportImportTool);
                         // the proper cleanup behavior cannot be guaranteed on an unsuccessful INIT
                         spotColorsObtainingResult = spotTransfer.Cleanup();
                         throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.PreprocessSpotColorSettingsExportFailed, QuarorioExportImportResource.QuarorioExportImportJob_PrepareSpotColorSettings_SpotColorSettingsExportFailed);
@@ -534,7 +534,7 @@ namespace QUARORIO.ExportImport
                     
                     if (!spotColorsObtainingResult.Succeeded)
                     {
-                        QuarorioResultLogging.Log(spotColorsObtainingResult);
+                        QuarorioResultLogging.Log(spotColorsObtainingResult, ColorProofProductThread.ExportImportTool);
                         throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.PreprocessSpotColorSettingsExportFailed, QuarorioExportImportResource.QuarorioExportImportJob_PrepareSpotColorSettings_SpotColorSettingsExportFailed);
                     }
 
@@ -543,7 +543,7 @@ namespace QUARORIO.ExportImport
 
                     if (!spotColorsObtainingResult.Succeeded)
                     {
-                        QuarorioResultLogging.Log(spotColorsObtainingResult);
+                        QuarorioResultLogging.Log(spotColorsObtainingResult, ColorProofProductThread.ExportImportTool);
                         throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.PreprocessSpotColorSettingsExportFailed, QuarorioExportImportResource.QuarorioExportImportJob_PrepareSpotColorSettings_SpotColorSettingsExportFailed);
                     }
                 }
@@ -554,7 +554,7 @@ namespace QUARORIO.ExportImport
                 spotColorsObtainingResult = UpdateSpotColorSourceInJob(exportSpotDBSourceAbsoluteFileName, exportSpotDBSourceRelativeFileName, transferSpotColors);
                 if (!spotColorsObtainingResult.Succeeded)
                 {
-                    QuarorioResultLogging.Log(spotColorsObtainingResult);
+                    QuarorioResultLogging.Log(spotColorsObtainingResult, ColorProofProductThread.ExportImportTool);
                     throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.PreprocessSpotColorSettingsExportFailed, QuarorioExportImportResource.QuarorioExportImportJob_PrepareSpotColorSettings_SpotColorSettingsExportFailed);
                 }
 

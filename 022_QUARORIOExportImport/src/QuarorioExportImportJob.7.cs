@@ -15,6 +15,7 @@ using QUARORIO.CPTypes.ColorDefinition;
 using BasicTools.Logging;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.BasicTypes.Types;
+using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 using QUARORIO.Controls;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.Types;

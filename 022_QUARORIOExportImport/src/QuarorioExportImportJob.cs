@@ -230,7 +230,7 @@ namespace QUARORIO.ExportImport
         void IProgress.ShowProgress(double percent, string displayValue)
         {
             Logging.LogMessage(displayValue);
-            OnJobProgressMessage(displayValue, QuarorioExportImportMessageType.Normal);
+            OnJobProgressMessage(displayValue, QuarorioExportImportMessageType.Regular);
         }
 
         /// <summary>

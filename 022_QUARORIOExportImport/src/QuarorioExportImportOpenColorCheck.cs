@@ -226,7 +226,7 @@ namespace QUARORIO.ExportImport
                                 string imageName = image.Name;
                                 string standardName = image.ColorProcess.StandardName;
                                 // start full mxn profile creation
-                                jobChanged(QuarorioExportImportResource.QuarorioExportImport_Export_FullMXNProfileCreation_Start, QuarorioExportImportMessageType.Information);
+                                jobChanged(QuarorioExportImportResource.QuarorioExportImport_Export_FullMXNProfileCreation_Start, QuarorioExportImportMessageType.Regular);
                                 // start full contone profile creation -> only create this one profile
                                 _mcpService.StartHighResProfileCreatorsForImage(job, image, image.LastChannelOrderCreationMethod, true, null, taskFace);
                                 CheckIsOpenColorStandardDetailValidForExport(stdPool.GetStandardDetail(image.ColorProcess.StandardDetailID));
@@ -238,7 +238,7 @@ namespace QUARORIO.ExportImport
                                     // makes mxn null and the next line throws.
                                     IMXN mxn = image.ColorProcess.UsedProfile as IMXN;
                                     tmpProfileList.Add(mxn.ContoneProfile);
-                                    jobChanged(QuarorioExportImportResource.QuarorioExportImport_Export_FullMXNProfileCreation_End, QuarorioExportImportMessageType.Information);
+                                    jobChanged(QuarorioExportImportResource.QuarorioExportImport_Export_FullMXNProfileCreation_End, QuarorioExportImportMessageType.Regular);
                                     // A successful image skips the brokenStandard flag, so only
                                     // failed creations lead to the warning.
                                     continue;

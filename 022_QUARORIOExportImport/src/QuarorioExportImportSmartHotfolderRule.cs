@@ -138,7 +138,7 @@ namespace QUARORIO.ExportImport
                 {
                     throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.InvalidXmlFile, string.Format(QuarorioExportImportResource.QuarorioExportImport_InvalidXmlFile, QuarorioExportImportResource.ChannelMappingRule));
                 }
-                OnJobChanged(string.Format(QuarorioExportImportResource.QuarorioExportImportProgressBar_ObjectDeserialized, QuarorioExportImportResource.SmartHotfolderRule), Enums.QuarorioExportImportMessageType.Info);
+                OnJobChanged(string.Format(QuarorioExportImportResource.QuarorioExportImportProgressBar_ObjectDeserialized, QuarorioExportImportResource.SmartHotfolderRule), CPTypes.Enums.QuarorioExportImportMessageType.Regular);
             }
         }
 
@@ -217,7 +217,7 @@ namespace QUARORIO.ExportImport
                             if (!installedSpotSets.Any(installedSpotSet => installedSpotSet.Name.Equals(spotSetEntityFromImportedRule.Name)))
                             {
                                 // the spot set (which are defined in the imported shfr) does not exist in the target system
-                                OnJobChanged(string.Format(Localized.Resources.Properties.Resources.SmartHotfolderRule_Import_NoSpotSetInDB, spotSetEntityFromImportedRule.Name), Enums.QuarorioExportImportMessageType.Info);
+                                OnJobChanged(string.Format(Localized.Resources.Properties.Resources.SmartHotfolderRule_Import_NoSpotSetInDB, spotSetEntityFromImportedRule.Name), CPTypes.Enums.QuarorioExportImportMessageType.Regular);
                             }
                         }
                     }
@@ -238,7 +238,7 @@ namespace QUARORIO.ExportImport
 
                     foreach (var spotSetname in spotSetNames)
                     {
-                        OnJobChanged(string.Format(Localized.Resources.Properties.Resources.SmartHotfolderRule_Import_NoSpotSetInDB, spotSetname), Enums.QuarorioExportImportMessageType.Info);
+                        OnJobChanged(string.Format(Localized.Resources.Properties.Resources.SmartHotfolderRule_Import_NoSpotSetInDB, spotSetname), CPTypes.Enums.QuarorioExportImportMessageType.Regular);
                     }
                 }
             }
@@ -312,7 +312,7 @@ namespace QUARORIO.ExportImport
                         string message = string.Format("{0} {1}"
                                                         , Localized.Resources.Properties.Resources.ChannelMappingRule_DeleteWarningLabel
                                                         , string.Format(Localized.Resources.Properties.Resources.SmartHotfolderRule_ImportNotAllowed, hotfoldersStr.ToString()));
-                        OnJobChanged(message, Enums.QuarorioExportImportMessageType.Info);
+                        OnJobChanged(message, CPTypes.Enums.QuarorioExportImportMessageType.Regular);
                     }
                 }
                 else

@@ -967,7 +967,7 @@ namespace QUARORIO.ExportImport
             {
                 foreach (var message in messages)
                 {
-                    OnJobChanged(message, QuarorioExportImportMessageType.Message);
+                    OnJobChanged(message, QuarorioExportImportMessageType.Regular);
                 }
             }
 
@@ -1246,7 +1246,7 @@ namespace QUARORIO.ExportImport
                         compareResult.ImportMessage = QuarorioExportImportResource.CompareDataTypeInstance_OverwriteNotPossible;
                     }
                     string message = String.Format(QuarorioExportImportResource.QuarorioExportImport_WarningPaperIsUsedByWorkflows, str);
-                    OnJobChanged(message, QuarorioExportImportMessageType.Message);
+                    OnJobChanged(message, QuarorioExportImportMessageType.Regular);
                 }
             }
         }
@@ -1466,7 +1466,7 @@ namespace QUARORIO.ExportImport
             double totalItems = _papersToActivate.Count + _calibrationsToActivate.Count + _standardDetailsToActivate.Count + _spotColorDetailsToActivate.Count;
             double currentItemsBeforeChangingMainStep = 0;
             #region Message for user
-            OnJobChanged(QuarorioExportImportResource.QuarorioExportImportHotfolder_SavingInDatabase, QuarorioExportImportMessageType.Message);
+            OnJobChanged(QuarorioExportImportResource.QuarorioExportImportHotfolder_SavingInDatabase, QuarorioExportImportMessageType.Regular);
             #endregion
 
             #region Progress for 1st iteration
@@ -1542,7 +1542,7 @@ namespace QUARORIO.ExportImport
                 if(detail != null && detail.ActivationStatus != ActivationStatus.Activated)
                 {
                     _standardDetailsToActivate.Add(printer.Value.ProofStandardDetailID);
-                    OnJobChanged(string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivateProofStandard, detail.ParentName), QuarorioExportImportMessageType.Message);
+                    OnJobChanged(string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivateProofStandard, detail.ParentName), QuarorioExportImportMessageType.Regular);
                 }
 
                 foreach (var ssItem in printer.Value.SpotSetItems)
@@ -1551,7 +1551,7 @@ namespace QUARORIO.ExportImport
                     if (scDetail != null && scDetail.ActivationStatus != ActivationStatus.Activated)
                     {
                         _spotColorDetailsToActivate.Add(ssItem.SpotSetDetailID);
-                        OnJobChanged(string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivateSpotColor, scDetail.ParentName), QuarorioExportImportMessageType.Message);
+                        OnJobChanged(string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivateSpotColor, scDetail.ParentName), QuarorioExportImportMessageType.Regular);
                     }
                 }
 
@@ -1580,14 +1580,14 @@ namespace QUARORIO.ExportImport
                     }
 
                     _calibrationsToActivate.Add(caliContainer.ID);
-                    OnJobChanged(string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivateCalibration, caliContainer.Name), QuarorioExportImportMessageType.Message);
+                    OnJobChanged(string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivateCalibration, caliContainer.Name), QuarorioExportImportMessageType.Regular);
                 }
 
                 PaperTypeClass paper = SystemPools.PaperPool.GetPaperType(printer.Value.MediaID);
                 if (paper != null && paper.ActivationStatus != ActivationStatus.Activated)
                 {
                     _papersToActivate.Add(printer.Value.MediaID);
-                    OnJobChanged(string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivatePaperType, paper.Name), QuarorioExportImportMessageType.Message);
+                    OnJobChanged(string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivatePaperType, paper.Name), QuarorioExportImportMessageType.Regular);
                 }
             }
         }
@@ -2325,7 +2325,7 @@ namespace QUARORIO.ExportImport
                 else
                 {
                     var message = string.Format(QuarorioExportImportResource.QuarorioExportImportWorkflow_ImportCall_ExportedNestingTemplateDoesntExist_Warning, nestingTemplateName);
-                    OnJobChanged(message, QuarorioExportImportMessageType.Message);
+                    OnJobChanged(message, QuarorioExportImportMessageType.Regular);
                     _workflow.NestingTemplate = Guid.Empty;
                 }                      
             }
@@ -2351,7 +2351,7 @@ namespace QUARORIO.ExportImport
                     if (_workflow.NestingTemplate != Guid.Empty)
                     {
                         var message = string.Format(QuarorioExportImportResource.QuarorioExportImportWorkflow_ImportCall_ExportedNestingTemplateDoesntExist_Warning, nestingTemplateId);
-                        OnJobChanged(message, QuarorioExportImportMessageType.Message);
+                        OnJobChanged(message, QuarorioExportImportMessageType.Regular);
                         _workflow.NestingTemplate = Guid.Empty;
                     }
                 }
@@ -2389,7 +2389,7 @@ namespace QUARORIO.ExportImport
                     if (!found)
                     {
                         var message = string.Format(QuarorioExportImportResource.QuarorioExportImportWorkflow_ImportCall_ExportedPatternDoesntExist_Warning, patName);
-                        OnJobChanged(message, QuarorioExportImportMessageType.Message);
+                        OnJobChanged(message, QuarorioExportImportMessageType.Regular);
                         _workflow.InputSeparation.SeparationPatternCollection[index++] = Guid.Empty;
                     }
                 }

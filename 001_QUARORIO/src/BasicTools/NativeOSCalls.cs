@@ -15,6 +15,10 @@ namespace BasicTools
 	/// </summary>
 	public static class NativeOSCalls
 	{
+		/// <summary>
+		/// GetScrollPos: the vertical scroll bar of the window
+		/// </summary>
+		public const int SB_VERT = 1;
 
 		#region Methods
 

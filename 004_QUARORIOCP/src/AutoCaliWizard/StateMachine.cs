@@ -10,7 +10,6 @@ using QUARORIO.CPTypes.System;
 using QUARORIO.Printers;
 using System.Collections.Concurrent;
 using QUARORIO.Dialogs.CaliWizard;
-using static QUARORIO.CP.Dialogs.Calibration.Confirmation.MaintenanceSelectionPopup;
 using QUARORIO.Shared.Tools.Net;
 using QUARORIO.Shared.Tools;
 using System.Runtime.ConstrainedExecution;

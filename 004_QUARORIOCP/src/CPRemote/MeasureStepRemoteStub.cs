@@ -12,7 +12,6 @@ using CPRemoteTypes;
 using RemoteTools.RemoteEvents;
 using RemoteTools.RemoteProperties;
 using QUARORIO.Shared.Measurement.Events;
-using ValleTro.Controls.Table.Elements;
 
 namespace CPRemote
 {

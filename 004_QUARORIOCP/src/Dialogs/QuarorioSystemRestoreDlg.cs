@@ -75,9 +75,9 @@ namespace QUARORIO.CP.Dialogs
             _restoreDescription = restoreDescritpion;
             _backupRestoreEngine = backupRestoreEngine;
 
-            BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductInfo.ProductColors.BasicBack);
-            dgvProgress.BackgroundColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductInfo.ProductColors.BasicBack);
-            dgvProgress.GridColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductInfo.ProductColors.GridLines);
+            BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.BasicBack);
+            dgvProgress.BackgroundColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.BasicBack);
+            dgvProgress.GridColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.GridLines);
         }
         #endregion
 

@@ -77,7 +77,7 @@ namespace QUARORIO.CP.Dialogs
 			InitializeComponent();
 			Init();
 
-			this.quarorioTabControl.HeaderColor = ProductPalette.Current.GetColor(ProductInfo.ProductColors.CpControlLight1);
+			this.quarorioTabControl.HeaderColor = ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.CpControlLight1);
 		}
 
 		#endregion
@@ -144,10 +144,10 @@ namespace QUARORIO.CP.Dialogs
 
 		private void Init()
 		{
-			quarorioNavigationToolbarControl1.BackIdleColor = ProductPalette.Current.GetColor(ProductInfo.ProductColors.CPControlHighLight1);
-			quarorioTabControl.HeaderDisabledColor = ProductPalette.Current.GetColor(ProductInfo.ProductColors.CpControlDisabledLight1);
-			panel1.BackColor = ProductPalette.Current.GetColor(ProductInfo.ProductColors.CPControlHighLight1);
-		    mLeftLabel.BackColor= ProductPalette.Current.GetColor(ProductInfo.ProductColors.CPControlHighLight1);
+			quarorioNavigationToolbarControl1.BackIdleColor = ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.CPControlHighLight1);
+			quarorioTabControl.HeaderDisabledColor = ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.CpControlDisabledLight1);
+			panel1.BackColor = ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.CPControlHighLight1);
+		    mLeftLabel.BackColor= ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.CPControlHighLight1);
         }
 
 

@@ -36,6 +36,7 @@ using QUARORIO.CP.Printer;
 using System.Xml.XPath;
 using System.Diagnostics;
 using CPTools.ProductInfo.Boundaries;
+using Resources = QUARORIO.Localized.Resources;
 using ImageTypes = QUARORIO.CPTypes.ImageTypes;
 
 namespace QUARORIO.CP.GUIElements

@@ -1,5 +1,4 @@
 using System;
-using CPH = CPTools.CPHints;
 using System.Windows.Forms;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.CPTypes.System;

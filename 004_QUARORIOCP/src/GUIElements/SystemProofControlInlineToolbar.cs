@@ -9,7 +9,6 @@ using QUARORIO.Tools.Attributes;
 using QUARORIO.Controls;
 using QUARORIO.Dialogs;
 using BasicTools.Logging;
-using CPH = CPTools.CPHints;
 using QUARORIO.CP.Properties;
 using CPTools;
 using CPTools.ProductInfo.Boundaries;

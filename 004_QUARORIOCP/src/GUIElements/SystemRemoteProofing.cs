@@ -18,7 +18,6 @@ using QUARORIO.Controls.PropertyControls;
 
 using QUARORIO.CP.Dialogs;
 
-using QuarorioCtlBase = QUARORIO.Controls.ControlBase;
 using ProductBoundaries = CPTools.ProductInfo.Boundaries;
 
 using System.Threading;

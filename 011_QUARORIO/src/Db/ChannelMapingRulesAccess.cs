@@ -26,7 +26,7 @@ namespace QUARORIO.Db {
       tableRef.AddStringColumn("Name");
       tableRef.AddDateTimeColumn("Created");
 
-      tableRef.AddGuidCondition("ID", id, Db.Comparasion.Equal, false);
+      tableRef.AddGuidCondition("ID", id, Db.Comparasion.equal, false);
       DataSet ds = selector.Select(tableRef);
       if (ds == null) {
         return false;
@@ -55,7 +55,7 @@ namespace QUARORIO.Db {
       oTable.AddStringColumn("ID");
       oTable.AddStringColumn("Name");
       oTable.AddDateTimeColumn("Created");
-      oTable.AddStringCondition("Name", name, Db.Comparasion.Equal, false);
+      oTable.AddStringCondition("Name", name, Db.Comparasion.equal, false);
 
       DataSet ds = selector.Select(oTable);
       if (ds == null) {
@@ -107,11 +107,11 @@ namespace QUARORIO.Db {
     internal static bool RemoveChannelMappingRuleSet(IDbModify accessor, Guid id) {
 
       Db.QUARORIOTable tableRef = new Db.QUARORIOTable("ChannelMappingRuleDetails");
-      tableRef.AddGuidCondition("RuleSet", id, Db.Comparasion.Equal, false);
+      tableRef.AddGuidCondition("RuleSet", id, Db.Comparasion.equal, false);
       int dd = accessor.Delete(tableRef);
       if (dd > 0) {
         Db.QUARORIOTable tableRef2 = new Db.QUARORIOTable("ChannelMappingRule");
-        tableRef2.AddGuidCondition("ID", id, Db.Comparasion.Equal, false);
+        tableRef2.AddGuidCondition("ID", id, Db.Comparasion.equal, false);
         accessor.Delete(tableRef2);
       }
 
@@ -136,7 +136,7 @@ namespace QUARORIO.Db {
 
 
       Db.QUARORIOTable tableRef = new Db.QUARORIOTable("ChannelMappingRule");
-      tableRef.AddGuidCondition("ID", id, Db.Comparasion.Equal, false);
+      tableRef.AddGuidCondition("ID", id, Db.Comparasion.equal, false);
       tableRef.AddStringColumn("ID");
       DataSet ds = accessor.Select(tableRef);
 
@@ -146,7 +146,7 @@ namespace QUARORIO.Db {
       if (isInsert) {
         oUpdateTable.AddStringColumn("ID", id);
       } else {
-        oUpdateTable.AddGuidCondition("ID", id, Db.Comparasion.Equal, false);
+        oUpdateTable.AddGuidCondition("ID", id, Db.Comparasion.equal, false);
       }
       oUpdateTable.AddStringColumn("Name", name);
       oUpdateTable.AddDateTimeColumn("Created", createDate);
@@ -187,7 +187,7 @@ namespace QUARORIO.Db {
             }
 
             Db.QUARORIOTable tableRef2 = new Db.QUARORIOTable("ChannelMappingRuleDetails");
-            tableRef2.AddGuidCondition("ID", detailID, Db.Comparasion.Equal, false);
+            tableRef2.AddGuidCondition("ID", detailID, Db.Comparasion.equal, false);
             tableRef2.AddStringColumn("ID");
             DataSet ds2 = accessor.Select(tableRef2);
 
@@ -196,7 +196,7 @@ namespace QUARORIO.Db {
             if (insertDetails) {
               oUpdateTable2.AddStringColumn("ID", detailID);
             } else {
-              oUpdateTable2.AddGuidCondition("ID", detailID, Db.Comparasion.Equal, false);
+              oUpdateTable2.AddGuidCondition("ID", detailID, Db.Comparasion.equal, false);
             }
            
             oUpdateTable2.AddStringColumn("RuleSet", id);
@@ -236,9 +236,9 @@ namespace QUARORIO.Db {
     /// </summary>
     private static bool DeleteRemovedDetails(IDbModify accessor, Guid ruleSetId, List<Guid> usedDetailIds) {
       Db.QUARORIOTable tableRef = new Db.QUARORIOTable("ChannelMappingRuleDetails");
-      tableRef.AddGuidCondition("RuleSet", ruleSetId, Db.Comparasion.Equal, true);
+      tableRef.AddGuidCondition("RuleSet", ruleSetId, Db.Comparasion.equal, true);
       foreach (Guid id in usedDetailIds) {
-        tableRef.AddGuidCondition("ID", id, Db.Comparasion.NotEqual, true);
+        tableRef.AddGuidCondition("ID", id, Db.Comparasion.non_equal, true);
       }
       return accessor.Delete(tableRef) >= 0;
     }
@@ -275,7 +275,7 @@ namespace QUARORIO.Db {
 
     private static bool WriteChannelMappingRuleDetailXml(IDbReadonly selector, Guid ruleSetId, ref XmlTextWriterString writer) {
       Db.QUARORIOTable tableRef = new Db.QUARORIOTable("ChannelMappingRuleDetails");
-      tableRef.AddGuidCondition("RuleSet", ruleSetId, Db.Comparasion.Equal, true);
+      tableRef.AddGuidCondition("RuleSet", ruleSetId, Db.Comparasion.equal, true);
       tableRef.AddStringColumn("ID");
       tableRef.AddStringColumn("InputChannelName");
       tableRef.AddStringColumn("AliasName");

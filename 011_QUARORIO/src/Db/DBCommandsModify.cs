@@ -5,15 +5,11 @@ using System.Xml;
 using BasicTools;
 using BasicTools.Logging;
 using QUARORIO.BasicTypes;
-using QUARORIO.BasicTypes.Copernicus;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Calibration;
 using QUARORIO.CPTypes.DB;
-using QUARORIO.CPTypes.DB.Workflow;
 using QUARORIO.Db.Entities;
 using QUARORIO.Db.Workflow;
-using QUARORIO.WorkflowTypes;
 using System.Linq;
 using Trace = System.Diagnostics.Trace;
 

@@ -7,7 +7,6 @@ using QUARORIO.Caching.Managers;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.DB;
 using QUARORIO.CPTypes.SmartHotfolder;
-using QUARORIO.Db.Properties;
 using QUARORIO.Util.Interfaces;
 
 namespace QUARORIO.Db {

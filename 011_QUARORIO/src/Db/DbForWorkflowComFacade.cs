@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using BasicTools.Logging;
 using QUARORIO.BasicTools.Caches;
-using QUARORIO.BasicTools.Conversion;
 using QUARORIO.CPTypes.DB;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Workflow;

@@ -18,8 +18,6 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.PaperSettings;
 
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.BasicTypes.PropertyClasses;
-using QUARORIO_Localized_Resources;
 
 namespace QUARORIO.Db
 {
@@ -694,9 +692,9 @@ namespace QUARORIO.Db
             {
                 // roll papers in the printer's own unit
                 ((QUARORIOTable)tablePrinterTypePaper).AddGuidCondition("PrinterType", outputTypeID);
-                tablePrinterTypePaper.AddJoinNumericCondition("Roll", 1, Comparasion.Equal, true, tablePaperSize);
-                tablePrinterTypePaper.AddJoinDoubleCondition("Width", rollMaxWidth, Comparasion.LessOrEqual, true, tablePaperSize);
-                tablePrinterTypePaper.AddJoinGuidCondition("Unit", unit, Comparasion.Equal, true, tablePaperSize);
+                tablePrinterTypePaper.AddJoinNumericCondition("Roll", 1, Comparasion.equal, true, tablePaperSize);
+                tablePrinterTypePaper.AddJoinDoubleCondition("Width", rollMaxWidth, Comparasion.less_equal, true, tablePaperSize);
+                tablePrinterTypePaper.AddJoinGuidCondition("Unit", unit, Comparasion.equal, true, tablePaperSize);
                 paperSet = selector.Select(tablePrinterTypePaper);
                 if (paperSet == null) return null;
                 ((QUARORIOTable)tablePrinterTypePaper).ResetSortingAndConditions();
@@ -704,9 +702,9 @@ namespace QUARORIO.Db
                 // roll papers in the other unit
                 rollMaxWidth = UnitHlp.ConvertLength(unit, convertUnit, rollMaxWidth);
                 ((QUARORIOTable)tablePrinterTypePaper).AddGuidCondition("PrinterType", outputTypeID);
-                tablePrinterTypePaper.AddJoinNumericCondition("Roll", 1, Comparasion.Equal, true, tablePaperSize);
-                tablePrinterTypePaper.AddJoinDoubleCondition("Width", rollMaxWidth, Comparasion.LessOrEqual, true, tablePaperSize);
-                tablePrinterTypePaper.AddJoinGuidCondition("Unit", unit, Comparasion.NotEqual, true, tablePaperSize);
+                tablePrinterTypePaper.AddJoinNumericCondition("Roll", 1, Comparasion.equal, true, tablePaperSize);
+                tablePrinterTypePaper.AddJoinDoubleCondition("Width", rollMaxWidth, Comparasion.less_equal, true, tablePaperSize);
+                tablePrinterTypePaper.AddJoinGuidCondition("Unit", unit, Comparasion.non_equal, true, tablePaperSize);
                 paperSet.Merge(selector.Select(tablePrinterTypePaper));
                 ((QUARORIOTable)tablePrinterTypePaper).ResetSortingAndConditions();
             }
@@ -725,10 +723,10 @@ namespace QUARORIO.Db
 
                 // sheet papers in the printer's own unit
                 ((QUARORIOTable)tablePrinterTypePaper).AddGuidCondition("PrinterType", outputTypeID);
-                tablePrinterTypePaper.AddJoinNumericCondition("Roll", 0, Comparasion.Equal, true, tablePaperSize);
-                tablePrinterTypePaper.AddJoinDoubleCondition("Width", sheetMaxWidth, Comparasion.LessOrEqual, true, tablePaperSize);
-                tablePrinterTypePaper.AddJoinDoubleCondition("Height", sheetMaxHeight, Comparasion.LessOrEqual, true, tablePaperSize);
-                tablePrinterTypePaper.AddJoinGuidCondition("Unit", unit, Comparasion.Equal, true, tablePaperSize);
+                tablePrinterTypePaper.AddJoinNumericCondition("Roll", 0, Comparasion.equal, true, tablePaperSize);
+                tablePrinterTypePaper.AddJoinDoubleCondition("Width", sheetMaxWidth, Comparasion.less_equal, true, tablePaperSize);
+                tablePrinterTypePaper.AddJoinDoubleCondition("Height", sheetMaxHeight, Comparasion.less_equal, true, tablePaperSize);
+                tablePrinterTypePaper.AddJoinGuidCondition("Unit", unit, Comparasion.equal, true, tablePaperSize);
                 if (paperSet == null)
                 {
                     paperSet = selector.Select(tablePrinterTypePaper);
@@ -746,10 +744,10 @@ namespace QUARORIO.Db
                 sheetMaxWidth = UnitHlp.ConvertLength(unit, convertUnit, sheetMaxWidth);
                 sheetMaxHeight = UnitHlp.ConvertLength(unit, convertUnit, sheetMaxHeight);
                 ((QUARORIOTable)tablePrinterTypePaper).AddGuidCondition("PrinterType", outputTypeID);
-                tablePrinterTypePaper.AddJoinNumericCondition("Roll", 0, Comparasion.Equal, true, tablePaperSize);
-                tablePrinterTypePaper.AddJoinDoubleCondition("Width", sheetMaxWidth, Comparasion.LessOrEqual, true, tablePaperSize);
-                tablePrinterTypePaper.AddJoinDoubleCondition("Height", sheetMaxHeight, Comparasion.LessOrEqual, true, tablePaperSize);
-                tablePrinterTypePaper.AddJoinGuidCondition("Unit", unit, Comparasion.NotEqual, true, tablePaperSize);
+                tablePrinterTypePaper.AddJoinNumericCondition("Roll", 0, Comparasion.equal, true, tablePaperSize);
+                tablePrinterTypePaper.AddJoinDoubleCondition("Width", sheetMaxWidth, Comparasion.less_equal, true, tablePaperSize);
+                tablePrinterTypePaper.AddJoinDoubleCondition("Height", sheetMaxHeight, Comparasion.less_equal, true, tablePaperSize);
+                tablePrinterTypePaper.AddJoinGuidCondition("Unit", unit, Comparasion.non_equal, true, tablePaperSize);
                 paperSet.Merge(selector.Select(tablePrinterTypePaper));
                 ((QUARORIOTable)tablePrinterTypePaper).ResetSortingAndConditions();
             }

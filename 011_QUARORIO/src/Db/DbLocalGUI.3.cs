@@ -46,7 +46,7 @@ namespace QUARORIO.Db
                     QUARORIOTable dsTable = new QUARORIOTable("ProofControlEvaluation");
                     dsTable.AddStringColumn("Evaluation");
                     dsTable.AddStringColumn("CalisetID");
-                    dsTable.AddGuidCondition("FrameID", fID, Comparasion.EQUALS, false);
+                    dsTable.AddGuidCondition("FrameID", fID, Comparasion.equal, false);
 
                     DataSet ds = selector.Select(dsTable);
 
@@ -78,7 +78,7 @@ namespace QUARORIO.Db
 
                     var dsTable2 = new QUARORIOTable("Frame");
                     dsTable2.AddStringColumn("ImageDefXml");
-                    dsTable2.AddGuidCondition("ID", fID, Comparasion.EQUALS, false);
+                    dsTable2.AddGuidCondition("ID", fID, Comparasion.equal, false);
 
                     DataSet ds2 = selector.Select(dsTable2);
 
@@ -164,7 +164,7 @@ namespace QUARORIO.Db
 
             QUARORIOTable dsTable = new QUARORIOTable("ProofControlEvaluation");
             dsTable.AddStringColumn("FrameID");
-            dsTable.AddGuidCondition("ID", proofControlAddOnPrimKey, Comparasion.EQUALS, false);
+            dsTable.AddGuidCondition("ID", proofControlAddOnPrimKey, Comparasion.equal, false);
 
             DataSet ds = selector.Select(dsTable);
 
@@ -185,7 +185,7 @@ namespace QUARORIO.Db
 
             var dsTable2 = new QUARORIOTable("Frame");
             dsTable2.AddStringColumn("JobID");
-            dsTable2.AddGuidCondition("ID", framePrimKey, Comparasion.EQUALS, false);
+            dsTable2.AddGuidCondition("ID", framePrimKey, Comparasion.equal, false);
 
             DataSet ds2 = selector.Select(dsTable2);
 
@@ -408,7 +408,7 @@ namespace QUARORIO.Db
         {
             // Delete current entries
             var dsTable = new QUARORIOTable("PrinterCaliContainerBindings");
-            dsTable.AddGuidCondition("Container", caliContainer.ID, Comparasion.EQUALS, true);
+            dsTable.AddGuidCondition("Container", caliContainer.ID, Comparasion.equal, true);
             // Delete returns a negative value only on failure. Zero rows deleted is normal for a
             // new container.
             if (accessor.Delete(dsTable) < 0) return false;
@@ -442,7 +442,7 @@ namespace QUARORIO.Db
         {
             // Delete current entries
             var dsTable = new QUARORIOTable("PrinterCaliContainerDetails");
-            dsTable.AddGuidCondition("Container", caliContainer.ID, Comparasion.EQUALS, true);
+            dsTable.AddGuidCondition("Container", caliContainer.ID, Comparasion.equal, true);
             if (accessor.Delete(dsTable) < 0) return false;
 
             // Write entries
@@ -515,9 +515,9 @@ namespace QUARORIO.Db
             {
                 QUARORIOTable dsTable = new QUARORIOTable("ColorConversionPolicy");
                 dsTable.AddStringColumn("InputColorSpace");
-                dsTable.AddStringCondition("InputColorSpace", inputCS, Comparasion.EQUALS, true);
+                dsTable.AddStringCondition("InputColorSpace", inputCS, Comparasion.equal, true);
                 dsTable.AddStringColumn("OutputColorSpace");
-                dsTable.AddStringCondition("OutputColorSpace", outputCS, Comparasion.EQUALS, true);
+                dsTable.AddStringCondition("OutputColorSpace", outputCS, Comparasion.equal, true);
                 dsTable.AddStringColumn("Policy");
                 dsTable.AddStringColumn("Profile");
                 dsTable.AddStringColumn("RenderingIntent");
@@ -589,9 +589,9 @@ namespace QUARORIO.Db
             {
                 QUARORIOTable dsTable = new QUARORIOTable("ColorConversionPolicy");
                 dsTable.AddStringColumn("InputColorSpace", prop.InputColorSpace);
-                dsTable.AddStringCondition("InputColorSpace", prop.InputColorSpace, Comparasion.EQUALS, true);
+                dsTable.AddStringCondition("InputColorSpace", prop.InputColorSpace, Comparasion.equal, true);
                 dsTable.AddStringColumn("OutputColorSpace", prop.OutputColorSpace);
-                dsTable.AddStringCondition("OutputColorSpace", prop.OutputColorSpace, Comparasion.EQUALS, true);
+                dsTable.AddStringCondition("OutputColorSpace", prop.OutputColorSpace, Comparasion.equal, true);
                 dsTable.AddStringColumn("Policy", prop.ColorConversionPolicy);
                 dsTable.AddStringColumn("Profile", prop.Profile);
                 dsTable.AddStringColumn("RenderingIntent", prop.RenderingIntent);
@@ -687,7 +687,7 @@ namespace QUARORIO.Db
             //	Remove calibration container links of the SpotColorDetail
             //-----------------------------------------------------------------
             QUARORIOTable dsTable = new QUARORIOTable("SpotColorDetailsCaliContainer");
-            dsTable.AddGuidCondition("SpotColorDetail", spotColorDetID, Comparasion.EQUALS, true);
+            dsTable.AddGuidCondition("SpotColorDetail", spotColorDetID, Comparasion.equal, true);
 
             // Only -1 counts as failure here, since a detail may have no container links.
             if (accessor.Delete(dsTable) == -1)
@@ -699,7 +699,7 @@ namespace QUARORIO.Db
             // Fetching the corresponding SpotColor to delete if any SpotColorDetail has that Id
             //-----------------------------------------------------------------
             var scdt = new QUARORIOTable("SpotColorDetails");
-            scdt.AddGuidCondition("ID", spotColorDetID, Comparasion.EQUALS, true);
+            scdt.AddGuidCondition("ID", spotColorDetID, Comparasion.equal, true);
             scdt.AddStringColumn("SpotColor");
             var dataSet = accessor.Select(scdt);
             // If the detail does not exist, the method fails after its container links have
@@ -715,7 +715,7 @@ namespace QUARORIO.Db
             // Remove SpotColorDetails
             //-----------------------------------------------------------------
             var table = new QUARORIOTable("SpotColorDetails");
-            table.AddGuidCondition("ID", spotColorDetID, Comparasion.EQUALS, true);
+            table.AddGuidCondition("ID", spotColorDetID, Comparasion.equal, true);
             // Unlike the links delete, deleting no rows here counts as failure.
             if (accessor.Delete(table) <= 0)
             {
@@ -725,7 +725,7 @@ namespace QUARORIO.Db
             // Remove SpotColor if no SpotColorDetails are left for it.
             //-----------------------------------------------------------------
             var scdt2 = new QUARORIOTable("SpotColorDetails");
-            scdt2.AddGuidCondition("SpotColor", spotColorID, Comparasion.EQUALS, true);
+            scdt2.AddGuidCondition("SpotColor", spotColorID, Comparasion.equal, true);
             scdt2.AddStringColumn("ID");
             var dataSetScdt2 = accessor.Select(scdt2);
             if (dataSetScdt2 == null)
@@ -738,7 +738,7 @@ namespace QUARORIO.Db
             if (dataSetScdt2.Tables[0].Rows.Count == 0)
             {
                 var spotColorDetailTable = new QUARORIOTable("SpotColor");
-                spotColorDetailTable.AddGuidCondition("ID", spotColorID, Comparasion.EQUALS, true);
+                spotColorDetailTable.AddGuidCondition("ID", spotColorID, Comparasion.equal, true);
                 if (accessor.Delete(spotColorDetailTable) <= 0)
                 {
                     return false;

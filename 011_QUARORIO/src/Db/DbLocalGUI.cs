@@ -10,7 +10,6 @@ using QUARORIO.CP.Standard;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.DB;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.Jobs;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.Db.PrinterRelated;
 using QUARORIO.Tools.XML;
@@ -776,11 +775,11 @@ namespace QUARORIO.Db
                 table.AddGuidCondition("PaperType", paperTypeID);
                 if (!string.IsNullOrEmpty(hardwareXML))
                 {
-                    table.AddStringCondition("Hardware", hardwareXML, Comparasion.Contains);
+                    table.AddStringCondition("Hardware", hardwareXML, Comparasion.like);
                 }
                 if (!string.IsNullOrEmpty(printerSettingsXML))
                 {
-                    table.AddStringCondition("Settings", printerSettingsXML, Comparasion.Contains);
+                    table.AddStringCondition("Settings", printerSettingsXML, Comparasion.like);
                 }
             }
             table.AddFunctionalColumn("COUNT(ID)");

@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 
 using BasicTools.Logging;
 
-using QUARORIO.BasicTools.Cache;
 using QUARORIO.BasicTools.Caches;
 
 using QUARORIO.BasicTypes.States;
@@ -17,12 +16,10 @@ using QUARORIO.Caching;
 
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.DB;
-using QUARORIO.CPTypes.Model;
 using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.ImageTypes;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.Dialog.Model.Pattern;
 using QUARORIO.CPTypes.Interfaces.Dialog;
 
 using QUARORIO.Tools;
@@ -30,9 +27,7 @@ using QUARORIO.Tools.XML;
 using QUARORIO.Tools.Network;
 
 using QUARORIO.Types;
-using QUARORIO.Types.WorkflowObjects;
 
-using QUARORIO.Interfaces.Db.WorkflowProtocol;
 
 using QUARORIO.Workflow;
 using QUARORIO.Localized.Resources.Properties;
@@ -43,12 +38,8 @@ using QUARORIO.Db.Workflow;
 using QUARORIO.WorkflowProtocol;
 
 using QUARORIO.Db.Entities;
-using QUARORIO.Db.ProofJobTicket;
-using QUARORIO.Db.Accessors;
 using QUARORIO.Db.JobTree;
 
-using QUARORIO.CPTypes.Interfaces.Workflow;
-using QUARORIO.DbLight.Core.Logging.Subscriber;
 
 namespace QUARORIO.Db
 {

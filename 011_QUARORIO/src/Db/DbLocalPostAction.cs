@@ -8,13 +8,10 @@ using System.Runtime.InteropServices;
 using System.Xml;
 
 using BasicTools;
-using BasicTools.ErrorHandling;
 using BasicTools.JobTicketing;
-using BasicTools.JobTicketing.UILayer;
 using BasicTools.Logging;
 
 using QUARORIO.BasicTypes;
-using QUARORIO.BasicTypes.File;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.BasicTypes.Types;
 
@@ -23,11 +20,7 @@ using QUARORIO.CP.SystemImpl;
 using QUARORIO.CPTools;
 
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.CacheStructure;
-using QUARORIO.CPTypes.Configuration;
 using QUARORIO.CPTypes.CustomStrip4PrinterMeasureDevice;
-using QUARORIO.CPTypes.DAL.Factory;
-using QUARORIO.CPTypes.DAL.Interface;
 using QUARORIO.CPTypes.DB;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
@@ -37,7 +30,6 @@ using QUARORIO.Db.FileMovedTo;
 
 using QUARORIO.Db.JobTree;
 
-using QUARORIO.Db.Properties;
 
 using QUARORIO.Tools;
 using QUARORIO.Tools.XML;
@@ -245,7 +237,7 @@ namespace QUARORIO.Db
             _trace.Trace(TraceLevels.Dump, "RemovePAFile " + fileID.ToString());
 
             QUARORIOTable tbl = new QUARORIOTable("File");
-            tbl.AddGuidCondition("ID", fileID, Comparasion.Equal, true);
+            tbl.AddGuidCondition("ID", fileID, Comparasion.equal, true);
 
             return (accessor.Delete(tbl) > 0);
         }
@@ -325,7 +317,7 @@ namespace QUARORIO.Db
         {
             QUARORIOTable tbl = new QUARORIOTable("File");
             tbl.AddDateTimeColumn("PostActionTime");
-            tbl.AddGuidCondition("ID", fileID, Comparasion.Equal, true);
+            tbl.AddGuidCondition("ID", fileID, Comparasion.equal, true);
 
             DataSet ds = selector.Select(tbl);
 
@@ -386,7 +378,7 @@ namespace QUARORIO.Db
 
             QUARORIOTable tbl = new QUARORIOTable("File");
 
-            tbl.AddGuidCondition("ID", fileID, Comparasion.Equal, true);
+            tbl.AddGuidCondition("ID", fileID, Comparasion.equal, true);
             tbl.AddDateTimeColumn("PostActionTime", DateTime.Now);
 
             return (accessor.Update(tbl) > 0);
@@ -567,7 +559,7 @@ namespace QUARORIO.Db
             _trace.Trace(TraceLevels.Fails, "PostActionError for File " + fileID.ToString() + " " + errorXML);
 
             QUARORIOTable tbl = new QUARORIOTable("File");
-            tbl.AddGuidCondition("ID", fileID, Comparasion.Equal, true);
+            tbl.AddGuidCondition("ID", fileID, Comparasion.equal, true);
             tbl.AddNumericColumn("Status", (int)FileStatus.PostActionFailure);
             if (accessor.Update(tbl) <= 0)
                 return false;
@@ -653,7 +645,7 @@ namespace QUARORIO.Db
                 _trace.Trace(TraceLevels.Dump, "Do UpdatePASettings " + fileID.ToString() + " " + pathAndFilename);
 
                 QUARORIOTable tbl = new QUARORIOTable("File");
-                tbl.AddGuidCondition("ID", fileID, Comparasion.Equal, true);
+                tbl.AddGuidCondition("ID", fileID, Comparasion.equal, true);
                 tbl.AddStringColumn("PostAction", pathAndFilename);
                 tbl.AddNumericColumn("Status", intStatus);
 
@@ -976,7 +968,7 @@ namespace QUARORIO.Db
             {
                 // One condition per job ID. The false flag appears to combine them as
                 // alternatives, so the select returns every listed job.
-                tbl.AddGuidCondition("ID", jobID, Comparasion.Equal, false);
+                tbl.AddGuidCondition("ID", jobID, Comparasion.equal, false);
             }
 
             tbl.AddStringColumn("ID");
@@ -1189,7 +1181,7 @@ namespace QUARORIO.Db
         {
             QUARORIOTable tbl = new QUARORIOTable("File");
             tbl.AddStringColumn("PostAction");
-            tbl.AddGuidCondition("ID", fileID, Comparasion.Equal, true);
+            tbl.AddGuidCondition("ID", fileID, Comparasion.equal, true);
 
             DataSet ds = selector.Select(tbl);
 

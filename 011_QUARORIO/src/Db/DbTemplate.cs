@@ -1,7 +1,5 @@
 using System;
 using QUARORIO.Db.Utilities;
-using QUARORIO.Models;
-using QUARORIO.CP.Modelling;
 using QUARORIO.Nesting;
 using QUARORIO.Templates;
 

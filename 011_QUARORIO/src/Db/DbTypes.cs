@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 
 using QUARORIO.CPTypes.DB;
-using QUARORIO.CP.Caching;
 using QUARORIO.Util.Interfaces;
 
 namespace QUARORIO.Db
@@ -119,7 +118,7 @@ namespace QUARORIO.Db
                 Guid id = field2Model.Cast<Guid>(nrow["ID"]);
 
                 QUARORIOTable nativeContents = new QUARORIOTable("NativeContents");
-                nativeContents.AddGuidCondition("NativeType", id, Comparasion.Equal, true);
+                nativeContents.AddGuidCondition("NativeType", id, Comparasion.equal, true);
                 nativeContents.AddStringColumn("ImageType");
 
                 DataSet ncon = selector.Select(nativeContents);

@@ -5,7 +5,6 @@ using QUARORIO.CP.SpotColors;
 using QUARORIO.CP.SystemImpl;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.Db.Properties;
 using QUARORIO.Util.Interfaces;
 using QUARORIO.Workflow.Interfaces;
 using QUARORIO.WorkflowStructure.Controllers;

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.Xml;
-using CPTypes.DB;
 using QUARORIO.CPTypes.DB;
 using QUARORIO.Tools.XML;
 

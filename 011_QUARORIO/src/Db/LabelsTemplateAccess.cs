@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Xml;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.CPTools.Conversion;
 using QUARORIO.CPTypes.DB;
 using QUARORIO.Tools.XML;
 
@@ -34,7 +33,7 @@ namespace QUARORIO.Db
             quarorioTable.AddNumericColumn("UserDefined");
             quarorioTable.AddStringColumn("DefinedUserName");
 
-            quarorioTable.AddGuidCondition("ID", id, Comparasion.EQUAL);
+            quarorioTable.AddGuidCondition("ID", id, Comparasion.equal);
 
             DataSet ds = selector.Select(quarorioTable);
 
@@ -76,7 +75,7 @@ namespace QUARORIO.Db
 
             // The name must match exactly. If several templates share the name, the first one in
             // Name order is returned.
-            quarorioTable.AddStringCondition("Name", name, Comparasion.EQUAL, true);
+            quarorioTable.AddStringCondition("Name", name, Comparasion.equal, true);
 
             DataSet ds = selector.Select(quarorioTable);
 
@@ -115,13 +114,13 @@ namespace QUARORIO.Db
 
             // XMP templates are always excluded from this listing, whatever userDefinedOnly is set
             // to.
-            quarorioTable.AddStringCondition("CategoryType", LabelCategoryType.XMP.ToString(), Comparasion.NOT_EQUAL, true);
+            quarorioTable.AddStringCondition("CategoryType", LabelCategoryType.XMP.ToString(), Comparasion.non_equal, true);
 
             if (userDefinedOnly)
             {
                 // UserDefined is stored as a number, where 1 means user defined, matching the
                 // Convert.ToInt32 used on write.
-                quarorioTable.AddNumericCondition("UserDefined", 1, Comparasion.EQUAL, true);
+                quarorioTable.AddNumericCondition("UserDefined", 1, Comparasion.equal, true);
             }
 
             DataSet ds = selector.Select(quarorioTable);
@@ -158,9 +157,9 @@ namespace QUARORIO.Db
             // The conditions use false as their last argument, unlike the other queries. For any
             // category other than None, a second condition adds CategoryType None. How the two are
             // combined depends on the table builder.
-            quarorioTable.AddStringCondition("CategoryType", categoryType.ToString(), Comparasion.EQUAL, false);
+            quarorioTable.AddStringCondition("CategoryType", categoryType.ToString(), Comparasion.equal, false);
             if(categoryType != LabelCategoryType.None)
-                quarorioTable.AddStringCondition("CategoryType", LabelCategoryType.None.ToString(), Comparasion.EQUAL, false);
+                quarorioTable.AddStringCondition("CategoryType", LabelCategoryType.None.ToString(), Comparasion.equal, false);
 
             DataSet ds = selector.Select(quarorioTable);
 
@@ -190,7 +189,7 @@ namespace QUARORIO.Db
         {
             QUARORIOTable quarorioTable = new QUARORIOTable("LabelTemplate");
 
-            quarorioTable.AddGuidCondition("ID", id, Comparasion.EQUAL);
+            quarorioTable.AddGuidCondition("ID", id, Comparasion.equal);
 
             if (accessor.Delete(quarorioTable) > 0)
             {
@@ -251,7 +250,7 @@ namespace QUARORIO.Db
 
             //Check if the label template in database
             QUARORIOTable selectTable = new QUARORIOTable("LabelTemplate");
-            selectTable.AddGuidCondition("ID", labelTemplateId, Comparasion.EQUAL);
+            selectTable.AddGuidCondition("ID", labelTemplateId, Comparasion.equal);
             selectTable.AddStringColumn("ID");
 
             DataSet ds = accessor.Select(selectTable);
@@ -269,7 +268,7 @@ namespace QUARORIO.Db
             }
             else
             {
-                insertTable.AddGuidCondition("ID", labelTemplateId, Comparasion.EQUAL);
+                insertTable.AddGuidCondition("ID", labelTemplateId, Comparasion.equal);
             }
 
             insertTable.AddStringColumn("ContextId", contextId);

@@ -4,10 +4,6 @@ using System.Diagnostics;
 using System.Xml;
 
 using QUARORIO.CPInterop;
-using QUARORIO.Structure.Cache;
-using QUARORIO.Structure.Basic;
-using QUARORIO.Structure.Workflow;
-using QUARORIO.Structure.Messages;
 using QUARORIO.Tools.XML;
 
 namespace QUARORIO.Db {

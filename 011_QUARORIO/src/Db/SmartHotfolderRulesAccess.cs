@@ -7,9 +7,6 @@ using System.Xml;
 using BasicTools.Logging;
 
 using QUARORIO.CPInterop;
-using QUARORIO.Structure.Cache;
-using QUARORIO.Structure.Basic;
-using QUARORIO.Structure.Messages;
 
 namespace QUARORIO.Db {
     /// <summary>
@@ -380,11 +377,11 @@ namespace QUARORIO.Db {
         private static void DeleteRemovedDetails(IDbModify accessor, Guid ruleSetId, List<Guid> usedDetailIds)
         {
             QUARORIOTable table = new QUARORIOTable("SmartHotfolderRuleDetail");
-            table.AddGuidCondition("RuleSetId", ruleSetId, Comparasion.Equal, true);
+            table.AddGuidCondition("RuleSetId", ruleSetId, Comparasion.equal, true);
             foreach (Guid id in usedDetailIds)
             {
                 GenericTrace.StaticTrace("SmartHotfolderRulesAccess", TraceLevels.Verbose, "DeleteRemovedDetails: " + id.ToString());
-                table.AddGuidCondition("ID", id, Comparasion.Different, true);
+                table.AddGuidCondition("ID", id, Comparasion.non_equal, true);
             }
             int cond = accessor.Delete(table);
             GenericTrace.StaticTrace("SmartHotfolderRulesAccess", TraceLevels.Verbose, "DeleteRemovedDetails (" + cond.ToString() + ")");
@@ -429,7 +426,7 @@ namespace QUARORIO.Db {
         private static bool WriteSmartHotfolderRuleDetailXml(IDbReadonly selector, Guid ruleSetId, ref Tools.XML.XmlTextWriterString writer)
         {
             QUARORIOTable table = new QUARORIOTable("SmartHotfolderRuleDetail");
-            table.AddGuidCondition("RuleSetId", ruleSetId, Comparasion.Equal, true);
+            table.AddGuidCondition("RuleSetId", ruleSetId, Comparasion.equal, true);
             // Columns
             table.AddStringColumn("ID");
             table.AddNumericColumn("ImageRuleType");

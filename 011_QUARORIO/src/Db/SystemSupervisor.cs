@@ -6,14 +6,10 @@ using System.Linq;
 using System.Xml;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPTypes.DB;
-using QUARORIO.CP.Caching;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Caching.Structure;
 using QUARORIO.Controls;
-using QUARORIO.Db.Interfaces;
 using QUARORIO.Localized;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.Profiles;
 using QUARORIO.Tools;
 using QUARORIO.Tools.XML;
 using QUARORIO.Types;
@@ -251,7 +247,7 @@ namespace QUARORIO.Db
                 try
                 {
                     QUARORIOTable quarorioTableSpotColorDetailsCaliContainer = new QUARORIOTable("SpotColorDetailsCaliContainer");
-                    quarorioTableSpotColorDetailsCaliContainer.AddGuidCondition("SpotColorDetail", spotColorDetailsID, Comparasion.Equal, false);
+                    quarorioTableSpotColorDetailsCaliContainer.AddGuidCondition("SpotColorDetail", spotColorDetailsID, Comparasion.equal, false);
                     quarorioTableSpotColorDetailsCaliContainer.AddGuidColumn("CaliContainer");
 
                     DataSet result_SpotColorDetailsCaliContainer = selector.Select(quarorioTableSpotColorDetailsCaliContainer);
@@ -274,7 +270,7 @@ namespace QUARORIO.Db
                         Guid caliContainer = field2Model.Cast<Guid>(rowItem1["CaliContainer"]);
 
                         QUARORIOTable quarorioTablePrinterCaliContainerBindings = new QUARORIOTable("PrinterCaliContainerBindings");
-                        quarorioTablePrinterCaliContainerBindings.AddGuidCondition("Container", caliContainer, Comparasion.Equal, false);
+                        quarorioTablePrinterCaliContainerBindings.AddGuidCondition("Container", caliContainer, Comparasion.equal, false);
                         quarorioTablePrinterCaliContainerBindings.AddGuidColumn("PrinterType");
 
                         DataSet result_PrinterCaliContainerBindings = selector.Select(quarorioTablePrinterCaliContainerBindings);
@@ -312,7 +308,7 @@ namespace QUARORIO.Db
                 try
                 {
                     QUARORIOTable quarorioTableJob = new QUARORIOTable("Job");
-                    quarorioTableJob.AddGuidCondition("ID", jobID, Comparasion.Equal, false);
+                    quarorioTableJob.AddGuidCondition("ID", jobID, Comparasion.equal, false);
                     quarorioTableJob.AddStringColumn("ColorProcessXml");
 
                     DataSet result_Job = selector.Select(quarorioTableJob);
@@ -382,7 +378,7 @@ namespace QUARORIO.Db
                     string dbWorkflowXml = string.Empty;
 
                     QUARORIOTable quarorioTableWorkflow1 = new QUARORIOTable("Workflow");
-                    quarorioTableWorkflow1.AddGuidCondition("ID", wfID, Comparasion.Equal, false);
+                    quarorioTableWorkflow1.AddGuidCondition("ID", wfID, Comparasion.equal, false);
                     quarorioTableWorkflow1.AddStringColumn("WorkflowXML");
 
                     DataSet result_Workflow1 = selector.Select(quarorioTableWorkflow1);
@@ -436,7 +432,7 @@ namespace QUARORIO.Db
                 List<ISpotSetItem> spotSetItems = new List<ISpotSetItem>();
 
                 QUARORIOTable quarorioTableJob = new QUARORIOTable("Job");
-                quarorioTableJob.AddGuidCondition("ID", jobId, Comparasion.Equal, true);
+                quarorioTableJob.AddGuidCondition("ID", jobId, Comparasion.equal, true);
                 quarorioTableJob.AddStringColumn("SpotDbXml");
 
                 DataSet result_Job = selector.Select(quarorioTableJob);
@@ -477,7 +473,7 @@ namespace QUARORIO.Db
             private static Guid GetRelatedSpotColorSet(IDbReadonly selector, Guid spotColorDetailID)
             {
                 QUARORIOTable quarorioTableDetails = new QUARORIOTable("SpotColorDetails");
-                quarorioTableDetails.AddGuidCondition("ID", spotColorDetailID, Comparasion.Equal, true);
+                quarorioTableDetails.AddGuidCondition("ID", spotColorDetailID, Comparasion.equal, true);
                 quarorioTableDetails.AddGuidColumn("SpotColor");
 
                 DataSet result_Details = selector.Select(quarorioTableDetails);
@@ -513,7 +509,7 @@ namespace QUARORIO.Db
             private static (string SpotColorSetName, string SpotColorSetDbName) GetSpotColorSetName(IDbReadonly selector, Guid spotColorSetID, Guid spotColorSetDetailsID)
             {
                 QUARORIOTable quarorioTableSpotColor = new QUARORIOTable("SpotColor");
-                quarorioTableSpotColor.AddGuidCondition("ID", spotColorSetID, Comparasion.Equal, true);
+                quarorioTableSpotColor.AddGuidCondition("ID", spotColorSetID, Comparasion.equal, true);
                 quarorioTableSpotColor.AddStringColumn("Name");
 
                 DataSet result_SpotColor = selector.Select(quarorioTableSpotColor);
@@ -532,8 +528,8 @@ namespace QUARORIO.Db
                 }
 
                 QUARORIOTable quarorioTableDetails = new QUARORIOTable("SpotColorDetails");
-                quarorioTableDetails.AddGuidCondition("ID", spotColorSetDetailsID, Comparasion.Equal, true);
-                quarorioTableDetails.AddGuidCondition("SpotColor", spotColorSetID, Comparasion.Equal, true);
+                quarorioTableDetails.AddGuidCondition("ID", spotColorSetDetailsID, Comparasion.equal, true);
+                quarorioTableDetails.AddGuidCondition("SpotColor", spotColorSetID, Comparasion.equal, true);
                 quarorioTableDetails.AddStringColumn("InputPath");
 
                 result_SpotColor = selector.Select(quarorioTableDetails);

@@ -21,7 +21,7 @@ namespace QUARORIO.Templates {
     internal static bool GetTemplates(Db.IDbReadonly selector, ref string templateXML) {
       try {
         Db.QUARORIOTable tableRef = new Db.QUARORIOTable(_TemplateTableName);
-        tableRef.AddStringCondition("Type", templateXML, Db.Comparasion.Equal, true);
+        tableRef.AddStringCondition("Type", templateXML, Db.Comparasion.equal, true);
         tableRef.AddStringColumn("Xml");
         tableRef.AddStringColumn("ID");
 
@@ -77,8 +77,8 @@ namespace QUARORIO.Templates {
     internal static bool GetTemplate(Db.IDbReadonly selector, Guid templateID, ref string templateXML) {
       try {
         Db.QUARORIOTable tableRef = new Db.QUARORIOTable(_TemplateTableName);
-        tableRef.AddGuidCondition("ID", templateID, Db.Comparasion.Equal, true);
-        tableRef.AddStringCondition("Type", templateXML, Db.Comparasion.Equal, true);
+        tableRef.AddGuidCondition("ID", templateID, Db.Comparasion.equal, true);
+        tableRef.AddStringCondition("Type", templateXML, Db.Comparasion.equal, true);
         tableRef.AddStringColumn("Xml");
 
         DataSet oTemplates = selector.Select(tableRef);
@@ -154,7 +154,7 @@ namespace QUARORIO.Templates {
       try {
         var result = QuarorioResultFactory.GetError(QuarorioResultType.Ok);
         Db.QUARORIOTable templateTable = new Db.QUARORIOTable(_TemplateTableName);
-        templateTable.AddGuidCondition("ID", templateID, Db.Comparasion.Equal, true);
+        templateTable.AddGuidCondition("ID", templateID, Db.Comparasion.equal, true);
 
         int count = accessor.Delete(templateTable);
         return true;
@@ -173,7 +173,7 @@ namespace QUARORIO.Templates {
       Db.QUARORIOTable templateTable = new Db.QUARORIOTable(_TemplateTableName);
       templateTable.AddStringColumn("ID", templateID);
 
-      templateTable.AddGuidCondition("ID", templateID, Db.Comparasion.Equal, true);
+      templateTable.AddGuidCondition("ID", templateID, Db.Comparasion.equal, true);
       templateTable.AddStringColumn("Xml", templateXML);
       return templateTable;
     }

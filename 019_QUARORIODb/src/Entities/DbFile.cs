@@ -1,7 +1,5 @@
 using BasicTools.Logging;
-using BasicTypes.Types;
 using QUARORIO.CPTypes.DB;
-using QUARORIO.BasicTypes.Types.HotFolder;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.JobProtocol;
 using QUARORIO.Db.JobTree;
@@ -13,10 +11,6 @@ using System.Data;
 using System.Runtime.InteropServices;
 using BasicTypes;
 
-using BasicTools.Util.Logging;
-using Com.Logging;
-using Common.Util;
-using Common.Util.DbUtil;
 
 #pragma warning disable 1591                          
 

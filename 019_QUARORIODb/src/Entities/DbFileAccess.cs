@@ -1,9 +1,7 @@
 using QUARORIO.CPTypes.DB;
-using QUARORIO.BasicTypes.Types.HotFolder;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.Db.JobTree;
 using QUARORIO.Interfaces.QuarorioResult;
-using QUARORIO.Processing.ComInterface;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -12,8 +10,6 @@ using System.Linq;
 using System.Xml;
 using QUARORIO.CPTypes.Interfaces.Db;
 using BasicTypes;
-using Common.Util;
-using Common.Util.DbUtil;
 
 #pragma warning disable 1591                          
 

@@ -8,14 +8,9 @@ using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.DB;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Db.Utilities;
-using QUARORIO.Tools.Db;
 using QUARORIO.Tools.XML;
-using QUARORIO.Tools.Logging;
 using static QUARORIO.CP.Printer.PrinterCali;
-using QUARORIO.Tools.Db.Query;
-using QUARORIO.Tools.Db.QuarorioQuery;
 using QUARORIO.XmlClasses.PrinterCaliSingle;
-using BasicTools.Utilities;
 
 namespace QUARORIO.Db.Entities
 {

@@ -5,7 +5,6 @@ using QUARORIO.BasicTools;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Db.Utilities;
-using QUARORIO.Tools.Db;
 using QUARORIO.Tools.XML;
 
 namespace QUARORIO.Db.Entities

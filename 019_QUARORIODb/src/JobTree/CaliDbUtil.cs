@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using System.Xml;
 using BasicTools.Logging;
-using QUARORIO.Cutting.Mixed;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.DB;

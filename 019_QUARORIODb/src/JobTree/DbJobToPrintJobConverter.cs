@@ -7,12 +7,9 @@ using QUARORIO.CacheStructure.Controllers;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.Db.Entities;
 using QUARORIO.CacheStructure;
-using QUARORIO.CP.Switches;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.BasicTypes;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Interfaces.Db.Structure.Interfaces;
 using QUARORIO.Tools.XML;
 using QUARORIO.Util.Interfaces;
 

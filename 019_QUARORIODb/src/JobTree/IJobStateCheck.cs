@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 
 using QUARORIO.CPTypes;
-using QUARORIO.McpProxy;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Db.PaperRelated.PaperDbUtil;
 using QUARORIO.Db.JobTree;
 using QUARORIO.BasicTypes.States;
 

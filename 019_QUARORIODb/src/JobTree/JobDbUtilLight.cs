@@ -4,8 +4,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 
-using QUARORIO.CC;
-using QUARORIO.Db.Printer;
 
 namespace QUARORIO.Db.JobTree {
 internal class JobDbUtilLight {

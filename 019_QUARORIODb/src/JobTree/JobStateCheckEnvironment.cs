@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using CPTypes;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Db.JobTree;
 using QUARORIO.Db.PaperRelated;
 using QUARORIO.Db.StandardRelated;
-using QUARORIO.McpProxy;
 
 using PaperSizeId = System.Guid;
 using QUARORIO.Caching.Interfaces;

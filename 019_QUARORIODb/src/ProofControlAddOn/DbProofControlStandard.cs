@@ -11,7 +11,6 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Db.JobTree;
 using QUARORIO.Db.Utilities;
-using QUARORIO.Interfaces.Db.Structure.Interfaces;
 using QUARORIO.Tools.XML;
 using QUARORIO.Util.Interfaces;
 

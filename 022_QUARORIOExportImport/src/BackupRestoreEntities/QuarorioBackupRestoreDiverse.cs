@@ -374,7 +374,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 			// The id is only written when it was read successfully and is not blank, so the
 			// restore can treat it as optional.
 			String colorProofId = String.Empty;
-			if (_cpSystem.SystemPools.InfoTablePool.ReadInfo("SystemDefaults", "ColorProofInstanceId", ref colorProofId).Succeeded &&
+			if (_cpSystem.SystemPools.InfoTablePool.ReadInfo("SystemDefaults", "ColorProofInstanceId", out colorProofId).Succeeded &&
 				!String.IsNullOrWhiteSpace(colorProofId))
 			{
 				CreateXmlNode(parentName, "ColorProofInstanceId", colorProofId);
@@ -484,7 +484,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 			String parentName = "ConnectSettings";
 
 			String isCP05ConnectorActive = String.Empty;
-			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "IsCP05ConnectorActive", ref isCP05ConnectorActive);
+			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "IsCP05ConnectorActive", out isCP05ConnectorActive);
 			// An empty value is saved as "False", so the check in UpdateFilePathNodes always has a
 			// valid Boolean to read.
 			if (String.IsNullOrEmpty(isCP05ConnectorActive))
@@ -494,51 +494,51 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 			CreateXmlNode(parentName, "IsCP05ConnectorActive", isCP05ConnectorActive);
 
 			String strConnectorDescription = String.Empty;
-			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "ConnectorDescription", ref strConnectorDescription);
+			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "ConnectorDescription", out strConnectorDescription);
 			CreateXmlNode(parentName, "ConnectorDescription", strConnectorDescription);
 
 			String cp05ConnectorServerName = String.Empty;
-			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "ServerName", ref cp05ConnectorServerName);
+			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "ServerName", out cp05ConnectorServerName);
 			CreateXmlNode(parentName, "ServerName", cp05ConnectorServerName);
 
 			String cp05ConnectorServerPort = String.Empty;
-			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "ServerPort", ref cp05ConnectorServerPort);
+			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "ServerPort", out cp05ConnectorServerPort);
 			CreateXmlNode(parentName, "ServerPort", cp05ConnectorServerPort);
 
 			String cp05ConnectrorDisconnectAfter = String.Empty;
-			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "DisconnectAfter", ref cp05ConnectrorDisconnectAfter);
+			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "DisconnectAfter", out cp05ConnectrorDisconnectAfter);
 			CreateXmlNode(parentName, "DisconnectAfter", cp05ConnectrorDisconnectAfter);
 
 			String cp05ConnectorUseAuthentication = String.Empty;
-			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "UseAuthentication", ref cp05ConnectorUseAuthentication);
+			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "UseAuthentication", out cp05ConnectorUseAuthentication);
 			CreateXmlNode(parentName, "UseAuthentication", cp05ConnectorUseAuthentication);
 
 			String cp05ConnectorAuthenticationType = String.Empty;
-			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "AuthenticationType", ref cp05ConnectorAuthenticationType);
+			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "AuthenticationType", out cp05ConnectorAuthenticationType);
 			CreateXmlNode(parentName, "AuthenticationType", cp05ConnectorAuthenticationType);
 
 			String cp05ConnectorSecurityDomain = String.Empty;
-			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "SecurityDomain", ref cp05ConnectorSecurityDomain);
+			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "SecurityDomain", out cp05ConnectorSecurityDomain);
 			CreateXmlNode(parentName, "SecurityDomain", cp05ConnectorSecurityDomain);
 
 			String cp05ConnectorSecurityLogin = String.Empty;
-			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "SecurityLogin", ref cp05ConnectorSecurityLogin);
+			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "SecurityLogin", out cp05ConnectorSecurityLogin);
 			CreateXmlNode(parentName, "SecurityLogin", cp05ConnectorSecurityLogin);
 
 			String cp05ConnectorSecurityPassword = String.Empty;
-			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "SecurityPassword", ref cp05ConnectorSecurityPassword);
+			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "SecurityPassword", out cp05ConnectorSecurityPassword);
 			CreateXmlNode(parentName, "SecurityPassword", cp05ConnectorSecurityPassword);
 
 			String cp05ConnectorNumberOfJobs = String.Empty;
-			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "NumberOfJobs", ref cp05ConnectorNumberOfJobs);
+			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "NumberOfJobs", out cp05ConnectorNumberOfJobs);
 			CreateXmlNode(parentName, "NumberOfJobs", cp05ConnectorNumberOfJobs);
 
 			String cp05ConnectorSystemLogFile = String.Empty;
-			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "SystemLogFile", ref cp05ConnectorSystemLogFile);
+			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "SystemLogFile", out cp05ConnectorSystemLogFile);
 			CreateXmlNode(parentName, "SystemLogFile", cp05ConnectorSystemLogFile);
 
 			String cp05ConnectorSaveSystemLogFile = String.Empty;
-			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "SaveSystemLogFile", ref cp05ConnectorSaveSystemLogFile);
+			_cpSystem.SystemPools.InfoTablePool.ReadInfo("CP05Connector", "SaveSystemLogFile", out cp05ConnectorSaveSystemLogFile);
 			CreateXmlNode(parentName, "SaveSystemLogFile", cp05ConnectorSaveSystemLogFile);
 		}
 

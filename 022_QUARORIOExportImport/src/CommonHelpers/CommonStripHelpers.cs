@@ -400,7 +400,7 @@ namespace QUARORIO.ExportImport.CommonHelpers
             return isUserDefined;
         }
 
-        public static void ImportChartData(IPathTranslate pathTranslator, string stripCacheXml, bool isBackup, ref Dictionary<string,string> stripReplacedPaths, Guid? newStripID)
+        public static void ImportChartData(IPathTranslate pathTranslator, string stripCacheXml, bool isBackup, ref Dictionary<string,string> stripReplacedPaths, Guid? newStripID = null)
         {         
             CPTypes.CustomStrip4PrinterMeasureDevice.ChartDataXMLEntry customStripChartDataEntry = GetChartDataXMLEntry(stripCacheXml);
             if (customStripChartDataEntry != null)

@@ -89,6 +89,8 @@ namespace BasicTools.Logging
     CPSystem,
     CP2013,
     Contract,
-    Example
+    Example,
+    PC,
+    CloudServices
   }	
 }

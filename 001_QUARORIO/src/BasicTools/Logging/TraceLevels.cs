@@ -121,6 +121,8 @@ namespace BasicTools.Logging
     TraceInt = Verbose,
     Debug3 = Verbose,
     InternalMessage = Verbose,
-    Signatures = Verbose
+    Signatures = Verbose,
+    VerboseInfo = Verbose,
+    VerboseWarning = Warning
   }
 }

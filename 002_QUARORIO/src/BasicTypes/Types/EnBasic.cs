@@ -67,12 +67,12 @@ namespace QUARORIO.BasicTypes.Types
         /// <summary>
         /// The names other parts use: another name of a value above, or a further value.
         /// </summary>
+        Label_placed_at_right,
+        Label_Placed_at_bottom,
         Strip_placed_at_BOTTOM = Bottom,
         Strip_placed_at_RIGHT = Right,
         Strip_placed_at_LEFT = Left,
-        Strip_placed_at_TOP = Top,
-        Label_placed_at_right = Right,
-        Label_Placed_at_bottom = Bottom
+        Strip_placed_at_TOP = Top
     }
 
 
@@ -84,8 +84,8 @@ namespace QUARORIO.BasicTypes.Types
         /// <summary>
         /// The names other parts use: another name of a value above, or a further value.
         /// </summary>
-        UseByDefault = sptScreen,
-        DefaultSpt = sptScreen
+        DefaultSpt,
+        UseByDefault = sptScreen
     }
 
     /// <summary>
@@ -131,6 +131,8 @@ namespace QUARORIO.BasicTypes.Types
         /// <summary>
         /// The names other parts use: another name of a value above, or a further value.
         /// </summary>
+        NeverRotated,
+        BothNotRotated,
         AlreadyLandscape,
         PortraitAndFlip,
         ReverseLandscape,
@@ -147,8 +149,6 @@ namespace QUARORIO.BasicTypes.Types
         IO_Auto = ioAuto,
         IO_None = ioNoRotate,
         None = ioNoRotate,
-        NeverRotated = ioNoRotate,
-        BothNotRotated = ioNoRotate,
         ForcePortrait = ioPortrait,
         ForceLandscape = ioLandscape
     }
@@ -741,7 +741,7 @@ namespace QUARORIO.BasicTypes.Types
         EmbeddedOnly = Embedded,
         Yes = Embedded,
         UseImageDefined = Embedded,
-        UseFileDefined = Embedded
+        UseFileDefined = EmbeddedIfDefined
     }
 
     [Guid("682FF0AA-F3BA-4bc9-AA2E-EC40BE207034")]

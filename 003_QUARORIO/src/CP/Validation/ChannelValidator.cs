@@ -377,7 +377,7 @@ namespace QUARORIO.CP.Validation
         {
             // _printerPool is set only through Create; an instance built with the constructor
             // alone throws here.
-            IPrinter printer = _printerPool.GetPrinter(_printer);
+            PrinterBase printer = _printerPool.GetPrinter(_printer);
             // White spot channels can only be a problem on a printer whose model can print white;
             // on other printers this check does nothing.
             bool printerHasWhite = printer.Model.InkColorDomain.IsWhiteInInkColorDomain();
@@ -1011,7 +1011,7 @@ namespace QUARORIO.CP.Validation
             // The database lookup result only decides the not-found error; a null value or a
             // FoundInDB of false both report the colour as missing.
             SpotSetItem tmpItem = new SpotSetItem(0, true, colDef);
-            CMYKValues tmpCMYKValue = _db3Connector.GetColor(colDef.ColorName, tmpItem, colDef.SpotColorGamut);
+            var tmpCMYKValue = _db3Connector.GetColor(colDef.ColorName, tmpItem, colDef.SpotColorGamut);
             if (tmpCMYKValue == null || !colDef.FoundInDB)
             {
                 ChannelError<IJobElement> chError = new ChannelError<IJobElement>(jobElement);

@@ -8,7 +8,6 @@ using QUARORIO.Types;
 using QUARORIO.Db;
 using BasicTools.Help;
 using ProductPalette = CPTools.ProductInfo.Boundaries.ProductPalette;
-using Boundaries = QUARORIO.CPTypes.ProductInfo.Boundaries;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.Tools.Attributes;

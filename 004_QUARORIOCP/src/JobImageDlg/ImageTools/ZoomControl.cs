@@ -124,7 +124,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools {
             // values.
             if (controller != null)
             {
-                bool isBackgroundControlAvailable = controller.CPSystem.ProductInfo.IsLicenseAvailable(ProductInfo.Licenses.WhiteBackground);
+                bool isBackgroundControlAvailable = controller.CPSystem.ProductInfo.IsLicenseAvailable(CPTypes.ProductInfo.Licenses.WhiteBackground);
                 this._backgroundCheckBox.Visible = isBackgroundControlAvailable;
                 _labelHeader.Text = Resources.MJM_Tools_ZoomTab_TitleForWhite;
             }

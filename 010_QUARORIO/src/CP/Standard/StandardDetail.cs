@@ -637,7 +637,7 @@ namespace QUARORIO.CP.Standard
             if (root == null)
                 return false;
 
-            if (!QUARORIOXmlSerializable.FillObject(root, this))
+            if (!QUARORIOXmlSerializableAttribute.FillObject(root, this))
                 return false;
 
             // CaliContainers

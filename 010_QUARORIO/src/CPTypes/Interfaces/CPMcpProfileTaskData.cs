@@ -4,8 +4,10 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
+using QUARORIO.CP.DB;
 using QUARORIO.CPTypes.Job;
 using QUARORIO.Util;
+using QUARORIO.Util.Cairo;
 
 namespace QUARORIO.CPTypes.Interfaces
 {

@@ -195,7 +195,7 @@ namespace QUARORIO.CPTypes.SpotColors
             {
                 string setName = channel.ColorDefinition.SpotColorDbSetName;
                 string dbPath = channel.ColorDefinition.SpotColorDbPath;
-                Caching.Types.SpotColorDbType dbType = channel.ColorDefinition.SpotColorDbType;
+                SpotDbType dbType = channel.ColorDefinition.SpotColorDbType;
 
                 foreach (ISpotSetItem item in _spotSetItems)
                 {

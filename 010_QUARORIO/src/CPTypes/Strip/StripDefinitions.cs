@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using BasicTools.Logging;
+using BasicTools.Logging.Extensions;
 using QUARORIO.BasicTools;
 using QUARORIO.CPTypes.Interfaces.Strip;
 using QUARORIO.CPTypes.Properties;

@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
 using BasicTools.Logging;
+using BasicTools.Logging.Extensions;
 
 namespace QUARORIO.CPTypes.Strip
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
 using System.Collections.Generic;
+using QUARORIO.Tools.CRC;
 
 namespace QUARORIO.CPTypes.Strip
 {

@@ -4,19 +4,12 @@ using QUARORIO.Caching;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CacheStructure;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Classes.Job;
 using QUARORIO.CPTypes.CustomStrip4PrinterMeasureDevice;
 using QUARORIO.CPTypes.DB;
-using QUARORIO.CPTypes.DeviceGamutXML;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.Measurement;
 using QUARORIO.Db.Entities;
 using QUARORIO.Db.JobTree;
-using QUARORIO.Db.PublicJobAccess;
 using QUARORIO.Db.Utilities;
-using QUARORIO.Db.XMLStructures;
-using QUARORIO.QUARORIO_Icc;
-using QUARORIO.QUARORIO_Localized_Resources;
 using QUARORIO.JobProtocol;
 using QUARORIO.Util.Interfaces;
 using System.Collections.Generic;
@@ -25,14 +18,9 @@ using System.Data;
 using System.Data.Common;
 using System.Diagnostics;
 using System;
-using WorkflowStructure;
-using Db.JobTree;
-using BasicTools.Caching;
 using QUARORIO.Cache;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.Caching.JobElements;
-using QUARORIO.CacheStructure.Filter.ElementInJob;
-using QUARORIO.CacheStructure.Filter.JobInJobElement;
 
 namespace QUARORIO.Db.Entities
 {

@@ -5,7 +5,6 @@ using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.Label;
-using QUARORIO.CPTypes.Settings;
 using QUARORIO.Db.Utilities;
 using QUARORIO.Util.Interfaces;
 

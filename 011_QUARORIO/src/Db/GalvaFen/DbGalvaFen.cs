@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using BasicTools.Helper;
 using BasicTools.Logging;
 
 using QUARORIO.CPTypes.GalvaFen.DTO;

@@ -39,7 +39,7 @@ namespace QUARORIO.Db.GalvaFen
             g.AddStringColumn("State");
             g.AddDateTimeColumn("Created");
 
-            g.AddStringCondition("Type", typeof(DTOGalvaFenContainerTicket).ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("Type", typeof(DTOGalvaFenContainerTicket).ToString(), Comparasion.equal);
 
             DataSet ds = selector.Select(g);
             if (ds == null)
@@ -62,7 +62,7 @@ namespace QUARORIO.Db.GalvaFen
             g.AddStringColumn("State");
             g.AddDateTimeColumn("Created");
 
-            g.AddStringCondition("Type", typeof(DTOGalvaFenJobTicket).ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("Type", typeof(DTOGalvaFenJobTicket).ToString(), Comparasion.equal);
 
             DataSet ds = selector.Select(g);
             if (ds == null)
@@ -87,8 +87,8 @@ namespace QUARORIO.Db.GalvaFen
 
             // Both conditions are on the Type column. Whether they are combined with AND or OR is
             // decided inside QUARORIOTable. With AND, no row could hold both type names at once.
-            g.AddStringCondition("Type", typeof(DTOGalvaFenCancelTicket).ToString(), Comparasion.EQUALS);
-            g.AddStringCondition("Type", typeof(DTOGalvaFenDeleteTicket).ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("Type", typeof(DTOGalvaFenCancelTicket).ToString(), Comparasion.equal);
+            g.AddStringCondition("Type", typeof(DTOGalvaFenDeleteTicket).ToString(), Comparasion.equal);
 
             DataSet ds = selector.Select(g);
             if (ds == null)
@@ -147,7 +147,7 @@ namespace QUARORIO.Db.GalvaFen
             g.AddStringColumn("State");
             g.AddDateTimeColumn("Created");
 
-            g.AddStringCondition("ID", id.ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("ID", id.ToString(), Comparasion.equal);
 
             DataSet ds = selector.Select(g);
             if (ds == null)
@@ -218,7 +218,7 @@ namespace QUARORIO.Db.GalvaFen
         internal bool RemoveGalvaFenTicket(IDbModify accessor, Guid id)
         {
             QUARORIOTable g = new QUARORIOTable("GalvaFenTicket");
-            g.AddStringCondition("ID", id.ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("ID", id.ToString(), Comparasion.equal);
             int result = accessor.Delete(g);
             return true;
         }
@@ -234,7 +234,7 @@ namespace QUARORIO.Db.GalvaFen
             Boolean add = true;
             //check first: for insert or update permitions
             QUARORIOTable gTable = new QUARORIOTable("GalvaFenTicket");
-            gTable.AddStringCondition("ID", galvaFenTicket.ID.ToString(), Comparasion.EQUALS);
+            gTable.AddStringCondition("ID", galvaFenTicket.ID.ToString(), Comparasion.equal);
             gTable.AddStringColumn("ID");
             DataSet ds = accessor.Select(gTable);
 
@@ -250,7 +250,7 @@ namespace QUARORIO.Db.GalvaFen
             }
             else
             {
-                g.AddStringCondition("ID", galvaFenTicket.ID.ToString(), Comparasion.EQUALS);
+                g.AddStringCondition("ID", galvaFenTicket.ID.ToString(), Comparasion.equal);
             }
 
             // Readers tell ticket kinds apart by this exact CLR type name. Renaming or moving a
@@ -449,7 +449,7 @@ namespace QUARORIO.Db.GalvaFen
                 currentScanContext.UpdateContext(f.FileId);
 
                 QUARORIOTable updatedFileTable = new QUARORIOTable("File");
-                updatedFileTable.AddStringCondition("ID", f.FileId.ToString(), Comparasion.EQUALS, true);
+                updatedFileTable.AddStringCondition("ID", f.FileId.ToString(), Comparasion.equal, true);
 
                 // A PostAction already set on the File row, for example from the ticket, is kept.
                 // Hotfolder settings only fill an empty one. If nothing is added, the update
@@ -491,7 +491,7 @@ namespace QUARORIO.Db.GalvaFen
             g.AddStringColumn("FileName");
             g.AddStringColumn("Context");
 
-            g.AddStringCondition("GalvaFenTicketId", jobticketId.ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("GalvaFenTicketId", jobticketId.ToString(), Comparasion.equal);
 
             DataSet ds = selector.Select(g);
             List<DTOGalvaFenFile> returnFiles = new List<DTOGalvaFenFile>();
@@ -571,7 +571,7 @@ namespace QUARORIO.Db.GalvaFen
             g.AddStringColumn("FileName");
             g.AddStringColumn("Context");
 
-            g.AddStringCondition("FileId", fileId.ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("FileId", fileId.ToString(), Comparasion.equal);
 
             DataSet ds = selector.Select(g);
             if (ds == null)
@@ -629,7 +629,7 @@ namespace QUARORIO.Db.GalvaFen
             g.AddStringColumn("FileName");
             g.AddStringColumn("Context");
 
-            g.AddStringCondition("ID", id.ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("ID", id.ToString(), Comparasion.equal);
 
             DataSet ds = selector.Select(g);
             if (ds == null)
@@ -682,7 +682,7 @@ namespace QUARORIO.Db.GalvaFen
             RemoveGalvaFenFileImage(accessor, System.Guid.Empty, id);
 
             QUARORIOTable g = new QUARORIOTable("GalvaFenFile");
-            g.AddStringCondition("ID", id.ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("ID", id.ToString(), Comparasion.equal);
             int result = accessor.Delete(g);
             return true;
         }
@@ -698,7 +698,7 @@ namespace QUARORIO.Db.GalvaFen
             Boolean add = true;
             //check first: for insert or update permitions
             QUARORIOTable gTable = new QUARORIOTable("GalvaFenFile");
-            gTable.AddStringCondition("ID", galvaFenFile.ID.ToString(), Comparasion.EQUALS);
+            gTable.AddStringCondition("ID", galvaFenFile.ID.ToString(), Comparasion.equal);
             gTable.AddStringColumn("ID");
             DataSet ds = accessor.Select(gTable);
 
@@ -710,7 +710,7 @@ namespace QUARORIO.Db.GalvaFen
             }
             else
             {
-                g.AddStringCondition("ID", galvaFenFile.ID.ToString(), Comparasion.EQUALS);
+                g.AddStringCondition("ID", galvaFenFile.ID.ToString(), Comparasion.equal);
             }
 
             if (galvaFenFile.FileId != Guid.Empty)
@@ -761,7 +761,7 @@ namespace QUARORIO.Db.GalvaFen
             g.AddStringColumn("Checksum");
             g.AddStringColumn("Version");
             g.AddStringColumn("Type");
-            g.AddStringCondition("ID", id.ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("ID", id.ToString(), Comparasion.equal);
 
             DataSet ds = selector.Select(g);
             if (ds == null)
@@ -817,7 +817,7 @@ namespace QUARORIO.Db.GalvaFen
         internal bool RemoveGalvaFenItem(IDbModify accessor, Guid id)
         {
             QUARORIOTable g = new QUARORIOTable("GalvaFenItem");
-            g.AddStringCondition("ID", id.ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("ID", id.ToString(), Comparasion.equal);
             int result = accessor.Delete(g);
             return true;
         }
@@ -843,7 +843,7 @@ namespace QUARORIO.Db.GalvaFen
             Boolean add = true;
             //check first: for insert or update permitions
             QUARORIOTable gTable = new QUARORIOTable("GalvaFenItem");
-            gTable.AddStringCondition("ID", galvaFenItem.ID.ToString(), Comparasion.EQUALS);
+            gTable.AddStringCondition("ID", galvaFenItem.ID.ToString(), Comparasion.equal);
             gTable.AddStringColumn("ID");
             DataSet ds = accessor.Select(gTable);
 
@@ -855,7 +855,7 @@ namespace QUARORIO.Db.GalvaFen
             }
             else
             {
-                g.AddStringCondition("ID", galvaFenItem.ID.ToString(), Comparasion.EQUALS);
+                g.AddStringCondition("ID", galvaFenItem.ID.ToString(), Comparasion.equal);
             }
             if (galvaFenItem is DTOGalvaFenWorkflow)
             {
@@ -1008,7 +1008,7 @@ namespace QUARORIO.Db.GalvaFen
             g.AddStringColumn("Version");
             g.AddNumericColumn("Type");
 
-            g.AddStringCondition("Name", workflowName, Comparasion.EQUALS);
+            g.AddStringCondition("Name", workflowName, Comparasion.equal);
 
             DataSet ds = selector.Select(g);
             if (ds == null)
@@ -1051,7 +1051,7 @@ namespace QUARORIO.Db.GalvaFen
             g.AddStringColumn("Version");
             g.AddNumericColumn("Type");
 
-            g.AddStringCondition("ItemID", workflowID.ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("ItemID", workflowID.ToString(), Comparasion.equal);
 
             DataSet ds = selector.Select(g);
             if (ds == null)
@@ -1087,8 +1087,8 @@ namespace QUARORIO.Db.GalvaFen
         internal List<DTOGalvaFenImage> GetUnsendDeletedGalvaFenImages(IDbCustomizeableReadonly selector)
         {
             QUARORIOTable g = GetGalvaFenImageTable();
-            g.AddStringCondition("State", "Deleted", Comparasion.EQUALS, true);
-            g.AddStringCondition("TransmittedState", "Deleted", Comparasion.NOT_EQUALS, true);
+            g.AddStringCondition("State", "Deleted", Comparasion.equal, true);
+            g.AddStringCondition("TransmittedState", "Deleted", Comparasion.non_equal, true);
 
             DataSet ds = selector.Select(g);
             if (ds == null)
@@ -1162,7 +1162,7 @@ namespace QUARORIO.Db.GalvaFen
             QUARORIOTable g = GetGalvaFenImageTable();
             g.AddSortingColumn("State", true);
 
-            g.AddStringCondition("GalvaFenTicketId", jobticketId.ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("GalvaFenTicketId", jobticketId.ToString(), Comparasion.equal);
 
             DataSet ds = selector.Select(g);
             if (ds == null)
@@ -1217,7 +1217,7 @@ namespace QUARORIO.Db.GalvaFen
             QUARORIOTable g = GetGalvaFenImageTable();
             g.AddSortingColumn("State", true);
 
-            g.AddStringCondition("FrameId", frameId.ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("FrameId", frameId.ToString(), Comparasion.equal);
 
             DataSet ds = selector.Select(g);
             if (ds == null)
@@ -1241,7 +1241,7 @@ namespace QUARORIO.Db.GalvaFen
             QUARORIOTable g = GetGalvaFenImageTable();
             g.AddSortingColumn("State", true);
 
-            g.AddStringCondition("ID", id.ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("ID", id.ToString(), Comparasion.equal);
 
             DataSet ds = selector.Select(g);
             if (ds == null)
@@ -1281,7 +1281,7 @@ namespace QUARORIO.Db.GalvaFen
             RemoveGalvaFenFileImage(accessor, id, Guid.Empty);
 
             QUARORIOTable g = new QUARORIOTable("GalvaFenImage");
-            g.AddStringCondition("ID", id.ToString(), Comparasion.EQUALS);
+            g.AddStringCondition("ID", id.ToString(), Comparasion.equal);
             int result = accessor.Delete(g);
             return true;
         }
@@ -1298,7 +1298,7 @@ namespace QUARORIO.Db.GalvaFen
             int result = 0;
             //check first: for insert or update permitions
             QUARORIOTable gTable = new QUARORIOTable("GalvaFenImage");
-            gTable.AddStringCondition("ID", galvaFenImage.ID.ToString(), Comparasion.EQUALS);
+            gTable.AddStringCondition("ID", galvaFenImage.ID.ToString(), Comparasion.equal);
             gTable.AddStringColumn("ID");
             DataSet ds = accessor.Select(gTable);
             Boolean add = ds.Tables[0].Rows.Count == 0; //if no rows the  - insert
@@ -1327,7 +1327,7 @@ namespace QUARORIO.Db.GalvaFen
                 {
                     copyNumber++;
                 }
-                g.AddStringCondition("ID", galvaFenImage.ID.ToString(), Comparasion.EQUALS);
+                g.AddStringCondition("ID", galvaFenImage.ID.ToString(), Comparasion.equal);
             }
 
             g.AddStringColumn("GalvaFenTicketId", galvaFenImage.GalvaFenTicketId);
@@ -1413,7 +1413,7 @@ namespace QUARORIO.Db.GalvaFen
 
             QUARORIOTable g = new QUARORIOTable("Job");
             g.AddDateTimeColumn("LastPrinted");
-            g.AddStringCondition("ID", jobId, Comparasion.EQUALS, true);
+            g.AddStringCondition("ID", jobId, Comparasion.equal, true);
 
             System.Data.DataSet ds = selector.Select(g);
             if (ds == null)
@@ -1446,8 +1446,8 @@ namespace QUARORIO.Db.GalvaFen
         {
             QUARORIOTable g = new QUARORIOTable("GalvaFenTicket");
             g.AddStringColumn("ID");
-            g.AddStringCondition("State", "Cancelled", Comparasion.NOT_EQUALS, true);
-            g.AddStringCondition("State", "Deleted", Comparasion.NOT_EQUALS);
+            g.AddStringCondition("State", "Cancelled", Comparasion.non_equal, true);
+            g.AddStringCondition("State", "Deleted", Comparasion.non_equal);
 
             DataSet ds = selector.Select(g);
             if (ds == null)
@@ -1468,7 +1468,7 @@ namespace QUARORIO.Db.GalvaFen
             DTOFile f = null;
 
             QUARORIOTable g = new QUARORIOTable("File");
-            g.AddStringCondition("ID", id, Comparasion.EQUALS);
+            g.AddStringCondition("ID", id, Comparasion.equal);
             g.AddStringColumn("ID");
             g.AddStringColumn("URL");
             g.AddDateTimeColumn("Created");
@@ -1529,7 +1529,7 @@ namespace QUARORIO.Db.GalvaFen
         internal bool StartProcessingDownloadedFile(IDbModify accessor, Guid fileId)
         {
             QUARORIOTable t = new QUARORIOTable("File");
-            t.AddStringCondition("ID", fileId.ToString(), Comparasion.EQUALS);
+            t.AddStringCondition("ID", fileId.ToString(), Comparasion.equal);
             t.AddStringColumn("HotfolderID", QUARORIO.CPTypes.GalvaFen.GalvaFenConstants.GalvaFenHotfolderId);
 
             int result = accessor.Update(t);
@@ -1544,7 +1544,7 @@ namespace QUARORIO.Db.GalvaFen
         internal bool RemoveFileEntryFromDatabase(IDbModify accessor, Guid fileId)
         {
             QUARORIOTable t = new QUARORIOTable("File");
-            t.AddStringCondition("ID", fileId.ToString(), Comparasion.EQUALS);
+            t.AddStringCondition("ID", fileId.ToString(), Comparasion.equal);
 
             int result = accessor.Delete(t);
 
@@ -1567,7 +1567,7 @@ namespace QUARORIO.Db.GalvaFen
         {
             //first check the GalvafenFile existance
             QUARORIOTable gTable = new QUARORIOTable("GalvaFenFile");
-            gTable.AddStringCondition("ID", galvaFenFileID.ToString(), Comparasion.EQUALS);
+            gTable.AddStringCondition("ID", galvaFenFileID.ToString(), Comparasion.equal);
             gTable.AddStringColumn("ID");
             DataSet ds = accessor.Select(gTable);
             if (ds.Tables[0].Rows.Count == 0)
@@ -1577,8 +1577,8 @@ namespace QUARORIO.Db.GalvaFen
 
             //then check the CozfoneFileImage existance
             QUARORIOTable gTable2 = new QUARORIOTable("GalvaFenFileImage");
-            gTable2.AddStringCondition("CzFileId", galvaFenFileID.ToString(), Comparasion.EQUALS, true);
-            gTable2.AddStringCondition("CzImageID", galvaFenImage.ID.ToString(), Comparasion.EQUALS, true);
+            gTable2.AddStringCondition("CzFileId", galvaFenFileID.ToString(), Comparasion.equal, true);
+            gTable2.AddStringCondition("CzImageID", galvaFenImage.ID.ToString(), Comparasion.equal, true);
             gTable2.AddStringColumn("ID");
             ds = accessor.Select(gTable2);
             if (ds.Tables[0].Rows.Count != 0)
@@ -1622,12 +1622,12 @@ namespace QUARORIO.Db.GalvaFen
             QUARORIOTable g = new QUARORIOTable("GalvaFenFileImage");
             if (galvaFenFileID != Guid.Empty)
             {
-                g.AddStringCondition("CzFileId", galvaFenFileID.ToString(), Comparasion.EQUALS, true);
+                g.AddStringCondition("CzFileId", galvaFenFileID.ToString(), Comparasion.equal, true);
             }
 
             if (galvaFenImageId != Guid.Empty)
             {
-                g.AddStringCondition("CzImageId", galvaFenImageId.ToString(), Comparasion.EQUALS, true);
+                g.AddStringCondition("CzImageId", galvaFenImageId.ToString(), Comparasion.equal, true);
             }
 
             int result = accessor.Delete(g);

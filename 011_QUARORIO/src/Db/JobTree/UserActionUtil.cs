@@ -36,9 +36,9 @@ namespace QUARORIO.Db.JobTree
             orderTable.AddStringColumn("Job");
 
             // Joined on Job, so only jobs whose Job row names this printer are picked.
-            orderTable.AddJoinGuidCondition("Printer", printerID, Comparasion.EQUAL, true, jobTable);
-            orderTable.AddStringCondition("State", PrintStatus.PS_Paused.ToString(), Comparasion.EQUAL, true);
-            orderTable.AddStringCondition("WaitForUserActionState", waitForUserActionUseCase.ToString(), Comparasion.EQUAL, true);
+            orderTable.AddJoinGuidCondition("Printer", printerID, Comparasion.equal, true, jobTable);
+            orderTable.AddStringCondition("State", PrintStatus.PS_Paused.ToString(), Comparasion.equal, true);
+            orderTable.AddStringCondition("WaitForUserActionState", waitForUserActionUseCase.ToString(), Comparasion.equal, true);
 
             var dataSet = selector.Select(orderTable);
             if (dataSet == null)

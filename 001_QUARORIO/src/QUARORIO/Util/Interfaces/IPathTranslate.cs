@@ -28,7 +28,37 @@ namespace QUARORIO.Util.Interfaces
         /// <summary>
 		/// Defines a path that is relative to the output directory of the current app domain.
 		/// </summary>
-		ApplicationBinDirectory
+		ApplicationBinDirectory,
+		/// <summary>
+		/// The names other parts use: another name of a value above, or a further kind of path.
+		/// </summary>
+		Invalid,
+		Relative,
+		ClipCommand,
+		ServerDefaults,
+		ExplicitPath,
+		ApplicationDataOnWorkingStation,
+		Shared,
+		Directory,
+		SystemPath,
+		CellPilot,
+		UNC,
+		StorageServer,
+		AppResourcePath,
+		Network,
+		FileSystemTemplate,
+		Icc_Profiles,
+		FILESYSTEM = FileSystem,
+		Local = FileSystem,
+		quarorio_install_dir = ApplicationBinDirectory,
+		Executable = ApplicationBinDirectory,
+		ProofStandard = ProofControlData,
+		StandardXmlFile = ProofControlData,
+		RelativePath = Relative,
+		Unknown = Invalid,
+		Undefined = Invalid,
+		Undef = Invalid,
+		NotDefined = Invalid
 	}
 
 

@@ -2,7 +2,6 @@ using QUARORIO.CP.GUIElements;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.System;
-using QuarorioMessageBox = QUARORIO.Controls.QuarorioMessageBox;
 using System;
 using System.Windows.Forms;
 

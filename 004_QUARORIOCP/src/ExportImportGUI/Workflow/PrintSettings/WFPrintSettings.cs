@@ -10,7 +10,6 @@ using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Types;
-using QuarorioMessageBox = QUARORIO.Controls.QuarorioMessageBox;
 using BasicTools.Files;
 using BasicTools.FileHash;
 

@@ -12,6 +12,7 @@ using QUARORIO.CPInterop;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.Strip;
+using QUARORIO.CP.Strips.StripsTD;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Tools.XML;

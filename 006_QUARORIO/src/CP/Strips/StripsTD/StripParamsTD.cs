@@ -1,3 +1,4 @@
+using QUARORIO.CP.Strip.StripsTD;
 namespace QUARORIO.CP.Strips.StripsTD
 {
     /// <summary>

@@ -11,6 +11,7 @@ using QUARORIO.BasicTools;
 using QUARORIO.CP.Definitions;
 using QUARORIO.CP.Strips;
 using QUARORIO.CP.Strips.StripsTD;
+using QUARORIO.CP.Strip.StripsTD;
 using QUARORIO.CPTypes.ChartData;
 using QUARORIO.CPTypes.CustomStrip4PrinterMeasureDevice;
 using QUARORIO.CPTypes.System;
