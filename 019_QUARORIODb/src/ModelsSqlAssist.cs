@@ -491,7 +491,7 @@ namespace QUARORIO.Db
 		/// </summary>
 		/// <param name="adapt">Adaption</param>
 		/// <returns>Statement</returns>
-		public (string query, IEnumerable<System.Data.Common.DbParameter> p) SelectQuery(CPTypes.Interfaces.Db.IDbAdaption adapt)
+		public (string, IEnumerable<System.Data.Common.DbParameter>) SelectQuery(CPTypes.Interfaces.Db.IDbAdaption adapt)
 		{
 			// Each top-level statement gets a fresh context, so parameters from an earlier call
 			// are not carried over.
@@ -510,7 +510,7 @@ namespace QUARORIO.Db
 		/// </summary>
 		/// <param name="adapt">Adaption</param>
 		/// <returns>Statement</returns>
-		public (string query, IEnumerable<System.Data.Common.DbParameter> p) UpdateQuery(CPTypes.Interfaces.Db.IDbAdaption adapt)
+		public (string, IEnumerable<System.Data.Common.DbParameter>) UpdateQuery(CPTypes.Interfaces.Db.IDbAdaption adapt)
 		{
 			StatementCreationContext context = new StatementCreationContext(adapt);
 
@@ -545,7 +545,7 @@ namespace QUARORIO.Db
 		/// </summary>
 		/// <param name="adapt">Adaption</param>
 		/// <returns>Statement</returns>
-		public (string query, IEnumerable<System.Data.Common.DbParameter> p) InsertQuery(CPTypes.Interfaces.Db.IDbAdaption adapt)
+		public (string, IEnumerable<System.Data.Common.DbParameter>) InsertQuery(CPTypes.Interfaces.Db.IDbAdaption adapt)
 		{
 			StatementCreationContext context = new StatementCreationContext(adapt);
 
@@ -580,7 +580,7 @@ namespace QUARORIO.Db
 		/// </summary>
 		/// <param name="adapt">Adaption</param>
 		/// <returns>Statement</returns>
-		public (string query, IEnumerable<System.Data.Common.DbParameter> p) DeleteQuery(CPTypes.Interfaces.Db.IDbAdaption adapt)
+		public (string, IEnumerable<System.Data.Common.DbParameter>) DeleteQuery(CPTypes.Interfaces.Db.IDbAdaption adapt)
 		{
 			StatementCreationContext context = new StatementCreationContext(adapt);
 

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using QUARORIO.CPTypes.System;
+using QUARORIO.CPWebClient.Definitions;
 
 namespace QUARORIO.CP.GUIElements
 {

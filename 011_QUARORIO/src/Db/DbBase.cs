@@ -52,7 +52,7 @@ namespace QUARORIO.Db
             }
         }
 
-        protected JobProtocol.IJobProtocol JobProtocoler
+        protected QUARORIO.JobProtocol.IJobProtocol JobProtocoler
         {
             get
             {
@@ -60,7 +60,7 @@ namespace QUARORIO.Db
             }
         }
 
-        protected System.Collections.Generic.List<QUARORIO.Workflow.WorkflowLight> GetWorkflowDefsOptimized(IDbReadonly selector)
+        protected System.Collections.Generic.List<WorkflowLight> GetWorkflowDefsOptimized(IDbReadonly selector)
         {
             return _core.GetWorkflowDefsOptimized(selector);
         }
@@ -142,6 +142,11 @@ namespace QUARORIO.Db
         /// </summary>
         private class DbCommonCore : DbCommonForPrintService
         {
+            internal DbCommonCore(CPTypes.DB.ConnectionStringBase connString)
+                : base(null, connString)
+            {
+            }
+
             internal DbAccessFactory Factory
             {
                 get
@@ -174,7 +179,7 @@ namespace QUARORIO.Db
                 }
             }
 
-            internal System.Collections.Generic.List<QUARORIO.Workflow.WorkflowLight> GetWorkflowDefsOptimized(IDbReadonly selector)
+            internal System.Collections.Generic.List<WorkflowLight> GetWorkflowDefsOptimized(IDbReadonly selector)
             {
                 return base.DoGetWorkflowDefsOptimized(selector);
             }

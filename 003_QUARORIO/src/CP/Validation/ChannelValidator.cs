@@ -164,7 +164,7 @@ namespace QUARORIO.CP.Validation
             IQuarorioResult res = QuarorioResultFactory.GetSuccess();
             if (jobElement is IFrame)
             {
-                foreach (IJobElement thisJe in jobElement.ReadOnlyChildsList)
+                foreach (IJobElement thisJe in ((IChilds)jobElement).ReadOnlyChildsList)
                 {
                     if (thisJe is IImage)
                     {
@@ -274,7 +274,7 @@ namespace QUARORIO.CP.Validation
             // element that is not a frame is skipped.
             if (jobElement is IJob)
             {
-                foreach (IJobElement thisJe in jobElement.ReadOnlyChildsList)
+                foreach (IJobElement thisJe in ((IChilds)jobElement).ReadOnlyChildsList)
                 {
                     if (thisJe is IFrame)
                     {

@@ -11,7 +11,8 @@ namespace QUARORIO.CP.Validation
 {
     /// <summary>
     /// Error item for system or job preparation failures; maximum priority so it sorts ahead of
-    /// other messages.
+    /// other messages. An error of a workflow element belongs to the workflow group, any other to
+    /// the technical group.
     /// </summary>
     [Serializable]
     class TechnicalError<T> : ErrorBase<T>
@@ -20,7 +21,7 @@ namespace QUARORIO.CP.Validation
         public TechnicalError(T item)
             : base(item)
         {
-            _groupID = UpdateGroup.TECHNICAL;
+            _groupID = item is QUARORIO.Types.IWorkflowElement ? UpdateGroup.Workflow : UpdateGroup.TECHNICAL;
             _msgRank = MsgRank.Error;
             _description = Localized.Resources.Properties.Resources.ErrMsg_TechnicalErrorWithRelatedTechnicalLog;
             _priority = int.MaxValue;

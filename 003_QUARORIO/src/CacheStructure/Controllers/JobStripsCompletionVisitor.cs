@@ -88,7 +88,7 @@ namespace QUARORIO.CacheStructure.Controllers
             {
                 Trace(TraceLevels.VisitorCalls, ".VisitFrame()");
                 QuarorioResultFactory.GetCustomError(QUARORIO.Localized.Resources.Properties.Resources.JobStripsCreationFrameVisitor);
-                QuarorioResultFactory.GetError();
+                QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
                 // The lists are cleared first so that a repeated visit does not accumulate strips
                 // or images from a previous run.

@@ -80,7 +80,7 @@ namespace QUARORIO.Caching.Controllers
 			try
 			{
 				XmlDocument childDoc = new XmlDocument();
-				childDoc.LoadXml(imageFileGroup.ImageFilesGroup.files.file.ImageInfoXml.SubXml);
+				childDoc.LoadXml(imageFileGroup.ImageFilesGroup.files.file.ImageInfoXml);
 
 				// Collects the distinct, non-empty sub-image CLSIDs; unparsable values are
 				// skipped.

@@ -69,7 +69,7 @@ namespace QUARORIO.Caching.Controllers
         protected override IQuarorioResult ModifyImagesProperties(IImage combinedImage, ImageFileGroup imageFileGroup)
         {
             SysTW.WriteLineIf(CacheGlobal.GeneralTraceSwitch.Level == TraceLevel.Info, this.ToString() + ".ModifyImagesProperties()");
-            IQuarorioResult iRes = QuarorioResultFactory.GetError();
+            IQuarorioResult iRes = QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
             #region ExtractRootImageToChildRelation
             // The three lists are instance fields and are only appended to here, never cleared. A
@@ -208,7 +208,7 @@ namespace QUARORIO.Caching.Controllers
         private IQuarorioResult BuiltNewChannelList(IImage image, ImageFileGroup imageFileGroup)
         {
             SysTW.WriteLineIf(CacheGlobal.GeneralTraceSwitch.Level == TraceLevel.Info, this.ToString() + ".BuiltNewChannelList()");
-            QuarorioResultFactory.GetError();
+            QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
             //invert of defaultColors
             List<bool> invertedList = GetInverted(image.Channels);

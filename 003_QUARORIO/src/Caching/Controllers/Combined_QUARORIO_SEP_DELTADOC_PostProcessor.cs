@@ -37,7 +37,7 @@ namespace QUARORIO.Caching.Controllers
         protected override IQuarorioResult ModifyImagesProperties(IImage combinedImage, ImageFileGroup imageFileGroup)
         {
             SysTW.WriteLineIf(CacheGlobal.GeneralTraceSwitch.Level == TraceLevel.Info, this.ToString() + ".ModifyImagesProperties()");
-            IQuarorioResult iRes = QuarorioResultFactory.GetError();
+            IQuarorioResult iRes = QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
             #region Create CH-LUT
             iRes = BuildChild2ParentLUTRelations(combinedImage, imageFileGroup);
@@ -151,7 +151,7 @@ namespace QUARORIO.Caching.Controllers
         private IQuarorioResult BuildChild2ParentLUTRelations(IImage combinedImage, ImageFileGroup imageFileGroup)
         {
             SysTW.WriteLineIf(CacheGlobal.GeneralTraceSwitch.Level == TraceLevel.Info, this.ToString() + ".BuildChild2ParentLUTRelations()");
-            IQuarorioResult iRes = QuarorioResultFactory.GetError();
+            IQuarorioResult iRes = QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
             List<FileInfo> fileInfoList = new List<FileInfo>();
 

@@ -479,7 +479,7 @@ namespace QUARORIO.Caching.JobElements
             // replaced with a copy of the source area.
             foreach (QUARORIO.CPTypes.ColorDefinition.ColorVal color in source.PaperTintColor)
             {
-                this.PaperTintColor.Add(new QUARORIO.CPTypes.ColorDefinition.ColorVal(color));
+                this.PaperTintColor.Add(color.Clone());
             }
 
             this.PaperTintArea = new Clip(source.PaperTintArea);

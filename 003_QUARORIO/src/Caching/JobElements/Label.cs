@@ -144,7 +144,7 @@ namespace QUARORIO.Caching.JobElements
             CustomerLogoUnit = source.CustomerLogoUnit;
             foreach (ColorVal item in source.Color)
             {
-                _colorVal.Add(new ColorVal(item));
+                _colorVal.Add(item.Clone());
             }
             _labelList = new List<ILabelElement>();
             foreach (ILabelElement label in source.LabelList)

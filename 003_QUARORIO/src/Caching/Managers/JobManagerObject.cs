@@ -29,6 +29,7 @@ using QUARORIO.CPTypes.SpotColorIteration;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Tools.XML;
+using QUARORIO.CP.CaliContainers;
 
 namespace QUARORIO.Caching.Managers
 {

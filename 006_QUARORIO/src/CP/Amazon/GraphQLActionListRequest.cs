@@ -1,5 +1,5 @@
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.QuarorioResult.Common;
+using QUARORIO.CP.Amazon.Interfaces;
 
 namespace QUARORIO.CP.Amazon
 {

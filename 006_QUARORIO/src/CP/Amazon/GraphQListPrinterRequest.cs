@@ -1,4 +1,5 @@
 using System;
+using QUARORIO.CP.Amazon.Interfaces;
 
 namespace QUARORIO.CP.Amazon
 {

@@ -15,6 +15,9 @@ namespace QUARORIO.CP.ColorEvaluation
         MultiColorICC,
         MxN,
         ConventionalNoVerification,
-        HeadersOnly
+        HeadersOnly,
+        SpotcolorCalibration,
+        IrregularPatches,
+        EvaluationOverview
     }
 }

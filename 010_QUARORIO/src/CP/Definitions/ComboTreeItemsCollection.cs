@@ -39,6 +39,21 @@ namespace QUARORIO.CP.Definitions
             }
         }
 
+        /// <summary>
+        /// True when a child has the given name.
+        /// </summary>
+        public bool ContainsKey(string name)
+        {
+            foreach (IComboTreeItem item in this)
+            {
+                if (item.Name == name)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         protected override void InsertItem(int index, IComboTreeItem item)
         {
             item.Parent = _owner;

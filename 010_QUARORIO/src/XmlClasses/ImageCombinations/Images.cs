@@ -31,10 +31,41 @@ namespace QUARORIO.XmlClasses.ImageCombinations
         [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public ImagesImageFiles files { get; set; }
 
+        /// <remarks>The image type ID as the element's text.</remarks>
+        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Xml.XmlNode[] TypeID { get; set; }
+
+        /// <remarks>1 for a native file, as the element's text.</remarks>
+        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Xml.XmlNode[] isNative { get; set; }
+
+        /// <remarks>1 when the image has one file, as the element's text.</remarks>
+        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Xml.XmlNode[] hasOneFile { get; set; }
+
+        /// <remarks>1 for a multi-channel image, as the element's text.</remarks>
+        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Xml.XmlNode[] multiCh { get; set; }
+
+        /// <remarks/>
+        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ImagesImagePageParams pageParams { get; set; }
+
         /// <remarks/>
         [XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         [XmlArrayItemAttribute("color", Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
         public string[] colors { get; set; }
+    }
+
+    /// <remarks>The page of a multi-page file the image comes from.</remarks>
+    [SerializableAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(AnonymousType=true)]
+    public class ImagesImagePageParams {
+
+        /// <remarks/>
+        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public int pageNumber { get; set; }
     }
 
     /// <remarks/>

@@ -69,6 +69,17 @@ namespace QUARORIO.XmlClasses.PrinterCaliSingle
         public string IsCustomText { get; set; }
 
         /// <remarks/>
+        [XmlIgnoreAttribute()]
+        public bool IsCustom {
+            get {
+                return string.Equals(IsCustomText, "true", StringComparison.OrdinalIgnoreCase);
+            }
+            set {
+                IsCustomText = value ? "true" : "false";
+            }
+        }
+
+        /// <remarks/>
         [XmlElementAttribute("CaliCheckEnabled", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string CaliCheckEnabledText { get; set; }
 

@@ -333,7 +333,7 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
         {
             // White-ink channels and all non-spot channels count as process; spot and MultiChannel
             // only when named "Multi ICC: ".
-            if (!channel.ColorDefinition.HasWhiteInk())
+            if (!ColorContextTool.HasWhiteInk(channel.ColorDefinition))
             {
                 if (channel.ColorDefinition.ChannelColor == ChannelType.Spot
                 || channel.ColorDefinition.ChannelColor == ChannelType.MultiChannel)
@@ -521,7 +521,7 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
         private static bool ContainsProcessWhite(IList<QUARORIO.CPTypes.ColorDefinition.ColorVal> iList)
         {
             if (iList == null) { return false; }
-            return iList.HasWhiteLayerInk();
+            return ColorContextTool.HasWhiteLayerInk(iList);
         }
 
         #endregion private helper methods

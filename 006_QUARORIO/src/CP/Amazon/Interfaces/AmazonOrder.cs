@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 
 namespace QUARORIO.CP.Amazon.Interfaces
@@ -35,13 +36,61 @@ namespace QUARORIO.CP.Amazon.Interfaces
     /// <summary>
     /// Pair of hotfolder and workflow ids as returned in list queries.
     /// </summary>
-    public class AmazonHfWf
+    public class AmazonHfWf : IAmazonEntity
     {
         [JsonProperty("hotfolderId")]
         public Guid? hotfolderId;
 
         [JsonProperty("workflowId")]
         public Guid? workflowId;
+
+        [JsonProperty("id")]
+        public Guid Id { get; set; }
+        public string cpId;
+        public string HotfolderName;
+        public string WorkflowName;
+        public string StandardName;
+
+        [JsonIgnore]
+        public Guid WorkflowId { get { return workflowId ?? Guid.Empty; } set { workflowId = value; } }
+        [JsonIgnore]
+        public Guid HotfolderId { get { return hotfolderId ?? Guid.Empty; } set { hotfolderId = value; } }
+
+        /// <summary>
+        /// Field names as the cloud knows them, also the result fields of a query.
+        /// </summary>
+        public static List<string> GetKeys()
+        {
+            return new List<string> { "id", "cpId", "hotfolderId", "workflowId", "HotfolderName", "WorkflowName", "StandardName" };
+        }
+
+        public Dictionary<string, string> GetKeyValues()
+        {
+            return new Dictionary<string, string>
+            {
+                { "id", Id.ToString() },
+                { "cpId", cpId },
+                { "hotfolderId", HotfolderId.ToString() },
+                { "workflowId", WorkflowId.ToString() },
+                { "HotfolderName", HotfolderName },
+                { "WorkflowName", WorkflowName },
+                { "StandardName", StandardName }
+            };
+        }
+
+        /// <summary>
+        /// Equal when every field sent to the cloud is equal.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var o = obj as AmazonHfWf;
+            return o != null && GetKeyValues().OrderBy(k => k.Key).SequenceEqual(o.GetKeyValues().OrderBy(k => k.Key));
+        }
+
+        public override int GetHashCode()
+        {
+            return Id.GetHashCode();
+        }
     }
 
     public class AmazonHfWfList

@@ -11,8 +11,7 @@ namespace QUARORIO.Printers.IntegratedMeasurementDevices
     /// Reads the sheet/roll support and the strip position limits of a printer's built-in measuring
     /// device from the printer XML.
     /// </summary>
-    [ComVisible( false )]
-    internal class PrinterInternalMeasurementDeviceConstraints : IPrinterInternalMeasurementDeviceConstraints
+    internal partial class PrinterInternalMeasurementDeviceConstraints : IPrinterInternalMeasurementDeviceConstraints
     {
         private static readonly Guid s_eps4900ID = new Guid( "F5CC1A73-25DC-4b47-A36A-36E0430A3037" );
         private static readonly Guid s_eps7900WhiteID = new Guid( "78C7AE3A-4A90-4ad9-BF4A-4BB6554665E6" );
@@ -21,10 +20,6 @@ namespace QUARORIO.Printers.IntegratedMeasurementDevices
         private static readonly Guid s_eps7890ID = new Guid( "006C64F5-DD75-484d-A56E-A906306F3878" );
         private static readonly Guid s_eps9890ID = new Guid( "5B6D49E6-7F8A-40e8-AC2A-74D55E2CF8D4" );
         
-        private bool _sheetSupported = true;
-        private bool _rollSupported = true;
-        private StripPositionLimits _proofJobLimits = new StripPositionLimits();
-        private StripPositionLimits _caliCheckJobLimits = new StripPositionLimits();
 
         /// <summary>
         /// Returns null when the XML is null, holds no measurement device node, a limits block
@@ -130,29 +125,6 @@ namespace QUARORIO.Printers.IntegratedMeasurementDevices
             }
         }
 
-        #region IPrinterInternalMeasurementDeviceConstraints implementation
-
-        public bool SheetSupported
-        {
-            get { return _sheetSupported; }
-        }
-
-        public bool RollSupported
-        {
-            get { return _rollSupported; }
-        }
-
-        public IStripPositionLimits ProofJobLimits
-        {
-            get { return _proofJobLimits; }
-        }
-
-        public IStripPositionLimits CaliCheckJobLimits
-        {
-            get { return _caliCheckJobLimits; }
-        }
-
-        #endregion
 
 
         /// <summary>
