@@ -6,7 +6,7 @@ namespace DBBraraNex5_0_0
     /// Links a source record to the target it was converted into; Type names the kind of record and
     /// RelatedConversionID groups the links.
     /// </summary>
-    public class DBEntityConversionRelation : IDBEntityConversionRelation, Interfaces.IGetID
+    public class DBEntityConversionRelation : IDBEntityConversionRelation, IGetID
     {
         private Guid _id = Guid.Empty;
 

@@ -9,7 +9,7 @@ namespace DBBraraNex5_0_0
     /// applies only when its matching Has flag is set, and all lengths are read in the unit named
     /// by UnitGuid.
     /// </summary>
-    public class DBPrinterType : IDBPrinterType, Interfaces.IGetID
+    public class DBPrinterType : IDBPrinterType, IGetID
     {
         private Guid _iD;
         public virtual Guid ID { get => _iD; set => _iD = value; }

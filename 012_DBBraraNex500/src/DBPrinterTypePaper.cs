@@ -9,7 +9,7 @@ namespace DBBraraNex5_0_0
     /// agreement.
     /// </summary>
     [Unchangeable]
-    public class DBPrinterTypePaper : IDBPrinterTypePaper, Interfaces.IGetID
+    public class DBPrinterTypePaper : IDBPrinterTypePaper, IGetID
     {
         private Guid _iD;
         public Guid ID { get => _iD; set => _iD = value; }

@@ -5,7 +5,7 @@ namespace DBBraraNex5_0_0
     /// <summary>
     /// Plain name and global value pair keyed by ID.
     /// </summary>
-    public class DBProperty : IDBProperty, Interfaces.IGetID
+    public class DBProperty : IDBProperty, IGetID
     {
         private Guid _iD;
         public virtual Guid ID { get => _iD; set => _iD = value; }

@@ -8,7 +8,7 @@ namespace DBBraraNex5_0_0
     /// Spot colour header; its versions live in SpotColorDetails, which starts null, not empty,
     /// until loaded or assigned.
     /// </summary>
-    public class DBSpotColor : IDBSpotColor, Interfaces.IGetID
+    public class DBSpotColor : IDBSpotColor, IGetID
     {
         private Guid _iD;
         public virtual Guid ID { get => _iD; set => _iD = value; }
@@ -42,7 +42,7 @@ namespace DBBraraNex5_0_0
         /// Explicit interface ID shares the same field as the public ID, so both always read and
         /// write one value.
         /// </summary>
-        Guid Interfaces.IGetID.ID { get => _iD; set { _iD = value; } }
+        Guid IGetID.ID { get => _iD; set { _iD = value; } }
 
     }
 }

@@ -8,7 +8,7 @@ namespace DBBraraNex5_0_0
     /// One version of a spot colour, tied to its parent by SpotColorGuid and to calibration
     /// containers through link rows.
     /// </summary>
-    public class DBSpotColorDetails : IDBSpotColorDetails, Interfaces.IGetID
+    public class DBSpotColorDetails : IDBSpotColorDetails, IGetID
     {
         private Guid _iD;
         public virtual Guid ID { get => _iD; set => _iD = value; }
@@ -78,7 +78,7 @@ namespace DBBraraNex5_0_0
         [IgnoreColumn4UseCase("UpdateManager_InsertScriptGeneration")]
         public DateTime? InstallationDate { get { return _installationDate; } set { _installationDate = value; } }
 
-        Guid Interfaces.IGetID.ID { get => _iD; set { _iD = value; } }
+        Guid IGetID.ID { get => _iD; set { _iD = value; } }
 
         /// <summary>
         /// Type, ID, chosen colour and input path, for logs.

@@ -8,7 +8,7 @@ namespace DBBraraNex5_0_0
     /// Unchangeable for the generator.
     /// </summary>
     [Unchangeable]
-    public class DBSpotColorDetailsCaliContainer: IDBSpotColorDetailsCaliContainer, Interfaces.IGetID
+    public class DBSpotColorDetailsCaliContainer: IDBSpotColorDetailsCaliContainer, IGetID
     {
         private Guid _iD;
         public virtual Guid ID { get => _iD; set => _iD = value; }
@@ -32,7 +32,7 @@ namespace DBBraraNex5_0_0
         private IDBPrinterCaliContainer _printerCaliContainer;
         public virtual IDBPrinterCaliContainer PrinterCaliContainer { get => _printerCaliContainer; set => _printerCaliContainer = value; }
 
-        Guid Interfaces.IGetID.ID { get => _iD; set { _iD = value; } }
+        Guid IGetID.ID { get => _iD; set { _iD = value; } }
 
     }
 }

@@ -8,7 +8,7 @@ namespace DBBraraNex5_0_0
     /// Colour standard header with its versions and proof controls; ID starts as Guid.Empty and the
     /// text fields as empty strings, not null.
     /// </summary>
-    public class DBStandard : IDBStandard, Interfaces.IGetID
+    public class DBStandard : IDBStandard, IGetID
     {
         private Guid _iD = Guid.Empty;
         public virtual Guid ID { get { return _iD; } set { _iD = value; } }
@@ -66,7 +66,7 @@ namespace DBBraraNex5_0_0
         /// <summary>
         /// Explicit interface ID shares the field with the public ID.
         /// </summary>
-        Guid Interfaces.IGetID.ID { get => _iD; set { _iD = value; } }
+        Guid IGetID.ID { get => _iD; set { _iD = value; } }
 
     }
 }

@@ -8,7 +8,7 @@ namespace DBBraraNex5_0_0
     /// One version of a colour standard, tied to its parent by StandardGuid and to calibration
     /// containers through link rows.
     /// </summary>
-    public class DBStandardDetails : IDBStandardDetails, Interfaces.IGetID
+    public class DBStandardDetails : IDBStandardDetails, IGetID
     {
         private Guid _iD;
         public virtual Guid ID { get { return _iD; } set { _iD = value; } }
@@ -85,7 +85,7 @@ namespace DBBraraNex5_0_0
         [IgnoreColumn4UseCase("UpdateManager_InsertScriptGeneration")]
         public DateTime? InstallationDate { get { return _installationDate; } set { _installationDate = value; } }
 
-        Guid Interfaces.IGetID.ID { get => _iD; set { _iD = value; } }
+        Guid IGetID.ID { get => _iD; set { _iD = value; } }
 
         /// <summary>
         /// Reads Name through Standard, so it throws when the parent object is not loaded.

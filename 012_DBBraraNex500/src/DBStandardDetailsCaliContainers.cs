@@ -8,7 +8,7 @@ namespace DBBraraNex5_0_0
     /// for the generator.
     /// </summary>
     [Unchangeable]
-    public class DBStandardDetailsCaliContainers : IDBStandardDetailsCaliContainers, Interfaces.IGetID
+    public class DBStandardDetailsCaliContainers : IDBStandardDetailsCaliContainers, IGetID
     {
         private Guid _iD;
         public virtual Guid ID { get => _iD; set => _iD = value; }
@@ -31,7 +31,7 @@ namespace DBBraraNex5_0_0
         private IDBPrinterCaliContainer _printerCaliContainer;
         public virtual IDBPrinterCaliContainer PrinterCaliContainer { get => _printerCaliContainer; set => _printerCaliContainer = value; }
 
-        Guid Interfaces.IGetID.ID { get => _iD; set { _iD = value; } }
+        Guid IGetID.ID { get => _iD; set { _iD = value; } }
 
     }
 }

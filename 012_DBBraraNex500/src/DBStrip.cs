@@ -7,7 +7,7 @@ namespace DBBraraNex5_0_0
     /// Control strip record; text fields start empty and Preview starts as an empty array, so a new
     /// strip has no null fields except the nullable ones.
     /// </summary>
-    public class DBStrip : IDBStrip, Interfaces.IGetID
+    public class DBStrip : IDBStrip, IGetID
     {
         private Guid _iD = Guid.Empty;
         public Guid ID { get { return _iD; } set { _iD = value; } }

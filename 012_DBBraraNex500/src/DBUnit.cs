@@ -6,7 +6,7 @@ namespace DBBraraNex5_0_0
     /// Measurement unit with a display sign and a coefficient for each of length, resolution and
     /// raster values.
     /// </summary>
-    public class DBUnit : IDBUnit, Interfaces.IGetID
+    public class DBUnit : IDBUnit, IGetID
     {
         private Guid _iD;
         public Guid ID { get { return _iD; } set { _iD = value; } }

@@ -1,4 +1,5 @@
 using System;
+using DBBraraNex5_0_0.DbAdaption;
 using System.Linq.Expressions;
 using System.Reflection;
 using System.Data.SqlServerCe;

@@ -1,4 +1,5 @@
 using System;
+using DBBraraNex5_0_0.DbAdaption;
 using System.Data.SQLite;
 using System.Globalization;
 using System.Linq.Expressions;

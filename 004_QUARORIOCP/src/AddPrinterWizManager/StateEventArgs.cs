@@ -9,6 +9,13 @@ namespace QUARORIO.AddPrinterWizManager
     {
         private readonly IWizardState _wizardState;
 
+        /// <summary>
+        /// No step is current (e.g. the wizard could not set up its steps).
+        /// </summary>
+        public StateEventArgs()
+        {
+        }
+
         public StateEventArgs(ref IWizardState wizardState)
         {
             _wizardState = wizardState;

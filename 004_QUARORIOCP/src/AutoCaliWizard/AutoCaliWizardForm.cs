@@ -10,6 +10,7 @@ using QUARORIO.Shared.Measurement;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.InvokeCheck;
 using QUARORIO.AddPrinterWizManager;
+using QUARORIO.BaseWizard;
 using Resources = QUARORIO.CP.Properties.Resources;
 
 namespace QUARORIO.CP.AutoCaliWizard

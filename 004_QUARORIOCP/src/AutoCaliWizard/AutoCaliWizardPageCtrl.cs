@@ -12,6 +12,7 @@ using CPTools.ProductInfo.Boundaries;
 using QUARORIO.Controls;
 using QUARORIO.Localized.Resources.Properties;
 using System.Diagnostics;
+using QUARORIO.BaseWizard;
 
 #endregion
 

@@ -154,7 +154,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 
             // The printer's message is embedded in the localized prefix format and the calibration
             // is marked aborted, so the wizard stops.
-            _stateData.CaliProcessError = string.Format(Properties.Resources.AutoCaliWizardErrorPrefix, errorDescription);
+            _stateData.CaliProcessError = string.Format(QUARORIO.Localized.Resources.Properties.Resources.AutoCaliWizardErrorPrefix, errorDescription);
             _stateData.CalibrationProcessStatus = CaliProcessStatus.Aborted;
             
             EventsHelper.Fire<MaintenanceFinishedEventArgs>(_maintenanceFinished, this, new MaintenanceFinishedEventArgs(false, false));

@@ -101,7 +101,7 @@ namespace QUARORIO.CP.SchedulerTasks
                                 _cpSystem.SystemDB.DBCommon.WriteApplicationEvent(ResourceStrings.ApplicationEventSource_Backup, ResourceStrings.ApplicationEvent_EnvBackupFailed);
                                 //inform user that backup failed
                                 String message =
-                                            String.Format(Resources.EnvironmentBackupSchedulerBackupFailed,
+                                            String.Format(ResourceStrings.EnvironmentBackupSchedulerBackupFailed,
                                                 timeLastExecutedDate);
                                 global::BasicTools.Logging.Logging.LogMessage(message);
 

@@ -8,6 +8,7 @@ using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.DB;
 using QUARORIO.CPTypes.SmartHotfolder;
 using QUARORIO.Util.Interfaces;
+using QUARORIO.Caching.Interfaces;
 
 namespace QUARORIO.Db {
     /// <summary>

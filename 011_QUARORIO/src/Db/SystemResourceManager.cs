@@ -9,7 +9,6 @@ using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.QuarorioResult;
 
-using DataException = QUARORIO.CPTypes.QuarorioResult.DataException;
 
 namespace QUARORIO.Db
 {

@@ -5,6 +5,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlServerCe;
 using System.Linq;
+using DbTypeTranslationCe = QUARORIO.CPTypes.DB.DbTypeTranslationCe;
 
 namespace DBBraraNex5_0_0.DbAdaption
 {

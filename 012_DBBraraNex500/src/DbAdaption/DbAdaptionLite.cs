@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Data.SQLite;
+using DbTypeTranslationLite = QUARORIO.CPTypes.DB.DbTypeTranslationLite;
 
 namespace DBBraraNex5_0_0.DbAdaption
 {

@@ -1,3 +1,4 @@
+using QUARORIO.McpProxy;
 using System;
 using System.Collections.Generic;
 

@@ -45,7 +45,7 @@ using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Shared.Measurement;
 namespace QUARORIO.Db.JobTree
 {
-    [Log(nameof(TraceSwitches.Job))]
+    [Log("Job")]
     partial class XmlJobMaker : TraceBase<XmlJobMaker>
     {
         private const string VERSION_HEADER_INFO_STR = "VersionInfo";

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Security.Cryptography;
-using System.Text;
 
 namespace QUARORIO.Shared.Tools.ExportImportTool
 {
@@ -13,7 +12,6 @@ namespace QUARORIO.Shared.Tools.ExportImportTool
   /// </summary>
   public class ExportImportEntityTool : IExportImportEntityTool
   {
-    private static readonly byte[] EncryptedHeader = Encoding.ASCII.GetBytes("QEIX1");
     private const int SaltLength = 16;
     private const int Iterations = 10000;
 
@@ -51,7 +49,7 @@ namespace QUARORIO.Shared.Tools.ExportImportTool
         using (FileStream input = File.OpenRead(zipFile))
         using (Aes aes = CreateAes(password, salt))
         {
-          output.Write(EncryptedHeader, 0, EncryptedHeader.Length);
+          output.Write(ZipHelper.EncryptedHeader, 0, ZipHelper.EncryptedHeader.Length);
           output.Write(salt, 0, salt.Length);
           using (CryptoStream crypto = new CryptoStream(output, aes.CreateEncryptor(), CryptoStreamMode.Write))
           {
@@ -75,7 +73,7 @@ namespace QUARORIO.Shared.Tools.ExportImportTool
         Directory.CreateDirectory(targetFolder);
       }
 
-      if (!IsEncrypted(sourceFile))
+      if (!ZipHelper.IsZipFileCrypted(new FileInfo(sourceFile)))
       {
         ZipFile.ExtractToDirectory(sourceFile, targetFolder);
         return;
@@ -91,7 +89,7 @@ namespace QUARORIO.Shared.Tools.ExportImportTool
       {
         using (FileStream input = File.OpenRead(sourceFile))
         {
-          input.Seek(EncryptedHeader.Length, SeekOrigin.Begin);
+          input.Seek(ZipHelper.EncryptedHeader.Length, SeekOrigin.Begin);
           byte[] salt = new byte[SaltLength];
           if (input.Read(salt, 0, salt.Length) != salt.Length)
           {
@@ -116,27 +114,6 @@ namespace QUARORIO.Shared.Tools.ExportImportTool
           File.Delete(zipFile);
         }
       }
-    }
-
-    private static bool IsEncrypted(string file)
-    {
-      byte[] header = new byte[EncryptedHeader.Length];
-      using (FileStream input = File.OpenRead(file))
-      {
-        if (input.Read(header, 0, header.Length) != header.Length)
-        {
-          return false;
-        }
-      }
-
-      for (int i = 0; i < header.Length; i++)
-      {
-        if (header[i] != EncryptedHeader[i])
-        {
-          return false;
-        }
-      }
-      return true;
     }
 
     private static Aes CreateAes(string password, byte[] salt)

@@ -409,6 +409,14 @@ namespace QUARORIO.Shared.Tools.ExportImportTool
         OnErrorOcured(ex.ErrorType, ex.ImportExportErrorMessage);
         eventArgs = new QuarorioExportImportJobFinishedEventArgs(ex.ImportExportErrorMessage, ex.ErrorType);
       }
+      catch (QuarorioExportImportToolException ex)
+      {
+        // Stopped from inside the import (the user cancelled it when a file was missing).
+        OnCancelDeleteResources();
+        eventArgs = new QuarorioExportImportJobFinishedEventArgs(ex.Message, QuarorioExportImportConstantsEnums.QuarorioExportImportError.NoError);
+        eventArgs.WasCanceled = ex.ErrorType == Constants.QuarorioExportImportToolError.ImportCanceled;
+        OnExportImportInterrupted(false, ex.Message);
+      }
       catch (Exception ex)
       {
         OnErrorOcured(QuarorioExportImportConstantsEnums.QuarorioExportImportError.GeneralException, ex.Message);

@@ -131,7 +131,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 // proof type.
                 MultiIccChannelsModifier.ModifyImageChannels(image, _channelMapping, _interop);
 
-                if (image.IsRipCandidate())
+                if (ImageTool.IsRipCandidate(image))
                 {
                     // ChangeRipProperties reads the ProofType that ChangeColorProcess may just
                     // have forced to FM, so these two calls must stay in this order.

@@ -1,12 +1,13 @@
 namespace QUARORIO.CacheStructure.Packaging
 {
     /// <summary>
-    /// None (0) is the default value of the enum.
+    /// None (0) is the default value of the enum. Decremental is another name of Descending.
     /// </summary>
     public enum SortOrder
     {
         None = 0,
         Ascending = 1,
         Descending = 2,
+        Decremental = Descending,
     }
 }

@@ -81,7 +81,7 @@ namespace QUARORIO.CP.Amazon
         /// </summary>
         private void SettingChanged()
         {
-            Trace(BasicTools.Logging.TraceLevels.Verbose, "Settings changed");
+            Trace(global::BasicTools.Logging.TraceLevels.Verbose, "Settings changed");
 
             Save();
 
@@ -106,7 +106,7 @@ namespace QUARORIO.CP.Amazon
             catch (Exception exc)
             {
                 result = string.Empty;
-                BasicTools.Logging.Logging.LogException(exc);
+                global::BasicTools.Logging.Logging.LogException(exc);
             }
 
             return result;
@@ -250,7 +250,7 @@ namespace QUARORIO.CP.Amazon
 
         void Save()
         {
-            Trace(BasicTools.Logging.TraceLevels.Verbose, "Save Settings");
+            Trace(global::BasicTools.Logging.TraceLevels.Verbose, "Save Settings");
             _dbCommon.WriteDbInfo(AmazonServiceSettingsId, AmazonServiceSettingsEnabledKey, _enabled.ToString());
             _dbCommon.WriteDbInfo(AmazonServiceSettingsId, AmazonServiceSettingsCpGoLicensedKey, _licensed.ToString());
         }
@@ -273,6 +273,23 @@ namespace QUARORIO.CP.Amazon
             get
             {
                 return this.ProdEnv;
+            }
+        }
+
+        /// <summary>
+        /// The patch information lies in the profile bucket beside the stage's config file.
+        /// </summary>
+        public string PatchInfoURL
+        {
+            get { return AmazonProfileBucketURL + "PatchInfo.xml"; }
+        }
+
+        public string CurrentCPVersion
+        {
+            get
+            {
+                var assembly = System.Reflection.Assembly.GetEntryAssembly() ?? typeof(AmazonServiceSettings).Assembly;
+                return assembly.GetName().Version.ToString();
             }
         }
 

@@ -37,7 +37,7 @@ namespace QUARORIO.CP.Amazon
         {
         }
 
-        public CpAmazonAppService(IAmazonAuth auth, ICPSystem system, CPTools.Pools.Interfaces.ITasksDispatcher dispatcher)
+        public CpAmazonAppService(IAmazonAuth auth, ICPSystem system, global::CPTools.Pools.Interfaces.ITasksDispatcher dispatcher)
         : base(auth, system, new AmazonAppSync(auth), dispatcher)
         {
             // The IoT actions object is built before the IoT client because the client takes it as

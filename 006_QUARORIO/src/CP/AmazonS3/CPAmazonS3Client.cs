@@ -10,7 +10,7 @@ using QUARORIO.Db;
 namespace QUARORIO.CP.AmazonS3
 {
     [Log("Update")]
-    public class CPAmazonS3Client : BasicTools.TraceBase<CPAmazonS3Client>, ICPAmazonS3
+    public class CPAmazonS3Client : global::BasicTools.TraceBase<CPAmazonS3Client>, ICPAmazonS3
     {
         /// <summary>
         /// Error code the S3 service returns when a GetObject key does not exist; it triggers the

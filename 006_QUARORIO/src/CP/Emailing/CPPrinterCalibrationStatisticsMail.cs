@@ -49,7 +49,7 @@ namespace QUARORIO.CP.Emailing
             {
                 // Exceptions are logged, not rethrown, so a failed e-mail never breaks the calling
                 // calibration.
-                BasicTools.Logging.Logging.LogException(exception);
+                global::BasicTools.Logging.Logging.LogException(exception);
 
                 if (emailSender != null)
                 {
@@ -64,7 +64,7 @@ namespace QUARORIO.CP.Emailing
                     {
                         // A failure while cleaning up is only logged so it does not replace the
                         // original exception.
-                        BasicTools.Logging.Logging.LogException(exDispose);
+                        global::BasicTools.Logging.Logging.LogException(exDispose);
                     }
                 }
             }

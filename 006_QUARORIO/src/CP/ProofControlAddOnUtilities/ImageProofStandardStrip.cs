@@ -160,7 +160,7 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
             FileInfo fileInfo = new FileInfo(stripCacheItem.ProofControlDefinitionFilePathName);
             if (!fileInfo.Exists)
             {
-                BasicTools.TraceBase<GenericTrace>.StaticTrace(BasicTools.Logging.TraceLevels.Info, stripCacheItem.Name + " Could not find ProofControlDefinition File for strip");
+                global::BasicTools.TraceBase<GenericTrace>.StaticTrace(global::BasicTools.Logging.TraceLevels.Info, stripCacheItem.Name + " Could not find ProofControlDefinition File for strip");
                 return;
             }
             _wedgeFile = fileInfo.Name;

@@ -21,8 +21,8 @@ namespace QUARORIO.JobProtocol
     /// JobProtocol table, one row per operation result together with the job's print state at that
     /// time.
     /// </summary>
-    [BasicTools.Logging.Log("Db")]
-    public sealed class JobProtocoler : BasicTools.TraceBase<JobProtocoler>, IJobProtocolIntern
+    [global::BasicTools.Logging.Log("Db")]
+    public sealed class JobProtocoler : global::BasicTools.TraceBase<JobProtocoler>, IJobProtocolIntern
     {
         /// <summary>
         /// Once a job has this many protocol rows, further entries are skipped with a warning and

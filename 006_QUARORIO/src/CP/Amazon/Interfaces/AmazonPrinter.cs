@@ -275,7 +275,7 @@ namespace QUARORIO.CP.Amazon.Interfaces
             {
                 // If building either map throws, for example on a null string field, the error is
                 // logged and the printers are treated as equal.
-                BasicTools.Logging.Logging.Log(e);
+                global::BasicTools.Logging.Logging.Log(e);
                 return true;
             }
             

@@ -29,7 +29,7 @@ namespace QUARORIO.CP.Amazon.Tasks
         {
             var result = _executor.ExecuteAction(_actionEvent);
 
-            Result = (result.Succeeded) ? TaskResult.ProcessingError : TaskResult.Retry;
+            Result = (result.Succeeded) ? TaskResult.OK : TaskResult.Retry;
 
             // The remote action is removed once it succeeds or on the last attempt, and
             // DeleteAction reports the outcome. Otherwise it stays for the next retry.

@@ -1,0 +1,9 @@
+namespace DBBraraNex5_0_0
+{
+    /// <summary>
+    /// Interface of entity class DBSpotColorDetails. Callers reach its records only through the primary key.
+    /// </summary>
+    public interface IDBSpotColorDetails : IGetID
+    {
+    }
+}
