@@ -217,10 +217,10 @@ namespace DbSetup
         {
             switch (dbProvider)
             {
-                case DbProviderOption.SqlIte:
+                case DbProviderOption.SQLite:
                     this.SwitchToSqliteDbEngine();
                     break;
-                case DbProviderOption.SqlServerCE:
+                case DbProviderOption.SQLCe:
                     this.SwitchToSqlCompactDbEngine();
                     break;
                 default:

@@ -579,6 +579,73 @@ namespace QUARORIO.Db
 			}
 
 			/// <summary>
+			/// Runs one statement on this accessor's command under its lock. A false result of
+			/// execute is tried again until the retry count or timeframe is used up, then false is
+			/// returned. A database exception cleans up the connection and escalates; a lock
+			/// timeout or file-sharing violation escalates as a retryable exception, so the caller's
+			/// TransactionRepeater runs the whole unit of work again.
+			/// </summary>
+			protected bool InterlockedRetryRequest(string commandText, IEnumerable<DbParameter> parameters, CommandExecutionDelegate execute)
+			{
+				lock (_lock)
+				{
+					var counter = new Counter(_executionParameters);
+					while (true)
+					{
+						DbCommand command = null;
+						try
+						{
+							command = BeginningAccess();
+							command.CommandText = commandText;
+							command.CommandTimeout = _executionParameters.CommandTimeout;
+							command.Parameters.Clear();
+							if (parameters != null)
+							{
+								foreach (var parameter in parameters)
+								{
+									command.Parameters.Add(parameter);
+								}
+							}
+
+							bool success = execute(command);
+							command.Parameters.Clear();
+
+							if (success)
+							{
+								_log.LogStatementSuccess(commandText, parameters);
+								return true;
+							}
+						}
+						catch (DbException ex)
+						{
+							command?.Parameters.Clear();
+							_log.LogStatementFailure(ex, commandText, parameters);
+							var interpretation = Adaption.InterpretException(ex);
+							ErrorCleanUp();
+							if (interpretation == DbExceptionInterpretation.LockTimeout)
+								throw new TransactionLockTimeoutException(ex);
+							if (interpretation == DbExceptionInterpretation.FileSharingViolation)
+								throw new FileSharingViolationException(ex);
+							throw;
+						}
+						catch (Exception ex)
+						{
+							command?.Parameters.Clear();
+							_log.LogStatementFailure(ex, commandText, parameters);
+							throw;
+						}
+
+						if (counter.EndReached)
+						{
+							_log.LogStatementFailure(new DataException(counter.GetGiveUpMessage()), commandText, parameters);
+							return false;
+						}
+						counter.Increment();
+					}
+				}
+			}
+
+			/// <summary>
 			/// Runs only once. _disposed is set even if CleanUp throws, so a failed dispose is not
 			/// repeated by the finalizer.
 			/// </summary>

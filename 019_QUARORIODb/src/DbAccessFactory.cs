@@ -42,7 +42,7 @@ namespace QUARORIO.Db
 		/// The commands are bound to one connection and transaction as soon as the accessor is
 		/// built, so the connection is taken from the pool here, not on first use.
 		/// </summary>
-		public IDbCommitableModify BeginTransactionForCommands(IEnumerable<DbCommand> commands)
+		public IDbCommitableModify BeginTransactionForCommands(params DbCommand[] commands)
 		{
 			return new TransactionalModifyByCmd(_sqlQueryClientProcess, _connectionPool, commands);
 		}

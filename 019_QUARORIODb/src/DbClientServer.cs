@@ -332,7 +332,7 @@ namespace QUARORIO.Db
                             catch (DbException ex)
                             {
                                 DbExceptionInterpretation resolution = _factory.Adaption.InterpretException(ex);
-                                if (resolution == DbExceptionInterpretation.TransactionLockTimeout)
+                                if (resolution == DbExceptionInterpretation.LockTimeout)
                                     throw new TransactionLockTimeoutException(ex);
                                 else
                                 {

@@ -242,7 +242,7 @@ namespace QUARORIO.Db
             {
                 return TransactionRepeater.Run(false, ref status, ref message, delegate(ref int localStatus, ref string localMessage)
                 {
-                    JobState state;
+                    PrintStatus state;
                     using (IDbCustomizeableReadonly accessor = _factory.BeginReadOnlyAccess())
                     {
                         state = JobDbUtil.GetCurrentJobState(accessor, jobID, ref localMessage);

@@ -123,6 +123,15 @@ namespace QUARORIO.Db
             }
         }
 
+        /// <summary>
+        /// The text is built only when this log traces at all.
+        /// </summary>
+        internal void Trace(TraceLevels level, Func<string> text)
+        {
+            if (TraceLevel != System.Diagnostics.TraceLevel.Off)
+                Trace(level, text());
+        }
+
         internal void LogStatementSuccess(string statement, IEnumerable<DbParameter> parameters = null)
         {
             // The message is built only on a path that uses it, so the single-line conversion is

@@ -20,7 +20,6 @@ using QUARORIO.CP.Logger;
 using QUARORIO.CP.Preview;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.Properties;
-using QUARORIO.CP.Remote;
 using QUARORIO.CP.Revulytics;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CP.SystemImpl;

@@ -2,7 +2,6 @@ using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CP.Tools;
 using QUARORIO.Db;
-using BasicTools.Licence.License;
 
 namespace QUARORIO.CP
 {
@@ -36,7 +35,7 @@ namespace QUARORIO.CP
             return new JobStateObjserver4JobAccounting(updatesCollector, cpDatabase, cpIPrinterPool, cpICPSystemDefaults, aJobAccountingAvailableDelegate);
         }
 
-		public static CP.JobFileWatching.IJobStateObserver4JobFileWatcher		CreateJobStateObserver4JobFileWatcher			(ICPSystem cpSystem)
+		public static CP.IJobStateObserver4JobFileWatcher		CreateJobStateObserver4JobFileWatcher			(ICPSystem cpSystem)
 		{
 			return new JobFileWatching.JobStateObserver4JobFileWatcher(cpSystem);
 		}

@@ -12,7 +12,6 @@ using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.Interfaces.FileLoadService;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Db;
-using QUARORIO.Db.Tables;
 using QUARORIO.CP.Labels;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPTypes;
@@ -21,7 +20,6 @@ using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.Localized.Resources.Properties;
 using CPTools.Pools.Updates;
-using QUARORIO.ColorManagement.Profile;
 
 namespace QUARORIO.CP
 {

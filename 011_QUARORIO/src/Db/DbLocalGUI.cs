@@ -20,6 +20,15 @@ namespace QUARORIO.Db
 {
     public partial class DbLocalGUI : DbLocal, IDbGUI, IProofControlAccess
     {
+        public DbLocalGUI() : this(new QUARORIO.CPTypes.DB.QUARORIOConnectString())
+        {
+        }
+
+        public DbLocalGUI(QUARORIO.CPTypes.DB.ConnectionStringBase connectionString)
+            : base(connectionString ?? throw new ArgumentNullException("connectionString is mandatory"))
+        {
+        }
+
         /// <summary>
         /// Sums UsedMediaSize over all returned rows, skipping null values. For example, rows 1.5,
         /// null and 2.0 give 3.5. With no rows the sum is 0 and the result is still true.

@@ -92,7 +92,7 @@ namespace QUARORIO.Db
             if (null == itypes)
                 return;
 
-            IDbField2Model field2Model = selector.Adaption.FieldCast.Field2Model;
+            IDbField2Model field2Model = selector.Adaption.FieldCast.Item1;
             foreach (DataRow irow in itypes.Tables[0].Rows)
             {
                 TypeEntry rec = new TypeEntry(field2Model.Cast<Guid>(irow["ID"]), field2Model.Cast<string>(irow["Name"]), field2Model.Cast<int>(irow["Priority"]),

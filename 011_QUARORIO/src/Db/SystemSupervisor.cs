@@ -264,7 +264,7 @@ namespace QUARORIO.Db
                         return result;
                     }
 
-                    IDbField2Model field2Model = selector.Adaption.FieldCast.Field2Model;
+                    IDbField2Model field2Model = selector.Adaption.FieldCast.Item1;
                     foreach (DataRow rowItem1 in result_SpotColorDetailsCaliContainer.Tables[0].Rows)
                     {
                         Guid caliContainer = field2Model.Cast<Guid>(rowItem1["CaliContainer"]);
@@ -325,7 +325,7 @@ namespace QUARORIO.Db
                         return Guid.Empty;
                     }
 
-                    IDbField2Model field2Model = selector.Adaption.FieldCast.Field2Model;
+                    IDbField2Model field2Model = selector.Adaption.FieldCast.Item1;
                     DataRow rowItem1 = result_Job.Tables[0].Rows[0];
 
                     XmlDocument xmlDocument = new XmlDocument();
@@ -357,7 +357,7 @@ namespace QUARORIO.Db
                     return false;
                 }
 
-                IDbField2Model field2Model = selector.Adaption.FieldCast.Field2Model;
+                IDbField2Model field2Model = selector.Adaption.FieldCast.Item1;
                 IList<Guid> wfIDList = new List<Guid>();
                 foreach (DataRow wfId in result_Workflow.Tables[0].Rows)
                 {
@@ -449,7 +449,7 @@ namespace QUARORIO.Db
                     return spotSetItems;
                 }
 
-                IDbField2Model field2Model = selector.Adaption.FieldCast.Field2Model;
+                IDbField2Model field2Model = selector.Adaption.FieldCast.Item1;
                 DataRow rowItem1 = result_Job.Tables[0].Rows[0];
                 string spotSetJobXml = field2Model.Cast<string>(rowItem1["SpotDbXml"]);
 
@@ -490,7 +490,7 @@ namespace QUARORIO.Db
                     return Guid.Empty;
                 }
 
-                IDbField2Model field2Model = selector.Adaption.FieldCast.Field2Model;
+                IDbField2Model field2Model = selector.Adaption.FieldCast.Item1;
                 DataRow rowItem1 = result_Details.Tables[0].Rows[0];
                 Guid? gdSpotColorSetID = field2Model.Cast<Guid?>(rowItem1["SpotColor"]);
 
@@ -518,7 +518,7 @@ namespace QUARORIO.Db
                     return (null, null);
                 }
 
-                IDbField2Model field2Model = selector.Adaption.FieldCast.Field2Model;
+                IDbField2Model field2Model = selector.Adaption.FieldCast.Item1;
                 DataRow rowItem1 = result_SpotColor.Tables[0].Rows[0];
                 string spotSetColorSetName = field2Model.Cast<string>(rowItem1["Name"]);
 

@@ -64,7 +64,7 @@ namespace QUARORIO.Templates {
 
         return true;
       } catch (System.Exception e) {
-        BasicTools.TraceBase<Db.Utilities.DbEntity<QUARORIO.Nesting.NestingTemplate>>.StaticTrace(e, "GetTemplates");
+        global::BasicTools.TraceBase<Db.Utilities.DbEntity<QUARORIO.Nesting.NestingTemplate>>.StaticTrace(e, "GetTemplates");
         templateXML = String.Empty;
         return false;
       }
@@ -92,7 +92,7 @@ namespace QUARORIO.Templates {
 
         return true;
       } catch (System.Exception e) {
-        BasicTools.TraceBase<Db.Utilities.DbEntity<QUARORIO.Nesting.NestingTemplate>>.StaticTrace(e, "GetTemplate");
+        global::BasicTools.TraceBase<Db.Utilities.DbEntity<QUARORIO.Nesting.NestingTemplate>>.StaticTrace(e, "GetTemplate");
         templateXML = String.Empty;
         return false;
       }
@@ -109,8 +109,8 @@ namespace QUARORIO.Templates {
 
         // An empty template is only traced and reported as success, so nothing is written.
         if (String.IsNullOrEmpty(templateXML)) {
-          BasicTools.TraceBase<Db.Utilities.DbEntity<QUARORIO.Nesting.NestingTemplate>>.StaticTrace(
-            BasicTools.Logging.TraceLevels.Error, "SetTemplate: Argument templateXML is empty");
+          global::BasicTools.TraceBase<Db.Utilities.DbEntity<QUARORIO.Nesting.NestingTemplate>>.StaticTrace(
+            global::BasicTools.Logging.TraceLevels.Error, "SetTemplate: Argument templateXML is empty");
           return true;
         }
 
@@ -142,7 +142,7 @@ namespace QUARORIO.Templates {
 
         return true;
       } catch (Exception e) {
-        BasicTools.TraceBase<Db.Utilities.DbEntity<QUARORIO.Nesting.NestingTemplate>>.StaticTrace(e, "SetTemplate");
+        global::BasicTools.TraceBase<Db.Utilities.DbEntity<QUARORIO.Nesting.NestingTemplate>>.StaticTrace(e, "SetTemplate");
         return false;
       }
     }
@@ -159,7 +159,7 @@ namespace QUARORIO.Templates {
         int count = accessor.Delete(templateTable);
         return true;
       } catch (Exception e) {
-        BasicTools.TraceBase<Db.Utilities.DbEntity<QUARORIO.Nesting.NestingTemplate>>.StaticTrace(e, "RemoveTemplate");
+        global::BasicTools.TraceBase<Db.Utilities.DbEntity<QUARORIO.Nesting.NestingTemplate>>.StaticTrace(e, "RemoveTemplate");
         return false;
       }
     }

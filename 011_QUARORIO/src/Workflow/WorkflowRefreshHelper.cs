@@ -146,7 +146,7 @@ namespace QUARORIO.Workflow
       {
         // The last argument is false for each hotfolder condition; this selects workflows
         // belonging to any of the listed hotfolders.
-        workflowTable.AddGuidCondition("Hotfolder", hotfolderId,false);
+        workflowTable.AddGuidCondition("Hotfolder", hotfolderId, Comparasion.equal, false);
       }
 
       workflowTable.AddGuidColumn("ID"); 

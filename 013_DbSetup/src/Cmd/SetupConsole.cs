@@ -537,13 +537,13 @@ namespace DbSetup.Cmd
             {
                 // Only a case-insensitive match with the SqlCe30 name selects SQL Server Compact;
                 // every other value falls back to SQLite.
-                if (String.Equals(Args["p"], DBBraraNex5_0_0.DbAdaption.DbProviderOption.SqlCe30.ToString(), StringComparison.OrdinalIgnoreCase))
+                if (String.Equals(Args["p"], DBBraraNex5_0_0.DbAdaption.DbProviderOption.SQLCe.ToString(), StringComparison.OrdinalIgnoreCase))
                 {
-                    setupSettings.VariableManager.StoreVariableValue("GMGVAR(DBPROVIDERTARGET)", DBBraraNex5_0_0.DbAdaption.DbProviderOption.SqlCe30.ToString());
+                    setupSettings.VariableManager.StoreVariableValue("GMGVAR(DBPROVIDERTARGET)", DBBraraNex5_0_0.DbAdaption.DbProviderOption.SQLCe.ToString());
                 }
                 else
                 {
-                    setupSettings.VariableManager.StoreVariableValue("GMGVAR(DBPROVIDERTARGET)", DBBraraNex5_0_0.DbAdaption.DbProviderOption.SqlLite.ToString());
+                    setupSettings.VariableManager.StoreVariableValue("GMGVAR(DBPROVIDERTARGET)", DBBraraNex5_0_0.DbAdaption.DbProviderOption.SQLite.ToString());
                 }
             }
         }
@@ -662,7 +662,7 @@ namespace DbSetup.Cmd
     /// </summary>
     internal class CommandLineDbSetupExceptionValue : CommandLineReturnValue
     {
-        private Scripts.DbSetupException _exc;
+        private DbSetupException _exc;
         /// <summary>
         /// Defaults to -1, but the constructor always replaces it with the code it is given.
         /// </summary>
@@ -674,7 +674,7 @@ namespace DbSetup.Cmd
         /// <param name="exc">The exc.</param>
         /// <param name="errorCode">The error code.</param>
         internal CommandLineDbSetupExceptionValue(
-            Scripts.DbSetupException exc, int errorCode)
+            DbSetupException exc, int errorCode)
         {
             this._exc = exc;
             this._errorCode = errorCode;

@@ -11,7 +11,6 @@ namespace DbSetup.LiteMigration
     using System.Data.SqlClient;
     using System.Text.RegularExpressions;
     using DBBraraNex5_0_0.DbAdaption;
-    using DBBraraNex5_0_0.Helper;
 
     public class CompactToSQLiteConverter : DBConverter
     {

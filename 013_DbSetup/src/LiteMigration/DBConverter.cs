@@ -39,26 +39,26 @@ namespace DbSetup.LiteMigration
             {
                 case ConversionDirection.CeToLite:
                     {
-                        sourceProvider = DBProvider.GetProviderFactory(DbProviderOption.Ce);
-                        targetProvider = DBProvider.GetProviderFactory(DbProviderOption.Lite);
-                        sourceAdaption = DBProvider.GetAdaption(DbProviderOption.Ce, true);
-                        targetAdaption = DBProvider.GetAdaption(DbProviderOption.Lite, false);
+                        sourceProvider = DBProvider.GetProviderFactory(DbProviderOption.SQLCe);
+                        targetProvider = DBProvider.GetProviderFactory(DbProviderOption.SQLite);
+                        sourceAdaption = DBProvider.GetAdaption(DbProviderOption.SQLCe, true);
+                        targetAdaption = DBProvider.GetAdaption(DbProviderOption.SQLite, false);
                         break;
                     }
                 case ConversionDirection.LiteToCe:
                     {
-                        sourceProvider = DBProvider.GetProviderFactory(DbProviderOption.Lite);
-                        targetProvider = DBProvider.GetProviderFactory(DbProviderOption.Ce);
-                        sourceAdaption = DBProvider.GetAdaption(DbProviderOption.Lite, false);
-                        targetAdaption = DBProvider.GetAdaption(DbProviderOption.Ce, true);
+                        sourceProvider = DBProvider.GetProviderFactory(DbProviderOption.SQLite);
+                        targetProvider = DBProvider.GetProviderFactory(DbProviderOption.SQLCe);
+                        sourceAdaption = DBProvider.GetAdaption(DbProviderOption.SQLite, false);
+                        targetAdaption = DBProvider.GetAdaption(DbProviderOption.SQLCe, true);
                         break;
                     }
                 case ConversionDirection.CeToCe:
                     {
-                        sourceProvider = DBProvider.GetProviderFactory(DbProviderOption.Ce);
-                        targetProvider = DBProvider.GetProviderFactory(DbProviderOption.Ce);
-                        sourceAdaption = DBProvider.GetAdaption(DbProviderOption.Ce, true);
-                        targetAdaption = DBProvider.GetAdaption(DbProviderOption.Ce, false);
+                        sourceProvider = DBProvider.GetProviderFactory(DbProviderOption.SQLCe);
+                        targetProvider = DBProvider.GetProviderFactory(DbProviderOption.SQLCe);
+                        sourceAdaption = DBProvider.GetAdaption(DbProviderOption.SQLCe, true);
+                        targetAdaption = DBProvider.GetAdaption(DbProviderOption.SQLCe, false);
                         break;
                     }
             }

@@ -139,7 +139,7 @@ namespace DbSetup.LiteMigration
 
             // The target database is created through the MSSQL maintenance factory, and this
             // happens before any table script runs.
-            var targetDBProviderMaintenanceFactory = DBProvider.GetMaintenanceFactory(DbProviderOption.MSSQL);
+            var targetDBProviderMaintenanceFactory = DBProvider.GetMaintenanceFactory(DbProviderOption.SQLCe);
             var maintenance = targetDBProviderMaintenanceFactory(targetConnStr);
 
             maintenance.CreateDatabase(targetConnStr);

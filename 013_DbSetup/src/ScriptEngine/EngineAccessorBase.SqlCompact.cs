@@ -8,8 +8,6 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using System;
-using QUARORIO.DbSetup;
-using Dalmelix.Infrastructure.Components.Utilities;
 using Application = System.Windows.Forms.Application;
 using DBConverter.Classes;
 using DbSetup.ScriptEngine.RepairSriptWriters;
@@ -31,9 +29,9 @@ namespace DbSetup.ScriptEngine
 
         public SqlCompactDbEngineAccessor()
         {
-            _providerFactory = DBProvider.GetProviderFactory(DbProviderOption.SqlCompact);
-            _dbAdaption = DBProvider.GetAdaption(DbProviderOption.SqlCompact, true);
-            _maintenanceFactory = DBProvider.GetMaintenanceFactory(DbProviderOption.SqlCompact);
+            _providerFactory = DBProvider.GetProviderFactory(DbProviderOption.SQLCe);
+            _dbAdaption = DBProvider.GetAdaption(DbProviderOption.SQLCe, true);
+            _maintenanceFactory = DBProvider.GetMaintenanceFactory(DbProviderOption.SQLCe);
         }
 
         #region Overrides

@@ -89,7 +89,7 @@ namespace DbSetup.ScriptEngine {
 
 			this._variableManager.StoreVariableValue("GMGVAR(SQLServiceName)", "MSSQL$QUARORIO");
 			this._variableManager.StoreVariableValue("GMGVAR(GMGDBName)", "colorProof");
-			this._variableManager.StoreVariableValue("GMGVAR(DBPROVIDERTARGET)", DbProviderOption.SQLITE.ToString());
+			this._variableManager.StoreVariableValue("GMGVAR(DBPROVIDERTARGET)", DbProviderOption.SQLite.ToString());
 			this._variableManager.StoreVariableValue("GMGVAR(GMGDBSchema)", "dbo");
 			this._variableManager.StoreVariableValue("GMGVAR(UPDATEREGISTRY)", "True");
 			this._variableManager.StoreVariableValue("GMGVAR(AUTODETERMINVERSION)", "0");
@@ -371,7 +371,7 @@ namespace DbSetup.ScriptEngine {
 			this._variableManager.StoreVariableValue("GMGVAR(SQLSERVERINUSE)", false.ToString().ToLowerInvariant());
 
 			this._variableManager.SetOnlyGlobalVariable("GMGVAR(DBPROVIDERINUSE)");
-			this._variableManager.StoreVariableValue("GMGVAR(DBPROVIDERINUSE)", DbProviderOption.SQLCompact.ToString());
+			this._variableManager.StoreVariableValue("GMGVAR(DBPROVIDERINUSE)", DbProviderOption.SQLCe.ToString());
 
 			// Records that SQL Compact was used at least once. The first automatic switch in
 			// ExecuteAllScripts skips it.
@@ -390,7 +390,7 @@ namespace DbSetup.ScriptEngine {
 			this._variableManager.StoreVariableValue("GMGVAR(SQLSERVERINUSE)", false.ToString().ToLowerInvariant());
 
 			this._variableManager.SetOnlyGlobalVariable("GMGVAR(DBPROVIDERINUSE)");
-			this._variableManager.StoreVariableValue("GMGVAR(DBPROVIDERINUSE)", DbProviderOption.SQLITE.ToString());
+			this._variableManager.StoreVariableValue("GMGVAR(DBPROVIDERINUSE)", DbProviderOption.SQLite.ToString());
 
 
 		}
@@ -399,17 +399,17 @@ namespace DbSetup.ScriptEngine {
 			DbProviderOption providerTarget;
 			// An unparsable target falls back to SQL Compact. The constructor's default is SQLITE.
 			if(!Enum.TryParse<DbProviderOption>(this._variableManager.GetVariableValue("GMGVAR(DBPROVIDERTARGET)"), out providerTarget)) {
-				providerTarget = DbProviderOption.SQLCompact;
+				providerTarget = DbProviderOption.SQLCe;
 			}
 			SwithToTarget(providerTarget, ignoreSQLCEINUSEEVER_VAR);
 		}
 
 		public void SwithToTarget(DbProviderOption target, bool ignoreSQLCEINUSEEVER_VAR = false) {
 			switch(target) {
-				case DbProviderOption.SQLITE:
+				case DbProviderOption.SQLite:
 					SwitchToSQLiteDbEngine();
 					break;
-				case DbProviderOption.SQLCompact:
+				case DbProviderOption.SQLCe:
 				default:
 					SwitchToSqlCompactDbEngine(ignoreSQLCEINUSEEVER_VAR);
 					break;

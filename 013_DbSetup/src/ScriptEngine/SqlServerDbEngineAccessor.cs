@@ -13,7 +13,6 @@ using System.Security.Principal;
 using DBValueCompare;
 using DbSetup.ScriptEngine.RepairSriptWriters;
 using NHibernate;
-using DBConverter.Interface;
 using DBConverterCodeOnly.Enums;
 using DbSetup.Scripts;
 

@@ -129,7 +129,7 @@ namespace DbSetup.Scripts
 					{
 						switch (prefererdDbProvider.Value)
 						{
-							case DbProviderOption.SqlCompact: // Sqlcompact
+							case DbProviderOption.SQLCe: // Sqlcompact
 								{
 									// remove sqllite
 									theScript.SetupSettings.SwitchToSQLiteDbEngine();
@@ -138,7 +138,7 @@ namespace DbSetup.Scripts
 									break;
 								}
 
-							case DbProviderOption.SqlLite: // sqllite
+							case DbProviderOption.SQLite: // sqllite
 								{
 									// remove sqlcompact
 									theScript.SetupSettings.SwitchToSqlCompactDbEngine(false);
@@ -286,9 +286,9 @@ namespace DbSetup.Scripts
 				switch (Path.GetExtension(dbPath).ToLower())
 				{
 					case ".sdf":
-						return DbProviderOption.SqlCompact;
+						return DbProviderOption.SQLCe;
 					case ".db":
-						return DbProviderOption.SqlLite;
+						return DbProviderOption.SQLite;
 				}
 			}
 

@@ -1,4 +1,3 @@
-using DbSetup.Interfaces;
 using DbSetup.ScriptEngine;
 using System.Data.Common;
 

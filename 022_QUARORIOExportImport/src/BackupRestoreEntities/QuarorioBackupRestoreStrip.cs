@@ -199,7 +199,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                                         // exception and does not rethrow.
                                         ParamsStrip stripRestoreParams = GetRestoreParams(xmlNodesList[i]);
 
-                                        CommonStripHelpers.Write1BitStripToDb(stripRestoreParams, ref _outputStripImportFolder, _cpSystem.Interop.HFTools, _cpSystem.PathTranslator, _cpSystem.SystemDB.DBCommon);
+                                        CommonStripHelpers.Write1BitStripToDb(stripRestoreParams, ref _outputStripImportFolder, _cpSystem.Interop.HFTools, _cpSystem.PathTranslator, _cpSystem.SystemDB.DBCommon, stripRestoreParams.ImportParams.StripName);
 
                                         CommonStripHelpers.ImportChartData(_cpSystem.PathTranslator, xmlNodesList[i].OuterXml, true, ref _stripReplacedPaths, stripRestoreParams.StripID);
 

@@ -354,11 +354,8 @@ namespace QUARORIO.Shared.Tools.ExportImportTool
       SerializationPrepareEntity();
       SerializationGetXml();
       SerializationMarkResources();
-
-      if (mainObject || ExportReferences)
-      {
-        SerializeReference();
-      }
+      // Each task decides itself (ExportReferences) which of its references it exports.
+      SerializeReference();
 
       OnJobChanged(string.Format(QuarorioExportImportResource.QuarorioExportImportProgressBar_ObjectFilesArchived, ResourceTypeName), QuarorioExportImportMessageType.Regular);
       return _resourceXml;

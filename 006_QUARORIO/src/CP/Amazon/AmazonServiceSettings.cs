@@ -1,6 +1,5 @@
 using System;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CP.Amazon.Localized.Resources.Properties;
 using QUARORIO.Tools.Attributes;
 
 namespace QUARORIO.CP.Amazon

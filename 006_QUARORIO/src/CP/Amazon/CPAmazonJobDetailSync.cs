@@ -21,7 +21,6 @@ using QUARORIO.Cloud.Publisher.Dispatcher;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.Preview;
-using QUARORIO.EvaluationXmlLoader;
 using QUARORIO.Types.Enums;
 
 namespace QUARORIO.CP.Amazon

@@ -1,6 +1,5 @@
 using QUARORIO.CP.Amazon.Interfaces;
 using QUARORIO.CP.Amazon.Services;
-using QUARORIO.CPTypes.QuarorioResult.Loggers;
 using QUARORIO.CP.Amazon.Tasks;
 using QUARORIO.CP.Amazon.Tools;
 using QUARORIO.CPTypes.System;

@@ -1,6 +1,5 @@
 using QUARORIO.CP.Amazon.Interfaces;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.QuarorioResult.Common;
 using Newtonsoft.Json;
 using System.IO;
 

@@ -1,9 +1,7 @@
 using QUARORIO.CP.Amazon.Interfaces;
 using QUARORIO.CP.Amazon.Tasks;
 using QUARORIO.CP.Job;
-using QUARORIO.CP.Messaging;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.QuarorioResult.Common;
 using Newtonsoft.Json;
 using System;
 using System.Linq;

@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Text.RegularExpressions;
-using QUARORIO.Tools.Helpers.Collections;
 
 namespace QUARORIO.CP.Amazon
 {

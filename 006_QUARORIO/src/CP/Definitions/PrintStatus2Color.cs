@@ -1,5 +1,4 @@
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Interfaces.Job;
 using System.Drawing;
 
 namespace QUARORIO.CP.Definitions

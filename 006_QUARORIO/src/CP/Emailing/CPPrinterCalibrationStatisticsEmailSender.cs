@@ -262,7 +262,7 @@ namespace QUARORIO.CP.Emailing
         private string PrepareEmailTemplateXml(DateTime date, string printerName, string printerType, string media, string caliSet, string caliSource, string measurementDevice, double dEavg, double dEmax, double dLavg, double dLmax, bool successful, bool isCanceled, string warningText = "")
         {
             Debug.WriteLine("Start \"PrepareEmailTemplateXml\" ---->>");
-            var xml = new BasicTypes.Emailing.EmailSerializationClass();
+            var xml = new global::BasicTypes.Emailing.EmailSerializationClass();
             xml.Intro = string.Format(Resources.CPEmailService_PrepareEmailTemplateXml_Intro, _cpSystem.ProductInfo.ProductCaption);
             // Uses the same order as the subject: success first, then failed, then canceled.
             if (successful)
@@ -287,42 +287,42 @@ namespace QUARORIO.CP.Emailing
             xml.CompanyWebAdress = _cpSystem.ProductInfo.CompanyWebAddress;
             xml.CompanyWebLogo = _cpSystem.ProductInfo.CompanyWebLogo;
             // Proof Details
-            var emailDetails = new BasicTypes.Emailing.EmailDetailsSerializationClass();
+            var emailDetails = new global::BasicTypes.Emailing.EmailDetailsSerializationClass();
             // Date and time come from the calibration date argument, not from the time of sending.
-            emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.SendEmailNotificationDateString, date.ToShortDateString()));
-            emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.SendEmailNotificationTimeString, date.ToShortTimeString()));
-            emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.SendEmailNotificationRemoteComputerName, Environment.MachineName));
-            emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.SendEmailNotificationCaliSource, caliSource));
-            emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.SendEmailNotificationPrinterName, printerName));
-            emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.SendEmailNotificationPrinterType, printerType));
-            emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.SendEmailNotificationProofMediaString, media));
-            emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.PrinterCalibrationStatus_Email_CaliSetDetail, caliSet));
-            emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.PrinterCalibrationStatus_Email_MeasurementDeviceDetail, measurementDevice));
+            emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.SendEmailNotificationDateString, date.ToShortDateString()));
+            emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.SendEmailNotificationTimeString, date.ToShortTimeString()));
+            emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.SendEmailNotificationRemoteComputerName, Environment.MachineName));
+            emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.SendEmailNotificationCaliSource, caliSource));
+            emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.SendEmailNotificationPrinterName, printerName));
+            emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.SendEmailNotificationPrinterType, printerType));
+            emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.SendEmailNotificationProofMediaString, media));
+            emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.PrinterCalibrationStatus_Email_CaliSetDetail, caliSet));
+            emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.PrinterCalibrationStatus_Email_MeasurementDeviceDetail, measurementDevice));
             // If all four values are exactly zero, the measurement rows are left out. One non-zero
             // value brings all four in.
             if (dEavg != 0 || dEmax != 0 || dLavg != 0 || dLmax != 0)
             {
                 // Rounded to two decimals in the current culture, for example 1.236 becomes
                 // "1.24".
-                emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.CaliSetDetailsAveragedE, string.Format("{0:0.00}", dEavg)));
-                emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.CaliSetDetailsMaxiumdE, string.Format("{0:0.00}", dEmax)));
-                emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.CaliSetDetailsAveragedL, string.Format("{0:0.00}", dLavg)));
-                emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.CaliSetDetailsMaximumdL, string.Format("{0:0.00}", dLmax)));
+                emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.CaliSetDetailsAveragedE, string.Format("{0:0.00}", dEavg)));
+                emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.CaliSetDetailsMaxiumdE, string.Format("{0:0.00}", dEmax)));
+                emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.CaliSetDetailsAveragedL, string.Format("{0:0.00}", dLavg)));
+                emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.CaliSetDetailsMaximumdL, string.Format("{0:0.00}", dLmax)));
             }
             // Uses the same success, failed, canceled order as the subject.
             if (successful)
             {
-                emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.PrinterCalibrationStatus_Email_StatusDetail, Resources.GuiElemements_OutputDetail_PrinterCalibration_CaliStatus_Success));
+                emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.PrinterCalibrationStatus_Email_StatusDetail, Resources.GuiElemements_OutputDetail_PrinterCalibration_CaliStatus_Success));
             }
             else
             {
                 if (!isCanceled)
                 {
-                    emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.PrinterCalibrationStatus_Email_StatusDetail, Resources.GuiElemements_OutputDetail_PrinterCalibration_CaliStatus_Failed));
+                    emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.PrinterCalibrationStatus_Email_StatusDetail, Resources.GuiElemements_OutputDetail_PrinterCalibration_CaliStatus_Failed));
                 }
                 else
                 {
-                    emailDetails.Details.Add(new BasicTypes.Emailing.EmailDetailSerializationClass(Resources.PrinterCalibrationStatus_Email_StatusDetail, Resources.GuiElemements_OutputDetail_PrinterCalibration_CaliStatus_Canceled));
+                    emailDetails.Details.Add(new global::BasicTypes.Emailing.EmailDetailSerializationClass(Resources.PrinterCalibrationStatus_Email_StatusDetail, Resources.GuiElemements_OutputDetail_PrinterCalibration_CaliStatus_Canceled));
                 }
             }
 

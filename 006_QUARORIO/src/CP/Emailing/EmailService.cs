@@ -16,8 +16,8 @@ namespace QUARORIO.CP.Emailing
     using QUARORIO.CPTypes.System;
     using QUARORIO.CPTypes.ProofControlAddOn;
     using QUARORIO.Tools.XML;
-    using BasicTools.Logging;
-    using BasicTools.Version;
+    using global::BasicTools.Logging;
+    using global::BasicTools.Version;
 
     /// <summary>
     /// Mails job status alerts for jobs whose state and the system alert switches call for it. The

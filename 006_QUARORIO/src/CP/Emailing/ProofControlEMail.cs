@@ -1,6 +1,5 @@
 using BasicTools;
 using BasicTools.Logging;
-using QUARORIO.CP.AWS;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.ProofControlAddOn;

@@ -1,18 +1,14 @@
 using System;
 using System.Collections.Generic;
 using BasicTools.Logging;
-using QUARORIO.Asynchronous;
 using QUARORIO.BasicTypes.States;
-using QUARORIO.Caching.EnumsAndStructs;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CP.Asynchronous;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.Stats;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Db;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.SystemDb;
 
 namespace QUARORIO.CP.Job
 {

@@ -2,11 +2,9 @@ using System;
 using System.Globalization;
 using System.Threading;
 
-using QUARORIO.Interfaces.QuarorioViewer;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.CP.Printer;
-using QUARORIO.CPTypes.QuarorioViewer;
 using QUARORIO.CP.Tools;
 
 using QUARORIO.Localized.Resources.Properties;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QUARORIO.Asynchronous;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.Classes;

@@ -6,14 +6,7 @@ using BasicTools.Logging;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.Caching.Controller.Preview;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Caching.Interfaces.ColorPicker;
-using QUARORIO.Caching.Interfaces.Inks;
-using QUARORIO.Caching.Interfaces.Pools;
-using QUARORIO.Caching.Interfaces.Stripes;
-using QUARORIO.Caching.Interfaces.System;
 using QUARORIO.CPTypes.System;
-using QUARORIO.Prepare.Corrections.Contracts.CustomActions.Registrations;
-using QUARORIO.Prepare.Corrections.CustomActions.Registrations;
 
 namespace QUARORIO.CP.Preview
 {

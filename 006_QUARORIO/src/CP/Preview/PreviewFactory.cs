@@ -1,7 +1,6 @@
 using System;
 using QUARORIO.CP.Asynchronous;
 using QUARORIO.Caching.Controller.Preview;
-using QUARORIO.Caching.Controller.Preview.Concrete;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Cache.Interface;
 using QUARORIO.CPTypes.Preview;

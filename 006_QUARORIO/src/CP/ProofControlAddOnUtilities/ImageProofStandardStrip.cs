@@ -4,24 +4,15 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
-using QUARORIO.BasicTypes.ObjectStructure;
 using BasicTools.Logging;
 using QUARORIO.CP.Standard;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Colors;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.CacheStructure.Color;
-using QUARORIO.CacheStructure.Types;
-using QUARORIO.CPTools.ProcessSTP.Targets;
 using QUARORIO.CP.Measurement;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Caching.MainCache.JobElements.Colors;
-using QUARORIO.Caching.MainCache.Data;
-using QUARORIO.Caching.MainCache.JobElements.ColorProcess;
 using QUARORIO.Tools.XML;
-using QUARORIO.CPTypes.Measurement;
 
 namespace QUARORIO.CP.ProofControlAddOnUtilities
 {

@@ -8,7 +8,6 @@ using System.Threading;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.CPInterop;
-using QUARORIO.CPTypes.Process;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;

@@ -11,7 +11,6 @@ using QUARORIO.CP.Tools;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Tools.XML;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.BasicTypes.Types.Util;
 using QUARORIO.CPInterop;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.ImageTypes;

@@ -1,5 +1,4 @@
 using System;
-using QUARORIO.Xsl.LabelMaker;
 using System.Collections.Generic;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.QuarorioResult;

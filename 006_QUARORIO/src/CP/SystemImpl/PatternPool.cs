@@ -1,5 +1,4 @@
 using System;
-using QUARORIO.Xsl.LabelMaker;
 using System.Collections.Generic;
 using System.Xml;
 using QUARORIO.CPInterop;

@@ -1,14 +1,5 @@
 using System.Runtime.InteropServices;
-using Cyotek.GDI.Transformation;
-using Cyotek.Windows.Forms;
-using QUARORIO.CP.ProductInfo;
-using QUARORIO.CP.Tools.DesignSpecification;
-using MX.Main.Provider;
-using QUARORIO.EvalCharacterizationCaliTools;
 using QUARORIO.CP.Logger;
-using BraraNex;
-using QUARORIO.CP.AppNews;
-using QUARORIO.CP.Processing;
 
 namespace QUARORIO.CP.Tools
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QUARORIO.CP.ColorSpaces;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.Tools;
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using QUARORIO.BasicTypes.States;
-using QUARORIO.Util.Misc;
 using QUARORIO.CPTypes.DB;
 
 namespace QUARORIO.CP.Workflow

@@ -1,8 +1,6 @@
 using System;
 using BasicTools;
 using BasicTools.Logging;
-using QUARORIO.CPTypes.LanguageResources;
-using QUARORIO.CPTypes.MessageService;
 using QUARORIO.CPTypes.Scheduler;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Db;

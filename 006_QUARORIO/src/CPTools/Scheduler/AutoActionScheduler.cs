@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Threading;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.LanguageResources;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.Scheduler;
 using QUARORIO.CPTypes.System;

@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Security;
 using System.IO;
 using QUARORIO.CPTypes.FileLoadService;
+using DownloadProgressChangedEventArgs = QUARORIO.CPTypes.FileLoadService.DownloadProgressChangedEventArgs;
 using QUARORIO.CPTypes.Interfaces.FileLoadService;
 using CPTools.Pools.Updates;
 

@@ -3,7 +3,6 @@ namespace CPTools.Updates
     using CPTools.Pools.Updates;
     using BasicTools.Logging;
     using QUARORIO.CPTypes;
-    using QUARORIO.CPTypes.DbRepositoryManager;
     using QUARORIO.CPTypes.FileLoadService;
     using QUARORIO.CPTypes.Interfaces.FileLoadService;
     using QUARORIO.CPTypes.System;

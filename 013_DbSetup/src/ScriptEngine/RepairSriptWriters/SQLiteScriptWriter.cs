@@ -2,8 +2,6 @@ namespace DbSetup.ScriptEngine.RepairSriptWriters {
   using System;
 
   using DBValueCompare;
-  using DBValueCompare.DataStructures;
-  using DBValueCompare.Utils;
 
   using DbSetup.XMLDBSetup;
 

@@ -4,7 +4,6 @@ using QUARORIO.CPTypes;
 using BasicTools.Logging;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.DB;
-using QUARORIO.CPTypes.Design;
 using System.ComponentModel;
 using DbUpdatesLib;
 

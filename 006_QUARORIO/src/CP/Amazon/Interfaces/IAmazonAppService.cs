@@ -1,8 +1,5 @@
-using QUARORIO.CP.Amazon.Controllers;
-using QUARORIO.CP.Amazon.Models;
 using QUARORIO.CP.Amazon.Tasks;
 using QUARORIO.CP.Amazon.Tools;
-using BraraNexDAL;
 using Amazon.S3;
 using Amazon.S3.Model;
 

@@ -1,7 +1,6 @@
 using Amazon;
 using Amazon.S3;
 using QUARORIO.CP.Amazon.Tools;
-using BraraNexDAL.CustomModels.AppSync;
 using System;
 using AWSSignatureV4_S3_Sample.Util;
 using QUARORIO.CPTypes.QuarorioResult;

@@ -8,8 +8,6 @@ using QUARORIO.CP.Amazon.Tools;
 using QUARORIO.CPTypes.FileLoadService;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.Managers;
-using QUARORIO.Evaluators.Enum;
-using QUARORIO.Shared.Tools.Localization;
 using Newtonsoft.Json;
 using System.Xml;
 

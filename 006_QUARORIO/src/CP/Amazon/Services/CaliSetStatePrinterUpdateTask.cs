@@ -4,16 +4,12 @@ using QUARORIO.Interfaces;
 using QUARORIO.Interfaces.QuarorioResult;
 using QUARORIO.CP.Amazon.Interfaces;
 using QUARORIO.Cloud.Publisher.Dispatcher;
-using QUARORIO.CPTypes.ColorManagement.Calibration;
  
  
 using CPTools.Pools.Interfaces;
-using QUARORIO.Cloud.Publisher.Worker;
-using QUARORIO.CPTypes.Printers;
  
 using QUARORIO.CP.Amazon.Tasks;
 using QUARORIO.CP.AutoCaliWizard;
-using QUARORIO.Utilities.GraphQl;
 using GraphQLCommandRequestBase = QUARORIO.CP.Amazon.Interfaces.GraphQLCommandRequestBase;
  
  

@@ -4,22 +4,14 @@ using System.Linq;
 using QUARORIO.CP.Amazon.Interfaces;
 using QUARORIO.CP.Amazon.Services;
 using QUARORIO.CP.Amazon.Tasks;
-using QUARORIO.CP.Commands;
-using QUARORIO.CP.Connector;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.General;
-using QUARORIO.CPTypes.PreflightJDF;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Interfaces;
 using QUARORIO.Interfaces.QuarorioResult;
 using CPTools.Pools.Interfaces;
-using QUARORIO.Caching.Structure;
+using QUARORIO.Cloud.Publisher.Dispatcher;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.CPTypes.PrintJobs;
-using QUARORIO.Main.Shared.Utils;
-using QUARORIO.Utilities.GraphQl;
 using Newtonsoft.Json;
-using Header = QUARORIO.Caching.Structure.Data.Contract.Header;
 
 namespace QUARORIO.CP.Amazon.Services
 {

@@ -1,6 +1,5 @@
 using QUARORIO.CP.Amazon.Interfaces;
 using QUARORIO.Cloud.Publisher.Dispatcher;
-using QUARORIO.CP.Entities;
 using System;
 using System.Collections.Generic;
 

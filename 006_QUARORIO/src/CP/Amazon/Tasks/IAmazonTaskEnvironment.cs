@@ -1,5 +1,4 @@
 using CPTools.Pools.Interfaces;
-using QUARORIO.CP.Amazon.Controllers;
 using QUARORIO.CP.Amazon.Interfaces;
 using QUARORIO.CPTypes.System;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using QUARORIO.Caching;
-using QUARORIO.CP.Caching.Interfaces;
-using QUARORIO.CP.Types.Interface;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Db;
 

@@ -17,7 +17,6 @@ using QUARORIO.CPTypes.Common;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Db;
 
-using QUARORIO.Shared.Exceptions;
 using QUARORIO.Shared.Tools.Net.Email;
 
 using IPathTranslate = QUARORIO.Util.Interfaces.IPathTranslate;

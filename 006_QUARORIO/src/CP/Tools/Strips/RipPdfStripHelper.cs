@@ -1,7 +1,6 @@
 using System.IO;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.Caching.JobElements;
-using QUARORIO.CP.Translator.Interface;
 using QUARORIO.CPInterop;
 using CPInterop.Rip;
 using QUARORIO.CPTypes;

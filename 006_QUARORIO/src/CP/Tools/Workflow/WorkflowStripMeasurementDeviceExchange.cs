@@ -10,7 +10,6 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Types;
-using QUARORIO.Types.Collections.Generic;
 
 namespace QUARORIO.CP.Tools.Workflow
 {

@@ -1,10 +1,6 @@
 using System;
 using System.Windows.Forms;
-using QUARORIO.CP.Updates.Edit.Dialogs;
 using QUARORIO.CPInterop;
-using QUARORIO.CPTypes.Updates;
-using QUARORIO.CPTypes.Updates.EditStructures;
-using QUARORIO.CPTypes.Updates.Upload;
 
 namespace QUARORIO.CP.Updates.Upload
 {

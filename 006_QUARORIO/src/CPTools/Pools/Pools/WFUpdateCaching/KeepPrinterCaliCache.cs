@@ -1,3 +1,4 @@
+using BasicTools;
 using BasicTools.Logging;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Types;
