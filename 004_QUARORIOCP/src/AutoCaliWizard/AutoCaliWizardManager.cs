@@ -1030,7 +1030,7 @@ namespace QUARORIO.CP.AutoCaliWizard
                     mCurrentState = mMeasureCaliChartState;
                     break;
 
-                case CaliProcessStatus.Error:
+                case CaliProcessStatus.InError:
                     if (mCaliWizardData.AutoCloseOnError)
                     {
                         // A null state makes SendUpdateEvents raise StateChanged with empty args

@@ -1062,7 +1062,7 @@ namespace QUARORIO.CP.AutoCaliWizard
                     break;
 
                 case AutoCalibrationMessages.ProcessCanceledByUser:
-                    _stateData.CalibrationProcessStatus = CaliProcessStatus.CanceledByUser;
+                    _stateData.CalibrationProcessStatus = CaliProcessStatus.Cancelled;
 
                     // check if there are some iteration to choose
                     if (_stateData.CalibrationIteration > 1)
@@ -1565,7 +1565,7 @@ namespace QUARORIO.CP.AutoCaliWizard
             bool ret = false;
 
             if (_stateData.CalibrationProcessStatus == CaliProcessStatus.IterationsReached ||
-                CaliProcessStatus.CanceledByUser == _stateData.CalibrationProcessStatus)
+                CaliProcessStatus.Cancelled == _stateData.CalibrationProcessStatus)
             {
                 // An iteration number of 0 or less means nothing was chosen, so nothing is stored
                 // and false is returned.

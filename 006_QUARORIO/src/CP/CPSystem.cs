@@ -90,7 +90,7 @@ namespace QUARORIO.CP
         private readonly IInterop _interop;
         private readonly IColorProcessingFactory _colorProcessingToolFactory;
         private ISpotSetTool _spotSetTool;
-        private readonly ISpotColorCache _spotColorCache;
+        private readonly QUARORIO.CPTypes.System.ISpotColorCache _spotColorCache;
         private readonly IDefaultViewSettings _defaultViewSettings;
         private readonly IRemoteCaliWizardSettings _defaultRemoteCaliWizardSettings;
         private readonly ImagePlacement _imagePlacement;
@@ -623,7 +623,7 @@ namespace QUARORIO.CP
             }
         }
 
-        public ISpotColorCache SpotColorCache
+        public QUARORIO.CPTypes.System.ISpotColorCache SpotColorCache
         {
             get { return _spotColorCache; }
         }

@@ -1,7 +1,6 @@
 using QUARORIO.CP.Printer;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.ControlUtilties;
-using QUARORIO.Tools.ErrorHandling.Base;
 using QUARORIO.Tools.InvokeCheck;
 using QUARORIO.CPTypes.Properties;
 using System;

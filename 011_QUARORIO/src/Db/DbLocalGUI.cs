@@ -532,7 +532,7 @@ namespace QUARORIO.Db
 			}
 			catch (Exception ex)
 			{
-				BasicTools.Logging.Logging.LogException(ex);
+				global::BasicTools.Logging.Logging.LogException(ex);
 				succeeded = false;
 			}
 

@@ -190,7 +190,7 @@ namespace DbUpdatesLib
         {
             // A change type that matches none of the checks keeps 0x8000FFFF.
             uint actionUint = 0x8000FFFF;
-            if (changeType == RowChageType.New)
+            if (changeType == RowChageType.Insert)
             {
                 actionUint = 1;
             }
@@ -209,7 +209,7 @@ namespace DbUpdatesLib
         private uint GetActionFromRowChangeTypeForStateTable(RowChageType changeType)
         {
             uint actionUint = 0x8000FFFF;
-            if (changeType == RowChageType.New)
+            if (changeType == RowChageType.Insert)
             {
                 actionUint = 9;
             }

@@ -503,7 +503,7 @@ namespace DbUpdatesLib
             while (reader.Read())
             {
                 // The query emits 0 for inserts and 1 for updates.
-                var op = reader.GetInt32(opOrdinal) == 0 ? RowChageType.Inserted : RowChageType.Updated;
+                var op = reader.GetInt32(opOrdinal) == 0 ? RowChageType.Insert : RowChageType.Update;
                 var bsn = reader.GetInt64(bsnOrdinal);
                 var result = new ChangeResultEntry(op, bsn);
 

@@ -561,7 +561,7 @@ WHERE Frame.ImageDefXml IS NOT NULL
                 // or b, as well as a missing target, falls through to the name lookup.
                 if (l >= 0 && a >= 0 && b >= 0)
                 {
-                    System.Drawing.Color col = BasicTools.ColorTool.Lab2Color(l, a, b);
+                    System.Drawing.Color col = global::BasicTools.ColorTool.Lab2Color(l, a, b);
                     color.R = col.R;
                     color.G = col.G;
                     color.B = col.B;
@@ -682,7 +682,7 @@ WHERE Frame.ImageDefXml IS NOT NULL
                                             byte red;
                                             byte green;
                                             byte blue;
-                                            BasicTools.ColorTool.CMYK2Rgb(c, m, y, k, out red, out green, out blue);
+                                            global::BasicTools.ColorTool.CMYK2Rgb(c, m, y, k, out red, out green, out blue);
                                             color.R = red;
                                             color.G = green;
                                             color.B = blue;
@@ -697,7 +697,7 @@ WHERE Frame.ImageDefXml IS NOT NULL
                                 }
                                 catch (Exception ex)
                                 {
-                                    BasicTools.Logging.Logging.LogException(ex);
+                                    global::BasicTools.Logging.Logging.LogException(ex);
                                     color.R = 255;
                                     color.G = 255;
                                     color.B = 255;

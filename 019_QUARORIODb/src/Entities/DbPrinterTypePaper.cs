@@ -9,6 +9,7 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces.Db;
 using QUARORIO.Db.Utilities;
 using QUARORIO.BasicTools.Util;
+using QUARORIO.BasicTools.Util;
 
 namespace QUARORIO.Db.Entities
 {

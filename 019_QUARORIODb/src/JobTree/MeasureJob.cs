@@ -291,11 +291,11 @@ namespace QUARORIO.Db.JobTree
         {
             switch (colorProcessStandard.TypeOfProfile)
             {
-                case ProfileType.MX:
+                case CPTypes.ColorProcessing.ProfileType.MxProfile:
                     return "MX";
-                case ProfileType.ICC:
+                case CPTypes.ColorProcessing.ProfileType.ICCProfile:
                     return "ICC";
-                case ProfileType.MXN:
+                case CPTypes.ColorProcessing.ProfileType.MxnProfile:
                     return "Mxn";
             }
 
@@ -312,7 +312,7 @@ namespace QUARORIO.Db.JobTree
             string strReturn = String.Empty;
             switch (colorProcessStandard.TypeOfProfile)
             {
-                case ProfileType.MX:
+                case CPTypes.ColorProcessing.ProfileType.MxProfile:
                     IMX mxProfile = colorProcessStandard.UsedProfile as IMX;
                     if(colorProcessStandard.ProofType == ProofType.Dot)
                     {
@@ -323,10 +323,10 @@ namespace QUARORIO.Db.JobTree
                         strReturn = mxProfile.ContoneProfile;
                     }
                     break;
-                case ProfileType.ICC:
+                case CPTypes.ColorProcessing.ProfileType.ICCProfile:
                     strReturn = (colorProcessStandard.UsedProfile as IICC).OutputProfile;
                     break;
-                case ProfileType.MXN:
+                case CPTypes.ColorProcessing.ProfileType.MxnProfile:
                     IMXN mxnProfile = colorProcessStandard.UsedProfile as IMXN;
                     if(colorProcessStandard.ProofType == ProofType.Dot)
                     {

@@ -278,7 +278,7 @@ namespace QUARORIO.Db.JobTree
                             calicontainerDetailID = c.Cast<Guid>(dbSet.Tables[0].Rows[0]["ID"]);
                             if (calicontainerDetailID == Guid.Empty)
                             {
-                                Trace.TraceError("{0}: {1}: Variable calicontainerDetailID is empty.", nameof(XmlJobMaker), nameof(GetJobXml));
+                                System.Diagnostics.Trace.TraceError("{0}: {1}: Variable calicontainerDetailID is empty.", nameof(XmlJobMaker), nameof(GetJobXml));
                             }
                         }
                     }
@@ -1907,7 +1907,7 @@ endUp:
         {
             switch (stdProcess.TypeOfProfile) //dieser Typ von Profile wird zurück gegeben
             {
-                case ProfileType.MX:
+                case CPTypes.ColorProcessing.ProfileType.MxProfile:
                     IMX iMX = stdProcess.UsedProfile as IMX;
                     string fileName = string.Empty;
                     if (stdProcess.ProofType == 0)
@@ -1933,7 +1933,7 @@ endUp:
                     standardName.Details.Add(infoDetCon);
                     break;
 
-                case ProfileType.ICC:
+                case CPTypes.ColorProcessing.ProfileType.ICCProfile:
                     IICC iIcc = stdProcess.UsedProfile as IICC;
                     string input = string.Empty;
                     string output = string.Empty;
@@ -1956,7 +1956,7 @@ endUp:
                     standardName.Details.Add(IccDet);
                     break;
 
-                case ProfileType.MXN:                   
+                case CPTypes.ColorProcessing.ProfileType.MxnProfile:                   
                     IMXN iMXN = stdProcess.UsedProfile as IMXN;
 
                     string mxNfileName = string.Empty;
@@ -1998,7 +1998,7 @@ endUp:
 
             switch (stdProcess.TypeOfProfile) //dieser Typ von Profile wird zurück gegeben
             {
-                case ProfileType.MX:
+                case CPTypes.ColorProcessing.ProfileType.MxProfile:
                     IMX iMX = stdProcess.UsedProfile as IMX;
 
                     if (stdProcess.ProofType == 0)
@@ -2012,7 +2012,7 @@ endUp:
 
                     break;
 
-                case ProfileType.ICC:
+                case CPTypes.ColorProcessing.ProfileType.ICCProfile:
                     IICC iIcc = stdProcess.UsedProfile as IICC;
                     string input = string.Empty;
                     string output = string.Empty;
@@ -2022,7 +2022,7 @@ endUp:
                     method = input + " / " + output;
                     break;
 
-                case ProfileType.MXN:
+                case CPTypes.ColorProcessing.ProfileType.MxnProfile:
                     string info = StandardDbHelper.GetStandardDetailMXNSettings(selector, stdProcess.StandardDetailID);
                     if (string.IsNullOrEmpty(info))
                     {
@@ -2154,7 +2154,7 @@ endUp:
 
                 catch (Exception ex)
                 {
-                    Trace.TraceError("{0}: {1}: {2}", nameof(XmlJobMaker),
+                    System.Diagnostics.Trace.TraceError("{0}: {1}: {2}", nameof(XmlJobMaker),
                         nameof(GetLabelInformationFromColorProcess),
                         ex.Message);
                 }

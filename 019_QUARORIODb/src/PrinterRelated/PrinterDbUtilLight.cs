@@ -30,7 +30,7 @@ namespace QUARORIO.Db.PrinterRelated
       }
       // Rows are ordered by LastQuery descending, so the most recently queried printer comes
       // first.
-      table.AddSortingColumn("LastQuery", bAscending: false);
+      table.AddSortingColumn("LastQuery", sortAscending: false);
       table.AddStringColumn("ID");
       table.AddStringColumn("Name");
       table.AddStringColumn("Type");
@@ -199,7 +199,7 @@ namespace QUARORIO.Db.PrinterRelated
     public static IQuarorioResult GetPrinterIdXml(IDbReadonly selector, ref string printersXML)
     {
       QUARORIOTable table = new QUARORIOTable("Printer");
-      table.AddSortingColumn("LastQuery", bAscending: false);
+      table.AddSortingColumn("LastQuery", sortAscending: false);
       table.AddStringColumn("ID");
       table.AddStringColumn("Name");
       table.AddStringColumn("ResponsibleService");
@@ -307,7 +307,7 @@ namespace QUARORIO.Db.PrinterRelated
         {
           return;
         }
-        bEnable = XmlTool.ReadXmlNodeBool(fsDefaultRoot, "Enabled", bDefault_: false);
+        bEnable = XmlTool.ReadXmlNodeBool(fsDefaultRoot, "Enabled", defValue: false);
         resolution = XmlTool.ReadXmlNodeDouble(fsDefaultRoot, "ResolutionDPI", 300.0);
         outputPath = XmlTool.ReadXmlNode(fsDefaultRoot, "OutputPath");
       }
@@ -458,7 +458,7 @@ namespace QUARORIO.Db.PrinterRelated
     {
       List<PoolPrinter> printerList = new List<PoolPrinter>();
       QUARORIOTable tableRead = new QUARORIOTable("Printer");
-      tableRead.AddSortingColumn("LastQuery", bAscending: false);
+      tableRead.AddSortingColumn("LastQuery", sortAscending: false);
       tableRead.AddStringColumn("ID");
       tableRead.AddStringColumn("Name");
       tableRead.AddStringColumn("ResponsibleService");

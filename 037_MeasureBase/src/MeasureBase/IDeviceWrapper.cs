@@ -1,8 +1,8 @@
 namespace MeasureBase
 {
 	/// <summary>
-	/// Members after UNKNOWN continue from 100: BARBIERI is 101, ERROR_UNDEFINED 102 and OTHERS
-	/// 103. Reordering them changes those numbers.
+	/// Members after UNKNOWN continue from 100: BARBIERI is 101, ERROR_UNDEFINED 102, OTHERS
+	/// 103 and RefDevice 104. Reordering them changes those numbers.
 	/// </summary>
 	public enum DeviceType
 	{
@@ -16,7 +16,8 @@ namespace MeasureBase
 		UNKNOWN = 100,
 		BARBIERI,
 		ERROR_UNDEFINED,
-		OTHERS
+		OTHERS,
+		RefDevice
 	}
 
 	/// <summary>

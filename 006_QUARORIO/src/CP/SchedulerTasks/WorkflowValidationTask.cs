@@ -14,9 +14,9 @@ namespace QUARORIO.CP.SchedulerTasks
     public class WorkflowValidationTask : CPTypes.Scheduler.ITask
     {
         IWorkflowPool _workflowPool;
-        Workflow.Interfaces.IWorkflowManager _workflowManager;
+        QUARORIO.Workflow.Interfaces.IWorkflowManager _workflowManager;
 
-        public WorkflowValidationTask(IWorkflowPool workflowPool, Workflow.Interfaces.IWorkflowManager workflowManager)
+        public WorkflowValidationTask(IWorkflowPool workflowPool, QUARORIO.Workflow.Interfaces.IWorkflowManager workflowManager)
         {
             _workflowPool = workflowPool;
             _workflowManager = workflowManager;

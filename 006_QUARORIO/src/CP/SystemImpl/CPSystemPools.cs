@@ -82,7 +82,7 @@ namespace QUARORIO.CP.SystemImpl
         /// </summary>
         public void Init(ICPSystem system,
                          bool checkPrinterLic,
-                         CPTools.Pools.Pools.PrinterTypePoolInitializerFrontend prematurePrinterTypePoolInitializer)
+                         global::CPTools.Pools.Pools.PrinterTypePoolInitializerFrontend prematurePrinterTypePoolInitializer)
         {
      
 

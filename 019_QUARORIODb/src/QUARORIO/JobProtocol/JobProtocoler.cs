@@ -109,7 +109,7 @@ namespace QUARORIO.JobProtocol
             jobProtocolXML = string.Empty;
             try
             {
-                Trace(BasicTools.Logging.TraceLevels.Function, ".GetJobProtocol()");
+                Trace(global::BasicTools.Logging.TraceLevels.Function, ".GetJobProtocol()");
 
                 // Prebuilt wrapper error; failures from the steps below are nested inside it so
                 // callers see both the generic message and the cause.
@@ -119,7 +119,7 @@ namespace QUARORIO.JobProtocol
                 // An empty job ID is refused before any query is made.
                 if (jobID.Equals(Guid.Empty))
                 {
-                    Trace(BasicTools.Logging.TraceLevels.Error, "Parameter jobID is empty.");
+                    Trace(global::BasicTools.Logging.TraceLevels.Error, "Parameter jobID is empty.");
                     return QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
                 }
 
@@ -182,7 +182,7 @@ namespace QUARORIO.JobProtocol
         {
             try
             {
-                Trace(BasicTools.Logging.TraceLevels.Function, ".DeleteJobProtocol()");
+                Trace(global::BasicTools.Logging.TraceLevels.Function, ".DeleteJobProtocol()");
 
                 QUARORIOTable aTable = new QUARORIOTable("JobProtocol");
 
@@ -208,7 +208,7 @@ namespace QUARORIO.JobProtocol
             entryCollection = new List<Guid>();
             try
             {
-                Trace(BasicTools.Logging.TraceLevels.Function, ".GetJobProtocolEntriesForJob()");
+                Trace(global::BasicTools.Logging.TraceLevels.Function, ".GetJobProtocolEntriesForJob()");
 
                 QUARORIOTable aSelectTable = new QUARORIOTable("JobProtocol");
 
@@ -243,7 +243,7 @@ namespace QUARORIO.JobProtocol
         /// </summary>
         bool IJobProtocolIntern.SetJobProtocolEntryForCOM(Guid jobID, string operationResult, long time)
         {
-            Trace(BasicTools.Logging.TraceLevels.Function, ".SetJobProtocolEntry()");
+            Trace(global::BasicTools.Logging.TraceLevels.Function, ".SetJobProtocolEntry()");
             return true;
         }
 
@@ -258,7 +258,7 @@ namespace QUARORIO.JobProtocol
         {
             try
             {
-                Trace(BasicTools.Logging.TraceLevels.Function, "ChangeOperationResultsForPrintStatusChange()");
+                Trace(global::BasicTools.Logging.TraceLevels.Function, "ChangeOperationResultsForPrintStatusChange()");
 
                 IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
 
@@ -324,7 +324,7 @@ namespace QUARORIO.JobProtocol
 
             try
             {
-                Trace(BasicTools.Logging.TraceLevels.Function, ".SetJobProtocolEntry: " + operationResult.UserMessage);
+                Trace(global::BasicTools.Logging.TraceLevels.Function, ".SetJobProtocolEntry: " + operationResult.UserMessage);
 
                 IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
 
@@ -410,7 +410,7 @@ namespace QUARORIO.JobProtocol
             PrintStatus curPrintState,
             bool jobFoundInDB)
         {
-            Trace(BasicTools.Logging.TraceLevels.Function, ".MakeNewJobProtoclEntryInDB()");
+            Trace(global::BasicTools.Logging.TraceLevels.Function, ".MakeNewJobProtoclEntryInDB()");
 
             QUARORIOTable aTable = new QUARORIOTable("JobProtocol");
 
@@ -441,7 +441,7 @@ namespace QUARORIO.JobProtocol
             out bool jobFoundInDB,
             out PrintStatus printState)
         {
-            Trace(BasicTools.Logging.TraceLevels.Function, ".GetCurrentPrintState()");
+            Trace(global::BasicTools.Logging.TraceLevels.Function, ".GetCurrentPrintState()");
 
             //find out which print state the job has on all printers
             QUARORIOTable aSelectTable = new QUARORIOTable("JobState");
@@ -499,7 +499,7 @@ namespace QUARORIO.JobProtocol
 
             if (num >= MaxProtocolEntries)
             {
-                Trace(BasicTools.Logging.TraceLevels.Warning, "Too much protocoll entries " + MaxProtocolEntries.ToString());
+                Trace(global::BasicTools.Logging.TraceLevels.Warning, "Too much protocoll entries " + MaxProtocolEntries.ToString());
                 isEntryNeeded = false;
                 return QuarorioResultFactory.GetSuccess();
             }
@@ -521,7 +521,7 @@ namespace QUARORIO.JobProtocol
             string prevPrintState = converter.Cast<string>(
                                       ds.Tables[0].Rows[0]["StateBeforeResult"]);
 
-            Trace(BasicTools.Logging.TraceLevels.Function, 
+            Trace(global::BasicTools.Logging.TraceLevels.Function, 
                     "Print States: " + printState.ToString() + " " + prevPrintState);
 
             // True when the stored state equals the current one or the last entry had no state,
@@ -557,7 +557,7 @@ namespace QUARORIO.JobProtocol
                 IQuarorioResult operationResult,
                 out string resultXML)
         {
-            Trace(BasicTools.Logging.TraceLevels.Function, ".CreateOperationResultXML()");
+            Trace(global::BasicTools.Logging.TraceLevels.Function, ".CreateOperationResultXML()");
 
             StringBuilder resultStringBuilder = new StringBuilder();
             // A fragment written into a StringBuilder; on failure the writer is left open and its

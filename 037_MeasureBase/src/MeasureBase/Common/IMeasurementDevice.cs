@@ -1,5 +1,4 @@
 using WinFormsEx;
-using Velneto.Prepress.ChartMngmt;
 
 namespace MeasureBase.Common
 {

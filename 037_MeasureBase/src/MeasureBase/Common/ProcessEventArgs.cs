@@ -23,7 +23,11 @@ namespace MeasureBase.Common
             idle,
             idleI13,
             calibrate,
-            noI1inIO
+            noI1inIO,
+            CONNECTING,
+            WAITING_FOR_ACTION,
+            WAITING_FOR_BRINGICC,
+            SAVE_DATA
         };
 
         readonly int _row;
@@ -104,4 +108,6 @@ namespace MeasureBase.Common
             }
         }
     }
+
+    public delegate void ProcessEventHandler(object sender, ProcessEventArgs e);
 }

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 using System.Resources;
-using Velneto.Prepress.ChartMngmt;
 using MeasureBase.Properties;
 
 namespace MeasureBase.Common
@@ -98,7 +97,7 @@ namespace MeasureBase.Common
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(isisForm));
-            this.chartControl = new MeasureBase.Common.ChartControl();
+            this.chartControl = new MeasureBase.ChartControl();
             this.openFileBox = new ValleTro.Controls.OpenFileBox();
             this.pictureBox = new System.Windows.Forms.PictureBox();
             this.deviceButton = new System.Windows.Forms.Button();

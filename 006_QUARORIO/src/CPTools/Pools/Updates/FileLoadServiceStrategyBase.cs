@@ -120,7 +120,7 @@ namespace CPTools.Pools.Updates
         }
 
         /// <summary>
-        /// Searches the source and installs everything found that is not blocked.
+        /// Searches the source and installs everything found that is new or an update.
         /// </summary>
         public void AutoSearchAndInstall(string sourcePath)
         {
@@ -128,7 +128,7 @@ namespace CPTools.Pools.Updates
             var result = SearchForUpdates(sourcePath, delegate { });
             if (IsCanceled || result.Items == null)
                 return;
-            var items = result.Items.FindAll(i => i.UpdateType != EntityUpdateType.UpdateBlocked);
+            var items = result.Items.FindAll(i => i.UpdateType == EntityUpdateType.New || i.UpdateType == EntityUpdateType.Update);
             if (items.Count > 0)
             {
                 string message = InstallUpdates(items, delegate { });

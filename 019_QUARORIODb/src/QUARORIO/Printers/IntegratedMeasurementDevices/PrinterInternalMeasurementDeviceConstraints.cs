@@ -120,7 +120,7 @@ namespace QUARORIO.Printers.IntegratedMeasurementDevices
             }
             catch ( XmlException xmlException )
             {
-                BasicTools.Logging.Logging.LogException( xmlException );
+                global::BasicTools.Logging.Logging.LogException( xmlException );
                 return null;
             }
         }
