@@ -155,6 +155,49 @@ namespace Fd9
         }
 
         /// <summary>
+        /// Recognition with the chart coordinates and patch colours given by the caller.
+        /// </summary>
+        protected unsafe KmResult StartPatchRecognition(FD9_eRecogMode mode, FD9_ChartCoordinate chartCoordinate, FD9_PatchColors patchColors)
+        {
+            FD9_ChartCoordinateClass pChartCoordinate = new FD9_ChartCoordinateClass();
+            pChartCoordinate.sheetWidth = chartCoordinate.sheetWidth;
+            pChartCoordinate.sheetHeight = chartCoordinate.sheetHeight;
+            pChartCoordinate.allAreaCount = chartCoordinate.allAreaCount;
+            pChartCoordinate.allPatchCount = chartCoordinate.allPatchCount;
+            pChartCoordinate.clipEnable = chartCoordinate.clipEnable;
+            pChartCoordinate.areaLayout = new FD9_AreaLayoutClass[AREA_MAX];
+            pChartCoordinate.areaCoordinate = new FD9_AreaCoordinateClass[AREA_MAX];
+            pChartCoordinate.clipRects = new FD9_ClipRectsClass();
+            pChartCoordinate.clipRects.rectCount = chartCoordinate.clipRects.rectCount;
+            pChartCoordinate.clipRects.rect = new FD9_RectClass[AREA_MAX];
+            for (int i = 0; i < AREA_MAX; i++)
+            {
+                FD9_AreaLayout layout = (chartCoordinate.areaLayout != null && i < chartCoordinate.areaLayout.Length) ? chartCoordinate.areaLayout[i] : new FD9_AreaLayout();
+                pChartCoordinate.areaLayout[i] = new FD9_AreaLayoutClass { row = layout.row, column = layout.column, patchCount = layout.patchCount };
+                FD9_AreaCoordinate area = (chartCoordinate.areaCoordinate != null && i < chartCoordinate.areaCoordinate.Length) ? chartCoordinate.areaCoordinate[i] : new FD9_AreaCoordinate();
+                pChartCoordinate.areaCoordinate[i] = new FD9_AreaCoordinateClass { leftTopX = area.leftTopX, leftTopY = area.leftTopY, patchWidth = area.patchWidth, patchHeight = area.patchHeight, patchGapWidth = area.patchGapWidth, patchGapHeight = area.patchGapHeight };
+                FD9_Rect rect = (chartCoordinate.clipRects.rect != null && i < chartCoordinate.clipRects.rect.Length) ? chartCoordinate.clipRects.rect[i] : new FD9_Rect();
+                pChartCoordinate.clipRects.rect[i] = new FD9_RectClass { leftTopX = rect.leftTopX, leftTopY = rect.leftTopY, rightTopX = rect.rightTopX, rightTopY = rect.rightTopY, leftBottomX = rect.leftBottomX, leftBottomY = rect.leftBottomY, rightBottomX = rect.rightBottomX, rightBottomY = rect.rightBottomY };
+            }
+            pChartCoordinate.clipImage = new FD9_ImageClass();
+            pChartCoordinate.clipImage.width = chartCoordinate.clipImage.width;
+            pChartCoordinate.clipImage.height = chartCoordinate.clipImage.height;
+            pChartCoordinate.clipImage.pImage = chartCoordinate.clipImage.pImage ?? new byte[0];
+            FD9_PatchColorsClass pPatchColors = new FD9_PatchColorsClass();
+            pPatchColors.colorType = patchColors.colorType;
+            pPatchColors.patchCount = patchColors.patchCount;
+            pPatchColors.patches = new PatchColorClass();
+            pPatchColors.patches.area = patchColors.patches.area;
+            pPatchColors.patches.row = patchColors.patches.row;
+            pPatchColors.patches.column = patchColors.patches.column;
+            pPatchColors.patches.color = patchColors.patches.color ?? new float[PatchColorClass.PATCH_COLOR_LEN];
+            uint row = 0;
+            uint column = 0;
+            KmResult result = FD9_StartPatchRecognition(&mode, pChartCoordinate, pPatchColors, &row, &column);
+            return result;
+        }
+
+        /// <summary>
         /// Empty strings for every line make all three screen arguments null.
         /// </summary>
         protected KmResult RegisterDisplayImage()

@@ -4,7 +4,7 @@ using System.Resources;
 using System.Runtime.InteropServices;
 using MeasureBase;
 using MeasureBase.Common;
-using Fd9Base;
+using static Fd9.Fd9Base;
 
 namespace Fd9
 {
@@ -62,6 +62,11 @@ namespace Fd9
         public override bool UVCutFilterInUse
         {
             get { return true; }
+        }
+
+        public override InstrumentFilter InstrumentFilter
+        {
+            get { return (InstrumentFilter)(Filter + 4); }
         }
         #endregion
         #endregion SpectroDeviceBase2 specific
@@ -198,7 +203,7 @@ namespace Fd9
                 {
                     SetStatus(Status.INIT_PROP_LIST);
                     ResetSignal();
-                    SetProcessEvent(MeasureBase.Common.ProcessEventArgs.ProcessStatusEnum.WAITING_FOR_WEITER);
+                    SetProcessEvent(MeasureBase.Common.ProcessEventArgs.ProcessStatusEnum.next);
                     WaitForSignal(-1);
                 }
                 else
@@ -228,7 +233,7 @@ namespace Fd9
             while (!_abortCommThread)
             {
                 resultValue = _measureDevice.Register(out deviceData);
-                if (resultValue != KmResult.RET_SUCCESS)
+                if (resultValue != KmResult.Success)
                 {
                     SetStatus(Status.DISCONNECTED);
                     SetProcessEvent(_measureDevice.Translate(resultValue));
@@ -248,7 +253,7 @@ namespace Fd9
             while (!_abortCommThread)
             {
                 KmResult connectResultValue = _measureDevice.Connect(deviceData);
-                if (connectResultValue == KmResult.RET_SUCCESS)
+                if (connectResultValue == KmResult.Success)
                 {
                     break;
                 }
@@ -256,7 +261,7 @@ namespace Fd9
                 FD9_Status status;
                 KmResult statusResultValue = _measureDevice.GetStatus(out status);
                 SetStatus(Status.CONNECTED);
-                if (statusResultValue != KmResult.RET_SUCCESS)
+                if (statusResultValue != KmResult.Success)
                 {
                     // When the status query fails too, the connect error is shown instead of the
                     // device status.
@@ -278,7 +283,7 @@ namespace Fd9
         {
             FD9_Status status;
             KmResult statusResultValue = _measureDevice.GetStatus(out status);
-            if (statusResultValue != KmResult.RET_SUCCESS)
+            if (statusResultValue != KmResult.Success)
             {
                 SetStatus(Status.CONNECTED);
                 SetProcessEvent(_measureDevice.Translate(statusResultValue));
@@ -286,7 +291,7 @@ namespace Fd9
             }
             bool isNewStatus = false;
             statusResultValue = _measureDevice.Run(status, ref stopMeasurementForBreak, ref isNewStatus);
-            if (statusResultValue != KmResult.RET_SUCCESS)
+            if (statusResultValue != KmResult.Success)
             {
                 SetStatus(Status.INIT_PROP_LIST);
                 SetProcessEvent(_measureDevice.Translate(statusResultValue));
@@ -346,7 +351,7 @@ namespace Fd9
                             if (ProcessEvent != null)
                             {
                                 ProcessEvent(this, new MeasureBase.Common.ProcessEventArgs(
-                                    MeasureBase.Common.ProcessEventArgs.ProcessStatusEnum.CANCEL_BY_USER));
+                                    MeasureBase.Common.ProcessEventArgs.ProcessStatusEnum.canceled));
                             }
                             return false;
                         }
@@ -368,7 +373,7 @@ namespace Fd9
                             if (ProcessEvent != null)
                             {
                                 ProcessEvent(this, new MeasureBase.Common.ProcessEventArgs(
-                                    MeasureBase.Common.ProcessEventArgs.ProcessStatusEnum.CANCEL_BY_USER));
+                                    MeasureBase.Common.ProcessEventArgs.ProcessStatusEnum.canceled));
                             }
                             return false;
                         }
@@ -402,7 +407,7 @@ namespace Fd9
                 if (ProcessEvent != null)
                 {
                     ProcessEvent(this, new MeasureBase.Common.ProcessEventArgs(
-                        MeasureBase.Common.ProcessEventArgs.ProcessStatusEnum.CANCEL_BY_USER));
+                        MeasureBase.Common.ProcessEventArgs.ProcessStatusEnum.canceled));
                 }
                 return false;
             }
@@ -426,27 +431,27 @@ namespace Fd9
             // The base Filter value is shifted by four to get the InstrumentFilter value, e.g. 0
             // becomes 4. The two enums must keep this fixed distance, and the member name, not the
             // number, is what is passed on.
-            InstrumentFilter procFilter = Filter + 4;
+            InstrumentFilter procFilter = (InstrumentFilter)(Filter + 4);
             InstrumentLight procLight = (InstrumentLight)Light;
             KmResult resultValue = _measureDevice.SetMeasureParameters(Angle, procFilter.ToString(), procLight.ToString());
-            if (resultValue != KmResult.RET_SUCCESS)
+            if (resultValue != KmResult.Success)
             {
                 SetProcessEvent(_measureDevice.Translate(resultValue));
                 return false;
             }
             for (UInt32 i = (UInt32)Chart.Current.PatchesSet; i < (UInt32)measuredCounts; i++)
             {
-                int column, patchNo, ordinalNo;
+                int column, ordinalNo;
                 float[] colorData;
-                resultValue = _measureDevice.GetTriStimulus((int)i, out colorData, out ordinalNo, out column, out patchNo);
-                if (resultValue != KmResult.RET_SUCCESS)
+                resultValue = _measureDevice.GetTriStimulus((int)i, out colorData, out ordinalNo, out column);
+                if (resultValue != KmResult.Success)
                 {
                     SetProcessEvent(_measureDevice.Translate(resultValue));
                     return false;
                 }
                 float[] spectralData;
-                resultValue = _measureDevice.GetSpectrum((int)i, out spectralData, out ordinalNo, out column, out patchNo);
-                if (resultValue != KmResult.RET_SUCCESS)
+                resultValue = _measureDevice.GetSpectrum((int)i, out spectralData, out ordinalNo, out column);
+                if (resultValue != KmResult.Success)
                 {
                     SetProcessEvent(_measureDevice.Translate(resultValue));
                     return false;

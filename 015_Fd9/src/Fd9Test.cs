@@ -198,7 +198,7 @@ namespace Fd9 {
                                         result.Exception= new Exception("Error: Chart coordinate data not found.(Job measurement)\n");
                                         return result;
                                     }
-                                } else if (barcodeResult == Fd9Base.FD9_eBarcodeResult.BARCODE_MATCH) {
+                                } else if (barcodeResult == Fd9Base.FD9_eBarcodeResult.BARCODE_FOUND) {
                                     bool barcodeOK = true;
 
                                     if (barcodeOK == false) {
@@ -401,7 +401,7 @@ namespace Fd9 {
             float[] hlabData = new float[patchCount * 3];
 
             // The observer is set once because it stays the same for all three illuminants.
-            SetOption(FD9_eOptionType.OPTION_TYPE_OBSERVER, (uint)FD9_eObserver.OPTION_OBSERVER_2);
+            SetOption(FD9_eOptionType.OPTION_TYPE_OBSERVER, (uint)FD9_eObserver.OPTION_OBS_2);
 
             FD9_eIlluminant[] illuminantList = {
                 FD9_eIlluminant.OPTION_ILLUMINANT_A,
@@ -411,7 +411,7 @@ namespace Fd9 {
             for (int l = 0; l < 3; l++) {
                 SetOption(FD9_eOptionType.OPTION_TYPE_ILLUMINANT, (uint)illuminantList[l]);
                 // The observer illuminant is fixed to D50 for every measurement illuminant.
-                SetOption(FD9_eOptionType.OPTION_TYPE_OBSILLUMINANT, (uint)FD9_eObsIlluminant.OPTION_OBSILLUMINANT_D50);
+                SetOption(FD9_eOptionType.OPTION_TYPE_OBSILLUMINANT, (uint)FD9_eIlluminant.OPTION_ILLUMINANT_D50);
 
                 UInt32 observe = 0, illuminant = 0, obsIlluminant = 0;
                 // Read back after setting; the values are not compared.
@@ -544,7 +544,7 @@ namespace Fd9 {
                 get
                 {
                     string err = this.Result.ToString();
-                    if(this.Status.sdkStatus != FD9_eSDKStatus.SDK_WAIT_IDLE)
+                    if(this.Status.sdkStatus != FD9_eSDKStatus.SDK_WAIT)
                     {
                         err = err + " " + this.Status.sdkStatus.ToString();
                     }

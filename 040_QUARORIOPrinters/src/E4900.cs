@@ -135,7 +135,7 @@ namespace QUARORIO.Printers
         {
             PrinterStatusEnum printStatus = PrinterStatusEnum.unknown;
 
-            PrinterExtendedErrorStatus lastError = PrinterExtendedErrorStatus.None;
+            PrinterExtendedErrorStatus lastError = PrinterExtendedErrorStatus.NoError;
 
             switch (printerState)
             {
@@ -299,7 +299,7 @@ namespace QUARORIO.Printers
                         break;
 
                     default:
-                        lastError = PrinterExtendedErrorStatus.None;
+                        lastError = PrinterExtendedErrorStatus.NoError;
                         break;
                 }
 

@@ -791,7 +791,7 @@ namespace QUARORIO.Printers
 						break;
 					case 5: btmError = PrinterExtendedErrorStatus.PaperJam; // paper jam
 						break;
-					case 6: btmError = PrinterExtendedErrorStatus.PaperEmpty; // paper empty
+					case 6: btmError = PrinterExtendedErrorStatus.PaperOut; // paper empty
 						break;
 					case 7: btmError = PrinterExtendedErrorStatus.OriginalPaperedge; // original edge
 						break;
@@ -815,7 +815,7 @@ namespace QUARORIO.Printers
 						btmError = PrinterExtendedErrorStatus.NotMatchCarriageTypeBetweenDriverAndPrinter;
 						break;
 					case 21:  // cover open
-						btmError = PrinterExtendedErrorStatus.CoverIsOpen;
+						btmError = PrinterExtendedErrorStatus.CoverOpen;
 						break;
 					case 22:  // matte board level high
 						btmError = PrinterExtendedErrorStatus.MatteBoardLevelerHigh;
@@ -860,7 +860,7 @@ namespace QUARORIO.Printers
 						btmError = PrinterExtendedErrorStatus.ClnDryFailure;
 						break;
 					case 62:  // OUT OF PAPER
-						btmError = PrinterExtendedErrorStatus.OutOfPaper;
+						btmError = PrinterExtendedErrorStatus.PaperOut;
 						break;
 					case 66:  // Print Duration Too Long
 						btmError = PrinterExtendedErrorStatus.PrintDurationTooLong;// Print Halted by the time entered by the user

@@ -886,7 +886,7 @@ namespace QUARORIO.Printers
                         printerError = PrinterExtendedErrorStatus.RibbonSetError;
                         break;
                     case 0x17:
-                        printerError = PrinterExtendedErrorStatus.Out_Of_Paper;
+                        printerError = PrinterExtendedErrorStatus.PaperOut;
                         break;
                     case 0x18:
                         printerError = PrinterExtendedErrorStatus.CoverOpen;

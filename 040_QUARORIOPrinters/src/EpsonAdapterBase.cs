@@ -366,7 +366,7 @@ namespace QUARORIO.Printers
                 // _printStatus.
                 if (_printStatus == QUARORIO.CP.Printer.PrinterStatusEnum.Error)
                 {
-                    PrinterExtendedErrorStatus error = PrinterExtendedErrorStatus.None;
+                    PrinterExtendedErrorStatus error = PrinterExtendedErrorStatus.NoError;
                     switch (printerError)
                     {
                         case 0:
@@ -468,7 +468,7 @@ namespace QUARORIO.Printers
                         case 108:
                             break;
                         default:
-                            error = PrinterExtendedErrorStatus.None;
+                            error = PrinterExtendedErrorStatus.NoError;
                             break;
                     }
                     // This is the same Unknown gate as in UpdateStatus: the shown error changes

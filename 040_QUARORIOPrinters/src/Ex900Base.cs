@@ -823,7 +823,7 @@ namespace QUARORIO.Printers
         protected override void SetPrinterStateAndError(int deviceState, int printerState, int additionalError)
         {
             PrinterStatusEnum psStatus = PrinterStatusEnum.PS_OFFLINE;
-            PrinterExtendedErrorStatus psError = PrinterExtendedErrorStatus.PS_ERROR_NONE;
+            PrinterExtendedErrorStatus psError = PrinterExtendedErrorStatus.NoError;
 
             // Printer states not listed here leave the status at offline.
             switch (printerState)
@@ -858,13 +858,13 @@ namespace QUARORIO.Printers
                 switch (additionalError)
                 {
                     case 0:   // door open
-                        psError = PrinterExtendedErrorStatus.PS_ERROR_COVER_OPEN;
+                        psError = PrinterExtendedErrorStatus.CoverOpen;
                         break;
                     case 1: // paper jam
-                        psError = PrinterExtendedErrorStatus.PS_ERROR_JAM;
+                        psError = PrinterExtendedErrorStatus.PaperJam;
                         break;
                     case 2: // out of paper
-                        psError = PrinterExtendedErrorStatus.PS_ERROR_PAPER_OUT;
+                        psError = PrinterExtendedErrorStatus.PaperOut;
                         break;
                     case 4: // absence of cutter
                         psError = PrinterExtendedErrorStatus.PS_ERROR_CUTTER_ABSENCE;
@@ -895,7 +895,7 @@ namespace QUARORIO.Printers
 		                psError = PrinterExtendedErrorStatus.PS_ERROR_CUT_MISFIRE;
 		                break;
                     case 20: // maintenance error
-                        psError = PrinterExtendedErrorStatus.PS_ERROR_MAINTENANCE_TANK_FULL;
+                        psError = PrinterExtendedErrorStatus.MaintenanceBoxFull;
                         break;
                     case 21: // wrong media position
                         psError = PrinterExtendedErrorStatus.PS_ERROR_MEDIA_POSITION;
@@ -949,7 +949,7 @@ namespace QUARORIO.Printers
                         break;
                     // Unlisted codes map to no error, so SwitchToError receives PS_ERROR_NONE.
                     default: // unknown error
-                        psError = PrinterExtendedErrorStatus.PS_ERROR_NONE;
+                        psError = PrinterExtendedErrorStatus.NoError;
                         break;
                 }
                 

@@ -403,7 +403,7 @@ namespace QUARORIO.Printers
                 // clears all errors, so errors depend on UpdateStatus having run first.
                 if (_printStatus == QUARORIO.CP.Printer.PrinterStatusEnum.OFFLINE)
                 {
-                    QUARORIO.CP.Printer.PrinterExtendedErrorStatus errorEx = QUARORIO.CP.Printer.PrinterExtendedErrorStatus.NO_ERROR;
+                    QUARORIO.CP.Printer.PrinterExtendedErrorStatus errorEx = QUARORIO.CP.Printer.PrinterExtendedErrorStatus.NoError;
 
 
                     switch (printerError)
@@ -544,7 +544,7 @@ namespace QUARORIO.Printers
                             break;
 
                         default:
-                            errorEx = QUARORIO.CP.Printer.PrinterExtendedErrorStatus.NO_ERROR;
+                            errorEx = QUARORIO.CP.Printer.PrinterExtendedErrorStatus.NoError;
                             break;
                     }
 

@@ -146,7 +146,7 @@ namespace QUARORIO.Db {
             /// </summary>
             public DbForHfToolsTransacted() {
                 var connString = new QUARORIOConnectString();
-                if (string.IsNullOrEmpty(connString)) {
+                if (string.IsNullOrEmpty((string)connString)) {
                     throw new ArgumentException("connString is null.");
                 }
                 _factory = new DbAccessFactory(connString);

@@ -50,7 +50,7 @@ namespace QUARORIO.Db
                 // The connect string is compared as a string here, so an empty value stops
                 // construction before any database object is created.
                 var connString = new QUARORIOConnectString();
-                if (string.IsNullOrEmpty(connString))
+                if (string.IsNullOrEmpty((string)connString))
                 {
                     throw new ArgumentException("connString is null.");
                 }

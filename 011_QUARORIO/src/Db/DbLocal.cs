@@ -48,6 +48,11 @@ namespace QUARORIO.Db
             global::BasicTools.Logging.Logging.LogException(ex);
         }
 
+        protected void LogException(Exception ex, string message)
+        {
+            global::BasicTools.Logging.Logging.Log(ex, message);
+        }
+
         /// <summary>
         /// The error document that the callers' errorXml carries (see Error.SetXml).
         /// </summary>

@@ -1307,7 +1307,7 @@ namespace QUARORIO.Db
 
             // Filter zombies that needs to be deleted from db.
 
-            IEnumerable<ZombieFile> toBeDeleted = zombies.Where(z => !File.Exists(z.Url) || (z.Hotfolder == Guid.Empty && z.Workflow == Guid.Empty && z.Date <= DateTime.Now));
+            IEnumerable<ZombieFile> toBeDeleted = zombies.Where(z => !System.IO.File.Exists(z.Url) || (z.Hotfolder == Guid.Empty && z.Workflow == Guid.Empty && z.Date <= DateTime.Now));
 
             foreach (ZombieFile zombie in toBeDeleted)
             {

@@ -13,6 +13,7 @@ using QUARORIO.CPTypes.Image;
 using QUARORIO.CPTypes.Interfaces.Dialog;
 using QUARORIO.CPTypes.Preview;
 using QUARORIO.Interfaces.QuarorioResult;
+using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
 using QUARORIO.Types;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Caching.Interfaces;

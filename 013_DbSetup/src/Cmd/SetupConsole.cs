@@ -221,8 +221,8 @@ namespace DbSetup.Cmd
             // p
             CommandLineParameter cspDbProvider = CreateOptionalWithValue(
                 "p", "SQLCe|SQLite", "Set desired DB provider. Default: SQLite");
-            // Any value other than SqlCe30, compared without regard to case, selects SQLite in
-            // ReadScriptVariables. This includes "SQLCe", the value shown in the help text.
+            // Any value other than SQLCe, compared without regard to case, selects SQLite in
+            // ReadScriptVariables. The help text shows both names.
             cspDbProvider.AddEnemy("help");
             cspDbProvider.AddEnemy("encode");
             cspDbProvider.AddEnemy("show");
@@ -535,7 +535,7 @@ namespace DbSetup.Cmd
 
             if (this.Args.ContainsKey("p"))
             {
-                // Only a case-insensitive match with the SqlCe30 name selects SQL Server Compact;
+                // Only a case-insensitive match with the SQLCe name selects SQL Server Compact;
                 // every other value falls back to SQLite.
                 if (String.Equals(Args["p"], DBBraraNex5_0_0.DbAdaption.DbProviderOption.SQLCe.ToString(), StringComparison.OrdinalIgnoreCase))
                 {

@@ -28,7 +28,7 @@ namespace DbSetup.Scripts
                 // create the database.
                 ThreadPool.QueueUserWorkItem(Execute, dialog);
             }
-            else dialog = new ProgressDummy();
+            else dialog = new Migration.UI.ProgressDummy();
 
             dialog.DoProgress();
             bool success = theScript.DbEngineAccessor.CreateDatabase(theScript.VariableManager.GetVariableValue("GMGVAR(AppDataDir)"),

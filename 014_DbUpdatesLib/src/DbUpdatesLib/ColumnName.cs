@@ -13,5 +13,6 @@ namespace DbUpdatesLib
         PaperType,
         Info,
         DetailsKey,
+        Padding,
     }
 }

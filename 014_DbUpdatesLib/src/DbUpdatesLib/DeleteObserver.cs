@@ -128,7 +128,7 @@ namespace DbUpdatesLib
                 // Cleared first so that a failed or skipped run leaves no stale deletes from the
                 // previous range.
                 _deletes = null;
-                conn = _connectionPool.GetConnection();
+                conn = (SqlCeConnection)_connectionPool.GetConnection();
                 _loggingHelper.SetTracingSignature(this, conn);
                 _loggingHelper.LogEntryPointMessage(this);
                 if (_stopTracking)

@@ -138,7 +138,7 @@ namespace DbUpdatesLib
             try
             {
                 Trace(TraceLevels.Information, "EnableChangeTracking");
-                connection = _connectionPool.GetConnection();
+                connection = (SqlCeConnection)_connectionPool.GetConnection();
                 using (SqlCeChangeTracking tracking = new SqlCeChangeTracking(connection))
                 {
                     TrackingOptions options;
@@ -199,7 +199,7 @@ namespace DbUpdatesLib
 
             try
             {
-                connection = _connectionPool.GetConnection();
+                connection = (SqlCeConnection)_connectionPool.GetConnection();
 
                 _loggingHelperForCollect.SetTracingSignature(this, connection);
                 _loggingHelperForCollect.LogEntryPointMessage(this);
@@ -524,7 +524,7 @@ namespace DbUpdatesLib
 
             try
             {
-                connection = _connectionPool.GetConnection();
+                connection = (SqlCeConnection)_connectionPool.GetConnection();
                 var tracking = new SqlCeChangeTracking(connection);
                 // Purges tombstone rows by time with a retention argument of 1.
                 tracking.PurgeTombstoneTableData(_tableToObserve.TableName.ToString(), PurgeType.TimeBased, 1);

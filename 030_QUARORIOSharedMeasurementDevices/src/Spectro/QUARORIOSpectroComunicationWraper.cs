@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO.Ports;
 using QUARORIO.Shared.Measurement.Events;
-using QUARORIO.Shared.Measurement.MeasurementConstants;
+using static QUARORIO.Shared.Measurement.MeasurementConstants;
 
 namespace QUARORIO.Shared.Measurement.Devices.Spectro
 {
@@ -52,7 +52,7 @@ namespace QUARORIO.Shared.Measurement.Devices.Spectro
         {
             if (OnDeviceError != null)
             {
-                OnDeviceError(this, new SpectroDeviceErrorEventArgs(SpectroDeviceError.DeviceError));
+                OnDeviceError(this, new SpectroDeviceErrorEventArgs(SpectroDeviceError.DeviceComunicationError));
             }
         }
 
@@ -100,11 +100,11 @@ namespace QUARORIO.Shared.Measurement.Devices.Spectro
             }
             catch (TimeoutException)
             {
-                // On a read or write timeout, the event reports InvalidOperation and the method
+                // On a read or write timeout, the event reports TimeOutOnMessage and the method
                 // returns null instead of throwing; other exceptions still propagate to the
                 // caller.
                 if (OnDeviceError != null)
-                    OnDeviceError(this, new SpectroDeviceErrorEventArgs(SpectroDeviceError.InvalidOperation));
+                    OnDeviceError(this, new SpectroDeviceErrorEventArgs(SpectroDeviceError.TimeOutOnMessage));
             }
 
             return answer;

@@ -1,10 +1,11 @@
 namespace QUARORIO.CP.Amazon
 {
     /// <summary>
-    /// Values start at 1, so a default of 0 does not match any tag.
+    /// Values start at 1, so a default of 0 (None) does not match any tag.
     /// </summary>
     internal enum XmlTags
     {
+        None = 0,
         ProfileInfo = 1,
         Checksum = 2,
         ProofType = 3,

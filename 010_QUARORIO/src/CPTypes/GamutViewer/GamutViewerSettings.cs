@@ -469,7 +469,7 @@ namespace QUARORIO.CPTypes.GamutViewer
                 var enabled = chan.Enabled;
                 var channelType = chan.ColorDefinition.ColorType;
 
-                if(enabled && (channelType == Types.ChannelType.SpotColor))
+                if(enabled && (channelType == ColorDefinition.ColorDefinition.colorType.fromDB))
                 {
                     var filePath = _cpSystem.SystemPools.SpotDb3Connector.SaveSpotColorFulcrumTxtFile(chan.ColorDefinition.ColorName, chan.ColorDefinition.SpotColorDbPath, chan.ColorDefinition.SpotColorDbSetName, chan.ColorDefinition.SpotColorGamut);
                     if (!string.IsNullOrEmpty(filePath))

@@ -25,6 +25,7 @@ using QUARORIO.BasicTools.CollectionsExtensions;
 using QUARORIO.BasicTools.Extensions;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPInterop;
+using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 
 namespace QUARORIO.CP.Asynchronous
 {

@@ -1,6 +1,7 @@
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CP.Tools;
 using QUARORIO.CPInterop;
+using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Asynchronous;
 using QUARORIO.CPTypes.ColorProcessing;

@@ -5,6 +5,7 @@ using QUARORIO.Caching.Interfaces;
 using QUARORIO.CacheStructure;
 using QUARORIO.CacheStructure.Utilities;
 using QUARORIO.Interfaces.QuarorioResult;
+using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CP.Asynchronous;
 using QUARORIO.CP.ColorManagement;

@@ -22,6 +22,7 @@ using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Db;
 using QUARORIO.Interfaces.QuarorioResult;
+using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
 using QUARORIO.CPTypes.Helpers;
 using QUARORIO.JobCreator;
 using QUARORIO.Types;

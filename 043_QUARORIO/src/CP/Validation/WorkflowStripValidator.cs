@@ -16,6 +16,7 @@ using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Interfaces.QuarorioResult;
+using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
 using QUARORIO.Types;
 using QUARORIO.UIErrorUpdater;
 using QUARORIO.Util.Interfaces;

@@ -29,6 +29,7 @@ using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.Interfaces;
 using QUARORIO.Interfaces.QuarorioResult;
+using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
 using QUARORIO.Nesting;
 using QUARORIO.Workflow;
 using QUARORIO.Workflow.Interfaces;

@@ -31,6 +31,10 @@ namespace QUARORIO.CP.Amazon.Interfaces
         public string jobticket { get; set; }
 
         public string orderToken { get; set; }
+
+        public string encryptionData { get; set; }
+
+        public string encryptionCertId { get; set; }
     }
 
     /// <summary>

@@ -9,6 +9,7 @@ using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
+using QUARORIO.Db;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -350,9 +350,9 @@ namespace QUARORIO.JobCreator.Controllers
         /// <returns>Uint Action</returns>
         private uint RowChangeTypeToActionUint(RowChageType changeType)
         {
-            // New maps to 1, Delete to 2 and Update to 4; receivers get these raw numbers, so the
+            // Insert maps to 1, Delete to 2 and Update to 4; receivers get these raw numbers, so the
             // values must not change.
-            if (changeType == RowChageType.New)
+            if (changeType == RowChageType.Insert)
             {
                 return 1;
             }            
@@ -374,9 +374,9 @@ namespace QUARORIO.JobCreator.Controllers
         /// </summary>
         private uint RowChangeTypeToStatusActionUint(RowChageType changeType)
         {
-            // For JobState, New maps to 9 and Update to 8; COMDbUpdatesEngine uses the same
+            // For JobState, Insert maps to 9 and Update to 8; COMDbUpdatesEngine uses the same
             // numbers in its XML.
-            if (changeType == RowChageType.New)
+            if (changeType == RowChageType.Insert)
             {
                 return 9;
             }

@@ -11,6 +11,7 @@ using QUARORIO.Tools.Attributes;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.Interfaces.QuarorioResult;
+using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
 
 namespace QUARORIO.CP.Wizard.SpotColorIteration.Pages
 {
