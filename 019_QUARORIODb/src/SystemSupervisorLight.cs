@@ -557,7 +557,7 @@ namespace QUARORIO.Db
                                 switch (jobStatus[jobStatusID])
                                 {
                                     case PrintStatus.Deleted:
-                                    case PrintStatus.History:
+                                    case PrintStatus.InHistory:
                                     case PrintStatus.ReadyToDelete:
                                         result.AddHistoryJob(jobStatusID);
                                         ret = false;
@@ -811,7 +811,7 @@ namespace QUARORIO.Db
                 switch (dbPS)
                 {
                     case PrintStatus.Deleted:
-                    case PrintStatus.History:
+                    case PrintStatus.InHistory:
                         return true;                        
                     case PrintStatus.ReadyToDelete:
                         return true;
@@ -1006,7 +1006,7 @@ namespace QUARORIO.Db
                                                             // hit blocks.
                                                             PrintStatus dbPS = (PrintStatus)Enum.Parse(typeof(PrintStatus), state);
                                                             if (dbPS == PrintStatus.Deleted || 
-                                                                dbPS == PrintStatus.History)
+                                                                dbPS == PrintStatus.InHistory)
                                                             {
                                                                 // we don't care about JobFrames which refer to history jobs
                                                                 // workaround so that we don't need another getter method

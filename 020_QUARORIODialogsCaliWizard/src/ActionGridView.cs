@@ -8,7 +8,6 @@ using System.Diagnostics;
 using QUARORIO.BasicTypes;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.Shared.Measurement;
-using QUARORIO.Shared.Measurement.Template;
 
 namespace QUARORIO.Dialogs.CaliWizard
 {

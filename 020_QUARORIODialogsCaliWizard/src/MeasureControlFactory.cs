@@ -10,7 +10,6 @@ using QUARORIO.BasicTypes.States;
 using QUARORIO.BasicTools;
 using QUARORIO.Util.Interfaces;
 using QUARORIO.Shared.Measurement;
-using QUARORIO.Shared.Measurement.Template;
 using QUARORIO.Shared.Measurement.Controls;
 using QUARORIO.Shared.Measurement.Devices;
 using QUARORIO.MeasureStep.ChartRepository;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Drawing = System.Drawing;
 
 using CPTools.ProductInfo.Boundaries;
-using QUARORIO.Dialogs.Properties;
 using QUARORIO.Shared.Measurement;
 using QUARORIO.Shared.Measurement.Controls;
 using QUARORIO.Shared.Measurement.Events;

@@ -1,4 +1,3 @@
-using QUARORIO.Dialogs.Helpers;
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -9,10 +8,8 @@ using QUARORIO.Tools.Attributes;
 using QUARORIO.Controls.PropertyControls;
 using CPTools.ProductInfo.Boundaries;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CPTypes.ConfigPool;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.Interfaces.QuarorioResult;
-using BaseWizard;
 using System.Xml;
 
 namespace QUARORIO.Dialogs.CaliWizard

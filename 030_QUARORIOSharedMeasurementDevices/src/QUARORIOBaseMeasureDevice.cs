@@ -15,7 +15,7 @@ namespace QUARORIO.Shared.Measurement.Devices
     /// flags and the measure, calibrate, cancel and reset operations.
     /// </summary>
     public abstract class QUARORIOBaseMeasureDevice : 
-        BasicTools.TraceBase<QUARORIOBaseMeasureDevice>, IMeasureDevice, IDisposable
+        global::BasicTools.TraceBase<QUARORIOBaseMeasureDevice>, IMeasureDevice, IDisposable
     {
         public abstract Bitmap DevicePicture
         {

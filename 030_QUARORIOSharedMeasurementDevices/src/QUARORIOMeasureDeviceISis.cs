@@ -513,8 +513,8 @@ namespace QUARORIO.Shared.Measurement.Devices
                 //CorrespondingVisualData, Pantone, LAB, XYZ
                 case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.CorrespondingVisualData:
                 case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.Pantone:
-                case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.LAB:
-                case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.XYZ:
+                case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.CIELab:
+                case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.CIEXYZ:
                     resultType = string.Format(QUARORIODeviceResource.ValueDashValueFormat, resultType,
                         QUARORIODeviceResource.EyeOne_MeasureControl_DeviceInfo_ResultType_Tristimulus);
 
@@ -531,7 +531,7 @@ namespace QUARORIO.Shared.Measurement.Devices
                     otherProperties = string.Format(QUARORIODeviceResource.CommaDelimiterFormat, otherProperties,
                             string.Format(QUARORIODeviceResource.ValueDashValueFormat, QUARORIODeviceResource.EyeOne_MeasureControl_DeviceInfo_Angle, whiteBase));
                     break;
-                case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.D50Density:
+                case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.Density:
                     resultType = string.Format(QUARORIODeviceResource.ValueDashValueFormat, resultType,
                         QUARORIODeviceResource.EyeOne_MeasureControl_DeviceInfo_ResultType_Density);
                     break;

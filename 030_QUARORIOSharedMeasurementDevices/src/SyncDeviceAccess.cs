@@ -7,12 +7,15 @@ using QUARORIO.Shared.Measurement.Devices.Literals;
 namespace QUARORIO.Shared.Measurement.Devices
 {
     /// <summary>
-    /// Base of the device DLL wrappers: one mutex, shared by all wrappers, lets a single thread at a
-    /// time talk to the device drivers. The owning thread may take it again (nested calls).
+    /// Base of the device DLL wrappers: one named mutex, opened by every wrapper, lets a single
+    /// thread at a time talk to the device drivers. The owning thread may take it again (nested
+    /// calls). Dispose closes this wrapper's handle of the mutex.
     /// </summary>
-    public abstract class SyncDeviceAccess
+    public abstract class SyncDeviceAccess : IDisposable
     {
-        private static readonly Mutex _deviceMutex = new Mutex(false);
+        private const string DeviceMutexName = "QUARORIO.MeasurementDeviceAccess";
+
+        private readonly Mutex _deviceMutex = new Mutex(false, DeviceMutexName);
 
         /// <summary>
         /// How long a thread waits for the device before giving up.
@@ -51,6 +54,11 @@ namespace QUARORIO.Shared.Measurement.Devices
             {
                 // not held by this thread (AccessDeviceMutex timed out before)
             }
+        }
+
+        public virtual void Dispose()
+        {
+            _deviceMutex.Close();
         }
     }
 }

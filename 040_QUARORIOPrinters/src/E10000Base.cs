@@ -55,12 +55,12 @@ namespace QUARORIO.Printers
             {
                 QUARORIOPropertyItemCollection items = new QUARORIOPropertyItemCollection();
                 
-                items.Add(Localized.Resources.Properties.Resources.ColMode_4c, QUARORIO.CP.Printer.ColorModes.Value4);
-                items.Add(Localized.Resources.Properties.Resources.ColMode_6c, QUARORIO.CP.Printer.ColorModes.Value6);
+                items.Add(Localized.Resources.Properties.Resources.ColMode_4c, QUARORIO.CP.Printer.ColorModes.mode4Colors);
+                items.Add(Localized.Resources.Properties.Resources.ColMode_6c, QUARORIO.CP.Printer.ColorModes.mode6Colors);
                 // set initial color mode
-                if (_color != QUARORIO.CP.Printer.ColorModes.Value4 && _color != QUARORIO.CP.Printer.ColorModes.Value6)
+                if (_color != QUARORIO.CP.Printer.ColorModes.mode4Colors && _color != QUARORIO.CP.Printer.ColorModes.mode6Colors)
                 {
-                    _color = QUARORIO.CP.Printer.ColorModes.Value6;
+                    _color = QUARORIO.CP.Printer.ColorModes.mode6Colors;
                 }
                 return items;
             }

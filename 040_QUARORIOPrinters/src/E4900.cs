@@ -133,22 +133,22 @@ namespace QUARORIO.Printers
         /// </summary>
         protected override void SetPrinterStateAndError(int deviceState, int printerState, int additionalError)
         {
-            PrinterStatusEnum printStatus = PrinterStatusEnum.unknown;
+            PrinterStatusEnum printStatus = PrinterStatusEnum.Unknown;
 
             PrinterExtendedErrorStatus lastError = PrinterExtendedErrorStatus.NoError;
 
             switch (printerState)
             {
                 case 0:
-                    printStatus = PrinterStatusEnum.error;
+                    printStatus = PrinterStatusEnum.Error;
                     break;
 
                 case 3:
-                    printStatus = PrinterStatusEnum.printing;
+                    printStatus = PrinterStatusEnum.Printing;
                     break;
 
                 case 4:
-                    printStatus = PrinterStatusEnum.idle;
+                    printStatus = PrinterStatusEnum.Idle;
                     break;
 
                 case 6:
@@ -160,7 +160,7 @@ namespace QUARORIO.Printers
                     break;
 
                 case 12:
-                    printStatus = PrinterStatusEnum.sleeping;
+                    printStatus = PrinterStatusEnum.Sleeping;
                     break;
 
                 case 15:
@@ -174,7 +174,7 @@ namespace QUARORIO.Printers
 
             // Only state 0 reaches the error table; every other state, unknown included, clears
             // all stored errors.
-            if (printStatus == PrinterStatusEnum.error)
+            if (printStatus == PrinterStatusEnum.Error)
             {
                 switch (additionalError)
                 {

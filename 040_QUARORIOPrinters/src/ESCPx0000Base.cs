@@ -188,7 +188,7 @@ namespace QUARORIO.Printers
 		private void RefreshConnection()
 		{
 			BiDirInfoStatus status = CheckBiDiConnectionConditions(true);
-			if (status != BiDirInfoStatus.Normal)
+			if (status != BiDirInfoStatus.Available)
 			{
 				// Only these four statuses close the connection. Other non-normal statuses leave
 				// the existing access object in place.
@@ -321,7 +321,7 @@ namespace QUARORIO.Printers
 
 		public override QUARORIOPropertyItemCollection GetMaintenanceFct(object target, PropertyInfo property)
 		{
-			return new QUARORIOPropertyItemCollection() { { Localized.Resources.Properties.Resources.MaintencanceFct_No, MaintenanceFunctions.None },
+			return new QUARORIOPropertyItemCollection() { { Localized.Resources.Properties.Resources.MaintencanceFct_No, MaintenanceFunctions.No },
                                                                                         { Localized.Resources.Properties.Resources.AutoNozzleClean, MaintenanceFunctions.ClnInkAllFull },
                                                                                         { Localized.Resources.Properties.Resources.SmartNozzleClean, MaintenanceFunctions.SmartMaintenance } };
 		}
@@ -367,7 +367,7 @@ namespace QUARORIO.Printers
 			// Any non-normal status closes the bidirectional object and returns false. For a
 			// spooler connection with a spooler name set, a remote object is still created for
 			// maintenance.
-			if (status != BiDirInfoStatus.Normal)
+			if (status != BiDirInfoStatus.Available)
 			{
 				CloseBiDiConnection();
 				if (CurrentConnection is PrinterSpoolerConnection)
@@ -409,7 +409,7 @@ namespace QUARORIO.Printers
 						// A failed init leaves no object and marks communication as impossible, so
 						// the ink poll stops sending.
 						_biDiAccessObj = null;
-						_biDiOnlineStatus = BiDirInfoOnlineStatus.NoCommunicationPossible;
+						_biDiOnlineStatus = BiDirInfoOnlineStatus.NoConnection;
 						return false;
 					}
 				}
@@ -543,7 +543,7 @@ namespace QUARORIO.Printers
 			try
 			{
 				lock (_biDiLock)
-				{ if (_biDiOnlineStatus != BiDirInfoOnlineStatus.Online) return false; }
+				{ if (_biDiOnlineStatus != BiDirInfoOnlineStatus.OnLine) return false; }
 
 				string comXml = GetCommandXML(INK_STATUS_COMMAND, null);
 
@@ -638,13 +638,13 @@ namespace QUARORIO.Printers
 		/// </returns>
 		public override BiDirInfoOnlineStatus GetOnLineStatus()
 		{
-			BiDirInfoOnlineStatus returnValue = BiDirInfoOnlineStatus.NoCommunicationPossible;
+			BiDirInfoOnlineStatus returnValue = BiDirInfoOnlineStatus.NoConnection;
 
 			// Only the TCP/IP path with a live object reports Online. A spooler connection never
 			// does, because GetStatus reports it as not initialized.
-			if (GetStatus() == BiDirInfoStatus.Normal)
+			if (GetStatus() == BiDirInfoStatus.Available)
 			{
-				return BiDirInfoOnlineStatus.Online;
+				return BiDirInfoOnlineStatus.OnLine;
 			}
 
 			return returnValue;
@@ -668,7 +668,7 @@ namespace QUARORIO.Printers
 			}
 			else if (_biDiAccessObj != null)
 			{
-				returnValue = BiDirInfoStatus.Normal;
+				returnValue = BiDirInfoStatus.Available;
 			}
 
 			return returnValue;
@@ -766,7 +766,7 @@ namespace QUARORIO.Printers
 					break;
 				case 12: status = PrinterStatusEnum.Paused; // printer paused
 					break;
-				case 15: status = PrinterStatusEnum.Shuttingdown;  // printer shutting down
+				case 15: status = PrinterStatusEnum.Shutdown;  // printer shutting down
 					break;
 				case 19: status = PrinterStatusEnum.GoingOffline; // printer is going offline
 					break;

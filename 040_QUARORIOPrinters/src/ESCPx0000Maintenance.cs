@@ -158,7 +158,7 @@ namespace QUARORIO.Printers
         [QUARORIOView("QuarorioButtonViewControl", true, 20, "Name=CalibrateHeads")]
         [QUARORIODisplay("Calibrate Print Heads", "Utilities", "Calibrate print heads.", ResourceType = typeof(Resources), DisplayNameSearchValue = "CalibratePrintHeads", CategoryNameSearchValue = "Utilities", DisplayDescriptionSearchValue = "", Priority = (ushort)2)]
         [QUARORIOEnumGroup("Maintenance")]
-        [Maintenance(MaintenanceFunctions.CalibrateHeads)]
+        [Maintenance(MaintenanceFunctions.CalibratePrintHeads)]
         public string CalibrateHeads
         {
             get

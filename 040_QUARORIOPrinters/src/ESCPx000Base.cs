@@ -214,7 +214,7 @@ namespace QUARORIO.Printers
 
             switch (biDiStatus)
             {
-                case BiDirInfoStatus.Ok:
+                case BiDirInfoStatus.Available:
                     InitBiDiAccessObject(true);
                     break;
 
@@ -226,7 +226,7 @@ namespace QUARORIO.Printers
                     CloseBiDiConnection();
                     break;
 
-                case BiDirInfoStatus.Unknown_Error:
+                case BiDirInfoStatus.Unknown:
                     CloseBiDiConnection();
                     break;
 
@@ -350,7 +350,7 @@ namespace QUARORIO.Printers
             BiDirInfoStatus biDiStatus = CheckBiDiConnectionConditions(true);
             // If the bidi link is not usable, a spooler connection with a spooler name still gets
             // a remote object, but the result is still false.
-            if (biDiStatus != BiDirInfoStatus.Ok)
+            if (biDiStatus != BiDirInfoStatus.Available)
             {
                 CloseBiDiConnection();
 
@@ -574,9 +574,9 @@ namespace QUARORIO.Printers
         public override QUARORIOPropertyItemCollection GetMaintenanceFct(object target, System.Reflection.PropertyInfo property)
         {
             return new QUARORIOPropertyItemCollection() {
-                    new QUARORIOPropertyItem(Resources.MaintencanceFct_No, MaintenanceFunctions.No_Function),
-                    new QUARORIOPropertyItem(Resources.AutoNozzleClean, MaintenanceFunctions.AutoNozzleCleaning),
-                    new QUARORIOPropertyItem(Resources.SmartNozzleClean, MaintenanceFunctions.SmartNozzleCleaning)
+                    new QUARORIOPropertyItem(Resources.MaintencanceFct_No, MaintenanceFunctions.No),
+                    new QUARORIOPropertyItem(Resources.AutoNozzleClean, MaintenanceFunctions.AutomaticNozzleClean),
+                    new QUARORIOPropertyItem(Resources.SmartNozzleClean, MaintenanceFunctions.SmartNozzleClean)
                 };
         }
 
@@ -680,7 +680,7 @@ namespace QUARORIO.Printers
         {
             BiDirInfoOnlineStatus onlineStatus = BiDirInfoOnlineStatus.Not_Ready;
 
-            if (GetStatus() == BiDirInfoStatus.Ok)
+            if (GetStatus() == BiDirInfoStatus.Available)
                 onlineStatus = BiDirInfoOnlineStatus.Ok;
 
             return onlineStatus;
@@ -695,7 +695,7 @@ namespace QUARORIO.Printers
             if (CurrentConnection is PrinterSpoolerConnection)
                 biDiStatus = BiDirInfoStatus.Spooler_Not_Ready;
             else if (_biDiAccessObj != null)
-                biDiStatus = BiDirInfoStatus.Ok;
+                biDiStatus = BiDirInfoStatus.Available;
 
             return biDiStatus;
         }
@@ -801,10 +801,10 @@ namespace QUARORIO.Printers
                     printStatus = PrinterStatusEnum.Ready;
                     break;
                 case 5 /* InUse */:
-                    printStatus = PrinterStatusEnum.PrinterPaused;
+                    printStatus = PrinterStatusEnum.Paused;
                     break;
                 case 6: /* Mainenance */
-                    printStatus = PrinterStatusEnum.CleaningNozzle;
+                    printStatus = PrinterStatusEnum.Cleaning;
                     break;
                 case 7 /* Calibration */:
                     printStatus = PrinterStatusEnum.PrinterInUse;

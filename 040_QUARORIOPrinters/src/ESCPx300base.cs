@@ -569,7 +569,7 @@ namespace QUARORIO.Printers
                 if (Media.PaperSize == System.Guid.Empty)
                 {
                     result.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Roll, PaperPath.Roll);
-                    result.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Manual, PaperPath.Manual);
+                    result.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Manual, PaperPath.ManualFeed);
                     _paperPath = PaperPath.Roll;
                     return result;
                 }
@@ -583,10 +583,10 @@ namespace QUARORIO.Printers
                 }
                 else
                 {
-                    result.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Manual, PaperPath.Manual);
-                    if (_paperPath != PaperPath.Manual)
+                    result.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Manual, PaperPath.ManualFeed);
+                    if (_paperPath != PaperPath.ManualFeed)
                     {
-                        _paperPath = PaperPath.Manual;
+                        _paperPath = PaperPath.ManualFeed;
                     }
                 }
 

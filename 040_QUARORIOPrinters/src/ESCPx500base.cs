@@ -345,7 +345,7 @@ namespace QUARORIO.Printers
                 if (Media.PaperSize == Guid.Empty)
                 {
                     items.Add(Resources.PaperPath_Roll, PaperPath.Roll);
-                    items.Add(Resources.PaperPath_Manual, PaperPath.Manual);
+                    items.Add(Resources.PaperPath_Manual, PaperPath.ManualFeed);
 
                     // default
                     _paperPath = PaperPath.Roll;
@@ -363,10 +363,10 @@ namespace QUARORIO.Printers
                 else
                 {
                     // reset the stored value
-                    items.Add(Resources.PaperPath_Manual, PaperPath.Manual);
+                    items.Add(Resources.PaperPath_Manual, PaperPath.ManualFeed);
 
-                    if (_paperPath != PaperPath.Manual)
-                        _paperPath = PaperPath.Manual;
+                    if (_paperPath != PaperPath.ManualFeed)
+                        _paperPath = PaperPath.ManualFeed;
                 }
 
                 return items;

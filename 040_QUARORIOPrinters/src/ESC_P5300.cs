@@ -383,7 +383,7 @@ namespace QUARORIO.Printers
                 if (Media.PaperSize == Guid.Empty)
                 {
                     items.Add(Resources.PaperPath_Roll, CP.Printer.PaperPath.Roll);
-                    items.Add(Resources.PaperPath_ManualTop, CP.Printer.PaperPath.Manual);
+                    items.Add(Resources.PaperPath_ManualTop, CP.Printer.PaperPath.ManualFeed);
                     items.Add(Resources.PaperPath_Cassette, CP.Printer.PaperPath.Cassette);
                     _paperPath = CP.Printer.PaperPath.Roll;
                     return items;
@@ -400,10 +400,10 @@ namespace QUARORIO.Printers
                 else
                 {
                     items.Add(Resources.PaperPath_Cassette, CP.Printer.PaperPath.Cassette);
-                    items.Add(Resources.PaperPath_Manual, CP.Printer.PaperPath.Manual);
+                    items.Add(Resources.PaperPath_Manual, CP.Printer.PaperPath.ManualFeed);
                     // On sheet paper only Manual and Cassette are kept; any other stored path
                     // becomes Cassette.
-                    if (_paperPath != CP.Printer.PaperPath.Manual && _paperPath != CP.Printer.PaperPath.Cassette)
+                    if (_paperPath != CP.Printer.PaperPath.ManualFeed && _paperPath != CP.Printer.PaperPath.Cassette)
                         _paperPath = CP.Printer.PaperPath.Cassette;
                 }
                 return items;
@@ -558,7 +558,7 @@ namespace QUARORIO.Printers
             // unknown with no errors.
             if (CurrentConnection.ConnectType != ConnectionType.TCPIPNamedPrinter)
             {
-                _printStatus = CP.Printer.PrinterStatusEnum.UnknownStatus;
+                _printStatus = CP.Printer.PrinterStatusEnum.Unknown;
                 ClearAllErrors();
             }
         }
@@ -608,7 +608,7 @@ namespace QUARORIO.Printers
             // Connection types other than TCP/IP named printer never show ink set mismatches.
             if (CurrentConnection.ConnectType != ConnectionType.TCPIPNamedPrinter)
             {
-                _printStatus = CP.Printer.PrinterStatusEnum.UnknownStatus;
+                _printStatus = CP.Printer.PrinterStatusEnum.Unknown;
                 ClearAllErrors();
                 return;
             }
@@ -642,7 +642,7 @@ namespace QUARORIO.Printers
         {
             if (CurrentConnection.ConnectType != ConnectionType.TCPIPNamedPrinter)
             {
-                _printStatus = CP.Printer.PrinterStatusEnum.UnknownStatus;
+                _printStatus = CP.Printer.PrinterStatusEnum.Unknown;
                 ClearAllErrors();
                 return;
             }

@@ -305,7 +305,7 @@ namespace QUARORIO.Printers
                         _status = QUARORIO.CP.Printer.PrinterStatusEnum.PrintActive;
                         break;
                     case 3:
-                        _status = QUARORIO.CP.Printer.PrinterStatusEnum.Cancelling;
+                        _status = QUARORIO.CP.Printer.PrinterStatusEnum.CancelingPrint;
                         break;
                     case 4:
                         _status = QUARORIO.CP.Printer.PrinterStatusEnum.Aborting;
@@ -323,7 +323,7 @@ namespace QUARORIO.Printers
                         _status = QUARORIO.CP.Printer.PrinterStatusEnum.JobReceiving;
                         break;
                     case 11:
-                        _status = QUARORIO.CP.Printer.PrinterStatusEnum.PrintPaused;
+                        _status = QUARORIO.CP.Printer.PrinterStatusEnum.Paused;
                         break;
                     case 12:
                         _status = QUARORIO.CP.Printer.PrinterStatusEnum.IdJobReceiving;

@@ -292,7 +292,7 @@ namespace QUARORIO.Printers
                 // if a serialized file holds another value.
                 if (MaintenanceFunctions.EpsonAutoNozzleCleanBeforePrint != _maintenanceFct)
                 {
-                    return MaintenanceFunctions.NoMaintenance;
+                    return MaintenanceFunctions.No;
                 }
                 return _maintenanceFct;
             }
@@ -310,7 +310,7 @@ namespace QUARORIO.Printers
         {
             return new QUARORIO.Tools.Attributes.QUARORIOPropertyItemCollection
                                 {
-                                    { QUARORIO.Localized.Resources.Properties.Resources.MaintencanceFct_No, MaintenanceFunctions.NoMaintenance},
+                                    { QUARORIO.Localized.Resources.Properties.Resources.MaintencanceFct_No, MaintenanceFunctions.No},
                                     { QUARORIO.Localized.Resources.Properties.Resources.AutoNozzleClean, MaintenanceFunctions.EpsonAutoNozzleCleanBeforePrint}
                                 };
         }
@@ -442,11 +442,11 @@ namespace QUARORIO.Printers
 
                 case 1:                    // unknown
                 case 2:                    // warning
-                    tmpState = CP.Printer.PrinterStatusEnum.OfflineState;
+                    tmpState = CP.Printer.PrinterStatusEnum.Offline;
                     break;
 
                 case 3:                    // testing
-                    tmpState = CP.Printer.PrinterStatusEnum.ReadyState;
+                    tmpState = CP.Printer.PrinterStatusEnum.Ready;
                     break;
 
                 case 4:                    // down
@@ -468,7 +468,7 @@ namespace QUARORIO.Printers
 
             if ((additionalError & 0x0002) != 0)						// Maintenance Mode
             {
-                tmpState = CP.Printer.PrinterStatusEnum.OfflineState;
+                tmpState = CP.Printer.PrinterStatusEnum.Offline;
             }
 
             if ((additionalError & 0x0004) != 0)						//Cover Open (Including Printer Cover Open)
@@ -483,12 +483,12 @@ namespace QUARORIO.Printers
 
             if ((additionalError & 0x0010) != 0)						//Paper Jam (Including Multi Feeds)
             {
-                tmpError |= CP.Printer.PrinterErrorStatus.Error | CP.Printer.PrinterErrorStatus.PaperJam;
+                tmpError |= CP.Printer.PrinterErrorStatus.Error | CP.Printer.PrinterErrorStatus.InternalMediaJam;
             }
 
             if ((additionalError & 0x0020) != 0)						// Out of Paper (Including Paper Out)
             {
-                tmpError |= CP.Printer.PrinterErrorStatus.OutOfPaper;
+                tmpError |= CP.Printer.PrinterErrorStatus.MediaOut;
             }
 
             if ((additionalError & 0x0040) != 0)						// Out of Ink (Ink End)
@@ -796,7 +796,7 @@ namespace QUARORIO.Printers
                                 // 19), and after that it is reported as state 0. For example, at 2
                                 // minutes it is still sleeping, and at 3 minutes it goes to state
                                 // 0.
-                                if (_printStatus == CP.Printer.PrinterStatusEnum.SleepingState)
+                                if (_printStatus == CP.Printer.PrinterStatusEnum.Sleeping)
                                 {
                                     if (System.DateTime.MinValue == _sleepingTime)
                                     {

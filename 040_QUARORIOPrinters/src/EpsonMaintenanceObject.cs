@@ -156,7 +156,7 @@ namespace QUARORIO.Printers
 		[QUARORIODisplay("Nozzle Test", "Utilities", "Test the nozzle pattern.",
 			Priority = 4, ResourceType = typeof(Resources), DisplayNameSearchValue = "NozzleTest", CategoryNameSearchValue = "Utilities", DisplayDescriptionSearchValue = "")]
 		[QUARORIOEnumGroup("Maintenance")]
-		[Maintenance(MaintenanceFunctions.NozzleTest)]
+		[Maintenance(MaintenanceFunctions.PrintNozzlePattern)]
 		public string NozzleTest
 		{
 			get
@@ -212,7 +212,7 @@ namespace QUARORIO.Printers
 		[QUARORIODisplay("Clean Heads", "Utilities", "Clean the print heads.",
 			Priority = 3, ResourceType = typeof(Resources), DisplayNameSearchValue = "CleanHeads", CategoryNameSearchValue = "Utilities", DisplayDescriptionSearchValue = "")]
 		[QUARORIOEnumGroup("Maintenance")]
-		[Maintenance(MaintenanceFunctions.CleanHeads)]
+		[Maintenance(MaintenanceFunctions.CleanPrintHeads)]
 		public string CleanHeads
 		{
 			get
@@ -239,7 +239,7 @@ namespace QUARORIO.Printers
 		[QUARORIODisplay("Power Clean Heads", "Utilities", "Power print head cleaning.",
 			Priority = 2, ResourceType = typeof(Resources), DisplayNameSearchValue = "PowerCleanHeads", CategoryNameSearchValue = "Utilities", DisplayDescriptionSearchValue = "")]
 		[QUARORIOEnumGroup("Maintenance")]
-		[Maintenance(MaintenanceFunctions.PowerCleaning)]
+		[Maintenance(MaintenanceFunctions.PowerCleanPrintHeads)]
 		public string PowerCleanHeads
 		{
 			get

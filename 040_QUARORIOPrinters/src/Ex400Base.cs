@@ -44,9 +44,9 @@ namespace QUARORIO.Printers
                 QUARORIOPropertyItemCollection colormodes = new QUARORIOPropertyItemCollection();
 
                 // Only 4-color mode is offered, and it is forced as the selection on every call.
-                colormodes.Add(Resources.ColMode_4c, QUARORIO.CP.Printer.ColorModes.ColMode_4c);
+                colormodes.Add(Resources.ColMode_4c, QUARORIO.CP.Printer.ColorModes.mode4Colors);
 
-                _color = QUARORIO.CP.Printer.ColorModes.ColMode_4c;
+                _color = QUARORIO.CP.Printer.ColorModes.mode4Colors;
 
                 return colormodes;
             }

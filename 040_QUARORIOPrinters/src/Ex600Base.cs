@@ -68,11 +68,11 @@ namespace QUARORIO.Printers
             {			//Definition of the  color modes
                 QUARORIOPropertyItemCollection colormodes = new QUARORIOPropertyItemCollection();
 
-                colormodes.Add(Resources.ColMode_4c, QUARORIO.CP.Printer.ColorModes.ColMode_4c);
+                colormodes.Add(Resources.ColMode_4c, QUARORIO.CP.Printer.ColorModes.mode4Colors);
                 colormodes.Add(Resources.ColMode_7c, QUARORIO.CP.Printer.ColorModes.ColMode_7c);
 
                 // Any stored color other than 4c or 7c is replaced by 7c.
-                if ((_color != QUARORIO.CP.Printer.ColorModes.ColMode_4c) &&
+                if ((_color != QUARORIO.CP.Printer.ColorModes.mode4Colors) &&
                     (_color != QUARORIO.CP.Printer.ColorModes.ColMode_7c))
                 {	//Wrong type detected
                     _color = QUARORIO.CP.Printer.ColorModes.ColMode_7c;

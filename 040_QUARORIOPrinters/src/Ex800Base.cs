@@ -65,14 +65,14 @@ namespace QUARORIO.Printers
             {			//Definition of the  color modes
                 QUARORIOPropertyItemCollection colormodes = new QUARORIOPropertyItemCollection();
 
-                colormodes.Add(Resources.ColMode_4c, ColorModes.ColMode_4c);
-                colormodes.Add(Resources.ColMode_8c, ColorModes.ColMode_8c);
+                colormodes.Add(Resources.ColMode_4c, ColorModes.mode4Colors);
+                colormodes.Add(Resources.ColMode_8c, ColorModes.mode8Colors);
 
                 // Any stored color other than 4c or 8c is replaced by 8c.
-                if ((_color != ColorModes.ColMode_4c) &&
-                    (_color != ColorModes.ColMode_8c))
+                if ((_color != ColorModes.mode4Colors) &&
+                    (_color != ColorModes.mode8Colors))
                 {	//Wrong type detected
-                    _color = ColorModes.ColMode_8c;
+                    _color = ColorModes.mode8Colors;
                 }
 
                 return colormodes;

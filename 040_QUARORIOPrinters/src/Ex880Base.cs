@@ -149,7 +149,7 @@ namespace QUARORIO.Printers
 				InitBiDiAccessObject(true);
 			}
 			else if( biDirInfoStatus == BiDirInfoStatus.RemoteAccessMode ||
-					 biDirInfoStatus == BiDirInfoStatus.UnknownState ||
+					 biDirInfoStatus == BiDirInfoStatus.Unknown ||
 					 biDirInfoStatus == BiDirInfoStatus.ErrorState ||
 					 biDirInfoStatus == BiDirInfoStatus.NoStatusInfoAvailable )
 			{
@@ -395,7 +395,7 @@ namespace QUARORIO.Printers
 				{
 					// Ink is only requested over an online channel; this method never opens the
 					// channel itself, that is left to the status poll.
-					if( _biDiOnlineStatus != BiDirInfoOnlineStatus.Online )
+					if( _biDiOnlineStatus != BiDirInfoOnlineStatus.OnLine )
 						return false;
 				}
 
@@ -461,7 +461,7 @@ namespace QUARORIO.Printers
 		{
 			BiDirInfoOnlineStatus bios = BiDirInfoOnlineStatus.OfflineByError;
 			if( GetStatus() == BiDirInfoStatus.BiDirMode )
-				bios = BiDirInfoOnlineStatus.Online;
+				bios = BiDirInfoOnlineStatus.OnLine;
 
 			return bios;
 		}
@@ -553,14 +553,14 @@ namespace QUARORIO.Printers
 				// Four-colour mode is only offered at mode 1 (720 dpi); every other mode is
 				// eight-colour only.
 				if( _mode == 1 )
-					ret.Add(Resources.ColMode_4c, ColorModes.FourColor);
+					ret.Add(Resources.ColMode_4c, ColorModes.mode4Colors);
 
-				ret.Add(Resources.ColMode_8c, ColorModes.EightColor);
+				ret.Add(Resources.ColMode_8c, ColorModes.mode8Colors);
 
 				// Reset the colour to eight-colour when it is neither offered value, or when it is
 				// four-colour but the mode is not 1.
-				if( (_color != ColorModes.EightColor && _color != ColorModes.FourColor) || ((_mode != 1) && (_color == ColorModes.FourColor)) )
-					_color = ColorModes.EightColor;
+				if( (_color != ColorModes.mode8Colors && _color != ColorModes.mode4Colors) || ((_mode != 1) && (_color == ColorModes.mode4Colors)) )
+					_color = ColorModes.mode8Colors;
 
 				return ret;
 			}

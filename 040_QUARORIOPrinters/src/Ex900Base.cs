@@ -206,7 +206,7 @@ namespace QUARORIO.Printers
 
             // The error state is reset to none when leaving TCP/IP polling, so a stale
             // communication error is not kept.
-            this.CheckErrorState(PrinterErrorStatus.NO_ERROR);
+            this.CheckErrorState(PrinterErrorStatus.NoError);
 
             this.CloseBiDiConnection();
         }
@@ -218,7 +218,7 @@ namespace QUARORIO.Printers
             BiDirInfoStatus retVal = CheckBiDiConnectionConditions(true);
             switch(retVal)
             {
-            case BiDirInfoStatus.Ok:
+            case BiDirInfoStatus.Available:
                 this.InitBiDiAccessObject(true);
                 break;
             case BiDirInfoStatus.SpoolerPluginMissing:
@@ -441,9 +441,9 @@ namespace QUARORIO.Printers
         {
             return new QUARORIOPropertyItemCollection()
             {
-                new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.MaintencanceFct_No, MaintenanceFunctions.No_Maintenance),
-                new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.AutoNozzleClean, MaintenanceFunctions.Autonozzleclean),
-                new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.SmartNozzleClean, MaintenanceFunctions.Smart_Nozzle_Clean),
+                new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.MaintencanceFct_No, MaintenanceFunctions.No),
+                new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.AutoNozzleClean, MaintenanceFunctions.AutomaticNozzleClean),
+                new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.SmartNozzleClean, MaintenanceFunctions.SmartNozzleClean),
             };
         }
 
@@ -482,7 +482,7 @@ namespace QUARORIO.Printers
             // When bidirectional access is not possible, the link is closed; on a spooler
             // connection with a spooler name, a remote object is created for spooler access, but
             // false is still returned.
-            if(this.CheckBiDiConnectionConditions(true) != BiDirInfoStatus.Ok)
+            if(this.CheckBiDiConnectionConditions(true) != BiDirInfoStatus.Available)
             {
                 this.CloseBiDiConnection();
 
@@ -565,7 +565,7 @@ namespace QUARORIO.Printers
             {
                 lock (this._statusLock)
                 {
-                    this._printStatus = PrinterStatusEnum.PS_OFFLINE;
+                    this._printStatus = PrinterStatusEnum.Offline;
                     this._printerError = PrinterErrorStatus.COMMUNICATION_ERROR;
 
                     if (this._statusTimer != null)
@@ -735,7 +735,7 @@ namespace QUARORIO.Printers
         public override BiDirInfoOnlineStatus GetOnLineStatus()
         {
             BiDirInfoOnlineStatus retVal = BiDirInfoOnlineStatus.NoAdress;
-            if (this.GetStatus() == BiDirInfoStatus.Ok)
+            if (this.GetStatus() == BiDirInfoStatus.Available)
             {
                 retVal = BiDirInfoOnlineStatus.Ok;
             }
@@ -754,7 +754,7 @@ namespace QUARORIO.Printers
             }
             else if (this._biDiAccessObj != null)
             {
-                retVal = BiDirInfoStatus.Ok;
+                retVal = BiDirInfoStatus.Available;
             }
 
             return retVal;
@@ -822,38 +822,38 @@ namespace QUARORIO.Printers
         #region Set Printer Status and Error Status
         protected override void SetPrinterStateAndError(int deviceState, int printerState, int additionalError)
         {
-            PrinterStatusEnum psStatus = PrinterStatusEnum.PS_OFFLINE;
+            PrinterStatusEnum psStatus = PrinterStatusEnum.Offline;
             PrinterExtendedErrorStatus psError = PrinterExtendedErrorStatus.NoError;
 
             // Printer states not listed here leave the status at offline.
             switch (printerState)
             {
                 case 0:
-                    psStatus = PrinterStatusEnum.PS_PRINTER_ERROR;
+                    psStatus = PrinterStatusEnum.Error;
                     break;
                 case 3:
-                    psStatus = PrinterStatusEnum.PS_PRINTING;
+                    psStatus = PrinterStatusEnum.Printing;
                     break;
                 case 4:
-                    psStatus = PrinterStatusEnum.PS_IDLE;
+                    psStatus = PrinterStatusEnum.Idle;
                     break;
                 case 6:
-                    psStatus = PrinterStatusEnum.PS_WAITING;
+                    psStatus = PrinterStatusEnum.Waiting;
                     break;
                 case 7:
-                    psStatus = PrinterStatusEnum.PS_PAUSED;
+                    psStatus = PrinterStatusEnum.Paused;
                     break;
                 case 12:
                     psStatus = PrinterStatusEnum.PS_WARMING_UP;
                     break;
                 case 15:
-                    psStatus = PrinterStatusEnum.PS_BUSY;
+                    psStatus = PrinterStatusEnum.Busy;
                     break;
             }
 
             // Error codes are evaluated only when the printer reports state 0; any other state
             // clears all recorded errors.
-            if (psStatus == PrinterStatusEnum.PS_PRINTER_ERROR)
+            if (psStatus == PrinterStatusEnum.Error)
             {
                 switch (additionalError)
                 {

@@ -111,7 +111,7 @@ namespace QUARORIO.Printers
             CategoryNameSearchValue = "Utilities",
             DisplayDescriptionSearchValue = "")]
         [QUARORIOEnumGroupAttribute("Maintenance")]
-        [Maintenance(MaintenanceFunctions.AutomaticNozzleCleaning)]
+        [Maintenance(MaintenanceFunctions.AutomaticNozzleClean)]
         public override string CheckCleanHeads
         {
             get

@@ -69,11 +69,11 @@ namespace QUARORIO.Printers
             public override QUARORIOPropertyItemCollection GetColors(object target, PropertyInfo property)
             {
                 QUARORIOPropertyItemCollection retVal = new QUARORIOPropertyItemCollection();
-                retVal.Add(QUARORIO.Localized.Resources.Properties.Resources.ColMode_4c, ColorModes.Colors4);
-                retVal.Add(QUARORIO.Localized.Resources.Properties.Resources.ColMode_6c, ColorModes.Colors6);
+                retVal.Add(QUARORIO.Localized.Resources.Properties.Resources.ColMode_4c, ColorModes.mode4Colors);
+                retVal.Add(QUARORIO.Localized.Resources.Properties.Resources.ColMode_6c, ColorModes.mode6Colors);
                 // Every call resets the colour mode to four colours, replacing any earlier
                 // six-colour choice.
-                _color = ColorModes.Colors4;
+                _color = ColorModes.mode4Colors;
                 return retVal;
             }
 

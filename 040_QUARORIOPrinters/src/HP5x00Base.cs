@@ -76,13 +76,13 @@ namespace QUARORIO.Printers
             {
                 QUARORIOPropertyItemCollection rv = new QUARORIOPropertyItemCollection();
 
-                rv.Add(Resources.ColMode_4c, ColorModes.KCMY);
+                rv.Add(Resources.ColMode_4c, ColorModes.mode4Colors);
                 rv.Add(Resources.ColMode_6c, ColorModes.KLcLmCyMy);
                 rv.Add(Resources.ColMode_6cD, ColorModes.KLcLmCyMyX);
                 
                 // A color mode not in the three listed ones resets to six colors, keeping the
                 // selection within the offered list.
-                if(_color != ColorModes.KCMY && _color != ColorModes.KLcLmCyMy && _color != ColorModes.KLcLmCyMyX)
+                if(_color != ColorModes.mode4Colors && _color != ColorModes.KLcLmCyMy && _color != ColorModes.KLcLmCyMyX)
                     _color = ColorModes.KLcLmCyMy;
 
                 return rv;

@@ -70,8 +70,8 @@ namespace QUARORIO.Printers
 			{
 				QUARORIOPropertyItemCollection rv = new QUARORIOPropertyItemCollection();
                 
-                rv.Add(Resources.ColMode_4c, ColorModes.KCMY);     
-				_color = ColorModes.KCMY;
+                rv.Add(Resources.ColMode_4c, ColorModes.mode4Colors);     
+				_color = ColorModes.mode4Colors;
 
                return rv;
 			}
@@ -94,7 +94,7 @@ namespace QUARORIO.Printers
                 if (Media.PaperSize == Guid.Empty)
                 {
                     rv.Add(Resources.PaperPath_Roll, PaperPath.InDeviceRoll);
-                    rv.Add(Resources.PaperPath_Manual, PaperPath.Manual);
+                    rv.Add(Resources.PaperPath_Manual, PaperPath.ManualFeed);
 
                     _paperPath = PaperPath.InDeviceRoll;
                     return rv;
@@ -112,8 +112,8 @@ namespace QUARORIO.Printers
                 }
                 else
                 {
-                    rv.Add(Resources.PaperPath_Manual, PaperPath.Manual);
-                    _paperPath = PaperPath.Manual;
+                    rv.Add(Resources.PaperPath_Manual, PaperPath.ManualFeed);
+                    _paperPath = PaperPath.ManualFeed;
                 }
 
                 

@@ -230,7 +230,7 @@ namespace QUARORIO.Printers
 			// only spooler connections keep the status from polling.
 			if (CurrentConnection.ConnectType != ConnectionType.SPOOLER)
 			{
-				_printStatus = PrinterStatusEnum.READY;
+				_printStatus = PrinterStatusEnum.Ready;
 				ClearAllErrors();
 				return;
 			}
@@ -606,7 +606,7 @@ namespace QUARORIO.Printers
 				{
 					// Position of media type in printer.
 					results.Add(Resources.PaperPath_Roll, CP.Printer.PaperPath.Roll);
-					results.Add(Resources.PaperPath_Manual, CP.Printer.PaperPath.Manual);
+					results.Add(Resources.PaperPath_Manual, CP.Printer.PaperPath.ManualFeed);
 					_paperPath = CP.Printer.PaperPath.Roll;
 					return results;
 				}
@@ -620,11 +620,11 @@ namespace QUARORIO.Printers
 				}
 				else
 				{
-					results.Add(Resources.PaperPath_Manual, CP.Printer.PaperPath.Manual);
+					results.Add(Resources.PaperPath_Manual, CP.Printer.PaperPath.ManualFeed);
 
-					if (_paperPath != CP.Printer.PaperPath.Manual)
+					if (_paperPath != CP.Printer.PaperPath.ManualFeed)
 					{
-						_paperPath = CP.Printer.PaperPath.Manual;
+						_paperPath = CP.Printer.PaperPath.ManualFeed;
 					}
 				}
 

@@ -43,13 +43,13 @@ namespace QUARORIO.Printers
         /// the property getters can run on different threads.
         /// </summary>
         protected readonly object _statusLock = new object();
-        protected QUARORIO.CP.Printer.PrinterStatusEnum _printStatus = QUARORIO.CP.Printer.PrinterStatusEnum.UNKOWN;
+        protected QUARORIO.CP.Printer.PrinterStatusEnum _printStatus = QUARORIO.CP.Printer.PrinterStatusEnum.Unknown;
         protected QUARORIO.CP.Printer.PrinterErrorStatus _printerError;
         /// <summary>
         /// Holds the most recent decoded state even while _printStatus is frozen by a paper-mode
         /// job removal, so the real state is not lost.
         /// </summary>
-        protected QUARORIO.CP.Printer.PrinterStatusEnum _printStatusSaved = QUARORIO.CP.Printer.PrinterStatusEnum.UNKOWN;
+        protected QUARORIO.CP.Printer.PrinterStatusEnum _printStatusSaved = QUARORIO.CP.Printer.PrinterStatusEnum.Unknown;
         protected List<QUARORIO.CP.Printer.InkBiDirItem> _inkInfo;
         /// <summary>
         /// Loaded roll width in millimetres; 0 means not yet reported and turns off media-size text
@@ -211,11 +211,11 @@ namespace QUARORIO.Printers
                             item.InkColor = Color.White;
                             item.DisplayName = Resources.InkCol_MaintenanceTank;
                             break;
-                        case QUARORIO.CP.Printer.InkColorEnum.ChromaticRed:
+                        case QUARORIO.CP.Printer.InkColorEnum.Chromaticred:
                             item.InkColor = Color.Red;
                             item.DisplayName = Resources.InkCol_ChromaticRed;
                             break;
-                        case QUARORIO.CP.Printer.InkColorEnum.ChromaticGreen:
+                        case QUARORIO.CP.Printer.InkColorEnum.Chromaticgreen:
                             item.InkColor = Color.Green;
                             item.DisplayName = Resources.InkCol_ChromaticGreen;
                             break;
@@ -223,7 +223,7 @@ namespace QUARORIO.Printers
                             item.InkColor = Color.Black;
                             item.DisplayName = Resources.InkCol_PhotoBlack;
                             break;
-                        case QUARORIO.CP.Printer.InkColorEnum.ChromaticBlue:
+                        case QUARORIO.CP.Printer.InkColorEnum.Chromaticblue:
                             item.InkColor = Color.Blue;
                             item.DisplayName = Resources.InkCol_ChromaticBlue;
                             break;
@@ -320,29 +320,29 @@ namespace QUARORIO.Printers
 
             lock (_statusLock)
             {
-                QUARORIO.CP.Printer.PrinterStatusEnum status = QUARORIO.CP.Printer.PrinterStatusEnum.UNKOWN;
+                QUARORIO.CP.Printer.PrinterStatusEnum status = QUARORIO.CP.Printer.PrinterStatusEnum.Unknown;
                 // Maps the printer's numeric state codes to PrinterStatusEnum; unlisted codes,
                 // such as 1, 8 or 9, become UNKOWN.
                 switch (printerState)
                 {
                     case 0:
-                        status = QUARORIO.CP.Printer.PrinterStatusEnum.OFFLINE;
+                        status = QUARORIO.CP.Printer.PrinterStatusEnum.Offline;
                         break;
 
                     case 2:
-                        status = QUARORIO.CP.Printer.PrinterStatusEnum.BUSY;
+                        status = QUARORIO.CP.Printer.PrinterStatusEnum.Busy;
                         break;
 
                     case 3:
-                        status = QUARORIO.CP.Printer.PrinterStatusEnum.PRINTING;
+                        status = QUARORIO.CP.Printer.PrinterStatusEnum.Printing;
                         break;
 
                     case 4:
-                        status = QUARORIO.CP.Printer.PrinterStatusEnum.READY;
+                        status = QUARORIO.CP.Printer.PrinterStatusEnum.Ready;
                         break;
 
                     case 5:
-                        status = QUARORIO.CP.Printer.PrinterStatusEnum.SLEEPING;
+                        status = QUARORIO.CP.Printer.PrinterStatusEnum.Sleeping;
                         break;
 
                     case 6:
@@ -354,7 +354,7 @@ namespace QUARORIO.Printers
                         break;
 
                     case 10:
-                        status = QUARORIO.CP.Printer.PrinterStatusEnum.PRINT_READY;
+                        status = QUARORIO.CP.Printer.PrinterStatusEnum.Ready;
                         break;
 
                     case 11:
@@ -362,7 +362,7 @@ namespace QUARORIO.Printers
                         break;
 
                     case 12:
-                        status = QUARORIO.CP.Printer.PrinterStatusEnum.INIT;
+                        status = QUARORIO.CP.Printer.PrinterStatusEnum.Initializing;
                         break;
 
                     case 14:
@@ -370,7 +370,7 @@ namespace QUARORIO.Printers
                         break;
 
                     case 15:
-                        status = QUARORIO.CP.Printer.PrinterStatusEnum.INITIALIZING;
+                        status = QUARORIO.CP.Printer.PrinterStatusEnum.Initializing;
                         break;
 
                     case 18:
@@ -382,7 +382,7 @@ namespace QUARORIO.Printers
                         break;
 
                     default:
-                        status = QUARORIO.CP.Printer.PrinterStatusEnum.UNKOWN;
+                        status = QUARORIO.CP.Printer.PrinterStatusEnum.Unknown;
                         break;
                 }
 
@@ -401,7 +401,7 @@ namespace QUARORIO.Printers
             {
                 // Error codes are only read while the printer reports OFFLINE; any other state
                 // clears all errors, so errors depend on UpdateStatus having run first.
-                if (_printStatus == QUARORIO.CP.Printer.PrinterStatusEnum.OFFLINE)
+                if (_printStatus == QUARORIO.CP.Printer.PrinterStatusEnum.Offline)
                 {
                     QUARORIO.CP.Printer.PrinterExtendedErrorStatus errorEx = QUARORIO.CP.Printer.PrinterExtendedErrorStatus.NoError;
 

@@ -34,19 +34,19 @@ namespace QUARORIO.Printers
 			switch (idx)
             {
                 case 1:
-                    rv = InkColorEnum.LM;
+                    rv = InkColorEnum.LightMagenta;
                     break;
 
                 case 2:
-                    rv = InkColorEnum.LK;
+                    rv = InkColorEnum.LightBlack;
                     break;
 
                 case 3:
-                    rv = InkColorEnum.Y;
+                    rv = InkColorEnum.Yellow;
                     break;
                 
                 case 4:
-                    rv = InkColorEnum.M;
+                    rv = InkColorEnum.Magenta;
 					break;
 
 				case 5:
@@ -58,11 +58,11 @@ namespace QUARORIO.Printers
 					break;
 				
 				case 7:
-					rv = InkColorEnum.LC;
+					rv = InkColorEnum.LightCyan;
 					break;
 
 				case 8:
-					rv = InkColorEnum.C;
+					rv = InkColorEnum.Cyan;
 					break;
 			}
 			return rv;
@@ -76,23 +76,23 @@ namespace QUARORIO.Printers
 			int rv = -1;
 			switch (col)
 			{
-				case InkColorEnum.C:
+				case InkColorEnum.Cyan:
 					rv = 7;
 					break;
 								
-				case InkColorEnum.M:
+				case InkColorEnum.Magenta:
 					rv = 3;
 					break;
 
-				case InkColorEnum.LM:
+				case InkColorEnum.LightMagenta:
 					rv = 0;
 					break;
 
-				case InkColorEnum.Y:
+				case InkColorEnum.Yellow:
 					rv = 2;
 					break;
 				
-				case InkColorEnum.LK:
+				case InkColorEnum.LightBlack:
 					rv = 1;
 					break;
 
@@ -104,7 +104,7 @@ namespace QUARORIO.Printers
 					rv = 5;
 					break;
 
-				case InkColorEnum.LC:
+				case InkColorEnum.LightCyan:
 					rv = 6;
 					break;
 			}			
@@ -121,13 +121,13 @@ namespace QUARORIO.Printers
 			switch (idx)
 			{
 				case 1:
-					rv.Add(InkColorEnum.LM);
-					rv.Add(InkColorEnum.LK);
+					rv.Add(InkColorEnum.LightMagenta);
+					rv.Add(InkColorEnum.LightBlack);
 					break;
 				
 				case 2:
-					rv.Add(InkColorEnum.M);
-					rv.Add(InkColorEnum.Y);
+					rv.Add(InkColorEnum.Magenta);
+					rv.Add(InkColorEnum.Yellow);
 					break;
 				
 				case 3:
@@ -136,8 +136,8 @@ namespace QUARORIO.Printers
 					break;
 				
 				case 4:
-					rv.Add(InkColorEnum.C);
-					rv.Add(InkColorEnum.LC);
+					rv.Add(InkColorEnum.Cyan);
+					rv.Add(InkColorEnum.LightCyan);
 					break;
 				
 				default:

@@ -45,44 +45,44 @@ namespace QUARORIO.Printers
         /// </summary>
         protected override InkColorEnum GetColorOfCartridge(int idx)
         {
-            InkColorEnum retVal = InkColorEnum.icUNKNOWN;
+            InkColorEnum retVal = InkColorEnum.Unknown;
             switch(idx)
             {
                 case 1:
-                    retVal = InkColorEnum.icCyan;
+                    retVal = InkColorEnum.Cyan;
                     break;
                 case 2:
-                    retVal = InkColorEnum.icLtLtBlack;
+                    retVal = InkColorEnum.LightLightBlack;
                     break;
                 case 3:
-                    retVal = InkColorEnum.icLtBlack;
+                    retVal = InkColorEnum.LightBlack;
                     break;
                 case 4:
-                    retVal = InkColorEnum.icBlack;
+                    retVal = InkColorEnum.Black;
                     break;
                 case 5:
-                    retVal = InkColorEnum.icYellow;
+                    retVal = InkColorEnum.Yellow;
                     break;
                 case 6:
-                    retVal = InkColorEnum.icMagenta;
+                    retVal = InkColorEnum.Magenta;
                     break;
                 case 7:
-                    retVal = InkColorEnum.icLtMagenta;
+                    retVal = InkColorEnum.LightMagenta;
                     break;
                 case 8:
-                    retVal = InkColorEnum.icLtLtMagenta;
+                    retVal = InkColorEnum.LightLightMagenta;
                     break;
                 case 9:
-                    retVal = InkColorEnum.icLtLtCyan;
+                    retVal = InkColorEnum.LightLightCyan;
                     break;
                 case 10:
-                    retVal = InkColorEnum.icLtCyan;
+                    retVal = InkColorEnum.LightCyan;
                     break;
                 case 11:
-                    retVal = InkColorEnum.icGray;
+                    retVal = InkColorEnum.Gray;
                     break;
                 case 12:
-                    retVal = InkColorEnum.icLtGray;
+                    retVal = InkColorEnum.LightGray;
                     break;
             }
             return retVal;
@@ -97,40 +97,40 @@ namespace QUARORIO.Printers
             Int32 retVal = -1;
             switch (col)
             {
-                case InkColorEnum.icLtLtMagenta:
+                case InkColorEnum.LightLightMagenta:
                     retVal = 7;
                     break;
-                case InkColorEnum.icYellow:
+                case InkColorEnum.Yellow:
                     retVal = 4;
                     break;
-                case InkColorEnum.icLtMagenta:
+                case InkColorEnum.LightMagenta:
                     retVal = 6;
                     break;
-                case InkColorEnum.icMagenta:
+                case InkColorEnum.Magenta:
                     retVal = 5;
                     break;
-                case InkColorEnum.icLtLtCyan:
+                case InkColorEnum.LightLightCyan:
                     retVal = 8;
                     break;
-                case InkColorEnum.icLtCyan:
+                case InkColorEnum.LightCyan:
                     retVal = 9;
                     break;
-                case InkColorEnum.icLtLtBlack:
+                case InkColorEnum.LightLightBlack:
                     retVal = 1;
                     break;
-                case InkColorEnum.icGray:
+                case InkColorEnum.Gray:
                     retVal = 10;
                     break;
-                case InkColorEnum.icLtGray:
+                case InkColorEnum.LightGray:
                     retVal = 11;
                     break;
-                case InkColorEnum.icBlack:
+                case InkColorEnum.Black:
                     retVal = 3;
                     break;
-                case InkColorEnum.icLtBlack:
+                case InkColorEnum.LightBlack:
                     retVal = 2;
                     break;
-                case InkColorEnum.icCyan:
+                case InkColorEnum.Cyan:
                     retVal = 0;
                     break;
             }
@@ -147,33 +147,33 @@ namespace QUARORIO.Printers
             switch (idx)
             {
                 case 1:
-                    retVal.Add(InkColorEnum.icLtLtBlack);
-                    retVal.Add(InkColorEnum.icCyan);
+                    retVal.Add(InkColorEnum.LightLightBlack);
+                    retVal.Add(InkColorEnum.Cyan);
                     break;
 
                 case 2:
-                    retVal.Add(InkColorEnum.icBlack);
-                    retVal.Add(InkColorEnum.icLtBlack);
+                    retVal.Add(InkColorEnum.Black);
+                    retVal.Add(InkColorEnum.LightBlack);
                     break;
 
                 case 3:
-                    retVal.Add(InkColorEnum.icYellow);
-                    retVal.Add(InkColorEnum.icMagenta);
+                    retVal.Add(InkColorEnum.Yellow);
+                    retVal.Add(InkColorEnum.Magenta);
                     break;
 
                 case 4:
-                    retVal.Add(InkColorEnum.icLtLtMagenta);
-                    retVal.Add(InkColorEnum.icLtMagenta);
+                    retVal.Add(InkColorEnum.LightLightMagenta);
+                    retVal.Add(InkColorEnum.LightMagenta);
                     break;
 
                 case 5:
-                    retVal.Add(InkColorEnum.icLtLtCyan);
-                    retVal.Add(InkColorEnum.icLtCyan);
+                    retVal.Add(InkColorEnum.LightLightCyan);
+                    retVal.Add(InkColorEnum.LightCyan);
                     break;
 
                 case 6:
-                    retVal.Add(InkColorEnum.icGray);
-                    retVal.Add(InkColorEnum.icLtGray);
+                    retVal.Add(InkColorEnum.Gray);
+                    retVal.Add(InkColorEnum.LightGray);
                     break;
 
                 default:

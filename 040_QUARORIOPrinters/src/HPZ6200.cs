@@ -53,32 +53,32 @@ namespace QUARORIO.Printers
         /// </summary>
         protected override InkColorEnum GetColorOfCartridge(int idx)
         {
-            InkColorEnum retVal = InkColorEnum.icUNKNOWN;
+            InkColorEnum retVal = InkColorEnum.Unknown;
             switch(idx)
             {
                 case 1:
-                    retVal = InkColorEnum.icYellow;
+                    retVal = InkColorEnum.Yellow;
                     break;
                 case 2:
-                    retVal = InkColorEnum.icLtMagenta;
+                    retVal = InkColorEnum.LightMagenta;
                     break;
                 case 3:
-                    retVal = InkColorEnum.icLtLtCyan;
+                    retVal = InkColorEnum.LightLightCyan;
                     break;
                 case 4:
-                    retVal = InkColorEnum.icGray;
+                    retVal = InkColorEnum.Gray;
                     break;
                 case 5:
-                    retVal = InkColorEnum.icMagenta;
+                    retVal = InkColorEnum.Magenta;
                     break;
                 case 6:
-                    retVal = InkColorEnum.icLtLtMagenta;
+                    retVal = InkColorEnum.LightLightMagenta;
                     break;
                 case 7:
-                    retVal = InkColorEnum.icLtCyan;
+                    retVal = InkColorEnum.LightCyan;
                     break;
                 case 8:
-                    retVal = InkColorEnum.icLtGray;
+                    retVal = InkColorEnum.LightGray;
                     break;
             }
             return retVal;
@@ -96,25 +96,25 @@ namespace QUARORIO.Printers
                 case InkColorEnum.icLtLtGray:
                     retVal = 7;
                     break;
-                case InkColorEnum.icLtLtMagenta:
+                case InkColorEnum.LightLightMagenta:
                     retVal = 3;
                     break;
-                case InkColorEnum.icYellow:
+                case InkColorEnum.Yellow:
                     retVal = 0;
                     break;
-                case InkColorEnum.icLtMagenta:
+                case InkColorEnum.LightMagenta:
                     retVal = 2;
                     break;
-                case InkColorEnum.icMagenta:
+                case InkColorEnum.Magenta:
                     retVal = 1;
                     break;
-                case InkColorEnum.icLtLtCyan:
+                case InkColorEnum.LightLightCyan:
                     retVal = 4;
                     break;
-                case InkColorEnum.icLtCyan:
+                case InkColorEnum.LightCyan:
                     retVal = 5;
                     break;
-                case InkColorEnum.icGray:
+                case InkColorEnum.Gray:
                     retVal = 6;
                     break;
             }
@@ -131,43 +131,43 @@ namespace QUARORIO.Printers
             switch (idx)
             {
                 case 1:
-                    retVal.Add(InkColorEnum.icYellow);
-                    retVal.Add(InkColorEnum.icMagenta);
+                    retVal.Add(InkColorEnum.Yellow);
+                    retVal.Add(InkColorEnum.Magenta);
                     break;
 
                 case 2:
-                    retVal.Add(InkColorEnum.icYellow);
-                    retVal.Add(InkColorEnum.icMagenta);
+                    retVal.Add(InkColorEnum.Yellow);
+                    retVal.Add(InkColorEnum.Magenta);
                     break;
 
                 case 3:
-                    retVal.Add(InkColorEnum.icLtLtMagenta);
-                    retVal.Add(InkColorEnum.icLtMagenta);
+                    retVal.Add(InkColorEnum.LightLightMagenta);
+                    retVal.Add(InkColorEnum.LightMagenta);
                     break;
 
                 case 4:
-                    retVal.Add(InkColorEnum.icLtLtMagenta);
-                    retVal.Add(InkColorEnum.icLtMagenta);
+                    retVal.Add(InkColorEnum.LightLightMagenta);
+                    retVal.Add(InkColorEnum.LightMagenta);
                     break;
 
                 case 5:
-                    retVal.Add(InkColorEnum.icLtLtCyan);
-                    retVal.Add(InkColorEnum.icLtCyan);
+                    retVal.Add(InkColorEnum.LightLightCyan);
+                    retVal.Add(InkColorEnum.LightCyan);
                     break;
 
                 case 6:
-                    retVal.Add(InkColorEnum.icLtLtCyan);
-                    retVal.Add(InkColorEnum.icLtCyan);
+                    retVal.Add(InkColorEnum.LightLightCyan);
+                    retVal.Add(InkColorEnum.LightCyan);
                     break;
 
                 case 7:
                     retVal.Add(InkColorEnum.icLtLtGray);
-                    retVal.Add(InkColorEnum.icGray);
+                    retVal.Add(InkColorEnum.Gray);
                     break;
 
                 case 8:
                     retVal.Add(InkColorEnum.icLtLtGray);
-                    retVal.Add(InkColorEnum.icGray);
+                    retVal.Add(InkColorEnum.Gray);
                     break;
 
                 default:

@@ -401,7 +401,7 @@ namespace QUARORIO.Printers
                     }
                 }
                 //Set non BiDi online/offline status
-                CheckErrorState(PrinterErrorStatus.None);
+                CheckErrorState(PrinterErrorStatus.NoError);
 
                 CloseBiDiConnection();
                 _mediaSynced = false;
@@ -440,7 +440,7 @@ namespace QUARORIO.Printers
                         _biDiAdress = ((PrinterUSBConnection)CurrentConnection).SerialNr;
                     }
                     break;
-                case BiDirInfoStatus.Ok:
+                case BiDirInfoStatus.Available:
                     InitStatusObject(true);
                     InitPaperObject(true);
                     InitRemoteManagerObject(true);
@@ -600,7 +600,7 @@ namespace QUARORIO.Printers
         /// </summary>
         private void HandlePaperMismatch()
         {
-            if (GetStatus() != BiDirInfoStatus.Ok)
+            if (GetStatus() != BiDirInfoStatus.Available)
                 return;
 
             // The loaded medium is read by the media/ink poll thread. Until the first read the
@@ -836,7 +836,7 @@ namespace QUARORIO.Printers
             String serialNumber = String.Empty;
             String firmwareVersion = String.Empty;
             PrinterStatusEnum curStatus = PrinterStatusEnum.Standby;
-            PrinterErrorStatus errorStatus = PrinterErrorStatus.None;
+            PrinterErrorStatus errorStatus = PrinterErrorStatus.NoError;
             if (UpdateStatus(ref curStatus, ref errorStatus, ref serialNumber, ref firmwareVersion))
             {
                 lock (mStatusLock)
@@ -1004,7 +1004,7 @@ namespace QUARORIO.Printers
                 }
                 if (CheckBit(statusBit, 7) == true)
                 {
-                    errorStatus = PrinterErrorStatus.NoPaper;
+                    errorStatus = PrinterErrorStatus.MediaOut;
                 }
                 else if (CheckBit(statusBit, 3) == true)
                 {
@@ -1017,7 +1017,7 @@ namespace QUARORIO.Printers
                     _biDiStatusObj.getStatusInfoInt(STATUS_DEST_PRINT_ENG_STR, ref statusBit);
                     if (CheckBit(statusBit, 0) == true)
                     {
-                        errorStatus = PrinterErrorStatus.OutOfPaper;
+                        errorStatus = PrinterErrorStatus.MediaOut;
                     }
                     else if (CheckBit(statusBit, 1) == true)
                     {
@@ -1041,7 +1041,7 @@ namespace QUARORIO.Printers
                     }
                     else if (CheckBit(statusBit, 18) == true)
                     {
-                        errorStatus = PrinterErrorStatus.PaperMispositioned;
+                        errorStatus = PrinterErrorStatus.MediaMispositioned;
                     }
                     else if (CheckBit(statusBit, 20) == true)
                     {
@@ -1076,7 +1076,7 @@ namespace QUARORIO.Printers
                         }
                         else if (CheckBit(statusBit, 2) == true)
                         {
-                            errorStatus = PrinterErrorStatus.MediaJam;
+                            errorStatus = PrinterErrorStatus.InternalMediaJam;
                         }
                         else if (CheckBit(statusBit, 3) == true)
                         {
@@ -1209,7 +1209,7 @@ namespace QUARORIO.Printers
             {
                 // Media and ink are only read while the base class reports bidirectional
                 // communication as online.
-                if (_biDiOnlineStatus != BiDirInfoOnlineStatus.Online)
+                if (_biDiOnlineStatus != BiDirInfoOnlineStatus.OnLine)
                     return false;
 
                 mediaInfo = new List<PaperPathBiDirItem>();
@@ -1292,7 +1292,7 @@ namespace QUARORIO.Printers
             {
                 // The printer's media catalogue needs both a bidirectional status connection and
                 // the paper-management object.
-                if (_biDiOnlineStatus != BiDirInfoOnlineStatus.Online || !InitPaperObject(false))
+                if (_biDiOnlineStatus != BiDirInfoOnlineStatus.OnLine || !InitPaperObject(false))
                     return false;
 
                 String mediaInfo = string.Empty;
@@ -1356,7 +1356,7 @@ namespace QUARORIO.Printers
         {
             try
             {
-                if (_biDiOnlineStatus != BiDirInfoOnlineStatus.Online)
+                if (_biDiOnlineStatus != BiDirInfoOnlineStatus.OnLine)
                     return false;
 
                 int ink_level1 = 0;
@@ -1419,7 +1419,7 @@ namespace QUARORIO.Printers
         {
             try
             {
-                if (_biDiOnlineStatus != BiDirInfoOnlineStatus.Online)
+                if (_biDiOnlineStatus != BiDirInfoOnlineStatus.OnLine)
                     return false;
 
                 int errorMask = 0;
@@ -1474,7 +1474,7 @@ namespace QUARORIO.Printers
         /// </summary>
         protected bool InitStatusObject(bool force)
         {
-            if (CheckBiDiConnectionConditions(false) != BiDirInfoStatus.Ok)
+            if (CheckBiDiConnectionConditions(false) != BiDirInfoStatus.Available)
             {
                 lock (_statusObjLock)
                 {
@@ -1500,7 +1500,7 @@ namespace QUARORIO.Printers
                         catch
                         {
                             _biDiStatusObj = null;
-                            _biDiOnlineStatus = BiDirInfoOnlineStatus.Offline;
+                            _biDiOnlineStatus = BiDirInfoOnlineStatus.OffLine;
                             return false;
                         }
                     }
@@ -1534,7 +1534,7 @@ namespace QUARORIO.Printers
                         catch
                         {
                             _biDiStatusObj = null;
-                            _biDiOnlineStatus = BiDirInfoOnlineStatus.Offline;
+                            _biDiOnlineStatus = BiDirInfoOnlineStatus.OffLine;
                             return false;
                         }
                     }
@@ -1545,7 +1545,7 @@ namespace QUARORIO.Printers
 
         private bool InitPaperObject(bool force)
         {
-            if (CheckBiDiConnectionConditions(false) != BiDirInfoStatus.Ok)
+            if (CheckBiDiConnectionConditions(false) != BiDirInfoStatus.Available)
             {
                 lock (_paperObjLock)
                 {
@@ -1585,7 +1585,7 @@ namespace QUARORIO.Printers
 
         protected bool InitRemoteManagerObject(bool force)
         {
-            if (CheckBiDiConnectionConditions(false) != BiDirInfoStatus.Ok)
+            if (CheckBiDiConnectionConditions(false) != BiDirInfoStatus.Available)
             {
                 lock (_remoteMgrLock)
                 {
@@ -1904,13 +1904,13 @@ namespace QUARORIO.Printers
         /// <returns></returns>
         public override BiDirInfoOnlineStatus GetOnLineStatus()
         {
-            BiDirInfoOnlineStatus onlineStatus = BiDirInfoOnlineStatus.Offline;
+            BiDirInfoOnlineStatus onlineStatus = BiDirInfoOnlineStatus.OffLine;
 
             // Online only means a status object exists. It does not mean the printer responded on
             // the last poll.
-            if (GetStatus() == BiDirInfoStatus.Ok)
+            if (GetStatus() == BiDirInfoStatus.Available)
             {
-                onlineStatus = BiDirInfoOnlineStatus.Online;
+                onlineStatus = BiDirInfoOnlineStatus.OnLine;
             }
 
             return onlineStatus;
@@ -1930,7 +1930,7 @@ namespace QUARORIO.Printers
             }
             else if (_biDiStatusObj != null)
             {
-                statusInfo = BiDirInfoStatus.Ok;
+                statusInfo = BiDirInfoStatus.Available;
             }
 
             return statusInfo;
@@ -2013,7 +2013,7 @@ namespace QUARORIO.Printers
                 return MediaMgtResult.AddFailed;
             }
 
-            if (_biDiOnlineStatus != BiDirInfoOnlineStatus.Online || !InitPaperObject(false) || Media.InstanceMediaList == null)
+            if (_biDiOnlineStatus != BiDirInfoOnlineStatus.OnLine || !InitPaperObject(false) || Media.InstanceMediaList == null)
             {
                 return MediaMgtResult.DeviceFailure;
             }
@@ -2132,7 +2132,7 @@ namespace QUARORIO.Printers
             // device deletion fails.
             Model.PaperPrintModeAdmin.Remove(mediaId);
 
-            if (_biDiOnlineStatus != BiDirInfoOnlineStatus.Online || !InitPaperObject(false) || Media.InstanceMediaList == null)
+            if (_biDiOnlineStatus != BiDirInfoOnlineStatus.OnLine || !InitPaperObject(false) || Media.InstanceMediaList == null)
             {
                 return MediaMgtResult.DeviceFailure;
             }
@@ -2165,7 +2165,7 @@ namespace QUARORIO.Printers
         /// </summary>
         public MediaMgtResult UpdateMedia(Guid mediaId, string origName)
         {
-            if (_biDiOnlineStatus != BiDirInfoOnlineStatus.Online || !InitPaperObject(false) || Media.InstanceMediaList == null)
+            if (_biDiOnlineStatus != BiDirInfoOnlineStatus.OnLine || !InitPaperObject(false) || Media.InstanceMediaList == null)
             {
                 return MediaMgtResult.DeviceFailure;
             }
@@ -2339,7 +2339,7 @@ namespace QUARORIO.Printers
         public QUARORIOPropertyItemCollection GetMaintenanceFct(Object target, PropertyInfo property)
         {
             var propCol = new QUARORIOPropertyItemCollection {
-				new QUARORIOPropertyItem(Resources.MaintencanceFct_No, MaintenanceFunctions.None),
+				new QUARORIOPropertyItem(Resources.MaintencanceFct_No, MaintenanceFunctions.No),
 				new QUARORIOPropertyItem(Resources.AlignPrintHeads, MaintenanceFunctions.F305_HPColorCaliProc), // Align print heads
 				new QUARORIOPropertyItem(Resources.HPColorCalibration, MaintenanceFunctions.F330_HPColorCali), // HP Color Calibration
 				new QUARORIOPropertyItem(Resources.CalibratePaperAdvance, MaintenanceFunctions.F331_PostScanRLOptCali) // Calibrate paper advance

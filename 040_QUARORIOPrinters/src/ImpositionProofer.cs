@@ -111,9 +111,9 @@ namespace QUARORIO.Printers
                     // sizes force MANUAL and roll sizes ROLL, so the setter only matters with no
                     // size chosen.
                     if (Media.PaperSize != Guid.Empty && !((PrinterFactoryUtil.IPrinterModelCapabilitiesEnvironment)Environment).PaperPool.IsPaperSizeRoll(Media.PaperSize))
-                        return PaperPath.MANUAL;
+                        return PaperPath.ManualFeed;
 
-                    return PaperPath.ROLL;
+                    return PaperPath.Roll;
                 }
                 set
                 {
@@ -129,16 +129,16 @@ namespace QUARORIO.Printers
                 // path that matches it is listed.
                 if (Media.PaperSize == Guid.Empty)
                 {
-                    prop.Add(Resources.PaperPath_Roll, PaperPath.ROLL);
-                    prop.Add(Resources.PaperPath_Manual, PaperPath.MANUAL);
+                    prop.Add(Resources.PaperPath_Roll, PaperPath.Roll);
+                    prop.Add(Resources.PaperPath_Manual, PaperPath.ManualFeed);
                 }
                 else if (((PrinterFactoryUtil.IPrinterModelCapabilitiesEnvironment)Environment).PaperPool.IsPaperSizeRoll(Media.PaperSize))
                 {
-                    prop.Add(Resources.PaperPath_Roll, PaperPath.ROLL);
+                    prop.Add(Resources.PaperPath_Roll, PaperPath.Roll);
                 }
                 else
                 {
-                    prop.Add(Resources.PaperPath_Manual, PaperPath.MANUAL);
+                    prop.Add(Resources.PaperPath_Manual, PaperPath.ManualFeed);
                 }
 
                 return prop;
@@ -151,7 +151,7 @@ namespace QUARORIO.Printers
             public JobSettings()
                 : base()
             {
-                this._paperPath = PaperPath.ROLL;
+                this._paperPath = PaperPath.Roll;
             }
 
             #endregion

@@ -101,13 +101,13 @@ namespace QUARORIO.Printers
 			public override QUARORIOPropertyItemCollection GetColors(object target, System.Reflection.PropertyInfo property)
 			{
 				QUARORIOPropertyItemCollection coll = new QUARORIOPropertyItemCollection();
-				coll.Add(QUARORIO.Localized.Resources.Properties.Resources.ColMode_4c, ColorModes._4C);
-				coll.Add(QUARORIO.Localized.Resources.Properties.Resources.ColMode_6c, ColorModes._6C);
-				coll.Add(QUARORIO.Localized.Resources.Properties.Resources.ColMode_8c, ColorModes._8C);
+				coll.Add(QUARORIO.Localized.Resources.Properties.Resources.ColMode_4c, ColorModes.mode4Colors);
+				coll.Add(QUARORIO.Localized.Resources.Properties.Resources.ColMode_6c, ColorModes.mode6Colors);
+				coll.Add(QUARORIO.Localized.Resources.Properties.Resources.ColMode_8c, ColorModes.mode8Colors);
 
 				// Any colour mode other than 4C, 6C or 8C is reset to 6C.
-				if (_color!=ColorModes._4C && _color!=ColorModes._6C && _color!=ColorModes._8C)
-					_color=ColorModes._6C;
+				if (_color!=ColorModes.mode4Colors && _color!=ColorModes.mode6Colors && _color!=ColorModes.mode8Colors)
+					_color=ColorModes.mode6Colors;
 				return coll;
 			}
 
@@ -171,7 +171,7 @@ namespace QUARORIO.Printers
                 {
                     coll.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Roll, PaperPath.Roll);
                     coll.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Cassette, PaperPath.DoubleCassette);
-                    coll.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Manual, PaperPath.Manual);
+                    coll.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Manual, PaperPath.ManualFeed);
                     coll.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Rear, PaperPath.ManualRear);
                     this._paperPath = PaperPath.Roll;
 
@@ -187,9 +187,9 @@ namespace QUARORIO.Printers
                 // Any other size offers cassette, manual and rear feed, with Manual as the
                 // default. _paperPath is overwritten on every call.
                 coll.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Cassette, PaperPath.DoubleCassette);
-                coll.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Manual, PaperPath.Manual);
+                coll.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Manual, PaperPath.ManualFeed);
                 coll.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Rear, PaperPath.ManualRear);
-                this._paperPath = PaperPath.Manual;
+                this._paperPath = PaperPath.ManualFeed;
                 return coll;
             }
     		#region IJobSettings Members

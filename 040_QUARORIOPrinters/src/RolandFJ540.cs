@@ -110,15 +110,15 @@ namespace QUARORIO.Printers
 			public override QUARORIOPropertyItemCollection GetColors(object target, System.Reflection.PropertyInfo property)
 			{
 				QUARORIOPropertyItemCollection coll = new QUARORIOPropertyItemCollection();
-				coll.Add(Resources.ColMode_4c, ColorModes._4C);
-				coll.Add(Resources.ColMode_6c, ColorModes._6C);
+				coll.Add(Resources.ColMode_4c, ColorModes.mode4Colors);
+				coll.Add(Resources.ColMode_6c, ColorModes.mode6Colors);
 				// _6C_IPC uses the same label as _6C, so the list shows two entries with identical
 				// text.
 				coll.Add(Resources.ColMode_6c, ColorModes._6C_IPC);	// not too good here, they have sample text for CMYKRB only (and others wenn no Lm/Lc) but use "6C" for 6C and CMYKOG...
 
 				// Any colour mode not in the list is reset to 6C.
-				if (_color!=ColorModes._6C && _color!=ColorModes._6C_IPC && _color!=ColorModes._4C)
-					_color=ColorModes._6C;
+				if (_color!=ColorModes.mode6Colors && _color!=ColorModes._6C_IPC && _color!=ColorModes.mode4Colors)
+					_color=ColorModes.mode6Colors;
 				return coll;
 			}
 
@@ -177,7 +177,7 @@ namespace QUARORIO.Printers
                 if (this.Media.PaperSize == Guid.Empty)
                 {
                     coll.Add(Resources.PaperPath_Roll, PaperPath.Roll);
-                    coll.Add(Resources.PaperPath_Manual, PaperPath.Manual);
+                    coll.Add(Resources.PaperPath_Manual, PaperPath.ManualFeed);
                     this._paperPath = PaperPath.Roll;
                     return coll;
                 }
@@ -190,8 +190,8 @@ namespace QUARORIO.Printers
                 }
                 else
                 {
-                    coll.Add(Resources.PaperPath_Manual, PaperPath.Manual);
-                    this._paperPath = PaperPath.Manual;
+                    coll.Add(Resources.PaperPath_Manual, PaperPath.ManualFeed);
+                    this._paperPath = PaperPath.ManualFeed;
                 }
                 return coll;
             }

@@ -26,6 +26,22 @@ namespace QUARORIO.Printers
 		MediaSync,
 		CalibratePrintHeads,
 		SmartNozzleClean,
+		NoMaintenanceFunctionsAvailable,
+		QM_Controlstripes,
+		SmartMaintenance,
+		SAIL_MAINTENANCE_NONE,
+		CleanPrintHeadWhenCheckFail,
+		CheckCleanHeads,
+		AutoNozzleCheck,
+		EpsonAutoNozzleCleanBeforePrint,
+		ClnInkAllFull,
+		CheckClean,
+		CheckClean1,
+		AutomaticNozzleCleaning1,
+		CaliSetButtonPressed,
+		F305_HPColorCaliProc,
+		F330_HPColorCali,
+		F331_PostScanRLOptCali
 	}
 
 	/// <summary>

@@ -23,7 +23,19 @@ namespace QUARORIO.Selection
 		Strip,
 		SpotColorDetail,
 		Binding,
-		PrinterType
+		PrinterType,
+		ArchivedJob,
+		ArchivedImage,
+		NestingTemplate,
+		OutputPrinter,
+		SpotColor,
+		InputGroup,
+		InputRow,
+		Output,
+		PrinterUIElementInDBTree,
+		PrinterCaliUIElementInOutputTree,
+		JobQueue,
+		JobOrOutput
 	}
 
 	public interface ISelectionPool
@@ -44,7 +56,8 @@ namespace QUARORIO.Selection
 		FromJobList,
 		FromDatabaseTab,
 		FromOutputTab,
-		Other
+		Other,
+		CZone
 	}
 
 	public interface ISelectionPublish<SelItemType>

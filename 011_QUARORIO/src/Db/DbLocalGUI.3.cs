@@ -147,7 +147,7 @@ namespace QUARORIO.Db
             // succeeds.
             return TransactionRepeater.Run<QUARORIO.CPTypes.QuarorioResult.IQuarorioResult, Guid, Guid>(TransactionRepeater.ReportExceptionAsQuarorioResult,
                 out jobPrimKey, out framePrimKey,
-                (out Guid jobKey, out Guid frameKey) => GetRelatedJobAndFrameForProofControlEvalResult(Factory, proofControlAddOnPrimKey, out jobKey, out frameKey));
+                (out Guid jobKey, out Guid frameKey) => GetRelatedJobAndFrameForProofControlEvalResult(this, proofControlAddOnPrimKey, out jobKey, out frameKey));
         }
 
         /// <summary>
@@ -498,7 +498,7 @@ namespace QUARORIO.Db
         {
             return TransactionRepeater.Run<QUARORIO.CPTypes.QuarorioResult.IQuarorioResult, eColorConversionPolicy, string, ICCRenderingIntent>(TransactionRepeater.ReportExceptionAsQuarorioResult,
                 out policy, out profile, out intent,
-                (out eColorConversionPolicy readPolicy, out string readProfile, out ICCRenderingIntent readIntent) => ReadColorConversionPolicy(Factory, inputCS, outputCS, out readPolicy, out readProfile, out readIntent));
+                (out eColorConversionPolicy readPolicy, out string readProfile, out ICCRenderingIntent readIntent) => ReadColorConversionPolicy(this, inputCS, outputCS, out readPolicy, out readProfile, out readIntent));
         }
 
         /// <summary>
@@ -672,7 +672,7 @@ namespace QUARORIO.Db
             // stands on its own. A failure after the first delete leaves the earlier deletions in
             // place.
             return TransactionRepeater.Run<bool, string>(false, out errorXml,
-                (out string removeErrorXml) => RemoveSpotColorDetail(Factory, spotColorDetID, out removeErrorXml));
+                (out string removeErrorXml) => RemoveSpotColorDetail(this, spotColorDetID, out removeErrorXml));
         }
 
         /// <summary>

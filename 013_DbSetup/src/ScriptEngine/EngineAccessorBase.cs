@@ -63,6 +63,36 @@ namespace DbSetup.ScriptEngine
         public abstract void DisableChangeTracking(Script theScript, string tableName);
 
         /// <summary>
+        /// The version the database records about itself: Info of the InfoDetails row with the
+        /// key DbVersion (RecogniseNewVersion writes it); empty when there is none.
+        /// </summary>
+        protected string SelectDatabaseVersion(object connection)
+        {
+            DataSet ds = ExecuteWithResults(connection, "SELECT Info FROM InfoDetails WHERE DetailsKey = @key",
+                new[] { Adaption.CreateParameter("@key", SqlDbType.NVarChar, "DbVersion") });
+            if (ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0 || ds.Tables[0].Rows[0][0] is DBNull)
+                return string.Empty;
+            return Convert.ToString(ds.Tables[0].Rows[0][0]).Trim();
+        }
+
+        /// <summary>
+        /// Stores the version of the open database in GMGVAR(DBVERSION); GMGVAR(DBVERSIONBEFOREUPDATE)
+        /// keeps the first version seen in this run. Both are global variables.
+        /// </summary>
+        protected bool DetermineDbVersion(object connection, Script theScript, SetupStatus status)
+        {
+            string version = SelectDatabaseVersion(connection);
+            theScript.VariableManager.SetOnlyGlobalVariable(VariableConstants.DBVERSION_VAR);
+            theScript.VariableManager.SetOnlyGlobalVariable(VariableConstants.DBVERSIONBEFOREUPDATE_VAR);
+            VariableManager variables = theScript.SetupSettings.VariableManager;
+            variables.StoreVariableValue(VariableConstants.DBVERSION_VAR, version);
+            if (string.IsNullOrEmpty(variables.GetVariableValue(VariableConstants.DBVERSIONBEFOREUPDATE_VAR)))
+                variables.StoreVariableValue(VariableConstants.DBVERSIONBEFOREUPDATE_VAR, version);
+            status.CurrentVersion = version;
+            return true;
+        }
+
+        /// <summary>
         /// Copies the database file into GMGVAR(CURRENTBACKUP) (a folder, created when missing) as
         /// "name.backupextension"; a missing database file is no error, there is nothing to save.
         /// </summary>

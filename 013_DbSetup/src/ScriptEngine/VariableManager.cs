@@ -19,6 +19,19 @@ namespace DbSetup.ScriptEngine {
     /// </summary>
     private const string ASSIGNPARAMGMGVAR = ")=";
 
+    /// <summary>
+    /// Names of the variables that scripts read by name.
+    /// </summary>
+    public static class Variables {
+      public const string AppDataDir = VariableConstants.APPDATA_DIR_VAR;
+      public const string GMGDBName = VariableConstants.DBNAME_VAR;
+      public const string DBVERSION = VariableConstants.DBVERSION_VAR;
+      public const string MINVERSION = VariableConstants.MINIMUMVERSION;
+      public const string DBPROVIDERINUSE = VariableConstants.DBPROVIDERINUSE_VAR;
+      public const string FileName = "GMGVAR(FileName)";
+      public const string FileType = "GMGVAR(FileType)";
+    }
+
     #region Fields
 
     /// <summary>

@@ -45,11 +45,11 @@ namespace DbSetup.Scripts
 				string pathDbLite = Path.Combine(dataDir, quarorioDbName);
 				// Both paths share the base name and differ only by extension, so the same name
 				// can exist once for each engine.
-				pathDbLite = pathDbLite.ChangeExtension(@"db");
+				pathDbLite = PathHelper.ChangeExtension(pathDbLite, @"db");
 
 				// full path for sqlcompact database
 				string pathDbMssql = Path.Combine(dataDir, quarorioDbName);
-				pathDbMssql = pathDbMssql.ChangeExtension(@"sdf");
+				pathDbMssql = PathHelper.ChangeExtension(pathDbMssql, @"sdf");
 
 				// a db might exist, but no meta data
 				string versionLite = null;

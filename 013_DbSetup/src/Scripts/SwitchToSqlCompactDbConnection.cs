@@ -10,7 +10,7 @@ namespace DbSetup.Scripts
     {
         public bool Execute(Script theScript, SetupStatus status)
         {
-            theScript.SetupSettings.SwitchToSqlCompactDbEngine(force: false);
+            theScript.SetupSettings.SwitchToSqlCompactDbEngine(false);
 
             return true;
         }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using QUARORIO.CPTypes.ColorProcessing;
-using QUARORIO.CPTypes.CPStatus;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;

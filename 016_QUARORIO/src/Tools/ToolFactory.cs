@@ -3,30 +3,18 @@ using System.Windows;
 using System.Security.Permissions;
 
 using QUARORIO.CP.Asynchronous;
-using QUARORIO.CP.Utils;
 
-using QUARORIO.Framework.ColorProcessing.Profiles.PostScript;
 
-using QUARORIO.GalvaFen.Common.DomainModel;
-using QUARORIO.GalvaFen.Common.Implementations;
-using QUARORIO.GalvaFen.Common.Interface;
 
 using QUARORIO.Controller;
-using QUARORIO.GalvaFen.Common;
 
-using QUARORIO.CPTypes.Calibration;
 using QUARORIO.CPTypes.ColorProcessing;
-using QUARORIO.CPTypes.INiDocumentSettings;
-using QUARORIO.CPTypes.INiJobSettings;
 
 
 using ColorConverterLib;
 
 using QUARORIO.CPTypes.System;
-using QUARORIO.CPTypes.Jdf;
-using QUARORIO.CPTypes.UI;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.Proofs;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Db;
 

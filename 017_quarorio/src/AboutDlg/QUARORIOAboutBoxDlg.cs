@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 
-using BasicTools.GuiHelper;
 using BasicTools.Help;
 using BasicTools.Version;
 using QUARORIO;

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.QuarorioGeneral;
-using QUARORIO.CPTypes.SubstrateMeasurement;
 using QUARORIO.Interfaces.QuarorioResult;
 using QUARORIO.Controls;
 using QUARORIO.Shared.Measurement;

@@ -55,6 +55,69 @@ namespace QUARORIO.Dialogs.CaliWizard.Properties {
         /// <summary>
         ///   Looks up a localized string.
         /// </summary>
+        internal static string CCW_DeviceSearchTimedOutMessage {
+            get {
+                return ResourceManager.GetString("CCW_DeviceSearchTimedOutMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string CalibrationSet {
+            get {
+                return ResourceManager.GetString("CalibrationSet", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string CustomCalibration {
+            get {
+                return ResourceManager.GetString("CustomCalibration", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string DeviceSearchTimedOutMessage {
+            get {
+                return ResourceManager.GetString("DeviceSearchTimedOutMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string LineSplitSentenceFormat {
+            get {
+                return ResourceManager.GetString("LineSplitSentenceFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string MeaurementSearch {
+            get {
+                return ResourceManager.GetString("MeaurementSearch", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string OperationCancelled {
+            get {
+                return ResourceManager.GetString("OperationCancelled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
         internal static string ProcessingPrinterErrorMsg {
             get {
                 return ResourceManager.GetString("ProcessingPrinterErrorMsg", resourceCulture);
@@ -67,6 +130,15 @@ namespace QUARORIO.Dialogs.CaliWizard.Properties {
         internal static string TitleValuePair {
             get {
                 return ResourceManager.GetString("TitleValuePair", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string ValueUnitsFormat {
+            get {
+                return ResourceManager.GetString("ValueUnitsFormat", resourceCulture);
             }
         }
         

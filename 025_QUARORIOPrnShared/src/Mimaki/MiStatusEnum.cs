@@ -26,7 +26,7 @@ namespace QUARORIO.PrnShared.Mimaki
         /// <summary>
         /// LeverUp is reported as an error with Cover_Open.
         /// </summary>
-        [StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.Cover_Open)]
+        [StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.DoorOpen)]
         LeverUp = 1,
         [StatusMap(PrinterStatusEnum.NotReady)]  
         NotReady = 0,

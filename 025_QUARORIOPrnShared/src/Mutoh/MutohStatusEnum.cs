@@ -27,7 +27,7 @@ namespace QUARORIO.PrnShared.Mutoh
 		Drying = 0x4000000,
 		[StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.Mechanical)]
 		Pause = 0x2000000,
-		[StatusMap(PrinterStatusEnum.Cancelling)]
+		[StatusMap(PrinterStatusEnum.CancelingPrint)]
 		Cancelling = 0x1000000,
 		/// <summary>
 		/// Menu maps to Restoring rather than Error, so an operator in the printer menu is not
@@ -41,7 +41,7 @@ namespace QUARORIO.PrnShared.Mutoh
 		StopByInkEmpty = 0x200000,
 		[StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.Mechanical)]
 		StopByHeadHeight = 0x100000,
-		[StatusMap(PrinterStatusEnum.PowerSave)]
+		[StatusMap(PrinterStatusEnum.Sleeping)]
 		Sleeping = 0x80000,
 		[StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.Electrical)]
 		EmergencyStop = 0x40000,
@@ -57,7 +57,7 @@ namespace QUARORIO.PrnShared.Mutoh
 		HeaterReady = 0x8000,
 		[StatusMap(PrinterStatusEnum.Maintenance)]
 		Cleaning = 0x4000,
-		[StatusMap(PrinterStatusEnum.Waiting, PrinterErrorStatus.Jammed)]
+		[StatusMap(PrinterStatusEnum.Waiting, PrinterErrorStatus.InternalMediaJam)]
 		StopByPrintNotReady = 0x2000,
 		[StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.Unknown)]
 		StopByWarning = 0x1000,

@@ -15,15 +15,15 @@ namespace QUARORIO.PrnShared.Printer
         private PrinterErrorStatus _printerError;
 
         public StatusMapAttribute()
-            : this(PrinterStatusEnum.READY, PrinterErrorStatus.None)
+            : this(PrinterStatusEnum.Ready, PrinterErrorStatus.NoError)
         {
         }
 
         /// <summary>
-        /// Maps to the given status with PrinterErrorStatus.None.
+        /// Maps to the given status with PrinterErrorStatus.NoError.
         /// </summary>
         public StatusMapAttribute(PrinterStatusEnum cpPrinterStatus)
-            : this(cpPrinterStatus, PrinterErrorStatus.None)
+            : this(cpPrinterStatus, PrinterErrorStatus.NoError)
         {
         }
 

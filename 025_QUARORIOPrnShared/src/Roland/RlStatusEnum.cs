@@ -23,7 +23,7 @@ namespace QUARORIO.PrnShared.Roland
 		Drying = 1 << 26,
 		[StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.Mechanical)]
 		Pause = 1 << 25,
-		[StatusMap(PrinterStatusEnum.Cancelling)]
+		[StatusMap(PrinterStatusEnum.CancelingPrint)]
 		Cancelling = 1 << 24,
 		[StatusMap(PrinterStatusEnum.Restoring)]
 		Menu = 1 << 23,
@@ -33,7 +33,7 @@ namespace QUARORIO.PrnShared.Roland
 		StopByInkEmpty = 1 << 21,
 		[StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.Mechanical)]
 		StopByHeadHeight = 1 << 20,
-		[StatusMap(PrinterStatusEnum.PowerSave)]
+		[StatusMap(PrinterStatusEnum.Sleeping)]
 		Sleeping = 1 << 19,
 		[StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.Electrical)]
 		EmergencyStop = 1 << 18,
@@ -45,7 +45,7 @@ namespace QUARORIO.PrnShared.Roland
 		HeaterReady = 1 << 15,
 		[StatusMap(PrinterStatusEnum.Maintenance)]
 		Cleaning = 1 << 14,
-		[StatusMap(PrinterStatusEnum.Waiting, PrinterErrorStatus.Jammed)]
+		[StatusMap(PrinterStatusEnum.Waiting, PrinterErrorStatus.InternalMediaJam)]
 		StopByPrintNotReady = 1 << 13,
 		[StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.Unknown)]
 		StopByWarning = 1 << 12,

@@ -3,12 +3,12 @@ using System.Reflection;
 using System.Diagnostics;
 using Microsoft.Win32;
 using BasicTools.Logging;
-using QUARORIO.Shared.Measurement.MeasurementConstants;
+using static QUARORIO.Shared.Measurement.MeasurementConstants;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.MeasureStep.ChartRepository;
 using QUARORIO.Shared.Measurement;
 using Fd9;
-using Fd9.Fd9Base;
+using static Fd9.Fd9Base;
 
 namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
 {
@@ -44,7 +44,7 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
             // there is no managed entry assembly.
             Fd9Measure ds9Measure = new Fd9Measure(fvi.ProductName);
 
-            if (ds9Measure.Register(out deviceData) != KmResult.SUCCESS)
+            if (ds9Measure.Register(out deviceData) != KmResult.Success)
                 return false;
 
             // A successful Register is not enough: an empty target name is also taken to mean no
@@ -78,7 +78,7 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
         {
             // Colour space, illuminant and observer are fixed to Lab, D50 and 2 degrees here;
             // preLinType is ignored, and only the software filter comes from the caller.
-            return new KonicaMinoltaFD9(ColorSpace.Lab, softwareFilterSetting, Illumination.D50, Observer.twoDegree);
+            return new KonicaMinoltaFD9(ColorSpace.CIELab, softwareFilterSetting, Illumination.D50, Observer.TwoDegree);
         }
 
         public override AvailMeasurementDevice GetRepositoryDeviceType()

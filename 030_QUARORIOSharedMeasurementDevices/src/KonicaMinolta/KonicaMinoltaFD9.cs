@@ -8,13 +8,13 @@ using BasicTools.Logging;
 using QUARORIO.Shared.Measurement;
 using QUARORIO.Shared.Measurement.Common;
 using QUARORIO.Shared.Measurement.Devices;
-using QUARORIO.Shared.Measurement.MeasurementConstants;
+using static QUARORIO.Shared.Measurement.MeasurementConstants;
 using QUARORIO.Shared.Measurement.Devices.Literals;
 using QUARORIO.Shared.Colors;
 using QUARORIO.Tools;
 using QUARORIO.Tools.Attributes;
 using Fd9;
-using Fd9.Fd9Base;
+using static Fd9.Fd9Base;
 
 namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
 {
@@ -106,7 +106,7 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
             FD9_DeviceData deviceData;
             KmResult res = _fd9.Register(out deviceData);
 
-            if (res != KmResult.SUCCESS || String.IsNullOrEmpty(new String(deviceData.target)))
+            if (res != KmResult.Success || String.IsNullOrEmpty(new String(deviceData.target)))
             {
                 _userInterface.SetStatusMessage(_fd9.ResourceManager.GetString("Error.DeviceNotConnected"), false);
                 return;
@@ -125,7 +125,7 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
             while (!bw.CancellationPending)
             {
                 res = _fd9.Connect(deviceData);
-                if (res == KmResult.SUCCESS)
+                if (res == KmResult.Success)
                 {
                     break;
                 }
@@ -146,7 +146,7 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
             {
                 FD9_Status status;
                 res = TriggerDevice(out status, out isMeasurementCanceled);
-                if (res != KmResult.SUCCESS)
+                if (res != KmResult.Success)
                 {
                     resultMessageResourceAlias = _fd9.Translate(res);
                     break;
@@ -157,10 +157,10 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
                 resultMessageResourceAlias = _fd9.Translate(status.sdkStatus);
                 _userInterface.SetStatusMessage(resultMessageResourceAlias, true);
 
-                if (status.sdkStatus == FD9_eSDKStatus.MEASUREMENT_RESULT ||
-                    status.sdkStatus == FD9_eSDKStatus.MEASUREMENT_STOPPED ||
-                    status.sdkStatus == FD9_eSDKStatus.WAIT_FOR_RESULT || 
-                    status.sdkStatus == FD9_eSDKStatus.MEASUREMENT_ERROR)
+                if (status.sdkStatus == FD9_eSDKStatus.SDK_WAIT_MEASURE_COMPLETION ||
+                    status.sdkStatus == FD9_eSDKStatus.SDK_WAIT_CANCEL_COMPLETION ||
+                    status.sdkStatus == FD9_eSDKStatus.SDK_RUN_MEASURE || 
+                    status.sdkStatus == FD9_eSDKStatus.SDK_WAIT_ERROR_MEASURE)
                 {
                     // The chart loaded in the instrument must have exactly as many measurable
                     // patches as the page, or the row and column indexes below would not line up.
@@ -174,7 +174,7 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
                     // filter and illuminant settings apply; enum names are passed as text to the
                     // SDK.
                     res = _fd9.SetMeasureParameters((int)Observer, DeviceSoftwareFilter.ToString(), Illumination.ToString());
-                    if (res != KmResult.SUCCESS)
+                    if (res != KmResult.Success)
                     {
                         resultMessageResourceAlias = _fd9.Translate(res);
                         break;
@@ -261,17 +261,17 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
             // spectral only name the result type, and any other space adds nothing.
             switch (ColorSpace)
             {
-                case ColorSpace.XYZ:
-                case ColorSpace.Lab:
+                case ColorSpace.CIEXYZ:
+                case ColorSpace.CIELab:
                 case ColorSpace.HunterLab:
-                case ColorSpace.LCh:
+                case ColorSpace.CIELCh:
                     resultOptions = String.Format(
                         QUARORIODeviceResource.ValueDashValueFormat,
                         resultOptions,
                         QUARORIODeviceResource.EyeOne_MeasureControl_DeviceInfo_ResultType_Tristimulus);
 
                     String whitebase = QUARORIODeviceResource.EyeOne_MeasureControl_DeviceInfo_WhiteBase_TenDegree;
-                    if (Observer == Observer.twoDegree)
+                    if (Observer == Observer.TwoDegree)
                     {
                         whitebase = QUARORIODeviceResource.EyeOne_MeasureControl_DeviceInfo_WhiteBase_TwoDegree;
                     }
@@ -297,13 +297,13 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
                         QUARORIODeviceResource.EyeOne_MeasureControl_DeviceInfo_Angle,
                         whitebase));
                     break;
-                case ColorSpace.Status_T:
+                case ColorSpace.Density:
                     resultOptions = String.Format(
                         QUARORIODeviceResource.ValueDashValueFormat,
                         resultOptions,
                         QUARORIODeviceResource.EyeOne_MeasureControl_DeviceInfo_ResultType_Density);
                     break;
-                case ColorSpace.Raw_Spectral:
+                case ColorSpace.Spectrum:
                     resultOptions = String.Format(
                         QUARORIODeviceResource.ValueDashValueFormat,
                         resultOptions,
@@ -342,7 +342,7 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
             cancel = false;
 
             KmResult retval = _fd9.GetStatus(out status);
-            if (retval != KmResult.SUCCESS)
+            if (retval != KmResult.Success)
             {
                 // On failure the out status is replaced by a default value so the caller never
                 // sees partial data.
@@ -356,13 +356,13 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
             cancel = false;
             retval = _fd9.Run(status, ref _stopMeasurementForBreak, ref cancel);
 
-            if (retval != KmResult.SUCCESS)
+            if (retval != KmResult.Success)
             {
                 cancel = true;
                 return retval;
             }
 
-            return KmResult.SUCCESS;
+            return KmResult.Success;
         }
 
         private bool ReadMeasurement(int lastMeasuredPatch, int count)
@@ -392,8 +392,8 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
 
                 // Both calls must succeed; on the first failure the loop stops and the remaining
                 // patches are left for the next pass, while true is still returned.
-                if( _fd9.GetTriStimulus(i, out tristimulus, out row, out col) != KmResult.SUCCESS ||
-                    _fd9.GetSpectrum(i, out spectrum, out row, out col) != KmResult.SUCCESS)
+                if( _fd9.GetTriStimulus(i, out tristimulus, out row, out col) != KmResult.Success ||
+                    _fd9.GetSpectrum(i, out spectrum, out row, out col) != KmResult.Success)
                 {
                     break;
                 }
@@ -420,7 +420,7 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
             try
             {
                 FD9_DeviceData deviceData;
-                if (_fd9.Register(out deviceData) != KmResult.SUCCESS)
+                if (_fd9.Register(out deviceData) != KmResult.Success)
                 {
                     return false;
                 }

@@ -6,12 +6,9 @@ using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Profile;
-using QUARORIO.CPTypes.Device;
 using QUARORIO.Shared.Measurement;
 using QUARORIO.Shared.Measurement.Controls;
 using QUARORIO.Shared.Measurement.Events;
-using QUARORIO.Shared.Measurement.Results;
-using QUARORIO.Shared.Measurement.Ccw;
 using QUARORIO.Tools;
 using QUARORIO.BasicTools;
 

@@ -12,7 +12,6 @@ using QUARORIO.Dialogs.CaliWizard;
 using QUARORIO.Dialogs.CaliWizard.Resources;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Printer;
-using QUARORIO.CPTypes.Util;
 using System.IO;
 using System.Windows.Forms;
 using QUARORIO.MeasureStep.Properties;

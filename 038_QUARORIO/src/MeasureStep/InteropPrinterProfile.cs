@@ -1,7 +1,5 @@
 using System;
 using QUARORIO.BasicTypes.Definitions;
-using QUARORIO.BasicTypes.Color;
-using QUARORIO.CPTypes.Settings;
 using QUARORIO.CPTypes.Profile;
 using System.Runtime.InteropServices;
 using QUARORIO.CP.Printer;
@@ -11,7 +9,6 @@ using QUARORIO.Shared.Measurement;
 using QUARORIO.PrinterProfile;
 using QUARORIO.CPTypes;
 using QUARORIO.BasicTypes.States;
-using QUARORIO.BasicTypes.Scan;
 
 
 namespace QUARORIO.MeasureStep

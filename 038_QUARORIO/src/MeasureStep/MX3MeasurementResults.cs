@@ -3,7 +3,6 @@ using ValleTro.Controls.Table.Elements;
 using QUARORIO.CPTypes;
 using System.Windows.Forms;
 using System.Drawing;
-using QUARORIO.Shared.Measurement.PrintChart;
 using QUARORIO.Shared.Measurement;
 
 //for MX3 files

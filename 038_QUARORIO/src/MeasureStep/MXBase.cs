@@ -18,8 +18,8 @@ namespace QUARORIO.MeasureStep
     /// <summary>
     /// Abstract base class for MX3 profile measure steps
     /// </summary>
-    [Log(LoggerType.CaliWizard)]
-    public abstract class MXBase<MXType> : BasicTools.TraceBase<MXBase<MXType>>, IProfile, IProfileData, IProfileCalculations, IProfileAccess, IProfilePrelinAccess, IProfileLinearizationAccess
+    [Log("CaliWizard")]
+    public abstract class MXBase<MXType> : global::BasicTools.TraceBase<MXBase<MXType>>, IProfile, IProfileData, IProfileCalculations, IProfileAccess, IProfilePrelinAccess, IProfileLinearizationAccess
         where MXType : MXBase<MXType>, new()
     {
         private static readonly string _chartPageNotMeasured = "Chart Page Not measured";

@@ -5,7 +5,6 @@ using QUARORIO.Shared.Measurement;
 using BasicTools;
 
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.CommObjects;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Db;
@@ -17,8 +16,8 @@ namespace QUARORIO.MeasureStep
 {
     using System;
     using System.Collections.Generic;
-    using BasicTools;
-    using BasicTools.Logging;
+    using global::BasicTools;
+    using global::BasicTools.Logging;
     using QUARORIO.CPTypes;
     using QUARORIO.CPTypes.System;
     using QUARORIO.Shared.Measurement;

@@ -8,7 +8,6 @@ using BasicTools;
 using BasicTypes;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.System;
-using QUARORIO.DB.Framework;
 using System.Xml.Serialization;
 using QUARORIO.Shared.Measurement;
 using QUARORIO.Tools;

@@ -1,6 +1,5 @@
 using System;
 using QUARORIO.DeviceCalibration;
-using QUARORIO.Interfaces.StandardColor;
 
 namespace QUARORIO.MeasureStep
 {

@@ -78,8 +78,8 @@ namespace QUARORIO.Printers.Adapter
 
             switch ( printerCurrentStatus )
             {
-                case BiDirInfoStatus.PrnInfoStatusOk:
-                    retStatus = BiDirInfoOnlineStatus.PrnInfoOnline;
+                case BiDirInfoStatus.Available:
+                    retStatus = BiDirInfoOnlineStatus.OnLine;
                     break;
 
                 case BiDirInfoStatus.PrnInfoStatusWarning:
@@ -111,7 +111,7 @@ namespace QUARORIO.Printers.Adapter
             if (PaperPool.IsPaperSizeRoll(Media.PaperSize))
                 CurrentJobSettings.PaperPath = PaperPath.BackRoll;
             else
-                CurrentJobSettings.PaperPath = PaperPath.Tray1;
+                CurrentJobSettings.PaperPath = PaperPath.PaperTray1;
 
             UpdatePaperSize();
         }

@@ -76,8 +76,8 @@ namespace QUARORIO.Printers.Canon
             {
                 QUARORIOPropertyItemCollection items = new QUARORIOPropertyItemCollection();
 
-                items.Add(Resources.ColMode_6c, ColorModes.SixColors);
-                _color = ColorModes.SixColors;
+                items.Add(Resources.ColMode_6c, ColorModes.mode6Colors);
+                _color = ColorModes.mode6Colors;
                 return items;
             }
             #endregion
@@ -127,7 +127,7 @@ namespace QUARORIO.Printers.Canon
                 if (Media.PaperSize == Guid.Empty)
                 {
                     items.Add(Resources.PaperPath_Roll, PaperPath.Roll);
-                    items.Add(Resources.PaperPath_Manual, PaperPath.Manual);
+                    items.Add(Resources.PaperPath_Manual, PaperPath.ManualFeed);
                     _paperPath = PaperPath.Roll;
                 }
                 else
@@ -141,8 +141,8 @@ namespace QUARORIO.Printers.Canon
                     }
                     else
                     {
-                        items.Add(Resources.PaperPath_Manual, PaperPath.Manual);
-                        _paperPath = PaperPath.Manual;
+                        items.Add(Resources.PaperPath_Manual, PaperPath.ManualFeed);
+                        _paperPath = PaperPath.ManualFeed;
                     }
                 }
                 return items;

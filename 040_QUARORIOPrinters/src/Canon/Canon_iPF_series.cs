@@ -425,7 +425,7 @@ namespace QUARORIO.Printers.Canon
                                 }
                                 else
                                 {
-                                    printererrorstatus = PrinterErrorStatus.PaperEmpty;
+                                    printererrorstatus = PrinterErrorStatus.MediaOut;
                                 }
                                 break;
 
@@ -433,18 +433,18 @@ namespace QUARORIO.Printers.Canon
                                 // Only the high byte of the detail code is tested here. Any code
                                 // from 0x0100 to 0x01FF is a jam, and every other code in this
                                 // group is reported as out of ink.
-                                if ((softerrcode & 0xff00) == 0x0100) printererrorstatus = PrinterErrorStatus.PaperJam;
-                                else printererrorstatus = PrinterErrorStatus.NoInk;
+                                if ((softerrcode & 0xff00) == 0x0100) printererrorstatus = PrinterErrorStatus.InternalMediaJam;
+                                else printererrorstatus = PrinterErrorStatus.InkEmpty;
                                 break;
                             case 0x82: printererrorstatus = PrinterErrorStatus.PrinterError; break;
                             case 0x83:
-                                if ((softerrcode & 0xff00) == 0x0100) printererrorstatus = PrinterErrorStatus.PrintCoverOpen;
+                                if ((softerrcode & 0xff00) == 0x0100) printererrorstatus = PrinterErrorStatus.DoorOpen;
                                 else printererrorstatus = PrinterErrorStatus.InkError;
                                 break;
                             case 0x84:
                                 if (softerrcode == 0x1001)
                                 {
-                                    printererrorstatus = PrinterErrorStatus.NoInk;
+                                    printererrorstatus = PrinterErrorStatus.InkEmpty;
                                 }
                                 else if (softerrcode == 0x1101)
                                 {
@@ -458,7 +458,7 @@ namespace QUARORIO.Printers.Canon
                                 break;
 
                             case 0x86:
-                                if ((softerrcode & 0xff00) == 0x4000) printererrorstatus = PrinterErrorStatus.PaperEmpty;
+                                if ((softerrcode & 0xff00) == 0x4000) printererrorstatus = PrinterErrorStatus.MediaOut;
                                 else printererrorstatus = PrinterErrorStatus.PrinterError;
                                 break;
 
@@ -1052,7 +1052,7 @@ namespace QUARORIO.Printers.Canon
                 {
                     // An unset path reads as Reel, and that default is written back to the stored
                     // value.
-                    if (_paperPath == PaperPath.None)
+                    if (_paperPath == PaperPath.none)
                         _paperPath = PaperPath.Reel;
                     return _paperPath; 
                 }

@@ -35,7 +35,7 @@ namespace QUARORIO.Printers.Canon
 				if (Media.PaperSize == Guid.Empty)
 				{
 					ret.Add(Resources.PaperPath_Roll, PaperPath.Roll);
-					ret.Add(Resources.PaperPath_Manual, PaperPath.Manual);
+					ret.Add(Resources.PaperPath_Manual, PaperPath.ManualFeed);
 					_paperPath = PaperPath.Roll;
 				}
 				else
@@ -51,8 +51,8 @@ namespace QUARORIO.Printers.Canon
 					else
 					{
 						// only manual
-						ret.Add(Resources.PaperPath_Manual, PaperPath.Manual);
-						_paperPath = PaperPath.Manual;
+						ret.Add(Resources.PaperPath_Manual, PaperPath.ManualFeed);
+						_paperPath = PaperPath.ManualFeed;
 					}
 				}
                 return ret;

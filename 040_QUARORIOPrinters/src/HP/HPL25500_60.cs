@@ -200,7 +200,7 @@ namespace QUARORIO.Printers.HP
 							// at 7.
 							if (inkSumPercent > 0 && inkStatus.Level < 8)  //Only Used InkLevel Error for < 8% inkLevel
 							{
-								_printerError = PrinterErrorStatus.WarningInkLow;
+								_printerError = PrinterErrorStatus.InkLow;
 							}
 
 							// A negative level marks a read error. The error is rewritten for each
@@ -217,29 +217,29 @@ namespace QUARORIO.Printers.HP
 
 							switch (ink.Color)
 							{
-								case InkColorEnum.M:
+								case InkColorEnum.Magenta:
 									ink.InkColor = Color.Magenta;
 									ink.DisplayName = Resources.InkCol_Magenta;
 									break;
-								case InkColorEnum.C:
+								case InkColorEnum.Cyan:
 									ink.InkColor = Color.Cyan;
 									ink.DisplayName = Resources.InkCol_Cyan;
 									break;
-								case InkColorEnum.Y:
+								case InkColorEnum.Yellow:
 									ink.InkColor = Color.Yellow;
 									ink.DisplayName = Resources.InkCol_Yellow;
 									break;
-								case InkColorEnum.Lm:
+								case InkColorEnum.LightMagenta:
 									// Light magenta has no named Color, so it uses an explicit
 									// ARGB value with full alpha.
 									ink.InkColor = Color.FromArgb(255, 255, 224, 255);
 									ink.DisplayName = Resources.InkCol_LightMagenta;
 									break;
-								case InkColorEnum.K:
+								case InkColorEnum.Black:
 									ink.InkColor = Color.Black;
 									ink.DisplayName = Resources.InkCol_Black;
 									break;
-								case InkColorEnum.Lc:
+								case InkColorEnum.LightCyan:
 									ink.InkColor = Color.LightCyan;
 									ink.DisplayName = Resources.InkCol_LightCyan;
 									break;
@@ -310,15 +310,15 @@ namespace QUARORIO.Printers.HP
 			public JobSettings()
 			{
 				// Roll is the default and one of the two paper paths GetPaperPathes offers.
-				_paperPath = PaperPath.PP_ROLL;
+				_paperPath = PaperPath.Roll;
 			}
 
 			public override QUARORIOPropertyItemCollection GetPaperPathes(object target, System.Reflection.PropertyInfo property)
 			{
 				return new QUARORIOPropertyItemCollection
 				{
-					{ Resources.PaperPath_Roll, PaperPath.PP_ROLL },
-					{ Resources.PaperPath_Manual, PaperPath.PP_MANUAL }
+					{ Resources.PaperPath_Roll, PaperPath.Roll },
+					{ Resources.PaperPath_Manual, PaperPath.ManualFeed }
 				};
 			}
 

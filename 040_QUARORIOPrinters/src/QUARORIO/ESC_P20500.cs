@@ -79,7 +79,7 @@ using QUARORIO.PrnShared.Epson.SCP20500; using QUARORIO.PrnShared.Epson;using QU
   public override string PrinterMedium {
    get {
     lock (_statusLock) {
-     if (this.GetStatus() == BiDirInfoStatus.NotConnected)
+     if (this.GetStatus() == BiDirInfoStatus.NoConnection)
       return global::QUARORIO.Localized.Resources.Properties.Resources.Output_FastArea_MediaNotAvailable;
 
      if (_printerLocalData != null && _printerLocalData.CpsList != null) {

@@ -14,6 +14,8 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Interfaces;
 using QUARORIO.Tools.XML;
 using QUARORIO.Workflow;
+using IVisitor = QUARORIO.Workflow.IVisitor;
+using IVisited = QUARORIO.Workflow.IVisited;
 
 namespace QUARORIO.Nesting
 {

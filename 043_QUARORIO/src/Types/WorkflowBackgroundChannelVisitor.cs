@@ -5,6 +5,8 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Workflow;
+using IVisitor = QUARORIO.Workflow.IVisitor;
+using IVisited = QUARORIO.Workflow.IVisited;
 using QUARORIO.Nesting;
 using QUARORIO.CacheStructure.Image.Channel;
 using QUARORIO.CP.CaliContainers;

@@ -2,25 +2,13 @@ using QUARORIO.UIErrorUpdater;
 using System;
 using QUARORIO.CP.Validation;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CP.Validation.Validator;
 using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.CacheStructure.Validator;
-using QUARORIO.CacheStructure.Validator.Types;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Caching.Types;
-using QUARORIO.CacheStructure.Structure;
-using QUARORIO.CP.Validation.Types;
-using Mediacenter = QUARORIO.CacheStructure.Structure.Mediacenter;
-using QUARORIO.CacheStructure.Structure.Iso12647.Schema2013;
-using QUARORIO.Db.Data;
-using QUARORIO.Interfaces.FileMgmt.Enums;
 using QUARORIO.CPTypes;
-using QUARORIO.Caching.JobElements.PDFCreatorInterfaceTypes;
-using QUARORIO.CacheStructure.Types;
 using QUARORIO.Db;
-using QUARORIO.CacheStructure.Interfaces;
 
 namespace QUARORIO.Types
 {

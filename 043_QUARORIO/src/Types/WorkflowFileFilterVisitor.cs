@@ -1,6 +1,8 @@
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Workflow;
+using IVisitor = QUARORIO.Workflow.IVisitor;
+using IVisited = QUARORIO.Workflow.IVisited;
 using QUARORIO.CPTypes.System;
 using System;
 using System.Collections.Generic;

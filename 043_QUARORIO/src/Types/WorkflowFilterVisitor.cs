@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Xml;
 
 using QUARORIO.Tools.XML;
-using QUARORIO.CP.Filters;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.CPTypes.QuarorioResult;

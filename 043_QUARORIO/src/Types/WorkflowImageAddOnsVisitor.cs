@@ -3,6 +3,8 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Workflow;
+using IVisitor = QUARORIO.Workflow.IVisitor;
+using IVisited = QUARORIO.Workflow.IVisited;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Nesting;
 using System.Diagnostics;

@@ -2,17 +2,16 @@ using System;
 using System.Collections.Generic;
 
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.CP.JobManager;
-using QUARORIO.CPTypes.Dictionaries;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.Printer;
-using QUARORIO.CPTypes.Settings;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Workflow;
+using IVisitor = QUARORIO.Workflow.IVisitor;
+using IVisited = QUARORIO.Workflow.IVisited;
 using QUARORIO.Nesting;
 
 namespace QUARORIO.Types

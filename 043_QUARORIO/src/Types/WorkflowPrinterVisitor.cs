@@ -1,9 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using QUARORIO.CP;
-using QUARORIO.CP.Printers;
 using QUARORIO.CP.Standard;
-using QUARORIO.Caching.Helpers;
 using System.Collections.Generic;
 using System.Dynamic;
 using BasicTools;

@@ -1,8 +1,6 @@
 using System;
 using BasicTools;
 using BasicTools.Logging;
-using QUARORIO.CP.Filters;
-using QUARORIO.CP.Printers;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;

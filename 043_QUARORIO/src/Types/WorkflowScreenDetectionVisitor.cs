@@ -4,9 +4,10 @@ using QUARORIO.Caching.Interfaces;
 using BasicTools.Logging;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Workflow;
+using IVisitor = QUARORIO.Workflow.IVisitor;
+using IVisited = QUARORIO.Workflow.IVisited;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.CP.Cacheable;
 
 namespace QUARORIO.Types
 {
@@ -14,7 +15,7 @@ namespace QUARORIO.Types
     /// Visitor that only handles workflow definitions; the other element kinds throw
     /// NotSupportedException.
     /// </summary>
-    public class WorkflowScreenDetectionVisitor : BasicTools.TraceBase<WorkflowScreenDetectionVisitor>, IVisitorLauncher<IWorkflowElement>, IVisitor
+    public class WorkflowScreenDetectionVisitor : global::BasicTools.TraceBase<WorkflowScreenDetectionVisitor>, IVisitorLauncher<IWorkflowElement>, IVisitor
     {
         private const String WORKFLOW_ELEMENT_STR = "workflow element";
 

@@ -1,5 +1,4 @@
 using BasicTools.Logging;
-using BasicTools.Xml.Logic;
 using QUARORIO;
 using QUARORIO.CP.Validation;
 using QUARORIO.CP.Validation.Interfaces;
@@ -19,7 +18,7 @@ namespace QUARORIO.Types
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
     [Log("Workflow")]
-    internal class WorkflowStructureValidatorFactory : BasicTools.TraceBase<WorkflowStructureValidatorFactory>, IValidatorFactory<IWorkflowElement>
+    internal class WorkflowStructureValidatorFactory : global::BasicTools.TraceBase<WorkflowStructureValidatorFactory>, IValidatorFactory<IWorkflowElement>
     {
         #region Attributes
         /// <summary>

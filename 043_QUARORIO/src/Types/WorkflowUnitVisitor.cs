@@ -5,6 +5,8 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.Nesting;
 using QUARORIO.Workflow;
+using IVisitor = QUARORIO.Workflow.IVisitor;
+using IVisited = QUARORIO.Workflow.IVisited;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 using QUARORIO.CP.Proxy;
 using QUARORIO.CP.Standard;
 using QUARORIO.CPTypes.ColorProcessing;
-using QUARORIO.CPTypes.Image.ChannelOrder;
+using static QUARORIO.CPTypes.Image.ChannelOrder;
 using System.Runtime.InteropServices;
 using QUARORIO.Tools.XML;
 namespace QUARORIO.Workflow

@@ -20,7 +20,7 @@ namespace QUARORIO.Workflow
     /// </summary>
     [Serializable]
     [ComVisible(false)]
-    public sealed class FilterTemplate : SyncItemBase, IFilterTemplate
+    public sealed class FilterTemplate : SyncItemBase, IFilterTemplate, IVisited
     {
         /// <summary>
         /// An empty ID stays empty until a caller assigns one. Unlike Hotfolder, this class never

@@ -16,7 +16,7 @@ namespace QUARORIO.Workflow
     /// </summary>
     [Serializable]
     [ComVisible(false)]
-    public class Hotfolder : SyncItemBase, IHotfolder
+    public class Hotfolder : SyncItemBase, IHotfolder, IVisited
     {
         private Guid _RulesetForSmartHotfolder = new Guid();
         private HotfolderType _HotfolderType = new HotfolderType();

@@ -1,7 +1,6 @@
 using System;
 using QUARORIO.CPTypes.Types;
 using System.Runtime.InteropServices;
-using QUARORIO.Caching.Processing;
 using QUARORIO.Caching.Interfaces;
 
 namespace QUARORIO.Workflow

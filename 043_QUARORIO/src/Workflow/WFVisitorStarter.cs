@@ -1,8 +1,8 @@
 namespace QUARORIO.Workflow
 {
 	using System;
-	using BasicTools;
-	using BasicTools.Logging;
+	using global::BasicTools;
+	using global::BasicTools.Logging;
 	using System.Collections.Generic;
 	using QUARORIO.CPTypes.QuarorioResult;
 	using QUARORIO.CP.Validation.Interfaces;

@@ -19,7 +19,7 @@ namespace QUARORIO.Workflow
     /// </summary>
     [Serializable]
     [System.Runtime.InteropServices.ComVisible(false)]
-    public sealed class WorkflowDef : SyncItemBase, IWorkflow
+    public sealed class WorkflowDef : SyncItemBase, IWorkflow, IVisited
     {
         #region Fields
         /// <summary>

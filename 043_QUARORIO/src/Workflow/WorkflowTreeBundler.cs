@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using BasicTools;
 using BasicTools.Logging;
 using BasicTypes;
-using CacheStructure;
 
 using QUARORIO.CP.Proxy;
 using QUARORIO.CP.Validation;

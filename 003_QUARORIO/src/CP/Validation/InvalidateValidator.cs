@@ -32,7 +32,7 @@ namespace QUARORIO.CP.Validation
     /// <summary>
     /// Represents the validator error feature for building system and job preparation errors
     /// </summary>
-    class InvalidateValidator : ValidatorBase<InvalidateValidator>, IValidator<IJobElement>
+    partial class InvalidateValidator : ValidatorBase<InvalidateValidator>, IValidator<IJobElement>
     {
         private IJobElement _relatedJobElement;
 

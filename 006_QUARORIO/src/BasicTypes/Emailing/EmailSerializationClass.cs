@@ -13,6 +13,7 @@ namespace BasicTypes.Emailing
     {
         public string Intro { get; set; }
         public string Eventname { get; set; }
+        public string WarningText { get; set; }
         public List<EmailDetailsSerializationClass> EventDetails { get; set; } = new List<EmailDetailsSerializationClass>();
         public string Disclaimerexplanation { get; set; }
         public string Disclaimeraction { get; set; }

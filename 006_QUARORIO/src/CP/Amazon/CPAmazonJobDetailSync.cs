@@ -22,6 +22,7 @@ using QUARORIO.BasicTypes.Types;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.Preview;
 using QUARORIO.Types.Enums;
+using QUARORIO.Types;
 
 namespace QUARORIO.CP.Amazon
 {

@@ -234,7 +234,7 @@ namespace QUARORIO.CP.AmazonS3
         {
             // Each operation builds and disposes its own client, so settings reloaded by Init take
             // effect on the next call.
-            return new AmazonS3Client(_amazonS3serviceAccessKey, _amazonS3serviceSecretKey, Amazon.RegionEndpoint.GetBySystemName(_amazonS3region));
+            return new AmazonS3Client(_amazonS3serviceAccessKey, _amazonS3serviceSecretKey, global::Amazon.RegionEndpoint.GetBySystemName(_amazonS3region));
         }
     }
 }

@@ -175,7 +175,7 @@ namespace QUARORIO.CP.Asynchronous
             {
                 res = _cpSystem.JobManager.NewJobs(_importedJob as IJob, QUARORIO.CPTypes.JobTemplate.JobTemplateIDs.DefaultJobTID, string.Empty);
             }
-            BasicTools.TraceBase<GenericTrace>.StaticLogIf(!res.Succeeded, res);
+            global::BasicTools.TraceBase<GenericTrace>.StaticLogIf(!res.Succeeded, res);
 
             return res;
         }
@@ -308,7 +308,7 @@ namespace QUARORIO.CP.Asynchronous
                 IList<IValidatorResult<IJobElement>> results = new List<IValidatorResult<IJobElement>>();
                 IQuarorioResult additionalInfo = QuarorioResultFactory.GetSuccess();
 
-                res = _cpSystem.JobManager.CompleteValidation(_importedJob as IJob, false, out hasError, out results, out additionalInfo);
+                res = _cpSystem.JobManager.CompleteValidation(_importedJob as IJob, false, ref hasError, ref results, ref additionalInfo);
                 if (res.Succeeded)
                 {
                     if (hasError)
@@ -387,7 +387,7 @@ namespace QUARORIO.CP.Asynchronous
                 IQuarorioResult additionalInfo = QuarorioResultFactory.GetSuccess();
                 // The outcome of CompleteValidation is not returned; it only decides whether the
                 // errors are examined, and res is reused below for the finisher result.
-                IQuarorioResult res = _cpSystem.JobManager.CompleteValidation(job, false, out hasError, out results, out additionalInfo);
+                IQuarorioResult res = _cpSystem.JobManager.CompleteValidation(job, false, ref hasError, ref results, ref additionalInfo);
 
                 if (res.Succeeded)
                 {
@@ -523,7 +523,7 @@ namespace QUARORIO.CP.Asynchronous
                         IDbCommon db = null;
                         IDbGUI dbGUI = null;
 
-                        _cpSystem.SystemCreatorNewDB(out dbGUI, out db);
+                        _cpSystem.SystemCreatorNewDB(ref dbGUI, ref db);
 
                         res = screenCalculator.Run(_cpSystem.AsyncManager, db);
                         if (!res.Succeeded)  // If the check failed, then return directly
@@ -536,7 +536,7 @@ namespace QUARORIO.CP.Asynchronous
                     IDbCommon dbRaw = null;
                     IDbGUI dbGUIRaw = null;
 
-                    _cpSystem.SystemCreatorNewDB(out dbGUIRaw, out dbRaw);
+                    _cpSystem.SystemCreatorNewDB(ref dbGUIRaw, ref dbRaw);
                     // The raw preview goes through the sync manager while screening goes through
                     // the async manager. The first failure aborts the remaining images and leaves
                     // the job's state unset in the database.

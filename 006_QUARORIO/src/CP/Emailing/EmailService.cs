@@ -159,7 +159,7 @@ namespace QUARORIO.CP.Emailing
 
                 // When the UPDATE_STATUS bit is set, ADD_NEW is not looked at. An item with both
                 // bits and an unlisted status is skipped.
-                if ((u.Action & (uint)UpdateType.UPDATE_STATUS) != 0)
+                if ((u.Action & UpdatesCollectorConsts.cUpdateStatus) != 0)
                 {
                     UpdateJobStatusItem jobStatus = u as UpdateJobStatusItem;
 
@@ -185,7 +185,7 @@ namespace QUARORIO.CP.Emailing
                         }
                     }
                 }
-                else if ((u.Action & (uint)UpdateType.ADD_NEW) != 0)
+                else if ((u.Action & UpdatesCollectorConsts.cInsert) != 0)
                 {
                     // New jobs are loaded whatever their status; ProcessCacheJob decides on mail.
                     addFlag = true;
@@ -568,7 +568,7 @@ namespace QUARORIO.CP.Emailing
             {
                 bool addFlag = false;
 
-                if ((u.Action & (uint)UpdateType.UPDATE_STATUS) != 0)
+                if ((u.Action & UpdatesCollectorConsts.cUpdateStatus) != 0)
                 {
                     UpdateJobStatusItem jobStatus = u as UpdateJobStatusItem;
 
@@ -587,7 +587,7 @@ namespace QUARORIO.CP.Emailing
                         }
                     }
                 }
-                else if ((u.Action & (uint)UpdateType.ADD_NEW) != 0)
+                else if ((u.Action & UpdatesCollectorConsts.cInsert) != 0)
                 {
                     addFlag = true;
                 }

@@ -72,13 +72,13 @@ namespace QUARORIO.CP.JobFileWatching
 				{
 					// A status action takes precedence; a delete flag on the same item is then
 					// ignored.
-					if ((iUpdateItem.Action & (uint)UpdateAction.ActionStatus) == (uint)UpdateAction.ActionStatus)
+					if ((iUpdateItem.Action & UpdatesCollectorConsts.cUpdateStatus) == UpdatesCollectorConsts.cUpdateStatus)
 					{
 						UpdateJobStatusItem statusItem = iUpdateItem as UpdateJobStatusItem;
 						if (statusItem != null)
 							HandleJobStatusChange(statusItem.ID, statusItem.JobStatus);
 					}
-					else if ((iUpdateItem.Action & (uint)UpdateAction.ActionDelete) == (uint)UpdateAction.ActionDelete)
+					else if ((iUpdateItem.Action & UpdatesCollectorConsts.cDelete) == UpdatesCollectorConsts.cDelete)
 					{
 						_jobFileWatcher.RemoveWatches(iUpdateItem.ID);
 					}
@@ -99,7 +99,7 @@ namespace QUARORIO.CP.JobFileWatching
                 Dictionary<string, string> pairs = new Dictionary<string, string>();
                 foreach (UpdateItem iUpdateItem in updateIDs)
                 {
-                    if ((iUpdateItem.Action & (uint)UpdateAction.ActionInsert) == (uint)UpdateAction.ActionInsert)
+                    if ((iUpdateItem.Action & UpdatesCollectorConsts.cInsert) == UpdatesCollectorConsts.cInsert)
                     {
                         string from, to;
                         // Each moved-file entry is deleted after being read, even when it had no

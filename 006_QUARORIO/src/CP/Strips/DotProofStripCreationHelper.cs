@@ -327,7 +327,7 @@ namespace QUARORIO.CP.Strips
         var subFolder = PathType.Absolute;
         string customStripsPath = string.Empty;
         _cpSystem.PathTranslator.TranslateToAbsolutePath(@"*FileSystem*\Strips\strips.xml",
-                                                       out customStripsPath, out subFolder);
+                                                       ref customStripsPath, ref subFolder);
         
         if (!File.Exists(customStripsPath))
         {

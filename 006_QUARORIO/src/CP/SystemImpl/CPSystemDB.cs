@@ -147,7 +147,7 @@ namespace QUARORIO.CP.SystemImpl
             {
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(strResult);
-                XmlNode oTypeNode = doc.DocumentElement.GetXmlNode("Type");
+                XmlNode oTypeNode = XmlTool.GetXmlNode(doc.DocumentElement, "Type");
                 int i = 0;
                 // Counting stops at the first sibling not named Type, so Type nodes after any
                 // other element are neither counted nor read.
@@ -157,7 +157,7 @@ namespace QUARORIO.CP.SystemImpl
                     oTypeNode = oTypeNode.NextSibling;
                 }
 
-                oTypeNode = doc.DocumentElement.GetXmlNode("Type");
+                oTypeNode = XmlTool.GetXmlNode(doc.DocumentElement, "Type");
                 retArray = new GUIControlingElement[i];
                 i = 0;
                 while (oTypeNode != null && oTypeNode.Name == "Type")
@@ -165,11 +165,11 @@ namespace QUARORIO.CP.SystemImpl
                     retArray[i] = new GUIControlingElement();
                     // Unlike GetPatterns, the child names here are capitalised (ID, Name); the
                     // stored XML uses different casing for types and patterns.
-                    retArray[i].id = System.Xml.XmlConvert.ToGuid(oTypeNode.ReadXmlNode("ID"));
-                    retArray[i].name = oTypeNode.ReadXmlNode("Name");
+                    retArray[i].id = System.Xml.XmlConvert.ToGuid(XmlTool.ReadXmlNode(oTypeNode, "ID"));
+                    retArray[i].name = XmlTool.ReadXmlNode(oTypeNode, "Name");
                     // The description field carries the file extension, and extraParams keeps the
                     // whole Type element for later use.
-                    retArray[i].description = oTypeNode.ReadXmlNode("Extension");
+                    retArray[i].description = XmlTool.ReadXmlNode(oTypeNode, "Extension");
                     retArray[i].extraParams = oTypeNode.OuterXml;
                     retArray[i].type = GUIControlingType.TYPE_IMAGE_TYPE;
                     oTypeNode = oTypeNode.NextSibling;
@@ -219,7 +219,7 @@ namespace QUARORIO.CP.SystemImpl
             {
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(strResult);
-                XmlNode oPatternNode = doc.DocumentElement.GetXmlNode("Pattern");
+                XmlNode oPatternNode = XmlTool.GetXmlNode(doc.DocumentElement, "Pattern");
                 int i = 0;
                 while (oPatternNode != null && oPatternNode.Name == "Pattern")
                 {
@@ -227,7 +227,7 @@ namespace QUARORIO.CP.SystemImpl
                     oPatternNode = oPatternNode.NextSibling;
                 }
 
-                oPatternNode = doc.DocumentElement.GetXmlNode("Pattern");
+                oPatternNode = XmlTool.GetXmlNode(doc.DocumentElement, "Pattern");
                 retArray = new GUIControlingElement[i];
                 i = 0;
                 while (oPatternNode != null && oPatternNode.Name == "Pattern")
@@ -235,9 +235,9 @@ namespace QUARORIO.CP.SystemImpl
                     retArray[i] = new GUIControlingElement();
                     // Child names for patterns are lower case (id, name, description), unlike the
                     // capitalised names read for image types.
-                    retArray[i].id = System.Xml.XmlConvert.ToGuid(oPatternNode.ReadXmlNode("id"));
-                    retArray[i].name = oPatternNode.ReadXmlNode("name");
-                    retArray[i].description = oPatternNode.ReadXmlNode("description");
+                    retArray[i].id = System.Xml.XmlConvert.ToGuid(XmlTool.ReadXmlNode(oPatternNode, "id"));
+                    retArray[i].name = XmlTool.ReadXmlNode(oPatternNode, "name");
+                    retArray[i].description = XmlTool.ReadXmlNode(oPatternNode, "description");
                     retArray[i].type = GUIControlingType.TYPE_IMAGE_PATTERN;
                     oPatternNode = oPatternNode.NextSibling;
                     i++;

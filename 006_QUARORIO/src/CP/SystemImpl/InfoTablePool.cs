@@ -50,16 +50,16 @@ namespace QUARORIO.CP.SystemImpl
                     var allTables = new List<string>();
                     // Each title is a job designator and becomes one inner dictionary of key/value
                     // details.
-                    _db.ReadAllTitles(ref allTables);
+                    _db.ReadAllTitles(out allTables);
 
-                    // Both maps are passed by ref to every ReadAllDetails call and copied out
+                    // Both maps are filled as out by every ReadAllDetails call and copied out
                     // right after it, so each job takes only what that call left in them.
                     IDictionary<string, string> strMap1 = new Dictionary<string, string>();
                     IDictionary<System.Guid, string> strMap2 = new Dictionary<System.Guid, string>();
 
                     foreach (var jobDesignator in allTables)
                     {
-                        if (_db.ReadAllDetails(jobDesignator, ref strMap1, ref strMap2))
+                        if (_db.ReadAllDetails(jobDesignator, out strMap1, out strMap2))
                         {
                             var dic = new Dictionary<string /*key*/, string /*valueStr*/>();
                             foreach (var item in strMap1)

@@ -79,7 +79,7 @@ namespace QUARORIO.CP.Tools
                 {
                     // Action is a bit mask; only items with the job-state-changed bit set are
                     // handled.
-                    if ((item.Action & (uint)DATABASE_ACTION.JOB_STATE_CHANGED) == (uint)DATABASE_ACTION.JOB_STATE_CHANGED)
+                    if ((item.Action & UpdatesCollectorConsts.cUpdateStatus) == UpdatesCollectorConsts.cUpdateStatus)
                     {
                         UpdateJobStatusItem status = item as UpdateJobStatusItem;
                         if (status != null)

@@ -107,14 +107,14 @@ namespace QUARORIO.CP.Tools
                 {
                     // A status update takes priority, so an item flagged with both status and
                     // delete is handled only as a status change.
-                    if ((item.Action & UpdateFlags.UpdateStatus) == UpdateFlags.UpdateStatus)
+                    if ((item.Action & UpdatesCollectorConsts.cUpdateStatus) == UpdatesCollectorConsts.cUpdateStatus)
                     {
                         UpdateJobStatusItem jobStatus = item as UpdateJobStatusItem;
 
                         if (jobStatus != null)
                             HandleStatusChange(jobStatus.ID, jobStatus.JobStatus);
                     }
-                    else if ((item.Action & UpdateFlags.UpdateDelete) == UpdateFlags.UpdateDelete)
+                    else if ((item.Action & UpdatesCollectorConsts.cDelete) == UpdatesCollectorConsts.cDelete)
                     {
                         HandleItemDeletion(item.ID);
                     }
@@ -137,7 +137,7 @@ namespace QUARORIO.CP.Tools
             {
                 foreach (UpdateItem item in updateIDs)
                 {
-                    if ((item.Action & UpdateFlags.UpdateDelete) == UpdateFlags.UpdateDelete)
+                    if ((item.Action & UpdatesCollectorConsts.cDelete) == UpdatesCollectorConsts.cDelete)
                     {
                         HandleItemDeletion(item.ID);
                     }

@@ -285,7 +285,7 @@ namespace CPTools.Updates
         /// </summary>
         private void UpdateDialogItemsWithoutTickets()
         {
-            List<SelectUpdatesDialogItem> dialogItems = _env.EntityUpdateItemPool.GetPendingEntityUpdateItems();
+            List<SelectUpdatesDialogItem> dialogItems = _env.EntityUpdateItemPool.GetPendingEntityUpdateItems(true);
             dialogItems = dialogItems.FindAll(e => e.Source.Equals(UpdateDataType.GalvaFen));
             foreach (SelectUpdatesDialogItem dialogItem in dialogItems)
             {

@@ -99,7 +99,7 @@ namespace BasicTools.JobTicketing
 			catch (Exception ex)
 			{
 				// Any failure discards names gathered so far and returns an empty list.
-				Logging.Log(ex);
+				Logging.Logging.Log(ex);
 			}
 	
 			return new List<string>();

@@ -241,8 +241,8 @@ namespace QUARORIO.CP.Printer
         InkSet_Mismatch = 48,
 
         /// <summary>
-        /// The highest code is 49; append new codes after it with the next number so existing
-        /// values keep their meaning, each with its own SearchValue key.
+        /// Append new codes at the end with the next number so existing values keep their
+        /// meaning. The device codes from 50 on carry no label.
         /// </summary>
         [QUARORIOLabel("SNMP Authentication Failed", ResourceType =
             typeof(QUARORIO.CPTypes.Properties.Resources), SearchValue = "Snmp_Authentication_Failed")]

@@ -17,7 +17,13 @@ namespace QUARORIO.CP.Printer
         /// <summary>NoConnection enumeration</summary>
         NoConnection,
         /// <summary>Unknown enumeration</summary>
-        Unknown
+        Unknown,
+        PrnInfoStatusError,
+        PrnInfoStatusWarning,
+        Not_Ready,
+        Ok,
+        OfflineByError,
+        NoAdress
     }
 
     /// <summary>
@@ -34,7 +40,48 @@ namespace QUARORIO.CP.Printer
         /// <summary>Unknown enumeration</summary>
         Unknown,
         /// <summary>ConnectionDataInvalid enumeration</summary>
-        ConnectionDataInvalid
+        ConnectionDataInvalid,
+        PrnInfoStatusWarning,
+        TcpIpBiDir,
+        USBBiDir,
+        SpoolerBiDir,
+        ReadAll,
+        NoBiDir,
+        ReadMedium,
+        NotAvailable,
+        StateDeviceSelectedButPrnPortNotInitialized,
+        PortNameInPrnSettingsConflict,
+        OpenPrinterFailed,
+        SPLIOPathMissing,
+        BiDi_Not_Enabled,
+        Open_Query_Failed,
+        Spooler_Not_Ready,
+        BiDirMode,
+        RemoteAccessMode,
+        ErrorState,
+        NoStatusInfoAvailable,
+        SpoolerPluginMissing,
+        FirmwareTooOld,
+        NoAdress,
+        NOT_BIDIRECTIONAL,
+        FULL_BIDIRECTINONAL,
+        PARTIAL_BIDIRECTIONAL,
+        ePRINTSRV_OK,
+        eTCPIP_OK,
+        eBIDIRINFO_IDLE,
+        NotApplicableForConnectionType,
+        NotBidiCapable,
+        ConnectionTypeNotSupported,
+        ConnectionFail,
+        ResultsReadback,
+        BidirectionalMode,
+        OfflineMode,
+        SUPPORTED,
+        FromCache,
+        FromPrinter,
+        BiDirIntfDisabled,
+        BiDirIntfEnabled,
+        UsbConnectionUsed
     }
 
     /// <summary>
@@ -175,6 +222,49 @@ namespace QUARORIO.CP.Printer
         /// NotReady; search by either name.
         /// </summary>
         [QUARORIOLabelAttribute("Printer not ready", ResourceType = typeof(Resources), SearchValue = "NotReady")]
-        SetupIncomplete = 28
+        SetupIncomplete = 28,
+        PressOrCoverOpenInk = 29,
+        InkLowerLimit = 30,
+        InkCartridge = 31,
+        InkWaste = 32,
+        Info = 33,
+        Hardware = 34,
+        Mechanical = 35,
+        Consumables = 36,
+        Electrical = 37,
+        LimitsExceeded = 38,
+        PrinterError = 39,
+        HardwareError = 40,
+        PaperError = 41,
+        InkError = 42,
+        MaintenanceFull = 43,
+        ClientError = 44,
+        Error = 45,
+        OutOfAdjustments = 46,
+        Cancel = 47,
+        OutOfToner = 48,
+        GeneralIOError = 49,
+        Deactivated = 50,
+        Communication_Error = 51,
+        NoCommunicationToPrinter = 52,
+        COMMUNICATION_ERROR = 53,
+        NotPresent = 54,
+        PrintCanceled = 55,
+        PowerDown = 56,
+        InkFault = 57,
+        CutError = 58,
+        CuttingMechanismError = 59,
+        PrintHeadError = 60,
+        PlarenError = 61,
+        StackerError = 62,
+        InlineSensorError = 63,
+        SpindleError = 64,
+        InkSystemError = 65,
+        InitializationRequired = 66,
+        CarriageError = 67,
+        FanError = 68,
+        InkDoorOpen = 69,
+        MediaTypeMismatch = 70,
+        INK_ERROR = 71
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.CP.CalibrationSetters.Classes;
+using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPInterop;

@@ -10,7 +10,7 @@ namespace DbSetup.Migration.Controller
         /// </summary>
         public override Data.EntityType EntityType
         {
-            get { return Data.EntityType.PrinterCali; }
+            get { return DbSetup.Migration.Data.EntityType.PrinterCali; }
         }
 
         /// <summary>

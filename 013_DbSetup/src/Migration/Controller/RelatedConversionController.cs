@@ -10,7 +10,7 @@ namespace DbSetup.Migration.Controller
         /// </summary>
         public override Data.EntityType EntityType
         {
-            get { return Data.EntityType.RelatedConversion; }
+            get { return DbSetup.Migration.Data.EntityType.RelatedConversion; }
         }
 
         /// <summary>

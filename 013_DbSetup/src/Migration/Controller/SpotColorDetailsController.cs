@@ -10,7 +10,7 @@ namespace DbSetup.Migration.Controller
         /// </summary>
         public override Data.EntityType EntityType
         {
-            get { return Data.EntityType.SpotColorDetails; }
+            get { return DbSetup.Migration.Data.EntityType.SpotColorDetails; }
         }
 
         /// <summary>

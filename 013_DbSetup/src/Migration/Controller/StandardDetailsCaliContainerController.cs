@@ -22,7 +22,7 @@ namespace DbSetup.Migration.Controller
         /// </summary>
         public override Data.EntityType EntityType
         {
-            get { return Data.EntityType.StandardDetailsCaliContainers; }
+            get { return DbSetup.Migration.Data.EntityType.StandardDetailsCaliContainers; }
         }
 
         protected override string TableName

@@ -4,7 +4,7 @@ namespace DbSetup.Migration.Controller
     {
         public override Data.EntityType EntityType
         {
-            get { return Data.EntityType.Workflow; }
+            get { return DbSetup.Migration.Data.EntityType.Workflow; }
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using DbSetup.Migration.Data;
-using QUARORIO.GalvaFen.Common;
 using DbSetup.Migration.Accessor;
 
 namespace DbSetup.Migration.Processor

@@ -5,7 +5,6 @@ using BasicTools.Logging;
 
 using QUARORIO.CPTypes.Asynchronous;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.ObjectModel;
 
 namespace QUARORIO.CP.Asynchronous {
     /// <summary>

@@ -18,11 +18,11 @@ namespace QUARORIO.Db.StateMachines.Frame
         {
             switch (state)
             {
-                case SideJobStatus.Reset:
+                case SideJobStatus.Initial:
                     return SideJobStatusAction.Reset;
                 case SideJobStatus.ReadingCutInformation:
                     return SideJobStatusAction.ReadCutInformation;
-                case SideJobStatus.ReadyToPrint:
+                case SideJobStatus.ReadyForPrint:
                     return SideJobStatusAction.Print;
                 case SideJobStatus.Error:
                     return SideJobStatusAction.ProceedError;
@@ -30,7 +30,7 @@ namespace QUARORIO.Db.StateMachines.Frame
                     return SideJobStatusAction.Close;
                 case SideJobStatus.Canceled:
                     return SideJobStatusAction.Cancel;
-                case SideJobStatus.Holding:
+                case SideJobStatus.Held:
                     return SideJobStatusAction.Hold;
                 // Any status without its own action, for example one added to the enum later, is
                 // treated as an error.
@@ -119,11 +119,11 @@ namespace QUARORIO.Db.StateMachines.Frame
         {
             var states = new Machine<SideJobStatusAction, SideJobStatus, int, int>.State[]
                 {
-                    new Machine<SideJobStatusAction, SideJobStatus, int, int>.State(SideJobStatus.Reset,
+                    new Machine<SideJobStatusAction, SideJobStatus, int, int>.State(SideJobStatus.Initial,
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
                                 SideJobStatusAction.ReadCutInformation, SideJobStatus.ReadingCutInformation),
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
-                                SideJobStatusAction.Hold, SideJobStatus.Holding),
+                                SideJobStatusAction.Hold, SideJobStatus.Held),
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
                                 SideJobStatusAction.ProceedError, SideJobStatus.Error),
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
@@ -131,16 +131,16 @@ namespace QUARORIO.Db.StateMachines.Frame
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
                                 SideJobStatusAction.Close, SideJobStatus.Closed),
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
-                                SideJobStatusAction.Print, SideJobStatus.ReadyToPrint)),
+                                SideJobStatusAction.Print, SideJobStatus.ReadyForPrint)),
 
                     new Machine<SideJobStatusAction, SideJobStatus, int, int>.State(
                         SideJobStatus.ReadingCutInformation,
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
-                                SideJobStatusAction.Print, SideJobStatus.ReadyToPrint),
+                                SideJobStatusAction.Print, SideJobStatus.ReadyForPrint),
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
-                                SideJobStatusAction.Reset, SideJobStatus.Reset),
+                                SideJobStatusAction.Reset, SideJobStatus.Initial),
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
-                                SideJobStatusAction.Hold, SideJobStatus.Holding),
+                                SideJobStatusAction.Hold, SideJobStatus.Held),
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
                                 SideJobStatusAction.ProceedError, SideJobStatus.Error),
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
@@ -148,13 +148,13 @@ namespace QUARORIO.Db.StateMachines.Frame
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
                                 SideJobStatusAction.Close, SideJobStatus.Closed)),
 
-                    new Machine<SideJobStatusAction, SideJobStatus, int, int>.State(SideJobStatus.ReadyToPrint,
+                    new Machine<SideJobStatusAction, SideJobStatus, int, int>.State(SideJobStatus.ReadyForPrint,
                             OnEnterReadyToPrint,
                             OnLeaveReadyToPrint,
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
-                                SideJobStatusAction.Reset, SideJobStatus.Reset),
+                                SideJobStatusAction.Reset, SideJobStatus.Initial),
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
-                                SideJobStatusAction.Hold, SideJobStatus.Holding),
+                                SideJobStatusAction.Hold, SideJobStatus.Held),
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
                                 SideJobStatusAction.ProceedError, SideJobStatus.Error),
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
@@ -162,9 +162,9 @@ namespace QUARORIO.Db.StateMachines.Frame
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
                                 SideJobStatusAction.Close, SideJobStatus.Closed)),
 
-                    new Machine<SideJobStatusAction, SideJobStatus, int, int>.State(SideJobStatus.Holding,
+                    new Machine<SideJobStatusAction, SideJobStatus, int, int>.State(SideJobStatus.Held,
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
-                                SideJobStatusAction.Reset, SideJobStatus.Reset),
+                                SideJobStatusAction.Reset, SideJobStatus.Initial),
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
                                 SideJobStatusAction.ProceedError, SideJobStatus.Error),
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
@@ -174,20 +174,20 @@ namespace QUARORIO.Db.StateMachines.Frame
 
                     new Machine<SideJobStatusAction, SideJobStatus, int, int>.State(SideJobStatus.Closed,
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
-                                SideJobStatusAction.Reset, SideJobStatus.Reset)),
+                                SideJobStatusAction.Reset, SideJobStatus.Initial)),
 
                     new Machine<SideJobStatusAction, SideJobStatus, int, int>.State(SideJobStatus.Error,
                             OnEnterError,
                             OnLeaveError,
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
-                                SideJobStatusAction.Reset, SideJobStatus.Reset),
+                                SideJobStatusAction.Reset, SideJobStatus.Initial),
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
                                 SideJobStatusAction.Close, SideJobStatus.Closed))
                 };
 
             // Create the state machine itself
             var stateMachine = new Machine<SideJobStatusAction, SideJobStatus, int, int>(
-                                        SideJobStatus.Reset, states);
+                                        SideJobStatus.Initial, states);
 
             return stateMachine;
         }
@@ -208,7 +208,7 @@ namespace QUARORIO.Db.StateMachines.Frame
 
         private void OnEnterReadyToPrint(Machine<SideJobStatusAction, SideJobStatus, int, int>.Message message)
         {
-            _jobState = PrintStatus.ReadyToPrint;
+            _jobState = PrintStatus.Ready;
         }
         private void OnLeaveReadyToPrint(Machine<SideJobStatusAction, SideJobStatus, int, int>.Message message) { }
     }

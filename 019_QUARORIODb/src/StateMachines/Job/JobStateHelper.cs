@@ -9,75 +9,75 @@ namespace QUARORIO.Db.StateMachines.Job {
       public static JobStateAction GetActionFromState(PrintStatus state) {
          switch(state) {
             // A new job is reset rather than having an action of its own.
-            case PrintStatus.NEW: {
+            case PrintStatus.Init: {
                   return JobStateAction.Reset;
                }
-            case PrintStatus.WAIT: {
+            case PrintStatus.Waiting: {
                   return JobStateAction.Wait;
                }
-            case PrintStatus.READY: {
+            case PrintStatus.Ready: {
                   return JobStateAction.Ready;
                }
-            case PrintStatus.HOLD: {
+            case PrintStatus.Held: {
                   return JobStateAction.Hold;
                }
-            case PrintStatus.HOLDWAITFORCONFIRM: {
-                  // HOLDWAITFORCONFIRM maps to HoldWaitForConfig; the names differ, so match by
+            case PrintStatus.HeldWaitngForConfig: {
+                  // HeldWaitngForConfig maps to HoldWaitForConfig; the names differ, so match by
                   // this table, not by name.
                   return JobStateAction.HoldWaitForConfig;
                }
-            case PrintStatus.PROCESS: {
+            case PrintStatus.Processing: {
                   return JobStateAction.Process;
                }
-            case PrintStatus.ERROR: {
+            case PrintStatus.Error: {
                   // An ERROR status maps to ProceedError, the same action the default case
                   // returns.
                   return JobStateAction.ProceedError;
                }
-            case PrintStatus.CANCEL: {
+            case PrintStatus.Canceled: {
                   return JobStateAction.Cancel;
                }
-            case PrintStatus.WAITFORSIGNAL: {
-                  // WAITFORSIGNAL maps to WaitForFinish.
+            case PrintStatus.WaitForFinish: {
+                  // Waiting to finish maps to WaitForFinish.
                   return JobStateAction.WaitForFinish;
                }
-            case PrintStatus.FINISHED: {
+            case PrintStatus.Finished: {
                   return JobStateAction.Finish;
                }
-            case PrintStatus.PREPROCESS: {
+            case PrintStatus.Preprocessing: {
                   return JobStateAction.Preprocess;
                }
-            case PrintStatus.WAITFORUSERACTION: {
+            case PrintStatus.WaitForUserAction: {
                   return JobStateAction.WaitForUserAction;
                }
-            case PrintStatus.DORIP: {
+            case PrintStatus.InRip: {
                   return JobStateAction.DoRip;
                }
-            case PrintStatus.TONEST: {
+            case PrintStatus.Nesting: {
                   return JobStateAction.Nest;
                }
-            case PrintStatus.TODRY: {
+            case PrintStatus.Drying: {
                   return JobStateAction.Dry;
                }
-            case PrintStatus.PREPAREMEASURING: {
+            case PrintStatus.PrepareMeasuring: {
                   return JobStateAction.PrepareMeasuring;
                }
-            case PrintStatus.MEASURE: {
+            case PrintStatus.Measuring: {
                   return JobStateAction.Measure;
                }
-            case PrintStatus.HISTORY: {
+            case PrintStatus.InHistory: {
                   return JobStateAction.History;
                }
-            case PrintStatus.NESTING_CANCEL: {
+            case PrintStatus.NestingCanceled: {
                   return JobStateAction.NestingCancel;
                }
-            case PrintStatus.NESTING_PRINT: {
+            case PrintStatus.NestingPrinted: {
                   return JobStateAction.NestingPrint;
                }
-            case PrintStatus.NESTING_DELETE: {
+            case PrintStatus.NestingDeleted: {
                   return JobStateAction.NestingDelete;
                }
-            case PrintStatus.HISTORY_IMAGES_DELETED: {
+            case PrintStatus.InHistoryImagesDeleted: {
                   return JobStateAction.HistoryImagesDeleted;
                }
             // Any status not listed, including a value added to PrintStatus later, is traced as a

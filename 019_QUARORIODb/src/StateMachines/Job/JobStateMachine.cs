@@ -120,44 +120,44 @@ namespace QUARORIO.Db.StateMachines.Job
         private Machine<JobStateAction, PrintStatus, int, IDbReadonly> CreateStateMachine()
         {
             var stateMachine = new Machine<JobStateAction, PrintStatus, int, IDbReadonly>(
-                PrintStatus.Job,
+                PrintStatus.Init,
                 new[]
                 {
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.Job,
+                        PrintStatus.Init,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.PrepareMeasuring,
-                                PrintStatus.WaitMeasuring),
+                                PrintStatus.PrepareMeasuring),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Dry,
-                                PrintStatus.Dry),
+                                PrintStatus.Drying),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Measure,
-                                PrintStatus.Measure),
+                                PrintStatus.Measuring),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Nest,
                                 PrintStatus.Nesting),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Cancel,
-                                PrintStatus.Cancel),
+                                PrintStatus.Canceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.DoRip,
-                                PrintStatus.DoRip),
+                                PrintStatus.InRip),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Finish,
                                 PrintStatus.Finished),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Hold,
-                                PrintStatus.Hold),
+                                PrintStatus.Held),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.HoldWaitForConfig,
-                                PrintStatus.HoldWaitForConfig),
+                                PrintStatus.HeldWaitngForConfig),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Preprocess,
-                                PrintStatus.Preprocess),
+                                PrintStatus.Preprocessing),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Process,
                                 PrintStatus.Processing),
@@ -169,21 +169,21 @@ namespace QUARORIO.Db.StateMachines.Job
                                 PrintStatus.Ready),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Wait,
-                                PrintStatus.Wait ),
+                                PrintStatus.Waiting ),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.History, 
-                                PrintStatus.History),
+                                PrintStatus.InHistory),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.HistoryImagesDeleted, 
-                                PrintStatus.HistoryImagesDeleted),
+                                PrintStatus.InHistoryImagesDeleted),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(JobStateAction.WaitForUserAction,
-                                PrintStatus.POD),
+                                PrintStatus.WaitForUserAction),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(JobStateAction.NestingCancel,
-                                PrintStatus.NestingCancel),
+                                PrintStatus.NestingCanceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(JobStateAction.NestingPrint,
-                                PrintStatus.NestingPrint),
+                                PrintStatus.NestingPrinted),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(JobStateAction.NestingDelete,
-                                PrintStatus.NestingDelete),
+                                PrintStatus.NestingDeleted),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
@@ -192,95 +192,95 @@ namespace QUARORIO.Db.StateMachines.Job
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.ProceedError,
                                 PrintStatus.Error),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Wait,
-                                PrintStatus.Wait ),
+                                PrintStatus.Waiting ),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(JobStateAction.Preprocess,
-                                PrintStatus.Preprocess),
+                                PrintStatus.Preprocessing),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(JobStateAction.NestingCancel,
-                                PrintStatus.NestingCancel),
+                                PrintStatus.NestingCanceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(JobStateAction.NestingPrint,
-                                PrintStatus.NestingPrint),
+                                PrintStatus.NestingPrinted),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(JobStateAction.NestingDelete,
-                                PrintStatus.NestingDelete),
+                                PrintStatus.NestingDeleted),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(JobStateAction.WaitForUserAction,
-                                PrintStatus.POD),
+                                PrintStatus.WaitForUserAction),
 
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.Wait,
+                        PrintStatus.Waiting,
                         new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.StateHandler(this.OnEnterWaiting),
                         new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.StateHandler(this.OnLeaveWaiting),
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.DoRip,
-                                PrintStatus.DoRip),
+                                PrintStatus.InRip),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Ready,
                                 PrintStatus.Ready),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Preprocess,
-                                PrintStatus.Preprocess),
+                                PrintStatus.Preprocessing),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Cancel,
-                                PrintStatus.Cancel),
+                                PrintStatus.Canceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.ProceedError,
                                 PrintStatus.Error),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.POD,
+                        PrintStatus.WaitForUserAction,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Cancel,
-                                PrintStatus.Cancel),
+                                PrintStatus.Canceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Wait,
-                                PrintStatus.Wait ),
+                                PrintStatus.Waiting ),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Hold,
-                                PrintStatus.Hold),
+                                PrintStatus.Held),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.WaitForUserAction,
-                                PrintStatus.POD),
+                                PrintStatus.WaitForUserAction),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.ProceedError,
                                 PrintStatus.Error),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.Hold,
+                        PrintStatus.Held,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Cancel,
-                                PrintStatus.Cancel),
+                                PrintStatus.Canceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.DoRip,
-                                PrintStatus.DoRip),
+                                PrintStatus.InRip),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Finish,
                                 PrintStatus.Finished),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Preprocess,
-                                PrintStatus.Preprocess),
+                                PrintStatus.Preprocessing),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Process,
                                 PrintStatus.Processing),
@@ -289,37 +289,37 @@ namespace QUARORIO.Db.StateMachines.Job
                                 PrintStatus.Error),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.HoldWaitForConfig,
-                                PrintStatus.HoldWaitForConfig),
+                                PrintStatus.HeldWaitngForConfig),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Wait,
-                                PrintStatus.Wait ),
+                                PrintStatus.Waiting ),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.WaitForUserAction,
-                                PrintStatus.POD),
+                                PrintStatus.WaitForUserAction),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.HoldWaitForConfig,
+                        PrintStatus.HeldWaitngForConfig,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Cancel,
-                                PrintStatus.Cancel),
+                                PrintStatus.Canceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.DoRip,
-                                PrintStatus.DoRip),
+                                PrintStatus.InRip),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Hold,
-                                PrintStatus.Hold),
+                                PrintStatus.Held),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Finish,
                                 PrintStatus.Finished),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Preprocess,
-                                PrintStatus.Preprocess),
+                                PrintStatus.Preprocessing),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Process,
                                 PrintStatus.Processing),
@@ -328,10 +328,10 @@ namespace QUARORIO.Db.StateMachines.Job
                                 PrintStatus.Error),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Wait,
-                                PrintStatus.Wait ),
+                                PrintStatus.Waiting ),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.WaitForUserAction,
-                                PrintStatus.POD),
+                                PrintStatus.WaitForUserAction),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
@@ -340,7 +340,7 @@ namespace QUARORIO.Db.StateMachines.Job
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Process,
                                 PrintStatus.Processing),
@@ -349,37 +349,37 @@ namespace QUARORIO.Db.StateMachines.Job
                                 PrintStatus.Error),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.WaitForUserAction,
-                                PrintStatus.POD),
+                                PrintStatus.WaitForUserAction),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Cancel,
-                                PrintStatus.Cancel),
+                                PrintStatus.Canceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Hold,
-                                PrintStatus.Hold),
+                                PrintStatus.Held),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.Preprocess,
+                        PrintStatus.Preprocessing,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Cancel,
-                                PrintStatus.Cancel),
+                                PrintStatus.Canceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.ProceedError,
                                 PrintStatus.Error),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Wait,
-                                PrintStatus.Wait ),
+                                PrintStatus.Waiting ),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.WaitForUserAction,
-                                PrintStatus.POD),
+                                PrintStatus.WaitForUserAction),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.NestingDelete,
-                                PrintStatus.NestingDelete),
+                                PrintStatus.NestingDeleted),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
@@ -388,19 +388,19 @@ namespace QUARORIO.Db.StateMachines.Job
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Dry,
-                                PrintStatus.Dry),
+                                PrintStatus.Drying),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.PrepareMeasuring,
-                                PrintStatus.WaitMeasuring),
+                                PrintStatus.PrepareMeasuring),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Measure,
-                                PrintStatus.Measure),
+                                PrintStatus.Measuring),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Cancel,
-                                PrintStatus.Cancel),
+                                PrintStatus.Canceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Finish,
                                 PrintStatus.Finished),
@@ -410,15 +410,15 @@ namespace QUARORIO.Db.StateMachines.Job
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.DoRip,
+                        PrintStatus.InRip,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Cancel,
-                                PrintStatus.Cancel),
+                                PrintStatus.Canceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Ready,
                                 PrintStatus.Ready),
@@ -427,13 +427,13 @@ namespace QUARORIO.Db.StateMachines.Job
                                 PrintStatus.Error),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.DoRip,
-                                PrintStatus.DoRip),
+                                PrintStatus.InRip),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Wait,
-                                PrintStatus.Wait ),
+                                PrintStatus.Waiting ),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.WaitForUserAction,
-                                PrintStatus.POD),
+                                PrintStatus.WaitForUserAction),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
@@ -442,28 +442,28 @@ namespace QUARORIO.Db.StateMachines.Job
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Wait,
-                                PrintStatus.Wait ),
+                                PrintStatus.Waiting ),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.History,
-                                PrintStatus.History),
+                                PrintStatus.InHistory),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.Cancel,
+                        PrintStatus.Canceled,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.WaitForUserAction,
-                                PrintStatus.POD),
+                                PrintStatus.WaitForUserAction),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Wait,
-                                PrintStatus.Wait ),
+                                PrintStatus.Waiting ),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
@@ -472,83 +472,83 @@ namespace QUARORIO.Db.StateMachines.Job
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.WaitForUserAction,
-                                PrintStatus.POD),
+                                PrintStatus.WaitForUserAction),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Wait,
-                                PrintStatus.Wait ),
+                                PrintStatus.Waiting ),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Hold,
-                                PrintStatus.Hold),
+                                PrintStatus.Held),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.DoRip,
-                                PrintStatus.DoRip),
+                                PrintStatus.InRip),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(JobStateAction.NestingPrint,
-                                PrintStatus.NestingPrint),
+                                PrintStatus.NestingPrinted),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(JobStateAction.NestingDelete,
-                                PrintStatus.NestingDelete),
+                                PrintStatus.NestingDeleted),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.HoldWaitForConfig,
-                                PrintStatus.HoldWaitForConfig),
+                                PrintStatus.HeldWaitngForConfig),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.Dry,
+                        PrintStatus.Drying,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Cancel,
-                                PrintStatus.Cancel),
+                                PrintStatus.Canceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Finish,
                                 PrintStatus.Finished),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.PrepareMeasuring,
-                                PrintStatus.WaitMeasuring),
+                                PrintStatus.PrepareMeasuring),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Measure,
-                                PrintStatus.Measure),
+                                PrintStatus.Measuring),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.ProceedError,
                                 PrintStatus.Error),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.WaitMeasuring,
+                        PrintStatus.PrepareMeasuring,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Cancel,
-                                PrintStatus.Cancel),
+                                PrintStatus.Canceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Dry,
-                                PrintStatus.Dry),
+                                PrintStatus.Drying),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Measure,
-                                PrintStatus.Measure),
+                                PrintStatus.Measuring),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.ProceedError,
                                 PrintStatus.Error),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.Measure,
+                        PrintStatus.Measuring,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Cancel,
-                                PrintStatus.Cancel),
+                                PrintStatus.Canceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Finish,
                                 PrintStatus.Finished),
@@ -561,102 +561,102 @@ namespace QUARORIO.Db.StateMachines.Job
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.History,
+                        PrintStatus.InHistory,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.History,
-                                PrintStatus.History),
+                                PrintStatus.InHistory),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.HistoryImagesDeleted,
-                                PrintStatus.HistoryImagesDeleted),
+                                PrintStatus.InHistoryImagesDeleted),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.NestingCancel,
+                        PrintStatus.NestingCanceled,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.NestingPrint,
-                                PrintStatus.NestingPrint),
+                                PrintStatus.NestingPrinted),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.NestingDelete,
-                                PrintStatus.NestingDelete),
+                                PrintStatus.NestingDeleted),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Cancel,
-                                PrintStatus.Cancel),
+                                PrintStatus.Canceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.ProceedError,
                                 PrintStatus.Error),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.NestingPrint,
+                        PrintStatus.NestingPrinted,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.NestingCancel,
-                                PrintStatus.NestingCancel),
+                                PrintStatus.NestingCanceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.NestingDelete,
-                                PrintStatus.NestingDelete),
+                                PrintStatus.NestingDeleted),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Wait,
-                                PrintStatus.Wait ),
+                                PrintStatus.Waiting ),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.WaitForUserAction,
-                                PrintStatus.POD),
+                                PrintStatus.WaitForUserAction),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Preprocess,
-                                PrintStatus.Preprocess),
+                                PrintStatus.Preprocessing),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.ProceedError,
                                 PrintStatus.Error),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.NestingDelete,
+                        PrintStatus.NestingDeleted,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.NestingCancel,
-                                PrintStatus.NestingCancel),
+                                PrintStatus.NestingCanceled),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.NestingPrint,
-                                PrintStatus.NestingPrint),
+                                PrintStatus.NestingPrinted),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.NestingDelete,
-                                PrintStatus.NestingDelete),
+                                PrintStatus.NestingDeleted),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.ProceedError,
                                 PrintStatus.Error),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(
-                        PrintStatus.HistoryImagesDeleted,
+                        PrintStatus.InHistoryImagesDeleted,
                         new[]
                         {
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.Reset,
-                                PrintStatus.Job),
+                                PrintStatus.Init),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.HistoryImagesDeleted,
-                                PrintStatus.HistoryImagesDeleted),
+                                PrintStatus.InHistoryImagesDeleted),
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.History,
-                                PrintStatus.History),
+                                PrintStatus.InHistory),
                         }),
                 });
             // The handler sees every message, including the Reset and replay messages from
@@ -696,7 +696,7 @@ namespace QUARORIO.Db.StateMachines.Job
             {
                 // This is posted from inside message handling, so the Hold transition takes effect
                 // through Machine's own message processing, not as part of this check.
-                _stateMachine.PutMessage(JobStateHelper.GetActionFromState(PrintStatus.Hold), 0, selector);
+                _stateMachine.PutMessage(JobStateHelper.GetActionFromState(PrintStatus.Held), 0, selector);
                 return false;
             }
             return true;

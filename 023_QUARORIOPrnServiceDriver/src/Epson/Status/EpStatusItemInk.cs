@@ -36,26 +36,26 @@ namespace QUARORIO.PrnService.Driver.Epson.Status
         {
             switch (inkName)
             {
-                case 0x00: _color = InkColorEnum.UNKNOWN; break;		// Matte Black 1
-                case 0x01: _color = InkColorEnum.BLACK_PHOTO; break;		// Photo Black 1
-                case 0x03: _color = InkColorEnum.CYAN; break;		// C2
-                case 0x04: _color = InkColorEnum.MAGENTA; break;		// M2
-                case 0x05: _color = InkColorEnum.YELLOW; break;		// Y2
+                case 0x00: _color = InkColorEnum.Unknown; break;		// Matte Black 1
+                case 0x01: _color = InkColorEnum.PhotoBlack; break;		// Photo Black 1
+                case 0x03: _color = InkColorEnum.Cyan; break;		// C2
+                case 0x04: _color = InkColorEnum.Magenta; break;		// M2
+                case 0x05: _color = InkColorEnum.Yellow; break;		// Y2
                 case 0x06: _color = InkColorEnum.EXTRA_DARK_PHOTO_CYAN; break;		// C1
                 case 0x07: _color = InkColorEnum.EXTRA_DARK_PHOTO_MAGENTA; break;		// M1
-                case 0x0a: _color = InkColorEnum.RED; break;		// Red
+                case 0x0a: _color = InkColorEnum.Red; break;		// Red
                 case 0x0b: _color = InkColorEnum.VIVID_YELLOW; break;		// Vivid Yellow
                 case 0x0c: _color = InkColorEnum.VIVID_MAGENTA; break;		// Vibrant M2
-                case 0x0d: _color = InkColorEnum.ORANGE; break;		// Orange
-                case 0x0f: _color = InkColorEnum.LIGHT_CYAN; break;		// LC1
-                case 0x10: _color = InkColorEnum.LIGHT_MAGENTA; break;	// LM1
-                case 0x11: _color = InkColorEnum.GREEN; break;		// Green
-                case 0x12: _color = InkColorEnum.VIOLET; break;		// Violet
-                case 0x13: _color = InkColorEnum.GRAY; break;		// LK2
-                case 0x14: _color = InkColorEnum.LIGHT_GRAY; break;	// MK2
+                case 0x0d: _color = InkColorEnum.Orange; break;		// Orange
+                case 0x0f: _color = InkColorEnum.LightCyan; break;		// LC1
+                case 0x10: _color = InkColorEnum.LightMagenta; break;	// LM1
+                case 0x11: _color = InkColorEnum.Green; break;		// Green
+                case 0x12: _color = InkColorEnum.Violet; break;		// Violet
+                case 0x13: _color = InkColorEnum.Gray; break;		// LK2
+                case 0x14: _color = InkColorEnum.LightGray; break;	// MK2
                 // Codes that are not listed map to UNKNOWN, and so does 0x00; the caller drops
                 // UNKNOWN entries, which makes these cartridges vanish from the list.
-                default: _color = InkColorEnum.UNKNOWN; break;		// Unknown (not supported)
+                default: _color = InkColorEnum.Unknown; break;		// Unknown (not supported)
             }
 
             // The remaining byte is stored as it arrives, so Level is always 0..255 and no scaling

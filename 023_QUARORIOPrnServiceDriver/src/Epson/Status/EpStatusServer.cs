@@ -186,7 +186,7 @@ namespace QUARORIO.PrnService.Driver.Epson.Status
                                 EpStatusItemInk ink = new EpStatusItemInk(buffer[curDataIndex0], buffer[curDataIndex0 + 1], buffer[curDataIndex0 + 2], buffer[curDataIndex0 + 3]);
                                 curDataIndex0 += 4;
 
-                                if (ink.Color != InkColorEnum.UNKNOWN) // Skip unknown ink.
+                                if (ink.Color != InkColorEnum.Unknown) // Skip unknown ink.
                                     _inkStatus.AddInkItem(ink);
                                 else
                                 {

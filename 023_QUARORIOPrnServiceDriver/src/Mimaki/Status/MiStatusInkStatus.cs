@@ -24,7 +24,7 @@ namespace QUARORIO.PrnService.Driver.Mimaki.Status
                                            , InkColorEnum.Unknown         //  lightBlack dynamic.
                                            , InkColorEnum.Unknown         // washing.
                                            , InkColorEnum.LargeDropMagenta
-                                           , InkColorEnum.Grey
+                                           , InkColorEnum.Gray
                                            };
 
         protected List<IInkStatus> _inkList = new List<IInkStatus>();

@@ -59,7 +59,7 @@ namespace QUARORIO.PrnService.Driver.Roland.Status
             new RlInkItem(0x04, InkColorEnum.LightCyan, "Lc"),
             new RlInkItem(0x05, InkColorEnum.LightMagenta, "Lm"),
             new RlInkItem(0x06, InkColorEnum.Varnish, "O"),
-            new RlInkItem(0x07, InkColorEnum.Grey, "Gr"),
+            new RlInkItem(0x07, InkColorEnum.Gray, "Gr"),
             new RlInkItem(0x08, InkColorEnum.White, "W"),
             new RlInkItem(0x09, InkColorEnum.Gloss, "Gl"),
             new RlInkItem(0x0B, InkColorEnum.LightBlack, "Lk"),
@@ -102,7 +102,7 @@ namespace QUARORIO.PrnService.Driver.Roland.Status
             new RlInkItem(0xA9, InkColorEnum.Gloss, "Gl"),
             //Default / cleaning
             new RlInkItem(0xF8,InkColorEnum.Gloss, "CL"),
-            new RlInkItem(0xFE,InkColorEnum.CLeaning, "CL")
+            new RlInkItem(0xFE,InkColorEnum.Cleaning, "CL")
         };
 
         /// <summary>

@@ -1,4 +1,3 @@
-using QUARORIO.CP.Exceptions;
 using QUARORIO.CP.Printer;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Dialogs.CaliWizard;

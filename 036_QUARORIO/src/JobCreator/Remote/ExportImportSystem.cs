@@ -1,6 +1,5 @@
 using System;
 using QUARORIO.CP;
-using QUARORIO.CP.Remote;
 using QUARORIO.CPInterop;
 using QUARORIO.CPTypes.ExportImport;
 using QUARORIO.CPTypes.ImagePlacement;

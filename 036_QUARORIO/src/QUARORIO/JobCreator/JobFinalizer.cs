@@ -6,21 +6,16 @@ using System.Text;
 
 using BasicTools.Logging;
 
-using QUARORIO.ComInterface;
 using QUARORIO.CP;
 using QUARORIO.CP.Printer;
 using QUARORIO.CacheStructure;
-using QUARORIO.CacheStructure.Types;
 using QUARORIO.CacheStructure.Utilities;
-using QUARORIO.CP.ColorManagement;
 using QUARORIO.CP.Standard;
 using QUARORIO.CP.Validation;
 using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.CPTypes.PrintJobSettings;
-using QUARORIO.CPTypes.PrintJobSettings.PrintSpeedSettings;
 using CPTypesStaticFct = QUARORIO.CPTypes.StaticFct;
 
 using QUARORIO.Workflow;
@@ -28,14 +23,12 @@ using QUARORIO.Workflow;
 using JobCreator.Remote;
 using JobCreator.QUARORIO.Boundaries;
 
-using BasicTypes.Types;
 
 using QUARORIO.Nesting;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.Factories;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.CPTypes.System;
-using BasicTypes.StaticFct;
 using JCLocalResources = QUARORIO.Localized.Resources.Properties.Resources;
 
 namespace QUARORIO.JobCreator

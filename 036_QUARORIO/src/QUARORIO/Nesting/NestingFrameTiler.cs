@@ -14,7 +14,6 @@ using QUARORIO.Caching.Factories;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CacheStructure;
 using QUARORIO.CacheStructure.Controllers;
-using QUARORIO.CacheStructure.JobElements;
 using QUARORIO.CacheStructure.Packaging;
 using QUARORIO.CacheStructure.Utilities;
 using QUARORIO.CP.Validation;

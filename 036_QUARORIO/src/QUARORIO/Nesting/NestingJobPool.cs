@@ -36,7 +36,6 @@ using QUARORIO.CPTypes.Types;
 using QUARORIO.CPTypes.Workflow;
 using QUARORIO.Types;
 using JobCreator.QUARORIO.Boundaries;
-using QUARORIO.Caching.JobElements.JobTree;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.Interfaces;

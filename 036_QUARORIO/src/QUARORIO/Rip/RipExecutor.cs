@@ -8,19 +8,14 @@ using QUARORIO.Interfaces.QuarorioResult;
 using IQuarorioResult = QUARORIO.CPTypes.QuarorioResult.IQuarorioResult;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CP.Asynchronous;
-using QUARORIO.CP.ColorManagement;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CP.PrinterPaper;
 using QUARORIO.Nesting;
 using QUARORIO.CPTypes;
 using QUARORIO.CP.Standard;
-using QUARORIO.CPTypes.Standard;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.JobCreator;
-using QUARORIO.CacheStructure.Factories;
-using QUARORIO.CP.DeviceProfileHelpers;
 using QUARORIO.Types;
 
 namespace QUARORIO.Rip

@@ -10,7 +10,6 @@ using QUARORIO.Localized.Resources;
 using QUARORIO.MeasureStep;
 using QUARORIO.MeasureStep.Properties;
 using QUARORIO.Shared.Measurement;
-using QUARORIO.Shared.Measurement.CaliCreationWizard;
 using QUARORIO.Shared.Measurement.Devices;
 using QUARORIO.Tools.Attributes;
 using System;

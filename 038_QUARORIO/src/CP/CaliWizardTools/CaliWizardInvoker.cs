@@ -7,7 +7,6 @@ using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.PropertyEditor;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Localized.Resources;
-using QUARORIO.Shared.ApplicationResources;
 using QUARORIO.Shared.Measurement;
 using QUARORIO.Shared.Measurement.Devices;
 using QUARORIO.Tools.Attributes;

@@ -5,7 +5,6 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.System;
 using QUARORIO.MeasureStep;
-using QUARORIO.Shared.ApplicationResources;
 using QUARORIO.Shared.Measurement;
 using QUARORIO.Shared.Measurement.Devices;
 using QUARORIO.Tools.Attributes;

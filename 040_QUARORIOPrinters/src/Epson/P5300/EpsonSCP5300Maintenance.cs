@@ -112,7 +112,7 @@ namespace QUARORIO.Printers.Epson.P5300
         [QUARORIO.Tools.Attributes.QUARORIOView("QuarorioButtonViewControl", true, 20, "Name=CheckCleanHeads")]
         [QUARORIO.Tools.Attributes.QUARORIODisplay("Automatic Nozzle Clean", "Utilities", "Automatically check and clean the print heads.", Priority = 5, ResourceType = typeof(QUARORIO.Localized.Resources.Properties.Resources), DisplayNameSearchValue = "AutoNozzleClean", CategoryNameSearchValue = "Utilities", DisplayDescriptionSearchValue = "")]
         [QUARORIO.Tools.Attributes.QUARORIOEnumGroup("Maintenance")]
-        [Maintenance(MaintenanceFunctions.None | MaintenanceFunctions.CheckCleanHeads)]
+        [Maintenance(MaintenanceFunctions.No | MaintenanceFunctions.CheckCleanHeads)]
         public string CheckCleanHeads
         {
             get { return string.Empty; }

@@ -171,7 +171,7 @@ namespace QUARORIO.Printers.Mimaki.JV33
                 {
                     int status = data.Status;
                     PrinterStatusEnum statusEnum = default(PrinterStatusEnum);
-                    PrinterErrorStatus error = PrinterErrorStatus.None;
+                    PrinterErrorStatus error = PrinterErrorStatus.NoError;
 
                     // The raw integer is cast to MiStatusEnum, and the conversion fills in both
                     // the state and a derived error.
@@ -180,7 +180,7 @@ namespace QUARORIO.Printers.Mimaki.JV33
                     _printStatus = statusEnum;
                     // An error reported by the response itself takes priority over the error
                     // derived from the status code.
-                    _printerError = data.Error() != PrinterErrorStatus.None ? data.Error() : error;
+                    _printerError = data.Error() != PrinterErrorStatus.NoError ? data.Error() : error;
                     return;
                 }
                 if (e.Current is PrinterStatusInfo)
@@ -209,7 +209,7 @@ namespace QUARORIO.Printers.Mimaki.JV33
                         {
                             // This branch never clears the error. It stays set until the next
                             // printer status response overwrites _printerError.
-                            _printerError = PrinterErrorStatus.InkLevelLow;
+                            _printerError = PrinterErrorStatus.InkLow;
                         }
                         if (item.Level < 0)
                         {
@@ -347,8 +347,8 @@ namespace QUARORIO.Printers.Mimaki.JV33
             {
                 // Only roll and manual sheet feed are offered as paper paths.
                 return new QUARORIOPropertyItemCollection {
-                { Localized.Resources.Properties.Resources.PaperPath_Roll, PaperPath.PaperRoll },
-                { Localized.Resources.Properties.Resources.PaperPath_Manual, PaperPath.ManualSheetFeed }
+                { Localized.Resources.Properties.Resources.PaperPath_Roll, PaperPath.Roll },
+                { Localized.Resources.Properties.Resources.PaperPath_Manual, PaperPath.ManualFeed }
             };
             }
         }

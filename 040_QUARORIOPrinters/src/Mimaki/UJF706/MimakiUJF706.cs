@@ -35,7 +35,7 @@ namespace QUARORIO.Printers.Mimaki.UJF706
 
         protected List<InkBiDirItem> _inkInfo;
         protected PrinterErrorStatus _printerError;
-        protected QUARORIO.CP.Printer.PrinterStatusEnum _printStatus = QUARORIO.CP.Printer.PrinterStatusEnum.READY;
+        protected QUARORIO.CP.Printer.PrinterStatusEnum _printStatus = QUARORIO.CP.Printer.PrinterStatusEnum.Ready;
 
         private QUARORIO.CP.Printer.IInkColorDomain _currentInkColorDomainForChoosenColorModeByCalibration = InkColorDomainFactory.Create((string[])null);
 
@@ -97,9 +97,9 @@ namespace QUARORIO.Printers.Mimaki.UJF706
             }
             if (CurrentConnection is PrinterUSBConnection)
             {
-                return BiDirInfoStatus.NOT_SUPPORTED;
+                return BiDirInfoStatus.UnsupportedComms;
             }
-            return BiDirInfoStatus.UNKNOWN;
+            return BiDirInfoStatus.Unknown;
         }
 
         // Status polling starts only once per adapter: the empty-list check keeps reconnects from
@@ -132,14 +132,14 @@ namespace QUARORIO.Printers.Mimaki.UJF706
                     int status = miRequest.Status;
 
                     QUARORIO.CP.Printer.PrinterStatusEnum printStatus = default(QUARORIO.CP.Printer.PrinterStatusEnum);
-                    QUARORIO.CP.Printer.PrinterErrorStatus errorStatus = QUARORIO.CP.Printer.PrinterErrorStatus.OK;
+                    QUARORIO.CP.Printer.PrinterErrorStatus errorStatus = QUARORIO.CP.Printer.PrinterErrorStatus.NoError;
 
                     QUARORIO.PrnShared.Printer.PrinterStatus.ConvertStatus(((QUARORIO.PrnShared.Mimaki.MiStatusEnum)status), ref printStatus, ref errorStatus);
                     this._printStatus = printStatus;
 
                     // An error the device reports itself takes precedence over the one derived
                     // from the status code; the derived one is used only when the device says OK.
-                    this._printerError = miRequest.Error() != QUARORIO.CP.Printer.PrinterErrorStatus.OK ? miRequest.Error() : errorStatus;
+                    this._printerError = miRequest.Error() != QUARORIO.CP.Printer.PrinterErrorStatus.NoError ? miRequest.Error() : errorStatus;
                 }
                 else if (e.Current is QUARORIO.PrnShared.Printer.PrinterStatusInfo)
                 {
@@ -229,11 +229,11 @@ namespace QUARORIO.Printers.Mimaki.UJF706
                     }
                     else if (minlevel == 0)
                     {
-                        _printerError = PrinterErrorStatus.NO_INK;
+                        _printerError = PrinterErrorStatus.InkEmpty;
                     }
                     else if (minlevel < 8)
                     {
-                        _printerError = PrinterErrorStatus.LOW_INK;
+                        _printerError = PrinterErrorStatus.InkLow;
                     }
                     // A new list replaces the old one instead of the old one being changed, so a
                     // list already handed out by GetInks is never changed under its reader.
@@ -685,7 +685,7 @@ namespace QUARORIO.Printers.Mimaki.UJF706
                         return CP.Printer.PaperPath.COUPLING;
                     }
 
-                    return CP.Printer.PaperPath.ROLL;
+                    return CP.Printer.PaperPath.Roll;
                 }
                 set
                 {
@@ -701,12 +701,12 @@ namespace QUARORIO.Printers.Mimaki.UJF706
                 // matches the size.
                 if (Media.PaperSize == Guid.Empty)
                 {
-                    list.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Roll, PaperPath.ROLL);
+                    list.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Roll, PaperPath.Roll);
                     list.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_PrinterDefault, PaperPath.COUPLING);
                 }
                 else if (Environment.PaperPool.IsPaperSizeRoll(Media.PaperSize))
                 {
-                    list.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Roll, PaperPath.ROLL);
+                    list.Add(QUARORIO.Localized.Resources.Properties.Resources.PaperPath_Roll, PaperPath.Roll);
                 }
                 else
                 {

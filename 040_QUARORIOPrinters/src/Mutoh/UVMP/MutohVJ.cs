@@ -363,7 +363,7 @@ namespace QUARORIO.Printers.Mutoh.UVMP
                     int status = oPrinterStatus.Status;
 
                     PrinterStatusEnum printStatus = default(PrinterStatusEnum);
-                    PrinterErrorStatus printError = PrinterErrorStatus.NONE;
+                    PrinterErrorStatus printError = PrinterErrorStatus.NoError;
                     PrinterStatus.ConvertStatus<MutohStatusEnum>((MutohStatusEnum)status, ref printStatus, ref printError);
 
                     // Errors are only raised or cleared when the error changes. The old one is
@@ -373,13 +373,13 @@ namespace QUARORIO.Printers.Mutoh.UVMP
                     {
                         string message = string.Empty;
 
-                        if (_printerError != PrinterErrorStatus.NONE)
+                        if (_printerError != PrinterErrorStatus.NoError)
                         {
                             message = _printerError.GetLabelForEnumItem();
                             ClearError(ErrorType.PrinterState, message);
                         }
 
-                        if (printError != PrinterErrorStatus.NONE)
+                        if (printError != PrinterErrorStatus.NoError)
                         {
                             message = printError.GetLabelForEnumItem();
                             SetError(ErrorType.PrinterState, message);
@@ -413,7 +413,7 @@ namespace QUARORIO.Printers.Mutoh.UVMP
                                     state.InkColor = Color.Cyan;
                                     state.DisplayName = Resources.InkCol_Cyan;
                                     break;
-                                case InkColorEnum.OR:
+                                case InkColorEnum.Orange:
                                     state.InkColor = Color.Orange;
                                     state.DisplayName = Resources.InkCol_Orange;
                                     break;
@@ -1548,7 +1548,7 @@ namespace QUARORIO.Printers.Mutoh.UVMP
             public JobSettings()
                 : base()
             {
-                _paperPath = PaperPath.ROLL;
+                _paperPath = PaperPath.Roll;
             }
 
             /// <summary>
@@ -1574,10 +1574,10 @@ namespace QUARORIO.Printers.Mutoh.UVMP
                         && !Environment.PaperPool.IsPaperSizeRoll(Media.PaperSize)
                         && !string.IsNullOrEmpty(Environment.PaperPool.GetPaperSizeName(Media.PaperSize)))
                     {
-                        return PaperPath.MANUAL;
+                        return PaperPath.ManualFeed;
                     }
 
-                    return PaperPath.ROLL;
+                    return PaperPath.Roll;
                 }
 
                 set
@@ -1735,16 +1735,16 @@ namespace QUARORIO.Printers.Mutoh.UVMP
                 // path the getter would return.
                 if (Media.PaperSize == Guid.Empty)
                 {
-                    retVal.Add(Resources.PaperPath_Roll, PaperPath.ROLL);
-                    retVal.Add(Resources.PaperPath_Manual, PaperPath.MANUAL);
+                    retVal.Add(Resources.PaperPath_Roll, PaperPath.Roll);
+                    retVal.Add(Resources.PaperPath_Manual, PaperPath.ManualFeed);
                 }
                 else if (Environment.PaperPool.IsPaperSizeRoll(Media.PaperSize) || string.IsNullOrEmpty(Environment.PaperPool.GetPaperSizeName(Media.PaperSize)))
                 {
-                    retVal.Add(Resources.PaperPath_Roll, PaperPath.ROLL);
+                    retVal.Add(Resources.PaperPath_Roll, PaperPath.Roll);
                 }
                 else
                 {
-                    retVal.Add(Resources.PaperPath_Manual, PaperPath.MANUAL);
+                    retVal.Add(Resources.PaperPath_Manual, PaperPath.ManualFeed);
                 }
 
                 return retVal;

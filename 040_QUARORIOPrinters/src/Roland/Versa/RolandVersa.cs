@@ -53,7 +53,7 @@ namespace QUARORIO.Printers.Roland.Versa
         /// </summary>
         protected object _statusLock = new object();
 
-        protected PrinterStatusEnum _printStatus = PrinterStatusEnum.PRINTER_OFFLINE;
+        protected PrinterStatusEnum _printStatus = PrinterStatusEnum.Offline;
 
         protected PrinterErrorStatus _printerError;
         protected int _printerPaperWidth;
@@ -193,8 +193,8 @@ namespace QUARORIO.Printers.Roland.Versa
                 if (request != null)
                 {
                     int status = request.Status;
-                    PrinterStatusEnum printStatus = PrinterStatusEnum.PRINTER_UNKNOWN;
-                    PrinterErrorStatus errorStatus = PrinterErrorStatus.PRINTER_WITHOUT_ERROR;
+                    PrinterStatusEnum printStatus = PrinterStatusEnum.Unknown;
+                    PrinterErrorStatus errorStatus = PrinterErrorStatus.NoError;
 
                     PrinterStatus.ConvertStatus<RlStatusEnum>((RlStatusEnum)status, out printStatus, out errorStatus);
 
@@ -204,13 +204,13 @@ namespace QUARORIO.Printers.Roland.Versa
                     if (_printerError != errorStatus)
                     {
                         string errorDesc = string.Empty;
-                        if (_printerError != PrinterErrorStatus.PRINTER_WITHOUT_ERROR)
+                        if (_printerError != PrinterErrorStatus.NoError)
                         {
                             errorDesc = QUARORIOLabelAttribute.GetLabelForEnumItem(_printerError);
                             ClearError(ErrorType.PrinterError, errorDesc);
                         }
 
-                        if (errorStatus != PrinterErrorStatus.PRINTER_WITHOUT_ERROR)
+                        if (errorStatus != PrinterErrorStatus.NoError)
                         {
                             errorDesc = QUARORIOLabelAttribute.GetLabelForEnumItem(errorStatus);
                             SetError(ErrorType.PrinterError, errorDesc);
@@ -652,7 +652,7 @@ namespace QUARORIO.Printers.Roland.Versa
                 : base()
             {
                 // Roll is the initial path until a media size decides otherwise.
-                _paperPath = PaperPath.ROLL;
+                _paperPath = PaperPath.Roll;
             }
 
             #region Global Job Settings
@@ -667,7 +667,7 @@ namespace QUARORIO.Printers.Roland.Versa
                     // setter is stored but not returned. It is manual only for a selected, named,
                     // non-roll size, and roll otherwise.
                     return (Media.PaperSize != Guid.Empty)
-                        && (!Environment.PaperPool.IsPaperSizeRoll(Media.PaperSize)) && (!string.IsNullOrEmpty(Environment.PaperPool.GetPaperSizeName(Media.PaperSize))) ? PaperPath.MANUALSIZE : PaperPath.ROLL;
+                        && (!Environment.PaperPool.IsPaperSizeRoll(Media.PaperSize)) && (!string.IsNullOrEmpty(Environment.PaperPool.GetPaperSizeName(Media.PaperSize))) ? PaperPath.MANUALSIZE : PaperPath.Roll;
                 }
                 set
                 {
@@ -682,12 +682,12 @@ namespace QUARORIO.Printers.Roland.Versa
                 // path that matches it is offered.
                 if (Media.PaperSize == Guid.Empty)
                 {
-                    paperPathes.Add(Resources.PaperPath_Roll, QUARORIO.CP.Printer.PaperPath.ROLL);
+                    paperPathes.Add(Resources.PaperPath_Roll, QUARORIO.CP.Printer.PaperPath.Roll);
                     paperPathes.Add(Resources.PaperPath_Manual, QUARORIO.CP.Printer.PaperPath.MANUALSIZE);
                 }
                 else if (Environment.PaperPool.IsPaperSizeRoll(Media.PaperSize) || string.IsNullOrEmpty(Environment.PaperPool.GetPaperSizeName(Media.PaperSize)))
                 {
-                    paperPathes.Add(Resources.PaperPath_Roll, QUARORIO.CP.Printer.PaperPath.ROLL);
+                    paperPathes.Add(Resources.PaperPath_Roll, QUARORIO.CP.Printer.PaperPath.Roll);
                 }
                 else
                 {

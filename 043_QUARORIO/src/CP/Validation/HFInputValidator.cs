@@ -2,7 +2,6 @@ using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CP.Validation.Interfaces;
-using QUARORIO.CP.Validation.Utils;
 using QUARORIO.Db;
 using QUARORIO.Helpers;
 using QUARORIO.Localized.Resources.Properties;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using QUARORIO.Types;
-using QUARORIO.CPTypes.Log;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Caching.Interfaces;
@@ -13,11 +12,12 @@ namespace QUARORIO.CP.Validation
     /// Does no real checking: it always reports a technical error for the workflow element passed
     /// to the constructor.
     /// </summary>
-    class InvalidateValidator : Interfaces.IValidator<IWorkflowElement>
+    partial class InvalidateValidator : Interfaces.IValidator<IWorkflowElement>
     {
         IWorkflowElement _relatedWFElement;
         private QUARORIO.CPTypes.System.ICPSystem _cpSystem;
         public InvalidateValidator(IWorkflowElement jobElement, QUARORIO.CPTypes.System.ICPSystem cpSystem)
+            : base(cpSystem as Caching.Interfaces.IValidationSystem)
         {
             _relatedWFElement = jobElement;
             _cpSystem = cpSystem;
@@ -60,7 +60,7 @@ namespace QUARORIO.CP.Validation
             return result;
         }
 
-        public QUARORIO.CP.Validation.Interfaces.Validatorgroup Group
+        QUARORIO.CP.Validation.Interfaces.Validatorgroup Interfaces.IValidator<IWorkflowElement>.Group
         {
             get { return QUARORIO.CP.Validation.Interfaces.Validatorgroup.Workflow; }
         }

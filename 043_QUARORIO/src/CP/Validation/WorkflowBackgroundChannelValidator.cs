@@ -6,7 +6,6 @@ using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.Db;
 using QUARORIO.Localized.Resources.Properties;
 using System.Diagnostics;
-using QUARORIO.CPTypes.Log;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.CP.Printer;

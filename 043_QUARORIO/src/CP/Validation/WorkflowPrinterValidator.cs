@@ -566,9 +566,9 @@ namespace QUARORIO.CP.Validation
                                 CaliType printerCaliType = requiredCalitype.Value;
 
                                 // validate calibration type (MX3, MX4...)
-                                if ((_profileInfo.OutParams.MxInfo.IsMx3Ext && CaliType.MX3 != printerCaliType) ||
-                                    (_profileInfo.OutParams.MxInfo.IsMx4Ext && CaliType.MX4 != printerCaliType) ||
-                                    (_profileInfo.OutParams.MxInfo.IsMxCExt && CaliType.MXC != printerCaliType))
+                                if ((_profileInfo.OutParams.MxInfo.IsMx3Ext && CaliType.ctMX3 != printerCaliType) ||
+                                    (_profileInfo.OutParams.MxInfo.IsMx4Ext && CaliType.ctMX4 != printerCaliType) ||
+                                    (_profileInfo.OutParams.MxInfo.IsMxCExt && CaliType.ctMXC != printerCaliType))
                                 {
                                     var requiredColParamName = QUARORIOLabelAttribute.GetLabelForEnumItem(printerCaliType);
 
@@ -578,7 +578,7 @@ namespace QUARORIO.CP.Validation
                                     lError.Description = string.Format(Localized.Resources.Properties.Resources.ErrMsg_WrongCalibrationFile, lPrinterName, requiredColParamName);
                                     iValidationResult.errors.Add(lError);
                                 }
-                                else if (_profileInfo.OutParams.MxInfo.IsMxCExt && CaliType.MXC == printerCaliType)
+                                else if (_profileInfo.OutParams.MxInfo.IsMxCExt && CaliType.ctMXC == printerCaliType)
                                 {
                                     // check if profile is matching with printer's color domain
                                     var calisetBinding = PrinterUtil.BuildPrinterCalisetBinding(_printerTypePool, printerTypeId, lPrinterProperties.Value.CalibrationSet);

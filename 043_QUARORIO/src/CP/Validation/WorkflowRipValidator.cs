@@ -5,7 +5,6 @@ using System.Linq;
 
 using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.CPTypes.ColorProcessing;
-using QUARORIO.CP.Entities;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Types;

@@ -11,7 +11,6 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
-using QUARORIO.CPTypes.Types.OutParams;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Printers.IntegratedMeasurementDevices;
 using QUARORIO.Caching.Interfaces;

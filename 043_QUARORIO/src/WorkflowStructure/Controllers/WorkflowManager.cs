@@ -5,18 +5,14 @@ using System.Linq;
 
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.CacheStructure.Controllers.Helper;
-using QUARORIO.StandardDetailCompareBLL;
 using QUARORIO.CP.Standard;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.Tools;
 using QUARORIO.Tools.XML;
 using QUARORIO.Types;
-using QUARORIO.BLL;
 using QUARORIO.BasicTypes.Types;
-using QUARORIO.BasicSettings.Hardware;
 using QUARORIO.CP.Printer;
 using QUARORIO.Db;
-using QUARORIO.Db.Interfaces;
 using QUARORIO.Caching;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Controls;
@@ -36,13 +32,8 @@ using QUARORIO.Workflow.Interfaces;
 using BasicTools;
 using BasicTools.Logging;
 using BasicTools.XML;
-using CacheStructure.Controllers;
-using QUARORIO.BasicSettings;
 using QUARORIO.CP.CaliContainers;
 
-using QUARORIO.WorkflowStructure.AddOns.Visitors.WorkflowStructure;
-using QUARORIO.WorkflowStructure.AddOns.Visitors.CaliContainer;
-using QUARORIO.WorkflowStructure.Visitor;
 using QUARORIO.CacheStructure.Controllers;
 
 namespace QUARORIO.WorkflowStructure.Controllers

@@ -5,7 +5,9 @@ namespace QUARORIO.CP.Amazon.Interfaces
 {
     public enum SubscriptionType
     {
-        onAddAction = 0
+        onAddAction = 0,
+        onAddActionBycpId = 1,
+        onNewCloudChannelMappingByCpId = 2
     }
 
     public class GraphQLSubscription : GraphQLRequest

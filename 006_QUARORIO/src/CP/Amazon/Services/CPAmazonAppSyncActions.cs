@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Web;

@@ -92,7 +92,7 @@ namespace QUARORIO.CP.Amazon.Tasks
                 Parameters = item.GetKeyValues(),
                 ResultParameters = AmazonHfWf.GetKeys()
             };
-            return _env.Auth.AppSyncRequest<GraphQLMutation>(req).Succeeded;
+            return _env.Auth.AppSyncRequest(req).Succeeded;
         }
 
         public override bool Equals(object other)

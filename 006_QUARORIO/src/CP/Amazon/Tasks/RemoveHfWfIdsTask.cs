@@ -39,7 +39,7 @@ namespace QUARORIO.CP.Amazon.Tasks
                     "id"
                 }
             };
-            return _env.Auth.AppSyncRequest<GraphQLMutation>(req).Succeeded;
+            return _env.Auth.AppSyncRequest(req).Succeeded;
         }
     }
 }

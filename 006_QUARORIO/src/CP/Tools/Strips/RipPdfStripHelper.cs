@@ -5,6 +5,8 @@ using QUARORIO.CPInterop;
 using CPInterop.Rip;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.System;
+using QUARORIO.CPTypes.Types;
+using QUARORIO.Util.Interfaces;
 using QUARORIO.Tools.XML;
 
 namespace QUARORIO.CP.Tools.Strips
@@ -104,7 +106,7 @@ namespace QUARORIO.CP.Tools.Strips
                     ImageCOMInfo.OutputParams outputparams = null;
                     // The converter chooses the name of the converted file and returns it in
                     // outputFilePathName90.
-                    if (OneBit2TiffInteropConverter.ConvertOneBit2Tiff(currentFileInfo.FullName, currentFileInfo.Directory.FullName, ref outputFilePathName90, ref outputparams, RotationOption.Normal).Succeeded)
+                    if (OneBit2TiffInteropConverter.ConvertOneBit2Tiff(currentFileInfo.FullName, currentFileInfo.Directory.FullName, out outputFilePathName90, out outputparams, RotationOption.Normal).Succeeded)
                     {
                         FileInfo pre0FileInfo = new FileInfo(outputFilePathName90);
                         // Each ripped file ends up as name_k0.tif and its converted copy as

@@ -1,6 +1,5 @@
 using System.Linq;
 using QUARORIO.BasicTypes;
-using QUARORIO.BasicTypes.Paper;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.CP.Dialogs.Interfaces;
 

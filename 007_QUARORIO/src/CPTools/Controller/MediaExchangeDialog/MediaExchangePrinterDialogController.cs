@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using QUARORIO.BasicTypes.Paper;
 using QUARORIO.CP.Dialogs.Interfaces;
 using QUARORIO.CPTypes.Interfaces.Dialog;
 

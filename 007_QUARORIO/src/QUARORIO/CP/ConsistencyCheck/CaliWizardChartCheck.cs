@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using System.IO;
 using System.Xml.Serialization;
-using QUARORIO.CP.MeasureStepUI.Repository;
 using QUARORIO.MeasureStep.ChartRepository;
 using QUARORIO.Tools;
 using QUARORIO.Tools.XML;

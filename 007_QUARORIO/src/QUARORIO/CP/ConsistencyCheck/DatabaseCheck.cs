@@ -1,5 +1,4 @@
 using System;
-using BasicTools.Network;
 using QUARORIO.CPTypes.Repository;
 using QUARORIO.CPTypes.System;
 

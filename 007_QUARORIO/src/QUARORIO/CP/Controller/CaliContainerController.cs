@@ -1,6 +1,4 @@
-using QUARORIO.ConsistencyCheck;
 using QUARORIO.CP.CaliContainers;
-using QUARORIO.CP.ConsistancyCheck;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CP.Standard;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.IO;
 using System.Collections.Generic;
 using System.Xml;
-using QUARORIO.CPTypes.System.Services;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CP.Standard;

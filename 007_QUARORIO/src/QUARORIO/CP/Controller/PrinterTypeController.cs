@@ -8,7 +8,6 @@ using QUARORIO.CPTypes.Common;
 using QUARORIO.CPTypes.EntityChange;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces;
-using QUARORIO.CPTypes.Paper;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.CPTypes.System;

@@ -7,7 +7,6 @@ using BasicTools.Logging;
 using QUARORIO.CP.Controller;
 using QUARORIO.CP.Controller.MultiColorProofStandard;
 using QUARORIO.CP.Dialogs;
-using QUARORIO.CP.Forms;
 using QUARORIO.CP.Standard;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces;

@@ -931,15 +931,15 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
             
             if (_profileInfo.OutParams.MxInfo.IsMx3Ext)
             {
-                requiredDetailCaliType = CaliType.Mx3;
+                requiredDetailCaliType = CaliType.ctMX3;
             }
             else if (_profileInfo.OutParams.MxInfo.IsMx4Ext)
             {
-                requiredDetailCaliType = CaliType.Mx4;
+                requiredDetailCaliType = CaliType.ctMX4;
             }
             else if (_profileInfo.OutParams.MxInfo.IsMxCExt)
             {
-                requiredDetailCaliType = CaliType.MxC;
+                requiredDetailCaliType = CaliType.ctMXC;
             }
             else
             {

@@ -24,11 +24,11 @@ namespace QUARORIO.PrnShared.Mimaki.JV33.CpAction
         /// <summary>
         /// Adds CoverOpen and NoPaper codes; LeverUp here reports No_Paper, not Cover_Open.
         /// </summary>
-        [StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.Cover_Open)]   
+        [StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.DoorOpen)]   
         CoverOpen = 4,
-        [StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.No_Paper)]   
+        [StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.MediaOut)]   
         NoPaper = 2,
-        [StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.No_Paper)]
+        [StatusMap(PrinterStatusEnum.Error, PrinterErrorStatus.MediaOut)]
         LeverUp = 1,
         [StatusMap(PrinterStatusEnum.Offline)]
         NotReady = 0

@@ -2,7 +2,6 @@ namespace QUARORIO.Dialogs.CaliWizard.CaliCreationWizard
 {
     using QUARORIO.CP.CaliContainers;
     using QUARORIO.CP.Printer;
-    using QUARORIO.CP.RepositoryManagement;
     using QUARORIO.MeasureStep.ChartRepository;
     using QUARORIO.Shared.Measurement;
     using QUARORIO.Shared.Measurement.Properties;

@@ -1,6 +1,5 @@
 namespace QUARORIO.Dialogs.CaliWizard.CaliCreationWizard
 {
-    using QUARORIO.CP.CMMDataStore;
     using QUARORIO.CP.Printer;
     using System;
     using System.IO;

@@ -18,7 +18,6 @@ using CPTools.Pools;
 
 using QUARORIO.Db;
 using QUARORIO.Util.Interfaces;
-using QUARORIO.CP.JobTemplate;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Standard;
 using QUARORIO.CP.SpotColors;

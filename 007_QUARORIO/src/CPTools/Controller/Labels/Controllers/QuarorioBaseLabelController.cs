@@ -6,7 +6,6 @@ namespace CPTools.Controller.Labels.Controllers
   using QUARORIO.BasicTypes.Types;
   using QUARORIO.Caching.Interfaces;
   using QUARORIO.CP.Labels.Model;
-  using QUARORIO.CPTools.Controller.Labels.Controllers;
   using QUARORIO.CPTypes.Classes;
   using QUARORIO.CPTypes.ColorDefinition;
   using QUARORIO.CPTypes.Label;

@@ -6,11 +6,7 @@ using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.Strip;
 using QUARORIO.CPTypes.Enums;
-using QUARORIO.CPTypes.CalibrationState;
 using QUARORIO.CPTypes.QuarorioResult;
-using QUARORIO.Db.Exceptions;
-using QUARORIO.Db.Objects;
-using QUARORIO.CPTypes.PrintingCondition;
 
 namespace QUARORIO.CP.Controller.SpotColorIteration
 {

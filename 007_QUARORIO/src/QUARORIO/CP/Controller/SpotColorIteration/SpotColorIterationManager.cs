@@ -4,7 +4,6 @@ using System.Threading;
 using BasicTools.Logging;
 using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.Caching.Interfaces;
-using QUARORIO.Caching.Jobs;
 using QUARORIO.CP.Controller.SpotColorIteration.Helper;
 using QUARORIO.CP.Printer;
 using QUARORIO.CP.Wizard.SpotColorIteration;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using BasicTools.Logging;
-using QUARORIO.BasicTypes.Cult;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Interfaces.Dialog;
 using QUARORIO.CPTypes.JobTemplate;
@@ -12,7 +11,6 @@ using QUARORIO.CPTypes.Types;
 using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.Shared.Measurement;
-using QUARORIO.Utils;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.SpotColorIteration;
 

@@ -4,9 +4,6 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
     using Localized.Resources;
     using Printer;
     using Synchronizer;
-    using Types.System;
-    using global::QUARORIO.BasicTypes.Cult;
-    using global::QUARORIO.CPTypes.Types.States;
     using global::QUARORIO.BasicTypes.States;
     using global::QUARORIO.CP.Wizard.SpotColorIteration;
     using global::QUARORIO.CPTypes;

@@ -3,7 +3,6 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
     using global::BasicTools.Logging;
     using Caching.Interfaces;
     using QUARORIO.CP.Wizard.SpotColorIteration;
-    using QUARORIO.CPTypes.AddOns;
     using QUARORIO.CPTypes.QuarorioResult;
     using QUARORIO.CPTypes.SpotColorIteration;
     using global::QUARORIO.CP.SpotColors;

@@ -5,7 +5,6 @@ using QUARORIO.CPTypes.GalvaFen;
 using QUARORIO.Cz.Network.Data;
 using QUARORIO.Cz.Publisher.Dispatcher;
 using QUARORIO.Localized.Resources.Properties;
-using BasicTools.Common;
 using System;
 using BasicTools.Logging;
 

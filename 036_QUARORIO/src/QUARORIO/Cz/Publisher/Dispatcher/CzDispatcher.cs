@@ -8,7 +8,6 @@ using BasicTools.Logging;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.GalvaFen;
-using QUARORIO.CPTypes.GalvaFen.Communication;
 using QUARORIO.CPTypes.GalvaFen.DTO;
 using QUARORIO.JobCreator;
 using QUARORIO.JobCreator.Common;

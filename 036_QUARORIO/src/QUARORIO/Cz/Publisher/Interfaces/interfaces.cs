@@ -7,7 +7,6 @@ using QUARORIO.JobCreator;
 using QUARORIO.Types;
 using BasicTools.Logging;
 using QUARORIO.CPTypes.GalvaFen;
-using QUARORIO.CPTypes.GalvaFen.Communication;
 using QUARORIO.Cz.Publisher.Dispatcher;
 
 namespace QUARORIO.Cz.Publisher.Interfaces

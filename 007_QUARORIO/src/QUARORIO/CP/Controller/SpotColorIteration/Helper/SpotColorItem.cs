@@ -2,7 +2,6 @@ using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.BasicTools.Util;
 using QUARORIO.CP.Wizard.SpotColorIteration;
 using QUARORIO.Localized.Resources;
-using QUARORIO.Shared.Tools.ExportImportTool.ExportImport;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
