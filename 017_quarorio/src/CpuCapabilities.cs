@@ -38,7 +38,7 @@ namespace quarorio
         {
             // Relies on the enum ordering placing SSSE3 above SSE3 and SSE2; reordering SimdLevel
             // members would change which CPUs count as optimal.
-            return s >= SimdLevel.EXSIMD_LEVEL_SSSE3;
+            return s >= SimdLevel.Ssse3;
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace quarorio
         {
             // Acceptable is a lower bar than optimal: any level from SSE2 upward passes, so SSE3
             // is acceptable but not optimal.
-            return s >= SimdLevel.EXSIMD_LEVEL_SSE2;
+            return s >= SimdLevel.Sse2;
         }
 
         #endregion
@@ -66,23 +66,23 @@ namespace quarorio
             switch (level)
             {
                 case Interop.HFToolsLib.eSimdLevel.EXSIMD_LEVEL_64: // 64-bit intrinsics
-                    return SimdLevel.EXSIMD_LEVEL_64;
+                    return SimdLevel.Sse2;
                 case Interop.HFToolsLib.eSimdLevel.EXSIMD_LEVEL_MMX: // MMX level, 8 MMX registers are supported
-                    return SimdLevel.EXSIMD_LEVEL_MMX;
+                    return SimdLevel.Mmx;
                 case Interop.HFToolsLib.eSimdLevel.EXSIMD_LEVEL_NONE: // SIMD not supported
-                    return SimdLevel.EXSIMD_LEVEL_NONE;
+                    return SimdLevel.None;
                 case Interop.HFToolsLib.eSimdLevel.EXSIMD_LEVEL_SSE:  // SIMD level, 8 SSE/64-bit MMX registers are supported
-                    return SimdLevel.EXSIMD_LEVEL_SSE;
+                    return SimdLevel.Sse;
                 case Interop.HFToolsLib.eSimdLevel.EXSIMD_LEVEL_SSE2: // SSE2 level supported
-                    return SimdLevel.EXSIMD_LEVEL_SSE2;
+                    return SimdLevel.Sse2;
                 case Interop.HFToolsLib.eSimdLevel.EXSIMD_LEVEL_SSE3: // SSE3 level supported
-                    return SimdLevel.EXSIMD_LEVEL_SSE3;
+                    return SimdLevel.Sse3;
                 case Interop.HFToolsLib.eSimdLevel.EXSIMD_LEVEL_SSE41:// SSE4.1 level supported
-                    return SimdLevel.EXSIMD_LEVEL_SSE41;
+                    return SimdLevel.Sse41;
                 case Interop.HFToolsLib.eSimdLevel.EXSIMD_LEVEL_SSE42:// SSE4.2 level supported
-                    return SimdLevel.EXSIMD_LEVEL_SSE42;
+                    return SimdLevel.Sse42;
                 case Interop.HFToolsLib.eSimdLevel.EXSIMD_LEVEL_SSSE3:// SSSE3 level supported
-                    return SimdLevel.EXSIMD_LEVEL_SSSE3;
+                    return SimdLevel.Ssse3;
                 // A level added to the COM enum without a case here makes StaticSimdSupportLevel
                 // throw instead of reporting a lower level.
                 default:

@@ -9,6 +9,7 @@ namespace quarorio
 
     using QUARORIO.CPTypes;
     using QUARORIO.CPInterop;
+    using ProductInfo = QUARORIO.CPTypes.ProductInfo;
     using global::BasicTools.Logging;
     using QUARORIO.Localized.Resources;
 
@@ -236,7 +237,7 @@ namespace quarorio
                     pType = 1;
                     break;
 
-                case ProductInfo.OEMPartners.OEM_QUARORIO:
+                case ProductInfo.OEMPartners.LCS_OEM_QUARORIO:
                 case ProductInfo.OEMPartners.OEM_IPG:
                     switch (licencedProduct)
                     {

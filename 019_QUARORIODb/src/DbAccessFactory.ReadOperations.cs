@@ -210,7 +210,7 @@ namespace QUARORIO.Db
 
 				// The workflow process gets the longer timeout, and the CommandTimeOut setter
 				// later refuses to override it.
-				if (_sqlQueryClientProcess == ColorProofProductProcess.KernelingProcess)
+				if (_sqlQueryClientProcess == ColorProofProductProcess.Workflow)
 				{
 					_executionParameters.CommandTimeout = _commandTimeoutForWorkflow;
 				}
@@ -265,7 +265,7 @@ namespace QUARORIO.Db
 					{
 						// Setting this in the workflow process is silently ignored, to keep the
 						// 60-second value.
-						if (_sqlQueryClientProcess != ColorProofProductProcess.KernelingProcess)
+						if (_sqlQueryClientProcess != ColorProofProductProcess.Workflow)
 						{
 							_executionParameters.CommandTimeout = value;
 						}

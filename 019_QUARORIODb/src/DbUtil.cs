@@ -26,7 +26,7 @@ namespace QUARORIO.Db
             }
 
             string localInfo = string.Empty;
-            var sql = InfoDAL.GetReadStatement(selector.Adaption, titleKey, detailKey);
+            var sql = ExtraDAL.InfoDAL.GetReadStatement(selector.Adaption, titleKey, detailKey);
             // Only the first row is read, so if several rows match the pair of keys, the first one
             // the reader returns wins.
             if (!selector.Select(sql, (reader) =>
@@ -75,7 +75,7 @@ namespace QUARORIO.Db
         /// </summary>
         public static bool WriteInfo(IDbModify accessor, string titleKey, string detailKey, string info)
         {
-            var searchSql = InfoDAL.GetInfoDetailForUpdate(accessor.Adaption, titleKey, detailKey);
+            var searchSql = ExtraDAL.InfoDAL.GetInfoDetailForUpdate(accessor.Adaption, titleKey, detailKey);
             Guid titleId = Guid.Empty;
             bool exists = false;
             using (var ds = accessor.Select(searchSql))
@@ -103,7 +103,7 @@ namespace QUARORIO.Db
 
             if (exists)
             {
-                var updateSql = InfoDAL.GetBuildUpdateOnInfoDetail(accessor.Adaption, titleKey, detailKey, info);
+                var updateSql = ExtraDAL.InfoDAL.GetBuildUpdateOnInfoDetail(accessor.Adaption, titleKey, detailKey, info);
                 if (accessor.Update(updateSql) <= 0)
                 {
                     return false;

@@ -1936,6 +1936,28 @@ namespace QUARORIO.Db
                 "OR ([File].Status = " + ((int)FileStatus.InUnrecognizedBackup).ToString() + "))"
               , null);
 
+        /// <summary>
+        /// Files with no frame link in a finished-type status: Error, Combined, Finished, InBackup
+        /// and InUnrecognizedBackup, and with withCanCombineAndCopied also CanCombine and Copied.
+        /// </summary>
+        private static (string, IEnumerable<DbParameter>) GetFilesForCleanupModern(IDbAdaption adapt, bool withCanCombineAndCopied) => ($"""
+
+                                                                       SELECT ID, URL, Status, PostAction, PostActionTime
+                                                                       FROM [File]
+                                                                       WHERE NOT EXISTS (SELECT 1 FROM FileImage WHERE [File].ID = [FileImage].FileID)
+                                                                           AND [File].Status IN (@Error, @Combined, @Finished, @InBackup, @InUnrecognizedBackup{(withCanCombineAndCopied ? ", @CanCombine, @Copied" : "")})
+                                                                       """,
+                                                                       new[]
+                                                                       {
+                                                                           adapt.CreateParameter("Error", System.Data.SqlDbType.Int, (Int32)FileStatus.Error),
+                                                                           adapt.CreateParameter("Combined", System.Data.SqlDbType.Int, (Int32)FileStatus.Combined),
+                                                                           adapt.CreateParameter("Finished", System.Data.SqlDbType.Int, (Int32)FileStatus.Finished),
+                                                                           adapt.CreateParameter("InBackup", System.Data.SqlDbType.Int, (Int32)FileStatus.InBackup),
+                                                                           adapt.CreateParameter("InUnrecognizedBackup", System.Data.SqlDbType.Int, (Int32)FileStatus.InUnrecognizedBackup),
+                                                                           adapt.CreateParameter("CanCombine", System.Data.SqlDbType.Int, (Int32)FileStatus.CanCombine),
+                                                                           adapt.CreateParameter("Copied", System.Data.SqlDbType.Int, (Int32)FileStatus.Copied),
+                                                                       }.Take(withCanCombineAndCopied ? 7 : 5).ToArray());
+
         public static (string, IEnumerable<DbParameter>) GetFilesWithoutFrame() => ("""
 
                                                                        SELECT URL, Workflow, Created, HotfolderID

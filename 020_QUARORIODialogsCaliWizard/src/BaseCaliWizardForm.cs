@@ -172,18 +172,18 @@ namespace QUARORIO.Dialogs.CaliWizard
 
             if (_caliWizard?.PrinterName != null)
             {
-                Text = string.Format(Resources.TitleValuePair, Text, string.Format(Resources.TitleValuePair, " • ", _caliWizard.PrinterName));
+                Text = string.Format(Properties.Resources.TitleValuePair, Text, string.Format(Properties.Resources.TitleValuePair, " • ", _caliWizard.PrinterName));
                 quarorioCaliWizardTitle.Printer = _caliWizard.PrinterName;
             }
 
             if (_caliWizard?.PaperName != null)
             {
-                Text = string.Format(Resources.TitleValuePair, Text, string.Format(Resources.TitleValuePair, " • ", _caliWizard.PaperName));
+                Text = string.Format(Properties.Resources.TitleValuePair, Text, string.Format(Properties.Resources.TitleValuePair, " • ", _caliWizard.PaperName));
             }
 
             if (_caliWizard?.CalibrationSetName != null)
             {
-                Text = string.Format(Resources.TitleValuePair, Text, string.Format(Resources.TitleValuePair, " • ", _caliWizard.CalibrationSetName));
+                Text = string.Format(Properties.Resources.TitleValuePair, Text, string.Format(Properties.Resources.TitleValuePair, " • ", _caliWizard.CalibrationSetName));
                 quarorioCaliWizardTitle.CalibrationSet = _caliWizard.CalibrationSetName;
             }
 
@@ -845,7 +845,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             if (CaliWizardMeasureStep.AlreadyCalibrated)
             {
                 DialogResult result = MessageBox.Show(this,
-                                                      Resources.Warning_ReprintWillDiscardMeasuredValues,
+                                                      Properties.Resources.Warning_ReprintWillDiscardMeasuredValues,
                                                       this.Text,
                                                       MessageBoxButtons.OKCancel,
                                                        MessageBoxIcon.Exclamation,

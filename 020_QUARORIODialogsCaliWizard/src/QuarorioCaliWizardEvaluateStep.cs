@@ -33,7 +33,7 @@ namespace QUARORIO.Dialogs.CaliWizard
 		{
             InitializeComponent();
 
-            actionGridView.BackgroundColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.Grid_BackgroundColor);
+            actionGridView.BackgroundColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.Grid_BackgroundColor);
 
 		    // Styling, event wiring and the grid binding are skipped in the designer, where no
 		    // wizard or resources are available at run time.
@@ -381,7 +381,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             // handling further up.
             if (keyData == (Keys.F1))
             {
-                BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
+                global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
                 return true;
             }
 

@@ -400,7 +400,7 @@ namespace QUARORIO.Dialogs.CaliWizard
                 {
                     // A printer message during printing is shown in red, but the buttons stay in
                     // their cancel state.
-                    labelStr = string.Format(Resources.ProcessingPrinterErrorMsg, printerMessage);
+                    labelStr = string.Format(Properties.Resources.ProcessingPrinterErrorMsg, printerMessage);
                     SetMessageWithColor(lblStatus, labelStr, Color.Red);
                 }
                 SetButtonText(btnStartPrinting, QuarorioCaliWizardResources.QuarorioCaliWizardPrintingStep_btnStartPrinting_Cancel_Text);
@@ -425,7 +425,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             }
             if (string.IsNullOrEmpty(printerMessage) == false)
             {
-                printerMessage = string.Format(Resources.ProcessingPrinterErrorMsg, printerMessage);
+                printerMessage = string.Format(Properties.Resources.ProcessingPrinterErrorMsg, printerMessage);
                 SetMessageWithColor(lblStatus, printerMessage, Color.Red);
                 return;
             }
@@ -813,7 +813,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             // class, and the key is marked as handled.
             if (keyData == Keys.F1)
             {
-                BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
+                global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
                 return true;
             }
 

@@ -104,7 +104,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             quarorioCaliWizardSettingsTabControl.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(174)))), ((int)(((byte)(198)))), ((int)(((byte)(222)))));
             quarorioCaliWizardSettingsTabControl.BorderDisabledColor = System.Drawing.Color.FromArgb(((int)(((byte)(219)))), ((int)(((byte)(219)))), ((int)(((byte)(219)))));
             quarorioCaliWizardSettingsTabControl.HeaderColor = System.Drawing.Color.FromArgb(((int)(((byte)(206)))), ((int)(((byte)(225)))), ((int)(((byte)(242)))));
-            quarorioCaliWizardSettingsTabControl.HeaderDisabledColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.Gray2);
+            quarorioCaliWizardSettingsTabControl.HeaderDisabledColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.Gray2);
             quarorioCaliWizardSettingsTabControl.HeaderDisabledTextColor = System.Drawing.Color.FromArgb(((int)(((byte)(219)))), ((int)(((byte)(219)))), ((int)(((byte)(219)))));
             quarorioCaliWizardSettingsTabControl.HeaderHoverColor = System.Drawing.Color.FromArgb(((int)(((byte)(237)))), ((int)(((byte)(244)))), ((int)(((byte)(251)))));
             quarorioCaliWizardSettingsTabControl.HeaderItemHeight = 34;

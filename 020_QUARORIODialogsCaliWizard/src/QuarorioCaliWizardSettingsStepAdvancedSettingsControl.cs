@@ -134,7 +134,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             {
                 //Read UsePaperDry
                 string entryValue = string.Empty;
-                IQuarorioResult result = _cpSystem.SystemPools.InfoTablePool.ReadInfo(CALI_WIZARD_ADVANCED_PROPERTIES, USE_PAPER_DRY,ref entryValue);
+                IQuarorioResult result = _cpSystem.SystemPools.InfoTablePool.ReadInfo(CALI_WIZARD_ADVANCED_PROPERTIES, USE_PAPER_DRY,out entryValue);
                 if (result.Succeeded == true)
                 {
                     if (!string.IsNullOrEmpty(entryValue))
@@ -147,7 +147,7 @@ namespace QUARORIO.Dialogs.CaliWizard
 
                 //Read InkDryTime
                 entryValue = string.Empty;
-                result = _cpSystem.SystemPools.InfoTablePool.ReadInfo(CALI_WIZARD_ADVANCED_PROPERTIES, INK_DRYING_TIME, ref entryValue);
+                result = _cpSystem.SystemPools.InfoTablePool.ReadInfo(CALI_WIZARD_ADVANCED_PROPERTIES, INK_DRYING_TIME, out entryValue);
                 if (result.Succeeded == true)
                 {
                     if (!string.IsNullOrEmpty(entryValue))
@@ -160,7 +160,7 @@ namespace QUARORIO.Dialogs.CaliWizard
 
                 //Read NumberOfIterations
                 entryValue = string.Empty;
-                result = _cpSystem.SystemPools.InfoTablePool.ReadInfo(CALI_WIZARD_ADVANCED_PROPERTIES, NUMBER_OF_ITERATIONS, ref entryValue);
+                result = _cpSystem.SystemPools.InfoTablePool.ReadInfo(CALI_WIZARD_ADVANCED_PROPERTIES, NUMBER_OF_ITERATIONS, out entryValue);
                 if (result.Succeeded == true)
                 {
                     if (!string.IsNullOrEmpty(entryValue))

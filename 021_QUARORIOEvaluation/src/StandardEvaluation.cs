@@ -939,7 +939,7 @@ namespace QUARORIO.Evaluation
                 {
                     // For a CMYK profile a missing match returns false instead of throwing; the
                     // caller then keeps the standard's own targets.
-                    if (profileParams.IccInfo != null && profileParams.IccInfo.CS == ColorSpace.cmyk)
+                    if (profileParams.IccInfo != null && profileParams.IccInfo.CS == ColorSpace.csCMYK)
                     {
                         // sometimes some packaging profiles have a value in the icc profile that has the 
                         // decimal part the same as the one we need at python code conversion

@@ -271,9 +271,9 @@ namespace QUARORIO.PrnService.Driver
 		    {
 			    const string nodeName = "<spotColorDatabaseType>";
 
-			    someSun |= Array.FindAll(currentImage.EnabledSpotColorChannels, x => x.Contains(nodeName + ((CPTypes.SpotColors.SpotDbType)CPTypes.SpotColors.SpotDbType.SUN).ToString())).Length != 0;
+			    someSun |= Array.FindAll(currentImage.EnabledSpotColorChannels, x => x.Contains(nodeName + ((CPTypes.SpotColors.SpotDbType)CPTypes.SpotColors.SpotDbType.SunColor).ToString())).Length != 0;
 			    someEsko |= Array.FindAll(currentImage.EnabledSpotColorChannels, x => x.Contains(nodeName + ((CPTypes.SpotColors.SpotDbType)CPTypes.SpotColors.SpotDbType.ESKO).ToString())).Length != 0;
-			    someDB3 |= Array.FindAll(currentImage.EnabledSpotColorChannels, x => x.Contains(nodeName + ((CPTypes.SpotColors.SpotDbType)CPTypes.SpotColors.SpotDbType.DB3).ToString())).Length != 0;
+			    someDB3 |= Array.FindAll(currentImage.EnabledSpotColorChannels, x => x.Contains(nodeName + ((CPTypes.SpotColors.SpotDbType)CPTypes.SpotColors.SpotDbType.Db3File).ToString())).Length != 0;
 		    });
 
 		    // Any Esko or SUN spot channel in any image rejects the whole job.

@@ -99,10 +99,10 @@ namespace QUARORIO.Shared.Measurement.Devices
         /// </summary>
         public override IMeasureDevice CreateDevice(MeasurementConstants.DeviceFilter softwareFilterSetting, QUARORIO.BasicTypes.States.PreLinType preLinType)
         {
-            return new QUARORIOMeasureDeviceIO(MeasurementConstants.ColorSpace.Lab, softwareFilterSetting)
+            return new QUARORIOMeasureDeviceIO(MeasurementConstants.ColorSpace.CIELab, softwareFilterSetting)
             {
                 Illumination = MeasurementConstants.Illumination.D50,
-                Observer = MeasurementConstants.Observer.CIEObserver19312
+                Observer = MeasurementConstants.Observer.TwoDegree
             };
         }
 

@@ -47,10 +47,10 @@ namespace QUARORIO.Shared.Measurement.Devices
         /// </summary>
         public override IMeasureDevice CreateDevice(MeasurementConstants.DeviceFilter softwareFilterSetting, QUARORIO.BasicTypes.States.PreLinType preLinType)
         {
-            return new QUARORIOMeasureDeviceISis2(MeasurementConstants.ColorSpace.Lab, softwareFilterSetting)
+            return new QUARORIOMeasureDeviceISis2(MeasurementConstants.ColorSpace.CIELab, softwareFilterSetting)
             {
                 Illumination = QUARORIODllWrapperISis.ISisIlluminations.D50,
-                Observer = MeasurementConstants.Observer.CIEObserver19312
+                Observer = MeasurementConstants.Observer.TwoDegree
             };
         }
 

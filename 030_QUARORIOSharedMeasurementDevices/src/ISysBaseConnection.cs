@@ -99,7 +99,7 @@ namespace QUARORIO.Shared.Measurement.Devices
             if (ret != iSisErrorType.NoError)
             {
                 //exception handling
-                BasicTools.Logging.GenericTrace.StaticTrace("MeasurementDevice", TraceLevels.Verbose, "Isis return code: " + ret);
+                global::BasicTools.Logging.GenericTrace.StaticTrace("MeasurementDevice", TraceLevels.Verbose, "Isis return code: " + ret);
                 if (ret == iSisErrorType.WhiteTileDirty)
                 {
                     _errorMessage = QUARORIODeviceResource.ISis_MeasureControl_SDKError_WhiteTileDirty;

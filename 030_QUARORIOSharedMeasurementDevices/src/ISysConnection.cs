@@ -57,10 +57,10 @@ namespace QUARORIO.Shared.Measurement.Devices
         /// </summary>
         public override IMeasureDevice CreateDevice(MeasurementConstants.DeviceFilter softwareFilterSetting, QUARORIO.BasicTypes.States.PreLinType preLinType)
         {
-            return new QUARORIOMeasureDeviceISis(MeasurementConstants.ColorSpace.Lab)
+            return new QUARORIOMeasureDeviceISis(MeasurementConstants.ColorSpace.CIELab)
             {
                 Illumination = QUARORIODllWrapperISis.ISisIlluminations.D50,
-                Observer = MeasurementConstants.Observer.CIEObserver19312
+                Observer = MeasurementConstants.Observer.TwoDegree
             };
         }
 

@@ -144,17 +144,17 @@ namespace QUARORIO.Shared.Measurement.Devices
                 {
                     case MeasureDeviceAccessFactory.GRETAG_MACBETH_SPECTROSCAN_UV_STR:
                     case MeasureDeviceAccessFactory.GRETAG_MACBETH_SPECTROSCAN_STR:
-                        return new QUARORIO.Shared.Measurement.Devices.Spectro.QUARORIOMeasureDeviceSpectroscan(MeasurementConstants.ColorSpace.Lab)
+                        return new QUARORIO.Shared.Measurement.Devices.Spectro.QUARORIOMeasureDeviceSpectroscan(MeasurementConstants.ColorSpace.CIELab)
                         {
                             Illumination = MeasurementConstants.Illumination.D50,
-                            Observer = MeasurementConstants.Observer.CIEObserver19312
+                            Observer = MeasurementConstants.Observer.TwoDegree
                         };
 
                     case MeasureDeviceAccessFactory.GRETAG_MACBETH_EYE_ONE_UV_STR:
                     case MeasureDeviceAccessFactory.GRETAG_MACBETH_EYE_ONE_STR:
-                        QUARORIOMeasureDeviceEyeOne eyeOne = new QUARORIOMeasureDeviceEyeOne(MeasurementConstants.ColorSpace.Lab, softwareFilterSetting);
+                        QUARORIOMeasureDeviceEyeOne eyeOne = new QUARORIOMeasureDeviceEyeOne(MeasurementConstants.ColorSpace.CIELab, softwareFilterSetting);
                         eyeOne.Illumination = MeasurementConstants.Illumination.D50;
-                        eyeOne.Observer = MeasurementConstants.Observer.CIEObserver19312;
+                        eyeOne.Observer = MeasurementConstants.Observer.TwoDegree;
 
                         // Both branches set the same direction; any other preLinType leaves the
                         // device's default direction.
@@ -173,16 +173,16 @@ namespace QUARORIO.Shared.Measurement.Devices
 
                     // The dummy device gets no illumination or observer set here.
                     case MeasureDeviceAccessFactory.GMGDUMMYMEASUREDEVICE:
-                        return new QUARORIODummyMeasureDevice(MeasurementConstants.ColorSpace.Lab);
+                        return new QUARORIODummyMeasureDevice(MeasurementConstants.ColorSpace.CIELab);
 
                     // Support for newer hardware, Xrite EyeOne Pro2 latest Hardware
                     case MeasureDeviceAccessFactory.XRITE_EYE_ONE_PRO2_STR:
                     case MeasureDeviceAccessFactory.XRITE_EYE_ONE_PRO2_UV_STR:
                     case "I13":
                     case "IO3":
-                        QUARORIOMeasureDeviceEyeOnePro eyeOnePro = new QUARORIOMeasureDeviceEyeOnePro(MeasurementConstants.ColorSpace.Lab, softwareFilterSetting);
+                        QUARORIOMeasureDeviceEyeOnePro eyeOnePro = new QUARORIOMeasureDeviceEyeOnePro(MeasurementConstants.ColorSpace.CIELab, softwareFilterSetting);
                         eyeOnePro.Illumination = MeasurementConstants.Illumination.D50;
-                        eyeOnePro.Observer = MeasurementConstants.Observer.CIEObserver19312;
+                        eyeOnePro.Observer = MeasurementConstants.Observer.TwoDegree;
 
                         if (preLinType.Equals(QUARORIO.BasicTypes.States.PreLinType.RGB_CMY_K_preLin))
                         {
@@ -202,19 +202,19 @@ namespace QUARORIO.Shared.Measurement.Devices
                     case MeasureDeviceAccessFactory.BARBIERI_SPECTRO_SWING:
                     case MeasureDeviceAccessFactory.BARBIERI_SPECTRO_SWING + " UV":
 
-                        return new QUARORIO.Shared.Measurement.Devices.Barbieri.QUARORIOMeasureDeviceLFP(MeasurementConstants.ColorSpace.Lab)
+                        return new QUARORIO.Shared.Measurement.Devices.Barbieri.QUARORIOMeasureDeviceLFP(MeasurementConstants.ColorSpace.CIELab)
                         {
                             Illumination = MeasurementConstants.Illumination.D50,
-                            Observer = MeasurementConstants.Observer.CIEObserver19312
+                            Observer = MeasurementConstants.Observer.TwoDegree
                         };
 
                     case MeasureDeviceAccessFactory.BARBIERI_SPECTROPAD:
                     case MeasureDeviceAccessFactory.BARBIERI_SPECTROPAD + " UV":
 
-                        return new QUARORIO.Shared.Measurement.Devices.Barbieri.QUARORIOMeasureDeviceSpectroPad(MeasurementConstants.ColorSpace.Lab)
+                        return new QUARORIO.Shared.Measurement.Devices.Barbieri.QUARORIOMeasureDeviceSpectroPad(MeasurementConstants.ColorSpace.CIELab)
                         {
                             Illumination = MeasurementConstants.Illumination.D50,
-                            Observer = MeasurementConstants.Observer.CIEObserver19312
+                            Observer = MeasurementConstants.Observer.TwoDegree
                         };
 
                     default:

@@ -255,7 +255,8 @@ namespace QUARORIO.Shared.Measurement.Devices
             E,
             F,
             G,
-            H
+            H,
+            REV_OEM416
         }
 
         public enum EyeOneXyzTransformationMode

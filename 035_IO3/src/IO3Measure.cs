@@ -227,11 +227,11 @@ namespace IO3
             switch (observer)
             {
                 case 0:
-                    Angle = InstrumentAngle.TWO_DEGREE;
+                    Angle = InstrumentAngle.twoDegrees;
                     break;
 
                 case 1:
-                    Angle = InstrumentAngle.TEN_DEGREE;
+                    Angle = InstrumentAngle.tenDegrees;
                     break;
 
                 default:
@@ -243,7 +243,7 @@ namespace IO3
             {
                 case "m0":
                 case "nonuv":
-                    SoftwareFilter = InstrumentFilter.NONUV;
+                    SoftwareFilter = InstrumentFilter.M0;
                     break;
 
                 case "m1":
@@ -452,10 +452,10 @@ namespace IO3
             // Set observer
             switch (_angle)
             {
-                case InstrumentAngle.TWO_DEGREE:
+                case InstrumentAngle.twoDegrees:
                     result = I1PRO3_SetOption(_deviceHandle, OBSERVER_KEY, OBSERVER_TWO_DEGREE);
                     break;
-                case InstrumentAngle.TEN_DEGREE:
+                case InstrumentAngle.tenDegrees:
                     result = I1PRO3_SetOption(_deviceHandle, OBSERVER_KEY, OBSERVER_TEN_DEGREE);
                     break;
             }

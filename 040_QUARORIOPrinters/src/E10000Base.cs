@@ -73,7 +73,7 @@ namespace QUARORIO.Printers
             {
                 if(resObj == null) return;
 
-                resObj.Unit = ResUnit.Dpi;
+                resObj.Unit = ResUnit.dpi;
                 if(_mode < 4)
                 {
                     resObj.Res = 360d;

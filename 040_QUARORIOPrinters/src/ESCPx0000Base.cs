@@ -1499,7 +1499,7 @@ namespace QUARORIO.Printers
 			{
 				if (resObj == null)
 					return;
-				resObj.Unit = ResUnit.Dpi;
+				resObj.Unit = ResUnit.dpi;
 
 				if (Media.CurrentPaper != null)
 				{

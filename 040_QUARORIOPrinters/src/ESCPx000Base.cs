@@ -277,7 +277,7 @@ namespace QUARORIO.Printers
             }
             else
             {
-                CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Resources.NoInternalDevice, InternalMeasurementDevices.NO_DEVICE));
+                CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Resources.NoInternalDevice, InternalMeasurementDevices.NoDevice));
                 CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Resources.InternalDeviceILS30M0, InternalMeasurementDevices.X_RITE_INTEGRATED));
                 CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Resources.InternalDeviceILS30M1, InternalMeasurementDevices.CGATS_ILS30));
                 CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Resources.InternalDeviceILS30M2, InternalMeasurementDevices.X_RITE_INTEGRATED_ILS30));
@@ -733,7 +733,7 @@ namespace QUARORIO.Printers
         {
             // Auto calibration needs a selected device and a measuring device type other than
             // CUSTOM.
-            if (CurrentJobSettings.MeasurementDevice == InternalMeasurementDevices.NO_DEVICE)
+            if (CurrentJobSettings.MeasurementDevice == InternalMeasurementDevices.NoDevice)
                 return false;
 
             if (PrinterInstanceMeasDev == MeasurementDeviceType.INTERNAL_ILS30_CUSTOM)
@@ -1744,7 +1744,7 @@ namespace QUARORIO.Printers
                 // NO_DEVICE.
                 if (_connectedMeassureDevices.Count == 0)
                 {
-                    propertyItemCollection.Add(new QUARORIOPropertyItem(Resources.NoInternalDevice, InternalMeasurementDevices.NO_DEVICE));
+                    propertyItemCollection.Add(new QUARORIOPropertyItem(Resources.NoInternalDevice, InternalMeasurementDevices.NoDevice));
                     propertyItemCollection.Add(new QUARORIOPropertyItem(Resources.InternalDeviceILS30M0, InternalMeasurementDevices.X_RITE_INTEGRATED));
                     propertyItemCollection.Add(new QUARORIOPropertyItem(Resources.InternalDeviceILS30M1, InternalMeasurementDevices.CGATS_ILS30));
                     propertyItemCollection.Add(new QUARORIOPropertyItem(Resources.InternalDeviceILS30M2, InternalMeasurementDevices.X_RITE_INTEGRATED_ILS30));
@@ -1762,8 +1762,8 @@ namespace QUARORIO.Printers
             {
                 return new QUARORIOPropertyItemCollection() 
                                                                 {
-                                                                    new QUARORIOPropertyItem( Resources.MeasurementDevice_BlackBacking, InternalMeasurementDeviceBackings.BLACK_BACKING),
-                                                                    new QUARORIOPropertyItem( Resources.MeasurementDevice_WhiteBacking, InternalMeasurementDeviceBackings.WHITE_BACKING)  
+                                                                    new QUARORIOPropertyItem( Resources.MeasurementDevice_BlackBacking, InternalMeasurementDeviceBackings.BlackBacking),
+                                                                    new QUARORIOPropertyItem( Resources.MeasurementDevice_WhiteBacking, InternalMeasurementDeviceBackings.WhiteBacking)  
                                                                 };
             }
             /// <summary>
@@ -1773,7 +1773,7 @@ namespace QUARORIO.Printers
             #region IInternalMeasDevPrinter interface
 
             private InternalMeasurementDevices _measurementDevice = InternalMeasurementDevices.CGATS_ILS30;
-            private InternalMeasurementDeviceBackings _measurementDeviceBacking = InternalMeasurementDeviceBackings.WHITE_BACKING;
+            private InternalMeasurementDeviceBackings _measurementDeviceBacking = InternalMeasurementDeviceBackings.WhiteBacking;
 
             #endregion IInternalMeasDevPrinter interface
 

@@ -219,7 +219,7 @@ namespace QUARORIO.Printers
 
             // On network connections the status is reset to Message and old errors are cleared;
             // spooled connections keep their current state.
-            if (CurrentConnection.ConnectType != ConnectionType.Spooled)
+            if (CurrentConnection.ConnectType != ConnectionType.Spooler)
             {
                 _printStatus = PrinterStatusEnum.Message;
                 ClearAllErrors();
@@ -266,7 +266,7 @@ namespace QUARORIO.Printers
             {
                 // A spooled connection reports the external PCUniColor device, and any network
                 // connection reports the inbuilt ILS.
-                if (ConnectionType.Spooled == CurrentConnection.ConnectType)
+                if (ConnectionType.Spooler == CurrentConnection.ConnectType)
                     return MeasurementDeviceType.PCUniColor;
                 else
                     return MeasurementDeviceType.EPInbuiltILS;
@@ -277,7 +277,7 @@ namespace QUARORIO.Printers
         {
             // Auto calibration needs a chosen internal device and is turned off while the inbuilt
             // ILS is in use, so in practice it runs only over the spooler.
-            if(CurrentJobSettings.MeasurementDevice == InternalMeasurementDevices.NoInternalDevice)
+            if(CurrentJobSettings.MeasurementDevice == InternalMeasurementDevices.NoDevice)
                 return false;
 
             if (PrinterInstanceMeasDev == MeasurementDeviceType.EPInbuiltILS)
@@ -383,7 +383,7 @@ namespace QUARORIO.Printers
                     if (HwJobSettings.HwPageSettings[0] is EpCpPrintJobPageHwSettings)
                         return (HwJobSettings.HwPageSettings[0] as EpCpPrintJobPageHwSettings).MeasurementDevice;
                     else
-                        return InternalMeasurementDevices.NoInternalDevice;
+                        return InternalMeasurementDevices.NoDevice;
                 }
                 set
                 {
@@ -405,7 +405,7 @@ namespace QUARORIO.Printers
                     if (HwJobSettings.HwPageSettings[0] is EpCpPrintJobPageHwSettings)
                         return (HwJobSettings.HwPageSettings[0] as EpCpPrintJobPageHwSettings).MeasurementDeviceBacking;
                     else
-                        return InternalMeasurementDeviceBackings.White;
+                        return InternalMeasurementDeviceBackings.WhiteBacking;
                 }
                 set
                 {
@@ -424,10 +424,10 @@ namespace QUARORIO.Printers
                 // the three ILS30 variants.
                 if (_connectedMeassureDevices.Count == 0)
                 {
-                    items.Add(new QUARORIOPropertyItem(Resources.NoInternalDevice, InternalMeasurementDevices.NoInternalDevice));
-                    items.Add(new QUARORIOPropertyItem(Resources.InternalDeviceILS30M0, InternalMeasurementDevices.InternallILS30_00));
-                    items.Add(new QUARORIOPropertyItem(Resources.InternalDeviceILS30M1, InternalMeasurementDevices.InternallILS30_01));
-                    items.Add(new QUARORIOPropertyItem(Resources.InternalDeviceILS30M2, InternalMeasurementDevices.InternallILS30_02));
+                    items.Add(new QUARORIOPropertyItem(Resources.NoInternalDevice, InternalMeasurementDevices.NoDevice));
+                    items.Add(new QUARORIOPropertyItem(Resources.InternalDeviceILS30M0, InternalMeasurementDevices.ILS30_M0));
+                    items.Add(new QUARORIOPropertyItem(Resources.InternalDeviceILS30M1, InternalMeasurementDevices.ILS30_M1));
+                    items.Add(new QUARORIOPropertyItem(Resources.InternalDeviceILS30M2, InternalMeasurementDevices.ILS30_M2));
                 }
                 else
                 {
@@ -444,8 +444,8 @@ namespace QUARORIO.Printers
             {
                 return new QUARORIOPropertyItemCollection()
                 {
-                    new QUARORIOPropertyItem(Resources.MeasurementDevice_BlackBacking, InternalMeasurementDeviceBackings.Black),
-                    new QUARORIOPropertyItem(Resources.MeasurementDevice_WhiteBacking, InternalMeasurementDeviceBackings.White)
+                    new QUARORIOPropertyItem(Resources.MeasurementDevice_BlackBacking, InternalMeasurementDeviceBackings.BlackBacking),
+                    new QUARORIOPropertyItem(Resources.MeasurementDevice_WhiteBacking, InternalMeasurementDeviceBackings.WhiteBacking)
                 };
             }
             #endregion

@@ -414,7 +414,7 @@ namespace QUARORIO.Printers
                 {
                     return QUARORIO.CPTypes.Types.InternalMeasurementDevices.ILS30;
                 }
-                return QUARORIO.CPTypes.Types.InternalMeasurementDevices.None;
+                return QUARORIO.CPTypes.Types.InternalMeasurementDevices.NoDevice;
             }
             return null;
         }

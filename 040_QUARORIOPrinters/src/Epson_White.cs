@@ -84,10 +84,10 @@ namespace QUARORIO.Printers
 
             else
             {
-                CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Resources.NoInternalDevice, InternalMeasurementDevices.None));
+                CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Resources.NoInternalDevice, InternalMeasurementDevices.NoDevice));
                 CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Resources.InternalDevice, InternalMeasurementDevices.Standard));
                 CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Resources.InternalUVDevice, InternalMeasurementDevices.UltraViolet));
-                CurrentJobSettings.MeasurementDevice = InternalMeasurementDevices.None;
+                CurrentJobSettings.MeasurementDevice = InternalMeasurementDevices.NoDevice;
             }
             // True only when the printer reported a device type. A false return means the fallback
             // list was applied, not that no device exists.
@@ -294,7 +294,7 @@ namespace QUARORIO.Printers
                 // offered, as in the undetected case of GetMeasurementDeviceType.
                 if (_connectedMeassureDevices.Count == 0)
                 {
-                    devicesForContext.Add(new QUARORIOPropertyItem(Resources.NoInternalDevice, InternalMeasurementDevices.None));
+                    devicesForContext.Add(new QUARORIOPropertyItem(Resources.NoInternalDevice, InternalMeasurementDevices.NoDevice));
                     devicesForContext.Add(new QUARORIOPropertyItem(Resources.InternalDevice, InternalMeasurementDevices.Standard));
                     devicesForContext.Add(new QUARORIOPropertyItem(Resources.InternalUVDevice, InternalMeasurementDevices.UltraViolet));
                 }

@@ -568,7 +568,7 @@ namespace QUARORIO.Printers
 			public override void SetResolution(ref Resolution resObj)
 			{
 				if( resObj == null ) return;
-				resObj.Unit = ResUnit.DotsPerInch;
+				resObj.Unit = ResUnit.dpi;
 
 				// Example: mode 4 (360x720) reports 360 dpi and mode 5 (1440x720) reports 720, so
 				// only the first figure of each pair is used.

@@ -337,14 +337,14 @@ namespace QUARORIO.Printers
             if(false == deviceSelected)
             {
                 // No device recognized, to make the user able to select a device, we offer the list of all internal measurementdevices
-                CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.NoInternalDevice, InternalMeasurementDevices.None));
+                CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.NoInternalDevice, InternalMeasurementDevices.NoDevice));
                 CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.InternalDevice, InternalMeasurementDevices.D50_White));
                 CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.InternalUVDevice, InternalMeasurementDevices.UV_White));
                 CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.InternalDeviceILS30M0, InternalMeasurementDevices.ILS30_White));
                 CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.InternalDeviceILS30M1, InternalMeasurementDevices.ILS30_D2_White));
                 CurrentJobSettings.AddAvailableMeassureDevice(new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.InternalDeviceILS30M2, InternalMeasurementDevices.ILS30_D50_White));
 
-                CurrentJobSettings.MeasurementDevice = InternalMeasurementDevices.None;
+                CurrentJobSettings.MeasurementDevice = InternalMeasurementDevices.NoDevice;
             }
 
             // Returns true whenever the printer answered with a device, even one not handled by
@@ -774,7 +774,7 @@ namespace QUARORIO.Printers
         {
             // Auto calibration needs both a selected device and a USB connection; either one
             // missing disables it.
-            if (CurrentJobSettings.MeasurementDevice == InternalMeasurementDevices.None)
+            if (CurrentJobSettings.MeasurementDevice == InternalMeasurementDevices.NoDevice)
             {
                 return false;
             }
@@ -1511,7 +1511,7 @@ namespace QUARORIO.Printers
                     return;
                 }
 
-                resObj.Unit = QUARORIO.CP.Printer.ResUnit.DPI;
+                resObj.Unit = QUARORIO.CP.Printer.ResUnit.dpi;
                 if (this.Media.CurrentPaper != null)
                 {
                     if (this._currentPrintModePerPaper.ContainsKey(this.Media.CurrentPaper.PaperID))
@@ -1799,7 +1799,7 @@ namespace QUARORIO.Printers
                 // With no detected devices, the full list of internal devices is offered.
                 if (_connectedMeassureDevices.Count == 0)
                 {
-                    retVal.Add(new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.NoInternalDevice, InternalMeasurementDevices.None));
+                    retVal.Add(new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.NoInternalDevice, InternalMeasurementDevices.NoDevice));
                     retVal.Add(new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.InternalDevice, InternalMeasurementDevices.D50_White));
                     retVal.Add(new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.InternalUVDevice, InternalMeasurementDevices.UV_White));
                     retVal.Add(new QUARORIOPropertyItem(Localized.Resources.Properties.Resources.InternalDeviceILS30M0, InternalMeasurementDevices.ILS30_White));

@@ -71,7 +71,7 @@ namespace QUARORIO.Printers
                 if (resObj == null)
                     return;
 
-                resObj.Unit = ResUnit.DPUnit_DPI;
+                resObj.Unit = ResUnit.dpi;
                 // 600 dpi is preset so an unexpected mode still yields a valid resolution.
                 resObj.Res = 600;
 

@@ -82,7 +82,7 @@ namespace QUARORIO.Printers
                 if ( resObj == null )
                     return;
 
-                resObj.Unit = ResUnit.DPUnit_DPI;
+                resObj.Unit = ResUnit.dpi;
                 // Only index 3 prints at 1200 dpi; indices 0 to 2 all print at 600 dpi.
                 if (_mode == 3)
                 {

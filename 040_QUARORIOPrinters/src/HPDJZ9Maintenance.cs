@@ -914,7 +914,7 @@ namespace QUARORIO.Printers
 			bool founded = false;
 			for (int i = 0, len = calis.Count; i < len; i++)
 			{
-				if (calis[i].ID == id && calis[i].ActivationStatus != ActivationStatus.deactivated)
+				if (calis[i].ID == id && calis[i].ActivationStatus != ActivationStatus.Deactivated)
 				{
 					founded = true;
 					break;

@@ -228,7 +228,7 @@ namespace QUARORIO.Printers
 
 			// Over a network connection the printer is reported ready and all errors are cleared;
 			// only spooler connections keep the status from polling.
-			if (CurrentConnection.ConnectType != ConnectionType.SPOOLER)
+			if (CurrentConnection.ConnectType != ConnectionType.Spooler)
 			{
 				_printStatus = PrinterStatusEnum.Ready;
 				ClearAllErrors();
@@ -274,9 +274,9 @@ namespace QUARORIO.Printers
 			{
 				// The built-in device is reported only over the spooler connection; over TCP/IP
 				// auto calibration is treated as unavailable.
-				if (ConnectionType.SPOOLER == CurrentConnection.ConnectType)
+				if (ConnectionType.Spooler == CurrentConnection.ConnectType)
 				{
-					return MeasurementDeviceType.iSis;
+					return MeasurementDeviceType.GretagMacbethISis;
 				}
 				return MeasurementDeviceType.None;
 			}
@@ -290,7 +290,7 @@ namespace QUARORIO.Printers
 		/// </summary>
 		public bool IsAutoCalibrationEnabled()
 		{
-			if (CurrentJobSettings.MeasurementDevice == InternalMeasurementDevices.None)
+			if (CurrentJobSettings.MeasurementDevice == InternalMeasurementDevices.NoDevice)
 				return false;
 			if (PrinterInstanceMeasDev == MeasurementDeviceType.None)
 				return false;
@@ -555,7 +555,7 @@ namespace QUARORIO.Printers
 			#region Overrides of PrinterModelCapabilities
 			public override MeasurementDeviceType PrinterTypeMeasDev
 			{
-				get { return MeasurementDeviceType.iSis; }
+				get { return MeasurementDeviceType.GretagMacbethISis; }
 			}
 
 			public override IInkColorDomain InkColorDomain
@@ -648,7 +648,7 @@ namespace QUARORIO.Printers
 					// defaults (None, Orange, true) and writes are dropped.
 					if (HwJobSettings.HwPageSettings[0] is HPCpPrintJobPageHwSettings)
 						return (HwJobSettings.HwPageSettings[0] as HPCpPrintJobPageHwSettings).MeasurementDevice;
-					return InternalMeasurementDevices.None;
+					return InternalMeasurementDevices.NoDevice;
 				}
 				set
 				{
@@ -665,7 +665,7 @@ namespace QUARORIO.Printers
 				// is offered.
 				if (_connectedMeassureDevices.Count == 0)
 				{
-					results.Add(new QUARORIOPropertyItem(Resources.NoInternalDevice, InternalMeasurementDevices.None));
+					results.Add(new QUARORIOPropertyItem(Resources.NoInternalDevice, InternalMeasurementDevices.NoDevice));
 					results.Add(new QUARORIOPropertyItem(Resources.InternalDevice, InternalMeasurementDevices.iSis));
 				}
 				else
@@ -703,7 +703,7 @@ namespace QUARORIO.Printers
 			public QUARORIOPropertyItemCollection GetBacking(object target, PropertyInfo property)
 			{
 				// Only black backing is offered, even though the getter falls back to Orange.
-				return new QUARORIOPropertyItemCollection { new QUARORIOPropertyItem(Resources.MeasurementDevice_BlackBacking, InternalMeasurementDeviceBackings.Black) };
+				return new QUARORIOPropertyItemCollection { new QUARORIOPropertyItem(Resources.MeasurementDevice_BlackBacking, InternalMeasurementDeviceBackings.BlackBacking) };
 			}
 
 			#endregion

@@ -581,7 +581,7 @@ namespace QUARORIO.Printers
             // the remote object is created only once connected.
             if (InitStatus != QUARORIO.CP.Printer.PrinterInitStatus.CONNECTED)
             {
-                if (InitStatus == QUARORIO.CP.Printer.PrinterInitStatus.INIT)
+                if (InitStatus == QUARORIO.CP.Printer.PrinterInitStatus.initializing)
                     MakeConnectionSettings();
                 return;
             }

@@ -208,7 +208,7 @@ namespace QUARORIO.Printers
             // none, ipAddress stays empty.
             foreach (IPrinterConnectionBase con in conList)
             {
-                if (con.ConnectType == ConnectionType.TCPIP || con.ConnectType == ConnectionType.IPPR)
+                if (con.ConnectType == ConnectionType.TcpIp || con.ConnectType == ConnectionType.IPPR)
                 {
                     PrinterTcpipConnection ipCon = con as PrinterTcpipConnection;
 

@@ -250,7 +250,7 @@ namespace QUARORIO.Printers
                 // A printer measurement device is only reported for bidirectional connection
                 // types. A spooler connection falls back to Auto, which also turns off auto
                 // calibration.
-                if (ConnectionType.TcpIP == CurrentConnection.ConnectType ||
+                if (ConnectionType.TcpIp == CurrentConnection.ConnectType ||
                     ConnectionType.USB == CurrentConnection.ConnectType)
                 {
                     return Model.PrinterTypeMeasDev;
@@ -501,7 +501,7 @@ namespace QUARORIO.Printers
             // The returned result is not used.
             QuarorioResultFactory.GetSuccess();
 
-            MediaMgtResult mediaMgtRes = MediaMgtResult.Ok;
+            MediaMgtResult mediaMgtRes = MediaMgtResult.Success;
 
             String mediaName = base.PaperPool.GetPaperTypeName(paperType);
             // If the printer media list is unknown, media is only added for spooler connections.
@@ -572,13 +572,13 @@ namespace QUARORIO.Printers
             // Offers the three supported actions and resets any other stored value, such as one
             // loaded from older settings, to Ignore.
             QUARORIOPropertyItemCollection quarorioPropertyCol = new QUARORIOPropertyItemCollection();
-            quarorioPropertyCol.Add(Resources.PaperMismatch_IgnorePrinter, PaperMismatchEnum.Ignore);
+            quarorioPropertyCol.Add(Resources.PaperMismatch_IgnorePrinter, PaperMismatchEnum.DontCheck);
             quarorioPropertyCol.Add(Resources.PaperMismatch_HoldPrinter, PaperMismatchEnum.Hold);
             quarorioPropertyCol.Add(Resources.PaperMismatch_UsePrinter, PaperMismatchEnum.HandleAutomatically);
-            if(Media.PaperMismatchAction != PaperMismatchEnum.Ignore &&
+            if(Media.PaperMismatchAction != PaperMismatchEnum.DontCheck &&
                Media.PaperMismatchAction != PaperMismatchEnum.HandleAutomatically &&
                Media.PaperMismatchAction != PaperMismatchEnum.Hold)
-                  Media.PaperMismatchAction = PaperMismatchEnum.Ignore;
+                  Media.PaperMismatchAction = PaperMismatchEnum.DontCheck;
             return quarorioPropertyCol;
         }
         #endregion
@@ -619,7 +619,7 @@ namespace QUARORIO.Printers
             Guid selMediumID = Guid.Empty;
             Guid selMediumFormatID = Guid.Empty;
 
-            if (Media.PaperMismatchAction != PaperMismatchEnum.Ignore)
+            if (Media.PaperMismatchAction != PaperMismatchEnum.DontCheck)
             {
                 // Get loaded medium and size.
                 foreach (var paperRow in base.PaperPool.GetAllPaperTypesArrayFilteredByPrinterType(base.PrinterTypeID))
@@ -1367,7 +1367,7 @@ namespace QUARORIO.Printers
                     Color col;
                     String name = "";
                     InkBiDirItem inkObj = new InkBiDirItem();
-                    inkObj.Status = InkStatus.Ok;
+                    inkObj.Status = InkStatus.OK;
                     inkObj.Color = GetColorOfCartridge(i);
                     GetColorAndName(inkObj.Color, out col, out name);
                     inkObj.InkColor = col;
@@ -1385,16 +1385,16 @@ namespace QUARORIO.Printers
                 // low and empty ends up Empty.
                 int errorMask = 0;
                 _biDiStatusObj.getStatusInfoInt(STATUS_AGENT_SUPPLY_LOW_STR, ref errorMask);
-                SetInkStatus(inkInfo, InkStatus.Low, errorMask);
+                SetInkStatus(inkInfo, InkStatus.InkLow, errorMask);
 
                 _biDiStatusObj.getStatusInfoInt(STATUS_AGENT_SUPPLY_NEARLY_OUT_STR, ref errorMask);
-                SetInkStatus(inkInfo, InkStatus.VeryLow, errorMask);
+                SetInkStatus(inkInfo, InkStatus.InkNearlyOut, errorMask);
 
                 _biDiStatusObj.getStatusInfoInt(NOT_READY_AGENT_SUPPLY_OUT_STR, ref errorMask);
-                SetInkStatus(inkInfo, InkStatus.Empty, errorMask);
+                SetInkStatus(inkInfo, InkStatus.InkOut, errorMask);
 
                 _biDiStatusObj.getStatusInfoInt(NOT_READY_AGENT_SUPPLY_INCORRECT_STR, ref errorMask);
-                SetInkStatus(inkInfo, InkStatus.WrongType, errorMask);
+                SetInkStatus(inkInfo, InkStatus.Incorrect, errorMask);
 
                 _biDiStatusObj.getStatusInfoInt(NOT_READY_AGENT_SUPPLY_FAILURE_STR, ref errorMask);
                 SetInkStatus(inkInfo, InkStatus.InstallationError, errorMask);
@@ -2123,7 +2123,7 @@ namespace QUARORIO.Printers
             {
                 return MediaMgtResult.ModifyFailed;
             }
-            return MediaMgtResult.Ok;
+            return MediaMgtResult.Success;
         }
 
         public MediaMgtResult RemoveMedia(Guid mediaId)
@@ -2156,7 +2156,7 @@ namespace QUARORIO.Printers
             {
                 return MediaMgtResult.ModifyFailed;
             }
-            return MediaMgtResult.Ok;
+            return MediaMgtResult.Success;
         }
 
         /// <summary>
@@ -2204,7 +2204,7 @@ namespace QUARORIO.Printers
             // is not None (an unset value is allowed), a bidirectional connection, a paper pool,
             // and a roll paper size.
             InternalMeasurementDevices? internalMeasurementDevice = GetInternalMeasurementDevices();
-            if (internalMeasurementDevice.HasValue && internalMeasurementDevice.Value == InternalMeasurementDevices.None)
+            if (internalMeasurementDevice.HasValue && internalMeasurementDevice.Value == InternalMeasurementDevices.NoDevice)
             {
                 return false;
             }
@@ -2357,7 +2357,7 @@ namespace QUARORIO.Printers
             {
                 switch (CurrentConnection.ConnectType)
                 {
-                    case ConnectionType.TcpIP:
+                    case ConnectionType.TcpIp:
                         return true;
                     case ConnectionType.USB:
                         // Over USB, job accounting needs the embedded web server address that the
@@ -2388,7 +2388,7 @@ namespace QUARORIO.Printers
             {
                 switch (CurrentConnection.ConnectType)
                 {
-                    case ConnectionType.TcpIP:
+                    case ConnectionType.TcpIp:
                         {
                             PrinterTcpipConnection tcpConnection = (PrinterTcpipConnection)CurrentConnection;
                             return this.DoGetJobAccountOverTCPIP(tcpConnection.TcpIpAddress, aJobGuid, out mediaUsage_SqrM, out totalInkUsage_ml);

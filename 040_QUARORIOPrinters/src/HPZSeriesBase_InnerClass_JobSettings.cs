@@ -52,7 +52,7 @@ namespace QUARORIO.Printers
             {
                 get
                 {
-                    return MeasurementDeviceType.i1;
+                    return MeasurementDeviceType.GretagMacbethEyeOne;
                 }
             }
             #endregion

@@ -34,7 +34,7 @@ namespace QUARORIO.Printers
             {
                 get
                 {
-                    return QUARORIO.CP.CaliContainers.MeasurementDeviceType.i1;
+                    return QUARORIO.CP.CaliContainers.MeasurementDeviceType.GretagMacbethEyeOne;
                 }
             }
             #endregion

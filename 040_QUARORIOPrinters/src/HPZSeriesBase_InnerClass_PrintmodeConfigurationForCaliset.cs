@@ -251,7 +251,7 @@ namespace QUARORIO.Printers
                         TraceBase<PrinterBase>.StaticTrace(TraceLevels.Error, "Internal Error - no print mode for current paper (SetResolution())");
                     }
                 }
-                resObj.Unit = ResUnit.DPI;
+                resObj.Unit = ResUnit.dpi;
                 resObj.Res = res;
             }
 

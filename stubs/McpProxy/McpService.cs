@@ -55,5 +55,21 @@ namespace QUARORIO.McpProxy
         {
             return "-";
         }
+
+        /// <summary>
+        /// No server is reached by this stand-in, so the project query has no answer.
+        /// </summary>
+        public string GetProjects(string filter)
+        {
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// No server is reached by this stand-in, so a project has no colours.
+        /// </summary>
+        public Definitions.McpColors GetColors(Guid projectId)
+        {
+            return new Definitions.McpColors();
+        }
     }
 }

@@ -9,11 +9,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Data.SQLite;
-using System.Linq;
 
 namespace System.Data.SqlServerCe
 {
-    public enum CommitMode { Deferred, Immediate }
+    public enum CommitMode { Immediate }
 
     [Flags]
     public enum TrackingOptions
@@ -27,9 +26,9 @@ namespace System.Data.SqlServerCe
         StoreUpdateKeys = 32,
     }
 
-    public enum TrackingKeyType { None, PrimaryKey, Guid, Max }
+    public enum TrackingKeyType { None, PrimaryKey }
 
-    public enum PurgeType { None, TimeBased, CsnBased }
+    public enum PurgeType { None, TimeBased }
 
     public delegate void SqlCeInfoMessageEventHandler(object sender, SqlCeInfoMessageEventArgs e);
 
@@ -41,9 +40,8 @@ namespace System.Data.SqlServerCe
 
     public sealed class SqlCeError
     {
-        public SqlCeError(string message, int nativeError) { Message = message; NativeError = nativeError; }
+        public SqlCeError(string message) { Message = message; }
         public string Message { get; }
-        public int NativeError { get; }
         public override string ToString() => Message;
     }
 
@@ -51,8 +49,6 @@ namespace System.Data.SqlServerCe
     {
         private readonly List<SqlCeError> _errors = new List<SqlCeError>();
         internal void Add(SqlCeError error) => _errors.Add(error);
-        public int Count => _errors.Count;
-        public SqlCeError this[int index] => _errors[index];
         public IEnumerator GetEnumerator() => _errors.GetEnumerator();
     }
 
@@ -62,7 +58,7 @@ namespace System.Data.SqlServerCe
         {
             NativeError = nativeError;
             Errors = new SqlCeErrorCollection();
-            Errors.Add(new SqlCeError(message, nativeError));
+            Errors.Add(new SqlCeError(message));
         }
         public int NativeError { get; }
         public SqlCeErrorCollection Errors { get; }
@@ -73,14 +69,14 @@ namespace System.Data.SqlServerCe
         {
             var code = (SQLiteErrorCode)(0xff & e.ErrorCode);
             if (code == SQLiteErrorCode.Locked)
-                return new SqlCeLockTimeoutException(e.Message, e);
+                return new SqlCeLockTimeoutException(e.Message, e.ErrorCode, e);
             return new SqlCeException(e.Message, code == SQLiteErrorCode.Busy ? 25035 : e.ErrorCode, e);
         }
     }
 
     public class SqlCeLockTimeoutException : SqlCeException
     {
-        public SqlCeLockTimeoutException(string message, Exception inner) : base(message, 25090, inner) { }
+        public SqlCeLockTimeoutException(string message, int nativeError, Exception inner) : base(message, nativeError, inner) { }
     }
 
     public sealed class SqlCeProviderFactory : DbProviderFactory
@@ -90,7 +86,6 @@ namespace System.Data.SqlServerCe
         public override DbCommand CreateCommand() => new SqlCeCommand();
         public override DbParameter CreateParameter() => new SqlCeParameter();
         public override DbDataAdapter CreateDataAdapter() => new SqlCeDataAdapter();
-        public override DbConnectionStringBuilder CreateConnectionStringBuilder() => new DbConnectionStringBuilder();
     }
 
     public sealed class SqlCeConnection : DbConnection
@@ -103,16 +98,25 @@ namespace System.Data.SqlServerCe
 
         public event SqlCeInfoMessageEventHandler InfoMessage;
 
+        /// <summary>The database file a Compact connection string names, or null.</summary>
+        internal static string DataSourceOf(string connectionString)
+        {
+            var source = new DbConnectionStringBuilder { ConnectionString = connectionString ?? string.Empty };
+            foreach (string key in new[] { "Data Source", "DataSource" })
+            {
+                if (source.TryGetValue(key, out object path))
+                    return Convert.ToString(path);
+            }
+            return null;
+        }
+
         /// <summary>Compact keys that SQLite does not know (password, size limits, modes) are left out.</summary>
         internal static string ToSQLite(string connectionString)
         {
-            var source = new DbConnectionStringBuilder { ConnectionString = connectionString ?? string.Empty };
-            foreach (string key in new[] { "Data Source", "DataSource", "data source" })
-            {
-                if (source.TryGetValue(key, out object path))
-                    return new SQLiteConnectionStringBuilder { DataSource = Convert.ToString(path) }.ConnectionString;
-            }
-            throw new ArgumentException("The connection string names no data source", nameof(connectionString));
+            string path = DataSourceOf(connectionString);
+            if (path == null)
+                throw new ArgumentException("The connection string names no data source", nameof(connectionString));
+            return new SQLiteConnectionStringBuilder { DataSource = path }.ConnectionString;
         }
 
         public override string ConnectionString
@@ -127,7 +131,7 @@ namespace System.Data.SqlServerCe
         }
 
         public override string Database => Inner?.Database ?? string.Empty;
-        public override string DataSource => Inner?.FileName ?? new DbConnectionStringBuilder { ConnectionString = _connectionString }["Data Source"] as string;
+        public override string DataSource => DataSourceOf(_connectionString) ?? string.Empty;
         public override string ServerVersion => Inner?.ServerVersion ?? string.Empty;
         public override ConnectionState State => Inner?.State ?? ConnectionState.Closed;
 
@@ -143,7 +147,6 @@ namespace System.Data.SqlServerCe
         public override void Close() => Inner?.Close();
 
         public new SqlCeTransaction BeginTransaction() => (SqlCeTransaction)BeginDbTransaction(IsolationLevel.Unspecified);
-        public new SqlCeTransaction BeginTransaction(IsolationLevel isolationLevel) => (SqlCeTransaction)BeginDbTransaction(isolationLevel);
 
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
@@ -217,7 +220,6 @@ namespace System.Data.SqlServerCe
         public SqlCeParameter() { }
         public SqlCeParameter(string name, object value) { ParameterName = name; Value = value; if (value != null && !(value is DBNull)) DbType = TypeOf(value); }
         public SqlCeParameter(string name, SqlDbType type) { ParameterName = name; SqlDbType = type; }
-        public SqlCeParameter(string name, SqlDbType type, int size) : this(name, type) { Size = size; }
 
         private static DbType TypeOf(object value)
         {
@@ -282,10 +284,6 @@ namespace System.Data.SqlServerCe
         private readonly List<SqlCeParameter> _items = new List<SqlCeParameter>();
 
         public SqlCeParameter Add(SqlCeParameter value) { _items.Add(value); return value; }
-        public SqlCeParameter Add(string name, SqlDbType type) => Add(new SqlCeParameter(name, type));
-        public SqlCeParameter AddWithValue(string name, object value) => Add(new SqlCeParameter(name, value));
-        public new SqlCeParameter this[int index] { get => _items[index]; set => _items[index] = value; }
-        public new SqlCeParameter this[string name] { get => _items[IndexOf(name)]; set => _items[IndexOf(name)] = value; }
 
         public override int Add(object value) { _items.Add((SqlCeParameter)value); return _items.Count - 1; }
         public override void AddRange(Array values) { foreach (object v in values) Add(v); }
@@ -316,9 +314,7 @@ namespace System.Data.SqlServerCe
         private readonly SqlCeParameterCollection _parameters = new SqlCeParameterCollection();
 
         public SqlCeCommand() { }
-        public SqlCeCommand(string commandText) { CommandText = commandText; }
         public SqlCeCommand(string commandText, SqlCeConnection connection) { CommandText = commandText; Connection = connection; }
-        public SqlCeCommand(string commandText, SqlCeConnection connection, SqlCeTransaction transaction) : this(commandText, connection) { Transaction = transaction; }
 
         public override string CommandText { get; set; }
         public override int CommandTimeout { get; set; } = 30;
@@ -333,7 +329,6 @@ namespace System.Data.SqlServerCe
         protected override DbTransaction DbTransaction { get => Transaction; set => Transaction = (SqlCeTransaction)value; }
         protected override DbParameterCollection DbParameterCollection => _parameters;
         protected override DbParameter CreateDbParameter() => new SqlCeParameter();
-        public new SqlCeParameter CreateParameter() => new SqlCeParameter();
 
         public override void Cancel() { }
         public override void Prepare() { }
@@ -425,14 +420,11 @@ namespace System.Data.SqlServerCe
     {
         public SqlCeDataAdapter() { }
         public SqlCeDataAdapter(SqlCeCommand selectCommand) { SelectCommand = selectCommand; }
-        public SqlCeDataAdapter(string selectCommandText, SqlCeConnection connection) { SelectCommand = new SqlCeCommand(selectCommandText, connection); }
-        public SqlCeDataAdapter(string selectCommandText, string connectionString) { SelectCommand = new SqlCeCommand(selectCommandText, new SqlCeConnection(connectionString)); }
     }
 
     /// <summary>Creates the database file a connection string names.</summary>
     public sealed class SqlCeEngine : IDisposable
     {
-        public SqlCeEngine() { }
         public SqlCeEngine(string connectionString) { LocalConnectionString = connectionString; }
         public string LocalConnectionString { get; set; }
 
@@ -440,7 +432,7 @@ namespace System.Data.SqlServerCe
         {
             string path = new SQLiteConnectionStringBuilder(SqlCeConnection.ToSQLite(LocalConnectionString)).DataSource;
             if (IO.File.Exists(path))
-                throw new SqlCeException($"The database file already exists: {path}", 25114, null);
+                throw new SqlCeException($"The database file already exists: {path}", 0, null);
             SQLiteConnection.CreateFile(path);
         }
 
@@ -531,7 +523,7 @@ namespace System.Data.SqlServerCe
         public void PurgeTombstoneTableData(string tableName, PurgeType purgeType, long retentionValue)
         {
             if (!GetTrackingOptions(tableName, out _))
-                throw new SqlCeException($"Change tracking is not enabled for table {tableName}", 28559, null);
+                throw new SqlCeException($"Change tracking is not enabled for table {tableName}", 0, null);
         }
 
         public void Dispose() { }

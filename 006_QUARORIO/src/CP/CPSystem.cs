@@ -815,7 +815,7 @@ namespace QUARORIO.CP
             _prematurePrinterTypePoolInitializer = new PrinterTypePoolInitializerFrontend(_dbSystem, UninitializedProductInfo);
             _prematurePrinterTypePoolInitializer.SetMostWantedPrinterTypes(_dbSystem.DBCommon.GetUsedPrinterTypes());
 
-            _updatesCollector = DbUpdateLibFactory.CreateUpdateCollector(_connectionString);
+            _updatesCollector = DbUpdateLibFactory.CreateUpdateCollector();
 
            
 
@@ -951,7 +951,7 @@ namespace QUARORIO.CP
                 ((CPSystemPools)_pools).CompleteProductInfoFirstCheck = CompleteProductInfoFirstCheck;
                 ((CPSystemPools)_pools).CompleteProductInfoInit = CompleteProductInfoInit;
 
-                _pools.Init(this, printerPoolInit, _prematurePrinterTypePoolInitializer);
+                ((CPSystemPools)_pools).Init(this, printerPoolInit, _prematurePrinterTypePoolInitializer);
 
                 // Needs the printer type pool that _pools.Init has just built. The returned handle
                 // is kept so CleanUp can dispose it if the work is still running.

@@ -256,7 +256,7 @@ namespace QUARORIO.Controls
             // The checkbox stays disabled when the job's printer is unknown or has no measuring
             // device, even though EnableControls(true) just enabled it.
             if (jobsPrinter == null
-            ||  jobsPrinter.PrinterInstanceMeasDev == MeasurementDeviceType.NO_MEASURING_DEVICE)
+            ||  jobsPrinter.PrinterInstanceMeasDev == MeasurementDeviceType.None)
             {
                 this._autoMeasureCB.Enabled = false;
             }
@@ -266,7 +266,7 @@ namespace QUARORIO.Controls
 
             // The manufacturer string selects charts in GetChartInfoList. Device types not listed
             // here leave it empty, which matches only charts whose manufacturer is empty.
-            switch (jobsPrinter != null ? jobsPrinter.PrinterInstanceMeasDev : MeasurementDeviceType.NO_MEASURING_DEVICE)
+            switch (jobsPrinter != null ? jobsPrinter.PrinterInstanceMeasDev : MeasurementDeviceType.None)
             {
                 case MeasurementDeviceType.HP:
                     {

@@ -335,7 +335,7 @@ namespace QUARORIO.Controls
 
             // A warning is shown for any non-screened channel. Cyan, magenta, yellow and black
             // also get a warning in every state other than Screened.
-            if (lChannel.ScreenInfo.ScreenType == ScreenState.NonScreened || IsNonScreenedProcessColor(lChannel.ScreenInfo.ScreenType, lChannel.ColorDefinition.ChannelColor))
+            if (lChannel.ScreenInfo.ScreenType == ScreenState.sptNo || IsNonScreenedProcessColor(lChannel.ScreenInfo.ScreenType, lChannel.ColorDefinition.ChannelColor))
             {
                 lItem.ShowWarning = true;
             }
@@ -474,7 +474,7 @@ namespace QUARORIO.Controls
                 channelType == ChannelType.Black ||
                 channelType == ChannelType.Magenta ||
                 channelType == ChannelType.Yellow)
-                && screenState != ScreenState.Screened)
+                && screenState != ScreenState.sptScreen)
             {
                 return true;
             }

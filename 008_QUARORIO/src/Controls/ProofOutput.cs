@@ -204,7 +204,7 @@ namespace QUARORIO.Controls
                             ProfileType profileType = img.ColorProcess.TypeOfProfile;
                             switch (profileType)
                             {
-                                case ProfileType.MX:
+                                case ProfileType.MxProfile:
                                     IMX mx = img.ColorProcess.UsedProfile as IMX;
                                     string path = mx.ICCCharacterizationProfile;
                                     img.ColorPreprocess.OutputProfileICC = path;
@@ -228,12 +228,12 @@ namespace QUARORIO.Controls
 
                                     break;
 
-                                case ProfileType.ICC:
+                                case ProfileType.ICCProfile:
                                     string icc = (img.ColorProcess.UsedProfile as IICC).InputProfile;
                                     img.ColorPreprocess.OutputProfileICC = icc;
                                     break;
 
-                                case ProfileType.MXN:
+                                case ProfileType.MxnProfile:
                                     string mxn = (img.ColorProcess.UsedProfile as IMXN).ICCCharacterizationProfile;
                                     img.ColorPreprocess.OutputProfileICC = mxn;
                                     if (std == Guid.Empty)
@@ -461,9 +461,9 @@ namespace QUARORIO.Controls
                 IImage img = GetRootImageFromFrame(elem);
                 if (img != null && img.ColorProcess.StandardDetailID == Guid.Empty)
                 {
-                    if (img.ColorProcess.TypeOfProfile != ProfileType.ICC)
+                    if (img.ColorProcess.TypeOfProfile != ProfileType.ICCProfile)
                     {
-                        img.ColorProcess.TypeOfProfile = ProfileType.ICC;
+                        img.ColorProcess.TypeOfProfile = ProfileType.ICCProfile;
                     }
                     IICC icc = img.ColorProcess.UsedProfile as IICC;
                     if (comboEmbedded != null && comboEmbedded.SelectedValue != null)
@@ -516,10 +516,10 @@ namespace QUARORIO.Controls
                     {
                         switch (type.Value)
                         {
-                            case ProfileType.MX:
+                            case ProfileType.MxProfile:
                                 using (((IBundlerTransaction)_dialogControler.Bundler).CreateTransaction(nameof(ProofOutput)))
                                 {
-                                    img.ColorProcess.TypeOfProfile = ProfileType.MX;
+                                    img.ColorProcess.TypeOfProfile = ProfileType.MxProfile;
                                     IMX mx = img.ColorProcess.UsedProfile as IMX;
 
                                     // Without a standard detail, one MX file serves as both
@@ -549,19 +549,19 @@ namespace QUARORIO.Controls
                                 }
                                 break;
 
-                            case ProfileType.ICC:
+                            case ProfileType.ICCProfile:
                                 using (((IBundlerTransaction)_dialogControler.Bundler).CreateTransaction(nameof(ProofOutput)))
                                 {
-                                    img.ColorProcess.TypeOfProfile = ProfileType.ICC;
+                                    img.ColorProcess.TypeOfProfile = ProfileType.ICCProfile;
                                     IICC icc = img.ColorProcess.UsedProfile as IICC;
                                     icc.InputProfile = profile;
                                 }
                                 break;
 
-                            case ProfileType.MXN:
+                            case ProfileType.MxnProfile:
                                 using (((IBundlerTransaction)_dialogControler.Bundler).CreateTransaction(nameof(ProofOutput)))
                                 {
-                                    img.ColorProcess.TypeOfProfile = ProfileType.MXN;
+                                    img.ColorProcess.TypeOfProfile = ProfileType.MxnProfile;
                                     IMXN mxn = img.ColorProcess.UsedProfile as IMXN;
                                     // An MXN image holds exactly one profile: the unused slot is
                                     // cleared so the two never disagree.
@@ -605,7 +605,7 @@ namespace QUARORIO.Controls
             foreach (IJobElement elem in selection)
             {
                 IImage img = GetRootImageFromFrame(elem);
-                if (img != null && img.ColorProcess.TypeOfProfile == ProfileType.ICC)
+                if (img != null && img.ColorProcess.TypeOfProfile == ProfileType.ICCProfile)
                 {
                     IICC icc = img.ColorProcess.UsedProfile as IICC;
                     if (img != null && img.ColorProcess.StandardDetailID == Guid.Empty)
@@ -955,9 +955,9 @@ namespace QUARORIO.Controls
             _sharpeningParameterControl.Enabled = true;
             ColorSpace? comSpace = lastColorSpace;
             // CMYK images use the RGB-specific sharpening options.
-            if (lastColorSpace == ColorSpace.CMYK)
+            if (lastColorSpace == ColorSpace.csCMYK)
             {
-                comSpace = ColorSpace.RGB;
+                comSpace = ColorSpace.csRGB;
             }
 
             _sharpeningParameterControl.EnableColorDomainSpecific(comSpace);
@@ -1071,7 +1071,7 @@ namespace QUARORIO.Controls
 
                         switch (img.ColorProcess.TypeOfProfile)
                         {
-                            case ProfileType.MX:
+                            case ProfileType.MxProfile:
                                 {
                                     IMX mx = img.ColorProcess.UsedProfile as IMX;
                                     if (img.ColorProcess.ProofType == (int)OneBitProofType.DotProof)
@@ -1101,7 +1101,7 @@ namespace QUARORIO.Controls
                                 EnableICC(false);
                                 break;
 
-                            case ProfileType.ICC:
+                            case ProfileType.ICCProfile:
                                 IICC icc = img.ColorProcess.UsedProfile as IICC;
                                 showProfile = curProf = icc.InputProfile;
                                 curIntent = icc.RenderingIntent;
@@ -1109,7 +1109,7 @@ namespace QUARORIO.Controls
                                 curEmbedded = icc.UseEmbeddedICC;
                                 break;
 
-                            case ProfileType.MXN:
+                            case ProfileType.MxnProfile:
                                 IMXN mxn = img.ColorProcess.UsedProfile as IMXN;
                                 if (img.ColorProcess.ProofType == (int)OneBitProofType.DotProof)
                                 {
@@ -1306,7 +1306,7 @@ namespace QUARORIO.Controls
             if (selection != null && selection.Count == 1)
             {
                 IImage img = GetRootImageFromFrame(selection[0]);
-                if (img != null && (img.SourceImageDescription.FileTypeEnum == FileType.TIFF || img.SourceImageDescription.FileTypeEnum == FileType.TIFFJpeg))
+                if (img != null && (img.SourceImageDescription.FileTypeEnum == FileType.iftTIFF || img.SourceImageDescription.FileTypeEnum == FileType.TIFFJpeg))
                 {
                     profileName = string.Empty;
                 }

@@ -442,7 +442,7 @@ namespace QUARORIO.Controls
                 // The label is hidden only when the stored state is OkCommunication, so after a
                 // click during an ongoing delay or timeout the label stays until the printer
                 // reports it has recovered.
-                if (_lastNetworkQualityState == NetworkQuality.OkCommunication)
+                if (_lastNetworkQualityState == NetworkQuality.NoError)
                 {
                     _pictureBoxError.Visible = true;
                     _pictureBoxWarning.Visible = true;
@@ -469,22 +469,22 @@ namespace QUARORIO.Controls
                     // return to OkCommunication is not stored. The last state stays Delay or
                     // Timeouts, so clicking the link still opens the matching details and the
                     // label stays up.
-                    if (printer.NetworkQualityState != NetworkQuality.OkCommunication || _canRemoveNetworkQualityLink == true)
+                    if (printer.NetworkQualityState != NetworkQuality.NoError || _canRemoveNetworkQualityLink == true)
                     {
                         _lastNetworkQualityState = printer.NetworkQualityState;
                     }
 
                     switch (printer.NetworkQualityState)
                     {
-                        case NetworkQuality.Timeouts:
+                        case NetworkQuality.PingTimeout:
                             _canRemoveNetworkQualityLink = false;
                             ShowNetworkQualityLabel(true);
                             break;
-                        case NetworkQuality.Delay:
+                        case NetworkQuality.PingDelay:
                             _canRemoveNetworkQualityLink = false;
                             ShowNetworkQualityLabel(false);
                             break;
-                        case NetworkQuality.OkCommunication:
+                        case NetworkQuality.NoError:
                         default:
                             // The label is only hidden once the user has clicked the link; a
                             // recovered connection alone leaves it visible.
@@ -514,12 +514,12 @@ namespace QUARORIO.Controls
             _canRemoveNetworkQualityLink = true;
             PrinterBase printer = _cpSystem.SystemPools.PrinterPool.GetPrinter(_printerID);
 
-            if (_lastNetworkQualityState == NetworkQuality.Timeouts)
+            if (_lastNetworkQualityState == NetworkQuality.PingTimeout)
             {
                 InfoDetailsForm infoDetailsForm = new InfoDetailsForm(GetLogForInfoDetailsAboutNetworkQuality(printer.NetworkQualityLog, true));
                 infoDetailsForm.ShowDialog();
             }
-            else if (_lastNetworkQualityState == NetworkQuality.Delay)
+            else if (_lastNetworkQualityState == NetworkQuality.PingDelay)
             {
                 InfoDetailsForm infoDetailsForm = new InfoDetailsForm(GetLogForInfoDetailsAboutNetworkQuality(printer.NetworkQualityLog, false));
                 infoDetailsForm.ShowDialog();
@@ -527,7 +527,7 @@ namespace QUARORIO.Controls
             // The stored state is brought up to date here because OnNetworkQualityChanged skipped
             // storing OkCommunication while the link was unacknowledged. Without this,
             // HideNetworkQualityLabel below would keep the label shown.
-            if (printer.NetworkQualityState == NetworkQuality.OkCommunication)
+            if (printer.NetworkQualityState == NetworkQuality.NoError)
             {
                 _lastNetworkQualityState = printer.NetworkQualityState;
             }

@@ -557,7 +557,7 @@ namespace QUARORIO.Controls
 				// A warning is shown when the channel is NotScreened, or when it is a process
 				// colour (Cyan through Black) whose state is anything but LineArt. Every other
 				// case gets the accept icon.
-				if (ch.ScreenInfo.ScreenType == ScreenState.NotScreened
+				if (ch.ScreenInfo.ScreenType == ScreenState.sptNo
 					 || IsNonScreenedProcessColor(ch.ScreenInfo.ScreenType, ch.ColorDefinition.ChannelColor))
 					h.Image = QUARORIO.CPTools.Controls.Properties.Resources.imgWarning;
 				else

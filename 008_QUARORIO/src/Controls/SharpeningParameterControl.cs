@@ -83,7 +83,7 @@ namespace QUARORIO.Controls
                 // A record with None leaves the combo's current selection unchanged.
                 if (record.CurrentSharpness != QUARORIO.Types.SharpnessMethodType.None)
                 {
-                    _sharpnessMethodTypeComboBox.SelectedIndex = (record.CurrentSharpness == QUARORIO.Types.SharpnessMethodType.ThreeDSharpness) ? 0 : 1;
+                    _sharpnessMethodTypeComboBox.SelectedIndex = (record.CurrentSharpness == QUARORIO.Types.SharpnessMethodType.Sharpness) ? 0 : 1;
                 }
 
                 // TrackBar.Value throws if the value is outside Minimum..Maximum (0..20 here). The
@@ -133,7 +133,7 @@ namespace QUARORIO.Controls
                 }
                 // Index 0 maps to ThreeDSharpness and any other index to UnsharpMask, including -1
                 // when nothing is selected.
-                s.CurrentSharpness = (_sharpnessMethodTypeComboBox.SelectedIndex == 0) ? SharpnessMethodType.ThreeDSharpness : SharpnessMethodType.UnsharpMask;
+                s.CurrentSharpness = (_sharpnessMethodTypeComboBox.SelectedIndex == 0) ? SharpnessMethodType.Sharpness : SharpnessMethodType.Unsharp;
             }
             _sendChange = true;
         }
@@ -149,13 +149,13 @@ namespace QUARORIO.Controls
             // disabled.
             switch (colorDomain.Value)
             {
-                case ColorSpace.CMYK:
+                case ColorSpace.csCMYK:
                 case ColorSpace.CMYK8:
                 case ColorSpace.CMYK16:
                     EnableRGBSpecific(false);
                     EnableCMYKSpecific(true);
                     break;
-                case ColorSpace.RGB:
+                case ColorSpace.csRGB:
                     EnableRGBSpecific(true);
                     EnableCMYKSpecific(false);
                     break;
@@ -229,7 +229,7 @@ namespace QUARORIO.Controls
             foreach (ISharpening s in GetSharpeningListCopy())
             {
                 if (s != null)
-                    s.CurrentSharpness = (_sharpnessMethodTypeComboBox.SelectedIndex == 0) ? SharpnessMethodType.ThreeDSharpness : SharpnessMethodType.UnsharpMask;
+                    s.CurrentSharpness = (_sharpnessMethodTypeComboBox.SelectedIndex == 0) ? SharpnessMethodType.Sharpness : SharpnessMethodType.Unsharp;
             }
         }
 

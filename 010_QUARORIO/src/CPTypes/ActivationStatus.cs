@@ -14,6 +14,25 @@ namespace QUARORIO.CPTypes
     [QUARORIOLabel("Not Downloaded", SearchValue ="ActivationStatus_NotDownloaded", ResourceType = typeof(Resources))]
     NotDownloaded,
     [QUARORIOLabel("Deactivated", SearchValue = "ActivationStatus_Deactivated", ResourceType = typeof(Resources))]
-    Deactivated
+    Deactivated,
+    Enabled,
+    NotRequested,
+    Removed,
+    Provisional,
+    notActiveAssemblyPaper,
+    CANDIDATE,
+    NotActive,
+    AsIs,
+    Demo,
+    Deleted,
+    Normal,
+    Create,
+    NotDeactivated,
+    notActivated,
+    OutOfSync,
+    CanBeActivated,
+    NotActivateable,
+    Tolerate,
+    Standard
   }
 }

@@ -12,6 +12,10 @@ namespace QUARORIO.CPTypes
     {
         Regular,
         Calibration,
-        Cut
+        Cut,
+        PaperFeedAdjustment,
+        CalibrationCheck,
+        Standard,
+        JobTypeA
     }
 }

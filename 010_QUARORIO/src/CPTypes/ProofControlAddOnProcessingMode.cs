@@ -18,6 +18,18 @@ namespace QUARORIO.CPTypes
     Never,
 
     [QUARORIOLabel("Only if Verification Passed", SearchValue = "ProofControlAddOnProcessingMode_IfVerificationPassed", ResourceType = typeof(Properties.Resources))]
-    IfVerificationPassed
+    IfVerificationPassed,
+    None,
+    Changed,
+    OnPass,
+    Passed,
+    NoLabelsAdded,
+    Targets,
+    Both,
+    CuttingDevice,
+    MeasurementOnly,
+    CutStrip,
+    Off,
+    DevicePriority
   }
 }

@@ -8,6 +8,11 @@ namespace QUARORIO.CPTypes
         Error = 0,
         Warning = 1,
         Information = 2,
-        Unknown = 3
+        Unknown = 3,
+        NON_BLOCKING_WARNING = 4,
+        BLOCKING_WARNING = 5,
+        Red = 6,
+        Orange = 7,
+        Request = 8
     }
 }

@@ -53,5 +53,6 @@ namespace QUARORIO.Db
         IDbInfoDetails DbInfo { get; }
         IDbAmazonJob AmazonJob { get; }
         IDbOrderFile OrderFile { get; }
+        IDbGalvaFen GalvaFen { get; }
     }
 }

@@ -17,7 +17,16 @@ namespace QUARORIO.Types
 
 		Automation,
 
-		Imposition
+		Imposition,
+		JobTicket,
+		JobTicketHotfolder,
+		PDFHotfolder,
+		FileHotfolder,
+		Input,
+		Update,
+		Output,
+		OneColor,
+		Multicolor
 	}
 
 	/// <summary>
@@ -54,7 +63,11 @@ namespace QUARORIO.Types
 		Error = 0,
 		Hold = 1,
 		Process = 2,
-		Warning = 3
+		Warning = 3,
+		Active = 4,
+		Migrated = 5,
+		Deleted = 6,
+		Closed = 7
 	}
 
 	public enum ConversionType

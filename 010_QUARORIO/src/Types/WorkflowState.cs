@@ -10,6 +10,12 @@ namespace QUARORIO.Types
         Hold,
         Process,
         Warn,
-        New
+        New,
+        Active,
+        EditSourceSession,
+        EditSourcePrinter,
+        EditSourceAL,
+        AutoProcess,
+        ReloadPrinter
     }
 }

@@ -8,6 +8,32 @@ namespace QUARORIO.UIErrorUpdater
 	{
 		Info,
 		Warning,
-		Error
+		Error,
+		Message,
+		Red,
+		Rank1,
+		medium,
+		low,
+		High,
+		Rank2,
+		Ok,
+		MajorWarning,
+		MinorWarning,
+		YellowWarning,
+		RedError,
+		VHIGH,
+		HIGH,
+		HighError,
+		LowError,
+		Snaps,
+		failure,
+		ready,
+		None,
+		Block,
+		Critical,
+		cLevelProofConditionsDifferent,
+		high,
+		Show,
+		FATAL
 	}
 }

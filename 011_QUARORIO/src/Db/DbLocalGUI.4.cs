@@ -423,5 +423,74 @@ namespace QUARORIO.Db
         {
             return SetJobStateWithPutOnHold(jobID, (int)CPTypes.PrintStatus.HeldWaitngForConfig, true, string.Empty);
         }
+        bool IDbGUI.GetHotfolderWorkflowFileCounts(Guid hotfolderID, out IEnumerable<WorkflowPrinterFileCount> fileCounts)
+        {
+            return ReadWorkflowFileCounts(adapt => ExtraDAL.GetHotfolderWorkflowFileCounts(adapt, hotfolderID), hotfolderID, out fileCounts);
+        }
+
+        bool IDbGUI.GetAllHotfolderWorkflowFileCounts(out IEnumerable<WorkflowPrinterFileCount> fileCounts)
+        {
+            return ReadWorkflowFileCounts(ExtraDAL.GetAllHotfolderWorkflowFileCounts, Guid.Empty, out fileCounts);
+        }
+
+        /// <summary>
+        /// One count per hotfolder, workflow and printer; the hotfolder comes from the Hotfolder
+        /// column where the query has one, else it is the one asked for.
+        /// </summary>
+        private bool ReadWorkflowFileCounts(Func<CPTypes.Interfaces.Db.IDbAdaption, (string, IEnumerable<System.Data.Common.DbParameter>)> query, Guid hotfolderID, out IEnumerable<WorkflowPrinterFileCount> fileCounts)
+        {
+            return TransactionRepeater.Run<bool, IEnumerable<WorkflowPrinterFileCount>>(false, out fileCounts, (out IEnumerable<WorkflowPrinterFileCount> counts) =>
+            {
+                var list = new List<WorkflowPrinterFileCount>();
+                counts = list;
+                using (var selector = Factory.BeginReadOnlyAccess())
+                {
+                    var ds = selector.Select(query(selector.Adaption));
+                    if (ds == null || ds.Tables.Count == 0)
+                        return false;
+                    var cast = selector.Adaption.FieldCast.Item1;
+                    bool withHotfolder = ds.Tables[0].Columns.Contains("Hotfolder");
+                    foreach (System.Data.DataRow row in ds.Tables[0].Rows)
+                    {
+                        list.Add(new WorkflowPrinterFileCount
+                        {
+                            HotfolderID = withHotfolder ? cast.Cast<Guid>(row["Hotfolder"]) : hotfolderID,
+                            WorkflowID = cast.Cast<Guid>(row["WorkflowID"]),
+                            PrinterID = cast.Cast<Guid>(row["Printer"]),
+                            FileCount = cast.Cast<int>(row["FileCount"])
+                        });
+                    }
+                    return true;
+                }
+            });
+        }
+
+        /// <summary>
+        /// Whether another imported job keeps its resources in the same folder.
+        /// </summary>
+        bool IDbGUI.IsImportedJobResourceFolderUsedByOther(Guid jobId, string folder, out bool resourcesUsedByOtherJob)
+        {
+            return TransactionRepeater.Run<bool, bool>(false, out resourcesUsedByOtherJob, (out bool usedByOther) =>
+            {
+                usedByOther = false;
+                using (var selector = Factory.BeginReadOnlyAccess())
+                {
+                    var ds = selector.Select(ExtraDAL.GetImportedJobs());
+                    if (ds == null || ds.Tables.Count == 0)
+                        return false;
+                    var cast = selector.Adaption.FieldCast.Item1;
+                    foreach (System.Data.DataRow row in ds.Tables[0].Rows)
+                    {
+                        if (cast.Cast<Guid>(row["ID"]) != jobId
+                            && string.Equals(cast.Cast<string>(row["ImportPath"])?.Trim(), folder?.Trim(), StringComparison.OrdinalIgnoreCase))
+                        {
+                            usedByOther = true;
+                            break;
+                        }
+                    }
+                    return true;
+                }
+            });
+        }
     }
 }

@@ -711,7 +711,7 @@ namespace QUARORIO.Db
 
                     // In count mode nothing is deleted while the job count is at or under the
                     // limit. Example: 120 jobs with a limit of 100 flags the 20 oldest.
-                    if ((defaults.JobCleanupMode == QUARORIO.CPTypes.JobCleanupMode.MaxCountBased) &&
+                    if ((defaults.JobCleanupMode == QUARORIO.CPTypes.JobCleanupMode.JobCount) &&
                         (jobIDs.Count <= defaults.CleanupCountValue))
                         return true;
 
@@ -722,10 +722,10 @@ namespace QUARORIO.Db
 
                     switch (defaults.JobCleanupMode)
                     {
-                        case QUARORIO.CPTypes.JobCleanupMode.TimeBased:
+                        case QUARORIO.CPTypes.JobCleanupMode.Time:
                             DeleteJobsWithTimeConstraint(jobsForDelete, defaults);
                             break;
-                        case QUARORIO.CPTypes.JobCleanupMode.MaxCountBased:
+                        case QUARORIO.CPTypes.JobCleanupMode.JobCount:
                             int jobsInProgressCount = jobIDs.Count;
                             // The excess is measured against all candidate IDs, including jobs
                             // without a print date, but only dated jobs can be flagged. So fewer
@@ -832,16 +832,16 @@ namespace QUARORIO.Db
                 // less would flag the job.
                 switch (def.CleanupTimeUnit)
                 {
-                    case DayTimeUnit.Second:
+                    case DayTimeUnit.Seconds:
                         difference = diff.TotalSeconds;
                         break;
-                    case DayTimeUnit.Minute:
+                    case DayTimeUnit.Minutes:
                         difference = diff.TotalMinutes;
                         break;
-                    case DayTimeUnit.Hour:
+                    case DayTimeUnit.Hours:
                         difference = diff.TotalHours;
                         break;
-                    case DayTimeUnit.Day:
+                    case DayTimeUnit.Days:
                         difference = diff.TotalDays;
                         break;
                 }

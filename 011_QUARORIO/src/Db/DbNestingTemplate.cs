@@ -118,7 +118,7 @@ namespace QUARORIO.Db
         {
             INestingTemplate result = null;
             // Null is returned if the read fails or the stored XML cannot be deserialized.
-            return TransactionRepeater.Run(result, () =>
+            return TransactionRepeater.Run(TransactionRepeater.ExceptionBehaviour<INestingTemplate>.CreateForResult(result), () =>
                                                        {
                                                            using (IDbCustomizeableReadonly selector =
                                                                Factory.BeginReadOnlyAccess())

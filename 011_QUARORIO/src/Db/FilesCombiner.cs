@@ -97,7 +97,7 @@ namespace QUARORIO.Db
 
                     UnitID = env.UnitId,
                     DefaultScaleType = env.DefaultScaleType,
-                    DefaultEngine = ICCEngine.QUARORIO,
+                    DefaultEngine = ICCEngine.GMGICC,
                     DefJobElementsXml = string.Empty,
                 };
 
@@ -135,7 +135,7 @@ namespace QUARORIO.Db
                             FileName = files[i].FilePath,
                             FileType = string.Empty,
                             NumberOfPages = 1,
-                            Subset = Subset.Odd,
+                            Subset = Subset.OddPagesOnly,
                             Pages = new List<string> { pageNumber.ToString() }
                         };
                     }
@@ -404,7 +404,7 @@ namespace QUARORIO.Db
             NestingTemplate nestingTemplate = null;
 
             if (workflow != null) {
-                nestingTemplate = DbNestingTemplateOperations.Get(env.Selector, workflow.NestingTemplate);
+                nestingTemplate = DbNestingTemplateOperations.Get(env.Selector, workflow.NestingTemplate) as NestingTemplate;
             }
 
             //How many pages to create

@@ -62,6 +62,11 @@ namespace QUARORIO.Db
             }
         }
 
+        IDbGalvaFen IDBEntities.GalvaFen
+        {
+            get { return new GalvaFen.DbGalvaFen(_factory, _dbInfoServer, _pathTranslator); }
+        }
+
         IDbPrinterCali IDBEntities.PrinterCali
         {
             get { return new Entities.DbPrinterCali(_factory); }

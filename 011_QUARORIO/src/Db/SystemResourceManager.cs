@@ -117,7 +117,7 @@ namespace QUARORIO.Db
                                  "The instance is already disposed.");
             }
 
-            if (consumerID == ResourceConsumerID.None)
+            if (consumerID == ResourceConsumerID.Unknown)
             {
                 Trace.TraceError("{0}: {1}: {2}", GetType(), "ExclusivelyLockResource", 
                     "The argument consumerID is not valid to lock resources.");
@@ -230,7 +230,7 @@ namespace QUARORIO.Db
                                  "The instance is already disposed.");
             }
 
-            if (consumerID == ResourceConsumerID.None)
+            if (consumerID == ResourceConsumerID.Unknown)
             {
                 Trace.TraceError("{0}: {1}: {2}", GetType(), "LockResources", "The argument consumerID is not valid to lock resources.");
             }
@@ -371,7 +371,7 @@ namespace QUARORIO.Db
                                  "The instance is already disposed.");
             }
 
-            if (consumerID == ResourceConsumerID.None)
+            if (consumerID == ResourceConsumerID.Unknown)
             {
                 Trace.TraceError("{0}: {1}: {2}", GetType(), "QueryConsumer", "The argument consumerID is not valid to lock resources.");
             }

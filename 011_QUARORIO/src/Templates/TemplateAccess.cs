@@ -152,7 +152,7 @@ namespace QUARORIO.Templates {
     /// </summary>
     internal static bool RemoveTemplate(Db.IDbModify accessor, Guid templateID) {
       try {
-        var result = QuarorioResultFactory.GetError(QuarorioResultType.Ok);
+        var result = QuarorioResultFactory.GetError(QuarorioResultType.Success);
         Db.QUARORIOTable templateTable = new Db.QUARORIOTable(_TemplateTableName);
         templateTable.AddGuidCondition("ID", templateID, Db.Comparasion.equal, true);
 

@@ -120,10 +120,10 @@ namespace QUARORIO.Workflow
         string wfxml = f2M.Cast<string>(workflow["WfXML"]);
 
         var xreader = new FastXMLReader(wfxml);
-        var wfNodes = xreader.GetFirstNodes(s_xPathsWf);
+        var wfNodes = xreader.GetFirstNodes(new List<string>(s_xPathsWf));
 
         xreader = new FastXMLReader(hotfolderXML);
-        var hfNodes = xreader.GetFirstNodes(s_xPathsHf);
+        var hfNodes = xreader.GetFirstNodes(new List<string>(s_xPathsHf));
 
         workflowPropertiesXML = GetWorkflowPropertiesXml(id, isActive, status, wfNodes, hfNodes);
       }

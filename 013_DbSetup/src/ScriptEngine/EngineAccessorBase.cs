@@ -19,12 +19,10 @@ namespace DbSetup.ScriptEngine
         public abstract string BackupFileExtension { get; }
         public abstract string DBFileExtension { get; }
 
+        /// <summary>
+        /// The file engines send no info messages.
+        /// </summary>
         public event SqlInfoMessageEventWrapperHandler InfoMessage;
-
-        protected void OnInfoMessage(string message)
-        {
-            InfoMessage?.Invoke(this, new SqlInfoMessageEventWrapperArgs(message));
-        }
 
         public virtual void Connect()
         {

@@ -61,11 +61,18 @@ namespace DbSetup.ScriptEngine
         /// <summary>
         /// A dependency holds when its variable is "true"/"1" (a version dependency) or, for a
         /// dependency with a Value, equals that value; "Empty" dependencies need an empty variable.
+        /// With SmallerThanVersion, the database version (GMGVAR(DBVERSION)) must also be lower.
         /// </summary>
         private bool DependenciesFulfilled()
         {
             foreach (DBScriptVariable dependency in DependsOnVariables)
             {
+                if (!string.IsNullOrEmpty(dependency.SmallerThanVersion))
+                {
+                    VersionNumber current = VersionNumber.Create(_variableManager.GetVariableValue(VariableConstants.DBVERSION_VAR));
+                    VersionNumber limit = VersionNumber.Create(dependency.SmallerThanVersion);
+                    if (current != null && limit != null && !(current < limit)) return false;
+                }
                 string value = _variableManager.GetVariableValue(dependency.Name) ?? string.Empty;
                 if (dependency.MustBeEmpty)
                 {
@@ -168,26 +175,6 @@ namespace DbSetup.ScriptEngine
             {
                 if (batch.Trim().Length > 0)
                     yield return batch;
-            }
-        }
-
-        /// <summary>
-        /// Runs the SQL batch by batch; messages the engine sends meanwhile go into the log.
-        /// </summary>
-        public void ExecuteNonQueryWithInfo(string sql, SetupStatus status)
-        {
-            SqlInfoMessageEventWrapperHandler handler = (sender, e) => status.AddInfo(e.Message);
-            DbEngineAccessor.InfoMessage += handler;
-            try
-            {
-                foreach (string batch in SplitBatches(sql))
-                {
-                    DbEngineAccessor.ExecuteNonQuery(this, batch);
-                }
-            }
-            finally
-            {
-                DbEngineAccessor.InfoMessage -= handler;
             }
         }
     }

@@ -397,7 +397,7 @@ namespace DbSetup.ScriptEngine {
 
 		public void SwithToTarget(bool ignoreSQLCEINUSEEVER_VAR = false) {
 			DbProviderOption providerTarget;
-			// An unparsable target falls back to SQL Compact. The constructor's default is SQLITE.
+			// An unparsable target falls back to SQL Compact. The constructor's default is SQLite.
 			if(!Enum.TryParse<DbProviderOption>(this._variableManager.GetVariableValue("GMGVAR(DBPROVIDERTARGET)"), out providerTarget)) {
 				providerTarget = DbProviderOption.SQLCe;
 			}

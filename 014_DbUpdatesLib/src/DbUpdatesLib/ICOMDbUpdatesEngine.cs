@@ -5,7 +5,6 @@ namespace DbUpdatesLib
     /// <summary>
     /// Dispatch interface of COMDbUpdatesEngine for COM clients.
     /// </summary>
-    [Guid("3C1E6A55-6F0B-4E8B-9C51-0B7D7C2C4E11")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [ComVisible(true)]
     public interface ICOMDbUpdatesEngine

@@ -33,9 +33,9 @@ namespace QUARORIO.Controller
                 // Thrown before any out parameter is assigned, so callers get no defaults.
                 throw new ArgumentNullException();
             }                  
-            QUARORIO.CPTypes.Types.eColorConversionPolicy colorConversionPolicy = QUARORIO.CPTypes.Types.eColorConversionPolicy.ColorConversionPolicyNone;
+            QUARORIO.CPTypes.Types.eColorConversionPolicy colorConversionPolicy = QUARORIO.CPTypes.Types.eColorConversionPolicy.ccmNone;
             string colorProfile = string.Empty;
-            intent = QUARORIO.CPTypes.Types.ICCRenderingIntent.Relative;
+            intent = QUARORIO.CPTypes.Types.ICCRenderingIntent.icRelativeColorimetric;
             doPreprocessing = false;
             useEmbedded = false;
             iccProfile = string.Empty;
@@ -48,7 +48,7 @@ namespace QUARORIO.Controller
             }
             iccProfile = colorProfile;            
             switch(colorConversionPolicy){
-                case QUARORIO.CPTypes.Types.eColorConversionPolicy.ColorConversionPolicyNone: //disabled
+                case QUARORIO.CPTypes.Types.eColorConversionPolicy.ccmNone: //disabled
                     doPreprocessing = false;
                     break;
                 case QUARORIO.CPTypes.Types.eColorConversionPolicy.ColorConversionPolicyEmbedded: // embedded

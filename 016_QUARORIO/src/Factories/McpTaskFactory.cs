@@ -228,7 +228,7 @@ namespace QUARORIO.Factories
 
             //check if all the channel colors are in the supported color list
             List<string> finalSupportedColorsList = new List<string>();
-            ColorspaceFromChannels.FillListOfSupportedColorsAndRenameChannelColorNamesIfNeeded(image, lstSupportedColors, finalSupportedColorsList, new List<string>(channelColorNames.Keys));
+            ColorspaceFromChannels.FillListOfSupportedColorsAndRenameChannelColorNamesIfNeeded(image, channelMappingProvider, lstSupportedColors, finalSupportedColorsList, new List<string>(channelColorNames.Keys));
 
             //report missing inks only if not just a preview is required
             if (!isOnlyPreviewRequired)
@@ -324,7 +324,7 @@ namespace QUARORIO.Factories
 
             //check if all the channel colors are in the supported color list
             var finalSupportedColorsList = new System.Collections.Generic.List<string>();
-            ColorspaceFromChannels.FillListOfSupportedColorsAndRenameChannelColorNamesIfNeeded(image, lstSupportedColors, finalSupportedColorsList, new System.Collections.Generic.List<string>(channelColorNames.Keys));
+            ColorspaceFromChannels.FillListOfSupportedColorsAndRenameChannelColorNamesIfNeeded(image, null, lstSupportedColors, finalSupportedColorsList, new System.Collections.Generic.List<string>(channelColorNames.Keys));
             // Any count mismatch is an error; only the first missing colour found is named, and it
             // may stay empty if every key matches by upper-case comparison.
             if (channelColorNames.Count != finalSupportedColorsList.Count)

@@ -11,7 +11,6 @@ using QUARORIO.Controller;
 using QUARORIO.CPTypes.ColorProcessing;
 
 
-using ColorConverterLib;
 
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.QuarorioResult;

@@ -12,12 +12,12 @@ using System.Xml.Serialization;
 
 
 using BasicTools.Help;
+using CPTools.Controller.LogsProcessing;
 using BasicTools.Version;
 using QUARORIO;
 using QUARORIO.CPTypes;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Tools.ControlUtilties;
-using CPTypes.WinForms.Controls;
 
 namespace quarorio.AboutDlg
 {
@@ -331,7 +331,7 @@ namespace quarorio.AboutDlg
 			set
 			{
 				// Any partner value other than this one removes the _aboutHP tab.
-				if (value != QUARORIO.CPTypes.ProductInfo.OEMPartners.HP)
+				if (value != QUARORIO.CPTypes.ProductInfo.OEMPartners.LCS_OEM_HP_COLORMANAGER)
 					_AboutTabControl.TabPages.Remove(_aboutHP);
 			}
 		}

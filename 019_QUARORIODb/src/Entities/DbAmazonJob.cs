@@ -483,7 +483,7 @@ WHERE Frame.ImageDefXml IS NOT NULL
                 XmlNode colorProfile = imageXmlDocument.DocumentElement!.SelectSingleNode("ColorProcessStandard")!;
                 XmlNode srcImage = imageXmlDocument.DocumentElement!.SelectSingleNode("SourceImageDescription")!;
 
-                var fileFormat = FileType.Unknown;
+                var fileFormat = FileType.iftUnknown;
                 Enum.TryParse(srcImage.SelectSingleNode("FileTypeEnum")!.InnerText, out fileFormat);
                 var channelList = imageXmlDocument.DocumentElement!.SelectSingleNode("Channels")!.SelectNodes("Channel");
 

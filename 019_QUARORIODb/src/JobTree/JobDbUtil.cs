@@ -957,7 +957,7 @@ namespace QUARORIO.Db.JobTree
 					DataRow dataRow = (DataRow)obj;
 					xmlTextWriterString.WriteStartElement("ImageID");
 					xmlTextWriterString.WriteElementString("ID", idbField2Model.Cast<Guid>(dataRow["ID"]).ToString());
-					FrameType frameType = FrameType.BasicFrame;
+					FrameType frameType = FrameType.Unknown;
 					Guid value = Guid.Empty;
 					string text = idbField2Model.Cast<string>(dataRow["FrameXml"]);
 					if (!string.IsNullOrEmpty(text))
@@ -979,18 +979,18 @@ namespace QUARORIO.Db.JobTree
 						}
 					}
 					// The first non-empty payload decides the type, checked as image, then strip,
-					// then label. Frames with none of them stay BasicFrame.
+					// then label. Frames with none of them stay Unknown.
 					if (!string.IsNullOrEmpty(idbField2Model.Cast<string>(dataRow["ImageDefXml"])))
 					{
 						frameType = FrameType.ImageFrame;
 					}
 					else if (!string.IsNullOrEmpty(idbField2Model.Cast<string>(dataRow["StripXml"])))
 					{
-						frameType = FrameType.Strip;
+						frameType = FrameType.JobStripFrame;
 					}
 					else if (!string.IsNullOrEmpty(idbField2Model.Cast<string>(dataRow["LabelXml"])))
 					{
-						frameType = FrameType.Label;
+						frameType = FrameType.JobLabelFrame;
 					}
 					xmlTextWriterString.WriteElementString("FrameType", frameType.ToString());
 					xmlTextWriterString.WriteElementString("WorkflowID", value.ToString());

@@ -186,17 +186,17 @@ namespace QUARORIO.Db.JobTree
                 return result;
             }
 
-            // ProjectNotFound and Warning map to different use cases. Only the changed-project
+            // NotFound and UnspecWarning map to different use cases. Only the changed-project
             // case returns early when the operator has already been asked.
             if (result.IsWarning)
             {
-                if (result.ResultType == QuarorioResultType.ProjectNotFound)
+                if (result.ResultType == QuarorioResultType.NotFound)
                 {
                     newWaitForUserAction = WaitForUserActionUseCase.OpenColorProjectProofConditionChanged;
                     internalNewWaitForUserAction = WaitForUserActionUseCase.OpenColorProjectProofConditionChanged;
                 }
 
-                if (result.ResultType == QuarorioResultType.Warning)
+                if (result.ResultType == QuarorioResultType.UnspecWarning)
                 {
                     newWaitForUserAction = WaitForUserActionUseCase.OpenColorProjectConfirmChange;
                     internalNewWaitForUserAction = WaitForUserActionUseCase.OpenColorProjectConfirmChange;
@@ -924,7 +924,7 @@ namespace QUARORIO.Db.JobTree
                 return addChildResult;
             }
 
-            if (CPTypes.StaticFct.ColorspaceFromChannels.GetColorSpace(channels, true) == ColorSpace.ColorSpaceMulticolor)
+            if (CPTypes.StaticFct.ColorspaceFromChannels.GetColorSpace(channels, true) == ColorSpace.csMulti)
             {
                 return QuarorioResultFactory.GetSuccess();
             }
@@ -1009,7 +1009,7 @@ namespace QUARORIO.Db.JobTree
             onebit = false;
             if (frame == null)
             {
-                return QuarorioResultFactory.GetError(QuarorioResultType.Error);
+                return QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
             }
 
             IChilds childs = frame;
@@ -1064,7 +1064,7 @@ namespace QUARORIO.Db.JobTree
         {
             if (jobElement == null)
             {
-                return QuarorioResultFactory.GetError(QuarorioResultType.Error);
+                return QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
             }
 
             IChilds childs = jobElement as IChilds;
@@ -1159,7 +1159,7 @@ namespace QUARORIO.Db.JobTree
                 // An MXN standard without detail settings cannot be checked and is an error.
                 if (string.IsNullOrEmpty(detailMXNSettings))
                 {
-                    return QuarorioResultFactory.GetError(QuarorioResultType.Error);
+                    return QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
                 }
 
                 MxnStandardProperties mxnProperties = new MxnStandardProperties();
@@ -1172,7 +1172,7 @@ namespace QUARORIO.Db.JobTree
                 // reached.
                 if (_environment.McpService == null)
                 {
-                    return QuarorioResultFactory.GetError(QuarorioResultType.ProjectNotFound);
+                    return QuarorioResultFactory.GetError(QuarorioResultType.NotFound);
                 }
 
                 CPTypes.ColorProcessing.IMXN mxnProfile = pPMStandard.UsedProfile as CPTypes.ColorProcessing.IMXN;
@@ -1212,17 +1212,17 @@ namespace QUARORIO.Db.JobTree
                     string profilePath = pPMStandard.ProofType == CPTypes.PPMStandard.ProofType.DotProof ? mxnProfile.DotProofProfile : mxnProfile.ContoneProfile;
 
                     // "-" as the date means the service has none. With a preview profile, this is
-                    // reported as ProjectNotFound.
+                    // reported as NotFound.
                     if (lastChangeDateTime == "-" && profilePath.EndsWith("preview.mxn", StringComparison.Ordinal) == true)
                     {
-                        return QuarorioResultFactory.GetWarning(QuarorioResultType.ProjectNotFound);
+                        return QuarorioResultFactory.GetWarning(QuarorioResultType.NotFound);
                     }
 
                     // A project date that differs from the one stored in the profile asks the
                     // operator to confirm the change.
                     if (lastChangeDateTime != "-" && OpenColorProject.GetProjectDate(lastChangeDateTime) != mxnProfile.LastChangeDate && !hasChannelTranslation)
                     {
-                        return QuarorioResultFactory.GetWarning(QuarorioResultType.Warning);
+                        return QuarorioResultFactory.GetWarning(QuarorioResultType.UnspecWarning);
                     }
                 }
             }

@@ -245,8 +245,8 @@ namespace QUARORIO.Db.JobTree
 
         private StandardProofControlFilter GetExcpectedMeasurementDevice(IJob job)
         {
-            var retval = StandardProofControlFilter.None;
-            // Returns None when the job, its color process or the printer XML is missing, when the
+            var retval = StandardProofControlFilter.NotDefined;
+            // Returns NotDefined when the job, its color process or the printer XML is missing, when the
             // node is absent, or when the device name is not a known enum value. Malformed XML
             // makes LoadXml throw, and nothing here catches it.
             if (job != null && job.ColorProcess != null
@@ -274,7 +274,7 @@ namespace QUARORIO.Db.JobTree
                             retval = StandardProofControlFilter.EyeOne_DEVICE;
                             break;
                         default:
-                            retval = StandardProofControlFilter.None;
+                            retval = StandardProofControlFilter.NotDefined;
                             break;
                     }
                 }

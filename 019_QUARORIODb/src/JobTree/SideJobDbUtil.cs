@@ -26,11 +26,11 @@ namespace QUARORIO.Db.JobTree
             sideJobTable.AddGuidCondition("ID", sideJobID, Comparasion.equal);
             sideJobTable.AddStringColumn("State", newState.ToString());
             int resSideJob = accessor.Update(sideJobTable);
-            // Only the Error result is treated as a failure, and it is reported as a NoDataFound
+            // Only the Error result is treated as a failure, and it is reported as a NotFound
             // warning. A result of zero matched rows falls through to success.
             if (resSideJob == (int)QueryResult.Error)
             {
-                return QuarorioResultFactory.GetWarning(QuarorioResultType.NoDataFound);
+                return QuarorioResultFactory.GetWarning(QuarorioResultType.NotFound);
             }
             return (QuarorioResultFactory.GetSuccess());
         }

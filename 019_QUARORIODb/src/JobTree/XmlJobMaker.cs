@@ -939,7 +939,7 @@ endUp:
             foreach (var frame in frames)
             {
                 var frameType = FrameUtil.GetFrameType(frame);
-                if (FrameType.Image != frameType)
+                if (FrameType.ImageFrame != frameType)
                 {
                     continue;
                 }
@@ -1031,14 +1031,14 @@ endUp:
                 LabelDesignVersion ldVersion = LabelDesignVersion.Version30;
                 switch (frameType)
                 {
-                    case FrameType.Image:
+                    case FrameType.ImageFrame:
                         readFrameResult = WriteImageFromFrame(selector, pathTranslator, jobProtocoler, iFrame.ID, iFrame, writer, readFrameXml, labelList, iJob.Printer, calicontainerDetailID, measureConstraintsForJob, iJob.ID, lengthUnitDomainValue, iJob.PaperTintSimulation, iJob.ColorProcess.PaperTypeID, ref pageXmlImgPart, out ldVersion);
                         if (!readFrameResult.Succeeded)
                         {
                             return readFrameResult;
                         }
                         break;
-                    case FrameType.JobStrip:
+                    case FrameType.JobStripFrame:
                         readFrameResult = WriteJobStripFromFrame(selector, pathTranslator, iFrame, writer, readFrameXml, jobStrips, jobStripIndex, iJob.Printer, calicontainerDetailID, measureConstraintsForJob, jobProtocoler, iJob.ID, lengthUnitDomainValue, iJob.PaperTintSimulation, iJob.ColorProcess.PaperTypeID, out ldVersion);
                         if (!readFrameResult.Succeeded)
                         {
@@ -1048,12 +1048,12 @@ endUp:
                         // which their label details were added.
                         jobStripIndex++;
                         break;
-                    case FrameType.Label:
+                    case FrameType.JobLabelFrame:
                         // Label frames are not written here; if several exist, only the last one
                         // is written after the loop.
                         labelFrame = iFrame;
                         break;
-                    case FrameType.Undefined:
+                    case FrameType.Unknown:
                     default:
                         return QuarorioResultFactory.GetErrorFromException(new NotImplementedException("No valid frame type"));
                 }
@@ -1836,13 +1836,13 @@ endUp:
                     ColorSpace jobComponentType = ColorspaceFromChannels.GetColorSpace(iImage.Channels);
                     switch (jobComponentType)
                     {
-                        case ColorSpace.Grayscale:
-                        case ColorSpace.Cmyk:
-                        case ColorSpace.MultiChannel:
+                        case ColorSpace.csGray:
+                        case ColorSpace.csCMYK:
+                        case ColorSpace.csMulti:
                             writer.WriteElementString("Sharpness3D", iImage.SharpeningParameters.SharpnessCMYK.ToString());
                             break;
                     }
-                    if (jobComponentType == ColorSpace.Rgb)
+                    if (jobComponentType == ColorSpace.csRGB)
                     {
                         writer.WriteElementString("Sharpness3D", iImage.SharpeningParameters.SharpnessRGB.ToString());
                     }
@@ -1852,7 +1852,7 @@ endUp:
                 {
                    //cmyk
                     ColorSpace jobComponentType = ColorspaceFromChannels.GetColorSpace(iImage.Channels);
-                    if (jobComponentType == ColorSpace.Grayscale || jobComponentType == ColorSpace.Cmyk)
+                    if (jobComponentType == ColorSpace.csGray || jobComponentType == ColorSpace.csCMYK)
                     {
                         writer.WriteElementString("UnsharpAmount", iImage.SharpeningParameters.UnsharpAmountCMYK.ToString());
                         writer.WriteElementString("UnsharpRadius", iImage.SharpeningParameters.UnsharpRadiusCMYK.ToString());
@@ -1860,7 +1860,7 @@ endUp:
 
                     }
                     //rgb
-                    if (jobComponentType == ColorSpace.Rgb)
+                    if (jobComponentType == ColorSpace.csRGB)
                     {
                         writer.WriteElementString("UnsharpAmount", iImage.SharpeningParameters.UnsharpAmountRGB.ToString());
                         writer.WriteElementString("UnsharpRadius", iImage.SharpeningParameters.UnsharpRadiusRGB.ToString());

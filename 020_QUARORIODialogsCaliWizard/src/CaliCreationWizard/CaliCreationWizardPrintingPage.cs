@@ -208,7 +208,7 @@ namespace QUARORIO.Dialogs.CaliWizard.CaliCreationWizard
                 }
                 else
                 {
-                    txtStatus = string.Format(Resources.ProcessingPrinterErrorMsg, printerMessage);
+                    txtStatus = string.Format(Properties.Resources.ProcessingPrinterErrorMsg, printerMessage);
                     txtColor = Color.Red;    
                 }
 
@@ -230,7 +230,7 @@ namespace QUARORIO.Dialogs.CaliWizard.CaliCreationWizard
 
                 if (!string.IsNullOrEmpty(printerMessage))
                 {
-                    txtStatus = string.Format(Resources.ProcessingPrinterErrorMsg, printerMessage);
+                    txtStatus = string.Format(Properties.Resources.ProcessingPrinterErrorMsg, printerMessage);
                     txtColor = Color.Red;        
                 }
             }

@@ -57,9 +57,9 @@ namespace QUARORIO.Dialogs.CaliWizard.CaliCreationWizard {
 
             #region Set Colors
 
-            this._propertyEditor.AlternatingRowBackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.CwBackgroundBrush);
-            this._propertyEditor.CategoryBackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.CwTitleBackgroundBrush);
-            this._propertyEditor.PropertyDescriptionBackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.CwBackgroundBrush);
+            this._propertyEditor.AlternatingRowBackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.CwBackgroundBrush);
+            this._propertyEditor.CategoryBackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.CwTitleBackgroundBrush);
+            this._propertyEditor.PropertyDescriptionBackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.CwBackgroundBrush);
 
             #endregion
 

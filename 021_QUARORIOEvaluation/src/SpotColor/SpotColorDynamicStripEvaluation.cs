@@ -420,13 +420,13 @@ namespace QUARORIO.Evaluation.SpotColor
         protected override void DoExternalLabelPrintIfRequired(CPTypes.ProofControlAddOnProcessingMode externalLabelMode, string externalLabelSpooler, string externalLabelLogo, string resultsXml)
         {
             if (externalLabelMode == CPTypes.ProofControlAddOnProcessingMode.Always ||
-                externalLabelMode == CPTypes.ProofControlAddOnProcessingMode.IfEvaluationPassed && this._evaluationPassed)
+                externalLabelMode == CPTypes.ProofControlAddOnProcessingMode.IfVerificationPassed && this._evaluationPassed)
             {
                 string errorMessage;
                 // No spooler means nothing is printed and nothing is logged.
                 if (!string.IsNullOrEmpty(externalLabelSpooler) && !PrintLabel(resultsXml, externalLabelLogo, externalLabelSpooler, out errorMessage))
                 {
-                    BasicTools.Logging.Logging.LogMessage(string.Format("{0}: {1}: {2}", this.GetType(), "DoExternalLabelPrintIfRequired", errorMessage));
+                    global::BasicTools.Logging.Logging.LogMessage(string.Format("{0}: {1}: {2}", this.GetType(), "DoExternalLabelPrintIfRequired", errorMessage));
                 }
             }
         }
@@ -438,7 +438,7 @@ namespace QUARORIO.Evaluation.SpotColor
             {
                 isDirectLabelPrintRequired = false;
             }
-            else if (directLabelMode == CPTypes.ProofControlAddOnProcessingMode.IfEvaluationPassed)
+            else if (directLabelMode == CPTypes.ProofControlAddOnProcessingMode.IfVerificationPassed)
             {
                 // A missing pass flag counts as failed.
                 bool? result = CPTypes.ProofControlAddOn.ProofControlResult.Create(resultsXml).Passed;

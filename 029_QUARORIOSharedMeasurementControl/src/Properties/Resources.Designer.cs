@@ -23,7 +23,7 @@ namespace QUARORIO.Shared.Measurement.Controls.Properties {
                 if ((resourceMan == null)) {
                     global::System.Resources.ResourceManager temp;
 					
-                    if(CPTools.ProductInfo.Boundaries.ProductPalette.Current.UseFlatButtons)
+                    if(global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.UseFlatButtons)
                     {
                          temp = new global::System.Resources.ResourceManager("QUARORIO.Shared.Measurement.Controls.Properties.Resources-FlatIcons", typeof(Resources).Assembly);
                     }

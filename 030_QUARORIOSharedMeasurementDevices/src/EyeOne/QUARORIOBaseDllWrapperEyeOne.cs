@@ -828,22 +828,22 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
             }
             try
             {
-                // EyeOneDensity and any other colour space not listed below use the enum name
+                // Density and any other colour space not listed below use the enum name
                 // itself as the SDK value.
                 string colorSpaceName = colorSpace.ToString();
 
                 switch (colorSpace)
                 {
-                    case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.Lab:
+                    case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.CIELab:
                         colorSpaceName = labMode.ToString();
                         break;
-                    case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.LCh:
+                    case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.CIELCh:
                         colorSpaceName = lchMode.ToString();
                         break;
-                    case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.Xyz:
+                    case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.CIEXYZ:
                         colorSpaceName = xyzMode.ToString();
                         break;
-                    case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.EyeOneDensity:
+                    case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.Density:
                         break;
                 }
                 return SetOption("ColorSpaceDescription.Type",

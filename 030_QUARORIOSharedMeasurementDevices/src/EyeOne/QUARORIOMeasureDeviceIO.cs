@@ -139,7 +139,7 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
             if (ResultType == MeasurementConstants.ColorSpace.Density
                 || ResultType == MeasurementConstants.ColorSpace.Spectrum)
             {
-                DeviceColorSpace = MeasurementConstants.ColorSpace.Lab;
+                DeviceColorSpace = MeasurementConstants.ColorSpace.CIELab;
             }
             else
             {
@@ -306,18 +306,18 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
                     case MeasurementConstants.ColorSpace.Density:
                         neededCategories.Add("Density");
                         break;
-                    case MeasurementConstants.ColorSpace.Lab:
+                    case MeasurementConstants.ColorSpace.CIELab:
                         neededCategories.Add("Tristimulus");
                         neededCategories.Add("Lab");
                         break;
-                    case MeasurementConstants.ColorSpace.Lch:
+                    case MeasurementConstants.ColorSpace.CIELCh:
                         neededCategories.Add("Tristimulus");
                         neededCategories.Add("Lch");
                         break;
                     case MeasurementConstants.ColorSpace.Rgb:
                         neededCategories.Add("Tristimulus");
                         break;
-                    case MeasurementConstants.ColorSpace.Xyz:
+                    case MeasurementConstants.ColorSpace.CIEXYZ:
                         neededCategories.Add("Tristimulus");
                         neededCategories.Add("XYZ");
                         break;
@@ -399,10 +399,10 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
 
             switch (ResultType)
             {
-                case MeasurementConstants.ColorSpace.Lab:
-                case MeasurementConstants.ColorSpace.Lch:
+                case MeasurementConstants.ColorSpace.CIELab:
+                case MeasurementConstants.ColorSpace.CIELCh:
                 case MeasurementConstants.ColorSpace.Rgb:
-                case MeasurementConstants.ColorSpace.Xyz:
+                case MeasurementConstants.ColorSpace.CIEXYZ:
                     resultType = string.Format(QUARORIODeviceResource.ValueDashValueFormat, resultType,
                         QUARORIODeviceResource.EyeOne_MeasureControl_DeviceInfo_ResultType_Tristimulus);
 

@@ -217,7 +217,7 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
             // Conver from Fd9 to Fd7 measurement colorSpace type
             switch (colorSpace)
             {
-                case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.Lab:
+                case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.CIELab:
                     colorSpaceMeasurement = (int)QUARORIODeviceConstants.KonicaMinoltaFD75MeasurementColorSpaceOption.COLOR_SPACE_LAB;
                     break;
 
@@ -226,11 +226,11 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
                     colorSpaceMeasurement = (int)QUARORIODeviceConstants.KonicaMinoltaFD75MeasurementColorSpaceOption.COLOR_SPACE_CIE_LUV;
                     break;
 
-                case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.XYZ:
+                case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.CIEXYZ:
                     colorSpaceMeasurement = (int)QUARORIODeviceConstants.KonicaMinoltaFD75MeasurementColorSpaceOption.COLOR_SPACE_CIE_XYZ;
                     break;
 
-                case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.Yxy:
+                case QUARORIO.Shared.Measurement.MeasurementConstants.ColorSpace.CIExyY:
                     colorSpaceMeasurement = (int)QUARORIODeviceConstants.KonicaMinoltaFD75MeasurementColorSpaceOption.COLOR_SPACE_CIE_YXY;
                     break;
 

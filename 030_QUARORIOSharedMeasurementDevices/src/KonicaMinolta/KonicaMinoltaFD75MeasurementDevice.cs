@@ -132,26 +132,26 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
                 var attributesList = IsColorTransformationStandardReadOnly ? colorTransformationStandardReadOnlyAttributesList : colorTransformationStandardReadWriteAttributesList;
 
                 switch (_resultType) {
-                    case MeasurementConstants.ColorSpace.Lab:
+                    case MeasurementConstants.ColorSpace.CIELab:
                         attributesList.Add("Tristimulus");
                         attributesList.Add("Lab");
                         break;
 
-                    case MeasurementConstants.ColorSpace.Lch:
+                    case MeasurementConstants.ColorSpace.CIELCh:
                         attributesList.Add("Tristimulus");
                         attributesList.Add("Lch");
                         break;
 
-                    case MeasurementConstants.ColorSpace.mLuv:
+                    case MeasurementConstants.ColorSpace.CIELuv:
                         attributesList.Add("Tristimulus");
                         break;
 
-                    case MeasurementConstants.ColorSpace.XYZ:
+                    case MeasurementConstants.ColorSpace.CIEXYZ:
                         attributesList.Add("Tristimulus");
                         attributesList.Add("XYZ");
                         break;
 
-                    case MeasurementConstants.ColorSpace.xyY:
+                    case MeasurementConstants.ColorSpace.CIExyY:
                         attributesList.Add("Tristimulus");
                         break;
 
@@ -1021,18 +1021,18 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
             var result = new BraraNexLab();
 
             switch (_resultType) {
-                case MeasurementConstants.ColorSpace.Lab:
+                case MeasurementConstants.ColorSpace.CIELab:
                     result = new BraraNexLab(channelValues[0], channelValues[1], channelValues[2]);
                     break;
-                case MeasurementConstants.ColorSpace.Lch:
+                case MeasurementConstants.ColorSpace.CIELCh:
                     var lchColor = new BraraNexLch(channelValues[0], channelValues[1], channelValues[2]);
                     result = BraraNexConverter.ConvertLch2Lab(lchColor);
                     break;
-                case MeasurementConstants.ColorSpace.XYZ:
+                case MeasurementConstants.ColorSpace.CIEXYZ:
                     var xyzColor = new BraraNexXYZ(channelValues[0], channelValues[1], channelValues[2]);
                     result = BraraNexConverter.ConvertXyz2Lab(xyzColor);
                     break;
-                case MeasurementConstants.ColorSpace.xyY:
+                case MeasurementConstants.ColorSpace.CIExyY:
                     var yxyColor = new BraraNexxyY(channelValues[0], channelValues[1], channelValues[2]);
                     var xyzColorForYxy = BraraNexConverter.ConvertxyY2Xyz(yxyColor);
                     result = BraraNexConverter.ConvertXyz2Lab(xyzColorForYxy);
@@ -1081,19 +1081,19 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
             IColor measureColor = null;
 
             switch (_resultType) {
-                case MeasurementConstants.ColorSpace.Lab:
+                case MeasurementConstants.ColorSpace.CIELab:
                     measureColor = new BraraNexLab(_channelsValuesBuffer[0], _channelsValuesBuffer[1], _channelsValuesBuffer[2]);
                     break;
-                case MeasurementConstants.ColorSpace.XYZ:
+                case MeasurementConstants.ColorSpace.CIEXYZ:
                     measureColor = new BraraNexXYZ(_channelsValuesBuffer[0], _channelsValuesBuffer[1], _channelsValuesBuffer[2]);
                     break;
-                case MeasurementConstants.ColorSpace.xyY:
+                case MeasurementConstants.ColorSpace.CIExyY:
                     measureColor = new BraraNexxyY(_channelsValuesBuffer[0], _channelsValuesBuffer[1], _channelsValuesBuffer[2]);
                     break;
-                case MeasurementConstants.ColorSpace.Lch:
+                case MeasurementConstants.ColorSpace.CIELCh:
                     measureColor = new BraraNexLch(_channelsValuesBuffer[0], _channelsValuesBuffer[1], _channelsValuesBuffer[2]);
                     break;
-                case MeasurementConstants.ColorSpace.mLuv:
+                case MeasurementConstants.ColorSpace.CIELuv:
                     // The second and third channels are multiplied by 100 before being stored as
                     // Luv.
                     measureColor = new BraraNexLuv(_channelsValuesBuffer[0], _channelsValuesBuffer[1] * 100, _channelsValuesBuffer[2] * 100);

@@ -323,7 +323,7 @@ namespace IO {
                 this.BeginInvoke(new ProcessEventHandler(OnProcessMeasurement), sender, e);
 				return;
 			}
-			if (e.Status==ProcessEventArgs.ProcessStatusEnum.MovedToPatch) {
+			if (e.Status==ProcessEventArgs.ProcessStatusEnum.locate) {
                 // Prompt text depends on the patch position: top-left, bottom-left and
                 // bottom-right corners get their own text, and every other patch shares one.
                 int maxRows = ((MeasureBase.QUARORIOTemplateReaderBase)chartControl.Chart2Display).NoOfRows - 1;
@@ -333,7 +333,7 @@ namespace IO {
 				else if (e.Row==maxRows && e.Col==maxCols)  processInfo.Text=resMgr.GetString("processStatus.locate3");
 				else										processInfo.Text=resMgr.GetString("processStatus.locate4");
 				chartControl.MarkPatch(e.Row, e.Col);
-			} else if (e.Status==ProcessEventArgs.ProcessStatusEnum.MeasuredPatch) {		
+			} else if (e.Status==ProcessEventArgs.ProcessStatusEnum.measure) {		
 				// A shot count above 1 marks a repeated reading. Rows are shown 1-based.
 				if (e.Shot>1)
 					processInfo.Text=String.Format(resMgr.GetString("processStatus.retry"), e.Row+1, e.Shot);
@@ -342,19 +342,19 @@ namespace IO {
 				// A negative row leaves the current row unchanged.
 				if (e.Row>=0) chartControl.SetCurRow(e.Row);
 				chartControl.DisablePatchMark();
-			} else if (e.Status==ProcessEventArgs.ProcessStatusEnum.PromptNextPart) {				
+			} else if (e.Status==ProcessEventArgs.ProcessStatusEnum.next) {				
 				LoadTemplate(((MeasureBase.QUARORIOTemplateReaderBase)device.Chart.Current).NextPart);
-			} else if (e.Status==ProcessEventArgs.ProcessStatusEnum.FinishMeasuring) {
+			} else if (e.Status==ProcessEventArgs.ProcessStatusEnum.done) {
 				processInfo.Text=resMgr.GetString("processStatus.done");
 				chartControl.Invalidate();
-			} else if (e.Status==ProcessEventArgs.ProcessStatusEnum.CanceledMeasure) {
+			} else if (e.Status==ProcessEventArgs.ProcessStatusEnum.canceled) {
 				processInfo.Text=resMgr.GetString("processStatus.canceled");
 				chartControl.Invalidate();
-			} else if (e.Status==ProcessEventArgs.ProcessStatusEnum.FinishOneFile) {
+			} else if (e.Status==ProcessEventArgs.ProcessStatusEnum.shutdown) {
 				// Returns early, so the closing form is not repainted.
 				DialogResult=DialogResult.OK; Close();
 				return;
-			} else if (e.Status==ProcessEventArgs.ProcessStatusEnum.Error)			
+			} else if (e.Status==ProcessEventArgs.ProcessStatusEnum.error)			
 				processInfo.Text=e.ErrorMsg;
 			processInfo.Invalidate();            
         }
@@ -368,7 +368,7 @@ namespace IO {
 				case Status.NoSerialPortAccess:
 					statusInfo.Text=resMgr.GetString("ioStatus.NoTable");
 					break;
-				case Status.NotFoundInstrument:
+				case Status.NoDevice:
 					statusInfo.Text=resMgr.GetString("ioStatus.NoEyeOne");
 					break;
 				case Status.Idle: 
@@ -383,7 +383,7 @@ namespace IO {
 				case Status.ScanChart: 
 					statusInfo.Text=resMgr.GetString("ioStatus.ChartRef");
 					break;
-				case Status.MeasuringChart: 
+				case Status.Measuring: 
 					statusInfo.Text=resMgr.GetString("ioStatus.Measure");
 					break;
 				default: statusInfo.Text=String.Empty; break;
@@ -410,7 +410,7 @@ namespace IO {
 		// define accessability
 		private void EnableChartSelection(Status status) {					
 			// The chart can only be changed while nothing is being measured.
-			bool enabled=(status==Status.Idle || status==Status.NoSerialPortAccess || status==Status.NotFoundInstrument);
+			bool enabled=(status==Status.Idle || status==Status.NoSerialPortAccess || status==Status.NoDevice);
 			openFileBox.Enabled=enabled;		
 			openFileBox.Invalidate();
             // Part navigation applies only to multi-part charts.

@@ -24,7 +24,9 @@ namespace MeasureBase
 		UVCut = 3,
 		M0 = 4,
 		M1 = 5,
-		M2 = 6
+		M2 = 6,
+		// measuring as the X-Rite DTP41 strip reader (no minimum patch width in scan mode)
+		DTP41E = 7
 	}
 
 	public enum InstrumentLight

@@ -3,6 +3,7 @@ using BasicTools;
 using BasicTools.Logging;
 using QUARORIO.CP.Printer;
 using QUARORIO.BasicTypes.Definitions;
+using QUARORIO.BasicTypes.States;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Profile;

@@ -120,7 +120,7 @@ namespace QUARORIO.MeasureStep
           printer,
           Guid.Empty,
           _caliContainer,
-          StandardProofControlFilter.NoFilter,
+          StandardProofControlFilter.NotDefined,
             // settings of printed pdf for all color server checks switched off
           out frameIDCollection,
           out sessionID);

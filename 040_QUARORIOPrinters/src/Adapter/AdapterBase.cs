@@ -1117,7 +1117,7 @@ namespace QUARORIO.Printers.Adapter
                 if (resObj != null && HwCalisetSettings != null && HwCalisetSettings.Printmode != null)
                 {
                     double res = HwCalisetSettings.Printmode.ProcessingResolutionDpi(ProofType.Color);
-                    resObj.Unit                           = ResUnit.DPI;
+                    resObj.Unit                           = ResUnit.dpi;
                     resObj.Res                            = res;
                     HwCalisetSettings.ProcessResolution   = new QUARORIO.PrnShared.Api.CpAction.Resolution();
                     HwCalisetSettings.ProcessResolution.unit = QUARORIO.PrnShared.Api.CpAction.Resolution.Units.DPI;  

@@ -233,12 +233,12 @@ namespace QUARORIO.Printers.Canon
         public QUARORIO.Tools.Attributes.QUARORIOPropertyItemCollection GetPaperMismatchActions(object target, PropertyInfo property)
         {
             QUARORIOPropertyItemCollection list = new QUARORIOPropertyItemCollection();
-            list.Add(Resources.PaperMismatch_IgnorePrinter, PaperMismatchEnum.Ignore);
+            list.Add(Resources.PaperMismatch_IgnorePrinter, PaperMismatchEnum.DontCheck);
             list.Add(Resources.PaperMismatch_HoldPrinter, PaperMismatchEnum.Lock);
             // Values other than Ignore and Lock are reset to Ignore, so the stored action always
             // matches one of the two listed choices.
-            if (_paperMismatchAction != PaperMismatchEnum.Ignore && _paperMismatchAction != PaperMismatchEnum.Lock)
-                _paperMismatchAction = PaperMismatchEnum.Ignore;
+            if (_paperMismatchAction != PaperMismatchEnum.DontCheck && _paperMismatchAction != PaperMismatchEnum.Lock)
+                _paperMismatchAction = PaperMismatchEnum.DontCheck;
             return list;
         }
 

@@ -255,7 +255,7 @@ namespace QUARORIO.Printers.CanoniPF
                         return ((CnCpPrintJobPageHwSettings)(HwJobSettings.HwPageSettings[0])).MeasurementDeviceBacking;
                     }
                     // White is the fallback when no Canon page settings exist.
-                    return InternalMeasurementDeviceBackings.White;
+                    return InternalMeasurementDeviceBackings.WhiteBacking;
                 }
                 set
                 {
@@ -273,8 +273,8 @@ namespace QUARORIO.Printers.CanoniPF
                 return new QUARORIOPropertyItemCollection
             {
                 new QUARORIOPropertyItem(Resources.NoInternalDevice, InternalMeasurementDevices.NoDevice),
-                new QUARORIOPropertyItem(Resources.InternalDeviceILS25M1, InternalMeasurementDevices.ILS25M1),
-                new QUARORIOPropertyItem(Resources.InternalDeviceILS25M2, InternalMeasurementDevices.ILS25M2)
+                new QUARORIOPropertyItem(Resources.InternalDeviceILS25M1, InternalMeasurementDevices.ILS25_M1),
+                new QUARORIOPropertyItem(Resources.InternalDeviceILS25M2, InternalMeasurementDevices.ILS25_M2)
             };
             }
 
@@ -282,8 +282,8 @@ namespace QUARORIO.Printers.CanoniPF
             {
                 return new QUARORIOPropertyItemCollection
             {
-                new QUARORIOPropertyItem(Resources.MeasurementDevice_BlackBacking, InternalMeasurementDeviceBackings.Black),
-                new QUARORIOPropertyItem(Resources.MeasurementDevice_WhiteBacking, InternalMeasurementDeviceBackings.White)
+                new QUARORIOPropertyItem(Resources.MeasurementDevice_BlackBacking, InternalMeasurementDeviceBackings.BlackBacking),
+                new QUARORIOPropertyItem(Resources.MeasurementDevice_WhiteBacking, InternalMeasurementDeviceBackings.WhiteBacking)
             };
             }
 

@@ -159,7 +159,7 @@ namespace QUARORIO.Printers.CanoniPF
                     {
                         return ((CnCpPrintJobPageHwSettings)(HwJobSettings.HwPageSettings[0])).MeasurementDeviceBacking;
                     }
-                    return InternalMeasurementDeviceBackings.White;
+                    return InternalMeasurementDeviceBackings.WhiteBacking;
                 }
                 set
                 {
@@ -177,8 +177,8 @@ namespace QUARORIO.Printers.CanoniPF
                 return new QUARORIOPropertyItemCollection
             {
                 new QUARORIOPropertyItem(Resources.NoInternalDevice, InternalMeasurementDevices.NoDevice),
-                new QUARORIOPropertyItem(Resources.InternalDeviceILS25M1, InternalMeasurementDevices.ILS25M1),
-                new QUARORIOPropertyItem(Resources.InternalDeviceILS25M2, InternalMeasurementDevices.ILS25M2)
+                new QUARORIOPropertyItem(Resources.InternalDeviceILS25M1, InternalMeasurementDevices.ILS25_M1),
+                new QUARORIOPropertyItem(Resources.InternalDeviceILS25M2, InternalMeasurementDevices.ILS25_M2)
             };
             }
 
@@ -191,8 +191,8 @@ namespace QUARORIO.Printers.CanoniPF
             {
                 return new QUARORIOPropertyItemCollection
             {
-                new QUARORIOPropertyItem(Resources.MeasurementDevice_BlackBacking, InternalMeasurementDeviceBackings.Black),
-                new QUARORIOPropertyItem(Resources.MeasurementDevice_WhiteBacking, InternalMeasurementDeviceBackings.White)
+                new QUARORIOPropertyItem(Resources.MeasurementDevice_BlackBacking, InternalMeasurementDeviceBackings.BlackBacking),
+                new QUARORIOPropertyItem(Resources.MeasurementDevice_WhiteBacking, InternalMeasurementDeviceBackings.WhiteBacking)
             };
             }
 

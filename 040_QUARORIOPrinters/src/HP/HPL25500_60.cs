@@ -264,7 +264,7 @@ namespace QUARORIO.Printers.HP
 
 					// A spooler connection reports no paper width, so the name is cleared. A width
 					// of 0 or less keeps the previous name.
-					if (CurrentConnection.ConnectType == ConnectionType.CT_SPOOLER)
+					if (CurrentConnection.ConnectType == ConnectionType.Spooler)
 					{
 						_printerPaperName = string.Empty;
 					}

@@ -160,7 +160,7 @@ namespace QUARORIO.Printers.HPZ_Series
 					return;
 				}
 
-				resObj.Unit = ResUnit.Dpi;
+				resObj.Unit = ResUnit.dpi;
 				resObj.Res = 600.0;
 			}
 		}

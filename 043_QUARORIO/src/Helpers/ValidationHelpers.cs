@@ -22,7 +22,7 @@ namespace QUARORIO.Helpers
             return ruleToCheck.RuleMappingDetails.Any(detailFromRule => detailFromRule.SpotSets.Any(spotSetFromDetail => spotSetFromDetail.Active && 
                                                                                            !activePrintersInWF.All(usedPrinter => 
                                                                                                                        spotSetPool.DetailsUseCaliContainer(usedPrinter.CalibrationSet.CaliContainerID)
-                                                                                                                       .Any(printerSpotSet =>  printerSpotSet.ActivationStatus == ActivationStatus.Active 
+                                                                                                                       .Any(printerSpotSet =>  printerSpotSet.ActivationStatus == ActivationStatus.Activated 
                                                                                                                             && printerSpotSet.ParentName.Equals(spotSetFromDetail.Name)))));
         }
     }

@@ -137,13 +137,13 @@ namespace QUARORIO.Nesting
             int result = 1;
             switch (subset)
             {
-                case Subset.All:
+                case Subset.AllPagesInRange:
                     result = numberOfPagesInImage;
                     break;
-                case Subset.Even:
+                case Subset.EvenPagesOnly:
                     result = numberOfPagesInImage / 2;
                     break;
-                case Subset.Odd:
+                case Subset.OddPagesOnly:
                     if (numberOfPagesInImage % 2 == 0) result = numberOfPagesInImage / 2;
                     else result = numberOfPagesInImage / 2 + 1;
                     break;
@@ -159,13 +159,13 @@ namespace QUARORIO.Nesting
             bool result = false;
             switch (subset)
             {
-                case Subset.All:
+                case Subset.AllPagesInRange:
                     result = true;
                     break;
-                case Subset.Odd:
+                case Subset.OddPagesOnly:
                     result = ((imagePageNumber % 2) == 1);
                     break;
-                case Subset.Even:
+                case Subset.EvenPagesOnly:
                     result = ((imagePageNumber % 2) == 0);
                     break;
             }
@@ -184,13 +184,13 @@ namespace QUARORIO.Nesting
 
             switch (subset)
             {
-                case Subset.All:
+                case Subset.AllPagesInRange:
                     pageIndexInJob = pageNumberOfImageFromJob;
                     break;
-                case Subset.Odd:
+                case Subset.OddPagesOnly:
                     pageIndexInJob = (pageNumberOfImageFromJob / 2) + 1;
                     break;
-                case Subset.Even:
+                case Subset.EvenPagesOnly:
                     pageIndexInJob = pageNumberOfImageFromJob / 2;
                     break;
             }

@@ -17,7 +17,7 @@ namespace QUARORIO.Types
         private bool _InvertChannels;
         //serializing
         private LargeImage _LargerThanPaper = LargeImage.ResizeImageDependingPrintOutSize;
-        private ScalingUnit _CurrentScalingUnit = ScalingUnit.Millimeter;
+        private ScalingUnit _CurrentScalingUnit = ScalingUnit.mm;
         private bool _UseScalingShortEdge = true;
         private Double _ScalingShortEdge = 100;
         private bool _UseScalingLongEdge = true;

@@ -67,11 +67,11 @@ namespace QUARORIO.Types
         }
 
         ///
-        /// Returns always the Validatorgroup.NESTING_TEMPLATE.
+        /// Returns always the Validatorgroup.NestingTemplate.
         ///
         public Validatorgroup Group
         {
-            get { return Validatorgroup.NESTING_TEMPLATE; }
+            get { return Validatorgroup.NestingTemplate; }
         }
 
         ///

@@ -589,7 +589,7 @@ namespace QUARORIO.Types
                     // Set proof type from standard detail to prevent overwriting of user choice -> SetController::SetColorProcess
                     if (workflow.ColorManagementSettings.ColorProcess.ProofType == 0)
                     {
-                        if (wfPrinterSettings.Value.RelatedColorProcess.TypeOfProfile == ProfileType.MXN &&
+                        if (wfPrinterSettings.Value.RelatedColorProcess.TypeOfProfile == ProfileType.MxnProfile &&
                             !_cpSystem.ProductInfo.IsLicenseAvailable(Licenses.ExclusiveProfiling))
                         {
                             // Remove recently added TypeOfProfile.MXN setting and seet type to default.
@@ -834,13 +834,13 @@ namespace QUARORIO.Types
             var proofType = workflow.ColorManagementSettings.ColorProcess.ProofType;
             switch (workflow.ColorManagementSettings.ColorProcess.TypeOfProfile)
             {
-                case ProfileType.MX:
+                case ProfileType.MxProfile:
                     if (String.IsNullOrEmpty(((IMX)
                         workflow.ColorManagementSettings.ColorProcess.UsedProfile).DotProofProfile) &&
                         proofType == 0)
                         proofType = 1;
                     break;
-                case ProfileType.MXN:
+                case ProfileType.MxnProfile:
                     if (String.IsNullOrEmpty(((IMXN)
                         workflow.ColorManagementSettings.ColorProcess.UsedProfile).DotProofProfile) &&
                         proofType == 0)
@@ -884,13 +884,13 @@ namespace QUARORIO.Types
                 {
                     switch (wfPrinProp.RelatedColorProcess.TypeOfProfile)
                     {
-                        case ProfileType.MX:
+                        case ProfileType.MxProfile:
                             iccProfile = ((IMX)wfPrinProp.RelatedColorProcess.UsedProfile).ICCCharacterizationProfile;
                             break;
-                        case ProfileType.ICC:
+                        case ProfileType.ICCProfile:
                             iccProfile = ((IICC)wfPrinProp.RelatedColorProcess.UsedProfile).InputProfile;
                             break;
-                        case ProfileType.MXN:
+                        case ProfileType.MxnProfile:
                             iccProfile = ((IMXN)wfPrinProp.RelatedColorProcess.UsedProfile).ICCCharacterizationProfile;
                             break;
                     }
@@ -911,15 +911,15 @@ namespace QUARORIO.Types
                 {
                     switch (workflow.ColorManagementSettings.ColorProcess.TypeOfProfile)
                     {
-                        case ProfileType.MX:
+                        case ProfileType.MxProfile:
                             IMX mx = (IMX)workflow.ColorManagementSettings.ColorProcess.UsedProfile;
                             workflow.ColorManagementSettings.CTPreprocessSet.PrintConditionICCFileName = mx.ICCCharacterizationProfile;
                             break;
-                        case ProfileType.ICC:
+                        case ProfileType.ICCProfile:
                             IICC icc = (IICC)workflow.ColorManagementSettings.ColorProcess.UsedProfile;
                             workflow.ColorManagementSettings.CTPreprocessSet.PrintConditionICCFileName = icc.InputProfile;
                             break;
-                        case ProfileType.MXN:
+                        case ProfileType.MxnProfile:
                             IMXN mxn = (IMXN)workflow.ColorManagementSettings.ColorProcess.UsedProfile;
                             workflow.ColorManagementSettings.CTPreprocessSet.PrintConditionICCFileName = mxn.ICCCharacterizationProfile;
                             break;
@@ -930,15 +930,15 @@ namespace QUARORIO.Types
                 {
                     switch (workflow.ColorManagementSettings.ColorProcess.TypeOfProfile)
                     {
-                        case ProfileType.MX:
+                        case ProfileType.MxProfile:
                             IMX mx = (IMX)workflow.ColorManagementSettings.ColorProcess.UsedProfile;
                             workflow.ColorManagementSettings.LWPreprocessSet.PrintConditionICCFileName = mx.ICCCharacterizationProfile;
                             break;
-                        case ProfileType.ICC:
+                        case ProfileType.ICCProfile:
                             IICC icc = (IICC)workflow.ColorManagementSettings.ColorProcess.UsedProfile;
                             workflow.ColorManagementSettings.LWPreprocessSet.PrintConditionICCFileName = icc.InputProfile;
                             break;
-                        case ProfileType.MXN:
+                        case ProfileType.MxnProfile:
                             IMXN mxn = (IMXN)workflow.ColorManagementSettings.ColorProcess.UsedProfile;
                             workflow.ColorManagementSettings.LWPreprocessSet.PrintConditionICCFileName = mxn.ICCCharacterizationProfile;
                             break;

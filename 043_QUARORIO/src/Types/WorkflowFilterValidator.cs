@@ -210,7 +210,7 @@ namespace QUARORIO.Types
                 // here. The message only shows for Normal hotfolders.
                 if (filterTemplate.ColorDepthFilterCollection.Contains(WorkflowColorDepth.ConvertFileToOneBit))
                 {
-                    if (_cpSystem.SystemPools.HotfolderPool.GetHotfolder(((IWorkflow)newParent).Hotfolder).HotfolderType == HotfolderType.Normal)
+                    if (_cpSystem.SystemPools.HotfolderPool.GetHotfolder(((IWorkflow)newParent).Hotfolder).HotfolderType == HotfolderType.Regular)
                     {
                         WorkflowFilterError<IWorkflowElement> wfFilterError1 = new WorkflowFilterError<IWorkflowElement>(newParent)
                         {

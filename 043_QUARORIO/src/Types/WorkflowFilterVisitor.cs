@@ -87,16 +87,16 @@ namespace QUARORIO.Types
 						case ICCRenderingIntent.None:
 							colorIntent = 1;
 							break;
-						case ICCRenderingIntent.Perceptual:
+						case ICCRenderingIntent.icPerceptual:
 							colorIntent = 2;
 							break;
-						case ICCRenderingIntent.RelativeColorimetric:
+						case ICCRenderingIntent.icRelativeColorimetric:
 							colorIntent = 3;
 							break;
-						case ICCRenderingIntent.Saturation:
+						case ICCRenderingIntent.icSaturation:
 							colorIntent = 5;
 							break;
-						case ICCRenderingIntent.AbsoluteColorimetric:
+						case ICCRenderingIntent.icAbsoluteColorimetric:
 							colorIntent = 0;
 							break;
 						case ICCRenderingIntent.Default:

@@ -10,6 +10,7 @@ using System.Drawing;
 using QUARORIO.CPTypes.QuarorioResult;
 using System.Xml;
 using QUARORIO.Workflow;
+using IVisited = QUARORIO.Workflow.IVisited;
 using System.Collections;
 using System.Diagnostics;
 using QUARORIO.CP.Proxy;

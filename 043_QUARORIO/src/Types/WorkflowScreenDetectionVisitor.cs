@@ -96,12 +96,12 @@ namespace QUARORIO.Types
                 {
                     if (lWFPrinterProperties.InUse)
                     {
-                        if (lWFPrinterProperties.RelatedColorProcess.TypeOfProfile == ProfileType.Mixed)
+                        if (lWFPrinterProperties.RelatedColorProcess.TypeOfProfile == ProfileType.MxnProfile)
                         {
                             // First throws when a process marked Mixed holds no Mixed profile, and
                             // the cast yields null when that profile is not an IMXN.
                             if(!String.IsNullOrEmpty(
-                                ((lWFPrinterProperties.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.Mixed)) as IMXN).DotProofProfile
+                                ((lWFPrinterProperties.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile)) as IMXN).DotProofProfile
                                 ))
                             {
                                 lresult = true;
@@ -118,10 +118,10 @@ namespace QUARORIO.Types
             }
             else
             {
-                if (lColorManagementSettings.ColorProcess.TypeOfProfile == ProfileType.Mixed)
+                if (lColorManagementSettings.ColorProcess.TypeOfProfile == ProfileType.MxnProfile)
                 {
                     if (!String.IsNullOrEmpty(
-                        ((lColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.Mixed)) as IMXN).DotProofProfile
+                        ((lColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile)) as IMXN).DotProofProfile
                         ))
                     {
                         lresult = true;

@@ -54,7 +54,7 @@ namespace QUARORIO.Workflow
             }
             // When the depth selection is only 1 bit per channel, no filter is built and colour
             // spaces are not checked at all, even if some are listed.
-            if (colorDepthFilterCollection != null && colorDepthFilterCollection.Count == 1 && colorDepthFilterCollection.Contains(T.WorkflowColorDepth.ColorDepth1BPC))
+            if (colorDepthFilterCollection != null && colorDepthFilterCollection.Count == 1 && colorDepthFilterCollection.Contains(T.WorkflowColorDepth.OneBit))
             {
                 necessary = false;
                 return QuarorioResultFactory.GetSuccess();
@@ -151,9 +151,9 @@ namespace QUARORIO.Workflow
                     {
                         switch (currentWorkflowColorspace)
                         {
-                            case T.WorkflowColorSpace.CMYK:
+                            case T.WorkflowColorSpace.CMYKSpotcolor:
                                 // A CMYK selection also accepts ICC-based Lab images.
-                                if (rootImageColorSpace == CGTypes.ColorSpace.DeviceCMYK
+                                if (rootImageColorSpace == CGTypes.ColorSpace.csCMYK
                                     || rootImageColorSpace == CGTypes.ColorSpace.ICCBasedCMYK
                                     || rootImageColorSpace == CGTypes.ColorSpace.ICCBasedLab
                                     )
@@ -161,7 +161,7 @@ namespace QUARORIO.Workflow
                                     accepted = true;
                                 }
                                 break;
-                              case T.WorkflowColorSpace.Lab:
+                              case T.WorkflowColorSpace.LAB:
                                 if (rootImageColorSpace == CGTypes.ColorSpace.ICCBasedLab)
                                 {
                                     accepted = true;
@@ -173,13 +173,13 @@ namespace QUARORIO.Workflow
                                     accepted = true;
                                 }
                                 break;
-                             case T.WorkflowColorSpace.GRAY:
+                             case T.WorkflowColorSpace.GrayColors:
                                 if (rootImageColorSpace == CGTypes.ColorSpace.ICCBasedGray)
                                 {
                                     accepted = true;
                                 }
                                 break;
-                            case T.WorkflowColorSpace.Separation:
+                            case T.WorkflowColorSpace.SpotcolorOnly:
                                 // An image with no channels counts as all-separation, because the
                                 // loop finds nothing to disprove it.
                                 bool allSeparations = true;
@@ -215,7 +215,7 @@ namespace QUARORIO.Workflow
                     {   
                         foreach (T.WorkflowColorDepth currentColorDepthFilter in _colorDepthFilterCollection)
                         {
-                            if (currentColorDepthFilter == T.WorkflowColorDepth.ColorDepth1BPC)
+                            if (currentColorDepthFilter == T.WorkflowColorDepth.OneBit)
                             {
                                 if (rootImage.SourceImageDescription.BitsPerChannel == 1)
                                 {

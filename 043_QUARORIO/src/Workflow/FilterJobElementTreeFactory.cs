@@ -69,7 +69,7 @@ namespace QUARORIO.Workflow
                 // an error result. When 1 bit per channel is selected, one fixed format ID is
                 // added to the list read from the template itself, so the template's list is
                 // changed each time the factory runs.
-                if (filterTemplate.ColorDepthFilterCollection.Contains(T.WorkflowColorDepth.ColorDepth1BPC))
+                if (filterTemplate.ColorDepthFilterCollection.Contains(T.WorkflowColorDepth.OneBit))
                 {
                     mimeFilterCollection.Add(new Guid("96BD8F49-7857-432E-8955-2068BF821D1A"));
                 }

@@ -21,6 +21,14 @@ namespace QUARORIO.Workflow
     [System.Runtime.InteropServices.ComVisible(false)]
     public sealed class WorkflowDef : SyncItemBase, IWorkflow, IVisited
     {
+        /// <summary>
+        /// Names the property of the one-bit search modes a change notification is about.
+        /// </summary>
+        public enum OneBitSearchModesPropertyKeys
+        {
+            ScreenSetOneBit
+        }
+
         #region Fields
         /// <summary>
         /// Kept as a plain field and copied by the copy constructor, so a clone keeps the same hold

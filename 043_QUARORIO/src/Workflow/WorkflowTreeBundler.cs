@@ -235,7 +235,7 @@ namespace QUARORIO.Workflow
                         Trace(TraceLevels.Error, $"Error exist in proces parameter.");
                         foreach (IQuarorioResult result in _visitorStarter.VisitErrorList)
                         {
-                            QuarorioResultLogging.Log(result);
+                            QuarorioResultLogging.Log(result, global::BasicTools.Logging.ColorProofProductThread.Workflow);
                         }
 
                         // Validation errors force a Layout update for the root, so subscribers

@@ -5,7 +5,7 @@ namespace QUARORIO.BasicTypes.Definitions
 {
     /// <summary>
     /// The channel values of one patch of a measuring chart: CMYK and up to four more channels
-    /// (-1 where the colour has none).
+    /// (-1 where the colour has none), and the Lab values measured for it.
     /// </summary>
     [Serializable]
     [StructLayout(LayoutKind.Sequential)]
@@ -19,5 +19,8 @@ namespace QUARORIO.BasicTypes.Definitions
         public double ch6;
         public double ch7;
         public double ch8;
+        public double L;
+        public double a;
+        public double b;
     }
 }

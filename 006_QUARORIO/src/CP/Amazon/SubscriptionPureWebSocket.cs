@@ -81,7 +81,7 @@ namespace QUARORIO.CP.Amazon
 
         private SubscriptionWebSocketHeader CreateHeader(string url, string data)
         {
-            return HttpHelpers.CreateWebsocketHeaders(new Uri(url), data, HttpMethod.POST, AWSServices.AppSync, 
+            return HttpHelpers.CreateWebsocketHeaders(new Uri(url), data, HttpMethod.POST, AWSServices.appsync, 
                 _settings.AmazonRegion, _credAccessKey, 
                 _credSecretKey, _credToken);
         }

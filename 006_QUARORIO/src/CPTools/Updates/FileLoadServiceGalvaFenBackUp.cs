@@ -81,7 +81,7 @@ namespace CPTools.Updates
 
             _backupItems.Clear();
             // The pool result replaces the cleared list, and only GalvaFen ticket items are kept.
-            _backupItems = _env.EntityUpdateItemPool.GetPendingEntityUpdateItems();
+            _backupItems = _env.EntityUpdateItemPool.GetPendingEntityUpdateItems(true);
             //Select only GalvaFen Ticket out 
             _backupItems = _backupItems.FindAll(e => e.Source.Equals(UpdateDataType.GalvaFenTicket));
 

@@ -84,7 +84,7 @@ namespace CPTools.Controller
 
       if (_jobSync.InvokeRequired)
       {
-        _jobSync.BeginInvoke(new UpdatesDelegate(UpdatesCollector_UpdatesJobsEvent), (object)updateIDs, fullRefresh);
+        _jobSync.BeginInvoke(new UpdatesDelegate(UpdatesCollector_UpdatesJobsEvent), new object[] { updateIDs, fullRefresh });
         return;
       }
 
@@ -130,7 +130,7 @@ namespace CPTools.Controller
 
       switch (result)
       {
-        case PrintStatus.Initializing:
+        case PrintStatus.Init:
         case PrintStatus.InProgress:
         case PrintStatus.WaitForServerUpdate:
           {
@@ -179,7 +179,7 @@ namespace CPTools.Controller
 
       if (_jobSync.InvokeRequired)
       {
-        _jobSync.BeginInvoke(new UpdateDelegate<UpdateJobProgressItem>(JobProgressTracker_UpdateJobProgressEvent), (object)updateIDs, fullRefresh);
+        _jobSync.BeginInvoke(new UpdateDelegate<UpdateJobProgressItem>(JobProgressTracker_UpdateJobProgressEvent), new object[] { updateIDs, fullRefresh });
         return;
       }
 
@@ -195,7 +195,7 @@ namespace CPTools.Controller
 
         switch (_jobs[item.ID].PrintStatus)
         {
-          case PrintStatus.Initializing:
+          case PrintStatus.Init:
           case PrintStatus.InProgress:
           case PrintStatus.NoResults:
           case PrintStatus.Completed:
@@ -216,7 +216,7 @@ namespace CPTools.Controller
             }
 
             SendJobStatus(printMessage, item.JobProgress,
-              (item.JobProgress > 0) ? Wizard.ProgressBarType._Determinate : Wizard.ProgressBarType._Indeterminate);
+              (item.JobProgress > 0) ? Wizard.ProgressBarType.ProgressCounter : Wizard.ProgressBarType.ProgressMarquee);
             continue;
           default:
             SendJobStatus(_jobs[item.ID].PrintMessage, -1, Wizard.ProgressBarType._Unknown);
@@ -242,7 +242,7 @@ namespace CPTools.Controller
         Wizard.IterationStatusArgs e = new Wizard.IterationStatusArgs();
         e.Message = message;
         e.Progress = 0;
-        e.ProgressBarType = Wizard.ProgressBarType._Indeterminate;
+        e.ProgressBarType = Wizard.ProgressBarType.ProgressMarquee;
         JobStart(this, e);
       }
     }

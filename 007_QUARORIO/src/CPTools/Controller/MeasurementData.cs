@@ -217,7 +217,7 @@ namespace CPTools.Controller
 				case 3:
 					return StandardProofControlFilter.M3;
 				case 4:
-					return StandardProofControlFilter.None;
+					return StandardProofControlFilter.NotDefined;
 				case 5:
 					return StandardProofControlFilter.MUV;
 				default:

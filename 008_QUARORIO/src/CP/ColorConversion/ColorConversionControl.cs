@@ -204,9 +204,9 @@ namespace QUARORIO.CP.ColorConversion
         {
             switch (cs)
             {
-                case ColorSpace.CS_CMYK:
+                case ColorSpace.csCMYK:
                     return Resources.CMYK;
-                case ColorSpace.CS_RGB:
+                case ColorSpace.csRGB:
                     return Resources.RGB;
                 case ColorSpace.CS_Gray:
                     return Resources.Gray;
@@ -228,9 +228,9 @@ namespace QUARORIO.CP.ColorConversion
         {
             switch (cs)
             {
-                case ColorSpace.CS_CMYK:
+                case ColorSpace.csCMYK:
                     return Resources.CMYK_ProofStandards;
-                case ColorSpace.CS_RGB:
+                case ColorSpace.csRGB:
                     return Resources.PhotoProofStandards;
                 default:
                     return Resources.ProofStandards;

@@ -15,8 +15,8 @@ namespace QUARORIO.CP.ColorConversion
         /// Both colour spaces start as Unknown, so an instance built with the parameterless
         /// constructor reports no known conversion until they are set.
         /// </summary>
-        private QUARORIO.CPTypes.Types.ColorSpace _inputCS = QUARORIO.CPTypes.Types.ColorSpace.Unknown;
-        private QUARORIO.CPTypes.Types.ColorSpace _outputCS = QUARORIO.CPTypes.Types.ColorSpace.Unknown;
+        private QUARORIO.CPTypes.Types.ColorSpace _inputCS = QUARORIO.CPTypes.Types.ColorSpace.csUnknown;
+        private QUARORIO.CPTypes.Types.ColorSpace _outputCS = QUARORIO.CPTypes.Types.ColorSpace.csUnknown;
         /// <summary>
         /// Empty rather than null by default, so Profile is non-null unless a caller passes or
         /// assigns null.

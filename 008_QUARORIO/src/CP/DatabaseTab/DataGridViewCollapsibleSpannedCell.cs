@@ -214,7 +214,7 @@ namespace QUARORIO.CP.DatabaseTab
                 cellStyle.Font = new Font(cellStyle.Font, cellStyle.Font.Style | FontStyle.Underline);
                 cellStyle.ForeColor = (cellValue as AddMoreNode).Enabled ? Color.Blue : Color.Gray;
             }
-            else if(cellValue.Status == ActivationStatus.Inactive)
+            else if(cellValue.Status == ActivationStatus.Deactivated)
             {
                 cellStyle.Font = new Font(cellStyle.Font, cellStyle.Font.Style | FontStyle.Italic);
                 cellStyle.ForeColor = Color.DarkGray;

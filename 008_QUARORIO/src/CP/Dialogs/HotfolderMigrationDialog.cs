@@ -78,7 +78,7 @@ namespace QUARORIO.CP.Dialogs
             // info message even when nothing is ticked. The Save enabled state set there is kept.
             _errorObserver.CleanUp();
 
-            _errorObserver.AddError(new QuarorioWarningDescription(Localized.Resources.Properties.Resources.LblMigrationHFDialog, WarningType.Info, Localized.Resources.Properties.Resources.LblMigrationHFDialog));
+            _errorObserver.AddError(new QuarorioWarningDescription(Localized.Resources.Properties.Resources.LblMigrationHFDialog, WarningType.Information, Localized.Resources.Properties.Resources.LblMigrationHFDialog));
         }
 
         public void InitDetailsLv(IList<IHotfolder> hfForMigration)
@@ -212,7 +212,7 @@ namespace QUARORIO.CP.Dialogs
             if (noOfSelectedItems > 0)
             {
                 _errorObserver.CleanUp();
-                _errorObserver.AddError(new QuarorioWarningDescription(Localized.Resources.Properties.Resources.LblMigrationHFDialog, WarningType.Info, Localized.Resources.Properties.Resources.LblMigrationHFDialog));
+                _errorObserver.AddError(new QuarorioWarningDescription(Localized.Resources.Properties.Resources.LblMigrationHFDialog, WarningType.Information, Localized.Resources.Properties.Resources.LblMigrationHFDialog));
                 saveToolStripButton.Enabled = saveToolStripMenuItem.Enabled = true;
             }
             else

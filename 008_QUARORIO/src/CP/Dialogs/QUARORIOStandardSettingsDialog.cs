@@ -672,7 +672,7 @@ namespace QUARORIO.CP.Dialogs
                         // known and is ignored in the mismatch check.
                         var usedColorPsaces = new ColorSpace[]
                         {
-                            ColorSpace.Undefined,ColorSpace.Undefined,ColorSpace.Undefined
+                            ColorSpace.csUnknown,ColorSpace.csUnknown,ColorSpace.csUnknown
                         };
 
                         //MxFile
@@ -773,7 +773,7 @@ namespace QUARORIO.CP.Dialogs
                         }
                         if (_controller.MxProperties.ContoneOutputCS != null)
                         {
-                            if (_controller.MxProperties.ContoneOutputCS.Value != ColorSpace.CMYK)
+                            if (_controller.MxProperties.ContoneOutputCS.Value != ColorSpace.csCMYK)
                             {
                                 updatedDescriptionsList.Add(_csOutWrong.Description, _csOutWrong);
                             }
@@ -785,7 +785,7 @@ namespace QUARORIO.CP.Dialogs
                         }
                         if (_controller.MxProperties.DotProofOutputCS != null)
                         {
-                            if (_controller.MxProperties.DotProofOutputCS.Value != ColorSpace.CMYK)
+                            if (_controller.MxProperties.DotProofOutputCS.Value != ColorSpace.csCMYK)
                             {
                                 AddWarning(_csOutWrong, ref updatedDescriptionsList);
                             }
@@ -798,10 +798,10 @@ namespace QUARORIO.CP.Dialogs
                         
                         // Finds the first slot that is not Undefined. For example, [Undefined,
                         // CMYK, RGB] gives CMYK.
-                        var firstDefined = ColorSpace.Undefined;
+                        var firstDefined = ColorSpace.csUnknown;
                         foreach (var cs in usedColorPsaces)
                         {
-                            if (cs != ColorSpace.Undefined && firstDefined == ColorSpace.Undefined)
+                            if (cs != ColorSpace.csUnknown && firstDefined == ColorSpace.csUnknown)
                             {
                                 firstDefined = cs;
                                 break;
@@ -811,11 +811,11 @@ namespace QUARORIO.CP.Dialogs
                         // With [Undefined, CMYK, RGB], RGB differs from CMYK, so _csMismatch is
                         // added once and the loop stops. If all slots are Undefined, no mismatch
                         // is reported.
-                        if (firstDefined != ColorSpace.Undefined)
+                        if (firstDefined != ColorSpace.csUnknown)
                         {
                             foreach (var cs in usedColorPsaces)
                             {
-                                if (cs != ColorSpace.Undefined && cs != firstDefined)
+                                if (cs != ColorSpace.csUnknown && cs != firstDefined)
                                 {
                                     updatedDescriptionsList.Add(_csMismatch.Description, _csMismatch);
                                     break;
@@ -825,7 +825,7 @@ namespace QUARORIO.CP.Dialogs
                         
                         break;
                     case ProfileType.InputProfile:
-                        if (_controller.IccProperties.InputCS == ColorSpace.Gray)
+                        if (_controller.IccProperties.InputCS == ColorSpace.csGray)
                         {
                             updatedDescriptionsList.Add(_iccGrayStandardNotAllowed.Description, _iccGrayStandardNotAllowed);
                         }
@@ -912,7 +912,7 @@ namespace QUARORIO.CP.Dialogs
                             }
 
                             // NoFilter skips the filter compatibility check altogether.
-                            if (_controller.MxnProperties.MxnMeasureMode != StandardProofControlFilter.NoFilter)
+                            if (_controller.MxnProperties.MxnMeasureMode != StandardProofControlFilter.NotDefined)
                             {
                                 if (!_controller.Standard.CheckMxnFilter(_controller.MxnProperties.MxnMeasureMode))
                                 {

@@ -157,12 +157,12 @@ namespace QUARORIO.CP.Dialogs
             _passwordEmptyWarning = new QuarorioWarningDescription();
             _passwordEmptyWarning.Description = Resources.Dialogs_QuarorioChangePasswordDialog_EmptyNewOrConfirmPassword;
             _passwordEmptyWarning.TooltipText = Resources.Dialogs_QuarorioChangePasswordDialog_EmptyNewOrConfirmPassword;
-            _passwordEmptyWarning.Type = WarningType.Info;
+            _passwordEmptyWarning.Type = WarningType.Information;
 
             _passwordConfirmMismatchWarning = new QuarorioWarningDescription();
             _passwordConfirmMismatchWarning.Description = Resources.Dialogs_QuarorioChangePasswordDialog_InvalidNewAndConfirmPassword;
             _passwordConfirmMismatchWarning.TooltipText = Resources.Dialogs_QuarorioChangePasswordDialog_InvalidNewAndConfirmPassword;
-            _passwordConfirmMismatchWarning.Type = WarningType.Info;
+            _passwordConfirmMismatchWarning.Type = WarningType.Information;
         }
 
         void LoadExistingPassword()

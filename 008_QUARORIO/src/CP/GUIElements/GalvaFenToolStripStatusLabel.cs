@@ -104,7 +104,7 @@ namespace QUARORIO.CP.GUIElements
             try
             {
                 // Disabled connections always show as disconnected, whatever the database reports.
-                var czState = GalvaFenConnectionState.Offline;
+                var czState = GalvaFenConnectionState.Disconnected;
 
                 if (_czSettings.GalvaFenConnectionEnabled)
                     czState = _db.Entities.GalvaFen.GalvaFenConnectionState;
@@ -123,19 +123,19 @@ namespace QUARORIO.CP.GUIElements
                         }
                         Text = connectedText;
                         break;
-                    case GalvaFenConnectionState.Offline:
+                    case GalvaFenConnectionState.Disconnected:
                         Text = string.Format(Resources.Main_System_GalvaFen, Resources.AppForm_GalvaFen_Disconnected);
                         break;
-                    case GalvaFenConnectionState.WrongLoginErrorUsername:
+                    case GalvaFenConnectionState.WrongUsername:
                         Text = string.Format(Resources.Main_System_GalvaFen, Resources.AppForm_GalvaFen_WrongUsername);
                         break;
-                    case GalvaFenConnectionState.WrongLoginErrorPassword:
+                    case GalvaFenConnectionState.WrongPassword:
                         Text = string.Format(Resources.Main_System_GalvaFen, Resources.AppForm_GalvaFen_WrongPassword);
                         break;
-                    case GalvaFenConnectionState.UnspecifiedLoginError:
+                    case GalvaFenConnectionState.UnspecifiedError:
                         Text = string.Format(Resources.Main_System_GalvaFen, Resources.AppForm_GalvaFen_UnspecifiedError);
                         break;
-                    case GalvaFenConnectionState.TimeoutDuringLogin:
+                    case GalvaFenConnectionState.Timeout:
                         Text = string.Format(Resources.Main_System_GalvaFen, Resources.AppForm_GalvaFen_Timeout);
                         break;
                     case GalvaFenConnectionState.DomainError:

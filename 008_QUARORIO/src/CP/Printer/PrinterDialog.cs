@@ -263,7 +263,7 @@ namespace QUARORIO.CP.Printer
                     if (info.OutParams != null && info.OutParams.IccInfo != null)
                     {
                         // Custom Printer must be RGB
-                        if (ColorSpace.RGB != info.OutParams.IccInfo.CS)
+                        if (ColorSpace.csRGB != info.OutParams.IccInfo.CS)
                         {
                             return false;
                         }

@@ -51,6 +51,16 @@ namespace QUARORIO.CP.ConsistencyCheck
         DownloadManualRepair,
         RerenderSpot,
         RerenderColorverif,
-        RerenderSpotImages
+        RerenderSpotImages,
+        Database,
+        QUARORIO,
+        Global,
+        None,
+        Normal,
+        Canceled,
+        AutoDownload,
+        File,
+        Device,
+        QuarorioSurfacedItem
     }
 }

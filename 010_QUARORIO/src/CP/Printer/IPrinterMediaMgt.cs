@@ -14,7 +14,14 @@ namespace QUARORIO.CP.Printer
         Success,
         MITInfo,
         DownloadFailed,
-        Unknown
+        Unknown,
+        SpoolerFormatSwitch,
+        PrintingProfileMissing,
+        AddFailed,
+        ModifyFailed,
+        DeviceFailure,
+        ModifyOk,
+        NotFound
     }
 
     public interface IPrinterMediaMgt

@@ -21,6 +21,16 @@ namespace QUARORIO.CP.Printer
         /// <summary>
         /// the printer is ready to accept print jobs.
         /// </summary>
-        ready
+        ready,
+        Suspended,
+        KalibMissing,
+        NotInitialized,
+        Initialized,
+        CompletelySet,
+        InitializedAlright,
+        Online,
+        Finished,
+        PRINTER_INIT_OK,
+        CONNECTED
     }
 }

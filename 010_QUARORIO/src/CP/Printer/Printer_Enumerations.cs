@@ -97,7 +97,15 @@ namespace QUARORIO.CP.Printer
         /// <summary>TCP/IP - connection via ethernet (e.g. Epson Pro 7450).</summary>
         TcpIp,
         /// <summary>USB connection</summary>
-        USB
+        USB,
+        ETHERNET,
+        NetworkPrinterWithIp,
+        TCPIPNamedPrinter,
+        LPR,
+        Server,
+        IPPR,
+        SpoolerOnly,
+        NetworkOrUsb
     };
 
     /// <summary>
@@ -113,7 +121,10 @@ namespace QUARORIO.CP.Printer
         Error = 0,
         Info = 1,
         NoError = 2,
-        Warning = 3
+        Warning = 3,
+        MaintenanceInformation = 4,
+        PrinterState = 5,
+        PrinterError = 6
     }
 
     /// <summary>
@@ -208,7 +219,15 @@ namespace QUARORIO.CP.Printer
         UpdateOK = 1,
         LibraryMissing = 2,
         UpdateFailure = 3,
-        Error = 4
+        Error = 4,
+        Mit_Ok = 5,
+        SoftwareUnAvailable = 6,
+        Unknown = 7,
+        Mit_Synchronized = 8,
+        INFOS_SUCCESS = 9,
+        INFOS_UNLOADED_MCT_UNKNOWN = 10,
+        INFOS_UNLOADED_MEDIACONFIGRATIONTOOL_NOTINSTALL = 11,
+        INFOS_NONE = 12
     }
 
     /// <summary>
@@ -235,7 +254,11 @@ namespace QUARORIO.CP.Printer
         DontCheck = 0,
         Log = 1,
         StopPrinting = 2,
-        ChangeCP = 3
+        ChangeCP = 3,
+        HoldJob = 4,
+        Lock = 5,
+        HandleAutomatically = 6,
+        Hold = 7
     }
 
     /// <summary>

@@ -98,7 +98,9 @@ namespace QUARORIO.CP.Printer
         InkOut,
         Missing,
         Incorrect,
-        Failure
+        Failure,
+        Stable,
+        InstallationError
     }
 
     /// <summary>

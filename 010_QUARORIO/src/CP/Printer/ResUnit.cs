@@ -23,6 +23,10 @@ namespace QUARORIO.CP.Printer
 		/// </summary>
 		[QUARORIO.Tools.Attributes.QUARORIOId("7075b751-7ee7-49fa-8ac1-9c8b120ddbc7")]
         [QUARORIOLabel("Imperial", ResourceType = typeof(QUARORIO.CPTypes.Properties.Resources), SearchValue = "Imperial")]
-		dpi		=	1
+		dpi		=	1,
+		Lpi = 2,
+		inch = 3,
+		DotFactor = 4,
+		BasicDpi = 5
 	}
 }

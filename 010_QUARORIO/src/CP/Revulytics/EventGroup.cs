@@ -9,6 +9,21 @@ namespace QUARORIO.CP.Revulytics
         UIFlow_MJM,
         Performance,
         Status,
-        Hardware
+        Hardware,
+        PaperFeedAdjustment,
+        Jobs,
+        Operation,
+        CaliSets,
+        EditingFeatures,
+        GuiInteraction,
+        View,
+        AddJob,
+        RightPanel,
+        ProofSetup,
+        Customize,
+        QUARORIOControl,
+        ModelDisplayViewed,
+        Calibration,
+        Warning
     }
 }

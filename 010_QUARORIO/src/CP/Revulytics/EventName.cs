@@ -82,6 +82,25 @@ namespace QUARORIO.CP.Revulytics
         AutoSetup,
         DbService,
         DefaultChannelMappingRuleMJM,
-        DefaultLandingTabMJM
+        DefaultLandingTabMJM,
+        PrinterType,
+        MediumType,
+        StartPaperFeed,
+        EndPaperFeed,
+        MergedPage,
+        OpenOneBitTab40180,
+        CaliSets_UsedColorStandard,
+        RIPOutputFeatureUsed,
+        ChannelsView,
+        AWSConnectivity,
+        StripChanged,
+        StripNumbersAndSetupInfoShown,
+        CustomizeCleanupBackupPageOpen,
+        QuarorioLabelsV3View,
+        QuarorioImageLabelsView,
+        QuarorioJobLabelsView,
+        Calibration,
+        CaliStartActionCreationWizard,
+        CCWDetails
     }
 }

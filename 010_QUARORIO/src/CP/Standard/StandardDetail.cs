@@ -453,7 +453,7 @@ namespace QUARORIO.CP.Standard
                         if (mxInfo.OutParams == null || mxInfo.OutParams.MxInfo == null)
                             return null;
 
-                        if (mxInfo.OutParams.MxInfo.MXProfileType != MXProfileType.ProfileLink)
+                        if (mxInfo.OutParams.MxInfo.MXProfileType != MxProfileType.ProfileLink)
                             return false;
                     }
 
@@ -465,7 +465,7 @@ namespace QUARORIO.CP.Standard
                         if (mxInfo.OutParams == null || mxInfo.OutParams.MxInfo == null)
                             return null;
 
-                        if (mxInfo.OutParams.MxInfo.MXProfileType != MXProfileType.ProfileLink)
+                        if (mxInfo.OutParams.MxInfo.MXProfileType != MxProfileType.ProfileLink)
                             return false;
                     }
                 }

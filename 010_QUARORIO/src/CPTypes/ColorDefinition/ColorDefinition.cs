@@ -1199,7 +1199,12 @@ namespace QUARORIO.CPTypes.ColorDefinition
             fromDB,
             free,
             process,
-            freeLab
+            freeLab,
+            basicColor,
+            CHANNEL,
+            TINT,
+            ThreeColor,
+            None
         }
 
         private class ColorDefinitionXmlProcessor : XmlProcessor

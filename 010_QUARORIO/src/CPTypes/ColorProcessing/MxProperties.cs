@@ -377,7 +377,7 @@ namespace QUARORIO.CPTypes.ColorProcessing
                 return false;
             }
 
-            if (tempProfileCOMInfo.OutParams.TypeOfProfile != ProfileType.GMGMX)
+            if (tempProfileCOMInfo.OutParams.TypeOfProfile != ProfileType.MxProfile)
             {
                 return false;
             }
@@ -525,7 +525,7 @@ namespace QUARORIO.CPTypes.ColorProcessing
                 return false;
             }
 
-            if (tempProfileCOMInfo.OutParams.TypeOfProfile != ProfileType.GMGMX)
+            if (tempProfileCOMInfo.OutParams.TypeOfProfile != ProfileType.MxProfile)
             {
                 return false;
             }

@@ -7,6 +7,19 @@ namespace QUARORIO.CPTypes.ColorProcessing
     {
         MxProfile = 0,
         ICCProfile = 1,
-        MxnProfile = 2
+        MxnProfile = 2,
+        SimulationProfile = 3,
+        StandardNonMXD = 4,
+        Standard = 5,
+        Output = 6,
+        ProofProfile = 7,
+        InputProfile = 8,
+        DeviceLink = 9,
+        OutputProfile = 10,
+        StaticProofProfile = 11,
+        StandardProfile = 12,
+        Caliprofile = 13,
+        OpenColor = 14,
+        MxImpl = 15
     }
 }

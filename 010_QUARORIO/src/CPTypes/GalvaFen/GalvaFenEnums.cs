@@ -14,7 +14,14 @@ namespace QUARORIO.CPTypes.GalvaFen
         ConnectionFailed,
         UriAddressEmpty,
         UriAddressWrong,
-        ServiceNotAvailable
+        ServiceNotAvailable,
+        DomainError,
+        EMAIL_UNAUTHENTICATED,
+        OPERATORID_EXISTS,
+        ERROR,
+        LOGIN,
+        READY,
+        REBOOT
     }
 
     public enum TransferState
@@ -43,6 +50,21 @@ namespace QUARORIO.CPTypes.GalvaFen
         ValidationFailed,
         ProcessingError,
         CancelNotPossible,
-        Validated
+        Validated,
+        STATE_ERROR_UNKNOWN,
+        STATE_ERROR_CREATED,
+        STATE_READY,
+        Ready,
+        Incoming,
+        IncomingSleep,
+        Processed,
+        Archived,
+        Error,
+        WaitForApproval,
+        DownloadErrors,
+        CommandFailed,
+        FilesUploading,
+        FilesUploaded,
+        FilesError
     }
 }

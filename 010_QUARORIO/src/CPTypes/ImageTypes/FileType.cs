@@ -116,6 +116,14 @@ namespace QUARORIO.CPTypes.ImageTypes
         /// their values.
         /// </summary>
         [QUARORIOLabel("QUARORIO Proof", ResourceType = typeof(Resources), SearchValue = "Proof")]
-        iftProof
+        iftProof,
+        PDFX_RASTER,
+        PDFX_VECTOR,
+        TIFFJpeg,
+        FTPdf,
+        FTEps,
+        FTDcs1,
+        FTDcs2,
+        pdfV1_3
     }
 }

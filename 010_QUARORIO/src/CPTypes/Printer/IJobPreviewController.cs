@@ -8,7 +8,16 @@ namespace QUARORIO.CPTypes.Printer
     public enum AutoCalibrationConstraints
     {
         PreferThresholdsFromCaliSet,
-        PreferThresholdsFromPrinter
+        PreferThresholdsFromPrinter,
+        UsePrinterLevelThresholds,
+        UseLevelThresholdOfCalibrationSet,
+        PrimaryGiven,
+        RationallyGiven,
+        CalibrationSetIsPreffered,
+        PrinterIsPreffered,
+        PreferThresholdsFromPrinterInstance,
+        PreferRulesFromPrinter,
+        PreferRulesFromCaliSet
     }
 
     public enum DiagnosticUseCase

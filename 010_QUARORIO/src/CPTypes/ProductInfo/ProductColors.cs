@@ -487,5 +487,15 @@ namespace QUARORIO.CPTypes.ProductInfo
         LCS_OEM_NORRIRIA,
         LCS_OEM_ELVOTIA,
         LCS_OEM_HP_COLORMANAGER,
+        NONE,
+        TALVOTO,
+        FujiFilmGraphicSolutions,
+        None,
+        FujiHunt,
+        FujiHuntRIP,
+        FujiJetFFGS,
+        OEM_ICSProofingSystem,
+        OEM_IPG,
+        OEM_HP
     }
 }

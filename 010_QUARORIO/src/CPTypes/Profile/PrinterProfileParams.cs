@@ -14,8 +14,8 @@ namespace QUARORIO.CPTypes.Profile
 
         public PrinterProfileParams()
         {
-            // Stays Other until SetXml or the setter replaces it.
-            DeviceType = DeviceType.Other;
+            // Stays OTHERS until SetXml or the setter replaces it.
+            DeviceType = DeviceType.OTHERS;
         }
 
         #endregion

@@ -18,7 +18,23 @@ namespace QUARORIO.CPTypes.System
         SpotColor,          //Spotcolors
         SpotColorWedge,     //Spotcolors
         chart_ogv_lin,      // OG VISTA       
-        PaperFeedAdjust     //Paper Feed Adjustment chart - no mapping in pool                          
-
+        PaperFeedAdjust,     //Paper Feed Adjustment chart - no mapping in pool
+        CustomStrip4PrinterMeasureDevice,
+        ChartStrip4PrinterMeasureDevice,
+        SpotColorCalibration,
+        DynamicStrip,
+        SingleSpotColor,
+        DensityVerificationStrip,
+        Wedge,
+        IndexEx,
+        Strip,
+        ICCStrip,
+        SpotColorChart,
+        SpotColorMeasurementPage,
+        Spot,
+        MeasureAndDisplay,
+        MeasureOnly,
+        CalibrationMeasureOnly,
+        CalibrationContinueJob
     };
 }

@@ -17,7 +17,21 @@ namespace QUARORIO.CPTypes.System
     /// the value of an unset field. Inserting or reordering members changes the number behind every
     /// name.
     /// </summary>
-    public enum PrinterTypeFilter { NoFilter, OnlyLicensed, OnlyInstalled, OnlyNonDevelopment };
+    public enum PrinterTypeFilter { NoFilter, OnlyLicensed, OnlyInstalled, OnlyNonDevelopment,
+        ADD_PRINTER,
+        OPEN_PRINTER,
+        InkjetPrintersOnlyAndDevices,
+        AllActivatedRegular,
+        AllActivatedProof,
+        ExcludeImpositionProofer,
+        WithMpsPrinters,
+        Physical,
+        PrintingColor,
+        ActiveStates,
+        AllSelected,
+        UserDefined,
+        BuildIn
+ };
     /// <summary>
     /// Contract for the shared printer pool: creating, cloning and removing printers, lookups by ID
     /// or name, calibration checks, status and job counts, and network discovery. Refresh has the

@@ -87,5 +87,15 @@ namespace QUARORIO.CPTypes.Transform
 		/// Rotate90FlipX
 		/// </summary>
 		Rotate90FlipX = 7,
+
+		// Short names by value: Mn is the transform with value n.
+		M0 = 0,
+		M1 = 1,
+		M2 = 2,
+		M3 = 3,
+		M4 = 4,
+		M5 = 5,
+		M6 = 6,
+		M7 = 7,
 	}
 }

@@ -44,6 +44,9 @@ namespace QUARORIO.CPTypes.Types
 		/// Unknown 
 		/// </summary>
 		[QUARORIOLabel("Unknown", ResourceType = typeof(Properties.Resources), SearchValue = "Unknown")]
-		csUnknown = -1
+		csUnknown = -1,
+		MultiColourICC = 5,
+		ICCBasedLab = 6,
+		ICCBasedRGB = 7
 	}
 }

@@ -17,6 +17,8 @@ namespace QUARORIO.CPTypes.Types
 		caliContainer = 6,
 		paper = 7,
 		lengthUnit = 8,
-		spotColor = 9
+		spotColor = 9,
+		Caliberation = 10,
+		Dependent = 11
 	}
 }

@@ -36,6 +36,8 @@ namespace QUARORIO.CPTypes.Types
 		/// -1 lies outside the 0 to 4 range and is shown as From Profile.
 		/// </summary>
 		[QUARORIOLabel("From Profile", ResourceType = typeof(Properties.Resources), SearchValue = "FromProfile")]
-		icMaxEnumIntent = -1
+		icMaxEnumIntent = -1,
+		None = 5,
+		Default = 6
 	}
 }

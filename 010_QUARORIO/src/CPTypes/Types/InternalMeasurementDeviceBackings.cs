@@ -7,5 +7,6 @@ namespace QUARORIO.CPTypes.Types
 		/// </summary>
 		BlackBacking = 0,
 		WhiteBacking = 1,
+		Orange = 2
 	}
 }

@@ -57,8 +57,12 @@ namespace QUARORIO.CPTypes.Types
 		/// </summary>
 		[QUARORIOLabel("Unknown", ResourceType = typeof(Properties.Resources), SearchValue = "Unknown")]
 		typUnknown = -1,
-		typContoneRGB = 6
-
-
+		typContoneRGB = 6,
+		NChannelMx = 7,
+		Flexo = 8,
+		Input = 9,
+		Offset = 10,
+		Colorproof_Digital = 11,
+		Desktop = 12
 	}
 }

@@ -28,6 +28,10 @@ namespace QUARORIO.CPTypes.Types
 		/// Form Proof
 		/// </summary>
 		[QUARORIOLabel("FormProof", ResourceType = typeof(Properties.Resources), SearchValue = "FormProof")]
-		FormProof
+		FormProof,
+		Raster,
+		PhotoRetouched,
+		Contone,
+		None
 	}
 }

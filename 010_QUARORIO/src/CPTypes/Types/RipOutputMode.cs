@@ -13,6 +13,11 @@ namespace QUARORIO.CPTypes.Types
 		/// Raster is 1 and is shown to users with the DotProof label.
 		/// </summary>
 		[QUARORIOLabel("DotProof", ResourceType = typeof(Properties.Resources), SearchValue = "DotProof")]
-		Raster
+		Raster,
+		DensityCorrectionOnlyNotAccurate,
+		ColourConvert,
+		EDGE,
+		XPlate,
+		None
 	}
 }

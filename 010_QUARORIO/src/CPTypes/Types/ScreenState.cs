@@ -26,6 +26,10 @@ namespace QUARORIO.CPTypes.Types
 		/// screen
 		/// </summary>
 		[QUARORIOLabel("Screen", ResourceType = typeof(Properties.Resources), SearchValue = "Screen")]
-		sptScreen = 2
+		sptScreen = 2,
+		LineArt = 3,
+		Unknown = 4,
+		Raster = 5,
+		Monochrome = 6
 	}
 }

@@ -6,6 +6,10 @@ namespace QUARORIO.CPTypes.Types
 		/// Implicit values: Default is 0, Regular is 1. Append new members at the end.
 		/// </summary>
 		Default,
-		Regular
+		Regular,
+		Image,
+		ColorProcessing,
+		PDFAForming,
+		ProofStandardStrip
 	}
 }

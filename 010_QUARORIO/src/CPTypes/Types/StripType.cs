@@ -24,6 +24,14 @@ namespace QUARORIO.CPTypes.Types
 		openColor = 3,
 
 		[QUARORIOLabel("Multi Color", ResourceType = typeof(Properties.Resources), SearchValue = "MultiColor")]
-		multiColor = 4
+		multiColor = 4,
+		ContentStrip = 5,
+		OutputCalibration = 6,
+		MeasurementQuality = 7,
+		ColorControlStrip = 8,
+		JobTicket = 9,
+		ValidationInternal = 10,
+		Internal = 11,
+		ISOFoi = 12
 	}
 }

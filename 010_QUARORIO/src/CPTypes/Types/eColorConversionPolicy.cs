@@ -32,6 +32,13 @@ namespace QUARORIO.CPTypes.Types
 		/// Embedded Color Management after ICC Color Conversion
 		/// </summary>
 		[QUARORIOLabel("Make Embedded or ICC Preprocessing", ResourceType = typeof(Properties.Resources), SearchValue = "MakeEmbeddedOrIccPreprocessing")]
-		ccmEmbeddedAndICCPreproc = 3
+		ccmEmbeddedAndICCPreproc = 3,
+		eColorConversionPolicy_Ignore = 4,
+		eColorConversionPolicy_Relative = 5,
+		eColorConversionPolicy_Simulation = 6,
+		eColorConversionPolicy_Convert = 7,
+		ColorConversionPolicyEmbedded = 8,
+		ColorConversionPolicySelectedProfile = 9,
+		ColorConversionPolicyAutomatic = 10
 	}
 }

@@ -129,7 +129,7 @@ namespace QUARORIO.CPTypes.Workflow {
                 // Accepts either a document whose root is Standard or one with Standard directly
                 // below the root.
                 if (xmlNode.Name != "Standard")
-                    xmlNode = XmlTool.GetXmlNode(xmlNode, "Standard");
+                    xmlNode = XmlTool.GetXmlNode(xmlNode, "Standard") as XmlElement;
 
                 // With no Standard element the result is true and every field keeps its reset
                 // value.

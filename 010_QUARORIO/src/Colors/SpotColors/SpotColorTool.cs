@@ -367,7 +367,7 @@ namespace QUARORIO.Colors.SpotColors
                 catch (Exception ex)
                 {
                     Trace.TraceError(string.Format("{0}: {1}: {2}", "SpotColorTool", "ReadSpotColorXml", ex.Message));
-                    spotColor.DeviceType = DeviceType.DeviceTypeUnknown;
+                    spotColor.DeviceType = DeviceType.UNKNOWN;
                 }
 
                 tmp = XmlTool.ReadXmlNode(xmlColorDom.DocumentElement, "CombineMethod");

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlServerCe;
+using System.Data.Common;
 using System.Linq;
 using BasicTools;
 using BasicTools.Logging;
@@ -9,6 +9,7 @@ using QUARORIO.CPTypes.GalvaFen;
 using QUARORIO.CPTypes.GalvaFen.DTO;
 using QUARORIO.Tools.XML;
 using QUARORIO.Types;
+using QUARORIO.BasicTypes.States;
 
 
 namespace QUARORIO.Db.GalvaFen
@@ -115,7 +116,7 @@ namespace QUARORIO.Db.GalvaFen
 
             queryString = string.Format(queryString, fileId);
 
-            DataSet ds = selector.Select(queryString);
+            DataSet ds = selector.Select((queryString, null));
             if (ds == null)
             {
                 Trace(TraceLevels.Error, "Data Set is null");
@@ -308,7 +309,7 @@ namespace QUARORIO.Db.GalvaFen
                 "GalvaFenFile.GalvaFenTicketId = GalvaFenTicket.ID AND " +
                 "GalvaFenTicket.Type = '" + typeof(DTOGalvaFenJobTicket).ToString() + "' ";
 
-            DataSet ds = selector.Select(queryString);
+            DataSet ds = selector.Select((queryString, null));
             if (ds == null)
             {
                 return returnMe;
@@ -352,10 +353,9 @@ namespace QUARORIO.Db.GalvaFen
             string query = "SELECT [GalvaFenFile].* FROM [GalvaFenFile], [File] WHERE [File].ID = [GalvaFenFile].FileId " +
                 "AND [File].URL = @URL";
 
-            SqlCeParameter param = new SqlCeParameter("@URL", SqlDbType.NVarChar);
-            param.Value = string.IsNullOrEmpty(filename) ? (object)DBNull.Value : filename;
+            DbParameter param = selector.Adaption.CreateParameter("URL", SqlDbType.NVarChar, string.IsNullOrEmpty(filename) ? (object)DBNull.Value : filename);
 
-            DataSet ds = selector.Select(query, new SqlCeParameter[] { param });
+            DataSet ds = selector.Select((query, new[] { param }));
             if (ds == null)
             {
                 StaticTrace(TraceLevels.Error, "Data Set is null");
@@ -390,7 +390,7 @@ namespace QUARORIO.Db.GalvaFen
                 }
             }
 
-            int result = transactor.Update(sql);
+            int result = transactor.Update((sql, null));
 
             return true;
         }
@@ -408,9 +408,9 @@ namespace QUARORIO.Db.GalvaFen
             string returnMe = string.Empty;
 
             string queryString = @"SELECT [GalvaFenFile].*, [File].Status, [File].PostAction FROM [GalvaFenFile], [File] "
-            + "WHERE [GalvaFenFile].State = '" + TransferState.CloudTransferCompleted + "' "
+            + "WHERE [GalvaFenFile].State = '" + TransferState.DownloadComplete + "' "
             + "AND [GalvaFenFile].FileId = [File].ID AND [File].HotfolderID = '" + hotfolderID + "'";
-            DataSet ds = transactor.Select(queryString);
+            DataSet ds = transactor.Select((queryString, null));
             if (ds == null)
             {
                 Trace(TraceLevels.Error, "Data Set is null");
@@ -513,12 +513,12 @@ namespace QUARORIO.Db.GalvaFen
         {
             List<DTOGalvaFenFile> returnMe = new List<DTOGalvaFenFile>();
 
-            SqlCeParameter[] parameters = new SqlCeParameter[] {
-                                            new SqlCeParameter("@FrameId", SqlDbType.UniqueIdentifier) { Value =  frameId }
+            DbParameter[] parameters = new DbParameter[] {
+                                            selector.Adaption.CreateParameter("FrameId", SqlDbType.UniqueIdentifier, frameId)
                                          };
-            DataSet ds = selector.Select(
+            DataSet ds = selector.Select((
                 "SELECT [GalvaFenFile].* FROM [FileImage] INNER JOIN [GalvaFenFile] ON [FileImage].[FileID] = [GalvaFenFile].[FileId] WHERE [FileImage].[Image] = @FrameId",
-                parameters);
+                parameters));
 
             if ((ds == null) || (ds.Tables[0].Rows.Count == 0))
             {
@@ -536,12 +536,12 @@ namespace QUARORIO.Db.GalvaFen
         /// </summary>
         internal bool ExistsGalvaFenImageForFrame(IDbCustomizeableReadonly selector, Guid frameId)
         {
-            SqlCeParameter[] parameters = new SqlCeParameter[] {
-                                            new SqlCeParameter("@FrameId", SqlDbType.UniqueIdentifier) { Value =  frameId }
+            DbParameter[] parameters = new DbParameter[] {
+                                            selector.Adaption.CreateParameter("FrameId", SqlDbType.UniqueIdentifier, frameId)
                                          };
 
             var found = false;
-            bool success = selector.Select("SELECT 1 WHERE EXISTS( SELECT 1 FROM [GalvaFenImage] WHERE [GalvaFenImage].[FrameId]=@FrameId)", parameters, row =>
+            bool success = selector.Select(("SELECT 1 WHERE EXISTS( SELECT 1 FROM [GalvaFenImage] WHERE [GalvaFenImage].[FrameId]=@FrameId)", parameters), row =>
             {
                 found = row.Read();
                 return true;
@@ -828,7 +828,7 @@ namespace QUARORIO.Db.GalvaFen
         /// </summary>
         public bool RemoveWorkflowReference(IDbModify transaction, Guid workflowID)
         {
-            transaction.Update("UPDATE [GalvaFenItem] SET [ItemID] = null WHERE ItemID ='" + workflowID.ToString() + "'");
+            transaction.Update(("UPDATE [GalvaFenItem] SET [ItemID] = null WHERE ItemID ='" + workflowID.ToString() + "'", null));
             return true;
         }
 
@@ -1125,11 +1125,11 @@ namespace QUARORIO.Db.GalvaFen
 
             query = string.Format(query, galvaFenImage.ID);
 
-            SqlCeParameter[] parameters = new SqlCeParameter[] {
-                                            new SqlCeParameter("@PageNumber", SqlDbType.NVarChar) { Value = galvaFenImage.PageNumber ?? string.Empty }
+            DbParameter[] parameters = new DbParameter[] {
+                                            selector.Adaption.CreateParameter("PageNumber", SqlDbType.NVarChar, galvaFenImage.PageNumber ?? string.Empty)
                                          };
 
-            DataSet ds = selector.Select(query, parameters);
+            DataSet ds = selector.Select((query, parameters));
             if (ds == null)
             {
                 return null;
@@ -1268,7 +1268,7 @@ namespace QUARORIO.Db.GalvaFen
         {
             string sql = "UPDATE [GalvaFenImage] SET [FrameId] = null WHERE FrameId ='" + frameId.ToString() + "'";
 
-            int result = accessor.Update(sql);
+            int result = accessor.Update((sql, null));
             return result >= 0;
         }
 
@@ -1310,8 +1310,8 @@ namespace QUARORIO.Db.GalvaFen
             {
                 q = @"SELECT GalvaFenImage.ID FROM GalvaFenImage, GalvaFenFileImage WHERE GalvaFenFileImage.CzFileID = '{0}' AND GalvaFenFileImage.CzImageID = GalvaFenImage.ID AND GalvaFenImage.PageNumber = @PageNumber";
                 q = string.Format(q, galvaFenImage.Files.Files[0].ID);
-                SqlCeParameter pageParam = new SqlCeParameter("@PageNumber", SqlDbType.NVarChar) { Value = galvaFenImage.PageNumber ?? string.Empty };
-                ds = accessor.Select(q, new SqlCeParameter[] { pageParam });
+                DbParameter pageParam = accessor.Adaption.CreateParameter("PageNumber", SqlDbType.NVarChar, galvaFenImage.PageNumber ?? string.Empty);
+                ds = accessor.Select((q, new[] { pageParam }));
                 copyNumber = ds.Tables[0].Rows.Count;
             }
 
@@ -1413,7 +1413,7 @@ namespace QUARORIO.Db.GalvaFen
 
             QUARORIOTable g = new QUARORIOTable("Job");
             g.AddDateTimeColumn("LastPrinted");
-            g.AddStringCondition("ID", jobId, Comparasion.equal, true);
+            g.AddGuidCondition("ID", jobId, Comparasion.equal, true);
 
             System.Data.DataSet ds = selector.Select(g);
             if (ds == null)
@@ -1468,7 +1468,7 @@ namespace QUARORIO.Db.GalvaFen
             DTOFile f = null;
 
             QUARORIOTable g = new QUARORIOTable("File");
-            g.AddStringCondition("ID", id, Comparasion.equal);
+            g.AddGuidCondition("ID", id, Comparasion.equal);
             g.AddStringColumn("ID");
             g.AddStringColumn("URL");
             g.AddDateTimeColumn("Created");
@@ -1607,7 +1607,7 @@ namespace QUARORIO.Db.GalvaFen
 
             querySt = string.Format(querySt, galvaFenImageId);
 
-            DataSet ds = selector.Select(querySt);
+            DataSet ds = selector.Select((querySt, null));
 
             DTOGalvaFenFiles files = MakeGalvaFenFiles(ref ds);
             return files;

@@ -30,7 +30,7 @@ namespace QUARORIO.Db.JobTree
 
             var jobTable = new SelectTable("Job");
             jobTable.AddStringColumn("ID");
-            orderTable.AddJoin(SelectTable.JoinSolutionType.INNER_JOIN, orderTable.TableName,
+            orderTable.AddJoin(SelectTable.JoinSolutionType.Inner, orderTable.TableName,
                 "Job", jobTable);
 
             orderTable.AddStringColumn("Job");

@@ -85,6 +85,21 @@ namespace QUARORIO.Db.Workflow
             }
         }
 
+        /// <summary>
+        /// Marks the known file with this ID as seen in this round; an unknown ID changes nothing.
+        /// </summary>
+        public void UpdateContext(Guid fileID)
+        {
+            lock (_fileSwitches)
+            {
+                HFRegisterFile thisFile;
+                if (_fileSwitches.TryGetValue(fileID, out thisFile))
+                {
+                    thisFile.RoundSwitch = _thisRoundSwitch;
+                }
+            }
+        }
+
         public void NewRound(List<HFRegisterFile> files)
         {
             // The round tag is a single character drawn from c_characters.

@@ -27,12 +27,15 @@ namespace DBConverter.Classes
         }
 
         /// <summary>
-        /// success is false when the script holds no statement.
+        /// success is false when the script holds no statement; a missing script (null) is an
+        /// error.
         /// </summary>
         public void ExecuteSql(string sql, out bool success)
         {
+            if (sql == null)
+                throw new ArgumentNullException(nameof(sql));
             var batches = new List<string>();
-            foreach (string batch in Regex.Split(sql ?? string.Empty, @"^\s*GO\s*;?\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+            foreach (string batch in Regex.Split(sql, @"^\s*GO\s*;?\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
             {
                 if (batch.Trim().Length > 0)
                     batches.Add(batch);

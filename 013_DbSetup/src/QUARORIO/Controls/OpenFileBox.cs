@@ -4,6 +4,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using System.Threading;
+using Microsoft.Win32;
+using QUARORIO.BasicTypes.Interfaces;
 
 namespace QUARORIO.Controls
 {
@@ -205,6 +207,111 @@ namespace QUARORIO.Controls
       }
     }
 
+    [Category("Specials"),Description("Initial directory of dialog when neither dialogDir nor the file name gives one")]
+    public string DefaultPathForOpenFileDlg { get; set; }
+
+    [Category("Specials"),Description("File name preset in dialog")]
+    public string dialogFilename
+    {
+      get
+      {
+        return openFileDlg.FileName;
+      }
+      set
+      {
+        openFileDlg.FileName = value;
+      }
+    }
+
+    [Category("Specials"),Description("Allow selecting several files in dialog")]
+    public bool Multiselect
+    {
+      get
+      {
+        return openFileDlg.Multiselect;
+      }
+      set
+      {
+        openFileDlg.Multiselect = value;
+      }
+    }
+
+    [Category("Specials"),Description("Text box can be used")]
+    public bool EnableTextBox
+    {
+      get
+      {
+        return editBox.Enabled;
+      }
+      set
+      {
+        editBox.Enabled = value;
+      }
+    }
+
+    private IValidateObject m_extraValidator;
+
+    /// <summary>
+    /// Further check of the file name after the existence check; a name it refuses is shown as
+    /// invalid.
+    /// </summary>
+    [Browsable(false)]
+    public IValidateObject ExtraValidator
+    {
+      get
+      {
+        return m_extraValidator;
+      }
+      set
+      {
+        m_extraValidator = value;
+        ValidateControl();
+      }
+    }
+
+    private bool m_bFullPathToolTip;
+    private ToolTip m_fullPathToolTip;
+
+    [Category("Specials"),Description("Show the full file name as tool tip of the text box")]
+    public bool FullPathToolTip
+    {
+      get
+      {
+        return m_bFullPathToolTip;
+      }
+      set
+      {
+        m_bFullPathToolTip = value;
+        UpdateFullPathToolTip();
+      }
+    }
+
+    /// <summary>
+    /// With both set, the folder of the last chosen file is kept in the current user's registry
+    /// (Software\RegistryPath, value RegistryEntry) and the dialog starts there next time.
+    /// </summary>
+    [Category("Specials"),Description("Registry key below Software of the current user that keeps the last folder")]
+    public string RegistryPath { get; set; }
+
+    [Category("Specials"),Description("Registry value that keeps the last folder")]
+    public string RegistryEntry { get; set; }
+
+    /// <summary>
+    /// Raised by the dialog when a file is accepted; the sender is the OpenFileDialog, and
+    /// cancelling keeps the dialog open.
+    /// </summary>
+    public event CancelEventHandler FileOk
+    {
+      add
+      {
+        openFileDlg.FileOk += value;
+      }
+      remove
+      {
+        openFileDlg.FileOk -= value;
+      }
+    }
+
     [Category("Specials"),Description("Index of the filter")]
     public int FilterIndex
     {
@@ -256,6 +363,8 @@ namespace QUARORIO.Controls
       if (val_value && editBox.Text != GetJokerString())
       {
         result = System.IO.File.Exists(editBox.Text);
+        if (result && m_extraValidator != null)
+          result = m_extraValidator.Validate(editBox.Text);
       }
 
       /// repaint appearance - red for non existent and default when ok
@@ -314,6 +423,7 @@ namespace QUARORIO.Controls
     {
       /// validate content and fire filename change event
       bool fire = ValidateControl();
+      UpdateFullPathToolTip();
       // With validateName off, fire is always true, so FireOnlyIfExist has no effect.
       if (m_bFireOnlyIfExist==false)
       {
@@ -360,6 +470,14 @@ namespace QUARORIO.Controls
       if (dlg_start != null && dlg_start.Length > 0)
       {
         search_dir = dlg_start;
+      }
+      else if (ReadRegistryFolder() != null)
+      {
+        search_dir = ReadRegistryFolder();
+      }
+      else if (!string.IsNullOrEmpty(DefaultPathForOpenFileDlg))
+      {
+        search_dir = DefaultPathForOpenFileDlg;
       }
 
       /// check directory for start
@@ -424,6 +542,7 @@ namespace QUARORIO.Controls
           return;
         }
         editBox.Text = openFileDlg.FileName;
+        WriteRegistryFolder(openFileDlg.FileName);
         thrEvent.Set();
       }
     }
@@ -450,6 +569,7 @@ namespace QUARORIO.Controls
         return;
       }
       editBox.Text = openFileDlg.FileName;
+      WriteRegistryFolder(openFileDlg.FileName);
       thrCaller = null;
       thrEvent.Set();
     }
@@ -481,6 +601,57 @@ namespace QUARORIO.Controls
     public bool FileExists
     {
       get { return m_bFileExists; }
+    }
+
+    private void UpdateFullPathToolTip()
+    {
+      if (!m_bFullPathToolTip)
+      {
+        m_fullPathToolTip?.SetToolTip(editBox, null);
+        return;
+      }
+      if (m_fullPathToolTip == null)
+        m_fullPathToolTip = new ToolTip();
+      m_fullPathToolTip.SetToolTip(editBox, editBox.Text);
+    }
+
+    /// <summary>
+    /// The kept folder when it still exists, else null.
+    /// </summary>
+    private string ReadRegistryFolder()
+    {
+      if (string.IsNullOrEmpty(RegistryPath) || string.IsNullOrEmpty(RegistryEntry))
+        return null;
+      try
+      {
+        using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\" + RegistryPath))
+        {
+          string folder = key?.GetValue(RegistryEntry) as string;
+          return !string.IsNullOrEmpty(folder) && System.IO.Directory.Exists(folder) ? folder : null;
+        }
+      }
+      catch (Exception)
+      {
+        return null;
+      }
+    }
+
+    private void WriteRegistryFolder(string fileName)
+    {
+      if (string.IsNullOrEmpty(RegistryPath) || string.IsNullOrEmpty(RegistryEntry))
+        return;
+      try
+      {
+        using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\" + RegistryPath))
+        {
+          key.SetValue(RegistryEntry, System.IO.Path.GetDirectoryName(fileName));
+        }
+      }
+      catch (Exception)
+      {
+        // The folder is only a convenience for the next dialog; a registry that can't be written
+        // changes nothing else.
+      }
     }
     #endregion
   }

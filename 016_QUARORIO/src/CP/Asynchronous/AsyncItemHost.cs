@@ -12,7 +12,7 @@ namespace QUARORIO.CP.Asynchronous {
     /// the dictionary itself.
     /// </summary>
     [Log("PostProcessing")]
-    public class AsyncItemHost : BasicTools.TraceBase<AsyncItemHost> {
+    public class AsyncItemHost : global::BasicTools.TraceBase<AsyncItemHost> {
         protected ISyncAsyncManager _asyncManager;
         protected Db.IDbCommon _dbCommon;
         protected IDictionary<Guid, List<IAsyncItemStarter>> _requiredAsyncItemsPerJob = new Dictionary<Guid, List<IAsyncItemStarter>>();

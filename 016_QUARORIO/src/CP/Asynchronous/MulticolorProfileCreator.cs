@@ -179,7 +179,7 @@ namespace QUARORIO.CP.Asynchronous
 
                     foreach (IImage img in jtf)
                     {
-                        img.ColorProcess.TypeOfProfile = ProfileType.MXN;
+                        img.ColorProcess.TypeOfProfile = ProfileType.MxnProfile;
                         IMXN mxn = img.ColorProcess.UsedProfile as IMXN;
                         mxn.ContoneProfile = String.Empty;
                     }
@@ -499,7 +499,7 @@ namespace QUARORIO.CP.Asynchronous
 
                 foreach (IImage img in jtf)
                 {
-                    img.ColorProcess.TypeOfProfile = ProfileType.MXN;
+                    img.ColorProcess.TypeOfProfile = ProfileType.MxnProfile;
                     IMXN mxn = img.ColorProcess.UsedProfile as IMXN;
 
                     // A preview profile never replaces a profile that is already set on the image,

@@ -120,7 +120,7 @@ namespace QUARORIO.JobProtocol
                 if (jobID.Equals(Guid.Empty))
                 {
                     Trace(global::BasicTools.Logging.TraceLevels.Error, "Parameter jobID is empty.");
-                    return QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+                    return QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
                 }
 
                 DataSet aJobProtocolDataSet;
@@ -140,11 +140,11 @@ namespace QUARORIO.JobProtocol
 
                 switch (filter)
                 {
-                    case JobProtocolFilter.CurrentStateWithOperationResults:
+                    case JobProtocolFilter.currentStateWithOperationResults:
                         opResult = CreateJobProtocolXML4TreeView(converter, jobID, aJobProtocolDataSet, out localJobProtocolXML);
                         break;
 
-                    case JobProtocolFilter.None:
+                    case JobProtocolFilter.whole:
                         opResult = CreateJobProtocolXML(converter, jobID, aJobProtocolDataSet, out localJobProtocolXML);
                         break;
 
@@ -260,7 +260,7 @@ namespace QUARORIO.JobProtocol
             {
                 Trace(global::BasicTools.Logging.TraceLevels.Function, "ChangeOperationResultsForPrintStatusChange()");
 
-                IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+                IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
 
                 // Reads the state still stored, so this must run before the new state is saved or
@@ -326,7 +326,7 @@ namespace QUARORIO.JobProtocol
             {
                 Trace(global::BasicTools.Logging.TraceLevels.Function, ".SetJobProtocolEntry: " + operationResult.UserMessage);
 
-                IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+                IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
                 IQuarorioResult globalResult = QuarorioResultFactory.GetCustomError(
                         String.Format(Db.Properties.Resources.FunctionSetJobProtocolEntryFailed, this.ToString()));
@@ -424,7 +424,7 @@ namespace QUARORIO.JobProtocol
             int rows = accessor.Insert(aTable);
             if (rows <= 0)
             {
-                return QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+                return QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
             }
 
             return QuarorioResultFactory.GetSuccess();
@@ -771,7 +771,7 @@ namespace QUARORIO.JobProtocol
             }
 
 
-            XslCompiledTransform aTransformer = GetXSLTransformer(JobProtocolFilter.CurrentStateWithOperationResults);
+            XslCompiledTransform aTransformer = GetXSLTransformer(JobProtocolFilter.currentStateWithOperationResults);
             // Null when the stylesheet failed to load in the constructor.
             if (aTransformer == null)
             {
@@ -806,7 +806,7 @@ namespace QUARORIO.JobProtocol
 
         XslCompiledTransform GetXSLTransformer(JobProtocolFilter filter)
         {
-            if (filter == JobProtocolFilter.CurrentStateWithOperationResults)
+            if (filter == JobProtocolFilter.currentStateWithOperationResults)
             {
                 return _xsltForFilterCurrentStateWithOperationResults;
             }

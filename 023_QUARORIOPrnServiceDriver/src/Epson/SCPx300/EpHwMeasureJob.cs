@@ -73,7 +73,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
             
             var maintenanceJob = _job as IcpPrintJobMaintenance;
             // A nozzle check after the job is taken only for production jobs.
-            if(maintenanceJob != null && _job.Purpose == PrintJobPurpose.JobPurpose_Production)
+            if(maintenanceJob != null && _job.Purpose == PrintJobPurpose.Regular)
             {
                 _nozzleCheckInJob = maintenanceJob.NozzleCheckAfter;
             }
@@ -255,7 +255,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
             StandardProofControlFilter selectedFilter;
 
             // A job-wide filter wins over the chart's; a mismatch is only logged.
-            if (_job.MeasurementJob.PreferedSWFilter != StandardProofControlFilter.None)
+            if (_job.MeasurementJob.PreferedSWFilter != StandardProofControlFilter.NotDefined)
             {
                 selectedFilter = _job.MeasurementJob.PreferedSWFilter;
                 if (chart.PreferedSoftwareFilter != _job.MeasurementJob.PreferedSWFilter)
@@ -287,7 +287,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
         public override String GetBacking()
         {
             return (_job.Pages[0].HwPageSettings as EpCpPrintJobPageHwSettings).MeasurementDeviceBacking ==
-                InternalMeasurementDeviceBackings.White ? "White" : "Black";
+                InternalMeasurementDeviceBackings.WhiteBacking ? "White" : "Black";
         }
 
         public override String GetDeviceName()

@@ -211,7 +211,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
         protected void CheckAutoCut()
         {
             IcpPrintJobMaintenance mtJob = _job as IcpPrintJobMaintenance;
-            if (mtJob != null && _job.Purpose == PrintJobPurpose.Printing)
+            if (mtJob != null && _job.Purpose == PrintJobPurpose.Regular)
                 _nozzleCheckInJob = mtJob.NozzleCheckAfter;
 
             EpCpPrintJobPageHwSettings epHwSettings = _job.Pages[0].HwPageSettings as EpCpPrintJobPageHwSettings;

@@ -281,7 +281,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
 
 			// A job-level filter overrides the chart's own filter; a mismatch is logged but not
 			// raised.
-			if (_job.MeasurementJob.PreferedSWFilter != StandardProofControlFilter.None)
+			if (_job.MeasurementJob.PreferedSWFilter != StandardProofControlFilter.NotDefined)
 			{
 				filter = _job.MeasurementJob.PreferedSWFilter;
 				if (chart.PreferedSoftwareFilter != _job.MeasurementJob.PreferedSWFilter)
@@ -312,11 +312,11 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
 
 		public override string GetBacking()
 		{
-			if ((_job.Pages[0].HwPageSettings as EpCpPrintJobPageHwSettings).MeasurementDeviceBacking == InternalMeasurementDeviceBackings.White)
+			if ((_job.Pages[0].HwPageSettings as EpCpPrintJobPageHwSettings).MeasurementDeviceBacking == InternalMeasurementDeviceBackings.WhiteBacking)
 			{
-				return (InternalMeasurementDeviceBackings.White.ToString());
+				return (InternalMeasurementDeviceBackings.WhiteBacking.ToString());
 			}
-			return (InternalMeasurementDeviceBackings.Black.ToString());
+			return (InternalMeasurementDeviceBackings.BlackBacking.ToString());
 		}
 
 		public override string GetDeviceName()

@@ -158,7 +158,7 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
         {
             var pageSettings = _job.Pages[0].HwPageSettings as HPCpPrintJobPageHwSettings;
             var backing = pageSettings.MeasurementDeviceBacking;
-            return (backing == InternalMeasurementDeviceBackings.White) ? "White" : "Black";
+            return (backing == InternalMeasurementDeviceBackings.WhiteBacking) ? "White" : "Black";
         }
 
         public override string GetDeviceName()

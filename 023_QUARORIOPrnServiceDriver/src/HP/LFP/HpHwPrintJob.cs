@@ -359,7 +359,7 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
         protected void CheckAutoCut()
         {
             IcpPrintJobMaintenance maintJob = _job as IcpPrintJobMaintenance;
-            if (maintJob != null && _job.Purpose == PrintJobPurpose.Job)
+            if (maintJob != null && _job.Purpose == PrintJobPurpose.Regular)
             {
                 _nozzleCheckInJob = maintJob.NozzleCheckAfter;
             }

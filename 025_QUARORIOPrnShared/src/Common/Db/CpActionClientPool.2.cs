@@ -696,7 +696,7 @@ namespace QUARORIO.PrnShared.Common.Db
                 case PrintStatus.Finished:
                 case PrintStatus.Embossed:
                 case PrintStatus.Failed:
-                case PrintStatus.Cancelled:
+                case PrintStatus.Canceled:
                 case PrintStatus.Removed:
                 case PrintStatus.ApprovalFailed:
                 case PrintStatus.Starting:

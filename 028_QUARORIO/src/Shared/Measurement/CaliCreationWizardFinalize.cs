@@ -599,7 +599,7 @@ namespace QUARORIO.Shared.Measurement
             // by Canceled and its message is cleared. The flag is then reset, so one Cancel() call
             // stops the run only once. Returns false when the resulting status is Canceled or
             // Error; callers must stop the run on false.
-            Trace(BasicTools.Logging.TraceLevels.Info, status.ToString() + " (" + _doCancel.ToString() + "): " + message);
+            Trace(global::BasicTools.Logging.TraceLevels.Info, status.ToString() + " (" + _doCancel.ToString() + "): " + message);
             if (_doCancel)
             {
                 status = CaliCreationWizardFinalizeStatus.Canceled;
@@ -670,7 +670,7 @@ namespace QUARORIO.Shared.Measurement
         /// </summary>
         private void UpdateErrorStatus(CaliCreationWizardFinalizeStatus status, string message = "")
         {
-            Trace(BasicTools.Logging.TraceLevels.Error, status.ToString() + " " + message);
+            Trace(global::BasicTools.Logging.TraceLevels.Error, status.ToString() + " " + message);
             _statusMessage = message;
             _status = CaliCreationWizardFinalizeStatus.Error;
 

@@ -88,7 +88,7 @@ namespace QUARORIO.Shared.Measurement
         /// <summary>
         /// Performs validation on all settings in the Cali Creation Wizard. Returns an error result for invalid settings.
         /// </summary>
-        public IQuarorioResult Validate(ICPSystem cpSystem, CaliCreationWizard.CalisetCreationSettings settings, bool ignoreOpenColor)
+        public IQuarorioResult Validate(ICPSystem cpSystem, QUARORIO.Dialogs.CaliWizard.CaliCreationWizard.CalisetCreationSettings settings, bool ignoreOpenColor)
         {
             // Checked before the null test on Printer below, so Printer must already be set when
             // Validate is called.

@@ -1053,7 +1053,7 @@ namespace QUARORIO.Shared.Measurement
         {
             MessageBox.Show(ex.Message, string.Format(Resources.MeasureStepErrorCaption, this._printerName), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-            BasicTools.Logging.Logging.LogException(ex);
+            global::BasicTools.Logging.Logging.LogException(ex);
             // The message is shown and logged even when closeWizard is false. Only a true value
             // raises OnFinished with success false.
             if (closeWizard && this.OnFinished != null)

@@ -19,5 +19,11 @@ namespace QUARORIO.Shared.Measurement
         {
             Debug.Assert(condition);
         }
+
+        [Conditional("DEBUG")]
+        public static void Assert(bool condition, string message)
+        {
+            Debug.Assert(condition, message);
+        }
     }
 }

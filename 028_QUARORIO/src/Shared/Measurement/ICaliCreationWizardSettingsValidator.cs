@@ -16,6 +16,6 @@ namespace QUARORIO.Shared.Measurement
         /// <summary>
         /// Validates the user settings.
         /// </summary>
-        IQuarorioResult Validate(ICPSystem cpSystem, CaliCreationWizard.CalisetCreationSettings settings, bool ignoreOpenColor);
+        IQuarorioResult Validate(ICPSystem cpSystem, QUARORIO.Dialogs.CaliWizard.CaliCreationWizard.CalisetCreationSettings settings, bool ignoreOpenColor);
     }
 }

@@ -1,8 +1,8 @@
 namespace QUARORIO.Shared.Measurement
 {
     /// <summary>
-    /// Values are explicit and not contiguous (0, 3, 4, 10), so never derive a value from a
-    /// member's position.
+    /// Values are explicit and not contiguous (0, 3, 4, 10, 20, 21, 30-32), so never derive a value from a
+    /// member's position; the last six names are aliases.
     /// </summary>
     public enum ProfileType
     {
@@ -10,10 +10,22 @@ namespace QUARORIO.Shared.Measurement
         UnknownProfile = 0,
         Mx3Profile = 3,
         Mx4Profile = 4,
-        MxcProfile = 10
+        MxcProfile = 10,
+        CMYK = 20,
+        RGB = 21,
+        Display = 30,
+        DisplayMultiple = 31,
+        DisplayAccuracy = 32,
+        // Names the measure steps and wizard pages use for the values above.
+        MPP3 = Mx3Profile,
+        MX3 = Mx3Profile,
+        MPP4 = Mx4Profile,
+        MCP = MxcProfile,
+        NoType = UnknownProfile,
+        Undefined = UnknownProfile
     }
     /// <summary>
-    /// Values are implicit, 0 to 4, in the order declared.
+    /// Values are implicit, 0 to 10, in the order declared; the last four names are aliases.
     /// </summary>
     public enum PreLinState
     {
@@ -27,5 +39,17 @@ namespace QUARORIO.Shared.Measurement
         //Finnished...
         ThresholdsNotReached,
         //Thresholds not reached
+        Max,
+        //Maximum number of iterations reached
+        TargetDEReached,
+        TargetKReached,
+        ReleaseInstrumentError,
+        NonLinearizable,
+        NotApply,
+        // Names the wizard pages use for the states above.
+        Init = NotStarted,
+        Failed = InError,
+        OK = Finished,
+        Threshold_Failed = ThresholdsNotReached,
     }
 }

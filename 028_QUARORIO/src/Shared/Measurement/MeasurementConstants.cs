@@ -207,7 +207,14 @@ namespace QUARORIO.Shared.Measurement
             [QUARORIO.Tools.Attributes.QUARORIOLabel("Density", ResourceType = typeof(QUARORIO.Shared.Measurement.Properties.Resources), SearchValue = "ColorSpaceDensity")]
             Density,
             [QUARORIO.Tools.Attributes.QUARORIOLabel("Spectrum", ResourceType = typeof(QUARORIO.Shared.Measurement.Properties.Resources), SearchValue = "ColorSpaceSpectrum")]
-            Spectrum
+            Spectrum,
+            Rgb,
+            Cmyk,
+            Pantone,
+            CorrespondingVisualData,
+            ICC_InputLab,
+            CpLuvU,
+            CMYK = Cmyk
         }
 
         /// <summary>
@@ -364,7 +371,14 @@ namespace QUARORIO.Shared.Measurement
             Unknown,
             M0,
             M1,
-            M2
+            M2,
+            D50,
+            Uncalibrated,
+            UV,
+            FilterStatusT,
+            FilterStatusE,
+            FilterStatusI,
+            Uv = UV
         }
         #endregion 
 

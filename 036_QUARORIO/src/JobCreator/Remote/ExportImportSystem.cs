@@ -45,7 +45,7 @@ namespace JobCreator.Remote
             _jcSystem = jcSystem;
             _cp05ReceivingProofJobsSettings = new CP05ReceivingProofJobsSettings(_jcSystem.DbCommon);
             _cp05SendingProofJobsSettings = new CP05SendingProofJobsSettings(_jcSystem.DbCommon, _jcSystem.ProductInfo); 
-            _cp05EmailSettings = new CP05EmailBase(_jcSystem.DbCommon, _jcSystem.ProductInfo);
+            _cp05EmailSettings = new CP05EmailBase(_jcSystem.SystemDB.DBCommon, _jcSystem.ProductInfo);
             _entityConversionPool = new EntityConversionPool(_jcSystem.SystemDB);
             // The job manager and remote service receive this instance before construction
             // finishes, so ImagePlacement is still null and the engine is not yet initialised when
@@ -75,7 +75,7 @@ namespace JobCreator.Remote
                 {
                     var job = _jcSystem.SystemDB.Entities.RemoteJob.GetData(item.ID);
                     if (job.IsCancelled &&
-                        job.FtpUploadStatus != FtpUploadStatus.Canceled)
+                        job.FtpUploadStatus != FtpUploadStatus.CanceledByUser)
                     {
                         _exportImportEngine.CancelCurrentRemoteJob(job.ID);
                     }

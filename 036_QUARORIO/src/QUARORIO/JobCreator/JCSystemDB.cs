@@ -12,14 +12,26 @@ namespace QUARORIO.JobCreator
     class JCSystemDB : QUARORIO.CPTypes.System.ICPDatabase
     {
 
+        private readonly QUARORIO.CPTypes.DB.ConnectionStringBase _connectionString = new QUARORIO.CPTypes.DB.QUARORIOConnectString();
         private DbLocalGUI _db;
         private IDbProcessing _dbProcessing;
 
         public JCSystemDB()
         {
-            _db = new DbLocalGUI();
+            _db = new DbLocalGUI(_connectionString);
             // Processing is created separately from _db and is not tied to its lifetime.
-            _dbProcessing = DbLightExternalPortal.CreateDbLocalProcessing();
+            _dbProcessing = DbLightExternalPortal.CreateDbLocalProcessing(_connectionString);
+        }
+
+        /// <summary>The connection the job creator's database views use.</summary>
+        public QUARORIO.CPTypes.DB.ConnectionStringBase ConnectionString
+        {
+            get { return _connectionString; }
+        }
+
+        public QUARORIO.CPTypes.DB.IDbMaintenance Maintenance
+        {
+            get { return DbConnectionPoolManager.GetMaintenance(_connectionString); }
         }
 
         #region ISystemDB Members

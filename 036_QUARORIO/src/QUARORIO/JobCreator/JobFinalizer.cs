@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 
+using BasicTools;
 using BasicTools.Logging;
 
 using QUARORIO.CP;
@@ -29,6 +30,10 @@ using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.Factories;
 using QUARORIO.Caching.JobElements;
 using QUARORIO.CPTypes.System;
+using QUARORIO.CPTypes;
+using QUARORIO.CPTypes.Types;
+using QUARORIO.CPTypes.PaperSettings;
+using QUARORIO.BasicTypes.Types;
 using JCLocalResources = QUARORIO.Localized.Resources.Properties.Resources;
 
 namespace QUARORIO.JobCreator
@@ -129,7 +134,7 @@ namespace QUARORIO.JobCreator
 
                 switch (loopPrintStatus)
                 {
-                    case PrintStatus.NESTING:
+                    case PrintStatus.Nesting:
                         bool isComplete = false;
 
                         IQuarorioResult isCompleteResult = loopJobInfo.IsNestingComplete(out isComplete);
@@ -152,7 +157,7 @@ namespace QUARORIO.JobCreator
                         loopJobInfo.AddProtocolEntry(QuarorioResultFactory.GetSuccess(JCLocalResources.WorkflowNestingStartPostprocessing));
                         // Only the nesting case honours the hold flag. The PRINT_STORE_TO_USER and
                         // RENDERING_COMPLETE cases pass false, so they are never put on hold.
-                        DoPostprocessingAndWriteToDB(loopJobInfo, true, PrintStatus.PRINT_PREPROCESS);
+                        DoPostprocessingAndWriteToDB(loopJobInfo, true, PrintStatus.Preprocessing);
                         break;
 
                     case PrintStatus.PRINT_STORE_TO_USER:
@@ -160,7 +165,7 @@ namespace QUARORIO.JobCreator
                         break;
 
                     case PrintStatus.RENDERING_COMPLETE:
-                        DoPostprocessingAndWriteToDB(loopJobInfo, false, PrintStatus.PRINT_PREPROCESS);
+                        DoPostprocessingAndWriteToDB(loopJobInfo, false, PrintStatus.Preprocessing);
                         break;
 
                     case PrintStatus.CUSTOM_JOB_WITH_MISSING_ASSIGNMENTS:
@@ -497,7 +502,7 @@ namespace QUARORIO.JobCreator
             else
             { 
                 bool anyAsyncItemStarted = false;
-                result = completedJobPostprocessor.ProcessMulticolorInfo(jobInfo, putOnHold, out anyAsyncItemStarted);
+                result = completedJobPostprocessor.ProcessMulticolorInfo(jobInfo, putOnHold, ref anyAsyncItemStarted);
     
                 if (!result.Succeeded)
                 {
@@ -541,7 +546,7 @@ namespace QUARORIO.JobCreator
                     }
                 }
 
-                JobAlignmentVisitor jav = VisitorFactory.GetMoveLeftRightVisitor(jobInfo.Job, AlignmentMode.RIGHT, frames);
+                QUARORIO.Caching.Interfaces.IVisitor jav = VisitorFactory.GetMoveLeftRightVisitor(jobInfo.Job, AlignmentMode.Right, frames);
                 jav.VisitJob(jobInfo.Job as QUARORIO.Caching.JobElements.Job);
             }
 
@@ -618,7 +623,7 @@ namespace QUARORIO.JobCreator
             { 
                 jobInfo.SetJobState(jobState, JCLocalResources.JobMsg_NestingJobCanceled);
             }
-            else if (jobState == PrintStatus.PRINT_PREPROCESS && !putOnHold)
+            else if (jobState == PrintStatus.Preprocessing && !putOnHold)
             {
                 jobInfo.SetJobState(PrintStatus.RENDERING_COMPLETE, String.Empty);
 
@@ -729,7 +734,7 @@ namespace QUARORIO.JobCreator
                 jobRoot.PaperSettings.RightMargin = Math.Max(jobRoot.PaperSettings.RightMargin, right);
                 
                 // After changing the pointer to the original page origin, we have to reposition all addons
-                JobAddOnLayoutPositionVisitor jalpv = VisitorFactory.GetJobAddOnLayoutPositionVisitor(this.jcSystem.WorkflowPools, jcSystem.SystemDefaults);
+                IVisitorLauncher<IJob> jalpv = VisitorFactory.GetJobAddOnLayoutPositionVisitor(this.jcSystem.WorkflowPools, jcSystem.SystemDefaults);
                 jalpv.Start(jobRoot);
              }
             catch (Exception ex)
@@ -759,7 +764,7 @@ namespace QUARORIO.JobCreator
 
             IList<IValidatorResult<IJobElement>> validatorResults = new List<IValidatorResult<IJobElement>>();
 
-            IQuarorioResult validationResult = proofJobstipcettingsValidator.Validate(jobInfo.Job, out validatorResults);
+            IQuarorioResult validationResult = proofJobstipcettingsValidator.Validate(jobInfo.Job, ref validatorResults);
 
             // Only the first error of the first validator result is reported, and only when the
             // validator call itself succeeded.
@@ -777,7 +782,7 @@ namespace QUARORIO.JobCreator
                                               jobInfo.Job, this.jcSystem.Pools.Units, this.jcSystem.Pools.PrinterPool, this.jcSystem.SystemDefaults.MaxImagesInJob);
 
                 IList<IValidatorResult<IJobElement>> layoutValidatorResults = new List<IValidatorResult<IJobElement>>();
-                IQuarorioResult layoutValidationResult = layoutValidator.Validate(jobInfo.Job, out layoutValidatorResults);
+                IQuarorioResult layoutValidationResult = layoutValidator.Validate(jobInfo.Job, ref layoutValidatorResults);
 
                 foreach (IValidatorResult<IJobElement> separation in layoutValidatorResults)
                 {
@@ -803,7 +808,7 @@ namespace QUARORIO.JobCreator
 
             IList<IValidatorResult<IJobElement>> validatorResults = new List<IValidatorResult<IJobElement>>();
 
-            IQuarorioResult validationResult = openColorFilterValidator.Validate(job, out validatorResults);
+            IQuarorioResult validationResult = openColorFilterValidator.Validate(job, ref validatorResults);
 
             // Only the first error of the first result is turned into an error result.
             if (validationResult.Succeeded && validatorResults.Count > 0 && validatorResults[0].errors.Count > 0)
@@ -837,7 +842,7 @@ namespace QUARORIO.JobCreator
             }
 
             // For remote jobs, the job state is overwritten by the remote proofing check.
-            return exportImportSystem.RemoteService.CheckRemoteProofing(job, image, workflow, nestingTemplate, out jobState);
+            return exportImportSystem.RemoteService.CheckRemoteProofing(job, image, workflow, nestingTemplate, ref jobState);
         }
 
 
@@ -848,7 +853,7 @@ namespace QUARORIO.JobCreator
         /// </summary>
         private void _completedJobPostprocessor_FinishedAsyncItemsOfJobSuccessfully(object sender, IJob job, bool putOnHold)
         {
-            PrintStatus jobState = PrintStatus.PRINT_PREPROCESS;
+            PrintStatus jobState = PrintStatus.Preprocessing;
             
             string jobErrorMessage = string.Empty;
 
@@ -861,10 +866,10 @@ namespace QUARORIO.JobCreator
                 Trace(result);
             }
 
-            PrintStatus currentState;
-            string currentMessage;
+            PrintStatus currentState = PrintStatus.NotSet;
+            string currentMessage = null;
 
-            jcSystem.Db.DBCommon.GetJobState(job.ID, out currentState, out currentMessage);
+            jcSystem.Db.DBCommon.GetJobState(job.ID, ref currentState, ref currentMessage);
             if (currentState != PrintStatus.WAITING_FOR_ASYNC_STEPS)
             { 
                 return;
@@ -886,7 +891,7 @@ namespace QUARORIO.JobCreator
 
             // The state set by the remote check is discarded. The caller always sets
             // PRINT_PREPROCESS or, on error, NESTING_ERROR.
-            PrintStatus jobState = PrintStatus.PRINT_PREPROCESS;
+            PrintStatus jobState = PrintStatus.Preprocessing;
             result = CheckRemoteJob(job, ref jobState);
 
             return result;
@@ -922,8 +927,8 @@ namespace QUARORIO.JobCreator
         {
             // First throws when a color process has no ColorICC profile. The mapping applies only
             // when no standard detail is set and the image's ICC profile is in use.
-            IICC imgIcc = image.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ColorICC) as IICC;
-            IICC wfIcc = relatedWorkflow.ColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ColorICC) as IICC;
+            IICC imgIcc = image.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
+            IICC wfIcc = relatedWorkflow.ColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
 
             if (image.ColorProcess.StandardDetailID == Guid.Empty && imgIcc.InUse)
             {

@@ -347,7 +347,7 @@ namespace QUARORIO.Nesting
 
         public bool SetJobError(string message)
         {
-            return SetJobState(PrintStatus.ERROR, message);
+            return SetJobState(PrintStatus.Error, message);
         }
 		public bool SetJobState(PrintStatus state , string message)
 		{

@@ -172,7 +172,7 @@ namespace QUARORIO.Nesting
                             res = QuarorioResultFactory.GetErrorFromException(new Exception(Resources.JobErrMsg_FrameCannotAdded));
 
                             result.NestedResults.Add(res);
-                            if (!_jcSystem.DbCommon.SetFrameState(frame.ID, FrameState.Failed, res.UserMessage))
+                            if (!_jcSystem.DbCommon.SetFrameState(frame.ID, FrameState.Error, res.UserMessage))
                             {
                                 result.NestedResults.Add(QuarorioResultFactory.GetErrorFromException(new Exception(string.Format(Resources.UnableToSaveFrameState, frame.GetImageName()))));
                             }
@@ -1055,7 +1055,7 @@ namespace QUARORIO.Nesting
             {
                 foreach (IJobElement element in job.ReadOnlyChildsList)
                 {
-                    if (element is IFrame && FrameUtil.GetFrameType(element as IFrame) == FrameType.Image && element.ID == guid)
+                    if (element is IFrame && FrameUtil.GetFrameType(element as IFrame) == FrameType.ImageFrame && element.ID == guid)
                     {
                         result.Add(element as IFrame);
                         break;

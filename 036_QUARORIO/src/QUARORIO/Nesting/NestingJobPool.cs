@@ -387,7 +387,7 @@ namespace QUARORIO.Nesting
                     case PrintStatus.Done:
                         jobsNotToNest.Add(nestingInfo);
                         break;
-                    case PrintStatus.Cancelled:
+                    case PrintStatus.Canceled:
                         jobsNotToNest.Add(nestingInfo);
                         break;
                    

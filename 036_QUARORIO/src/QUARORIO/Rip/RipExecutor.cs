@@ -39,7 +39,7 @@ namespace QUARORIO.Rip
         public RipExecutor(IJCSystem jcSystem)
         {
             _jcSystem = jcSystem;
-            _requiredAsyncItemsPerJob = new JobPostprocessorAsyncItemHost(jcSystem, jcSystem.JobTreeAccessor, jcSystem.SystemDefaults, jcSystem.Interop);
+            _requiredAsyncItemsPerJob = new JobPostprocessorAsyncItemHost(jcSystem.JobTreeAccessor, jcSystem.SystemDefaults, jcSystem.Interop, jcSystem.DbGUI, jcSystem.DbCommon, jcSystem.WorkflowPools);
         }
         public IQuarorioResult ExecuteRipping()
         {
@@ -294,7 +294,7 @@ namespace QUARORIO.Rip
             hasChannelMapping = false;
             if (image == null) { return false; }
             if (image.ColorProcess == null) { return false; }
-            if (image.ColorProcess.TypeOfProfile == ProfileType.Mxn)
+            if (image.ColorProcess.TypeOfProfile == ProfileType.MxnProfile)
             {
                 IMXN mxn = image.ColorProcess.UsedProfile as IMXN;
                 string profileFromMxn = image.ColorProcess.ProofType == ProofType.Contone ? mxn.DotProofProfile : mxn.ContoneProfile;

@@ -44,10 +44,10 @@ namespace QUARORIO.Workflow
         {
             _jcSystem = jcSystem;
             _requiredAsyncItemsPerJob =
-                new JobPostprocessorAsyncItemHost(jcSystem,
-                                                  jcSystem.JobTreeAccessor,
+                new JobPostprocessorAsyncItemHost(jcSystem.JobTreeAccessor,
                                                   jcSystem.SystemDefaults,
-                                                  jcSystem.Interop);
+                                                  jcSystem.Interop,
+                                                  jcSystem.DbGUI, jcSystem.DbCommon, jcSystem.WorkflowPools);
         }
 
         public static CompletedJobPostprocessor Create(IJCSystem jcSystem)
@@ -91,7 +91,7 @@ namespace QUARORIO.Workflow
                 jobInfo.Trace(TraceLevels.Normal, "Process ");
 
                 var workflowCache = _jcSystem.Workflows as IWorkflowCache;
-                var spotColorCache = _jcSystem.SpotColors as ISpotColorCache;
+                var spotColorCache = _jcSystem.SpotColors as QUARORIO.Caching.ISpotColorCache;
                 bool IsAnySpotcolorsPricesValid = GetInfoAboutSpotSetValidation(curJob);
                 ScreenSizeUnit screenUnit = _jcSystem.SystemDefaults.DefaultScreenUnit;
 
@@ -386,7 +386,7 @@ namespace QUARORIO.Workflow
             // get profile tasks. For dot proofing only the dot-proof profile file is checked,
             // otherwise only the contone profile file, and in both cases the file must exist on
             // disk.
-            return cur.ColorProcess.TypeOfProfile != ProfileType.Mxn ||
+            return cur.ColorProcess.TypeOfProfile != ProfileType.MxnProfile ||
                    (cur.ColorProcess.ProofType != Enums.ProofTypes.DotProofing && !string.IsNullOrEmpty((cur.ColorProcess.UsedProfile as IMXN).ContoneProfile) && File.Exists((cur.ColorProcess.UsedProfile as IMXN).ContoneProfile)) ||
                    (cur.ColorProcess.ProofType == Enums.ProofTypes.DotProofing && !string.IsNullOrEmpty((cur.ColorProcess.UsedProfile as IMXN).DotProofProfile) && File.Exists((cur.ColorProcess.UsedProfile as IMXN).DotProofProfile));
         }

@@ -13,6 +13,11 @@ namespace MeasureBase.Common
 		WaitToRemovePaper,
 		PreScan,
 		Measuring,
+		// states of the i1iO table
+		NoSerialPortAccess,
+		Calibrating,
+		ScanChartToFindStart,
+		ScanChart,
 		// states of the FD-9 communication loop
 		CONNECTED,
 		DISCONNECTED,

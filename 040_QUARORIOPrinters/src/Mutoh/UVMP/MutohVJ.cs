@@ -1131,7 +1131,7 @@ namespace QUARORIO.Printers.Mutoh.UVMP
             {
                 if (resObj != null && MutohHwCalisetSettings != null)
                 {
-                    resObj.Unit = ResUnit.DPI;
+                    resObj.Unit = ResUnit.dpi;
                     // The single DPI value reported is the smaller of the two axes. For example
                     // 720 x 1440 reports 720, and ProcessResolution is then set square at 720 x
                     // 720.

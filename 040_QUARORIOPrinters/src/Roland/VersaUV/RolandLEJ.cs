@@ -280,7 +280,7 @@ namespace QUARORIO.Printers.Roland.VersaUV
                 // on both axes.
                 if (resObj != null && this.RlHwCalisetSettings != null)
                 {
-                    resObj.Unit = ResUnit.DpI;
+                    resObj.Unit = ResUnit.dpi;
                     resObj.Res = (double)Math.Min(
                         this.GetHorizontalResolution(this.ResolutionId), this.GetVerticalResolution(this.ResolutionId));
 

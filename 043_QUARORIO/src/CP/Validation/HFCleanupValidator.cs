@@ -67,7 +67,7 @@ namespace QUARORIO.CP.Validation
             return result;
         }
 
-        public Validatorgroup Group { get { return Validatorgroup.Hotfolders; } }
+        public Validatorgroup Group { get { return Validatorgroup.Hotfolder; } }
 
         /// <summary>
         /// backupFolder must already be a full path; each hotfolder path is made full here. The

@@ -60,7 +60,7 @@ namespace QUARORIO.CP.Validation
             }
 
             // Only JobTicket and Smart hotfolders are limited to a single workflow.
-            if (hotfolder.HotfolderType == QUARORIO.Types.HotfolderType.JobTicket || hotfolder.HotfolderType == QUARORIO.Types.HotfolderType.Smart)
+            if (hotfolder.HotfolderType == QUARORIO.Types.HotfolderType.JobTicket || hotfolder.HotfolderType == QUARORIO.Types.HotfolderType.SmartHotfolder)
             {
                 res = CheckNumberOfWorkflows(hotfolder, ref valRes);
                 if (!res.Succeeded)
@@ -89,7 +89,7 @@ namespace QUARORIO.CP.Validation
 
         public Validatorgroup Group
         {
-            get { return Validatorgroup.HF; }
+            get { return Validatorgroup.Hotfolder; }
         }
 
         private IQuarorioResult CheckNameValidation(IHotfolder hotfolder, ref IValidatorResult<IWorkflowElement> valRes)
@@ -274,7 +274,7 @@ namespace QUARORIO.CP.Validation
             if (_cpSystem.SystemPools.WorkflowPool.GetAllWorkflowsForHotfolder(iHotfolder.ID).Count > 1)
             {
                 HFInputError<IWorkflowElement> newError = new HFInputError<IWorkflowElement>(iHotfolder);
-                if (iHotfolder.HotfolderType == QUARORIO.Types.HotfolderType.Smart)
+                if (iHotfolder.HotfolderType == QUARORIO.Types.HotfolderType.SmartHotfolder)
                 {
                     newError.Description = string.Format(Resources.HotfolderDialog_SmartHotfolder_NumberOfWorkflowsValidationMessage, Resources.HotfolderDialog_SmartHotfolder_NumberOfWorkflowsValidation_SmartPart);
                 }
@@ -338,7 +338,7 @@ namespace QUARORIO.CP.Validation
         /// </summary>
         private IQuarorioResult CheckSmartHFRules(IHotfolder hotfolder, ref IValidatorResult<IWorkflowElement> valRes)
         {
-            if (hotfolder.HotfolderType == QUARORIO.Types.HotfolderType.Smart)
+            if (hotfolder.HotfolderType == QUARORIO.Types.HotfolderType.SmartHotfolder)
             {
                 string ruleSetXml = string.Empty;
                 bool success = _cpSystem.SystemDB.DBCommon.GetSingleSmartHotfolderRuleSet(hotfolder.RulesetForSmartHotfolder, ref ruleSetXml);
@@ -384,7 +384,7 @@ namespace QUARORIO.CP.Validation
                 // added.
                 if (!hotfolder.SearchSubFolder)
                 {
-                    var ruleWithDetailWithDeviceLinkConditions = ruleSetEntity.RuleMappingDetails.Any(x => x.ImageRuleType == SmartHotfolderRuleSearchMatchImage.Folder);
+                    var ruleWithDetailWithDeviceLinkConditions = ruleSetEntity.RuleMappingDetails.Any(x => x.ImageRuleType == SmartHotfolderRuleSearchMatchImage.InFolder);
                     if (ruleWithDetailWithDeviceLinkConditions)
                     {
                         HFInputError<IWorkflowElement> newError = new HFInputError<IWorkflowElement>(hotfolder);

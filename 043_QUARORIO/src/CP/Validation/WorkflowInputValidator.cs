@@ -82,7 +82,7 @@ namespace QUARORIO.CP.Validation
             // A missing hotfolder gives null here and simply skips the workflow count check;
             // ValidateName has already reported it, provided the name was not empty.
             QUARORIO.Types.IHotfolder iHotfolder = _cpSystem.SystemPools.HotfolderPool.GetHotfolder((iWorkflowElement as IWorkflow).Hotfolder);
-            if (iHotfolder != null && iHotfolder.HotfolderType != HotfolderType.Normal)
+            if (iHotfolder != null && iHotfolder.HotfolderType != HotfolderType.Regular)
             {
                 // Normal hotfolders may serve any number of workflows; only the special types are
                 // limited to one.
@@ -129,7 +129,7 @@ namespace QUARORIO.CP.Validation
 
                 // The same message template is filled in with a fragment for the hotfolder type;
                 // every non-Smart special type gets the job ticket fragment.
-                if (iHotfolder.HotfolderType == HotfolderType.Smart)
+                if (iHotfolder.HotfolderType == HotfolderType.SmartHotfolder)
                 {
                     lError.Description = string.Format(Resources.HotfolderDialog_SmartHotfolder_NumberOfWorkflowsValidationMessage, Resources.HotfolderDialog_SmartHotfolder_NumberOfWorkflowsValidation_SmartPart);
                 }

@@ -62,7 +62,7 @@ namespace QUARORIO.CP.Validation
                 bool useScalingLongEdge = false;
                 bool usePercentageScalingLongEdge = false;
 
-                if (iWorkflow.ImageProcessSettings.CurrentScalingUnit == ScalingUnit.Percentage)
+                if (iWorkflow.ImageProcessSettings.CurrentScalingUnit == ScalingUnit.Percent)
                 {
                     // A percentage of exactly 100 is no scaling, so it is not reported; for
                     // example, a long edge at 100 with the short edge at 50 still reports, as long
@@ -70,7 +70,7 @@ namespace QUARORIO.CP.Validation
                     usePercentageScalingLongEdge = (iWorkflow.ImageProcessSettings.UsePercentageScalingLongEdge && iWorkflow.ImageProcessSettings.PercentageScalingLongEdge != 100) ||
                                                     (iWorkflow.ImageProcessSettings.UsePercentageScalingShortEdge && iWorkflow.ImageProcessSettings.PercentageScalingShortEdge != 100);
                 }
-                else if (iWorkflow.ImageProcessSettings.CurrentScalingUnit == ScalingUnit.Millimetre)
+                else if (iWorkflow.ImageProcessSettings.CurrentScalingUnit == ScalingUnit.mm)
                 {
                     // In millimetres, turning on either edge counts as scaling, whatever value it
                     // has.

@@ -345,7 +345,7 @@ namespace QUARORIO.CP.Validation
                             if (lStandardDetail.ActivationStatus == ActivationStatus.OutOfSync)
                             {
                                 lError = new WorkflowPrinterError<Types.IWorkflowElement>(iWorkflow);
-                                lError.Rank = MsgRank.Information;
+                                lError.Rank = MsgRank.Info;
                                 lError.GroupID = UpdateGroup.Workflow;
                                 lError.Description = Localized.Resources.Properties.Resources.Dialogs_Workflow_InfoMsg_ActivateStandardFormat(lStandard.Name, lStandardDetail.Version, lPrinterName);
                                 iValidationResult.errors.Add(lError);
@@ -367,7 +367,7 @@ namespace QUARORIO.CP.Validation
                                 // from the standard. A standard profile with an empty
                                 // DotProofProfile cannot serve such a proof. If UsedProfile is not
                                 // an IMX, nothing is reported.
-                                if (iWorkflow.ColorManagementSettings.ColorProcess.TypeOfProfile == ProfileType.MX &&
+                                if (iWorkflow.ColorManagementSettings.ColorProcess.TypeOfProfile == ProfileType.MxProfile &&
                                     iWorkflow.ColorManagementSettings.ColorProcess.ProofType == 0)
                                 {
                                     ColorProcessStandard lColorProcessStandard = new ColorProcessStandard();
@@ -385,7 +385,7 @@ namespace QUARORIO.CP.Validation
                                 // This is the same rule for MXN colour processes. The printer is
                                 // reported when the standard's MXN profile has no dot-proof
                                 // profile.
-                                if (iWorkflow.ColorManagementSettings.ColorProcess.TypeOfProfile == ProfileType.MXN &&
+                                if (iWorkflow.ColorManagementSettings.ColorProcess.TypeOfProfile == ProfileType.MxnProfile &&
                                     iWorkflow.ColorManagementSettings.ColorProcess.ProofType == 0)
                                 {
                                     ColorProcessStandard lColorProcessStandard = new ColorProcessStandard();
@@ -473,7 +473,7 @@ namespace QUARORIO.CP.Validation
                             if (!string.IsNullOrEmpty(lPrinterProperties.Value.CalibrationSet.Calibration) && !System.IO.File.Exists(lPrinterProperties.Value.CalibrationSet.Calibration))
                             {
                                 lError = new WorkflowPrinterError<Types.IWorkflowElement>(iWorkflow);
-                                lError.Rank = MsgRank.Information;
+                                lError.Rank = MsgRank.Info;
                                 lError.GroupID = UpdateGroup.Workflow;
                                 lError.Description = string.Format(Localized.Resources.Properties.Resources.ErrMsg_CaliNotExist, lPrinterName, lPrinterProperties.Value.CalibrationSet.Calibration);
                                 iValidationResult.errors.Add(lError);
@@ -619,7 +619,7 @@ namespace QUARORIO.CP.Validation
                             lError.Description = string.Format(Localized.Resources.Properties.Resources.WrnMsg_NoValidPrinterICC, lPrinterName, lPrinterProperties.Value.CalibrationSet.PrinterICC);
                             iValidationResult.errors.Add(lError);
                         }
-                        else if (!_profileInfo.OutParams.IsValid || _profileInfo.OutParams.TypeOfProfile == ProfileType.MX)
+                        else if (!_profileInfo.OutParams.IsValid || _profileInfo.OutParams.TypeOfProfile == ProfileType.MxProfile)
                         {
                             lError = new WorkflowPrinterError<Types.IWorkflowElement>(iWorkflow);
                             lError.Rank = MsgRank.Warning;
@@ -651,14 +651,14 @@ namespace QUARORIO.CP.Validation
         {
             bool hasErrors = false;
 
-            IMX lMX = lPrinterProperties.Value.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MX) as IMX;
-            IMX lMXWFCM = iWorkflow.ColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MX) as IMX;
+            IMX lMX = lPrinterProperties.Value.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxProfile) as IMX;
+            IMX lMXWFCM = iWorkflow.ColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxProfile) as IMX;
 
-            IMXN lMXN = lPrinterProperties.Value.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MXN) as IMXN;
-            IMXN lMXNWFCM = iWorkflow.ColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MXN) as IMXN;
+            IMXN lMXN = lPrinterProperties.Value.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
+            IMXN lMXNWFCM = iWorkflow.ColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
 
-            IICC lICC = lPrinterProperties.Value.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICC) as IICC;
-            IICC lICCWFCM = iWorkflow.ColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICC) as IICC;
+            IICC lICC = lPrinterProperties.Value.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
+            IICC lICCWFCM = iWorkflow.ColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
 
             // The detailed profile comparison runs only when the workflow has no proof standard.
             // With a proof standard, only proof type and standard name are compared.

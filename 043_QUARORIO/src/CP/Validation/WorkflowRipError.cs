@@ -27,7 +27,7 @@ namespace QUARORIO.CP.Validation
       if (iItem is IWorkflow)
       {
         _id = Guid.Empty;
-        _description = Properties.Resources.WorkFlowRipErrorDescription;
+        _description = Localized.Resources.Properties.Resources.WorkFlowRipErrorDescription;
         _groupID = UpdateGroup.MsgRenderingAllocation;
         // Starts at Info rank; the validator raises it to Error or Warning after construction
         // where the check calls for it.

@@ -146,7 +146,7 @@ namespace QUARORIO.CP.Validation
           {
             _error = new WorkflowRipError<IWorkflowElement>(iWorkflow);
             _error.Rank = MsgRank.Error;
-            _error.Description = string.Format(Properties.Resources.CmykChannelsUsingSameAngle);
+            _error.Description = string.Format(Localized.Resources.Properties.Resources.CmykChannelsUsingSameAngle);
             iValidationResult.errors.Add(_error);
 
             // Only the first repeated angle is reported, e.g. angles 15, 75, 15, 45 give one error
@@ -178,7 +178,7 @@ namespace QUARORIO.CP.Validation
               // This error keeps the Info rank set by the error constructor, unlike the CMYK case
               // which is raised to Error.
               _error = new WorkflowRipError<IWorkflowElement>(iWorkflow);
-              _error.Description = string.Format(Properties.Resources.SpotColorChannelsUsingSameAngle);
+              _error.Description = string.Format(Localized.Resources.Properties.Resources.SpotColorChannelsUsingSameAngle);
               iValidationResult.errors.Add(_error);
 
               break;
@@ -212,7 +212,7 @@ namespace QUARORIO.CP.Validation
           WorkflowRipError<IWorkflowElement> _error = new WorkflowRipError<IWorkflowElement>(iWorkflow);
           _error.Rank = MsgRank.Error;
           _error.GroupID = UpdateGroup.MsgRenderingAllocation;
-          _error.Description = Properties.Resources.DotProofValidator_ScreenSetRequired;
+          _error.Description = Localized.Resources.Properties.Resources.DotProofValidator_ScreenSetRequired;
 
           lValidationResult.errors.Add(_error);
           // Stops after one error so several matching filters do not add duplicates.
@@ -261,7 +261,7 @@ namespace QUARORIO.CP.Validation
             var error = new WorkflowRipError<IWorkflowElement>(workflow);
             error.Rank = MsgRank.Error;
             error.GroupID = UpdateGroup.MsgColorManagementInfo;
-            error.Description = Properties.Resources.ErrMsg_PreProcessing_BPCFalseCombination;
+            error.Description = Localized.Resources.Properties.Resources.ErrMsg_PreProcessing_BPCFalseCombination;
 
             validationResult.errors.Add(error);
         }
@@ -291,7 +291,7 @@ namespace QUARORIO.CP.Validation
       // Preprocesses not in use are ignored, so they never cause a mixed result.
       if (preprocess.InUse)
       {
-        if (preprocess.RenderingIntent == ICCRenderingIntent.RI_BLACKPOINT_COMPENSATION)
+        if (preprocess.RenderingIntent == ICCRenderingIntent.icRelativeColorimetricWithBPC)
         {
           _hasBlackPointConversation = true;
         }
@@ -331,7 +331,7 @@ namespace QUARORIO.CP.Validation
           // Reported as a warning, not an error, so it does not carry Error rank.
           _error.Rank = MsgRank.Warning;
           _error.GroupID = UpdateGroup.MsgRenderingAllocation;
-          _error.Description = Properties.Resources.WrnMsg_1bitCreatorForOpenColor;
+          _error.Description = Localized.Resources.Properties.Resources.WrnMsg_1bitCreatorForOpenColor;
 
           lValidationResult.errors.Add(_error);
           break;

@@ -28,7 +28,7 @@ namespace QUARORIO.CP.Validation
       if (iItem is IWorkflow)
       {
         _id = Guid.Empty;
-        _description = Properties.Resources.TwoInputScreenChannelsUsingSameAngle;
+        _description = Localized.Resources.Properties.Resources.TwoInputScreenChannelsUsingSameAngle;
         _groupID = UpdateGroup.MsgScreenInfo;
         // Info rank; the screen info validator adds it without changing the rank.
         _msgRank = MsgRank.Info;

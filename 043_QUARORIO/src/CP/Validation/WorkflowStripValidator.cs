@@ -172,7 +172,7 @@ namespace QUARORIO.CP.Validation
 
 									// An undefined input colour space means image strips cannot be
 									// used for this proof colour domain.
-									if (profileInfo.OutParams.MxInfo.InputCS == ColorSpace.Undefined)
+									if (profileInfo.OutParams.MxInfo.InputCS == ColorSpace.csUnknown)
 									{
 										var valErrStrip = new StripError<IWorkflowElement>(iWorkflowElement);
 										valErrStrip.Rank = MsgRank.Show;
@@ -183,7 +183,7 @@ namespace QUARORIO.CP.Validation
 
 								}
 								break;
-							case ProfileType.ICC:
+							case ProfileType.ICCProfile:
 								{
 									if (strip.TypeOfStrip == StripType.ValidationInternal)
 									{
@@ -212,7 +212,7 @@ namespace QUARORIO.CP.Validation
 											return QuarorioResultFactory.GetErrorFromException(new ArgumentNullException());
 										}
 
-										if (profileInfoIcc.OutParams.IccInfo.CS == ColorSpace.Undefined)
+										if (profileInfoIcc.OutParams.IccInfo.CS == ColorSpace.csUnknown)
 										{
 											var valErrStrip = new StripError<IWorkflowElement>(iWorkflowElement);
 											valErrStrip.Rank = MsgRank.Show;
@@ -225,7 +225,7 @@ namespace QUARORIO.CP.Validation
 
 								}
 								break;
-							case ProfileType.MxN:
+							case ProfileType.MxnProfile:
 								{
 									if (strip.TypeOfStrip == StripType.ValidationInternal && !_productInfo.IsLicenseAvailable(Licenses.AllowLicenceForOpenColor))
 									{
@@ -256,7 +256,7 @@ namespace QUARORIO.CP.Validation
 											return QuarorioResultFactory.GetErrorFromException(new ArgumentNullException());
 										}
 
-										if (profileInfoMxn.OutParams.IccInfo.CS == ColorSpace.Undefined)
+										if (profileInfoMxn.OutParams.IccInfo.CS == ColorSpace.csUnknown)
 										{
 											var valErrStrip = new StripError<IWorkflowElement>(iWorkflowElement);
 											valErrStrip.Rank = MsgRank.Show;
@@ -274,7 +274,7 @@ namespace QUARORIO.CP.Validation
 						// different profile, because the wrapper is shared.
 						switch (kvp.Value.RelatedColorProcess.TypeOfProfile)
 						{
-							case ProfileType.ICC:
+							case ProfileType.ICCProfile:
 								{
 									var icc = kvp.Value.RelatedColorProcess.UsedProfile as IICC;
 									var profileInfoIcc = _profileInfo;
@@ -302,7 +302,7 @@ namespace QUARORIO.CP.Validation
 								}
 								break;
 
-							case ProfileType.MxN:
+							case ProfileType.MxnProfile:
 								{
 									var mxn = kvp.Value.RelatedColorProcess.UsedProfile as IMXN;
 									var profileInfoMxn = _profileInfo;
@@ -471,7 +471,7 @@ namespace QUARORIO.CP.Validation
 											if (!strippMeasDevId.Equals(Guid.Empty) && _stripPool.GetStripByName(strip.Name, strippMeasDevId) == null)
 											{
 												var warningMsgStripMeasDev = new StripError<IWorkflowElement>(iWorkflowElement);
-												warningMsgStripMeasDev.Rank = MsgRank.Warn;
+												warningMsgStripMeasDev.Rank = MsgRank.Warning;
 												warningMsgStripMeasDev.Description = String.Format(Resources.WrnMsg_WFImageStripNotSupportedByAllInstalledPrinterMD, strip.Name);
 												valResults.errors.Add(warningMsgStripMeasDev);
 											}
@@ -501,7 +501,7 @@ namespace QUARORIO.CP.Validation
 							if (wf.ColorManagementSettings.ProofStandardID == Guid.Empty)
 							{
 								var stripWarnError = new StripError<IWorkflowElement>(iWorkflowElement);
-								stripWarnError.Rank = MsgRank.Warn;
+								stripWarnError.Rank = MsgRank.Warning;
 								stripWarnError.Description = Resources.WrnMsg_WFImageStripsCustomStandardHasNotDefaultStrip;
 								valResults.errors.Add(stripWarnError);
 							}
@@ -566,7 +566,7 @@ namespace QUARORIO.CP.Validation
 			{
 				relatedColorProcess = printerProps.RelatedColorProcess;
 				// ISO Norm is enabled only in case 'ISONormVersion' is different than NONE (-1)
-				if (relatedColorProcess != null && relatedColorProcess.ISONormVersion != ISONormVersion.None)
+				if (relatedColorProcess != null && relatedColorProcess.ISONormVersion != QUARORIO.Types.Enums.ISONormVersionEnum.None)
 				{
 					//loop trough all the strips used in workflow
 					foreach (IStrip stp in strips)
@@ -597,7 +597,7 @@ namespace QUARORIO.CP.Validation
 							openColorControlStripEnabled = true;
 						// The open-colour warning is cleared only while the current printer uses
 						// an MxN profile.
-						if (openColorControlStripEnabled && relatedColorProcess.TypeOfProfile == ProfileType.MxN)
+						if (openColorControlStripEnabled && relatedColorProcess.TypeOfProfile == ProfileType.MxnProfile)
 							openColorControlStripNotActiveWarningNeed = false;
 					}
 				}
@@ -610,7 +610,7 @@ namespace QUARORIO.CP.Validation
 				{
 					// suggest to the user to enable CMYK Control Strip for ISO Workflows
 					var stripWarnError = new StripError<IWorkflowElement>(wf);
-					stripWarnError.Rank = MsgRank.Warn;
+					stripWarnError.Rank = MsgRank.Warning;
 					stripWarnError.Description = String.Format(Resources.WrnMsg_CmykControlStripNotEnabled);
 					valResults.errors.Add(stripWarnError);
 					cmykControlStripNotActiveWarningNeed = false;
@@ -622,17 +622,17 @@ namespace QUARORIO.CP.Validation
 				{
 					// suggest to the user to enable Spot Color Control Strip for QUARORIO ColorProof DeviceProfiles
 					var stripWarnError = new StripError<IWorkflowElement>(wf);
-					stripWarnError.Rank = MsgRank.Warn;
+					stripWarnError.Rank = MsgRank.Warning;
 					stripWarnError.Description = String.Format(Resources.WrnMsg_WFSpotColorControlStripNotEnabled);
 					valResults.errors.Add(stripWarnError);
 					spotColorControlStripNotActiveWarningNeed = false;
 				}
 
-				if (openColorControlStripNotActiveWarningNeed && relatedColorProcess.TypeOfProfile == ProfileType.MxN)
+				if (openColorControlStripNotActiveWarningNeed && relatedColorProcess.TypeOfProfile == ProfileType.MxnProfile)
 				{
 					// suggest to the user to enable Open Color Control Strip for Open Color workflows
 					var stripWarnError = new StripError<IWorkflowElement>(wf);
-					stripWarnError.Rank = MsgRank.Warn;
+					stripWarnError.Rank = MsgRank.Warning;
 					stripWarnError.Description = String.Format(Resources.WrnMsg_WFOpenColorControlStripNotEnabled);
 					valResults.errors.Add(stripWarnError);
 					openColorControlStripNotActiveWarningNeed = false;

@@ -225,21 +225,21 @@ namespace QUARORIO.Workflow.Validator
                     Type TypeOfValidator = validator.GetType();
                     // Validators in any group other than these three, such as All, are never added
                     // to a list and so never run from here.
-                    if (validator.Group == Validatorgroup.IHotfolders)
+                    if (validator.Group == Validatorgroup.Hotfolder)
                     {
                         if (!_hotfolderValidatorCollection.ContainsKey(TypeOfValidator))
                         {
                             _hotfolderValidatorCollection.Add(TypeOfValidator, item);
                         }
                     }
-                    else if (validator.Group == Validatorgroup.IWorkflows)
+                    else if (validator.Group == Validatorgroup.Workflow)
                     {
                         if (!_workflowValidatorCollection.ContainsKey(TypeOfValidator))
                         {
                             _workflowValidatorCollection.Add(TypeOfValidator, item);
                         }
                     }
-                    else if (validator.Group == Validatorgroup.NestingTemplates)
+                    else if (validator.Group == Validatorgroup.NestingTemplate)
                     {
                         if (!_nestingTemplateValidatorCollection.ContainsKey(TypeOfValidator))
                         {

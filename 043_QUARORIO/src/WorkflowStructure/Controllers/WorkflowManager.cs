@@ -643,7 +643,7 @@ namespace QUARORIO.WorkflowStructure.Controllers
                 IQuarorioResult ret = _cpSystem.SystemDB.DBGUI.SetWorkflowProtocolEntry(_currentImportWorkflow, QuarorioResultFactory.GetSuccess(message), DateTime.Now);
                 if(!ret.Succeeded)
                 {
-                    QuarorioResultLogging.Log(ret);
+                    QuarorioResultLogging.Log(ret, global::BasicTools.Logging.ColorProofProductThread.Workflow);
                 }
             }
         }
@@ -1024,9 +1024,9 @@ namespace QUARORIO.WorkflowStructure.Controllers
 
                 // The colour process must hold one Mx, one Icc and one Mx_Not profile. First
                 // throws when any of them is missing.
-                IMX printerCurrentMX = wfPrinterProps.RelatedColorProcess.Profiles.First(new Func<IProfileBase, bool>((item) => { return item.ProfileType == ProfileType.Mx; })) as IMX;
-                IICC printerCurrentICC = wfPrinterProps.RelatedColorProcess.Profiles.First(new Func<IProfileBase, bool>((item) => { return item.ProfileType == ProfileType.Icc; })) as IICC;
-                IMXN printerCurrentMXN = wfPrinterProps.RelatedColorProcess.Profiles.First(new Func<IProfileBase, bool>((item) => { return item.ProfileType == ProfileType.Mx_Not; })) as IMXN;
+                IMX printerCurrentMX = wfPrinterProps.RelatedColorProcess.Profiles.First(new Func<IProfileBase, bool>((item) => { return item.ProfileType == ProfileType.MxProfile; })) as IMX;
+                IICC printerCurrentICC = wfPrinterProps.RelatedColorProcess.Profiles.First(new Func<IProfileBase, bool>((item) => { return item.ProfileType == ProfileType.ICCProfile; })) as IICC;
+                IMXN printerCurrentMXN = wfPrinterProps.RelatedColorProcess.Profiles.First(new Func<IProfileBase, bool>((item) => { return item.ProfileType == ProfileType.MxnProfile; })) as IMXN;
 
                 // Only one profile kind is applied. MX is checked first, then ICC, then MXN, and
                 // the chosen kind becomes the only one in use.
@@ -1057,7 +1057,7 @@ namespace QUARORIO.WorkflowStructure.Controllers
                         ((IProfileBase)printerCurrentMX).InUse = true;
                         ((IProfileBase)printerCurrentICC).InUse = false;
                         ((IProfileBase)printerCurrentMXN).InUse = false;
-                        wfPrinterProps.RelatedColorProcess.TypeOfProfile = ProfileType.Mx;
+                        wfPrinterProps.RelatedColorProcess.TypeOfProfile = ProfileType.MxProfile;
                         isDetached = true;
                     }
                 }
@@ -1086,7 +1086,7 @@ namespace QUARORIO.WorkflowStructure.Controllers
                         ((IProfileBase)printerCurrentMX).InUse = false;
                         ((IProfileBase)printerCurrentICC).InUse = true;
                         ((IProfileBase)printerCurrentMXN).InUse = false;
-                        wfPrinterProps.RelatedColorProcess.TypeOfProfile = ProfileType.Icc;
+                        wfPrinterProps.RelatedColorProcess.TypeOfProfile = ProfileType.ICCProfile;
                         isDetached = true;
                     }
                 }
@@ -1117,7 +1117,7 @@ namespace QUARORIO.WorkflowStructure.Controllers
                         ((IProfileBase)printerCurrentMX).InUse = false;
                         ((IProfileBase)printerCurrentICC).InUse = false;
                         ((IProfileBase)printerCurrentMXN).InUse = true;
-                        wfPrinterProps.RelatedColorProcess.TypeOfProfile = ProfileType.Mx_Not;
+                        wfPrinterProps.RelatedColorProcess.TypeOfProfile = ProfileType.MxnProfile;
                         isDetached = true;
                     }
                 }

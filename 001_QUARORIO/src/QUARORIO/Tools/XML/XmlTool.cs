@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Xml;
 
 namespace QUARORIO.Tools.XML
@@ -25,7 +26,7 @@ namespace QUARORIO.Tools.XML
 			return node.Name;
 		}
 
-		public static XmlNode GetXmlNode( XmlNode xmlRoot, string xmlPath ) {
+		public static XmlNode GetXmlNode( this XmlNode xmlRoot, string xmlPath ) {
 			if ( xmlRoot == null )
 				return null;
 
@@ -69,7 +70,7 @@ namespace QUARORIO.Tools.XML
 			return resultNode;
 		}
 
-		public static String GetXmlNodeString( XmlNode xmlRoot, string xmlPath )
+		public static String GetXmlNodeString( this XmlNode xmlRoot, string xmlPath )
 		{
 			XmlNode pNode = GetXmlNode( xmlRoot,xmlPath );
 			string resString = "";
@@ -166,7 +167,7 @@ namespace QUARORIO.Tools.XML
 			}
 		}
 
-		public static XmlNode CreateXmlNodeAlways( XmlNode xmlRoot, string xmlPath ) {
+		public static XmlNode CreateXmlNodeAlways( this XmlNode xmlRoot, string xmlPath ) {
 			return CreateXmlNodeAlways( xmlRoot.OwnerDocument, xmlRoot, xmlPath );
 		}
 
@@ -283,7 +284,7 @@ namespace QUARORIO.Tools.XML
 			return retNode;
 		}			
 
-		public static string ReadXmlNode( XmlNode xmlRoot, string xmlPath )
+		public static string ReadXmlNode( this XmlNode xmlRoot, string xmlPath )
 		{
 			string strValue = string.Empty;
 
@@ -359,9 +360,9 @@ namespace QUARORIO.Tools.XML
 			return arr;
 		}
 
-		public static ArrayList ReadXmlNodeArray( XmlNode xmlRoot, string name )
+		public static List<string> ReadXmlNodeArray( XmlNode xmlRoot, string name )
 		{
- 			ArrayList arr = new ArrayList();
+ 			List<string> arr = new List<string>();
 			
 			if ( xmlRoot.HasChildNodes )
 				for ( int j = 0; j < xmlRoot.ChildNodes.Count; j++ )
@@ -373,8 +374,8 @@ namespace QUARORIO.Tools.XML
 			return arr;
 		}
 
-		public static ArrayList ReadXmlNodeArrayXml( XmlNode xmlRoot, string name ){
- 			ArrayList arr = new ArrayList();
+		public static List<string> ReadXmlNodeArrayXml( XmlNode xmlRoot, string name ){
+ 			List<string> arr = new List<string>();
 			if ( xmlRoot.HasChildNodes )
 				for ( int j = 0; j < xmlRoot.ChildNodes.Count; j++ )
 					if ( xmlRoot.ChildNodes[j].Name == name )
@@ -385,7 +386,7 @@ namespace QUARORIO.Tools.XML
 			return arr;
 		}
 				
-		public static bool ReadXmlNodeBool( XmlNode xmlRoot, string xmlPath, bool defValue )
+		public static bool ReadXmlNodeBool( this XmlNode xmlRoot, string xmlPath, bool defValue )
 		{
 			string strValue = ReadXmlNode( xmlRoot,xmlPath );
 			if( strValue == null )
@@ -427,7 +428,7 @@ namespace QUARORIO.Tools.XML
 			}
 		}
 
-		public static int ReadXmlNodeInt( XmlNode xmlRoot, string xmlPath, int defValue )
+		public static int ReadXmlNodeInt( this XmlNode xmlRoot, string xmlPath, int defValue )
 		{
 			string strValue = ReadXmlNode( xmlRoot, xmlPath );
 			if( strValue == null )
@@ -458,7 +459,7 @@ namespace QUARORIO.Tools.XML
 			}
 		}
 
-		public static Double ReadXmlNodeDouble( XmlNode xmlRoot, string xmlPath, double defValue )
+		public static Double ReadXmlNodeDouble( this XmlNode xmlRoot, string xmlPath, double defValue )
 		{
 			string strValue = ReadXmlNode( xmlRoot, xmlPath );
 			if( strValue == null )
@@ -516,7 +517,7 @@ namespace QUARORIO.Tools.XML
 			return true;
 		}
 
-		public static bool WriteXmlNode( XmlNode xmlRoot, string xmlPath, string xmlValue ) {
+		public static bool WriteXmlNode( this XmlNode xmlRoot, string xmlPath, string xmlValue ) {
 			return WriteXmlNode( xmlRoot.OwnerDocument, xmlRoot, xmlPath, xmlValue );
 		}
 

@@ -50,6 +50,15 @@ namespace CPTools.Pools.Updates
         }
 
         /// <summary>
+        /// Stores the found items in the update item pool, so they are offered until installed.
+        /// </summary>
+        protected void SyncUpdateEntityPool(List<SelectUpdatesDialogItem> items)
+        {
+            foreach (var item in items)
+                _env.EntityUpdateItemPool.UpdateEntityUpdateItemPool(item);
+        }
+
+        /// <summary>
         /// The source used when none is given; none by default.
         /// </summary>
         public virtual string GetDefaultSource()

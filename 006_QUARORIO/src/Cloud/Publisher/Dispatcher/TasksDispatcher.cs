@@ -9,8 +9,8 @@ using CPTools.Pools.Interfaces;
 namespace QUARORIO.Cloud.Publisher.Dispatcher
 {
     /// <summary>
-    /// Works off its tasks on a thread of its own: on every tick of <see cref="Timer"/> each queued
-    /// task is processed once, in the order it was added. A task with a final result leaves the queue,
+    /// Works off its tasks on a thread of its own: every second (and when a task is added) each
+    /// queued task is processed once, in the order it was added. A task with a final result leaves the queue,
     /// a timer task stays until it is unregistered. An exception ends the task with TaskError.
     /// </summary>
     [Log("Dispatcher")]
@@ -24,22 +24,14 @@ namespace QUARORIO.Cloud.Publisher.Dispatcher
         private volatile bool _enabled;
 
         /// <param name="isBackground">true: the worker thread does not keep the program alive at exit</param>
-        public TasksDispatcher(bool isBackground = false)
+        public TasksDispatcher(bool isBackground)
         {
             _isBackground = isBackground;
-            Timer = new System.Timers.Timer(1000) { AutoReset = true };
-            Timer.Elapsed += (s, e) => _wake.Set();
+            _timer = new System.Timers.Timer(1000) { AutoReset = true };
+            _timer.Elapsed += (s, e) => _wake.Set();
         }
 
-        /// <summary>
-        /// Ticks the passes; its Interval is the time between two passes.
-        /// </summary>
-        public System.Timers.Timer Timer { get; }
-
-        /// <summary>
-        /// ms paused between two tasks of one pass.
-        /// </summary>
-        public int WaitingTime { get; set; }
+        private readonly System.Timers.Timer _timer;
 
         public bool Enabled
         {
@@ -59,25 +51,16 @@ namespace QUARORIO.Cloud.Publisher.Dispatcher
                     _worker.Start();
                 }
             }
-            Timer.Start();
+            _timer.Start();
             _wake.Set();
         }
 
         public void Stop()
         {
             _enabled = false;
-            Timer.Stop();
+            _timer.Stop();
             // wakes the worker so it ends; a task running now is finished first
             _wake.Set();
-        }
-
-        /// <summary>
-        /// Drops every queued task.
-        /// </summary>
-        public void Reset()
-        {
-            lock (_lock)
-                _tasks.Clear();
         }
 
         public void AddTask(Task task)
@@ -162,8 +145,6 @@ namespace QUARORIO.Cloud.Publisher.Dispatcher
                     }
                     if (task.IsFinished && !(task is TimerTask))
                         UnregisterTask(task);
-                    if (WaitingTime > 0)
-                        Thread.Sleep(WaitingTime);
                 }
             }
         }

@@ -33,7 +33,7 @@ namespace CPTools.Controller.EntityChange
         /// </summary>
         /// <param name="factory">Controller factory</param>
         internal EntityChangeControllerUI(ControllerFactory factory)
-            : base(factory, DialogAccessLevel.AllAccess, false)
+            : base(factory, DialogAccessLevel.FullAccess, false)
         {
         }
 

@@ -16,7 +16,6 @@ namespace CPTools.Controller.LogsProcessing
   using QUARORIO.CPTypes.ProductInfo;
   using QUARORIO.Localized.Resources.Properties;
 
-  using Tool = CPTools.Controller.LogsProcessing.Tool;
 
   /// <summary>
   /// Encapsulates a behavior needed to manage About dialog content.

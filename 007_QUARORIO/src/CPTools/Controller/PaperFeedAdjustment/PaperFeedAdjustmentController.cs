@@ -526,13 +526,13 @@ namespace CPTools.Controller.PaperFeedAdjustment
 
         private void OnProcessFinished(string message)
         {
-            OnProcessChanged(new IterationStatusArgs() { Message = message, ProgressBarType = ProgressBarType.None, IterationFinished = true });
+            OnProcessChanged(new IterationStatusArgs() { Message = message, ProgressBarType = ProgressBarType.NoProgress, IterationFinished = true });
         }
 
         private void OnProcessChanged(Exception ex)
         {
             Trace(ex, "OnProcessChanged");
-            OnProcessChanged(new IterationStatusArgs() { Message = ex.Message, ProgressBarType = ProgressBarType.None });
+            OnProcessChanged(new IterationStatusArgs() { Message = ex.Message, ProgressBarType = ProgressBarType.NoProgress });
         }
 
         private void OnProcessChanged(IterationStatusArgs e)
@@ -938,7 +938,7 @@ namespace CPTools.Controller.PaperFeedAdjustment
             }
 
             // find appropriate chart
-            List<ChartDataXMLEntry> chartList = _cpSystem.SystemPools.ChartsRepository.Get(ChartType.PaperFeedAdjustment);
+            List<ChartDataXMLEntry> chartList = _cpSystem.SystemPools.ChartsRepository.Get(ChartType.PaperFeedAdjust);
             // Only the chart with this exact name is used, compared without regard to case. If
             // more than one matches, the first one is taken.
             chartList = chartList.FindAll(c => c.Name.Equals("QUARORIO_Paper_Feed_Adjustment_Strip_V1_Epson-ILS30", StringComparison.InvariantCultureIgnoreCase));

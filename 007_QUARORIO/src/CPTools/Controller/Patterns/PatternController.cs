@@ -94,7 +94,7 @@ namespace CPTools.Controller.Patterns
         /// Pattern Controller constructor
         /// </summary>
         /// <param name="factory">Controller factory</param>
-        internal PatternController(ControllerFactory factory) : base(factory, DialogAccessLevel.AllAccess, false) { }
+        internal PatternController(ControllerFactory factory) : base(factory, DialogAccessLevel.FullAccess, false) { }
 
         #endregion Constructors
         #region properties

@@ -73,10 +73,10 @@ namespace CPTools.Controller.Upload
 
         switch (this.Model.EntityType)
         {
-          case GUIControlingType.Standard:
+          case GUIControlingType.standard:
             CPSystem.EntityUpdate.UploadController.StartStandardUpload(Model.UploadUserName, Model.UploadPassword, Model.SelectedStandards);
             break;
-          case GUIControlingType.SpotColor:
+          case GUIControlingType.spotColor:
             CPSystem.EntityUpdate.UploadController.StartSpotUpload(Model.UploadUserName, Model.UploadPassword, Model.SelectedSpotColors);
             break;
           default:
@@ -159,17 +159,17 @@ namespace CPTools.Controller.Upload
       {
         switch (entity.Key)
         {
-          case GUIControlingType.Paper:
+          case GUIControlingType.paper:
             FillModelWithPapers(entity.Value);
             break;
           case GUIControlingType.Caliberation:
             FillModelWithCaliContainer(entity.Value);
             break;
 
-          case GUIControlingType.SpotColor:
+          case GUIControlingType.spotColor:
             FillModelWithSpotcolor(entity.Value);
             break;
-          case GUIControlingType.Standard:
+          case GUIControlingType.standard:
             FillModelWithStandard(entity.Value);
             break;
         } 

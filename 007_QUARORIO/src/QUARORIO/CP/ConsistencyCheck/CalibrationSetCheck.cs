@@ -101,13 +101,13 @@ namespace QUARORIO.CP.ConsistencyCheck
         {
             foreach (var info in ConvertResult(entityID, tag, result))
             {
-                if (result.ResultType == QuarorioResultType.Warning)
+                if (result.ResultType == QuarorioResultType.UnspecWarning)
                     info.TargetType = ItemTargetType.Database;
                 else if (isQuarorio)
                 {
                     info.TargetType = ItemTargetType.QUARORIO;
-                    if (result.Result is Tools.QuarorioResult.InvalidFileResultArg)
-                        info.RelatedFile = (result.Result as Tools.QuarorioResult.InvalidFileResultArg).Filename;
+                    if (result.Result is QUARORIO.Tools.QuarorioResult.InvalidFileResultArg)
+                        info.RelatedFile = (result.Result as QUARORIO.Tools.QuarorioResult.InvalidFileResultArg).Filename;
                 }
                 else
                 {

@@ -72,18 +72,18 @@ namespace QUARORIO.CP.ConsistencyCheck
                 doc.Load(path);
                 // Walks the "chart" siblings from the first match and stops at the first sibling
                 // with another name; any nodes after that are not checked.
-                System.Xml.XmlNode node = Tools.XML.XmlTool.GetXmlNode(doc.DocumentElement, "chart");
+                System.Xml.XmlNode node = QUARORIO.Tools.XML.XmlTool.GetXmlNode(doc.DocumentElement, "chart");
 
                 while (node != null && node.Name == "chart")
                 {
                     int errors = 0;
                     ItemCount++;
-                    string name = Tools.XML.XmlTool.ReadXmlNode(node, "name");
-                    bool active = Tools.XML.XmlTool.ReadXmlNodeBool(node, "isActive", true);
+                    string name = QUARORIO.Tools.XML.XmlTool.ReadXmlNode(node, "name");
+                    bool active = QUARORIO.Tools.XML.XmlTool.ReadXmlNodeBool(node, "isActive", true);
 
                     OnProgressChangedWithItemCount();
                     //check for chart file
-                    string entryPath = Tools.XML.XmlTool.ReadXmlNode(node, "filepath");
+                    string entryPath = QUARORIO.Tools.XML.XmlTool.ReadXmlNode(node, "filepath");
                     path = string.Empty;
                     Environment.GetCompletePath(entryPath, ref path);
                     // Non-short-circuit &, but both sides are plain bools, so the result equals
@@ -98,7 +98,7 @@ namespace QUARORIO.CP.ConsistencyCheck
                         errors++;
                     }
                     //check for template
-                    entryPath = Tools.XML.XmlTool.ReadXmlNode(node, "template");
+                    entryPath = QUARORIO.Tools.XML.XmlTool.ReadXmlNode(node, "template");
                     path = string.Empty;
                     Environment.GetCompletePath(entryPath, ref path);
                     // An empty resolved template path counts as "not defined" even for inactive

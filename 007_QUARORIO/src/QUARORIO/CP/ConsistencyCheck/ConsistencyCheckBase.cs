@@ -12,7 +12,7 @@ namespace QUARORIO.CP.ConsistencyCheck
     /// This base class is used for checking and seaching inconsistencies in colorproof.
     /// </summary>
     [Log("DbCheck")]
-    public abstract class ConsistencyCheckBase : BasicTools.TraceBase<ConsistencyCheckBase>
+    public abstract class ConsistencyCheckBase : global::BasicTools.TraceBase<ConsistencyCheckBase>
     {
         #region local vars
         /// <summary>

@@ -34,7 +34,7 @@ namespace QUARORIO.CP.ConsistencyCheck
                 if (!System.IO.File.Exists(calibrationFile))
                 {
 
-                    string shortMsg = CPTools.Controller.Consistency.CheckConsistencyMessagesTools.GetShortMessage("{0} {1}", Resources.FileNotFound, calibrationFile);
+                    string shortMsg = global::CPTools.Controller.Consistency.CheckConsistencyMessagesTools.GetShortMessage("{0} {1}", Resources.FileNotFound, calibrationFile);
                     var details = new List<string> { string.Format("{0} {1}", Resources.FileNotFound, calibrationFile) };
                     ConsistencyInfoItem info = new ConsistencyInfoItem(items.ID, items, shortMsg, details, ItemTargetType.Global);
                     AddItem(info);

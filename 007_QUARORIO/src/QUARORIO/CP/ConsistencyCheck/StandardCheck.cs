@@ -5,7 +5,6 @@ using BasicTools.Logging;
 using QUARORIO.CP.Standard;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
-using QUARORIO.Tools.QuarorioResult;
 
 namespace QUARORIO.CP.ConsistencyCheck
 {

@@ -132,8 +132,8 @@ namespace QUARORIO.CP.Controller
                     // A standard detail blocks deactivation when it is active and either this set
                     // is its only set, or none of its other sets is active and outside the list
                     // being deactivated. Inactive details never block.
-                    if (stdDetailItem.CaliContainerIDs.Count == 1 && stdDetailItem.ActivationStatus != ActivationStatus.Inactive ||
-                        stdDetailItem.ActivationStatus != ActivationStatus.Inactive && !stdDetailItem.GetCaliContainerCollection(_cpSystem.SystemPools.CaliContainers).GetCaliContainers().Exists(x => !caliSets.Exists(y => y.ID == x.ID) && x.ActivationStatus != ActivationStatus.Inactive))
+                    if (stdDetailItem.CaliContainerIDs.Count == 1 && stdDetailItem.ActivationStatus != ActivationStatus.Deactivated ||
+                        stdDetailItem.ActivationStatus != ActivationStatus.Deactivated && !stdDetailItem.GetCaliContainerCollection(_cpSystem.SystemPools.CaliContainers).GetCaliContainers().Exists(x => !caliSets.Exists(y => y.ID == x.ID) && x.ActivationStatus != ActivationStatus.Deactivated))
                     {
                         problemsWithStandardDetails.Add(stdDetailItem);
                         continue;
@@ -141,10 +141,10 @@ namespace QUARORIO.CP.Controller
                     // This changes the detail's default set directly on the in-memory object, even
                     // though the caller only asked for references. It runs only for details that
                     // did not block above.
-                    if (stdDetailItem.ActivationStatus != ActivationStatus.Inactive && stdDetailItem.DefaultCaliContainerID == caliSetItem.ID)
+                    if (stdDetailItem.ActivationStatus != ActivationStatus.Deactivated && stdDetailItem.DefaultCaliContainerID == caliSetItem.ID)
                     {
                         // Set the default Cali Container to the first Cali Container which is active
-                        CaliContainer firstActiveCaliContainer = stdDetailItem.GetCaliContainerCollection(_cpSystem.SystemPools.CaliContainers).GetCaliContainers().FirstOrDefault(x => x.ActivationStatus != ActivationStatus.Inactive);
+                        CaliContainer firstActiveCaliContainer = stdDetailItem.GetCaliContainerCollection(_cpSystem.SystemPools.CaliContainers).GetCaliContainers().FirstOrDefault(x => x.ActivationStatus != ActivationStatus.Deactivated);
 
                         if (firstActiveCaliContainer != null)
                         {
@@ -182,13 +182,13 @@ namespace QUARORIO.CP.Controller
                     // A spot color detail that is inactive is skipped. A detail with several sets
                     // is skipped when some set outside the list is still active. Every other
                     // detail blocks, including an active detail whose only set is this one.
-                    if (scDetailItem.ActivationStatus == ActivationStatus.Inactive || scDetailItem.CaliContainerIDs.Count != 1)
+                    if (scDetailItem.ActivationStatus == ActivationStatus.Deactivated || scDetailItem.CaliContainerIDs.Count != 1)
                     {
-                        if (scDetailItem.ActivationStatus == ActivationStatus.Inactive)
+                        if (scDetailItem.ActivationStatus == ActivationStatus.Deactivated)
                         {
                             continue;
                         }
-                        if (scDetailItem.GetCaliContainerCollection(_cpSystem.SystemPools.CaliContainers).GetCaliContainers().Exists(x => !caliSets.Exists(y => y.ID == x.ID) && x.ActivationStatus != ActivationStatus.Inactive))
+                        if (scDetailItem.GetCaliContainerCollection(_cpSystem.SystemPools.CaliContainers).GetCaliContainers().Exists(x => !caliSets.Exists(y => y.ID == x.ID) && x.ActivationStatus != ActivationStatus.Deactivated))
                         {
                             continue;
                         }
@@ -250,7 +250,7 @@ namespace QUARORIO.CP.Controller
                 currentIndex++;
                 if (caliSet.ActivationStatus != activationStatus)
                 {
-                    if (activationStatus == ActivationStatus.Active)
+                    if (activationStatus == ActivationStatus.Activated)
                     {
                         // Activation goes through the entity update service. Only its result feeds
                         // the return value; deactivation cannot make this method return false.
@@ -266,7 +266,7 @@ namespace QUARORIO.CP.Controller
                     {
                         string message = string.Empty;
 
-                        if (activationStatus == ActivationStatus.Active)
+                        if (activationStatus == ActivationStatus.Activated)
                         {
                             message = String.Format(Resources.ActivateAllItems_ProgressBarMessage_CalibrationActivated, caliSet.Name);
                         }
@@ -383,7 +383,7 @@ namespace QUARORIO.CP.Controller
         {
             List<CaliContainer> calibrations = new List<CaliContainer>();
             list.ForEach(id => calibrations.Add(_cpSystem.SystemPools.CaliContainers.Get(id)));
-            calibrations.ForEach(cali => cali.ActivationStatus = QUARORIO.CPTypes.ActivationStatus.Inactive);
+            calibrations.ForEach(cali => cali.ActivationStatus = QUARORIO.CPTypes.ActivationStatus.Deactivated);
             _cpSystem.SystemPools.CaliContainers.Set(calibrations.ToArray());
         }
 
@@ -425,7 +425,7 @@ namespace QUARORIO.CP.Controller
             {
                 CaliContainer caliSet = _cpSystem.SystemPools.CaliContainers.Get(caliSetID);
 
-                if (caliSet != null && caliSet.ActivationStatus != ActivationStatus.Inactive && !caliSetsForDelete.Any(x => x.ID == caliSetID) && !caliSetsForDeactivation.Any(x => x.ID == caliSetID))
+                if (caliSet != null && caliSet.ActivationStatus != ActivationStatus.Deactivated && !caliSetsForDelete.Any(x => x.ID == caliSetID) && !caliSetsForDeactivation.Any(x => x.ID == caliSetID))
                 {
                     return true;
                 }

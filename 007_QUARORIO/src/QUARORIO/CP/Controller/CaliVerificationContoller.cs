@@ -18,7 +18,7 @@ namespace QUARORIO.CP.Controller
     /// logged, not thrown.
     /// </summary>
     [Log("Calibration")]
-    public class CaliVerificationContoller : BasicTools.TraceBase<CaliVerificationContoller>, ICaliVerificationController
+    public class CaliVerificationContoller : global::BasicTools.TraceBase<CaliVerificationContoller>, ICaliVerificationController
     {
         QUARORIO.CPTypes.System.ICPSystem _cpSystem = null;
 

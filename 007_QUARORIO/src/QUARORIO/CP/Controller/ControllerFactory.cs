@@ -19,6 +19,7 @@ using QUARORIO.BasicTools;
 using CPTools.Controller.AdminPassword;
 using CPTools.Controller.Job;
 using CPTools.Controller.LogsProcessing;
+using QUARORIO.CPTypes.Interfaces.Controller.LogsProcessing;
 using QUARORIO.CPTypes.Types;
 using CPTools.Controller.Patterns;
 using CPTools.Controller.PaperFeedAdjustment;
@@ -72,7 +73,7 @@ namespace QUARORIO.CP.Controller
         {
             // Every read of this property gives a new hotfolder controller, so state kept on one
             // instance is lost on the next access.
-            get { return new Hotfolder.HotfolderController(this); }
+            get { return new HotfolderController(this); }
         }
         
         public MenuActionController MenuActionController

@@ -283,7 +283,7 @@ namespace QUARORIO.CP.Controller
                     }
                     catch (Exception Ex)
                     {
-                        BasicTools.Logging.Logging.Log(Ex);
+                        global::BasicTools.Logging.Logging.Log(Ex);
                     }
                 }
             }

@@ -176,7 +176,7 @@ namespace QUARORIO.CP.Controller
                 {
                     hotfolderForMigration.Add(actHotfolder);
                 }
-                else if (actHotfolder.CurrentState == HotFolderState.OnHold)
+                else if (actHotfolder.CurrentState == HotFolderState.Hold)
                 {
                     hfRegularWithTrueAndHold.Add(actHotfolder);
                 }
@@ -240,7 +240,7 @@ namespace QUARORIO.CP.Controller
                     }
                     else 
                     {
-                        if (actHotfolder.CurrentState == HotFolderState.OnHold )
+                        if (actHotfolder.CurrentState == HotFolderState.Hold )
                         {
                             hfPrintersTrueHold.Add(actHotfolder);                            
                         }
@@ -457,7 +457,7 @@ namespace QUARORIO.CP.Controller
                             // Separators are trimmed so "X\" and "X" compare equal; on-hold smart
                             // hotfolders do not block.
                             if (!string.IsNullOrEmpty(actHfParent) && string.Equals(actHfParent.TrimEnd(Path.DirectorySeparatorChar), refHfParent.TrimEnd(Path.DirectorySeparatorChar), StringComparison.InvariantCultureIgnoreCase) &&
-                                actHotfolder.CurrentState != HotFolderState.OnHold)
+                                actHotfolder.CurrentState != HotFolderState.Hold)
                             {
                                 return false;
                             }

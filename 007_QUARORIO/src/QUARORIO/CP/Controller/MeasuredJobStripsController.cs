@@ -440,7 +440,7 @@ namespace QUARORIO.CP.Controller
 
                     switch (imageElement.ColorProcess.TypeOfProfile)
                     {
-                        case ProfileType.MXN:
+                        case ProfileType.MxnProfile:
                             {
                                 QUARORIO.CPTypes.ColorProcessing.IMXN imxn = imageElement.ColorProcess.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IMXN;
                                 // A dot-proof profile takes precedence over the contone profile.
@@ -452,7 +452,7 @@ namespace QUARORIO.CP.Controller
                                     profileName = System.IO.Path.GetFileNameWithoutExtension(imxn.ContoneProfile);
                                 break;
                             }
-                        case ProfileType.MX:
+                        case ProfileType.MxProfile:
                             {
                                 QUARORIO.CPTypes.ColorProcessing.IMX imx = imageElement.ColorProcess.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IMX;
                                 if (!string.IsNullOrEmpty(imx.DotProofProfile))
@@ -461,7 +461,7 @@ namespace QUARORIO.CP.Controller
                                     profileName = System.IO.Path.GetFileNameWithoutExtension(imx.ContoneProfile);
                                 break;
                             }
-                        case ProfileType.ICC:
+                        case ProfileType.ICCProfile:
                             {
                                 QUARORIO.CPTypes.ColorProcessing.IICC icc = imageElement.ColorProcess.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IICC;
                                 // For ICC, the name is set only when an input profile exists.

@@ -9,7 +9,7 @@ namespace QUARORIO.CP.Controller
     /// <summary>
     /// Edits the size assignments of a single paper type, which is set by Init.
     /// </summary>
-    internal class MediaSizeDialogController : DialogController, IMediaSizeDialogController
+    internal class MediaSizeDialogController : DialogController, IMediaSizeDialogController, Dialogs.Media.IPaperProperties
     {
         #region Variables
         private Guid _paperTypeID;

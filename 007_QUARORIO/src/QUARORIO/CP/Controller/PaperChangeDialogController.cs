@@ -154,7 +154,7 @@ namespace QUARORIO.CP.Controller
 
             _printerPaper = Pools.PrinterPaperPool.GetPrinterInstancePaper(
                 _printer.Media.PaperID, _printer.PrinterTypeID, _printerID);
-            _printerPaper.AccessRight = PrinterPaperAccessRight.Write;
+            _printerPaper.AccessRight = PrinterPaperAccessRight.ReadWrite;
 
             UpdatePrinterProperties();
 

@@ -395,7 +395,7 @@ namespace QUARORIO.CP.Controller
 
         public Dialogs.Media.IPaperProperties GetPaperProperties()
         {
-            var dlg = Factory.GetPaperProperties(DialogAccessLvl);
+            var dlg = Factory.GetPaperProperties(DialogAccessLvl, false);
             return dlg;
         }
 
@@ -408,7 +408,7 @@ namespace QUARORIO.CP.Controller
                                ? pType.NewPaperName
                                : pType.OrgPaperName;
 
-            var dlg = Factory.GetAdvancedMedia(Printer.PrinterTypeID, paperTypeID, materialName, false);
+            var dlg = Factory.GetAdvancedMedia(Printer.PrinterTypeID, paperTypeID, materialName, false, DialogAccessLvl);
             return dlg;
         }
 
@@ -601,13 +601,13 @@ namespace QUARORIO.CP.Controller
                 }
                 else
                 {
-                    _printer = Pools.PrinterPool.CreateNewPrinter(printerTypeName);
+                    _printer = Pools.PrinterPool.CreateNewPrinter(printerTypeName, true);
                 }
             }
             else if (_printer.PrinterTypeName != printerTypeName)
             {
                 // Create new PrinterType. If type printer type is selectd.
-                _printer = Pools.PrinterPool.CreateNewPrinter(printerTypeName);
+                _printer = Pools.PrinterPool.CreateNewPrinter(printerTypeName, true);
             }
 
             // See if is new then assign a new name
@@ -693,7 +693,7 @@ namespace QUARORIO.CP.Controller
             // Which categories can be edited depends on the measurement device: without a device
             // only paper settings and calibration are editable. With a device, auto calibration is
             // added, and pre-linearization only if the model needs it.
-            if (Printer.Model.PrinterTypeMeasDev != CP.CaliContainers.MeasurementDeviceType.NONE)
+            if (Printer.Model.PrinterTypeMeasDev != CP.CaliContainers.MeasurementDeviceType.None)
             {
 
                 if (Printer.Model.PrinterTypeNeedsPreLinForCalibration != PreLinType.None)

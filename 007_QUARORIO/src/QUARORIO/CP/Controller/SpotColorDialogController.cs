@@ -374,7 +374,7 @@ namespace QUARORIO.CP.Controller
             {
                 // An empty path is logged and yields an empty list rather than an exception.
                 if (string.IsNullOrEmpty(inputPath)) {
-                    BasicTools.Logging.Logging.LogMessage(_spotColorErrorMsg);
+                    global::BasicTools.Logging.Logging.LogMessage(_spotColorErrorMsg);
                     return new List<string>();
                 }
 
@@ -386,7 +386,7 @@ namespace QUARORIO.CP.Controller
             {
                 if (!string.IsNullOrEmpty(inputPath))
                 {
-                    BasicTools.Logging.Logging.LogMessage(inputPath);
+                    global::BasicTools.Logging.Logging.LogMessage(inputPath);
                 }
                 // Any failure from the database layer is wrapped with the path as its message, so
                 // callers only need to catch ArgumentException.

@@ -41,8 +41,8 @@ namespace QUARORIO.CP.Controller
         private string _proofControlStandardTemplate;
         private MxnStandardPropertiesModel _importedMxnStandardModel;
         private CaliContainerFilter _filter;
-        private ProfileType _typeOfProfile = ProfileType.Mx;
-        private ProfileType _importedTypeOfProfile = ProfileType.Mx;
+        private ProfileType _typeOfProfile = ProfileType.MxProfile;
+        private ProfileType _importedTypeOfProfile = ProfileType.MxProfile;
         private bool? _dotProofAvailable;
         private bool? _dotProofXGAvailable;
         private Standard.Standard _importedStandard;
@@ -118,14 +118,14 @@ namespace QUARORIO.CP.Controller
                     }
                     // Precedence is Icc, then Mxn, then Mx. If several properties are marked in
                     // use, Icc wins.
-                    _typeOfProfile = ProfileType.Mx;
+                    _typeOfProfile = ProfileType.MxProfile;
                     if (_iccProperties.InUse)
                     {
-                        _typeOfProfile = ProfileType.Icc;
+                        _typeOfProfile = ProfileType.ICCProfile;
                     }
                     else if (_mxnProperties.InUse)
                     {
-                        _typeOfProfile = ProfileType.Mxn;
+                        _typeOfProfile = ProfileType.MxnProfile;
                     }
                     // calculate input/output spaces for profiles
                     _mxProperties.GetContoneColorSpace();
@@ -187,14 +187,14 @@ namespace QUARORIO.CP.Controller
                     // flagged IsQUARORIO.
                     _importedMxProperties.MustHaveIccChar = _importedStandardDetail.IsQUARORIO;
 
-                    _importedTypeOfProfile = ProfileType.Mx;
+                    _importedTypeOfProfile = ProfileType.MxProfile;
                     if (_importedIccProperties.InUse)
                     {
-                        _importedTypeOfProfile = ProfileType.Icc;
+                        _importedTypeOfProfile = ProfileType.ICCProfile;
                     }
                     else if (_importedMxnProperties.InUse)
                     {
-                        _importedTypeOfProfile = ProfileType.Mxn;
+                        _importedTypeOfProfile = ProfileType.MxnProfile;
                     }
                     // calculate input/output spaces for profiles
                     _importedMxProperties.GetContoneColorSpace();
@@ -382,7 +382,7 @@ namespace QUARORIO.CP.Controller
            {
                if (standardProofControls.Any(x => x.Priority < 0))
                {
-                   standardProofControls.Sort(new CompareProofStandardsByNames());
+                   standardProofControls.Sort(new QUARORIO.CP.Standard.CompareProofStandardsByNames());
                    for (int index = 0; index < standardProofControls.Count; index++)
                    {
                        standardProofControls[index].Priority = index + 1;
@@ -390,7 +390,7 @@ namespace QUARORIO.CP.Controller
                }
                else
                {
-                   standardProofControls.Sort(new CompareProofStandardsByPriority());
+                   standardProofControls.Sort(new QUARORIO.CP.Standard.CompareProofStandardsByPriority());
                }
            }
            return standardProofControls;
@@ -741,7 +741,7 @@ namespace QUARORIO.CP.Controller
                 string path = string.Empty;
                 PathType pathType = PathType.StandardXmlFile;
 
-                if (CPSystem.PathTranslator.TranslateToRelativePath(proofStandardFilePath, out path, ref pathType))
+                if (CPSystem.PathTranslator.TranslateToRelativePath(proofStandardFilePath, ref path, ref pathType))
                 {
                     return !CPSystem.SystemDB.DBCommon.IsProofStandardXMLFromQUARORIOStandard(path);
                 }
@@ -765,7 +765,7 @@ namespace QUARORIO.CP.Controller
         {
             if (_standard == null)
             {
-                BasicTools.Logging.Logging.LogMessage("SetProofControlStandardTemplate error - _standard is null");
+                global::BasicTools.Logging.Logging.LogMessage("SetProofControlStandardTemplate error - _standard is null");
                 return;
             }
             _standard.SetDefaultControlStrip(stripId);
@@ -839,7 +839,7 @@ namespace QUARORIO.CP.Controller
         {
             PathType type = PathType.ProofStandard;
             string absoluteResult = string.Empty;
-            CPSystem.PathTranslator.TranslateToAbsolutePath("C:\\", out absoluteResult, ref type);
+            CPSystem.PathTranslator.TranslateToAbsolutePath("C:\\", ref absoluteResult, ref type);
             return absoluteResult;
         }
 
@@ -891,17 +891,17 @@ namespace QUARORIO.CP.Controller
 
             switch (profileType)
             {
-                case ProfileType.Mx:
+                case ProfileType.MxProfile:
                     {
                         _mxProperties.InUse = true;
                         break;
                     }
-                case ProfileType.Icc:
+                case ProfileType.ICCProfile:
                     {
                         _iccProperties.InUse = true;
                         break;
                     }
-                case ProfileType.Mxn:
+                case ProfileType.MxnProfile:
                     {
                         _mxnProperties.InUse = true;
                         break;

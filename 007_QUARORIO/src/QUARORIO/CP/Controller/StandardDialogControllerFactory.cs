@@ -21,7 +21,7 @@ namespace QUARORIO.CP.Controller
         {
             // TD editing always opens at Admin level. InitStandardFromPool then gets true,
             // whatever the standard is.
-            return EditStandardFromPool(DialogAccessLevel.Admin, showDeactivated, selStandard, selStandardDetail);
+            return EditStandardFromPool(DialogAccessLevel.FullAccess, showDeactivated, selStandard, selStandardDetail);
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace QUARORIO.CP.Controller
 
         public StandardDialogController CreateTDNewQuarorioStandard(bool isShowDeactivated, Guid caliID)
         {
-            return CreateNewStandard(DialogAccessLevel.Admin, isShowDeactivated, caliID);
+            return CreateNewStandard(DialogAccessLevel.FullAccess, isShowDeactivated, caliID);
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace QUARORIO.CP.Controller
             StandardDialogController standardDialogController = new StandardDialogController(_factory, dlgAccessLevel, isShowDeactivated);
             // The admin flag passed to the pool load comes only from the access level. Only Admin
             // dialogs load with it set.
-            StandardDetail newStandardDetail = standardDialogController.StandardAccess.InitStandardFromPool(standardID, standardDetailID, dlgAccessLevel == DialogAccessLevel.Admin);
+            StandardDetail newStandardDetail = standardDialogController.StandardAccess.InitStandardFromPool(standardID, standardDetailID, dlgAccessLevel == DialogAccessLevel.FullAccess);
             standardDialogController.Init(newStandardDetail);
             return standardDialogController;
         }
@@ -139,7 +139,7 @@ namespace QUARORIO.CP.Controller
         {
             StandardDialogController standardDialogController = new StandardDialogController(_factory, dlgAccessLevel, isShowDeactivated);
 
-            StandardDetail newStandardDetail = standardDialogController.StandardAccess.InitNewCustomStandard(dlgAccessLevel == DialogAccessLevel.Admin);
+            StandardDetail newStandardDetail = standardDialogController.StandardAccess.InitNewCustomStandard(dlgAccessLevel == DialogAccessLevel.FullAccess);
             // An empty calibration id means no calibration container is attached to the new
             // detail.
             if (caliID != Guid.Empty)

@@ -11,7 +11,7 @@ namespace QUARORIO.CP.Standard
     /// sets.
     /// </summary>
     [Log("Standard")]
-    public class StandardDetailControllerAccess : BasicTools.TraceBase<StandardDetailControllerAccess>, QUARORIO.CP.Controller.IStandardDetailControllerAccess
+    public class StandardDetailControllerAccess : global::BasicTools.TraceBase<StandardDetailControllerAccess>, QUARORIO.CP.Controller.IStandardDetailControllerAccess
     {
         //---protected field define---//
         protected QUARORIO.CPTypes.System.ICPSystem _cpSystem;

@@ -73,7 +73,7 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
             _cpSystem = controller.CPSystem;
             _caliContainer = controller.Container;
             _controller = controller;
-            _isReadOnly = controller.DialogAccessLvl == QUARORIO.CPTypes.Enums.DialogAccessLevel.READ_ONLY;
+            _isReadOnly = controller.DialogAccessLvl == QUARORIO.CPTypes.Enums.DialogAccessLevel.ReadOnly;
 
             // The tree is initialised before the handlers are attached, so events it raises during
             // its own Init never reach this control.

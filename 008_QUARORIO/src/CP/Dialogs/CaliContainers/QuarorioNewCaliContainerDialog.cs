@@ -597,7 +597,7 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
 
                     if(profileCOMInfo)
                     {
-                        if (_profileInfo.OutParams.TypeOfProfile == ProfileType.ICC)
+                        if (_profileInfo.OutParams.TypeOfProfile == ProfileType.ICCProfile)
                         {
                             if (_profileInfo.OutParams.IccInfo != null)
                             {
@@ -972,7 +972,7 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
             if (!_profileInfo.OutParams.IsValid)
                 return true;
 
-            if (_profileInfo.OutParams.TypeOfProfile != ProfileType.MX)
+            if (_profileInfo.OutParams.TypeOfProfile != ProfileType.MxProfile)
                 return true;
 
             if (!_profileInfo.OutParams.MxInfo.IsValidCali)
@@ -997,7 +997,7 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
             if (!_profileInfo.OutParams.IsValid)
                 return false;
 
-            if (_profileInfo.OutParams.TypeOfProfile != ProfileType.MX)
+            if (_profileInfo.OutParams.TypeOfProfile != ProfileType.MxProfile)
                 return false;
 
             return true;
@@ -1295,8 +1295,8 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
             // The Admin access level plus container validity only gives a first value here.
             // UpdateWarningDisplay runs after it and, through UpdateErrorVisualiser, sets the save
             // items again from the error list. Its result is the one that stays.
-            this.saveToolStripButton.Enabled = _controller.Container.Validate() && this._controller.DialogAccessLvl == DialogAccessLevel.Admin;
-            this.saveToolStripMenuItem.Enabled = _controller.Container.Validate() && this._controller.DialogAccessLvl == DialogAccessLevel.Admin;
+            this.saveToolStripButton.Enabled = _controller.Container.Validate() && this._controller.DialogAccessLvl == DialogAccessLevel.FullAccess;
+            this.saveToolStripMenuItem.Enabled = _controller.Container.Validate() && this._controller.DialogAccessLvl == DialogAccessLevel.FullAccess;
 
             // The controls' values are pushed into the container before validating. The checks
             // below read _caliContainer and _controller.Container, so they would otherwise judge

@@ -790,7 +790,7 @@ namespace QUARORIO.CP.ImageAddOns.Strip
                 }
                 else
                 {
-                    strip.StripDefaultType = StripDefaultType.Normal;
+                    strip.StripDefaultType = StripDefaultType.Regular;
                 }
 
                 if (strip.Name != selectedName)

@@ -222,13 +222,13 @@ namespace QUARORIO.CP.Wizard.PatternRecognition
                     switch (type)
                     {
                         // Error
-                        case MsgRank.ERR:
+                        case MsgRank.Error:
                             quarorioWarningDescription.Type = WarningType.Error;
                             machingFails = true;
                             break;
 
                         // Warning
-                        case MsgRank.WRN:
+                        case MsgRank.Warning:
                             quarorioWarningDescription.Type = WarningType.Warning;
                             break;
 

@@ -267,7 +267,7 @@ namespace QUARORIO.ColorProof.JobListView.Queue
         {
             switch (jobQueueItemData.PrintStatus)
             {
-                case CPTypes.PrintStatus.Ripping:
+                case CPTypes.PrintStatus.InRip:
                     jobQueueItemData.StateColor = _rippingColor;
                     jobQueueItemData.StateIcon = Resources._0320_Printqueue_ripping;
                     break;
@@ -290,7 +290,7 @@ namespace QUARORIO.ColorProof.JobListView.Queue
                     jobQueueItemData.StateIcon = Resources._0320_Printqueue_waiting_for_nesting;
                     break;
 
-                case CPTypes.PrintStatus.OnHold:
+                case CPTypes.PrintStatus.Held:
                 case CPTypes.PrintStatus.OnHoldForCalibration:
                     jobQueueItemData.StateColor = _onHoldColor;
                     jobQueueItemData.StateIcon = Resources._0320_Printqueue_hold;

@@ -858,7 +858,7 @@ namespace QUARORIO.ColorProof.JobListView.Queue
                 // Demo, SubmitToRip and DemoJobAlreadyDone reuse the printing colour with no icon.
                 switch (mStatus)
                 {
-                    case PrintStatus.Ripping:
+                    case PrintStatus.InRip:
                         mStatusPanel.BackColor = mRippingColor;
                         mStatusPictureBox.Image = Resources._0320_Printqueue_ripping;
                         break;
@@ -877,7 +877,7 @@ namespace QUARORIO.ColorProof.JobListView.Queue
                         mStatusPanel.BackColor = mReadyColor;
                         mStatusPictureBox.Image = Resources._0320_Printqueue_waiting_for_nesting;
                         break;
-                    case PrintStatus.OnHold:
+                    case PrintStatus.Held:
                         mStatusPanel.BackColor = mOnHoldColor;
                         mStatusPictureBox.Image = Resources._0320_Printqueue_hold;
                         break;

@@ -796,7 +796,7 @@ namespace QUARORIO.ColorProof.JobListView.Queue
 
                             break;
                         }
-                    case PrintStatus.OnHold:
+                    case PrintStatus.Held:
                         {
                             mStatusPanel.BackColor = mOnHoldColor;
                             mStatusPictureBox.Image = Resources._0320_Printqueue_hold;

@@ -335,7 +335,7 @@ namespace QUARORIO.Colors.SpotColors.Dialogs
 
                 if(_currentColDef != null)
                 {
-                    if (_currentColDef.ColorType == ColorDefinition.colorType.Lab)
+                    if (_currentColDef.ColorType == ColorDefinition.colorType.freeLab)
                     {
                         // This is set before the combo switches to Lab, so the UpdateColors run by
                         // the selection change reads the loaded values.
@@ -585,7 +585,7 @@ namespace QUARORIO.Colors.SpotColors.Dialogs
                                       };
             if(_useLab)
             {
-                colorDefinition.ColorType = ColorDefinition.colorType.Lab;
+                colorDefinition.ColorType = ColorDefinition.colorType.freeLab;
             }
             else
             {

@@ -68,9 +68,9 @@ namespace CPTools.ProductInfo.Properties {
             }
         }
         
-        internal static System.Drawing.Bitmap colorProof5_splashscree {
+        internal static System.Drawing.Bitmap colorProof5_splashscreen {
             get {
-                object obj = ResourceManager.GetObject("colorProof5_splashscree", resourceCulture);
+                object obj = ResourceManager.GetObject("colorProof5_splashscreen", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

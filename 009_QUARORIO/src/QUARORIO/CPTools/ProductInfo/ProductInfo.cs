@@ -865,7 +865,7 @@ namespace QUARORIO.CPTools.ProductInfo
                         return IsLicenseAvailable(Licenses.MxProfile_ColorproofDigital);
                     case MxProfileType.Desktop:
                         return IsLicenseAvailable(Licenses.MxProfile_Desktop);
-                    case MxProfileType.Undefined:
+                    case MxProfileType.typUnknown:
                         return true;
                 }
             }
@@ -928,7 +928,7 @@ namespace QUARORIO.CPTools.ProductInfo
                     }
                     catch (Exception)
                     {
-                        img = Resources.colorProof5_splashscree;
+                        img = Resources.colorProof5_splashscreen;
                     }
                     return img;
             }

@@ -31,7 +31,13 @@ namespace QUARORIO.CP.Validation.Interfaces
         Frame,
         Hotfolder,
         Workflow,
-        NestingTemplate
+        NestingTemplate,
+        JMF,
+        WorkflowImageAddOns,
+        GeneralValidator,
+        WorkflowValidator,
+        StripValidator,
+        All
     }
 
     /// <summary>

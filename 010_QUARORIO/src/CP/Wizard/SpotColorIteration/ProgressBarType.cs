@@ -7,6 +7,12 @@ namespace QUARORIO.CP.Wizard.SpotColorIteration
     {
         NoProgress = 0,
         ProgressMarquee,
-        ProgressCounter
+        ProgressCounter,
+        _Unknown,
+        Logarithm,
+        Mixed,
+        PrintingProgress,
+        Progress,
+        Waiting
     }
 }

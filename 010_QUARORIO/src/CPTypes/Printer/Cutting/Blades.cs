@@ -10,7 +10,7 @@ namespace QUARORIO.CPTypes.Printer.Cutting
     /// Static helpers for blade display names, the blade list and the channels treated as cutting
     /// channels.
     /// </summary>
-    public class Blades
+    public static class Blades
     {
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace QUARORIO.CPTypes.Printer.Cutting
         /// <summary>
         /// Reads blade names from the defaults file such as creasing tool
         /// </summary>
-        public static string GetStringForBlade(BladeType blade)
+        public static string GetStringForBlade(this BladeType blade)
         {
             String result = String.Empty;
             // The enum name, such as blade1, is matched against the CurrentBlade text in the
@@ -159,7 +159,9 @@ namespace QUARORIO.CPTypes.Printer.Cutting
             blade7 = 7,
             blade8 = 8,
             blade9 = 9,
-            blade10 = 10
+            blade10 = 10,
+            Soft = 11,
+            Roland_AutomaticBlade = 12
         }
 
         #endregion

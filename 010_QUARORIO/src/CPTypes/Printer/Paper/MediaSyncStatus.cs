@@ -25,6 +25,14 @@ namespace QUARORIO.CPTypes.Printer.Paper
         SyncNotPossibleWithInvalidName,
 
         [QUARORIOLabelAttribute("No Sync Needed", ResourceType = typeof(Resources), SearchValue = "MediaSyncStatus_NoSyncNeeded")]
-        NoSyncNeeded
+        NoSyncNeeded,
+        Ok,
+        SlotEmpty,
+        NameContainsInvalidChar,
+        ConfigurationIgnored,
+        None,
+        Synchronized,
+        InvalidName,
+        ExactParent
     }
 }

@@ -342,7 +342,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf.x400
     {
       // Any backing other than white is reported as black.
       return (_job.Pages[0].HwPageSettings as CnCpPrintJobPageHwSettings).MeasurementDeviceBacking != 
-        InternalMeasurementDeviceBackings.InternalMeasurementDeviceBackingWhite 
+        InternalMeasurementDeviceBackings.WhiteBacking 
           ? "Black" 
           : "White";
     }

@@ -41,6 +41,36 @@ namespace QUARORIO.Shared.Measurement.Common
             get { return GetToken("fieldSize:", 1); }
         }
 
+        public double RefTopLeftX
+        {
+            get { return GetToken("refpointTopLeft:", 0); }
+        }
+
+        public double RefTopLeftY
+        {
+            get { return GetToken("refpointTopLeft:", 1); }
+        }
+
+        public double RefBottomLeftX
+        {
+            get { return GetToken("refpointBottomLeft:", 0); }
+        }
+
+        public double RefBottomLeftY
+        {
+            get { return GetToken("refpointBottomLeft:", 1); }
+        }
+
+        public double RefBottomRightX
+        {
+            get { return GetToken("refpointBottomRight:", 0); }
+        }
+
+        public double RefBottomRightY
+        {
+            get { return GetToken("refpointBottomRight:", 1); }
+        }
+
         /// <summary>
         /// Number of distinct patch rows (Y positions) of PatchList.
         /// </summary>

@@ -202,7 +202,7 @@ namespace JobCreator.QUARORIO.Boundaries
                             nestingPrinterSettings.SpotSetItems = printerProperties.SpotSetItems;
                             // The calibration set and paper settings are wrapped in new objects,
                             // unlike the spot set items, which are assigned as they are.
-                            nestingPrinterSettings.CalibrationSet = new ColorProcessCalibration(printerProperties.CalibrationSet);
+                            nestingPrinterSettings.CalibrationSet = new global::QUARORIO.CP.Proxy.ColorProcessCalibration(printerProperties.CalibrationSet);
                             nestingPrinterSettings.PaperSettings = new global::QUARORIO.Caching.JobElements.JobPaperSettings(printerProperties.PaperSettings);
 
                             nestingPrinterSettings.CustomPrinterSettings.CalibrationFile = printerProperties.CalibrationSet.Calibration;

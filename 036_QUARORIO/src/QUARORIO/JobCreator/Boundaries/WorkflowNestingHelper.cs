@@ -153,7 +153,7 @@ namespace QUARORIO.JobCreator.Boundaries
             {
                 if (jni.HasEpsonInternalMeasurementDevice && FrameInfo.FrameContainsInternalStrips(frame))
                 {
-                    IVisitor visitor = VisitorFactory.GetPreferedSoftwareFilterVisitor(jcSystem.Pools.StripPool, jcSystem.Pools.StdPool, jni.Printer);
+                    IVisitorLauncher<IFrame> visitor = VisitorFactory.GetPreferedSoftwareFilterVisitor(jcSystem.Pools.StripPool, jcSystem.Pools.StdPool, jni.Printer);
                     visitor.Start(frame);
                 }
 
@@ -188,7 +188,7 @@ namespace QUARORIO.JobCreator.Boundaries
                     // The filter visitor runs on a clone, so the frame itself is only changed once
                     // the check has passed.
                     IFrame newFrame = frame.Clone() as IFrame;
-                    IVisitor visitor = VisitorFactory.GetPreferedSoftwareFilterVisitor(jcSystem.Pools.StripPool, jcSystem.Pools.StdPool, jni.Printer);
+                    IVisitorLauncher<IFrame> visitor = VisitorFactory.GetPreferedSoftwareFilterVisitor(jcSystem.Pools.StripPool, jcSystem.Pools.StdPool, jni.Printer);
 
                     visitor.Start(newFrame);
 
@@ -210,8 +210,8 @@ namespace QUARORIO.JobCreator.Boundaries
 
                                         // Any enabled strip pair whose filters are both set but
                                         // differ makes the frame incompatible.
-                                        if(stripInFrame.Enable && stripInFrame.PreferedSoftwareFilter != CPTypes.Types.StandardProofControlFilter.None &&
-                                            stripInJob.PreferedSoftwareFilter != CPTypes.Types.StandardProofControlFilter.None && 
+                                        if(stripInFrame.Enable && stripInFrame.PreferedSoftwareFilter != CPTypes.Types.StandardProofControlFilter.NotDefined &&
+                                            stripInJob.PreferedSoftwareFilter != CPTypes.Types.StandardProofControlFilter.NotDefined && 
                                             stripInFrame.PreferedSoftwareFilter != stripInJob.PreferedSoftwareFilter)
                                         {
                                             sameInternalSoftwareFilter = false;

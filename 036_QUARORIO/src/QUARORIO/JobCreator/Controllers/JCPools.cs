@@ -69,7 +69,7 @@ namespace QUARORIO.JobCreator.Controllers
             PathType t = PathType.Unknown;
             // Resolves the file-system root into an absolute path, which the charts repository
             // then uses.
-            DbLightExternalPortal.GetPathTranslator().TranslateToAbsolutePath("*FileSystem*", ref path, ref t);
+            DbLightExternalPortal.GetPathTranslator(new QUARORIO.CPTypes.DB.QUARORIOConnectString()).TranslateToAbsolutePath("*FileSystem*", ref path, ref t);
 
             _dbGui = db.DBGUI;
             _unitPool = new UnitPool(db, defaults);
@@ -86,7 +86,7 @@ namespace QUARORIO.JobCreator.Controllers
             _stripPool = new StripPool(db);
             _measureDevicePool = CPToolsPoolsFactory.CreateMeasurementDevicePool(db);
             _paperPool = new PaperPool(db, _unitPool, defaults.DefaultUnit);
-            _jobTemplatePool = new JobTemplatePool(db, defaults, DbLightExternalPortal.GetPathTranslator());
+            _jobTemplatePool = new JobTemplatePool(db, defaults, DbLightExternalPortal.GetPathTranslator(new QUARORIO.CPTypes.DB.QUARORIOConnectString()));
 
             _spotDb3Connector = DbLightExternalPortal.CreateDb3Connector(interop);
 

@@ -323,7 +323,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 		{
 			get
 			{
-				return _spotColorDetail.SpotSetType == SpotDbType.Esko || _spotColorDetail.SpotSetType == SpotDbType.Sun;
+				return _spotColorDetail.SpotSetType == SpotDbType.Esko || _spotColorDetail.SpotSetType == SpotDbType.SunColor;
 			}
 		}
 
@@ -1512,7 +1512,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 				return QuarorioResultFactory.GetCustomError(QUARORIO.Localized.Resources.Properties.Resources.SpotColorIterationWizard_StartCheck_PrinterTypeWithoutMeasureDevice);
 			}
 
-			if (printer.PrinterInstanceMeasDev == MeasurementDeviceType.NoMeasurementDevice)
+			if (printer.PrinterInstanceMeasDev == MeasurementDeviceType.None)
 			{
 				return QuarorioResultFactory.GetCustomError(QUARORIO.Localized.Resources.Properties.Resources.SpotColorIterationWizard_StartCheck_PrinterWithoutMeasureDevice);
 			}

@@ -140,7 +140,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
         }
         internal void EndIteration()
         {
-            OnIterationStatusChanged(string.Format(Localized.Resources.Properties.Resources.SciwIterationFinished, _param.CurrentIteration), -1, ProgressBarType.None);
+            OnIterationStatusChanged(string.Format(Localized.Resources.Properties.Resources.SciwIterationFinished, _param.CurrentIteration), -1, ProgressBarType.NoProgress);
             Stop();
             FillStatistics();
             _controller.EndIteration();
@@ -149,7 +149,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
         {
             string status = string.Format(Localized.Resources.Properties.Resources.SciwIterationCanceled, _param.CurrentIteration);
             status += " " + message;
-            OnIterationStatusChanged(status, -1, ProgressBarType.None);
+            OnIterationStatusChanged(status, -1, ProgressBarType.NoProgress);
             Stop();
         }
         /// <summary>

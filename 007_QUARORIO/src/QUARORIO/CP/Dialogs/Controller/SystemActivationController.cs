@@ -693,7 +693,7 @@ namespace QUARORIO.CP.Dialogs.Controller
                 ListItem item = new ListItem(
                            detail.ParentName + " " + detail.Version)
                 {
-                    Checked = detail.ActivationStatus == ActivationStatus.ACTIVATED ||
+                    Checked = detail.ActivationStatus == ActivationStatus.Activated ||
                            model.SelectedDetails.Contains(detail.ID),
                     ParentName = detail.ParentName,
                     Version = detail.Version,
@@ -736,7 +736,7 @@ namespace QUARORIO.CP.Dialogs.Controller
             {
                 Factory
                     .GetPrinterTypeController()
-                        .UpdateActivation(new List<Guid> { selectedPrinter.ID }, ActivationStatus.ACTIVATED);
+                        .UpdateActivation(new List<Guid> { selectedPrinter.ID }, ActivationStatus.Activated);
             }
         }
 
@@ -747,7 +747,7 @@ namespace QUARORIO.CP.Dialogs.Controller
             {
                 Factory
                     .GetMediaController()
-                        .UpdateActivation(new List<PaperTypeClass> { selectedMedia.Tag as PaperTypeClass }, ActivationStatus.ACTIVATED);
+                        .UpdateActivation(new List<PaperTypeClass> { selectedMedia.Tag as PaperTypeClass }, ActivationStatus.Activated);
             }
         }
 
@@ -758,7 +758,7 @@ namespace QUARORIO.CP.Dialogs.Controller
             {
                 Factory
                     .GetCaliContainerController()
-                        .UpdateActivation(new List<CaliContainer> { selectedCaliSet.Tag as CaliContainer }, ActivationStatus.ACTIVATED);
+                        .UpdateActivation(new List<CaliContainer> { selectedCaliSet.Tag as CaliContainer }, ActivationStatus.Activated);
             }
         }
 
@@ -845,7 +845,7 @@ namespace QUARORIO.CP.Dialogs.Controller
 
             if (lstToBeActivated.Count > 0)
             {
-                UpdateActivation(lstToBeActivated, ActivationStatus.ACTIVATED);
+                UpdateActivation(lstToBeActivated, ActivationStatus.Activated);
             }
 
             if (lstToBeDeactivated.Count > 0)
@@ -865,7 +865,7 @@ namespace QUARORIO.CP.Dialogs.Controller
                 var lstToBeActivated = new List<IDetail>(CPSystem.SystemPools.SpotColorPool.DetailsUseCaliContainer(selectedCaliSet.ID));
                 if (lstToBeActivated.Count > 0)
                 {
-                    UpdateActivation(lstToBeActivated, ActivationStatus.ACTIVATED);
+                    UpdateActivation(lstToBeActivated, ActivationStatus.Activated);
                 }
             }
         }

@@ -26,11 +26,11 @@ namespace QUARORIO.Cz.Publisher.Controller
             // A broken connection ends this Alive before any request is sent.
             if (Environment.VirtualSession.IsConnectionBroken)
             {
-                task.Result = TaskResult.ERROR;
+                task.Result = TaskResult.Failed;
                 return false; //Timeout detected
             }
 
-            task.Result = TaskResult.OK;
+            task.Result = TaskResult.Succedeed;
             return true; //Continue with Processing
 
         }

@@ -1,3 +1,4 @@
+using QUARORIO.Cz.Network;
 using QUARORIO.CPTypes.GalvaFen;
 using QUARORIO.CPTypes.GalvaFen.DTO;
 using QUARORIO.Cz.Network.Data;
@@ -139,11 +140,11 @@ namespace QUARORIO.Cz.Publisher.Controller
                     break;
 
                 case CzResult.OFFLINE:
-                    state = GalvaFenConnectionState.OFFLINE;
+                    state = GalvaFenConnectionState.Disconnected;
                     break;
 
                 case CzResult.ONLINE:
-                    state = GalvaFenConnectionState.ONLINE;
+                    state = GalvaFenConnectionState.Connected;
                     break;
 
                 case CzResult.READY:

@@ -1,3 +1,4 @@
+using QUARORIO.Cz.Network;
 using System;
 using System.Collections.Generic;
 using QUARORIO.Cz.Publisher.Interfaces;

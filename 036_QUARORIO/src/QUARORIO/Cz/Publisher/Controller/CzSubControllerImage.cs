@@ -1,3 +1,4 @@
+using QUARORIO.Cz.Network;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -116,14 +117,14 @@ namespace QUARORIO.Cz.Publisher.Controller
             if (_task.Retry < 3)
             {
                 _task.Retry += 1;
-                return TaskResult.Fail;
+                return TaskResult.Failed;
             }
             Trace(TraceLevels.Error, "FrameTask retry exceeded");
             Environment.JCSystem.DbCommon.WriteApplicationEvent(
                     QUARORIO.Localized.Resources.Properties.Resources.ApplicationEventGalvaFen_Deliver,
                     QUARORIO.Localized.Resources.Properties.Resources.ApplicationEvent_GalvaFenData_SendingFailed
                 );
-            return TaskResult.Success;
+            return TaskResult.Succedeed;
         }
 
 
@@ -217,7 +218,7 @@ namespace QUARORIO.Cz.Publisher.Controller
                 relatedGalvaFenJobticket.State = JobTicketState.Processing;
                 Environment.Dispatcher.RegisterJobStateTask(relatedGalvaFenJobticket);
             }
-            else if (relatedGalvaFenJobticket.State == JobTicketState.ProcessingCompleted ||
+            else if (relatedGalvaFenJobticket.State == JobTicketState.Completed ||
                 relatedGalvaFenJobticket.State == JobTicketState.ProcessingError)
             {
                 if (IsAllFramesCreated(relatedGalvaFenJobticket) == false)
@@ -260,7 +261,7 @@ namespace QUARORIO.Cz.Publisher.Controller
             }
 
             if (JobTicketState.ProcessingError != relatedGalvaFenJobticket.State &&
-                JobTicketState.ProcessingCompleted != relatedGalvaFenJobticket.State &&
+                JobTicketState.Completed != relatedGalvaFenJobticket.State &&
                 JobTicketState.Completed != relatedGalvaFenJobticket.State)
             {
                 relatedGalvaFenJobticket.State = JobTicketState.ProcessingError;

@@ -84,7 +84,7 @@ namespace QUARORIO.Cz.Publisher.Controller
                 case JobTicketState.DownloadErrors:
                     prepToSend = CzJobTicketState.DownloadErrors;
                     break;
-                case JobTicketState.ValidationError:
+                case JobTicketState.ValidationFailed:
                     prepToSend = CzJobTicketState.ValidationError;
                     break;
                 case JobTicketState.ProcessingError:

@@ -63,7 +63,7 @@ namespace QUARORIO.Cz.Publisher.Controller
             Environment.GalvaFenDb.GetGalvaFenFilesForJobticket(task.Jobticket.ID, out files);
             foreach (DTOGalvaFenFile file in files)
             {
-                file.State = TransferState.Canceled;
+                file.State = TransferState.Cancelled;
                 Environment.GalvaFenDb.AddOrUpdateGalvaFenFile(file);
             }
         }

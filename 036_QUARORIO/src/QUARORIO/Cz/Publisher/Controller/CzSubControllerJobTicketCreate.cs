@@ -85,7 +85,7 @@ namespace QUARORIO.Cz.Publisher.Controller
             DTOGalvaFenFile file = new DTOGalvaFenFile();
             file.GalvaFenTicketId = galvaFenTicketId;
             file.ID = cz_File.ImageId;
-            file.State = TransferState.NotStarted;
+            file.State = TransferState.NotDownloaded;
             file.Checksum = cz_File.CheckSum;
             file.TotalSize = cz_File.TotalSize;
             file.FileName = cz_File.FileName;

@@ -257,7 +257,7 @@ namespace QUARORIO.Cz.Publisher.Controller
                         if (dtoFile.Status == 6)
                         {
                             jobticketIsInErrorState = true;
-                            jobticket.State = CPTypes.GalvaFen.JobTicketState.ValidationError;
+                            jobticket.State = CPTypes.GalvaFen.JobTicketState.ValidationFailed;
                             Environment.Dispatcher.RegisterJobStateTask(jobticket);
                             break;
                         }

@@ -1,3 +1,5 @@
+using QUARORIO.Cz.Publisher.Communicator;
+using QUARORIO.Cz.Network;
 using QUARORIO.Cz.Publisher.Interfaces;
 using QUARORIO.CPTypes.GalvaFen;
 

@@ -10,6 +10,7 @@ using System.IO;
 using System.Xml;
 using QUARORIO.Cz.Publisher.Dispatcher;
 using QUARORIO.Cz.Publisher.Controller;
+using QUARORIO.Cz.Network.Data;
 
 namespace QUARORIO.Cz.Publisher.Dispatcher
 {
@@ -133,7 +134,7 @@ namespace QUARORIO.Cz.Publisher.Dispatcher
 
             // Deleted images are queued as updates so the next send reports them, not as delete
             // actions.
-            list.ForEach(x => _updatedGalvaFenImages.Add(new UpdateItem(x.ID, (uint)cpTableActions.ActionIdl_Update)));
+            list.ForEach(x => _updatedGalvaFenImages.Add(new UpdateItem(x.ID, UpdatesCollectorConsts.cUpdateParameters)));
         }
 
         private void ProcessFrameUpdate(IEnumerable<UpdateItem> updateItems)
@@ -264,7 +265,7 @@ namespace QUARORIO.Cz.Publisher.Dispatcher
                 }
 
             if (addItem)
-                _updatedGalvaFenImages.Add(new UpdateItem(galvaFenImage.ID, (uint)cpTableActions.ActionIdl_Update));
+                _updatedGalvaFenImages.Add(new UpdateItem(galvaFenImage.ID, UpdatesCollectorConsts.cUpdateParameters));
         }
         #endregion
 
@@ -483,7 +484,7 @@ namespace QUARORIO.Cz.Publisher.Dispatcher
 
             if (addItem)
             {
-                _updatedGalvaFenImages.Add(new UpdateItem(galvaFenImage.ID, (uint)cpTableActions.ActionIdl_Update));
+                _updatedGalvaFenImages.Add(new UpdateItem(galvaFenImage.ID, UpdatesCollectorConsts.cUpdateParameters));
             }
         }
 
@@ -509,7 +510,7 @@ namespace QUARORIO.Cz.Publisher.Dispatcher
             (
                 (Guid id) =>
                     {
-                        return new UpdateItem(id, (uint)cpTableActions.ActionIdl_Update);
+                        return new UpdateItem(id, UpdatesCollectorConsts.cUpdateParameters);
                     }
             );
             // Frames go first, so images exist before the job-state pass looks them up.
@@ -520,7 +521,7 @@ namespace QUARORIO.Cz.Publisher.Dispatcher
             (
                 (Guid id) =>
                     {
-                        return new UpdateJobStatusItem(id, (uint)cpTableActions.ActionIdl_Update, PrintStatus.NotSet);
+                        return new UpdateJobStatusItem(id, UpdatesCollectorConsts.cUpdateParameters, PrintStatus.NotSet);
                     }
             );
             ProcessJobStateUpdateItems(missingJobUpdates.ToArray());

@@ -1,3 +1,4 @@
+using QUARORIO.Cz.Network;
 using System.Runtime.InteropServices;
 
 using BasicTools.Interfaces;
