@@ -19,6 +19,8 @@ namespace QUARORIO.Measurement
     public class MeasurementDataWrapper : IDisposable
     {
         private const int IndexChannels = 8;
+        private const int DefaultSpectrumStart = 380;
+        private const int DefaultSpectrumStep = 10;
 
         private string _illumination;
         private string _observer;
@@ -26,6 +28,8 @@ namespace QUARORIO.Measurement
         private int _deviceType;
         private bool _measured;
         private string _description = string.Empty;
+        private string _deviceId = string.Empty;
+        private uint _resultState;
 
         private int _spectrumSize;
         private int _spectrumStart;
@@ -36,6 +40,17 @@ namespace QUARORIO.Measurement
         private List<double[]> _lab = new List<double[]>();
         private List<double[]> _spectrum = new List<double[]>();
 
+        /// <summary>
+        /// The outcome of the measurement the data holds.
+        /// </summary>
+        public enum ResultState : uint
+        {
+            Ok = 0
+        }
+
+        /// <summary>
+        /// measured is true for an actual measurement, false for reference (target) values.
+        /// </summary>
         public MeasurementDataWrapper(string illumination, string observer, ushort filter, int deviceType, bool measured)
         {
             _illumination = illumination;
@@ -57,6 +72,7 @@ namespace QUARORIO.Measurement
             : this(other._illumination, other._observer, other._filter, other._deviceType, other._measured)
         {
             _description = other._description;
+            _deviceId = other._deviceId;
             _spectrumSize = other._spectrumSize;
             _spectrumStart = other._spectrumStart;
             _spectrumStep = other._spectrumStep;
@@ -74,6 +90,11 @@ namespace QUARORIO.Measurement
             _deviceType = int.Parse(root.GetAttribute("DeviceType"), CultureInfo.InvariantCulture);
             _measured = root.GetAttribute("Measured") != "false";
             _description = root.GetAttribute("Description");
+            _deviceId = root.GetAttribute("DeviceId");
+            if (root.HasAttribute("ResultState"))
+            {
+                _resultState = uint.Parse(root.GetAttribute("ResultState"), CultureInfo.InvariantCulture);
+            }
             XmlElement spectrum = root["Spectrum"];
             if (spectrum != null)
             {
@@ -100,9 +121,28 @@ namespace QUARORIO.Measurement
             _description = description ?? string.Empty;
         }
 
+        public void SetDeviceId(string deviceId)
+        {
+            _deviceId = deviceId ?? string.Empty;
+        }
+
+        public void SetResultState(uint resultState)
+        {
+            _resultState = resultState;
+        }
+
         public void InitData(int size)
         {
             InitData(size, 0, 0, 0, 0);
+        }
+
+        /// <summary>
+        /// A spectrum of spectrumSize values in 10 nm steps from 380 nm, as the spectrophotometers
+        /// report it (36 values: 380 to 730 nm); the range is the width from the first to the last value.
+        /// </summary>
+        public void InitData(int size, int spectrumSize)
+        {
+            InitData(size, spectrumSize, DefaultSpectrumStart, DefaultSpectrumStep, (spectrumSize - 1) * DefaultSpectrumStep);
         }
 
         /// <summary>
@@ -197,6 +237,19 @@ namespace QUARORIO.Measurement
         public double[] GetLab(int index, int deviceType)
         {
             return GetInputLab(index);
+        }
+
+        /// <summary>
+        /// The Lab values for the device type of the data.
+        /// </summary>
+        public double[] GetLab(int index)
+        {
+            return GetLab(index, _deviceType);
+        }
+
+        public ushort GetDeviceType()
+        {
+            return (ushort)_deviceType;
         }
 
         public double[] GetSpectrum(int index)
@@ -296,6 +349,14 @@ namespace QUARORIO.Measurement
 
         public override string ToString()
         {
+            return GetXml();
+        }
+
+        /// <summary>
+        /// The data as XML, as the string constructor and AddXml read it.
+        /// </summary>
+        public string GetXml()
+        {
             XmlDocument doc = new XmlDocument();
             XmlElement root = doc.CreateElement("MeasurementData");
             doc.AppendChild(root);
@@ -305,6 +366,8 @@ namespace QUARORIO.Measurement
             root.SetAttribute("DeviceType", _deviceType.ToString(CultureInfo.InvariantCulture));
             root.SetAttribute("Measured", _measured ? "true" : "false");
             root.SetAttribute("Description", _description);
+            root.SetAttribute("DeviceId", _deviceId);
+            root.SetAttribute("ResultState", _resultState.ToString(CultureInfo.InvariantCulture));
             XmlElement spectrum = doc.CreateElement("Spectrum");
             spectrum.SetAttribute("Size", _spectrumSize.ToString(CultureInfo.InvariantCulture));
             spectrum.SetAttribute("Start", _spectrumStart.ToString(CultureInfo.InvariantCulture));
@@ -331,11 +394,6 @@ namespace QUARORIO.Measurement
             _index.Clear();
             _lab.Clear();
             _spectrum.Clear();
-        }
-
-        protected int DeviceType
-        {
-            get { return _deviceType; }
         }
 
         protected void SetIndex(int index, double[] values)

@@ -28,10 +28,5 @@ namespace QUARORIO.Measurement
         {
             return GetIndexValues(index);
         }
-
-        public ushort GetDeviceType()
-        {
-            return (ushort)DeviceType;
-        }
     }
 }

@@ -396,6 +396,21 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
         }
 
         /// <summary>
+        /// True when every patch of the page is measured.
+        /// </summary>
+        protected static bool IsPageMeasured(IChartPage page)
+        {
+            foreach (IChartPatch patch in page.Patches)
+            {
+                if (!patch.Measured)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Shows the patches about to be measured.
         /// </summary>
         protected void MarkMeasurementPatches(Collection<int> patchIndexes)

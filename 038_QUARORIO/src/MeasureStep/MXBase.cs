@@ -12,6 +12,7 @@ using BasicTools.Logging;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.ColorDomain;
 using QUARORIO.Measurement;
+using Keys = QUARORIO.Shared.Measurement.MeasurementConstants;
 
 namespace QUARORIO.MeasureStep
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using BasicTools;
-using BasicTypes;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.System;
 using System.Xml.Serialization;

@@ -63,6 +63,7 @@ namespace QUARORIO.CPTypes.Types
 		Input = 9,
 		Offset = 10,
 		Colorproof_Digital = 11,
-		Desktop = 12
+		Desktop = 12,
+		ProfileLink = 13
 	}
 }

@@ -47,7 +47,7 @@ namespace QUARORIO.MeasureStep.Properties
                     global::System.Resources.ResourceManager temp;
                     // If the product palette is not ready yet, the first resource access fails
                     // here, so callers must not read these properties before the palette exists.
-                    if (CPTools.ProductInfo.Boundaries.ProductPalette.Current.UseFlatButtons)
+                    if (global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.UseFlatButtons)
                         temp = new global::System.Resources.ResourceManager("QUARORIO.MeasureStep.Properties.Resources-FlatIcons", typeof(Resources).Assembly);
                     else
                         temp = new global::System.Resources.ResourceManager("QUARORIO.MeasureStep.Properties.Resources-Default", typeof(Resources).Assembly);

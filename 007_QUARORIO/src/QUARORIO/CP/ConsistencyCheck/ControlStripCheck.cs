@@ -20,7 +20,7 @@ namespace QUARORIO.CP.ConsistencyCheck
 
 		protected override void DoCheck()
 		{
-			StripCacheItem[] strips = this.Environment.StripPool.GetStripsInfo();
+			List<StripCacheItem> strips = this.Environment.StripPool.GetStripsInfo();
 			double white, black;
 			int countNotif = 0;
 			// Each strip that has at least one finding raises the inconsistency count by exactly

@@ -130,9 +130,9 @@ namespace QUARORIO.CP.ConsistencyCheck
 				else if (isQuarorio)
 				{
 					detailItem.TargetType = ItemTargetType.QuarorioSurfacedItem;
-					if (result.Result is InvalidFileResultArg)
+					if (result.Result is QUARORIO.Tools.QuarorioResult.InvalidFileResultArg)
 					{
-						detailItem.RelatedFile = (result.Result as InvalidFileResultArg).Filename;
+						detailItem.RelatedFile = (result.Result as QUARORIO.Tools.QuarorioResult.InvalidFileResultArg).Filename;
 					}
 				}
 				else

@@ -699,7 +699,7 @@ namespace QUARORIO.CPTools.ProductInfo
                 var licenseId = _dongleCommunicator.GetLicenseID(name);
                 // -1 cast to Licenses is the same no-licence sentinel that HasFileOutLicense
                 // returns.
-                if ((licenseId == null) || (licenseId.Value == (Licenses)(-1)))
+                if ((licenseId == null) || (licenseId.Value == unchecked((Licenses)(-1))))
                 {
                     return false;
                 }
@@ -880,7 +880,7 @@ namespace QUARORIO.CPTools.ProductInfo
         /// </summary>
         public Licenses HasFileOutLicense()
         {
-            return (Licenses)(-1);
+            return unchecked((Licenses)(-1));
         }
 
 

@@ -309,7 +309,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 			set
 			{
 				_filter = value;
-				_spotColorLoader.ReloadFilteredSpotColors();
+				_spotColorLoader.ReloadFilteredSpotColors(false);
 			}
 		}
 
@@ -1047,7 +1047,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 				CaliContainer.Binding selectedBinding = SelectedCaliContainerBinding;
 				if (selectedBinding == null)
 					return false;
-				PrinterCalisetBinding printerCalisetBinding = CPSystem.SystemPools.PrinterTypePool.GetPrinterCalisetBinding(selectedBinding);
+				PrinterCalisetBinding printerCalisetBinding = selectedBinding.GetPrinterCalisetBinding(CPSystem.SystemPools.PrinterTypePool);
 				if (printerCalisetBinding != null
 						&& !printerCalisetBinding.CurrentPrintmodeConfigurationForCaliset.IsDotProofAvailable())
 					return false;

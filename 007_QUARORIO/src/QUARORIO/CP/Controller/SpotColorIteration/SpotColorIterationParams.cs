@@ -21,7 +21,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
     /// Settings for one spot colour iteration print job. IsValid must return true before the
     /// settings are used to create a job.
     /// </summary>
-    public class SpotColorIterationParams : ISpotColorIterationJobCreatorParams
+    public class SpotColorIterationParams : ISpotColorIterationJobCreatorParams, ISpotColorIterationRipParams
     {
         #region fields
 

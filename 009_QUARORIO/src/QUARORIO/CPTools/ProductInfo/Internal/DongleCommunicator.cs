@@ -927,7 +927,7 @@ namespace QUARORIO.CPTools.ProductInfo.Internal
             }
 
             private ManualResetEvent _done = new ManualResetEvent(false);
-            public Licenses Subject = (Licenses)(-1);
+            public Licenses Subject = unchecked((Licenses)(-1));
         }
 
     }
