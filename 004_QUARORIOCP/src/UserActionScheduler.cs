@@ -311,7 +311,7 @@ namespace QUARORIO.CP
                     }
                     catch (Exception ex)
                     {
-                        Logging.Logging.LogMessage(ex.Message);
+                        global::BasicTools.Logging.Logging.LogMessage(ex.Message);
                     }
                 }
                 return;
@@ -388,7 +388,7 @@ namespace QUARORIO.CP
                     }
                     catch (Exception ex)
                     {
-                        Logging.Logging.LogMessage(ex.Message);
+                        global::BasicTools.Logging.Logging.LogMessage(ex.Message);
                     }
                 }
                 return;

@@ -440,10 +440,10 @@ namespace QUARORIO.CP.GUIElements
         private int? GetOptionIndex(Type t)
         {
             System.Reflection.MemberInfo memberInfo = t;
-            object[] attr = memberInfo.GetCustomAttributes(typeof(QUARORIOContextHelp), true);
+            object[] attr = memberInfo.GetCustomAttributes(typeof(QUARORIOContextHelpAttribute), true);
             if (attr.Length > 0)
             {
-                QUARORIOContextHelp quarorioContextHelp = (QUARORIOContextHelp)attr[0];
+                QUARORIOContextHelpAttribute quarorioContextHelp = (QUARORIOContextHelpAttribute)attr[0];
                 int topicID = int.Parse(quarorioContextHelp.TopicID);
                 return topicID;
             }

@@ -836,7 +836,7 @@ namespace QUARORIO.CP.GUIElements
             {
                 if (hf.ID == hotFolderId)
                 {
-                    Logging.Logging.LogMessage(string.Format("WorkflowOverViewController - Hotfolder allready added. HF name: {0}, HF ID: {1}, HF type: {2}", hf.Name, hf.ID, hf.HotfolderType));
+                    global::BasicTools.Logging.Logging.LogMessage(string.Format("WorkflowOverViewController - Hotfolder allready added. HF name: {0}, HF ID: {1}, HF type: {2}", hf.Name, hf.ID, hf.HotfolderType));
                     return;
                 }
             }
@@ -844,14 +844,14 @@ namespace QUARORIO.CP.GUIElements
             IHotfolder lHotfolder = _cpSystem.SystemPools.HotfolderPool.GetHotfolder(hotFolderId);
             if (lHotfolder == null)
             {
-                Logging.Logging.LogMessage(string.Format("WorkflowOverViewController - Hotfolder not found in pool. HF ID: {0}", hotFolderId));
+                global::BasicTools.Logging.Logging.LogMessage(string.Format("WorkflowOverViewController - Hotfolder not found in pool. HF ID: {0}", hotFolderId));
                 return;
             }
 
             IHotfolderContainer lHotfolderContainer = CreateHotfolderContainer(lHotfolder);
             if (lHotfolderContainer == null)
             {
-                Logging.Logging.LogMessage(string.Format("WorkflowOverViewController - Failed to create HF container. HF name: {0}, HF ID: {1}, HF type: {2}", lHotfolder.Name, lHotfolder.ID, lHotfolder.HotfolderType));
+                global::BasicTools.Logging.Logging.LogMessage(string.Format("WorkflowOverViewController - Failed to create HF container. HF name: {0}, HF ID: {1}, HF type: {2}", lHotfolder.Name, lHotfolder.ID, lHotfolder.HotfolderType));
                 return;
             }
 
@@ -925,7 +925,7 @@ namespace QUARORIO.CP.GUIElements
 
             if (lWorkflow == null)
             {
-                Logging.Logging.LogMessage("WorkflowOverViewController - WF not found in pool");
+                global::BasicTools.Logging.Logging.LogMessage("WorkflowOverViewController - WF not found in pool");
                 return false;
             }
 
@@ -933,7 +933,7 @@ namespace QUARORIO.CP.GUIElements
 
             if (lWorkflow == null)
             {
-                Logging.Logging.LogMessage("WorkflowOverViewController - Failed to create WF container.");
+                global::BasicTools.Logging.Logging.LogMessage("WorkflowOverViewController - Failed to create WF container.");
                 return false;
             }
 
@@ -950,7 +950,7 @@ namespace QUARORIO.CP.GUIElements
 
             if (lHotfolderContainer == null)
             {
-                Logging.Logging.LogMessage(string.Format("WorkflowOverViewController - Hotfolder for this Workflow is not added to UI yet. Name: {0}, WFID: {1}, HFIF: {2}", lWorkflow.Name, lWorkflow.ID, lWorkflow.Hotfolder));
+                global::BasicTools.Logging.Logging.LogMessage(string.Format("WorkflowOverViewController - Hotfolder for this Workflow is not added to UI yet. Name: {0}, WFID: {1}, HFIF: {2}", lWorkflow.Name, lWorkflow.ID, lWorkflow.Hotfolder));
                 return false;
             }
 
@@ -958,7 +958,7 @@ namespace QUARORIO.CP.GUIElements
             {
                 if (wf.ID == workflowID)
                 {
-                    Logging.Logging.LogMessage(string.Format("WorkflowOverViewController - This Workflow allready exists on UI. Name: {0}, WFID: {1}, HFIF: {2}", lWorkflow.Name, lWorkflow.ID, lWorkflow.Hotfolder));
+                    global::BasicTools.Logging.Logging.LogMessage(string.Format("WorkflowOverViewController - This Workflow allready exists on UI. Name: {0}, WFID: {1}, HFIF: {2}", lWorkflow.Name, lWorkflow.ID, lWorkflow.Hotfolder));
                     return false;
                 }
             }

@@ -35,7 +35,7 @@ namespace QUARORIO.CP.ProductUpdate
         {
             ProductUpdateData retVal = new ProductUpdateData
             {
-                ProductType = ProductUpdateData.ProductUpdateType.UPDATE,
+                ProductType = ProductUpdateData.ProductUpdateType.Setup,
                 IsEntitled = false,
                 WhatsNewURL_DE = "https://help.example/hc/de-de/sections/18583260097563",
                 WhatsNewURL_EN = "https://help.example/hc/en-us/sections/18583260097563"
@@ -48,7 +48,7 @@ namespace QUARORIO.CP.ProductUpdate
 
             // The event name follows the notice's product type: UPDATE gives the update event and
             // anything else gives the patch event.
-            EventName action = retVal.ProductType == ProductUpdateData.ProductUpdateType.UPDATE ? EventName.UpdateActionMenubarLabelclick : EventName.PatchUpdateMenubarLabelclick;
+            EventName action = retVal.ProductType == ProductUpdateData.ProductUpdateType.Setup ? EventName.UpdateActionMenubarLabelclick : EventName.PatchUpdateMenubarLabelclick;
 
             // Tracked only after ShowProductUpdateDialog returns, so the event carries whatever
             // the dialog wrote into trackInfo.
@@ -62,7 +62,7 @@ namespace QUARORIO.CP.ProductUpdate
         {
             ProductUpdateData retVal = new ProductUpdateData
             {
-                ProductType = ProductUpdateData.ProductUpdateType.UPDATE,
+                ProductType = ProductUpdateData.ProductUpdateType.Setup,
                 IsEntitled = true,
                 WhatsNewURL_DE = "https://help.example/hc/de-de/sections/18583260097563",
                 WhatsNewURL_EN = "https://help.example/hc/en-us/sections/18583260097563"
@@ -71,7 +71,7 @@ namespace QUARORIO.CP.ProductUpdate
             AutoPatchTrackInfo trackInfo = new AutoPatchTrackInfo(NotifierType.UPGRADE, NotifierCause.MANUAL_UPDATE_SEARCH, new VersionReader().ProductVersion.ToString(), retVal);
             ProductUpdateDialog.ShowProductUpdateDialog(retVal, true, trackInfo);
 
-            EventName action = retVal.ProductType == ProductUpdateData.ProductUpdateType.UPDATE ? EventName.UpdateActionMenubarLabelclick : EventName.PatchUpdateMenubarLabelclick;
+            EventName action = retVal.ProductType == ProductUpdateData.ProductUpdateType.Setup ? EventName.UpdateActionMenubarLabelclick : EventName.PatchUpdateMenubarLabelclick;
 
             Program._system.Revulytics.TrackEvent(EventGroup.MainApp, action, trackInfo);
         }
@@ -84,7 +84,7 @@ namespace QUARORIO.CP.ProductUpdate
         {
             ProductUpdateData retVal = new ProductUpdateData
             {
-                ProductType = ProductUpdateData.ProductUpdateType.PATCH,
+                ProductType = ProductUpdateData.ProductUpdateType.Patch,
                 IsEntitled = false,
                 WhatsNewURL_DE = "https://help.example/hc/de-de/sections/18583260097563",
                 WhatsNewURL_EN = "https://help.example/hc/en-us/sections/18583260097563"
@@ -93,7 +93,7 @@ namespace QUARORIO.CP.ProductUpdate
             AutoPatchTrackInfo trackInfo = new AutoPatchTrackInfo(NotifierType.UPDATE, NotifierCause.MANUAL_UPDATE_SEARCH, new VersionReader().ProductVersion.ToString(), retVal);
             ProductUpdateDialog.ShowProductUpdateDialog(retVal, true, trackInfo);
 
-            EventName action = retVal.ProductType == ProductUpdateData.ProductUpdateType.UPDATE ? EventName.UpdateActionMenubarLabelclick : EventName.PatchUpdateMenubarLabelclick;
+            EventName action = retVal.ProductType == ProductUpdateData.ProductUpdateType.Setup ? EventName.UpdateActionMenubarLabelclick : EventName.PatchUpdateMenubarLabelclick;
 
             Program._system.Revulytics.TrackEvent(EventGroup.MainApp, action, trackInfo);
         }

@@ -6,6 +6,7 @@ using QUARORIO.Tools.Attributes;
 using QUARORIO.Controls;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.CP;
+using QUARORIO.CP.TimeUnitStrings;
 using QUARORIO.CP.Boundaries;
 using QUARORIO.Dialog;
 using QUARORIO.Types;

@@ -250,5 +250,53 @@ namespace quarorio.Properties {
                 return ResourceManager.GetString("ERRORSTARTINGAPPLICATION_CHECKPATH", resourceCulture);
             }
         }
+        
+        internal static string Start_App {
+            get {
+                return ResourceManager.GetString("Start_App", resourceCulture);
+            }
+        }
+        
+        internal static System.Drawing.Bitmap quarorio_icon_FlexoProof_32px {
+            get {
+                object obj = ResourceManager.GetObject("quarorio_icon_FlexoProof_32px", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap quarorio_icon_DotProof_32px {
+            get {
+                object obj = ResourceManager.GetObject("quarorio_icon_DotProof_32px", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap quarorio_icon_ColorProof_32px {
+            get {
+                object obj = ResourceManager.GetObject("quarorio_icon_ColorProof_32px", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap state2_finish_32 {
+            get {
+                object obj = ResourceManager.GetObject("state2_finish_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap TIP {
+            get {
+                object obj = ResourceManager.GetObject("TIP", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Color_Manager_About {
+            get {
+                object obj = ResourceManager.GetObject("Color_Manager_About", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

@@ -253,6 +253,16 @@ namespace QUARORIO.PrnShared.Epson.SCS
             raise_LocalDataChanged(this, EventArgs.Empty);
         }
 
+        private unsafe void DestroyDashboard()
+        {
+            EpDashboardUnmanaged* dashboard = mDashboard;
+            mDashboard = null;
+            if (dashboard != null)
+            {
+                NativeMethods.DestroyDashboard(dashboard);
+            }
+        }
+
         /// <summary>
         /// The dashboard is destroyed on both paths, whether from Dispose or from the finalizer.
         /// </summary>
@@ -404,6 +414,49 @@ namespace QUARORIO.PrnShared.Api
             get { return -1; }
         }
 
+        /// <summary>
+        /// Phase and percentage are read from the native progress; without one the phase is the
+        /// default and the percentage is -1 (none).
+        /// </summary>
+        public virtual unsafe TPhase Phase
+        {
+            get
+            {
+                lock (lockObject)
+                {
+                    if (_unmanaged == null)
+                    {
+                        return default(TPhase);
+                    }
+                    return (TPhase)Enum.ToObject(typeof(TPhase), NativeMethods.GetProgressPhase(_unmanaged));
+                }
+            }
+        }
+
+        public virtual unsafe int Percentage
+        {
+            get
+            {
+                lock (lockObject)
+                {
+                    return _unmanaged == null ? -1 : NativeMethods.GetProgressPercentage(_unmanaged);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Creates the frontend for the holder's progress on first use and keeps it in the
+        /// caller's field.
+        /// </summary>
+        public static unsafe ProgressFrontend<TPhase> CreateLazy(ref ProgressFrontend<TPhase> instance, IHolderProgressUnmanaged* holder)
+        {
+            if (instance == null)
+            {
+                instance = new ProgressFrontend<TPhase>(NativeMethods.GetProgress(holder));
+            }
+            return instance;
+        }
+
         protected unsafe ProgressFrontend(IProgressUnmanaged* unmanaged)
         {
             lockObject = new object();
@@ -479,6 +532,7 @@ namespace QUARORIO.PrnShared.Api
 
         public virtual DateTime Timestamp
         {
+            get { return _timestamp; }
             set { _timestamp = value; }
         }
 
@@ -794,6 +848,24 @@ namespace QUARORIO.PrnShared.Api
         }
 
         /// <summary>
+        /// Frees the native context and the marshalled name; a second call finds both gone.
+        /// </summary>
+        private unsafe void DestroyUnmanaged()
+        {
+            ExecutionContextUnmanaged* unmanaged = _unmanaged;
+            _unmanaged = null;
+            if (unmanaged != null)
+            {
+                NativeMethods.OperatorDelete(unmanaged, 96UL);
+            }
+            if (_marshalledName != IntPtr.Zero)
+            {
+                Marshal.FreeHGlobal(_marshalledName);
+                _marshalledName = IntPtr.Zero;
+            }
+        }
+
+        /// <summary>
         /// Native teardown runs on both paths.
         /// </summary>
         protected virtual void Dispose(bool disposing)
@@ -854,6 +926,39 @@ namespace QUARORIO.PrnShared.Api
         protected unsafe IUnmanagedLogger* Log()
         {
             return _log;
+        }
+
+        private readonly List<ExecutionContextDual> _executionQueue = new List<ExecutionContextDual>();
+
+        /// <summary>
+        /// Queues the context for its turn on the stream; one job at a time may use it, in the
+        /// order they were queued.
+        /// </summary>
+        public void EnqueueExecution(ExecutionContextDual ctx)
+        {
+            lock (_executionQueue)
+            {
+                _executionQueue.Add(ctx);
+            }
+        }
+
+        public void DequeueExecution(ExecutionContextDual ctx)
+        {
+            lock (_executionQueue)
+            {
+                _executionQueue.Remove(ctx);
+            }
+        }
+
+        /// <summary>
+        /// Releases the progress frontend; the native stream itself belongs to the derived
+        /// frontend that created it.
+        /// </summary>
+        private unsafe void DestroyUnmanaged()
+        {
+            ProgressFrontend<ProgressPhases>.Deactivate(_progress);
+            _progress = null;
+            _unmanaged = null;
         }
 
         /// <summary>
@@ -990,6 +1095,11 @@ namespace QUARORIO.PrnShared.Canon
             _resolutionID = resolutionId;
         }
 
+        public unsafe CanonIpfmlQualityRes(DEF_IPFML_QUALITY_RES* qualityRes)
+            : this(qualityRes->PrintQuality, qualityRes->ResolutionId)
+        {
+        }
+
         public ushort PrintQuality
         {
             get { return _printQuality; }
@@ -1009,6 +1119,14 @@ namespace QUARORIO.PrnShared.Canon
         public ushort Bits;
         public ushort OutputReso;
         public ushort OutputColors;
+
+        public unsafe CanonIpfmlResolution(DEF_IPFML_RESOLUTION* res)
+        {
+            Resolution = res->Resolution;
+            Bits = res->Bits;
+            OutputReso = res->OutputReso;
+            OutputColors = res->OutputColors;
+        }
 
         public CanonIpfmlResolution(CanonIpfmlResolution res)
         {

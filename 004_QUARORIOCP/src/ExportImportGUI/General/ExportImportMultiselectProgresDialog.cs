@@ -8,6 +8,7 @@ using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ExportImport;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.CP.Dialogs;
+using QUARORIO.Shared.Tools.ExportImportTool;
 using System.Collections.Generic;
 
 namespace QUARORIO.CP.ExportImportGUI.General

@@ -40,6 +40,7 @@ using BasicTools.Logging;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CP.Properties;
 using QUARORIO.Types;
+using QUARORIO.Shared.Tools.ExportImportTool;
 
 
 #endregion

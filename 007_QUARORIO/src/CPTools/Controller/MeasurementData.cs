@@ -140,7 +140,7 @@ namespace CPTools.Controller
 					standard.Angle = (Angle)measurementConversion.GetObserver();
 					standard.Filter = GetStandardProofControlFilterFromDeviceFilter(measurementConversion.GetFilter());
 					// M1 measurements get a white backing; every other filter gets black.
-					standard.Backing = (standard.Filter == StandardProofControlFilter.M1) ? StandardProofControlBacking.W : StandardProofControlBacking.B;
+					standard.Backing = (standard.Filter == StandardProofControlFilter.M1) ? StandardProofControlBacking.White : StandardProofControlBacking.Black;
 					standard.MsrDeviceCS = (DeviceTypeForMeasurementDataWrapper)measurementConversion.GetDeviceType();
 				}
 				else

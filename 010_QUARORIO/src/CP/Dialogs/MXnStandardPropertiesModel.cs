@@ -192,7 +192,7 @@ namespace QUARORIO.CP.Dialogs
         {
             // The result is true only when both this flag and the selected project's flag are set.
             // When the flag is set, a project must be selected before this is read.
-            get { return _useDotProofProject && _selectedProject.UseDotProofProject;}
+            get { return _useDotProofProject && _selectedProject.DotProof;}
             set { _useDotProofProject = value; }
         }
 

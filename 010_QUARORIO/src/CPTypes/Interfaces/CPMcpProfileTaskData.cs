@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
-using QUARORIO.CP.DB;
 using QUARORIO.CPTypes.Job;
 using QUARORIO.Util;
 using QUARORIO.Util.Cairo;

@@ -69,7 +69,7 @@ namespace QUARORIO.CPTypes.PropertyEditor
                                                     };
             }
 
-            return new QUARORIOPropertyPage(propertiesList, resourceType, pn: pageName, hasReadOrWriteProperties: true, egaw: enumGroupsToAddMore, egr: enumGroupsToRemove);
+            return new QUARORIOPropertyPage(propertiesList, resourceType, pageName, true, enumGroupsToAddMore, enumGroupsToRemove);
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace QUARORIO.CPTypes.PropertyEditor
                 }
             }
 
-            return new QUARORIOPropertyPage(propertiesList, resourceType, pn: pageName, hasReadOrWriteProperties: true, egaw: enumGroupsToAddMore, egr: enumGroupsToRemove);
+            return new QUARORIOPropertyPage(propertiesList, resourceType, pageName, true, enumGroupsToAddMore, enumGroupsToRemove);
         }
 
         /// <summary>
@@ -179,11 +179,11 @@ namespace QUARORIO.CPTypes.PropertyEditor
 
             if (isReadOnly)
             {
-                return new QUARORIOPropertyPage(propertiesList, hasReadOrWriteProperties: true, pn: null, egaw: pageName, egr: enumGroupsToRemove);
+                return new QUARORIOPropertyPage(propertiesList, null, null, true, pageName, enumGroupsToRemove);
             }
             else
             {
-                return new QUARORIOPropertyPage(propertiesList, hasReadOrWriteProperties: true, pn: null, egaw: enumGroupsToRemove, egr: pageName);
+                return new QUARORIOPropertyPage(propertiesList, null, null, true, enumGroupsToRemove, pageName);
             }
         }
 
@@ -252,7 +252,7 @@ namespace QUARORIO.CPTypes.PropertyEditor
                 enumGroupsToRemove = new string[] { string.Empty };
             }
             
-            return new QUARORIOPropertyPage(propertiesList, hasReadOrWriteProperties: true, pn: null, egaw: enumGroupsToAdd, egr: enumGroupsToRemove);
+            return new QUARORIOPropertyPage(propertiesList, null, null, true, enumGroupsToAdd, enumGroupsToRemove);
         }
 
         #endregion Public Static Methods

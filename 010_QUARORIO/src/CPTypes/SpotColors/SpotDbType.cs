@@ -116,7 +116,6 @@ namespace QUARORIO.CPTypes.SpotColors
         HKS,
         ESKO,
         CLIENT,
-        CLIENT_CUSTOM,
-        stkTypeQUARORIOPrivate
+        CLIENT_CUSTOM
     }
 }

@@ -11,5 +11,16 @@ namespace QUARORIO.Snippets
     public struct UnmanagedException
     {
         private long dummy;
+
+        /// <summary>
+        /// The native message text: a null-terminated wide string that follows the 8-byte header.
+        /// </summary>
+        public unsafe char* GetFormattedMessage()
+        {
+            fixed (long* header = &dummy)
+            {
+                return (char*)(header + 1);
+            }
+        }
     }
 }

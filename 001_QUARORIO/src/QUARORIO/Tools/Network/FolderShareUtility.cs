@@ -5,7 +5,6 @@ using BasicTools.Logging;
 using QUARORIO.Win32;
 using QUARORIO.Win32.Wrappers;
 using System.Runtime.InteropServices;
-using IO=System.IO;
 
 namespace QUARORIO.Tools.Network
 {
@@ -110,7 +109,7 @@ namespace QUARORIO.Tools.Network
                 try
                 {
                     //Getting collection AccessRule(s) object for the specified directory name,
-                    DirectorySecurity directorySecurity = IO.Directory.GetAccessControl(directoryName);
+                    DirectorySecurity directorySecurity = global::System.IO.Directory.GetAccessControl(directoryName);
                     if (directorySecurity == null)
                     {
                         return false;
@@ -135,7 +134,7 @@ namespace QUARORIO.Tools.Network
                 try
                 {
                     //Getting collection AccessRule(s) object for the specified file name,
-                    FileSecurity fileSecurity = IO.File.GetAccessControl(fileName);
+                    FileSecurity fileSecurity = global::System.IO.File.GetAccessControl(fileName);
                     if (fileSecurity == null)
                     {
                         return false;

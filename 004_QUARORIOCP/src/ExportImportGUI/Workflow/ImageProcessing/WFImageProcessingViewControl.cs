@@ -39,7 +39,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageProcessing
         {
             // Replaces the fixed frame color set in InitializeComponent, so this must run after
             // InitializeComponent.
-            mBluePanel.FrameColor = Boundaries.ProductPalette.Current.GetColor(ProductColors.QUARORIOBlue);
+            mBluePanel.FrameColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(ProductColors.QUARORIOBlue);
         }
 
         private void Init(IWorkflow workflow)

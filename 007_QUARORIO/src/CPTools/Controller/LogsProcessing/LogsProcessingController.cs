@@ -108,11 +108,11 @@ namespace CPTools.Controller.LogsProcessing
       {
         List<string> logFiles;
 
-        if (typeOfErrorReporting == TypeOfErrorReporting.ComprisedCount)
+        if (typeOfErrorReporting == TypeOfErrorReporting.Count)
         {
           logFiles = GetLastLogsByCount(filesCountLimitation);
         }
-        else if (typeOfErrorReporting == TypeOfErrorReporting.ComprisedTime)
+        else if (typeOfErrorReporting == TypeOfErrorReporting.TimeIntervall)
         {
           logFiles = GetLastLogsByHours(filesAgeLimitation);
         }

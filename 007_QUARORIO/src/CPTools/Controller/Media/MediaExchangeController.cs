@@ -36,7 +36,7 @@ namespace CPTools.Controller.Media
         private const int PRESELECTED_POSTPONE_TIME_IN_WEEKS = 2;
         private const int MINIMUM_POSTPONE_TIME_IN_WEEKS = 1;
         private const int MAXIMUM_POSTPONE_TIME_IN_WEEKS = 52;
-        private const MediaExchangeType PRESELECTED_MEDIA_EXCHANGE_TYPE = MediaExchangeType.UPDATE_MEDIA_WITHOUT_DIALOG_NOW;
+        private const MediaExchangeType PRESELECTED_MEDIA_EXCHANGE_TYPE = MediaExchangeType.Now;
         private IMediaExchangeSchedulerDlg _schedulerDlg;
         private IMediaExchangeDialogView _mediaExchangeDlg;
         private IMediaExchangePrinterDialogView _printerDlg;
@@ -151,7 +151,7 @@ namespace CPTools.Controller.Media
             MediaExchangeType selectedExchangedType = _schedulerDlg.MediaExchangeType;
             switch (selectedExchangedType)
             {
-                case MediaExchangeType.UPDATE_MEDIA_WITHOUT_DIALOG_NOW:
+                case MediaExchangeType.Now:
                     // If any activated paper has a new name, the media dialog opens with
                     // everything checked. Otherwise everything is switched in the background.
                     if (_paperPool.GetActivatedPaperTypesArray().Any(x => !String.IsNullOrEmpty(x.NewPaperName)))
@@ -166,7 +166,7 @@ namespace CPTools.Controller.Media
                         UpdateAllMediaInBackground();
                     }
                     break;
-                case MediaExchangeType.POSTPONE_UPDATE_MEDIA_AND_REMIND_ME:
+                case MediaExchangeType.Later:
                     // Clamps the value, e.g. 60 weeks becomes 52 weeks, which is 364 days.
                     int postponeExchangeTimeInWeeks = CheckTimespanConstraints(_schedulerDlg.PostponeExchangeTime);
                     DateTime postponeExchangeDateTime = DateTime.Now + TimeSpan.FromDays(postponeExchangeTimeInWeeks * DAYS_IN_A_WEEK);
@@ -178,7 +178,7 @@ namespace CPTools.Controller.Media
                             MediaExchangeController.DETAILS_KEY_NEW_QUARORIO_PROOF_MEDIA_SCHEDULED_EXCHANGE_DATE));
                     }
                     break;
-                case MediaExchangeType.DO_NOT_UPDATE_MEDIA_AND_NEVER_REMIND:
+                case MediaExchangeType.Never:
                     // The largest date never passes, so the user is never reminded again.
                     if (!_dbCommon.WriteDbInfo(DETAILS_ID_NEW_QUARORIO_PROOF_MEDIA, DETAILS_KEY_NEW_QUARORIO_PROOF_MEDIA_SCHEDULED_EXCHANGE_DATE,
                         DateTime.MaxValue.ToString("d", CultureInfo.InvariantCulture)))

@@ -44,10 +44,10 @@ namespace CPTools.Controller.MediaExchangeDialog
         {
             switch (model.Action)
             {
-                case MediaExchangeDialogModel.ViewAction.CLOSED:
+                case MediaExchangeDialogModel.ViewAction.CheckedChanged:
                     UpdateModel(model);
                     break;
-                case MediaExchangeDialogModel.ViewAction.SHOW_COLORS:
+                case MediaExchangeDialogModel.ViewAction.RequestPrinterDialog:
                     SetUpAndShowMediaExchangePrinterDialog(model);
                     break;
                 default:

@@ -1,4 +1,5 @@
 using System;
+using BasicTools.Network;
 using QUARORIO.CPTypes.Repository;
 using QUARORIO.CPTypes.System;
 

@@ -192,12 +192,12 @@ namespace QUARORIO.CP.Controller
             {
                 // Dictionary.Add throws if this key is already present, so each dictionary must
                 // arrive without it.
-                hfNotCompatible.Add(HFValidationErrorTypes.ZeroOrMoreThanOneWorkflow, hfRegularsWithDalse);
+                hfNotCompatible.Add(HFValidationErrorTypes.HF_OneWf, hfRegularsWithDalse);
             }
 
             if (hfRegularWithTrueAndHold.Count > 0)
             {
-                hfNotCompatibleButHold.Add(HFValidationErrorTypes.ZeroOrMoreThanOneWorkflow, hfRegularWithTrueAndHold);
+                hfNotCompatibleButHold.Add(HFValidationErrorTypes.HF_OneWf, hfRegularWithTrueAndHold);
             }
 
         }
@@ -257,12 +257,12 @@ namespace QUARORIO.CP.Controller
             if (hfPrintersDalse.Count > 0)
             {
                 // Throws if the key already exists, as in the single-workflow check.
-                hfNotCompatible.Add(HFValidationErrorTypes.DifferentPrintingDestinations, hfPrintersDalse);
+                hfNotCompatible.Add(HFValidationErrorTypes.HF_DiffPrinters, hfPrintersDalse);
             }
 
             if (hfPrintersTrueHold.Count > 0)
             {
-                hfNotCompatibleButHold.Add(HFValidationErrorTypes.DifferentPrintingDestinations, hfPrintersTrueHold);
+                hfNotCompatibleButHold.Add(HFValidationErrorTypes.HF_DiffPrinters, hfPrintersTrueHold);
             }
         }
 

@@ -146,7 +146,7 @@ namespace QUARORIO.CP.Standard
                  // A connection that works but returns no projects is still treated as Error.
                  if (projectCollection != null && projectCollection.Projects.Count > 0)
                 {
-                    _mxnStandardModel.McpConnectionStatus = McpConnectionStatus.OK;
+                    _mxnStandardModel.McpConnectionStatus = McpConnectionStatus.Connected;
                     _mxnStandardModel.ProjectList.AddRange(projectCollection.Projects);
                     // A project with an empty Id, such as an unset one, is kept as is instead of
                     // being looked up.
@@ -157,21 +157,21 @@ namespace QUARORIO.CP.Standard
                 }
                 else
                 {
-                    _mxnStandardModel.McpConnectionStatus = McpConnectionStatus.Error;
+                    _mxnStandardModel.McpConnectionStatus = McpConnectionStatus.Disconnected;
                 }
                 // A status left at OK from an earlier call cannot reach this point without passing
                 // through the branch above.
-                if (_mxnStandardModel.McpConnectionStatus == McpConnectionStatus.OK)
+                if (_mxnStandardModel.McpConnectionStatus == McpConnectionStatus.Connected)
                 {
                     RefreshDatabaseResults();
                 }
             }
             catch (Exception e)
             {
-                _mxnStandardModel.McpConnectionStatus = McpConnectionStatus.Error;
+                _mxnStandardModel.McpConnectionStatus = McpConnectionStatus.Disconnected;
                 Logging.LogException(e);
             }
-            if(_mxnStandardModel.McpConnectionStatus == McpConnectionStatus.Error)
+            if(_mxnStandardModel.McpConnectionStatus == McpConnectionStatus.Disconnected)
             {
                 _mxnStandardModel.DisplayPrintingConditionValues = true;
             }
@@ -205,7 +205,7 @@ namespace QUARORIO.CP.Standard
             }
             catch (Exception e)
             {
-                _mxnStandardModel.McpConnectionStatus = McpConnectionStatus.Error;
+                _mxnStandardModel.McpConnectionStatus = McpConnectionStatus.Disconnected;
                 Logging.LogException(e);
             }
         }

@@ -422,7 +422,7 @@ namespace QUARORIO.CP.Standard
                 throw new System.AccessViolationException("Standard is readonly");
             }
             StandardProofControl addedStandard = new StandardProofControl(Guid.NewGuid(), _proofControlStandards.Count + 1,
-                StandardProofControlFilter.Unknown, StandardProofControlBacking.Unknown, string.Empty);
+                StandardProofControlFilter.Unknown, StandardProofControlBacking.NotDefined, string.Empty);
             _proofControlStandards.Add(addedStandard);
             ResetStandardProofControlPriority();
             return addedStandard;

@@ -103,6 +103,28 @@ namespace QUARORIO.PrnShared.Canon
             return true;
         }
 
+        /// <summary>
+        /// The optimize modes of this medium, read from the native media data. That data is only
+        /// there when the native Canon media library runs, which it does not here.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        private unsafe bool GetOptimize(int dbType)
+        {
+            return this._mediaData != null && this._optimizeModeList.Count > 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        private unsafe bool FilterOptimizeMode(int dbType, uint optimizeFlag)
+        {
+            return this._mediaData != null;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        private unsafe bool GetQualityAndRes(CanonDataOptimize optimize, int dbType)
+        {
+            return this._mediaData != null && this._qualityAndResList.Count > 0;
+        }
+
         unsafe public void SetDataBuffer(byte* mediaData)
         {
             this._mediaData = mediaData;

@@ -48,7 +48,7 @@ namespace QUARORIO.PrnShared.Canon
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        private bool InitMediaLib()
+        public bool InitMediaLib()
         {
             string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             string separator = @"\";
@@ -57,6 +57,39 @@ namespace QUARORIO.PrnShared.Canon
             // "C:\App\IPFMLDB\".
             string pathToDb = path + separator + "IPFMLDB" + separator;
             return InitMediaLib(pathToDb);
+        }
+
+        /// <summary>
+        /// Starts the native Canon media library (IPFML) on the database in pathToDb. That library
+        /// is not present here, so it does not start and every query gives an empty result.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool InitMediaLib(string pathToDb)
+        {
+            this._pathToDb = pathToDb;
+            return _mediaData != null;
+        }
+
+        /// <summary>
+        /// Reads the media of the database dbType into the list. Without the native library there
+        /// is no media data to read.
+        /// </summary>
+        private unsafe void GetMedia(string locale, int dbType)
+        {
+            if (_mediaData == null)
+            {
+                return;
+            }
+        }
+
+        /// <summary>
+        /// The processing tables of a paper and print mode. Without the native library none are
+        /// found and the list stays empty.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool GetTables(ushort paperType, ushort paperTypeEx, ushort printQuality, ushort optimizeFlag, ushort inputResolutionId, ref List<byte[]> tableList)
+        {
+            return _mediaData != null && tableList.Count > 0;
         }
 
         public void FreeMediaList()

@@ -37,6 +37,15 @@ namespace QUARORIO.PrnShared.Mimaki
                 return debugDataDeviceList;
             }
         }
+
+        /// <summary>
+        /// Names of the Mimaki status devices on the USB bus. No USB driver is present here, so the
+        /// list is empty.
+        /// </summary>
+        public List<String> StatusDeviceList
+        {
+            get { return new List<String>(); }
+        }
         #endregion
 
         #region IDisposable Members

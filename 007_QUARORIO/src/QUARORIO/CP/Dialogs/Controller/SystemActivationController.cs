@@ -102,7 +102,7 @@ namespace QUARORIO.CP.Dialogs.Controller
         {
             switch (model.Action)
             {
-                case SystemActivationModel.ViewAction.EditPrinterType:
+                case SystemActivationModel.ViewAction.Edit:
                     EditPrinterSettings(model);
                     break;
                 case SystemActivationModel.ViewAction.Save:

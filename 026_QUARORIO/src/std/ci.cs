@@ -1,0 +1,23 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace std
+{
+		/// <summary>
+		/// Native C++ class reached only through pointers; one pointer-sized slot, contents stay opaque.
+		/// </summary>
+		[NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+		public struct ci
+		{
+			private long dummy;
+
+			/// <summary>
+			/// Native C++ class reached only through pointers; one pointer-sized slot, contents stay opaque.
+			/// </summary>
+			[NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+			public struct _Bxty
+			{
+				private long dummy;
+			}
+		}
+}

@@ -1,0 +1,14 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace std
+{
+		/// <summary>
+		/// Native C++ class reached only through pointers; one pointer-sized slot, contents stay opaque.
+		/// </summary>
+		[NativeCppClass, StructLayout(LayoutKind.Sequential, Size = 8)]
+		public struct piecewise_construct_t
+		{
+			private long dummy;
+		}
+}
