@@ -68,27 +68,13 @@ internal unsafe partial class Module1
     private static int* s_errno;
     private static ulong* s_printfOptions;
     private static char* s_ctimeBuffer;
-    private static QUARORIO.Diagnostics.TraceSettings* s_traceSettings;
-
-    /// <summary>
-    /// operator new: a block of the given size from the native heap.
-    /// </summary>
-    internal static void* @new(ulong _Size)
-    {
-        return New(_Size);
-    }
-
-    /// <summary>
-    /// Large blocks take the same heap as small ones.
-    /// </summary>
-    internal static void* con(ulong _Bytes)
-    {
-        return New(_Bytes);
-    }
 
     internal static void free(void* _Block)
     {
-        Delete(_Block);
+        if (_Block != null)
+        {
+            Marshal.FreeHGlobal((IntPtr)_Block);
+        }
     }
 
     /// <summary>
@@ -124,14 +110,6 @@ internal unsafe partial class Module1
     internal static uint GetLastError()
     {
         return (uint)Marshal.GetLastWin32Error();
-    }
-
-    /// <summary>
-    /// Raises the HRESULT as an exception, as ATL does on a failed call.
-    /// </summary>
-    internal static void cfs(int hr)
-    {
-        throw new COMException(null, hr);
     }
 
     internal static int IsEqualGUID(_GUID* rguid1, _GUID* rguid2)
@@ -280,7 +258,7 @@ internal unsafe partial class Module1
         char* target = lpBuffer;
         if ((dwFlags & 0x100u) != 0u)
         {
-            target = (char*)New((ulong)(text.Length + 1) * 2ul);
+            target = (char*)Marshal.AllocHGlobal((text.Length + 1) * 2);
             *(char**)lpBuffer = target;
         }
         else if (nSize <= (uint)text.Length)
@@ -333,22 +311,11 @@ internal unsafe partial class Module1
         return null;
     }
 
-    internal static ATL.ATLSTRINGRESOURCEIMAGE* cfw(HINSTANCE__* hInstance, HRSRC__* hResource, uint id)
-    {
-        return null;
-    }
-
-    internal static int dkz(_RTL_CRITICAL_SECTION* lpCriticalSection, uint dwSpinCount, uint Flags)
-    {
-        *lpCriticalSection = new _RTL_CRITICAL_SECTION();
-        return 1;
-    }
-
     // ---- BSTR: a 4-byte byte count, the characters, then a null character ----
 
     internal static char* SysAllocStringByteLen(sbyte* psz, uint len)
     {
-        byte* block = (byte*)New(4ul + len + 2ul);
+        byte* block = (byte*)Marshal.AllocHGlobal((IntPtr)(long)(4ul + len + 2ul));
         *(uint*)block = len;
         if (psz != null)
         {
@@ -377,7 +344,7 @@ internal unsafe partial class Module1
     {
         if (bstrString != null)
         {
-            Delete((byte*)bstrString - 4);
+            Marshal.FreeHGlobal((IntPtr)((byte*)bstrString - 4));
         }
     }
 
@@ -400,220 +367,5 @@ internal unsafe partial class Module1
         string right = bstrRight == null ? string.Empty : new string(bstrRight, 0, (int)SysStringLen(bstrRight));
         int result = string.Compare(left, right, StringComparison.CurrentCulture);
         return result < 0 ? 0 : (result == 0 ? 1 : 2);
-    }
-
-    /// <summary>
-    /// Replaces the held BSTR by a copy of src. E_OUTOFMEMORY (as an HRESULT) when the copy fails.
-    /// </summary>
-    internal static int coy(ATL.CComBSTR* i, char* src)
-    {
-        if (*(char**)i != src)
-        {
-            SysFreeString(*(char**)i);
-            *(char**)i = src == null ? null : SysAllocStringByteLen((sbyte*)src, SysStringByteLen(src));
-            if (src != null && *(char**)i == null)
-            {
-                return -2147024882;
-            }
-        }
-        return 0;
-    }
-
-    // ---- stand-ins for the native module's own helpers ----
-
-    internal static void chm()
-    {
-    }
-
-    internal static ATL.IAtlStringMgr* chr()
-    {
-        return null;
-    }
-
-    internal static void cix(ATL.cc* i, ATL.cc* strSrc)
-    {
-        *(ulong*)i = *(ulong*)strSrc;
-    }
-
-    internal static void ciy(ATL.cc* i)
-    {
-        *(ulong*)i = 0ul;
-    }
-
-    internal static void ciz(ATL.cc* i, ATL.IAtlStringMgr* pStringMgr)
-    {
-        *(ulong*)i = 0ul;
-    }
-
-    internal static std.cu* dle(std.cu* i)
-    {
-        return i;
-    }
-
-    internal static std.cm* dlf(std.cu* i)
-    {
-        return (std.cm*)i;
-    }
-
-    internal static std.ck* dlg(std.cu* i)
-    {
-        return (std.ck*)i;
-    }
-
-    internal static std.cw* dlh(std.cu* i)
-    {
-        return (std.cw*)i;
-    }
-
-    internal static void cjz(std.cw* i, std.cj* _Ptr)
-    {
-    }
-
-    internal static std.cj* cka(std.bv* i, std.bq* _Keyval)
-    {
-        return null;
-    }
-
-    internal static bool dll(std.bq* _Left, std.bq* _Right)
-    {
-        return *(ulong*)_Left < *(ulong*)_Right;
-    }
-
-    internal static std.bu* dld(ulong _Address)
-    {
-        return (std.bu*)_Address;
-    }
-
-    internal static void cne(std.gw* i)
-    {
-    }
-
-    internal static void cng(std.gy* i)
-    {
-    }
-
-    internal static void cni(std.hb* i)
-    {
-    }
-
-    internal static void cnn(std.bq* i, std.bq* _Right)
-    {
-        *(ulong*)i = *(ulong*)_Right;
-    }
-
-    internal static std.js* dof(std.js* i)
-    {
-        return i;
-    }
-
-    internal static std.jp* dog(std.js* i)
-    {
-        return (std.jp*)i;
-    }
-
-    internal static std.ju* doh(std.js* i)
-    {
-        return (std.ju*)i;
-    }
-
-    internal static std.jo* dov(std.js* i)
-    {
-        return (std.jo*)i;
-    }
-
-    internal static void cua(std.ju* i, std.jq* _Ptr)
-    {
-    }
-
-    internal static std.jn* czd(std.jm* i, std.bo* _Keyval)
-    {
-        return null;
-    }
-
-    internal static bool dox(std.bo* _Left, std.bo* _Right)
-    {
-        return *(ulong*)_Left < *(ulong*)_Right;
-    }
-
-    internal static std.jk* dpy(ulong _Address)
-    {
-        return (std.jk*)_Address;
-    }
-
-    internal static void doc(std.jk* i)
-    {
-    }
-
-    internal static std.ht* dpb(std.ht* i)
-    {
-        return i;
-    }
-
-    internal static std.ho* dpc(std.ht* i)
-    {
-        return (std.ho*)i;
-    }
-
-    internal static std.hv* dpd(std.ht* i)
-    {
-        return (std.hv*)i;
-    }
-
-    internal static std.hs* egz(std.ht* i)
-    {
-        return (std.hs*)i;
-    }
-
-    internal static void cvj(std.hm* i)
-    {
-    }
-
-    internal static void cvu(std.hv* i, std.hn* _Ptr)
-    {
-    }
-
-    internal static void dmf(QUARORIO.Diagnostics.StackWalker2Internal* i)
-    {
-    }
-
-    internal static void dly(QUARORIO.Diagnostics.ILogSink* i)
-    {
-    }
-
-    internal static void dny(QUARORIO.Snippets.ApplicationSettingsBase* i)
-    {
-    }
-
-    internal static void dpx(FileFilterElement* i)
-    {
-    }
-
-    internal static QUARORIO.Diagnostics.TraceSettings* csh(QUARORIO.Diagnostics.TraceSettings* i)
-    {
-        return i;
-    }
-
-    /// <summary>
-    /// The trace settings of the module, built on first use.
-    /// </summary>
-    internal static QUARORIO.Diagnostics.TraceSettings* dnt()
-    {
-        if (s_traceSettings == null)
-        {
-            s_traceSettings = csi();
-        }
-        return s_traceSettings;
-    }
-
-    /// <summary>
-    /// No trace book is configured here: every name traces at level 0.
-    /// </summary>
-    internal static int csg(QUARORIO.Diagnostics.TraceSettings* i, char* name)
-    {
-        return 0;
-    }
-
-    internal static void AddTraceBook(char* name, int level)
-    {
     }
 }

@@ -14,6 +14,8 @@ namespace QUARORIO.Tools
     [Guid("C3F10D47-78B0-4334-8CFF-115FD261FF36")]
     public class FrameTool
     {
+        // IColorProcessStandard.ProofType: 0 is a dot proof, 1 a contone proof.
+        private const int ProofTypeContone = 1;
 
         /// <summary>
         /// Check the frame if this is an image frame
@@ -172,7 +174,7 @@ namespace QUARORIO.Tools
                 case ProfileType.MxProfile:
                     IMX mxProfile = image.ColorProcess.UsedProfile as IMX;
 
-                    if (image.ColorProcess.ProofType != ProofType.ptContoneProof)
+                    if (image.ColorProcess.ProofType != ProofTypeContone)
                     {
                         return mxProfile.DotProofProfile;
                     }
@@ -187,7 +189,7 @@ namespace QUARORIO.Tools
                 case ProfileType.MxnProfile:
                     IMXN mxnProfile = image.ColorProcess.UsedProfile as IMXN;
 
-                    if (image.ColorProcess.ProofType != ProofType.ptContoneProof)
+                    if (image.ColorProcess.ProofType != ProofTypeContone)
                     {
                         return mxnProfile.DotProofProfile;
                     }

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 
-using QUARORIO.CaliRaster;
 
 namespace cp_mxc
 {

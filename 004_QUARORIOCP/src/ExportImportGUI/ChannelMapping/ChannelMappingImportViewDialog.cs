@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using QUARORIO.CP.Dialogs;
 using QUARORIO.CP.ExportImportGUI.General;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.Interfaces.ExportImport;

@@ -24,6 +24,8 @@ namespace QUARORIO.CPTypes.GamutViewer
     /// </summary>
     public class GamutViewerSettings : IGamutViewerSettings
     {
+        // IColorProcessStandard.ProofType: 0 is a dot proof, 1 a contone proof.
+        private const int ProofTypeDot = 0;
         private ICPSystem _cpSystem;
         private Process _gamutViewerProcess;
 
@@ -223,7 +225,7 @@ namespace QUARORIO.CPTypes.GamutViewer
                     var mxProfile = img.ColorProcess.UsedProfile as IMX;
                     // DotCMY proofs use the dot proof profile; every other proof type uses the
                     // contone profile.
-                    if (img.ColorProcess.ProofType == ProofType.DotCMY)
+                    if (img.ColorProcess.ProofType == ProofTypeDot)
                     {
                         if (!string.IsNullOrEmpty(mxProfile.DotProofProfile))
                         {
@@ -272,7 +274,7 @@ namespace QUARORIO.CPTypes.GamutViewer
                 case ProfileType.MxnProfile:
 
                     IMXN mxn = img.ColorProcess.UsedProfile as IMXN;
-                    if (img.ColorProcess.ProofType == ProofType.DotCMY)
+                    if (img.ColorProcess.ProofType == ProofTypeDot)
                     {
                         if (!string.IsNullOrEmpty(mxn.DotProofProfile))
                         {

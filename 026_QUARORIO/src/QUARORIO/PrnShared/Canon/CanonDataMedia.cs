@@ -104,25 +104,26 @@ namespace QUARORIO.PrnShared.Canon
         }
 
         /// <summary>
-        /// The optimize modes of this medium, read from the native media data. That data is only
-        /// there when the native Canon media library runs, which it does not here.
+        /// Stand-ins for the queries of the native Canon media library (IPFML) on this medium's
+        /// data (optimize modes, their filter, quality and resolution). That library is not
+        /// present here, so each query fails and the list stays as it is.
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
-        private unsafe bool GetOptimize(int dbType)
+        private bool GetOptimize(int dbType)
         {
-            return this._mediaData != null && this._optimizeModeList.Count > 0;
+            return false;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        private unsafe bool FilterOptimizeMode(int dbType, uint optimizeFlag)
+        private bool FilterOptimizeMode(int dbType, uint optimizeFlag)
         {
-            return this._mediaData != null;
+            return false;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        private unsafe bool GetQualityAndRes(CanonDataOptimize optimize, int dbType)
+        private bool GetQualityAndRes(CanonDataOptimize optimize, int dbType)
         {
-            return this._mediaData != null && this._qualityAndResList.Count > 0;
+            return false;
         }
 
         unsafe public void SetDataBuffer(byte* mediaData)

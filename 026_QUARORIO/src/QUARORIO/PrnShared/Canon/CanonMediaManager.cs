@@ -61,35 +61,31 @@ namespace QUARORIO.PrnShared.Canon
 
         /// <summary>
         /// Starts the native Canon media library (IPFML) on the database in pathToDb. That library
-        /// is not present here, so it does not start and every query gives an empty result.
+        /// is not present here, so it does not start (false) and every query gives an empty result.
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
-        public unsafe bool InitMediaLib(string pathToDb)
+        public bool InitMediaLib(string pathToDb)
         {
             this._pathToDb = pathToDb;
-            return _mediaData != null;
+            return false;
         }
 
         /// <summary>
-        /// Reads the media of the database dbType into the list. Without the native library there
-        /// is no media data to read.
+        /// Reads the media of the database dbType into the list; only reached once the native
+        /// library has started, which it does not here, so nothing is read.
         /// </summary>
-        private unsafe void GetMedia(string locale, int dbType)
+        private void GetMedia(string locale, int dbType)
         {
-            if (_mediaData == null)
-            {
-                return;
-            }
         }
 
         /// <summary>
-        /// The processing tables of a paper and print mode. Without the native library none are
-        /// found and the list stays empty.
+        /// The processing tables of a paper and print mode, from the native library. It is not
+        /// present here: none are found and the list stays empty.
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
-        public unsafe bool GetTables(ushort paperType, ushort paperTypeEx, ushort printQuality, ushort optimizeFlag, ushort inputResolutionId, ref List<byte[]> tableList)
+        public bool GetTables(ushort paperType, ushort paperTypeEx, ushort printQuality, ushort optimizeFlag, ushort inputResolutionId, ref List<byte[]> tableList)
         {
-            return _mediaData != null && tableList.Count > 0;
+            return false;
         }
 
         public void FreeMediaList()

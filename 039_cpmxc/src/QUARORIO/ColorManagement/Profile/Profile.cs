@@ -1,0 +1,28 @@
+using System;
+
+namespace QUARORIO.ColorManagement.Profile
+{
+    /// <summary>
+    /// An MXC calibration profile: its table (Grid) and the output colour space of the printer.
+    /// </summary>
+    public class Profile
+    {
+        public Profile(FulcrumGrid grid, ColorSpaceDefinition outCS)
+        {
+            Grid = grid;
+            OutCS = outCS;
+        }
+
+        public FulcrumGrid Grid { get; private set; }
+
+        public ColorSpaceDefinition OutCS { get; private set; }
+
+        /// <summary>
+        /// The channel of the white ink in the output colour space; -1 when it has none.
+        /// </summary>
+        public int GetIndexOfWhite()
+        {
+            return Array.IndexOf(OutCS.AllInks, ColorSpaceDefinition.Inks.Lab_Dev_W);
+        }
+    }
+}
