@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.Definitions;
 using LROutputManager.Target;
 using ProofControl.EvaluationBase.Enums;
 using ProofControl.EvaluationBase.WedgeClasses;
@@ -15,8 +14,6 @@ using QUARORIO.ColorDomain;
 using QUARORIO.Evaluation.Properties;
 using QUARORIO.Measurement;
 using QUARORIO.PrinterProfile;
-using QUARORIO.CP.ExchangeFormat.Prm;
-using QUARORIO.CP.ExchangeFormat;
 
 namespace QUARORIO.Evaluation
 {

@@ -9,7 +9,6 @@ using QUARORIO.CPInterop;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.ColorProcessing;
-using QUARORIO.CPTypes.Localization;
 using QUARORIO.Evaluation.Properties;
 using QUARORIO.Measurement;
 using BasicTools.Logging;
@@ -20,6 +19,7 @@ using ProofControl.BaseTypes;
 using ProofControl.EvaluationBase.CommonClasses;
 using ProofControl.EvaluationBase.Enums;
 using ProofControl.EvaluationBase.EvaluationClasses;
+using DeltaLab = ProofControl.EvaluationBase.EvaluationClasses.DeltaLab;
 using ProofControl.EvaluationBase.StandardClasses;
 using ProofControl.EvaluationBase.WedgeClasses;
 using ProofControl.EvaluationBase.ResultClasses;
@@ -282,7 +282,7 @@ namespace QUARORIO.Evaluation
                                 case StandardProofControlBacking.White:
                                     pStandardPCBacking = ProofControl.EvaluationBase.Enums.Backing.White;
                                     break;
-                                case StandardProofControlBacking.NA:
+                                case StandardProofControlBacking.NotDefined:
                                     pStandardPCBacking = ProofControl.EvaluationBase.Enums.Backing.NA;
                                     break;
                             }

@@ -174,7 +174,7 @@ namespace QUARORIO.Printers
 
 				// If the pool refuses to queue the action, the setter throws instead of failing
 				// silently, so the UI can report the failure.
-				if (!_pool.SetPrinterAction(base.Parent.PrinterID, PrinterActionType.Nozzle, string.Empty))
+				if (!_pool.SetPrinterAction(base.Parent.PrinterID, PrinterActionType.NozzlePattern, string.Empty))
 				{
 					throw new InvalidOperationException();
 				}
@@ -228,7 +228,7 @@ namespace QUARORIO.Printers
 					return;
 				}
 
-				if (!_pool.SetPrinterAction(base.Parent.PrinterID, PrinterActionType.CleanHeads, string.Empty))
+				if (!_pool.SetPrinterAction(base.Parent.PrinterID, PrinterActionType.HeadCleaning, string.Empty))
 				{
 					throw new InvalidOperationException();
 				}
@@ -248,13 +248,13 @@ namespace QUARORIO.Printers
 			}
 			set
 			{
-				// Same trigger pattern as NozzleTest, queuing PrinterActionType.PowerCleanHeads.
+				// Same trigger pattern as NozzleTest, queuing PrinterActionType.PowerCleaning.
 				if (string.IsNullOrEmpty(value))
 				{
 					return;
 				}
 
-				if (!_pool.SetPrinterAction(base.Parent.PrinterID, PrinterActionType.PowerCleanHeads, string.Empty))
+				if (!_pool.SetPrinterAction(base.Parent.PrinterID, PrinterActionType.PowerCleaning, string.Empty))
 				{
 					throw new InvalidOperationException();
 				}

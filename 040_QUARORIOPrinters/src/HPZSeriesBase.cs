@@ -1236,7 +1236,7 @@ namespace QUARORIO.Printers
                         //101 - NOT_LOADED
                         case 101:
                             //no medium loaded
-                            paperBiDirItem.LoadedPaperType = LoadedMediaType.NotLoaded;
+                            paperBiDirItem.LoadedPaperType = LoadedMediaType.Empty;
                             break;
                         //32766 - CUSTOM_LOADED
                         case 32766:
@@ -1447,7 +1447,7 @@ namespace QUARORIO.Printers
                             printHeadObj.HeadColorNames.Add(name);
                         }
                     }
-                    printHeadObj.Status = PrintHeadStatus.Ok;
+                    printHeadObj.Status = PrintHeadStatus.OK;
                     penInfo.Add(printHeadObj);
                 }
 
@@ -1455,7 +1455,7 @@ namespace QUARORIO.Printers
                 SetPrintHeadStatus(penInfo, PrintHeadStatus.InstallationError, errorMask);
 
                 _biDiStatusObj.getStatusInfoInt(NOT_READY_INCORRECT_MARKING_AGENT_STR, ref errorMask);
-                SetPrintHeadStatus(penInfo, PrintHeadStatus.WrongType, errorMask);
+                SetPrintHeadStatus(penInfo, PrintHeadStatus.Incorrect, errorMask);
 
                 _biDiStatusObj.getStatusInfoInt(NOT_READY_MARKING_AGENT_MISSING_STR, ref errorMask);
                 SetPrintHeadStatus(penInfo, PrintHeadStatus.Missing, errorMask);
@@ -1855,7 +1855,7 @@ namespace QUARORIO.Printers
                     {
                         mediumSize = widht.ToString() + SPACE_STR + lengthUnit.ToString();
                     }
-                    else if (mPrinterMedium.LoadedPaperType == LoadedMediaType.NotLoaded)
+                    else if (mPrinterMedium.LoadedPaperType == LoadedMediaType.Empty)
                     {
                         double height = Math.Round(mPrinterMedium.Height, 0);
                         if (lengthUnit == QUARORIO.BasicTypes.Types.LengthUnit.Inch)

@@ -1,5 +1,5 @@
 // Stand-in for the licence service (the LCS COM server "Interop.LcsServiceLibNET4" and its
-// licence id table "LicDataTypes") that ColorProof asks for dongle licences, printer licences,
+// licence id table "LicDataTypes") that the program asks for dongle licences, printer licences,
 // the serial number and the OEM partner. The licence service is not present here: this
 // stand-in ALWAYS REFUSES. Every licence and printer licence is reported as not available, no
 // printer licence can be taken, used or released, there is no serial number (0), no OEM partner

@@ -75,7 +75,7 @@ namespace QUARORIO.McpProxy
     }
 
     /// <summary>
-    /// A task for ColorProof: the profile is made for the given ink names and output profile.
+    /// A task for the main program: the profile is made for the given ink names and output profile.
     /// </summary>
     public class CPMcpProfileTask : McpProfileTask
     {

@@ -26,7 +26,8 @@ namespace QUARORIO.CPInterop
     [QUARORIO.Tools.Attributes.QUARORIOLabel("No", SearchValue = "SpotColorOptimizationWizardAndReports_SelectSpotColorsPage_InGamut_EnumerationLocalization_No", ResourceType = typeof(QUARORIO.CPTypes.Properties.Resources))]
     No = 1,
     [QUARORIO.Tools.Attributes.QUARORIOLabel("Boundary", SearchValue = "SpotColorOptimizationWizardAndReports_SelectSpotColorsPage_InGamut_EnumerationLocalization_Boundary", ResourceType = typeof(QUARORIO.CPTypes.Properties.Resources))]
-    Boundary = 2
+    Boundary = 2,
+    NotDefined = 3
   };
 
   /// <summary>

@@ -12,6 +12,7 @@ namespace QUARORIO.CPTypes
     EmbedColorProfiles,
 
     [QUARORIOLabel("Link to Color Profiles (Editable Job)", SearchValue = "RemoteSite_LinkToColorProfiles", ResourceType = typeof(Properties.Resources))]
-    LinkToColorProfiles
+    LinkToColorProfiles,
+    Default
   }
 }

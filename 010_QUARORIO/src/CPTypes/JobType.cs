@@ -9,6 +9,7 @@ namespace QUARORIO.CPTypes
     Manual = 1,
     Workflow = 2,
     Remote = 3,
-    StandardApi = 4
+    StandardApi = 4,
+    Nesting = 5
   }
 }

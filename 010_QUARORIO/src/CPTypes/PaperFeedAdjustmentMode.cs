@@ -11,6 +11,7 @@ namespace QUARORIO.CPTypes
     EvaluateTestImages,
 
     [QUARORIOLabel("Measure with a Ruler", SearchValue = "MeasureWithRuler", ResourceType = typeof(Properties.Resources))]
-    MeasureWithRuler
+    MeasureWithRuler,
+    Default
   }
 }

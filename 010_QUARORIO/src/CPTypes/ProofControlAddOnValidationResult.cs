@@ -12,6 +12,9 @@ namespace QUARORIO.CPTypes
     InGamutColors,
 
     [QUARORIOLabel("all colors", SearchValue = "ProofControlAddOnValidationResult_AllColors", ResourceType = typeof(Resources))]
-    AllColors
+    AllColors,
+		Invalid,
+		OverallStatistics,
+		WithinInkSetGamut
   }
 }

@@ -74,7 +74,9 @@ namespace QUARORIO.Types
 	{
 		NoPreprocessing = 0,
 		PDFXConversion = 1,
-		CustomConversion = 2
+		CustomConversion = 2,
+		Lightness = 3,
+		Smart = 4
 	}
 
     public interface IChannelMapingRules

@@ -6,6 +6,7 @@ namespace QUARORIO.Types
     public enum WorkflowColorDepth
     {
         OneBit,
-        EightSixteenBit
+        EightSixteenBit,
+        ConvertFileToOneBit
     }
 }

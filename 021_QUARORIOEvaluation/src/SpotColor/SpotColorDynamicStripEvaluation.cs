@@ -8,6 +8,7 @@ using QUARORIO.CP.ColorEvaluation;
 using BasicTools.Logging;
 using LROutputManager.Target;
 using LROutputManager.Interfaces;
+using Definitions = QUARORIO.BasicTypes.Definitions;
 
 namespace QUARORIO.Evaluation.SpotColor
 {

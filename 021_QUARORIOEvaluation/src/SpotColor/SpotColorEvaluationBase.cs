@@ -31,7 +31,7 @@ using ProofControl.EvaluationBase.Enums;
 using ProofControl.EvaluationBase.MeasurementClasses;
 using ProofControl.EvaluationBase.StandardClasses;
 using ProofControl.EvaluationBase.WedgeClasses;
-using EvaluationFactory = QUARORIO.CPHelper.ColorEvaluation.EvaluationFactory;
+using EvaluationFactory = QUARORIO.Evaluation.EvaluationFactory;
 using SoftwareSuiteEnvironment = QUARORIO.BasicTools.SoftwareSuiteEnvironment;
 
 namespace QUARORIO.Evaluation.SpotColor
@@ -74,6 +74,14 @@ namespace QUARORIO.Evaluation.SpotColor
             {
                 return _measureSpot;
             }
+        }
+
+        /// <summary>
+        /// Unless a subclass says otherwise, reports and labels use the evaluation's own target type.
+        /// </summary>
+        protected override TargetType GetReportLabelTargetType()
+        {
+            return DefaultTargetType;
         }
 
         /// <summary>
@@ -669,7 +677,7 @@ namespace QUARORIO.Evaluation.SpotColor
             {
                 if (entry.HasReferenceData)
                 {
-                    if (entry.InPrinterGamut == InGamut.Inside)
+                    if (entry.InPrinterGamut == InGamut.Yes)
                     {
                         averageDeMialInGamut += entry.DeltaE;
                         countInGamut++;

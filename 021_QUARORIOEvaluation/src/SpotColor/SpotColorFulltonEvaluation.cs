@@ -7,6 +7,7 @@ using BasicTools.Logging;
 using LROutputManager.Target;
 using QUARORIO.CP.ColorEvaluation;
 using LROutputManager.Interfaces;
+using Definitions = QUARORIO.BasicTypes.Definitions;
 
 namespace QUARORIO.Evaluation.SpotColor
 {

@@ -6,34 +6,18 @@ using BasicTools.Logging;
 using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CP;
-using QUARORIO.CP.BaseTypes;
 using QUARORIO.CP.ColorEvaluation;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.System;
-using QUARORIO.CPTypes.Wedge;
-using QUARORIO.Factory;
-using QUARORIO.Factory.BaseTypes;
-using QUARORIO.ICCConverter;
-using QUARORIO.Labels;
-using QUARORIO.LabelSettings;
 using QUARORIO.Measurement;
-using QUARORIO.Meta.Common;
-using QUARORIO.Meta.Data;
-using QUARORIO.MXEngine;
 using LROutputManager;
 using LROutputManager.Interfaces;
-using LROutputManager.LabelBar;
-using LROutputManager.PageBar;
 using LROutputManager.Target;
 using LROutputProcessor;
-using LROutputProcessor.DeltaE2000;
-using LROutputProcessor.Settings;
 using ProofControl.EvaluationBase;
 using ProofControl.EvaluationBase.MeasurementClasses;
-using ProofControl.EvaluationBase.SampleClasses;
 using ProofControl.EvaluationBase.StandardClasses;
 using ProofControl.EvaluationBase.WedgeClasses;
-using ProofControl.EvaluationBase.XmlClasses;
 
 namespace QUARORIO.Evaluation.SpotColor
 {

@@ -222,7 +222,7 @@ namespace QUARORIO.Printers.Canon
             // Rolls have no orientation, so the stored orientation is left unchanged for the reel
             // path. UpdatePaperPath must run first so that this check sees the new path.
             if (CurrentJobSettings.PaperPath == PaperPath.Reel) return;
-            PaperOrientation orientation = isPortrait ? PaperOrientation.portrait : PaperOrientation.landscape;
+            PaperOrientation orientation = isPortrait ? PaperOrientation.Portrait : PaperOrientation.Landscape;
             if (Media.PaperOrientation != orientation)
             {
                 Media.PaperOrientation = orientation;

@@ -18,7 +18,7 @@ namespace BasicTools.Logging
 		private const string Separator = " | ";
 
 		/// <summary>
-		/// the thread of the main ColorProof program
+		/// the thread of the main program
 		/// </summary>
 		public const ColorProofProductThread COLORPROOF_PRODUCT_THREAD = ColorProofProductThread.ColorProofMain;
 

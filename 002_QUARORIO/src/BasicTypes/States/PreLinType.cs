@@ -54,6 +54,12 @@ namespace QUARORIO.BasicTypes.States
         hprtNONE,
         NO_PRELIN,
         Extended,
-        DefaultPrinterLinearization
+        DefaultPrinterLinearization,
+        RGB,
+        OG,
+        OGV,
+        OR,
+        Manual,
+        Mpp
     }
 }

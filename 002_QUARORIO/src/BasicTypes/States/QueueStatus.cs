@@ -51,6 +51,7 @@ namespace QUARORIO.BasicTypes.States
         autoStarting,
         ReGrip,
         Off,
-        Proofing
+        Proofing,
+        ConvertStatus
     }
 }

@@ -9,7 +9,7 @@ using QUARORIO.CPTypes.System;
 namespace QUARORIO.CP.Amazon
 {
     /// <summary>
-    /// Uploads each new or changed job as JSON to the ColorProof GO document bucket and cleans up
+    /// Uploads each new or changed job as JSON to the cloud (GO) document bucket and cleans up
     /// removed jobs there, while cloud channel mapping is enabled.
     /// </summary>
     public class CPAmazonJobUpload : AmazonAppSyncEntityBase

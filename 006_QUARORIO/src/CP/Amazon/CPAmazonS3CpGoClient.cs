@@ -3,7 +3,7 @@ using QUARORIO.CP.Amazon.Interfaces;
 namespace QUARORIO.CP.Amazon
 {
     /// <summary>
-    /// Storage client for the ColorProof GO bucket of the configured stage (job previews).
+    /// Storage client for the cloud (GO) bucket of the configured stage (job previews).
     /// </summary>
     public class CPAmazonS3CpGoClient : CPAmazonS3CustomClient
     {

@@ -208,11 +208,11 @@ namespace QUARORIO.CP.ColorConversion
                     return Resources.CMYK;
                 case ColorSpace.csRGB:
                     return Resources.RGB;
-                case ColorSpace.CS_Gray:
+                case ColorSpace.csGray:
                     return Resources.Gray;
-                case ColorSpace.CS_Lab:
+                case ColorSpace.csLAB:
                     return Resources.LAB;
-                case ColorSpace.CS_MultiColour:
+                case ColorSpace.csMulti:
                     return Resources.MultiColour;
                 default:
                     return Resources.Unknown;

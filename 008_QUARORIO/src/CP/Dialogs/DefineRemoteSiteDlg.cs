@@ -182,12 +182,12 @@ namespace QUARORIO.CP.Dialogs
 
             // FTP and network sites show Security Options, while flow sites hide it. Email,
             // export, target and read-only groups are always appended after the transfer group.
-            if (_quarorioRemoteSite.AutomaticTransferType == AutomaticTransferType.FTP)
+            if (_quarorioRemoteSite.AutomaticTransferType == AutomaticTransferType.Ftp)
             {
                 itemsList.Add("Ftp settings");
                 itemsList.Add("Security Options");
             }
-            else if (_quarorioRemoteSite.AutomaticTransferType == AutomaticTransferType.QUARORIOFlow)
+            else if (_quarorioRemoteSite.AutomaticTransferType == AutomaticTransferType.Flow)
             {
                 itemsList.Add("Flow settings");
                 invisible.Add("Security Options");
@@ -312,7 +312,7 @@ namespace QUARORIO.CP.Dialogs
                 }
             }
             
-            if(_quarorioRemoteSite.AutomaticTransferType == AutomaticTransferType.NETWORK)
+            if(_quarorioRemoteSite.AutomaticTransferType == AutomaticTransferType.NetworkLocation)
             {
                 if (string.IsNullOrEmpty(_quarorioRemoteSite.NetworkLocation))
                 {
@@ -329,12 +329,12 @@ namespace QUARORIO.CP.Dialogs
                 }
             }
 
-            if(_quarorioRemoteSite.AutomaticTransferType == AutomaticTransferType.FTP && string.IsNullOrEmpty(_quarorioRemoteSite.FtpServerUrl))
+            if(_quarorioRemoteSite.AutomaticTransferType == AutomaticTransferType.Ftp && string.IsNullOrEmpty(_quarorioRemoteSite.FtpServerUrl))
             {
                 _errorObserver.AddError(_ftpHostNameMissing);
             }
 
-            if (_quarorioRemoteSite.AutomaticTransferType == AutomaticTransferType.QUARORIOFlow)
+            if (_quarorioRemoteSite.AutomaticTransferType == AutomaticTransferType.Flow)
             {
                 if (string.IsNullOrEmpty(_quarorioRemoteSite.Flow))
                 {

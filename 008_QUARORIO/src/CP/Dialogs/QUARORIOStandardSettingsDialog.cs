@@ -1089,7 +1089,7 @@ namespace QUARORIO.CP.Dialogs
                             // already report them.
                             if (!string.IsNullOrEmpty(standardProofControl.FilePathName) && File.Exists(standardProofControl.FilePathName) && standardProofControl.IsStandardFileValid)
                             {
-                                if (standardProofControl.Backing == StandardProofControlBacking.NoBacking)
+                                if (standardProofControl.Backing == StandardProofControlBacking.NotDefined)
                                 {
                                     var message = string.Format(Localized.Resources.Properties.Resources.Dialogs_Standard_ValidationMessage_ProofControlStandardHasNoBackingDefined,
                                     "ProofControl", Path.GetFileName(standardProofControl.FilePathName));

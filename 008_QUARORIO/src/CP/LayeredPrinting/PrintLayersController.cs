@@ -239,7 +239,7 @@ namespace QUARORIO.CP.LayeredPrinting
             {
                 get
                 {
-                    return ChannelEnabledChanged.None;
+                    return ChannelEnabledChanged.NoChange;
                 }
             }
 

@@ -40,7 +40,9 @@ namespace QUARORIO.CP.Printer
         /// <summary>
         /// 3rd level head cleaning.
         /// </summary>
-        CalibrateHeads = 6
+        CalibrateHeads = 6,
+        CheckCleanHeads = 7,
+        Calibration = 8
     }
 
 

@@ -240,7 +240,9 @@ namespace QUARORIO.CP.Printer
         /// </summary>
         Empty = 0,
         Sheet = 1,
-        Roll = 2
+        Roll = 2,
+        Medium = 3,
+        OtherSizes = 4
     }
 
     /// <summary>
@@ -271,7 +273,8 @@ namespace QUARORIO.CP.Printer
         [QUARORIOLabelAttribute("Portrait", ResourceType = typeof(Resources), SearchValue = "Portrait")]
         Portrait = 1,
         [QUARORIOLabelAttribute("Landscape", ResourceType = typeof(Resources), SearchValue = "Landscape")]
-        Landscape = 2
+        Landscape = 2,
+        Rollpaper = 3
     }
 
     /// <summary>

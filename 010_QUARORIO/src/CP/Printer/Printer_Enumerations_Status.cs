@@ -115,7 +115,8 @@ namespace QUARORIO.CP.Printer
         OK,
         Failure,
         Incorrect,
-        Missing
+        Missing,
+        InstallationError
     }
 
     /// <summary>

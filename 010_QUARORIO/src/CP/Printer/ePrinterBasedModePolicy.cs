@@ -18,6 +18,7 @@ namespace QUARORIO.CP.Printer
 		/// <summary>
 		/// host mode
 		/// </summary>
-		HostBasedMode
+		HostBasedMode,
+		RipAvailable
 	}
 }

@@ -6,6 +6,7 @@ namespace QUARORIO.CP.Standard
     public enum McpConnectionStatus
     {
         Connected,
-        Disconnected
+        Disconnected,
+        Failed
     }
 }

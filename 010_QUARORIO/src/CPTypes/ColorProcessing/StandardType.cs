@@ -6,6 +6,7 @@ namespace QUARORIO.CPTypes.ColorProcessing
     public enum StandardType
     {
         Profile,
-        OpenColor
+        OpenColor,
+        Main
     }
 }

@@ -8,6 +8,7 @@ namespace QUARORIO.CPTypes.FileLoadService
         New, 
         Update,
         Error,
-        Installed
+        Installed,
+        Delete
     }
 }

@@ -5,6 +5,7 @@ namespace QUARORIO.CPTypes.FileLoadService
         /// <summary>
         /// Pending is 0 and therefore the default value.
         /// </summary>
-        Pending, Installed
+        Pending, Installed,
+        NotReady
     }
 }

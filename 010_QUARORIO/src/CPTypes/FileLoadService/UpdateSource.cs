@@ -7,6 +7,9 @@ namespace QUARORIO.CPTypes.FileLoadService
         /// </summary>
         Directory,
         FTP,
-        OpenColor
+        OpenColor,
+        File,
+        Local,
+        ColorServer
     }
 }

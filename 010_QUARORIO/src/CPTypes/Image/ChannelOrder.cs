@@ -29,6 +29,8 @@ namespace QUARORIO.CPTypes.Image
             /// This value has no case in GetPreserveColorOrder4Val, so it gives false.
             /// </summary>
             FromFileOrFromOpenColorProofStandard=5,
+            ColorEngine = 6,
+            FromProfile = 7
         }
         
 

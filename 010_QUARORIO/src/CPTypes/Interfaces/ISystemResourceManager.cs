@@ -23,6 +23,9 @@ namespace QUARORIO.CPTypes.Interfaces
         /// SystemMediaPage. Adding a member before it would change that number.
         /// </summary>
         SpotColorIterationWizard,
+        SoftProof,
+        LocalSpotColorLoadOrIteration,
+        ConsumerViaCaliWizard
     }
 
     #endregion

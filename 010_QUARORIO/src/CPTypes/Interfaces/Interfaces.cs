@@ -794,7 +794,7 @@ namespace QUARORIO.CPTypes.Interfaces
         public enum steps { line = 0, page, complete }
 
         [Guid("7DBE49D0-0C01-4bfc-B616-0F30A2BEC4E8")]
-        public enum directions { up = 0, down, left, right, all }
+        public enum directions { up = 0, down, left, right, all, NEXT_ITEM, LAST_ITEM }
 
         #region Members
 

@@ -23,6 +23,7 @@ namespace QUARORIO.CPTypes.Printer
     public enum DiagnosticUseCase
     {
         AutoCaliWizard,
+        SaveProfiles
     }
 
     /// <summary>

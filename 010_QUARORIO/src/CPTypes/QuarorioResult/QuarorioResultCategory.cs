@@ -12,6 +12,9 @@ namespace QUARORIO.CPTypes.QuarorioResult
         Success = 1,
         Trace = 2,
         Warning = 3,
-        Error = 4
+        Error = 4,
+        SUCCEEDED_INCOMPLETE = 5,
+        Interop = 6,
+        Error_NoTraceLog = 7
     }
 }

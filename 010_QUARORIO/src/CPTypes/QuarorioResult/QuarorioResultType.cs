@@ -92,6 +92,8 @@ namespace QUARORIO.CPTypes.QuarorioResult
         JobMCProfileNotCalculated = 78,
         NO_PRINTER_FOUND_FOR_PRELIN = 79,
         NotSupported = 80,
-        CantPerformInitializeOrStartProcess = 81
+        CantPerformInitializeOrStartProcess = 81,
+        DependentNotFound = 82,
+        TypeNotFound = 83
     }
 }

@@ -47,6 +47,10 @@ namespace QUARORIO.CPTypes.Types
 		csUnknown = -1,
 		MultiColourICC = 5,
 		ICCBasedLab = 6,
-		ICCBasedRGB = 7
+		ICCBasedRGB = 7,
+		CMYK8 = 8,
+		CMYK16 = 9,
+		ICCBasedCMYK = 10,
+		ICCBasedGray = 11
 	}
 }

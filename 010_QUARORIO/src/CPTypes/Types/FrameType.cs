@@ -23,6 +23,7 @@ namespace QUARORIO.CPTypes.Types
 		/// <summary>
 		/// job label frame
 		/// </summary>
-		JobLabelFrame = 3
+		JobLabelFrame = 3,
+		Tile = 4
 	}
 }

@@ -29,6 +29,7 @@ namespace QUARORIO.CPTypes.Types
 		/// Sueprsampling
 		/// </summary>
 		[QUARORIOLabel("SuperSamp", ResourceType = typeof(Properties.Resources), SearchValue = "SuperSamp")]
-		stSuperSamp = 3
+		stSuperSamp = 3,
+		scale = 4
 	}
 }

@@ -25,6 +25,7 @@ namespace QUARORIO.CPTypes.Types
 		/// White Backing
 		/// </summary>
 		[QUARORIOLabel("White", ResourceType = typeof(Properties.Resources), SearchValue = "Backing_White")]
-		White = 2
+		White = 2,
+		Media = 3
 	}
 }

@@ -14,7 +14,8 @@ namespace QUARORIO.MeasureStep.ChartRepository
         Linearization,
 
         [XmlEnum("Calibration")]
-        Calibration
+        Calibration,
+        ALL_CHARTS
     }
 
     /// <summary>
@@ -24,7 +25,8 @@ namespace QUARORIO.MeasureStep.ChartRepository
     public enum AvailFileFormat
     {
         Tiff,
-        Pdf
+        Pdf,
+        ALL_FORMATS
     }
 
     public enum AvailMeasurementDevice
@@ -72,7 +74,8 @@ namespace QUARORIO.MeasureStep.ChartRepository
         I13,
         
         [XmlEnum("IO3")]
-        IO3
+        IO3,
+        Xrite500Series
     }
 
     #endregion

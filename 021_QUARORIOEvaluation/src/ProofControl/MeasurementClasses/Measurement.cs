@@ -116,6 +116,7 @@ namespace ProofControl.EvaluationBase.MeasurementClasses
             switch ((text ?? string.Empty).ToUpperInvariant())
             {
                 case "PROFILE":
+                case "PROOFCONTROL":
                 case "MX":
                 case "MXN":
                     return ProfileBaseType.Profile;

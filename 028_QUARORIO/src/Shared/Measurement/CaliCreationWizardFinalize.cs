@@ -481,7 +481,7 @@ namespace QUARORIO.Shared.Measurement
                 UpdateErrorStatus(CaliCreationWizardFinalizeStatus.DownloadOutputCondition, searchResult.ErrorMessage);
                 return null;
             }
-            else if (searchResult.ActionResult == ActionResult.CANCEL)
+            else if (searchResult.ActionResult == ActionResult.Cancel)
                 return null;
 
             // Only the entries whose entity id matches the new output condition are installed. No

@@ -305,7 +305,7 @@ namespace QUARORIO.Printers.Mimaki.UJF706
             {
                 get
                 {
-                    return QUARORIO.CP.Printer.PaperOrientation.PORTRAIT;
+                    return QUARORIO.CP.Printer.PaperOrientation.Portrait;
                 }
                 set
                 {

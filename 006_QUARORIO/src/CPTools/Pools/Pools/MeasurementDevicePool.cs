@@ -5,6 +5,7 @@ using System.Xml;
 using QUARORIO.CP.CaliContainers;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
+using QUARORIO.Db;
 
 namespace CPTools.Pools.Pools
 {
@@ -18,9 +19,14 @@ namespace CPTools.Pools.Pools
         private readonly HashSet<Guid> _softwareFilter = new HashSet<Guid>();
 
         public MeasurementDevicePool(ICPDatabase db)
+            : this(db.DBCommon)
+        {
+        }
+
+        public MeasurementDevicePool(IDbCommon db)
         {
             string xml = string.Empty;
-            if (!db.DBCommon.GetMeasurementDevices(ref xml) || string.IsNullOrEmpty(xml))
+            if (!db.GetMeasurementDevices(ref xml) || string.IsNullOrEmpty(xml))
                 return;
 
             var doc = new XmlDocument();

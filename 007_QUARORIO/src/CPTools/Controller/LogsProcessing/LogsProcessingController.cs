@@ -255,7 +255,7 @@ namespace CPTools.Controller.LogsProcessing
             writer.WriteStartElement("Log");
 
             string logXML;
-            _dbGui.GetWorkflowProtocol(item.Key, QUARORIO.WorkflowProtocol.WorkflowProtocolFilter.AllValues, out logXML);
+            _dbGui.GetWorkflowProtocol(item.Key, QUARORIO.WorkflowProtocol.WorkflowProtocolFilter.whole, out logXML);
 
             // The same XmlDocument is reused for each protocol and finally for the whole result.
             document.LoadXml(logXML);

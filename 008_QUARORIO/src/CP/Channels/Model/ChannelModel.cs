@@ -98,7 +98,7 @@ namespace QUARORIO.CP.Channels.Model
                 _id = value;
                 // Any edit other than Enabled clears the pending enable/disable state, so
                 // EnabledChanged only reflects an Enabled write that came last.
-                _enableChanged = ChannelEnabledChanged.UNCHANGED;
+                _enableChanged = ChannelEnabledChanged.NoChange;
             }
         }
 
@@ -116,7 +116,7 @@ namespace QUARORIO.CP.Channels.Model
             set
             {
                 _channelName = value;
-                _enableChanged = ChannelEnabledChanged.UNCHANGED;
+                _enableChanged = ChannelEnabledChanged.NoChange;
             }
         }
 
@@ -171,11 +171,11 @@ namespace QUARORIO.CP.Channels.Model
                 {
                     // false records TO_DISABLE and true records TO_ENABLE, which tells callers
                     // which process to run.
-                    _enableChanged = (value == false) ? ChannelEnabledChanged.TO_DISABLE : ChannelEnabledChanged.TO_ENABLE;
+                    _enableChanged = (value == false) ? ChannelEnabledChanged.FromEnable2Disable : ChannelEnabledChanged.FromDisable2Enable;
                 }
                 else
                 {
-                    _enableChanged = ChannelEnabledChanged.UNCHANGED;
+                    _enableChanged = ChannelEnabledChanged.NoChange;
                 }
 
                 _enabled = value;
@@ -211,7 +211,7 @@ namespace QUARORIO.CP.Channels.Model
                 _inverted = value;
                 // Inverting counts as a non-enable edit and clears any pending enable/disable
                 // state.
-                _enableChanged = ChannelEnabledChanged.UNCHANGED;
+                _enableChanged = ChannelEnabledChanged.NoChange;
             }
         }
 

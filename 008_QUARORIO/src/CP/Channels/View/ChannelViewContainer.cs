@@ -114,15 +114,15 @@ namespace QUARORIO.CP.Channels.View
             {
                 // The Guid key is never read back. Items are matched by their localized display
                 // name, so each method must map to a distinct string in GetUIString4Val.
-                _channelOrderBindingSource.Add(new ComboItem<string>(Guid.NewGuid().ToString(), GetUIString4Val(ChannelOrder.Method.FromXmpFile)));
+                _channelOrderBindingSource.Add(new ComboItem<string>(Guid.NewGuid().ToString(), GetUIString4Val(ChannelOrder.Method.FromXmp)));
             }
             if (isChannelOrderFromPdf2)
             {
-                _channelOrderBindingSource.Add(new ComboItem<string>(Guid.NewGuid().ToString(), GetUIString4Val(ChannelOrder.Method.FromPdfFile)));
+                _channelOrderBindingSource.Add(new ComboItem<string>(Guid.NewGuid().ToString(), GetUIString4Val(ChannelOrder.Method.FromPdf2)));
             }
             // The standard and Custom entries are always added, after the optional XMP and PDF
             // entries.
-            _channelOrderBindingSource.Add(new ComboItem<string>(Guid.NewGuid().ToString(), GetUIString4Val(ChannelOrder.Method.FromOpenColorStandard)));
+            _channelOrderBindingSource.Add(new ComboItem<string>(Guid.NewGuid().ToString(), GetUIString4Val(ChannelOrder.Method.FromOpenColorProofStandard)));
             _channelOrderBindingSource.Add(new ComboItem<string>(Guid.NewGuid().ToString(), GetUIString4Val(ChannelOrder.Method.Custom)));
             _isInitForChannelOrderCombo = false;
         }
@@ -446,13 +446,13 @@ namespace QUARORIO.CP.Channels.View
                 case ChannelOrder.Method.Custom:
                     sReturn = QUARORIO.Localized.Resources.Properties.Resources.ChannelOrder_Custom;
                     break;
-                case ChannelOrder.Method.FromOpenColorStandard:
+                case ChannelOrder.Method.FromOpenColorProofStandard:
                     sReturn = QUARORIO.Localized.Resources.Properties.Resources.ChannelOrder_FromOpenColorStandard;
                     break;
-                case ChannelOrder.Method.FromXmpFile:
+                case ChannelOrder.Method.FromXmp:
                     sReturn = QUARORIO.Localized.Resources.Properties.Resources.ChannelOrder_FromXmpFile;
                     break;
-                case ChannelOrder.Method.FromPdfFile:
+                case ChannelOrder.Method.FromPdf2:
                     sReturn = QUARORIO.Localized.Resources.Properties.Resources.ChannelOrder_FromPdfFile;
                     break;
                 case ChannelOrder.Method.Default:
@@ -532,22 +532,22 @@ namespace QUARORIO.CP.Channels.View
             {
                 // If the selected text matches none of the four methods, FromOpenColorStandard is
                 // sent.
-                ChannelOrder.Method method = ChannelOrder.Method.FromOpenColorStandard; 
-                if (((ComboItem<string>) m_comboBoxChannelOrder.SelectedItem).Name == GetUIString4Val(ChannelOrder.Method.FromOpenColorStandard))
+                ChannelOrder.Method method = ChannelOrder.Method.FromOpenColorProofStandard; 
+                if (((ComboItem<string>) m_comboBoxChannelOrder.SelectedItem).Name == GetUIString4Val(ChannelOrder.Method.FromOpenColorProofStandard))
                 {
-                    method = ChannelOrder.Method.FromOpenColorStandard;
+                    method = ChannelOrder.Method.FromOpenColorProofStandard;
                 }
                 else if (((ComboItem<string>)m_comboBoxChannelOrder.SelectedItem).Name == GetUIString4Val(ChannelOrder.Method.Custom))
                 {
                     method = ChannelOrder.Method.Custom;
                 }
-                else if (((ComboItem<string>)m_comboBoxChannelOrder.SelectedItem).Name == GetUIString4Val(ChannelOrder.Method.FromXmpFile))
+                else if (((ComboItem<string>)m_comboBoxChannelOrder.SelectedItem).Name == GetUIString4Val(ChannelOrder.Method.FromXmp))
                 {
-                    method = ChannelOrder.Method.FromXmpFile;
+                    method = ChannelOrder.Method.FromXmp;
                 }
-                else if (((ComboItem<string>)m_comboBoxChannelOrder.SelectedItem).Name == GetUIString4Val(ChannelOrder.Method.FromPdfFile))
+                else if (((ComboItem<string>)m_comboBoxChannelOrder.SelectedItem).Name == GetUIString4Val(ChannelOrder.Method.FromPdf2))
                 {
-                    method = ChannelOrder.Method.FromPdfFile;
+                    method = ChannelOrder.Method.FromPdf2;
                 }
                   
                 _channelsViewController.SetChannelOrderEnum(method); 

@@ -452,8 +452,8 @@ namespace QUARORIO.ColorProof.JobListView.Queue
 
         public void StartDataRetrieval()
         {
-            _listFactory.CacheManager.GetCacheItem(_jobID, _propertyUpdateEventSink, CacheUpdateType.PropertyUpdate, false);
-            _listFactory.CacheManager.GetCacheItem(_jobID, _progressUpdateEventSink , CacheUpdateType.ProgressUpdate, false);
+            _listFactory.CacheManager.GetCacheItem(_jobID, _propertyUpdateEventSink, CacheUpdateType.Properties, false);
+            _listFactory.CacheManager.GetCacheItem(_jobID, _progressUpdateEventSink , CacheUpdateType.Progress, false);
 
             OnPrinterInfoChanged(1, 0, 0, 0);
         }

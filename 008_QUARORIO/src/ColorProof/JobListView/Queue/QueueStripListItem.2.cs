@@ -633,12 +633,12 @@ namespace QUARORIO.ColorProof.JobListView.Queue
                 if (keyData == Keys.Left)
                 {
                     if (NextItem != null)
-                        NextItem(this, new NextItemEventArgs(NextItemEventArgs.directions.Left, Keys.None));
+                        NextItem(this, new NextItemEventArgs(NextItemEventArgs.directions.left, Keys.None));
                 }
                 else if (keyData == Keys.Right)
                 {
                     if (NextItem != null)
-                        NextItem(this, new NextItemEventArgs(NextItemEventArgs.directions.Right, Keys.None));
+                        NextItem(this, new NextItemEventArgs(NextItemEventArgs.directions.right, Keys.None));
                 }
 
                 handled = base.ProcessCmdKey(ref msg, keyData);
