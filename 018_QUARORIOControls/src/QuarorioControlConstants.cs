@@ -695,7 +695,14 @@ namespace QUARORIO.Controls
         {
             Waiting = 0,
             InCycle = 1,
-            Finished = 2
+            Finished = 2,
+            // Names the calibration wizard uses for the same three states.
+            None = Waiting,
+            Disabled = Waiting,
+            Active = InCycle,
+            Enabled = InCycle,
+            Done = Finished,
+            Visited = Finished
         }
 					
 		#endregion // VisualStepsCtrl.

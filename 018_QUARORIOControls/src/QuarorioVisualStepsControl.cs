@@ -184,6 +184,7 @@ namespace QUARORIO.Controls
             foreach (QuarorioControlConstants.VisualStepState v in Enum.GetValues(typeof(QuarorioControlConstants.VisualStepState)))
             {
                 string s = v.ToString();
+                if (this._backColors.ContainsKey(s)) continue;
 
                 switch (v)
                 {

@@ -164,7 +164,7 @@ namespace QUARORIO.Controls
             QuarorioControlConstants.VisualStepState state,
             Image picture,
             string text,
-            VisualStep alternateStep)
+            VisualStep alternateStep = null)
         {
             _state = state;
             _picture = picture;

@@ -23,7 +23,6 @@ using ProofControl.EvaluationBase.WedgeClasses;
 using System.IO;
 using System.Xml;
 using CPTools.Controller.Helpers;
-using QUARORIO.Localization.Resources;
 using QUARORIO.Measurement;
 using QUARORIO.Evaluation.SpotColor;
 

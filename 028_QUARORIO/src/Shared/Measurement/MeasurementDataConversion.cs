@@ -355,6 +355,11 @@ namespace QUARORIO.Shared.Measurement
             return _dataWrapper.GetLab(index, (int)_dataWrapper.GetDeviceType());
         }
 
+        public double[] GetCmyk(int index)
+        {
+            return _dataWrapper.GetCmyk(index);
+        }
+
         public int GetSize()
         {
             return _dataWrapper.GetSize();

@@ -1,0 +1,29 @@
+using System.Windows.Forms;
+
+namespace QUARORIO.Controls
+{
+    /// <summary>
+    /// Flow panel that stacks its controls from top to bottom without wrapping and stretches each
+    /// one to the full inner width (less its margins), also when the vertical scroll bar appears.
+    /// </summary>
+    public class TopDownFullWidthPanel : FlowLayoutPanel
+    {
+        public TopDownFullWidthPanel()
+        {
+            FlowDirection = FlowDirection.TopDown;
+            WrapContents = false;
+        }
+
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            int width = ClientSize.Width - Padding.Horizontal;
+            foreach (Control control in Controls)
+            {
+                int controlWidth = width - control.Margin.Horizontal;
+                if (controlWidth > 0 && control.Width != controlWidth)
+                    control.Width = controlWidth;
+            }
+            base.OnLayout(levent);
+        }
+    }
+}
