@@ -331,14 +331,14 @@ public class SourceImageDescriptionReader
         {
             case "NotSupported":
                 isUnsupported = true;
-                return StandardProofControlFilter.NO_FILTER;
+                return StandardProofControlFilter.NotDefined;
             case "NoFilter":
-                return StandardProofControlFilter.NO_FILTER;
+                return StandardProofControlFilter.NotDefined;
             case "UVCut":
-                return StandardProofControlFilter.UV_CUT_UC;
+                return StandardProofControlFilter.UVCut;
             case "Pol":
                 isUnsupported = true;
-                return StandardProofControlFilter.NO_FILTER;
+                return StandardProofControlFilter.NotDefined;
             case "M0":
                 return StandardProofControlFilter.M0;
             case "M1":
@@ -346,7 +346,7 @@ public class SourceImageDescriptionReader
             case "M2":
                 return StandardProofControlFilter.M2;
             default:
-                return StandardProofControlFilter.NO_FILTER;
+                return StandardProofControlFilter.NotDefined;
         }
     }
 
@@ -963,7 +963,7 @@ public class SourceImageDescriptionReader
 
             // Reordering is applied only on the special-parameter path, and only when a CMYK
             // colorspace was found.
-            if (colorSpaces != null && colorSpaces.Contains(ColorSpace.CMYK) && pdfUseCase)
+            if (colorSpaces != null && colorSpaces.Contains(ColorSpace.csCMYK) && pdfUseCase)
             {
                 ReorderProcessChannels(imgPropsFromFile.FileInfoList);
             }
@@ -1176,7 +1176,7 @@ public class SourceImageDescriptionReader
         {
             // PROCESS_ID, OBJECT or CMYK_AND_OBJECT component need to be omitted 
             // in the estimation of component count (GCS-346)
-            if (colorSpaces.Contains(ColorSpace.CMYK))
+            if (colorSpaces.Contains(ColorSpace.csCMYK))
             {
                 return false;
             }
@@ -1187,7 +1187,7 @@ public class SourceImageDescriptionReader
             chType == ChannelType.DESIGN_SPOT_PMS8055_5_92_0_96 ||
             chType == ChannelType.COATING)
         {
-            if (colorSpaces.Contains(ColorSpace.CMYK))
+            if (colorSpaces.Contains(ColorSpace.csCMYK))
             {
                 return false;
             }

@@ -341,9 +341,9 @@ namespace QUARORIO.ExportImport
             // Get the QUARORIO calibration sets
             if (_caliContainer.Creator == QuarorioExportImportConstants.QuarorioCreator)
             {
-                if (_caliContainer.ActivationStatus != ActivationStatus.Active)
+                if (_caliContainer.ActivationStatus != ActivationStatus.Activated)
                 {
-                    _caliContainer.ActivationStatus = ActivationStatus.Active;
+                    _caliContainer.ActivationStatus = ActivationStatus.Activated;
                 }
             }
         }
@@ -467,7 +467,7 @@ namespace QUARORIO.ExportImport
                             // the stored copy is inactive.
                             if (_caliContainer.Creator == QuarorioExportImportConstants.QuarorioCreator)
                             {
-                                if (compareCaliContainer.ActivationStatus == ActivationStatus.Active)
+                                if (compareCaliContainer.ActivationStatus == ActivationStatus.Activated)
                                 {
                                     imcr.ImportPossible = false;
                                     imcr.OverwritePossible = false;
@@ -497,7 +497,7 @@ namespace QUARORIO.ExportImport
 
                                 if (compareResult == 0)
                                 {
-                                    if (compareCaliContainer.ActivationStatus == ActivationStatus.Active)
+                                    if (compareCaliContainer.ActivationStatus == ActivationStatus.Activated)
                                     {
                                         imcr.ImportPossible = false;
                                         imcr.OverwritePossible = false;
@@ -590,7 +590,7 @@ namespace QUARORIO.ExportImport
                                 // Cali containers are identical
                                 if (compareResult == 0)
                                 {
-                                    if (caliContainer.ActivationStatus == ActivationStatus.Active)
+                                    if (caliContainer.ActivationStatus == ActivationStatus.Activated)
                                     {
                                         imcr.ImportPossible = false;
                                         imcr.OverwritePossible = false;

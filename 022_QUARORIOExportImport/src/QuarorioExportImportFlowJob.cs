@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPTypes.Classes.JobTicket;
+using ColorManagement = QUARORIO.CPTypes.Classes.JobTicket.ColorManagement;
 using QUARORIO.CPTypes.ExportImport;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces.ExportImport;

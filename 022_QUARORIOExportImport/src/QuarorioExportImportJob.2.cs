@@ -92,7 +92,7 @@ namespace QUARORIO.ExportImport
                                             }
                                             else
                                             {
-                                                if (spotSetdetail.ActivationStatus == CPTypes.ActivationStatus.Inactive)
+                                                if (spotSetdetail.ActivationStatus == CPTypes.ActivationStatus.Deactivated)
                                                 {
                                                     OnJobChanged(
                                                         string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivateSpotColor, spotSetdetail.ParentName),
@@ -114,11 +114,11 @@ namespace QUARORIO.ExportImport
 
                 // Only inactive details go into the activation queue. Active ones are returned but
                 // not queued.
-                if (selectedSpotSets.Count(x => x.Key.ActivationStatus == CPTypes.ActivationStatus.Inactive) > 0)
+                if (selectedSpotSets.Count(x => x.Key.ActivationStatus == CPTypes.ActivationStatus.Deactivated) > 0)
                 {
                     foreach (KeyValuePair<CP.SpotColors.SpotColorDetail, string> spotSet in selectedSpotSets)
                     {
-                        if (spotSet.Key.ActivationStatus == CPTypes.ActivationStatus.Inactive)
+                        if (spotSet.Key.ActivationStatus == CPTypes.ActivationStatus.Deactivated)
                         {
                             _spotColorsForActivation.Add(spotSet.Key);
                         }
@@ -209,7 +209,7 @@ namespace QUARORIO.ExportImport
                     CollectedErrors.Add(new CPTypes.ExportImport.QuarorioExportImportException(CPTypes.ExportImport.QuarorioExportImportConstantsEnums.QuarorioExportImportError.FileNotValid, QuarorioExportImportResource.QuarorioExportImportJob_Export_ImportXmlJobNotValid));
                 }
             } // Paper Set inactive
-            else if (exportJobUsedPaper.ActivationStatus == CPTypes.ActivationStatus.Inactive)
+            else if (exportJobUsedPaper.ActivationStatus == CPTypes.ActivationStatus.Deactivated)
             {
                 OnJobChanged(string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivatePaperType, exportJobUsedPaper.Name), CPTypes.Enums.QuarorioExportImportMessageType.Regular);
                 _papersForActivation.Add(exportJobUsedPaper);
@@ -279,7 +279,7 @@ namespace QUARORIO.ExportImport
                 CP.CaliContainers.CaliContainer usedCalibration = ExportImportSystem.WorkflowPools.CaliContainers.Get(_importExportJob.ColorProcess.CaliContainerID);
                 if (usedCalibration != null)
                 {
-                    if (usedCalibration.ActivationStatus == CPTypes.ActivationStatus.Inactive)
+                    if (usedCalibration.ActivationStatus == CPTypes.ActivationStatus.Deactivated)
                     {
                         OnJobChanged(string.Format(QuarorioExportImportResource.Import_MessageInProgressDlgAboutItemsToActivateCalibration, usedCalibration.Name + " " + usedCalibration.Version), CPTypes.Enums.QuarorioExportImportMessageType.Regular);
                         _calibrationsForActivation.Add(usedCalibration);

@@ -212,7 +212,7 @@ namespace QUARORIO.ExportImport
                             // Ensure all linked calibrations are present on system and ready to link
                             d.CaliContainerIDs.RemoveAll(
                                 caliContainerId => !ExportImportSystem.WorkflowPools.CaliContainers.CaliContainerExist(caliContainerId)
-                                    || ExportImportSystem.WorkflowPools.CaliContainers.Get(caliContainerId).ActivationStatus != ActivationStatus.Active
+                                    || ExportImportSystem.WorkflowPools.CaliContainers.Get(caliContainerId).ActivationStatus != ActivationStatus.Activated
                                     && !_calibrationsForActivation.Contains(ExportImportSystem.WorkflowPools.CaliContainers.Get(caliContainerId)));
 
                             // If the default calibration was removed, the first remaining link

@@ -615,7 +615,7 @@ namespace QUARORIO.ExportImport
             // The job's printer ICC path replaces the output profile only when it is set. For MXN
             // profiles, the job strips that use the same standard detail get the same output
             // profile, so strips and images stay consistent.
-            if (image.ColorProcess.TypeOfProfile == ProfileType.ICC)
+            if (image.ColorProcess.TypeOfProfile == ProfileType.ICCProfile)
             {
                 IICC iccProofFilter = image.ColorProcess.UsedProfile as IICC;
                 if (!string.IsNullOrEmpty(_importExportJob.ColorProcess.PrinterICC))
@@ -624,7 +624,7 @@ namespace QUARORIO.ExportImport
                 }
             }
 
-            if (image.ColorProcess.TypeOfProfile == ProfileType.MXN)
+            if (image.ColorProcess.TypeOfProfile == ProfileType.MxnProfile)
             {
                 IMXN mxnProofFilter = image.ColorProcess.UsedProfile as IMXN;
                 if (!string.IsNullOrEmpty(_importExportJob.ColorProcess.PrinterICC))

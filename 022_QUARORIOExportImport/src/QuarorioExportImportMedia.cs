@@ -545,7 +545,7 @@ namespace QUARORIO.ExportImport
                     // activated when it is deactivated and never overwritten.
                     if (existingMedia.Creator == PaperTypeClass.AssemblyCreatorID || existingMedia.Creator == PaperTypeClass.QuarorioCreatorID)
                     {
-                        if (existingMedia.ActivationStatus == ActivationStatus.ACTIVATED)
+                        if (existingMedia.ActivationStatus == ActivationStatus.Activated)
                         {
                             result.ImportPossible = false;
                             result.ActivatePossible = false;
@@ -625,7 +625,7 @@ namespace QUARORIO.ExportImport
 
                             if (!relatedTasksDifferences && !mediaAdvDifferences)
                             {
-                                if (existingMedia.ActivationStatus == ActivationStatus.ACTIVATED)
+                                if (existingMedia.ActivationStatus == ActivationStatus.Activated)
                                 {
                                     result.ImportPossible = false;
                                     result.ActivatePossible = false;

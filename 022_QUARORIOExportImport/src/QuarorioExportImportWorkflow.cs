@@ -315,7 +315,7 @@ namespace QUARORIO.ExportImport
 
                 switch (_workflow.ColorManagementSettings.ColorProcess.TypeOfProfile)
                 {
-                    case ProfileType.MX:
+                    case ProfileType.MxProfile:
                         AddArchivedAttribute(_resourceXml, "/WorkflowDef/ColorManagement/ColorProcessStandard/MX/Contone", printersContainPredefinedRelatedColorProcess, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.None);
                         AddArchivedAttribute(_resourceXml, "/WorkflowDef/ColorManagement/ColorProcessStandard/MX/DotProof", printersContainPredefinedRelatedColorProcess, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.None);
                         AddArchivedAttribute(_resourceXml, "/WorkflowDef/ColorManagement/ColorProcessStandard/MX/ICCCharacterization", printersContainPredefinedRelatedColorProcess, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.None);
@@ -327,14 +327,14 @@ namespace QUARORIO.ExportImport
                             AddOriginalFilePathAttribute(_resourceXml, "/WorkflowDef/ColorManagement/ColorProcessStandard/MX/ICCCharacterization");
                         }
                         break;
-                    case ProfileType.ICC:
+                    case ProfileType.ICCProfile:
                         AddArchivedAttribute(_resourceXml, "/WorkflowDef/ColorManagement/ColorProcessStandard/ICC/Input", printersContainPredefinedRelatedColorProcess, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.None);
                         if (printersContainPredefinedRelatedColorProcess)
                         {
                             AddOriginalFilePathAttribute(_resourceXml, "/WorkflowDef/ColorManagement/ColorProcessStandard/ICC/Input");
                         }
                         break;
-                    case ProfileType.MXN:
+                    case ProfileType.MxnProfile:
                         AddArchivedAttribute(_resourceXml, "/WorkflowDef/ColorManagement/ColorProcessStandard/MXN/Contone", printersContainPredefinedRelatedColorProcess, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.None);
                         AddArchivedAttribute(_resourceXml, "/WorkflowDef/ColorManagement/ColorProcessStandard/MXN/DotProof", printersContainPredefinedRelatedColorProcess, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.None);
                         AddArchivedAttribute(_resourceXml, "/WorkflowDef/ColorManagement/ColorProcessStandard/MXN/ICCCharacterization", printersContainPredefinedRelatedColorProcess, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.None);
@@ -1717,16 +1717,16 @@ namespace QUARORIO.ExportImport
                 // throws.
                 switch ((ProfileType)Enum.Parse(typeof(ProfileType), typeOfProfile.InnerText))
                 {
-                    case ProfileType.MX:
+                    case ProfileType.MxProfile:
                         RestoreFilePaths("/WorkflowDef/ColorManagement/ColorProcessStandard/MX/Contone");
                         RestoreFilePaths("/WorkflowDef/ColorManagement/ColorProcessStandard/MX/DotProof");
                         RestoreFilePaths("/WorkflowDef/ColorManagement/ColorProcessStandard/MX/ICCCharacterization");
                         break;
-                    case ProfileType.ICC:
+                    case ProfileType.ICCProfile:
                         RestoreFilePaths("/WorkflowDef/ColorManagement/ColorProcessStandard/ICC/Input");
                         RestoreFilePaths("/WorkflowDef/ColorManagement/ColorProcessStandard/ICC/Output");
                         break;
-                    case ProfileType.MXN:
+                    case ProfileType.MxnProfile:
                         RestoreFilePaths("/WorkflowDef/ColorManagement/ColorProcessStandard/MXN/Contone");
                         RestoreFilePaths("/WorkflowDef/ColorManagement/ColorProcessStandard/MXN/DotProof");
                         RestoreFilePaths("/WorkflowDef/ColorManagement/ColorProcessStandard/MXN/ICCCharacterization");
@@ -2203,12 +2203,12 @@ namespace QUARORIO.ExportImport
                 throw new QuarorioExportImportException(QuarorioExportImportError.NotSupportedStandard, QuarorioExportImportResource.Standard_Not_Supported_For_Current_Printer);
             }
 
-            if (_workflow.ColorManagementSettings.ColorProcess.TypeOfProfile == ProfileType.MX)
+            if (_workflow.ColorManagementSettings.ColorProcess.TypeOfProfile == ProfileType.MxProfile)
             {
                 if (_workflow.ColorManagementSettings.ProofStandardID != Guid.Empty)
                 {
                     // First throws if no MX profile is in the list.
-                    IMX profileMX = _workflow.ColorManagementSettings.ColorProcess.Profiles.First((item => item.ProfileType == ProfileType.MX)) as IMX;
+                    IMX profileMX = _workflow.ColorManagementSettings.ColorProcess.Profiles.First((item => item.ProfileType == ProfileType.MxProfile)) as IMX;
                     profileMX.ContoneProfile = string.Empty;
                     profileMX.DotProofProfile = string.Empty;
                     profileMX.ICCCharacterizationProfile = string.Empty;

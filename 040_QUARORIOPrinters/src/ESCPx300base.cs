@@ -391,7 +391,7 @@ namespace QUARORIO.Printers
             public string GetPrintingDirectionShortDesc()
             {
                 // Every value other than Off is shown as bidirectional.
-                if (!BiDirectionActive.Equals(BiDirection.Off.ToString(), StringComparison.InvariantCultureIgnoreCase))
+                if (!BiDirectionActive.Equals(BiDirection.OFF.ToString(), StringComparison.InvariantCultureIgnoreCase))
                 {
                     return QUARORIO.Localized.Resources.Properties.Resources.Bidir;
                 }

@@ -538,7 +538,7 @@ namespace QUARORIO.Printers
             public string GetPrintingDirectionShortDesc()
             {
                 // Anything other than Unidirectional, in any case, is shown as bidirectional.
-                return !BiDirectionActive.Equals(BiDirection.Unidirectional.ToString(), StringComparison.InvariantCultureIgnoreCase) ? Resources.Bidir : Resources.Unidir;
+                return !BiDirectionActive.Equals(BiDirection.OFF.ToString(), StringComparison.InvariantCultureIgnoreCase) ? Resources.Bidir : Resources.Unidir;
             }
 
             public QUARORIOPropertyItemCollection GetPrintingDirections(object target, PropertyInfo property)

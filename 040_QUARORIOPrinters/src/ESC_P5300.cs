@@ -256,8 +256,8 @@ namespace QUARORIO.Printers
 
             public string GetPrintingDirectionShortDesc()
             {
-                // Any value other than UniDirection, in any case, is shown as bidirectional.
-                if (!BiDirectionActive.Equals(BiDirection.UniDirection.ToString(), StringComparison.InvariantCultureIgnoreCase))
+                // Any value other than OFF (unidirectional), in any case, is shown as bidirectional.
+                if (!BiDirectionActive.Equals(BiDirection.OFF.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     return Resources.Bidir;
                 return Resources.Unidir;
             }

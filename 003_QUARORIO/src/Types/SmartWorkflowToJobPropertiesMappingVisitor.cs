@@ -83,9 +83,9 @@ namespace QUARORIO.Types
             image.SharpeningParameters.CurrentSharpness = image.SourceImageDescription.ProcessDefinition.Sharpening.CurrentSharpness;
 
             //read other values
-            if (ColorspaceFromChannels.GetColorSpace(image.Channels) == ColorSpace.RGB)
+            if (ColorspaceFromChannels.GetColorSpace(image.Channels) == ColorSpace.csRGB)
             {
-                if (image.SharpeningParameters.CurrentSharpness == SharpnessMethodType.Standard)
+                if (image.SharpeningParameters.CurrentSharpness == SharpnessMethodType.Sharpness)
                 {
                     // Only exactly -1 means "not given" and keeps the current value. Any other
                     // number is copied, including other negatives, although the check above treats
@@ -107,7 +107,7 @@ namespace QUARORIO.Types
             }
             else
             {
-                if (image.SharpeningParameters.CurrentSharpness == SharpnessMethodType.Standard)
+                if (image.SharpeningParameters.CurrentSharpness == SharpnessMethodType.Sharpness)
                 {
                     if (image.SourceImageDescription.ProcessDefinition.Sharpening.SharpnessCMYK != -1)
                         image.SharpeningParameters.SharpnessCMYK = image.SourceImageDescription.ProcessDefinition.Sharpening.SharpnessCMYK;
@@ -137,7 +137,7 @@ namespace QUARORIO.Types
             // counts as giving no sharpening, so the image falls back to the workflow mapping. A
             // single value of zero or more, or any other method, keeps the ticket path.
             if (isStandardAPISharpening
-                && image.SourceImageDescription.ProcessDefinition.Sharpening.CurrentSharpness == SharpnessMethodType.NoSharpness
+                && image.SourceImageDescription.ProcessDefinition.Sharpening.CurrentSharpness == SharpnessMethodType.None
                 && image.SourceImageDescription.ProcessDefinition.Sharpening.SharpnessCMYK < 0
                 && image.SourceImageDescription.ProcessDefinition.Sharpening.SharpnessRGB < 0
 

@@ -152,12 +152,12 @@ namespace QUARORIO.Types
             // Only custom ICC output profiles are adjusted; profiles chosen from a standard keep
             // their own settings. First throws if the workflow has no ICC profile.
             if (image.ColorProcess.StandardDetailID == Guid.Empty
-                && image.ColorProcess.TypeOfProfile == ProfileType.Icc)
+                && image.ColorProcess.TypeOfProfile == ProfileType.ICCProfile)
             {
                 var customOutputProfile = image.ColorProcess.UsedProfile as IICC;
 
                 var defaultOutputProfile = _workflow.ColorManagementSettings.ColorProcess.Profiles.
-                    First(item => item.ProfileType == ProfileType.Icc) as IICC;
+                    First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
 
                 customOutputProfile.RenderingIntent = defaultOutputProfile.RenderingIntent;
                 // Embedded-profile use is requested but the image has none, so the workflow's

@@ -339,7 +339,7 @@ namespace QUARORIO.Workflow
 				// strips, so they are flagged for removal.
 				if (profileCOMInfo.OutParams.IccInfo.CS == ColorSpace.Hexachrome)
 				{
-					if (!ImageChannelValidator.ColorSpaceInMultiColourICCProfile(profileCOMInfo.OutParams.IccInfo.ICCInputColorsCollection, ColorSpace.Grayscale))
+					if (!ImageChannelValidator.ColorSpaceInMultiColourICCProfile(profileCOMInfo.OutParams.IccInfo.ICCInputColorsCollection, ColorSpace.csGray))
 					{
 						_shouldRemoveJobStrips = true;
 					}
@@ -360,10 +360,10 @@ namespace QUARORIO.Workflow
 			// Applies only to pure ICC processes with no standard detail. First throws if the
 			// workflow has no ICC profile.
 			if ((image.ColorProcess.StandardDetailID == Guid.Empty) &&
-				(image.ColorProcess.TypeOfProfile == ProfileType.ICC))
+				(image.ColorProcess.TypeOfProfile == ProfileType.ICCProfile))
 			{
 				IICC imageICC = image.ColorProcess.UsedProfile as IICC;
-				IICC workflowICC = relatedWorkflow.ColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICC) as IICC;
+				IICC workflowICC = relatedWorkflow.ColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
 				imageICC.RenderingIntent = workflowICC.RenderingIntent;
 
 				// An embedded profile is used only when the source image names one; otherwise the

@@ -614,11 +614,11 @@ namespace QUARORIO.CP.AutoCaliWizard
                 // Check grey results is given for ILS25 or ILS30 devices
                 switch (x900InternalDevice.Value)
                 {
-                    case InternalMeasurementDevices.ILS30M0:
-                    case InternalMeasurementDevices.ILS30M1:
-                    case InternalMeasurementDevices.ILS30M2:
-                    case InternalMeasurementDevices.ILS25M1:
-                    case InternalMeasurementDevices.ILS25M2:
+                    case InternalMeasurementDevices.ILS30_M0:
+                    case InternalMeasurementDevices.ILS30_M1:
+                    case InternalMeasurementDevices.ILS30_M2:
+                    case InternalMeasurementDevices.ILS25_M1:
+                    case InternalMeasurementDevices.ILS25_M2:
                     {
                         if (caliSWFilterString.Contains("M0"))
                         {
@@ -813,9 +813,9 @@ namespace QUARORIO.CP.AutoCaliWizard
 
                 if (MeasurementDeviceType.IntILS30 == currentCDetail.Measurement.DeviceType)
                 {
-                    if (x900InternalDevice.Value == InternalMeasurementDevices.ILS30M0 && currentCDetail.Measurement.SoftwareFilter.Equals("M0") ||
-                        x900InternalDevice.Value == InternalMeasurementDevices.ILS30M1 && currentCDetail.Measurement.SoftwareFilter.Equals("M1") ||
-                        x900InternalDevice.Value == InternalMeasurementDevices.ILS30M2 && currentCDetail.Measurement.SoftwareFilter.Equals("M2"))
+                    if (x900InternalDevice.Value == InternalMeasurementDevices.ILS30_M0 && currentCDetail.Measurement.SoftwareFilter.Equals("M0") ||
+                        x900InternalDevice.Value == InternalMeasurementDevices.ILS30_M1 && currentCDetail.Measurement.SoftwareFilter.Equals("M1") ||
+                        x900InternalDevice.Value == InternalMeasurementDevices.ILS30_M2 && currentCDetail.Measurement.SoftwareFilter.Equals("M2"))
                     {
                         caliContDetail = currentCDetail;
                         _isILS30 = true;
@@ -826,13 +826,13 @@ namespace QUARORIO.CP.AutoCaliWizard
                 {
                     // For ILS25 a detail matches either by software filter name or by UV state: M1
                     // pairs with no UV filter, and M2 pairs with a UV filter.
-                    if( (x900InternalDevice.Value == InternalMeasurementDevices.ILS25M1
+                    if( (x900InternalDevice.Value == InternalMeasurementDevices.ILS25_M1
                           && currentCDetail.Measurement.SoftwareFilter.Equals("M1"))
-                        || (x900InternalDevice.Value == InternalMeasurementDevices.ILS25M2
+                        || (x900InternalDevice.Value == InternalMeasurementDevices.ILS25_M2
                             && currentCDetail.Measurement.SoftwareFilter.Equals("M2"))
-                        || (x900InternalDevice.Value == InternalMeasurementDevices.ILS25M1
+                        || (x900InternalDevice.Value == InternalMeasurementDevices.ILS25_M1
                             && !currentCDetail.Measurement.UVFilter)
-                        || (x900InternalDevice.Value == InternalMeasurementDevices.ILS25M2
+                        || (x900InternalDevice.Value == InternalMeasurementDevices.ILS25_M2
                             && currentCDetail.Measurement.UVFilter)
                       )
                     {
@@ -847,9 +847,9 @@ namespace QUARORIO.CP.AutoCaliWizard
             {
                 foreach (CaliContainerDetail currentCDetail in _caliContainerBinding.ParentCaliContainer.DetailList.Values)
                 {
-                    if (x900InternalDevice.Value == InternalMeasurementDevices.ILS30M0 ||
-                        x900InternalDevice.Value == InternalMeasurementDevices.ILS30M1 ||
-                        x900InternalDevice.Value == InternalMeasurementDevices.ILS30M2)
+                    if (x900InternalDevice.Value == InternalMeasurementDevices.ILS30_M0 ||
+                        x900InternalDevice.Value == InternalMeasurementDevices.ILS30_M1 ||
+                        x900InternalDevice.Value == InternalMeasurementDevices.ILS30_M2)
                     {
                         if (MeasurementDeviceType.IntILS30 == currentCDetail.Measurement.DeviceType)
                         {
@@ -861,8 +861,8 @@ namespace QUARORIO.CP.AutoCaliWizard
                         }
                     }
 
-                    if (x900InternalDevice.Value == InternalMeasurementDevices.ILS25M1 ||
-                        x900InternalDevice.Value == InternalMeasurementDevices.ILS25M2)
+                    if (x900InternalDevice.Value == InternalMeasurementDevices.ILS25_M1 ||
+                        x900InternalDevice.Value == InternalMeasurementDevices.ILS25_M2)
                     {
                         if (MeasurementDeviceType.IntILS25 == currentCDetail.Measurement.DeviceType)
                         {
@@ -1051,21 +1051,21 @@ namespace QUARORIO.CP.AutoCaliWizard
                 {
                     switch (measDevice.Value)
                     {
-                        case InternalMeasurementDevices.ILS30M0:
+                        case InternalMeasurementDevices.ILS30_M0:
                             return Resources.InternalDeviceILS30M0;
-                        case InternalMeasurementDevices.ILS30M1:
+                        case InternalMeasurementDevices.ILS30_M1:
                             return Resources.InternalDeviceILS30M1;
-                        case InternalMeasurementDevices.ILS30M2:
+                        case InternalMeasurementDevices.ILS30_M2:
                             return Resources.InternalDeviceILS30M2;
-                        case InternalMeasurementDevices.ILS25M1:
+                        case InternalMeasurementDevices.ILS25_M1:
                             return Resources.InternalDeviceILS25M1;
-                        case InternalMeasurementDevices.ILS25M2:
+                        case InternalMeasurementDevices.ILS25_M2:
                             return Resources.InternalDeviceILS25M2;
                         case InternalMeasurementDevices.Standard:
                             return Resources.InternalDevice;
                         case InternalMeasurementDevices.UVCut:
                             return Resources.InternalUVDevice;
-                        case InternalMeasurementDevices.None:
+                        case InternalMeasurementDevices.NoDevice:
                             return Resources.NoInternalDevice;
                     }
                 }

@@ -1284,7 +1284,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 
             // An active printer that is not in plotter mode has its output status reset in the DB
             // before retrying.
-            if ( _autoCaliProcess.Printer.PrintStatus == PrinterStatusEnum.ACTIVE && _autoCaliProcess.PrinterStatus != QueueStatus.PLOTTER)
+            if ( _autoCaliProcess.Printer.PrintStatus == PrinterStatusEnum.Active && _autoCaliProcess.PrinterStatus != QueueStatus.PLOTTER)
             {
                 _cpSystem.SystemDB.DBCommon.SetOutputStatus(_autoCaliProcess.Printer.PrinterID, (int)PrinterStatus.ERROR, String.Empty);                
             }
@@ -1460,7 +1460,7 @@ namespace QUARORIO.CP.AutoCaliWizard
                     break;
 
                 // error
-                case PrintStatus.ERROR:
+                case PrintStatus.Error:
 
                     SignalJobError(String.Format(QUARORIO.Localized.Resources.Properties.Resources.AutoCaliWizardPrintError_JobFailed, errMsg));
                     break;

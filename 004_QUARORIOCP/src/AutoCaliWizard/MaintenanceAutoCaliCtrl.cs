@@ -61,15 +61,15 @@ namespace QUARORIO.CP.AutoCaliWizard
             // function may appear only once.
             this._maintenanceStrings = new Dictionary<MaintenanceFunctions, string>();
 
-            this._maintenanceStrings.Add(MaintenanceFunctions.MFAutonoz_mcidFunctionNone, Resources.MaintencanceFct_No);
-            this._maintenanceStrings.Add(MaintenanceFunctions.MFAutonoz_mcidNozzleTest, Resources.NozzleTest);
-            this._maintenanceStrings.Add(MaintenanceFunctions.MFAutonoz_mcidNozzleCleaning, Resources.CleanHeads);
-            this._maintenanceStrings.Add(MaintenanceFunctions.MFAutonoz_mcidNozzleCleaningPwr, Resources.PowerCleanHeads);
-            this._maintenanceStrings.Add(MaintenanceFunctions.MFAutonoz_mcidNozzleCleaningAuto, Resources.AutoNozzleClean);
-            this._maintenanceStrings.Add(MaintenanceFunctions.MFAutonoz_mcidAlignmentOnceMore, Resources.AlignPrintHeads);
-            this._maintenanceStrings.Add(MaintenanceFunctions.MFAutonoz_mcidHPCColorCorrectionCalib, Resources.HPColorCalibration);
-            this._maintenanceStrings.Add(MaintenanceFunctions.MFAutonoz_mcidCalibrateNonPrint, Resources.CalibratePaperAdvance);
-            this._maintenanceStrings.Add(MaintenanceFunctions.MFAutonoz_mcidNozzleCleaningSmart, Resources.SmartNozzleClean);
+            this._maintenanceStrings.Add(MaintenanceFunctions.No, Resources.MaintencanceFct_No);
+            this._maintenanceStrings.Add(MaintenanceFunctions.PrintNozzlePattern, Resources.NozzleTest);
+            this._maintenanceStrings.Add(MaintenanceFunctions.CleanPrintHeads, Resources.CleanHeads);
+            this._maintenanceStrings.Add(MaintenanceFunctions.PowerCleanPrintHeads, Resources.PowerCleanHeads);
+            this._maintenanceStrings.Add(MaintenanceFunctions.AutomaticNozzleClean, Resources.AutoNozzleClean);
+            this._maintenanceStrings.Add(MaintenanceFunctions.AlignPrintHeads, Resources.AlignPrintHeads);
+            this._maintenanceStrings.Add(MaintenanceFunctions.ColorCalibration, Resources.HPColorCalibration);
+            this._maintenanceStrings.Add(MaintenanceFunctions.CalibratePaperFeed, Resources.CalibratePaperAdvance);
+            this._maintenanceStrings.Add(MaintenanceFunctions.SmartNozzleClean, Resources.SmartNozzleClean);
         }
 
         private void UpdateUI()

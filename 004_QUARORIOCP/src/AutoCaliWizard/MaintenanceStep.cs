@@ -29,7 +29,7 @@ namespace QUARORIO.CP.AutoCaliWizard
             maintenanceStep = null;
             // The printer is not checked here; a null printer is accepted and handled when
             // maintenance starts.
-            if ((null == system) || (MaintenanceFunctions.NoFunction == maintenanceFct))
+            if ((null == system) || (MaintenanceFunctions.No == maintenanceFct))
             {
                 return QuarorioResultFactory.GetErrorFromException(new ArgumentNullException());
             }
@@ -325,11 +325,11 @@ namespace QUARORIO.CP.AutoCaliWizard
             // success (true), not an error.
             const int MAINTENANCE_TIMEOUT = 600;
             int i = 0;
-            PrinterStatusEnum prev_prstat = PrinterStatusEnum.IDLE;
+            PrinterStatusEnum prev_prstat = PrinterStatusEnum.Idle;
             while (false == _endFLG)
             {
                 // Check printer status and wait
-                if (((_printer.PrintStatus == PrinterStatusEnum.IDLE) && (_printer.PrintStatus != prev_prstat)) || (i > MAINTENANCE_TIMEOUT))
+                if (((_printer.PrintStatus == PrinterStatusEnum.Idle) && (_printer.PrintStatus != prev_prstat)) || (i > MAINTENANCE_TIMEOUT))
                 {
                     EventsHelper.Fire<MaintenanceFinishedEventArgs>(_maintenanceFinished, this, new MaintenanceFinishedEventArgs(false, true));
                     return;

@@ -283,9 +283,9 @@ namespace QUARORIO.CP.Dialogs
 					{
 						IColorProcessStandard lStandard = lProperties.RelatedColorProcess;
 
-						if (lStandard.TypeOfProfile == ProfileType.MXN)
+						if (lStandard.TypeOfProfile == ProfileType.MxnProfile)
 						{
-							var lDotproofProfile = lStandard.Profiles.First(item => item.ProfileType == ProfileType.MXN) as IMXN;
+							var lDotproofProfile = lStandard.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
 
 							if (!string.IsNullOrEmpty(lDotproofProfile.DotProofProfile))
 								lIsDotProof = true;
@@ -297,9 +297,9 @@ namespace QUARORIO.CP.Dialogs
 					}
 				}
 			}
-			else if (lMangementSettings.ColorProcess.TypeOfProfile == ProfileType.MXN)
+			else if (lMangementSettings.ColorProcess.TypeOfProfile == ProfileType.MxnProfile)
 			{
-				var lDotproofProfile = lMangementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MXN) as IMXN;
+				var lDotproofProfile = lMangementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
 
 				if (!string.IsNullOrEmpty(lDotproofProfile.DotProofProfile))
 					lIsDotProof = true;

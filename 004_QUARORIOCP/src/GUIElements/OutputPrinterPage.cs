@@ -247,7 +247,7 @@ namespace QUARORIO.CP.GUIElements
 			mSubscribePrinter.SelectionEvent += new EventHandler<SelectionEventArgs<QUARORIO.Selection.SelectionItem>>(SubscribePrinterSelectionEvent);
 			mPublishPrinter = _cpSystem.SystemPools.SelectionPool.Publish(SelectableType.OutputPrinter);
 
-		    mPublishCaliSet = _cpSystem.SystemPools.SelectionPool.Publish(SelectableType.CalibrationSet);
+		    mPublishCaliSet = _cpSystem.SystemPools.SelectionPool.Publish(SelectableType.CaliSet);
 
 		    this.SetSelectedPrinterItem();
 
@@ -445,7 +445,7 @@ namespace QUARORIO.CP.GUIElements
 					}
 				}
 				
-				var maintPage = PrinterProperties.GetMaintenancePage(
+				var maintPage = QUARORIO.CPTypes.PropertyEditor.PrinterProperties.GetMaintenancePage(
 					printer.MaintenanceList, 
 					ResourceTypes.GetPrinterPropertiesRessourceType(),
 					filterAutoCaliStatus, 
@@ -1036,12 +1036,12 @@ namespace QUARORIO.CP.GUIElements
 			// deselect of the last calibration.
 			if (mSelectedCali != Guid.Empty)
 			{
-				selectedItems.Add(new QUARORIO.Selection.SelectionItem(mSelectedCali, SelectableType.CalibrationSet, SelectionSource.OutputTab));//select the calibration
+				selectedItems.Add(new QUARORIO.Selection.SelectionItem(mSelectedCali, SelectableType.CaliSet, SelectionSource.FromOutputTab));//select the calibration
 				mPublishCaliSet.SetSelection(selectedItems,true, true);
 			}
 			else
 			{	//deselect the last selected calibration
-				selectedItems.Add(new QUARORIO.Selection.SelectionItem(mLastSelectedCali, SelectableType.CalibrationSet, SelectionSource.OutputTab));
+				selectedItems.Add(new QUARORIO.Selection.SelectionItem(mLastSelectedCali, SelectableType.CaliSet, SelectionSource.FromOutputTab));
 				mPublishCaliSet.SetSelection(selectedItems, false, false);
 			}
 
@@ -1850,7 +1850,7 @@ namespace QUARORIO.CP.GUIElements
 
                 // This is a non-short-circuit &, so both operands are evaluated. The result is the
                 // same as with && because the printer null check comes first.
-                if (printer != null && printer.PrinterInstanceMeasDev != MeasurementDeviceType.NoDevice &
+                if (printer != null && printer.PrinterInstanceMeasDev != MeasurementDeviceType.None &
 				    isAutoCaliWizardEnablingSettings)
 				{
 					this.mAutoCalibrateToolStripMenuItem.Enabled = true;

@@ -101,28 +101,28 @@ namespace QUARORIO.CP.GUIElements
             // Editor order: 1 RGB to CMYK, 2 CMYK to CMYK, 3 CMYK to RGB, 4 RGB to RGB, 5 Lab to
             // CMYK, 6 Lab to RGB. The tab wrap in ProcessTabKey relies on 1 being first and 6
             // being last.
-            colorConversionPolicyProperty = ReadDBPolicy(QUARORIO.CPTypes.Types.ColorSpace.DeviceRGB, QUARORIO.CPTypes.Types.ColorSpace.DeviceCMYK);
+            colorConversionPolicyProperty = ReadDBPolicy(QUARORIO.CPTypes.Types.ColorSpace.csRGB, QUARORIO.CPTypes.Types.ColorSpace.csCMYK);
             _colorConversionControl1.ColorConversionPolicyProperty = colorConversionPolicyProperty;
             _colorConversionControl1.Init(_cpSystem);
 
-            colorConversionPolicyProperty = ReadDBPolicy(QUARORIO.CPTypes.Types.ColorSpace.DeviceCMYK, QUARORIO.CPTypes.Types.ColorSpace.DeviceCMYK);
+            colorConversionPolicyProperty = ReadDBPolicy(QUARORIO.CPTypes.Types.ColorSpace.csCMYK, QUARORIO.CPTypes.Types.ColorSpace.csCMYK);
             _colorConversionControl2.ColorConversionPolicyProperty = colorConversionPolicyProperty;
             _colorConversionControl2.Init(_cpSystem);
 
-            colorConversionPolicyProperty = ReadDBPolicy(QUARORIO.CPTypes.Types.ColorSpace.DeviceCMYK, QUARORIO.CPTypes.Types.ColorSpace.DeviceRGB);
+            colorConversionPolicyProperty = ReadDBPolicy(QUARORIO.CPTypes.Types.ColorSpace.csCMYK, QUARORIO.CPTypes.Types.ColorSpace.csRGB);
             _colorConversionControl3.ColorConversionPolicyProperty = colorConversionPolicyProperty;
             _colorConversionControl3.Init(_cpSystem);
 
-            colorConversionPolicyProperty = ReadDBPolicy(QUARORIO.CPTypes.Types.ColorSpace.DeviceRGB, QUARORIO.CPTypes.Types.ColorSpace.DeviceRGB);
+            colorConversionPolicyProperty = ReadDBPolicy(QUARORIO.CPTypes.Types.ColorSpace.csRGB, QUARORIO.CPTypes.Types.ColorSpace.csRGB);
             _colorConversionControl4.ColorConversionPolicyProperty = colorConversionPolicyProperty;
             _colorConversionControl4.Init(_cpSystem);
 
             //read to LAB input space
-            colorConversionPolicyProperty = ReadDBPolicy(QUARORIO.CPTypes.Types.ColorSpace.Lab, QUARORIO.CPTypes.Types.ColorSpace.DeviceCMYK);
+            colorConversionPolicyProperty = ReadDBPolicy(QUARORIO.CPTypes.Types.ColorSpace.csLAB, QUARORIO.CPTypes.Types.ColorSpace.csCMYK);
             _colorConversionControl5.ColorConversionPolicyProperty = colorConversionPolicyProperty;
             _colorConversionControl5.Init(_cpSystem);
 
-            colorConversionPolicyProperty = ReadDBPolicy(QUARORIO.CPTypes.Types.ColorSpace.Lab, QUARORIO.CPTypes.Types.ColorSpace.DeviceRGB);
+            colorConversionPolicyProperty = ReadDBPolicy(QUARORIO.CPTypes.Types.ColorSpace.csLAB, QUARORIO.CPTypes.Types.ColorSpace.csRGB);
             _colorConversionControl6.ColorConversionPolicyProperty = colorConversionPolicyProperty;
             _colorConversionControl6.Init(_cpSystem);
 

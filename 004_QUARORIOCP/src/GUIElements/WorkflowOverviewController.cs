@@ -386,7 +386,7 @@ namespace QUARORIO.CP.GUIElements
             {
                 foreach (var updateItem in updateIDs)
                 {
-                    switch (updateItem.Action.GetDataBaseUpdateAction(fullRefresh))
+                    switch (GetDataBaseUpdateAction(updateItem.Action, fullRefresh))
                     {
                         case DataBaseUpdateAction.Full:
                             FullRefresh();
@@ -416,7 +416,7 @@ namespace QUARORIO.CP.GUIElements
             {
                 foreach (var updateItem in updateIDs)
                 {
-                    switch (updateItem.Action.GetDataBaseUpdateAction(fullRefresh))
+                    switch (GetDataBaseUpdateAction(updateItem.Action, fullRefresh))
                     {
                         case DataBaseUpdateAction.Full:
                             FullRefresh();
@@ -452,7 +452,7 @@ namespace QUARORIO.CP.GUIElements
                 SortUpdates(updateIDs);
                 foreach (UpdateItem updateItem in updateIDs)
                 {
-                    switch (updateItem.Action.GetDataBaseUpdateAction(fullRefresh))
+                    switch (GetDataBaseUpdateAction(updateItem.Action, fullRefresh))
                     {
                         case DataBaseUpdateAction.Full:
                              FullRefreshInternal();
@@ -501,7 +501,7 @@ namespace QUARORIO.CP.GUIElements
             {
                 foreach (UpdateItem updateItem in updateIDs)
                 {
-                    var action = updateItem.Action.GetDataBaseUpdateAction(fullRefresh);
+                    var action = GetDataBaseUpdateAction(updateItem.Action, fullRefresh);
                     switch (action)
                     {
                         case DataBaseUpdateAction.Full:
@@ -569,7 +569,7 @@ namespace QUARORIO.CP.GUIElements
             {
                 foreach (UpdateItem updateItem in updateIDs)
                 {
-                    var action = updateItem.Action.GetDataBaseUpdateAction(fullRefresh);
+                    var action = GetDataBaseUpdateAction(updateItem.Action, fullRefresh);
                     switch (action)
                     {
                         case DataBaseUpdateAction.Full:
@@ -651,7 +651,7 @@ namespace QUARORIO.CP.GUIElements
             {
                 foreach (UpdateItem updateItem in updateIDs)
                 {
-                    var action = updateItem.Action.GetDataBaseUpdateAction(fullRefresh);
+                    var action = GetDataBaseUpdateAction(updateItem.Action, fullRefresh);
                     switch (action)
                     {
                         case DataBaseUpdateAction.State:
@@ -1262,7 +1262,7 @@ namespace QUARORIO.CP.GUIElements
                                 }
                             }
                             break;
-                        case ProfileType.ICC:
+                        case ProfileType.ICCProfile:
                             var icc = lWorkflow.ColorManagementSettings.ColorProcess.UsedProfile as IICC;
                             if (icc != null)
                             {

@@ -13,6 +13,7 @@ using QUARORIO.CP.Proxy;
 using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ColorProcessing;
+using ProfileType = QUARORIO.CPTypes.ColorProcessing.ProfileType;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
@@ -197,7 +198,7 @@ namespace QUARORIO.CP.JobImageDlg
                 IProfileBase profile = lastSelectedImage.ColorProcess.UsedProfile;
                 switch (profile.ProfileType)
                 {
-                    case ProfileType.MX:
+                    case ProfileType.MxProfile:
                         // For MX and MXN profiles, the dot proof profile takes priority and the
                         // contone profile is the fallback.
                         if (!string.IsNullOrEmpty(((IMX) profile).DotProofProfile))
@@ -205,10 +206,10 @@ namespace QUARORIO.CP.JobImageDlg
                         else
                             _mainCustomProfilePath = ((IMX)profile).ContoneProfile;
                         break;
-                    case ProfileType.ICC:
+                    case ProfileType.ICCProfile:
                         _mainCustomProfilePath = ((IICC)profile).InputProfile;
                         break;
-                    case ProfileType.MXN:
+                    case ProfileType.MxnProfile:
                         IMXN mxNProfile = profile as IMXN;
                         if (!string.IsNullOrEmpty(mxNProfile.DotProofProfile))
                             _mainCustomProfilePath = mxNProfile.DotProofProfile;

@@ -243,7 +243,7 @@ namespace QUARORIO.CP.Workflow
 				// Checks for MsgRank.error
 				foreach (IError<IWorkflowElement> error in allErrors)
 				{
-					if (error.Rank == MsgRank.error)
+					if (error.Rank == MsgRank.Error)
 					{
 						checkIn = false;
 						break;
@@ -358,7 +358,7 @@ namespace QUARORIO.CP.Workflow
 		private void ErrorVisualizerSelectedErrorChanged(object sender, SelectedErrorChanged e)
 		{
 			// Info messages get the information prefix; any other rank is shown as an error.
-			if (e.Rank == MsgRank.info)
+			if (e.Rank == MsgRank.Info)
 			{
 				_errorVisualizer.MessageStartString = Resources.Information + ERROR_MESSAGE_FORMAT;
 			}

@@ -176,7 +176,7 @@ namespace QUARORIO.CP.Workflow
                         case MsgRank.failure:
                             worstWarningtype = WarningType.Error;
                             break;
-                        case MsgRank.warning:
+                        case MsgRank.Warning:
                             worstWarningtype = WarningType.Warning;
                             break;
                         case MsgRank.ready:

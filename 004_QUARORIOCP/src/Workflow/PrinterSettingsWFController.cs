@@ -248,7 +248,7 @@ namespace QUARORIO.CP.Workflow
             foreach (CaliContainer.Binding binding in iCaliContainerBindings)
             {
                 CaliContainer caliContainer = binding.ParentCaliContainer;
-                if (caliContainer.ActivationStatus == ActivationStatus.Active ||
+                if (caliContainer.ActivationStatus == ActivationStatus.Activated ||
                     caliContainer.ActivationStatus == ActivationStatus.Provisional)
                 {
                     // With no standard detail every active or provisional container is offered;

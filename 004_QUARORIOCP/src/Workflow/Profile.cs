@@ -355,10 +355,10 @@ namespace QUARORIO.CP.Workflow
 
                 if (validProfType.HasValue)
                 {
-                    if (validProfType == ProfileType.MXProfile)
+                    if (validProfType == ProfileType.MxProfile)
                     {
                         item.InputProfileMX = _openFileBoxProfile.fileName;
-                        item.TypeOfProfile = ProfileType.MXProfile;
+                        item.TypeOfProfile = ProfileType.MxProfile;
                         // An MX profile cannot be combined with embedded ICC use, so the embedded
                         // choice is reset; if the value changes this raises
                         // cbEmbedded_SelectedIndexChanged, which writes UseEmbedded to the same
@@ -492,7 +492,7 @@ namespace QUARORIO.CP.Workflow
                     bufr = element as IWorkflow;
                     switch (_colorDomain)
                     {
-                        case ColorSpace.RGB:
+                        case ColorSpace.csRGB:
                             if (bufr.ColorManagementSettings.UseLWasCT)
                             {
                                 result.Add(bufr.ColorManagementSettings.LWPreprocessSet.RGB);
@@ -505,7 +505,7 @@ namespace QUARORIO.CP.Workflow
                                     : bufr.ColorManagementSettings.CTPreprocessSet.RGB);
                             }
                             break;
-                        case ColorSpace.Gray:
+                        case ColorSpace.csGray:
                             if (bufr.ColorManagementSettings.UseLWasCT)
                             {
                                 result.Add(bufr.ColorManagementSettings.LWPreprocessSet.Gray);
@@ -518,7 +518,7 @@ namespace QUARORIO.CP.Workflow
                                     : bufr.ColorManagementSettings.CTPreprocessSet.Gray);
                             }
                             break;
-                        case ColorSpace.LAB:
+                        case ColorSpace.csLAB:
                             if (bufr.ColorManagementSettings.UseLWasCT)
                             {
                                 result.Add(bufr.ColorManagementSettings.LWPreprocessSet.LAB);
@@ -531,7 +531,7 @@ namespace QUARORIO.CP.Workflow
                                     : bufr.ColorManagementSettings.CTPreprocessSet.LAB);
                             }
                             break;
-                        case ColorSpace.CMYK:
+                        case ColorSpace.csCMYK:
                             if (bufr.ColorManagementSettings.UseLWasCT)
                             {
                                 result.Add(bufr.ColorManagementSettings.LWPreprocessSet.CMYK);
@@ -544,7 +544,7 @@ namespace QUARORIO.CP.Workflow
                                 : bufr.ColorManagementSettings.CTPreprocessSet.CMYK);
                             }
                             break;
-                        case ColorSpace.Multi:
+                        case ColorSpace.csMulti:
                             if (bufr.ColorManagementSettings.UseLWasCT)
                             {
                                 result.Add(bufr.ColorManagementSettings.LWPreprocessSet.Multi);
@@ -589,7 +589,7 @@ namespace QUARORIO.CP.Workflow
                 _checkBoxColourDomain.Checked = bufrPreproc.InUse;
                 cbEmbedded.SelectedValue = bufrPreproc.UseEmbedded;
 
-                if (bufrPreproc.TypeOfProfile == ProfileType.MXProfile)
+                if (bufrPreproc.TypeOfProfile == ProfileType.MxProfile)
                 {
                     _openFileBoxProfile.fileName = bufrPreproc.InputProfileMX;
                     _isMX = true;

@@ -1149,7 +1149,7 @@ namespace QUARORIO.Db.JobTree
             {
                 var pPMStandard = frame.TryToGetColorProcessStandard();
 
-                if (pPMStandard == null || !(pPMStandard.TypeOfProfile == ProfileType.MXN))
+                if (pPMStandard == null || !(pPMStandard.TypeOfProfile == ProfileType.MxnProfile))
                 {
                     continue;
                 }

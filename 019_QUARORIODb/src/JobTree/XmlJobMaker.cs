@@ -1831,7 +1831,7 @@ endUp:
                 // Normal sharpening uses the CMYK value for grayscale, CMYK and multichannel
                 // images and the RGB value for RGB images. Other colour spaces get only the
                 // CurrentSharpness element.
-                if (iImage.SharpeningParameters.CurrentSharpness == SharpnessMethodType.NormalSharpen)
+                if (iImage.SharpeningParameters.CurrentSharpness == QUARORIO.Types.SharpnessMethodType.Sharpness)
                 {
                     ColorSpace jobComponentType = ColorspaceFromChannels.GetColorSpace(iImage.Channels);
                     switch (jobComponentType)
@@ -1848,7 +1848,7 @@ endUp:
                     }
                 }
 
-                if (iImage.SharpeningParameters.CurrentSharpness == SharpnessMethodType.UnSharpMask)
+                if (iImage.SharpeningParameters.CurrentSharpness == QUARORIO.Types.SharpnessMethodType.Unsharp)
                 {
                    //cmyk
                     ColorSpace jobComponentType = ColorspaceFromChannels.GetColorSpace(iImage.Channels);

@@ -150,7 +150,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                             // Only non-inactive states are written. On restore, every built-in set
                             // starts inactive, so absence of this node means the set stays
                             // inactive.
-                            if (detailedCaliContainer.ActivationStatus != QUARORIO.CPTypes.ActivationStatus.Inactive)
+                            if (detailedCaliContainer.ActivationStatus != QUARORIO.CPTypes.ActivationStatus.Deactivated)
                             {
                                 XmlNode globalNotDeactivatedNode = allCaliContainersXml.CreateElement("CaliContainerNotDeactivated");
                                 XmlNode idNode = allCaliContainersXml.CreateElement("ID");
@@ -357,7 +357,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                                 if (reportedCalisetFile != null)
                                 {
                                     // Repair logic
-                                    reportedCalisetFile.ActivationStatus = CPTypes.ActivationStatus.Active;
+                                    reportedCalisetFile.ActivationStatus = CPTypes.ActivationStatus.Activated;
 
                                     notInactiveCaliFileReports.Add(reportedCalisetFile);
 
@@ -465,13 +465,13 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
         private void CheckPrinterAndPaperActivationForNonDeactivatedCalibrationSet(QUARORIO.CP.CaliContainers.CaliContainer caliContainer)
         {
             if ((caliContainer.Bindings.Length == 1) 
-                && (((QUARORIO.CPTypes.System.IPrinterPaperPools)_cpSystem.SystemPools).PrinterTypePool.GetTypeSettingsForPrinter(caliContainer.Bindings[0].PrinterType).ActivationStatus != QUARORIO.CPTypes.ActivationStatus.Inactive))
+                && (((QUARORIO.CPTypes.System.IPrinterPaperPools)_cpSystem.SystemPools).PrinterTypePool.GetTypeSettingsForPrinter(caliContainer.Bindings[0].PrinterType).ActivationStatus != QUARORIO.CPTypes.ActivationStatus.Deactivated))
             {
                 QUARORIO.CPTypes.PaperSettings.PaperTypeClass detailedPaper = _cpSystem.SystemPools.PaperPool.GetPaperType(caliContainer.Bindings[0].PaperType);
 
-                if (detailedPaper.ActivationStatus == CPTypes.ActivationStatus.Inactive)
+                if (detailedPaper.ActivationStatus == CPTypes.ActivationStatus.Deactivated)
                 {
-                    detailedPaper.ActivationStatus = CPTypes.ActivationStatus.Active;
+                    detailedPaper.ActivationStatus = CPTypes.ActivationStatus.Activated;
 
                     _cpSystem.SystemPools.PaperPool.UpdatePapers(new List<QUARORIO.CPTypes.PaperSettings.PaperTypeClass>() { detailedPaper });
                 }
@@ -615,9 +615,9 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 
                 foreach (QUARORIO.CP.CaliContainers.CaliContainer caliContainer in caliContainers)
                 {
-                    if (caliContainer.ActivationStatus != QUARORIO.CPTypes.ActivationStatus.Inactive)
+                    if (caliContainer.ActivationStatus != QUARORIO.CPTypes.ActivationStatus.Deactivated)
                     {
-                        caliContainer.ActivationStatus = QUARORIO.CPTypes.ActivationStatus.Inactive;
+                        caliContainer.ActivationStatus = QUARORIO.CPTypes.ActivationStatus.Deactivated;
                         caliReports.Add(caliContainer);
                     }
                 }
@@ -671,13 +671,13 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 			policiesDoc.AppendChild(allPolicyNode);
 
             //RGB-RGB Policy
-            string policyXmlRGBRGB = GetPolicyXml(CPTypes.Types.ColorSpace.RGB, CPTypes.Types.ColorSpace.RGB);
+            string policyXmlRGBRGB = GetPolicyXml(CPTypes.Types.ColorSpace.csRGB, CPTypes.Types.ColorSpace.csRGB);
             //RGB-CMYK Policy
-            string policyXmlRGBCMYK = GetPolicyXml(CPTypes.Types.ColorSpace.RGB, CPTypes.Types.ColorSpace.CMYK);
+            string policyXmlRGBCMYK = GetPolicyXml(CPTypes.Types.ColorSpace.csRGB, CPTypes.Types.ColorSpace.csCMYK);
             //CMYK-RGB Policy
-            string policyXmlCMYKRGB = GetPolicyXml(CPTypes.Types.ColorSpace.CMYK, CPTypes.Types.ColorSpace.RGB);
+            string policyXmlCMYKRGB = GetPolicyXml(CPTypes.Types.ColorSpace.csCMYK, CPTypes.Types.ColorSpace.csRGB);
             //CMYK-CMYK Policy
-            string policyXmlCMYKCMYK = GetPolicyXml(CPTypes.Types.ColorSpace.CMYK, CPTypes.Types.ColorSpace.CMYK);
+            string policyXmlCMYKCMYK = GetPolicyXml(CPTypes.Types.ColorSpace.csCMYK, CPTypes.Types.ColorSpace.csCMYK);
 
 			// A pair whose policy could not be read yields an empty string, so it is simply
 			// missing from the backup and not restored.

@@ -299,7 +299,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                             {
                                 // Restored as Inactive whatever status was saved, so the saved
                                 // status value is not read.
-                                pt.ActivationStatus = ActivationStatus.Inactive;
+                                pt.ActivationStatus = ActivationStatus.Deactivated;
                                 bool newMediaNameInUse = false;
                                 if (newMediaNameInUseNode != null && bool.TryParse(newMediaNameInUseNode.InnerText, out newMediaNameInUse))
                                 {

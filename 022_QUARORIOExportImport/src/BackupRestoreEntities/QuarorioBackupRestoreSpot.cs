@@ -193,7 +193,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 								SpotColorDetail spotColorDetail = _cpSystem.SystemPools.SpotColorPool.GetDetail(id);
 								if (spotColorDetail != null)
 								{
-									spotColorDetail.ActivationStatus = ActivationStatus.Active;
+									spotColorDetail.ActivationStatus = ActivationStatus.Activated;
 									_cpSystem.SystemPools.SpotColorPool.UpdateSpotColorDetail(spotColorDetail, true);
 								}
 							}

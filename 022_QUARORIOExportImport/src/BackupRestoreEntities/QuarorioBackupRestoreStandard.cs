@@ -70,7 +70,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                     // Standard node, so Restore can find the detail again by ID alone.
                     foreach (StandardDetail stdDetail in standards[i].GetDetails())
                     {
-                        if (stdDetail.IsQUARORIO && stdDetail.ActivationStatus != ActivationStatus.DeActivated)
+                        if (stdDetail.IsQUARORIO && stdDetail.ActivationStatus != ActivationStatus.Deactivated)
                         {
                             XmlNode standardDetailNode = xmlDoc.CreateElement("StandardDetailNotDeactivated");
                             XmlNode standardDetailIDNode = xmlDoc.CreateElement("ID");
@@ -710,9 +710,9 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                 {
                     foreach (StandardDetail standardDetail in standard.GetDetails())
                     {
-                        if (standardDetail.ActivationStatus != ActivationStatus.DeActivated)
+                        if (standardDetail.ActivationStatus != ActivationStatus.Deactivated)
                         {
-                            standardDetail.ActivationStatus = ActivationStatus.DeActivated;
+                            standardDetail.ActivationStatus = ActivationStatus.Deactivated;
                             standardDetails.Add(standardDetail);
                         }
                     }

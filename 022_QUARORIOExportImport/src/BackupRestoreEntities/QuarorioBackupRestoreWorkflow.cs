@@ -606,9 +606,9 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
         private bool CheckStandardProfilePaths(QUARORIO.Types.IWFPrinterProperties printer)
         {
             bool properwatermarkText = true;
-            IMX mx = printer.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MX) as IMX;
-            IICC icc = printer.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICC) as IICC;
-            IMXN mxn = printer.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MXN) as IMXN;
+            IMX mx = printer.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxProfile) as IMX;
+            IICC icc = printer.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
+            IMXN mxn = printer.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
 
             if (!string.IsNullOrEmpty(mx.ContoneProfile) && !System.IO.File.Exists(mx.ContoneProfile))
             {
@@ -743,9 +743,9 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                     mxn.SetXml(std.MXNProfile);
                 }
 
-                IMX imx = printer.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MX) as IMX;
-                IICC iicc = printer.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICC) as IICC;
-                IMXN imxn = printer.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MXN) as IMXN;
+                IMX imx = printer.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxProfile) as IMX;
+                IICC iicc = printer.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
+                IMXN imxn = printer.RelatedColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
                 if (mx.InUse)
                 {
                     if (mx.ContoneProfile == imx.ContoneProfile
@@ -763,7 +763,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                     iicc.InUse = false;
                     imxn.InUse = false;
 
-                    printer.RelatedColorProcess.TypeOfProfile = ProfileType.MX;
+                    printer.RelatedColorProcess.TypeOfProfile = ProfileType.MxProfile;
                 }
                 else if (icc.InUse)
                 {
@@ -782,7 +782,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                     iicc.InUse = true;
                     imxn.InUse = false;
 
-                    printer.RelatedColorProcess.TypeOfProfile = ProfileType.ICC;
+                    printer.RelatedColorProcess.TypeOfProfile = ProfileType.ICCProfile;
                 }
                 else if (mxn.InUse)
                 {
@@ -802,7 +802,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                     iicc.InUse = false;
                     imxn.InUse = true;
 
-                    printer.RelatedColorProcess.TypeOfProfile = ProfileType.MXN;
+                    printer.RelatedColorProcess.TypeOfProfile = ProfileType.MxnProfile;
                 }
             }
             else

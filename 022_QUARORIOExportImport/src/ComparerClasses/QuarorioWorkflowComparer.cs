@@ -3164,8 +3164,8 @@ namespace QUARORIO.ExportImport.ComparerClasses
             // MXN lookups below do the same. The outer CompareTo turns that into a
             // QuarorioComparerException. The as-cast yields null when the matching item is not of
             // the expected interface.
-            IMX aMX = a.Profiles.First(item => item.ProfileType == ProfileType.MX) as IMX;
-            IMX bMX = b.Profiles.First(item => item.ProfileType == ProfileType.MX) as IMX;
+            IMX aMX = a.Profiles.First(item => item.ProfileType == ProfileType.MxProfile) as IMX;
+            IMX bMX = b.Profiles.First(item => item.ProfileType == ProfileType.MxProfile) as IMX;
 
             if (CompareMXProfile(aMX, bMX, differences) == 1)
             {
@@ -3175,8 +3175,8 @@ namespace QUARORIO.ExportImport.ComparerClasses
 
             }
 
-            IICC aICC = a.Profiles.First(item => item.ProfileType == ProfileType.ICC) as IICC;
-            IICC bICC = b.Profiles.First(item => item.ProfileType == ProfileType.ICC) as IICC;
+            IICC aICC = a.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
+            IICC bICC = b.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
 
             if (CompareICCProfile(aICC, bICC, differences) == 1)
             {
@@ -3185,8 +3185,8 @@ namespace QUARORIO.ExportImport.ComparerClasses
                     return i;
 
             }
-            IMXN aMXN = a.Profiles.First(item => item.ProfileType == ProfileType.MXN) as IMXN;
-            IMXN bMXN = b.Profiles.First(item => item.ProfileType == ProfileType.MXN) as IMXN;
+            IMXN aMXN = a.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
+            IMXN bMXN = b.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
 
             if (CompareMXNProfile(aMXN, bMXN, differences) == 1)
             {

@@ -429,7 +429,7 @@ namespace QUARORIO.ExportImport.RemoteProofingLoadingBalancing
        /// </summary>
         internal InternalMeasurementDevices GetDeviceFromXml(string settingsXml)
         {
-            InternalMeasurementDevices retVal = InternalMeasurementDevices.None;
+            InternalMeasurementDevices retVal = InternalMeasurementDevices.NoDevice;
 
             XmlDocument doc = new XmlDocument();
             // Malformed or null XML throws, so callers must pass valid settings.

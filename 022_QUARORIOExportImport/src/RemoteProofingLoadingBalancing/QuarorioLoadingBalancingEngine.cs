@@ -1085,7 +1085,7 @@ namespace QUARORIO.ExportImport.RemoteProofingLoadingBalancing
             foreach (QuarorioLoadBalancingData data in compatiblePrinterData)
             {
                 PrinterBase printer = _cpSystem.WorkflowPools.PrinterPool.GetPrinter(data.PrinterID);
-                if (data.OriginalJobInternalDevice != InternalMeasurementDevices.None && data.GetDeviceFromXml(printer.GetJobSettingsXml()) != InternalMeasurementDevices.None)
+                if (data.OriginalJobInternalDevice != InternalMeasurementDevices.NoDevice && data.GetDeviceFromXml(printer.GetJobSettingsXml()) != InternalMeasurementDevices.NoDevice)
                     noneDeviceAvailableData.Add(data);
             }
             if(noneDeviceAvailableData.Count > 0)

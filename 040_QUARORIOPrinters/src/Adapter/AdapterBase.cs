@@ -1116,11 +1116,11 @@ namespace QUARORIO.Printers.Adapter
                 // Without a print mode, resObj is left unchanged.
                 if (resObj != null && HwCalisetSettings != null && HwCalisetSettings.Printmode != null)
                 {
-                    double res = HwCalisetSettings.Printmode.ProcessingResolutionDpi(ProofType.Color);
+                    double res = HwCalisetSettings.Printmode.ProcessingResolutionDpi(ProofType.ContoneProof);
                     resObj.Unit                           = ResUnit.dpi;
                     resObj.Res                            = res;
                     HwCalisetSettings.ProcessResolution   = new QUARORIO.PrnShared.Api.CpAction.Resolution();
-                    HwCalisetSettings.ProcessResolution.unit = QUARORIO.PrnShared.Api.CpAction.Resolution.Units.DPI;  
+                    HwCalisetSettings.ProcessResolution.unit = QUARORIO.PrnShared.Api.CpAction.Resolution.Units.dpi;  
                     HwCalisetSettings.ProcessResolution.Horizontal = HwCalisetSettings.ProcessResolution.Vertical = res;
                 }
             }
@@ -1264,9 +1264,9 @@ namespace QUARORIO.Printers.Adapter
             protected virtual void SetResolutionWithFallback()
             {
                 if (HwCalisetSettings is not {Printmode: {} pm}) return;
-                var res = pm.ProcessingResolutionDpi(ProofType.Color);
+                var res = pm.ProcessingResolutionDpi(ProofType.ContoneProof);
                 HwCalisetSettings.ProcessResolution = new QUARORIO.PrnShared.Api.CpAction.Resolution();
-                HwCalisetSettings.ProcessResolution.unit = QUARORIO.PrnShared.Api.CpAction.Resolution.Units.DPI;
+                HwCalisetSettings.ProcessResolution.unit = QUARORIO.PrnShared.Api.CpAction.Resolution.Units.dpi;
                 HwCalisetSettings.ProcessResolution.Horizontal =
                     HwCalisetSettings.ProcessResolution.Vertical = res;
             }

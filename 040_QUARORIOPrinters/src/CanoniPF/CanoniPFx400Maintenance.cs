@@ -179,7 +179,7 @@ namespace QUARORIO.Printers.CanoniPF
 
 					CnMaintenanceHeadAlign job = iprinter.CreateMaintenanceJob(capability) as CnMaintenanceHeadAlign;
 					// Same steps, with the mode set to Initial.
-					job.Mode = HeadAlignType.Initial;
+					job.Mode = HeadAlignType.InitialAdjustment;
 					iprinter.BeginExecute(job);
 					Trace.WriteLine(string.Format("Reached state '{0}'", job.State));
 				}

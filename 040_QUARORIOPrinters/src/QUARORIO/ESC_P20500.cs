@@ -561,7 +561,7 @@ using QUARORIO.PrnShared.Epson.SCP20500; using QUARORIO.PrnShared.Epson;using QU
 
    public string GetPrintingDirectionShortDesc() {
     // Anything other than Unidirectional, including unknown values, is reported as bidirectional.
-    if (!BiDirectionActive.Equals(global::QUARORIO.PrnShared.Printer.BiDirection.Unidirectional.ToString(), StringComparison.InvariantCultureIgnoreCase))
+    if (!BiDirectionActive.Equals(global::QUARORIO.PrnShared.Printer.BiDirection.OFF.ToString(), StringComparison.InvariantCultureIgnoreCase))
      return global::QUARORIO.Localized.Resources.Properties.Resources.Bidir;
         
     return global::QUARORIO.Localized.Resources.Properties.Resources.Unidir;

@@ -342,8 +342,8 @@ namespace QUARORIO.Printers.Roland
         {
             return new QUARORIOPropertyItemCollection
             {
-                new QUARORIOPropertyItem(Resources.PrinterDefaultSettings, RlCuttingSettingsEnum.PrinterDefaultSettings),
-                new QUARORIOPropertyItem(PrnShared.Properties.Resources.Custom, RlCuttingSettingsEnum.Custom)
+                new QUARORIOPropertyItem(Resources.PrinterDefaultSettings, RlCuttingSettingsEnum.DefaultFromPrinter),
+                new QUARORIOPropertyItem(Resources.Custom, RlCuttingSettingsEnum.Custom)
             };
         }
 

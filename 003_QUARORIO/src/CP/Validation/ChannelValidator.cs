@@ -259,8 +259,8 @@ namespace QUARORIO.CP.Validation
                         chError.Description = Properties.Resources.InfoMsg_DPProfiledSpot;
                         valRes.errors.Add(chError);
                     }
-                    if (img.ColorProcess.TypeOfProfile == ProfileType.MX
-                        || img.ColorProcess.TypeOfProfile == ProfileType.MXN)
+                    if (img.ColorProcess.TypeOfProfile == ProfileType.MxProfile
+                        || img.ColorProcess.TypeOfProfile == ProfileType.MxnProfile)
                     {
                         ChannelError<IJobElement> chError = new ChannelError<IJobElement>(jobElement);
                         chError.Rank = MsgRank.Error;
@@ -326,7 +326,7 @@ namespace QUARORIO.CP.Validation
                         // Under an MXN profile, an enabled Multi ICC channel counts in place of a
                         // spot channel, and so does an MXN profile with neither a contone nor a
                         // dot-proof profile name; either case suppresses the warning.
-                        if (image.ColorProcess.TypeOfProfile == ProfileType.MXN)
+                        if (image.ColorProcess.TypeOfProfile == ProfileType.MxnProfile)
                         {
                             foreach (var channel in image.Channels)
                             {
@@ -660,7 +660,7 @@ namespace QUARORIO.CP.Validation
 
             // Only in an RGB image does a disabled red, green or blue channel get one error per
             // image; a disabled R, G or B in other colour spaces is not reported.
-            if (ColorspaceFromChannels.GetColorSpace(jobElement.Channels) == ColorSpace.CS_RGB)
+            if (ColorspaceFromChannels.GetColorSpace(jobElement.Channels) == ColorSpace.csRGB)
             {
                 foreach (IChannel thisCh in jobElement.Channels)
                 {
@@ -696,7 +696,7 @@ namespace QUARORIO.CP.Validation
                 // Evaluated on every pass, but its outcome does not depend on the loop channel. In
                 // an RGB image the first channel that is not R, G or B yields one Info note and
                 // ends all remaining channel checks.
-                if (ColorspaceFromChannels.GetColorSpace(jobElement.Channels, true) == ColorSpace.CS_RGB)
+                if (ColorspaceFromChannels.GetColorSpace(jobElement.Channels, true) == ColorSpace.csRGB)
                 {
                     if (colDef.ChannelColor != ChannelType.CT_RED &&
                         colDef.ChannelColor != ChannelType.CT_GREEN &&
@@ -724,7 +724,7 @@ namespace QUARORIO.CP.Validation
                     }
                     else if (SpotDbType.Open == colDef.SpotColorDbType)
                     {
-                        if (ProfileType.MXN == jobElement.ColorProcess.UsedProfile.ProfileType)
+                        if (ProfileType.MxnProfile == jobElement.ColorProcess.UsedProfile.ProfileType)
                         {
                             IMXN profile = jobElement.ColorProcess.UsedProfile as IMXN;
 
@@ -765,7 +765,7 @@ namespace QUARORIO.CP.Validation
                         else
                         {
                             // If no channel is enabled the following parts makes no sense.
-                            if (ColorspaceFromChannels.GetColorSpace(jobElement.Channels, true) == ColorSpace.CS_RGB)
+                            if (ColorspaceFromChannels.GetColorSpace(jobElement.Channels, true) == ColorSpace.csRGB)
                             {
                                 return QuarorioResultFactory.GetSuccess();
                             }
@@ -1129,7 +1129,7 @@ namespace QUARORIO.CP.Validation
                 // match and the set name must all be present; failing any gives the same not-found
                 // error. MXN images with a database colour skip these and may return a null set
                 // silently.
-                if ((jobElement as IImage).ColorProcess.TypeOfProfile != ProfileType.MXN ||
+                if ((jobElement as IImage).ColorProcess.TypeOfProfile != ProfileType.MxnProfile ||
                     (colDef.ColorType == ColorDefinition.colorType.spot && !colDef.FoundInDB))
                 {
                     if (String.IsNullOrEmpty(colDef.SpotColorDbPath))

@@ -588,7 +588,7 @@ namespace QUARORIO.CP.Validation
                     // type the print mode requires.
                     if ((mxinfo.IsMx3Ext && caliType != CaliType.Mx3ProCali) || 
                         mxinfo.IsMx4Ext && caliType != CaliType.MxM4 || 
-                        (mxinfo.IsMxCExt && caliType != CaliType.MxC))
+                        (mxinfo.IsMxCExt && caliType != CaliType.ctMXC))
                     {
                         string name = QUARORIOLabelAttribute.GetLabelForEnumItem(caliType);
                         string tmp = String.Format(Resources.ErrMsg_Printer_WrongCalibrationFile, name);
@@ -605,7 +605,7 @@ namespace QUARORIO.CP.Validation
 
                     // Repeats the ink-domain check for custom jobs, after the calibration type and
                     // validity have been confirmed.
-                    if (caliType == CaliType.MxC && mxinfo.IsValidCali && mxinfo.IsMxCExt)
+                    if (caliType == CaliType.ctMXC && mxinfo.IsValidCali && mxinfo.IsMxCExt)
                     {
                         PrinterCalisetBinding printerCalisetBindingWithCalibration = PrinterUtil.BuildPrinterCalisetBinding(
                        _cpSystem.SystemPools.PrinterTypePool, this._cpSystem.SystemPools.PrinterPool.GetPrinter(job.Printer).PrinterTypeID, job.ColorProcess);
@@ -782,7 +782,7 @@ namespace QUARORIO.CP.Validation
                 var standardName = String.Empty;
                 var standardBitDepth = -1;
                 var standardDefinition = String.Empty;
-                ActivationStatus standardDetailStatus = ActivationStatus.Active;
+                ActivationStatus standardDetailStatus = ActivationStatus.Activated;
 
                 // First throws when no profile of that type exists, so the image's ColorProcess is
                 // expected to always carry MxStandard, IccStandard and MxdMxn entries. The throw
@@ -808,7 +808,7 @@ namespace QUARORIO.CP.Validation
                         return res;
                     }
 
-                    if (standardDetailStatus != ActivationStatus.Active)
+                    if (standardDetailStatus != ActivationStatus.Activated)
                     {
                         string tmp = string.Format(Resources.ErrMsg_ActivateStandard, standardName, Resources.Dialogs_Image_Title, image.Name);
                         valRes_is.errors.Add(CreateError(image, tmp));
@@ -977,7 +977,7 @@ namespace QUARORIO.CP.Validation
                     // would otherwise see as compatible anyway.
                     if (mapImageCSToCMYK && imageCS == ColorSpace.CIELab)
                     {
-                        imageCS = ColorSpace.CMYK;
+                        imageCS = ColorSpace.csCMYK;
                     }
 
                     // for certain job types we need to check both conversions
@@ -1044,7 +1044,7 @@ namespace QUARORIO.CP.Validation
                     #endregion PDFX Preproz
 
                     // A gray standard input space is always reported as an error.
-                    if (stdInCS == ColorSpace.Gray)
+                    if (stdInCS == ColorSpace.csGray)
                     {
                         valRes_is.errors.Add(CreateError(image, Resources.ErrMsg_GrayStandard));
                     }
@@ -1204,7 +1204,7 @@ namespace QUARORIO.CP.Validation
                         continue;
                     }
 
-                    var standardDetailsHaveActiveStatus = standardDetails.Any(x => x.ActivationStatus == ActivationStatus.Active);
+                    var standardDetailsHaveActiveStatus = standardDetails.Any(x => x.ActivationStatus == ActivationStatus.Activated);
 
                     if (!standardDetailsHaveActiveStatus)
                     {
@@ -1228,7 +1228,7 @@ namespace QUARORIO.CP.Validation
                         continue;
                     }
 
-                    var standardDetailsHaveActiveStatus = standardDetails.Any(x => x.ActivationStatus == ActivationStatus.Active);
+                    var standardDetailsHaveActiveStatus = standardDetails.Any(x => x.ActivationStatus == ActivationStatus.Activated);
 
                     if (!standardDetailsHaveActiveStatus)
                     {
@@ -2352,7 +2352,7 @@ namespace QUARORIO.CP.Validation
                                 inCS = iccinfo.CS;
                                 // The output of an MXN profile is always taken as CMYK, whatever
                                 // the profile reports.
-                                outCS = ColorSpace.CMYK;
+                                outCS = ColorSpace.csCMYK;
 
                                 IQuarorioResult res = CheckCheckSum(image, errors, !isContone, profileName, iccinfo.Checksum,isEmbedded);
                                 if (!res.Succeeded)
@@ -2428,7 +2428,7 @@ namespace QUARORIO.CP.Validation
             {
                 // A gray image fed into a CMYK standard is accepted as a K-only image, so the
                 // image-to-input mismatch test is skipped for it.
-                bool imageIsK = imageCS == ColorSpace.Gray && inCS == ColorSpace.CMYK;
+                bool imageIsK = imageCS == ColorSpace.csGray && inCS == ColorSpace.csCMYK;
 
                 // first validate the complete chain
                 string groupMsg;
@@ -2485,8 +2485,8 @@ namespace QUARORIO.CP.Validation
                 // CMYK and CIELab are treated as interchangeable here, so CMYK against Lab is not
                 // a difference. A null inCS never equals imageCS, so it counts as different.
                 if (imageCS != inCS
-                    && !(imageCS == ColorSpace.CMYK && inCS == ColorSpace.CIELab)
-                    && !(imageCS == ColorSpace.CIELab && inCS == ColorSpace.CMYK))
+                    && !(imageCS == ColorSpace.csCMYK && inCS == ColorSpace.CIELab)
+                    && !(imageCS == ColorSpace.CIELab && inCS == ColorSpace.csCMYK))
                 {
                     return true;
                 }
@@ -2504,7 +2504,7 @@ namespace QUARORIO.CP.Validation
                     return ColorSpace.CIELab;
                 }
 
-                return ColorSpace.CMYK;
+                return ColorSpace.csCMYK;
             }
 
             /// <summary>
@@ -2512,7 +2512,7 @@ namespace QUARORIO.CP.Validation
             /// </summary>
             private ColorSpace GetPrinterCS()
             {
-                return ColorSpace.CMYK;
+                return ColorSpace.csCMYK;
             }
             #endregion StandardValidationHelperMethods
 

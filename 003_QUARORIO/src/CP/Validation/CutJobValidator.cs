@@ -20,6 +20,7 @@ using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.UIErrorUpdater;
+using PrintJobPurpose = QUARORIO.CPTypes.PrintJobPurpose;
 
 namespace QUARORIO.CP.Validation
 {

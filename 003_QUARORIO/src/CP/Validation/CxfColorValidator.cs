@@ -153,13 +153,13 @@ namespace QUARORIO.CP.Validation
         {
             // A job with no filter accepts any measured colour, so the colour definition is not
             // looked at.
-            if (jobFilterSettings == CPTypes.Types.StandardProofControlFilter.None)
+            if (jobFilterSettings == CPTypes.Types.StandardProofControlFilter.NotDefined)
                 return true;
 
             switch(cxfColorDefinitionFilter)
             {
                 // Colours measured without a filter fit any job filter.
-                case CPTypes.Types.StandardProofControlFilter.None:
+                case CPTypes.Types.StandardProofControlFilter.NotDefined:
 
                     return true;
 

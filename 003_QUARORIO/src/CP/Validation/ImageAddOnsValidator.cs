@@ -171,7 +171,7 @@ namespace QUARORIO.CP.Validation
                     {
                         MarkerError<IJobElement> error = new MarkerError<IJobElement>(_rootElement)
                         {
-                            Rank = MsgRank.WARN,
+                            Rank = MsgRank.Warning,
                             Description = String.Format(Resources.WarnMsg_Marker_PaperTint)
                         };
                         valRes.errors.Add(error);
@@ -189,7 +189,7 @@ namespace QUARORIO.CP.Validation
                         {
                             MarkerError<IJobElement> error = new MarkerError<IJobElement>(_rootElement)
                             {
-                                Rank = MsgRank.WARN,
+                                Rank = MsgRank.Warning,
                                 Description = String.Format(Resources.WarnMsg_Marker_Overlapped)
                             };
                             valRes.errors.Add(error);
@@ -221,7 +221,7 @@ namespace QUARORIO.CP.Validation
 
             // Only the first enabled internally measured strip with a filter sets the frame
             // filter; later strips of this frame are not compared.
-            StandardProofControlFilter prefFilter = StandardProofControlFilter.None;
+            StandardProofControlFilter prefFilter = StandardProofControlFilter.NotDefined;
             // Get the prefered sw filter for the frame
             if (strips != null)
             {
@@ -230,7 +230,7 @@ namespace QUARORIO.CP.Validation
                     IValidatorResult<IJobElement> valRes = new ValidationResult<IJobElement>(strip, UpdateGroup.MEASUREMENTSTRIP);
                     valResults.Add(valRes);
 
-                    if (strip.Enable && strip.MeasureInternal && strip.PreferedSoftwareFilter != StandardProofControlFilter.None)
+                    if (strip.Enable && strip.MeasureInternal && strip.PreferedSoftwareFilter != StandardProofControlFilter.NotDefined)
                     {
                         prefFilter = strip.PreferedSoftwareFilter;
                         break;
@@ -316,7 +316,7 @@ namespace QUARORIO.CP.Validation
                         {
                             StripError<IJobElement> error = new StripError<IJobElement>(strip)
                             {
-                                Rank = MsgRank.WARN,
+                                Rank = MsgRank.Warning,
                                 Description = String.Format("{0} - {1}", image.Name, Resources.WrnMsg_WFImageStripsCustomStandardHasNotDefaultStrip)
                             };
                             valRes.errors.Add(error);
@@ -373,7 +373,7 @@ namespace QUARORIO.CP.Validation
                                     {
                                         StripError<IJobElement> error = new StripError<IJobElement>(strip)
                                         {
-                                            Rank = MsgRank.ERROR,
+                                            Rank = MsgRank.Error,
                                             Description = String.Format("{0} - {1}", image.Name, Resources.ErrorMsg_StripValidator)
                                         };
                                         valRes.errors.Add(error);
@@ -392,7 +392,7 @@ namespace QUARORIO.CP.Validation
                         {
                             StripError<IJobElement> error = new StripError<IJobElement>(strip)
                             {
-                                Rank = MsgRank.ERROR,
+                                Rank = MsgRank.Error,
                                 Description = String.Format(Resources.MJMStripErrorLicenceForOpenColorMissingChangeStrip, image != null? image.Name: String.Empty)
                             };
                             valRes.errors.Add(error);
@@ -405,7 +405,7 @@ namespace QUARORIO.CP.Validation
                     {
                         StripError<IJobElement> error = new StripError<IJobElement>(strip)
                         {
-                            Rank = MsgRank.ERROR,
+                            Rank = MsgRank.Error,
                             Description = String.Format(Resources.MJMOpenColorProofProfileRequiredForThisStripType, image != null ? image.Name : String.Empty)
                         };
                         valRes.errors.Add(error);
@@ -419,7 +419,7 @@ namespace QUARORIO.CP.Validation
                     {
                         StripError<IJobElement> error = new StripError<IJobElement>(strip)
                         {
-                            Rank = MsgRank.ERROR,
+                            Rank = MsgRank.Error,
                             Description = Resources.ErrMsg_Contone4Contone_Strip_NotExist
                         };
                         valRes.errors.Add(error);
@@ -433,7 +433,7 @@ namespace QUARORIO.CP.Validation
                         {
                             StripError<IJobElement> error = new StripError<IJobElement>(strip)
                             {
-                                Rank = MsgRank.ERROR,
+                                Rank = MsgRank.Error,
                                 Description = Resources.ErrMsg_OneBit4Dotproof_Strip_NotExist
                             };
                             valRes.errors.Add(error);
@@ -477,7 +477,7 @@ namespace QUARORIO.CP.Validation
                                                 {
                                                     StripError<IJobElement> error = new StripError<IJobElement>(strip)
                                                     {
-                                                        Rank = MsgRank.WARN,
+                                                        Rank = MsgRank.Warning,
                                                         Description = String.Format(Resources.WrnMsg_1bitStrips_ScreeningAngleDiffers,
                                                                     image.Name,
                                                                     String.IsNullOrEmpty(imgChan.MultiICCChannelName)
@@ -499,7 +499,7 @@ namespace QUARORIO.CP.Validation
                                                 {
                                                     StripError<IJobElement> error = new StripError<IJobElement>(strip)
                                                     {
-                                                        Rank = MsgRank.WARN,
+                                                        Rank = MsgRank.Warning,
                                                         Description = System.String.Format(Resources.WrnMsg_1bitStrips_ScreeningRuleDiffers,
                                                                 image.Name,
                                                                 String.IsNullOrEmpty(imgChan.MultiICCChannelName)
@@ -517,7 +517,7 @@ namespace QUARORIO.CP.Validation
                                             // strips are not checked once this warning is added.
                                             StripError<IJobElement> error = new StripError<IJobElement>(strip)
                                             {
-                                                Rank = MsgRank.WARN,
+                                                Rank = MsgRank.Warning,
                                                 Description = System.String.Format(
                                                     Resources.DotproofStripsWithoutScreens,
                                                     System.String.Join(
@@ -558,24 +558,24 @@ namespace QUARORIO.CP.Validation
                                         return QuarorioResultFactory.GetErrorFromException(new ArgumentNullException());
                                     }
 
-                                    if (comInfo.OutParams.IccInfo.CS == ColorSpace.Multi_COLOR)
+                                    if (comInfo.OutParams.IccInfo.CS == ColorSpace.csMulti)
                                     {
                                         // A strip whose colour space is neither multicolour nor
                                         // part of the multicolour profile is rejected before the
                                         // CMYK name check runs.
-                                        if (strip.StripColorspace != ColorSpace.Multi_COLOR &&
+                                        if (strip.StripColorspace != ColorSpace.csMulti &&
                                             comInfo.OutParams.IccInfo.ColorSpaceInMultiColourICCProfile(strip.StripColorspace) == false)
                                         {
                                             StripError<IJobElement> error = new StripError<IJobElement>(strip)
                                             {
-                                                Rank = MsgRank.ERROR,
+                                                Rank = MsgRank.Error,
                                                 Description = Resources.ErrorMsg_ManualJobImageStripsNotAllowedForThisMultiColourICC
                                             };
                                             valRes.errors.Add(error);
 
                                             return QuarorioResultFactory.GetSuccess();
                                         }
-                                        else if (comInfo.OutParams.IccInfo.CS == ColorSpace.Multi_COLOR &&
+                                        else if (comInfo.OutParams.IccInfo.CS == ColorSpace.csMulti &&
                                                  stripType != StripType.QUARORIOSpotColor &&
                                                  stripType != StripType.OpenColorProof)
                                         {
@@ -602,7 +602,7 @@ namespace QUARORIO.CP.Validation
                                             {
                                                 StripError<IJobElement> error = new StripError<IJobElement>(strip)
                                                 {
-                                                    Rank = MsgRank.ERROR,
+                                                    Rank = MsgRank.Error,
                                                     Description =
                                                         Resources.ErrorMsg_ManualJobImageStripsNotAllowedForThisMultiColourICC
                                                 };
@@ -647,21 +647,21 @@ namespace QUARORIO.CP.Validation
 
                                     // This block repeats the ICC case on the profile chosen above,
                                     // and both must change together to keep behaviour alike.
-                                    if (comInfo.OutParams.IccInfo.CS == ColorSpace.Multi_COLOR)
+                                    if (comInfo.OutParams.IccInfo.CS == ColorSpace.csMulti)
                                     {
-                                        if (strip.StripColorspace != ColorSpace.Multi_COLOR &&
+                                        if (strip.StripColorspace != ColorSpace.csMulti &&
                                             comInfo.OutParams.IccInfo.ColorSpaceInMultiColourICCProfile(strip.StripColorspace) == false)
                                         {
                                             StripError<IJobElement> error = new StripError<IJobElement>(strip)
                                             {
-                                                Rank = MsgRank.ERROR,
+                                                Rank = MsgRank.Error,
                                                 Description = Resources.ErrorMsg_ManualJobImageStripsNotAllowedForThisMultiColourICC
                                             };
                                             valRes.errors.Add(error);
 
                                             return QuarorioResultFactory.GetSuccess();
                                         }
-                                        else if (comInfo.OutParams.IccInfo.CS == ColorSpace.Multi_COLOR &&
+                                        else if (comInfo.OutParams.IccInfo.CS == ColorSpace.csMulti &&
                                                  stripType != StripType.QUARORIOSpotColor &&
                                                  stripType != StripType.OpenColorProof)
                                         {
@@ -681,7 +681,7 @@ namespace QUARORIO.CP.Validation
                                             {
                                                 StripError<IJobElement> error = new StripError<IJobElement>(strip)
                                                 {
-                                                    Rank = MsgRank.ERROR,
+                                                    Rank = MsgRank.Error,
                                                     Description =
                                                         Resources.ErrorMsg_ManualJobImageStripsNotAllowedForThisMultiColourICC
                                                 };
@@ -740,7 +740,7 @@ namespace QUARORIO.CP.Validation
                                 {
                                     StripError<IJobElement> error = new StripError<IJobElement>(strip)
                                     {
-                                        Rank = MsgRank.ERROR,
+                                        Rank = MsgRank.Error,
                                         Description = string.Format(Resources.ErrorMsg_ImageAddOnsValidator_InternalMeasurementStripNotSupportedWithSheetMedia, image.Name, strip.Name, Resources.ErrorMsg_InternalMeasurementStripNotSupportedWithSheetMedia)
                                     };
                                     valRes.errors.Add(error);
@@ -799,7 +799,7 @@ namespace QUARORIO.CP.Validation
                             {
                                 StripError<IJobElement> error = new StripError<IJobElement>(strip)
                                 {
-                                    Rank = MsgRank.WARN,
+                                    Rank = MsgRank.Warning,
                                     Description = String.Format(Resources.ErrMsg_SpotStrip_Requires_SpotColorsInImage,
                                         image.Name)
                                 };
@@ -942,7 +942,7 @@ namespace QUARORIO.CP.Validation
                     {
                         StripError<IJobElement> error = new StripError<IJobElement>(stripBase)
                         {
-                            Rank = MsgRank.WARN,
+                            Rank = MsgRank.Warning,
                             Description = String.Format("{0} - {1}", image.Name, Resources.WrnMsg_CmykControlStripNotEnabled)
                         };
                         valRes.errors.Add(error);
@@ -955,7 +955,7 @@ namespace QUARORIO.CP.Validation
                     {
                         StripError<IJobElement> error = new StripError<IJobElement>(stripBase)
                         {
-                            Rank = MsgRank.WARN,
+                            Rank = MsgRank.Warning,
                             Description = String.Format("{0} - {1}", image.Name, Resources.WrnMsg_SpotColorControlStripNotEnabled)
                         };
                         
@@ -967,7 +967,7 @@ namespace QUARORIO.CP.Validation
                     {
                         StripError<IJobElement> error = new StripError<IJobElement>(stripBase)
                         {
-                            Rank = MsgRank.WARN,
+                            Rank = MsgRank.Warning,
                             Description = String.Format("{0} - {1}", image.Name, Resources.WrnMsg_OpenColorControlStripNotEnabled)
                         };
                         valRes.errors.Add(error);
@@ -999,7 +999,7 @@ namespace QUARORIO.CP.Validation
                 {
                     StripError<IJobElement> error = new StripError<IJobElement>(strip)
                     {
-                        Rank = MsgRank.ERROR,
+                        Rank = MsgRank.Error,
                         Description = string.Format(Resources.ErrorMsg_ImageStrips)
                     };
                     valRes.errors.Add(error);
@@ -1049,9 +1049,9 @@ namespace QUARORIO.CP.Validation
                             if (strip.Enable && strip.MeasureInternal)
                             {
                                 StandardProofControlFilter prefFilter = strip.PreferedSoftwareFilter;
-                                if (prefFilter != StandardProofControlFilter.None)
+                                if (prefFilter != StandardProofControlFilter.NotDefined)
                                 {
-                                    if (currentFrameFilter == StandardProofControlFilter.None)
+                                    if (currentFrameFilter == StandardProofControlFilter.NotDefined)
                                     {
                                         // When the current frame has no filter, the first filter
                                         // found in another frame becomes the reference for the
@@ -1062,7 +1062,7 @@ namespace QUARORIO.CP.Validation
                                     {
                                         StripError<IJobElement> error = new StripError<IJobElement>(strip)
                                         {
-                                            Rank = MsgRank.WARN,
+                                            Rank = MsgRank.Warning,
                                             Description = Resources.WrnMsg_ImageStripsDifferentFiltersDetected
                                         };
                                         valRes.errors.Add(error);
@@ -1085,7 +1085,7 @@ namespace QUARORIO.CP.Validation
 
         protected override void SetIncompatibleMeasuringDeviceErrorMessage(StripsValidatorBase.StripDescBase stripDesc, ref IValidatorResult<IJobElement> valRes)
         {
-            StripError<IJobElement> error = new StripError<IJobElement>(stripDesc.Strip) { Rank = MsgRank.WARN };
+            StripError<IJobElement> error = new StripError<IJobElement>(stripDesc.Strip) { Rank = MsgRank.Warning };
             String innerMessage = String.Format(Resources.ErrorMsg_ImageStrip_Prefix,
             string.Format(Resources.ErrorMsg_ProofVerification_MJM_Prefix, Resources.ErrorMsg_ProofVerification_MJM_And_FastArea_VeificationNotMatching));
             error.Description = String.Format("{0} - {1}", ((StripDesc)stripDesc).Image.Name, innerMessage);
@@ -1096,7 +1096,7 @@ namespace QUARORIO.CP.Validation
         protected override void SetIncompatibleFilterErrorMessage(string measurementConditionErrorMessagePart,
             StripsValidatorBase.StripDescBase stripDesc, ref IValidatorResult<IJobElement> valRes)
         {
-            StripError<IJobElement> error = new StripError<IJobElement>(stripDesc.Strip) { Rank = MsgRank.WARN };
+            StripError<IJobElement> error = new StripError<IJobElement>(stripDesc.Strip) { Rank = MsgRank.Warning };
             String innerMessage = String.Format(Resources.ErrorMsg_ImageStrip_Prefix,
                 string.Format(Resources.ErrorMsg_ProofVerification_MJM_Prefix, measurementConditionErrorMessagePart));
             error.Description = String.Format("{0} - {1}", ((StripDesc)stripDesc).Image.Name, innerMessage);
@@ -1127,7 +1127,7 @@ namespace QUARORIO.CP.Validation
 
         protected override void SetIncompatibleStripErrorMessage(StripsValidatorBase.StripDescBase stripDesc, ref IValidatorResult<IJobElement> valRes)
         {
-            StripError<IJobElement> error = new StripError<IJobElement>(stripDesc.Strip) { Rank = MsgRank.WARN };
+            StripError<IJobElement> error = new StripError<IJobElement>(stripDesc.Strip) { Rank = MsgRank.Warning };
             String innerMessage = String.Format(Resources.ErrorMsg_ImageStrip_Prefix,
             string.Format(Resources.ErrorMsg_ProofVerification_MJM_Prefix, Resources.ErrorMsg_ProofVerification_MJM_And_FastArea_VeificationNotMatching));
             error.Description = String.Format("{0} - {1}", ((StripDesc)stripDesc).Image.Name, innerMessage);
@@ -1137,7 +1137,7 @@ namespace QUARORIO.CP.Validation
 
         protected override void SetNoCompatiblePCIXmlsErrorMessage(StripsValidatorBase.StripDescBase stripDesc, ref IValidatorResult<IJobElement> valRes)
         {
-            StripError<IJobElement> error = new StripError<IJobElement>(stripDesc.Strip) { Rank = MsgRank.WARN };
+            StripError<IJobElement> error = new StripError<IJobElement>(stripDesc.Strip) { Rank = MsgRank.Warning };
             String innerMessage = String.Format(Resources.ErrorMsg_ImageStrip_Prefix,
                 string.Format(Resources.ErrorMsg_ProofVerification_MJM_Prefix,Resources.JobList_ProofVerification_FastArea_ErrorMsg_ProofControlEvaluation_Evaluate_NoPCIStandardsDefinitionsInProofStandard));
             error.Description = String.Format("{0} - {1}", ((StripDesc)stripDesc).Image.Name, innerMessage);

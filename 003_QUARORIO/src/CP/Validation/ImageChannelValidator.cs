@@ -89,7 +89,7 @@ namespace QUARORIO.CP.Validation
 					case ProfileType.RGB:
 						return QuarorioResultFactory.GetSuccess();
 
-					case ProfileType.ICC:
+					case ProfileType.ICCProfile:
 						// The ICC and MXD branches assume UsedProfile matches the profile type; a
 						// different type gives a null reference here.
 						IICC iccInfo = image.ColorProcess.UsedProfile as IICC;

@@ -267,7 +267,7 @@ namespace QUARORIO.CP.Validation
           // passes with no message.
           switch(jobStrip.ColorProcess.TypeOfProfile)
           {
-            case ProfileType.Mx:
+            case ProfileType.MxProfile:
               {
                 // The as-cast result is dereferenced directly, so a UsedProfile that is not IMX
                 // throws. The catch wraps that as a "ColorProcessStandard Validation" failure.
@@ -312,7 +312,7 @@ namespace QUARORIO.CP.Validation
                 }
               }
               break;
-            case ProfileType.Icc:
+            case ProfileType.ICCProfile:
               {
                 IICC cp = jobStrip.ColorProcess.UsedProfile as IICC;
                 string profile = cp.InputProfile;
@@ -346,8 +346,8 @@ namespace QUARORIO.CP.Validation
                   valRes.errors.Add(errorRes);
                   return QuarorioResultFactory.GetSuccess();
                 }
-                else if(_profileInfo.OutParams.IccInfo.CS == ColorSpace.Multichannel
-                        && jobStrip.StripColorspace != Types.ColorSpace.Multichannel && 
+                else if(_profileInfo.OutParams.IccInfo.CS == ColorSpace.csMulti
+                        && jobStrip.StripColorspace != Types.ColorSpace.csMulti && 
                         !_profileInfo.OutParams.IccInfo.ColorSpaceInMultiColourICCProfile(jobStrip.StripColorspace))
                 {
                   errorRes.Description = string.Format(
@@ -358,7 +358,7 @@ namespace QUARORIO.CP.Validation
                 
                 // OutParams still holds the input profile info here, because the output profile is
                 // not loaded until further below.
-                if(_profileInfo.OutParams.IccInfo.CS == ColorSpace.Multichannel)
+                if(_profileInfo.OutParams.IccInfo.CS == ColorSpace.csMulti)
                 {
                   // Only distinct C, M, Y and K channels are counted. Duplicates and other channel
                   // colours are ignored, so a strip needs all four process colours. Example:
@@ -420,7 +420,7 @@ namespace QUARORIO.CP.Validation
                 }
               }
               break;
-            case ProfileType.Mxn:
+            case ProfileType.MxnProfile:
               {
                 IMXN cp = jobStrip.ColorProcess.UsedProfile as IMXN;
                 string profile = cp.DotProofProfile;
@@ -452,8 +452,8 @@ namespace QUARORIO.CP.Validation
                   valRes.errors.Add(errorRes);
                   return QuarorioResultFactory.GetSuccess();
                 }                
-                else if(_profileInfo.OutParams.IccInfo.CS == ColorSpace.Multichannel
-                        && jobStrip.StripColorspace != Types.ColorSpace.Multichannel
+                else if(_profileInfo.OutParams.IccInfo.CS == ColorSpace.csMulti
+                        && jobStrip.StripColorspace != Types.ColorSpace.csMulti
                         && !_profileInfo.OutParams.IccInfo.ColorSpaceInMultiColourICCProfile(jobStrip.StripColorspace))
                 {
                   errorRes.Description = string.Format(

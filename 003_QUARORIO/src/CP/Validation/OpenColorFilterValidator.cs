@@ -78,12 +78,12 @@ namespace QUARORIO.CP.Validation
 
                     if (_profileInfo.OutParams != null &&
                         _profileInfo.OutParams.IsValid &&
-                        _profileInfo.OutParams.IccInfo.MeasuringMode != StandardProofControlFilter.None)
+                        _profileInfo.OutParams.IccInfo.MeasuringMode != StandardProofControlFilter.NotDefined)
                     {
                       var jobMdf = JobUtil.GetMeasurementDeviceFilterForJob(job);
                       var stripActivatoed = JobUtil.IsStripActivated(job);
                       var printerIsILS20 = JobUtil.IsILS20InPrinter(job);
-                      var measureModeNotNone = _profileInfo.OutParams.IccInfo.MeasuringMode != StandardProofControlFilter.None;
+                      var measureModeNotNone = _profileInfo.OutParams.IccInfo.MeasuringMode != StandardProofControlFilter.NotDefined;
                       var measureModeIsM1 = _profileInfo.OutParams.IccInfo.MeasuringMode == StandardProofControlFilter.M1;
                       var mdfIsM0 = jobMdf == StandardProofControlFilter.M0;
 

@@ -233,7 +233,7 @@ namespace QUARORIO.CP.Validation
 					}
 					if (profileInfo.OutParams.MxInfo != null)
 					{
-						if (profileInfo.OutParams.MxInfo.InputCS == QUARORIO.CPTypes.Types.ColorSpace.Rgb)
+						if (profileInfo.OutParams.MxInfo.InputCS == QUARORIO.CPTypes.Types.ColorSpace.csRGB)
 						{
 							StripChannelError<IJobElement> de = new StripChannelError<IJobElement>(jobProofStrip);
 							de.Rank = QUARORIO.UIErrorUpdater.MsgRank.HighError;
@@ -244,7 +244,7 @@ namespace QUARORIO.CP.Validation
 					}
 					break;
 				// A job strip with an ICC profile is always reported, whatever its colour space.
-				case QUARORIO.CPTypes.ColorProcessing.ProfileType.Icc:
+				case QUARORIO.CPTypes.ColorProcessing.ProfileType.ICCProfile:
 					{
 						StripChannelError<IJobElement> de = new StripChannelError<IJobElement>(jobProofStrip);
 						de.Rank = QUARORIO.UIErrorUpdater.MsgRank.HighError;
@@ -253,7 +253,7 @@ namespace QUARORIO.CP.Validation
 						result = QuarorioResultFactory.GetSuccess();
 						break;
 					}
-				case QUARORIO.CPTypes.ColorProcessing.ProfileType.Mxn:
+				case QUARORIO.CPTypes.ColorProcessing.ProfileType.MxnProfile:
 					{
 						QUARORIO.CPTypes.ColorProcessing.IMXN mxn = jobProofStrip.ColorProcess.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IMXN;
 						if ((profileInfo.GetProfileInfo(mxn.ContoneProfile) == false) || (profileInfo.OutParams == null) || (!profileInfo.OutParams.IsValid) || profileInfo.OutParams.IccInfo == null)
@@ -267,7 +267,7 @@ namespace QUARORIO.CP.Validation
 						// other mismatch is an error.
 						if (profileInfo.OutParams.IccInfo.CS != jobProofStrip.StripColorspace)
 						{
-							if (profileInfo.OutParams.IccInfo.CS == QUARORIO.CPTypes.Types.ColorSpace.Multicolor)
+							if (profileInfo.OutParams.IccInfo.CS == QUARORIO.CPTypes.Types.ColorSpace.csMulti)
 							{
 								if (!profileInfo.OutParams.IccInfo.ColorSpaceInMultiColourICCProfile(jobProofStrip.StripColorspace))
 								{
@@ -342,7 +342,7 @@ namespace QUARORIO.CP.Validation
 							}
 							// With an MX preprocess, only an RGB output colour space is reported.
 							// Any other output skips this strip.
-							if (profileInfo.OutParams.MxInfo.OutputCS != QUARORIO.CPTypes.Types.ColorSpace.Rgb)
+							if (profileInfo.OutParams.MxInfo.OutputCS != QUARORIO.CPTypes.Types.ColorSpace.csRGB)
 							{
 								continue;
 							}
@@ -367,7 +367,7 @@ namespace QUARORIO.CP.Validation
 							// Any other colour space must match the ICC output colour space
 							// exactly.
 							if ((strip.StripColorspace == profileInfo.OutParams.IccInfo.CS)
-								|| (strip.StripColorspace == QUARORIO.CPTypes.Types.ColorSpace.Multicolor && profileInfo.OutParams.IccInfo.CS == QUARORIO.CPTypes.Types.ColorSpace.Cmyk))
+								|| (strip.StripColorspace == QUARORIO.CPTypes.Types.ColorSpace.csMulti && profileInfo.OutParams.IccInfo.CS == QUARORIO.CPTypes.Types.ColorSpace.csCMYK))
 							{
 								continue;
 							}
@@ -379,7 +379,7 @@ namespace QUARORIO.CP.Validation
 							return QuarorioResultFactory.GetSuccess();
 						}
 					}
-					else if (image.ColorProcess.TypeOfProfile == QUARORIO.CPTypes.ColorProcessing.ProfileType.Mxn)
+					else if (image.ColorProcess.TypeOfProfile == QUARORIO.CPTypes.ColorProcessing.ProfileType.MxnProfile)
 					{
 						if (strip.TypeOfStrip == QUARORIO.CPTypes.Types.StripType.IMXNMulticolorStrip)
 						{
@@ -535,16 +535,16 @@ namespace QUARORIO.CP.Validation
 				colorDomainForImageCheckConstraint = true;
 				switch (imageColorSpaceSimplified)
 				{
-					case QUARORIO.CPTypes.Types.ColorSpace.Cmyk:
+					case QUARORIO.CPTypes.Types.ColorSpace.csCMYK:
 						colorDomainForImageCheckConstraint = false;
 						break;
-					case QUARORIO.CPTypes.Types.ColorSpace.Lab:
+					case QUARORIO.CPTypes.Types.ColorSpace.csLAB:
 						colorDomainForImageCheckConstraint = false;
 						break;
-					case QUARORIO.CPTypes.Types.ColorSpace.Multicolor:
+					case QUARORIO.CPTypes.Types.ColorSpace.csMulti:
 						colorDomainForImageCheckConstraint = false;
 						break;
-					case QUARORIO.CPTypes.Types.ColorSpace.Rgb:
+					case QUARORIO.CPTypes.Types.ColorSpace.csRGB:
 						colorDomainForImageCheckConstraint = true;
 						break;
 					default:
@@ -562,7 +562,7 @@ namespace QUARORIO.CP.Validation
 						QUARORIO.CPTypes.ColorProcessing.IMX mx = image.ColorProcess.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IMX;
 						if ((!String.IsNullOrEmpty(mx.ContoneProfile)) && (profileInfo.GetProfileInfo(mx.ContoneProfile)) && (profileInfo.OutParams.MxInfo != null))
 						{
-							if (profileInfo.OutParams.MxInfo.OutputCS == QUARORIO.CPTypes.Types.ColorSpace.Rgb)
+							if (profileInfo.OutParams.MxInfo.OutputCS == QUARORIO.CPTypes.Types.ColorSpace.csRGB)
 							{
 								proofStandardForImageCheckConstraint = true;
 								dotProofFound = true;
@@ -575,7 +575,7 @@ namespace QUARORIO.CP.Validation
 
 						if ((!String.IsNullOrEmpty(mx.DotProofProfile)) && (profileInfo.GetProfileInfo(mx.DotProofProfile)) && (profileInfo.OutParams.MxInfo != null))
 						{
-							if (profileInfo.OutParams.MxInfo.OutputCS == QUARORIO.CPTypes.Types.ColorSpace.Rgb)
+							if (profileInfo.OutParams.MxInfo.OutputCS == QUARORIO.CPTypes.Types.ColorSpace.csRGB)
 							{
 								proofStandardForImageCheckConstraint = true;
 							}
@@ -588,11 +588,11 @@ namespace QUARORIO.CP.Validation
 							}
 						}
 						break;
-					case QUARORIO.CPTypes.ColorProcessing.ProfileType.Icc:
+					case QUARORIO.CPTypes.ColorProcessing.ProfileType.ICCProfile:
 						QUARORIO.CPTypes.ColorProcessing.IICC icc = image.ColorProcess.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IICC;
 						if ((!string.IsNullOrEmpty(icc.OutputProfile)) && (profileInfo.GetProfileInfo(icc.OutputProfile)) && (profileInfo.OutParams.IccInfo != null))
 						{
-							if (profileInfo.OutParams.IccInfo.CS == QUARORIO.CPTypes.Types.ColorSpace.Cmyk)
+							if (profileInfo.OutParams.IccInfo.CS == QUARORIO.CPTypes.Types.ColorSpace.csCMYK)
 							{
 								proofStandardForImageCheckConstraint = false;
 							}
@@ -602,11 +602,11 @@ namespace QUARORIO.CP.Validation
 							}
 						}
 						break;
-					case QUARORIO.CPTypes.ColorProcessing.ProfileType.Mxn:
+					case QUARORIO.CPTypes.ColorProcessing.ProfileType.MxnProfile:
 						QUARORIO.CPTypes.ColorProcessing.IMXN mxn = image.ColorProcess.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IMXN;
 						if ((!String.IsNullOrEmpty(mxn.ContoneProfile)) && (profileInfo.GetProfileInfo(mxn.ContoneProfile)) && (profileInfo.OutParams.IccInfo != null))
 						{
-							if (profileInfo.OutParams.IccInfo.CS == QUARORIO.CPTypes.Types.ColorSpace.Cmyk)
+							if (profileInfo.OutParams.IccInfo.CS == QUARORIO.CPTypes.Types.ColorSpace.csCMYK)
 							{
 								proofStandardForImageCheckConstraint = false;
 								dotProofFound = true;
@@ -619,7 +619,7 @@ namespace QUARORIO.CP.Validation
 
 						if ((!String.IsNullOrEmpty(mxn.DotProofProfile)) && (profileInfo.GetProfileInfo(mxn.DotProofProfile)) && (profileInfo.OutParams.IccInfo != null))
 						{
-							if (profileInfo.OutParams.IccInfo.CS == QUARORIO.CPTypes.Types.ColorSpace.Cmyk)
+							if (profileInfo.OutParams.IccInfo.CS == QUARORIO.CPTypes.Types.ColorSpace.csCMYK)
 							{
 								proofStandardForImageCheckConstraint = false;
 							}

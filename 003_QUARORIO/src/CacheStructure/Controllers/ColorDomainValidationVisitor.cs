@@ -227,7 +227,7 @@ namespace QUARORIO.CacheStructure.Controllers
 			{
 				// Only MX colour processes of colour strips are checked. Other profile types are
 				// ignored for strips.
-				if(jobStrip.ColorProcess != null && jobStrip.ColorProcess.TypeOfProfile == ProfileType.MX)
+				if(jobStrip.ColorProcess != null && jobStrip.ColorProcess.TypeOfProfile == ProfileType.MxProfile)
 				{
 					//evaluate Color Process
 					QUARORIO.CPTypes.ColorProcessing.IColorProcessStandard colorStandard = jobStrip.ColorProcess as QUARORIO.CPTypes.ColorProcessing.IColorProcessStandard;
@@ -575,7 +575,7 @@ namespace QUARORIO.CacheStructure.Controllers
 			switch(profType)
 			{
 					//IMX Profile
-				case ProfileType.MX :
+				case ProfileType.MxProfile :
 					QUARORIO.CPTypes.ColorProcessing.IMX mx = colorProcessStandard.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IMX;
 					//contone profile
 					string key = "Contone Profile";
@@ -596,7 +596,7 @@ namespace QUARORIO.CacheStructure.Controllers
 					EvalGamutFile(nodeEvaluationTree, key, value);
 					break;
 					//IICC Profile
-				case ProfileType.ICC :
+				case ProfileType.ICCProfile :
 					QUARORIO.CPTypes.ColorProcessing.IICC iccProfiles = colorProcessStandard.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IICC;
 
 					string viewname = "ICC Profile";
@@ -609,7 +609,7 @@ namespace QUARORIO.CacheStructure.Controllers
 					break;
 
 					// MxN
-				case ProfileType.MXN:
+				case ProfileType.MxnProfile:
 					QUARORIO.CPTypes.ColorProcessing.IMXN mxn = colorProcessStandard.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IMXN;
 					string kname = "MxN Contone Profile";
 					string kvalue = mxn.ContoneProfile;

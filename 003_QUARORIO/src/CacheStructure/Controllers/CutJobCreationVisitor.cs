@@ -20,6 +20,7 @@ using QUARORIO.CPTypes.ImageTypes;
 using static QUARORIO.CPTypes.Printer.Cutting.Blades;
 using QUARORIO.BasicTools;
 using QUARORIO.Tools.XML;
+using PrintJobPurpose = QUARORIO.CPTypes.PrintJobPurpose;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
@@ -532,7 +533,7 @@ namespace QUARORIO.CacheStructure.Controllers
         cutChannelColorDef.ChannelColor = ChannelType.Cutting_Channel;
 
         if (!SettDefaultCuttingDescription(cutChannelColorDef))
-          cutChannelColorDef.CutDescription = _cutPrtr.CuttingDescriptor.GetSettingsXml(BladeType.Blade_1, false);
+          cutChannelColorDef.CutDescription = _cutPrtr.CuttingDescriptor.GetSettingsXml(BladeType.blade1, false);
 
         cur.ColorDefinition = cutChannelColorDef;
 
@@ -561,7 +562,7 @@ namespace QUARORIO.CacheStructure.Controllers
         cutChannelColorDef.ChannelColor = ChannelType.Cutting_Channel;
 
         if (!SettDefaultCuttingDescription(cutChannelColorDef))
-          cutChannelColorDef.CutDescription = _cutPrtr.CuttingDescriptor.GetSettingsXml(BladeType.Blade_1, false);
+          cutChannelColorDef.CutDescription = _cutPrtr.CuttingDescriptor.GetSettingsXml(BladeType.blade1, false);
 
         cur.ColorDefinition = cutChannelColorDef;
         _addedCuttingDescriptorCollection.Add(cutChannelColorDef.CutDescription);

@@ -5,6 +5,7 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.BasicTypes;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.Caching.JobElements;
+using PrintJobPurpose = QUARORIO.CPTypes.PrintJobPurpose;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
@@ -83,7 +84,7 @@ namespace QUARORIO.CacheStructure.Controllers
 				!_channelEnabled
 				&& _cutChannel)
 			{
-				job.Purpose = PrintJobPurpose.Cutting;
+				job.Purpose = PrintJobPurpose.Cut;
 			}
 
 			return iRet;

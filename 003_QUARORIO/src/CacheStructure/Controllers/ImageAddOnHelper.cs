@@ -608,7 +608,7 @@ namespace QUARORIO.CacheStructure.Controllers
             // With no image the list is empty and the flag stays true.
             if (_relatedImage == null) { return desiredChannels; }
 
-            if (_relatedImage.ColorProcess.TypeOfProfile == ProfileType.ICC || 
+            if (_relatedImage.ColorProcess.TypeOfProfile == ProfileType.ICCProfile || 
                 _relatedImage.ColorProcess.TypeOfProfile == ProfileType.MtxDot)
             {
                 areProcessDummiesRequired = false;
@@ -616,7 +616,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
 			// First, we get the multichannel spots
 			List<IChannel> multiChannelSpots = new List<IChannel>();
-            if (_relatedImage.ColorProcess.TypeOfProfile == ProfileType.MtxDot || _relatedImage.ColorProcess.TypeOfProfile == ProfileType.ICC)
+            if (_relatedImage.ColorProcess.TypeOfProfile == ProfileType.MtxDot || _relatedImage.ColorProcess.TypeOfProfile == ProfileType.ICCProfile)
 			{
 				multiChannelSpots = GatherRelatedImageMultiICCChannels(_relatedImage, maxNumberOfDesiredChannels);
 			}
@@ -700,7 +700,7 @@ namespace QUARORIO.CacheStructure.Controllers
 				{
                     // For ICC profiles only the spot multi-ICC channels are taken. Other profile
                     // types take every enabled multi-ICC channel.
-                    if (cur.ColorDefinition.ChannelColor == ChannelType.ch_spot || rootImage.ColorProcess.TypeOfProfile != ProfileType.ICC)
+                    if (cur.ColorDefinition.ChannelColor == ChannelType.ch_spot || rootImage.ColorProcess.TypeOfProfile != ProfileType.ICCProfile)
 					{
 						// Duplicates are judged by color name ignoring case, and the first
 						// occurrence is kept.
@@ -770,7 +770,7 @@ namespace QUARORIO.CacheStructure.Controllers
 				rootImage.Channels.Where(c => c.Enabled && c.ColorDefinition.ChannelColor != ChannelType.ch_spot).GroupBy(c => c.ColorDefinition.ChannelColor).ToDictionary(g => g.Key, g => g.First());
 			Dictionary<string, IChannel> allICCChannelsDictionary = rootImage.Channels.Where(c => c.Enabled && c.IsMultiICC).GroupBy(c => c.ColorDefinition.ColorName.ToLower()).ToDictionary(g => g.Key, g => g.First());
 			ProfileType imageProfileType = rootImage.ColorProcess.TypeOfProfile;
-			bool imageUsesICCProfile = imageProfileType == ProfileType.MtxDot || imageProfileType == ProfileType.ICC;
+			bool imageUsesICCProfile = imageProfileType == ProfileType.MtxDot || imageProfileType == ProfileType.ICCProfile;
 
 			List<IChannel> imageProcessChannels = new List<IChannel>(expectedImageChannels.Count);
 			foreach (IChannel expectedChannel in expectedImageChannels)

@@ -220,7 +220,7 @@ namespace QUARORIO.CacheStructure.Controllers
         /// </summary>
         private IQuarorioResult ChangeRipProperties(IImage image)
         {
-            if (image.ColorProcess.TypeOfProfile == ProfileType.MX)
+            if (image.ColorProcess.TypeOfProfile == ProfileType.MxProfile)
             {                
                 IMX mx = image.ColorProcess.UsedProfile as IMX;
                 ProfileCOMInfo info = WrapperFactorySingleton.Factory.CreateProfileCOMInfo();
@@ -266,7 +266,7 @@ namespace QUARORIO.CacheStructure.Controllers
             ProfileType type = image.ColorProcess.TypeOfProfile;
             switch (type)
             {
-                case ProfileType.MX:
+                case ProfileType.MxProfile:
                     IMX iMx = image.ColorProcess.UsedProfile as IMX;
 
                     #region Add proof type specific
@@ -516,7 +516,7 @@ namespace QUARORIO.CacheStructure.Controllers
             ProfileType type = iColorProcess.TypeOfProfile;
             switch (type)
             {
-                case ProfileType.MX:
+                case ProfileType.MxProfile:
                     IMX iMx = iColorProcess.UsedProfile as IMX;
                     profile = iMx.ICCCharacterizationProfile;
                     break;

@@ -135,9 +135,9 @@ namespace QUARORIO.CacheStructure.Controllers
                 string mxnName = string.Empty;
                 // For an MXN profile the contone name wins over the dot proof name, and the filter
                 // is read from that profile. With no name, the filter comes from the standards.
-                if (colorProcess.TypeOfProfile == ProfileType.MXN)
+                if (colorProcess.TypeOfProfile == ProfileType.MxnProfile)
                 {
-                    IMXN mxn = colorProcess.Profiles.First(item => item.ProfileType == ProfileType.MXN) as IMXN;
+                    IMXN mxn = colorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
                     if (!string.IsNullOrEmpty(mxn.ContoneProfile))
                         mxnName = mxn.ContoneProfile;
                     else if (!string.IsNullOrEmpty(mxn.DotProofProfile))
@@ -149,7 +149,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 
             }
             else //Use default mode if device does not support software filters
-                strip.PreferedSoftwareFilter = StandardProofControlFilter.NoFilter;
+                strip.PreferedSoftwareFilter = StandardProofControlFilter.NotDefined;
             return QuarorioResultFactory.GetSuccess();
         }
 
@@ -158,9 +158,9 @@ namespace QUARORIO.CacheStructure.Controllers
             if (jobStrip.MeasureInternal && jobStrip.ColorProcess.StandardDetailID != Guid.Empty)
             {
                 string mxnName = string.Empty;
-                if (jobStrip.ColorProcess.TypeOfProfile == ProfileType.MXN)
+                if (jobStrip.ColorProcess.TypeOfProfile == ProfileType.MxnProfile)
                 {
-                    IMXN mxn = jobStrip.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MXN) as IMXN;
+                    IMXN mxn = jobStrip.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
                     if (!string.IsNullOrEmpty(mxn.ContoneProfile))
                         mxnName = mxn.ContoneProfile;
                     else if (!string.IsNullOrEmpty(mxn.DotProofProfile))
@@ -172,7 +172,7 @@ namespace QUARORIO.CacheStructure.Controllers
                     jobStrip.PreferedSoftwareFilter = GetPreferedSoftwareFilterFromMxn(mxnName, jobStrip.StripTypeID);
             }
             else
-                jobStrip.PreferedSoftwareFilter = StandardProofControlFilter.NoFilter; //Use default mode if device does not support software filters
+                jobStrip.PreferedSoftwareFilter = StandardProofControlFilter.NotDefined; //Use default mode if device does not support software filters
             return QuarorioResultFactory.GetSuccess();
         }
 
@@ -196,13 +196,13 @@ namespace QUARORIO.CacheStructure.Controllers
         private StandardProofControlFilter GetPreferedSoftwareFilterFromMxn(string mxnName, Guid stripId)
         {
             StripCacheItem fromStrip = _stripPool.GetStripInfo(stripId); //strip we need to measure
-            if (!VerifySoftwareFilterEnv(fromStrip)) return StandardProofControlFilter.NoFilter;
+            if (!VerifySoftwareFilterEnv(fromStrip)) return StandardProofControlFilter.NotDefined;
             if (StaticXmlLoaders.GetStripProofControlInfo(fromStrip.ProofControlDefinitionFilePathName) == null)
-                return StandardProofControlFilter.NoFilter;
+                return StandardProofControlFilter.NotDefined;
             ProfileCOMInfo profileCOMInfo = WrapperFactorySingleton.Factory.CreateProfileCOMInfo();
             profileCOMInfo.GetProfileInfo(mxnName);
             if (!profileCOMInfo.OutParams.IsValid)
-                return StandardProofControlFilter.NoFilter;
+                return StandardProofControlFilter.NotDefined;
             return profileCOMInfo.OutParams.IccInfo.MeasuringMode;
         }
 
@@ -216,10 +216,10 @@ namespace QUARORIO.CacheStructure.Controllers
         {
             StripCacheItem fromStrip = _stripPool.GetStripInfo(stripId); //strip we need to measure
 
-            if (!VerifySoftwareFilterEnv(fromStrip)) return StandardProofControlFilter.NoFilter;
+            if (!VerifySoftwareFilterEnv(fromStrip)) return StandardProofControlFilter.NotDefined;
 
             WedgeBase fromWedge = StaticXmlLoaders.GetStripProofControlInfo(fromStrip.ProofControlDefinitionFilePathName);
-            if (fromWedge == null) return StandardProofControlFilter.NoFilter;
+            if (fromWedge == null) return StandardProofControlFilter.NotDefined;
             
             Standard standard = null;
             Guid standardID = Guid.Empty;
@@ -275,7 +275,7 @@ namespace QUARORIO.CacheStructure.Controllers
                     return softwareFilter;
             }
 
-            return StandardProofControlFilter.NoFilter; //proof best contone for external measuring.
+            return StandardProofControlFilter.NotDefined; //proof best contone for external measuring.
         }
 
         private bool GetBackingFromPrinter()
@@ -337,7 +337,7 @@ namespace QUARORIO.CacheStructure.Controllers
         /// </summary>
         private StandardProofControlFilter ConvertFilterToSoftwareFilter(Filter filter)
         {
-            StandardProofControlFilter ret = StandardProofControlFilter.NoFilter;
+            StandardProofControlFilter ret = StandardProofControlFilter.NotDefined;
             switch (filter)
             {
                 case ProofControl.BaseTypes.Filter.M0:
@@ -356,7 +356,7 @@ namespace QUARORIO.CacheStructure.Controllers
                     ret = StandardProofControlFilter.M2;
                     break;
                 case Filter.None:
-                    ret = StandardProofControlFilter.NoFilter;
+                    ret = StandardProofControlFilter.NotDefined;
                     break;
             }
             return ret;
@@ -366,7 +366,7 @@ namespace QUARORIO.CacheStructure.Controllers
         {
             switch (_usedDevice)
             {
-                case InternalMeasurementDevices.None:
+                case InternalMeasurementDevices.NoDevice:
                 case InternalMeasurementDevices.Unknown:
                 case InternalMeasurementDevices.X3:
                     return false;

@@ -409,7 +409,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
                 switch (image.ColorProcess.TypeOfProfile)
                 {
-                    case ProfileType.MX:
+                    case ProfileType.MxProfile:
                         {
                             //#61384: CAL-MX-*.ICM should not be set as customer profiles except when a custom standard detail is used, then
                             //OutputProfileICC returns the InputProfile as ICCCharacterizationProfile cause no standard detail is available to 
@@ -441,7 +441,7 @@ namespace QUARORIO.CacheStructure.Controllers
                             }
                             break;
                         }
-                    case ProfileType.ICC:
+                    case ProfileType.ICCProfile:
                         {
                             //59080: lower case compare 
                             string newOutputProfile = (image.ColorProcess.UsedProfile as IICC).InputProfile;
@@ -451,7 +451,7 @@ namespace QUARORIO.CacheStructure.Controllers
                             }
                             break;
                         }
-                    case ProfileType.MXN:
+                    case ProfileType.MxnProfile:
                         {
                             //#61384: CAL-MX-*.ICM should not be set as customer profiles except when a custom standard detail is used, then
                             //OutputProfileICC returns the InputProfile as ICCCharacterizationProfile cause no standard detail is available to 

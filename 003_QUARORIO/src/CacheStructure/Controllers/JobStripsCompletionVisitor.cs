@@ -226,13 +226,13 @@ namespace QUARORIO.CacheStructure.Controllers
                 jobStrip.ColorProcess = colorProcessStandard;
                 // For MXN, the output profile always follows the parent. Contone and dot-proof
                 // profiles follow the same overwrite-or-fill rule as the root-image sync.
-                if (jobStrip.ColorProcess.TypeOfProfile == ProfileType.MXN)
+                if (jobStrip.ColorProcess.TypeOfProfile == ProfileType.MxnProfile)
                 {
                     (jobStrip.ColorProcess.UsedProfile as IMXN).OutputProfile = (parent.ColorProcess.UsedProfile as IMXN).OutputProfile;
                     IColorProcessStandard parentColorProcess = parent.ColorProcess;
-                    IMXN mxnProfile = parentColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MXN) as IMXN;
+                    IMXN mxnProfile = parentColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
                     IMXN mxnProfileStripProfileInUse =
-                        jobStrip.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MXN) as IMXN;
+                        jobStrip.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
                     if (parentColorProcess.StandardDetailID != Guid.Empty)
                     {
                         mxnProfileStripProfileInUse.ContoneProfile = mxnProfile.ContoneProfile;
@@ -282,7 +282,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 if (!result.Succeeded)
                     return result;
 
-                (color.Profiles.First(item => item.ProfileType == ProfileType.MX) as IMX).ContoneProfile =
+                (color.Profiles.First(item => item.ProfileType == ProfileType.MxProfile) as IMX).ContoneProfile =
                     _rootElement.ColorProcess.Calibration;
                 jobStrip.ColorProcess = color;
 
@@ -317,9 +317,9 @@ namespace QUARORIO.CacheStructure.Controllers
             IColorProcessStandard standardFromMasterDetail = template.ColorProcess;
             // static color process settings from "socked" values
             IICC iccProfile =
-            standardFromMasterDetail.Profiles.First(item => item.ProfileType == ProfileType.ICC) as IICC;
+            standardFromMasterDetail.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
             IICC iccProfileStripProfileInUse =
-                jobStrip.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICC) as IICC;
+                jobStrip.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
             iccProfileStripProfileInUse.Engine = iccProfile.Engine;
             iccProfileStripProfileInUse.InputProfile = iccProfile.InputProfile;
             iccProfileStripProfileInUse.InUse = iccProfile.InUse;
@@ -327,9 +327,9 @@ namespace QUARORIO.CacheStructure.Controllers
             iccProfileStripProfileInUse.RenderingIntent = iccProfile.RenderingIntent;
             iccProfileStripProfileInUse.UseEmbeddedICC = iccProfile.UseEmbeddedICC;
 
-            IMX mxProfile = standardFromMasterDetail.Profiles.First(item => item.ProfileType == ProfileType.MX) as IMX;
+            IMX mxProfile = standardFromMasterDetail.Profiles.First(item => item.ProfileType == ProfileType.MxProfile) as IMX;
             IMX mxProfileStripProfileInUse =
-            jobStrip.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MX) as IMX;
+            jobStrip.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxProfile) as IMX;
             // A template based on a standard detail overwrites the strip's MX profiles. A custom
             // template only fills in profiles the strip has left empty, so values already set on a
             // custom strip are kept.
@@ -351,9 +351,9 @@ namespace QUARORIO.CacheStructure.Controllers
             mxProfileStripProfileInUse.InUse = mxProfile.InUse;
 
             IMXN mxnProfile =
-            standardFromMasterDetail.Profiles.First(item => item.ProfileType == ProfileType.MXN) as IMXN;
+            standardFromMasterDetail.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
             IMXN mxnProfileStripProfileInUse =
-                jobStrip.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MXN) as IMXN;
+                jobStrip.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
             // This follows the same rule as the MX block: overwrite from a standard detail, fill
             // only blanks from a custom template.
             if (standardFromMasterDetail.StandardDetailID != Guid.Empty)

@@ -299,7 +299,7 @@ namespace QUARORIO.CacheStructure.Controllers
                         result.NestedResults.Add(warningResult);
                         continue;
                     }
-                    else if (cp.TypeOfProfile == QUARORIO.CPTypes.ColorProcessing.ProfileType.MXN)
+                    else if (cp.TypeOfProfile == QUARORIO.CPTypes.ColorProcessing.ProfileType.MxnProfile)
                     {
                         IQuarorioResult warningResult = QuarorioResultFactory.GetCustomWarning(
                             "JobStrip not added: No default strip for MXN");
@@ -534,23 +534,23 @@ namespace QUARORIO.CacheStructure.Controllers
                 this.m_proofStrips[i].ColorProcess;
             QUARORIO.CPTypes.ColorProcessing.IMX imxImageCP =
                 imageColorProcessCollection.Profiles.First(item => (item.ProfileType ==
-                                                  QUARORIO.CPTypes.ColorProcessing.ProfileType.MX))
+                                                  QUARORIO.CPTypes.ColorProcessing.ProfileType.MxProfile))
                                                    as
                                                   QUARORIO.CPTypes.ColorProcessing.IMX;
             QUARORIO.CPTypes.ColorProcessing.IMX imxJobstripCP =
                 jobStripColorProcess.Profiles.First(item => (item.ProfileType ==
-                                                  QUARORIO.CPTypes.ColorProcessing.ProfileType.MX))
+                                                  QUARORIO.CPTypes.ColorProcessing.ProfileType.MxProfile))
                                                    as
                                                   QUARORIO.CPTypes.ColorProcessing.IMX;
 
             QUARORIO.CPTypes.ColorProcessing.IICC iccImageCP =
                 imageColorProcessCollection.Profiles.First(item => (item.ProfileType ==
-                                                  QUARORIO.CPTypes.ColorProcessing.ProfileType.ICC))
+                                                  QUARORIO.CPTypes.ColorProcessing.ProfileType.ICCProfile))
                                                    as
                                                   QUARORIO.CPTypes.ColorProcessing.IICC;
             QUARORIO.CPTypes.ColorProcessing.IICC iccJobstripCP =
                 jobStripColorProcess.Profiles.First(item => (item.ProfileType ==
-                                                  QUARORIO.CPTypes.ColorProcessing.ProfileType.ICC))
+                                                  QUARORIO.CPTypes.ColorProcessing.ProfileType.ICCProfile))
                                                    as
                                                   QUARORIO.CPTypes.ColorProcessing.IICC;
             if (GetProfile(iccImageCP.InputProfile) == GetProfile(iccJobstripCP.InputProfile)

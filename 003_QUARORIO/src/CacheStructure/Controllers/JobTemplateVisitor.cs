@@ -21,6 +21,7 @@ using QUARORIO.CPTypes.Printer;
 using QUARORIO.CPInterop;
 using QUARORIO.CPTypes.System;
 using BasicTools.Logging;
+using PrintJobPurpose = QUARORIO.CPTypes.PrintJobPurpose;
 using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 
 namespace QUARORIO.CacheStructure.Controllers
@@ -303,11 +304,11 @@ namespace QUARORIO.CacheStructure.Controllers
                                 imageItem.ColorProcess.StandardName = Resources.CaliStandardName;
 
                                 //Get MX profile
-                                var mxProfile = imageItem.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MX) as IMX;
+                                var mxProfile = imageItem.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxProfile) as IMX;
                                 //Get ICC profile
-                                var iccProfile = imageItem.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICC) as IICC;
+                                var iccProfile = imageItem.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
                                 //Set TypeOfProfile 
-                                imageItem.ColorProcess.TypeOfProfile = ProfileType.MX;
+                                imageItem.ColorProcess.TypeOfProfile = ProfileType.MxProfile;
                                 imageItem.ColorProcess.StandardDetailID = Guid.Empty;
                                 imageItem.ColorProcess.StandardVersion = string.Empty;
                                 imageItem.ColorProcess.TypeOfStandardDefinition = StandardType.Std_Device_Lin;                                
@@ -345,7 +346,7 @@ namespace QUARORIO.CacheStructure.Controllers
                                     imageItem.Layout.ScaleType = QUARORIO.CPTypes.Types.ScaleOption.None;
                                 }
                                 // Undefined means keep the image's own filter setting.
-                                if (_jobTemplateParams.PreferedSoftwareFilter != CPTypes.Types.StandardProofControlFilter.Undefined)
+                                if (_jobTemplateParams.PreferedSoftwareFilter != CPTypes.Types.StandardProofControlFilter.NotDefined)
                                 {
                                     imageItem.PreferedSoftwareFilter = _jobTemplateParams.PreferedSoftwareFilter;
                                 }

@@ -131,8 +131,8 @@ namespace QUARORIO.CacheStructure.Controllers
 						break;
 					// With no device the strip is moved to the no-measurement device and no longer
 					// measured internally.
-					case InternalMeasurementDevices.None:
-						newStripMeasurementDeviceGuid = _mainPools.MeasurementDevicePool.GetID(MeasurementDeviceType.NoMeasurement);
+					case InternalMeasurementDevices.NoDevice:
+						newStripMeasurementDeviceGuid = _mainPools.MeasurementDevicePool.GetID(MeasurementDeviceType.None);
 						measureInternal = false;
 						break;
 				}
@@ -239,8 +239,8 @@ namespace QUARORIO.CacheStructure.Controllers
 					case InternalMeasurementDevices.Ex900_Built_in_Spectrophotometer:
 						newStripMeasurementDeviceGuid = _mainPools.MeasurementDevicePool.GetID(MeasurementDeviceType.Ex900InternalSpectrophotometer);
 						break;
-					case InternalMeasurementDevices.None:
-						newStripMeasurementDeviceGuid = _mainPools.MeasurementDevicePool.GetID(MeasurementDeviceType.NoMeasurement);
+					case InternalMeasurementDevices.NoDevice:
+						newStripMeasurementDeviceGuid = _mainPools.MeasurementDevicePool.GetID(MeasurementDeviceType.None);
 						// Unlike VisitStrip, MeasureInternal is cleared before the strip type
 						// lookup, so it changes even when no matching type is found.
 						jobStrip.MeasureInternal = false;
@@ -308,7 +308,7 @@ namespace QUARORIO.CacheStructure.Controllers
 		/// </summary>
 		void ReadMeasurementDeviceTypeFromJobSettings()
 		{
-			_device = InternalMeasurementDevices.None;
+			_device = InternalMeasurementDevices.NoDevice;
 			var doc = new XmlDocument();
 			doc.LoadXml(_job.ColorProcess.PrinterAdvanced);
 			var node = doc.DocumentElement.SelectSingleNode("JobSettings/ExpectedMeasurementDevice/MeasurementDevice");
@@ -321,7 +321,7 @@ namespace QUARORIO.CacheStructure.Controllers
 				if (printerPaperPools != null && printerPaperPools.PrinterPaperPool != null)
 				{
 					bool isConnectedPrinter = false;
-					InternalMeasurementDevices product = InternalMeasurementDevices.None;
+					InternalMeasurementDevices product = InternalMeasurementDevices.NoDevice;
 					foreach (var printer in printerPaperPools.PrinterPool.GetAllInstalledPrinters())
 					{
 						var measuremen = ToInternalMD(printer.PrinterInstanceMeasDev);
@@ -335,7 +335,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
 						// Only the first printer with a known device is used as the fallback; if
 						// none has one, the fallback is None.
-						if (product == InternalMeasurementDevices.None)
+						if (product == InternalMeasurementDevices.NoDevice)
 						{
 							product = measuremen;
 						}
@@ -369,7 +369,7 @@ namespace QUARORIO.CacheStructure.Controllers
 				case MeasurementDeviceType.Ex900InternalScanner:
 					return InternalMeasurementDevices.ColorLogic_Scanner;
 			}
-			return InternalMeasurementDevices.None;
+			return InternalMeasurementDevices.NoDevice;
 		}
 
 		void CallAddOnsAndLayoutVisitor()

@@ -124,12 +124,12 @@ namespace QUARORIO.CacheStructure.Controllers
         {
             // Only a proof type of 0 with an MX profile depends on the printer type.
             if (colorProcessStandard.ProofType == 0
-                && colorProcessStandard.TypeOfProfile == ProfileType.MX)
+                && colorProcessStandard.TypeOfProfile == ProfileType.MxProfile)
             { // only case where the printer type is of impact
                 IMX mxProfile = colorProcessStandard.UsedProfile as IMX;
                 // The cast result is not null-checked; a used profile that is not IMX makes this
                 // throw.
-                if (((IProfileBase)mxProfile).ProfileType == ProfileType.MX)
+                if (((IProfileBase)mxProfile).ProfileType == ProfileType.MxProfile)
                 {
                     ExtractProofCondition(mxProfile);
                 }

@@ -133,7 +133,7 @@ namespace QUARORIO.CacheStructure.Controllers
             
             // Multichannel input has no single colour space for the policy to convert from, so it
             // is skipped.
-            if (inputCS == ColorSpace.MultiChannel)
+            if (inputCS == ColorSpace.csMulti)
             {
                 return QuarorioResultFactory.GetSuccess();
             }
@@ -215,7 +215,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 image.ColorPreprocess.OutputProfileICC = colorProcessICC;
 
                 image.ColorPreprocess.RenderingIntent = renderingIntent;
-                image.ColorPreprocess.TypeOfProfile = ProfileType.Icc;
+                image.ColorPreprocess.TypeOfProfile = ProfileType.ICCProfile;
                 image.ColorPreprocess.InUse = true;
             }
 
@@ -323,7 +323,7 @@ namespace QUARORIO.CacheStructure.Controllers
             {
                 // Dot proofs prefer the dot-proof profile and fall back to contone; all other
                 // proof types do the reverse.
-                case ProfileType.Mx:
+                case ProfileType.MxProfile:
                     var iMx = image.ColorProcess.UsedProfile as IMX;
                     if (image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
                     {
@@ -347,14 +347,14 @@ namespace QUARORIO.CacheStructure.Controllers
 
                 // For ICC, the same input profile serves as both the colour target and the
                 // characterization profile.
-                case ProfileType.Icc:
+                case ProfileType.ICCProfile:
                     var iIcc = image.ColorProcess.UsedProfile as IICC;
                     colorTargetName = iIcc.InputProfile;
 
                     colorProcessICC = iIcc.InputProfile;
                     break;
 
-                case ProfileType.MxN:
+                case ProfileType.MxnProfile:
                     var iMxn = image.ColorProcess.UsedProfile as IMXN;
                     if (image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.DotProof)
                     {
@@ -392,7 +392,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 {
                     switch (image.ColorProcess.TypeOfProfile)
                     {
-                        case ProfileType.Mx:
+                        case ProfileType.MxProfile:
                             error = string.Format(Resources.ErrMsg_NoProfile);
                             var mxProfile = image.ColorProcess.UsedProfile as IMX;
                             // For PDF/X sources with an existing dot-proof file, a missing target
@@ -407,10 +407,10 @@ namespace QUARORIO.CacheStructure.Controllers
                             }
 
                             break;
-                        case ProfileType.Icc:
+                        case ProfileType.ICCProfile:
                             error = string.Format(Resources.ErrMsg_NoInputICC);
                             break;
-                        case ProfileType.MxN:
+                        case ProfileType.MxnProfile:
                             error = string.Format(Resources.ErrMsg_NoProfile);
                             break;
                     }
@@ -464,17 +464,17 @@ namespace QUARORIO.CacheStructure.Controllers
 
             switch (image.ColorProcess.TypeOfProfile)
             {
-                case ProfileType.Mx:
+                case ProfileType.MxProfile:
                     // Mx takes its output colour space from the Mx info; the ICC and MxN types
                     // read it from the ICC info.
                     outputCS = _profileCOMInfo.OutParams.MxInfo.InputCS;
                     break;
 
-                case ProfileType.Icc:
+                case ProfileType.ICCProfile:
                     outputCS = _profileCOMInfo.OutParams.IccInfo.CS;
                     break;
 
-                case ProfileType.MxN:
+                case ProfileType.MxnProfile:
                     outputCS = _profileCOMInfo.OutParams.IccInfo.CS;
                     break;
             }

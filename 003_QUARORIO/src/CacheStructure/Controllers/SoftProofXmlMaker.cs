@@ -39,7 +39,7 @@ namespace QUARORIO.CacheStructure.Controllers
             {
                 // Save profile to xml
                 // MX profile
-                case ProfileType.MX:
+                case ProfileType.MxProfile:
                     XmlDocument xmlDoc = GenericXmlTypeClassSerializer.SaveXmlToXmlDocument(image.ColorProcess.UsedProfile as IMX);
                     // Fills an empty ICC characterization with the default profile beside the
                     // executable before the node is copied.
@@ -54,12 +54,12 @@ namespace QUARORIO.CacheStructure.Controllers
 
                     imxOrIccNode = xmlDoc.DocumentElement;
                     break;
-                case ProfileType.ICC:
+                case ProfileType.ICCProfile:
                     // The ICC settings are written inside the ICC element below instead of as a
                     // separate sibling node.
                     userIccNode = GenericXmlTypeClassSerializer.SaveXmlToXmlDocument(image.ColorProcess.UsedProfile as IICC).DocumentElement;
                     break;
-                case ProfileType.MXN:
+                case ProfileType.MxnProfile:
                     XmlDocument xmlDoc3 = GenericXmlTypeClassSerializer.SaveXmlToXmlDocument(image.ColorProcess.UsedProfile as IMXN);
 
                     if (ImageTool.IsDotProof(image) && ImageTool.HasDotProofProfile(image))
@@ -182,7 +182,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 {
                     // Save profile to xml
                     // MX profile
-                    case ProfileType.MX:
+                    case ProfileType.MxProfile:
                         // Wrapping in ColorProcessStandard gives the profile object that is edited
                         // below; a used profile that is not an IMX makes mx null and the next line
                         // throw.
@@ -198,10 +198,10 @@ namespace QUARORIO.CacheStructure.Controllers
                     
                         imxOrIccNode = xmlDoc.DocumentElement;
                         break;
-                    case ProfileType.ICC:
+                    case ProfileType.ICCProfile:
                         userIccNode = GenericXmlTypeClassSerializer.SaveXmlToXmlDocument(colorProcess.UsedProfile as IICC).DocumentElement;
                         break;
-                    case ProfileType.MXN:
+                    case ProfileType.MxnProfile:
                         IMXN mxn = new ColorProcessStandard(colorProcess).UsedProfile as IMXN;
 
                         if (dotProofForOneBitImage && !string.IsNullOrEmpty(mxn.DotProofProfile))
@@ -288,7 +288,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 return false;
             }
 
-            if (image.ColorProcess.TypeOfProfile == ProfileType.ICC && (image.ColorProcess.UsedProfile as IICC).UseEmbeddedICC)
+            if (image.ColorProcess.TypeOfProfile == ProfileType.ICCProfile && (image.ColorProcess.UsedProfile as IICC).UseEmbeddedICC)
             {
                 inConversionICC = image.FilePathName;
                 embeddedSize = ((IImage) image).SourceImageDescription.EmbeddedProfileSize;
@@ -309,7 +309,7 @@ namespace QUARORIO.CacheStructure.Controllers
             {
                 if (iColorPreprocess.InUse)
                 {
-                    if (iColorPreprocess.TypeOfProfile == ProfileType.ICC
+                    if (iColorPreprocess.TypeOfProfile == ProfileType.ICCProfile
                         && (!string.IsNullOrEmpty(iColorPreprocess.InputProfileICC) || iColorPreprocess.UseEmbeddedICC))
                     {
                         if (iColorPreprocess.UseEmbeddedICC)

@@ -546,7 +546,7 @@ namespace QUARORIO.CacheStructure.Controllers
 		{
 			int printorderCmyk = -1;
 
-			if (image.ColorProcess.TypeOfProfile != ProfileType.Profiletype_MXN)
+			if (image.ColorProcess.TypeOfProfile != ProfileType.MxnProfile)
 			{
 				foreach (IChannel channel in image.Channels)
 				{
@@ -812,7 +812,7 @@ namespace QUARORIO.CacheStructure.Controllers
 					if (profileInfo.OutParams.IccInfo.IsMxn)
 					{
 						colorProcess.TypeOfStandardDefinition = StandardType.Standardtype_Custom;
-						colorProcess.TypeOfProfile = ProfileType.Profiletype_MXN;
+						colorProcess.TypeOfProfile = ProfileType.MxnProfile;
 						IMXN mxn = colorProcess.UsedProfile as IMXN;
 
 						// Dot proof is chosen when the profile is an extended type or the current
@@ -849,7 +849,7 @@ namespace QUARORIO.CacheStructure.Controllers
 					}
 					else
 					{
-						colorProcess.TypeOfProfile = ProfileType.Profiletype_ICC;
+						colorProcess.TypeOfProfile = ProfileType.ICCProfile;
 						((IICC)colorProcess.UsedProfile).InputProfile = proofProfile;
 						colorProcess.ProofType = ProofTypeContone;
 						image.RipProperties.RipOutputMode = RipOutputMode.Contone;
@@ -859,7 +859,7 @@ namespace QUARORIO.CacheStructure.Controllers
 				}
 				if (profileInfo.OutParams.MxInfo != null)
 				{
-					colorProcess.TypeOfProfile = ProfileType.Profiletype_MX;
+					colorProcess.TypeOfProfile = ProfileType.MxProfile;
 					colorProcess.TypeOfStandardDefinition = StandardType.Standardtype_Custom;
 					IMX mx = colorProcess.UsedProfile as IMX;
 

@@ -666,7 +666,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 foreach (IChannel channel in image.Channels)
                 {
                     //set color and channel definition for spot colors (matchmycolor proof only)
-                    if (channel.ColorDefinition.SpotColorDbType == SpotDbType.MATCH_MY_COLOR)
+                    if (channel.ColorDefinition.SpotColorDbType == SpotDbType.MatchMyColor)
                     {
                         Trace(TraceLevels.Detailed, "MatchMyColor: Set Channel");
 
@@ -719,7 +719,7 @@ namespace QUARORIO.CacheStructure.Controllers
                             }
 
                             //MatchMyColor , match my color must not override spec spot colors defined in the colorDB.
-                            if (cur.ColorDefinition.SpotColorDbType != SpotDbType.MATCH_MY_COLOR)
+                            if (cur.ColorDefinition.SpotColorDbType != SpotDbType.MatchMyColor)
                             {
                                 Trace(TraceLevels.Detailed, "MatchMyColor: Set xmp Channel");
                                 cur.ColorDefinition.ColorType = ColorDefinition.colorType.Process;
@@ -727,7 +727,7 @@ namespace QUARORIO.CacheStructure.Controllers
                                 cur.ColorDefinition.SpotColorDbPath = string.Empty;
                                 cur.ColorDefinition.SpotColorDbSetUIName = string.Empty;
                                 cur.ColorDefinition.SpotColorDbSetName = string.Empty;
-                                cur.ColorDefinition.SpotColorDbType = SpotDbType.MATCH_MY_COLOR;
+                                cur.ColorDefinition.SpotColorDbType = SpotDbType.MatchMyColor;
                             }
                         }
                     }
@@ -1207,7 +1207,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
                     // Missing names are reported only for images, not for multi-ICC channels, and
                     // not when the element is RGB.
-                    if (addToMsg && !channel.IsMultiICC && ColorspaceFromChannels.GetColorSpace(jobElement.Channels, true) != ColorSpace.RGB)
+                    if (addToMsg && !channel.IsMultiICC && ColorspaceFromChannels.GetColorSpace(jobElement.Channels, true) != ColorSpace.csRGB)
                     {
                         _spotNames.Add(colorName);
                     }
@@ -1234,7 +1234,7 @@ namespace QUARORIO.CacheStructure.Controllers
             }
             // For an RGB element every channel other than R, G and B is disabled after the search,
             // so spot channels of RGB images never print.
-            if (ColorspaceFromChannels.GetColorSpace(jobElement.Channels, true) == ColorSpace.RGB)
+            if (ColorspaceFromChannels.GetColorSpace(jobElement.Channels, true) == ColorSpace.csRGB)
             {
                 foreach (IChannel channel in jobElement.Channels)
                 {
@@ -1384,7 +1384,7 @@ namespace QUARORIO.CacheStructure.Controllers
                         {
                             foreach (SpotColorDetail det in spotColorDetails)
                             {
-                                if (det.ActivationStatus == ActivationStatus.Active)
+                                if (det.ActivationStatus == ActivationStatus.Activated)
                                 {
                                     //Look for CaliContainer
                                     if (det.CaliContainerIDs.Contains(this._caliContIDForJob))

@@ -10,6 +10,7 @@ using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces;
+using PrintJobPurpose = QUARORIO.CPTypes.PrintJobPurpose;
 
 namespace QUARORIO.CacheStructure.Controllers
 {
@@ -38,7 +39,7 @@ namespace QUARORIO.CacheStructure.Controllers
         /// Taken from the root job in Create and overwritten by each visited Job, so the background
         /// conversion uses the purpose of the enclosing job.
         /// </summary>
-        BasicTypes.States.PrintJobPurpose _jobPurpose;
+        QUARORIO.CPTypes.PrintJobPurpose _jobPurpose;
 
         /// <summary>
         /// Instantiate a WhiteColorDefinitionToSpotDefinitionConverterVisitor.

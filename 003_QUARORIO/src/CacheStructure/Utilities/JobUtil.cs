@@ -289,18 +289,18 @@ namespace QUARORIO.CacheStructure.Utilities
 			// bottom-most, right-most strip is tried first.
 			activStrips.Sort( IsPositionedBefore );
 
-			StandardProofControlFilter measurementFilter = StandardProofControlFilter.NoFilter;
+			StandardProofControlFilter measurementFilter = StandardProofControlFilter.NotDefined;
 			foreach( ActiveStrip activeStrip in activStrips )
 			{
 				// The first strip in that order with its own preferred filter wins. Without one,
 				// the filter comes from the printer's expected measurement device.
-				if( activeStrip.PreferedSoftwareFilter != StandardProofControlFilter.NoFilter )
+				if( activeStrip.PreferedSoftwareFilter != StandardProofControlFilter.NotDefined )
 				{
 					measurementFilter = activeStrip.PreferedSoftwareFilter;
 					break;
 				}
 			}
-			if( measurementFilter == StandardProofControlFilter.NoFilter )
+			if( measurementFilter == StandardProofControlFilter.NotDefined )
 			{
 				measurementFilter = ConvertToFilter( GetMeasurementDeviceType( job ) );
 			}
@@ -346,8 +346,8 @@ namespace QUARORIO.CacheStructure.Utilities
 		{
 			switch( measurementDevice )
 			{
-				case InternalMeasurementDevices.None:
-					return StandardProofControlFilter.NoFilter;
+				case InternalMeasurementDevices.NoDevice:
+					return StandardProofControlFilter.NotDefined;
 				case InternalMeasurementDevices.ILSonPrinter:
 					return StandardProofControlFilter.ILCOnPrinter;
 				case InternalMeasurementDevices.ILSonPrinterSingleScan:
@@ -362,7 +362,7 @@ namespace QUARORIO.CacheStructure.Utilities
 					return StandardProofControlFilter.DualScan;
 				// Unknown devices map to no filter.
 				default:
-					return StandardProofControlFilter.NoFilter;
+					return StandardProofControlFilter.NotDefined;
 			}
 		}
 
@@ -377,7 +377,7 @@ namespace QUARORIO.CacheStructure.Utilities
 
 		private static InternalMeasurementDevices GetMeasurementDeviceType( IJob job )
 		{
-			InternalMeasurementDevices result = InternalMeasurementDevices.None;
+			InternalMeasurementDevices result = InternalMeasurementDevices.NoDevice;
 			XmlDocument doc = new XmlDocument();
 			// PrinterAdvanced must be well-formed XML, or LoadXml throws. A missing node or an
 			// unknown device name leaves None.

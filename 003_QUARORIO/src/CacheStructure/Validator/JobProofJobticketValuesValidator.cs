@@ -14,6 +14,7 @@ using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.Classes.JobTicket;
+using ColorManagement = QUARORIO.CPTypes.Classes.JobTicket.ColorManagement;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.Types;
@@ -213,7 +214,7 @@ namespace QUARORIO.CacheStructure.Validator
                 return;
 
             // There are cases where MXN is created from custom standard. If OpenColor profile is uploaded, then it will be stored in the SpotSets. Detail ID won't exist in SpotColorPool since the color and CGATs will be read from the profile, no need to validate here
-            if (image.ColorProcess.TypeOfProfile == ProfileType.MXN &&
+            if (image.ColorProcess.TypeOfProfile == ProfileType.MxnProfile &&
                 image.ColorProcess.StandardDetailID != Guid.Empty &&
                 _standardPool.GetDetail(image.ColorProcess.StandardDetailID).MXNProperties != null &&
                 _standardPool.GetDetail(image.ColorProcess.StandardDetailID).MXNProperties.OpenColorProjectId != Guid.Empty)
@@ -573,7 +574,7 @@ namespace QUARORIO.CacheStructure.Validator
 
                 // The RGB or CMYK set of fields is chosen by the color space derived from the
                 // image channels. Anything that is not RGB uses the CMYK fields.
-                if (ColorspaceFromChannels.GetColorSpace(image.Channels) == ColorSpace.RGB)
+                if (ColorspaceFromChannels.GetColorSpace(image.Channels) == ColorSpace.csRGB)
                 {
                     if (sharpening.CurrentSharpness == SharpnessMethodType.Sharpness)
                     {
@@ -751,7 +752,7 @@ namespace QUARORIO.CacheStructure.Validator
                 // comparison is case-sensitive. For MXN and MX, monitor file proofs compare
                 // against the dot proof profile and all other proof types against the contone
                 // profile. Other profile types are not compared.
-                case ProfileType.ICC:
+                case ProfileType.ICCProfile:
                     var icc = image.ColorProcess.UsedProfile as IICC;
                     if (cm.ProfileName != icc.InputProfile)
                     {
@@ -767,7 +768,7 @@ namespace QUARORIO.CacheStructure.Validator
                     }
                     break;
 
-                case ProfileType.MXN:
+                case ProfileType.MxnProfile:
                     var MXN = image.ColorProcess.UsedProfile as IMXN;
                     if (image.ColorProcess.ProofType == (int)OneBitProofType.DotProof)
                     {
@@ -801,7 +802,7 @@ namespace QUARORIO.CacheStructure.Validator
                         }
                     }
                     break;
-                case ProfileType.MX:
+                case ProfileType.MxProfile:
                     var MX = image.ColorProcess.UsedProfile as IMX;
                     if (image.ColorProcess.ProofType == (int)OneBitProofType.DotProof)
                     {
@@ -930,7 +931,7 @@ namespace QUARORIO.CacheStructure.Validator
         {
             // MX profiles are exempt from the print order check, even when the proof file sets an
             // order.
-            if (image.ColorProcess.TypeOfProfile.Equals(ProfileType.MX))
+            if (image.ColorProcess.TypeOfProfile.Equals(ProfileType.MxProfile))
             {
                 return;
             }

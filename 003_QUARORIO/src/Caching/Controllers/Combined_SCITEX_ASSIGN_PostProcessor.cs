@@ -51,7 +51,7 @@ namespace QUARORIO.Caching.Controllers
             Trace.WriteLineIf(CacheGlobal.GeneralTraceSwitch.Level == TraceLevel.Info,
                 this + ".ModifyCTOffsets()");
 
-            IQuarorioResult res = QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+            IQuarorioResult res = QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
             string filpePathName;
 
@@ -154,7 +154,7 @@ namespace QUARORIO.Caching.Controllers
             Trace.WriteLineIf(CacheGlobal.GeneralTraceSwitch.Level == TraceLevel.Info,
                 this + ".ModifyNonCTScaling()");
 
-            IQuarorioResult res = QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+            IQuarorioResult res = QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
             // get source image description with has maximal scaling 
             ISourceImageDescription refSourceImageDescription = null;
@@ -230,7 +230,7 @@ namespace QUARORIO.Caching.Controllers
             Trace.WriteLineIf(CacheGlobal.GeneralTraceSwitch.Level == TraceLevel.Info,
                 this + ".BuildChild2ParentLUTRelations()");
 
-            IQuarorioResult res = QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+            IQuarorioResult res = QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
             // Entries are in document order, FileParams by FileParams and colorInfo by colorInfo.
             // The index z below relies on this order.
@@ -398,7 +398,7 @@ namespace QUARORIO.Caching.Controllers
             Trace.WriteLineIf(CacheGlobal.GeneralTraceSwitch.Level == TraceLevel.Info,
                 this + ".ModifyImagesProperties()");
 
-            IQuarorioResult res = QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+            IQuarorioResult res = QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
             // The steps run as offsets, then scaling, then LUT relations. Each step returns on its
             // first failure, and changes made by earlier steps are kept.
             res = ModifyCTOffsets(combinedImage, imageFileGroup);

@@ -61,7 +61,7 @@ namespace QUARORIO.Caching.Controllers
             if (indexOfImageInParent < 0)
             {
                 Console.WriteLine("not a child");
-                return QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+                return QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
             }
 
             // The plane index is the channel's position in the child. It advances even when a

@@ -238,7 +238,7 @@ namespace QUARORIO.Caching.Controllers
 			// carry all three.
 			IMX imBase = image.ColorProcess.Profiles.First(item => (ProfileType)item.ProfileType == ProfileType.IMX) as IMX;
 			IMXN contone = image.ColorProcess.Profiles.First(item => (ProfileType)item.ProfileType == ProfileType.IMX_N) as IMXN;
-			IICC icc = image.ColorProcess.Profiles.First(item => (ProfileType)item.ProfileType == ProfileType.Icc) as IICC;
+			IICC icc = image.ColorProcess.Profiles.First(item => (ProfileType)item.ProfileType == ProfileType.ICCProfile) as IICC;
 
 			if (imBase.InUse)
 			{

@@ -108,7 +108,7 @@ namespace QUARORIO.Caching.Controllers
             // later wrapper creation in this job uses this builder's interop.
             CPTypes.WrapperFactorySingleton.CreateFactory(CPTypes.WrapperFactoryInstance.CreateFactory(null, _interop.HFTools));
 
-            CPTypes.QuarorioResult.IQuarorioResult res = CPTypes.QuarorioResult.QuarorioResultFactory.GetError(CPTypes.QuarorioResult.QuarorioResultType.UNKOWN);
+            CPTypes.QuarorioResult.IQuarorioResult res = CPTypes.QuarorioResult.QuarorioResultFactory.GetError(CPTypes.QuarorioResult.QuarorioResultType.UnknownError);
 
             _jobElementFactory.GetJobTreeRules();
 
@@ -135,7 +135,7 @@ namespace QUARORIO.Caching.Controllers
 
             if (FileCount == 0)
             {
-                return CPTypes.QuarorioResult.QuarorioResultFactory.GetError(CPTypes.QuarorioResult.QuarorioResultType.UNKOWN);
+                return CPTypes.QuarorioResult.QuarorioResultFactory.GetError(CPTypes.QuarorioResult.QuarorioResultType.UnknownError);
             }
 
             // First: Will set just root image properties and layout
@@ -423,7 +423,7 @@ namespace QUARORIO.Caching.Controllers
                 return CPTypes.QuarorioResult.QuarorioResultFactory.GetSuccess();
             }
 
-            CPTypes.QuarorioResult.IQuarorioResult res = CPTypes.QuarorioResult.QuarorioResultFactory.GetError(CPTypes.QuarorioResult.QuarorioResultType.UNKOWN);
+            CPTypes.QuarorioResult.IQuarorioResult res = CPTypes.QuarorioResult.QuarorioResultFactory.GetError(CPTypes.QuarorioResult.QuarorioResultType.UnknownError);
 
             for (int i = 0; i < childsInfoFromFile.files.Length; i++)
             {
@@ -496,7 +496,7 @@ namespace QUARORIO.Caching.Controllers
             // A child whose description cannot be read fails the build with UNKOWN.
             if (sourceImageDescription == null)
             {
-                return CPTypes.QuarorioResult.QuarorioResultFactory.GetError(CPTypes.QuarorioResult.QuarorioResultType.UNKOWN);
+                return CPTypes.QuarorioResult.QuarorioResultFactory.GetError(CPTypes.QuarorioResult.QuarorioResultType.UnknownError);
             }
 
             image.SourceImageDescription = sourceImageDescription;
@@ -536,7 +536,7 @@ namespace QUARORIO.Caching.Controllers
         {
             Trace(global::BasicTools.Logging.TraceLevels.Debug, ".DeriveAndCompleteImageProperties()");
 
-            CPTypes.QuarorioResult.IQuarorioResult res = CPTypes.QuarorioResult.QuarorioResultFactory.GetError(CPTypes.QuarorioResult.QuarorioResultType.UNKOWN);
+            CPTypes.QuarorioResult.IQuarorioResult res = CPTypes.QuarorioResult.QuarorioResultFactory.GetError(CPTypes.QuarorioResult.QuarorioResultType.UnknownError);
 
             // Standard Processing Parameters
 

@@ -63,7 +63,7 @@ namespace QUARORIO.Caching.Controllers
 
             try
             {
-                IQuarorioResult localQuarorioResult = QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+                IQuarorioResult localQuarorioResult = QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
                 // Proofing with or without metadata goes through AddProofStrips, and Calibration
                 // goes through AddCaliStrips. Any other processing type adds nothing and is
@@ -130,7 +130,7 @@ namespace QUARORIO.Caching.Controllers
 
             try
             {
-                QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+                QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
                 // Only proofing types add a strip here. Calibration and other types return success
                 // without changing the job.
@@ -171,7 +171,7 @@ namespace QUARORIO.Caching.Controllers
 
             try
             {
-                QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+                QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
                 List<IJobElement> framesWithReqStrips = new List<IJobElement>();
 
@@ -215,7 +215,7 @@ namespace QUARORIO.Caching.Controllers
 
             try
             {
-                QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+                QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
                 List<IJobElement> framesWithReqStrips = new List<IJobElement>();
 
@@ -460,7 +460,7 @@ namespace QUARORIO.Caching.Controllers
                                          StripType theStripType, string stripName, Guid stripTypeID, LabelStripPosition stripPosition,
                                           IMeasurementTerms measurementTerms, IJobElement rootNode, bool overrideLabelVersion)
         {
-            IQuarorioResult localQuarorioResult = QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+            IQuarorioResult localQuarorioResult = QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
             //create a frame for the new strip
             IFrame theFrame = _jobElementFactory.GetFrame();
@@ -547,7 +547,7 @@ namespace QUARORIO.Caching.Controllers
                                           StripType theStripType, string stripName, Guid stripTypeID,
                                           LabelStripPosition stripPosition, IJobElement rootNode, DefaultAdditionalJobElements defaultAdditionalJobElements, IStripPool stripPool)
         {
-            IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.Unknown);
+            IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
             List<IImage> rootImages = new List<IImage>();
             FindRootImages((IChilds)rootNode, ref rootImages);

@@ -362,7 +362,7 @@ namespace QUARORIO.Caching.Controllers
 
                     StartPreferedSoftwareFilterVisitor(job);
 
-                    job.State = PrintStatus.Initializing;
+                    job.State = PrintStatus.Init;
                 }
 
                 // jobList is only overwritten on success. On any earlier return the caller's list
@@ -573,7 +573,7 @@ namespace QUARORIO.Caching.Controllers
             // The state is set only when the last processed group succeeded. An unplaceable last
             // image leaves the state unchanged.
             if (result.Succeeded)
-                job.State = PrintStatus.Initializing;
+                job.State = PrintStatus.Init;
 
             // The final report uses 100 while per-frame calls pass a fraction of the group count.
             // A cancel at this point throws after all frames have already been added to the job.
@@ -1449,7 +1449,7 @@ namespace QUARORIO.Caching.Controllers
                                             }
                                         }
                                         break;
-                                    case ProfileType.IccProfile:
+                                    case ProfileType.ICCProfile:
                                         {
                                             IICC icc = cps.UsedProfile as IICC;
 
@@ -1592,7 +1592,7 @@ namespace QUARORIO.Caching.Controllers
 
             // An N-channel image built with a workflow gets no strip at all. This returns success
             // before the strip is added to the frame.
-            if (chanColorSpace == ColorSpace.NChannel && workflow != null)
+            if (chanColorSpace == ColorSpace.csMulti && workflow != null)
                 return QuarorioResultFactory.GetSuccess();
 
 

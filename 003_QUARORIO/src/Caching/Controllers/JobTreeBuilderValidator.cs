@@ -228,7 +228,7 @@ namespace QUARORIO.Caching.Controllers
             if (strip.StripColorspace != profileColorspace)
             {
                 // if colorspace NChannel is used and colorspace of the profile is CMYK = don't sign it as mismatch
-                if (!(strip.StripColorspace == CPTypes.Types.ColorSpace.NCHANNEL && profileColorspace == CPTypes.Types.ColorSpace.CMYK))
+                if (!(strip.StripColorspace == CPTypes.Types.ColorSpace.csMulti && profileColorspace == CPTypes.Types.ColorSpace.csCMYK))
                 {
                     // In case of mismatch return true
                     return true;

@@ -194,7 +194,7 @@ namespace QUARORIO.Caching.Controllers
 						// fall back to IMX. The dot proof decision later relies on these InUse
 						// flags.
 						IMX imBase = image.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.IMX) as IMX;
-						IICC icc = image.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.Icc) as IICC;
+						IICC icc = image.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
 						IMXN contone = image.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.IMX_N) as IMXN;
 
 						switch (image.ColorProcess.TypeOfProfile)
@@ -203,7 +203,7 @@ namespace QUARORIO.Caching.Controllers
 								imBase.InUse = false;
 								icc.InUse = false;
 								break;
-							case ProfileType.Icc:
+							case ProfileType.ICCProfile:
 								imBase.InUse = false;
 								contone.InUse = false;
 								break;

@@ -274,7 +274,7 @@ namespace QUARORIO.Caching.JobElements
             {
                 if (_channels == null)
                 {
-                    return ColorSpace.UnknownColorSpace;
+                    return ColorSpace.csUnknown;
                 }
                 return ColorspaceFromChannels.GetColorSpace(_channels);
             }

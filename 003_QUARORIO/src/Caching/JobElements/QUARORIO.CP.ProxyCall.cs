@@ -34,7 +34,7 @@ namespace QUARORIO.Caching.JobElements
 		protected bool _isEmbedded = false;
 		protected long _lastUpdate = 0;
 		protected QUARORIO.CPTypes.Types.ChangeResource _originalChangeSource;
-		protected QUARORIO.BasicTypes.States.PrintJobPurpose _purpose;
+		protected QUARORIO.CPTypes.PrintJobPurpose _purpose;
 		protected long _dongleSerialNumber;
 		protected QUARORIO.CPTypes.Interfaces.Dialog.Subset _workflowPagesSubset;
         private string _importPath = string.Empty;
@@ -827,7 +827,7 @@ namespace QUARORIO.Caching.JobElements
 
         #region IPrintTruth, print evaluation, etc members
 
-		public QUARORIO.BasicTypes.States.PrintJobPurpose Purpose
+		public QUARORIO.CPTypes.PrintJobPurpose Purpose
 		{
 			get
 			{

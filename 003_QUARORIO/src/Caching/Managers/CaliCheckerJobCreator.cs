@@ -151,7 +151,7 @@ namespace QUARORIO.Caching.Managers
                             {
                                 var image = felm as IImage;
                                 //set the Prefered SoftWareFiler if one is set (Default: not set)
-                                if (image != null && swf != StandardProofControlFilter.Notset)
+                                if (image != null && swf != StandardProofControlFilter.NotDefined)
                                 {
                                     image.PreferedSoftwareFilter = swf;
                                 }

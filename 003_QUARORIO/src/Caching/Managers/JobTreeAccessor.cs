@@ -44,6 +44,7 @@ using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Tools.XML;
 using QUARORIO.Types;
 using QUARORIO.Util.Interfaces;
+using PrintJobPurpose = QUARORIO.CPTypes.PrintJobPurpose;
 using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 
 namespace QUARORIO.Caching.Managers
@@ -592,7 +593,7 @@ namespace QUARORIO.Caching.Managers
 
             // The result only becomes success after every job is cloned. Any exception sets clone
             // back to null, so callers get all clones or none.
-            IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.ok);
+            IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.Success);
             clone = null;
 
             try

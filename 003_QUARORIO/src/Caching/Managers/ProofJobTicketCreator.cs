@@ -7,6 +7,7 @@ using BasicTools.Logging;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.Classes.JobTicket;
+using ColorManagement = QUARORIO.CPTypes.Classes.JobTicket.ColorManagement;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces;
@@ -224,7 +225,7 @@ namespace QUARORIO.Caching.Managers
                                     profileName = pdf10NProfiles.ContoneProfile;
                                 }
                                 break;
-                            case ProfileType.ICC:
+                            case ProfileType.ICCProfile:
                                 profileName = (workflow.ColorManagementSettings.ColorProcess.UsedProfile as IICC).InputProfile;
                                 break;
                         }

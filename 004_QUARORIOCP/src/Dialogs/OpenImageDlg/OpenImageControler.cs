@@ -299,7 +299,7 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
         private bool IsActive(QUARORIO.CP.Standard.Standard standard)
         {
             List<ActivationStatus> supportedStates = new List<ActivationStatus>();
-            supportedStates.Add(ActivationStatus.Active);
+            supportedStates.Add(ActivationStatus.Activated);
             Guid[] printerTypeIDs = _cpSystem.SystemPools.PrinterPool.GetAllActivatedPrinterTypeIDs(PrinterTypeFilter.TypesWithPapaers);
             return Array.Exists(printerTypeIDs, (printerTypeId => { return standard.IsPrinterTypeSupported(printerTypeId, supportedStates); }));
         }
@@ -361,7 +361,7 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
                 if (standard != null)
                 {
                     List<QUARORIO.CPTypes.ActivationStatus> supportedStates = new List<QUARORIO.CPTypes.ActivationStatus>();
-                    supportedStates.Add(QUARORIO.CPTypes.ActivationStatus.Active);
+                    supportedStates.Add(QUARORIO.CPTypes.ActivationStatus.Activated);
                     guidPrinterTypeList = standard.GetSupportedPrinterTypes(supportedStates);
                 }
             }
@@ -383,7 +383,7 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
                     {
                         Standard.Standard standard = _cpSystem.SystemPools.StdPool.GetStandard(_selectedStandard);
                         List<QUARORIO.CPTypes.ActivationStatus> supportedStates = new List<QUARORIO.CPTypes.ActivationStatus>();
-                        supportedStates.Add(QUARORIO.CPTypes.ActivationStatus.Active);
+                        supportedStates.Add(QUARORIO.CPTypes.ActivationStatus.Activated);
                         if (!standard.IsPrinterTypeSupported(prs[i].PrinterTypeID, supportedStates))
                             continue;
                     }
@@ -654,7 +654,7 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
                     // Only bindings whose container is Active are kept on the item.
                     foreach (CaliContainer.Binding b in binds)
                     {
-                        if (b.ParentCaliContainer.ActivationStatus == ActivationStatus.Active)
+                        if (b.ParentCaliContainer.ActivationStatus == ActivationStatus.Activated)
                             activeBinds.Add(b);
                     }
                     it.AddCaliContainerBindings(activeBinds);
@@ -713,7 +713,7 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
             CaliContainer cc = _cpSystem.SystemPools.CaliContainers.Get(caliContainerID);
             if (cc == null)
                 return lstComboItems;
-            if (cc.ActivationStatus != ActivationStatus.Active)
+            if (cc.ActivationStatus != ActivationStatus.Activated)
                 return lstComboItems;
 
             PrinterBase prn = _cpSystem.SystemPools.PrinterPool.GetPrinter(_selectedPrinter);
@@ -983,7 +983,7 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
 
             foreach (StandardDetail sd in details)
             {
-                if (sd.ActivationStatus != ActivationStatus.Active)
+                if (sd.ActivationStatus != ActivationStatus.Activated)
                     continue;
                 PaperTypeClass ptc = _cpSystem.SystemPools.PaperPool.GetPaperType(_defaultPaperForAddImage);
                 string paperName = prn.Media.NewPaperNameInUse && !string.IsNullOrEmpty(ptc.NewPaperName) ? ptc.NewPaperName : ptc.OrgPaperName;

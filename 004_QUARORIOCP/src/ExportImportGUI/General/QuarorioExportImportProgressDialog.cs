@@ -37,6 +37,7 @@ using CPTools.ProductInfo;
 using CPTools.ProductInfo.Boundaries;
 using BasicTools;
 using BasicTools.Logging;
+using BasicTools.Logging.Extensions;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CP.Properties;
 using QUARORIO.Types;

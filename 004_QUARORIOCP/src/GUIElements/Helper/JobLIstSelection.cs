@@ -25,13 +25,13 @@ namespace QUARORIO.CP.GUIElements.Helper
             if (selected.Type == QUARORIO.Selection.SelectableType.Job && false == focusHistory)
                 return new JobListSelection(true, selected.Guid);
 
-            if (selected.Type == QUARORIO.Selection.SelectableType.JobHistoryItem && true == focusHistory)
+            if (selected.Type == QUARORIO.Selection.SelectableType.HistoryJob && true == focusHistory)
                 return new JobListSelection(true, selected.Guid);
 
             if (selected.Type == QUARORIO.Selection.SelectableType.Image && false == focusHistory)
                 return new JobListSelection(false, selected.Guid);
 
-            if (selected.Type == QUARORIO.Selection.SelectableType.JobHistoryImage && true == focusHistory)
+            if (selected.Type == QUARORIO.Selection.SelectableType.HistoryImage && true == focusHistory)
                 return new JobListSelection(false, selected.Guid);
 
             return s_None;

@@ -149,13 +149,13 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
 
         private void LogInForHFSelection()
         {
-            var selPool = _cpSystem.SystemPools.SelectionPool.Subscribe(SelectableType.HotFolder);
+            var selPool = _cpSystem.SystemPools.SelectionPool.Subscribe(SelectableType.Hotfolder);
             selPool.SelectionEvent += SelectedHotFolderChanged;
         }
 
         private void LogOutForHFSelection()
         {
-            var selPool = _cpSystem.SystemPools.SelectionPool.Subscribe(SelectableType.HotFolder);
+            var selPool = _cpSystem.SystemPools.SelectionPool.Subscribe(SelectableType.Hotfolder);
             selPool.SelectionEvent -= SelectedHotFolderChanged;
         }
 

@@ -104,7 +104,7 @@ namespace QUARORIO.DeviceCalibration
                 QUARORIO.CP.Printer.CaliType caliType = pmConfig.GetRequiredCalibrationType();
                 if((profilesDir.MxInfo.IsMx3Ext && QUARORIO.CP.Printer.CaliType.Cali0_9 != caliType) ||
                     (profilesDir.MxInfo.IsMx4Ext && QUARORIO.CP.Printer.CaliType.Cali1_10 != caliType) ||
-                    (profilesDir.MxInfo.IsMxCExt && QUARORIO.CP.Printer.CaliType.CaliMxC != caliType))
+                    (profilesDir.MxInfo.IsMxCExt && QUARORIO.CP.Printer.CaliType.ctMXC != caliType))
                 {
                     return QUARORIO.CPTypes.QuarorioResult.QuarorioResultFactory.GetErrorFromException(new System.IO.InvalidDataException());
                 }

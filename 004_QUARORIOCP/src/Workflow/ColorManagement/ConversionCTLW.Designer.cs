@@ -106,7 +106,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
             // 
             resources.ApplyResources(this._profileGray, "_profileGray");
             this._profileGray.BackColor = System.Drawing.Color.Transparent;
-            this._profileGray.ColorDomain = ColorSpace.CMYK;
+            this._profileGray.ColorDomain = ColorSpace.csCMYK;
             this._profileGray.ColourDomainString = "Color Domain";
             this._profileGray.DialogControler = null;
             this._profileGray.EnableICCSimulationProfileHandler = null;
@@ -120,7 +120,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
             // 
             resources.ApplyResources(this._profileLAB, "_profileLAB");
             this._profileLAB.BackColor = System.Drawing.Color.Transparent;
-            this._profileLAB.ColorDomain = ColorSpace.CMYK;
+            this._profileLAB.ColorDomain = ColorSpace.csCMYK;
             this._profileLAB.ColourDomainString = "Color Domain";
             this._profileLAB.DialogControler = null;
             this._profileLAB.EnableICCSimulationProfileHandler = null;
@@ -134,7 +134,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
             // 
             resources.ApplyResources(this._profileRGB, "_profileRGB");
             this._profileRGB.BackColor = System.Drawing.Color.Transparent;
-            this._profileRGB.ColorDomain = ColorSpace.CMYK;
+            this._profileRGB.ColorDomain = ColorSpace.csCMYK;
             this._profileRGB.ColourDomainString = "Color Domain";
             this._profileRGB.DialogControler = null;
             this._profileRGB.EnableICCSimulationProfileHandler = null;
@@ -148,7 +148,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
             // 
             resources.ApplyResources(this._profileCMYK, "_profileCMYK");
             this._profileCMYK.BackColor = System.Drawing.Color.Transparent;
-            this._profileCMYK.ColorDomain = ColorSpace.CMYK;
+            this._profileCMYK.ColorDomain = ColorSpace.csCMYK;
             this._profileCMYK.ColourDomainString = "Color Domain";
             this._profileCMYK.DialogControler = null;
             this._profileCMYK.EnableICCSimulationProfileHandler = null;
@@ -171,7 +171,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
             // 
             resources.ApplyResources(this._profileMultiColour, "_profileMultiColour");
             this._profileMultiColour.BackColor = System.Drawing.Color.Transparent;
-            this._profileMultiColour.ColorDomain = ColorSpace.CMYK;
+            this._profileMultiColour.ColorDomain = ColorSpace.csCMYK;
             this._profileMultiColour.ColourDomainString = "Color Domain";
             this._profileMultiColour.Controls.Add(this._controlExtenderProviderMultiColour);
             this._profileMultiColour.DialogControler = null;

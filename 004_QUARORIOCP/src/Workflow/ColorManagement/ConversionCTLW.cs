@@ -49,11 +49,11 @@ namespace QUARORIO.CP.Workflow.ColorManagement
             _profileMultiColour.ColourDomainString = Localized.Resources.Properties.Resources.MultiColour;
 
             //output status line's types
-            _profileMultiColour.ColorDomain = ColorSpace.Multi;
-            _profileLAB.ColorDomain = ColorSpace.LAB;
-            _profileGray.ColorDomain = ColorSpace.Gray;
-            _profileRGB.ColorDomain = ColorSpace.RGB;
-            _profileCMYK.ColorDomain = ColorSpace.CMYK;
+            _profileMultiColour.ColorDomain = ColorSpace.csMulti;
+            _profileLAB.ColorDomain = ColorSpace.csLAB;
+            _profileGray.ColorDomain = ColorSpace.csGray;
+            _profileRGB.ColorDomain = ColorSpace.csRGB;
+            _profileCMYK.ColorDomain = ColorSpace.csCMYK;
 
             //For enable/disable icc file input and proof cond-label for LW and CT
             _profileCMYK.EnableICCSimulationProfileHandler = EnableICCSimulationProfileHandler;
@@ -369,15 +369,15 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                         // is in use with a device-link type, RGB is not an in-use device link,
                         // Gray, LAB and Multi are each unused or device links, and the CMYK ICC
                         // file itself reports as a device link.
-                        if (colorPreProcessEntity.CMYK.InUse && colorPreProcessEntity.CMYK.TypeOfProfile == ProfileType.DEVICELINK)
+                        if (colorPreProcessEntity.CMYK.InUse && colorPreProcessEntity.CMYK.TypeOfProfile == ProfileType.DeviceLink)
                         {
-                            if (!(colorPreProcessEntity.RGB.InUse && colorPreProcessEntity.RGB.TypeOfProfile == ProfileType.DEVICELINK))
+                            if (!(colorPreProcessEntity.RGB.InUse && colorPreProcessEntity.RGB.TypeOfProfile == ProfileType.DeviceLink))
                             {
-                                if (!colorPreProcessEntity.Gray.InUse || colorPreProcessEntity.Gray.TypeOfProfile == ProfileType.DEVICELINK)
+                                if (!colorPreProcessEntity.Gray.InUse || colorPreProcessEntity.Gray.TypeOfProfile == ProfileType.DeviceLink)
                                 {
-                                    if (!colorPreProcessEntity.LAB.InUse || colorPreProcessEntity.LAB.TypeOfProfile == ProfileType.DEVICELINK)
+                                    if (!colorPreProcessEntity.LAB.InUse || colorPreProcessEntity.LAB.TypeOfProfile == ProfileType.DeviceLink)
                                     {
-                                        if (!colorPreProcessEntity.Multi.InUse || colorPreProcessEntity.Multi.TypeOfProfile == ProfileType.DEVICELINK)
+                                        if (!colorPreProcessEntity.Multi.InUse || colorPreProcessEntity.Multi.TypeOfProfile == ProfileType.DeviceLink)
                                         {
                                             ProfileCOMInfo profileComInfo = WrapperFactorySingleton.Factory.CreateProfileCOMInfo();
 
@@ -405,11 +405,11 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                         {
                             // Otherwise the simulation profile is editable only while at least one
                             // in-use colour space uses a device-link profile.
-                            bool check = ((colorPreProcessEntity.CMYK.InUse && colorPreProcessEntity.CMYK.TypeOfProfile == ProfileType.DEVICELINK) ||
-                                    (colorPreProcessEntity.RGB.InUse && colorPreProcessEntity.RGB.TypeOfProfile == ProfileType.DEVICELINK) ||
-                                    (colorPreProcessEntity.Gray.InUse && colorPreProcessEntity.Gray.TypeOfProfile == ProfileType.DEVICELINK) ||
-                                    (colorPreProcessEntity.LAB.InUse && colorPreProcessEntity.LAB.TypeOfProfile == ProfileType.DEVICELINK) ||
-                                    (colorPreProcessEntity.Multi.InUse && colorPreProcessEntity.Multi.TypeOfProfile == ProfileType.DEVICELINK));
+                            bool check = ((colorPreProcessEntity.CMYK.InUse && colorPreProcessEntity.CMYK.TypeOfProfile == ProfileType.DeviceLink) ||
+                                    (colorPreProcessEntity.RGB.InUse && colorPreProcessEntity.RGB.TypeOfProfile == ProfileType.DeviceLink) ||
+                                    (colorPreProcessEntity.Gray.InUse && colorPreProcessEntity.Gray.TypeOfProfile == ProfileType.DeviceLink) ||
+                                    (colorPreProcessEntity.LAB.InUse && colorPreProcessEntity.LAB.TypeOfProfile == ProfileType.DeviceLink) ||
+                                    (colorPreProcessEntity.Multi.InUse && colorPreProcessEntity.Multi.TypeOfProfile == ProfileType.DeviceLink));
 
                             _labelProofConditionICCSimulationProfile.Enabled = check;
                             _openFileBoxICCSimulationProfile.Enabled = check;

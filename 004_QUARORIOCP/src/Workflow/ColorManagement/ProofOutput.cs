@@ -264,7 +264,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                         // MX and MXN profiles do not use the embedded setting or a rendering
                         // intent, so embedded is forced to false and the intent selection is
                         // cleared.
-                        case ProfileType.MX_Profile:
+                        case ProfileType.MxProfile:
                             var profile = (GetRelatedWorkflow().ColorManagementSettings.ColorProcess.UsedProfile as IMX);
                             comboEmbedded.SelectedValue = false;
                             // Shows the contone profile when set, otherwise the dot proof profile;
@@ -276,7 +276,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                                 fileBoxStandard.fileName = profile.ContoneProfile;
                             comboIntent.SelectedIndex = -1;
                             break;
-                        case ProfileType.ICC_Profile:
+                        case ProfileType.ICCProfile:
                             var iccProfile = (GetRelatedWorkflow().ColorManagementSettings.ColorProcess.UsedProfile as IICC);
                             comboEmbedded.SelectedValue = iccProfile.UseEmbeddedICC;
                             fileBoxStandard.fileName = iccProfile.InputProfile;
@@ -294,7 +294,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                             else
                                 comboIntent.SelectedIndex = 0;
                             break;
-                        case ProfileType.MXN_Profile:
+                        case ProfileType.MxnProfile:
                             var mxnProfile = (GetRelatedWorkflow().ColorManagementSettings.ColorProcess.UsedProfile as IMXN);
                             comboEmbedded.SelectedValue = false;
                             if (string.IsNullOrEmpty(mxnProfile.ContoneProfile))
@@ -602,7 +602,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
 
                 switch (GetRelatedWorkflow().ColorManagementSettings.ColorProcess.TypeOfProfile)
                 {
-                    case ProfileType.MX_Profile:
+                    case ProfileType.MxProfile:
                         labelProfile.Enabled = true;
                         fileBoxStandard.Enabled = true;
                         comboIntent.Enabled = false;
@@ -611,7 +611,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                         labelIntent.Visible = false;
                         comboIntent.Visible = false;
                         break;
-                    case ProfileType.ICC_Profile:
+                    case ProfileType.ICCProfile:
                         labelProfile.Enabled = true;
                         fileBoxStandard.Enabled = true;
                         comboIntent.Enabled = true;
@@ -621,7 +621,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                         break;
                     // MXN does not set comboIntent.Enabled; the intent combo is hidden for it in
                     // any case.
-                    case ProfileType.MXN_Profile:
+                    case ProfileType.MxnProfile:
                         labelProfile.Enabled = true;
                         fileBoxStandard.Enabled = true;
                         comboProofType.Enabled = true;
@@ -785,14 +785,14 @@ namespace QUARORIO.CP.Workflow.ColorManagement
             bool useEmbeddedICC = false;
             if ((bool) comboEmbedded.SelectedValue)
             {
-                GetRelatedWorkflow().ColorManagementSettings.ColorProcess.TypeOfProfile = ProfileType.ICC_Profile;
+                GetRelatedWorkflow().ColorManagementSettings.ColorProcess.TypeOfProfile = ProfileType.ICCProfile;
 
                 useEmbeddedICC = true;
             }
             else useEmbeddedICC = false;
 
             // First throws when the process has no ICC profile entry.
-            var profile = GetRelatedWorkflow().ColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICC_Profile) as IICC;
+            var profile = GetRelatedWorkflow().ColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
             profile.UseEmbeddedICC = useEmbeddedICC;
         }
 
@@ -818,7 +818,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                 {
                     if (info.OutParams.IccInfo.IsMxn)
                     {
-                        process.TypeOfProfile = ProfileType.MXN_Profile;
+                        process.TypeOfProfile = ProfileType.MxnProfile;
                         var mxnProfile = process.UsedProfile as IMXN;
                         // Both MXN paths are set inside one bundler transaction so they are
                         // applied together; only one of them holds the file.
@@ -840,14 +840,14 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                     }
                     else
                     {
-                        process.TypeOfProfile = ProfileType.ICC_Profile;
+                        process.TypeOfProfile = ProfileType.ICCProfile;
                         var iccProfile = process.UsedProfile as IICC;
                         iccProfile.InputProfile = fileBoxStandard.fileName;
                     }
                 }
                 else if (info.OutParams.MxInfo != null)
                 {
-                    process.TypeOfProfile = ProfileType.MX_Profile;
+                    process.TypeOfProfile = ProfileType.MxProfile;
                     var profile = process.UsedProfile as IMX;
                     // Same as for MXN: one transaction, and the extension flag picks the dot proof
                     // slot over the contone slot.
@@ -867,14 +867,14 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                 }
                 else
                 {
-                    process.TypeOfProfile = ProfileType.MX_Profile;
+                    process.TypeOfProfile = ProfileType.MxProfile;
                     var profile = process.UsedProfile as IMX;
                     profile.ContoneProfile = fileBoxStandard.fileName;
                 }
             }
             else
             {
-                process.TypeOfProfile = ProfileType.MX_Profile;
+                process.TypeOfProfile = ProfileType.MxProfile;
                 var profile = process.UsedProfile as IMX;
                 profile.ContoneProfile = fileBoxStandard.fileName;
             }
@@ -889,7 +889,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
             {
                 // A missing ICC profile or an unset intent selection raises an exception that is
                 // logged rather than shown.
-                var iccProfile = GetRelatedWorkflow().ColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICC_Profile) as IICC;
+                var iccProfile = GetRelatedWorkflow().ColorManagementSettings.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
                 iccProfile.RenderingIntent = (ICCRenderingIntent)comboIntent.SelectedValue;
             }
             catch (Exception exc)
@@ -983,9 +983,9 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                     if (!workflow.WFPrinterSettings.ContainsKey(printer.PrinterID)) continue;
                     if (!workflow.WFPrinterSettings[printer.PrinterID].InUse) continue;
                     var curpro = workflow.WFPrinterSettings[printer.PrinterID].RelatedColorProcess;
-                    if (curpro.TypeOfProfile == ProfileType.MX_Profile)
+                    if (curpro.TypeOfProfile == ProfileType.MxProfile)
                     {
-                        var pr = curpro.Profiles.First(item => item.ProfileType == ProfileType.MX_Profile) as IMX;
+                        var pr = curpro.Profiles.First(item => item.ProfileType == ProfileType.MxProfile) as IMX;
                         if(string.IsNullOrEmpty(pr.DotProofProfile))
                             isProofType[2] = false;
                         else
@@ -995,9 +995,9 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                         else
                             isProofType[1] &= _dialogControler.CPSystem.ProductInfo.IsLicenseAvailable(Licenses.CustomMX_Profiles);
                     }
-                    else if (curpro.TypeOfProfile == ProfileType.MXN_Profile)
+                    else if (curpro.TypeOfProfile == ProfileType.MxnProfile)
                     {
-                        var pr = curpro.Profiles.First(item => item.ProfileType == ProfileType.MXN_Profile) as IMXN;
+                        var pr = curpro.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
 
                         if (string.IsNullOrEmpty(pr.DotProofProfile))
                         {
@@ -1042,7 +1042,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                 var type = colorProcess.ColorProcess.TypeOfProfile;
                 switch (type)
                 {
-                    case ProfileType.MX_Profile:
+                    case ProfileType.MxProfile:
                         var cpCustom = (colorProcess.ColorProcess.UsedProfile as IMX);
                         if (string.IsNullOrEmpty(cpCustom.DotProofProfile))
                             isProofType[2] = false;
@@ -1054,11 +1054,11 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                             isProofType[1] &= _dialogControler.CPSystem.ProductInfo.IsLicenseAvailable(Licenses.CustomMX_Profiles);
                         break;
                     // A custom ICC profile supports contone only.
-                    case ProfileType.ICC_Profile:
+                    case ProfileType.ICCProfile:
                         isProofType[2] = false;
                         isProofType[1] = false;
                         break;
-                    case ProfileType.MXN_Profile:
+                    case ProfileType.MxnProfile:
                         var cpMxn = (colorProcess.ColorProcess.UsedProfile as IMXN);
                         if (string.IsNullOrEmpty(cpMxn.DotProofProfile))
                             isProofType[2] = false;

@@ -1015,7 +1015,7 @@ namespace QUARORIO.CPInterop
                 case PrintStatus.WaitingForPrint :
                 case PrintStatus.ReadyForStartRip :
                 case PrintStatus.WaitingForConfirmation :
-                case PrintStatus.Ripping :
+                case PrintStatus.InRip :
                 case PrintStatus.Printing :
                 case PrintStatus.PreparingForOutput : 
                 case PrintStatus.WaitingForExport : 
@@ -1062,7 +1062,7 @@ namespace QUARORIO.CPInterop
                 case PrintStatus.WaitingForPrint:
                 case PrintStatus.ReadyForStartRip:
                 case PrintStatus.WaitingForConfirmation:
-                case PrintStatus.Ripping:
+                case PrintStatus.InRip:
                 case PrintStatus.Printing:
                 case PrintStatus.Printed:
                 case PrintStatus.PreparingForOutput:

@@ -214,6 +214,7 @@ namespace QUARORIO.Shared.Measurement
             CorrespondingVisualData,
             ICC_InputLab,
             CpLuvU,
+            HunterLab,
             CMYK = Cmyk
         }
 
@@ -298,7 +299,10 @@ namespace QUARORIO.Shared.Measurement
             [QUARORIO.Tools.Attributes.QUARORIOLabel("F11", ResourceType = typeof(QUARORIO.Shared.Measurement.Properties.Resources), SearchValue = "IlluminationF11")]
             F11,
             [QUARORIO.Tools.Attributes.QUARORIOLabel("F12", ResourceType = typeof(QUARORIO.Shared.Measurement.Properties.Resources), SearchValue = "IlluminationF12")]
-            F12
+            F12,
+            P2,
+            P3,
+            P5
         }
 
         /// <summary>
@@ -351,6 +355,8 @@ namespace QUARORIO.Shared.Measurement
             Ax,
             [QUARORIO.Tools.Attributes.QUARORIOLabel("Status Mx", ResourceType = typeof(QUARORIO.Shared.Measurement.Properties.Resources), SearchValue = "DensityStdStatusMx")]
             Mx,
+            /// <summary>Status E under the name the device code uses; the same standard as E.</summary>
+            Iso841Status_E = E,
         }
 
         public enum SpectroDeviceError

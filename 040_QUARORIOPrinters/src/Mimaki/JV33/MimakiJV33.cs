@@ -175,7 +175,7 @@ namespace QUARORIO.Printers.Mimaki.JV33
 
                     // The raw integer is cast to MiStatusEnum, and the conversion fills in both
                     // the state and a derived error.
-                    PrinterStatus.ConvertStatus((MiStatusEnum)status, ref statusEnum, ref error);
+                    QUARORIO.PrnShared.Printer.PrinterStatus.ConvertStatus((QUARORIO.PrnShared.Mimaki.JV33.CpAction.MiStatusEnum)status, ref statusEnum, ref error);
 
                     _printStatus = statusEnum;
                     // An error reported by the response itself takes priority over the error

@@ -643,9 +643,9 @@ namespace QUARORIO.Printers.Mimaki.UJF706
                     return mode;
                 }
 
-                if (MiHwCalisetSettings.MiColorMode.ForceUV && mode == MiUvMode.NONE)
+                if (MiHwCalisetSettings.MiColorMode.ForceUV && mode == MiUvMode.None)
                 {
-                    return MiUvMode.DEFAULT_PRINTER_SETTING;
+                    return MiUvMode.Default;
                 }
 
                 return mode;
@@ -790,7 +790,7 @@ namespace QUARORIO.Printers.Mimaki.UJF706
             /// </summary>
             public bool IsCuringReadOnly(object target, PropertyInfo property)
             {
-                return UvCuringMode != MiUvMode.USER_DEFINED;
+                return UvCuringMode != MiUvMode.Custom;
             }
 
             public QUARORIOPropertyItemCollection GetCuringIntensityValues(object target, PropertyInfo property)
@@ -812,12 +812,12 @@ namespace QUARORIO.Printers.Mimaki.UJF706
                 // GetValidUvMode.
                 if (cm != null && !cm.ForceUV)
                 { 
-                    ret.Add(QUARORIO.Localized.Resources.Properties.Resources.None, MiUvMode.NONE);
+                    ret.Add(QUARORIO.Localized.Resources.Properties.Resources.None, MiUvMode.None);
                 }
 
-                ret.Add(QUARORIO.Localized.Resources.Properties.Resources.UserDefined, MiUvMode.USER_DEFINED);
+                ret.Add(QUARORIO.Localized.Resources.Properties.Resources.UserDefined, MiUvMode.Custom);
 
-                ret.Add(QUARORIO.Localized.Resources.Properties.Resources.PrinterDefaultSettings, MiUvMode.DEFAULT_PRINTER_SETTING);
+                ret.Add(QUARORIO.Localized.Resources.Properties.Resources.PrinterDefaultSettings, MiUvMode.Default);
 
                 return ret;
             }

@@ -364,7 +364,7 @@ namespace QUARORIO.Printers.Mutoh.UVMP
 
                     PrinterStatusEnum printStatus = default(PrinterStatusEnum);
                     PrinterErrorStatus printError = PrinterErrorStatus.NoError;
-                    PrinterStatus.ConvertStatus<MutohStatusEnum>((MutohStatusEnum)status, ref printStatus, ref printError);
+                    QUARORIO.PrnShared.Printer.PrinterStatus.ConvertStatus<MutohStatusEnum>((MutohStatusEnum)status, ref printStatus, ref printError);
 
                     // Errors are only raised or cleared when the error changes. The old one is
                     // cleared before the new one is set, so at most one printer-state error is
@@ -1000,7 +1000,7 @@ namespace QUARORIO.Printers.Mutoh.UVMP
             {
                 // Any direction other than OFF, compared case-insensitively, counts as
                 // bidirectional.
-                if (!BiDirectionActive.Equals(BiDirection.Off.ToString(), StringComparison.InvariantCultureIgnoreCase))
+                if (!BiDirectionActive.Equals(BiDirection.OFF.ToString(), StringComparison.InvariantCultureIgnoreCase))
                 {
                     return Resources.Bidir;
                 }
@@ -1138,7 +1138,7 @@ namespace QUARORIO.Printers.Mutoh.UVMP
                     resObj.Res = Math.Min(this.GetHorizontalResolution(ResolutionId), this.GetVerticalResolution(ResolutionId));
 
                     MutohHwCalisetSettings.ProcessResolution = new QUARORIO.PrnShared.Api.CpAction.Resolution();
-                    MutohHwCalisetSettings.ProcessResolution.unit = QUARORIO.PrnShared.Api.CpAction.Resolution.Units.DPI;
+                    MutohHwCalisetSettings.ProcessResolution.unit = QUARORIO.PrnShared.Api.CpAction.Resolution.Units.dpi;
                     MutohHwCalisetSettings.ProcessResolution.Horizontal = MutohHwCalisetSettings.ProcessResolution.Vertical = resObj.Res;
                 }
             }
@@ -1676,7 +1676,7 @@ namespace QUARORIO.Printers.Mutoh.UVMP
             {
                 return new QUARORIOPropertyItemCollection
                 {
-                    new QUARORIOPropertyItem(Resources.PrinterDefaultSettings, MutohDryingFeedEnum.PrinterDefault),
+                    new QUARORIOPropertyItem(Resources.PrinterDefaultSettings, MutohDryingFeedEnum.Default),
                     new QUARORIOPropertyItem(Resources.Main_On, MutohDryingFeedEnum.On),
                     new QUARORIOPropertyItem(Resources.Main_Off, MutohDryingFeedEnum.Off)
                 };

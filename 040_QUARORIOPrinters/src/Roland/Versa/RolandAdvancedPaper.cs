@@ -430,7 +430,7 @@ namespace QUARORIO.Printers.Roland.Versa
             QUARORIOPropertyItemCollection result = new QUARORIOPropertyItemCollection();
             result.Add(Resources.High, RolandHeadHeight.High);
             result.Add(Resources.Low, RolandHeadHeight.Low);
-            result.Add(Resources.PrinterDefaultSettings, RolandHeadHeight.PrinterDefault);
+            result.Add(Resources.PrinterDefaultSettings, RolandHeadHeight.Nosense);
             return result;
         }
 

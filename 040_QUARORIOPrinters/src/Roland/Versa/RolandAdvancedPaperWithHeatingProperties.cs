@@ -77,13 +77,13 @@ namespace QUARORIO.Printers.Roland.Versa
             get
             {
                 // Stored in XML as the enum name under PrintHeaterActive. Text that does not parse
-                // becomes UseDefault.
+                // becomes Default.
                 return _printHeaterMode.ToString();
             }
             set
             {
                 RlHeaterMode rlHeaterMode;
-                _printHeaterMode = Enum.TryParse(value, out rlHeaterMode) ? rlHeaterMode : RlHeaterMode.UseDefault;
+                _printHeaterMode = Enum.TryParse(value, out rlHeaterMode) ? rlHeaterMode : RlHeaterMode.Default;
             }
         }
 
@@ -166,13 +166,13 @@ namespace QUARORIO.Printers.Roland.Versa
             get
             {
                 // Stored as the enum name under DryerActive. Text that does not parse becomes
-                // UseDefault.
+                // Default.
                 return _dryerMode.ToString();
             }
             set
             {
                 RlHeaterMode rlHeaterMode;
-                _dryerMode = Enum.TryParse(value, out rlHeaterMode) ? rlHeaterMode : RlHeaterMode.UseDefault;
+                _dryerMode = Enum.TryParse(value, out rlHeaterMode) ? rlHeaterMode : RlHeaterMode.Default;
             }
         }
 
@@ -251,7 +251,7 @@ namespace QUARORIO.Printers.Roland.Versa
         public QUARORIOPropertyItemCollection GetHeaterMode(object target, PropertyInfo property)
         {
             QUARORIOPropertyItemCollection hashtable = new QUARORIOPropertyItemCollection();
-            hashtable.Add(new QUARORIOPropertyItem(Resources.PrinterDefaultSettings, RlHeaterMode.UseDefault.ToString()));
+            hashtable.Add(new QUARORIOPropertyItem(Resources.PrinterDefaultSettings, RlHeaterMode.Default.ToString()));
             hashtable.Add(new QUARORIOPropertyItem(Resources.Custom, RlHeaterMode.Custom.ToString()));
             hashtable.Add(new QUARORIOPropertyItem(Resources.Main_Off, RlHeaterMode.Off.ToString()));
 

@@ -137,7 +137,7 @@ namespace QUARORIO.Printers.Roland.Versa
                 // The XML is read as an interface-serialized fragment and then copied into a new
                 // Roland object, so the result does not share state with CurrentSettings.
                 InterfaceSerializerFromPrnShared<IcpCuttingSettings> logObj = Helper.XmlFragment2Object<InterfaceSerializerOfIcpCuttingSettings>(settingsXml);
-                ICuttingSettings cutSettings = logObj.Node;
+                ICuttingSettings cutSettings = (ICuttingSettings)logObj.Node;
                 rlSettings.CopyFrom(cutSettings);
                 return rlSettings;
             }

@@ -14,7 +14,6 @@ using QUARORIO.Printers.Adapter;
 using QUARORIO.PrnShared.Roland.CpAction;
 using static QUARORIO.CP.Printer.PrinterFactoryUtil;
 using QUARORIO.Localized.Resources.Properties;
-using QUARORIO.PrnShared.Roland.Versa;
 using QUARORIO.PrnShared.Roland.VersaCamm;
 using static QUARORIO.CP.Printer.PrinterBase;
 using QUARORIO.CPTypes.Printer;
@@ -196,7 +195,7 @@ namespace QUARORIO.Printers.Roland.Versa
                     PrinterStatusEnum printStatus = PrinterStatusEnum.Unknown;
                     PrinterErrorStatus errorStatus = PrinterErrorStatus.NoError;
 
-                    PrinterStatus.ConvertStatus<RlStatusEnum>((RlStatusEnum)status, out printStatus, out errorStatus);
+                    QUARORIO.PrnShared.Printer.PrinterStatus.ConvertStatus<RlStatusEnum>((RlStatusEnum)status, ref printStatus, ref errorStatus);
 
                     // Error notifications are raised only on a transition. The previous error is
                     // cleared before the new one is set, so at most one printer error from this
@@ -587,7 +586,7 @@ namespace QUARORIO.Printers.Roland.Versa
             {
                 // Anything other than unidirectional, including unexpected values, is labelled
                 // bidirectional.
-                if (!BiDirectionActive.Equals(QUARORIO.PrnShared.Printer.BiDirection.UniDir.ToString(), StringComparison.InvariantCultureIgnoreCase))
+                if (!BiDirectionActive.Equals(QUARORIO.PrnShared.Printer.BiDirection.OFF.ToString(), StringComparison.InvariantCultureIgnoreCase))
                 {
                     return Resources.Bidir;
                 }

@@ -56,7 +56,7 @@ namespace QUARORIO.Printers.Roland.Versa
                 {
                     IInstalledPrinter printer = _adapter.InstalledPrinter;
 
-                    ICapMaintenanceCollection maintenanceCap = printer.GetMaintenanceCapabilities();
+                    ICapMaintenance maintenanceCap = printer.GetMaintenanceCapabilities();
 
                     // The first maintenance capability offered by the printer is taken as head
                     // cleaning; an empty list throws and is caught below.

@@ -23,6 +23,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
+using RlDryingFeedEnum = QUARORIO.PrnShared.Roland.VersaCamm.RlDryingFeedEnum;
 
 namespace QUARORIO.Printers.Roland.VersaCamm
 {
@@ -429,8 +430,8 @@ namespace QUARORIO.Printers.Roland.VersaCamm
             public QUARORIOPropertyItemCollection GetDyingFeedValues(object target, PropertyInfo property)
             {
                 QUARORIOPropertyItemCollection dryingFeedCollection = new QUARORIOPropertyItemCollection();
-                // UseDefault leaves the drying feed to the printer's own setting.
-                dryingFeedCollection.Add(new QUARORIOPropertyItem(Resources.PrinterDefaultSettings, RlDryingFeedEnum.UseDefault));
+                // Default leaves the drying feed to the printer's own setting.
+                dryingFeedCollection.Add(new QUARORIOPropertyItem(Resources.PrinterDefaultSettings, RlDryingFeedEnum.Default));
                 dryingFeedCollection.Add(new QUARORIOPropertyItem(Resources.Main_On, RlDryingFeedEnum.On));
                 dryingFeedCollection.Add(new QUARORIOPropertyItem(Resources.Main_Off, RlDryingFeedEnum.Off));
                 return dryingFeedCollection;

@@ -249,7 +249,7 @@ namespace QUARORIO.Printers.Roland.VersaCamm
         {
             var result = new QUARORIOPropertyItemCollection
             {
-                {Resources.PrinterDefaultSettings, RlHeaterMode.PrinterDefault.ToString()},
+                {Resources.PrinterDefaultSettings, RlHeaterMode.Default.ToString()},
                 {Resources.Custom, RlHeaterMode.Custom.ToString()},
                 {Resources.Main_Off, RlHeaterMode.Off.ToString()}
             };

@@ -285,7 +285,7 @@ namespace QUARORIO.Printers.Roland.VersaUV
                         this.GetHorizontalResolution(this.ResolutionId), this.GetVerticalResolution(this.ResolutionId));
 
                     RlHwCalisetSettings.ProcessResolution = new PrnShared.Api.CpAction.Resolution();
-                    RlHwCalisetSettings.ProcessResolution.unit = PrnShared.Api.CpAction.Resolution.Units.DpI;
+                    RlHwCalisetSettings.ProcessResolution.unit = PrnShared.Api.CpAction.Resolution.Units.dpi;
                     RlHwCalisetSettings.ProcessResolution.Horizontal = RlHwCalisetSettings.ProcessResolution.Vertical = resObj.Res;
                 }
             }

@@ -17,12 +17,12 @@ namespace QUARORIO.Printers.Roland.VersaUV
         public RolandLEJAdvancedPaper(Guid paperType, IcpAdvancedPaperUiFrontend orig) : base(paperType, orig) { }
 
         /// <summary>
-        /// Hides the base head height: this paper always reports Unknown and ignores assignments,
+        /// Hides the base head height: this paper always reports Nosense (unknown) and ignores assignments,
         /// though access through the base type still reaches the base property.
         /// </summary>
         public new RolandHeadHeight PrintHeadHeight
         {
-            get { return RolandHeadHeight.Unknown; }
+            get { return RolandHeadHeight.Nosense; }
             set { }
         }
 

@@ -46,7 +46,7 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
             int srcIndex = 0;
             // Taken from the channels before they are replaced, so the grey check reflects the old
             // list.
-            bool isImageAGrayImage = ColorspaceFromChannels.GetColorSpace(image.Channels) == ColorSpace.Gray;
+            bool isImageAGrayImage = ColorspaceFromChannels.GetColorSpace(image.Channels) == ColorSpace.csGray;
             foreach (IFileInfo fileInfo in image.SourceImageDescription.FileInfoList)
             {
                 if (!string.IsNullOrEmpty(fileInfo.Name))

@@ -48,14 +48,14 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
             // prefixes and stops.
             switch (image.ColorProcess.TypeOfProfile)
             {
-                case ProfileType.ICC:
+                case ProfileType.ICCProfile:
                     var icc = image.ColorProcess.UsedProfile as IICC;
                     iccProfileFileName = icc.InputProfile;
                     break;
 
                 // For MXN the dot proof profile wins only for an actual proof; otherwise contone
                 // is used, falling back to dot proof when contone is empty.
-                case ProfileType.MXN:
+                case ProfileType.MxnProfile:
                     var mxn = image.ColorProcess.UsedProfile as IMXN;
 
                     // preference is dot proof if proof
@@ -131,7 +131,7 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
                     break;
 
                     // Monitor or device proofing with ICC profile
-                case ProfileType.ICC:
+                case ProfileType.ICCProfile:
                     var icc = image.ColorProcess.UsedProfile as IICC;
                     // An ICC profile with no input profile falls through to break and leaves the
                     // channels untouched, prefixes included.
@@ -149,7 +149,7 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
                     break;
 
                     // Device proofing with ICM-Set
-                case ProfileType.MXN:
+                case ProfileType.MxnProfile:
                     var mxn = image.ColorProcess.UsedProfile as IMXN;
                     // MXN uses the dot proof profile for an actual proof or when contone is empty;
                     // the dot proof name may itself be empty, which only strips the prefixes.
@@ -197,7 +197,7 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
             {
                 switch (image.ColorProcess.TypeOfProfile)
                 {
-                    case ProfileType.ICC:
+                    case ProfileType.ICCProfile:
                         var icc = image.ColorProcess.UsedProfile as IICC;
                         icc.OutputProfile = printerICC;
                         if (!string.IsNullOrEmpty(icc.InputProfile))
@@ -206,7 +206,7 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
                         }
                         break;
 
-                    case ProfileType.MXN:
+                    case ProfileType.MxnProfile:
                         var mxn = image.ColorProcess.UsedProfile as IMXN;
                         mxn.OutputProfile = printerICC;
 
@@ -263,7 +263,7 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
             // Only a multichannel ICC or an MXN profile leads to remapping; anything else just
             // leaves the cleared names.
             if ((profileContext.OutParams.TypeOfProfile == ProfileType.Standard ||
-                profileContext.OutParams.IccInfo == null || profileContext.OutParams.IccInfo.CS != ColorSpace.CS_MultiChannel) &&
+                profileContext.OutParams.IccInfo == null || profileContext.OutParams.IccInfo.CS != ColorSpace.csMulti) &&
                 !profileContext.OutParams.IccInfo.IsMxn)
             {
                 return;

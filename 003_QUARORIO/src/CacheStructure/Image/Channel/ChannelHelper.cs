@@ -257,7 +257,7 @@ namespace QUARORIO.CacheStructure.Image.Channel
 			{
 				ColorSpace imageColorSpaceValue = ColorspaceFromChannels.GetColorSpace(imageElem.Channels);
 				string[] colorSpaceNames = System.Enum.GetNames(typeof(ColorSpace));
-				if (colorSpaceNames != null && imageColorSpaceValue != ColorSpace.Unkown)
+				if (colorSpaceNames != null && imageColorSpaceValue != ColorSpace.csUnknown)
 				{
 					imageColorSpace = QUARORIOPropertyItemCollection.GetLabelForEnum(typeof(ColorSpace), colorSpaceNames[(int)imageColorSpaceValue]);
 				}

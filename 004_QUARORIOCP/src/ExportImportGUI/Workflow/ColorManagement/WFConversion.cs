@@ -103,12 +103,12 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
                 // When a space is switched on in one workflow and off in the other, all four of
                 // its controls are highlighted. Its embedded flag, profile and intent are then not
                 // compared one by one.
-                _rightConversion.HighlightUseCheckbox(ColorSpace.CMYK,
+                _rightConversion.HighlightUseCheckbox(ColorSpace.csCMYK,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.CMYK,
+                _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.csCMYK,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightIccProfile(ColorSpace.CMYK, QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightRenderingIntentCombo(ColorSpace.CMYK,
+                _rightConversion.HighlightIccProfile(ColorSpace.csCMYK, QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
+                _rightConversion.HighlightRenderingIntentCombo(ColorSpace.csCMYK,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
             }
             else if (contentiWfDBPreprocessSet.CMYK.InUse && contentiWfPreprocessSet.CMYK.InUse)
@@ -116,7 +116,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
                 // The detail settings are compared only when the space is in use on both sides. If
                 // both are unused, nothing is highlighted even when their stored details differ.
                 if (contentiWfDBPreprocessSet.CMYK.UseEmbedded != contentiWfPreprocessSet.CMYK.UseEmbedded)
-                    _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.CMYK,
+                    _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.csCMYK,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
 
                 // Input profiles are compared with QuarorioFileHashTool.AreEqual rather than with
@@ -124,134 +124,134 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
                 if (
                     !QuarorioFileHashTool.AreEqual(contentiWfDBPreprocessSet.CMYK.InputProfileICC,
                         contentiWfPreprocessSet.CMYK.InputProfileICC))
-                    _rightConversion.HighlightIccProfile(ColorSpace.CMYK,
+                    _rightConversion.HighlightIccProfile(ColorSpace.csCMYK,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
 
                 // Rendering intents are compared with !=. The same three checks repeat below for
                 // Gray, RGB, LAB and Multi.
                 if (contentiWfDBPreprocessSet.CMYK.RenderingIntent !=
                     contentiWfPreprocessSet.CMYK.RenderingIntent)
-                    _rightConversion.HighlightRenderingIntentCombo(ColorSpace.CMYK,
+                    _rightConversion.HighlightRenderingIntentCombo(ColorSpace.csCMYK,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
             }
 
             /************************ Gray Color Space ************************/
             if (contentiWfDBPreprocessSet.Gray.InUse != contentiWfPreprocessSet.Gray.InUse)
             {
-                _rightConversion.HighlightUseCheckbox(ColorSpace.GRAY,
+                _rightConversion.HighlightUseCheckbox(ColorSpace.csGray,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.GRAY,
+                _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.csGray,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightIccProfile(ColorSpace.GRAY,
+                _rightConversion.HighlightIccProfile(ColorSpace.csGray,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightRenderingIntentCombo(ColorSpace.GRAY,
+                _rightConversion.HighlightRenderingIntentCombo(ColorSpace.csGray,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
             }
             else if (contentiWfDBPreprocessSet.Gray.InUse && contentiWfPreprocessSet.Gray.InUse)
             {
                 if (contentiWfDBPreprocessSet.Gray.UseEmbedded != contentiWfPreprocessSet.Gray.UseEmbedded)
-                    _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.GRAY,
+                    _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.csGray,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
 
                 if (
                     !QuarorioFileHashTool.AreEqual(contentiWfDBPreprocessSet.Gray.InputProfileICC,
                         contentiWfPreprocessSet.Gray.InputProfileICC))
-                    _rightConversion.HighlightIccProfile(ColorSpace.GRAY,
+                    _rightConversion.HighlightIccProfile(ColorSpace.csGray,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
 
                 if (contentiWfDBPreprocessSet.Gray.RenderingIntent !=
                     contentiWfPreprocessSet.Gray.RenderingIntent)
-                    _rightConversion.HighlightRenderingIntentCombo(ColorSpace.GRAY,
+                    _rightConversion.HighlightRenderingIntentCombo(ColorSpace.csGray,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
             }
 
             /************************ RGB Color Space ************************/
             if (contentiWfDBPreprocessSet.RGB.InUse != contentiWfPreprocessSet.RGB.InUse)
             {
-                _rightConversion.HighlightUseCheckbox(ColorSpace.RGB,
+                _rightConversion.HighlightUseCheckbox(ColorSpace.csRGB,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.RGB,
+                _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.csRGB,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightIccProfile(ColorSpace.RGB,
+                _rightConversion.HighlightIccProfile(ColorSpace.csRGB,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightRenderingIntentCombo(ColorSpace.RGB,
+                _rightConversion.HighlightRenderingIntentCombo(ColorSpace.csRGB,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
             }
             else if (contentiWfDBPreprocessSet.RGB.InUse && contentiWfPreprocessSet.RGB.InUse)
             {
                 if (contentiWfDBPreprocessSet.RGB.UseEmbedded != contentiWfPreprocessSet.RGB.UseEmbedded)
-                    _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.RGB,
+                    _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.csRGB,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
 
                 if (
                     !QuarorioFileHashTool.AreEqual(contentiWfDBPreprocessSet.RGB.InputProfileICC,
                         contentiWfPreprocessSet.RGB.InputProfileICC))
-                    _rightConversion.HighlightIccProfile(ColorSpace.RGB,
+                    _rightConversion.HighlightIccProfile(ColorSpace.csRGB,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
 
                 if (contentiWfDBPreprocessSet.RGB.RenderingIntent !=
                     contentiWfPreprocessSet.RGB.RenderingIntent)
-                    _rightConversion.HighlightRenderingIntentCombo(ColorSpace.RGB,
+                    _rightConversion.HighlightRenderingIntentCombo(ColorSpace.csRGB,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
             }
 
             /************************ LAB Color Space ************************/
             if (contentiWfDBPreprocessSet.LAB.InUse != contentiWfPreprocessSet.LAB.InUse)
             {
-                _rightConversion.HighlightUseCheckbox(ColorSpace.LAB,
+                _rightConversion.HighlightUseCheckbox(ColorSpace.csLAB,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.LAB,
+                _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.csLAB,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightIccProfile(ColorSpace.LAB,
+                _rightConversion.HighlightIccProfile(ColorSpace.csLAB,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightRenderingIntentCombo(ColorSpace.LAB,
+                _rightConversion.HighlightRenderingIntentCombo(ColorSpace.csLAB,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
             }
             else if (contentiWfDBPreprocessSet.LAB.InUse && contentiWfPreprocessSet.LAB.InUse)
             {
                 if (contentiWfDBPreprocessSet.LAB.UseEmbedded != contentiWfPreprocessSet.LAB.UseEmbedded)
-                    _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.LAB,
+                    _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.csLAB,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
 
                 if (
                     !QuarorioFileHashTool.AreEqual(contentiWfDBPreprocessSet.LAB.InputProfileICC,
                         contentiWfPreprocessSet.LAB.InputProfileICC))
-                    _rightConversion.HighlightIccProfile(ColorSpace.LAB,
+                    _rightConversion.HighlightIccProfile(ColorSpace.csLAB,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
 
                 if (contentiWfDBPreprocessSet.LAB.RenderingIntent !=
                     contentiWfPreprocessSet.LAB.RenderingIntent)
-                    _rightConversion.HighlightRenderingIntentCombo(ColorSpace.LAB,
+                    _rightConversion.HighlightRenderingIntentCombo(ColorSpace.csLAB,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
             }
 
             /************************ Multichannel Color Space ************************/
             if (contentiWfDBPreprocessSet.Multi.InUse != contentiWfPreprocessSet.Multi.InUse)
             {
-                _rightConversion.HighlightUseCheckbox(ColorSpace.MULTI,
+                _rightConversion.HighlightUseCheckbox(ColorSpace.csMulti,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.MULTI,
+                _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.csMulti,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightIccProfile(ColorSpace.MULTI,
+                _rightConversion.HighlightIccProfile(ColorSpace.csMulti,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
-                _rightConversion.HighlightRenderingIntentCombo(ColorSpace.MULTI,
+                _rightConversion.HighlightRenderingIntentCombo(ColorSpace.csMulti,
                     QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
             }
             else if (contentiWfDBPreprocessSet.Multi.InUse && contentiWfPreprocessSet.Multi.InUse)
             {
                 if (contentiWfDBPreprocessSet.Multi.UseEmbedded != contentiWfPreprocessSet.Multi.UseEmbedded)
-                    _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.MULTI,
+                    _rightConversion.HighlightEmbeddedCheckbox(ColorSpace.csMulti,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
 
                 if (
                     !QuarorioFileHashTool.AreEqual(contentiWfDBPreprocessSet.Multi.InputProfileICC,
                         contentiWfPreprocessSet.Multi.InputProfileICC))
-                    _rightConversion.HighlightIccProfile(ColorSpace.MULTI,
+                    _rightConversion.HighlightIccProfile(ColorSpace.csMulti,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
 
                 if (contentiWfDBPreprocessSet.Multi.RenderingIntent !=
                     contentiWfPreprocessSet.Multi.RenderingIntent)
-                    _rightConversion.HighlightRenderingIntentCombo(ColorSpace.MULTI,
+                    _rightConversion.HighlightRenderingIntentCombo(ColorSpace.csMulti,
                         QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
             }
 

@@ -85,19 +85,19 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
         {
             switch (colorSpace)
             {
-                case ColorSpace.CMYK:
+                case ColorSpace.csCMYK:
                     _profileCMYK.HighlightColorDomainCheckbox(color);
                     break;
-                case ColorSpace.LAB:
+                case ColorSpace.csLAB:
                     _profileLAB.HighlightColorDomainCheckbox(color);
                     break;
-                case ColorSpace.RGB:
+                case ColorSpace.csRGB:
                     _profileRGB.HighlightColorDomainCheckbox(color);
                     break;
-                case ColorSpace.Gray:
+                case ColorSpace.csGray:
                     _profileGray.HighlightColorDomainCheckbox(color);
                     break;
-                case ColorSpace.MultiColour:
+                case ColorSpace.csMulti:
                     _profileMultiColour.HighlightColorDomainCheckbox(color);
                     break;
             }
@@ -107,19 +107,19 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
         {
             switch (colorSpace)
             {
-                case ColorSpace.CMYK:
+                case ColorSpace.csCMYK:
                     _profileCMYK.HighlightEmbeddedCheckbox(color);
                     break;
-                case ColorSpace.LAB:
+                case ColorSpace.csLAB:
                     _profileLAB.HighlightEmbeddedCheckbox(color);
                     break;
-                case ColorSpace.RGB:
+                case ColorSpace.csRGB:
                     _profileRGB.HighlightEmbeddedCheckbox(color);
                     break;
-                case ColorSpace.Gray:
+                case ColorSpace.csGray:
                     _profileGray.HighlightEmbeddedCheckbox(color);
                     break;
-                case ColorSpace.MultiColour:
+                case ColorSpace.csMulti:
                     _profileMultiColour.HighlightEmbeddedCheckbox(color);
                     break;
             }
@@ -129,19 +129,19 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
         {
             switch (colorSpace)
             {
-                case ColorSpace.CMYK:
+                case ColorSpace.csCMYK:
                     _profileCMYK.HighlightIccProfile(color);
                     break;
-                case ColorSpace.LAB:
+                case ColorSpace.csLAB:
                     _profileLAB.HighlightIccProfile(color);
                     break;
-                case ColorSpace.RGB:
+                case ColorSpace.csRGB:
                     _profileRGB.HighlightIccProfile(color);
                     break;
-                case ColorSpace.Gray:
+                case ColorSpace.csGray:
                     _profileGray.HighlightIccProfile(color);
                     break;
-                case ColorSpace.MultiColour:
+                case ColorSpace.csMulti:
                     _profileMultiColour.HighlightIccProfile(color);
                     break;
             }
@@ -151,19 +151,19 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
         {
             switch (colorSpace)
             {
-                case ColorSpace.CMYK:
+                case ColorSpace.csCMYK:
                     _profileCMYK.HighlightRenderingIntentCombo(color);
                     break;
-                case ColorSpace.LAB:
+                case ColorSpace.csLAB:
                     _profileLAB.HighlightRenderingIntentCombo(color);
                     break;
-                case ColorSpace.RGB:
+                case ColorSpace.csRGB:
                     _profileRGB.HighlightRenderingIntentCombo(color);
                     break;
-                case ColorSpace.Gray:
+                case ColorSpace.csGray:
                     _profileGray.HighlightRenderingIntentCombo(color);
                     break;
-                case ColorSpace.MultiColour:
+                case ColorSpace.csMulti:
                     _profileMultiColour.HighlightRenderingIntentCombo(color);
                     break;
             }
@@ -188,11 +188,11 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
 
             // The designer sets every profile view to CMYK, so these assignments are what tell the
             // five views apart.
-            _profileMultiColour.ColorDomain = ColorSpace.MultiColour;
-            _profileLAB.ColorDomain = ColorSpace.LAB;
-            _profileGray.ColorDomain = ColorSpace.Gray;
-            _profileRGB.ColorDomain = ColorSpace.RGB;
-            _profileCMYK.ColorDomain = ColorSpace.CMYK;
+            _profileMultiColour.ColorDomain = ColorSpace.csMulti;
+            _profileLAB.ColorDomain = ColorSpace.csLAB;
+            _profileGray.ColorDomain = ColorSpace.csGray;
+            _profileRGB.ColorDomain = ColorSpace.csRGB;
+            _profileCMYK.ColorDomain = ColorSpace.csCMYK;
 
             // All five views share the same workflow instance.
             _profileCMYK.Workflow = _profileRGB.Workflow = _profileLAB.Workflow = _profileGray.Workflow = _profileMultiColour.Workflow = workflow;
@@ -354,7 +354,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
             // 
             resources.ApplyResources(_profileMultiColour, "_profileMultiColour");
             _profileMultiColour.BackColor = System.Drawing.Color.Transparent;
-            _profileMultiColour.ColorDomain = ColorSpace.CMYK;
+            _profileMultiColour.ColorDomain = ColorSpace.csCMYK;
             _profileMultiColour.ColourDomainString = "Color Domain";
             _profileMultiColour.IsLW = false;
             _profileMultiColour.IsManual = false;
@@ -365,7 +365,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
             // 
             resources.ApplyResources(_profileLAB, "_profileLAB");
             _profileLAB.BackColor = System.Drawing.Color.Transparent;
-            _profileLAB.ColorDomain = ColorSpace.CMYK;
+            _profileLAB.ColorDomain = ColorSpace.csCMYK;
             _profileLAB.ColourDomainString = "Color Domain";
             _profileLAB.IsLW = false;
             _profileLAB.IsManual = false;
@@ -376,7 +376,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
             // 
             resources.ApplyResources(_profileRGB, "_profileRGB");
             _profileRGB.BackColor = System.Drawing.Color.Transparent;
-            _profileRGB.ColorDomain = ColorSpace.CMYK;
+            _profileRGB.ColorDomain = ColorSpace.csCMYK;
             _profileRGB.ColourDomainString = "Color Domain";
             _profileRGB.IsLW = false;
             _profileRGB.IsManual = false;
@@ -387,7 +387,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
             // 
             resources.ApplyResources(_profileCMYK, "_profileCMYK");
             _profileCMYK.BackColor = System.Drawing.Color.Transparent;
-            _profileCMYK.ColorDomain = ColorSpace.CMYK;
+            _profileCMYK.ColorDomain = ColorSpace.csCMYK;
             _profileCMYK.ColourDomainString = "Color Domain";
             _profileCMYK.IsLW = false;
             _profileCMYK.IsManual = false;
@@ -404,7 +404,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
             // 
             resources.ApplyResources(_profileGray, "_profileGray");
             _profileGray.BackColor = System.Drawing.Color.Transparent;
-            _profileGray.ColorDomain = ColorSpace.CMYK;
+            _profileGray.ColorDomain = ColorSpace.csCMYK;
             _profileGray.ColourDomainString = "Color Domain";
             _profileGray.IsLW = false;
             _profileGray.IsManual = false;

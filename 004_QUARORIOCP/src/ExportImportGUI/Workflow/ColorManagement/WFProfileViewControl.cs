@@ -131,7 +131,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
 
                 cbEmbedded.SelectedValue = entity.UseEmbedded;
 
-                if (entity.TypeOfProfile == ProfileType.MX)
+                if (entity.TypeOfProfile == ProfileType.MxProfile)
                 {
                     _openFileBoxProfile.fileName = entity.InputProfileMX;
                     _isMX = true;
@@ -416,10 +416,10 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
                 ProfileType? type = GetProfileType();
                 if (type != null)
                 {
-                    if (type == ProfileType.MX)
+                    if (type == ProfileType.MxProfile)
                     {
                         entity.InputProfileMX = _openFileBoxProfile.fileName;
-                        entity.TypeOfProfile = ProfileType.MX;
+                        entity.TypeOfProfile = ProfileType.MxProfile;
 
                         // An MX profile always goes with DefinedProfile. Setting the value raises
                         // cbEmbedded_SelectedIndexChanged, which writes UseEmbedded to the
@@ -509,7 +509,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
 
                     switch (_colorDomain)
                     {
-                        case ColorSpace.MC:
+                        case ColorSpace.csCMYK:
                         {
                             if (wf.ColorManagementSettings.UseLWasCT)
                             {
@@ -521,7 +521,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
                             }
                             break;
                         }
-                        case ColorSpace.RGB:
+                        case ColorSpace.csRGB:
                         {
                             if (wf.ColorManagementSettings.UseLWasCT)
                             {
@@ -534,7 +534,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
                             }
                             break;
                         }
-                        case ColorSpace.Gray:
+                        case ColorSpace.csGray:
                         {
                             if (wf.ColorManagementSettings.UseLWasCT)
                             {
@@ -547,7 +547,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
                             }
                             break;
                         }
-                        case ColorSpace.Multichannel:
+                        case ColorSpace.csMulti:
                         {
                             if (wf.ColorManagementSettings.UseLWasCT)
                             {
@@ -560,7 +560,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
                             }
                             break;
                         }
-                        case ColorSpace.Lab:
+                        case ColorSpace.csLAB:
                         {
                             if (wf.ColorManagementSettings.UseLWasCT)
                             {

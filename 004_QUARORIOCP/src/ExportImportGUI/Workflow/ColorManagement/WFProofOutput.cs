@@ -94,7 +94,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
                     // Profile types other than the three below add no highlights.
                     switch (colorManagementEntFromDb.ColorProcess.TypeOfProfile)
                     {
-                        case CPTypes.ColorProcessing.ProfileType.ICC:
+                        case CPTypes.ColorProcessing.ProfileType.ICCProfile:
 
                             // A profile type of ICC is taken to mean that UsedProfile implements
                             // IICC. The same holds for IMXN and IMX below.
@@ -180,8 +180,8 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
 
             // With sharpening on for both sides, the method and each parameter are compared
             // separately.
-            if ((colorManagementEntFromDb.PostprocessSharpening.CurrentSharpness != SharpnessMethodType.SM_None) 
-                && (colorManagementEnt.PostprocessSharpening.CurrentSharpness != SharpnessMethodType.SM_None))
+            if ((colorManagementEntFromDb.PostprocessSharpening.CurrentSharpness != SharpnessMethodType.None) 
+                && (colorManagementEnt.PostprocessSharpening.CurrentSharpness != SharpnessMethodType.None))
             {
                 if (colorManagementEntFromDb.PostprocessSharpening.CurrentSharpness != colorManagementEnt.PostprocessSharpening.CurrentSharpness)
                 {
@@ -228,10 +228,10 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
                     _rightProofOutput.HighlightCmykThreshold(QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
                 }
             }
-            else if ((colorManagementEntFromDb.PostprocessSharpening.CurrentSharpness == SharpnessMethodType.SM_None)
-                && (colorManagementEnt.PostprocessSharpening.CurrentSharpness != SharpnessMethodType.SM_None) 
-                || ((colorManagementEntFromDb.PostprocessSharpening.CurrentSharpness != SharpnessMethodType.SM_None)
-                && (colorManagementEnt.PostprocessSharpening.CurrentSharpness == SharpnessMethodType.SM_None)))
+            else if ((colorManagementEntFromDb.PostprocessSharpening.CurrentSharpness == SharpnessMethodType.None)
+                && (colorManagementEnt.PostprocessSharpening.CurrentSharpness != SharpnessMethodType.None) 
+                || ((colorManagementEntFromDb.PostprocessSharpening.CurrentSharpness != SharpnessMethodType.None)
+                && (colorManagementEnt.PostprocessSharpening.CurrentSharpness == SharpnessMethodType.None)))
             {
                 // Reached when exactly one side is SM_None. Because && binds tighter than ||, the
                 // condition reads as (stored off and given on) or (stored on and given off).

@@ -151,7 +151,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
          // Any other profile type leaves the embedded combo unselected and the file box empty.
          switch (workflow.ColorManagementSettings.ColorProcess.TypeOfProfile)
          {
-            case ProfileType.ICC:
+            case ProfileType.ICCProfile:
             {
                // For ICC, UsedProfile must be an IICC; the cast gives null otherwise, and the next
                // line would throw.
@@ -170,7 +170,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
             }
             break;
 
-            case ProfileType.MX:
+            case ProfileType.MxProfile:
             {
                // MX and MXN always show "defined profile" and add no intent item, so the intent
                // combo stays empty.
@@ -189,7 +189,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
                }
             }
             break;
-            case ProfileType.MXN:
+            case ProfileType.MxnProfile:
             {
                _comboEmbedded.SelectedIndex = 0;
 

@@ -17,6 +17,7 @@ using QUARORIO.CP.Printer;
 using QUARORIO.Util.Interfaces;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.CPTypes.ColorProcessing;
+using ProfileType = QUARORIO.CPTypes.ColorProcessing.ProfileType;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Dialog;
 using QUARORIO.CPTypes.System;
@@ -597,7 +598,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
             {
                 IMX usedProfile = jStrip.ColorProcess.Profiles.First(delegate(IProfileBase item)
                 { 
-                    return item.ProfileType == ProfileType.MX;
+                    return item.ProfileType == ProfileType.MxProfile;
                 }) as IMX;
 
                 usedProfile.ContoneProfile = m_openFileBoxProofStripProfile.fileName;
@@ -1000,13 +1001,13 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
                     {
                         switch (proofStripList[0].ColorProcess.TypeOfProfile)
                         {
-                            case ProfileType.MX:
+                            case ProfileType.MxProfile:
 
                                 IMX mxProfile = proofStripList[0].ColorProcess.UsedProfile as IMX;
                                 m_openFileBoxProofStripProfile.fileName = mxProfile.ContoneProfile;
 
                                 break;
-                            case ProfileType.ICC:
+                            case ProfileType.ICCProfile:
 
                                 IICC iccProfile = proofStripList[0].ColorProcess.UsedProfile as IICC;
                                 // Only MX profiles stay editable here; the ICC and MXN paths are
@@ -1015,7 +1016,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
                                 m_openFileBoxProofStripProfile.Enabled = false;
 
                                 break;
-                            case ProfileType.MXN:
+                            case ProfileType.MxnProfile:
 
                                 IMXN mxnProfile = proofStripList[0].ColorProcess.UsedProfile as IMXN;
                                 m_openFileBoxProofStripProfile.fileName = mxnProfile.ContoneProfile;

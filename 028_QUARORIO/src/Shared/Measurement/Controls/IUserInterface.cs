@@ -27,6 +27,11 @@ namespace QUARORIO.Shared.Measurement.Controls
 
         bool ShowSaveLoad { get; set; }
 
+        /// <summary>
+        /// True when no user watches the measurement, so messages are not shown cycling.
+        /// </summary>
+        bool RunningUnattended { get; }
+
         #endregion
 
         #region Methods

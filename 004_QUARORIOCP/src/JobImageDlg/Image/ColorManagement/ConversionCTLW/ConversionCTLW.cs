@@ -514,27 +514,27 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
 
             switch (collectiveColorDomain)
             {
-                case ColorSpace.CMYK:
+                case ColorSpace.csCMYK:
                     {
                         _profileCMYK.UpdateData(elementsColorPreprocessList[0], _embeddedFileName, _fullMode);
                         break;
                     }
-                case ColorSpace.LAB:
+                case ColorSpace.csLAB:
                     {
                         _profileLAB.UpdateData(elementsColorPreprocessList[0], _embeddedFileName, _fullMode);
                         break;
                     }
-                case ColorSpace.Multichannel:
+                case ColorSpace.csMulti:
                     {
                         _profileMultiColour.UpdateData(elementsColorPreprocessList[0], _embeddedFileName, _fullMode);
                         break;
                     }
-                case ColorSpace.RGB:
+                case ColorSpace.csRGB:
                     {
                         _profileRGB.UpdateData(elementsColorPreprocessList[0], _embeddedFileName, _fullMode);
                         break;
                     }
-                case ColorSpace.Gray:
+                case ColorSpace.csGray:
                     {
                         _profileGray.UpdateData(elementsColorPreprocessList[0], _embeddedFileName, _fullMode);
                         break;
@@ -605,7 +605,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
              
             switch (collectiveColorDomain)
             {
-                case ColorSpace.CMYK:
+                case ColorSpace.csCMYK:
                     {                     
                         _profileCMYK.Enabled = _profileCMYK.TabStop = true;
                         EnableProfiles(false, _profileRGB, _profileLAB,
@@ -613,7 +613,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                         
                         break;
                     }
-                case ColorSpace.LAB:
+                case ColorSpace.csLAB:
                     {
                         _profileLAB.Enabled = _profileLAB.TabStop = true;
                         EnableProfiles(false, _profileCMYK, _profileRGB,
@@ -621,7 +621,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                        
                         break;
                     }
-                case ColorSpace.Multichannel:
+                case ColorSpace.csMulti:
                     {
                         _profileMultiColour.Enabled = _profileMultiColour.TabStop = true;
                         EnableProfiles(false, _profileCMYK, _profileRGB,
@@ -629,7 +629,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                        
                         break;
                     }
-                case ColorSpace.RGB:
+                case ColorSpace.csRGB:
                     {
                         _profileRGB.Enabled = _profileRGB.TabStop = true;
                         EnableProfiles(false, _profileCMYK, _profileLAB,
@@ -637,7 +637,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                        
                         break;
                     }
-                case ColorSpace.Gray:
+                case ColorSpace.csGray:
                     {
                         _profileGray.Enabled = _profileGray.TabStop = true;
                         EnableProfiles(false, _profileCMYK, _profileRGB,
@@ -839,7 +839,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                 {
                     switch (collectiveColorDomain)
                     {
-                        case ColorSpace.CMYK:
+                        case ColorSpace.csCMYK:
                             {
                                 // Only the editor for the image's own colour space is editable,
                                 // and only while embedded PDF handling is off. The other editors
@@ -853,7 +853,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
 
                                 break;
                             }
-                        case ColorSpace.RGB:
+                        case ColorSpace.csRGB:
                             {
                                 _profileRGB.Enabled = _profileRGB.TabStop = !checkBoxPDF.Checked;
                                 EnableProfiles(false, _profileCMYK, _profileLAB, _profileGray, _profileMultiColour);
@@ -864,7 +864,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
 
                                 break;
                             }
-                        case ColorSpace.LAB:
+                        case ColorSpace.csLAB:
                             {
                                 _profileLAB.Enabled = _profileLAB.TabStop = !checkBoxPDF.Checked;
                                 EnableProfiles(false, _profileCMYK, _profileRGB, _profileGray, _profileMultiColour);
@@ -875,7 +875,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
 
                                 break;
                             }
-                        case ColorSpace.Gray:
+                        case ColorSpace.csGray:
                             {
                                 _profileGray.Enabled = _profileGray.TabStop = !checkBoxPDF.Checked;
                                 EnableProfiles(false, _profileCMYK, _profileRGB, _profileLAB, _profileMultiColour);
@@ -886,7 +886,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
 
                                 break;
                             }
-                        case ColorSpace.Multichannel:
+                        case ColorSpace.csMulti:
                             {
                                 EnableProfiles(false, _profileCMYK, _profileRGB, _profileLAB, _profileGray);
                                 ResetProfiles(_profileRGB, _profileLAB, _profileCMYK, _profileGray);
@@ -930,8 +930,8 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                 ColorSpace referenceColorSpace = ColorspaceFromChannels.GetColorSpace(images[0].Channels, true);
 
                 // multichannel - use cmyk preprecess.
-                if (referenceColorSpace == ColorSpace.Multichannel)
-                    referenceColorSpace = ColorSpace.CMYK;
+                if (referenceColorSpace == ColorSpace.csMulti)
+                    referenceColorSpace = ColorSpace.csCMYK;
 
                 foreach (IImage image in images)
                 {
@@ -939,8 +939,8 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                     colorSpace = ColorspaceFromChannels.GetColorSpace(image.Channels, true);
 
                     // multichannel - use cmyk preprecess.
-                    if (colorSpace == ColorSpace.Multichannel)
-                        colorSpace = ColorSpace.CMYK;
+                    if (colorSpace == ColorSpace.csMulti)
+                        colorSpace = ColorSpace.csCMYK;
 
                     if (colorSpace != referenceColorSpace)
                     {
@@ -1011,7 +1011,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                         haveSameColorPreprocessings = true;
 
                         // If using embedded, no need to be same input icc profile.
-                        if (typeOfProfile == ProfileType.ICC)
+                        if (typeOfProfile == ProfileType.ICCProfile)
                         {
                             if (inputProfileICC != inputProfileICC_ref ||
                                 outputProfileICC != outputProfileICC_ref ||
@@ -1024,7 +1024,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                             haveSameColorPreprocessings = true;
                         }
 
-                        if (typeOfProfile == ProfileType.MX)
+                        if (typeOfProfile == ProfileType.MxProfile)
                         {
                             if (inputProfileMX != inputProfileMX_ref)
                             {
@@ -1044,7 +1044,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                     {
                         switch (referenceColorSpace)
                         {
-                            case ColorSpace.CMYK:
+                            case ColorSpace.csCMYK:
                                 _profileCMYK.Enabled = _profileCMYK.TabStop = true;
                                 foreach (int i in colorPreprocessIndex)
                                 {
@@ -1065,7 +1065,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                                 }
                                 ResetProfiles(_profileRGB, _profileLAB, _profileGray, _profileMultiColour);
                                 break;
-                            case ColorSpace.RGB:
+                            case ColorSpace.csRGB:
                                 _profileRGB.Enabled = _profileRGB.TabStop = true;
                                 foreach (int i in colorPreprocessIndex)
                                 {
@@ -1083,7 +1083,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                                 }
                                 ResetProfiles(_profileCMYK, _profileLAB, _profileGray, _profileMultiColour);
                                 break;
-                            case ColorSpace.LAB:
+                            case ColorSpace.csLAB:
                                 _profileLAB.Enabled = _profileLAB.TabStop = true;
                                 foreach (int i in colorPreprocessIndex)
                                 {
@@ -1101,7 +1101,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                                 }
                                 ResetProfiles(_profileRGB, _profileCMYK, _profileGray, _profileMultiColour);
                                 break;
-                            case ColorSpace.Gray:
+                            case ColorSpace.csGray:
                                 _profileGray.Enabled = _profileGray.TabStop = true;
                                 foreach (int i in colorPreprocessIndex)
                                 {
@@ -1119,7 +1119,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                                 }
                                 ResetProfiles(_profileRGB, _profileCMYK, _profileLAB, _profileMultiColour);
                                 break;
-                            case ColorSpace.Multichannel:
+                            case ColorSpace.csMulti:
                                 _profileMultiColour.Enabled = _profileMultiColour.TabStop = true;
                                 foreach (int i in colorPreprocessIndex)
                                 {
@@ -1165,27 +1165,27 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                 {
                     switch (referenceColorSpace)
                     {
-                        case ColorSpace.CMYK:
+                        case ColorSpace.csCMYK:
                             _profileCMYK.Enabled = _profileCMYK.TabStop = true;
                             this.EnableICCSimulationProfile(true);
                             ResetProfiles(_profileCMYK, _profileRGB, _profileLAB, _profileGray, _profileMultiColour);
                             break;
-                        case ColorSpace.RGB:
+                        case ColorSpace.csRGB:
                             _profileRGB.Enabled = _profileRGB.TabStop = true;
                             this.EnableICCSimulationProfile(true);
                             ResetProfiles(_profileRGB, _profileCMYK, _profileLAB, _profileGray, _profileMultiColour);
                             break;
-                        case ColorSpace.LAB:
+                        case ColorSpace.csLAB:
                             _profileLAB.Enabled = _profileLAB.TabStop = true;
                             this.EnableICCSimulationProfile(true);
                             ResetProfiles(_profileLAB, _profileRGB, _profileCMYK, _profileGray, _profileMultiColour);
                             break;
-                        case ColorSpace.Gray:
+                        case ColorSpace.csGray:
                             _profileGray.Enabled = _profileGray.TabStop = true;
                             this.EnableICCSimulationProfile(true);
                             ResetProfiles(_profileGray, _profileRGB, _profileCMYK, _profileLAB, _profileMultiColour);
                             break;
-                        case ColorSpace.Multichannel:
+                        case ColorSpace.csMulti:
                             _profileMultiColour.Enabled = _profileMultiColour.TabStop = true;
                             this.EnableICCSimulationProfile(true);
                             ResetProfiles(_profileMultiColour, _profileRGB, _profileLAB, _profileCMYK, _profileGray);
