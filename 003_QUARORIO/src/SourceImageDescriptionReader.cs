@@ -486,7 +486,7 @@ public class SourceImageDescriptionReader
 
         Guid typeID = new Guid(foundClsidStr);
 
-        FileType subFileType = FileType.Unknown;
+        FileType subFileType = FileType.iftUnknown;
         var pdfOutParamsNode = XmlTool.GetXmlNode(doc.DocumentElement, "page|info|PDFoutParams");
         XmlNode additionalParamNode = XmlTool.GetXmlNode(doc.DocumentElement, "page|info|AdditionalParameters|fileParams");
         if (additionalParamNode != null)
@@ -496,7 +496,7 @@ public class SourceImageDescriptionReader
             // point, still holds the GUID.
             if (!Enum.TryParse(foundClsidStr, out subFileType))
             {
-                subFileType = FileType.Unknown;
+                subFileType = FileType.iftUnknown;
             }
         }
 
@@ -778,7 +778,7 @@ public class SourceImageDescriptionReader
                 }
                 .TryGetValue(typeID, out type2))
         {
-            type2 = FileType.Unknown;
+            type2 = FileType.iftUnknown;
         }
         imgPropsFromFile.FileTypeEnum = type2;
 

@@ -175,7 +175,40 @@ namespace QUARORIO.Controls
         /// <summary>Gets or sets the colour of the dark edge.</summary>
         public Color LineColorB { get { return _lineColorB; } set { _lineColorB = value; Invalidate(); } }
 
+        /// <summary>
+        /// Gets or sets the page this button shows in a <see cref="QUARORIOTabCtrl"/>.
+        /// </summary>
+        [Browsable(false)]
+        public QUARORIOTabPage2 Page { get; set; }
+
         #endregion Properties
+
+        #region Tab activation
+
+        /// <summary>
+        /// Raised when the page of this button is shown or hidden by its tab control.
+        /// </summary>
+        public event EventHandler<ActivationEventArgs> TabActivated;
+
+        /// <summary>
+        /// Gets the description of the button.
+        /// </summary>
+        public string GetDescr()
+        {
+            return _description;
+        }
+
+        /// <summary>
+        /// Shows the button pressed (or not) and reports the activation of its page.
+        /// </summary>
+        internal void SetActive(bool active)
+        {
+            Checked = active;
+            if (TabActivated != null)
+                TabActivated(this, new ActivationEventArgs(active));
+        }
+
+        #endregion Tab activation
 
         #region Overrides
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPTypes.Classes.JobTicket;
-using ColorManagement = QUARORIO.CPTypes.Classes.JobTicket.ColorManagement;
 using QUARORIO.CPTypes.ExportImport;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
@@ -262,7 +261,7 @@ namespace QUARORIO.ExportImport
 
         Guid standardID;
         ExportImportSystem.WorkflowPools.StdPool.GetStandardIDForStdDetail(image.ColorProcess.StandardDetailID, out standardID);
-        jobTicket.ColorManagement = new ColorManagement();
+        jobTicket.ColorManagement = new QUARORIO.CPTypes.Classes.JobTicket.ColorManagement();
         // The ticket carries either a standard ID or, when the image has no standard, the profile
         // name in use.
         if (standardID == Guid.Empty)

@@ -463,10 +463,10 @@ namespace QUARORIO.CP.GUIElements
                                 
                                 // The output intent group is shown only for PDF, PDF-or-TIFF, job
                                 // and PostScript sources. It is filled below either way.
-                                mPdfOutputIntentGroup.Visible = (lImage.SourceImageDescription.FileTypeEnum == ImageTypes.FileType.Pdf ||
+                                mPdfOutputIntentGroup.Visible = (lImage.SourceImageDescription.FileTypeEnum == ImageTypes.FileType.iftPDF ||
                                                                  lImage.SourceImageDescription.FileTypeEnum == ImageTypes.FileType.PdfXorTiff ||
                                                                  lImage.SourceImageDescription.FileTypeEnum == ImageTypes.FileType.Job ||
-                                                                 lImage.SourceImageDescription.FileTypeEnum == ImageTypes.FileType.Postscript);
+                                                                 lImage.SourceImageDescription.FileTypeEnum == ImageTypes.FileType.iftPS);
 
                                 UpdatePdfOutputIntent(lImage);
                                 

@@ -538,7 +538,7 @@ namespace QUARORIO.CP.Workflow
                 IScreenSetChannel lvNewItem = lvWorkflow.RipSettings.RipChannels[lvWorkflow.RipSettings.RipChannels.Count - 4].GetClonedChannel(true);
 
                 int lvIndex = lvWorkflow.RipSettings.RipChannels.Count - 3;
-                lvNewItem.ChannelName = string.Format(Resources.SpotColor2, lvIndex.ToString());
+                lvNewItem.ChannelName = string.Format(QUARORIO.Localized.Resources.Properties.Resources.SpotColor2, lvIndex.ToString());
                 // Pink is not one of the four process colours, so the new channel can be removed
                 // again.
                 lvNewItem.ShowColor = Color.Pink;

@@ -315,7 +315,7 @@ namespace QUARORIO.CP.Workflow
 
             if (!_dataHiddenForImpositionProofer)
             {
-                AddPage(Localized.Resources.Properties.Resources.Dialogs_Workflow_ColorManagement_ProofOutput, Localized.Resources.Properties.Resources.ColorManagement, new ProofOutput(), new Bitmap(global::QUARORIO.CP.Properties.Resources.tab_Image_ColorManagement), null, null, ref pageList);
+                AddPage(Localized.Resources.Properties.Resources.Dialogs_Workflow_ColorManagement_ProofOutput, Localized.Resources.Properties.Resources.ColorManagement, new ColorManagement.ProofOutput(), new Bitmap(global::QUARORIO.CP.Properties.Resources.tab_Image_ColorManagement), null, null, ref pageList);
                 AddPage(Localized.Resources.Properties.Resources.Dialogs_Workflow_ColorManagement_ConversionCT, Localized.Resources.Properties.Resources.ColorManagement,
                     ConversionCTLW.Create(false), new Bitmap(global::QUARORIO.CP.Properties.Resources.tab_Image_ColorManagement), null, null, ref pageList);
                 AddPage(Localized.Resources.Properties.Resources.Dialogs_Workflow_ColorManagement_ConversionLW, Localized.Resources.Properties.Resources.ColorManagement,

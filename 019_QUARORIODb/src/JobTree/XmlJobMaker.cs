@@ -1452,7 +1452,7 @@ endUp:
             }
 
             // Extanded Keywords
-            bool testHL = iImage.Name.ToLower().EndsWith(ImageTypes.FileExtension.Proof);
+            bool testHL = iImage.Name.ToLower().EndsWith(QUARORIO.CPTypes.ImageTypes.FileExtension.Proof);
             int sCurrentPageNumber;
             int.TryParse(iImage.PageNumber, out sCurrentPageNumber);
             // additionalParams is written only when there is a page number above zero or the name

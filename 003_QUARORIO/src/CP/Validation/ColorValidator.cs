@@ -1376,9 +1376,9 @@ namespace QUARORIO.CP.Validation
                                 // PDF or PostScript sources that use their embedded profile skip
                                 // the input-profile check, because the image file is not read as
                                 // an ICC profile there.
-                                bool avoidIccValidationForPdfPS = image.SourceImageDescription.FileTypeEnum == FileType.Postscript
+                                bool avoidIccValidationForPdfPS = image.SourceImageDescription.FileTypeEnum == FileType.iftPS
                                                                      ||
-                                                                     image.SourceImageDescription.FileTypeEnum == FileType.PDF;
+                                                                     image.SourceImageDescription.FileTypeEnum == FileType.iftPDF;
                                 avoidIccValidationForPdfPS = avoidIccValidationForPdfPS &&
                                                               image.ColorPreprocess.UseEmbedded ==
                                                               EmbeddedICCProfile.UseIfAvail;
@@ -1760,9 +1760,9 @@ namespace QUARORIO.CP.Validation
                             }
                             break;
                         case ProfileType.IccStandard:
-                            bool avoidIccValidationForPdfPS = image.SourceImageDescription.FileTypeEnum == FileType.Postscript
+                            bool avoidIccValidationForPdfPS = image.SourceImageDescription.FileTypeEnum == FileType.iftPS
                                                               ||
-                                                              image.SourceImageDescription.FileTypeEnum == FileType.PDF;
+                                                              image.SourceImageDescription.FileTypeEnum == FileType.iftPDF;
                             avoidIccValidationForPdfPS = avoidIccValidationForPdfPS &&
                                                           preprocess.UseEmbedded == EmbeddedICCProfile.UseIfAvail;
 
@@ -1897,9 +1897,9 @@ namespace QUARORIO.CP.Validation
                                 }
                                 break;
                             case ProfileType.IccStandard:
-                                bool avoidIccValidationForPdfPS = image.SourceImageDescription.FileTypeEnum == FileType.Postscript
+                                bool avoidIccValidationForPdfPS = image.SourceImageDescription.FileTypeEnum == FileType.iftPS
                                                                      ||
-                                                                     image.SourceImageDescription.FileTypeEnum == FileType.PDF;
+                                                                     image.SourceImageDescription.FileTypeEnum == FileType.iftPDF;
                                 avoidIccValidationForPdfPS = avoidIccValidationForPdfPS &&
                                                               image.ColorPreprocessForLW.UseEmbedded ==
                                                               EmbeddedICCProfile.UseIfAvail;
@@ -2040,9 +2040,9 @@ namespace QUARORIO.CP.Validation
                             }
                             break;
                         case ProfileType.IccStandard:
-                            bool avoidIccValidationForPdfPS = image.SourceImageDescription.FileTypeEnum == FileType.Postscript
+                            bool avoidIccValidationForPdfPS = image.SourceImageDescription.FileTypeEnum == FileType.iftPS
                                                               ||
-                                                              image.SourceImageDescription.FileTypeEnum == FileType.PDF;
+                                                              image.SourceImageDescription.FileTypeEnum == FileType.iftPDF;
                             avoidIccValidationForPdfPS = avoidIccValidationForPdfPS &&
                                                           preprocess.UseEmbedded == EmbeddedICCProfile.UseIfAvail;
 

@@ -88,7 +88,7 @@ namespace QUARORIO.CP.Validation
                 switch (image.SourceImageDescription.FileTypeEnum)
                 {
                     case ImageTypes.FileType.EPS:
-                    case ImageTypes.FileType.PhotoshopEPS:
+                    case ImageTypes.FileType.iftPhotoshopEPS:
                     {
                         // An EPS is skipped when it is not to be ripped.
                         if (image.RipProperties.DontRipPhotoshopEps)
@@ -98,7 +98,7 @@ namespace QUARORIO.CP.Validation
                         }
                         break;
                     }
-                    case ImageTypes.FileType.PDF:
+                    case ImageTypes.FileType.iftPDF:
                     case ImageTypes.FileType.PDF13:
                     {
                         break;
@@ -343,7 +343,7 @@ namespace QUARORIO.CP.Validation
             {
                 // In DeviceCmyk output, spot channels are an error when the file is not
                 // preseparated, or when it is a Photoshop EPS that will be ripped.
-                if (image.SourceImageDescription.IsPreseparated == ImageTypes.PreseparationValue.NotPreseparated || (image.SourceImageDescription.FileTypeEnum == ImageTypes.FileType.PhotoshopEPS && !settings.DontRipPhotoshopEps))
+                if (image.SourceImageDescription.IsPreseparated == ImageTypes.PreseparationValue.NotPreseparated || (image.SourceImageDescription.FileTypeEnum == ImageTypes.FileType.iftPhotoshopEPS && !settings.DontRipPhotoshopEps))
                 {
                     // file is not preseparated
                     // check for any spot channels

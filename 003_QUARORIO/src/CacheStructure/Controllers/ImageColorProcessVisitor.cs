@@ -393,7 +393,7 @@ namespace QUARORIO.CacheStructure.Controllers
             }
         
             bool isFileTypeSupported = false;
-            if (image.SourceImageDescription.FileTypeEnum == FileType.PhotoshopEPS ||
+            if (image.SourceImageDescription.FileTypeEnum == FileType.iftPhotoshopEPS ||
                image.SourceImageDescription.FileTypeEnum == FileType.PhotoshopDCSEPS)
             {
                 if (image.RipProperties.DontRipPhotoshopEps == false)

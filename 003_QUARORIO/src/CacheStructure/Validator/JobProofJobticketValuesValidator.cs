@@ -14,7 +14,6 @@ using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.Classes.JobTicket;
-using ColorManagement = QUARORIO.CPTypes.Classes.JobTicket.ColorManagement;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.Types;
@@ -389,7 +388,7 @@ namespace QUARORIO.CacheStructure.Validator
             }
         }
 
-        private void ValidateColorManagementStandardId(ImageDef image, ColorManagement cm, ref IValidatorResult<Caching.Interfaces.IJobElement> valRes)
+        private void ValidateColorManagementStandardId(ImageDef image, QUARORIO.CPTypes.Classes.JobTicket.ColorManagement cm, ref IValidatorResult<Caching.Interfaces.IJobElement> valRes)
         {
             if (cm.StandardId == Guid.Empty)
                 return;
@@ -410,7 +409,7 @@ namespace QUARORIO.CacheStructure.Validator
             }
         }
 
-        private void ValidateColorManagementStandardName(ImageDef image, Guid workflowId, ColorManagement cm, ref IValidatorResult<Caching.Interfaces.IJobElement> valRes)
+        private void ValidateColorManagementStandardName(ImageDef image, Guid workflowId, QUARORIO.CPTypes.Classes.JobTicket.ColorManagement cm, ref IValidatorResult<Caching.Interfaces.IJobElement> valRes)
         {
             if (string.IsNullOrEmpty(cm.StandardName))
                 return;
@@ -705,7 +704,7 @@ namespace QUARORIO.CacheStructure.Validator
             }
         }
 
-        private void ValidateColorManagementCustomStandard(ImageDef image, ColorManagement cm, ref IValidatorResult<Caching.Interfaces.IJobElement> valRes)
+        private void ValidateColorManagementCustomStandard(ImageDef image, QUARORIO.CPTypes.Classes.JobTicket.ColorManagement cm, ref IValidatorResult<Caching.Interfaces.IJobElement> valRes)
         {
             if (string.IsNullOrEmpty(cm.ProfileName))
                 return;

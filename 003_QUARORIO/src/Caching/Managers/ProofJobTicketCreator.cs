@@ -7,7 +7,6 @@ using BasicTools.Logging;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.Classes.JobTicket;
-using ColorManagement = QUARORIO.CPTypes.Classes.JobTicket.ColorManagement;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Interfaces;
@@ -133,7 +132,7 @@ namespace QUARORIO.Caching.Managers
 
                         // Each match replaces the colour management block, so when several groups
                         // match, the last group's match is what the ticket keeps.
-                        proofXml.ProcessDefinition.ColorManagement = new ColorManagement();
+                        proofXml.ProcessDefinition.ColorManagement = new QUARORIO.CPTypes.Classes.JobTicket.ColorManagement();
                         proofXml.ProcessDefinition.ColorManagement.ProfileName = selectedProfile;
                         proofXml.ProcessDefinition.ColorManagement.StandardName = selectedStandard;
                         if (!string.IsNullOrEmpty(selectedStandard))
@@ -179,7 +178,7 @@ namespace QUARORIO.Caching.Managers
             {
                 Trace(TraceLevels.Error, "Jobticket not recognized");
 
-                proofXml.ProcessDefinition.ColorManagement = new ColorManagement();
+                proofXml.ProcessDefinition.ColorManagement = new QUARORIO.CPTypes.Classes.JobTicket.ColorManagement();
 
                 if (putJobInError)
                 {

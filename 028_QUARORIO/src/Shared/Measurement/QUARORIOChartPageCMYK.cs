@@ -12,8 +12,9 @@ namespace QUARORIO.Shared.Measurement
 {
     /// <summary>
     /// A chart page whose patches are CMYK values, read from its template file (.ref): every
-    /// "field: column row C M Y K" line is a patch at that column and row with that CMYK position
-    /// colour, sized by "fieldSize:"; every other "key: values" line goes into TemplateProperties
+    /// "field: X Y C M Y K" line is a patch at that position (the unit of the reference points)
+    /// with that CMYK position colour, sized by "fieldSize:"; every other "key: values" line goes
+    /// into TemplateProperties
     /// (key with its colon, values as strings). Lines starting with % are comments.
     /// The page counts as measured once all its patches are measured.
     /// </summary>

@@ -20,7 +20,7 @@ using QUARORIO.Util.Interfaces;
 
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.Controllers;
-
+using QUARORIO.CPTypes.ImageTypes;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.Types;
@@ -242,7 +242,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
             _profileRGB.ColourDomainString = RGB_STR;
             _profileGray.ColourDomainString = GRAY_STR;
             _profileLAB.ColourDomainString = LAB_STR;
-            _profileMultiColour.ColourDomainString = Resources.MultiColour;
+            _profileMultiColour.ColourDomainString = QUARORIO.Localized.Resources.Properties.Resources.MultiColour;
 
             // Each domain editor calls back here so that the simulation profile box follows
             // changes made in it.
@@ -252,7 +252,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
             _profileGray.EnableICCSimulationProfileHandler = new EnableICCSimulationProfile(EnableICCSimulationProfileHandler);
             _profileMultiColour.EnableICCSimulationProfileHandler = new EnableICCSimulationProfile(EnableICCSimulationProfileHandler);
 
-            _openFileBoxICCSimulationProfile.dialogFilter = Resources.ICCICMProfileFileFilter;
+            _openFileBoxICCSimulationProfile.dialogFilter = QUARORIO.Localized.Resources.Properties.Resources.ICCICMProfileFileFilter;
 
             _currentSelection.Clear();
             
@@ -790,7 +790,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                 // PDF embedded handling is offered only for PDF or EPDF sources that either carry
                 // the XoneXthree definition or do not use an ICC standard Mx profile.
                 bool enablePDF = ((images[0].SourceImageDescription.FileTypeEnum == FileType.EPDF
-                                    || images[0].SourceImageDescription.FileTypeEnum == FileType.PDF) &&
+                                    || images[0].SourceImageDescription.FileTypeEnum == FileType.iftPDF) &&
                                     (images[0].SourceImageDescription.XoneXthreeDefinitionAvailable || mxProfileType != MxProfileType.ICC));
                 checkBoxPDF.Enabled = enablePDF;                
                 checkBoxPDF.Checked = images[0].ProcessPDF == PDFProcessing.Yes;
@@ -812,7 +812,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                 _embeddedFileName = images[0].SourceImageDescription.EmbeddedProfileName;
                 // Remembered for later UpdateData calls, including the line-work view of the
                 // cached preprocesses.
-                _fullMode = (images[0].SourceImageDescription.FileTypeEnum == FileType.PDF
+                _fullMode = (images[0].SourceImageDescription.FileTypeEnum == FileType.iftPDF
                                 || images[0].SourceImageDescription.FileTypeEnum == FileType.EPDF);
 
                 // PDF and EPDF sources can mix colour domains, so all four editors are shown from
@@ -1230,7 +1230,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
             MxProfileType mxProfileType = ImageTool.GetStandardMxProfileType(image.ColorProcess);
             // && binds tighter than ||, so the box is disabled for any PDF, for an EPDF without
             // the XoneXthree definition, or for any image whose standard Mx profile type is ICC.
-            if (image.SourceImageDescription.FileTypeEnum == FileType.PDF
+            if (image.SourceImageDescription.FileTypeEnum == FileType.iftPDF
                 //use icc if needs preprocess
                 || (image.SourceImageDescription.FileTypeEnum == FileType.EPDF &&
                 !image.SourceImageDescription.XoneXthreeDefinitionAvailable || mxProfileType == MxProfileType.ICC))
@@ -1243,7 +1243,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
             }
            
             checkBoxPDF.Checked = image.ProcessPDF == PDFProcessing.Yes && image.ConversionTypeForCt == ConversionType.Embedded;
-            _fullMode = (image.SourceImageDescription.FileTypeEnum == FileType.PDF
+            _fullMode = (image.SourceImageDescription.FileTypeEnum == FileType.iftPDF
                                 || image.SourceImageDescription.FileTypeEnum == FileType.EPDF);
 
             IColorPreprocess item;
@@ -1322,7 +1322,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
             }
 
             MxProfileType mxProfileType = ImageTool.GetStandardMxProfileType(image.ColorProcess);
-            if (image.SourceImageDescription.FileTypeEnum == FileType.PDF
+            if (image.SourceImageDescription.FileTypeEnum == FileType.iftPDF
                 //use icc if needs preprocess
                 || (image.SourceImageDescription.FileTypeEnum == FileType.EPDF &&
                 !image.SourceImageDescription.XoneXthreeDefinitionAvailable || mxProfileType == MxProfileType.ICC))
@@ -1335,7 +1335,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
             }
 
             checkBoxPDF.Checked = image.ProcessPDF == PDFProcessing.Yes && image.ConversionTypeForLw == ConversionType.Embedded; 
-            _fullMode = (image.SourceImageDescription.FileTypeEnum == FileType.PDF
+            _fullMode = (image.SourceImageDescription.FileTypeEnum == FileType.iftPDF
                                 || image.SourceImageDescription.FileTypeEnum == FileType.EPDF);
 
             IColorPreprocess item;
