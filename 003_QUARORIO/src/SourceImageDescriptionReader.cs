@@ -540,7 +540,7 @@ public class SourceImageDescriptionReader
         {
             return true;
         }
-        if (typeID == ImageTypes.Proof && subFileType == FileType.JT_FileType_PhotoShop_EPS)
+        if (typeID == ImageTypes.Proof && subFileType == FileType.iftPhotoshopEPS)
         {
             return true;
         }
@@ -771,10 +771,10 @@ public class SourceImageDescriptionReader
         FileType type2;
         if (!new Dictionary<Guid, FileType>
                 {
-                    { ImageTypes.PDF, FileType.JT_FileType_PDF },
-                    { ImageTypes.PostScript, FileType.JT_FileType_PS },
-                    { ImageTypes.Photoshop_EPS, FileType.JT_FileType_PhotoShop_EPS },
-                    { ImageTypes.Proof, FileType.JT_FileType_JTLP_GMGCPF_PROOF }
+                    { ImageTypes.PDF, FileType.iftPDF },
+                    { ImageTypes.PostScript, FileType.iftPS },
+                    { ImageTypes.Photoshop_EPS, FileType.iftPhotoshopEPS },
+                    { ImageTypes.Proof, FileType.iftProof }
                 }
                 .TryGetValue(typeID, out type2))
         {

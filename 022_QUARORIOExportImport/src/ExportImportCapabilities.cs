@@ -56,12 +56,12 @@ namespace QUARORIO.ExportImport
 
             if (!quarorioResult.Succeeded)
             {
-                throw new QuarorioExportImportException(QuarorioExportImportError.GeneralError,String.Format(QuarorioExportImportResource.QuarorioExportImport_Import_NotFinishedSuccessfuly, quarorioResult.UserMessage));
+                throw new QuarorioExportImportException(QuarorioExportImportError.GeneralException,String.Format(QuarorioExportImportResource.QuarorioExportImport_Import_NotFinishedSuccessfuly, quarorioResult.UserMessage));
             }
 
             if (!typeIsAllowed)
             {
-                throw new QuarorioExportImportException(QuarorioExportImportError.GeneralError,notAllowedReason);
+                throw new QuarorioExportImportException(QuarorioExportImportError.GeneralException,notAllowedReason);
             }
         }
 

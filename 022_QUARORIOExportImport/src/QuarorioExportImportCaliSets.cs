@@ -301,7 +301,7 @@ namespace QUARORIO.ExportImport
             // XML that the container cannot parse stops the import as an invalid task file.
             if (!this._caliContainer.SetXml(escapedKeywords))
             {
-                throw (new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.InvalidXmlTaskFile,
+                throw (new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.ImportCaliSetInvalidXmlFile,
                                                 String.Format(QuarorioExportImportResource.QuarorioExportImport_InvalidXmlFile, QuarorioExportImportResource.CaliSet)));
             }
 

@@ -174,7 +174,7 @@ namespace QUARORIO.ExportImport
         // instead of thrown.
         if (!ExportImportSystem.JobAccessor.ChangeUnit(ExportImportSystem.SystemDefaults.DefaultScreenUnit, ExportImportSystem.SystemDefaults.DefaultUnit, ExportImportSystem.WorkflowPools.Units.GetPoolDic(), _importExportJob).Succeeded)
         {
-          CollectedErrors.Add(new QuarorioExportImportException(QuarorioExportImportError.ChangeUnitFailed, QuarorioExportImportResource.QuarorioExportImportJob_Import_ErrorChangeUnit));
+          CollectedErrors.Add(new QuarorioExportImportException(QuarorioExportImportError.UnitConversionFailed, QuarorioExportImportResource.QuarorioExportImportJob_Import_ErrorChangeUnit));
         }
 
         RemoveCutIfNotAllowed();

@@ -202,7 +202,7 @@ namespace QUARORIO.ExportImport
                 XmlNode paperName = _resourceXml.DocumentElement.SelectSingleNode("PaperName");
                 if (paperName != null)
                 {
-                    CollectedErrors.Add(new CPTypes.ExportImport.QuarorioExportImportException(CPTypes.ExportImport.QuarorioExportImportConstantsEnums.QuarorioExportImportError.LinkedPaperNotFound, string.Format(QuarorioExportImportResource.QuarorioExportImportJob_Import_LinkedPaperNotFound, paperName.InnerText)));
+                    CollectedErrors.Add(new CPTypes.ExportImport.QuarorioExportImportException(CPTypes.ExportImport.QuarorioExportImportConstantsEnums.QuarorioExportImportError.ImportJobPaperNotExistOnSystem, string.Format(QuarorioExportImportResource.QuarorioExportImportJob_Import_LinkedPaperNotFound, paperName.InnerText)));
                 }
                 else
                 {
@@ -236,7 +236,7 @@ namespace QUARORIO.ExportImport
                 XmlNode paperSizeName = _resourceXml.DocumentElement.SelectSingleNode("PaperSizeName");
                 if (paperSizeName != null)
                 {
-                    CollectedErrors.Add(new CPTypes.ExportImport.QuarorioExportImportException(CPTypes.ExportImport.QuarorioExportImportConstantsEnums.QuarorioExportImportError.LinkedPaperSizeNotFound, string.Format(QuarorioExportImportResource.QuarorioExportImportJob_Import_LinkedPaperSizeNotFound, paperSizeName.InnerText)));
+                    CollectedErrors.Add(new CPTypes.ExportImport.QuarorioExportImportException(CPTypes.ExportImport.QuarorioExportImportConstantsEnums.QuarorioExportImportError.ImportJobPaperSizeNotExistOnSystem, string.Format(QuarorioExportImportResource.QuarorioExportImportJob_Import_LinkedPaperSizeNotFound, paperSizeName.InnerText)));
                 }
                 else
                 {
@@ -312,9 +312,9 @@ namespace QUARORIO.ExportImport
                 {
                     // For open color standards the OCIO-based channel order is switched to
                     // user-defined before any profile is regenerated.
-                    if (IsOpenColorStandard(image.ColorProcess.StandardDetailID) && image.LastChannelOrderCreationMethod == CPTypes.Image.ChannelOrder.Method.UseOCIOSettings)
+                    if (IsOpenColorStandard(image.ColorProcess.StandardDetailID) && image.LastChannelOrderCreationMethod == CPTypes.Image.ChannelOrder.Method.FromOpenColorProofStandard)
                     {
-                        image.LastChannelOrderCreationMethod = CPTypes.Image.ChannelOrder.Method.UserDefined;
+                        image.LastChannelOrderCreationMethod = CPTypes.Image.ChannelOrder.Method.Custom;
                     }
 
                     // A standard shipped inside the export is deserialized at most once. The
@@ -378,7 +378,7 @@ namespace QUARORIO.ExportImport
                         // left unchanged.
                         if (standardDetail == null)
                         {
-                            CollectedErrors.Add(new CPTypes.ExportImport.QuarorioExportImportException(CPTypes.ExportImport.QuarorioExportImportConstantsEnums.QuarorioExportImportError.LinkedStandardNotFound,
+                            CollectedErrors.Add(new CPTypes.ExportImport.QuarorioExportImportException(CPTypes.ExportImport.QuarorioExportImportConstantsEnums.QuarorioExportImportError.ImportJobStandardNotExistOnSystem,
                             string.Format(QuarorioExportImportResource.QuarorioExportImportJob_Import_LinkedStandardNotFound, image.ColorProcess.StandardName + " " + image.ColorProcess.StandardVersion)));
                         }
                         else if (!IsOpenColorStandard(standardDetail.ID))

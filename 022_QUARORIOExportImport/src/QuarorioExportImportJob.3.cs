@@ -178,7 +178,7 @@ namespace QUARORIO.ExportImport
         private void PerformAutomaticPlacementForImportedJob()
         {
             // If Auto Placement is enabled !
-            if (ExportImportSystem.CP05ReceivingProofJobsSettings.ImportJobsWithBigPaperSize == ImportBigPaperSizeJobHandlings.PerformAutoPlacement && _loadingBalancingEngine.FinalJobLoadBalancingData.DoAutoPlacement)
+            if (ExportImportSystem.CP05ReceivingProofJobsSettings.ImportJobsWithBigPaperSize == ImportBigPaperSizeJobHandlings.UseAutoplacement && _loadingBalancingEngine.FinalJobLoadBalancingData.DoAutoPlacement)
             {
                 DoAutomaticPlacementForImportedJob();
             }
@@ -544,7 +544,7 @@ namespace QUARORIO.ExportImport
                                             // A strip that is neither installed locally nor
                                             // included in the export is reported, and the job
                                             // keeps its reference.
-                                            CollectedErrors.Add(new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.LinkedStripMissing,string.Format(QuarorioExportImportResource.QuarorioExportImportJob_Import_LinkedStripNotFound,strip.Name)));
+                                            CollectedErrors.Add(new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.ImportJobStripNotExistOnSystem,string.Format(QuarorioExportImportResource.QuarorioExportImportJob_Import_LinkedStripNotFound,strip.Name)));
                                         }
                                     }
                                 }
@@ -682,7 +682,7 @@ namespace QUARORIO.ExportImport
                                     }
                                     else
                                     {
-                                        CollectedErrors.Add(new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.LinkedStripMissing, string.Format(QuarorioExportImportResource.QuarorioExportImportJob_Import_LinkedStripNotFound, strip.Name)));
+                                        CollectedErrors.Add(new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.ImportJobStripNotExistOnSystem, string.Format(QuarorioExportImportResource.QuarorioExportImportJob_Import_LinkedStripNotFound, strip.Name)));
                                     }
                                 }
                             }

@@ -563,7 +563,7 @@ namespace QUARORIO.ExportImport
             }
             catch
             {
-                throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.ExportForImageAdvancedSettings, QuarorioExportImportResource.QuarorioExportImportJob_Export_ExportForImageAdvancedSettings);
+                throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.ExportForImageAdvancedRipSettings, QuarorioExportImportResource.QuarorioExportImportJob_Export_ExportForImageAdvancedSettings);
             }
             
             // specify on the exported xml that this node is exported

@@ -377,7 +377,7 @@ namespace QUARORIO.ExportImport
             }
             else
             {
-                throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.CouldNotAddCalibrationName, QuarorioExportImportResource.QuarorioExportImportJob_Export_ExportForUsedCalibrationName);
+                throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.ExportForUsedCalibrationNameNode, QuarorioExportImportResource.QuarorioExportImportJob_Export_ExportForUsedCalibrationName);
             }
         }
 
@@ -395,7 +395,7 @@ namespace QUARORIO.ExportImport
                 }
                 catch (XmlException ex)
                 {
-                    throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.CouldNotReadDatabase, 
+                    throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.CouldNotReadDb, 
                         string.Format(QuarorioExportImportResource.QuarorioExportImportJob_Import_CouldNotReadDbForOutputTypes, ex.Message));
                 }
 
@@ -435,7 +435,7 @@ namespace QUARORIO.ExportImport
                 if (ex is ArgumentException || ex is FormatException || ex is OverflowException
                     || ex is InvalidOperationException)
                 {
-                    throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.CouldNotAddPrinterName, QuarorioExportImportResource.QuarorioExportImportJob_Export_FailedToAddPrinterName);  
+                    throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.ExportAddPrinterName, QuarorioExportImportResource.QuarorioExportImportJob_Export_FailedToAddPrinterName);  
                 }
                 throw;
             }
@@ -484,7 +484,7 @@ namespace QUARORIO.ExportImport
                 {
                     // Target printer failures report the same error code and message as
                     // AddPrinterName.
-                    throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.CouldNotAddPrinterName, QuarorioExportImportResource.QuarorioExportImportJob_Export_FailedToAddPrinterName);
+                    throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.ExportAddPrinterName, QuarorioExportImportResource.QuarorioExportImportJob_Export_FailedToAddPrinterName);
                 }
                 throw;
             }
@@ -541,7 +541,7 @@ namespace QUARORIO.ExportImport
                 if (ex is ArgumentException || ex is FormatException || ex is OverflowException
                     || ex is InvalidOperationException)
                 {
-                    throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.CouldNotAddPaperName, QuarorioExportImportResource.QuarorioExportImportJob_Export_FailedToAddPaperName);
+                    throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.ExportAddPaperName, QuarorioExportImportResource.QuarorioExportImportJob_Export_FailedToAddPaperName);
                 }
                 throw;
             }
@@ -561,7 +561,7 @@ namespace QUARORIO.ExportImport
                 if (ex is ArgumentException || ex is FormatException || ex is OverflowException
                     || ex is InvalidOperationException)
                 {
-                    throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.CouldNotAddPaperSizeName, QuarorioExportImportResource.QuarorioExportImportJob_Export_FailedToAddPaperSizeName);
+                    throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.ExportAddPaperSizeName, QuarorioExportImportResource.QuarorioExportImportJob_Export_FailedToAddPaperSizeName);
                 }
                 throw;
             }

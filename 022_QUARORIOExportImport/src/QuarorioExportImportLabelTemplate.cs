@@ -206,7 +206,7 @@ namespace QUARORIO.ExportImport
 
             IQuarorioImportCompareResult compareResult = new QuarorioImportCompareResult();
             compareResult.DataTypeID = _labelTemplateEntity.Id;
-            compareResult.ImportDataType = ImportDataType.LabelTemplate;
+            compareResult.ImportDataType = ImportDataType.DBLabelTemplate;
             compareResult.ImportDataTypeName = _labelTemplateEntity.Name;
             compareResult.ImportPossible = true;
 

@@ -174,7 +174,7 @@ namespace QUARORIO.ExportImport
       INestingTemplate nestingFromDb = SystemPools.NestingTemplatePool.GetNestingTemplate(_nesting.ID);
       
       importCompareResult.DataTypeID = _nesting.ID;
-      importCompareResult.ImportDataType = ImportDataType.Nesting;
+      importCompareResult.ImportDataType = ImportDataType.NestingTemplate;
       importCompareResult.ImportDataTypeName = _nesting.Name;
       importCompareResult.ImportPossible = true;
 

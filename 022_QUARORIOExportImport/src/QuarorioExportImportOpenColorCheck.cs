@@ -91,7 +91,7 @@ namespace QUARORIO.ExportImport
                             {
                                 // Unlike the server errors below, an unknown embedded profile
                                 // aborts the whole check at once instead of being collected.
-                                throw new QuarorioExportImportException(QuarorioExportImportError.GeneralError,
+                                throw new QuarorioExportImportException(QuarorioExportImportError.GeneralException,
                                                                    "Import Job with OC standard failed - unexpected error: Could not determine OpenColor profile from import job");
                             }
                         }

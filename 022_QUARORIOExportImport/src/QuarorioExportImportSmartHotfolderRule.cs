@@ -136,7 +136,7 @@ namespace QUARORIO.ExportImport
 
                 if (!_smartHotfolderRule.SetXml(_resourceXml.InnerXml))
                 {
-                    throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.InvalidXmlFile, string.Format(QuarorioExportImportResource.QuarorioExportImport_InvalidXmlFile, QuarorioExportImportResource.ChannelMappingRule));
+                    throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.XmlNotValid, string.Format(QuarorioExportImportResource.QuarorioExportImport_InvalidXmlFile, QuarorioExportImportResource.ChannelMappingRule));
                 }
                 OnJobChanged(string.Format(QuarorioExportImportResource.QuarorioExportImportProgressBar_ObjectDeserialized, QuarorioExportImportResource.SmartHotfolderRule), CPTypes.Enums.QuarorioExportImportMessageType.Regular);
             }

@@ -497,9 +497,9 @@ namespace QUARORIO.ExportImport
       {
         // Input paths of EskoSmartColour and SunColor details are not marked as archived files, so
         // no spot set file is expected for those types.
-        AddArchivedAttribute(_resourceXml, "SpotColor/Details/Detail[SpotSetType!='EskoSmartColour' and SpotSetType!='SunColor']/InputPath", true, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.SpotSet);
+        AddArchivedAttribute(_resourceXml, "SpotColor/Details/Detail[SpotSetType!='EskoSmartColour' and SpotSetType!='SunColor']/InputPath", true, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.SpotDB);
         AddOriginalFilePathAttribute(_resourceXml, "SpotColor/Details/Detail[SpotSetType!='EskoSmartColour' and SpotSetType!='SunColor']/InputPath");
-        AddArchivedAttribute(_resourceXml, "SpotColor/Details/Detail/GradationFiles/GradationFile", true, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.GradationFile);
+        AddArchivedAttribute(_resourceXml, "SpotColor/Details/Detail/GradationFiles/GradationFile", true, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.Gradation);
         AddOriginalFilePathAttribute(_resourceXml, "SpotColor/Details/Detail/GradationFiles/GradationFile");
       }
       catch (Exception ex)
@@ -748,7 +748,7 @@ namespace QUARORIO.ExportImport
 
       IQuarorioImportCompareResult compareResult = new ComparerClasses.QuarorioImportCompareResult();
       compareResult.DataTypeID = _currentSpotColor.ID;
-      compareResult.ImportDataType = ImportDataType.SpotSet;
+      compareResult.ImportDataType = ImportDataType.SpotColor;
       compareResult.ImportDataTypeName = _currentSpotColor.Name;
       compareResult.ImportPossible = true;
       bool importPossible = true;
@@ -768,7 +768,7 @@ namespace QUARORIO.ExportImport
             var printerResult = new ComparerClasses.QuarorioImportCompareResult();
             printerResult.ImportPossible = false;
             printerResult.DataTypeID = _currentSpotColor.GetFirstDetail().ID;
-            printerResult.ImportDataType = ImportDataType.HKSDetail;
+            printerResult.ImportDataType = ImportDataType.SpotColorDetail;
             printerResult.ImportDataTypeName = _currentSpotColor.Name;
             printerResult.ImportMessage = QuarorioExportImportResource.ImportMessage_ImportNotPossible_CompatiblePrinterDoesNotExistOnSystem;
             compareResult.AddDifferenceToList(printerResult);
@@ -819,7 +819,7 @@ namespace QUARORIO.ExportImport
           {
             IQuarorioImportCompareResult detailCompareResult = new ComparerClasses.QuarorioImportCompareResult();
             detailCompareResult.DataTypeID = detail.ID;
-            detailCompareResult.ImportDataType = ImportDataType.HKSDetail;
+            detailCompareResult.ImportDataType = ImportDataType.SpotColorDetail;
             detailCompareResult.ImportDataTypeName = detail.ParentSpotColor.Name;
             detailCompareResult.ImportDataTypeVersion = detail.Version;
             detailCompareResult.ImportPossible = true;
@@ -935,7 +935,7 @@ namespace QUARORIO.ExportImport
           {
             IQuarorioImportCompareResult detailCompareResult = new ComparerClasses.QuarorioImportCompareResult();
             detailCompareResult.DataTypeID = detail.ID;
-            detailCompareResult.ImportDataType = ImportDataType.HKSDetail;
+            detailCompareResult.ImportDataType = ImportDataType.SpotColorDetail;
             detailCompareResult.ImportDataTypeName = spotsetname;
             detailCompareResult.DataTypeDifferences = null;
             detailCompareResult.ImportPossible = true;

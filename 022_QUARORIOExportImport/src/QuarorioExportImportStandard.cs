@@ -428,7 +428,7 @@ namespace QUARORIO.ExportImport
             // entity with an invalid-XML error.
             if (!_currentStandard.SetXML(ExportImportSystem.WorkflowPools.CaliContainers, resourceXmlWithoutArchivedAndRelatedAttributes))
             {
-                throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.InvalidXml, string.Format(QuarorioExportImportResource.QuarorioExportImport_InvalidXmlFile, QuarorioExportImportResource.Standard));
+                throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.XmlNotValid, string.Format(QuarorioExportImportResource.QuarorioExportImport_InvalidXmlFile, QuarorioExportImportResource.Standard));
             }
 
             CheckOpenColorStandardVersion();
@@ -474,7 +474,7 @@ namespace QUARORIO.ExportImport
 
                 // A single detail without a valid licence fails the import of the whole standard.
                 if (!HasOpenColorLicence(stdDetail))
-                    throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.OpenColorLicenseError, CPTypes.Properties.Resources.UIChecking_NoValidLicense);
+                    throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.ImportOpenColorFailedNoLicence, CPTypes.Properties.Resources.UIChecking_NoValidLicense);
             }
 
             SetCaliContainerNames();
@@ -865,7 +865,7 @@ namespace QUARORIO.ExportImport
             IQuarorioImportCompareResult compareRes = new QuarorioImportCompareResult();
 
             compareRes.DataTypeID = this._currentStandard.ID;
-            compareRes.ImportDataType = ImportDataType.Standard;
+            compareRes.ImportDataType = ImportDataType.ProofStandard;
             compareRes.ImportDataTypeName = this._currentStandard.Name;
             compareRes.ImportPossible = true;
 
@@ -945,7 +945,7 @@ namespace QUARORIO.ExportImport
                         IQuarorioImportCompareResult detailRes = new QuarorioImportCompareResult();
 
                         detailRes.DataTypeID = currentDetail.ID;
-                        detailRes.ImportDataType = ImportDataType.StandardDetail;
+                        detailRes.ImportDataType = ImportDataType.ProofStandardDetail;
                         detailRes.ImportDataTypeName = currentDetail.ParentStandard.Name;
                         detailRes.ImportDataTypeVersion = currentDetail.Version;
                         detailRes.ImportPossible = true;
@@ -1085,7 +1085,7 @@ namespace QUARORIO.ExportImport
                         IQuarorioImportCompareResult detailResult = new QuarorioImportCompareResult();
 
                         detailResult.DataTypeID = currentDetail.ID;
-                        detailResult.ImportDataType = ImportDataType.StandardDetail;
+                        detailResult.ImportDataType = ImportDataType.ProofStandardDetail;
                         detailResult.ImportDataTypeName = savedName;
                         detailResult.DataTypeDifferences = new List<KeyValuePair<string, string>>();
 

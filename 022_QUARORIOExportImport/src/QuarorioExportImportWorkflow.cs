@@ -396,11 +396,11 @@ namespace QUARORIO.ExportImport
                 }
 
                 //SpotColorSet
-                AddArchivedAttribute(_resourceXml, "/WorkflowDef/WFPrinterSettingsDic/WFPrinterSettings/WFPrinterProperties/SpotSets/SpotColorSet[SpotSetType!='EskoSmartColour' and SpotSetType!='SunColor']/SpotDBSource", true, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.SpotFileWithPathName);
+                AddArchivedAttribute(_resourceXml, "/WorkflowDef/WFPrinterSettingsDic/WFPrinterSettings/WFPrinterProperties/SpotSets/SpotColorSet[SpotSetType!='EskoSmartColour' and SpotSetType!='SunColor']/SpotDBSource", true, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.SpotDB);
                 AddOriginalFilePathAttribute(_resourceXml, "/WorkflowDef/WFPrinterSettingsDic/WFPrinterSettings/WFPrinterProperties/SpotSets/SpotColorSet[SpotSetType!='EskoSmartColour' and SpotSetType!='SunColor']/SpotDBSource");
 
                 //Gradation
-                AddArchivedAttribute(_resourceXml, "/WorkflowDef/WFPrinterSettingsDic/WFPrinterSettings/WFPrinterProperties/SpotSets/SpotColorSet/Gradation", true, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.GradationsWithTotesScalePathName);
+                AddArchivedAttribute(_resourceXml, "/WorkflowDef/WFPrinterSettingsDic/WFPrinterSettings/WFPrinterProperties/SpotSets/SpotColorSet/Gradation", true, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource.Gradation);
                 AddOriginalFilePathAttribute(_resourceXml, "/WorkflowDef/WFPrinterSettingsDic/WFPrinterSettings/WFPrinterProperties/SpotSets/SpotColorSet/Gradation");
 
                 // Must run after all file nodes are marked, because folder nodes get the same
@@ -1172,7 +1172,7 @@ namespace QUARORIO.ExportImport
         {
             if (!SystemPools.PrinterPool.HasInstalledPrinters)
             {
-                throw new QuarorioExportImportException(QuarorioExportImportError.NoInstalledPrinters,
+                throw new QuarorioExportImportException(QuarorioExportImportError.ImportNoInstalledPrinters,
                     QuarorioExportImportResource.QuarorioExportImportWorkflowJob_ImportCall_NoInstalledPrinters);
             }
 
@@ -2003,7 +2003,7 @@ namespace QUARORIO.ExportImport
                                 if (!_containsObsoleteOpenColorStandard)
                                 {
                                     if (ExportImportSystem.WorkflowManager.VisitWorkflowConnection(workflow).Succeeded &&
-                                       SystemPools.WorkflowPool.SetWorkflowState(workflow.ID, WorkflowState.Warning, string.Empty).Succeeded &&
+                                       SystemPools.WorkflowPool.SetWorkflowState(workflow.ID, WorkflowState.Warn, string.Empty).Succeeded &&
                                        !hasConnectedWorkflows && workflow.IsActive)
                                     {
                                         IHotfolder hotfolder = SystemPools.HotfolderPool.GetHotfolder(workflow.Hotfolder);
@@ -2173,7 +2173,7 @@ namespace QUARORIO.ExportImport
             }
             catch (XPathException ex)
             {
-                throw new QuarorioExportImportException(QuarorioExportImportError.XpathNotValid, string.Format(QuarorioExportImportResource.QuarorioExportImportJob_Import_XpathIsNotValid, ex.Message));
+                throw new QuarorioExportImportException(QuarorioExportImportError.XpathIsNotValid, string.Format(QuarorioExportImportResource.QuarorioExportImportJob_Import_XpathIsNotValid, ex.Message));
             }
         }
         #region Check for imported references

@@ -1606,4 +1606,29 @@ internal partial class Module1
 			return value is int && (int)value != 0;
 		}
 	}
+
+	#region Device stand-ins
+	// The native printer device layer (TCP, USB and Canon CPCA objects) is not part of this
+	// build. Constructing one reports failure; the callers' finally blocks free the raw block.
+
+	internal unsafe static QUARORIO.PrnService.Driver.Common.TcpUnmanagedStream* ConstructTcpUnmanagedStream(QUARORIO.PrnService.Driver.Common.TcpUnmanagedStream* place, sbyte* ip, int port)
+	{
+		throw new System.InvalidOperationException("Native TCP printer stream is not available.");
+	}
+
+	internal unsafe static QUARORIO.PrnService.Driver.Common.UsbDevice* ConstructUsbDevice(QUARORIO.PrnService.Driver.Common.UsbDevice* place, char* deviceName, QUARORIO.PrnService.Driver.Common.IDeviceApi* deviceApi)
+	{
+		throw new System.InvalidOperationException("Native USB printer device is not available.");
+	}
+
+	internal unsafe static QUARORIO.PrnService.Driver.Mimaki.MimakiUsbDevice* ConstructMimakiUsbDevice(QUARORIO.PrnService.Driver.Mimaki.MimakiUsbDevice* place, char* deviceName, QUARORIO.PrnService.Driver.Common.IDeviceApi* deviceApi)
+	{
+		throw new System.InvalidOperationException("Native Mimaki USB device is not available.");
+	}
+
+	internal unsafe static QUARORIO.PrnService.Driver.CanoniPF.CanonCpcaWrapper* ConstructCanonCpcaWrapper(QUARORIO.PrnService.Driver.CanoniPF.CanonCpcaWrapper* place)
+	{
+		throw new System.InvalidOperationException("Native Canon CPCA wrapper is not available.");
+	}
+	#endregion
 }

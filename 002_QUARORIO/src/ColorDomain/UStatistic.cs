@@ -13,7 +13,8 @@ namespace QUARORIO.ColorDomain
     UNKNOWN = 100,
     BARBIERI,
     ERROR_UNDEFINED,
-    OTHERS
+    OTHERS,
+    DummyType
     }
 }
 

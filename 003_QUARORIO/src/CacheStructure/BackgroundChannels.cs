@@ -244,7 +244,7 @@ namespace QUARORIO.CacheStructure
             return QUARORIO.CPTypes.QuarorioResult.QuarorioResultFactory.GetSuccess();
         }
 
-        public Validatorgroup Group => Validatorgroup.None;
+        public Validatorgroup Group => Validatorgroup.No;
 
         #endregion
 

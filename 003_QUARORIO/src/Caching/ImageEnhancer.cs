@@ -546,7 +546,7 @@ namespace QUARORIO.Caching
 
                         copyChannel.ScreenInfo.ScreenAngle = 0.0;
                         copyChannel.ScreenInfo.ScreenFreq = 0.0;
-                        copyChannel.ScreenInfo.ScreenType = ScreenState.ScreenUnknown;
+                        copyChannel.ScreenInfo.ScreenType = ScreenState.Unknown;
 
                         //find screen info from fileinfo
                         ISourceImageDescription srcImageProps = image.SourceImageDescription;

@@ -225,7 +225,7 @@ namespace QUARORIO.Types
                 }
                 image.Layout.ScaleType = _workflow.ImageProcessSettings.CurrentScalingMethod;
             }
-            else if (_workflow.ImageProcessSettings.UseScaling && _workflow.ImageProcessSettings.CurrentScalingUnit == ScalingUnit.Percentage)
+            else if (_workflow.ImageProcessSettings.UseScaling && _workflow.ImageProcessSettings.CurrentScalingUnit == ScalingUnit.Percent)
             {
                 // Percentage scaling mirrors the physical logic. The long-edge percentage applies
                 // to both axes unless a short-edge percentage is also set, and then each axis gets
@@ -622,7 +622,7 @@ namespace QUARORIO.Types
 
             // The colour space is forced to CMYK for RIP candidates, except preseparation-off
             // images that are also normalizer candidates.
-            overrideImageColorSpace = !(image.SourceImageDescription.IsPreseparated == PreseparationValue.Off &&
+            overrideImageColorSpace = !(image.SourceImageDescription.IsPreseparated == PreseparationValue.False &&
                                         normalizationCandidate) &&
                                       isRipCandidate;
 

@@ -7,7 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
-using QUARORIO.Controls.Dialogs;
+
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.Controllers;
 using QUARORIO.CP.Boundaries;

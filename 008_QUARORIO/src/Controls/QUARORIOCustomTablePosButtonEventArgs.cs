@@ -35,7 +35,13 @@ namespace QUARORIO.Controls
             posButtonTop,
             posButtonUp,
             posButtonDown,
-            posButtonBottom
+            posButtonBottom,
+            Top = posButtonTop,
+            Up = posButtonUp,
+            Down = posButtonDown,
+            Bottom = posButtonBottom,
+            First = posButtonTop,
+            Last = posButtonBottom
 
         };
     }

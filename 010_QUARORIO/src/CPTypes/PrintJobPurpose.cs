@@ -16,6 +16,9 @@ namespace QUARORIO.CPTypes
         PaperFeedAdjustment,
         CalibrationCheck,
         Standard,
-        JobTypeA
+        JobTypeA,
+        SideChannel,
+        PreLin,
+        Proof
     }
 }

@@ -76,7 +76,8 @@ namespace QUARORIO.Types
 		PDFXConversion = 1,
 		CustomConversion = 2,
 		Lightness = 3,
-		Smart = 4
+		Smart = 4,
+		Format = 5
 	}
 
     public interface IChannelMapingRules

@@ -23,6 +23,24 @@ namespace QUARORIO.Db
 {
     public partial class DbLocalGUI : DbLocal, IDbGUI, IProofControlAccess
     {
+        private delegate bool TransactedBlock(IDbModify accessor, out string out1);
+
+        /// <summary>
+        /// Runs the block in a transaction of its own, committed when the block succeeds.
+        /// </summary>
+        private TransactionRepeater.CodeBlockOut1<bool, string> Transacted(TransactedBlock block)
+        {
+            return (out string out1) =>
+            {
+                using (var accessor = Factory.BeginTransaction())
+                {
+                    bool success = block(accessor, out out1);
+                    if (success)
+                        accessor.Commit();
+                    return success;
+                }
+            };
+        }
 
         #region Caliset - CaliContainer
 
@@ -71,7 +89,7 @@ namespace QUARORIO.Db
 
         bool IDbGUI.UpdatePaperTypes(IEnumerable<PaperTypeClass> paperTypes, out string errorXml)
         {
-            return TransactionRepeater.Run<bool, string>(false, out errorXml, (IDbModify dbIB, out string innerErrorXml) =>
+            return TransactionRepeater.Run<bool, string>(false, out errorXml, Transacted((IDbModify dbIB, out string innerErrorXml) =>
             {
                 // The originator tag is set so errors raised during the update are attributed to
                 // this screen. It is reset after success or failure, but not if an exception is
@@ -80,7 +98,7 @@ namespace QUARORIO.Db
                 bool success = UpdatePaperTypes(dbIB, paperTypes, out innerErrorXml);
                 dbIB.Adaption.ErrorWriter.ResetOriginator();
                 return success;
-            });
+            }));
         }
 
         private bool UpdatePaperTypes(IDbModify accessor, IEnumerable<PaperTypeClass> paperTypes, out string errorXml)
@@ -159,13 +177,13 @@ namespace QUARORIO.Db
 
         bool IDbGUI.RemovePaperTypes(IEnumerable<PaperTypeClass> paperTypes, out string errorXml)
         {
-            return TransactionRepeater.Run<bool, string>(false, out errorXml, (IDbModify dbIB, out string innerErrorXml) =>
+            return TransactionRepeater.Run<bool, string>(false, out errorXml, Transacted((IDbModify dbIB, out string innerErrorXml) =>
             {
                 dbIB.Adaption.ErrorWriter.AddOriginator("GET->GetChange->SetPaper->GUIDB");
                 bool success = RemovePaperTypes(dbIB, paperTypes, out innerErrorXml);
                 dbIB.Adaption.ErrorWriter.ResetOriginator();
                 return success;
-            });
+            }));
         }
 
         private bool RemovePaperTypes(IDbModify accessor, IEnumerable<PaperTypeClass> paperTypes, out string errorXml)
@@ -369,10 +387,10 @@ namespace QUARORIO.Db
 
         bool IDbGUI.GetPaperTypeNameByID(Guid paperTypeID, out string paperTypeName)
         {
-            return TransactionRepeater.Run<bool, string>(false, out paperTypeName, (IDbModify selector, out string holder) =>
+            return TransactionRepeater.Run<bool, string>(false, out paperTypeName, Transacted((IDbModify selector, out string holder) =>
             {
                 return GetPaperTypeNameByID(selector, paperTypeID, out holder);
-            });
+            }));
         }
 
         #endregion
@@ -502,13 +520,13 @@ namespace QUARORIO.Db
 
         bool IDbGUI.UpdatePaperSizes(IEnumerable<PaperSizeSettings> paperSizes, out string errorXml)
         {
-            return TransactionRepeater.Run<bool, string>(false, out errorXml, (IDbModify dbIB, out string innerErrorXml) =>
+            return TransactionRepeater.Run<bool, string>(false, out errorXml, Transacted((IDbModify dbIB, out string innerErrorXml) =>
             {
                 dbIB.Adaption.ErrorWriter.AddOriginator("GET->GetChange->SetPaper->GUIDB");
                 bool success = UpdatePaperSizes(dbIB, paperSizes, out innerErrorXml);
                 dbIB.Adaption.ErrorWriter.ResetOriginator();
                 return success;
-            });
+            }));
         }
 
         #endregion
@@ -767,10 +785,10 @@ namespace QUARORIO.Db
 
         bool IDbGUI.UpdatePapers(IEnumerable<Paper> papers, out string errorXml)
         {
-            return TransactionRepeater.Run<bool, string>(false, out errorXml, (IDbModify dbIB, out string innerErrorXml) =>
+            return TransactionRepeater.Run<bool, string>(false, out errorXml, Transacted((IDbModify dbIB, out string innerErrorXml) =>
             {
                 return UpdatePapers(dbIB, papers, out innerErrorXml);
-            });
+            }));
         }
 
         private bool UpdatePapers(IDbModify accessor, IEnumerable<Paper> papers, out string errorXml)
@@ -792,10 +810,10 @@ namespace QUARORIO.Db
 
         bool IDbGUI.RemovePapers(IEnumerable<Paper> papers, out string errorXml)
         {
-            return TransactionRepeater.Run<bool, string>(false, out errorXml, (IDbModify dbIB, out string innerErrorXml) =>
+            return TransactionRepeater.Run<bool, string>(false, out errorXml, Transacted((IDbModify dbIB, out string innerErrorXml) =>
             {
                 return RemovePapers(dbIB, papers, out innerErrorXml);
-            });
+            }));
         }
 
         private bool RemovePapers(IDbModify accessor, IEnumerable<Paper> papers, out string errorXml)

@@ -82,7 +82,7 @@ namespace QUARORIO.Db {
                 // Created on first access and kept afterwards. It uses the installation path that
                 // a fresh HotfolderDb wrapper reports.
                 if (_spotSetTool == null) {
-                    _spotSetTool = CPTools.Pools.CPToolsPoolsFactory.CreateSpotSetTool(HotfolderDb.GetInstalationPath(), _db3ConnectorHolder.Instance, _systemDefaults);
+                    _spotSetTool = global::CPTools.Pools.CPToolsPoolsFactory.CreateSpotSetTool(HotfolderDb.GetInstalationPath(), _db3ConnectorHolder.Instance, _systemDefaults);
                 }
                 return _spotSetTool;
             }
@@ -171,7 +171,7 @@ namespace QUARORIO.Db {
         public ISmartHotfolderRuleSetApplier SmartHotfolderRuleSetApplier {
             get {
                 if (_smartHotfolderRuleSetApplier == null) {
-                    _smartHotfolderRuleSetApplier = CPTools.Pools.CPToolsPoolsFactory.CreateSmartHotfolderRuleSetApplier(_db);
+                    _smartHotfolderRuleSetApplier = global::CPTools.Pools.CPToolsPoolsFactory.CreateSmartHotfolderRuleSetApplier(_db);
                 }
                 return _smartHotfolderRuleSetApplier;
             }
@@ -204,7 +204,7 @@ namespace QUARORIO.Db {
                     if (_stripPool == null) {
                         lock (_stripPoolLock) {
                             if (_stripPool == null) {
-                                _stripPool = new StripPool(_db);
+                                _stripPool = new global::CPTools.Pools.Pools.StripPool(_db);
                             }
                         }
                     }

@@ -773,7 +773,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 
 			CPTypes.Types.eColorConversionPolicy policy = CPTypes.Types.eColorConversionPolicy.ICCColorTransform;
 			string policyProfile = string.Empty;
-			CPTypes.Types.ICCRenderingIntent renderingInt = CPTypes.Types.ICCRenderingIntent.ICCPerceptual;
+			CPTypes.Types.ICCRenderingIntent renderingInt = CPTypes.Types.ICCRenderingIntent.icPerceptual;
 
             if (!_cpSystem.SystemDB.DBGUI.ReadColorConversionPolicy(inputCS, outputCS, out policy, out policyProfile, out renderingInt).Succeeded)
 			{

@@ -155,7 +155,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 
                                 // Without the Imposition Proofer licence these workflows are
                                 // skipped quietly and counted as expected skips.
-                                if (type == QUARORIO.Types.HotfolderType.ImpositionProofer && !_cpSystem.ProductInfo.IsImpositionProoferLicenseAvailable())
+                                if (type == QUARORIO.Types.HotfolderType.Imposition && !_cpSystem.ProductInfo.IsImpositionProoferLicenseAvailable())
                                 {
                                     impositionProoferContinueCounter++;
                                     continue;
@@ -450,7 +450,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                     return false;
                 }
 
-                if (hotfolder.HotfolderType == QUARORIO.Types.HotfolderType.ImpositionProofer)
+                if (hotfolder.HotfolderType == QUARORIO.Types.HotfolderType.Imposition)
                 {
                     foreach (var printerId in workflow.WFPrinterSettings.Keys)
                     {
@@ -837,7 +837,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
         /// </summary>
         private QUARORIO.Types.HotfolderType GetHFType(System.Xml.XmlNode hfIDNode, System.Xml.XmlDocument restoreXmlDoc)
         {
-            QUARORIO.Types.HotfolderType hfType = QUARORIO.Types.HotfolderType.Normal;
+            QUARORIO.Types.HotfolderType hfType = QUARORIO.Types.HotfolderType.Regular;
             string hfId = hfIDNode.InnerText;
             System.Xml.XmlNodeList nodeList = restoreXmlDoc.SelectNodes("EnvironmentBackup/Hotfolders/Hotfolder");
             if (nodeList != null && nodeList.Count != 0)

@@ -41,7 +41,7 @@ namespace QUARORIO.ExportImport.FTP
             _workingAllowed = true;
 
             _ftpClient = new QuarorioFtpClient();
-            _ftpClient.FtpProgressChanged += _client_progressChanged;
+            _ftpClient.FtpProgressChanged += (s, e) => _client_progressChanged(s, new QuarorioProgressChangedEventArgs(e.Percent, e.Speed));
 
             _amazonClient = new AmazonOrderClient();
             _amazonClient.ProgressChanged += _client_progressChanged;
@@ -160,7 +160,7 @@ namespace QUARORIO.ExportImport.FTP
                 
                 if (_currentUploadTask != null)
                 {
-                    if (_currentUploadTask.UploadStatus == UploadStatus.Created || _currentUploadTask.UploadStatus == UploadStatus.Converting || _currentUploadTask.UploadStatus == UploadStatus.Pending || _currentUploadTask.UploadStatus == UploadStatus.Uploading)
+                    if (_currentUploadTask.UploadStatus == UploadStatus.Initialization || _currentUploadTask.UploadStatus == UploadStatus.ArchivePrepared || _currentUploadTask.UploadStatus == UploadStatus.PrepareForUpload || _currentUploadTask.UploadStatus == UploadStatus.Uploading)
                     {
                         _ftpClient.CancelUpload();
                         _amazonClient.CancelUpload();
@@ -194,12 +194,12 @@ namespace QUARORIO.ExportImport.FTP
                 foreach (Guid id in _uploadTasks.Keys)
                 {
                     UploadTask task = _uploadTasks[id];
-                    if (task.UploadStatus == UploadStatus.Converting)
+                    if (task.UploadStatus == UploadStatus.ArchivePrepared)
                     {
                         DeleteTemporaryFile(task);
                     }
 
-                    if (task.UploadStatus == UploadStatus.Created || task.UploadStatus == UploadStatus.Pending || task.UploadStatus == UploadStatus.Converting || task.UploadStatus == UploadStatus.Uploading)
+                    if (task.UploadStatus == UploadStatus.Initialization || task.UploadStatus == UploadStatus.PrepareForUpload || task.UploadStatus == UploadStatus.ArchivePrepared || task.UploadStatus == UploadStatus.Uploading)
                     {
                         task.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_TransfterCanceledByUser_StatusMessage;
                         task.IsCancelled = true;
@@ -243,7 +243,7 @@ namespace QUARORIO.ExportImport.FTP
                     List<Guid> clearedTasks = new List<Guid>();
                     foreach (KeyValuePair<Guid, UploadTask> uploadTasks in _uploadTasks)
                     {
-                        if (uploadTasks.Value.UploadStatus == UploadStatus.Failed || uploadTasks.Value.UploadStatus == UploadStatus.Cancelled || uploadTasks.Value.UploadStatus == UploadStatus.Completed)
+                        if (uploadTasks.Value.UploadStatus == UploadStatus.Error || uploadTasks.Value.UploadStatus == UploadStatus.CanceledByUser || uploadTasks.Value.UploadStatus == UploadStatus.Completed)
                         {
                             uploadTasks.Value.UploadStatus = UploadStatus.Deleted;
                             _remoteJob.UpdateRemoteJob(uploadTasks.Value);
@@ -281,7 +281,7 @@ namespace QUARORIO.ExportImport.FTP
                         UploadTask task =null;
                         if (_uploadTasks.TryGetValue(id, out task))
                         {
-                            if (task.UploadStatus == UploadStatus.Failed || task.UploadStatus == UploadStatus.Cancelled || task.UploadStatus == UploadStatus.Completed)
+                            if (task.UploadStatus == UploadStatus.Error || task.UploadStatus == UploadStatus.CanceledByUser || task.UploadStatus == UploadStatus.Completed)
                             {
                                 task.UploadStatus = UploadStatus.Deleted;
                                 clearedTasks.Add(id);
@@ -347,7 +347,7 @@ namespace QUARORIO.ExportImport.FTP
             {
                 if (_currentUploadTask.ID.Equals(id))
                 {
-                    _currentUploadTask.UploadStatus = UploadStatus.Cancelled;
+                    _currentUploadTask.UploadStatus = UploadStatus.CanceledByUser;
                     _currentUploadTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_TransfterCanceledByUser_StatusMessage;
                     _remoteJob.UpdateRemoteJob(_currentUploadTask);
                 }
@@ -358,7 +358,7 @@ namespace QUARORIO.ExportImport.FTP
                 UploadTask task = null;
                 _uploadTasks.TryGetValue(id, out task);
                 task.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_TransfterCanceledByUser_StatusMessage;
-                task.UploadStatus = UploadStatus.Cancelled;
+                task.UploadStatus = UploadStatus.CanceledByUser;
                 _remoteJob.UpdateRemoteJob(task);
             }
         }
@@ -391,7 +391,7 @@ namespace QUARORIO.ExportImport.FTP
                         {
                             exportImportTask = _exportTasks[id];
                             _currentExportTask = _uploadTasks[id];
-                            if (_currentExportTask.UploadStatus != UploadStatus.Cancelled)
+                            if (_currentExportTask.UploadStatus != UploadStatus.CanceledByUser)
                             {
                                 doExport = true;
                                 _currentExportTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_CreatingArchive_StatusMessage;
@@ -426,7 +426,7 @@ namespace QUARORIO.ExportImport.FTP
                         }
 
                         bool wasCancelled = false;
-                        if (_currentExportTask != null && _currentExportTask.UploadStatus == UploadStatus.Cancelled)
+                        if (_currentExportTask != null && _currentExportTask.UploadStatus == UploadStatus.CanceledByUser)
                         {
                             wasCancelled = true;
                         }
@@ -489,7 +489,7 @@ namespace QUARORIO.ExportImport.FTP
                         if (_uploadTasks.ContainsKey(id))
                         {
                             _currentUploadTask = _uploadTasks[id];
-                            doUpload = !(_currentUploadTask.UploadStatus == UploadStatus.Cancelled);
+                            doUpload = !(_currentUploadTask.UploadStatus == UploadStatus.CanceledByUser);
                         }
                         else
                         {
@@ -588,7 +588,7 @@ namespace QUARORIO.ExportImport.FTP
                     // The OAuth path counts only when the provider is known and the token is
                     // valid. With it, the sender address is taken from the OAuth user data instead
                     // of the settings.
-                    var isV2Authorised = oAuth?.tokenResponse?.Provider != EmailProviders.UNKNOWN && oAuth?.IsJwtValid == true;
+                    var isV2Authorised = oAuth?.tokenResponse?.Provider != EmailProviders.None && oAuth?.IsJwtValid == true;
 
                     // An email is sent only when either SMTP server and sender are configured or
                     // OAuth is valid, and the site has a recipient.
@@ -832,11 +832,11 @@ namespace QUARORIO.ExportImport.FTP
                 passwordRequired = QuarorioExportImportResource.PrepareEmailTemplateXml_PasswordRequired_No;
             }
 
-            if (remoteSite.AutomaticTransferType == AutomaticTransferType.CentralLocation)
+            if (remoteSite.AutomaticTransferType == AutomaticTransferType.Flow)
             {
                 fileLocation = "Flow: " + remoteSite.Flow;
             }
-            else if (remoteSite.AutomaticTransferType == AutomaticTransferType.FTP)
+            else if (remoteSite.AutomaticTransferType == AutomaticTransferType.Ftp)
             {
                 string targetDirectoryStart = string.Empty;
                 string serverPath = string.Empty;
@@ -971,18 +971,18 @@ namespace QUARORIO.ExportImport.FTP
 
                 if (remoteSite != null)
                 {
-                    if (remoteSite.AutomaticTransferType == AutomaticTransferType.CentralLocation)
+                    if (remoteSite.AutomaticTransferType == AutomaticTransferType.Flow)
                     {
                         lock (_syncObject)
                         {
                             // Each status change re-reads the cancel flag under the lock, so a
                             // cancel from another thread is never overwritten by a later progress
                             // status.
-                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled; 
+                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser; 
                             if (!isTaskCanceled)
                             {
                                 _currentUploadTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_CopyingToNetwork_StatusMessage;
-                                _currentUploadTask.UploadStatus = UploadStatus.Pending;
+                                _currentUploadTask.UploadStatus = UploadStatus.PrepareForUpload;
                                 _remoteJob.UpdateRemoteJob(_currentUploadTask);
                             }
                         }
@@ -993,7 +993,7 @@ namespace QUARORIO.ExportImport.FTP
                             {
                                 lock (_syncObject)
                                 {
-                                    isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                                    isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                                     if (!isTaskCanceled)
                                     {
                                         _currentUploadTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_CopyingToNetwork_StatusMessage;
@@ -1014,7 +1014,7 @@ namespace QUARORIO.ExportImport.FTP
                                     {
                                         lock (_syncObject)
                                         {
-                                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                                             if (!isTaskCanceled)
                                             {
                                                 _currentUploadTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferCompleted_StatusMessage;
@@ -1029,12 +1029,12 @@ namespace QUARORIO.ExportImport.FTP
                                         lock (_syncObject)
                                         {
                                             convertResult = false;
-                                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                                             if (!isTaskCanceled)
                                             {
                                                 errorMessage = string.IsNullOrEmpty(errorMessage) ? result.UserMessage : errorMessage;
                                                 _currentUploadTask.Message = string.Format(QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferFailed_StatusMessage, errorMessage);
-                                                _currentUploadTask.UploadStatus = UploadStatus.Failed;
+                                                _currentUploadTask.UploadStatus = UploadStatus.Error;
                                                 Trace(TraceLevels.Normal, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
                                                 _remoteJob.UpdateRemoteJob(_currentUploadTask);
                                             }
@@ -1045,11 +1045,11 @@ namespace QUARORIO.ExportImport.FTP
                             catch (Exception ex)
                             {
                                 convertResult = false;
-                                isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                                isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                                 if (!isTaskCanceled)
                                 {
                                     _currentUploadTask.Message = string.Format(QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferFailed_StatusMessage, ex.Message);
-                                    _currentUploadTask.UploadStatus = UploadStatus.Failed;
+                                    _currentUploadTask.UploadStatus = UploadStatus.Error;
                                     Trace(TraceLevels.Normal, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
                                     _remoteJob.UpdateRemoteJob(_currentUploadTask);
                                 }
@@ -1059,7 +1059,7 @@ namespace QUARORIO.ExportImport.FTP
                             {
                                 // The cancel flag is checked again here because Upload may have
                                 // been cancelled after the last locked check.
-                                isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                                isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                                 if (!isTaskCanceled)
                                 {
                                     _currentUploadTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferCompleted_StatusMessage;
@@ -1073,24 +1073,24 @@ namespace QUARORIO.ExportImport.FTP
                         else
                         {
                             convertResult = false;
-                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                             if (!isTaskCanceled)
                             {
                                 _currentUploadTask.Message = "No Cloud Connection";
-                                _currentUploadTask.UploadStatus = UploadStatus.Failed;
+                                _currentUploadTask.UploadStatus = UploadStatus.Error;
                                 _remoteJob.UpdateRemoteJob(_currentUploadTask);
                             }
                         }
                     }
-                    else if (remoteSite.AutomaticTransferType == AutomaticTransferType.FTP)
+                    else if (remoteSite.AutomaticTransferType == AutomaticTransferType.Ftp)
                     {
                         lock (_syncObject)
                         {
-                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                             if (!isTaskCanceled)
                             {
                                 _currentUploadTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_ConnectingToFtp_StatusMessage;
-                                _currentUploadTask.UploadStatus = UploadStatus.Pending;
+                                _currentUploadTask.UploadStatus = UploadStatus.PrepareForUpload;
                                 _remoteJob.UpdateRemoteJob(_currentUploadTask);
                             }
                         }
@@ -1115,11 +1115,11 @@ namespace QUARORIO.ExportImport.FTP
                         {
                             lock (_syncObject)
                             {
-                                isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                                isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                                 if (!isTaskCanceled)
                                 {
                                     _currentUploadTask.Message = string.Format(QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferFailed_StatusMessage, errorMessage); ;
-                                    _currentUploadTask.UploadStatus = UploadStatus.Failed;
+                                    _currentUploadTask.UploadStatus = UploadStatus.Error;
                                     _remoteJob.UpdateRemoteJob(_currentUploadTask);
                                 }                               
                             }
@@ -1137,11 +1137,11 @@ namespace QUARORIO.ExportImport.FTP
                             {
                                 lock (_syncObject)
                                 {
-                                    isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                                    isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                                     if (!isTaskCanceled)
                                     {
                                         _currentUploadTask.Message = string.Format(QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferFailed_StatusMessage, errorMessage); ;
-                                        _currentUploadTask.UploadStatus = UploadStatus.Failed;
+                                        _currentUploadTask.UploadStatus = UploadStatus.Error;
                                         _remoteJob.UpdateRemoteJob(_currentUploadTask);
                                     } 
                                 }
@@ -1170,7 +1170,7 @@ namespace QUARORIO.ExportImport.FTP
                             {
                                 lock (_syncObject)
                                 {
-                                    isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                                    isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                                     if (!isTaskCanceled)
                                     {
                                         _currentUploadTask.UploadStatus = UploadStatus.Uploading;
@@ -1184,7 +1184,7 @@ namespace QUARORIO.ExportImport.FTP
                                     {
                                         lock (_syncObject)
                                         {
-                                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                                             if (!isTaskCanceled)
                                             {
                                                 _currentUploadTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferCompleted_StatusMessage;
@@ -1199,11 +1199,11 @@ namespace QUARORIO.ExportImport.FTP
                                         lock (_syncObject)
                                         {
                                             convertResult = false;
-                                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                                             if (!isTaskCanceled)
                                             {
                                                 _currentUploadTask.Message = string.Format(QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferFailed_StatusMessage, errorMessage);
-                                                _currentUploadTask.UploadStatus = UploadStatus.Failed;
+                                                _currentUploadTask.UploadStatus = UploadStatus.Error;
                                                 Trace(TraceLevels.Normal, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
                                                 _remoteJob.UpdateRemoteJob(_currentUploadTask);
                                             }
@@ -1214,11 +1214,11 @@ namespace QUARORIO.ExportImport.FTP
                             else
                             {
                                 convertResult = false;
-                                isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                                isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                                 if (!isTaskCanceled)
                                 {
                                     _currentUploadTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_IdenticalFile_StatusMessage;
-                                    _currentUploadTask.UploadStatus = UploadStatus.Failed;
+                                    _currentUploadTask.UploadStatus = UploadStatus.Error;
                                     Trace(TraceLevels.Normal, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
                                     _remoteJob.UpdateRemoteJob(_currentUploadTask);
                                 }
@@ -1229,11 +1229,11 @@ namespace QUARORIO.ExportImport.FTP
                     {
                         lock (_syncObject)
                         {
-                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                             if (!isTaskCanceled)
                             {
                                 _currentUploadTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_CopyingToNetwork_StatusMessage;
-                                _currentUploadTask.UploadStatus = UploadStatus.Pending;
+                                _currentUploadTask.UploadStatus = UploadStatus.PrepareForUpload;
                                 _remoteJob.UpdateRemoteJob(_currentUploadTask);
                             }
                         }
@@ -1262,7 +1262,7 @@ namespace QUARORIO.ExportImport.FTP
                             {
                                 lock (_syncObject)
                                 {
-                                    isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                                    isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                                     if (!isTaskCanceled)
                                     {
                                         _currentUploadTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_CopyingToNetwork_StatusMessage;
@@ -1283,11 +1283,11 @@ namespace QUARORIO.ExportImport.FTP
                             catch (Exception ex)
                             {
                                 convertResult = false;
-                                isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                                isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                                 if (!isTaskCanceled)
                                 {
                                     _currentUploadTask.Message = string.Format(QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferFailed_StatusMessage, ex.Message);
-                                    _currentUploadTask.UploadStatus = UploadStatus.Failed;
+                                    _currentUploadTask.UploadStatus = UploadStatus.Error;
                                     Trace(TraceLevels.Normal, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
                                     _remoteJob.UpdateRemoteJob(_currentUploadTask);
                                 }
@@ -1296,7 +1296,7 @@ namespace QUARORIO.ExportImport.FTP
 
                             if (convertResult && !isTaskCanceled)
                             {
-                                isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                                isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                                 if (!isTaskCanceled)
                                 {
                                     _currentUploadTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferCompleted_StatusMessage;
@@ -1310,11 +1310,11 @@ namespace QUARORIO.ExportImport.FTP
                         else
                         {
                             convertResult = false;
-                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                            isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                             if (!isTaskCanceled)
                             {
                                 _currentUploadTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_IdenticalFile_StatusMessage;
-                                _currentUploadTask.UploadStatus = UploadStatus.Failed;
+                                _currentUploadTask.UploadStatus = UploadStatus.Error;
                                 _remoteJob.UpdateRemoteJob(_currentUploadTask);
                             }
                         }
@@ -1325,11 +1325,11 @@ namespace QUARORIO.ExportImport.FTP
                     lock (_syncObject)
                     {
                         convertResult = false;
-                        isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.Cancelled;
+                        isTaskCanceled = _currentUploadTask.UploadStatus == UploadStatus.CanceledByUser;
                         if (!isTaskCanceled)
                         {
                             _currentUploadTask.Message = string.Format(QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferFailed_StatusMessage, QuarorioExportImportResource.QuarorioFtpTaskStatus_RemoteSiteDataUnexpectedError_StatusMessage);
-                            _currentUploadTask.UploadStatus = UploadStatus.Failed;
+                            _currentUploadTask.UploadStatus = UploadStatus.Error;
                             _remoteJob.UpdateRemoteJob(_currentUploadTask);
                         }
                     }
@@ -1357,7 +1357,7 @@ namespace QUARORIO.ExportImport.FTP
                         if (_currentUploadTask != null)
                         {
                             _currentUploadTask.Message = string.Format(QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferFailed_StatusMessage, ex.Message);
-                            _currentUploadTask.UploadStatus = UploadStatus.Failed;
+                            _currentUploadTask.UploadStatus = UploadStatus.Error;
                             _remoteJob.UpdateRemoteJob(_currentUploadTask);
                             DeleteTemporaryFile(_currentUploadTask);
                         }
@@ -1457,7 +1457,7 @@ namespace QUARORIO.ExportImport.FTP
                 if (!string.IsNullOrEmpty(image.SourceImageDescription.ProcessDefinition.RemoteSite.FtpServerUrl) && !string.IsNullOrEmpty(image.SourceImageDescription.ProcessDefinition.RemoteSite.FtpUserName))
                 {
                     remoteSite = new QUARORIORemoteSite();
-                    remoteSite.AutomaticTransferType = AutomaticTransferType.FTP;
+                    remoteSite.AutomaticTransferType = AutomaticTransferType.Ftp;
                     remoteSite.FtpServerUrl = image.SourceImageDescription.ProcessDefinition.RemoteSite.FtpServerUrl;
                     // A port of 0 leaves the default port of the new remote site in place.
                     if (image.SourceImageDescription.ProcessDefinition.RemoteSite.FtpPort != 0)
@@ -1472,7 +1472,7 @@ namespace QUARORIO.ExportImport.FTP
                 else if (!string.IsNullOrEmpty(image.SourceImageDescription.ProcessDefinition.RemoteSite.NetworkLocation))
                 {
                     remoteSite = new QUARORIORemoteSite();
-                    remoteSite.AutomaticTransferType = AutomaticTransferType.Network;
+                    remoteSite.AutomaticTransferType = AutomaticTransferType.NetworkLocation;
                     remoteSite.NetworkLocation = image.SourceImageDescription.ProcessDefinition.RemoteSite.NetworkLocation;
                     remoteSite.TargetPrinterName = string.IsNullOrEmpty(image.SourceImageDescription.ProcessDefinition.RemoteSite.TargetPrinter) ? string.Empty : image.SourceImageDescription.ProcessDefinition.RemoteSite.TargetPrinter;
                 }
@@ -1487,7 +1487,7 @@ namespace QUARORIO.ExportImport.FTP
             {
                 if (_currentExportTask != null)
                 {
-                    if (_currentExportTask.UploadStatus != UploadStatus.Cancelled)
+                    if (_currentExportTask.UploadStatus != UploadStatus.CanceledByUser)
                     {
                         try
                         {
@@ -1496,7 +1496,7 @@ namespace QUARORIO.ExportImport.FTP
                                 Trace(TraceLevels.Verbose, "uploadTask_JobFinished ");
                                 _currentExportTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_CreateArchiveFinished_StatusMessage;
                                 _currentExportTask.LogMessages.Add(e.Message);
-                                _currentExportTask.UploadStatus = UploadStatus.Converting;
+                                _currentExportTask.UploadStatus = UploadStatus.ArchivePrepared;
                                 if (File.Exists(_currentExportTask.FilePath))
                                 {
                                     var fileInfo = new FileInfo(_currentExportTask.FilePath);
@@ -1514,7 +1514,7 @@ namespace QUARORIO.ExportImport.FTP
                             {
                                 _currentExportTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_CreateArchiveFailed_StatusMessage;
                                 _currentExportTask.LogMessages.Add(e.Message);
-                                _currentExportTask.UploadStatus = UploadStatus.Failed;
+                                _currentExportTask.UploadStatus = UploadStatus.Error;
                                 lock (_syncObject)
                                 {
                                     _remoteJob.UpdateRemoteJob(_currentExportTask);
@@ -1554,7 +1554,7 @@ namespace QUARORIO.ExportImport.FTP
             {
                 if (_currentExportTask != null)
                 {
-                    if (_currentExportTask.UploadStatus != UploadStatus.Cancelled)
+                    if (_currentExportTask.UploadStatus != UploadStatus.CanceledByUser)
                     {
                         try
                         {
@@ -1590,7 +1590,7 @@ namespace QUARORIO.ExportImport.FTP
             {
                 if (_currentExportTask != null)
                 {
-                    if (_currentExportTask.UploadStatus != UploadStatus.Cancelled)
+                    if (_currentExportTask.UploadStatus != UploadStatus.CanceledByUser)
                     {
                         if (_currentExportTask.Message != e.Message)
                         {
@@ -1616,13 +1616,13 @@ namespace QUARORIO.ExportImport.FTP
             {
                 if (_currentExportTask != null)
                 {
-                    if (_currentExportTask.UploadStatus != UploadStatus.Cancelled)
+                    if (_currentExportTask.UploadStatus != UploadStatus.CanceledByUser)
                     {
                         try
                         {
                             _currentExportTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_CreateArchiveFailed_StatusMessage;
                             _currentExportTask.LogMessages.Add(e.Message);
-                            _currentExportTask.UploadStatus = UploadStatus.Failed;
+                            _currentExportTask.UploadStatus = UploadStatus.Error;
                             lock (_syncObject)
                             {
                                 _remoteJob.UpdateRemoteJob(_currentExportTask);
@@ -1659,13 +1659,13 @@ namespace QUARORIO.ExportImport.FTP
             {
                 if (_currentExportTask != null)
                 {
-                    if (_currentExportTask.UploadStatus != UploadStatus.Cancelled)
+                    if (_currentExportTask.UploadStatus != UploadStatus.CanceledByUser)
                     {
                         try
                         {
                             _currentExportTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_CreateArchiveFailed_StatusMessage;
                             _currentExportTask.LogMessages.Add(e.Message);
-                            _currentExportTask.UploadStatus = UploadStatus.Failed;
+                            _currentExportTask.UploadStatus = UploadStatus.Error;
                             lock (_syncObject)
                             {
                                 _remoteJob.UpdateRemoteJob(_currentExportTask);
@@ -1712,7 +1712,7 @@ namespace QUARORIO.ExportImport.FTP
                 {
                     // Progress is not persisted for a cancelled task, so its cancelled state is
                     // kept in storage.
-                    if (_currentUploadTask.UploadStatus != UploadStatus.Cancelled)
+                    if (_currentUploadTask.UploadStatus != UploadStatus.CanceledByUser)
                     {
                         _remoteJob.UpdateRemoteJob(_currentUploadTask);
                     }
@@ -1755,14 +1755,14 @@ namespace QUARORIO.ExportImport.FTP
                             if (_uploadTasks.ContainsKey(id))
                             {
                                 UploadTask task = _uploadTasks[id];
-                                if (task.UploadStatus == UploadStatus.Converting)
+                                if (task.UploadStatus == UploadStatus.ArchivePrepared)
                                 {
                                     DeleteTemporaryFile(task);
                                 }
 
                                 // Only unfinished states can be cancelled. Completed, failed,
                                 // cancelled and deleted tasks are left as they are.
-                                if (task.UploadStatus == UploadStatus.Created || task.UploadStatus == UploadStatus.Pending || task.UploadStatus == UploadStatus.Converting || task.UploadStatus == UploadStatus.Uploading)
+                                if (task.UploadStatus == UploadStatus.Initialization || task.UploadStatus == UploadStatus.PrepareForUpload || task.UploadStatus == UploadStatus.ArchivePrepared || task.UploadStatus == UploadStatus.Uploading)
                                 {
                                     task.IsCancelled = true;
                                     if (_exportTasks.ContainsKey(id))
@@ -1777,12 +1777,12 @@ namespace QUARORIO.ExportImport.FTP
                                 // A task known only to the database is rebuilt as a new
                                 // UploadTask, marked cancelled and saved back.
                                 IUploadTask task = _remoteJob.GetData(id);
-                                if (task.UploadStatus == UploadStatus.Converting)
+                                if (task.UploadStatus == UploadStatus.ArchivePrepared)
                                 {
                                     DeleteTemporaryFile(task as UploadTask);
                                 }
 
-                                if (task.UploadStatus == UploadStatus.Created || task.UploadStatus == UploadStatus.Pending || task.UploadStatus == UploadStatus.Converting || task.UploadStatus == UploadStatus.Uploading)
+                                if (task.UploadStatus == UploadStatus.Initialization || task.UploadStatus == UploadStatus.PrepareForUpload || task.UploadStatus == UploadStatus.ArchivePrepared || task.UploadStatus == UploadStatus.Uploading)
                                 {
                                     UploadTask cancelTask = new UploadTask(task.ID, task.RemoteSiteID, task.FilePath, task.TargetAddress, task.VersionBuild, task.ImageNames, task.StandardNames);
                                     cancelTask.IsCancelled = true;
@@ -1807,9 +1807,9 @@ namespace QUARORIO.ExportImport.FTP
                 foreach (IJobElement jobElement in imagesFrames)
                 {
                     IImage image = QUARORIO.Tools.FrameTool.GetImageFromFrame(jobElement);    
-                    if(image!=null && image.ColorProcess.TypeOfProfile==QUARORIO.CPTypes.ColorProcessing.ProfileType.ICCMXN)
+                    if(image!=null && image.ColorProcess.TypeOfProfile==QUARORIO.CPTypes.ColorProcessing.ProfileType.MxnProfile)
                     {
-                        QUARORIO.CPTypes.ColorProcessing.IMXN mxnProfile = image.ColorProcess.Profiles.First(item=>item.ProfileType==QUARORIO.CPTypes.ColorProcessing.ProfileType.ICCMXN) as QUARORIO.CPTypes.ColorProcessing.IMXN;
+                        QUARORIO.CPTypes.ColorProcessing.IMXN mxnProfile = image.ColorProcess.Profiles.First(item=>item.ProfileType==QUARORIO.CPTypes.ColorProcessing.ProfileType.MxnProfile) as QUARORIO.CPTypes.ColorProcessing.IMXN;
                         if(mxnProfile!=null)
                         {
                             // Only one profile is copied into the output folder: the contone
@@ -1941,7 +1941,7 @@ namespace QUARORIO.ExportImport.FTP
 
             switch (_cpSystem.SystemDefaults.JobCleanupMode)
             {
-                case JobCleanupMode.Count:
+                case JobCleanupMode.JobCount:
                     // Tasks whose CompletedTime is DateTime.MaxValue count as not finished and are
                     // never removed here. The oldest finished tasks are removed until no more than
                     // CleanupCountValue remain. For example, with a limit of 10 and 12 finished
@@ -1961,19 +1961,19 @@ namespace QUARORIO.ExportImport.FTP
 
                     switch (_cpSystem.SystemDefaults.CleanupTimeUnit)
                     {
-                        case DayTimeUnit.Minute:
+                        case DayTimeUnit.Seconds:
                             stale = new TimeSpan(0, 0, 0, _cpSystem.SystemDefaults.CleanupTimeValue);
                             break;
 
-                        case DayTimeUnit.Hour:
+                        case DayTimeUnit.Minutes:
                             stale = new TimeSpan(0, 0, _cpSystem.SystemDefaults.CleanupTimeValue, 0);
                             break;
 
-                        case DayTimeUnit.Day:
+                        case DayTimeUnit.Hours:
                             stale = new TimeSpan(0, _cpSystem.SystemDefaults.CleanupTimeValue, 0, 0);
                             break;
 
-                        case DayTimeUnit.Month:
+                        case DayTimeUnit.Days:
                             stale = new TimeSpan(_cpSystem.SystemDefaults.CleanupTimeValue, 0, 0, 0);
                             break;
 

@@ -152,7 +152,7 @@ namespace QUARORIO.PrnService.Driver.Common
         {
             if (Action.FileOut.Enabled) return;
             var printJob = Action as CpAction.IcpPrintJobMaintenance;
-            if (printJob != null && Action.Purpose == BasicTypes.States.PrintJobPurpose.Normal)
+            if (printJob != null && Action.Purpose == global::QUARORIO.CPTypes.PrintJobPurpose.Regular)
             {
                 // The persistent job counter is increased once per normal-purpose copy, before the
                 // frequency checks run.

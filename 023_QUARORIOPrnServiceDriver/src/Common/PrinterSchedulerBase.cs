@@ -49,7 +49,7 @@ namespace QUARORIO.PrnService.Driver.Common
     {
       if (typeof(IcpPrintJob).IsAssignableFrom(x.ActionType))
       {
-        if(x.PrintJobType == PrintJobPurpose.Gradation)
+        if(x.PrintJobType == global::QUARORIO.CPTypes.PrintJobPurpose.Calibration)
         {
           return true;
         }

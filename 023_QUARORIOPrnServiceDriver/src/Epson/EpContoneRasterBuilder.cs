@@ -36,7 +36,7 @@ namespace QUARORIO.PrnService.Driver.Epson
 		public EpContoneSplitDitherRasterRasterBuilderExternal(IcpPrintJobPageCalisetHwSettings caliSettings)
 		{
 			this.CreateRaster(RasterType.RASTER_SPLITDITHERING, caliSettings,
-				CreateGradationsExternal(caliSettings, ProofType.Contone), null);
+				CreateGradationsExternal(caliSettings, ProofType.ContoneProof), null);
 		}
 
 		/// <summary>

@@ -22,7 +22,7 @@ namespace QUARORIO.PrnService.Driver.Epson
 			// If the print mode does not implement ICapExternalDistortions, the cast gives null,
 			// and that null goes to the distortion loader.
 			this.CreateRaster(caliSettings,
-				CreateGradationsExternal(caliSettings, ProofType.Dotproof),
+				CreateGradationsExternal(caliSettings, ProofType.DotProof),
 				CreateDistortionsExternal(caliSettings.Printmode as ICapExternalDistortions),
 				CreateThresholds(pattern));
 		}
@@ -36,7 +36,7 @@ namespace QUARORIO.PrnService.Driver.Epson
 
 		protected virtual IDistortions CreateDistortionsExternal(ICapExternalDistortions distortions)
 		{
-			return new Distortions(new DistortionLoaderExternal(distortions, ProofType.Dotproof));
+			return new Distortions(new DistortionLoaderExternal(distortions, ProofType.DotProof));
 		}
 
 		/// <summary>
@@ -75,12 +75,12 @@ namespace QUARORIO.PrnService.Driver.Epson
 		protected virtual IGradations CreateGradationsExternal(IcpPrintJobPageCalisetHwSettings caliSettings)
 		{
 			return new Gradations2D(
-				new GradationLoaderExternal(caliSettings, ProofType.Dotproof));
+				new GradationLoaderExternal(caliSettings, ProofType.DotProof));
 		}
 
 		protected virtual IDistortions CreateDistortionsExternal(ICapExternalDistortions distortions)
 		{
-			return new DistortionsImproved(new DistortionImpLoaderExternal(distortions, ProofType.Dotproof));
+			return new DistortionsImproved(new DistortionImpLoaderExternal(distortions, ProofType.DotProof));
 		}
 		
 		protected virtual IThreshold CreateThresholds(IPattern pattern)
@@ -115,12 +115,12 @@ namespace QUARORIO.PrnService.Driver.Epson
 		protected virtual IGradations CreateGradationsExternal(IcpPrintJobPageCalisetHwSettings caliSettings)
 		{
 			return new Gradations2D(
-				new GradationLoaderExternal(caliSettings, ProofType.Dotproof));
+				new GradationLoaderExternal(caliSettings, ProofType.DotProof));
 		}
 
 		protected virtual IDistortions CreateDistortionsExternal(ICapExternalDistortions distortions)
 		{
-			return new DistortionsImproved(new DistortionImpLoaderExternal(distortions, ProofType.Dotproof));
+			return new DistortionsImproved(new DistortionImpLoaderExternal(distortions, ProofType.DotProof));
 		}
 
 		protected virtual IThreshold CreateThresholds(IPattern pattern)
@@ -154,12 +154,12 @@ namespace QUARORIO.PrnService.Driver.Epson
 		protected virtual IGradations CreateGradationsExternal(IcpPrintJobPageCalisetHwSettings caliSettings)
 		{
 			return new Gradations2D(
-				new GradationLoaderExternal(caliSettings, ProofType.Dotproof));
+				new GradationLoaderExternal(caliSettings, ProofType.DotProof));
 		}
 
 		protected virtual IDistortions CreateDistortionsExternal(ICapExternalDistortions distortions)
 		{
-			return new DistortionsImproved(new DistortionImpLoaderExternal(distortions, ProofType.Dotproof));
+			return new DistortionsImproved(new DistortionImpLoaderExternal(distortions, ProofType.DotProof));
 		}
 
 		protected virtual IThreshold CreateThresholds(IPattern pattern)

@@ -31,7 +31,7 @@ namespace QUARORIO.PrnService.Driver.HP
 
         protected virtual IDistortions CreateDistortionsExternal(ICapExternalDistortions distortions)
         {
-            return new Distortions(new DistortionLoaderExternal(distortions, ProofType.Proof));
+            return new Distortions(new DistortionLoaderExternal(distortions, ProofType.DotProof));
         }
 
         /// <summary>

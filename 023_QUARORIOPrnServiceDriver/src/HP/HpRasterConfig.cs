@@ -29,7 +29,7 @@ namespace QUARORIO.PrnService.Driver.HP
             _preScaleY = cap.VerticalResolution / (int)(cap.ProcessingResolutionDpi(proofType) + 0.5);
 
             // A registry setting can force the dot-proof path even for non-proof jobs.
-            bool isDotProofActive = proofType == ProofType.Proof || QUARORIO.PrnShared.Utils.RegistryConfig.IsDotProofCaliModeActive;
+            bool isDotProofActive = proofType == ProofType.DotProof || QUARORIO.PrnShared.Utils.RegistryConfig.IsDotProofCaliModeActive;
             IRasterObjContainer c;
             if (isDotProofActive)
             {

@@ -16,7 +16,7 @@ namespace QUARORIO.PrnService.Driver.Imposition
         {
             // Gradations and distortions are built before CreateRaster is called, so the virtual
             // overrides run inside this constructor before a derived class's constructor body.
-            this.CreateRaster(caliSettings, this.CreateGradationsExternal(caliSettings, ProofType.RealMedia), this.CreateDistortionsExternal(caliSettings.Printmode as ICapExternalDistortions));
+            this.CreateRaster(caliSettings, this.CreateGradationsExternal(caliSettings, ProofType.ContoneProof), this.CreateDistortionsExternal(caliSettings.Printmode as ICapExternalDistortions));
         }
 
         protected virtual IGradations CreateGradationsExternal(IcpPrintJobPageCalisetHwSettings caliSettings, ProofType proofType)
@@ -27,7 +27,7 @@ namespace QUARORIO.PrnService.Driver.Imposition
         protected virtual IDistortions CreateDistortionsExternal(ICapExternalDistortions distortions)
         {
             // A printmode without external distortions is passed here as null.
-            return new Distortions(new DistortionLoaderExternal(distortions, ProofType.RealMedia));
+            return new Distortions(new DistortionLoaderExternal(distortions, ProofType.ContoneProof));
         }
     }
 }

@@ -17,7 +17,7 @@ namespace QUARORIO.PrnService.Driver.Mimaki
             // The virtual factory methods are called from the constructor, so overrides run before
             // a derived constructor body.
             CreateRaster(RasterType.Device, caliSettings,
-                         CreateGradationsExternal(caliSettings, ProofType.DuplicateCaliSetRaw),
+                         CreateGradationsExternal(caliSettings, ProofType.ContoneProof),
                          CreateDistortionsExternal(caliSettings.Printmode as ICapExternalDistortions));
         }
 
@@ -28,7 +28,7 @@ namespace QUARORIO.PrnService.Driver.Mimaki
 
         protected virtual IDistortions CreateDistortionsExternal(ICapExternalDistortions distortions)
         {
-            return new Distortions(new DistortionLoaderExternal(distortions, ProofType.DuplicateCaliSetRaw));
+            return new Distortions(new DistortionLoaderExternal(distortions, ProofType.ContoneProof));
         }
     }
 }

@@ -24,7 +24,7 @@ namespace QUARORIO.PrnService.Driver.Mimaki
         {
             // Gradations and distortions both load as colorimetric proofs here. The printmode is
             // passed with "as", so a printmode without external distortions arrives as null.
-            CreateRaster(RasterType.halftoneDotProof, caliSettings, CreateGradationsExternal(caliSettings, ProofType.Colorimetric), CreateDistortionsExternal(caliSettings.Printmode as ICapExternalDistortions), CreateThresholds(pattern));
+            CreateRaster(RasterType.halftoneDotProof, caliSettings, CreateGradationsExternal(caliSettings, ProofType.DotProof), CreateDistortionsExternal(caliSettings.Printmode as ICapExternalDistortions), CreateThresholds(pattern));
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace QUARORIO.PrnService.Driver.Mimaki
         protected virtual Api.IDistortions CreateDistortionsExternal(ICapExternalDistortions distortions)
         {
             // The proof type is fixed to colorimetric and does not follow any caller's choice.
-            return new Distortions(new DistortionLoaderExternal(distortions, ProofType.Colorimetric));
+            return new Distortions(new DistortionLoaderExternal(distortions, ProofType.DotProof));
         }
 
         /// <summary>

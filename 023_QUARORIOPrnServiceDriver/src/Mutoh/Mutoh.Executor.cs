@@ -76,7 +76,7 @@ namespace QUARORIO.PrnService.Driver.Mutoh
             }
             catch(Exception ex)
             {
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
             }
         }
 

@@ -32,7 +32,7 @@ namespace QUARORIO.PrnService.Driver.Mutoh
         {
             byte[] languageString = null;
             MutohPrinterJobLanguage jobLang = new MutohPrinterJobLanguage();
-            jobLang.HeadClean(headClean, out languageString);
+            jobLang.HeadClean(headClean, ref languageString);
 
             // The maintenance stream is written in one block and closed right away, so each head
             // clean is its own transfer.

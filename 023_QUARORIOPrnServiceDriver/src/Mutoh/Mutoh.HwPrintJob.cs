@@ -77,7 +77,7 @@ namespace QUARORIO.PrnService.Driver.Mutoh
 
             byte[] languageString = null;
             _printerLanguage = CreateJobLanguage();
-            _printerLanguage.StartPage(this._job, page, imageInfo, _rasterFactory.Raster, out languageString);
+            _printerLanguage.StartPage(this._job, page, imageInfo, _rasterFactory.Raster, ref languageString);
             // The stream is opened only after the page header is built, and the header is written
             // before the front end that streams the raster data is created.
             _stream = ExecutingOn.AllocJobStream(ExecutionContext);
@@ -90,7 +90,7 @@ namespace QUARORIO.PrnService.Driver.Mutoh
         {
             base.EndPage();
             byte[] languageString = null;
-            _printerLanguage.EndPage(this._job, this._layerJob, out languageString);
+            _printerLanguage.EndPage(this._job, this._layerJob, ref languageString);
             ((Stream)_stream).Write(languageString, 0, languageString.Length);
         }
 

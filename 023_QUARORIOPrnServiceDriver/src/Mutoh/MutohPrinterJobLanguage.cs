@@ -348,7 +348,7 @@ namespace QUARORIO.PrnService.Driver.Mutoh
                 }
                 catch (Exception e)
                 {
-                    BasicTools.Logging.Logging.LogException(e);
+                    global::BasicTools.Logging.Logging.LogException(e);
                 }
             }
         }

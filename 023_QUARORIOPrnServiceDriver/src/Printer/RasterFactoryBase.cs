@@ -20,7 +20,7 @@ namespace QUARORIO.PrnService.Driver.Printer
         private IPattern _pattern;
         private RasterObj _rasterObj;
         private IRasterFrontEnd _rasterFrontEnd;
-        protected ProofType _proofType = ProofType.ContinuousTone;
+        protected ProofType _proofType = ProofType.ContoneProof;
 
         /// <summary>
         /// Provide a configured continues tone processing rasterizer.

@@ -15,7 +15,7 @@ namespace QUARORIO.PrnService.Driver.Roland
     {
         public RlContoneRasterBuilder2D(IcpPrintJobPageCalisetHwSettings caliSettings)
         {
-            CreateRaster(RasterType.DoubleB, caliSettings, CreateGradationsExternal(caliSettings, ProofType.NoTypeContoneOutput), CreateDistortionsExternal((caliSettings.Printmode as ICapExternalDistortions)));
+            CreateRaster(RasterType.DoubleB, caliSettings, CreateGradationsExternal(caliSettings, ProofType.ContoneProof), CreateDistortionsExternal((caliSettings.Printmode as ICapExternalDistortions)));
         }
 
         protected virtual IGradations CreateGradationsExternal(IcpPrintJobPageCalisetHwSettings caliSettings, ProofType proofType)
@@ -25,7 +25,7 @@ namespace QUARORIO.PrnService.Driver.Roland
 
         protected virtual IDistortions CreateDistortionsExternal(ICapExternalDistortions distortions)
         {
-            return new DistortionsImproved(new DistortionImpLoaderExternal(distortions, ProofType.NoTypeContoneOutput));
+            return new DistortionsImproved(new DistortionImpLoaderExternal(distortions, ProofType.ContoneProof));
         }
     }
 }

@@ -19,7 +19,7 @@ namespace QUARORIO.PrnService.Driver.Roland
         {
             // If the print mode is not an ICapExternalDistortions, a null is passed to the
             // distortion loader.
-            CreateRaster(caliSettings, CreateGradationsExternal(caliSettings, ProofType.NoTypeContoneOutput), CreateDistortionsExternal((caliSettings.Printmode as ICapExternalDistortions)));
+            CreateRaster(caliSettings, CreateGradationsExternal(caliSettings, ProofType.ContoneProof), CreateDistortionsExternal((caliSettings.Printmode as ICapExternalDistortions)));
         }
 
         protected virtual IGradations CreateGradationsExternal(IcpPrintJobPageCalisetHwSettings caliSettings, ProofType proofType)
@@ -29,7 +29,7 @@ namespace QUARORIO.PrnService.Driver.Roland
 
         protected virtual IDistortions CreateDistortionsExternal(ICapExternalDistortions distortions)
         {
-            return new Distortions(new DistortionLoaderExternal(distortions, ProofType.NoTypeContoneOutput));
+            return new Distortions(new DistortionLoaderExternal(distortions, ProofType.ContoneProof));
         }
     }
 }

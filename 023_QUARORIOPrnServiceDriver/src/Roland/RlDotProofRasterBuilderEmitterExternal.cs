@@ -26,12 +26,12 @@ namespace QUARORIO.PrnService.Driver.Roland
 
         protected virtual IGradations CreateGradationsExternal(IcpPrintJobPageCalisetHwSettings caliSettings)
         {
-            return new Gradations2D(new GradationLoaderExternal(caliSettings, ProofType.DotProofSignatureOutput));
+            return new Gradations2D(new GradationLoaderExternal(caliSettings, ProofType.DotProof));
         }
 
         protected virtual IDistortions CreateDistortionsExternal(ICapExternalDistortions distortions)
         {
-            return new DistortionsImproved(new DistortionImpLoaderExternal(distortions, ProofType.DotProofSignatureOutput));
+            return new DistortionsImproved(new DistortionImpLoaderExternal(distortions, ProofType.DotProof));
         }
 
         protected virtual IThreshold CreateThresholds(IPattern pattern)

@@ -15,7 +15,7 @@ namespace QUARORIO.PrnService.Driver.Roland
     {
         public RlDotProofRasterBuilderExternal(IcpPrintJobPageCalisetHwSettings caliSettings, IPattern pattern)
         {
-            CreateRaster(caliSettings, CreateGradationsExternal(caliSettings, ProofType.DotProofSignatureOutput), 
+            CreateRaster(caliSettings, CreateGradationsExternal(caliSettings, ProofType.DotProof), 
                 CreateDistortionsExternal((caliSettings.Printmode as ICapExternalDistortions)), CreateThresholds(pattern));
         }
 
@@ -26,7 +26,7 @@ namespace QUARORIO.PrnService.Driver.Roland
 
         protected virtual IDistortions CreateDistortionsExternal(ICapExternalDistortions distortions)
         {
-            return new Distortions(new DistortionLoaderExternal(distortions, ProofType.DotProofSignatureOutput));
+            return new Distortions(new DistortionLoaderExternal(distortions, ProofType.DotProof));
         }
 
         protected virtual IThreshold CreateThresholds(IPattern pattern)

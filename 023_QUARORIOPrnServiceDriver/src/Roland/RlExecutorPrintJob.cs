@@ -27,7 +27,7 @@ namespace QUARORIO.PrnService.Driver.Roland
     /// </summary>
     protected override ExecutorForSinglePrintBase CreateExecutorForSinglePrint()
     {
-      if (ActionPrintJob.Purpose == PrintJobPurpose.CutOnly)
+      if (ActionPrintJob.Purpose == global::QUARORIO.CPTypes.PrintJobPurpose.Cut)
       {
         return new RlExecutorCutOnlyJob(ActionPrintJob, ExecutionContext);
       }

@@ -44,6 +44,31 @@ namespace QUARORIO.PrnService.Driver.Common
             GC.KeepAlive(this);
             return result;
         }
+
+        /// <summary>
+        /// Creates the native stream for the endpoint; the ANSI copy of the address is freed
+        /// once the stream is constructed.
+        /// </summary>
+        public unsafe void Init(string ip, int port)
+        {
+            IntPtr ipAnsi = Marshal.StringToHGlobalAnsi(ip);
+            try
+            {
+                _unmanaged = (Api.IExclusiveUnmanagedStream*)CreateUnmangedStream((sbyte*)ipAnsi.ToPointer(), port);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ipAnsi);
+            }
+        }
+
+        /// <summary>
+        /// Probe transmission is a switch of the native TCP stream, which is not part of this
+        /// build (Init fails before a stream exists), so there is nothing to switch off.
+        /// </summary>
+        public void DisableProbeTransmission()
+        {
+        }
     }
 
     /// <summary>

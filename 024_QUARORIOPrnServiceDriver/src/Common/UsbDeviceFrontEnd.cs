@@ -28,6 +28,20 @@ namespace QUARORIO.PrnService.Driver.Common
             _deviceApi = (IDeviceApi*)(0L);
         }
 
+        /// <summary>
+        /// Frees the device name copy and drops the device; with no native device layer there is
+        /// no constructed device to destroy.
+        /// </summary>
+        private unsafe void DisposeNative()
+        {
+            if (_deviceNamePtr != IntPtr.Zero)
+            {
+                Marshal.FreeHGlobal(_deviceNamePtr);
+                _deviceNamePtr = IntPtr.Zero;
+            }
+            _device = null;
+        }
+
         private void ReleaseNative()
         {
             DisposeNative();

@@ -62,5 +62,40 @@ namespace QUARORIO.PrnService.Driver.Epson
         }
 
         #endregion
+
+        #region Device stand-in
+
+        // The native measurement engine is not part of this build: no device is ever reached,
+        // so the measurement reports itself unavailable and every device call reports failure.
+        public EpsonMeasurementManaged(string printerIp, string installedPrinterType)
+        {
+            // Nothing to open: see above.
+        }
+
+        private unsafe void ReleaseUnmanaged()
+        {
+            _epMeasure = null;
+        }
+
+        public bool IsMeasurementAvailable()
+        {
+            return false;
+        }
+
+        public bool IsDeviceReady() { return false; }
+        public void Cancel() { }
+        public bool WaitForProcessEnd() { return false; }
+        public bool FinishPrinting() { return false; }
+        public bool StartPrinting() { return false; }
+        public bool EndPrinting() { return false; }
+        public bool SetMeasurement(string measurementSettingsXml) { return false; }
+        public string TryGetMeasureResult(int measureIndex) { return null; }
+        public int TryGetMeasureProgress() { return -1; }
+        public bool SetLabelOffset(int labelStartY) { return false; }
+        public bool EndLabel() { return false; }
+        public bool IsProcessingCancelledOnPrinter() { return false; }
+        public bool BufferedSendData(byte[] bytes, int size) { return false; }
+
+        #endregion
     }
 }

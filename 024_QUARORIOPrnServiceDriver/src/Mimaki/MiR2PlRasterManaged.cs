@@ -42,6 +42,16 @@ namespace QUARORIO.PrnService.Driver.Mimaki
 
 		}
 
+		private unsafe void ReleaseResources()
+		{
+			// Frees the native channel mask allocated by SetChannelMask.
+			if (_channelMask != null)
+			{
+				Module1.Delete((void*)_channelMask);
+				_channelMask = null;
+			}
+		}
+
 		/// <summary>
 		/// Replaces any existing native channel mask with a new copy of the array; a null array
 		/// throws at Length after the old mask is already freed.

@@ -173,6 +173,23 @@ namespace QUARORIO.PrnService.Driver.Mimaki
 			}
 		}
 
+		/// <summary>
+		/// Reads the 16-bit value at a byte offset of the status buffer, high byte first like the
+		/// word order of StatusToInt.
+		/// </summary>
+		protected unsafe short StatusToShort(int offset)
+		{
+			byte* status = (byte*)_outputStatus;
+			return (short)(status[offset] << 8 | status[offset + 1]);
+		}
+
+		private unsafe void ReleaseResources()
+		{
+			// The status buffer is the USB layer's; dropping it ends the status.
+			_outputStatus = null;
+			_statusActive = false;
+		}
+
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{

@@ -9,6 +9,11 @@ namespace QUARORIO.PrnService.Driver.Mimaki
 	{
 		private unsafe FileDeviceApi* _deviceApi;
 
+		public MimakiUsbDeviceFrontEnd(string deviceName)
+			: base(deviceName)
+		{
+		}
+
 		/// <summary>
 		/// Frees the 8-byte native API object and nulls the pointer, so repeating the call passes
 		/// null to delete.

@@ -46,5 +46,23 @@ namespace QUARORIO.PrnShared.Roland
                 base.Status = value;
             }
         }
+
+        RotaryUnitState _rotaryStatus = RotaryUnitState.NoStatus;
+
+        /// <summary>
+        /// State of the rotary unit as the status server last read it.
+        /// </summary>
+        public RotaryUnitState RotaryStatus
+        {
+            get { return _rotaryStatus; }
+            set
+            {
+                if (_rotaryStatus != value)
+                {
+                    _rotaryStatus = value;
+                    OnPropertyChanged("RotaryStatus");
+                }
+            }
+        }
     }
 }

@@ -9,6 +9,10 @@ namespace QUARORIO.PrnShared.Roland
 		NoStatus = 10,
 		NotSet = 0,
 		RotaryUnitSet = 1,
-		SmallRotaryUnitSet = 2
+		SmallRotaryUnitSet = 2,
+		/// <summary>
+		/// The status server's name for NoStatus (no or unreadable rotary item).
+		/// </summary>
+		None = NoStatus
 	}
 }

@@ -871,7 +871,7 @@ namespace QUARORIO.CP.Validation
                 ColorDefinition.colorType colorType = imgChan.ColorDefinition.ColorType;
                 // Process channels enable the spot and OpenColor strip checks, and multi channels
                 // enable the CMYK strip check.
-                if (colorType == ColorDefinition.colorType.Process)
+                if (colorType == ColorDefinition.colorType.process)
                 {
                     checkSpot = true;
                 }

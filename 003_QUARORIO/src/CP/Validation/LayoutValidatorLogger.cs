@@ -42,7 +42,7 @@ namespace QUARORIO.CP.Validation
 
 			switch (type)
 			{
-				case FrameType.Image:
+				case FrameType.ImageFrame:
 					retVal = FrameUtil.GetImageName(elem as IFrame);
 					string pgn = FrameUtil.GetImagePageNo(elem as IFrame);
 					if (!String.IsNullOrEmpty(pgn))
@@ -52,7 +52,7 @@ namespace QUARORIO.CP.Validation
 					break;
 				case FrameType.Strip:
 				case FrameType.SideJob:
-				case FrameType.JobStrip:
+				case FrameType.JobStripFrame:
 					retVal = type.ToString();
 					break;
 				case FrameType.Job:

@@ -278,7 +278,7 @@ namespace QUARORIO.CP.Validation
             {
                 if (preprocess.InUse)
                 {
-                    if (preprocess.RenderingIntent == Types.ICCRenderingIntent.Relative_colorimetric_with_blackpoint)
+                    if (preprocess.RenderingIntent == Types.ICCRenderingIntent.icRelativeColorimetricWithBPC)
                     {
                         this._hasBlackPointConversation = true;
                     }
@@ -343,7 +343,7 @@ namespace QUARORIO.CP.Validation
             {
                 // In DeviceCmyk output, spot channels are an error when the file is not
                 // preseparated, or when it is a Photoshop EPS that will be ripped.
-                if (image.SourceImageDescription.IsPreseparated == ImageTypes.PreseparationValue.NotPreseparated || (image.SourceImageDescription.FileTypeEnum == ImageTypes.FileType.iftPhotoshopEPS && !settings.DontRipPhotoshopEps))
+                if (image.SourceImageDescription.IsPreseparated == ImageTypes.PreseparationValue.False || (image.SourceImageDescription.FileTypeEnum == ImageTypes.FileType.iftPhotoshopEPS && !settings.DontRipPhotoshopEps))
                 {
                     // file is not preseparated
                     // check for any spot channels
@@ -363,7 +363,7 @@ namespace QUARORIO.CP.Validation
             }
 
             //No Color Management file can only be ripped to Device Separation Color Space
-            if (image.SourceImageDescription.IsPreseparated == ImageTypes.PreseparationValue.NotPreseparated)
+            if (image.SourceImageDescription.IsPreseparated == ImageTypes.PreseparationValue.False)
             {
                 // file is NOT preseparated
                 if (settings.AdvancedRipProperties.OutputColorSpace != BasicTypes.OutputColorSpaceType.DeviceSeparation)

@@ -394,7 +394,7 @@ namespace QUARORIO.CacheStructure.Controllers
         
             bool isFileTypeSupported = false;
             if (image.SourceImageDescription.FileTypeEnum == FileType.iftPhotoshopEPS ||
-               image.SourceImageDescription.FileTypeEnum == FileType.PhotoshopDCSEPS)
+               image.SourceImageDescription.FileTypeEnum == FileType.iftPhotoshopDCS)
             {
                 if (image.RipProperties.DontRipPhotoshopEps == false)
                     isFileTypeSupported = true;

@@ -107,7 +107,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 case FrameType.Strip:
                     return QuarorioResultFactory.GetSuccess();
                 case FrameType.NotIdentified:
-                case FrameType.Undefined:
+                case FrameType.Unknown:
                 default:
                     {
                         if (!result.Succeeded) return result;
@@ -285,7 +285,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
             // White is the default when the backing text cannot be parsed. A missing node returns
             // false.
-            _usedBacking = InternalMeasurementDeviceBackings.White;
+            _usedBacking = InternalMeasurementDeviceBackings.WhiteBacking;
             XmlNode docNode = doc.SelectSingleNode("Extra/JobSettings/ExpectedMeasurementDevice/Backing");
             if (docNode != null)
             {
@@ -355,7 +355,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 case ProofControl.BaseTypes.Filter.M4:
                     ret = StandardProofControlFilter.M2;
                     break;
-                case Filter.None:
+                case Filter.NoFilter:
                     ret = StandardProofControlFilter.NotDefined;
                     break;
             }
@@ -390,10 +390,10 @@ namespace QUARORIO.CacheStructure.Controllers
             ProofControl.EvaluationBase.Enums.Backing ret = Backing.MeasurementType;
             switch (_usedBacking)
             {
-                case InternalMeasurementDeviceBackings.White:
+                case InternalMeasurementDeviceBackings.WhiteBacking:
                     ret = Backing.White;
                     break;
-                case InternalMeasurementDeviceBackings.Black:
+                case InternalMeasurementDeviceBackings.BlackBacking:
                     ret = Backing.Black;
                     break;
             }

@@ -78,7 +78,7 @@ namespace QUARORIO.CacheStructure.Controllers
                         Trace( TraceLevels.Errors, "JobAddOnHelper: Job containes unknown frames" );
                         return;
 
-                    case FrameType.JobStrip:
+                    case FrameType.JobStripFrame:
                         TraceIf( fr == null, TraceLevels.Errors, "JobAddOnHelper: JobStrip not found" );
                         wrappers.Add( new StripWrapper( fr ) );
                         break;

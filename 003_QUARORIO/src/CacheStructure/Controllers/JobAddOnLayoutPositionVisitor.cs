@@ -69,7 +69,7 @@ namespace QUARORIO.CacheStructure.Controllers
             foreach (IJobElement element in job.ReadOnlyChildsList)
             {
                 IFrame frame = element as IFrame;
-                if (frame == null || frame.Layout == null || FrameUtil.GetFrameType(frame) != FrameType.JobStrip)
+                if (frame == null || frame.Layout == null || FrameUtil.GetFrameType(frame) != FrameType.JobStripFrame)
                     continue;
 
                 if (frame.ReadOnlyChildsList.Count == 0)

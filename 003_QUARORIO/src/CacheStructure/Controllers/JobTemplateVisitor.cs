@@ -525,13 +525,13 @@ namespace QUARORIO.CacheStructure.Controllers
                     //Switch on each pos template and perform job transformation
                     switch (positionTemplate)
                     {
-                        case JobTemplateLayout.top_left:
+                        case JobTemplateLayout.jtLayoutPosition_topLeft:
                             MoveFrameTopLeft(job, bCorner); break;
-                        case JobTemplateLayout.top_center:
+                        case JobTemplateLayout.jtLayoutPosition_topMiddle:
                             CenterFrameOnTop(job, paperDims, bCorner); break;
-                        case JobTemplateLayout.top_right:
+                        case JobTemplateLayout.jtLayoutPosition_topRight:
                             MoveFrameTopRight(job, paperDims, bCorner); break;
-                        case JobTemplateLayout.center:
+                        case JobTemplateLayout.jtLayoutPosition_CenterFrame:
                             // On a roll there is no vertical centre, so centre positions fall back
                             // to the top edge.
                             if (paperDims.Roll)
@@ -546,7 +546,7 @@ namespace QUARORIO.CacheStructure.Controllers
                                             (job.Layout.Height - RectUtil.GetRectDouble(bCorner.Height - bCorner.Y)) / 2, job);
                             }
                             break;
-                        case JobTemplateLayout.center_left:
+                        case JobTemplateLayout.jtLayoutPosition_middleLeft:
                             // On a roll, left and right positions use the top edge as well.
                             if (paperDims.Roll)
                             {
@@ -560,7 +560,7 @@ namespace QUARORIO.CacheStructure.Controllers
                                             ((job.Layout.Height - RectUtil.GetRectDouble(bCorner.Height - bCorner.Y)) / 2), job);
                             }
                             break;
-                        case JobTemplateLayout.center_right:
+                        case JobTemplateLayout.jtLayoutPosition_middleRight:
                             if (paperDims.Roll)
                             {
                                 //Top right corner on roll
@@ -573,7 +573,7 @@ namespace QUARORIO.CacheStructure.Controllers
                                            ((job.Layout.Height - RectUtil.GetRectDouble(bCorner.Height - bCorner.Y)) / 2), job);
                             }
                             break;
-                        case JobTemplateLayout.bottom_left:
+                        case JobTemplateLayout.jtLayoutPosition_bottomLeft:
                             if (paperDims.Roll)
                             {
                                 //Top left corner on roll
@@ -586,7 +586,7 @@ namespace QUARORIO.CacheStructure.Controllers
                                             job.Layout.Height - RectUtil.GetRectDouble(bCorner.Height - bCorner.Y), job);
                             }
                             break;
-                        case JobTemplateLayout.bottom_center:
+                        case JobTemplateLayout.jtLayoutPosition_bottomCenter:
                             if (paperDims.Roll)
                             {
                                 //Center frame on top
@@ -599,7 +599,7 @@ namespace QUARORIO.CacheStructure.Controllers
                                             job.Layout.Height - RectUtil.GetRectDouble(bCorner.Height - bCorner.Y), job);
                             }
                             break;
-                        case JobTemplateLayout.bottom_right:
+                        case JobTemplateLayout.jtLayoutPosition_bottomRight:
                             if (paperDims.Roll) //TL on roll
                             {
                                 //Top right corner on roll

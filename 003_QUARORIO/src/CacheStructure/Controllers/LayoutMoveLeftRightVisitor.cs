@@ -41,7 +41,7 @@ namespace QUARORIO.CacheStructure.Controllers
 				return QuarorioResultFactory.GetErrorFromException(new NullReferenceException("Job element"));
 			IQuarorioResult result = QuarorioResultFactory.GetSuccess();
 
-			if (_alignmentMode == AlignmentMode.LeftSide)
+			if (_alignmentMode == AlignmentMode.Left)
 			{
 				// Frames are handled nearest the target edge first, so frames already moved leave
 				// room checks correct for those behind them.
@@ -61,7 +61,7 @@ namespace QUARORIO.CacheStructure.Controllers
 					}
 				}
 			}
-			else if (_alignmentMode == AlignmentMode.RightSide)
+			else if (_alignmentMode == AlignmentMode.Right)
 			{
 				foreach (IJobElement selectedFrame in _selectedFrames.OrderByDescending(x => x.Layout.OffsetX))
 				{

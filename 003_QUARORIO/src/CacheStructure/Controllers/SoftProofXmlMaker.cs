@@ -119,7 +119,7 @@ namespace QUARORIO.CacheStructure.Controllers
                         stringWriter.WriteNode(userIccNode);
                     }
 
-                    stringWriter.WriteElementString(@"Intent", ((int)ICCRenderingIntent.RI_RELATIVE_COLORIMETRIC).ToString());
+                    stringWriter.WriteElementString(@"Intent", ((int)ICCRenderingIntent.icRelativeColorimetric).ToString());
                 }
 
                 stringWriter.WriteEndElement();
@@ -131,7 +131,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 stringWriter.WriteStartElement("ICC");
                 {
                     stringWriter.WriteElementString("FromSystem", true.ToString());
-                    stringWriter.WriteElementString("Intent", ((int)ICCRenderingIntent.RI_RELATIVE_COLORIMETRIC).ToString());
+                    stringWriter.WriteElementString("Intent", ((int)ICCRenderingIntent.icRelativeColorimetric).ToString());
                 }
                 stringWriter.WriteEndElement();
                 stringWriter.WriteEndElement();
@@ -232,7 +232,7 @@ namespace QUARORIO.CacheStructure.Controllers
                         stringWriter.WriteNode(userIccNode);
                     }
 
-                    stringWriter.WriteElementString(@"Intent", ((int)ICCRenderingIntent.RI_RELATIVE_COLORIMETRIC).ToString());
+                    stringWriter.WriteElementString(@"Intent", ((int)ICCRenderingIntent.icRelativeColorimetric).ToString());
                 }
 
                 stringWriter.WriteEndElement();
@@ -244,7 +244,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 stringWriter.WriteStartElement("ICC");
                 {
                     stringWriter.WriteElementString("FromSystem", true.ToString());
-                    stringWriter.WriteElementString("Intent", ((int)ICCRenderingIntent.RI_RELATIVE_COLORIMETRIC).ToString());
+                    stringWriter.WriteElementString("Intent", ((int)ICCRenderingIntent.icRelativeColorimetric).ToString());
                 }
                 stringWriter.WriteEndElement();
                 stringWriter.WriteEndElement();
@@ -281,7 +281,7 @@ namespace QUARORIO.CacheStructure.Controllers
         {
             inConversionICC = string.Empty;
             outConversionICC = string.Empty;
-            convIntent = ICCRenderingIntent.RI_RELATIVE_COLORIMETRIC;
+            convIntent = ICCRenderingIntent.icRelativeColorimetric;
             embeddedSize = 0;
 
             if (ImageTool.IsRipCandidate(image)) {

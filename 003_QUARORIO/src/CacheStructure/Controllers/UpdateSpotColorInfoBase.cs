@@ -679,7 +679,7 @@ namespace QUARORIO.CacheStructure.Controllers
                             case ChannelType.CHANNELTYPE_R:
                             case ChannelType.CHANNELTYPE_G:
                             case ChannelType.CHANNELTYPE_B:
-                                channel.ColorDefinition.ColorType = ColorDefinition.colorType.Process;
+                                channel.ColorDefinition.ColorType = ColorDefinition.colorType.process;
                                 break;
                             default:
                                 channel.ColorDefinition.ColorType = ColorDefinition.colorType.Unavailable;
@@ -722,7 +722,7 @@ namespace QUARORIO.CacheStructure.Controllers
                             if (cur.ColorDefinition.SpotColorDbType != SpotDbType.MatchMyColor)
                             {
                                 Trace(TraceLevels.Detailed, "MatchMyColor: Set xmp Channel");
-                                cur.ColorDefinition.ColorType = ColorDefinition.colorType.Process;
+                                cur.ColorDefinition.ColorType = ColorDefinition.colorType.process;
                                 cur.ColorDefinition.FoundInDB = false;
                                 cur.ColorDefinition.SpotColorDbPath = string.Empty;
                                 cur.ColorDefinition.SpotColorDbSetUIName = string.Empty;
@@ -781,7 +781,7 @@ namespace QUARORIO.CacheStructure.Controllers
         {
             IProfileBase usedProfile = image.ColorProcess.UsedProfile;
 
-            if (usedProfile.ProfileType == ProfileType.PROOF_PROFILE)
+            if (usedProfile.ProfileType == ProfileType.ProofProfile)
             {
                 // Contone jobs use the contone profile, all others the dot proof profile.
                 string proofProfile = image.ColorProcess.ProofType == (int)global::QUARORIO.CPTypes.Types.OneBitProofType.Descreening ? ((IMX)usedProfile).ContoneProfile : ((IMX)usedProfile).DotProofProfile;

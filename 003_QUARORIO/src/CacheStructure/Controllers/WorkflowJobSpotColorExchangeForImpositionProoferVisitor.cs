@@ -81,7 +81,7 @@ namespace QUARORIO.CacheStructure.Controllers
             colorVal.Add(new ColorVal(BasicTypes.Types.ChannelType.eYellow, colorValuesFromConfig[BasicTypes.Types.ChannelType.eYellow]));
             colorVal.Add(new ColorVal(BasicTypes.Types.ChannelType.eBlack, colorValuesFromConfig[BasicTypes.Types.ChannelType.eBlack]));
             channelToChange.ColorDefinition.ColorVal = colorVal;
-            channelToChange.ColorDefinition.ColorType = QUARORIO.CPTypes.ColorDefinition.ColorDefinition.colorType.Process;
+            channelToChange.ColorDefinition.ColorType = QUARORIO.CPTypes.ColorDefinition.ColorDefinition.colorType.process;
         }
 
         private IDictionary<ChannelType, double> ReadSpotColorValuesFromConfigFile()

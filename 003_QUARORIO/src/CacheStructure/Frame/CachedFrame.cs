@@ -160,7 +160,7 @@ namespace QUARORIO.CacheStructure.Frame
         /// <returns></returns>
         public QUARORIO.Cache.Interface.CacheUpdateType IsChanged()
         {
-            return Cache.Interface.CacheUpdateType.none;
+            return Cache.Interface.CacheUpdateType.None;
         }
 
         #endregion
@@ -433,7 +433,7 @@ namespace QUARORIO.CacheStructure.Frame
 						{
 							// The preview is made once per cached frame and reused on later
 							// reloads, even if the image changed.
-							_imagePreview = RGBImagePreviewMaker.CreateForImage((QUARORIO.Db.IDbCommon) _cpSystem.SystemDB.DBCommon, _image.ID, WriteToHD.doNotWrite);
+							_imagePreview = RGBImagePreviewMaker.CreateForImage((QUARORIO.Db.IDbCommon) _cpSystem.SystemDB.DBCommon, _image.ID, WriteToHD.NEVER);
 						}
 
                         _imageTypeString = _db.GetTypeName(_image.SourceImageDescription.FileTypeID);

@@ -157,7 +157,7 @@ namespace QUARORIO.CacheStructure.Job
 
         public CacheUpdateType IsChanged()
         {
-            CacheUpdateType result = CacheUpdateType.NoUpdate;
+            CacheUpdateType result = CacheUpdateType.None;
 
             // Reads and resets the counter in one step, so each status change is reported once
             // even with concurrent events.
@@ -168,7 +168,7 @@ namespace QUARORIO.CacheStructure.Job
 
             if (_isFrameListChanged)
             {
-                result |= CacheUpdateType.Frame;
+                result |= CacheUpdateType.FrameCount;
             }
 
             return result;
@@ -428,7 +428,7 @@ namespace QUARORIO.CacheStructure.Job
                         return Localized.Resources.Properties.Resources.WorkflowJob;
                     case QUARORIO.CPTypes.JobType.Remote:
                         return Localized.Resources.Properties.Resources.RemoteJob;
-                    case QUARORIO.CPTypes.JobType.StandardAPI:
+                    case QUARORIO.CPTypes.JobType.StandardApi:
                         return Localized.Resources.Properties.Resources.StandardAPIJob;
                     case QUARORIO.CPTypes.JobType.Unknown:
                         // Unknown type falls back to deriving it from hotfolder, embedding and

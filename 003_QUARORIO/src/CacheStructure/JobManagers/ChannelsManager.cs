@@ -82,7 +82,7 @@ namespace QUARORIO.CacheStructure.JobManagers
             // Plain open-colour needs a profile of type eOpenColor and a non-empty
             // StandardDetailID. With advanced set, the eOpenColor profile alone is enough, and
             // ChangeColorIntern relies on this.
-            if(foundImage != null && ProfileType.eOpenColor == foundImage.ColorProcess.UsedProfile.ProfileType && (foundImage.ColorProcess.StandardDetailID != System.Guid.Empty
+            if(foundImage != null && ProfileType.OpenColor == foundImage.ColorProcess.UsedProfile.ProfileType && (foundImage.ColorProcess.StandardDetailID != System.Guid.Empty
                 || advanced))
                 isOpenColor = true;
             return isOpenColor;
@@ -100,7 +100,7 @@ namespace QUARORIO.CacheStructure.JobManagers
                 foundImage = img;
                 break;
             }
-            if (foundImage != null && ProfileType.eOpenColor == foundImage.ColorProcess.UsedProfile.ProfileType && foundImage.ColorProcess.StandardDetailID != System.Guid.Empty)
+            if (foundImage != null && ProfileType.OpenColor == foundImage.ColorProcess.UsedProfile.ProfileType && foundImage.ColorProcess.StandardDetailID != System.Guid.Empty)
                 isOpenColor = true;
             return isOpenColor;
         }

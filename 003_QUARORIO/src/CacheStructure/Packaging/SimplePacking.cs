@@ -121,7 +121,7 @@ namespace QUARORIO.CacheStructure.Packaging
                 if (jobElement is Frame)
                 {
                     IFrame frame = jobElement as Frame;
-                    if (FrameUtil.GetFrameType(frame) == FrameType.IMAGE)
+                    if (FrameUtil.GetFrameType(frame) == FrameType.ImageFrame)
                     {
                         // Fixed frames keep their position; only movable image frames are packed.
                         if (_fixedElements != null && _fixedElements.Contains(frame.ID))

@@ -107,7 +107,7 @@ namespace QUARORIO.CacheStructure.Strip
             Trace.WriteLineIf(null == _db, "null reference passed as parameter for db!");
             Trace.WriteLineIf(Guid.Empty == _id, "invalid strip ID passed!");
 
-            IQuarorioResult res = this._imagePreview.InitPreview(this._stripTypeID, FrameType.StripFrame);
+            IQuarorioResult res = this._imagePreview.InitPreview(this._stripTypeID, FrameType.JobStripFrame);
 
             if (!res.Succeeded)
             {

@@ -45,7 +45,7 @@ namespace QUARORIO.CacheStructure.Utilities
                     IJobElement elem = childs[0];
                     if (elem is IImage)
                     {
-                        frameType = QUARORIO.CPTypes.Types.FrameType.Image;
+                        frameType = QUARORIO.CPTypes.Types.FrameType.ImageFrame;
                     }
                     else if (elem is IJobStrip)
                     {

@@ -134,13 +134,13 @@ namespace QUARORIO.CacheStructure.Utilities
 				// label type.
 				FrameType frameType = FrameTool.GetFrameType( jobElement as IFrame );
 
-				if( ( frameType == FrameType.StripFrame ) || ( frameType == FrameType.LabelFrame ) )
+				if( ( frameType == FrameType.JobStripFrame ) || ( frameType == FrameType.JobLabelFrame ) )
 				{
 					LabelStripPosition locationPositionOfLabelStrip = LabelStripPosition.NotSet;
 
 					switch( frameType )
 					{
-						case FrameType.StripFrame:
+						case FrameType.JobStripFrame:
 							// The strip or label is taken to be the frame's first child; a frame
 							// with no children would throw here.
 							IJobStrip jobStrip = ( ( jobElement as IFrame ).ReadOnlyChildsList[ 0 ] ) as IJobStrip;
@@ -149,7 +149,7 @@ namespace QUARORIO.CacheStructure.Utilities
 								locationPositionOfLabelStrip = jobStrip.Position;
 							}
 							break;
-						case FrameType.LabelFrame:
+						case FrameType.JobLabelFrame:
 							ILabel label = ( ( jobElement as IFrame ).ReadOnlyChildsList[ 0 ] ) as ILabel;
 							if( label != null )
 							{

@@ -244,9 +244,9 @@ namespace QUARORIO.CacheStructure.Validator
         {
             if (standardProofControlBacking == StandardProofControlBacking.NotDefined)
                 return true;
-            if (standardProofControlBacking == StandardProofControlBacking.White && backing == InternalMeasurementDeviceBackings.White)
+            if (standardProofControlBacking == StandardProofControlBacking.White && backing == InternalMeasurementDeviceBackings.WhiteBacking)
                 return true;
-            if (standardProofControlBacking == StandardProofControlBacking.Paper && backing == InternalMeasurementDeviceBackings.Paper)
+            if (standardProofControlBacking == StandardProofControlBacking.Media && backing == InternalMeasurementDeviceBackings.Paper)
                 return true;
             else
                 return false;

@@ -200,8 +200,8 @@ namespace QUARORIO.Caching.Controllers
                 if (child is IImage)
                 {
                     IImage img = (IImage)child;
-                    if (img.SourceImageDescription.FileTypeEnum == FileType.TIFFIT_LW ||
-                        img.SourceImageDescription.FileTypeEnum == FileType.TIFFIT_HC)
+                    if (img.SourceImageDescription.FileTypeEnum == FileType.iftTiffIt_LW ||
+                        img.SourceImageDescription.FileTypeEnum == FileType.iftTiffIt_HC)
                     {
                         // The scale is a percentage, the reference resolution divided by the
                         // child's resolution. For example, a 600 PPI reference and a 300 PPI child

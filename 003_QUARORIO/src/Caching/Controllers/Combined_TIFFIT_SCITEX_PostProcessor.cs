@@ -307,7 +307,7 @@ namespace QUARORIO.Caching.Controllers
         /// </summary>
         private bool IsTIFFITorSCITEX_LWorHC_File(FileType ift)
         {
-            if (ift == FileType.TIFFIT_LW || ift == FileType.TIFFIT_HC
+            if (ift == FileType.iftTiffIt_LW || ift == FileType.iftTiffIt_HC
                 || ift == FileType.SCITEX_LW || ift == FileType.SCITEX_HC)
             {
                 return true;
@@ -323,7 +323,7 @@ namespace QUARORIO.Caching.Controllers
         {
             // HTF_ILLUS counts as a page file here, so it is excluded from scaling and from the
             // offset copy.
-            if (ift == FileType.TIFFIT_FP_PAGE || ift == FileType.SCITEX_FP_PAGE
+            if (ift == FileType.iftTiffIt_FP || ift == FileType.SCITEX_FP_PAGE
                 || ift == FileType.HTF_ILLUS)
             {
                 return true;

@@ -314,7 +314,7 @@ namespace QUARORIO.Caching.Controllers
             //Check if the label of the first image frame is placed down
             foreach (IJobElement jelem in currentJob.ReadOnlyChildsList)
             {
-                if (FrameUtil.GetFrameType(jelem as IFrame) == FrameType.Image)
+                if (FrameUtil.GetFrameType(jelem as IFrame) == FrameType.ImageFrame)
                 {
                     foreach (IJobElement jelem2 in (jelem as IFrame).ReadOnlyChildsList)
                     {

@@ -49,7 +49,7 @@ namespace QUARORIO.Caching.Controllers
                 return HasColorSpaceMismatchWithWorkflow(strip, workflow, _interop);
             }
             //Standard, defined in "image element" only by XMP
-            else if (image.ColorProcess.TypeOfProfile == CPTypes.ColorProcessing.ProfileType.OpenColorProfile)
+            else if (image.ColorProcess.TypeOfProfile == CPTypes.ColorProcessing.ProfileType.OpenColor)
             {
                 // An OpenColor image profile returns here, so the standard and plain image checks
                 // below never run for it.
@@ -218,7 +218,7 @@ namespace QUARORIO.Caching.Controllers
                     profileColorspace = profileCOMInfo.OutParams.IccInfo.CS;
                     break;
 
-                case CPTypes.ColorProcessing.ProfileType.OpenColorProfile:
+                case CPTypes.ColorProcessing.ProfileType.OpenColor:
                     profileColorspace = profileCOMInfo.OutParams.IccInfo.CS;
                     break;
             }

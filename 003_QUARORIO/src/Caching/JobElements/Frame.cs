@@ -667,7 +667,7 @@ namespace QUARORIO.Caching.JobElements
         {
             // Data where UseArea is set but the area type is None is read back as UserDefined, so
             // an enabled area always has a type.
-            if (this.PaperTint.PaperTintArea.UseArea && this.PaperTint.PaperTintArea.PaperTintAreaType == QUARORIO.CPTypes.Types.PaperTintAreaType.None)
+            if (this.PaperTint.PaperTintArea.UseArea && this.PaperTint.PaperTintArea.PaperTintAreaType == QUARORIO.CPTypes.Types.PaperTintAreaType.NoPaperTintArea)
             {
                 this.PaperTint.PaperTintArea.PaperTintAreaType = QUARORIO.CPTypes.Types.PaperTintAreaType.UserDefined;
             }

@@ -854,8 +854,8 @@ namespace QUARORIO.Caching.JobElements
                     {
                         format = string.Empty;
                     }
-                    bool isDynamic = XmlTool.ReadXmlNodeBool(xmlNode, "IsDynamic", defaultValue: false);
-                    bool visible = XmlTool.ReadXmlNodeBool(xmlNode, "Visible", defaultValue: true);
+                    bool isDynamic = XmlTool.ReadXmlNodeBool(xmlNode, "IsDynamic", defValue: false);
+                    bool visible = XmlTool.ReadXmlNodeBool(xmlNode, "Visible", defValue: true);
                     // Dynamic elements always start hidden, whatever Visible says;
                     // RefreshDynamicLabels shows them later.
                     if (isDynamic)
@@ -960,8 +960,8 @@ namespace QUARORIO.Caching.JobElements
                     {
                         format = string.Empty;
                     }
-                    bool isDynamic = XmlTool.ReadXmlNodeBool(item, "IsDynamic", defaultValue: false);
-                    bool visible = XmlTool.ReadXmlNodeBool(item, "Visible", defaultValue: true);
+                    bool isDynamic = XmlTool.ReadXmlNodeBool(item, "IsDynamic", defValue: false);
+                    bool visible = XmlTool.ReadXmlNodeBool(item, "Visible", defValue: true);
                     if (isDynamic)
                     {
                         visible = false;

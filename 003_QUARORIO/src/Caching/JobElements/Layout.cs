@@ -26,7 +26,7 @@ namespace QUARORIO.Caching.JobElements
 		private Guid _lengthUnitID = Guid.Empty;
     private double _scaleX = 1;
     private double _scaleY = 1;
-    private QUARORIO.CPTypes.BoundingBoxType _mediaBox = BoundingBoxType.BBT_MEDIABOX;
+    private QUARORIO.CPTypes.BoundingBoxType _mediaBox = BoundingBoxType.MediaBox;
 
     #region construction
 

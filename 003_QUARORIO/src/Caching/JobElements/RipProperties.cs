@@ -542,7 +542,7 @@ namespace QUARORIO.Caching.JobElements
             props.ResoulutionUnit = ResolutionUnit.Inches;
             props.Antialiasing = QUARORIO.CacheStructure.Properties.Settings.Default.Antialiasing;
             props.AntialiasingQuality = QUARORIO.CacheStructure.Properties.Settings.Default.AntialiasingQuality;
-            props.AntialiasingFilter = AntialiasFilter.Box;
+            props.AntialiasingFilter = AntialiasFilter.box;
             props.DontRipPhotoshopEps = QUARORIO.CacheStructure.Properties.Settings.Default.DontRipPhotoshopEps;
             props.Resolution = QUARORIO.CacheStructure.Properties.Settings.Default.Resoulution;
         }

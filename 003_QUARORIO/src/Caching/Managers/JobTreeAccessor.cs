@@ -1018,7 +1018,7 @@ namespace QUARORIO.Caching.Managers
             // numbered from 4 upward in profile order.
             int nextSpotIndex = 4;
 
-            if (proofProfileInfo.TypeOfProfile == ProfileType.ProfileTypeOutput)
+            if (proofProfileInfo.TypeOfProfile == ProfileType.OutputProfile)
             {
                 // The checks are substring tests in a fixed order, and the first hit wins. For
                 // example, a name containing both "cyan" and "blue" becomes Cyan. RGB channels
@@ -1107,7 +1107,7 @@ namespace QUARORIO.Caching.Managers
                 }
             }
 
-            else if (proofProfileInfo.TypeOfProfile == ProfileType.ProfileTypeInput
+            else if (proofProfileInfo.TypeOfProfile == ProfileType.InputProfile
                      && proofProfileInfo.IccInfo.CS != CPTypes.Types.ColorSpace.eCSType_MergedNotDeviceLink)
             {
                 // Input profiles with colorspace != eCSType_MergedNotDeviceLink, we don't have any spot-
@@ -1168,7 +1168,7 @@ namespace QUARORIO.Caching.Managers
                 }
             }
 
-            else if ((proofProfileInfo.TypeOfProfile == ProfileType.ProfileTypeInput
+            else if ((proofProfileInfo.TypeOfProfile == ProfileType.InputProfile
                       && proofProfileInfo.IccInfo.CS == CPTypes.Types.ColorSpace.eCSType_MergedNotDeviceLink) ||
                       proofProfileInfo.TypeOfProfile == ProfileType.ProfileTypeOnlyICCProfile)
             {
@@ -1504,12 +1504,12 @@ namespace QUARORIO.Caching.Managers
                 switch ( jobPaperSettings.PaperOrientation )
                 {
                     // Landscape swaps the paper's width and height.
-                    case PaperOrientation.PaperLandscape:
+                    case PaperOrientation.Landscape:
                         width = (float)(UnitConverter.Convert( paperSizeSettings.Height, paperSizeUnit, defaultUnit ) - leftmargin);
                         height = (float)(UnitConverter.Convert( paperSizeSettings.Width, paperSizeUnit, defaultUnit ) - topmargin);
                         break;
 
-                    case PaperOrientation.PaperPortrait:
+                    case PaperOrientation.Portrait:
                         width = (float)(UnitConverter.Convert( paperSizeSettings.Width, paperSizeUnit, defaultUnit ) - leftmargin);
                         height = (float)(UnitConverter.Convert( paperSizeSettings.Height, paperSizeUnit, defaultUnit ) - topmargin);
                         break;
@@ -2332,8 +2332,8 @@ namespace QUARORIO.Caching.Managers
                                 }
 
                                 //evaluate width and height
-                                double stripWidth = XmlTool.ReadXmlNodeDouble(xe.DocumentElement, "Params|StripWidth");
-                                double stripHeight = XmlTool.ReadXmlNodeDouble(xe.DocumentElement, "Params|StripHeight");
+                                double stripWidth = XmlTool.ReadXmlNodeDouble(xe.DocumentElement, "Params|StripWidth", 0);
+                                double stripHeight = XmlTool.ReadXmlNodeDouble(xe.DocumentElement, "Params|StripHeight", 0);
                                 js.StripTypeID = t.id;
                                 js.Layout = new Layout(stripWidth, stripHeight, defaultsvaleType);
                                 // Strip unit names that cannot be parsed fall back to millimetres.

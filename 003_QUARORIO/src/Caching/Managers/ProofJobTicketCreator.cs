@@ -121,7 +121,7 @@ namespace QUARORIO.Caching.Managers
                         // The rule set's search type decides whether the match names an ICC
                         // profile or a standard. The other field stays empty, so the ticket
                         // carries exactly one of them.
-                        if (selectedRuleSet.SearchType == SmartHotfolderRuleSearchType.ICCProfile)
+                        if (selectedRuleSet.SearchType == SmartHotfolderRuleSearchType.SearchCustomProfile)
                         {
                             selectedProfile = firstMatch;
                         }

@@ -15,6 +15,7 @@ using QUARORIO.Tools.Attributes;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Controls;
 using QUARORIO.Util.Interfaces;
+using Resources = QUARORIO.Localized.Resources.Properties.Resources;
 
 namespace QUARORIO.CP.ColorConversion
 {

@@ -9,6 +9,7 @@ using BasicTools.Help;
 using CPTools.ProductInfo.Boundaries;
 using QUARORIO.Caching.Interfaces;
 using System.Drawing;
+using ProductInfo = QUARORIO.CPTypes.ProductInfo;
 
 namespace QUARORIO.CP.Dialogs
 {

@@ -17,9 +17,10 @@ using QUARORIO.Interfaces.QuarorioResult;
 using QUARORIO.Localized.Resources;
 using QUARORIO.Localized.Resources.Properties;
 using QUARORIO.Preview;
-using QUARORIO.Controls.Common;
+
 using QUARORIO.Controls.PropertyControls.Grid;
 using Keys = System.Windows.Forms.Keys;
+using ProductInfo = QUARORIO.CPTypes.ProductInfo;
 
 namespace QUARORIO.CP.Dialogs
 {

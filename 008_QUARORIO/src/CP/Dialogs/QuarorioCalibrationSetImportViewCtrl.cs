@@ -13,6 +13,7 @@ using QUARORIO.Tools.Attributes;
 using QUARORIO.Tools.ControlUtilties;
 
 using ProductBoundaries = global::CPTools.ProductInfo.Boundaries; 
+using ProductInfo = QUARORIO.CPTypes.ProductInfo;
 
 namespace QUARORIO.CP.Dialogs
 {
@@ -316,7 +317,7 @@ namespace QUARORIO.CP.Dialogs
             // no further.
             if (keyData == Keys.F1)
             {
-                BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
+                global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
                 return true;
             }
             

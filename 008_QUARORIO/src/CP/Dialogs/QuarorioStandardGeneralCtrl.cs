@@ -57,9 +57,9 @@ namespace QUARORIO.CP.Dialogs
         {
             InitializeComponent();
      
-            quarorioTabControl.BorderColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.Border);
-            quarorioTabControl.HeaderColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.TableHeader);
-            quarorioTabControl.HeaderDisabledColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.GroupHeader);
+            quarorioTabControl.BorderColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.Border);
+            quarorioTabControl.HeaderColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.TableHeader);
+            quarorioTabControl.HeaderDisabledColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.GroupHeader);
         }
 
         #endregion

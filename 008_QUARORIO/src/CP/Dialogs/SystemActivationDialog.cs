@@ -18,6 +18,7 @@ using QUARORIO.UIErrorUpdater;
 using IComboItem = QUARORIO.CPTypes.Interfaces.IComboItem;
 using IComboTreeItem = QUARORIO.CPTypes.Interfaces.IComboTreeItem;
 using ControlsResources = QUARORIO.CPTools.Controls.Properties.Resources;
+using ProductInfo = QUARORIO.CPTypes.ProductInfo;
 
 namespace QUARORIO.CP.Dialogs
 {
@@ -329,7 +330,7 @@ namespace QUARORIO.CP.Dialogs
             // Display Help
             if (keyData == Keys.F1)
             {
-                BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
+                global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
                 return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);

@@ -21,6 +21,7 @@ using QUARORIO.CP.Properties;
 using QUARORIO.Controls;
 using ISpotColorCache = QUARORIO.CPTypes.System.ISpotColorCache;
 // ReSharper disable BitwiseOperatorOnEnumWithoutFlags
+using Resources = QUARORIO.Localized.Resources.Properties.Resources;
 
 namespace QUARORIO.CP.ImageProperties
 {

@@ -431,7 +431,7 @@ namespace QUARORIO.CP.QuarorioComboBoxes
             }
             catch (Exception ex)
             {
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
             }
         }
 
@@ -444,7 +444,7 @@ namespace QUARORIO.CP.QuarorioComboBoxes
             }
             catch (Exception ex)
             {
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
             }
         }
 
@@ -464,7 +464,7 @@ namespace QUARORIO.CP.QuarorioComboBoxes
             }
             catch (Exception ex)
             {
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
             }
         }
 
@@ -1114,7 +1114,7 @@ namespace QUARORIO.CP.QuarorioComboBoxes
                 }
                 catch (Exception ex)
                 {
-                    BasicTools.Logging.Logging.LogException(ex);
+                    global::BasicTools.Logging.Logging.LogException(ex);
                 }
             }
 
@@ -1164,7 +1164,7 @@ namespace QUARORIO.CP.QuarorioComboBoxes
                 }
                 catch (Exception ex)
                 {
-                    BasicTools.Logging.Logging.LogException(ex);
+                    global::BasicTools.Logging.Logging.LogException(ex);
                 }
             }
         }
@@ -1206,7 +1206,7 @@ namespace QUARORIO.CP.QuarorioComboBoxes
             }
             catch (Exception ex)
             {
-                BasicTools.Logging.Logging.LogException(ex);
+                global::BasicTools.Logging.Logging.LogException(ex);
             }
 
             return null;

@@ -21,10 +21,10 @@ namespace QUARORIO.CP.Wizard
         {
             InitializeComponent();
             _lblMessage.Text = string.Empty;
-            _headerPanel.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.DialogPanelCaption);
-            if (CPTools.ProductInfo.Boundaries.ProductPalette.Current.UseFlatButtons) //change header color
+            _headerPanel.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.DialogPanelCaption);
+            if (global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.UseFlatButtons) //change header color
             {
-                _headerPanel.GradientColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.DialogPanelCaption);
+                _headerPanel.GradientColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.DialogPanelCaption);
             }
         }
 

@@ -32,10 +32,10 @@ namespace QUARORIO.CP.Wizard
             // Runs before InitializeComponent, so the controller must already be non-null here.
             this.Icon = _controller.ProductInfo.ProductIcon;
             InitializeComponent();
-            _dividerPanel.BackColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.DialogPanel);
-            if (CPTools.ProductInfo.Boundaries.ProductPalette.Current.UseFlatButtons) //DividerPanel color
+            _dividerPanel.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.DialogPanel);
+            if (global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.UseFlatButtons) //DividerPanel color
             {
-                _dividerPanel.GradientColor = CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.DialogPanel);
+                _dividerPanel.GradientColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.DialogPanel);
             }
             _previousButton.Visible = false;
             _previousButton.Enabled = false;

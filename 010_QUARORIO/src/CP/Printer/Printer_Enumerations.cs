@@ -105,7 +105,8 @@ namespace QUARORIO.CP.Printer
         Server,
         IPPR,
         SpoolerOnly,
-        NetworkOrUsb
+        NetworkOrUsb,
+        BraraNexRIP
     };
 
     /// <summary>

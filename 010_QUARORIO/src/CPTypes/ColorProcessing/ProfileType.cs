@@ -20,6 +20,11 @@ namespace QUARORIO.CPTypes.ColorProcessing
         StandardProfile = 12,
         Caliprofile = 13,
         OpenColor = 14,
-        MxImpl = 15
+        MxImpl = 15,
+        BraraNexICCProfile = 16,
+        MxStandard = 17,
+        IccStandard = 18,
+        MxdMxn = 19,
+        QUARORIODeviceLinkProfile = 20
     }
 }

@@ -7,16 +7,10 @@ namespace QUARORIO.CPTypes.DB
 {
     /// <summary>
     /// Gives the ADO.NET factory and the adaption for a database provider. SQLite is served by
-    /// System.Data.SQLite; SQL Server Compact is looked up among the providers registered on the
-    /// machine and is missing where it is not installed.
+    /// System.Data.SQLite; SQL Server Compact by its provider factory.
     /// </summary>
     public static class DBProvider
     {
-        private const string SqlCeInvariantName = "System.Data.SqlServerCe.4.0";
-
-        /// <summary>
-        /// ArgumentException for SQL Server Compact when that provider is not installed.
-        /// </summary>
         public static DbProviderFactory GetProviderFactory(DbProviderOption option)
         {
             switch (option)
@@ -24,10 +18,18 @@ namespace QUARORIO.CPTypes.DB
                 case DbProviderOption.SQLite:
                     return SQLiteFactory.Instance;
                 case DbProviderOption.SQLCe:
-                    return DbProviderFactories.GetFactory(SqlCeInvariantName);
+                    return System.Data.SqlServerCe.SqlCeProviderFactory.Instance;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(option), option, "Unknown database provider");
             }
+        }
+
+        /// <summary>
+        /// The factory takes the connection string of the database to maintain.
+        /// </summary>
+        public static Func<ConnectionStringBase, IDbMaintenance> GetMaintenanceFactory(DbProviderOption option)
+        {
+            return connectionString => new DbMaintenance(connectionString);
         }
 
         public static IDbAdaption GetAdaption(DbProviderOption option, bool useLegacySql)

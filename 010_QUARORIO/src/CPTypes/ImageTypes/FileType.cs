@@ -124,6 +124,7 @@ namespace QUARORIO.CPTypes.ImageTypes
         FTEps,
         FTDcs1,
         FTDcs2,
-        pdfV1_3
+        pdfV1_3,
+        EPDF
     }
 }

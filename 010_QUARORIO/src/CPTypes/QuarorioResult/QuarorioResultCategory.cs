@@ -15,6 +15,10 @@ namespace QUARORIO.CPTypes.QuarorioResult
         Error = 4,
         SUCCEEDED_INCOMPLETE = 5,
         Interop = 6,
-        Error_NoTraceLog = 7
+        Error_NoTraceLog = 7,
+        SystemPools = 8,
+        Information = 9,
+        UserMessage = 10,
+        Debug = 11
     }
 }

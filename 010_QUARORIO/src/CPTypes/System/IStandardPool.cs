@@ -39,6 +39,11 @@ namespace QUARORIO.CPTypes.System
         /// <returns>true if everything goes right, false if not.</returns>
         bool UpdateStandardPool(QUARORIO.CP.Standard.Standard newStandard);
 
+        /// <summary>
+        /// Updates the pool with a standard received from GalvaFen.
+        /// </summary>
+        bool UpdateStandardPoolForGalvaFen(QUARORIO.CP.Standard.Standard standard);
+
         #endregion
 
         #region finding/extracting

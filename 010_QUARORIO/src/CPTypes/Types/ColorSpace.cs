@@ -51,6 +51,7 @@ namespace QUARORIO.CPTypes.Types
 		CMYK8 = 8,
 		CMYK16 = 9,
 		ICCBasedCMYK = 10,
-		ICCBasedGray = 11
+		ICCBasedGray = 11,
+		NO_COLOR = 12
 	}
 }

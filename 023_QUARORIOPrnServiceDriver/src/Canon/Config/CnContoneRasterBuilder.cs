@@ -17,7 +17,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Config
     {
       CreateRaster(
         caliSettings,
-        CreateGradationsExternal(caliSettings, ProofType.Contone),
+        CreateGradationsExternal(caliSettings, ProofType.ContoneProof),
         CreateDistortionsExternal(caliSettings.Printmode as CCnSettings));
     }
 
@@ -31,7 +31,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Config
     protected virtual PrnService.Driver.Api.IDistortions CreateDistortionsExternal(
       CCnSettings distortions)
     {
-      return new Distortions(new DistortionLoaderExternal(distortions, ProofType.Contone));
+      return new Distortions(new DistortionLoaderExternal(distortions, ProofType.ContoneProof));
     }
   }
 }

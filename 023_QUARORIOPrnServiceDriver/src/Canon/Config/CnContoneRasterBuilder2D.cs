@@ -10,7 +10,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Config
         {
             // The 'as' cast gives null when the print mode does not implement
             // ICapExternalDistortions, and that null is passed on as the distortion source.
-            CreateRaster(CPInterop.RasterLib.RasterType.RasterTypeMergedRandomContone, caliSettings, CreateGradationsExternal(caliSettings, PrnShared.Api.Capabilities.ProofType.Contone), CreateDistortionsExternal(caliSettings.Printmode as PrnShared.Api.Capabilities.ICapExternalDistortions));
+            CreateRaster(CPInterop.RasterLib.RasterType.RasterTypeMergedRandomContone, caliSettings, CreateGradationsExternal(caliSettings, PrnShared.Api.Capabilities.ProofType.ContoneProof), CreateDistortionsExternal(caliSettings.Printmode as PrnShared.Api.Capabilities.ICapExternalDistortions));
         }
 
         protected override Driver.Api.IGradations CreateGradationsExternal(PrnShared.Api.CpAction.IcpPrintJobPageCalisetHwSettings caliSettings, PrnShared.Api.Capabilities.ProofType proofType)
@@ -19,7 +19,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Config
         }
         protected override Driver.Api.IDistortions CreateDistortionsExternal(PrnShared.Api.Capabilities.ICapExternalDistortions distortions)
         {
-            return new Common.Config.DistortionsImproved(new Common.Config.DistortionImpLoaderExternal(distortions, PrnShared.Api.Capabilities.ProofType.Contone));
+            return new Common.Config.DistortionsImproved(new Common.Config.DistortionImpLoaderExternal(distortions, PrnShared.Api.Capabilities.ProofType.ContoneProof));
         }
     }
 }

@@ -13,11 +13,11 @@ namespace QUARORIO.PrnService.Driver.Canon.Config
 
         protected virtual Driver.Api.IGradations CreateGradationsExternal(PrnShared.Api.CpAction.IcpPrintJobPageCalisetHwSettings caliSettings)
         {
-            return new Common.Config.Gradations(new Common.Config.GradationLoaderExternal(caliSettings, PrnShared.Api.Capabilities.ProofType.Proof));
+            return new Common.Config.Gradations(new Common.Config.GradationLoaderExternal(caliSettings, PrnShared.Api.Capabilities.ProofType.DotProof));
         }
         protected virtual Driver.Api.IDistortions CreateDistortionsExternal(PrnShared.Api.Capabilities.ICapExternalDistortions distortions)
         {
-            return new Common.Config.Distortions(new Common.Config.DistortionLoaderExternal(distortions, PrnShared.Api.Capabilities.ProofType.Proof));
+            return new Common.Config.Distortions(new Common.Config.DistortionLoaderExternal(distortions, PrnShared.Api.Capabilities.ProofType.DotProof));
         }
         /// <summary>
         /// One threshold object per build, sized from the calibration set's channel count.

@@ -16,11 +16,11 @@ namespace QUARORIO.PrnService.Driver.Canon.Config
         /// </summary>
         protected override Driver.Api.IGradations CreateGradationsExternal(PrnShared.Api.CpAction.IcpPrintJobPageCalisetHwSettings caliSettings)
         {
-            return new QUARORIO.PrnService.Driver.Common.Config.Gradations2D(new Common.Config.GradationLoaderExternal(caliSettings, PrnShared.Api.Capabilities.ProofType.Proof));
+            return new QUARORIO.PrnService.Driver.Common.Config.Gradations2D(new Common.Config.GradationLoaderExternal(caliSettings, PrnShared.Api.Capabilities.ProofType.DotProof));
         }
         protected override Driver.Api.IDistortions CreateDistortionsExternal(PrnShared.Api.Capabilities.ICapExternalDistortions distortions)
         {
-            return new Common.Config.DistortionsImproved(new Common.Config.DistortionImpLoaderExternal(distortions, PrnShared.Api.Capabilities.ProofType.Proof));
+            return new Common.Config.DistortionsImproved(new Common.Config.DistortionImpLoaderExternal(distortions, PrnShared.Api.Capabilities.ProofType.DotProof));
         }
     }
 }

@@ -8,7 +8,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Config
         /// </summary>
         public CnContoneRasterBuilderExternal(PrnShared.Api.CpAction.IcpPrintJobPageCalisetHwSettings caliSettings)
         {
-            CreateRaster(caliSettings, CreateGradationsExternal(caliSettings, PrnShared.Api.Capabilities.ProofType.Contone), CreateDistortionsExternal(caliSettings.Printmode as PrnShared.Api.Capabilities.ICapExternalDistortions));
+            CreateRaster(caliSettings, CreateGradationsExternal(caliSettings, PrnShared.Api.Capabilities.ProofType.ContoneProof), CreateDistortionsExternal(caliSettings.Printmode as PrnShared.Api.Capabilities.ICapExternalDistortions));
         }
         protected virtual Driver.Api.IGradations CreateGradationsExternal(PrnShared.Api.CpAction.IcpPrintJobPageCalisetHwSettings caliSettings, PrnShared.Api.Capabilities.ProofType proofType)
         {
@@ -18,7 +18,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Config
         {
             // Gradations use the proof type passed in, but distortions here always load with
             // Contone.
-            return new Driver.Common.Config.Distortions(new Common.Config.DistortionLoaderExternal(distortions, PrnShared.Api.Capabilities.ProofType.Contone));
+            return new Driver.Common.Config.Distortions(new Common.Config.DistortionLoaderExternal(distortions, PrnShared.Api.Capabilities.ProofType.ContoneProof));
         }
     }
 

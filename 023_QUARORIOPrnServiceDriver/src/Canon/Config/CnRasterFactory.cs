@@ -25,7 +25,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Config
             _preScaleY = printMode.VerticalResolution / (int)(printMode.ProcessingResolutionDpi(proofType) + 0.5);
 
             // The registry flag forces dot-proof even when a Contone proof type is requested.
-            var isDotProofActive = proofType == PrnShared.Api.Capabilities.ProofType.Proof || PrnShared.Utils.RegistryConfig.IsDotProofCaliModeActive;
+            var isDotProofActive = proofType == PrnShared.Api.Capabilities.ProofType.DotProof || PrnShared.Utils.RegistryConfig.IsDotProofCaliModeActive;
             // Print modes that are not Quarorio modes always get the RGB raster, whatever the
             // proof type.
             if (printMode.QuarorioPrintMode)

@@ -13,10 +13,10 @@ namespace QUARORIO.PrnService.Driver.Common.Config
   public class GradationLoader : IGradationList
   {
     protected IcpPrintJobPageCalisetHwSettings _caliSettings;
-    public GradationLoader(IcpPrintJobPageCalisetHwSettings caliSettings):this(caliSettings, ProofType.Half)
+    public GradationLoader(IcpPrintJobPageCalisetHwSettings caliSettings):this(caliSettings, ProofType.DotProof)
     {
     }
-    protected ProofType _proofType = ProofType.Half;
+    protected ProofType _proofType = ProofType.DotProof;
     List<Common.Gradations.Channel> _channelList = new List<Common.Gradations.Channel>();
     private int _dotSizes = 1;
     public GradationLoader(IcpPrintJobPageCalisetHwSettings caliSettings, ProofType proofType)
@@ -26,7 +26,7 @@ namespace QUARORIO.PrnService.Driver.Common.Config
       // Only half-tone proofs with a 2-bit output get three dot sizes; every other case keeps one.
       if (caliSettings.Printmode == null)
         _dotSizes = 1;
-      else if (proofType == ProofType.Half && caliSettings.Printmode.OutputBitDepth == 2)
+      else if (proofType == ProofType.DotProof && caliSettings.Printmode.OutputBitDepth == 2)
         _dotSizes = 3;
     }
 
@@ -69,7 +69,7 @@ namespace QUARORIO.PrnService.Driver.Common.Config
     /// themselves.
     /// </summary>
     public GradationLoaderExternal(IcpPrintJobPageCalisetHwSettings caliSettings)
-      : base(caliSettings, ProofType.Half)
+      : base(caliSettings, ProofType.DotProof)
     {
       _paper = caliSettings.Paper;
     }
@@ -117,7 +117,7 @@ namespace QUARORIO.PrnService.Driver.Common.Config
         else
         {
           // 4 Color has no gradations
-          BasicTools.Logging.Logging.LogMessage(string.Format("Pos={0}. Gradation file missing.", channel));
+          global::BasicTools.Logging.Logging.LogMessage(string.Format("Pos={0}. Gradation file missing.", channel));
           // A channel without a gradation file still gets a linear curve so the channel count and
           // order stay intact.
           AddChannel(Common.Gradations.Channel.GetLinear(_caliSettings.Printmode.OutputBitDepth));
@@ -190,7 +190,7 @@ namespace QUARORIO.PrnService.Driver.Common.Config
   public class GradationLoaderExternalFile : GradationLoader
   {
     public GradationLoaderExternalFile(IcpPrintJobPageCalisetHwSettings caliSettings)
-      : base(caliSettings, ProofType.Half)
+      : base(caliSettings, ProofType.DotProof)
     {
       LoadExternalFiles();
     }

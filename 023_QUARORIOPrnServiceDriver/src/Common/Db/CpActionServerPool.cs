@@ -351,7 +351,7 @@ namespace QUARORIO.PrnService.Driver.Common.Db
                     case Cp05StylePrintJobStatus.Unknown:
                         // Do nothing - the printservice was shut down and we don't know if the printjob was completed;
                         break;
-                    case Cp05StylePrintJobStatus.Completed:
+                    case Cp05StylePrintJobStatus.Done:
                         this._IDb.SetJobResultSuccess(cp05PrintJob.JobId, null);
                         break;
                     case Cp05StylePrintJobStatus.Canceled:

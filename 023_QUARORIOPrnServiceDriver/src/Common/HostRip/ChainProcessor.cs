@@ -230,7 +230,7 @@ namespace QUARORIO.PrnService.Driver.Common.HostRip
             var result = iChannelDigger.Init(_imageInfo, chanCfg, Common.ProductInfoSingleton.ProductInfo);
             if (!result.Succeeded)
             {
-                BasicTools.Logging.Logging.LogResult(result);
+                global::BasicTools.Logging.Logging.LogResult(result);
                 return false;
             }
 
@@ -239,7 +239,7 @@ namespace QUARORIO.PrnService.Driver.Common.HostRip
             result = iChannelDigger.CreateChannelDiggerInitXml(out xmlInit, out isNeeded);
             if (!result.Succeeded)
             {
-                BasicTools.Logging.Logging.LogResult(result);
+                global::BasicTools.Logging.Logging.LogResult(result);
                 return false;
             }
 
@@ -265,7 +265,7 @@ namespace QUARORIO.PrnService.Driver.Common.HostRip
             // Adding 0.500000000001 before the int cast rounds half up for positive products, e.g.
             // 3299.5 gives 3300 and 3299.4 gives 3299. The output height is then never less than
             // the image height.
-            int heightMM = (int)(0.500000000001 + _page.Size.height * _page.HwPageSettings.HwCalisetSettings.ProcessResolution.Convert(QUARORIO.PrnShared.Api.CpAction.Resolution.Units.DotsInch).Vertical);
+            int heightMM = (int)(0.500000000001 + _page.Size.height * _page.HwPageSettings.HwCalisetSettings.ProcessResolution.Convert(QUARORIO.PrnShared.Api.CpAction.Resolution.Units.dpi).Vertical);
             _outputHeight = Math.Max(heightMM, _imageInfo.Height);
         }
 

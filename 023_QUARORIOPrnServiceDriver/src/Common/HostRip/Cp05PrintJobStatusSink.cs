@@ -75,7 +75,7 @@ namespace QUARORIO.PrnService.Driver.Common.HostRip
 					case Cp05StylePrintJobStatus.Aborted:
 						status = CPInterop.StatusType.stIsAborted;
 						break;
-					case Cp05StylePrintJobStatus.Completed:
+					case Cp05StylePrintJobStatus.Done:
 						status = CPInterop.StatusType.stIsCompletedSuccessfully;
 						break;
 					case Cp05StylePrintJobStatus.Errored:

@@ -154,7 +154,7 @@ namespace QUARORIO.PrnService.Driver.Epson.Measurement
                                     }
                                     catch (Exception ex)
                                     {
-                                        BasicTools.Logging.Logging.LogException(ex);
+                                        global::BasicTools.Logging.Logging.LogException(ex);
                                         double.TryParse(beforeConvert, out v);
                                     }
                                     sd.Add(v);
@@ -170,7 +170,7 @@ namespace QUARORIO.PrnService.Driver.Epson.Measurement
                                 }
                                 catch (Exception ex)
                                 {
-                                    BasicTools.Logging.Logging.LogException(ex);
+                                    global::BasicTools.Logging.Logging.LogException(ex);
                                     double.TryParse(strl, out l);
                                 }
                                 try
@@ -179,7 +179,7 @@ namespace QUARORIO.PrnService.Driver.Epson.Measurement
                                 }
                                 catch (Exception ex)
                                 {
-                                    BasicTools.Logging.Logging.LogException(ex);
+                                    global::BasicTools.Logging.Logging.LogException(ex);
                                     double.TryParse(sta, out a);
                                 }
                                 try
@@ -188,7 +188,7 @@ namespace QUARORIO.PrnService.Driver.Epson.Measurement
                                 }
                                 catch (Exception ex)
                                 {
-                                    BasicTools.Logging.Logging.LogException(ex);
+                                    global::BasicTools.Logging.Logging.LogException(ex);
                                     double.TryParse(stb, out b);
                                 }
 
@@ -212,7 +212,7 @@ namespace QUARORIO.PrnService.Driver.Epson.Measurement
                         }
                     case EpMeasurementDataParserState.ERROR:
                         {
-                            BasicTools.Logging.Logging.Log("Measurement result parsing error for: " + rawData);
+                            global::BasicTools.Logging.Logging.Log("Measurement result parsing error for: " + rawData);
                             throw new ApplicationException("Measurement result parsing error (1)");
                         }
                 }
@@ -220,7 +220,7 @@ namespace QUARORIO.PrnService.Driver.Epson.Measurement
             // Input that ends before END_DATA, including text with no CGATS.17 line, throws here.
             if (dataParserState != EpMeasurementDataParserState.END_DATA)
             {
-                BasicTools.Logging.Logging.Log("Measurement result parsing error for: " + rawData);
+                global::BasicTools.Logging.Logging.Log("Measurement result parsing error for: " + rawData);
                 throw new ApplicationException("Measurement result parsing error (2)");
             }
         }

@@ -82,7 +82,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCP20500
 
 				xml.WriteElementString ("MediaInfo",		page.HwPageSettings.HwCalisetSettings.Paper.Name);
 
-				xml.WriteElementString ("BiDir",			emx.BiDir == BiDirection.BiDir ? "1" : "0");
+				xml.WriteElementString ("BiDir",			emx.BiDir == BiDirection.ON ? "1" : "0");
 				// Raster data is always sent at two bits per pixel.
 				int bitPerPixel = 2;
 				xml.WriteElementString ("BitPerPixel",		bitPerPixel.ToString());
@@ -111,7 +111,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCP20500
 			xml.WriteStartElement ("PrintModeConfig");
 			{
 				xml.WriteElementString ("QuarorioPrintMode",			emx.QuarorioPrintMode.ToString());
-				bool dotProof = page.ProofStyle == ProofType.Dot;
+				bool dotProof = page.ProofStyle == ProofType.DotProof;
 				xml.WriteElementString ("DotProof",				dotProof.ToString());
 
 				xml.WriteElementString ("MediaId",				mediaId.ToString());

@@ -96,7 +96,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCP5300
             xwFormat.WriteElementString("HostName", Environment.MachineName);
 
             xwFormat.WriteElementString("Vendor", "ColorProof " +
-                                        (new BasicTools.Version.VersionReader()).ProductVersionStr);
+                                        (new global::BasicTools.Version.VersionReader()).ProductVersionStr);
 
             // The OS tag keeps the first three characters of the version string, for example
             // 6.1.7601 becomes WinNT6.1.
@@ -104,7 +104,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCP5300
 
             xwFormat.WriteElementString("MediaInfo", page.HwPageSettings.HwCalisetSettings.Paper.Name);
 
-            xwFormat.WriteElementString("BiDir", (int)ept.BiDir == (int)BiDirection.BiDir ? "1" : "0");
+            xwFormat.WriteElementString("BiDir", (int)ept.BiDir == (int)BiDirection.ON ? "1" : "0");
 
             int bitsPerPixel = 2;
 

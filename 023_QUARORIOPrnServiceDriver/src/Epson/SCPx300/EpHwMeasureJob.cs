@@ -199,7 +199,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
                         {
                             Logger.LogError("Epson Measurement WaitForProcessEnd fails.");
 
-                            throw new ProcessingException("Epson Measurement WaitForProcessEnd fails.");
+                            throw new QUARORIO.PrnService.Driver.Common.ProcessingException("Epson Measurement WaitForProcessEnd fails.");
                         }
                     }
                 }

@@ -185,13 +185,13 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
 						// e.g. "6.2.9200.0" gives "6.2". A version string shorter than 3
 						// characters throws ArgumentOutOfRangeException.
 						var osName = "WinNT" + Environment.OSVersion.Version.ToString().Substring(0, 3);
-						var vendorName = "ColorProof " + new BasicTools.Version.VersionReader().ProductVersionStr;
+						var vendorName = "ColorProof " + new global::BasicTools.Version.VersionReader().ProductVersionStr;
 						var lenVL = EpCommands.MakeEpCmd(new byte[] { 0x18 }, LimitLenEncode(vendorName, EpsonBaseManaged.VendorNameLen), 1);
 						var lenOS = EpCommands.MakeEpCmd(new byte[] { 0x17 }, LimitLenEncode(osName, EpsonBaseManaged.OsNameLen), 1);
 						var lenMD = EpCommands.MakeEpCmd(new byte[] { 0x19 }, LimitLenEncode(paper.Name, EpsonBaseManaged.MediaNameLen), 1);
 						// codeValues is two zero bytes placed first in the JX payload.
 						var jxCommands = new List<byte[]> { codeValues, lenCode, lenCG, lenPI, idCommand, lenUM, lenHM, lenPG, lenVL, lenOS, lenMD };
-						data.Write(EpCommands.MakeEpCmd("JX", jxCommands, tagsNumBytes: 2));
+						data.Write(EpCommands.MakeEpCmd("JX", jxCommands, lengthSize: 2));
 					}
 
 					// Media id comes from the HT table matching the black ink in use; 0 marks
@@ -274,7 +274,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
 					var tempData2 = new byte[] { tmpSpcificationResolution, tmpInkShot, tmpMainScanDPI, energyConsumption, reso };
 					data.Write(EpCommands.MakeEpCmd(new byte[] { 0x1b, 0x28, 0x55 }, tempData2, 2));
 					// ESC U takes 0 for bidirectional printing and 1 for any other mode.
-					data.Write(new byte[] { 0x1b, 0x55, (byte)(printMode.BiDir == BiDirection.BIDIRECTIONAL ? 0x00 : 0x01) });
+					data.Write(new byte[] { 0x1b, 0x55, (byte)(printMode.BiDir == BiDirection.ON ? 0x00 : 0x01) });
 
 					// Page length in dots: (JobSize.height - label offset) mm / 25.4 *
 					// HtResolutionH; e.g. 297 mm with no offset at 720 dpi gives (int)(297 / 25.4
@@ -358,7 +358,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
 						var codeValues = new byte[2];
 						var EI = EpCommands.MakeEpCmd(new byte[] { 0x01 }, new byte[] { 0x02 }, 1);
 						var vals = new List<byte[]> { codeValues, EI };
-						data.Write(EpCommands.MakeEpCmd("JX", vals, tagsNumBytes: 2));
+						data.Write(EpCommands.MakeEpCmd("JX", vals, lengthSize: 2));
 					}
 					data.Write(EpCommands.TerminateRemoteMode);
 					data.Write(EpCommands.Initialize);
@@ -412,12 +412,12 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
 			writer.WriteElementString("JobName", job.JobName);
 			writer.WriteElementString("UserName", Environment.UserName);
 			writer.WriteElementString("HostName", Environment.MachineName);
-			var vendorName = "ColorProof " + new BasicTools.Version.VersionReader().ProductVersionStr;
+			var vendorName = "ColorProof " + new global::BasicTools.Version.VersionReader().ProductVersionStr;
 			writer.WriteElementString("Vendor", vendorName);
 			var osName = "WinNT" + Environment.OSVersion.Version.ToString().Substring(0, 3);
 			writer.WriteElementString("OS", osName);
 			writer.WriteElementString("MediaInfo", page.HwPageSettings.HwCalisetSettings.Paper.Name);
-			writer.WriteElementString("BiDir", (printMode.BiDir == BiDirection.BIDIRECTIONAL).ToString());
+			writer.WriteElementString("BiDir", (printMode.BiDir == BiDirection.ON).ToString());
 			writer.WriteElementString("BitPerPixel", printMode.OutputBitDepth.ToString());
 			writer.WriteElementString("InputResolutionH", printMode.HorizontalResolution.ToString());
 			writer.WriteElementString("InputResolutionV", printMode.VerticalResolution.ToString());
@@ -446,7 +446,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
 
 			writer.WriteStartElement("PrintModeConfig");
 			writer.WriteElementString("QuarorioPrintMode", printMode.QuarorioPrintMode.ToString());
-			writer.WriteElementString("DotProof", (page.ProofStyle == ProofType.DOT_PROOF).ToString());
+			writer.WriteElementString("DotProof", (page.ProofStyle == ProofType.DotProof).ToString());
 			int mediaId = printMode.PhotoBlack ? paper.HtmIdPb : paper.HtmIdMb;
 			// 0 marks paper with no HTM media id for the chosen black ink.
 			if (mediaId == 0)

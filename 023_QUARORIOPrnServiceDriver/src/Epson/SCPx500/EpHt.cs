@@ -412,7 +412,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
                 bw.Write(EpCommands.MakeEpCmd(new byte[] { 0x1b, 0x28, 0x55 }, new byte[] { horizontalStepSizeValue, verticalStepSizeValue, horizontalStepSize, (byte)(compMode % 256), stepSize }, 0x02));
 
                 //Set bi-dir mode                
-                bw.Write(new byte[] {0x1b, 0x55, (byte) (printmode.BiDir == BiDirection.Bidirectional? 0x00 : 0x01)});
+                bw.Write(new byte[] {0x1b, 0x55, (byte) (printmode.BiDir == BiDirection.ON? 0x00 : 0x01)});
 
                 // set print data height
                 var printDataHeight = BitConverter.GetBytes((int) ((_page.JobSize.height - _labeOffsetY) / 25.4 * printmode.HtResolutionH));

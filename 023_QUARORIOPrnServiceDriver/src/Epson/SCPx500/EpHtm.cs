@@ -59,7 +59,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
             xmlInfo.WriteElementString("JobName", job.JobName);
             xmlInfo.WriteElementString("UserName", Environment.UserName);
             xmlInfo.WriteElementString("HostName", Environment.MachineName);
-            xmlInfo.WriteElementString("Vendor", "ColorProof " + new BasicTools.Version.VersionReader().ProductVersionStr);
+            xmlInfo.WriteElementString("Vendor", "ColorProof " + new global::BasicTools.Version.VersionReader().ProductVersionStr);
 
             // Takes the first three characters of the OS version, so "10.0.19045" gives "10." and
             // "6.1.7601" gives "6.1".
@@ -68,7 +68,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
                 Environment.OSVersion.Version.ToString().Substring(0,
                     3));
             xmlInfo.WriteElementString("MediaInfo", page.HwPageSettings.HwCalisetSettings.Paper.Name);
-            xmlInfo.WriteElementString("BiDir", (printmode.BiDir == BiDirection.Bidirectional).ToString());
+            xmlInfo.WriteElementString("BiDir", (printmode.BiDir == BiDirection.ON).ToString());
             xmlInfo.WriteElementString("BitPerPixel", printmode.OutputBitDepth.ToString());
             xmlInfo.WriteElementString("InputResolutionH", printmode.HorizontalResolution.ToString());
             xmlInfo.WriteElementString("InputResolutionV", printmode.VerticalResolution.ToString());
@@ -102,7 +102,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
             xmlInfo.WriteStartElement("PrintModeConfig");
             xmlInfo.WriteElementString("QuarorioPrintMode", printmode.QuarorioPrintMode.ToString());
             // Written as "True" or "False" via bool.ToString, matching the other flag elements.
-            xmlInfo.WriteElementString("DotProof", page.ProofStyle == ProofType.Dot ? true.ToString() : false.ToString());
+            xmlInfo.WriteElementString("DotProof", page.ProofStyle == ProofType.DotProof ? true.ToString() : false.ToString());
             // The media id depends on the black ink: photo black selects HtmIdPb, otherwise
             // HtmIdMb. Zero means the paper has no id for this engine, and construction aborts.
             var mediaId = printmode.PhotoBlack ? paper.HtmIdPb : paper.HtmIdMb;

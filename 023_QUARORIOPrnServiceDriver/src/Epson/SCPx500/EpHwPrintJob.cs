@@ -218,7 +218,7 @@ internal class EpHwPrintJob : QUARORIO.PrnService.Driver.Common.HwPrintJobBase, 
 	protected void CheckAutoCut()
 	{
 		IcpPrintJobMaintenance mmnt_job = _job as IcpPrintJobMaintenance;
-		if ((mmnt_job != null) && (_job.Purpose == BasicTypes.States.PrintJobPurpose.PrintJob))
+		if ((mmnt_job != null) && (_job.Purpose == global::QUARORIO.CPTypes.PrintJobPurpose.Regular))
 		{
 			_nozzleCheckInJob = mmnt_job.NozzleCheckAfter;
 		}
@@ -331,7 +331,7 @@ internal class EpHwPrintJob : QUARORIO.PrnService.Driver.Common.HwPrintJobBase, 
 		}
 		// EpHt only for contone or dot-proof calibration mode with a Quarorio print mode; all
 		// other cases use EpHtm.
-		if (_page.ProofStyle == ProofType.Contone || RegistryConfig.IsDotProofCaliModeActive)
+		if (_page.ProofStyle == ProofType.ContoneProof || RegistryConfig.IsDotProofCaliModeActive)
 		{
 			if (printmode.QuarorioPrintMode)
 			{

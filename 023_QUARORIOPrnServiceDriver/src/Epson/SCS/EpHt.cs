@@ -218,7 +218,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCS
                     wrData.Write(EpCommands.Switch2GraphicsMode);
 
                     //mange  BiDir
-                    byte[] BiDirData = new byte[] { 0x1B, 0x55, (byte)(pm.BiDir == BiDirection.BiDi ? 0x00 : 0x01) };
+                    byte[] BiDirData = new byte[] { 0x1B, 0x55, (byte)(pm.BiDir == BiDirection.ON ? 0x00 : 0x01) };
                     wrData.Write(BiDirData);
 
                     wrData.Write(EpCommands.SetColorMode);

@@ -99,7 +99,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCS
                         xData.WriteElementString("Vendor", vendor);
                         xData.WriteElementString("OS", os);
                         xData.WriteElementString("MediaInfo", ((int)paper.BaseMedia).ToString());
-                        xData.WriteElementString("BiDir", pm.BiDir == BiDirection.BiDi ? "1" : "0");
+                        xData.WriteElementString("BiDir", pm.BiDir == BiDirection.ON ? "1" : "0");
                         xData.WriteElementString("Reverse", pm.ReverseLayers ? "1" : "0");
                         xData.WriteElementString("Layers", pm.Layers.ToString());
                         xData.WriteElementString("PrintModeIndex", pm.PrintModeIndex.ToString());

@@ -48,12 +48,12 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
                     xml.WriteElementString("UserName", Environment.UserName);
                     xml.WriteElementString("HostName", Environment.MachineName);
                     xml.WriteElementString("ApplicationName", "QUARORIO ColorProof");
-                    xml.WriteElementString("ApplicationVersion", new BasicTools.Version.VersionReader().ProductVersionStr);
+                    xml.WriteElementString("ApplicationVersion", new global::BasicTools.Version.VersionReader().ProductVersionStr);
                     // Keeps the first three characters of the version string, e.g. "10.0.19045.0"
                     // becomes "WinNT10.", and "6.1.7601" becomes "WinNT6.1".
                     xml.WriteElementString("OS", "WinNT" + Environment.OSVersion.Version.ToString().Substring(0, 3));
                     xml.WriteElementString("MediaInfo", hwPaper.Name);
-                    xml.WriteElementString("BiDir", (printMode.BiDir == PrnShared.Printer.BiDirection.BiDirectional).ToString());
+                    xml.WriteElementString("BiDir", (printMode.BiDir == PrnShared.Printer.BiDirection.ON).ToString());
                     xml.WriteElementString("BitPerPixel", printMode.OutputBitDepth.ToString());
                     xml.WriteElementString("ResolutionH", printMode.HorizontalResolution.ToString());
                     xml.WriteElementString("ResolutionV", printMode.VerticalResolution.ToString());
@@ -84,7 +84,7 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
                 {
                     xml.WriteElementString("QuarorioPrintMode", printMode.QuarorioPrintMode.ToString());
                     xml.WriteElementString("GlossEnhancer", printMode.GlossEnhancer.ToString());
-                    xml.WriteElementString("DotProof", (page.ProofStyle == PrnShared.Api.Capabilities.ProofType.Dotproof).ToString());
+                    xml.WriteElementString("DotProof", (page.ProofStyle == PrnShared.Api.Capabilities.ProofType.DotProof).ToString());
                     int mediaId = hwPaper.MediaTypeId;
                     // A media type id of 0 is rejected before anything is sent, so no job is
                     // created without a media id.

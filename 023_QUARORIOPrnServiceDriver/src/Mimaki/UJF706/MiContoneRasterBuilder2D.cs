@@ -23,7 +23,7 @@ namespace QUARORIO.PrnService.Driver.Mimaki.UJF706
         {
             // Unlike the dot-proof builder, this one uses ProofType.Proofing. The printmode is
             // cast with "as", so it may be null.
-            CreateRaster(RasterType.contone2D, caliSettings, CreateGradationsExternal(caliSettings, ProofType.Proofing), CreateDistortionsExternal(caliSettings.Printmode as ICapExternalDistortions));
+            CreateRaster(RasterType.contone2D, caliSettings, CreateGradationsExternal(caliSettings, ProofType.ContoneProof), CreateDistortionsExternal(caliSettings.Printmode as ICapExternalDistortions));
         }
         #endregion Constructors
 
@@ -47,7 +47,7 @@ namespace QUARORIO.PrnService.Driver.Mimaki.UJF706
         protected virtual IDistortions CreateDistortionsExternal(ICapExternalDistortions distortions)
         {
             // The proof type is fixed to Proofing and does not take a caller's value.
-            return new DistortionsImproved(new DistortionImpLoaderExternal(distortions, ProofType.Proofing));
+            return new DistortionsImproved(new DistortionImpLoaderExternal(distortions, ProofType.ContoneProof));
         }
         #endregion Contone2DRasterBuilder member
     }

@@ -43,7 +43,7 @@ namespace QUARORIO.PrnService.Driver.Mutoh.Status
                 // those states throws DivideByZeroException.
                 switch (_state)
                 {
-                    case MutohCartridgeStateEnum.Present:
+                    case MutohCartridgeStateEnum.HasInk:
                         // Integer percent, clamped so that a reading above capacity gives 100. For
                         // example, remaining 300 of capacity 600 gives 50, and 700 of 600 gives
                         // 100. 100 * Remaining overflows int only for values above about 21

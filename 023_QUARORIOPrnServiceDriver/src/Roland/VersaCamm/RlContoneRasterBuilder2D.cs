@@ -13,7 +13,7 @@ namespace QUARORIO.PrnService.Driver.Roland.VersaCamm
             // The constructor calls the virtual factory methods, so a subclass override runs
             // before that subclass's own constructor body. Gradations and distortions are both
             // loaded with ProofType.Halfway.
-            CreateRaster(QUARORIO.CPInterop.RasterLib.RasterType.rtIntToInt , caliSettings, CreateGradationsExternal(caliSettings, ProofType.Halfway),
+            CreateRaster(QUARORIO.CPInterop.RasterLib.RasterType.rtIntToInt , caliSettings, CreateGradationsExternal(caliSettings, ProofType.ContoneProof),
                 CreateDistortionsExternal(caliSettings.Printmode as ICapExternalDistortions));
         }
 
@@ -28,7 +28,7 @@ namespace QUARORIO.PrnService.Driver.Roland.VersaCamm
         /// </summary>
         protected virtual IDistortions CreateDistortionsExternal(ICapExternalDistortions distortions)
         {
-            return new DistortionsImproved(new DistortionImpLoaderExternal(distortions, ProofType.Halfway));
+            return new DistortionsImproved(new DistortionImpLoaderExternal(distortions, ProofType.ContoneProof));
         }
     }
 }

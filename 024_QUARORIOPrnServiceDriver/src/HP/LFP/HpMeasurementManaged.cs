@@ -61,5 +61,35 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
         }
 
         #endregion
+
+        #region Device stand-in
+
+        // The native measurement engine is not part of this build: no device is ever reached,
+        // so the measurement reports itself unavailable and every device call reports failure.
+        public HpMeasurementManaged(string printerIp, string installedPrinterType)
+        {
+            // Nothing to open: see above.
+        }
+
+        private unsafe void ReleaseUnmanaged()
+        {
+            _hpMeasure = null;
+        }
+
+        public bool IsMeasurementAvailable()
+        {
+            return false;
+        }
+
+        public void Cancel() { }
+        public bool StartPrinting() { return false; }
+        public bool EndPrinting() { return false; }
+        public bool WaitForProcessEnd() { return false; }
+        public bool SetMeasurement(string measurementSettingsXml) { return false; }
+        public string TryGetMeasureResult(int measureIndex) { return null; }
+        public int TryGetMeasureProgress() { return -1; }
+        public bool IsProcessingCancelledOnPrinter() { return false; }
+
+        #endregion
     }
 }

@@ -9,6 +9,31 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
 {
 	public partial class MeasurementStream : DualStream
 	{
+		private HpMeasurementManaged _measureActive;
+		private HpMeasurementManaged _measureEverUsed;
+		private unsafe HpMeasurementUnmanaged* _hpMeasure;
+		private IDualStream _classicStream;
+		private ILockQueueSessionControl _sessionCtrl;
+		private bool _isSessionStarted;
+		private bool _labelRequested;
+
+		public unsafe MeasurementStream(IDualStream backend, ExecutionContextDual ctx)
+			: base(ctx)
+		{
+			_classicStream = backend;
+			_unmanaged = (IUnmanagedStream*)backend.GetUnmanagedStream();
+		}
+
+		internal unsafe MeasurementStream(HpMeasurementManaged measurement, ExecutionContextDual ctx, ILockQueueSessionControl sessionCtrl, bool labelRequested)
+			: base(ctx)
+		{
+			_measureActive = measurement;
+			_measureEverUsed = measurement;
+			_hpMeasure = measurement.GetUnmanaged();
+			_sessionCtrl = sessionCtrl;
+			_labelRequested = labelRequested;
+		}
+
 		public bool UseMeasurementProtocol
 		{
 			[return: MarshalAs(UnmanagedType.U1)]
@@ -29,7 +54,7 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
 
 		unsafe private void ReleaseResources()
 		{
-			_unmanaged = 0L;
+			_unmanaged = null;
 			HpMeasurementManaged measureEverUsed = _measureEverUsed;
 			if (measureEverUsed != null)
 			{
@@ -37,7 +62,7 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
 			}
 			_measureEverUsed = null;
 			_measureActive = null;
-			_hpMeasure = 0L;
+			_hpMeasure = null;
 			IDualStream classicStream = _classicStream;
 			if (classicStream != null)
 			{
@@ -128,6 +153,50 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
 		{
 			GuardSession();
 			return true;
+		}
+			// Measurement calls go to the active measurement; without one (deactivated) they report failure.
+		public void Cancel()
+		{
+			if (_measureActive != null) _measureActive.Cancel();
+		}
+
+		public bool StartPrinting()
+		{
+			GuardSession();
+			return _measureActive != null && _measureActive.StartPrinting();
+		}
+
+		public bool EndPrinting()
+		{
+			GuardSession();
+			return _measureActive != null && _measureActive.EndPrinting();
+		}
+
+		public bool WaitForProcessEnd()
+		{
+			GuardSession();
+			return _measureActive != null && _measureActive.WaitForProcessEnd();
+		}
+
+		public bool SetMeasurement(string measurementSettingsXml)
+		{
+			GuardSession();
+			return _measureActive != null && _measureActive.SetMeasurement(measurementSettingsXml);
+		}
+
+		public string TryGetMeasureResult(int measureIndex)
+		{
+			return _measureActive != null ? _measureActive.TryGetMeasureResult(measureIndex) : null;
+		}
+
+		public int TryGetMeasureProgress()
+		{
+			return _measureActive != null ? _measureActive.TryGetMeasureProgress() : -1;
+		}
+
+		public bool IsProcessingCancelledOnPrinter()
+		{
+			return _measureActive != null && _measureActive.IsProcessingCancelledOnPrinter();
 		}
 	}
 }

@@ -273,6 +273,14 @@ namespace QUARORIO.PrnService.Driver.Epson
 {
 	public partial class MeasurementStream : QUARORIO.PrnService.Driver.Common.DualStream
 	{
+		private EpsonMeasurementManaged _measureActive;
+		private EpsonMeasurementManaged _measureEverUsed;
+		private unsafe EpsonMeasurementUnmanaged* _epMeasure;
+		private QUARORIO.PrnShared.Api.IDualStream _classicStream;
+		private QUARORIO.PrnService.Driver.Common.ILockQueueSessionControl _sessionCtrl;
+		private bool _isSessionStarted;
+		private bool _labelRequested;
+
 		public unsafe MeasurementStream(QUARORIO.PrnShared.Api.IDualStream backend, QUARORIO.PrnShared.Api.ExecutionContextDual ctx)
 			: base(ctx)
 		{
@@ -416,6 +424,80 @@ namespace QUARORIO.PrnService.Driver.Epson
 				QUARORIO.PrnShared.Uitls.ManagedLogger.GetInstance().LogError("MeasurementStream::GuardSession performing session related operation without started session");
 				throw new System.ApplicationException("MeasurementStream::GuardSession performing session related operation without started session");
 			}
+		}
+
+		// Measurement calls go to the active measurement; without one (deactivated) they report failure.
+		public void Cancel()
+		{
+			if (_measureActive != null) _measureActive.Cancel();
+		}
+
+		public bool StartPrinting()
+		{
+			GuardSession();
+			return _measureActive != null && _measureActive.StartPrinting();
+		}
+
+		public bool EndPrinting()
+		{
+			GuardSession();
+			return _measureActive != null && _measureActive.EndPrinting();
+		}
+
+		public bool WaitForProcessEnd()
+		{
+			GuardSession();
+			return _measureActive != null && _measureActive.WaitForProcessEnd();
+		}
+
+		public bool SetMeasurement(string measurementSettingsXml)
+		{
+			GuardSession();
+			return _measureActive != null && _measureActive.SetMeasurement(measurementSettingsXml);
+		}
+
+		public string TryGetMeasureResult(int measureIndex)
+		{
+			return _measureActive != null ? _measureActive.TryGetMeasureResult(measureIndex) : null;
+		}
+
+		public int TryGetMeasureProgress()
+		{
+			return _measureActive != null ? _measureActive.TryGetMeasureProgress() : -1;
+		}
+
+		public bool IsProcessingCancelledOnPrinter()
+		{
+			return _measureActive != null && _measureActive.IsProcessingCancelledOnPrinter();
+		}
+
+		public bool FinishPrinting()
+		{
+			GuardSession();
+			return _measureActive != null && _measureActive.FinishPrinting();
+		}
+
+		public bool SetLabelOffset(int labelStartY)
+		{
+			GuardSession();
+			return _measureActive != null && _measureActive.SetLabelOffset(labelStartY);
+		}
+
+		public bool EndLabel()
+		{
+			GuardSession();
+			return _measureActive != null && _measureActive.EndLabel();
+		}
+
+		internal unsafe MeasurementStream(EpsonMeasurementManaged measurement, QUARORIO.PrnShared.Api.ExecutionContextDual ctx, QUARORIO.PrnService.Driver.Common.ILockQueueSessionControl sessionCtrl, bool labelRequested)
+			: base(ctx)
+		{
+			// No classic backend: the data goes through the measurement, which holds the device.
+			_measureActive = measurement;
+			_measureEverUsed = measurement;
+			_epMeasure = measurement.GetUnmanaged();
+			_sessionCtrl = sessionCtrl;
+			_labelRequested = labelRequested;
 		}
 	}
 }

@@ -49,7 +49,43 @@ namespace QUARORIO.PrnShared.Mutoh.Capabilities
 		[QUARORIOLabel("Gloss", ResourceType = typeof(Resources), SearchValue = "Gloss")]
         GlossGloss = 16,
 		[QUARORIOLabel("Emboss", ResourceType = typeof(Resources), SearchValue = "Emboss")]
-        EmbossEmboss = 17		
+        EmbossEmboss = 17,
+
+        // Modes of the UV printers (MutohVJ), appended so that no stored value moves.
+        [QUARORIOLabel("CMYK|Gl|W")]
+        CMYKGlW = 18,
+        [QUARORIOLabel("CMYKOrRe|Gl|W")]
+        CMYKOrReGlW = 19,
+        [QUARORIOLabel("CMYKOrRe")]
+        CMYKOrRe = 20,
+        [QUARORIOLabel("CMYKW")]
+        CMYKW = 21,
+        [QUARORIOLabel("CMYKW (4 Color)")]
+        CMYKW4Color = 22,
+        [QUARORIOLabel("CMYKWW")]
+        CMYKWW = 23,
+        [QUARORIOLabel("CMYKRe")]
+        CMYKRe = 24,
+        [QUARORIOLabel("CMYKRe (4 Color)")]
+        CMYKRe4Color = 25,
+        [QUARORIOLabel("CMYKRe (7 Color)")]
+        CMYKRe7Color = 26,
+        [QUARORIOLabel("CMYKW (7 Color)")]
+        CMYKW7Color = 27,
+        [QUARORIOLabel("CMYKReW (7 Color)")]
+        CMYKReW7Color = 28,
+        [QUARORIOLabel("CMYKReW")]
+        CMYKReW = 29,
+        [QUARORIOLabel("CMYKReW (4 Color)")]
+        CMYKReW4Color = 30,
+        [QUARORIOLabel("CMYKReWW")]
+        CMYKReWW = 31,
+        [QUARORIOLabel("CMYKWW|Gl")]
+        CMYKWWGl = 32,
+        [QUARORIOLabel("CMYKReWW|Gl")]
+        CMYKReWWGl = 33,
+        [QUARORIOLabel("CMYKRe (7 Color)|Gl")]
+        CMYKRe7ColorGl = 34
     }
 
     /// <summary>

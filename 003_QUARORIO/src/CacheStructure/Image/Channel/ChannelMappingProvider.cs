@@ -130,13 +130,13 @@ namespace QUARORIO.CacheStructure.Image.Channel
             if ((_rule != null) && (_rule.RuleMappingDetails != null) && (_rule.RuleMappingDetails.Count > 0))
             {
                 // Check whether any non open color action exists within the rule.
-                bool hasMatch = _rule.RuleMappingDetails.Exists(ruleDetail => ruleDetail.ActionType == ChannelMappingRuleActionType.MapToDB3);
+                bool hasMatch = _rule.RuleMappingDetails.Exists(ruleDetail => ruleDetail.ActionType == ChannelMappingRuleActionType.MapToDb3);
                 if (!hasMatch)
                 {
-                    hasMatch = _rule.RuleMappingDetails.Exists(ruleDetail => ruleDetail.ActionType == ChannelMappingRuleActionType.Define);
+                    hasMatch = _rule.RuleMappingDetails.Exists(ruleDetail => ruleDetail.ActionType == ChannelMappingRuleActionType.DefineRuleDetail);
                     if (!hasMatch)
                     {
-                        hasMatch = _rule.RuleMappingDetails.Exists(ruleDetail => ruleDetail.ActionType == ChannelMappingRuleActionType.DoNotPrint);
+                        hasMatch = _rule.RuleMappingDetails.Exists(ruleDetail => ruleDetail.ActionType == ChannelMappingRuleActionType.DontPrintRuleDetail);
                     }
                 }
 
@@ -158,7 +158,7 @@ namespace QUARORIO.CacheStructure.Image.Channel
             {
                 if (string.Equals(channelName, ruleDetail.InputChannelName.Trim(), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    return (ruleDetail.ActionType == ChannelMappingRuleActionType.Define) && (ruleDetail.SpotColorId != Guid.Empty);
+                    return (ruleDetail.ActionType == ChannelMappingRuleActionType.DefineRuleDetail) && (ruleDetail.SpotColorId != Guid.Empty);
                 }
             }
 
@@ -219,14 +219,14 @@ namespace QUARORIO.CacheStructure.Image.Channel
             {
                 if (string.Equals(channelName, ruleDetail.InputChannelName.Trim(), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    return ruleDetail.ActionType == ChannelMappingRuleActionType.MapToDB3 || ruleDetail.ActionType == ChannelMappingRuleActionType.Define || ruleDetail.ActionType == ChannelMappingRuleActionType.DoNotPrint;
+                    return ruleDetail.ActionType == ChannelMappingRuleActionType.MapToDb3 || ruleDetail.ActionType == ChannelMappingRuleActionType.DefineRuleDetail || ruleDetail.ActionType == ChannelMappingRuleActionType.DontPrintRuleDetail;
                 }
 
                 // This exact "*" check is case-sensitive with no trimming of the pattern, but the
                 // input name was already trimmed.
                 if (string.Equals(ruleDetail.InputChannelName.Trim(), "*"))
                 {
-                    return ruleDetail.ActionType == ChannelMappingRuleActionType.MapToDB3 || ruleDetail.ActionType == ChannelMappingRuleActionType.Define || ruleDetail.ActionType == ChannelMappingRuleActionType.DoNotPrint;
+                    return ruleDetail.ActionType == ChannelMappingRuleActionType.MapToDb3 || ruleDetail.ActionType == ChannelMappingRuleActionType.DefineRuleDetail || ruleDetail.ActionType == ChannelMappingRuleActionType.DontPrintRuleDetail;
                 }
 
                 if (ruleDetail.InputChannelName.Contains("*"))
@@ -239,7 +239,7 @@ namespace QUARORIO.CacheStructure.Image.Channel
 
                     if (channelName.StartsWith(startString, StringComparison.InvariantCultureIgnoreCase) && channelName.EndsWith(endString, StringComparison.InvariantCultureIgnoreCase))
                     {
-                        return ruleDetail.ActionType == ChannelMappingRuleActionType.MapToDB3 || ruleDetail.ActionType == ChannelMappingRuleActionType.Define || ruleDetail.ActionType == ChannelMappingRuleActionType.DoNotPrint;
+                        return ruleDetail.ActionType == ChannelMappingRuleActionType.MapToDb3 || ruleDetail.ActionType == ChannelMappingRuleActionType.DefineRuleDetail || ruleDetail.ActionType == ChannelMappingRuleActionType.DontPrintRuleDetail;
                     }
                 }
             }

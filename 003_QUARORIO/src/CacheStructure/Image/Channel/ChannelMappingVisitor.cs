@@ -232,7 +232,7 @@ namespace QUARORIO.CacheStructure.Image.Channel
         {
             switch (ruleDetail.ActionType)
             {
-                case ChannelMappingRuleActionType.Define:
+                case ChannelMappingRuleActionType.DefineRuleDetail:
                     {
                         if (ApplyDefineRule(ruleDetail, colorName, channel))
                         {
@@ -240,7 +240,7 @@ namespace QUARORIO.CacheStructure.Image.Channel
                         }
                     }
                     break;
-                case ChannelMappingRuleActionType.Replace:
+                case ChannelMappingRuleActionType.ReplaceRuleDetail:
                     {
                         if (ApplyReplaceRule(ruleDetail, colorName, channel, isRgbImage))
                         {
@@ -248,13 +248,13 @@ namespace QUARORIO.CacheStructure.Image.Channel
                         }
                     }
                     break;
-                case ChannelMappingRuleActionType.DoNotPrint:
+                case ChannelMappingRuleActionType.DontPrintRuleDetail:
                     {
                         if (ApplyDoNotPrintRule(ruleDetail.InputChannelName.Trim(), colorName, channel))
                             return true;
                     }
                     break;
-                case ChannelMappingRuleActionType.MapToDB3:
+                case ChannelMappingRuleActionType.MapToDb3:
                     {
                         if (ApplyMapToDb3Rule(ruleDetail.InputChannelName.Trim(), colorName, channel))
                             return true;

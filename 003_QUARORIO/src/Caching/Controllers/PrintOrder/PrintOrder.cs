@@ -61,7 +61,7 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
             int numOfMissingProcColorDef = 0;
             // Holds every channel whose colour definition is Process; the ones missing from the
             // ordered names are counted below.
-            List<IChannel> missingProcessChannels = image.Channels.Where(chn => chn.ColorDefinition.ColorType == QUARORIO.CPTypes.ColorDefinition.ColorDefinition.colorType.Process).ToList();
+            List<IChannel> missingProcessChannels = image.Channels.Where(chn => chn.ColorDefinition.ColorType == QUARORIO.CPTypes.ColorDefinition.ColorDefinition.colorType.process).ToList();
             //Find out the number of missing process colors
             missingProcessChannels.ForEach(chn =>
             {

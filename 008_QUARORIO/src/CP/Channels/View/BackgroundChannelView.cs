@@ -15,6 +15,7 @@ using QUARORIO.BasicTypes.Types;
 using QUARORIO.Controls;
 using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.Localized.Resources.Properties;
+using Resources = QUARORIO.Localized.Resources.Properties.Resources;
 
 namespace QUARORIO.CP.Channels.View
 {

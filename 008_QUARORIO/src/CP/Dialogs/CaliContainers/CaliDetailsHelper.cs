@@ -58,7 +58,7 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
                 if (!string.IsNullOrEmpty(_initialCalibration))
                 {
                     System.IO.DirectoryInfo info = new System.IO.DirectoryInfo(_initialCalibration);
-                    if (BasicTools.FilePaths.FilePathsHelper.IsHidden(info))
+                    if (global::BasicTools.FilePaths.FilePathsHelper.IsHidden(info))
                         return info.Name;
                 }
                 return _initialCalibration;
@@ -83,7 +83,7 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
                 if (!string.IsNullOrEmpty(_gamutFile))
                 {
                     System.IO.DirectoryInfo info = new System.IO.DirectoryInfo(_gamutFile);
-                    if (BasicTools.FilePaths.FilePathsHelper.IsHidden(info))
+                    if (global::BasicTools.FilePaths.FilePathsHelper.IsHidden(info))
                         return info.Name;
                 }
                 return _gamutFile;

@@ -411,7 +411,7 @@ namespace QUARORIO.CP.Dialogs.PatternDialog
             // base processing.
             if ((keyData == Keys.F1))
             {
-                BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
+                global::BasicTools.Help.QuarorioRipHelp.Instance.ShowContextHelp(null, this);
                 retVal = true;
             }
             else

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using QUARORIO.Caching.Interfaces;
 
 namespace QUARORIO.ColorProof.JobListView.Queue
 {
@@ -43,6 +46,17 @@ namespace QUARORIO.ColorProof.JobListView.Queue
         public NewPreviewCreatedEventArgs()
         {
         }
+
+        public NewPreviewCreatedEventArgs(Image newImage, Guid frameId, Guid sessionId, IEnumerable<IChannel> channels, float aspectRatio, bool imageOnly)
+        {
+            NewImage = newImage;
+            FrameId = frameId;
+            SessionId = sessionId;
+        }
+
+        public Image NewImage { get; private set; }
+        public Guid FrameId { get; private set; }
+        public Guid SessionId { get; private set; }
     }
 
 }

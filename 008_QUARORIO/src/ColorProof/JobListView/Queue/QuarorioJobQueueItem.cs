@@ -1,4 +1,5 @@
 using System;
+using QUARORIO.Controls;
 using System.Windows.Forms;
 
 using System.Drawing;

@@ -19,6 +19,7 @@ using QUARORIO.Controls;
 using BasicTools;
 using QUARORIO.CPTypes.Layers;
 using QUARORIO.CP.Properties;
+using Resources = QUARORIO.CPTools.Controls.Properties.Resources;
 
 namespace QUARORIO.Colors.SpotColors.Dialogs
 {

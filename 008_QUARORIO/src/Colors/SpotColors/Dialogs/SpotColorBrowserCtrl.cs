@@ -174,7 +174,7 @@ namespace QUARORIO.Colors.SpotColors.Dialogs
             // first list entry is selected later.
             if (preSelectedItem == null || string.IsNullOrEmpty(preSelectedItem.SpotDBSource) || string.IsNullOrEmpty(preSelectedItem.InternalSetName))
             {
-                _preSelectedItem = new SpotSetItem(0, true, string.Empty, Properties.Default.SpotColorDB, Properties.Default.SpotColorSet, true, string.Empty, SpotDbType.System, Guid.Empty);
+                _preSelectedItem = new SpotSetItem(0, true, string.Empty, QUARORIO.CP.Properties.Settings.Default.SpotColorDB, QUARORIO.CP.Properties.Settings.Default.SpotColorSet, true, string.Empty, SpotDbType.System, Guid.Empty);
                 if (string.IsNullOrEmpty(_preSelectedItem.InternalSetName) || string.IsNullOrEmpty(_preSelectedItem.SpotDBSource)
                     || (!File.Exists(_preSelectedItem.SpotDBSource) && !Directory.Exists(_preSelectedItem.SpotDBSource)))
                 {
@@ -725,11 +725,11 @@ namespace QUARORIO.Colors.SpotColors.Dialogs
                 SetSpotSetItemControls(systemSetItem);
                 //---------------------------------
 
-                if (Properties.Default.SpotColorDB != systemSetItem.SpotDBSource || Properties.Default.SpotColorSet != systemSetItem.InternalSetName)
+                if (QUARORIO.CP.Properties.Settings.Default.SpotColorDB != systemSetItem.SpotDBSource || QUARORIO.CP.Properties.Settings.Default.SpotColorSet != systemSetItem.InternalSetName)
                 {
-                    Properties.Default.SpotColorSet = systemSetItem.InternalSetName;
-                    Properties.Default.SpotColorDB = systemSetItem.SpotDBSource;
-                    Properties.Default.Save();
+                    QUARORIO.CP.Properties.Settings.Default.SpotColorSet = systemSetItem.InternalSetName;
+                    QUARORIO.CP.Properties.Settings.Default.SpotColorDB = systemSetItem.SpotDBSource;
+                    QUARORIO.CP.Properties.Settings.Default.Save();
                 }
                 //---------------------------------
                 List<ColorItem> colors = null;

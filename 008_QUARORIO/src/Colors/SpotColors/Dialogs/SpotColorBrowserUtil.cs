@@ -40,7 +40,7 @@ namespace QUARORIO.Colors.SpotColors.Dialogs
                 if (gamutFile == cpSystemDefaults.DefaultGamutFile && genericCaliContainerDetail != null)
                 {
                     gamutFile = genericCaliContainerDetail.GamutFile;
-                    BasicTools.Logging.Logging.Log("internal message: no spectro csc found. other gamut used");
+                    global::BasicTools.Logging.Logging.Log("internal message: no spectro csc found. other gamut used");
                 }
             }
 
@@ -48,7 +48,7 @@ namespace QUARORIO.Colors.SpotColors.Dialogs
             // appear even after a detail was used.
             if (gamutFile == cpSystemDefaults.DefaultGamutFile)
             {
-                BasicTools.Logging.Logging.Log("internal message: default gamut used");
+                global::BasicTools.Logging.Logging.Log("internal message: default gamut used");
             }
 
             return gamutFile;

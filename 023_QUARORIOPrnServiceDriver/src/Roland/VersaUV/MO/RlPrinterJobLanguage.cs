@@ -86,7 +86,7 @@ namespace QUARORIO.PrnService.Driver.Roland.VersaUV.MO
             IRlMOCpAdvancedPaper rlMOCpAdvancedPaper = _hwPage.HwCalisetSettings.AdvancedPaper as IRlMOCpAdvancedPaper;
             if (rlMOCpAdvancedPaper == null)
             {
-                BasicTools.Logging.Logging.LogMessage("MO Printing: Incorrect MOAdvancedPaper");
+                global::BasicTools.Logging.Logging.LogMessage("MO Printing: Incorrect MOAdvancedPaper");
             }
             else
             {
@@ -104,7 +104,7 @@ namespace QUARORIO.PrnService.Driver.Roland.VersaUV.MO
                         RotaryConfig rotaryConfig;
                         if (!rlCalisetHwSettings.RotaryConfig.TryGetValue(rlMOCpAdvancedPaper.Diameter, out rotaryConfig))
                         {
-                            BasicTools.Logging.Logging.LogMessage("MO Printing: Rotary Config from prnconfig not found");
+                            global::BasicTools.Logging.Logging.LogMessage("MO Printing: Rotary Config from prnconfig not found");
                             error = true;
                         }
 
@@ -119,7 +119,7 @@ namespace QUARORIO.PrnService.Driver.Roland.VersaUV.MO
                         }
                         else
                         {
-                            BasicTools.Logging.Logging.LogMessage(string.Format("MO Printing: Nozzle Mask (A or B) not found. (nozzle mask: {0})", nozzleMask));
+                            global::BasicTools.Logging.Logging.LogMessage(string.Format("MO Printing: Nozzle Mask (A or B) not found. (nozzle mask: {0})", nozzleMask));
                             error = true;
                         }
 
@@ -129,12 +129,12 @@ namespace QUARORIO.PrnService.Driver.Roland.VersaUV.MO
                         string[] passMaskSplit = passMask.Split(',');
                         if (passMaskSplit.Length != 2)
                         {
-                            BasicTools.Logging.Logging.LogMessage(string.Format("MO Printing: Pass Mask incorrect format. (no splits: {0}", passMaskSplit.Length));
+                            global::BasicTools.Logging.Logging.LogMessage(string.Format("MO Printing: Pass Mask incorrect format. (no splits: {0}", passMaskSplit.Length));
                             error = true;
                         }
                         else if (!double.TryParse(passMaskSplit[1], out passMaskSecondNumber))
                         {
-                            BasicTools.Logging.Logging.LogMessage(string.Format("MO Printing: Pass Mask cannot be formated. (pass mask: {0}", passMaskSplit[1]));
+                            global::BasicTools.Logging.Logging.LogMessage(string.Format("MO Printing: Pass Mask cannot be formated. (pass mask: {0}", passMaskSplit[1]));
                             error = true;
                         }
 
@@ -153,11 +153,11 @@ namespace QUARORIO.PrnService.Driver.Roland.VersaUV.MO
                             nozzleMask = newNozzleMask;
                             return;
                         }
-                        BasicTools.Logging.Logging.LogMessage("MO Printing: Error during conversion of Rotary Printing");
+                        global::BasicTools.Logging.Logging.LogMessage("MO Printing: Error during conversion of Rotary Printing");
                     }
                     else
                     {
-                        BasicTools.Logging.Logging.LogMessage("MO Printing: Incorrect RlLecCpPrintJobPageCalisetHwSettings");
+                        global::BasicTools.Logging.Logging.LogMessage("MO Printing: Incorrect RlLecCpPrintJobPageCalisetHwSettings");
                     }
                 }
             }

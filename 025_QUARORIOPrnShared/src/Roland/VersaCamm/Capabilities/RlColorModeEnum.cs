@@ -38,7 +38,25 @@ namespace QUARORIO.PrnShared.Roland.VersaCamm.Capabilities
         [QUARORIOLabel("CMYKLcLmLk|W", ResourceType = typeof(Resources), SearchValue = "CMYKLcLmLkWhite")]
         CMYKLcLmLkWhite = 12,
         [QUARORIOLabel("W|CMYKLcLmLk", ResourceType = typeof(Resources), SearchValue = "WhiteCMYKLcLmLk")]
-        WhiteCMYKLcLmLk = 13
+        WhiteCMYKLcLmLk = 13,
+
+        // Appended from 15 on, because 14 is RlColorModeEnumShortDesc.WhiteHD.
+        [QUARORIOLabel("White|Color")]
+        WhiteAndColor = 15,
+        [QUARORIOLabel("Silver")]
+        Silver = 16,
+        [QUARORIOLabel("Silver (Blended)")]
+        SilverBlended = 17,
+        [QUARORIOLabel("Color|W (Opaque)")]
+        Color_W_Opaque = 18,
+        [QUARORIOLabel("Color|W (Transparent)")]
+        Color_W_Transparent = 19,
+        [QUARORIOLabel("Color|S (Opaque)")]
+        Color_S_Opaque = 20,
+        [QUARORIOLabel("Color|GW")]
+        Color_GW = 21,
+        [QUARORIOLabel("Color|WW")]
+        Color_WW = 22
     }
 
         

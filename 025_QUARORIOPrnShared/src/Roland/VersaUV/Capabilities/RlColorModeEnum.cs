@@ -50,6 +50,44 @@ namespace QUARORIO.PrnShared.Roland.VersaUV.Capabilities
 		[QUARORIOLabel("Emboss", ResourceType = typeof(Resources), SearchValue = "Emboss")]
         EmbossEmboss = 17,
         [QUARORIOLabel("Primer", ResourceType = typeof(Resources), SearchValue = "Primer")]
-        Primer = 18
+        Primer = 18,
+
+        // Modes of the LEJ printers (RolandLEJ), appended so that no stored value moves.
+        [QUARORIOLabel("CMYK")]
+        Cmyk = 19,
+        [QUARORIOLabel("CMYK (K3/4CMYK Char)")]
+        Cmyk_K3Or4CMYKChar = 20,
+        [QUARORIOLabel("CMYK|W")]
+        Cmyk_W = 21,
+        [QUARORIOLabel("CMYK|W|W")]
+        Cmyk_W_W = 22,
+        [QUARORIOLabel("WCMYK|W|W")]
+        Wcmky_W_W = 23,
+        [QUARORIOLabel("WCMYK|W|WW")]
+        Wcmky_W_WW = 24,
+        [QUARORIOLabel("CMYK|WW")]
+        Cmyk_WW = 25,
+        [QUARORIOLabel("CMYK|WW|WW")]
+        Cmyk_WW_WW = 26,
+        [QUARORIOLabel("WCMYK|WW|W")]
+        Wcmky_WW_W = 27,
+        [QUARORIOLabel("WCMYK|WW|WW")]
+        Wcmky_WW_WW = 28,
+        [QUARORIOLabel("CMYK|GL")]
+        Cmyk_GL = 29,
+        [QUARORIOLabel("WCMYK|GL|GL")]
+        Wcmky_GL_GL = 30,
+        [QUARORIOLabel("WCMYK|GL")]
+        Wcmky_GL = 31,
+        [QUARORIOLabel("WCMYK|GL|WW")]
+        Wcmky_GL_WW = 32,
+        [QUARORIOLabel("Gloss Ex")]
+        Gloss_Ex = 33,
+        [QUARORIOLabel("CMYK|GL|GL")]
+        Cmyk_GL_GL = 34,
+        [QUARORIOLabel("CMYK|GL|WW")]
+        Cmyk_GL_WW = 35,
+        [QUARORIOLabel("CMYK|GL|S")]
+        Cmyk_Gl_S = 36
     }
 }
