@@ -1630,5 +1630,36 @@ internal partial class Module1
 	{
 		throw new System.InvalidOperationException("Native Canon CPCA wrapper is not available.");
 	}
+
+	internal unsafe static QUARORIO.PrnService.Driver.Common.CachingUnmanagedStream* ConstructCachingUnmanagedStream(QUARORIO.PrnService.Driver.Common.CachingUnmanagedStream* place, QUARORIO.PrnShared.Api.IExecutionContextUnmanaged* ctx, QUARORIO.PrnShared.Api.IExclusiveUnmanagedStream* backend)
+	{
+		throw new System.InvalidOperationException("Native caching printer stream is not available.");
+	}
+
+	// The native raster-to-printer-language converters are not part of this build either.
+	internal unsafe static void InitEpR2PlRaster(QUARORIO.PrnService.Driver.Epson.EpR2PlRaster* r2pl, int width, int srcInkCount, int srcBitsPerPixel, int preScaleFactorX, int preScaleFactorY, int dstInkCount, int dstBitsPerPixel)
+	{
+		throw new System.InvalidOperationException("Native Epson raster converter is not available.");
+	}
+
+	internal unsafe static void InitRlR2PlRaster(QUARORIO.PrnService.Driver.Roland.RlR2PlRaster* r2pl, int width, int channelCount, int bitsPerPixel, int scaleX, int scaleY, int outChannels, int outBitDepth)
+	{
+		throw new System.InvalidOperationException("Native Roland raster converter is not available.");
+	}
+
+	internal unsafe static void SetRlR2PlRasterExtraPlaneMode(QUARORIO.PrnService.Driver.Roland.RlR2PlRaster* r2pl, QUARORIO.PrnService.Driver.Roland.RlExtraPlaneMode mode)
+	{
+		throw new System.InvalidOperationException("Native Roland raster converter is not available.");
+	}
+
+	internal unsafe static void InitRlR2PlRaster2(QUARORIO.PrnService.Driver.Roland.RlR2PlRaster2* r2pl, int width, int channelCount, int bitsPerPixel, int scaleX, int scaleY, int outChannels, int outBitDepth)
+	{
+		throw new System.InvalidOperationException("Native Roland raster converter is not available.");
+	}
+
+	internal unsafe static void SetRlR2PlRaster2ExtraPlaneMode(QUARORIO.PrnService.Driver.Roland.RlR2PlRaster2* r2pl, QUARORIO.PrnService.Driver.Roland.RlExtraPlaneMode mode)
+	{
+		throw new System.InvalidOperationException("Native Roland raster converter is not available.");
+	}
 	#endregion
 }

@@ -207,6 +207,260 @@ namespace QUARORIO.Db
 
         #endregion
 
+        #region Units, workflows and hotfolders
+
+        public bool GetUnits(ref string unitsXML)
+        {
+            unitsXML = UnitsXmlTool.GetUnitsXml(UnitHlp.AllUnits);
+            return true;
+        }
+
+        public IEnumerable<UnitEntry> GetUnits()
+        {
+            return UnitHlp.AllUnits;
+        }
+
+        public List<WorkflowLight> GetWorkflowDefsOptimized()
+        {
+            return TransactionRepeater.Run<List<WorkflowLight>>((List<WorkflowLight>)null, () =>
+            {
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                    return GetWorkflowDefsOptimized(selector);
+            });
+        }
+
+        public bool GetWorkflows(ref string workflowsXML)
+        {
+            return RunRead(ref workflowsXML, selector => { string xml; return _workflowAccessor.GetWorkflowElements(selector, UnitHlp, out xml) ? xml : null; });
+        }
+
+        public bool GetHotfolders(ref string hotfoldersXML)
+        {
+            return RunRead(ref hotfoldersXML, selector => { string xml; return _hotfolderAccessor.GetWorkflowElements(selector, UnitHlp, out xml) ? xml : null; });
+        }
+
+        public bool GetWorkflow(Guid workflowID, out string workflowXML)
+        {
+            workflowXML = string.Empty;
+            return RunRead(ref workflowXML, selector => { string xml; return _workflowAccessor.GetWorkflowElement(selector, UnitHlp, workflowID, out xml) ? xml : null; });
+        }
+
+        public bool GetHotfolder(Guid hotfolderID, ref string hotfolderXML)
+        {
+            return RunRead(ref hotfolderXML, selector => { string xml; return _hotfolderAccessor.GetWorkflowElement(selector, UnitHlp, hotfolderID, out xml) ? xml : null; });
+        }
+
+        #endregion
+
+        #region Printers, jobs and maintenance
+
+        public bool GetPrinter(Guid printerID, ref string printerXML)
+        {
+            return Core.GetPrinter(printerID, ref printerXML);
+        }
+
+        public bool GetPrinters(ref string printerXML)
+        {
+            return Core.GetAllPrinters(ref printerXML);
+        }
+
+        public bool RemovePrinter(Guid printerID)
+        {
+            return Core.RemovePrinter(printerID);
+        }
+
+        public bool SetOutputStatus(Guid outputID, int outputStatus, string outputMessage)
+        {
+            return Core.SetOutputStatus(outputID, outputStatus, outputMessage);
+        }
+
+        public bool SetJobState(Guid jobID, int jobState, string stateMessage)
+        {
+            return RunModify(accessor => SetJobState(accessor, jobID, jobState, stateMessage));
+        }
+
+        public bool SetJobStateWithUserAction(Guid jobID, int jobState, int waitForUserActionUseCase, string stateMessage)
+        {
+            return RunModify(accessor => SetJobStateWithUserAction(accessor, jobID, jobState, waitForUserActionUseCase, stateMessage));
+        }
+
+        public bool AllowToRemove(string tableIdentifier, Guid itemId)
+        {
+            return TransactionRepeater.Run<bool>(false, () =>
+            {
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                    return SystemSupervisor.AllowToRemove(selector, tableIdentifier, itemId).Succeeded;
+            });
+        }
+
+        public bool CleanDBForRestore()
+        {
+            return RunModify(accessor => SystemRestore.SystemRestoreHelper.CleanDBForRestore(accessor));
+        }
+
+        public bool ClearRipProtocolTable()
+        {
+            return RunModify(accessor =>
+            {
+                RipRelated.RipLoadBalancer.ClearRipProtocolTable(accessor);
+                return true;
+            });
+        }
+
+        #endregion
+
+        #region Channel mapping rule entities, file settings, previews and strips
+
+        public QUARORIO.CPTypes.Classes.ChannelMappingRuleEntity GetChannelMappingRuleSet(Guid id)
+        {
+            return DBEntitiesInternal.ChannelMappingRules.Get(id);
+        }
+
+        public QUARORIO.CPTypes.Classes.ChannelMappingRuleEntity GetChannelMappingRuleSet(string name)
+        {
+            return DBEntitiesInternal.ChannelMappingRules.Get(name);
+        }
+
+        public string GetDbFileSettings()
+        {
+            return ManagedDbEntities.GetDbFileSettings(Factory);
+        }
+
+        public bool SetPreview(Guid imageID, byte[] data, int size)
+        {
+            return RunModify(accessor => PreviewTools.SetPreview(accessor, imageID, data, size));
+        }
+
+        public bool SetStrips(string stripsXML)
+        {
+            return RunModify(accessor => PreviewTools.SetStrips(accessor, _pathTranslator, stripsXML));
+        }
+
+        public bool GetStrips(ref string stripsXML)
+        {
+            return RunRead(ref stripsXML, selector => { string xml = null; return StripTools.GetStrips(selector, _pathTranslator, ref xml) ? xml : null; });
+        }
+
+        public bool UseScreeningParametersFromFrame(Guid jobId)
+        {
+            return TransactionRepeater.Run<bool>(false, () =>
+            {
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                    return JobTree.FrameDbUtil.UseScreeningParametersFromFrame(selector, jobId);
+            });
+        }
+
+        #endregion
+
+        #region Job state, name and priority
+
+        public bool GetPrintStatus(Guid jobID, ref int status, ref string stateMessage)
+        {
+            return TransactionRepeater.Run(false, ref status, ref stateMessage, delegate (ref int localStatus, ref string localMessage)
+            {
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                    localStatus = (int)JobTree.JobDbUtil.GetCurrentJobState(selector, jobID, ref localMessage);
+                return true;
+            });
+        }
+
+        public void GetJobState(Guid jobID, ref QUARORIO.CPTypes.PrintStatus state, ref string stateMessage)
+        {
+            TransactionRepeater.Run(TransactionRepeater.SupressException, ref state, ref stateMessage,
+                delegate (ref QUARORIO.CPTypes.PrintStatus localState, ref string localStateMessage)
+                {
+                    using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                        JobTree.JobDbUtil.GetState(selector, jobID, out localState, ref localStateMessage);
+                });
+        }
+
+        public bool SetJobName(Guid jobID, string jobName)
+        {
+            return RunModify(accessor => JobTree.JobDbUtil.WriteJobName(accessor, jobID, jobName).Succeeded);
+        }
+
+        public bool SetJobPriority(Guid jobID, int jobPriority)
+        {
+            return RunModify(accessor => JobTree.JobDbUtil.WriteJobPriority(accessor, jobID, jobPriority).Succeeded);
+        }
+
+        public bool SetJobExportedStatus(Guid jobID, bool isExported)
+        {
+            return RunModify(accessor =>
+            {
+                var table = new QUARORIOTable("Job");
+                table.AddStringColumn("IsExported", isExported);
+                table.AddGuidCondition("ID", jobID);
+                return accessor.Update(table) > 0;
+            });
+        }
+
+        #endregion
+
+        #region Previews
+
+        public bool GetPreview(Guid imageID, out byte[] data, out int size)
+        {
+            return GetBlob("Frame", imageID, out data, out size);
+        }
+
+        public bool GetStripPreview(Guid stripID, out byte[] data, out int size)
+        {
+            return GetBlob("Strip", stripID, out data, out size);
+        }
+
+        /// <summary>
+        /// Reads the Preview column of one row; false when the row has no preview.
+        /// </summary>
+        private bool GetBlob(string tableName, Guid id, out byte[] data, out int size)
+        {
+            data = TransactionRepeater.Run<byte[]>((byte[])null, () =>
+            {
+                var table = new QUARORIOTable(tableName);
+                table.AddGuidCondition("ID", id);
+                table.AddStringColumn("Preview");
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                    return selector.GetBlobData(table);
+            });
+            size = data == null ? 0 : data.Length;
+            return data != null;
+        }
+
+        #endregion
+
+        #region Printer types
+
+        /// <summary>
+        /// The printer types of the installed printers, each once.
+        /// </summary>
+        public Guid[] GetUsedPrinterTypes()
+        {
+            return TransactionRepeater.Run<Guid[]>(new Guid[0], () =>
+            {
+                var table = new QUARORIOTable("Printer");
+                table.AddGuidColumn("Type");
+                var types = new List<Guid>();
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                using (var ds = selector.Select(table))
+                {
+                    if (ds == null || ds.Tables.Count == 0)
+                        return types.ToArray();
+                    var f2M = selector.Adaption.FieldCast.Item1;
+                    foreach (System.Data.DataRow row in ds.Tables[0].Rows)
+                    {
+                        if (row.IsNull("Type"))
+                            continue;
+                        var type = f2M.Cast<Guid>(row["Type"]);
+                        if (!types.Contains(type))
+                            types.Add(type);
+                    }
+                }
+                return types.ToArray();
+            });
+        }
+
+        #endregion
+
         #region Helpers
 
         /// <summary>

@@ -81,7 +81,7 @@ namespace QUARORIO.PrnService.Driver.Common
 					string modeStr = string.Empty;
 					ProofControlAddOnProcessingMode mode = ProofControlAddOnProcessingMode.NoLabelsAdded;
 				
-					if(!Action.MeasurementDb.GetPrintLabelSettings(out modeStr) || !EnumUtil<ProofControlAddOnProcessingMode>.TryParse(modeStr, ref mode))
+					if(!Action.MeasurementDb.GetPrintLabelSettings(out modeStr) || !global::BasicTools.Util.EnumUtil<ProofControlAddOnProcessingMode>.TryParse(modeStr, ref mode))
 					{
 						Logger.LogError("LabelMode can not be found.");
 						return;

@@ -260,7 +260,7 @@ namespace QUARORIO.PrnService.Driver.Mutoh
                 size = page.Size;
             }
 
-            bool isMultiLayer = (job as CpPrintJobBase).MultiLayer;
+            bool isMultiLayer = (job as CpPrintJobBase).MultiLayer != null;
 
             // Converts page units to printer units at 40 per unit, rounding half up; the tiny
             // addend keeps values like x.4999999 from rounding down. Example: 12.5 gives 500 and

@@ -18,6 +18,14 @@ namespace QUARORIO.PrnService.Driver.Roland
       base.Disconnect();
     }
 
+    /// <summary>
+    /// Maintenance jobs (head cleaning) get a plain job stream.
+    /// </summary>
+    public IDualStream AllocMaintenanceJobStream(ExecutionContextDual ctx)
+    {
+      return AllocJobStream(ctx);
+    }
+
     protected IHwStatusRequest _hwInkSetStatusRequest;
     IHwPrinterStatusRequest _hwPrinterStatusRequest;
     IHwStatusRequest _hwPaperStatusRequest;

@@ -173,6 +173,29 @@ namespace QUARORIO.PrnService.Driver.Mimaki
 			}
 		}
 
+		public MimakiStatusServer(string statusDriver)
+		{
+			_miUsbDevice = new MimakiUsbDeviceFrontEnd(statusDriver);
+		}
+
+		/// <summary>
+		/// Opens the USB status device; without the native USB layer this fails and the status
+		/// stays inactive.
+		/// </summary>
+		public unsafe void Init()
+		{
+			_miUsbDevice.GetUnmanaged();
+			_statusActive = true;
+		}
+
+		/// <summary>
+		/// The status record is read by the native USB layer, which is not part of this build.
+		/// </summary>
+		public void ReadStatus()
+		{
+			throw new InvalidOperationException("Native Mimaki USB status is not available.");
+		}
+
 		/// <summary>
 		/// Reads the 16-bit value at a byte offset of the status buffer, high byte first like the
 		/// word order of StatusToInt.

@@ -18,7 +18,7 @@ namespace QUARORIO.CPTypes.DB
                 case DbProviderOption.SQLite:
                     return SQLiteFactory.Instance;
                 case DbProviderOption.SQLCe:
-                    return System.Data.SqlServerCe.SqlCeProviderFactory.Instance;
+                    return global::System.Data.SqlServerCe.SqlCeProviderFactory.Instance;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(option), option, "Unknown database provider");
             }

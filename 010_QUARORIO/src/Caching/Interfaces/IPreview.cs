@@ -34,6 +34,7 @@ namespace QUARORIO.Caching.Interfaces
     {
         IQuarorioResult GetImageRGBPreview(string softProofXML, string imageTreeXML, RotateFlipType rotateFlip, Size finalSize, PreviewPartCreatedDelegate onReady, bool highPriority, bool isPureImagePreview);
         void InitPreview(byte[] inRawImage);
+        IQuarorioResult InitPreview(Guid id, global::QUARORIO.CPTypes.Types.FrameType frameType);
         bool CancelPreviewRequest(PreviewPartCreatedDelegate onReady);
         IQuarorioResult Clear();
     }

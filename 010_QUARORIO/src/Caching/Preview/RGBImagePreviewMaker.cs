@@ -5,6 +5,8 @@ using System.IO;
 using QUARORIO.Cache.Interface;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.QuarorioResult;
+using QUARORIO.CPTypes.System;
+using QUARORIO.CPTypes.Types;
 using QUARORIO.Db;
 
 namespace QUARORIO.Caching.Preview
@@ -19,8 +21,8 @@ namespace QUARORIO.Caching.Preview
         private const int SmallPreviewLimit = 100 * 1024;
 
         private readonly IDbCommon _db;
-        private readonly Guid _id;
-        private readonly bool _isStrip;
+        private Guid _id;
+        private bool _isStrip;
         private readonly WriteToHD _writeToHD;
         private readonly object _lock = new object();
         private readonly HashSet<Guid> _requestedIDs = new HashSet<Guid>();
@@ -33,6 +35,14 @@ namespace QUARORIO.Caching.Preview
             _id = id;
             _isStrip = isStrip;
             _writeToHD = writeToHD;
+        }
+
+        /// <summary>
+        /// A maker for the database's images or strip types; InitPreview names the one to show.
+        /// </summary>
+        public RGBImagePreviewMaker(ICPDatabase systemDB)
+            : this(systemDB.DBCommon, Guid.Empty, false, WriteToHD.NEVER)
+        {
         }
 
         public static RGBImagePreviewMaker CreateForImage(IDbCommon db, Guid imageID, WriteToHD writeToHD)
@@ -70,6 +80,23 @@ namespace QUARORIO.Caching.Preview
                 DropRawImage();
                 StoreRawImage(inRawImage);
             }
+        }
+
+        /// <summary>
+        /// Switches to the image or (for a strip frame) strip type id and reads its raw preview
+        /// from the database; NotFound when there is none.
+        /// </summary>
+        public IQuarorioResult InitPreview(Guid id, FrameType frameType)
+        {
+            lock (_lock)
+            {
+                DropRawImage();
+                _id = id;
+                _isStrip = frameType == FrameType.JobStripFrame;
+                if (LoadRawImage() == null)
+                    return QuarorioResultFactory.GetWarning(QuarorioResultType.NotFound);
+            }
+            return QuarorioResultFactory.GetSuccess();
         }
 
         public bool CancelPreviewRequest(PreviewPartCreatedDelegate onReady)

@@ -42,7 +42,7 @@ namespace QUARORIO.PrnService.Driver.Common.Config
 
                 if (chConfig.ConfigFile != null)
                 {
-                    using (MemoryStream stream = ExternalFileReader.ReadFile(chConfig.ConfigFile.Id))
+                    using (Stream stream = ExternalFileReader.ReadFile(chConfig.ConfigFile.Id))
                         return new StreamReader(stream).ReadToEnd();                    
                 }
             }

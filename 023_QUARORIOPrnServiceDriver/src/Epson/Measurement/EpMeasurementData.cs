@@ -27,7 +27,7 @@ namespace QUARORIO.PrnService.Driver.Epson.Measurement
         /// <summary>
         /// This value is not used by the parser.
         /// </summary>
-        public static readonly double SpectrumRange = 100.0;
+        public static readonly int SpectrumRange = 100;
 
         public List<EpMeasurementPatch> PatchData;
         public string Device;

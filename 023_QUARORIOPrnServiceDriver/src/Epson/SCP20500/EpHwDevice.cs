@@ -142,7 +142,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCP20500
 
         protected override IHwStatusRequest DoCreateHwStatusRequest(IcpStatusRequest job)
         {
-			if (job is PrinterRequestStatus) {
+			if (job is QUARORIO.PrnShared.Printer.PrinterRequestStatus) {
                 if (_hwPrinterStatusRequest == null)
                 {
                     _hwPrinterStatusRequest = new EpHwPrinterStatusRequest();

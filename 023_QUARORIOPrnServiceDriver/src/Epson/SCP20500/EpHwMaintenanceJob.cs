@@ -74,7 +74,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCP20500
 		public void WriteIcc (int bankNo, int pmi, String iccProfilePath)
 		{
 			// Throws if this runs on a non-network device, because the cast then yields null.
-			EpDashboard dash = (ExecutingOn as SCS.EpHwDevice).GetDashboard(ExecutionContext);
+			SCSMixed.EpDashboard dash = (ExecutingOn as SCS.EpHwDevice).GetDashboard(ExecutionContext);
 			if (dash == null)
 				return;
 

@@ -75,7 +75,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCP5300
 		{
 			// Assumes the device this runs on is a network device; on any other device the cast
 			// yields null and the call throws.
-			EpDashboard dash = (ExecutingOn as SCS.EpHwDevice).GetDashboard(ExecutionContext);
+			SCSMixed.EpDashboard dash = (ExecutingOn as SCS.EpHwDevice).GetDashboard(ExecutionContext);
 			if (dash == null)
 				return;
 

@@ -65,7 +65,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
             if (_job.MeasurementDb.GetPrintLabelSettings(out labelMode))
             {
                 // If parsing fails, _labelMode keeps CuttingDevice.
-                if (!Util.EnumUtil<ProofControlAddOnProcessingMode>.TryParse(labelMode, ref _labelMode))
+                if (!global::BasicTools.Util.EnumUtil<ProofControlAddOnProcessingMode>.TryParse(labelMode, ref _labelMode))
                 {
                     Logger.LogError("LabelMode can not be found.");
                 }

@@ -24,7 +24,7 @@ namespace QUARORIO.PrnService.Driver.HP.L25500
         {
             base.Disconnect();
 
-            PrinterConnectionSettings connSettings = _printer.ConnectionSettings;
+            var connSettings = _printer.ConnectionSettings;
         }
 
 		#region Overrides

@@ -51,7 +51,7 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
             {
                 // If the stored label mode does not parse, the default DevicePriority is kept and
                 // only an error is logged.
-                if (!EnumUtil<ProofControlAddOnProcessingMode>.TryParse(labelMode, ref _labelMode))
+                if (!global::BasicTools.Util.EnumUtil<ProofControlAddOnProcessingMode>.TryParse(labelMode, ref _labelMode))
                 {
                     Logger.LogError("LabelMode can not be found.");
                 }

@@ -52,7 +52,7 @@ namespace QUARORIO.PrnService.Driver.Hp.Measurement
         /// </summary>
         public static readonly Int32 StartSpectrum = 400;
         public static readonly Int32 EndSpectrum = 700;
-        public static readonly Double SpectrumRange = 100.0;
+        public static readonly int SpectrumRange = 100;
 
         public List<HpMeasurementPatch> PatchData;
         public String Device;

@@ -281,7 +281,7 @@ namespace QUARORIO.PrnService.Driver.HP.Status
         /// </summary>
         private int GetStatus(LFP.WebAccess.PrintEngine printEngine)
         {
-            HPStateId result = HPStateId.Undef;
+            HPStateId result = HPStateId.Unknown;
 
             switch (printEngine.Status)
             {
@@ -292,13 +292,13 @@ namespace QUARORIO.PrnService.Driver.HP.Status
                     result = HPStateId.Stand_By;
                     break;
                 case "Unreachable":
-                    result = HPStateId.Undef;
+                    result = HPStateId.Unknown;
                     break;
                 case "TurnOff":
                     result = HPStateId.Offline;
                     break;
                 case "LegacyUserReportedTopLevelStatus":
-                    result = HPStateId.Undef;
+                    result = HPStateId.Unknown;
                     break;
                 case "WithAlerts":
                     result = HPStateId.Error;
@@ -310,10 +310,10 @@ namespace QUARORIO.PrnService.Driver.HP.Status
                     result = HPStateId.Error;
                     break;
                 case "NotInitialized":
-                    result = HPStateId.Undef;
+                    result = HPStateId.Unknown;
                     break;
                 default:
-                    result = HPStateId.Undef;
+                    result = HPStateId.Unknown;
                     break;
             }
             // Any running activity overrides the mapped status with Paused, including Error.
@@ -536,7 +536,7 @@ namespace QUARORIO.PrnService.Driver.HP.Status
                         result = HPErrorId.BinCoverOpen;
                         break;
                     case "JobsOnHoldForConflict":
-                        result = HPErrorId.None;
+                        result = HPErrorId.NoError;
                         break;
                     case "MediaSingleInTrayMode":
                         result = HPErrorId.Error;
@@ -554,13 +554,13 @@ namespace QUARORIO.PrnService.Driver.HP.Status
                         result = HPErrorId.FirmwarUpatde;
                         break;
                     case "InternetConnectionNotPosible":
-                        result = HPErrorId.None;
+                        result = HPErrorId.NoError;
                         break;
                     case "EthernetCableDisconected":
-                        result = HPErrorId.None;
+                        result = HPErrorId.NoError;
                         break;
                     case "IpAddressDuplicated":
-                        result = HPErrorId.None;
+                        result = HPErrorId.NoError;
                         break;
                     default:
                         result = HPErrorId.Undef;

@@ -84,7 +84,7 @@ namespace QUARORIO.PrnService.Driver.Mimaki.UJF706
 
             // Copies only colour and level into the response items. The cartridge state and raw
             // capacity are dropped.
-            printer.InkSetStatus = ink.InkSet.ConvertAll(delegate(QUARORIO.PrnShared.Api.Printer.IInkStatus inkStatus)
+            printer.InkSetStatus = ink.InkSet.ConvertAll<QUARORIO.PrnShared.Api.Printer.IInkStatus>(delegate(QUARORIO.PrnShared.Api.Printer.IInkStatus inkStatus)
             {
                 return new PrinterInkStatus(inkStatus.Color, inkStatus.Level);
             });

@@ -24,6 +24,14 @@ namespace QUARORIO.PrnService.Driver.Mutoh.VS628MP
             return new MutohHwPrintJob();
         }
 
+        /// <summary>
+        /// Maintenance jobs (head cleaning) get a plain job stream.
+        /// </summary>
+        public IDualStream AllocMaintenanceJobStream(ExecutionContextDual ctx)
+        {
+            return AllocJobStream(ctx);
+        }
+
         public override void Disconnect()
         {
             base.Disconnect();

@@ -506,6 +506,8 @@ namespace QUARORIO.PrnService.Driver.Common
 {
 	public partial class CachingDualStream : DualStream
 	{
+		private QUARORIO.PrnShared.Api.ExclusiveStreamFrontend _backendStream;
+
 		public unsafe CachingDualStream(QUARORIO.PrnShared.Api.ExclusiveStreamFrontend backendStream, QUARORIO.PrnShared.Api.ExecutionContextDual ctx)
 			: base(ctx)
 		{
@@ -514,7 +516,7 @@ namespace QUARORIO.PrnService.Driver.Common
 				_backendStream = backendStream;
 				// Native allocation of 208 bytes; this size must match the native object, and the
 				// same size is passed to Delete.
-				CachingUnmanagedStream* allocated = (CachingUnmanagedStream*)NativeModule.New(208ul);
+				CachingUnmanagedStream* allocated = (CachingUnmanagedStream*)Module1.New(208ul);
 				bool constructed = false;
 				CachingUnmanagedStream* created = null;
 				try
@@ -523,7 +525,7 @@ namespace QUARORIO.PrnService.Driver.Common
 					// without throwing.
 					if (allocated != null)
 					{
-						created = NativeModule.ConstructCachingUnmanagedStream(allocated, (QUARORIO.PrnShared.Api.IExecutionContextUnmanaged*)ctx.GetUnmanaged(), (QUARORIO.PrnShared.Api.IExclusiveUnmanagedStream*)backendStream.GetUnmanagedStream());
+						created = Module1.ConstructCachingUnmanagedStream(allocated, (QUARORIO.PrnShared.Api.IExecutionContextUnmanaged*)ctx.GetUnmanaged(), (QUARORIO.PrnShared.Api.IExclusiveUnmanagedStream*)backendStream.GetUnmanagedStream());
 					}
 					constructed = true;
 				}
@@ -533,7 +535,7 @@ namespace QUARORIO.PrnService.Driver.Common
 					// does not leak.
 					if (!constructed)
 					{
-						NativeModule.Delete(allocated, 208ul);
+						Module1.delete(allocated, 208ul);
 					}
 				}
 				_unmanaged = (QUARORIO.PrnShared.Api.IUnmanagedStream*)created;

@@ -435,7 +435,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf.x400
               if (ind == 0)
               {
                 chart.DataWrapper.InitData((int)values[0], (int)values[1], (int)values[2],
-                  (int)values[3], values[4]);
+                  (int)values[3], (int)values[4]);
               }
               else
               {
