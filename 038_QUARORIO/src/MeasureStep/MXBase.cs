@@ -239,7 +239,7 @@ namespace QUARORIO.MeasureStep
         /// <inheritdoc cref="IProfile.MeasurementDeviceType" />
         DeviceType IProfile.MeasurementDeviceType
         {
-            get { return _printerProfile != null ? _printerProfile.GetDeviceType() : DeviceType.Unknown; }
+            get { return _printerProfile != null ? _printerProfile.GetDeviceType() : DeviceType.UNKNOWN; }
         }
 
         void IProfile.Open()

@@ -237,7 +237,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
                 {
                     case DialogResult.Cancel:
                         {
-                            throw new QuarorioExportImportToolException(Constants.QuarorioExportImportToolError.ImportCanceled,
+                            throw new QuarorioExportImportToolException(QUARORIO.Shared.Tools.ExportImportTool.Constants.QuarorioExportImportToolError.ImportCanceled,
                                  string.Format(Localized.Resources.Properties.Resources.ExportImportProgressDialog_CheckFileExistence_ImportCanceled, _missingFilePath));
                         }
 

@@ -703,7 +703,7 @@ namespace QUARORIO.CP.Amazon
                 // Every preview is rendered at a fixed 221 x 160 size.
                 Size previewSize = new Size(221, 160);
 
-                RGBImagePreviewMaker.CreateForImage(_cpAppSyncService.System.SystemDB.DBCommon, image.ID, WriteToHD.Always)
+                RGBImagePreviewMaker.CreateForImage(_cpAppSyncService.System.SystemDB.DBCommon, image.ID, WriteToHD.ALWAYS)
                                     .GetImageRGBPreview(prepressInfo, imageTreeXml, rotation,
                                                           previewSize,
                                                           RGBImageIsReady,

@@ -4,6 +4,7 @@ using QUARORIO.BasicTypes.Interfaces;
 using QUARORIO.CPTypes.Types;
 using System.Runtime.InteropServices;
 using QUARORIO.CPTypes.System;
+using QUARORIO.CPTypes.DB;
 using System.Collections;
 
 namespace QUARORIO.JobCreator

@@ -77,7 +77,7 @@ namespace QUARORIO.CP.Channels.Model
         /// Starts at Unknown for definitions built without a source; the copy constructor
         /// overwrites it.
         /// </summary>
-        private DeviceType _deviceType = DeviceType.Unknown;
+        private DeviceType _deviceType = DeviceType.UNKNOWN;
         private Lab _targetLab;
         private string _valueNode;
         #endregion
