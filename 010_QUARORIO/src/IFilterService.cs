@@ -43,7 +43,12 @@ namespace QUARORIO
             QuarorioMedia,
             CustomMedia,
             JobType,  // the type of jobs, Multiple Print, System Job, Normal Job
-            ExportImport
+            ExportImport,
+            TextData,
+            AppEventSource,
+            HotfolderType,
+            PrintStatusFilter,
+            PrintersJobFilter,
         }
 
         //interface to be exposed to the outside world, used to pass updates to the front end

@@ -58,6 +58,238 @@ namespace QUARORIO.Localized.Resources.Properties {
             }
         }
 
+        public static string AppForm_GalvaFen_Connected
+        {
+            get
+            {
+                return ResourceManager.GetString("AppForm_GalvaFen_Connected", _resourceCulture);
+            }
+        }
+
+        public static string AppForm_GalvaFen_ConnectionFailed
+        {
+            get
+            {
+                return ResourceManager.GetString("AppForm_GalvaFen_ConnectionFailed", _resourceCulture);
+            }
+        }
+
+        public static string AppForm_GalvaFen_Disconnected
+        {
+            get
+            {
+                return ResourceManager.GetString("AppForm_GalvaFen_Disconnected", _resourceCulture);
+            }
+        }
+
+        public static string AppForm_GalvaFen_ServiceNotAvailable
+        {
+            get
+            {
+                return ResourceManager.GetString("AppForm_GalvaFen_ServiceNotAvailable", _resourceCulture);
+            }
+        }
+
+        public static string AppForm_GalvaFen_Timeout
+        {
+            get
+            {
+                return ResourceManager.GetString("AppForm_GalvaFen_Timeout", _resourceCulture);
+            }
+        }
+
+        public static string AppForm_GalvaFen_UnspecifiedError
+        {
+            get
+            {
+                return ResourceManager.GetString("AppForm_GalvaFen_UnspecifiedError", _resourceCulture);
+            }
+        }
+
+        public static string AppForm_GalvaFen_UriAddressEmpty
+        {
+            get
+            {
+                return ResourceManager.GetString("AppForm_GalvaFen_UriAddressEmpty", _resourceCulture);
+            }
+        }
+
+        public static string AppForm_GalvaFen_UriAddressWrong
+        {
+            get
+            {
+                return ResourceManager.GetString("AppForm_GalvaFen_UriAddressWrong", _resourceCulture);
+            }
+        }
+
+        public static string AppForm_GalvaFen_WrongPassword
+        {
+            get
+            {
+                return ResourceManager.GetString("AppForm_GalvaFen_WrongPassword", _resourceCulture);
+            }
+        }
+
+        public static string AppForm_GalvaFen_WrongUsername
+        {
+            get
+            {
+                return ResourceManager.GetString("AppForm_GalvaFen_WrongUsername", _resourceCulture);
+            }
+        }
+
+        public static string ApplicationEventGalvaFen_Deliver
+        {
+            get
+            {
+                return ResourceManager.GetString("ApplicationEventGalvaFen_Deliver", _resourceCulture);
+            }
+        }
+
+        public static string ApplicationEvent_GalvaFenData_SendingFailed
+        {
+            get
+            {
+                return ResourceManager.GetString("ApplicationEvent_GalvaFenData_SendingFailed", _resourceCulture);
+            }
+        }
+
+        public static string ChangeColor
+        {
+            get
+            {
+                return ResourceManager.GetString("ChangeColor", _resourceCulture);
+            }
+        }
+
+        public static string CzContainerServerSystem_DownloadData
+        {
+            get
+            {
+                return ResourceManager.GetString("CzContainerServerSystem_DownloadData", _resourceCulture);
+            }
+        }
+
+        public static string CzContainerServerSystem_InstallData
+        {
+            get
+            {
+                return ResourceManager.GetString("CzContainerServerSystem_InstallData", _resourceCulture);
+            }
+        }
+
+        public static string CzContainerServerSystem_SearchForData
+        {
+            get
+            {
+                return ResourceManager.GetString("CzContainerServerSystem_SearchForData", _resourceCulture);
+            }
+        }
+
+        public static string CzSubControllerDownload_WorkflowDeleted
+        {
+            get
+            {
+                return ResourceManager.GetString("CzSubControllerDownload_WorkflowDeleted", _resourceCulture);
+            }
+        }
+
+        public static string CzSubControllerJobTicketCancel_CancelNotPossible
+        {
+            get
+            {
+                return ResourceManager.GetString("CzSubControllerJobTicketCancel_CancelNotPossible", _resourceCulture);
+            }
+        }
+
+        public static string FileUpdateWizard_ContainerServerAddress
+        {
+            get
+            {
+                return ResourceManager.GetString("FileUpdateWizard_ContainerServerAddress", _resourceCulture);
+            }
+        }
+
+        public static string FileUpdateWizard_DescriptionContainerServer
+        {
+            get
+            {
+                return ResourceManager.GetString("FileUpdateWizard_DescriptionContainerServer", _resourceCulture);
+            }
+        }
+
+        public static string FileUpdateWizard_TitleContainerServer
+        {
+            get
+            {
+                return ResourceManager.GetString("FileUpdateWizard_TitleContainerServer", _resourceCulture);
+            }
+        }
+
+        public static string Main_System_GalvaFen
+        {
+            get
+            {
+                return ResourceManager.GetString("Main_System_GalvaFen", _resourceCulture);
+            }
+        }
+
+        public static string MoveToBottom
+        {
+            get
+            {
+                return ResourceManager.GetString("MoveToBottom", _resourceCulture);
+            }
+        }
+
+        public static string MoveToDown
+        {
+            get
+            {
+                return ResourceManager.GetString("MoveToDown", _resourceCulture);
+            }
+        }
+
+        public static string MoveToTop
+        {
+            get
+            {
+                return ResourceManager.GetString("MoveToTop", _resourceCulture);
+            }
+        }
+
+        public static string MoveToUp
+        {
+            get
+            {
+                return ResourceManager.GetString("MoveToUp", _resourceCulture);
+            }
+        }
+
+        public static string Resort
+        {
+            get
+            {
+                return ResourceManager.GetString("Resort", _resourceCulture);
+            }
+        }
+
+        public static string UploadWizard_UploadLoginPage_Description
+        {
+            get
+            {
+                return ResourceManager.GetString("UploadWizard_UploadLoginPage_Description", _resourceCulture);
+            }
+        }
+
+        public static string StartByQUARORIO_ExeHint
+        {
+            get
+            {
+                return ResourceManager.GetString("StartByQUARORIO_ExeHint", _resourceCulture);
+            }
+        }
+
         public static string About
         {
             get

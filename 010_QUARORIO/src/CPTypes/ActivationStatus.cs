@@ -33,6 +33,7 @@ namespace QUARORIO.CPTypes
     CanBeActivated,
     NotActivateable,
     Tolerate,
-    Standard
+    Standard,
+    Active = Activated,
   }
 }

@@ -14,6 +14,7 @@ namespace QUARORIO.CPTypes
     NetworkLocation,
 
     [QUARORIOLabel("Flow", SearchValue = "RemoteSite_Flow", ResourceType = typeof(Properties.Resources))]
-    Flow
+    Flow,
+    Amazon,
   }
 }

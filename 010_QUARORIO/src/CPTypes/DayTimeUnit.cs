@@ -20,6 +20,10 @@ namespace QUARORIO.CPTypes
     Hours,
 
     [QUARORIOLabel("Days", SearchValue = "Days", ResourceType = typeof(Properties.Resources))]
-    Days
+    Days,
+    Month,
+    Day = Days,
+    Hour = Hours,
+    Minute = Minutes,
   }
 }

@@ -15,6 +15,9 @@ namespace QUARORIO.CPTypes
     EntryCount,
 
     [QUARORIOLabel("Time Limit", SearchValue = "TimeLimit", ResourceType = typeof(Properties.Resources))]
-    Time
+    Time,
+    DeleteEntriesByCount = EntryCount,
+    NumberMethod = EntryCount,
+    TimeMethod = Time,
   }
 }

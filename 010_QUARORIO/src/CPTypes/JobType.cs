@@ -10,6 +10,12 @@ namespace QUARORIO.CPTypes
     Workflow = 2,
     Remote = 3,
     StandardApi = 4,
-    Nesting = 5
+    Nesting = 5,
+    JodType_Dyn = 6,
+    WorkflowAPIProvider = 7,
+    StandardAPIProvider = 8,
+    DropfolderProvider = 9,
+    StandardAPI = StandardApi,
+    WorkFlow = Workflow,
   }
 }

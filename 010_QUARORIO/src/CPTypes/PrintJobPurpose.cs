@@ -19,6 +19,12 @@ namespace QUARORIO.CPTypes
         JobTypeA,
         SideChannel,
         PreLin,
-        Proof
+        Proof,
+        Printing,
+        Overprint,
+        PJP_DEFAULT,
+        VirtualProof,
+        undefined,
+        Normal = Regular,
     }
 }

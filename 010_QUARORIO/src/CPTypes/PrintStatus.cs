@@ -336,6 +336,9 @@ namespace QUARORIO.CPTypes
     REQUIRE_PREVIEW,
     RENDERING_COMPLETE,
     NESTING_ERROR,
-    WAITING_FOR_ASYNC_STEPS
+    WAITING_FOR_ASYNC_STEPS,
+    ERROR = Error,
+    Hold = Held,
+    OnHold = Held,
   }
 }

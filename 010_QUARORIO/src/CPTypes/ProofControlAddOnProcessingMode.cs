@@ -30,6 +30,8 @@ namespace QUARORIO.CPTypes
     MeasurementOnly,
     CutStrip,
     Off,
-    DevicePriority
+    DevicePriority,
+    both = Both,
+    off = Off,
   }
 }

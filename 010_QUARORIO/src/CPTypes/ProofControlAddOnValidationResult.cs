@@ -15,6 +15,11 @@ namespace QUARORIO.CPTypes
     AllColors,
 		Invalid,
 		OverallStatistics,
-		WithinInkSetGamut
+		WithinInkSetGamut,
+		InGamutDeltaE,
+		None,
+		MaxDeltaEAllColors = AllColors,
+		MaxDeltaEInGamutColors = InGamutColors,
+		OverallDeltaE = OverallStatistics,
   }
 }

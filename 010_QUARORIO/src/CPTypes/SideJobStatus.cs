@@ -11,6 +11,10 @@ namespace QUARORIO.CPTypes
     Canceled,
     Held,
     Closed,
-    Error        
+    Error,
+    WaitingForProcessing,
+    Undefined,
+    Unknown,
+    WaitingForUserPreparation,        
   }
 }

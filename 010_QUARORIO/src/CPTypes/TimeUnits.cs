@@ -21,6 +21,9 @@ namespace QUARORIO.CPTypes
         [QUARORIOLabel("Weekly", ResourceType = typeof(Resources), SearchValue = "Weeks")]
         Weeks,
         [QUARORIOLabel("Monthly", ResourceType = typeof(Resources), SearchValue = "Months")]
-        Months
+        Months,
+        Minutes,
+        Month = Months,
+        Week = Weeks,
     }
 }

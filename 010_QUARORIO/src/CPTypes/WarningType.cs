@@ -13,6 +13,10 @@ namespace QUARORIO.CPTypes
         BLOCKING_WARNING = 5,
         Red = 6,
         Orange = 7,
-        Request = 8
+        Request = 8,
+        None = 9,
+        ERROR = Error,
+        INFO = Information,
+        Informational = Information,
     }
 }

@@ -16,7 +16,9 @@ namespace QUARORIO.JobProtocol
     {
         whole,                  // Reserved for future use = everything
         currentStateWithOperationResults,   // Used currently: only the current (last) step with the operation results
-        currentStateWithErrors  // Used currently: only the current (last) step and only if there was an error
+        currentStateWithErrors,
+        None,
+        ProtocolOnly,  // Used currently: only the current (last) step and only if there was an error
     }
 
 	public interface IJobProtocol

@@ -13,7 +13,9 @@ namespace QUARORIO.Nesting
 	public enum FitToClusterSizeSampleMethod
 	{
 		Bicubic,
-		NearestNeighbour
+		NearestNeighbour,
+		BicubicSampling = Bicubic,
+		NearestNeighbourSampling = NearestNeighbour,
 	}
 
 	/// <summary>

@@ -26,7 +26,20 @@ namespace QUARORIO.Types
 		Update,
 		Output,
 		OneColor,
-		Multicolor
+		Multicolor,
+		Job_Files,
+		ApplyColormanagement,
+		Automated,
+		DF,
+		DF_Win,
+		ImpositionProofer,
+		ImpositionProoferImport,
+		Postscript,
+		SmartForm,
+		StdAPI,
+		ImpositionHotfolder = Imposition,
+		SmartProofHotfolder = SmartHotfolder,
+		AutomationHotfolder = Automation,
 	}
 
 	/// <summary>
@@ -36,7 +49,10 @@ namespace QUARORIO.Types
 	{
 		Box = 0,
 		Triangle = 1,
-		Text = 2
+		Text = 2,
+		BetterQualityAntialising = 3,
+		Default = 4,
+		HighQualityAntialising = 5,
 	}
 
 	public enum FileFilterType
@@ -44,7 +60,9 @@ namespace QUARORIO.Types
 		BeginsWith,
 		Contains,
 		EndsWith,
-		ContainsFilePath
+		ContainsFilePath,
+		Ignore,
+		ContainsInPath = ContainsFilePath,
 	}
 
 	/// <summary>
@@ -67,7 +85,17 @@ namespace QUARORIO.Types
 		Active = 4,
 		Migrated = 5,
 		Deleted = 6,
-		Closed = 7
+		Closed = 7,
+		Disabled = 8,
+		Idle = 9,
+		DEACTIVE = 10,
+		InProgress = 11,
+		Inactive = 12,
+		Paused = 13,
+		Waiting = 14,
+		Watching = 15,
+		Enabled = Active,
+		Activated = Active,
 	}
 
 	public enum ConversionType
@@ -77,7 +105,20 @@ namespace QUARORIO.Types
 		CustomConversion = 2,
 		Lightness = 3,
 		Smart = 4,
-		Format = 5
+		Format = 5,
+		Embedded = 6,
+		DataConversion = 7,
+		Default = 8,
+		CPToneless = 9,
+		Tone = 10,
+		Auto = 11,
+		Managed = 12,
+		None = 13,
+		PassThrough = 14,
+		AlwaysConvert = 15,
+		ForceConversion = 16,
+		PDF = 17,
+		Skip = 18,
 	}
 
     public interface IChannelMapingRules

@@ -6,6 +6,10 @@ namespace QUARORIO.Types
 	public enum ScalingUnit
 	{
 		mm,
-		Percent
+		Percent,
+		Lenght,
+		Physical,
+		Units,
+		Percentage = Percent,
 	};
 }

@@ -16,6 +16,15 @@ namespace QUARORIO.Types
         EditSourcePrinter,
         EditSourceAL,
         AutoProcess,
-        ReloadPrinter
+        ReloadPrinter,
+        Idle,
+        Invalid,
+        Paused,
+        FailedOnHold,
+        Normal,
+        ProofsArrived,
+        Waiting,
+        OnHold = Hold,
+        Processing = Process,
     }
 }

@@ -15,7 +15,8 @@ namespace QUARORIO.WorkflowProtocol
     {
         whole = 0,                           /// the whole protocol. (default)
         currentStateWithOperationResults,  /// the protocol from last successful operation to end.
-        currentStateWithErrors             /// the protocol from last successful operation to end and the first error.	
+        currentStateWithErrors,
+        None,             /// the protocol from last successful operation to end and the first error.	
     }
 
     public interface IWorkflowProtocol

@@ -32,7 +32,10 @@ namespace QUARORIO.CP.Amazon
             Succeeded,
             Failed,
             Error,
-            Running
+            Running,
+            ProgressUpdate,
+            InProgress = Running,
+            Success = Succeeded,
         }
 
         public AmazonCalibrationState()

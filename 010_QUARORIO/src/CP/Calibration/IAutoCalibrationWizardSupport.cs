@@ -13,7 +13,15 @@ namespace QUARORIO.CP.Calibration
         Scheduler,
         ProofControlObserver,
         Manual,
-        ColorProofGo
+        ColorProofGo,
+        CI,
+        CloudManager,
+        CaliPage,
+        ColorProofUI,
+        OutputPage,
+        CP_GO = ColorProofGo,
+        Scheduling = Scheduler,
+        CP_Scheduler = Scheduler,
     };
 
     public interface IAutoCalibrationWizardSupport

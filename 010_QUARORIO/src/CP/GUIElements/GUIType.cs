@@ -99,7 +99,25 @@ namespace QUARORIO.CP.GUIElements
         /// <summary>
         /// SpotColor GUI type.
         /// </summary>
-         SpotColor = 15
+         SpotColor = 15,
+        PrintersGUI = 18,
+        CaliSetHeaderGUI = 19,
+        CalisetsGUI = 20,
+        DeviceLinkGUI = 21,
+        HistoryGUI = 22,
+        JobListGUI = 23,
+        NestGUI = 24,
+        PrinterTypesGUI = 25,
+        ProofHeaderGUI = 26,
+        SoftProofingDetailViewer = 27,
+        SpectroPropertyHeader = 28,
+        SpotColorDetailViewer = 29,
+        StandardHeaderGUI = 30,
+        StandardsGUI = 31,
+        StripGUI = 32,
+        ThumbnailGUI = 33,
+        TreeMediaGUI = 34,
+        Unknown = None,
     
     }
 }

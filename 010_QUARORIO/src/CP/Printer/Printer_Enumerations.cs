@@ -106,7 +106,9 @@ namespace QUARORIO.CP.Printer
         IPPR,
         SpoolerOnly,
         NetworkOrUsb,
-        BraraNexRIP
+        BraraNexRIP,
+        TCPIP = TcpIp,
+        Ethernet = ETHERNET,
     };
 
     /// <summary>
@@ -275,7 +277,9 @@ namespace QUARORIO.CP.Printer
         Portrait = 1,
         [QUARORIOLabelAttribute("Landscape", ResourceType = typeof(Resources), SearchValue = "Landscape")]
         Landscape = 2,
-        Rollpaper = 3
+        Rollpaper = 3,
+        Sheet = 4,
+        Roll = Rollpaper,
     }
 
     /// <summary>

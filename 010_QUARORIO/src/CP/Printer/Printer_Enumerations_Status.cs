@@ -143,7 +143,9 @@ namespace QUARORIO.CP.Printer
         /// </summary>
         NoError,
         PingTimeout,
-        PingDelay
+        PingDelay,
+        Good,
+        Optimal,
     }
 
     /// <summary>

@@ -24,6 +24,19 @@ namespace QUARORIO.CP.Revulytics
         QUARORIOControl,
         ModelDisplayViewed,
         Calibration,
-        Warning
+        Warning,
+        Documents,
+        JOB,
+        MainApp,
+        Usage,
+        ColorConversion,
+        DbMonitoring,
+        DlgImage,
+        Dlg_Image,
+        JobDialog,
+        JobImageDlg,
+        JobManager,
+        ModalDialog,
+        SelectControl,
     }
 }

@@ -37,7 +37,13 @@ namespace QUARORIO.CPTypes.Classes
         /// <summary>
         /// Invert the spot channel
         /// </summary>
-        Invert
+        Invert,
+        ColorRemap,
+        AdvancedRemap,
+        AbsoluteColorRemap,
+        ChangeOrder,
+        Exclude,
+        RelativeColorRemap,
     }
 
     /// <summary>

@@ -20,7 +20,10 @@ namespace QUARORIO.CPTypes.Classes
         /// <summary>
         /// Specify the exact name to be matched (no extension). Example: Image, Image_v1 , Image2 ...
         /// </summary>
-        Equals
+        Equals,
+        StandardName,
+        Include = Contains,
+        StartsWith = BeginsWith,
     }
 
     /// <summary>
@@ -147,7 +150,10 @@ namespace QUARORIO.CPTypes.Classes
         /// <summary>
         /// All files in the folder will contain this setup tag.  The Files folder will become Image_v1 folder.
         /// </summary>
-        InFolder
+        InFolder,
+        Checksum,
+        Include = Contains,
+        StartsWith = BeginsWith,
     }
     /// <summary>
     /// Get / Set the ImageSearchMatch value using the QMWeb value as argument

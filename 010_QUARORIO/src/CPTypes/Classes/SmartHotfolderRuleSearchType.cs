@@ -9,6 +9,10 @@ namespace QUARORIO.CPTypes.Classes
     public enum SmartHotfolderRuleSearchType
     {
         SearchProofStandard,
-        SearchCustomProfile
+        SearchCustomProfile,
+        Profile,
+        SimulationProfilesAvailable,
+        ProofStandard = SearchProofStandard,
+        OneCustomProfile = SearchCustomProfile,
     }
 }

@@ -8,7 +8,8 @@ namespace QUARORIO.CPTypes.Classes
         {
             Recognised,
             Error,
-            Warning
+            Warning,
+            Success,
         };
 
         /// <summary>

@@ -17,6 +17,8 @@ namespace QUARORIO.CPTypes.Enums
         None,
         Edit,
         Writable,
-        OverwriteBusinessCIGMGSpots
+        OverwriteBusinessCIGMGSpots,
+        Add,
+        ReadWrite,
  }
 }

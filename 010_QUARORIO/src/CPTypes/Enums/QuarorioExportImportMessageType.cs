@@ -7,6 +7,7 @@ namespace QUARORIO.CPTypes.Enums
     {
         Regular = 0, 
         Warning = 1,
-        Error = 2
+        Error = 2,
+        Info = 3,
     }
 }

@@ -7,6 +7,7 @@ namespace QUARORIO.CPTypes.ErrorReporting
     {
         AllFiles,
         Count,
-        TimeIntervall
+        TimeIntervall,
+        All,
     }
 }

@@ -21,6 +21,14 @@ namespace QUARORIO.CPTypes.ExportImport
         Strip,
         ChannelMappingRule,
         SmartHotfolderRule,
-        DBLabelTemplate
+        DBLabelTemplate,
+        PaperTypeWithDetails,
+        ControlStrip,
+        Detail,
+        PaperSizeWithDetails,
+        CaliSet = CaliContainer,
+        ChannelMapping = ChannelMappingRule,
+        SmartHotfolder = SmartHotfolderRule,
+        Standard = ProofStandard,
     }
 }

@@ -7,6 +7,10 @@ namespace QUARORIO.CPTypes.FileLoadService
         /// </summary>
         SomethingFound,
         NothingFound,
-        Cancel
+        Cancel,
+        Aborted,
+        NoUpdate,
+        Succeeded,
+        UpdateAvailable,
     }
 }

@@ -8,6 +8,11 @@ namespace QUARORIO.CPTypes.FileLoadService
         None,
         MissingOnServer,
         Done,
-        Failed
+        Failed,
+        NotChecked,
+        Successful,
+        DownloadError = Failed,
+        Finished = Done,
+        NotFoundInRepository = MissingOnServer,
     }
 }

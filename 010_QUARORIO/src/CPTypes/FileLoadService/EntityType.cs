@@ -28,7 +28,20 @@ namespace QUARORIO.CPTypes.FileLoadService
         Calibration,
 
         [QUARORIOLabel("Media", ResourceType = typeof(Resources), SearchValue = "ContainerServer_UploadDownload_ColumnName_FileType_Media")]
-        Media
+        Media,
+        SpotColorStandard,
+        DeviceLink,
+        Profile,
+        CalibrationGrayscale,
+        CalibrationTarget,
+        CurveSet,
+        OutputCondition,
+        ProcessStandard,
+        SpotColorCurve,
+        Standard = ProofStandard,
+        Paper = Media,
+        Spot = SpotColor,
+        Std = ProofStandard,
     }
     
 }

@@ -9,6 +9,12 @@ namespace QUARORIO.CPTypes.FileLoadService
         Update,
         Error,
         Installed,
-        Delete
+        Delete,
+        Blocked,
+        UpdateBlocked,
+        Updated,
+        Missing,
+        Upgrade,
+        UpgradeProduct,
     }
 }

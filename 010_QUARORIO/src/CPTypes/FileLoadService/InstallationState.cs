@@ -6,6 +6,9 @@ namespace QUARORIO.CPTypes.FileLoadService
         /// Pending is 0 and therefore the default value.
         /// </summary>
         Pending, Installed,
-        NotReady
+        NotReady,
+        NotInstalled,
+        AvailableForInstallation,
+        Needed,
     }
 }

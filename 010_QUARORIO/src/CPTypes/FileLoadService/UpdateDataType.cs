@@ -7,6 +7,10 @@ namespace QUARORIO.CPTypes.FileLoadService
         /// </summary>
         File,
         Import,
-        OpenColor
+        OpenColor,
+        Database,
+        GalvaFen,
+        Unknown,
+        GalvaFenTicket,
     }
 }

@@ -8,6 +8,13 @@ namespace QUARORIO.CPTypes.FileLoadService
         Ok,
         DownloadFailed,
         XmlParsingFailed,
-        Other
+        Other,
+        CantConnectRepository,
+        CantInteractRepository,
+        GeneralInitializationError,
+        FileCorrupted,
+        FileDownloadError,
+        None,
+        Done = Ok,
     }
 }

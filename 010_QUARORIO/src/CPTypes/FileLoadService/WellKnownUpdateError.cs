@@ -9,6 +9,10 @@ namespace QUARORIO.CPTypes.FileLoadService
         MissingOnServer,
         DownloadFailed,
         FileOperationFailed,
-        Other
+        Other,
+        FileNotFound,
+        CantDownload = DownloadFailed,
+        Done = Ok,
+        FileCreation = FileOperationFailed,
     }
 }

@@ -65,6 +65,15 @@ namespace QUARORIO.CPTypes.GalvaFen
         CommandFailed,
         FilesUploading,
         FilesUploaded,
-        FilesError
+        FilesError,
+        AllProcessingDataDownloaded,
+        ProcessingDataReceived,
+        Contacting,
+        ContainerDownloadFinished,
+        ContainerValidationFinished,
+        InstallingProcessingData,
+        InstallingProcessingDataFinished,
+        Aborted,
+        Closed,
     }
 }

@@ -5,6 +5,8 @@ namespace QUARORIO.CPTypes.ImageTypes
         /// <summary>
         /// No explicit values: True is 0, so the default reads True, not Unknown.
         /// </summary>
-        True, False, Unknown
+        True, False, Unknown,
+        None,
+        Missing,
     }
 }

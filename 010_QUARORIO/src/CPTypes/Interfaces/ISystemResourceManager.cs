@@ -25,7 +25,12 @@ namespace QUARORIO.CPTypes.Interfaces
         SpotColorIterationWizard,
         SoftProof,
         LocalSpotColorLoadOrIteration,
-        ConsumerViaCaliWizard
+        ConsumerViaCaliWizard,
+        RemoteCWService,
+        TestConsumerID,
+        PatchTableGenerationConsumer,
+        RelCalibrationServerConsumer,
+        XRelGenerationConsumer,
     }
 
     #endregion

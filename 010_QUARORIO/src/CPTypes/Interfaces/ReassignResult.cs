@@ -8,5 +8,7 @@ namespace QUARORIO.CPTypes.Interfaces
         NoReassignment = 0,
         Success = 1,
         Fail = 2,
+        AutomaticReassignFailed = 3,
+        AutomaticReassignSucceeded = 4,
     }
 }

@@ -23,7 +23,8 @@ namespace QUARORIO.CPTypes.Printer
     public enum DiagnosticUseCase
     {
         AutoCaliWizard,
-        SaveProfiles
+        SaveProfiles,
+        ICPStatistics,
     }
 
     /// <summary>

@@ -472,7 +472,21 @@ namespace QUARORIO.CPTypes.ProductInfo
         Row_Line_Unselected = ProductColor14,
         Column_Item_Selected_Border = ProductColor15,
         Row_Background_Unselected_2 = ProductColor16,
-        Row_Background_Unselected_3 = ProductColor17
+        Row_Background_Unselected_3 = ProductColor17,
+        Outer_edge_color = DarkModeBackground + 1,
+        Header__background_color,
+        Page__Active_field_color,
+        BlackText,
+        ColorFilterArea,
+        ColorMainFilterBackground,
+        ColorTabControlBorder,
+        DistintcGray,
+        PlanningDivider,
+        PlanningLegacyToolstrip,
+        PlanningTabcontrolBorder,
+        PlanningTabcontrolBorderDisabled,
+        TabControlHeaderBackColor,
+        TabControlHeaderSelectedTextColor,
     }
 
     /// <summary>
@@ -496,6 +510,7 @@ namespace QUARORIO.CPTypes.ProductInfo
         FujiJetFFGS,
         OEM_ICSProofingSystem,
         OEM_IPG,
-        OEM_HP
+        OEM_HP,
+        Dravonor,
     }
 }

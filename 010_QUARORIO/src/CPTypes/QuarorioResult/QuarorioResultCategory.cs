@@ -19,6 +19,8 @@ namespace QUARORIO.CPTypes.QuarorioResult
         SystemPools = 8,
         Information = 9,
         UserMessage = 10,
-        Debug = 11
+        Debug = 11,
+        Tmp_CustomWarning = 12,
+        S3 = 13,
     }
 }

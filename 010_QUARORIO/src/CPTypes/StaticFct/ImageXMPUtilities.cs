@@ -22,6 +22,13 @@ namespace QUARORIO.CPTypes.StaticFct
         {
             Esko = 0,
             MatchMyColor,
+            AdobePS,
+            OpenColor,
+            QUARORIODevicen,
+            QUARORIODotContoneDevicen,
+            DEFAULT,
+            ENFOCUS,
+            QUARORIOPartnerware,
         }
 
         /// <summary>

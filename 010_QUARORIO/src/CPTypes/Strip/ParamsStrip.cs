@@ -111,7 +111,13 @@ namespace QUARORIO.CPTypes.Strip
 				srNoName,
 				srSameName,
 				srNoStrip,	// Import failed. Unable to import "file"
-				srUnexpected
+				srUnexpected,
+				NoInput,
+				Passed,
+				Ok = srOK,
+				NoName = srNoName,
+				NoStrip = srNoStrip,
+				SameName = srSameName,
 			}
 
 			/// <summary>

@@ -35,6 +35,15 @@ namespace QUARORIO.CPTypes.System
         MeasureAndDisplay,
         MeasureOnly,
         CalibrationMeasureOnly,
-        CalibrationContinueJob
+        CalibrationContinueJob,
+        Undefined,
+        CalibrationChart,
+        CalibrationLinearizationChart,
+        CalibrationVerificationChart,
+        CustomStripSpot,
+        PreProofFullPrimariesChart,
+        PreProofLegacyGradientChart,
+        PreProofLegacyGradientChart20Percent,
+        Target,
     };
 }

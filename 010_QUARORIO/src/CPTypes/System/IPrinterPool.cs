@@ -30,7 +30,16 @@ namespace QUARORIO.CPTypes.System
         ActiveStates,
         AllSelected,
         UserDefined,
-        BuildIn
+        BuildIn,
+        QUARORIOPrinters,
+        ReturnSimulatedAndStandardPrinterTypes,
+        TypesWithPapaers,
+        Activated,
+        NoSubPrinters,
+        PrinterWithoutMonitorStation,
+        Processing,
+        WithSupportedDeviceType,
+        AllPrinters = NoFilter,
  };
     /// <summary>
     /// Contract for the shared printer pool: creating, cloning and removing printers, lookups by ID

@@ -23,6 +23,12 @@ namespace QUARORIO.CPTypes.Types
 		/// text filter
 		/// </summary>
 		[QUARORIOLabel("Text Filter", ResourceType = typeof(Properties.Resources), SearchValue = "TextFilter")]
-		text
+		text,
+		Best,
+		BetterQuality,
+		Default,
+		HighQuality,
+		Medium,
+		None,
 	}
 }

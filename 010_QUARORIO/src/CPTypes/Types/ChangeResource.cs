@@ -18,6 +18,10 @@ namespace QUARORIO.CPTypes.Types
 		/// <summary>
 		/// Resource is printer type conversion properties
 		/// </summary>
-		PrinterTypeConversion = 2
+		PrinterTypeConversion = 2,
+		ColorProcess = 3,
+		NoChange = 4,
+		caliContainer = 5,
+		caliContainerBinding = 6,
 	}
 }

@@ -52,6 +52,19 @@ namespace QUARORIO.CPTypes.Types
 		CMYK16 = 9,
 		ICCBasedCMYK = 10,
 		ICCBasedGray = 11,
-		NO_COLOR = 12
+		NO_COLOR = 12,
+		None = 13,
+		CMYK_420 = 14,
+		eCSType_MergedNotDeviceLink = 15,
+		CMYK_410 = 16,
+		CS_DeviceN = 17,
+		DeviceN_4Inks = 18,
+		Greyscale_120 = 19,
+		Hexachrome = 20,
+		Invalid = 21,
+		Lab_520 = 22,
+		RGB_320 = 23,
+		CIELab = csLAB,
+		Iccmulticolour = MultiColourICC,
 	}
 }

@@ -18,6 +18,7 @@ namespace QUARORIO.CPTypes.Types
 		Ellipse70,
 
 		[QUARORIOLabel("Flexo", ResourceType = typeof(Properties.Resources), SearchValue = "Flexo")]
-		Flexo
+		Flexo,
+		Elliptical,
 	}
 }

@@ -19,6 +19,8 @@ namespace QUARORIO.CPTypes.Types
 		/// GMGICC icc color engine
 		/// </summary>
 		[QUARORIOLabel("QUARORIO-ICC", ResourceType = typeof(Properties.Resources), SearchValue = "GMGICC")]
-		GMGICC
+		GMGICC,
+		Adobe,
+		NotSet,
 	}
 }

@@ -38,6 +38,9 @@ namespace QUARORIO.CPTypes.Types
 		[QUARORIOLabel("From Profile", ResourceType = typeof(Properties.Resources), SearchValue = "FromProfile")]
 		icMaxEnumIntent = -1,
 		None = 5,
-		Default = 6
+		Default = 6,
+		NoneSet,
+		Undefined,
+		Perceptual = icPerceptual,
 	}
 }

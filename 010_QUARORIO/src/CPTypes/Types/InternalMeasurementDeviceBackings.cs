@@ -7,6 +7,7 @@ namespace QUARORIO.CPTypes.Types
 		/// </summary>
 		BlackBacking = 0,
 		WhiteBacking = 1,
-		Orange = 2
+		Orange = 2,
+		Paper = 3,
 	}
 }

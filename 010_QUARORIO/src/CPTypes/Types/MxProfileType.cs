@@ -64,6 +64,12 @@ namespace QUARORIO.CPTypes.Types
 		Offset = 10,
 		Colorproof_Digital = 11,
 		Desktop = 12,
-		ProfileLink = 13
+		ProfileLink = 13,
+		ICC = 14,
+		MatrixICC = 15,
+		MatrixMXN = 16,
+		OneLineMatrix = 17,
+		PhotoProof = 18,
+		RGBMonitorStandard = 19,
 	}
 }

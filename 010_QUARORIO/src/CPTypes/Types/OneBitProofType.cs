@@ -32,6 +32,10 @@ namespace QUARORIO.CPTypes.Types
 		Raster,
 		PhotoRetouched,
 		Contone,
-		None
+		None,
+		FM,
+		Proof,
+		OneBit,
+		Dot = DotProof,
 	}
 }

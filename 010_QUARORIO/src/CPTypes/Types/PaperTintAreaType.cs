@@ -17,6 +17,10 @@ namespace QUARORIO.CPTypes.Types
 		InnerPaperTintArea = 1,
 
 		[QUARORIOLabel("Outer PaperTint Area", ResourceType = typeof(Properties.Resources), SearchValue = "OuterPaperTintArea")]
-		OuterPaperTintArea = 2
+		OuterPaperTintArea = 2,
+		Extended = 3,
+		OffsetPaperTintArea = 4,
+		PaperTintBleed = 5,
+		UserDefined = 6,
 	}
 }

@@ -18,6 +18,18 @@ namespace QUARORIO.CPTypes.Types
 		ColourConvert,
 		EDGE,
 		XPlate,
-		None
+		None,
+		Multiplexed,
+		Printer,
+		Color1,
+		QUARORIORips,
+		ColorSeparations,
+		DirectRip,
+		OneBit,
+		PdfOutput,
+		PrintSettingsOnly,
+		Proof,
+		Separation,
+		Separations,
 	}
 }

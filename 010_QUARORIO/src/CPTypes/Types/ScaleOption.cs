@@ -30,6 +30,15 @@ namespace QUARORIO.CPTypes.Types
 		/// </summary>
 		[QUARORIOLabel("SuperSamp", ResourceType = typeof(Properties.Resources), SearchValue = "SuperSamp")]
 		stSuperSamp = 3,
-		scale = 4
+		scale = 4,
+		None = 5,
+		Absolute = 6,
+		ConvertWithFilter = 7,
+		NotSet = 8,
+		forceDpi = 9,
+		Bicubic = stBicubic,
+		Bilinear = stBilinear,
+		RepeatPixel = stRepeatPixel,
+		SuperSamp = stSuperSamp,
 	}
 }

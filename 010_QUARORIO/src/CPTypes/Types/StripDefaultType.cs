@@ -10,6 +10,18 @@ namespace QUARORIO.CPTypes.Types
 		Image,
 		ColorProcessing,
 		PDFAForming,
-		ProofStandardStrip
+		ProofStandardStrip,
+		Custom,
+		Job,
+		Control,
+		ControlStrip,
+		MeasurementStrip,
+		None,
+		NoneDefault,
+		Product,
+		Proof,
+		Shared,
+		UseProfileInformation,
+		Userdefined,
 	}
 }

@@ -39,6 +39,8 @@ namespace QUARORIO.CPTypes.Types
 		eColorConversionPolicy_Convert = 7,
 		ColorConversionPolicyEmbedded = 8,
 		ColorConversionPolicySelectedProfile = 9,
-		ColorConversionPolicyAutomatic = 10
+		ColorConversionPolicyAutomatic = 10,
+		ICCColorTransform = 11,
+		Undefined = 12,
 	}
 }

@@ -31,6 +31,11 @@ namespace QUARORIO.Cache.Interface
         /// <summary>
         /// Frame Count changed
         /// </summary>
-        FrameCount = 0x00000010
+        FrameCount = 0x00000010,
+        Activ = 0x00000020,
+        New = 0x00000040,
+        ObjectItemsChanged = 0x00000080,
+        UpdateItems = 0x00000100,
+        Full = All,
     }
 }

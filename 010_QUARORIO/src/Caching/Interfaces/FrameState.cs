@@ -15,6 +15,15 @@ namespace QUARORIO.Caching.Interfaces
         ReadyForPrint,
         Error,
         Ripping,
-        Preparing
+        Preparing,
+        ChannelCountExceeded,
+        Frame,
+        Idle,
+        Imported,
+        Invalid,
+        NotBusy,
+        Prepared,
+        Ready,
+        ReadyForMix,
     }
 }

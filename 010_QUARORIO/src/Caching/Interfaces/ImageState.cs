@@ -19,5 +19,6 @@ namespace QUARORIO.Caching.Interfaces
         /// </summary>
         [QUARORIOLabel("Error", ResourceType = typeof(CPTypes.Properties.Resources), SearchValue = "ImageErrorStatus")]
         Error,
+        ChannelCountExceeded,
     }
 }

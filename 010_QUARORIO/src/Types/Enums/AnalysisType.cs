@@ -13,6 +13,15 @@ namespace QUARORIO.Types.Enums
         dCMC_11 = 4,
         dH = 5,
         dCh = 6,
-        wdCh = 7
+        wdCh = 7,
+        CIE94 = 8,
+        CIE2000 = 9,
+        CIE76 = dE,
+        CMC21 = dCMC,
+        DE00 = dE00,
+        wDCh = wdCh,
+        SpotColor = 10,
+        TAC = 11,
+        PreviewDarkBackground = 12,
     }
 }

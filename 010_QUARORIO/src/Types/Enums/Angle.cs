@@ -6,6 +6,8 @@ namespace QUARORIO.Types.Enums
     public enum Angle
     {
         TwoDegrees,
-        TenDegrees
+        TenDegrees,
+        AngleDeg2 = TwoDegrees,
+        AngleDeg10 = TenDegrees,
     }
 }

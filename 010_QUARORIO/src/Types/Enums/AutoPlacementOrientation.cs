@@ -19,6 +19,11 @@ namespace QUARORIO.Types.Enums
         [QUARORIOLabel("Portrait", ResourceType = typeof(Resources), SearchValue = "AutoPlacementOrientation_Portrait")]
         Portrait,
         [QUARORIOLabel("Landscape", ResourceType = typeof(Resources), SearchValue = "AutoPlacementOrientation_Landscape")]
-        Landscape
+        Landscape,
+        TopLeft,
+        BottomCenter,
+        BottomRight,
+        MidCenter,
+        TopCenter,
     }
 }

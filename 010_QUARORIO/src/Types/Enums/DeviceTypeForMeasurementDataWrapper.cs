@@ -12,6 +12,11 @@ namespace QUARORIO.Types.Enums
         UNKNOWN = 100,
         BARBIERI = 101,
         ERROR_UNDEFINED = 102,
-        OTHERS = 103
+        OTHERS = 103,
+        XRITE,
+        BarbieriMD = BARBIERI,
+        Gretag = GMDI,
+        Other = OTHERS,
+        Unknown = UNKNOWN,
     }
 }

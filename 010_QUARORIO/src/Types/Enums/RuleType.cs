@@ -6,6 +6,8 @@ namespace QUARORIO.Types.Enums
     public enum RuleType
     {
         AVG = 0,
-        MAX = 1
+        MAX = 1,
+        Average = AVG,
+        Maximum = MAX,
     }
 }
