@@ -63,7 +63,7 @@ namespace DbUpdatesLib
             lock (_lock)
             {
                 Mode = mode;
-                _connectionPool = new DbConnectionPool(connectionString);
+                _connectionPool = DbConnectionPoolManager.GetPool(connectionString);
                 _deleteObserver = new DeleteObserver(_connectionPool);
                 if (mode == EngineMode.LogInForAllUpdates)
                 {
