@@ -605,7 +605,7 @@ namespace QUARORIO.CP
             // The splash screen is closed so the modal dialog is not hidden behind it, then shown
             // again afterwards. The dialog result is not checked, and startup goes on either way.
             SplashScreen.CloseForm();
-            using (var dlg = new RepositoryFileDialog(_system))
+            using (var dlg = new QUARORIO.CP.Dialogs.RepositoryFile.RepositoryFileDialog(_system))
             {
                 dlg.ShowDialog();
                 SplashScreen.ShowSplashScreen();

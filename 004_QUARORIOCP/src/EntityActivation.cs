@@ -81,6 +81,49 @@ namespace QUARORIO.CP
         }
 
         /// <summary>
+        /// Activates the entities of type T with the given ids; the files of those not downloaded
+        /// are fetched together first. The progress handler (may be null) hears of the download,
+        /// then of each entity activated. The first failure is returned, the others are still tried.
+        /// </summary>
+        public IQuarorioResult Activate<T>(IList<Guid> ids, EventHandler<DownloadProgressChangedEventArgs> progressHandler = null)
+        {
+            IQuarorioResult result = new QuarorioResult(QuarorioResultCategory.Success, QuarorioResultType.Success);
+            List<IEntity> entities = new List<IEntity>();
+            foreach (Guid id in ids)
+            {
+                IEntity entity = GetEntity<T>(id);
+                if (entity == null)
+                {
+                    if (result.Succeeded)
+                    {
+                        result = new QuarorioResult(QuarorioResultCategory.Error, QuarorioResultType.NotFound);
+                    }
+                    continue;
+                }
+                entities.Add(entity);
+            }
+
+            List<IEntity> notDownloaded = entities.Where(e => e.ActivationStatus == ActivationStatus.NotDownloaded).ToList();
+            if (notDownloaded.Count > 0 && _fileLoadService != null)
+            {
+                _fileLoadService.ResolveFileReferences(notDownloaded, progressHandler);
+            }
+
+            for (int i = 0; i < entities.Count; i++)
+            {
+                IQuarorioResult entityResult = entities[i].ActivationStatus == ActivationStatus.NotDownloaded
+                    ? new QuarorioResult(QuarorioResultCategory.Error, QuarorioResultType.NotFound)
+                    : SetStatus(entities[i], ActivationStatus.Activated);
+                if (!entityResult.Succeeded && result.Succeeded)
+                {
+                    result = entityResult;
+                }
+                progressHandler?.Invoke(this, new DownloadProgressChangedEventArgs((i + 1) * 100 / entities.Count));
+            }
+            return result;
+        }
+
+        /// <summary>
         /// Activates every entity of type T with the status NotDownloaded; the first failure is
         /// returned, the others are still tried.
         /// </summary>

@@ -896,7 +896,7 @@ namespace QUARORIO.CP
             cleanupCategories.Add(@"Default Cleanup Settings");
             // Only the category that matches the current cleanup mode is shown. Count mode shows
             // the count limit, and any other mode shows the time limit and unit.
-            if (JobCleanupMode == JobCleanupMode.DeleteJobByCount)
+            if (JobCleanupMode == JobCleanupMode.JobCount)
                 cleanupCategories.Add(@"Default Cleanup Count Settings");
             else
                 cleanupCategories.Add(@"Default Cleanup Time Settings");

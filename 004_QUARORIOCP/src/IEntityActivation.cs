@@ -24,6 +24,12 @@ namespace QUARORIO.CP
         IQuarorioResult Activate<T>(Guid id);
 
         /// <summary>
+        /// Activates the entities of type T with the given ids; progressHandler (may be null)
+        /// reports the progress in percent.
+        /// </summary>
+        IQuarorioResult Activate<T>(IList<Guid> ids, EventHandler<QUARORIO.CPTypes.FileLoadService.DownloadProgressChangedEventArgs> progressHandler = null);
+
+        /// <summary>
         /// Activates the entities of type T that are known but whose files were not downloaded.
         /// </summary>
         IQuarorioResult ActivateNotDownloaded<T>();

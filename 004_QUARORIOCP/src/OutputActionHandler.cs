@@ -784,7 +784,7 @@ namespace QUARORIO.CP
             }
             // Imposition-proofer printers are never removed through this command, matching the
             // disabled Remove item for them.
-            if (printerBase.License == PrinterFeatureType.ImpositionProofer)
+            if (printerBase.License == QUARORIO.CPTypes.ProductInfo.Licenses.LCS_PRINTER_IMPOSITION)
             {
                 return;
             }
@@ -894,7 +894,7 @@ namespace QUARORIO.CP
                 System.IO.FileInfo fi = new System.IO.FileInfo(jobElement.FilePathName);
                 System.IO.DirectoryInfo imageDir = fi.Directory;
                 System.IO.DirectoryInfo root = imageDir.Root;
-                string commonAppDataPath = global::BasicTools.SoftwareSuiteEnvironment.GetAppDataPathForSuite();
+                string commonAppDataPath = global::QUARORIO.BasicTools.SoftwareSuiteEnvironment.GetAppDataPathForSuite();
                 string testChartsDirName = "Testcharts";
                 do
                 {

@@ -53,7 +53,7 @@ namespace quarorio
         /// Shared by all instances; stays null when the COM class cannot be created, and IsValid
         /// reports that.
         /// </summary>
-        static Interop.LcsServiceLibNET4.Service _lcsService;
+        static global::Interop.LcsServiceLibNET4.Service _lcsService;
         QUARORIO.CPInterop.IInteropCpuCapabilities _cpuCapabilities = null;
 
         static QUARORIOProductInfo()
@@ -61,7 +61,7 @@ namespace quarorio
             // should not fail unless LCS is not installed
             try
             {
-                _lcsService = new Interop.LcsServiceLibNET4.ServiceClass();
+                _lcsService = new global::Interop.LcsServiceLibNET4.ServiceClass();
             }
             catch
             {
@@ -206,7 +206,7 @@ namespace quarorio
         private uint GetProductID()
         {
             uint serId;
-            ((Interop.LcsServiceLibNET4.IServiceEx2)_lcsService).GetGlobalId(out serId);
+            ((global::Interop.LcsServiceLibNET4.IServiceEx2)_lcsService).GetGlobalId(out serId);
 
             return serId;
         }
@@ -218,7 +218,7 @@ namespace quarorio
         {
             string oemName = string.Empty;
 
-            ((Interop.LcsServiceLibNET4.IServiceEx2)_lcsService).GetOemInformation(out this._oemID, out oemName);
+            ((global::Interop.LcsServiceLibNET4.IServiceEx2)_lcsService).GetOemInformation(out this._oemID, out oemName);
 
 
             return GetProductInformation(GetLicensedProduct());
@@ -341,7 +341,7 @@ namespace quarorio
         {
             int licIsValid;
 
-            ((Interop.LcsServiceLibNET4.IServiceEx2)_lcsService).IsLicenseAvailableEx((uint)lic, 0, out licIsValid);
+            ((global::Interop.LcsServiceLibNET4.IServiceEx2)_lcsService).IsLicenseAvailableEx((uint)lic, 0, out licIsValid);
 
             // The COM call reports availability as an integer; any non-zero value counts as
             // licensed.

@@ -298,7 +298,7 @@ namespace QUARORIO.Db
 				return false;
 
 			// Remove invalid printer status but not error!
-			if (outputStatus == (int)PrinterStatus.Invalid)
+			if (outputStatus == (int)QUARORIO.BasicTypes.States.QueueStatus.Deleted)
 			{
 				// A null list means there are no workflow rows, so no workflow can block the
 				// change.
@@ -320,11 +320,11 @@ namespace QUARORIO.Db
 			}
 
 
-			var updateStatement = PrinterStatusDataAccessLayer.GetUpdateStatement(accessor.Adaption, outputID, outputStatus, outputMessage);
+			var updateStatement = ExtraDAL.PrinterStatusDataAccessLayer.GetUpdateStatement(accessor.Adaption, outputID, outputStatus, outputMessage);
 			int retVal = accessor.Update( updateStatement );
 			if (retVal == 0)
 			{
-				var insertStatement = PrinterStatusDataAccessLayer.GetInsertStatement(accessor.Adaption, outputID, outputStatus, outputMessage);
+				var insertStatement = ExtraDAL.PrinterStatusDataAccessLayer.GetInsertStatement(accessor.Adaption, outputID, outputStatus, outputMessage);
 				if( accessor.Insert(insertStatement) < 0 )
 					return false;
 			}
@@ -364,7 +364,7 @@ namespace QUARORIO.Db
 
 			// Only the first status row is read. A printer whose status is not Invalid is left in
 			// place on purpose.
-			if( accessor.Adaption.FieldCast.Item1.Cast<int> (result.Tables[0].Rows[0]["Status"]) != (int)PrinterStatus.Invalid )
+			if( accessor.Adaption.FieldCast.Item1.Cast<int> (result.Tables[0].Rows[0]["Status"]) != (int)QUARORIO.BasicTypes.States.QueueStatus.Deleted )
 			{
 				return true;
 			}
@@ -621,6 +621,14 @@ namespace QUARORIO.Db
 		private static readonly ObjectPool2<JobStateMachine> s_jobStateMachines =
 			new ObjectPool2<JobStateMachine>(
 				() => { var retVal = new JobStateMachine( JobDbUtil.IsReadyAvailable ); retVal.Init(); return retVal; } );
+
+		/// <summary>
+		/// Drops the pooled job state machines; the next state change gets a freshly initialised one.
+		/// </summary>
+		public static void ResetJobStateMachines()
+		{
+			s_jobStateMachines.Dispose();
+		}
 
 		/// <summary>
 		/// Moves a job to a new state through the pooled job state machine, which may choose a

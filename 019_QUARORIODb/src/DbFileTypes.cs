@@ -121,6 +121,50 @@ namespace QUARORIO.Db
         }
 
         /// <summary>
+        /// Image and native types in one "Types" list, highest priority first, ties by name (as
+        /// DbTypes orders them); a type ID is listed once. False when one of the selects fails.
+        /// </summary>
+        public static bool GetAllTypes(IDbReadonly selector, out string typesXML)
+        {
+            typesXML = string.Empty;
+
+            QUARORIOTable imageTypes = new QUARORIOTable("ImageTypes");
+            imageTypes.AddStringColumn("ID");
+            imageTypes.AddStringColumn("Name");
+            imageTypes.AddNumericColumn("Priority");
+            imageTypes.AddStringColumn("Extension");
+            imageTypes.AddStringColumn("Modul");
+            imageTypes.AddStringColumn("AdditionalParams");
+            imageTypes.AddStringColumn("SubTypes");
+
+            DataSet ds = selector.Select(imageTypes);
+            if (ds == null)
+                return false;
+
+            QUARORIOTable nativeTypes = new QUARORIOTable("NativeTypes");
+            nativeTypes.AddStringColumn("ID");
+            nativeTypes.AddStringColumn("Name");
+            nativeTypes.AddNumericColumn("Priority");
+            nativeTypes.AddStringColumn("Extension");
+            nativeTypes.AddStringColumn("Modul");
+            nativeTypes.AddStringColumn("AdditionalParams");
+
+            DataSet nds = selector.Select(nativeTypes);
+            if (nds == null)
+                return false;
+
+            ds.Merge(nds);
+            DataView view = ds.Tables[0].DefaultView;
+            view.Sort = "Priority DESC, Name";
+            DataSet sorted = new DataSet();
+            sorted.Tables.Add(view.ToTable());
+
+            typesXML = MakeTypeXML(selector, sorted, "Types");
+
+            return true;
+        }
+
+        /// <summary>
         /// Image types linked to one native type through NativeContents. The join can produce
         /// repeated image types, and MakeTypeXML drops the repeats.
         /// </summary>

@@ -222,7 +222,7 @@ namespace QUARORIO.Db
                             {
                                 // All jobs of the printer go to the error state in one
                                 // transaction, so either all of them change or none do.
-                                SetJobState(accessor, jobID, JobState.PrintingInformationError, QUARORIO.Localized.Resources.Properties.Resources.ErrMsg_Unexpected_End_Of_Job);
+                                SetJobState(accessor, jobID, (int)PrintStatus.Error, QUARORIO.Localized.Resources.Properties.Resources.ErrMsg_Unexpected_End_Of_Job);
                             }
                         }
 

@@ -2214,6 +2214,26 @@ namespace QUARORIO.Db
         public static (string, IEnumerable<DbParameter>) GetDeletePatternPart() => ("DELETE FROM PatternPart WHERE Pattern IN (SELECT ID FROM Pattern WHERE UserDefined = 1)"
                                                 , null);
 
+        /// <summary>
+        /// The GalvaFen files of a ticket that still have to be downloaded: not yet downloaded, or
+        /// a download that failed.
+        /// </summary>
+        public static (string, IEnumerable<DbParameter>) GetDownloadableGalvaFenFiles(IDbAdaption adapt, Guid ticketId) => (
+            "SELECT [ID] FROM [GalvaFenFile] WHERE [GalvaFenTicketId] = @ticketId AND ([State] = @notDownloaded OR [State] = @downloadFailed)",
+            new[]
+            {
+                adapt.CreateParameter("ticketId", ticketId),
+                adapt.CreateParameter("notDownloaded", System.Data.SqlDbType.NVarChar, QUARORIO.CPTypes.GalvaFen.TransferState.NotDownloaded.ToString()),
+                adapt.CreateParameter("downloadFailed", System.Data.SqlDbType.NVarChar, QUARORIO.CPTypes.GalvaFen.TransferState.DownloadFailed.ToString()),
+            });
+
+        /// <summary>
+        /// One GalvaFen ticket row by its ID.
+        /// </summary>
+        public static (string, IEnumerable<DbParameter>) GetGalvaFenTicket(IDbAdaption adapt, Guid ticketId) => (
+            "SELECT [ID], [Type], [Context], [State], [Created] FROM [GalvaFenTicket] WHERE [ID] = @ticketId",
+            new[] { adapt.CreateParameter("ticketId", ticketId) });
+
         public static (string, IEnumerable<DbParameter>) GetQUARORIOStandardWithXMLPath(IDbAdaption adapt, string xmlPath) => adapt.UseLegacySql
                                                                                                                              ? GetQUARORIOStandardWithXMLPathLegacy(xmlPath)
                                                                                                                              : GetQUARORIOStandardWithXMLPathModern(adapt, xmlPath);

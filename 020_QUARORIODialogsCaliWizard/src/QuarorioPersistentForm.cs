@@ -14,13 +14,26 @@ namespace QUARORIO.Dialogs
 		private static readonly Dictionary<string, Rectangle> s_bounds = new Dictionary<string, Rectangle>();
 		private static readonly Dictionary<string, FormWindowState> s_states = new Dictionary<string, FormWindowState>();
 
+		/// <summary>Placement used the first time the form is shown in a session (0: keep the designer's).</summary>
+		public int FormWidth { get; set; }
+		public int FormHeight { get; set; }
+		public int LeftPos { get; set; }
+		public int TopPos { get; set; }
+
 		protected override void OnLoad(EventArgs e)
 		{
 			string key = GetType().FullName;
 			lock (s_bounds)
 			{
 				Rectangle bounds;
-				if (s_bounds.TryGetValue(key, out bounds) && Screen.AllScreens.Length > 0)
+				if (!s_bounds.ContainsKey(key))
+				{
+					if (FormWidth > 0 && FormHeight > 0)
+						Size = new Size(FormWidth, FormHeight);
+					if (StartPosition == FormStartPosition.Manual)
+						Location = new Point(LeftPos, TopPos);
+				}
+				else if (s_bounds.TryGetValue(key, out bounds) && Screen.AllScreens.Length > 0)
 				{
 					foreach (Screen screen in Screen.AllScreens)
 					{

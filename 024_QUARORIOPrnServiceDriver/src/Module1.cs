@@ -569,7 +569,7 @@ internal partial class Module1
 
 	internal unsafe static sbyte* FindSubstring(sbyte* _String, sbyte* _SubString)
 	{
-		return fic(_String, _SubString);
+		return strstr(_String, _SubString);
 	}
 
 	internal unsafe static char** CastBstrToPointer(ATL.CComBSTR* self)
@@ -1607,6 +1607,336 @@ internal partial class Module1
 		}
 	}
 
+	#region Runtime helpers
+	// The ATL, C runtime and standard library helpers that the members above call.
+
+	private unsafe static ATL.IAtlStringMgr* s_stringMgr;
+
+	internal static _GUID ya;
+
+	internal static readonly _GUID GUID_NULL;
+
+	/// <summary>
+	/// Raises the HRESULT as an exception, as AtlThrow does.
+	/// </summary>
+	internal static void djg(int hr)
+	{
+		throw new COMException(null, hr);
+	}
+
+	/// <summary>
+	/// Runs at module exit (see RegisterExitHandler): frees the default string manager.
+	/// </summary>
+	internal unsafe static void dju()
+	{
+		if (s_stringMgr != null)
+		{
+			Delete(s_stringMgr);
+			s_stringMgr = null;
+		}
+	}
+
+	/// <summary>
+	/// The module's default string manager, made on first use. Each string records it in its header.
+	/// </summary>
+	internal unsafe static ATL.IAtlStringMgr* dkd()
+	{
+		if (s_stringMgr == null)
+		{
+			s_stringMgr = (ATL.IAtlStringMgr*)New(8uL);
+			*(long*)s_stringMgr = 0L;
+		}
+		return s_stringMgr;
+	}
+
+	/// <summary>
+	/// Releases the shared data of a _bstr_t (wide BSTR at 0, narrow copy at 8, reference count at
+	/// 16); the last reference frees both strings and the 24-byte block.
+	/// </summary>
+	internal unsafe static void dks(ulong data)
+	{
+		uint* refCount = (uint*)(data + 16);
+		if (--(*refCount) == 0)
+		{
+			SysFreeString(*(char**)data);
+			Delete(*(void**)(data + 8));
+			Delete((void*)data);
+		}
+	}
+
+	/// <summary>
+	/// String resources of the module are not loaded here (FindResourceW finds no block), so no
+	/// string image is found.
+	/// </summary>
+	internal unsafe static ATL.ATLSTRINGRESOURCEIMAGE* dlw(HINSTANCE__* hInstance, HRSRC__* hRsrc, uint id)
+	{
+		return cfw(hInstance, hRsrc, id);
+	}
+
+	/// <summary>
+	/// New string data: a 24-byte header (string manager, length, allocated length, reference
+	/// count 1), then room for allocLength characters of charSize bytes and the terminator. Returns
+	/// the header address; a string points 24 bytes past it.
+	/// </summary>
+	private unsafe static long NewStringData(ATL.IAtlStringMgr* mgr, int length, int allocLength, int charSize)
+	{
+		long data = (long)New((ulong)(24 + (allocLength + 1) * charSize));
+		*(long*)data = (long)mgr;
+		((int*)data)[2] = length;
+		((int*)data)[3] = allocLength;
+		((long*)data)[2] = 1L;
+		for (int i = 0; i < charSize; i++)
+		{
+			((byte*)(data + 24))[length * charSize + i] = 0;
+		}
+		return data;
+	}
+
+	/// <summary>
+	/// Drops one reference to the string data; the last one frees it.
+	/// </summary>
+	internal unsafe static void dlz(long data)
+	{
+		if (--((long*)data)[2] <= 0)
+		{
+			Delete((void*)data);
+		}
+	}
+
+	/// <summary>
+	/// Assignment shares the source data (one more reference) and releases the old data.
+	/// </summary>
+	private unsafe static void ShareStringData(long* self, long* source)
+	{
+		long newData = *source - 24;
+		long oldData = *self - 24;
+		if (newData != oldData)
+		{
+			((long*)newData)[2]++;
+			*self = *source;
+			dlz(oldData);
+		}
+	}
+
+	internal unsafe static void dmv(ATL.BufferBlock* self, ATL.BufferBlock* strSrc)
+	{
+		ShareStringData((long*)self, (long*)strSrc);
+	}
+
+	internal unsafe static void drk(ATL.FormatQueue* self, ATL.FormatQueue* strSrc)
+	{
+		ShareStringData((long*)self, (long*)strSrc);
+	}
+
+	/// <summary>
+	/// An empty wide string of the given manager.
+	/// </summary>
+	internal unsafe static void dmx(ATL.BufferBlock* self, ATL.IAtlStringMgr* stringMgr)
+	{
+		*(long*)self = NewStringData(stringMgr, 0, 0, 2) + 24;
+	}
+
+	/// <summary>
+	/// An empty narrow string of the given manager.
+	/// </summary>
+	internal unsafe static void drm(ATL.FormatQueue* self, ATL.IAtlStringMgr* stringMgr)
+	{
+		*(long*)self = NewStringData(stringMgr, 0, 0, 1) + 24;
+	}
+
+	/// <summary>
+	/// A narrow string holding the text in the system ANSI code page.
+	/// </summary>
+	internal unsafe static ATL.FormatPair* FormatPairCtor(ATL.FormatPair* self, string text)
+	{
+		byte[] bytes = System.Text.Encoding.Default.GetBytes(text);
+		long data = NewStringData(dkd(), bytes.Length, bytes.Length, 1);
+		Marshal.Copy(bytes, 0, (System.IntPtr)(data + 24), bytes.Length);
+		*(long*)self = data + 24;
+		return self;
+	}
+
+	/// <summary>
+	/// The writable buffer of a narrow string with room for at least nMinBufferLength characters.
+	/// Shared data or too small a buffer is first replaced by an own copy.
+	/// </summary>
+	internal unsafe static sbyte* dri(ATL.FormatQueue* self, int nMinBufferLength)
+	{
+		long data = *(long*)self - 24;
+		int length = ((int*)data)[2];
+		if (((long*)data)[2] > 1 || ((int*)data)[3] < nMinBufferLength)
+		{
+			long copy = NewStringData(*(ATL.IAtlStringMgr**)data, length, System.Math.Max(nMinBufferLength, length), 1);
+			memmove((void*)(copy + 24), (void*)(data + 24), (ulong)length);
+			dlz(data);
+			*(long*)self = copy + 24;
+		}
+		return (sbyte*)(*(long*)self);
+	}
+
+	/// <summary>
+	/// A wide string held by its character pointer: assignment replaces it by a copy of the source.
+	/// </summary>
+	internal unsafe static void dom(std.cx* self, std.cx* _Right)
+	{
+		if (self == _Right)
+		{
+			return;
+		}
+		char* source = *(char**)_Right;
+		char* copy = null;
+		if (source != null)
+		{
+			ulong length = 0uL;
+			while (source[length] != '\0')
+			{
+				length++;
+			}
+			copy = (char*)New((length + 1) * 2);
+			memmove(copy, source, (length + 1) * 2);
+		}
+		Delete(*(void**)self);
+		*(char**)self = copy;
+	}
+
+	/// <summary>
+	/// Whether the wide string equals the null-terminated characters.
+	/// </summary>
+	internal unsafe static bool dwx(std.cx* _Left, char* _Right)
+	{
+		char* left = *(char**)_Left;
+		if (left == null)
+		{
+			return _Right == null || *_Right == '\0';
+		}
+		ulong i = 0uL;
+		while (left[i] == _Right[i])
+		{
+			if (left[i] == '\0')
+			{
+				return true;
+			}
+			i++;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// A requested length beyond the container's maximum.
+	/// </summary>
+	internal static void dno()
+	{
+		throw new System.ArgumentOutOfRangeException("_Count", "string too long");
+	}
+
+	/// <summary>
+	/// Large blocks (4096 bytes and more) come from the same heap as small ones.
+	/// </summary>
+	internal unsafe static void* dpu(ulong _Bytes)
+	{
+		return New(_Bytes);
+	}
+
+	internal static unsafe void dol(ulong block)
+	{
+		Delete((void*)block);
+	}
+
+	internal static unsafe void dyt(ulong block)
+	{
+		Delete((void*)block);
+	}
+
+	/// <summary>
+	/// The iterator holds the position it is made from.
+	/// </summary>
+	internal unsafe static void eiy(std.eo* self, HINSTANCE__** modules, std._Container_base0* container)
+	{
+		*(long*)self = (long)modules;
+	}
+
+	/// <summary>
+	/// The stack walker's record is plain data: destroying it releases nothing; the caller frees
+	/// the block.
+	/// </summary>
+	internal unsafe static void eix(QUARORIO.Diagnostics.StackWalker2Internal* self)
+	{
+	}
+
+	/// <summary>
+	/// The held records are plain data: destroying them releases nothing; the caller frees the block.
+	/// </summary>
+	internal unsafe static void eli(std.jp* self)
+	{
+	}
+
+	/// <summary>
+	/// An empty vector: no storage.
+	/// </summary>
+	internal unsafe static void ekh(std.ev* self)
+	{
+		*(long*)self = 0L;
+	}
+
+	/// <summary>
+	/// Frees the vector's storage and leaves it empty.
+	/// </summary>
+	internal unsafe static void dwh(std.kh* self)
+	{
+		Delete(*(void**)self);
+		*(long*)self = 0L;
+	}
+
+	/// <summary>
+	/// Copies the bytes [_First, _Last) to _Dest and returns the end of the copy.
+	/// </summary>
+	internal unsafe static byte* dtj(byte* _First, byte* _Last, byte* _Dest)
+	{
+		ulong count = (ulong)(_Last - _First);
+		memmove(_Dest, _First, count);
+		return _Dest + count;
+	}
+
+	/// <summary>
+	/// The native stack record is not readable here; the text is the managed call stack of the
+	/// place that raises the exception.
+	/// </summary>
+	internal unsafe static string dsq(QUARORIO.Diagnostics.ExceptionStack* stack)
+	{
+		return System.Environment.NewLine + new System.Diagnostics.StackTrace(2, false).ToString();
+	}
+
+	/// <summary>
+	/// Copies at most _Count characters into a buffer of _SizeInBytes. A string that does not fit
+	/// leaves the buffer empty and gives 34 (ERANGE); null pointers give 22 (EINVAL).
+	/// </summary>
+	internal unsafe static int strncpy_s(sbyte* _Destination, ulong _SizeInBytes, sbyte* _Source, ulong _Count)
+	{
+		if (_Destination == null || _SizeInBytes == 0uL)
+		{
+			return 22;
+		}
+		if (_Source == null)
+		{
+			*_Destination = 0;
+			return 22;
+		}
+		ulong length = 0uL;
+		while (length < _Count && _Source[length] != 0)
+		{
+			length++;
+		}
+		if (length >= _SizeInBytes)
+		{
+			*_Destination = 0;
+			return 34;
+		}
+		memmove(_Destination, _Source, length);
+		_Destination[length] = 0;
+		return 0;
+	}
+	#endregion
+
 	#region Device stand-ins
 	// The native printer device layer (TCP, USB and Canon CPCA objects) is not part of this
 	// build. Constructing one reports failure; the callers' finally blocks free the raw block.
@@ -1634,6 +1964,32 @@ internal partial class Module1
 	internal unsafe static QUARORIO.PrnService.Driver.Common.CachingUnmanagedStream* ConstructCachingUnmanagedStream(QUARORIO.PrnService.Driver.Common.CachingUnmanagedStream* place, QUARORIO.PrnShared.Api.IExecutionContextUnmanaged* ctx, QUARORIO.PrnShared.Api.IExclusiveUnmanagedStream* backend)
 	{
 		throw new System.InvalidOperationException("Native caching printer stream is not available.");
+	}
+
+	// The native DotProof pattern library (quarorio.PixelLib) is not part of this build either:
+	// no pattern is ever made, so there is none to destroy or to read.
+	internal unsafe static quarorio.PixelLib.DotProofPattern* DotProofPatternCtor(quarorio.PixelLib.DotProofPattern* place, sbyte* pattern)
+	{
+		throw new System.InvalidOperationException("Native DotProof pattern library is not available.");
+	}
+
+	internal unsafe static void DotProofPatternDtor(quarorio.PixelLib.DotProofPattern* pattern)
+	{
+	}
+
+	internal unsafe static int DotProofPatternInColorCount(quarorio.PixelLib.DotProofPattern* pattern)
+	{
+		throw new System.InvalidOperationException("Native DotProof pattern library is not available.");
+	}
+
+	internal unsafe static int DotProofPatternOutColorCount(quarorio.PixelLib.DotProofPattern* pattern)
+	{
+		throw new System.InvalidOperationException("Native DotProof pattern library is not available.");
+	}
+
+	internal unsafe static int DotProofPatternGetThreshold(quarorio.PixelLib.DotProofPattern* pattern, int index)
+	{
+		throw new System.InvalidOperationException("Native DotProof pattern library is not available.");
 	}
 
 	// The native raster-to-printer-language converters are not part of this build either.

@@ -82,6 +82,20 @@ namespace QUARORIO.Shared.Measurement.Devices
         public abstract string GetPoolName();
 
         /// <summary>
+        /// Looks for the device: true when it is attached with the physical filter asked for.
+        /// hasSoftwareFilters tells whether it offers software filters; errorMessage is the
+        /// problem found, or empty.
+        /// </summary>
+        public bool CheckDevice(bool useUvCut, out bool hasSoftwareFilters, out string errorMessage)
+        {
+            _errorMessage = string.Empty;
+            bool connected = IsDeviceConnected(useUvCut);
+            hasSoftwareFilters = HasSoftwareFilters;
+            errorMessage = _errorMessage ?? string.Empty;
+            return connected;
+        }
+
+        /// <summary>
         /// True when the device is attached (with the physical filter asked for).
         /// </summary>
         protected abstract bool IsDeviceConnected(bool useUvCut);

@@ -743,5 +743,66 @@ namespace QUARORIO.Shared.Measurement.Devices
                 return x64_I1_ScanChart(devHndl, topLeft, bottomLeft, bottomRight, numRows, numCols, rowBeginCallback, rowEndCallback, context);
             }
         }
+
+        #region Konica Minolta FD-75
+
+        // The FD-75 device interface (KonicaMinolta.FD75, a stand-in in stubs/) works with int
+        // result codes; they are the values of KonicaMinoltaFD75ErrorCodes.
+
+        public static QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes KonicaMinoltaFD75DIEnumDevice(ref IntPtr deviceHandle)
+        {
+            return (QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes)global::KonicaMinolta.FD75.FD75DeviceInterface.EnumDevice(ref deviceHandle);
+        }
+
+        public static QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes KonicaMinoltaFD75DICloseDevice(IntPtr deviceHandle)
+        {
+            return (QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes)global::KonicaMinolta.FD75.FD75DeviceInterface.CloseDevice(deviceHandle);
+        }
+
+        public static QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes KonicaMinoltaFD75DISetProperty(IntPtr deviceHandle, QUARORIODeviceConstants.KonicaMinoltaFD75MeasurementProperties property, ref int value)
+        {
+            return (QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes)global::KonicaMinolta.FD75.FD75DeviceInterface.SetProperty(deviceHandle, (int)property, ref value);
+        }
+
+        /// <summary>
+        /// Fills state with the state of each key (KonicaMinoltFD75aMeasurementKeyTypes order).
+        /// </summary>
+        public static QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes KonicaMinoltaFD75DIGetButtonStatus(IntPtr deviceHandle, QUARORIODeviceConstants.KonicaMinoltaFD75MeasurementKeyStatus[] state)
+        {
+            int[] values = new int[state.Length];
+            int result = global::KonicaMinolta.FD75.FD75DeviceInterface.GetButtonStatus(deviceHandle, values);
+            for (int i = 0; i < state.Length; i++)
+            {
+                state[i] = (QUARORIODeviceConstants.KonicaMinoltaFD75MeasurementKeyStatus)values[i];
+            }
+            return (QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes)result;
+        }
+
+        public static QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes KonicaMinoltaFD75DIDoCalibration(IntPtr deviceHandle, int option)
+        {
+            return (QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes)global::KonicaMinolta.FD75.FD75DeviceInterface.DoCalibration(deviceHandle, option);
+        }
+
+        public static QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes KonicaMinoltaFD75DIDoMeasurement(IntPtr deviceHandle)
+        {
+            return (QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes)global::KonicaMinolta.FD75.FD75DeviceInterface.DoMeasurement(deviceHandle);
+        }
+
+        public static int KonicaMinoltaFD75DIGetNumSamples(IntPtr deviceHandle)
+        {
+            return global::KonicaMinolta.FD75.FD75DeviceInterface.GetNumSamples(deviceHandle);
+        }
+
+        public static QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes KonicaMinoltaFD75DIGetColor(IntPtr deviceHandle, int index, float[] color)
+        {
+            return (QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes)global::KonicaMinolta.FD75.FD75DeviceInterface.GetColor(deviceHandle, index, color);
+        }
+
+        public static QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes KonicaMinoltaFD75DIGetSpectrum(IntPtr deviceHandle, int index, float[] spectrum, int length)
+        {
+            return (QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes)global::KonicaMinolta.FD75.FD75DeviceInterface.GetSpectrum(deviceHandle, index, spectrum, length);
+        }
+
+        #endregion
     }
 }

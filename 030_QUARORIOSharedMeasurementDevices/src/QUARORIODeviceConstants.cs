@@ -622,6 +622,8 @@ namespace QUARORIO.Shared.Measurement.Devices
             /// above.
             /// </summary>
             DI_NO_ERROR				,
+            /// <summary>The call succeeded: the same value as DI_NO_ERROR.</summary>
+            DI_SUCCESS = DI_NO_ERROR,
             DI_ERROR				,
             DI_CRITICAL				,
             DI_WARNING				,
@@ -769,6 +771,84 @@ namespace QUARORIO.Shared.Measurement.Devices
             BEEP_ON
         }
         ;
+
+        /// <summary>
+        /// Values of DI_PR_MEASMODE.
+        /// </summary>
+        public enum KonicaMinoltaFD75MeasurementMeasTypeOption
+        {
+            PATCH_MEASURE,
+            ONE_LINE_MEASURE
+        }
+
+        /// <summary>
+        /// Values of DI_PR_COLORSPACE.
+        /// </summary>
+        public enum KonicaMinoltaFD75MeasurementColorSpaceOption
+        {
+            COLOR_SPACE_LAB,
+            COLOR_SPACE_CIE_LUV,
+            COLOR_SPACE_CIE_XYZ,
+            COLOR_SPACE_CIE_YXY,
+            ICC_INPUT_LAB
+        }
+
+        /// <summary>
+        /// Values of DI_PR_OBS_ILLUMINANT: the illuminant the colour is calculated for, as its
+        /// KonicaMinoltaFD75Illuminats number; P2, P3 and P5 follow the named ones.
+        /// </summary>
+        public enum KonicaMinoltaFD75MeasurementObserverCalculateIlluminationOption
+        {
+            CALCULATE_ILLUMINATION_A = (int)KonicaMinoltaFD75Illuminats.DI_ILLUMINANT_A,
+            CALCULATE_ILLUMINATION_C = (int)KonicaMinoltaFD75Illuminats.DI_ILLUMINANT_C,
+            CALCULATE_ILLUMINATION_D50 = (int)KonicaMinoltaFD75Illuminats.DI_ILLUMINANT_D50,
+            CALCULATE_ILLUMINATION_D65 = (int)KonicaMinoltaFD75Illuminats.DI_ILLUMINANT_D65,
+            CALCULATE_ILLUMINATION_F2 = (int)KonicaMinoltaFD75Illuminats.DI_ILLUMINANT_F2,
+            CALCULATE_ILLUMINATION_F7 = (int)KonicaMinoltaFD75Illuminats.DI_ILLUMINANT_F7,
+            CALCULATE_ILLUMINATION_F8 = (int)KonicaMinoltaFD75Illuminats.DI_ILLUMINANT_F8,
+            CALCULATE_ILLUMINATION_F11 = (int)KonicaMinoltaFD75Illuminats.DI_ILLUMINANT_F11,
+            CALCULATE_ILLUMINATION_F12 = (int)KonicaMinoltaFD75Illuminats.DI_ILLUMINANT_F12,
+            CALCULATE_ILLUMINATION_P2 = (int)KonicaMinoltaFD75Illuminats.DI_ILLUMINANT_USER1 + 1,
+            CALCULATE_ILLUMINATION_P3,
+            CALCULATE_ILLUMINATION_P5
+        }
+
+        /// <summary>
+        /// Values of DI_PR_MEAS_SOURCE: the light source measured with, numbered as the
+        /// calculation illuminants.
+        /// </summary>
+        public enum KonicaMinoltaFD75MeasurementItemMeasurementSourceOption
+        {
+            MEAS_SRC_A = (int)KonicaMinoltaFD75MeasurementObserverCalculateIlluminationOption.CALCULATE_ILLUMINATION_A,
+            MEAS_SRC_C = (int)KonicaMinoltaFD75MeasurementObserverCalculateIlluminationOption.CALCULATE_ILLUMINATION_C,
+            MEAS_SRC_D50 = (int)KonicaMinoltaFD75MeasurementObserverCalculateIlluminationOption.CALCULATE_ILLUMINATION_D50,
+            MEAS_SRC_D65 = (int)KonicaMinoltaFD75MeasurementObserverCalculateIlluminationOption.CALCULATE_ILLUMINATION_D65,
+            MEAS_SRC_F2 = (int)KonicaMinoltaFD75MeasurementObserverCalculateIlluminationOption.CALCULATE_ILLUMINATION_F2,
+            MEAS_SRC_F7 = (int)KonicaMinoltaFD75MeasurementObserverCalculateIlluminationOption.CALCULATE_ILLUMINATION_F7,
+            MEAS_SRC_F8 = (int)KonicaMinoltaFD75MeasurementObserverCalculateIlluminationOption.CALCULATE_ILLUMINATION_F8,
+            MEAS_SRC_F11 = (int)KonicaMinoltaFD75MeasurementObserverCalculateIlluminationOption.CALCULATE_ILLUMINATION_F11,
+            MEAS_SRC_F12 = (int)KonicaMinoltaFD75MeasurementObserverCalculateIlluminationOption.CALCULATE_ILLUMINATION_F12,
+            MEAS_SRC_P2 = (int)KonicaMinoltaFD75MeasurementObserverCalculateIlluminationOption.CALCULATE_ILLUMINATION_P2,
+            MEAS_SRC_P3 = (int)KonicaMinoltaFD75MeasurementObserverCalculateIlluminationOption.CALCULATE_ILLUMINATION_P3,
+            MEAS_SRC_P5 = (int)KonicaMinoltaFD75MeasurementObserverCalculateIlluminationOption.CALCULATE_ILLUMINATION_P5
+        }
+
+        /// <summary>
+        /// Values of DI_PR_OBSERVER, as KonicaMinoltaFD75Observer.
+        /// </summary>
+        public enum KonicaMinoltaFD75MeasurementObserverOption
+        {
+            OBSERVER_2_DEGREE = (int)KonicaMinoltaFD75Observer.OBS_02DEG,
+            OBSERVER_10_DEGREE = (int)KonicaMinoltaFD75Observer.OBS_10DEG
+        }
+
+        /// <summary>
+        /// The calibration to run; DEFAULT is the white calibration (DI_CAL_WHITE).
+        /// </summary>
+        public enum KonicaMinoltaFD75MeasurementCalibrationOption
+        {
+            DEFAULT = DI_CAL_WHITE
+        }
 
         /// <summary>
         /// These calibration values are powers of two, so they can be combined with a bitwise OR.

@@ -98,7 +98,7 @@ namespace QUARORIO.Shared.Measurement.Devices
         {
             page.Illumination = MeasurementConstants.Illumination.D50;
             page.Observer = MeasurementConstants.Observer.TwoDegree;
-            page.MeasurementDeviceType = QUARORIO.ColorDomain.DeviceType.Default;
+            page.MeasurementDeviceType = QUARORIO.ColorDomain.DeviceType.DummyType;
             page.DeviceName = "QUARORIODummyMeasureDevice";
             _inMeasurement = true;
 

@@ -442,7 +442,7 @@ namespace QUARORIO.CP.AutoCaliWizard
         private bool TryGetFiles(out PageSelectionInfo psi)
         {
             psi = null;
-            List<CustomStrip4PrinterMeasureDevice.ChartDataXMLEntry> charts = _system.SystemPools.ChartsRepository.Get(ChartType.Target); // get targets only
+            List<QUARORIO.CPTypes.CustomStrip4PrinterMeasureDevice.ChartDataXMLEntry> charts = _system.SystemPools.ChartsRepository.Get(ChartType.Target); // get targets only
             // Keeps only entries with an empty DatabaseID, then filters by manufacturer and target
             // type without regard to case.
             charts = charts.FindAll(c => c.DatabaseID == Guid.Empty);  // remove system target

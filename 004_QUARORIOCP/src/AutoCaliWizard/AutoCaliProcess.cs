@@ -229,7 +229,7 @@ namespace QUARORIO.CP.AutoCaliWizard
             }
 
             IProfile profile = null;
-            if (ProfileType.MxcDeviceProfile == profileType)
+            if (ProfileType.MxcProfile == profileType)
             {
                 IMeasureCondition measurementThresholds = CreateMeasureConditions();
                 result = CreateFirstMxcProfileInstance(inputProfile, measurementThresholds, out profile);
@@ -238,7 +238,7 @@ namespace QUARORIO.CP.AutoCaliWizard
                     return result;
                 }
             }
-            else if (ProfileType.Mx4DeviceProfile == profileType)
+            else if (ProfileType.Mx4Profile == profileType)
             {
                 result = CreateFirstMx4ProfileInstance(inputProfile, out profile);
                 if (!result.Succeeded)
@@ -645,7 +645,7 @@ namespace QUARORIO.CP.AutoCaliWizard
             caliSWFilter = StandardProofControlFilter.Other;
             inputProfile = string.Empty;
             outputProfile = string.Empty;
-            profileType = ProfileType.Mx3DeviceProfile;
+            profileType = ProfileType.Mx3Profile;
 
             IQuarorioResult result = QuarorioResultFactory.GetSuccess();
 
@@ -680,27 +680,27 @@ namespace QUARORIO.CP.AutoCaliWizard
             string extension = Path.GetExtension(inputProfile);
             if (extension.Equals(".mxc", StringComparison.InvariantCultureIgnoreCase))
             {
-                profileType = ProfileType.MxcDeviceProfile;
+                profileType = ProfileType.MxcProfile;
             }
             else if (extension.Equals(".mx4", StringComparison.InvariantCultureIgnoreCase))
             {
-                profileType = ProfileType.Mx4DeviceProfile;
+                profileType = ProfileType.Mx4Profile;
             }
             else if (extension.Equals(".mx4x", StringComparison.InvariantCultureIgnoreCase))
             {
-                profileType = ProfileType.Mx4DeviceProfile;
+                profileType = ProfileType.Mx4Profile;
             }
             else if (extension.Equals(".mx3", StringComparison.InvariantCultureIgnoreCase))
             {
-                profileType = ProfileType.Mx3DeviceProfile;
+                profileType = ProfileType.Mx3Profile;
             }
             else if (extension.Equals(".mx3x", StringComparison.InvariantCultureIgnoreCase))
             {
-                profileType = ProfileType.Mx3DeviceProfile;
+                profileType = ProfileType.Mx3Profile;
             }
             else // .icc .icm
             {
-                profileType = ProfileType.Mx3DeviceProfile;
+                profileType = ProfileType.Mx3Profile;
             }
 
             string tmpProfile = QUARORIO.CPTypes.GenerateCalibrationName.GetGenerateCalibrationName(_printer.PrinterName, this._paperTypeDisplayName, _caliContainerBinding.Name, extension);

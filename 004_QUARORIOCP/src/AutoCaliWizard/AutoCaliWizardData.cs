@@ -285,7 +285,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 										}
 
 										private int _currentProgress = 0;
-										private ProgressHint _currentProgressHint = ProgressHint.Undefined;
+										private ProgressHint _currentProgressHint = ProgressHint.InVisible;
 
 										public int CurrentProgress
 										{
@@ -397,7 +397,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 
 										public void SendCancellationFinished()
 										{
-												_caliProcessCanceled.Fire(this, EventArgs.Empty);
+												EventsHelper.Fire(_caliProcessCanceled, this, EventArgs.Empty);
 										}
 
 										public event EventHandler<EventArgs> CalibrationCanceled
@@ -645,27 +645,27 @@ namespace QUARORIO.CP.AutoCaliWizard
 
 										public void RequestPause()
 										{
-												_onUserPauseEvent.Fire(this, EventArgs.Empty);
+												EventsHelper.Fire(_onUserPauseEvent, this, EventArgs.Empty);
 										}
 
 										public void ResumeCalibration()
 										{
-												_onUserResumeEvent.Fire(this, EventArgs.Empty);
+												EventsHelper.Fire(_onUserResumeEvent, this, EventArgs.Empty);
 										}
 
 										public void CancelCurrentState()
 										{
-												_onUserCancelEvent.Fire(this, EventArgs.Empty);
+												EventsHelper.Fire(_onUserCancelEvent, this, EventArgs.Empty);
 										}
 
 										public void RetryCurrentState()
 										{
-												_onUserRetryEvent.Fire(this, EventArgs.Empty);
+												EventsHelper.Fire(_onUserRetryEvent, this, EventArgs.Empty);
 										}
 
 										public void Finish()
 										{
-												_onUserFinishEvent.Fire(this, EventArgs.Empty);
+												EventsHelper.Fire(_onUserFinishEvent, this, EventArgs.Empty);
 										}
 
 										public event EventHandler<EventArgs> OnUserPauseEvent

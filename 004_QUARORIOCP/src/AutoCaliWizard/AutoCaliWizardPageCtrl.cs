@@ -430,7 +430,7 @@ namespace QUARORIO.CP.AutoCaliWizard
             // Any negative progress hides the panel, whatever the hint says.
             if (iState.CurrentProgress > -1)
             {
-                if (iState.CurrentProgressHint == ProgressHint.NoProgress)
+                if (iState.CurrentProgressHint == ProgressHint.InVisible)
                 {
                     ProgressVisible = false;
                 }

@@ -1187,7 +1187,7 @@ namespace QUARORIO.CP.AutoCaliWizard
                     _cpSystem.JobProgressTracker.UpdateJobProgressEvent += new UpdateDelegate<UpdateJobProgressItem>(JobProgressTracker_UpdateJobProgressEvent);
 
                     // force immediate printer status update, to make sure the add printer wizard is registered before printer query thread is started
-                    UpdatesCollector_UpdatesPrinterEvent(new UpdateItem[] { new UpdateItem(_autoCaliProcess.PrinterID, (uint)UpdateAction.Status) }, false);
+                    UpdatesCollector_UpdatesPrinterEvent(new UpdateItem[] { new UpdateItem(_autoCaliProcess.PrinterID, UpdatesCollectorConsts.cUpdateStatus) }, false);
 
                     LogLine("new print job created: " + _currentJob.Name + " " + _currentJob.ID);
 
@@ -1286,7 +1286,7 @@ namespace QUARORIO.CP.AutoCaliWizard
             // before retrying.
             if ( _autoCaliProcess.Printer.PrintStatus == PrinterStatusEnum.Active && _autoCaliProcess.PrinterStatus != QueueStatus.PLOTTER)
             {
-                _cpSystem.SystemDB.DBCommon.SetOutputStatus(_autoCaliProcess.Printer.PrinterID, (int)PrinterStatus.ERROR, String.Empty);                
+                _cpSystem.SystemDB.DBCommon.SetOutputStatus(_autoCaliProcess.Printer.PrinterID, (int)PrintStatus.Error, String.Empty);                
             }
 
             if(_stateData.CalibrationProcessStatus == CaliProcessStatus.FailedPrelinPrinting)
@@ -1703,13 +1703,13 @@ namespace QUARORIO.CP.AutoCaliWizard
                 if (updateItem.ID == _currentJob.ID)
                 {
                     // was deleted?
-                    if ((updateItem.Action & (uint)UpdateAction.Removed) == (uint)UpdateAction.Removed)
+                    if ((updateItem.Action & UpdatesCollectorConsts.cDelete) == UpdatesCollectorConsts.cDelete)
                     {
                         SignalJobError(QUARORIO.Localized.Resources.Properties.Resources.AutoCaliWizardPrintError_JobDeleted);
                         return;
                     }
                     // was status updated?
-                    else if ((updateItem.Action & (uint)UpdateAction.Status) == (uint)UpdateAction.Status)
+                    else if ((updateItem.Action & UpdatesCollectorConsts.cUpdateStatus) == UpdatesCollectorConsts.cUpdateStatus)
                     {
                         UpdateJobStatus(updateItem);
                     }
@@ -1733,7 +1733,7 @@ namespace QUARORIO.CP.AutoCaliWizard
                     if (updateItem.ID == _autoCaliProcess.PrinterID)
                     {
                         // was status updated?
-                        if ((updateItem.Action & (uint)UpdateAction.Status) == (uint)UpdateAction.Status)
+                        if ((updateItem.Action & UpdatesCollectorConsts.cUpdateStatus) == UpdatesCollectorConsts.cUpdateStatus)
                         {
                             LogLine("UpdatesCollector_UpdatesPrinterEvent PrinterStatus: " + _autoCaliProcess.PrinterStatus);
 

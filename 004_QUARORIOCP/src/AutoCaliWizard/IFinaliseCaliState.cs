@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ValleTro.Controls.Table.Elements;
 
 namespace QUARORIO.CP.AutoCaliWizard
 {

@@ -240,7 +240,7 @@ namespace QUARORIO.CP.AutoCaliWizard
                 foreach (UpdateItem updateID in updateIDs)
                 {
                     if (updateID.ID == _printer.PrinterID &&
-                        (updateID.Action & (uint)UpdateAction.UpdateStatus) == (uint)UpdateAction.UpdateStatus &&
+                        (updateID.Action & UpdatesCollectorConsts.cUpdateStatus) == UpdatesCollectorConsts.cUpdateStatus &&
                         _stateData.DisplaySettings.PrinterStatus == QueueStatus.Error)
                     {
                         // we may get a false positive because the status update is sent by the PPK to jss before the error is written

@@ -131,7 +131,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 
         private void OnCalibrationUpdate(object sender, EventArgs e)
         {
-            bool? invokeRequired = this.InvokeRequiredShort();
+            bool? invokeRequired = QUARORIO.Tools.InvokeCheck.InvokeCheck.InvokeRequiredShort(this);
             
             // A null check result defers the refresh to HandleCreated, so an iteration change that
             // arrives early is still shown once the handle exists.
@@ -172,7 +172,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 
         private void OnProgressUpdate(object sender, EventArgs e)
         {
-            bool? invokeRequired = this.InvokeRequiredShort();
+            bool? invokeRequired = QUARORIO.Tools.InvokeCheck.InvokeCheck.InvokeRequiredShort(this);
 
             // Unlike iteration changes, a progress update arriving here is dropped rather than
             // deferred.

@@ -41,7 +41,7 @@ namespace QUARORIO.CP.AutoCaliWizard
         public static IQuarorioResult Create(ICPSystem system, PrinterCalisetBinding printerCS, MeasurementDeviceType printerInstanceMeasurementDeviceType,
                                          QUARORIO.CPTypes.Types.StandardProofControlFilter caliSWFilter, out IAutoCaliPrintStep autoCaliPrintStep)
         {
-            IPaperSizeSettings standardPaperSizeSettings;
+            PaperSizeSettings standardPaperSizeSettings;
             IQuarorioResult result;
             double chartWidth;
             IMeasureableChart chart;

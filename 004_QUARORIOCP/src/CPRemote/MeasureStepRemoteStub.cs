@@ -8,6 +8,7 @@ using QUARORIO.CPTypes.System;
 using QUARORIO.Interfaces.QuarorioResult;
 
 using CPRemoteTypes;
+using ValleTro.Controls.Table.Elements;
 
 using RemoteTools.RemoteEvents;
 using RemoteTools.RemoteProperties;

@@ -466,7 +466,7 @@ namespace QUARORIO.CP.CaliWizardTools
                 {
                     try
                     {
-                        IAutoCaliWizardManagerState wizardState = wizardForm.WizardManager;
+                        IAutoCaliWizardManagerState wizardState = (IAutoCaliWizardManagerState)wizardForm.WizardManager;
 
                         List<CaliIterationRowData> calibrationData = new List<CaliIterationRowData>(wizardState.CaliIterationData);
 
@@ -703,7 +703,7 @@ namespace QUARORIO.CP.CaliWizardTools
 
             if (wizardForm != null)
             {
-                IAutoCaliWizardManagerState wizardState = wizardForm.WizardManager;
+                IAutoCaliWizardManagerState wizardState = (IAutoCaliWizardManagerState)wizardForm.WizardManager;
 
                 List<CaliIterationRowData> calibrationData = new List<CaliIterationRowData>(wizardState.CaliIterationData);
                 if (calibrationData.Count > 0)
@@ -743,7 +743,7 @@ namespace QUARORIO.CP.CaliWizardTools
                 revulyticsInfo.AvgdE = GetAvgdEColor(e.SessionID);
                 _cpSystem.Revulytics.TrackEvent(EventGroup.Calibration, EventName.SuccessfullyCalibration, revulyticsInfo);
 
-                _onWizardChangedCalibration.Fire(this, e);
+                EventsHelper.Fire(_onWizardChangedCalibration, this, e);
 
                 if (_cpSystem.DefaultViewSettings.CloseAutoCaliWizardOnSuccess)
                 {

@@ -305,7 +305,7 @@ namespace QUARORIO.CP.Dialogs
                 {
                     using (DefineSpotColorDialog dlg = DefineSpotColorDialog.Create(true, new List<string>(), new List<string>()))
                     {
-                        ColorDefinition colorDef = new ColorDefinition(ChannelType.NotApplicable);
+                        ColorDefinition colorDef = new ColorDefinition(ChannelType.NotApplicable, -1024);
                         
                         // CMYK takes precedence when seeding the dialog; Lab is used only when no
                         // CMYK value is present.

@@ -152,7 +152,7 @@ namespace QUARORIO.CP.Dialogs
             QUARORIOPropertyNodeList nodes = new QUARORIOPropertyNodeList();
             foreach (QUARORIOPropertyNode node in _listOfNodes)
             {
-                nodes.InnerList.Add(node);
+                ((System.Collections.IList)nodes).Add(node);
             }
             _labelTemplateTree.SetData(nodes);
             ValidateAll();
@@ -621,7 +621,7 @@ namespace QUARORIO.CP.Dialogs
             QUARORIOPropertyNodeList nodes = new QUARORIOPropertyNodeList();
             foreach (QUARORIOPropertyNode node in _listOfNodes)
             {
-                nodes.InnerList.Add(node);
+                ((System.Collections.IList)nodes).Add(node);
             }
             _labelTemplateTree.SetData(nodes);
         }

@@ -96,7 +96,7 @@ namespace QUARORIO.CP.Dialogs
             _model = model;
             // Add and Duplicate show the caption for a new rule; other modes prefix the rule's
             // name.
-            this.Text = _model.Mode == SmartHotfolderRuleDialogMode.Add || _model.Mode == SmartHotfolderRuleDialogMode.Duplicate
+            this.Text = _model.Mode == SmartHotfolderRuleDialogMode.New || _model.Mode == SmartHotfolderRuleDialogMode.Duplicate
                 ? Resources.SmartHotfolder_EditDialog_CaptionNew
                 : _model.EditingRule.Name + " - " + Resources.SmartHotfolder_EditDialog_CaptionEdit;
 
@@ -531,7 +531,7 @@ namespace QUARORIO.CP.Dialogs
 
                 switch (_model.UsedRuleSetDetail.ImageRuleType)
                 {
-                    case SmartHotfolderRuleSearchMatchImage.StartsWith:
+                    case SmartHotfolderRuleSearchMatchImage.BeginsWith:
                         rtbImageName.Select(0, _model.ImageRuleValueWithoutWildchards.Length);
                         break;
                     case SmartHotfolderRuleSearchMatchImage.EndsWith:
@@ -540,10 +540,8 @@ namespace QUARORIO.CP.Dialogs
                         // for 2 characters.
                         rtbImageName.Select(rtbImageName.Text.Length - _model.ImageRuleValueWithoutWildchards.Length, _model.ImageRuleValueWithoutWildchards.Length);
                         break;
-                    case SmartHotfolderRuleSearchMatchImage.Include:
+                    case SmartHotfolderRuleSearchMatchImage.Contains:
                         rtbImageName.Select(rtbImageName.Text.IndexOf(_model.ImageRuleValueWithoutWildchards), _model.ImageRuleValueWithoutWildchards.Length);
-                        break;
-                    case SmartHotfolderRuleSearchMatchImage.Equals:
                         break;
                 }
 
@@ -562,7 +560,7 @@ namespace QUARORIO.CP.Dialogs
 
                 switch (_model.UsedRuleSetDetail.ProofRuleType)
                 {
-                    case SmartHotfolderRuleSearchMatchProof.StartsWith:
+                    case SmartHotfolderRuleSearchMatchProof.BeginsWith:
                         rtbProof.Select(0, _model.ProofRuleValueWithoutWildchards.Length);
                         break;
                     case SmartHotfolderRuleSearchMatchProof.EndsWith:
@@ -580,7 +578,7 @@ namespace QUARORIO.CP.Dialogs
                             rtbProof.Select(rtbProof.Text.Length - (_model.ProofRuleValueWithoutWildchards.Length + Path.GetExtension(_model.MatchResult).Length), _model.ProofRuleValueWithoutWildchards.Length);
                         }
                         break;
-                    case SmartHotfolderRuleSearchMatchProof.Include:
+                    case SmartHotfolderRuleSearchMatchProof.Contains:
                         rtbProof.Select(rtbProof.Text.IndexOf(_model.ProofRuleValueWithoutWildchards, StringComparison.InvariantCultureIgnoreCase), _model.ProofRuleValueWithoutWildchards.Length);
                         break;
                     case SmartHotfolderRuleSearchMatchProof.Equals:

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 
 using Selection = QUARORIO.Selection;
 using QUARORIO.CPTypes.System;
-using SharedPreview = ColorProof.SharedPreview;
-using PreviewViewer = ColorProof.PreviewViewer;
 using CPColor = QUARORIO.CPTypes.ProductInfo.ProductColors;
 using QUARORIO.Controls;
 using Localized = QUARORIO.Localized;
@@ -62,8 +60,8 @@ namespace QUARORIO.CP.GUIElements
                 // create the tab page
                 mInformationTabPageContents = new JobDetailsInfo(mCPSystem, cache);
                 // The information page is the shared preview target. This cast throws if the page
-                // does not implement ISharedPreviewUpdate.
-                mSharedPreviewAccess = (ISharedPreviewUpdate)mInformationTabPageContents;
+                // does not implement ISharedPreviewAccess.
+                mSharedPreviewAccess = (ISharedPreviewAccess)mInformationTabPageContents;
 
                 mInformationTabPage = new QuarorioTabPage(Localized.Resources.Properties.Resources.GUIElements_JobDetails_TabPageInformation_Title, mInformationTabPageContents);
                 mJobDetailsTabControl.AddNewTab(mInformationTabPage);

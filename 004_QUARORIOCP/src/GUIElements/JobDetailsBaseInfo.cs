@@ -358,7 +358,7 @@ namespace QUARORIO.CP.GUIElements
 
                         // The area comes back in square metres and is converted to the system's
                         // default area unit for display.
-                        double areaConsumedInDefaultAreaUnit = areaConsumed.Convert(AreaUnit.Sqm,
+                        double areaConsumedInDefaultAreaUnit = UnitConverter.Convert(areaConsumed, AreaUnit.Sqm,
                                                                 mCPSystem.SystemDefaults.DefaultAreaUnit);
 
                         // Any default unit other than square metres is shown with the square-feet

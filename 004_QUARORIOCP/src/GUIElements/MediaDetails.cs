@@ -8,6 +8,7 @@ using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.Types;
 using CPTools.ProductInfo.Boundaries;
+using ProductColors = QUARORIO.CPTypes.ProductInfo.ProductColors;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Controls;
 using Localized = QUARORIO.Localized;

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Selection = QUARORIO.Selection;
 using QUARORIO.CPTypes.System;
 using CPTools.ProductInfo.Boundaries;
+using ProductColors = QUARORIO.CPTypes.ProductInfo.ProductColors;
 using QUARORIO.Tools.Attributes;
 
 namespace QUARORIO.CP.GUIElements

@@ -478,7 +478,7 @@ namespace QUARORIO.CP.GUIElements
 		{
 			// A null status means the control has no handle yet. The refresh is then deferred to
 			// OnHandleCreated.
-			bool? invokeStatus = this.InvokeRequiredShort();
+			bool? invokeStatus = InvokeCheck.InvokeRequiredShort(this);
 			if (invokeStatus == null)
 				this.HandleCreated += new EventHandler(OnHandleCreated);
 			if (invokeStatus == true)
@@ -579,7 +579,7 @@ namespace QUARORIO.CP.GUIElements
 				pd.ShowDialog(this);
 			}
 
-			this.RefreshParent();
+			QUARORIO.Tools.RefreshHelper.RefreshParent(this);
 
 			// The lock is released only if it was taken, and only after the dialog has closed.
 			if (printerLocked)
@@ -651,7 +651,7 @@ namespace QUARORIO.CP.GUIElements
 			pcd.Init(controller);
 			pcd.ShowDialog(this);
 
-			this.RefreshParent();
+			QUARORIO.Tools.RefreshHelper.RefreshParent(this);
 
 			// The default calibration is created only for a confirmed change made under the lock,
 			// and the lock is always released in this branch.
@@ -1326,7 +1326,7 @@ namespace QUARORIO.CP.GUIElements
 		{
 			// This works like RefreshCalibrationListOnGUI. Events arriving before the handle
 			// exists are replayed as a full refresh once the handle is created.
-			bool? invokeStatus = this.InvokeRequiredShort();
+			bool? invokeStatus = InvokeCheck.InvokeRequiredShort(this);
 			if (invokeStatus == null)
 			{
 				this.HandleCreated += new EventHandler(OnHandleCreated);

@@ -141,7 +141,7 @@ namespace QUARORIO.CP.GUIElements
         {
             QUARORIO.CPTypes.Types.eColorConversionPolicy policy = default(QUARORIO.CPTypes.Types.eColorConversionPolicy);
             string policyName = string.Empty;
-            QUARORIO.CPTypes.Types.ICCRenderingIntent ricc = QUARORIO.CPTypes.Types.ICCRenderingIntent.Perceptual;
+            QUARORIO.CPTypes.Types.ICCRenderingIntent ricc = QUARORIO.CPTypes.Types.ICCRenderingIntent.icPerceptual;
 
             // The out values start as defaults only to satisfy the compiler; on failure they are
             // discarded and null is returned instead of a half-filled policy.

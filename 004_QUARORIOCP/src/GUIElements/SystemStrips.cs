@@ -161,15 +161,14 @@ namespace QUARORIO.CP.GUIElements
             if (selStripID != Guid.Empty)
             {
                 items.Add(new SelectionItem(selStripID, SelectableType.Strip));
-                // A real selection is published with ignoreSelf set, so this control is not
-                // notified of its own change and does not re-enter this method.
-                _PublishStrip.SetSelection(items, ignoreSelf: true, throwEvent: true);
+                // A real selection replaces the previous one.
+                _PublishStrip.SetSelection(items, isSelected: true, deselectPrevious: true);
             }
             else
             {
-                // An empty selection is published with ignoreSelf cleared, so listeners, this
-                // control included, also learn that nothing is selected.
-                _PublishStrip.SetSelection(items, ignoreSelf: false, throwEvent: true);
+                // An empty selection is published as a deselection, so listeners also learn
+                // that nothing is selected.
+                _PublishStrip.DeselectAll();
             }
         }
 

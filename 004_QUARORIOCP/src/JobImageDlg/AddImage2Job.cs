@@ -393,7 +393,7 @@ namespace QUARORIO.CP.JobImageDlg
                                
                                    // The change is reported for the whole frame with the
                                    // ScreenInfo reason, so the frame gets rebuilt.
-                                   var arg = new ProxyArgs(frame, UpdateGroup.Frame, (int)UpdateReason.ScreenInfo);
+                                   var arg = new ProxyArgs(frame, UpdateGroup.Frame, (int)UpdateUseCase.ScreenInfo);
                                    _jidController.Bundler.ParameterChange(this, arg);
                                    break;
                                 }

@@ -17,7 +17,7 @@ namespace QUARORIO.CP.JobImageDlg
     {        
       #region Factory Method
 
-        public static TabInitHelper<T> Create(System.Windows.Forms.Control ctrl, IList<Licenses> lics, IAdditionalTabChecking<T> checker)
+        public static TabInitHelper<T> Create(System.Windows.Forms.Control ctrl, IList<Licenses> lics = null, IAdditionalTabChecking<T> checker = null)
         {
             return new TabInitHelper<T>(ctrl, lics, checker);
         }

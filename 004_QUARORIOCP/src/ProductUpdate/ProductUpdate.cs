@@ -294,7 +294,7 @@ namespace QUARORIO.CP.ProductUpdate
 			var info = new AutoPatchTrackInfo
 			{
 				CurrentProductVersion = _versionReader.ProductVersion.ToString(),
-				NotifierCause = autoTriggered ? NotifierCause.AutomaticCheck : NotifierCause.ManualCheck,
+				NotifierCause = autoTriggered ? NotifierCause.AUTOMATIC_UPDATE_SEARCH : NotifierCause.MANUAL_UPDATE_SEARCH,
 				TargetProductVersion = pui
 			};
 

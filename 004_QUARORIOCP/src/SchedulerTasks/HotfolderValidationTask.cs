@@ -68,7 +68,7 @@ namespace QUARORIO.CP.SchedulerTasks
             }
             catch (Exception ex)
             {
-                Trace(ex);
+                Trace(ex, "Execute");
                 return QuarorioResultFactory.GetErrorFromException(ex);
             }
         }

@@ -171,7 +171,7 @@ namespace QUARORIO.CP.SchedulerTasks
 
             // A low network quality only warns the user, and calibration goes on anyway. The modal
             // box blocks this scheduler thread until it is closed.
-            if (prn.NetworkQualityState != NetworkQuality.Good && GeneralSettings.SystemDefaults.ShowWarningsAboutNetworkQualityToUser)
+            if (prn.NetworkQualityState != NetworkQuality.Good && _system.SystemDefaults.ShowWarningsAboutNetworkQualityToUser)
             {
                 MessageBox.Show(QUARORIO.Localized.Resources.Properties.Resources.StartCalibrationeWhenPrinterNetworkIslowQuality, _system.ProductInfo.ProductCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }

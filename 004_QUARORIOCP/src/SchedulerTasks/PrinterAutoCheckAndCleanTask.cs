@@ -129,7 +129,7 @@ namespace QUARORIO.CP.SchedulerTasks
             }
             // The warning box is modal, so this call waits until the user closes it.
             if (prn.NetworkQualityState != NetworkQuality.Good &&
-                GeneralSettings.SystemDefaults.ShowWarningsAboutNetworkQualityToUser)
+                QUARORIO.CP.AppForm.Controling.GeneralSettings.SystemDefaults.ShowWarningsAboutNetworkQualityToUser)
             {
                 MessageBox.Show(ResourceStrings.StartCalibrationeWhenPrinterNetworkIslowQuality,
                     _productInfo.ProductCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

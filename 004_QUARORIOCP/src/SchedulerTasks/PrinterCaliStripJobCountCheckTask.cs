@@ -76,7 +76,7 @@ namespace QUARORIO.CP.SchedulerTasks
                             // With a threshold of 0 or 1, the check fires on every job.
                             if (_jobCountsPerPrinter[pId] >= temp.NumberOfJobsBeforeNextCaliCheck)
                             {
-                                Controller.GetCaliVerificationContoller().VerifyCalibration(temp);
+                                QUARORIO.CP.AppForm.Controller.GetCaliVerificationContoller().VerifyCalibration(temp);
 
                                 // Reset to -1, not 0, so the next check needs one extra job. With
                                 // a threshold of 5, the first check comes after 5 jobs and later

@@ -104,7 +104,7 @@ namespace QUARORIO.CP.SchedulerTasks
 
                                                 _cpSystem.SystemDB.DBCommon.WriteApplicationEvent(Resources.ApplicationEvent_CaliCheck, Resources.ApplicationEvent_CaliCheckStarted);
 
-                                                Controller.GetCaliVerificationContoller().VerifyCalibration(pc.ID);
+                                                QUARORIO.CP.AppForm.Controller.GetCaliVerificationContoller().VerifyCalibration(pc.ID);
 
                                                 // Updated after each check, so the last execution
                                                 // time is the time of the final check started in
@@ -163,7 +163,7 @@ namespace QUARORIO.CP.SchedulerTasks
 
                                                     _cpSystem.SystemDB.DBCommon.WriteApplicationEvent(Resources.ApplicationEvent_CaliCheck, Resources.ApplicationEvent_CaliCheckStarted);
 
-                                                    Controller.GetCaliVerificationContoller().VerifyCalibration(pc.ID);
+                                                    QUARORIO.CP.AppForm.Controller.GetCaliVerificationContoller().VerifyCalibration(pc.ID);
 
                                                     escpx500Maintenance.CaliVerificationLastExecutionTime = DateTime.Now;
 

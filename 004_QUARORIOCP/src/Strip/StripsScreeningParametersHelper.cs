@@ -55,10 +55,10 @@ namespace QUARORIO.CP.Strip
       // Stays Unknown at 60 lpi when the header carries no raster parameters.
       StripScreenInfo refInfo = new StripScreenInfo
       {
-        ModeOfLastSearch = Types.SearchMode.Initial,
+        ModeOfLastSearch = global::QUARORIO.BasicTypes.Types.SearchMode.Initial,
         FreqUnit = systemDefaults.DefaultScreenUnit,
         ScreenAngle = 0.0,
-        ScreenFreq = UnitConverter.Convert(60.0, Types.ScreenSizeUnit.Lpi, systemDefaults.DefaultScreenUnit),
+        ScreenFreq = UnitConverter.Convert(60.0, global::QUARORIO.BasicTypes.Types.ScreenSizeUnit.Lpi, systemDefaults.DefaultScreenUnit),
         ScreenType = ScreenState.Unknown
       };
       if (info.OutParams.HasRasterParams)
@@ -75,7 +75,7 @@ namespace QUARORIO.CP.Strip
         {
           refInfo.ScreenType = ScreenState.Continuous;
           refInfo.ScreenAngle = 0.0;
-          refInfo.ScreenFreq = UnitConverter.Convert(60.0, Types.ScreenSizeUnit.Lpi, systemDefaults.DefaultScreenUnit);
+          refInfo.ScreenFreq = UnitConverter.Convert(60.0, global::QUARORIO.BasicTypes.Types.ScreenSizeUnit.Lpi, systemDefaults.DefaultScreenUnit);
         }
       }
       return refInfo;
@@ -98,10 +98,10 @@ namespace QUARORIO.CP.Strip
     {
       StripScreenInfo refInfo = new StripScreenInfo
       {
-        ModeOfLastSearch = Types.SearchMode.Initial,
+        ModeOfLastSearch = global::QUARORIO.BasicTypes.Types.SearchMode.Initial,
         FreqUnit = systemDefaults.DefaultScreenUnit,
         ScreenAngle = 0.0,
-        ScreenFreq = UnitConverter.Convert(60.0, Types.ScreenSizeUnit.Lpi, systemDefaults.DefaultScreenUnit),
+        ScreenFreq = UnitConverter.Convert(60.0, global::QUARORIO.BasicTypes.Types.ScreenSizeUnit.Lpi, systemDefaults.DefaultScreenUnit),
         ScreenType = ScreenState.Unknown
       };
 
@@ -122,7 +122,7 @@ namespace QUARORIO.CP.Strip
         {
           refInfo.ScreenType = ScreenState.Continuous;
           refInfo.ScreenAngle = 0.0;
-          refInfo.ScreenFreq = UnitConverter.Convert(60.0, Types.ScreenSizeUnit.Lpi, systemDefaults.DefaultScreenUnit);
+          refInfo.ScreenFreq = UnitConverter.Convert(60.0, global::QUARORIO.BasicTypes.Types.ScreenSizeUnit.Lpi, systemDefaults.DefaultScreenUnit);
         }
       }
 

@@ -258,7 +258,7 @@ namespace QUARORIO.CP.ToolBox
                     IPortal updaterPortal = global::CPTools.Updates.Portal.Instance;
                     ProductContext prodContext = new ProductContext();
                     prodContext.Name = _downloadProduct;
-                    prodContext.Version = new VersionReader().ProductVersion;
+                    prodContext.Version = new global::BasicTools.Version.VersionReader().ProductVersion;
 
                     WellKnownInitializationError initResult =
                         updaterPortal.Initialize(prodContext, _fileLoadServiceEnv, _systemRoot);

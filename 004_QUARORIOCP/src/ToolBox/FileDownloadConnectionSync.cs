@@ -168,7 +168,7 @@ namespace QUARORIO.CP.ToolBox
                     IPortal updaterPortal = global::CPTools.Updates.Portal.Instance;
                     ProductContext prodContext = new ProductContext();
                     prodContext.Name = DownloadProduct;
-                    prodContext.Version = new VersionReader().ProductVersion;
+                    prodContext.Version = new global::BasicTools.Version.VersionReader().ProductVersion;
 
                     // The server is contacted even when no path is queued. The empty case is only
                     // reported after initialization.

@@ -143,7 +143,7 @@ namespace QUARORIO.CP.Workflow
         {
             // Null means the form handle does not exist yet, so neither Invoke nor a control
             // update can run.
-            bool? invokeResult = this.InvokeRequiredShort();
+            bool? invokeResult = QUARORIO.Tools.InvokeCheck.InvokeCheck.InvokeRequiredShort(this);
 
             if (invokeResult == null)
             {

@@ -224,7 +224,7 @@ namespace QUARORIO.CP.Workflow
         /// </summary>
         private void RefreshControls(object sender, EventArgs e)
         {
-            bool? bRes = this.InvokeRequiredShort();
+            bool? bRes = QUARORIO.Tools.InvokeCheck.InvokeCheck.InvokeRequiredShort(this);
 
             if (!bRes.HasValue)
             {

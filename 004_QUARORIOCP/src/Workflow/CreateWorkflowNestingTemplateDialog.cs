@@ -298,7 +298,7 @@ namespace QUARORIO.CP.Workflow
 		{
 			if (!this.Disposing)
 			{
-				if (true == this.InvokeRequiredShort())
+				if (true == QUARORIO.Tools.InvokeCheck.InvokeCheck.InvokeRequiredShort(this))
 				{
 					this.BeginInvoke(
 						new InitializationEndDelegate(InitializationEndInvoked));

@@ -141,10 +141,10 @@ namespace QUARORIO.CP.Workflow
             InitializeProduct();
             QATools.Namer.ApplyTo(this);
 
-            MenuController.RegisterForUpdateUI(EDIT, new UpdateUIDelegate(UpdateEdit));
-            MenuController.RegisterForUpdateUI(ACTIVATE_DEACTIVATE, new UpdateUIDelegate(UpdateActivateDeactivate));
-            MenuController.RegisterForUpdateUI(HOLD, new UpdateUIDelegate(UpdateHold));
-            MenuController.RegisterForUpdateUI(CONTINUE, new UpdateUIDelegate(UpdateContinue));
+            AppForm.Controller.MenuController.RegisterForUpdateUI(EDIT, new UpdateUIDelegate(UpdateEdit));
+            AppForm.Controller.MenuController.RegisterForUpdateUI(ACTIVATE_DEACTIVATE, new UpdateUIDelegate(UpdateActivateDeactivate));
+            AppForm.Controller.MenuController.RegisterForUpdateUI(HOLD, new UpdateUIDelegate(UpdateHold));
+            AppForm.Controller.MenuController.RegisterForUpdateUI(CONTINUE, new UpdateUIDelegate(UpdateContinue));
         }
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace QUARORIO.CP.Workflow
                 AddPage(Resources.Hotfolder_WFOrder_TabTitle, Resources.WFOrder, _wfOCtrl,
                     new Bitmap(Properties.Resources.tab_main_workflows), null, null, ref rv);
             }
-            AddPage(Resources.Hotfolder_Cleanup_TabTitle, Resources.Hotfolder_Dialog_Cleanup_ButtonText, new BackupCleanupHFControl(),
+            AddPage(Resources.Hotfolder_Cleanup_TabTitle, Resources.Hotfolder_Dialog_Cleanup_ButtonText, new CleanupBackupWFControl(),
                 new Bitmap(Properties.Resources.tab_main_CleanUp), null, null, ref rv);
 
             return rv;
@@ -438,22 +438,22 @@ namespace QUARORIO.CP.Workflow
         private void editToolStripButton_Click(object sender, EventArgs e)
         {
             // The command key is passed as both the command and its argument.
-            MenuController.ExecuteCommand(EDIT, EDIT);
+            AppForm.Controller.MenuController.ExecuteCommand(EDIT, EDIT);
         }
 
         private void activateDeactivateToolStripButton_Click(object sender, EventArgs e)
         {
-            MenuController.ExecuteCommand(ACTIVATE_DEACTIVATE, ACTIVATE_DEACTIVATE);
+            AppForm.Controller.MenuController.ExecuteCommand(ACTIVATE_DEACTIVATE, ACTIVATE_DEACTIVATE);
         }
 
         private void holdToolStripButton_Click(object sender, EventArgs e)
         {
-            MenuController.ExecuteCommand(HOLD, HOLD);
+            AppForm.Controller.MenuController.ExecuteCommand(HOLD, HOLD);
         }
 
         private void continueToolStripButton_Click(object sender, EventArgs e)
         {
-            MenuController.ExecuteCommand(CONTINUE, CONTINUE);
+            AppForm.Controller.MenuController.ExecuteCommand(CONTINUE, CONTINUE);
         }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)

@@ -164,7 +164,7 @@ namespace QUARORIO.CP.Workflow
         /// <param name="e">The <see cref="EventArgs" /> instance containing the event data.</param>
         private void RefreshControls(object sender, EventArgs e)
         {
-            bool? invokeFlag = this.InvokeRequiredShort();
+            bool? invokeFlag = QUARORIO.Tools.InvokeCheck.InvokeCheck.InvokeRequiredShort(this);
 
             // A null result means the window handle does not exist yet. The refresh is postponed
             // until HandleCreated fires, and that handler removes itself after it runs.
@@ -273,7 +273,7 @@ namespace QUARORIO.CP.Workflow
             for (int i = 0; i < 4; i++)
             {
                 ScreenSetListViewItem screenListItem = new ScreenSetListViewItem();
-                screenListItem.AngleEditModeStyle = ScreenSetParameterAngleSubItem.AngleEditMode.ComboEditMode;
+                screenListItem.AngleEditModeStyle = ScreenSetParameterAngleSubItem.AngleEditMode.Combo;
                 screenListItem.Id = Guid.NewGuid();
                 mScreenSetListView.AddScreenParameterItem(screenListItem);
             }

@@ -194,7 +194,7 @@ namespace QUARORIO.CP.Workflow
         {
             // There are three outcomes. True marshals the call to the UI thread, false refreshes
             // now, and null defers the refresh until the handle is created.
-            bool? invokeRequired = this.InvokeRequiredShort();
+            bool? invokeRequired = QUARORIO.Tools.InvokeCheck.InvokeCheck.InvokeRequiredShort(this);
             if (invokeRequired == true)
             {
                 // BeginInvoke queues the call and returns at once, so the refresh has not happened

@@ -438,7 +438,7 @@ namespace QUARORIO.CP.Workflow
         {
             try
             {
-                TreeParseDlg dlg = new TreeParseDlg();
+                QUARORIO.CP.GUIElements.TreeParseDlg dlg = new QUARORIO.CP.GUIElements.TreeParseDlg();
 
                 dlg.Show();
                 if (_dialogController.SelectionProvider.DataRoot is IWorkflow)

@@ -156,11 +156,11 @@ namespace QUARORIO.CP.Workflow
 
             LoadFileFormatFilters();
 
-            MenuController.RegisterForExecuteCommand(ACTIVATE_DEACTIVATE, _buttonActive_Click);
+            AppForm.Controller.MenuController.RegisterForExecuteCommand(ACTIVATE_DEACTIVATE, _buttonActive_Click);
 
-            MenuController.RegisterForExecuteCommand(HOLD, _buttonHold_Click);
+            AppForm.Controller.MenuController.RegisterForExecuteCommand(HOLD, _buttonHold_Click);
 
-            MenuController.RegisterForExecuteCommand(CONTINUE, _buttonStart_Click);
+            AppForm.Controller.MenuController.RegisterForExecuteCommand(CONTINUE, _buttonStart_Click);
         }
 
         /// <summary>
@@ -211,9 +211,9 @@ namespace QUARORIO.CP.Workflow
         {
             _dialogController.GUIUpdater.LogOut(this);
 
-            MenuController.UpdateUI(ACTIVATE_DEACTIVATE, new UpdateUIStruct(false, false, false, string.Empty));
-            MenuController.UpdateUI(HOLD, new UpdateUIStruct(false, false, false, string.Empty));
-            MenuController.UpdateUI(CONTINUE, new UpdateUIStruct(false, false, false, string.Empty));
+            AppForm.Controller.MenuController.UpdateUI(ACTIVATE_DEACTIVATE, new UpdateUIStruct(false, false, false, string.Empty));
+            AppForm.Controller.MenuController.UpdateUI(HOLD, new UpdateUIStruct(false, false, false, string.Empty));
+            AppForm.Controller.MenuController.UpdateUI(CONTINUE, new UpdateUIStruct(false, false, false, string.Empty));
         }
 
         #endregion
@@ -495,9 +495,9 @@ namespace QUARORIO.CP.Workflow
 
             // The leading true, which DeActivate passes as false, is assumed to mark the command
             // as belonging to the active panel.
-            MenuController.UpdateUI(ACTIVATE_DEACTIVATE, new UpdateUIStruct(true, adminMode, activeFlag, string.Empty));
-            MenuController.UpdateUI(HOLD, new UpdateUIStruct(true, holdACtive, holdFlag, string.Empty));
-            MenuController.UpdateUI(CONTINUE, new UpdateUIStruct(true, startActive, startFLag, string.Empty));
+            AppForm.Controller.MenuController.UpdateUI(ACTIVATE_DEACTIVATE, new UpdateUIStruct(true, adminMode, activeFlag, string.Empty));
+            AppForm.Controller.MenuController.UpdateUI(HOLD, new UpdateUIStruct(true, holdACtive, holdFlag, string.Empty));
+            AppForm.Controller.MenuController.UpdateUI(CONTINUE, new UpdateUIStruct(true, startActive, startFLag, string.Empty));
 
             // The reorder buttons need both a selection and admin mode.
             if (_selectedItem == null)
@@ -517,7 +517,7 @@ namespace QUARORIO.CP.Workflow
         {
             // Three cases: true means we are on another thread, so marshal onto the UI thread.
             // Null means there is no handle yet, so wait for HandleCreated. Otherwise refresh now.
-            bool? isInvoke = this.InvokeRequiredShort();
+            bool? isInvoke = QUARORIO.Tools.InvokeCheck.InvokeCheck.InvokeRequiredShort(this);
             if (isInvoke == true)
             {
                 base.BeginInvoke(new EventHandler(RefreshControls), sender, e);

@@ -827,7 +827,7 @@ namespace QUARORIO.CP
             // constructor is only evaluated later, when DefaultViewSettings is already set.
             HFTools.InitializeDatabaseInHFTools(new DbForHfToolsComFacade());
 
-            _interop = new Interop();
+            _interop = new CPInterop.Interop();
             _jobManager = Caching.Managers.JobManager.CreateJobManager(this, _noncachingDbInfo);
             _jobReassignPrinterManager = Caching.Managers.JobReassignPrinterManager.CreateJobReassignPrinterManager(this);
             _autoJobReassignPrinterManager = Caching.Managers.AutoJobReassignPrinterManager.CreateAutoJobReassignPrinterManager(this);

@@ -485,7 +485,7 @@ namespace QUARORIO.Controls
         /// Components missing from the list stay at 0. If a channel type appears twice, the later
         /// value wins.
         /// </summary>
-        private BraraNexCMYK GetColor(IList<ColorDefinition.ColorVal> iList)
+        private BraraNexCMYK GetColor(IList<CPTypes.ColorDefinition.ColorVal> iList)
         {
             double c = 0.0;
             double m = 0.0;
@@ -494,7 +494,7 @@ namespace QUARORIO.Controls
 
             if (iList != null)
             {
-                foreach (ColorDefinition.ColorVal cv in iList)
+                foreach (CPTypes.ColorDefinition.ColorVal cv in iList)
                 {
                     switch (cv.ChType)
                     {

@@ -285,7 +285,7 @@ namespace QUARORIO.Controls
                     Logging.LogException(ex);
                 }
 
-                IQuarorioResult result = _dialogControler.CPSystem.SystemPools.StdPool.GetFirstActiveStandardDetailFromStandard(std, job.ColorProcess.CaliContainerID, ref stdDetail);
+                IQuarorioResult result = _dialogControler.CPSystem.SystemPools.StdPool.GetFirstActiveStandardDetailFromStandard(std, job.ColorProcess.CaliContainerID, out stdDetail);
             }
 
             _dialogControler.CPSystem.Revulytics.TrackEvent(EventGroup.CaliSets, EventName.CaliSets_UsedColorStandard, stdTrack);
@@ -809,7 +809,7 @@ namespace QUARORIO.Controls
                 if (prop != null && _dialogControler != null)
                 {
                     ValidatorBaseAttribute validator = ValidatorBaseAttribute.Create(prop, _dialogControler.CPSystem);
-                    fileBoxStandard.ExtraValidator = validator as IValidateObject;
+                    fileBoxStandard.ExtraValidator = validator as QUARORIO.BasicTypes.Interfaces.IValidateObject;
                 }
             }
         }
@@ -1394,7 +1394,8 @@ namespace QUARORIO.Controls
             {
                 img.LastChannelOrderCreationMethod = ChannelOrder.Method.Default;
             }
-            _dialogControler.CPSystem.OpenColorService.StartProfileCreatorsForImage(_dialogControler.SelectionProvider.DataRoot as IJob, img, img.LastChannelOrderCreationMethod, false);
+            _dialogControler.CPSystem.OpenColorService.StartProfileCreatorsForImage(_dialogControler.SelectionProvider.DataRoot as IJob, img, img.LastChannelOrderCreationMethod, false,
+                QUARORIO.Caching.Factories.VisitorFactory.CreateChannelMappingProvider(_dialogControler.CPSystem.SystemDB.DBCommon, null, img.SourceImageDescription.ProcessDefinition));
         }
 
         #endregion GUIUpdates

@@ -334,12 +334,12 @@ namespace QUARORIO.Controls
                                 if (std.GetFirstDetail().ProofStyle == 0)
                                 {
                                     _hasGlyph = true;
-                                    item.Image = CPTools.Controls.Properties.Resources.MultiMxdImage_12x12.ConvertToGrayscale() as Bitmap;
+                                    item.Image = Helper.ConvertToGrayscale(CPTools.Controls.Properties.Resources.MultiMxdImage_12x12) as Bitmap;
                                 }
                                 else
                                 {
                                     _hasGlyph = true;
-                                    item.Image = CPTools.Controls.Properties.Resources.MultiMxnImage_12x12.ConvertToGrayscale() as Bitmap;
+                                    item.Image = Helper.ConvertToGrayscale(CPTools.Controls.Properties.Resources.MultiMxnImage_12x12) as Bitmap;
                                 }
                             }
 

@@ -302,7 +302,7 @@ namespace QUARORIO.Controls
         /// </summary>
         private void OnUpdatePrinter(UpdateItem[] updateIDs, bool fullRefresh)
         {
-            bool? invokeRequired = this.InvokeRequiredShort();
+            bool? invokeRequired = InvokeCheck.InvokeRequiredShort(this);
             if (invokeRequired == true)
             {
                 this.BeginInvoke(new UpdatesDelegate(OnUpdatePrinter), new object[] { updateIDs, fullRefresh });

@@ -218,7 +218,7 @@ namespace QUARORIO.Controls
 
         private void RefreshControls(object sender, EventArgs e)
         {
-            if (this.InvokeRequiredShort() == true)
+            if (InvokeCheck.InvokeRequiredShort(this) == true)
             {
                 // A call from another thread is posted to the UI thread; _sendChange is then back
                 // to true by the time the refresh runs there.

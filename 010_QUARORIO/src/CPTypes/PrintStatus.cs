@@ -337,8 +337,5 @@ namespace QUARORIO.CPTypes
     RENDERING_COMPLETE,
     NESTING_ERROR,
     WAITING_FOR_ASYNC_STEPS,
-    ERROR = Error,
-    Hold = Held,
-    OnHold = Held,
   }
 }

@@ -461,13 +461,294 @@ namespace QUARORIO.Db
 
         #endregion
 
+        #region Data source, types, measurement devices and media
+
+        public string DataSource
+        {
+            get { return Factory.DataSource; }
+        }
+
+        public bool GetAllTypes(ref string typesXML)
+        {
+            return RunRead(ref typesXML, selector => { string xml; return DbFileTypes.GetAllTypes(selector, out xml) ? xml : null; });
+        }
+
+        /// <summary>
+        /// All measurement devices as &lt;MeasurementDevices&gt; with one &lt;MeasurementDevice&gt;
+        /// (ID, Name, Type, IsInternal, SoftwareFilter) per row.
+        /// </summary>
+        public bool GetMeasurementDevices(ref string measDevXML)
+        {
+            return RunRead(ref measDevXML, selector =>
+            {
+                var table = new QUARORIOTable("MeasurementDevice");
+                table.AddStringColumn("ID");
+                table.AddStringColumn("Name");
+                table.AddStringColumn("Type");
+                table.AddNumericColumn("IsInternal");
+                table.AddNumericColumn("SoftwareFilter");
+                var ds = selector.Select(table);
+                if (ds == null || ds.Tables.Count == 0)
+                    return null;
+                var f2M = selector.Adaption.FieldCast.Item1;
+                var doc = new XmlDocument();
+                XmlElement root = doc.CreateElement("MeasurementDevices");
+                doc.AppendChild(root);
+                foreach (System.Data.DataRow row in ds.Tables[0].Rows)
+                {
+                    XmlElement device = doc.CreateElement("MeasurementDevice");
+                    AppendText(device, "ID", f2M.Cast<Guid>(row["ID"]).ToString());
+                    AppendText(device, "Name", f2M.Cast<string>(row["Name"]) ?? string.Empty);
+                    AppendText(device, "Type", f2M.Cast<string>(row["Type"]) ?? string.Empty);
+                    AppendText(device, "IsInternal", XmlConvert.ToString(!row.IsNull("IsInternal") && f2M.Cast<bool>(row["IsInternal"])));
+                    AppendText(device, "SoftwareFilter", XmlConvert.ToString(!row.IsNull("SoftwareFilter") && f2M.Cast<bool>(row["SoftwareFilter"])));
+                    root.AppendChild(device);
+                }
+                return doc.OuterXml;
+            });
+        }
+
+        private static void AppendText(XmlElement parent, string name, string text)
+        {
+            XmlElement child = parent.OwnerDocument.CreateElement(name);
+            child.InnerText = text;
+            parent.AppendChild(child);
+        }
+
+        /// <summary>
+        /// The paper types (PaperTypeID) the colour process of the jobs refers to, each once.
+        /// </summary>
+        public List<Guid> GetMediaUsedInJobs()
+        {
+            return GetPaperTypesInXmlColumn("Job", "ColorProcessXml");
+        }
+
+        /// <summary>
+        /// The paper types the printer settings of the workflows refer to, each once.
+        /// </summary>
+        public List<Guid> GetMediaUsedInWorkflows()
+        {
+            return GetPaperTypesInXmlColumn("Workflow", "WorkflowXml");
+        }
+
+        private List<Guid> GetPaperTypesInXmlColumn(string tableName, string xmlColumn)
+        {
+            return TransactionRepeater.Run<List<Guid>>(new List<Guid>(), () =>
+            {
+                var media = new List<Guid>();
+                var table = new QUARORIOTable(tableName);
+                table.AddStringColumn(xmlColumn);
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                {
+                    var ds = selector.Select(table);
+                    if (ds == null || ds.Tables.Count == 0)
+                        return media;
+                    var f2M = selector.Adaption.FieldCast.Item1;
+                    foreach (System.Data.DataRow row in ds.Tables[0].Rows)
+                    {
+                        string xml = f2M.Cast<string>(row[xmlColumn]);
+                        if (string.IsNullOrEmpty(xml))
+                            continue;
+                        var doc = new XmlDocument();
+                        try
+                        {
+                            doc.LoadXml(xml);
+                        }
+                        catch (XmlException)
+                        {
+                            continue;
+                        }
+                        foreach (XmlNode node in doc.SelectNodes("//PaperTypeID"))
+                        {
+                            Guid paperType;
+                            if (Guid.TryParse(node.InnerText, out paperType) && paperType != Guid.Empty && !media.Contains(paperType))
+                                media.Add(paperType);
+                        }
+                    }
+                }
+                return media;
+            });
+        }
+
+        #endregion
+
+        #region Standards
+
+        /// <summary>
+        /// The ID of the first standard with this name; false when there is none.
+        /// </summary>
+        public bool GetStandardIdByName(string standardName, ref Guid stdId)
+        {
+            Guid found = TransactionRepeater.Run<Guid>(Guid.Empty, () =>
+            {
+                var table = new QUARORIOTable("Standard");
+                table.AddStringColumn("ID");
+                table.AddStringCondition("Name", standardName);
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                {
+                    var ds = selector.Select(table);
+                    if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
+                        return Guid.Empty;
+                    return selector.Adaption.FieldCast.Item1.Cast<Guid>(ds.Tables[0].Rows[0]["ID"]);
+                }
+            });
+            if (found == Guid.Empty)
+                return false;
+            stdId = found;
+            return true;
+        }
+
+        /// <summary>
+        /// ID and name of every standard that is not a temporary step.
+        /// </summary>
+        public Dictionary<Guid, string> GetStandardNamesForJobCreation()
+        {
+            return TransactionRepeater.Run<Dictionary<Guid, string>>(new Dictionary<Guid, string>(), () =>
+            {
+                var names = new Dictionary<Guid, string>();
+                var table = new QUARORIOTable("Standard");
+                table.AddStringColumn("ID");
+                table.AddStringColumn("Name");
+                table.AddNumericColumn("TempStep");
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                {
+                    var ds = selector.Select(table);
+                    if (ds == null || ds.Tables.Count == 0)
+                        return names;
+                    var f2M = selector.Adaption.FieldCast.Item1;
+                    foreach (System.Data.DataRow row in ds.Tables[0].Rows)
+                    {
+                        if (!row.IsNull("TempStep") && f2M.Cast<bool>(row["TempStep"]))
+                            continue;
+                        names[f2M.Cast<Guid>(row["ID"])] = f2M.Cast<string>(row["Name"]) ?? string.Empty;
+                    }
+                }
+                return names;
+            });
+        }
+
+        /// <summary>
+        /// True when a proof control standard file (path relative, as stored) belongs to a standard
+        /// detail that QUARORIO itself created.
+        /// </summary>
+        public bool IsProofStandardXMLFromQUARORIOStandard(string xmlPath)
+        {
+            return TransactionRepeater.Run<bool>(false, () =>
+            {
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                {
+                    var ds = selector.Select(ExtraDAL.GetQUARORIOStandardWithXMLPath(selector.Adaption, xmlPath));
+                    if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
+                        return false;
+                    return Convert.ToInt64(ds.Tables[0].Rows[0]["Counter"]) > 0;
+                }
+            });
+        }
+
+        #endregion
+
+        #region Workflow, hotfolder and job states, strips, application events
+
+        /// <summary>
+        /// Workflow.Status holds the state number as text.
+        /// </summary>
+        public bool SetWorkflowStatus(Guid workflowID, int workflowStatus, string stateMessage)
+        {
+            return RunModify(accessor =>
+            {
+                var table = new QUARORIOTable("Workflow");
+                table.AddStringColumn("Status", workflowStatus.ToString());
+                table.AddStringColumn("Message", stateMessage ?? string.Empty);
+                table.AddGuidCondition("ID", workflowID);
+                return accessor.Update(table) > 0;
+            });
+        }
+
+        public bool GetWorkflowStatus(Guid workflowID, ref int workflowStatus, ref string stateMessage)
+        {
+            return TransactionRepeater.Run(false, ref workflowStatus, ref stateMessage, delegate (ref int localStatus, ref string localMessage)
+            {
+                var table = new QUARORIOTable("Workflow");
+                table.AddStringColumn("Status");
+                table.AddStringColumn("Message");
+                table.AddGuidCondition("ID", workflowID);
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                {
+                    var ds = selector.Select(table);
+                    if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
+                        return false;
+                    var f2M = selector.Adaption.FieldCast.Item1;
+                    int status;
+                    if (!int.TryParse(f2M.Cast<string>(ds.Tables[0].Rows[0]["Status"]), out status))
+                        return false;
+                    localStatus = status;
+                    localMessage = f2M.Cast<string>(ds.Tables[0].Rows[0]["Message"]) ?? string.Empty;
+                }
+                return true;
+            });
+        }
+
+        public bool SetHotfolderStatus(Guid hotfolderID, int hotfolderStatus, string stateMessage)
+        {
+            return RunModify(accessor => HotfolderTools.SetHotfolderStatus(accessor, hotfolderID, hotfolderStatus, stateMessage));
+        }
+
+        bool IDbCommon.SetJobStateWithPutOnHold(Guid jobID, int jobState, bool putOnHold, string stateMessage)
+        {
+            return SetJobStateWithPutOnHold(jobID, jobState, putOnHold, stateMessage);
+        }
+
+        bool IDbCommon.SetFrameState(Guid frameID, int frameState, string stateMessage)
+        {
+            return SetFrameState(frameID, frameState, stateMessage);
+        }
+
+        public bool ResetJobStateMachine()
+        {
+            DbCommonForPrintService.ResetJobStateMachines();
+            return true;
+        }
+
+        /// <summary>
+        /// Removes a strip the supervisor allows to remove; otherwise errorXml tells why.
+        /// </summary>
+        public bool RemoveStrip(Guid stripID, out string errorXml)
+        {
+            return TransactionRepeater.Run<bool, string>(false, out errorXml, (out string error) =>
+            {
+                error = string.Empty;
+                using (IDbCommitableModify accessor = Factory.BeginTransaction())
+                {
+                    var allowed = SystemSupervisor.AllowToRemove(accessor, SystemSupervisorLight.STRIP_TABLE_IDENTIFIER, stripID);
+                    if (!allowed.Succeeded)
+                    {
+                        error = GetErrorXml(allowed.UserMessage);
+                        return false;
+                    }
+                    var table = new QUARORIOTable("Strip");
+                    table.AddGuidCondition("ID", stripID);
+                    if (accessor.Delete(table) <= 0)
+                        return false;
+                    accessor.Commit();
+                }
+                return true;
+            });
+        }
+
+        public bool WriteApplicationEvent(string source, string message)
+        {
+            return RunModify(accessor => DbAppEventHelper.WriteAppEvent(accessor, source, message));
+        }
+
+        #endregion
+
         #region Helpers
 
         /// <summary>
         /// Runs a read; the reader gives the XML, or null when it fails. The ref value is set only
         /// on success.
         /// </summary>
-        private bool RunRead(ref string xml, Func<IDbReadonly, string> read)
+        protected bool RunRead(ref string xml, Func<IDbReadonly, string> read)
         {
             string result = TransactionRepeater.Run<string>((string)null, () =>
             {
@@ -483,7 +764,7 @@ namespace QUARORIO.Db
         /// <summary>
         /// Runs a change in a transaction of its own, committed only when it succeeds.
         /// </summary>
-        private bool RunModify(Func<IDbModify, bool> modify)
+        protected bool RunModify(Func<IDbModify, bool> modify)
         {
             return TransactionRepeater.Run<bool>(false, () =>
             {

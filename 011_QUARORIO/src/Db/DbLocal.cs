@@ -17,7 +17,7 @@ namespace QUARORIO.Db
     /// service: on top of DbBase it holds the path translator, the job tree accessor, the
     /// workflow and hotfolder accessors and the entity accessors made for one connection string.
     /// </summary>
-    public abstract partial class DbLocal : DbBase, IDbModify
+    public abstract partial class DbLocal : DbBase, IDbModify, IDbCommon2
     {
         protected readonly IPathTranslate _pathTranslator;
         protected readonly IJobTreeAccessor _jobTreeAccessor;

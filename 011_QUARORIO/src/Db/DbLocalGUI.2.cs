@@ -403,7 +403,7 @@ namespace QUARORIO.Db
             {
                 using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
                 {
-                    var query = ExtraDAL.GetAllPaperSizesWithMeasureTypeName();
+                    var query = ExtraDAL.PaperSizeDal.GetPaperSizesAll(false);
 
                     var result = GetPaperSizeEntities(selector, query);
 
@@ -481,7 +481,7 @@ namespace QUARORIO.Db
             {
                 using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
                 {
-                    return GetPaperSizeEntities(selector, ExtraDAL.GetOnePaperSizeWithMeasureTypeName(paperSizeId));
+                    return GetPaperSizeEntities(selector, ExtraDAL.PaperSizeDal.GetPaperSizeById(selector.Adaption, paperSizeId));
                 }
             });
             // A missing id and a failed read both return null. If more than one row comes back,
@@ -504,7 +504,7 @@ namespace QUARORIO.Db
             {
                 using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
                 {
-                    var query = ExtraDAL.GetPaperSizesForTypeWithMeasureTypeName(paperType);
+                    var query = ExtraDAL.PaperSizeDal.GetPaperSizeForPaperType(selector.Adaption, paperType, false);
 
                     var result = GetPaperSizeEntities(selector, query);
 

@@ -506,7 +506,7 @@ namespace QUARORIO.Db
 					    table = new QUARORIOTable("PrintStatus");
 					    table.AddStringColumn("ID", Guid.NewGuid());
 					    table.AddStringColumn("Printer", printerID);
-					    table.AddNumericColumn("Status", (int)PrinterWorkStatus.Ready);
+					    table.AddNumericColumn("Status", (int)QUARORIO.BasicTypes.States.QueueStatus.Ready);
 					    table.AddNumericColumn("Progress", 0);
 
 					    result = accessor.Insert(table);
@@ -541,7 +541,7 @@ namespace QUARORIO.Db
 
         bool IDbGUI.GetOutputTypes(out string outputTypesXML)
         {
-            return TransactionRepeater.Run<bool, string>(false, out outputTypesXML, (out string typesXml) => { return GetOutputTypes(out typesXml); });
+            return TransactionRepeater.Run<bool, string>(false, out outputTypesXML, (out string typesXml) => { using (var selector = Factory.BeginReadOnlyAccess()) return GetOutputTypesXml(selector, out typesXml); });
         }
 
         bool IDbGUI.GetOutOfSupportList(out Dictionary<Guid, string> caliContainerBindingNameDict)

@@ -883,6 +883,39 @@ namespace QUARORIO.Db
         }
 
         /// <summary>
+        /// Reads the files of the hotfolder that wait for the workflow to combine them (typed,
+        /// combined or ready to combine) and splits them into the files the pattern combines and
+        /// the files it ignores (untyped, of an ignored type, or proofs whose parts are not all
+        /// there).
+        /// </summary>
+        private void StartHFCombineIntern(Guid workflowID, Guid hotfolderID, out HFCombineFileCollection patternFiles,
+            out HFCombineFileCollection filesToIgnore)
+        {
+            patternFiles = new HFCombineFileCollection();
+            filesToIgnore = new HFCombineFileCollection();
+
+            IWorkflow workflow;
+            lock (_lockWorkflowCacheAccess) workflow = _workflowCache.Get(workflowID);
+            bool isSmartWorkflow = IsSmartWorkflow(workflow);
+
+            List<HFCombineFile> files = TransactionRepeater.Run(new List<HFCombineFile>(), () =>
+            {
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                {
+                    return DbFileAccess.GetForStartHFCombine(selector, workflowID, hotfolderID, isSmartWorkflow);
+                }
+            });
+
+            foreach (HFCombineFile file in files)
+            {
+                if (IsFileToIgnore(file, files))
+                    filesToIgnore.Add(file);
+                else
+                    patternFiles.Add(file);
+            }
+        }
+
+        /// <summary>
         /// structural helper for StartHFCombine
         /// Check RS-532, all Proof files need to have same attributes;
         /// For a proof we need to obtain al files which are part of this proof;

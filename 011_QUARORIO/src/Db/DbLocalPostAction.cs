@@ -704,7 +704,7 @@ namespace QUARORIO.Db
                         return true;
                     }
 
-                    ICPSystemDefaults defaults = new CPSystemDefaults(this, UtilityFactory.GetPathTranslator(accessor));
+                    ICPSystemDefaults defaults = new CPSystemDefaults((IDbCommon)this, UtilityFactory.GetPathTranslator(accessor));
 
                     if (!LoadDBCleanupSettings(accessor, ref defaults))
                         return false;
@@ -1047,7 +1047,7 @@ namespace QUARORIO.Db
             allFiles.RemoveAll(fa => filesForCleanup.Exists(fc => fc.FilePathName == fa));
 
             var allFileReferences = allFiles
-                .ConvertAll(f => JobTicketTool.GetProofFileReferences(f))
+                .ConvertAll(f => JobTicketTool.GetProofFileReferences(f, null))
                 .SelectMany(x => x).ToList();
 
             // remove not delete references
@@ -1157,6 +1157,28 @@ namespace QUARORIO.Db
             }
 
             return filesForCleanup;
+        }
+
+        /// <summary>
+        /// One File node as the cleanup reads it back: ID, FilePathName, Status (the FileStatus
+        /// number), the file's post action settings (with its CleanupBackupParams) and the time of
+        /// the post action in ticks.
+        /// </summary>
+        private static void WriteFileCleanupXml(XmlTextWriterString writer, HFPostActionFile file)
+        {
+            writer.WriteStartElement("File");
+            writer.WriteElementString("ID", file.id.ToString());
+            writer.WriteElementString("FilePathName", file.FilePathName ?? string.Empty);
+            writer.WriteElementString("Status", ((int)file.stat).ToString());
+            if (!string.IsNullOrEmpty(file.PostAction))
+            {
+                writer.WriteRaw(file.PostAction);
+            }
+            if (!string.IsNullOrEmpty(file.PostActionTime))
+            {
+                writer.WriteElementString("PostActionTime", file.PostActionTime);
+            }
+            writer.WriteEndElement();
         }
 
         private string GetFilesForCleanupXml(List<HFPostActionFile> files)

@@ -427,6 +427,43 @@ namespace QUARORIO.Db
             /// Returns an empty list when the job row, its SpotDbXml or the installation path is
             /// missing.
             /// </summary>
+            /// <summary>
+            /// The jobs that are not finished and not on their way out (deleted or in the
+            /// history); null when the select fails.
+            /// </summary>
+            private static List<Guid> GetJobsForCheck(IDbReadonly selector)
+            {
+                DataSet ds = selector.Select(ExtraDAL.NotFinishedJobs(selector.Adaption));
+                if (ds == null)
+                {
+                    return null;
+                }
+
+                IDbField2Model db2model = selector.Adaption.FieldCast.Item1;
+                List<Guid> jobs = new List<Guid>();
+                foreach (DataRow row in ds.Tables[0].Rows)
+                {
+                    QUARORIO.CPTypes.PrintStatus state = QUARORIO.CPTypes.PrintStatus.Waiting;
+                    try
+                    {
+                        state = db2model.Cast<QUARORIO.CPTypes.PrintStatus>(row["State"]);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    if (state == QUARORIO.CPTypes.PrintStatus.Deleted || state == QUARORIO.CPTypes.PrintStatus.InHistory || state == QUARORIO.CPTypes.PrintStatus.ReadyToDelete)
+                    {
+                        continue;
+                    }
+                    Guid id = db2model.Cast<Guid>(row["ID"]);
+                    if (!jobs.Contains(id))
+                    {
+                        jobs.Add(id);
+                    }
+                }
+                return jobs;
+            }
+
             private List<ISpotSetItem> GetJobSpotDbXml(IDbReadonly selector, Guid jobId)
             {
                 List<ISpotSetItem> spotSetItems = new List<ISpotSetItem>();

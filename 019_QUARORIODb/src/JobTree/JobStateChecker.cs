@@ -1209,7 +1209,7 @@ namespace QUARORIO.Db.JobTree
 
                     string lastChangeDateTime = _environment.McpService.GetProjectLastChangeDate(mxnProperties.OpenColorProjectId);
 
-                    string profilePath = pPMStandard.ProofType == CPTypes.PPMStandard.ProofType.DotProof ? mxnProfile.DotProofProfile : mxnProfile.ContoneProfile;
+                    string profilePath = pPMStandard.ProofType == (int)CPTypes.Types.OneBitProofType.DotProof ? mxnProfile.DotProofProfile : mxnProfile.ContoneProfile;
 
                     // "-" as the date means the service has none. With a preview profile, this is
                     // reported as NotFound.

@@ -27,6 +27,7 @@ using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Label;
 using QUARORIO.CPTypes.Layout;
 using QUARORIO.CPTypes.Printer;
+using QUARORIO.CPTypes.Printer.Cutting;
 using QUARORIO.CPTypes.StaticFct;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.CPTools.AutoCaliCharts;
@@ -327,7 +328,7 @@ namespace QUARORIO.Db.JobTree
                 {
                     var doc = new XmlDocument();
                     doc.LoadXml(colorProcessHardware);
-                    string inkTypeIndex = QUARORIO.Tools.XML.XmlTool.ReadXmlNode(doc.DocumentElement, nameof(IColorProcessHardware.InkTypeIndex)); 
+                    string inkTypeIndex = QUARORIO.Tools.XML.XmlTool.ReadXmlNode(doc.DocumentElement, "InkTypeIndex"); 
                     if (!string.IsNullOrEmpty(inkTypeIndex))
                     {
                         LabelInfo readInfo = new LabelInfo(LabelContentType.InkTypeDescription, LabelGroupType.SimulationInformation, LabelCategoryType.NotSpecified, false);
@@ -352,7 +353,7 @@ namespace QUARORIO.Db.JobTree
 
                     // Convert the printer xml to the EFI XF Printer-Format
                     XmlNode testNode = QUARORIO.Tools.XML.XmlTool.GetXmlNode(printerXml, "Printers");
-                    TransformerForLegacyPrinter.Transform(testNode, writer.Backend);
+                    PrinterXmlProcessor.TransformerForLegacyPrinter.Transform(testNode, writer.Backend);
                 }
 
                 string additionalLabelInfo = string.Empty;
@@ -808,7 +809,7 @@ endUp:
                     {
                         var calibrateDoc = new XmlDocument();
                         calibrateDoc.LoadXml(properties);
-                        string lastCalibrationDate = QUARORIO.Tools.XML.XmlTool.ReadXmlNode(calibrateDoc.DocumentElement, nameof(IPrinterCali.LastCalibrationDate));
+                        string lastCalibrationDate = QUARORIO.Tools.XML.XmlTool.ReadXmlNode(calibrateDoc.DocumentElement, nameof(PrinterCali.LastCalibrationDate));
                         // If the date cannot be converted, the raw stored value is shown on the
                         // label instead.
                         try
@@ -914,6 +915,50 @@ endUp:
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Writes the collected label entries as one AdditionalLabelInfo fragment: per entry its
+        /// content, group and category type and its texts, each with the job strip it belongs to
+        /// (-1: the whole job). A job without a label design gets no fragment.
+        /// </summary>
+        private static IQuarorioResult MakeAdditionalLabelInfoNode(IDbReadonly selector, IPathTranslate pathTranslator, List<LabelInfo> labelList,
+            ref string additionalLabelInfo, LabelDesignVersion labelDesignVersion)
+        {
+            if (labelDesignVersion == LabelDesignVersion.NotSpecified)
+            {
+                return QuarorioResultFactory.GetSuccess();
+            }
+
+            using (XmlTextWriterString writer = new XmlTextWriterString())
+            {
+                writer.WriteStartElement("AdditionalLabelInfo");
+                writer.WriteElementString("LabelDesignVersion", labelDesignVersion.ToString());
+                foreach (LabelInfo info in labelList)
+                {
+                    if (info.Details.Count == 0)
+                    {
+                        continue;
+                    }
+                    writer.WriteStartElement("LabelInfo");
+                    writer.WriteElementString("LabelContentType", info._content.ToString());
+                    writer.WriteElementString("LabelGroupType", info._group.ToString());
+                    writer.WriteElementString("LabelCategoryType", info._category.ToString());
+                    writer.WriteElementString("RefCount", XmlConvert.ToString(info._refCount));
+                    foreach (LabelInfo.LabelInfoDet detail in info.Details)
+                    {
+                        writer.WriteStartElement("Detail");
+                        writer.WriteElementString("Text", detail._text ?? string.Empty);
+                        writer.WriteElementString("StripIndex", XmlConvert.ToString(detail.StripIndex));
+                        writer.WriteEndElement();
+                    }
+                    writer.WriteEndElement();
+                }
+                writer.WriteEndElement();
+                writer.Close();
+                additionalLabelInfo = writer.GetXml();
+            }
+            return QuarorioResultFactory.GetSuccess();
         }
 
         /// <summary>
@@ -2831,7 +2876,7 @@ endUp:
                         writer.WriteElementString("NoPaperTintThreshold", noPaperTintThresholdVal);
                     }
 
-                    foreach (CustomStrip4PrinterMeasureDevice.ChartDataXMLEntry.PointPair pointPair in chart.Pages[0].NoPaperTintAreas)
+                    foreach (CPTypes.CustomStrip4PrinterMeasureDevice.ChartDataXMLEntry.PointPair pointPair in chart.Pages[0].NoPaperTintAreas)
                     {
                         writer.WriteStartElement("NoPaperTintForStrip");
                         writer.WriteElementString("Left", XmlConvert.ToString(pointPair.TopLeft.X));

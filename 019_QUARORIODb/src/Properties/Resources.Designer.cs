@@ -71,6 +71,42 @@ namespace QUARORIO.Db.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to A database error occurred.
+        /// </summary>
+        internal static string Error_DatabaseError {
+            get {
+                return ResourceManager.GetString("Error_DatabaseError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Could not read the measurement result from the database.
+        /// </summary>
+        internal static string Error_GettingMeasurementResult {
+            get {
+                return ResourceManager.GetString("Error_GettingMeasurementResult", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Could not write the measurement result to the database.
+        /// </summary>
+        internal static string Error_InsertingMeasurementResult {
+            get {
+                return ResourceManager.GetString("Error_InsertingMeasurementResult", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No measurement result found for {0}.
+        /// </summary>
+        internal static string Error_NoMeasurementResult {
+            get {
+                return ResourceManager.GetString("Error_NoMeasurementResult", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to {0}: reading the job protocol failed.
         /// </summary>
         internal static string FunctionGetJobProtocolFailed {

@@ -6,6 +6,7 @@ using System.Text;
 using System.Xml;
 
 using QUARORIO.Shared.Measurement;
+using QUARORIO.CPTypes.Types;
 
 namespace QUARORIO.Measurement
 {
@@ -186,6 +187,27 @@ namespace QUARORIO.Measurement
                 throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, "Spectrum has {0} values, {1} expected.", spectrum.Length, _spectrumSize));
             }
             _spectrum[index] = (double[])spectrum.Clone();
+        }
+
+        /// <summary>
+        /// Takes the spectra of one patch measured under M0, M1 and M2 and keeps the one the
+        /// filter of the data selects (its StandardProofControlFilter value); M0 for any other filter.
+        /// </summary>
+        public void SetSpectrumResults(int index, double[] spectrumM0, double[] spectrumM1, double[] spectrumM2)
+        {
+            switch ((StandardProofControlFilter)_filter)
+            {
+                case StandardProofControlFilter.M1:
+                    SetSpectrumResults(index, spectrumM1);
+                    break;
+                case StandardProofControlFilter.M2:
+                case StandardProofControlFilter.UVCut:
+                    SetSpectrumResults(index, spectrumM2);
+                    break;
+                default:
+                    SetSpectrumResults(index, spectrumM0);
+                    break;
+            }
         }
 
         /// <summary>

@@ -183,7 +183,7 @@ namespace QUARORIO.PrnService.Driver.Common
 		}
 
 		protected override CpResponsePhases ResponsePhasePrinting {
-			get { return CpResponsePhases.PrintingAndCooling; }
+			get { return CpResponsePhases.PrintingLabels; }
 		}
 	}
 }

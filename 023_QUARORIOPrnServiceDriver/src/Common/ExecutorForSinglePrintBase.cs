@@ -156,7 +156,7 @@ namespace QUARORIO.PrnService.Driver.Common
             {
                 // The persistent job counter is increased once per normal-purpose copy, before the
                 // frequency checks run.
-                var counter = ++((PrnShared.Api.CpAction.IcpPrintJobMaintenance)Action).Printer.PersistentState.JobCounter;
+                var counter = ++Action.Printer.PersistentState.JobCounter;
 
                 // Triggers on every Nth copy. With a frequency of 5, counters 5, 10 and 15 trigger
                 // and 7 does not. A frequency of zero or less turns the check off.
@@ -327,7 +327,7 @@ namespace QUARORIO.PrnService.Driver.Common
         {
             get
             {
-                return PrnShared.Api.CpAction.CpResponsePhases.PrinterPrinting;
+                return PrnShared.Api.CpAction.CpResponsePhases.Printing;
             }
         }
 
@@ -339,22 +339,22 @@ namespace QUARORIO.PrnService.Driver.Common
                 switch (ProcessingProgress.Phase)
                 {
                     case HostRip.HostProcessingExecutor.States.Waiting:
-                        result.Set(PrnShared.Api.CpAction.CpResponsePhases.Default);
+                        result.Set(PrnShared.Api.CpAction.CpResponsePhases.Initialising);
                         break;
 
                     case HostRip.HostProcessingExecutor.States.Prepairing:
                     case HostRip.HostProcessingExecutor.States.Planning:
-                        result.Set(CpAction.CpResponsePhases.HostProcessing, ProcessingProgress);
+                        result.Set(CpAction.CpResponsePhases.PrepairingRip, ProcessingProgress);
                         break;
 
                     case HostRip.HostProcessingExecutor.States.AdHocRotating:
                     case HostRip.HostProcessingExecutor.States.Rotating:
-                        result.Set(CpAction.CpResponsePhases.Rotating, ProcessingProgress);
+                        result.Set(CpAction.CpResponsePhases.RotatingImage, ProcessingProgress);
                         break;
 
                     case HostRip.HostProcessingExecutor.States.RipInitializing:
                     case HostRip.HostProcessingExecutor.States.RipReady:
-                        result.Set(CpAction.CpResponsePhases.Rasterize, PrintingProcentage, ProcessingProgress);
+                        result.Set(CpAction.CpResponsePhases.PrepairingToPrint, PrintingProcentage, ProcessingProgress);
                         break;
 
                     case HostRip.HostProcessingExecutor.States.RipWorking:
@@ -362,30 +362,30 @@ namespace QUARORIO.PrnService.Driver.Common
                         // the printer is waiting for data.
                         if (CurrentHwPrintJob == null)
                         {
-                            result.Set(CpAction.CpResponsePhases.PrinterReady, PrintingProcentage, ProcessingProgress);
+                            result.Set(CpAction.CpResponsePhases.Pending, PrintingProcentage, ProcessingProgress);
                         }
                         else if (CurrentHwPrintJob?.ProgressOfStream == null)
                         {
-                            result.Set(CpAction.CpResponsePhases.Rasterize, PrintingProcentage, ProcessingProgress);
+                            result.Set(CpAction.CpResponsePhases.PrepairingToPrint, PrintingProcentage, ProcessingProgress);
                         }
                         else
                         {
                             switch (CurrentHwPrintJob.ProgressOfStream.Phase)
                             {
-                                case PrnShared.Api.IDualStream.ProgressPhases.ToCalibrate:
-                                        result.Set(CpAction.CpResponsePhases.Rasterize, PrintingProcentage, ProcessingProgress);
+                                case PrnShared.Api.IDualStream.ProgressPhases.Buffering:
+                                        result.Set(CpAction.CpResponsePhases.PrepairingToPrint, PrintingProcentage, ProcessingProgress);
                                         break;
                             
-                                case PrnShared.Api.IDualStream.ProgressPhases.Calibrating:
-                                    result.Set(CpAction.CpResponsePhases.SpaceMeasuring, PrintingProcentage, ProcessingProgress);
+                                case PrnShared.Api.IDualStream.ProgressPhases.WaitingForSharedStream:
+                                    result.Set(CpAction.CpResponsePhases.WaitingForDevice, PrintingProcentage, ProcessingProgress);
                                     break;
 
-                                case PrnShared.Api.IDualStream.ProgressPhases.ToPrint:
-                                    result.Set(CpAction.CpResponsePhases.InkChecking, PrintingProcentage, ProcessingProgress);
+                                case PrnShared.Api.IDualStream.ProgressPhases.WaitingForWrite:
+                                    result.Set(CpAction.CpResponsePhases.Transmitting, PrintingProcentage, ProcessingProgress);
                                     break;
 
-                                case PrnShared.Api.IDualStream.ProgressPhases.Printing:
-                                    result.Set(CpAction.CpResponsePhases.SpaceMeasuring, PrintingProcentage, ProcessingProgress);
+                                case PrnShared.Api.IDualStream.ProgressPhases.WaitingForRead:
+                                    result.Set(CpAction.CpResponsePhases.WaitingForDevice, PrintingProcentage, ProcessingProgress);
                                     break;
 
                                 default:
@@ -398,7 +398,7 @@ namespace QUARORIO.PrnService.Driver.Common
 
                     case HostRip.HostProcessingExecutor.States.RipDone:
                     case HostRip.HostProcessingExecutor.States.Cancelled:
-                        result.Set(CpAction.CpResponsePhases.PrinterReady);
+                        result.Set(CpAction.CpResponsePhases.Pending);
                         break;
                 }
 
@@ -410,7 +410,7 @@ namespace QUARORIO.PrnService.Driver.Common
         {
             get
             {
-                return new PrnShared.Api.ProgressManaged<CpAction.CpResponsePhases>(CpAction.CpResponsePhases.PrinterPaused);
+                return new PrnShared.Api.ProgressManaged<CpAction.CpResponsePhases>(CpAction.CpResponsePhases.Paused);
             }
         }
 

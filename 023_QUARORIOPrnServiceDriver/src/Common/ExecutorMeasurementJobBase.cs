@@ -114,19 +114,19 @@ namespace QUARORIO.PrnService.Driver.Common
 			ProgressManaged<CpResponsePhases> progress = new ProgressManaged<CpResponsePhases>();
 
 			switch ( _hostMeasurement.State ) {
-				case States.Stopped:
-				case States.Starting:
+				case States.Waiting:
+				case States.Prepairing:
 					progress.Set( CpResponsePhases.Measuring );
 					break;
-				case States.Started:
+				case States.Measuring:
 					progress.Set( CpResponsePhases.Measuring, _hostMeasurement.Progress );
 					break;
-				case States.Finished:
+				case States.MeasuringDone:
 					progress.Set( CpResponsePhases.Measuring, 100 );
 					break;
-				// While held, progress is reported as the RIP phase, not as measuring.
-				case States.Holded:
-					progress.Set( CpResponsePhases.RIP, _hostMeasurement.Progress );
+				// While drying, progress is reported as the drying phase, not as measuring.
+				case States.Drying:
+					progress.Set( CpResponsePhases.Drying, _hostMeasurement.Progress );
 					break;
 			}
 			// Assigned only on change, so the response is not updated again with the same

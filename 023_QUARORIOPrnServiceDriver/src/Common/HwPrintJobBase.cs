@@ -54,18 +54,63 @@ namespace QUARORIO.PrnService.Driver.Common
             _job = job;
         }
 
+        /// <summary>
+        /// The measurement instructions for the device's measurement protocol: the valid charts of
+        /// the job with their position and patch grid in mm, or their spots (index and offset in
+        /// tenths of pt) for a spot measurement, in the order the results are read back.
+        /// </summary>
+        protected virtual string GetMeasurementSettings(PrnShared.Api.CpAction.IcpPage page)
+        {
+            var xml = new System.Text.StringBuilder();
+            var settings = new System.Xml.XmlWriterSettings { OmitXmlDeclaration = true };
+            var inv = System.Globalization.CultureInfo.InvariantCulture;
+            using (var writer = System.Xml.XmlWriter.Create(xml, settings))
+            {
+                writer.WriteStartElement("MeasurementSettings");
+                writer.WriteElementString("PageWidth", page.HwPageSettings.PaperSize.Width.ToString(inv));
+                foreach (PrnShared.Api.CpAction.IcpMeasureChart chart in _job.MeasurementJob.ValidCharts)
+                {
+                    writer.WriteStartElement("Chart");
+                    writer.WriteElementString("ChartId", chart.ChartId.ToString(inv));
+                    if (chart.IsSpotMeasurement)
+                    {
+                        foreach (PrnShared.Api.CpAction.IcpMeasureSpot spot in chart.Spots)
+                        {
+                            writer.WriteStartElement("Spot");
+                            writer.WriteElementString("Index", spot.Index.ToString(inv));
+                            writer.WriteElementString("OffsetX", spot.OffsetX.ToString(inv));
+                            writer.WriteElementString("OffsetY", spot.OffsetY.ToString(inv));
+                            writer.WriteEndElement();
+                        }
+                    }
+                    else
+                    {
+                        writer.WriteElementString("PositionX", (chart.OffsetX + chart.StartX).ToString(inv));
+                        writer.WriteElementString("PositionY", (chart.OffsetY + chart.StartY).ToString(inv));
+                        writer.WriteElementString("PatchCountX", chart.PatchCountX.ToString(inv));
+                        writer.WriteElementString("PatchCountY", chart.PatchCountY.ToString(inv));
+                        writer.WriteElementString("PatchSizeX", chart.PatchSizeX.ToString(inv));
+                        writer.WriteElementString("PatchSizeY", chart.PatchSizeY.ToString(inv));
+                    }
+                    writer.WriteEndElement();
+                }
+                writer.WriteEndElement();
+            }
+            return xml.ToString();
+        }
+
         public virtual void StartPage(PrnShared.Api.CpAction.IcpPage page, PrnShared.Api.IImageInfo imageInfo)
         {
             _page = page;
             _imageInfo = imageInfo;
             // The page's index in the job's page list is used as progress. The result is -1 if the
             // page is not in the list.
-            _progress.Set(PrnShared.Api.HwPrintJobProgressPhases.StreamPrimaryRasterData, Array.IndexOf(_job.Pages, _page));
+            _progress.Set(PrnShared.Api.HwPrintJobProgressPhases.PageProcessing, Array.IndexOf(_job.Pages, _page));
         }
 
         public virtual void EndPage()
         {
-            _progress.Set(PrnShared.Api.HwPrintJobProgressPhases.NoStreamProcessing);
+            _progress.Set(PrnShared.Api.HwPrintJobProgressPhases.Idle);
             _page = null;
         }
 

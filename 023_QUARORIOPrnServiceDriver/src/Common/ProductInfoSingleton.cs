@@ -24,7 +24,7 @@ namespace QUARORIO.PrnService.Driver.Common
         {
             // The interop checks run before the early return, so a missing interop throws even
             // when the info was already created.
-            IInterop interop = CPInterop.Interop.Create();
+            IInterop interop = new CPInterop.Interop();
             if (interop == null)
             {
                 throw new NullReferenceException();

@@ -27,21 +27,21 @@ namespace QUARORIO.PrnService.Driver.Epson
             switch (_hostMeasurement.State)
             {
                 case States.Ready:
-                    progress.Set(CpResponsePhases.HostIsPreheated);
+                    progress.Set(CpResponsePhases.Measuring);
                     break;
                 case States.Waiting:
-                    progress.Set(CpResponsePhases.Scanning);
+                    progress.Set(CpResponsePhases.Measuring);
                     break;
-                case States.Active:
-                    progress.Set(CpResponsePhases.VerificationInProgress, _hostMeasurement.Progress);
+                case States.Measuring:
+                    progress.Set(CpResponsePhases.Measuring, _hostMeasurement.Progress);
                     break;
-                case States.Ok:
+                case States.MeasuringDone:
                     // A finished measurement always reports 100 rather than the executor's own
                     // progress value.
-                    progress.Set(CpResponsePhases.VerificationInProgress, 100);
+                    progress.Set(CpResponsePhases.Measuring, 100);
                     break;
-                case States.Alert:
-                    progress.Set(CpResponsePhases.ErrorOccured, _hostMeasurement.Progress);
+                case States.Drying:
+                    progress.Set(CpResponsePhases.Drying, _hostMeasurement.Progress);
                     break;
             }
 

@@ -26,19 +26,19 @@ namespace QUARORIO.PrnService.Driver.HP
             ProgressManaged<CpResponsePhases> currentState = new ProgressManaged<CpResponsePhases>();
             switch (_hostMeasurement.State)
             {
-                case States.Submitted:
+                case States.Waiting:
                     currentState.Set(CpResponsePhases.Pending);
                     break;
-                case States.Postprocessing:
+                case States.Prepairing:
                     currentState.Set(CpResponsePhases.Measuring);
                     break;
-                case States.Processing:
-                    currentState.Set(CpResponsePhases.Delayed, _hostMeasurement.Progress);
+                case States.Measuring:
+                    currentState.Set(CpResponsePhases.Measuring, _hostMeasurement.Progress);
                     break;
-                case States.Finished:
-                    currentState.Set(CpResponsePhases.Delayed, 100);
+                case States.MeasuringDone:
+                    currentState.Set(CpResponsePhases.Measuring, 100);
                     break;
-                case States.Running:
+                case States.Drying:
                     currentState.Set(CpResponsePhases.Printing, _hostMeasurement.Progress);
                     break;
             }

@@ -28,7 +28,7 @@ namespace QUARORIO.PrnService.Driver.HP
 
         public override Raster2PrnLanguageFrontend Create(ExecutionContextDual ctx, IDualStream stream, IImageInfo imageInfo, IcpPrintJobPageCalisetHwSettings caliSettings)
         {
-            string printmode = caliSettings.Printmode;
+            var printmode = caliSettings.Printmode;
 
             HpzR2PlRasterManaged hpzR2PlRasterManaged = CreateRasterManaged(ctx, stream, imageInfo, caliSettings);
 

@@ -8,6 +8,7 @@ using QUARORIO.PrnService.Driver.Api;
 using QUARORIO.PrnService.Driver.Common;
 using QUARORIO.PrnService.Driver.Mutoh.Api;
 using QUARORIO.PrnService.Driver.Mutoh.VS628MP;
+using QUARORIO.PrnService.Properties;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common.CpAction;

@@ -24,7 +24,7 @@ namespace QUARORIO.PrnService.Driver.Roland
 		#endregion
 
 		/// <summary>
-		/// Copies the status the hardware request last read into the response.
+		/// Copies the status and rotary state the hardware request last read into the response.
 		/// </summary>
 		protected override void OnStatusChanged(object sender, System.EventArgs e)
 		{
@@ -32,6 +32,7 @@ namespace QUARORIO.PrnService.Driver.Roland
 			RlHwPrinterStatusRequest hwStatus = sender as RlHwPrinterStatusRequest;
 
 			status.Status = hwStatus.PrinterStatus;
+			((RlPrinterStatusRequest)status).RotaryStatus = hwStatus.RotaryStatus;
 		}
 	}
 }

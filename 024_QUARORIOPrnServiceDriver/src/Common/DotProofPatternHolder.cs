@@ -51,7 +51,7 @@ namespace QUARORIO.PrnService.Driver.Common
                 {
                     // The pattern is built from the string buffer, so the string must outlive this
                     // call and is released only afterwards.
-                    created = Module1.DotProofPatternCtor(patternMemory, Module1.GetStringBufferMin((ATL.FormatQueue*)inStr));
+                    created = Module1.DotProofPatternCtor(patternMemory, Module1.GetFqBuffer((ATL.FormatQueue*)inStr));
                 }
                 patternBuilt = true;
             }
@@ -72,7 +72,7 @@ namespace QUARORIO.PrnService.Driver.Common
             {
                 // The string data is released before its 8-byte holder is freed; the order matters
                 // because the data is reached through the holder.
-                Module1.ReleaseStringData(*(long*)inStr - 24L);
+                Module1.ReleaseStringWrapper(inStr);
                 Module1.DeleteSized(inStr, 8ul);
             }
         }

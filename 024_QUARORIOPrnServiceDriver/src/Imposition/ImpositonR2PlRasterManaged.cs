@@ -84,14 +84,13 @@ namespace QUARORIO.PrnService.Driver.Imposition
         {
             if (!CheckIfSpoolerExistsOnSystem(_spoolerName))
             {
-                throw new ProcessingException(Properties.Resources.ErrMsg_ImpositionSpoolerDoesNotExistOnSystem);
+                throw new ProcessingException(Localized.Resources.Properties.Resources.ErrMsg_ImpositionSpoolerDoesNotExistOnSystem);
             }
             Thread verifyJobType = new Thread(new ThreadStart(PrintJobThread));
             mPrintJobTask = verifyJobType;
             verifyJobType.Start();
-            // Blocks until the print thread signals _initCompletedSyncRE. In the shown code only
-            // the failure path of PrintJobThread sets it, so a successful start depends on
-            // OnPrintPage or other code setting it.
+            // Blocks until the print thread signals _initCompletedSyncRE: OnPrintPage on success,
+            // the failure path of PrintJobThread otherwise.
             _initCompletedSyncRE.WaitOne();
             // The error is captured on the print thread and rethrown here, so the caller sees it
             // on its own thread.
@@ -178,7 +177,7 @@ namespace QUARORIO.PrnService.Driver.Imposition
                 // exception text.
                 if (networkPrinter & uACEnabled)
                 {
-                    string errMsg = Properties.Resources.ErrMsg_ImpositionNetworkPrinterAndUACEnabled;
+                    string errMsg = Localized.Resources.Properties.Resources.ErrMsg_ImpositionNetworkPrinterAndUACEnabled;
                     _initException = new ProcessingException(errMsg);
                 }
                 else
@@ -346,6 +345,20 @@ namespace QUARORIO.PrnService.Driver.Imposition
             _jobName = jobName;
             _inputICCprofile = inputICCprofile;
             _outputICCprofile = outputICCprofile;
+            _printingSyncRE = new ManualResetEvent(false);
+            _initCompletedSyncRE = new ManualResetEvent(false);
+        }
+
+        /// <summary>
+        /// Page handler of the print thread: tells StartJob that the spooler job has started, then
+        /// holds the page open until EndJob. The native imposition converter that would deliver the
+        /// raster lines is not part of this build, so the page carries no image.
+        /// </summary>
+        private void OnPrintPage(object sender, PrintPageEventArgs e)
+        {
+            _initCompletedSyncRE.Set();
+            _printingSyncRE.WaitOne();
+            e.HasMorePages = false;
         }
 
         /// <summary>

@@ -28,9 +28,20 @@ namespace QUARORIO.PrnShared.Common
 
         protected readonly ManualResetEvent _completeEvent = new ManualResetEvent(false);
 
+        private readonly Thread _executionThread;
+
         protected ActionExecutorBase(IcpAction action)
         {
             this.action = action;
+            // Created here so that a derived constructor can name it; Start runs it when the
+            // executor does not use the thread pool.
+            _executionThread = new Thread(ExecuteWrapper);
+            _executionThread.IsBackground = true;
+        }
+
+        protected Thread ExecutionThread
+        {
+            get { return _executionThread; }
         }
 
         public IcpAction Action
@@ -70,9 +81,7 @@ namespace QUARORIO.PrnShared.Common
             }
             else
             {
-                Thread thread = new Thread(ExecuteWrapper);
-                thread.IsBackground = true;
-                thread.Start();
+                _executionThread.Start();
             }
         }
 

@@ -40,6 +40,24 @@ namespace QUARORIO.PrnShared.HP
         MaintenanceKitExpired = 81,
         NoMaintenanceKit = 82,
         InkSedimentationError = 99,
-        RollPaperCoverOpen = 108
+        RollPaperCoverOpen = 108,
+        // Alert groups of the HP status server (HpStatusServer.GetAlert); no Epson code.
+        Error = 200,
+        ServicePrinter = 201,
+        ReplaceInkCartridge = 202,
+        ReplaceInk = 203,
+        ReplaceCleaningContainer = 204,
+        RollPaperMissing = 205,
+        PrinterCoverOpen = 206,
+        AddmorePrintMedias = 207,
+        MediaCutterOpen = 208,
+        NoMediaLoaded = 209,
+        OutputCoverOpen = 210,
+        PrinterInitializing = 211,
+        SwitchPrinterOff = 212,
+        Optimizing = 213,
+        BinCoverOpen = 214,
+        FirmwarUpatde = 215,
+        Undef = 216
     }
 }

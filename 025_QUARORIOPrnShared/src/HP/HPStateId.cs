@@ -18,6 +18,9 @@ namespace QUARORIO.PrnShared.HP
         PaperInitializing = 12,
         Waiting4Heater = 14,
         PrinterInitializing = 15,
-        InkCirculation = 18
+        InkCirculation = 18,
+        // States of the HP status server (HpStatusServer.GetStatus); no Epson code.
+        Paused = 100,
+        Stand_By = 101
     }
 }

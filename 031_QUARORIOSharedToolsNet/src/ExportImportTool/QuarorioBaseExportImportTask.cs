@@ -675,6 +675,18 @@ namespace QUARORIO.Shared.Tools.ExportImportTool
       }
     }
 
+    /// <summary>Same as above for one node.</summary>
+    protected void AddArchivedAttribute(XmlDocument xml, XmlNode node, bool isArchive, QuarorioExportImportConstantsEnums.QuarorioExportImportFileResource fileResource)
+    {
+      if (node == null)
+      {
+        return;
+      }
+
+      QUARORIO.ExportImport.CommonHelpers.CommonHelpers.AddArchivedAttribute(xml, node, isArchive, ((IWorkflowSystem)ExportImportSystem).PathTranslator);
+      SetAttribute(xml, node, QuarorioExportImportConstants.AttributeFileType, fileResource.ToString());
+    }
+
     /// <summary>
     /// Records the path of each node that xpath selects, relative to the system folders where it
     /// lies in one, so the import can put the file back at its place on the target system.

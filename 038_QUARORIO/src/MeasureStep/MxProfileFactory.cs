@@ -19,7 +19,7 @@ namespace QUARORIO.MeasureStep
             // both paths.
             switch (profileType)
             {
-                case ProfileType.kMX3:
+                case ProfileType.Mx3Profile:
                     retVal = MXBase<MX3>.Create(inputProfile, Path.GetDirectoryName(inputProfile), thresholds, out profile);
                     if (retVal.Succeeded)
                     {
@@ -28,10 +28,10 @@ namespace QUARORIO.MeasureStep
                         profile.Open();
                     }
                     break;
-                case ProfileType.kMX4:
+                case ProfileType.Mx4Profile:
                     retVal = MXBase<MX4>.Create(inputProfile, Path.GetDirectoryName(inputProfile), thresholds, out profile);
                     break;
-                case ProfileType.kMXC:
+                case ProfileType.MxcProfile:
                     retVal = MXC.Create(inputProfile, thresholds, out profile);
                     break;
                 default:
@@ -48,27 +48,27 @@ namespace QUARORIO.MeasureStep
             string extension = Path.GetExtension(fileName);
             if (extension.Equals(".mx3", StringComparison.InvariantCultureIgnoreCase))
             {
-                return ProfileType.kMX3;
+                return ProfileType.Mx3Profile;
             }
             else if (extension.Equals(".mx3x", StringComparison.InvariantCultureIgnoreCase))
             {
-                return ProfileType.kMX3;
+                return ProfileType.Mx3Profile;
             }
             else if (extension.Equals(".mx4", StringComparison.InvariantCultureIgnoreCase))
             {
-                return ProfileType.kMX4;
+                return ProfileType.Mx4Profile;
             }
             else if(extension.Equals(".mx4x", StringComparison.InvariantCultureIgnoreCase))
             {
-                return ProfileType.kMX4;
+                return ProfileType.Mx4Profile;
             }
             else if (extension.Equals(".mxc", StringComparison.InvariantCultureIgnoreCase))
             {
-                return ProfileType.kMXC;
+                return ProfileType.MxcProfile;
             }
 
             // Also reached for names with no extension.
-            return ProfileType.kUnknown;
+            return ProfileType.UnknownProfile;
         }
     }
 }

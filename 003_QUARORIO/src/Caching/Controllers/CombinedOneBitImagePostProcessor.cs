@@ -220,7 +220,7 @@ namespace QUARORIO.Caching.Controllers
             {
                 // Each tag contains one child tag <li>, which is an XmlText object
 
-                XmlNode currentColor = Array.Find(imageFileGroup.ImageFilesGroup.colors[i], o => o is XmlText);
+                XmlNode currentColor = Array.Find(imageFileGroup.ImageFilesGroup.colors[i], o => o is System.Xml.XmlText);
                 string currentType = ChannelType.CMYK.ToString();
                 string currentColorName = "";
                 StringExtraction.ExtractChannelTypeAndColorName(currentColor.Value.ToString(), ref currentType, ref currentColorName);
@@ -450,7 +450,7 @@ namespace QUARORIO.Caching.Controllers
             for (int i = 0; i < imageFileGroup.ImageFilesGroup.colors.Length; i++)
             {
                 // Each tag contains one child tag <li>, which is an XmlText object
-                XmlNode currentColor = Array.Find(imageFileGroup.ImageFilesGroup.colors[i], o => o is XmlText);
+                XmlNode currentColor = Array.Find(imageFileGroup.ImageFilesGroup.colors[i], o => o is System.Xml.XmlText);
                 string currentType = ChannelType.CMYK.ToString();
                 string currentColorName = "";
                 StringExtraction.ExtractChannelTypeAndColorName(currentColor.Value.ToString(), ref currentType, ref currentColorName);

@@ -48,7 +48,7 @@ namespace QUARORIO.Caching.JobElements
 		private AnchorStyles m_anchor;
         protected bool m_measureInternal = false;
         private QUARORIO.CPTypes.Types.StandardProofControlFilter m_preferedSoftwareFilter;
-		private QUARORIO.CPTypes.Types.StripDefaultType m_stripDefaultType = StripDefaultType.MeasureBar;
+		private QUARORIO.CPTypes.Types.StripDefaultType m_stripDefaultType = StripDefaultType.MeasurementStrip;
 		private bool m_userEnabledStrip = false;
         private IIndexChannelDefinition m_indexChannel = null;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using QUARORIO.CP.Dialogs;
+using QUARORIO.CP.Dialogs.ChannelMapping;
 using QUARORIO.CP.ExportImportGUI.General;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.Interfaces.ExportImport;

@@ -398,7 +398,7 @@ namespace QUARORIO.CP.GUIElements.JobGridView
             header.ItemType = ColorProof.JobGridView.JobItemType.Header;
             JobItems.Add(header);
             JobGridViewJobItem subItem = new JobGridViewJobItem();
-            subItem.ItemType = ColorProof.JobGridView.JobItemType.SubHeader;
+            subItem.ItemType = ColorProof.JobGridView.JobItemType.UserMessage;
             subItem.ParentJob = this;
             subItem.ItemID = Guid.NewGuid();
             JobItems.Add(subItem);

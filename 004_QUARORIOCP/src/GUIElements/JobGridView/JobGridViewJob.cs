@@ -234,12 +234,12 @@ namespace QUARORIO.CP.GUIElements.JobGridView
             JobGridViewJobItem jobGridViewJobItem = new JobGridViewJobItem();
             jobGridViewJobItem.ParentJob = this;
             jobGridViewJobItem.ItemID = Guid.NewGuid();
-            jobGridViewJobItem.ItemType = JobItemType.HeaderRow;
+            jobGridViewJobItem.ItemType = JobItemType.Header;
 
             JobItems.Add(jobGridViewJobItem);
 
             JobGridViewJobItem jobGridViewFrameItem = new JobGridViewJobItem();
-            jobGridViewFrameItem.ItemType = JobItemType.HeaderColumns;
+            jobGridViewFrameItem.ItemType = JobItemType.UserMessage;
             jobGridViewFrameItem.ParentJob = this;
             jobGridViewFrameItem.ItemID = Guid.NewGuid();
             JobItems.Add(jobGridViewFrameItem);
@@ -268,7 +268,7 @@ namespace QUARORIO.CP.GUIElements.JobGridView
             }
             else
             {
-                QuarorioResultLogging.Log(res);
+                QuarorioResultLogging.Log(res, global::BasicTools.Logging.ColorProofProductThread.GUI_MAIN);
                 Trace.WriteLine(res.ToString());
             }
         }
@@ -469,7 +469,7 @@ namespace QUARORIO.CP.GUIElements.JobGridView
                     // check for deleted elements
                     for (int i = 0; i < JobItems.Count; i++)
                     {
-                        if (JobItems[i].ItemType == JobItemType.FrameRow)
+                        if (JobItems[i].ItemType == JobItemType.SubItem)
                         {
                             // BinarySearch relies on FrameIDsSorted really being sorted. A null ID
                             // list counts every frame row as deleted.
@@ -497,7 +497,7 @@ namespace QUARORIO.CP.GUIElements.JobGridView
                         // it remains valid.
                         foreach (IJobItem item1 in JobItems)
                         {
-                            if (item1.ItemType == JobItemType.FrameRow)
+                            if (item1.ItemType == JobItemType.SubItem)
                             {
                                 int index = subTaskIDs.BinarySearch(item1.ItemID);
                                 if (index >= 0)
@@ -523,7 +523,7 @@ namespace QUARORIO.CP.GUIElements.JobGridView
                             JobGridViewJobItem jgvifn = new JobGridViewJobItem();
                             jgvifn.ItemID = _id;
                             jgvifn.ParentJob = this;
-                            jgvifn.ItemType = JobItemType.FrameRow;
+                            jgvifn.ItemType = JobItemType.SubItem;
                             // New frames are parked rather than shown. They become visible in
                             // UpdateFrame once their data arrives through _cacheItemHlp.
                             this._invisible.Add(jgvifn);

@@ -190,7 +190,7 @@ namespace QUARORIO.CP.GUIElements.JobGridView
             // Collapsed job rows list their images after the job name; image names start at index
             // 2, so indexes 0 and 1 are skipped. With two items or fewer there is nothing to list
             // and the plain job name is returned.
-            if(_parentJob.Collapsed && _itemType == JobItemType.JOB && _parentJob.JobItems.Count > 2)
+            if(_parentJob.Collapsed && _itemType == JobItemType.Header && _parentJob.JobItems.Count > 2)
             {
                 try
                 {
@@ -217,7 +217,7 @@ namespace QUARORIO.CP.GUIElements.JobGridView
                 return resultJobName;
             }
             //return image name
-            else if (!_parentJob.Collapsed && _itemType == JobItemType.IMAGE && _parentJob.JobItems.Count > 2)
+            else if (!_parentJob.Collapsed && _itemType == JobItemType.SubItem && _parentJob.JobItems.Count > 2)
             {
                 try
                 {

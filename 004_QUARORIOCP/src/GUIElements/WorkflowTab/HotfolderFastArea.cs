@@ -75,7 +75,7 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
         {
             // A null result drops the call entirely; true means another thread raised it, so it is
             // re-posted to the UI thread with BeginInvoke and this call returns.
-            bool? sameThread = InvokeCheck.InvokeRequired(this);
+            bool? sameThread = InvokeCheck.InvokeRequiredShort(this);
             if (sameThread == null)
             {
                 return;
@@ -107,7 +107,7 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
         private void HotFoldersUpdated(UpdateItem[] updateIDs, bool fullRefresh)
         {
             // Same thread check as for selection changes. A null result drops the update.
-            bool? sameThread = InvokeCheck.InvokeRequired(this);
+            bool? sameThread = InvokeCheck.InvokeRequiredShort(this);
             if (sameThread == null)
             {
                 return;

@@ -227,6 +227,52 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 
         }
 
+        /// <summary>
+        /// Places the job's frames again with the chosen orientation, spacing and cutting
+        /// optimisation. The placement runs as the job's pending operation when the bundler
+        /// processes the JobElementOperation group; the progress dialog closes in
+        /// Bundler_OnEndUpdate.
+        /// </summary>
+        private void _buttonOptimize_Click(object sender, EventArgs e)
+        {
+            if (_dialogController == null || _progressDialog != null)
+            {
+                return;
+            }
+
+            IJob job = _dialogController.SelectionProvider.DataRoot as IJob;
+            if (job == null)
+            {
+                return;
+            }
+
+            CuttingOptimization cuttingOptimization = CuttingOptimization.None;
+            if (_checkBoxHorizontalCuttingOptimization.Checked && _checkBoxVerticalCuttingOptimization.Checked)
+            {
+                cuttingOptimization = CuttingOptimization.BothCut;
+            }
+            else if (_checkBoxHorizontalCuttingOptimization.Checked)
+            {
+                cuttingOptimization = CuttingOptimization.HorizontalCut;
+            }
+            else if (_checkBoxVerticalCuttingOptimization.Checked)
+            {
+                cuttingOptimization = CuttingOptimization.VerticalCut;
+            }
+
+            _imagePlacement.DistanceX = _stringEditDistX.Value;
+            _imagePlacement.DistanceY = _stringEditDistY.Value;
+
+            _progressDialog = new ProgressDialog();
+            _progressDialog.SetupAndShow(FindForm(), QUARORIO.Localized.Resources.Properties.Resources.StartAutoPlacement, true);
+            _dialogController.Bundler.OnEndUpdate += Bundler_OnEndUpdate;
+
+            ((QUARORIO.Caching.JobElements.IJobElementOperation)job).SetOperation(
+                new QUARORIO.Caching.JobElements.JobElementOperationDelegate(_dialogController.CPSystem.JobManager.AutoPlacementOperation),
+                _progressDialog.ShowProgress, new List<UpdateGroup>(), job, cuttingOptimization, _autoPlacementMode, _imagePlacement);
+            _dialogController.Bundler.ParameterChange(this, new QUARORIO.CP.Proxy.ProxyArgs(job, UpdateGroup.JobElementOperation, 0));
+        }
+
         #endregion
         #region _comboOrientation
 

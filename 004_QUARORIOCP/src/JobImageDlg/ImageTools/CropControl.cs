@@ -149,7 +149,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
                         // reset only for RIP candidates.
                         foos.Layout.Left = foos.Layout.Right = foos.Layout.Top = foos.Layout.Bottom = 0;
 
-                        if (foos is IImage image && image.IsRipCandidate())
+                        if (foos is IImage image && QUARORIO.CPTypes.Helpers.ImageTool.IsRipCandidate(image))
                         {
                             foos.Layout.MediaBox = BoundingBoxType.None;
                             BoundingBox.SetBoundingBoxForElement(image, _dialogController.CPSystem.SystemPools.Units.GetPoolDic(), _dialogController.CPSystem.Interop.HFTools);
@@ -256,7 +256,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
                 {
                     foreach (var baa in selectedSnapshot)
                     {
-                        if (baa is IImage image && image.IsRipCandidate())
+                        if (baa is IImage image && QUARORIO.CPTypes.Helpers.ImageTool.IsRipCandidate(image))
                         {
                             baa.Layout.MediaBox = bb;
                             BoundingBox.SetBoundingBoxForElement(image, _dialogController.CPSystem.SystemPools.Units.GetPoolDic(), _dialogController.CPSystem.Interop.HFTools);
@@ -657,7 +657,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
         {
             // A null result means the handle state cannot be checked yet. The refresh is then
             // deferred to HandleCreated instead of touching controls.
-            bool? invokeCheck = this.InvokeRequiredShort();
+            bool? invokeCheck = QUARORIO.Tools.InvokeCheck.InvokeCheck.InvokeRequiredShort(this);
             if (null == invokeCheck)
             {
                 HandleCreated += OnHandleCreated;
@@ -755,7 +755,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 
                             // One image that is not a RIP candidate disables the bounding box
                             // choice for the whole selection, even when all media boxes match.
-                            if (!image.IsRipCandidate())
+                            if (!QUARORIO.CPTypes.Helpers.ImageTool.IsRipCandidate(image))
                             {
                                 differentBoundingBoxes = true;
                             }

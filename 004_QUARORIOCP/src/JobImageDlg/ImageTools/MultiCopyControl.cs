@@ -241,6 +241,35 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 			}
 		}
 
+		/// <summary>
+		/// Adds the given number of copies of every selected frame to the job and places the job
+		/// again. The copying runs as the job's pending operation when the bundler processes the
+		/// JobElementOperation group; Bundler_OnEndUpdate closes the progress dialog.
+		/// </summary>
+		void _buttonApply_Click(object sender, EventArgs e)
+		{
+			if (_dialogController == null || _progressDialog != null || _selectedFrames.Count <= 0)
+				return;
+
+			var job = _dialogController.SelectionProvider.DataRoot as IJob;
+			var copies = (int)_stringEditCopies.Value;
+			if (job == null || copies <= 0)
+				return;
+
+			IDictionary<IFrame, int> framesToCopy = new Dictionary<IFrame, int>();
+			foreach (var elem in _selectedFrames)
+				framesToCopy[(IFrame)elem] = copies;
+
+			_progressDialog = new ProgressDialog();
+			_progressDialog.SetupAndShow(FindForm(), QUARORIO.Localized.Resources.Properties.Resources.MultiCopy, true);
+			_dialogController.Bundler.OnEndUpdate += Bundler_OnEndUpdate;
+
+			((QUARORIO.Caching.JobElements.IJobElementOperation)job).SetOperation(
+				new QUARORIO.Caching.JobElements.JobElementOperationDelegate(_dialogController.CPSystem.JobManager.CopyAndAddFramesOperation),
+				_progressDialog.ShowProgress, new List<UpdateGroup>(), job, framesToCopy);
+			_dialogController.Bundler.ParameterChange(this, new QUARORIO.CP.Proxy.ProxyArgs(job, UpdateGroup.JobElementOperation, 0));
+		}
+
 		#endregion
 
 		#region Override Methods

@@ -154,7 +154,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
         {
             // A null result means there is no window handle yet, so the refresh is postponed until
             // HandleCreated fires.
-            bool? invokeRequired = this.InvokeRequiredShort();
+            bool? invokeRequired = QUARORIO.Tools.InvokeCheck.InvokeCheck.InvokeRequiredShort(this);
             if (invokeRequired == null)
             {
                 this.HandleCreated += this.OnHandleCreated;
@@ -282,6 +282,35 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
                     }
                 }
             }
+        }
+
+        private void _moveLeftButton_Click(object sender, EventArgs e)
+        {
+            MoveFrames(QUARORIO.CPTypes.Enums.AlignmentMode.Left);
+        }
+
+        private void _moveRightButton_Click(object sender, EventArgs e)
+        {
+            MoveFrames(QUARORIO.CPTypes.Enums.AlignmentMode.Right);
+        }
+
+        /// <summary>
+        /// Moves the selected frames to the left or right edge of the job; the move runs as the
+        /// job's pending operation when the bundler processes the JobElementOperation group.
+        /// </summary>
+        private void MoveFrames(QUARORIO.CPTypes.Enums.AlignmentMode mode)
+        {
+            IList<IJobElement> frameSel = this.GetFrameSelectionCopy();
+            IJob job = this._dialogController.SelectionProvider.DataRoot as IJob;
+            if (job == null || frameSel.Count == 0)
+            {
+                return;
+            }
+
+            ((QUARORIO.Caching.JobElements.IJobElementOperation)job).SetOperation(
+                new QUARORIO.Caching.JobElements.JobElementOperationDelegate(this._dialogController.CPSystem.JobManager.MoveLefRightOperation),
+                null, new List<UpdateGroup>(), job, mode, frameSel);
+            this._dialogController.Bundler.ParameterChange(this, new QUARORIO.CP.Proxy.ProxyArgs(job, UpdateGroup.JobElementOperation, 0));
         }
 
         private void _mirrorButtonVertical_Click(object sender, EventArgs e)

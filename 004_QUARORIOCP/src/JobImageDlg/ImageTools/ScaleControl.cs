@@ -207,7 +207,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 		public void Activate()
 		{
 			m_dialogController.GUIUpdater.LogIn(this);
-            m_dialogController.CPSystem.Revulytics.TrackEvent(groupID: Images, key: ScaleControl_Activated);
+            m_dialogController.CPSystem.Revulytics.TrackEvent(global::QUARORIO.CP.Revulytics.EventGroup.DlgImage, global::QUARORIO.CP.Revulytics.EventName.ScaleTab);
         }
 
 		public void DeActivate()
@@ -901,7 +901,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 
 					try
 					{
-						_cpSystem.Revulytics.TrackEvent(groupID: Images, key: image_Scaled);
+						_cpSystem.Revulytics.TrackEvent(global::QUARORIO.CP.Revulytics.EventGroup.DlgImage, global::QUARORIO.CP.Revulytics.EventName.Scale);
 					}
 					catch (Exception ex)
 					{

@@ -18,6 +18,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools {
 	using QUARORIO.Localized.Resources.Properties;
 
 	using QUARORIO.Tools.Attributes;
+	using global::BasicTools.Help;
 
 	/// <summary>
 	/// Describes a control used for zoom

@@ -8,6 +8,11 @@ namespace BasicTypes.Emailing
         public string Name { get; set; }
         public string Value { get; set; }
 
+        /// <summary>
+        /// The value is an address (file location, web page) the mail shows as a link.
+        /// </summary>
+        public bool IsLink { get; set; }
+
         public EmailDetailSerializationClass()
         {
         }
@@ -16,6 +21,12 @@ namespace BasicTypes.Emailing
         {
             Name = name;
             Value = value;
+        }
+
+        public EmailDetailSerializationClass(string name, string value, bool isLink)
+            : this(name, value)
+        {
+            IsLink = isLink;
         }
     }
 }

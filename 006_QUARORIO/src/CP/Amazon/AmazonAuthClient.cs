@@ -126,7 +126,7 @@ namespace QUARORIO.CP.Amazon
         {
           return null;
         }
-        ModuleSerializer serializer = ModuleSerializer.Create(report);
+        ModuleList serializer = ModuleSerializer.Create(report);
         return serializer.Modules.Find(m => m is AmazonModule) as AmazonModule;
       }
       catch (Exception ex)

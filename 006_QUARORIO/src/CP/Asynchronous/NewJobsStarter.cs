@@ -444,7 +444,7 @@ namespace QUARORIO.CP.Asynchronous
                         // Hold overrides an error state set just above.
                         if (printerPaperMismatchSetting.PaperMismatchAction == PaperMismatchEnum.Hold && printer.PrinterMedium.ToLower() != paperTypeName)
                         {
-                            job.State = PrintStatus.Hold;
+                            job.State = PrintStatus.Held;
                         }
                     }
                 }
@@ -551,7 +551,7 @@ namespace QUARORIO.CP.Asynchronous
 
             // Hold, configuration hold and error keep the job out of the print queue; every other
             // state is queued for printing.
-            if (job.State == PrintStatus.Hold)
+            if (job.State == PrintStatus.Held)
             {
                 if (!_db.HoldJob(job.ID))
                 {

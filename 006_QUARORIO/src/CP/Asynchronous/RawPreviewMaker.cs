@@ -410,7 +410,7 @@ namespace QUARORIO.CP.Asynchronous
 
                 if (null != results.InputParams.PreviewEvent)
                 {
-                    Trace.Write(results.Preview, PreviewImageTraceType.ImagePreviewBitmap.ToString());
+                    Trace.Write(results.Preview, PreviewImageTraceType.TraceAsImage.ToString());
                     results.InputParams.Trace(TraceLevels.Info, "OnPreviewFinished: " + results.InputParams.ImageID + " " + results.InputParams.Context);
                     results.InputParams.PreviewEvent(results.InputParams.Context, results.InputParams.ImageID, results.Preview);
                 }

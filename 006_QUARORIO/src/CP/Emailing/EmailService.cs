@@ -167,7 +167,7 @@ namespace QUARORIO.CP.Emailing
                     // decision. PRINTER_CALIBRATING covers both the not-calibrated and the
                     // media-mismatch cases.
                     if ((jobStatus != null) &&
-                        ((jobStatus.JobStatus == PrintStatus.ERROR) ||
+                        ((jobStatus.JobStatus == PrintStatus.Error) ||
                         (jobStatus.JobStatus == PrintStatus.PRINTED) ||
                         (jobStatus.JobStatus == PrintStatus.PRINTER_CALIBRATING)))
                     {
@@ -285,7 +285,7 @@ namespace QUARORIO.CP.Emailing
                 // Finishing printing alone never sends mail here: a PRINTED job only qualifies
                 // through includeProofControlResult. PRINTER_CALIBRATING qualifies only for the
                 // two wait use cases, each with its own alert switch.
-                if ((_cpSystem.SystemAlertEmail.JobInStatusError && job.State == PrintStatus.ERROR)
+                if ((_cpSystem.SystemAlertEmail.JobInStatusError && job.State == PrintStatus.Error)
                     || (_cpSystem.SystemAlertEmail.JobInStatusPrinterNotCalibrated && job.State == PrintStatus.PRINTER_CALIBRATING && job.WaitForUserActionState == WaitForUserActionUseCase.PrinterNotCalibrated)
                     || (_cpSystem.SystemAlertEmail.MediaMismatchBetweenPrinterAndJob && job.State == PrintStatus.PRINTER_CALIBRATING && job.WaitForUserActionState == WaitForUserActionUseCase.MediaMismatchBetweenPrinterAndJob)
                     || (includeProofControlResult))
@@ -573,7 +573,7 @@ namespace QUARORIO.CP.Emailing
                     UpdateJobStatusItem jobStatus = u as UpdateJobStatusItem;
 
                     if ((jobStatus != null) &&
-                        ((jobStatus.JobStatus == PrintStatus.ERROR) ||
+                        ((jobStatus.JobStatus == PrintStatus.Error) ||
                         (jobStatus.JobStatus == PrintStatus.PRINTED)))
                     {
                         lock (_syncObject)
@@ -637,7 +637,7 @@ namespace QUARORIO.CP.Emailing
                     return;
                 }
 
-                if (job.State != PrintStatus.ERROR
+                if (job.State != PrintStatus.Error
                     && job.State != PrintStatus.PRINTED)
                 {
                     return;

@@ -15,7 +15,7 @@ namespace QUARORIO.CP.Labels
         /// <returns>A QUARORIO.Caching.JobElements.Label structure (at runtime of type QUARORIO.Caching.JobElements.Label).</returns>
         public ILabel GetLabel(string labelXml)
         {
-            return Tools.XML.GenericXmlClassSerializer<QUARORIO.Caching.JobElements.Label>.LoadXmlFromString(labelXml);
+            return global::QUARORIO.Tools.XML.GenericXmlClassSerializer<QUARORIO.Caching.JobElements.Label>.LoadXmlFromString(labelXml);
         }
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace QUARORIO.CP.Labels
         {
             // A label of any other ILabel type turns into null through the as cast, and null is
             // what gets serialized.
-            return Tools.XML.GenericXmlClassSerializer<QUARORIO.Caching.JobElements.Label>.SaveXmlToStringWithoutDeclaration(label as QUARORIO.Caching.JobElements.Label);
+            return global::QUARORIO.Tools.XML.GenericXmlClassSerializer<QUARORIO.Caching.JobElements.Label>.SaveXmlToStringWithoutDeclaration(label as QUARORIO.Caching.JobElements.Label);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using CPTools.Pools.Pools;
 using QUARORIO.BasicTools.ExternalFiles;
+using QUARORIO.CP.SpotColors;
 using QUARORIO.CPTypes.SmartHotfolder;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Db;
@@ -22,6 +23,11 @@ namespace CPTools.Pools
         public static ISpotColorCache CreateSpotColorCache()
         {
             return new SpotColorListCache();
+        }
+
+        public static ISpotSetTool CreateSpotSetTool(string installPath, IDb3Connector db3Connector, ICPSystemDefaults defaults)
+        {
+            return new SpotSetTool(installPath, db3Connector, defaults);
         }
 
         public static ISmartHotfolderRuleSetApplier CreateSmartHotfolderRuleSetApplier(IDbCommon db)

@@ -99,7 +99,7 @@ namespace QUARORIO.CP.DatabaseTab
                 bool drawLockedPadding = cellValue.Tag != null && cellValue.Tag.System;
 
                 //calibration not done and node is not system, dont draw not calibrated icon
-                bool drawNotCalibrated = cellValue is CaliSetNode && cellValue.Tag != null && cellValue.Tag.Status != ActivationStatus.NotActive;
+                bool drawNotCalibrated = cellValue is CaliSetNode && cellValue.Tag != null && cellValue.Tag.Status != (int)ActivationStatus.NotActive;
 
                 bool drawStandardIcon = cellValue.Tag is StandardTagInfo;
 
@@ -180,7 +180,7 @@ namespace QUARORIO.CP.DatabaseTab
             bool drawLockedIcon = cellValue.Tag != null && cellValue.Tag.System;
 
             //calibration not done and node is not system, dont draw not calibrated icon
-            bool drawNotCalibrated = cellValue is CaliSetNode && cellValue.Tag != null && cellValue.Tag.Status != ActivationStatus.NotActive;
+            bool drawNotCalibrated = cellValue is CaliSetNode && cellValue.Tag != null && cellValue.Tag.Status != (int)ActivationStatus.NotActive;
 
             bool drawStandardIcon = cellValue.Tag is StandardTagInfo;
 

@@ -70,7 +70,6 @@ namespace QUARORIO.CP.Details
             // DetailsGroupBox
             // 
             resources.ApplyResources(this, "$this");
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.Controls.Add(this.lblVersion);
             this.FullHeight = 60;
             this.LineColor = System.Drawing.Color.FromArgb(((int)(((byte)(181)))), ((int)(((byte)(203)))), ((int)(((byte)(224)))));

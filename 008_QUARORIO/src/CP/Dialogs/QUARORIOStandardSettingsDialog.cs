@@ -317,7 +317,7 @@ namespace QUARORIO.CP.Dialogs
 		    }
 
 		   
-			Namer.ApplyTo(this);
+			QUARORIO.Tools.ControlUtilties.QATools.Namer.ApplyTo(this);
 			RegisterForUpdateUI();
 		}
 

@@ -191,6 +191,53 @@ namespace QUARORIO.CP.Dialogs
             UpdateNumberOfSelectedItemsLabel();
         }
 
+        /// <summary>
+        /// Fills the details list with a copy of each model entry. Once the user has changed the
+        /// checks, the user's choice (kept by ID in _standardsSelectedByUser) wins over the
+        /// model's check state.
+        /// </summary>
+        private void InitDetailsLv(ISystemActivationModel model)
+        {
+            _isInit = true;
+            lstDetails.BeginUpdate();
+            lstDetails.Items.Clear();
+            if (model.Details != null)
+            {
+                foreach (ListItem detail in model.Details)
+                {
+                    ListItem item = new ListItem(detail.Text);
+                    item.Tag = detail.Tag;
+                    item.ParentName = detail.ParentName;
+                    item.Version = detail.Version;
+                    item.InstallationDate = detail.InstallationDate;
+                    if (_isStandardListChangedByUser && item.Tag is Guid)
+                        item.Checked = _standardsSelectedByUser.Contains((Guid)item.Tag);
+                    else
+                        item.Checked = detail.Checked;
+                    lstDetails.Items.Add(item);
+                }
+            }
+            lstDetails.EndUpdate();
+            _isInit = false;
+            UpdateNumberOfSelectedItemsLabel();
+        }
+
+        private void lstDetails_ItemChecked(object sender, ItemCheckedEventArgs e)
+        {
+            if (_isInit)
+                return;
+
+            // The user's choice is the whole set of checked entries, not only the one changed.
+            _isStandardListChangedByUser = true;
+            _standardsSelectedByUser.Clear();
+            foreach (ListViewItem item in lstDetails.Items)
+            {
+                if (item.Checked && item.Tag is Guid)
+                    _standardsSelectedByUser.Add((Guid)item.Tag);
+            }
+            UpdateNumberOfSelectedItemsLabel();
+        }
+
         private void RegisterEvents()
         {
             cbCaliSet.SelectedIndexChanged += SelectedIndexChanged;

@@ -676,7 +676,7 @@ namespace QUARORIO.CP.LayeredPrinting
         /// </summary>
         private void RefreshControls(object sender, EventArgs e)
         {
-            bool? required = this._containerView.InvokeRequiredShort();
+            bool? required = InvokeCheck.InvokeRequiredShort(this._containerView);
 
             if (required == true)
             {
@@ -694,13 +694,13 @@ namespace QUARORIO.CP.LayeredPrinting
 
             IList<T> selList = new List<T>();
 
-            if (this._selectionProvider.GetSelection(out selList).Succeeded)
+            if (this._selectionProvider.GetSelection(ref selList).Succeeded)
             {
                 Guid printerID = Guid.Empty;
                 Guid paperSizeId = Guid.Empty;
 
                 IColorProcessCalibration cali = null;
-                this._layerModelAccessor.GetLayerJobsOptions(out printerID, out paperSizeId, out cali, this._selectionProvider.DataRoot);
+                this._layerModelAccessor.GetLayerJobsOptions(ref printerID, ref paperSizeId, ref cali, this._selectionProvider.DataRoot);
 
                 if (printerID != _lastPrinterID)
                 {
@@ -971,7 +971,7 @@ namespace QUARORIO.CP.LayeredPrinting
         private IList<string> ExtractPossibleLayers(bool hasPrimer)
         {
             IList<string> list = new List<string>();
-            QUARORIO.CPTypes.QuarorioResult.IQuarorioResult rs = this._layerModelAccessor.GetLayerJobsOptions(out list, this._selectionProvider.DataRoot);
+            QUARORIO.CPTypes.QuarorioResult.IQuarorioResult rs = this._layerModelAccessor.GetLayerJobsOptions(ref list, this._selectionProvider.DataRoot);
 
             if (!rs.Succeeded)
             {

@@ -169,6 +169,33 @@ namespace QUARORIO.CP.Output
             quarorioCustomTable1.MouseClick += quarorioCustomTable1_MouseClick;
         }
 
+        /// <summary>
+        /// Row of a calibration container bound to the printer. cali is the printer's calibration
+        /// of that container, or null when the container was never calibrated on it. The check
+        /// button needs a calibration to check.
+        /// </summary>
+        private CalibrationItemRow CreateCaliRow(PrinterBase printer, bool whiteSupported, PrinterCali cali, CaliContainer.Binding binding)
+        {
+            bool isEnabledCalibrationRestore = _cpSystem.DefaultViewSettings.EnableCalibrationRestore;
+            CaliContainer caliContainer = binding.ParentCaliContainer;
+            bool hasCalibration = cali != null && cali.HasCalibratedOnce;
+            var row = new CalibrationItemRow
+            {
+                PrinterID = printer.PrinterID,
+                CalibrationName = caliContainer.Name,
+                LastCalibrationDate = cali != null ? cali.LastCalibrationDateString : string.Empty,
+                CaliId = caliContainer.ID,
+                CaliFileId = cali != null ? cali.ID : Guid.Empty,
+                IsCustomCali = false,
+                Calibrated = hasCalibration && !cali.CalibrationOutdated,
+                ButtonsValue = new CaliButtonCellValueType(true, true, hasCalibration, whiteSupported, isEnabledCalibrationRestore, true, true, hasCalibration && cali.CaliCheckEnabled, whiteSupported, true)
+            };
+
+            row.ButtonsValue.CalibrationAction += ButtonsValue_CalibrationAction;
+
+            return row;
+        }
+
         private CalibrationItemRow CreateCustomCaliRow(Guid printerID, bool whiteSupported, PrinterCali cali)
         {
             // The restore setting is read when the row is built; a change shows only after the

@@ -160,7 +160,7 @@ namespace QUARORIO.CP.Printer
 
             // A read-only view disables only the general page. The other pages follow their
             // controller flags.
-            _generalSettingsCtrl.Enabled = _controller.DialogAccessLvl != DialogAccessLevel.ReadOnlyView;
+            _generalSettingsCtrl.Enabled = _controller.DialogAccessLvl != CPTypes.Enums.DialogAccessLevel.ReadOnly;
 
             _generalSettingsCtrl.FillPrinterModelCombo(_controller.PrinterTypeName);
             // The warning descriptions are created here, before they are first displayed.
@@ -244,6 +244,32 @@ namespace QUARORIO.CP.Printer
             _snmpPasswordLengthError.Description = Resources.Dailog_AddPrinter_SNMPShortPassword;
             _snmpPasswordLengthError.TooltipText = Resources.Dailog_AddPrinter_SNMPShortPassword;
             _snmpPasswordLengthError.Type = WarningType.Error;
+        }
+
+        /// <summary>
+        /// Shows the warnings that follow from the controller's current printer: no printer type,
+        /// no name, a name with invalid characters, a name another printer already has.
+        /// </summary>
+        private void UpdateWarningDisplay()
+        {
+            SetWarning(_noPrinterTypeError, !_controller.IsPrinterTypeDefined);
+
+            string name = _controller.PrinterName;
+            bool hasName = !string.IsNullOrEmpty(name);
+            SetWarning(_noNameWarning, !hasName);
+            SetWarning(_invalidCharInNameError, hasName && name.IndexOfAny(_invalidPrinterNameChars) >= 0);
+            SetWarning(_nameNotUniqueError, hasName && !_controller.IsPrinterNameUnique());
+
+            this.OkButton.Enabled = _controller.IsValid;
+            this.SaveToolStripMenuItem.Enabled = _controller.IsValid;
+        }
+
+        private void SetWarning(QuarorioWarningDescription warning, bool show)
+        {
+            if (show)
+                AddWarning(warning);
+            else
+                RemoveWarning(warning);
         }
 
         /// <summary>

@@ -114,6 +114,47 @@ namespace QUARORIO.CP.Printer
             mConfigPropertyEditor.PropertyObject = null;
         }
 
+        /// <summary>
+        /// Shows the printer's general settings. Each part (name and comment, connection, paper,
+        /// printer settings, print to file) is editable as far as the controller allows it and is
+        /// shown read-only otherwise; print to file only where file out simulation is available.
+        /// After a click on the printer label the printer settings are editable in any case.
+        /// </summary>
+        public void FillPropertyGrid()
+        {
+            if (_controller.Printer == null)
+            {
+                return;
+            }
+
+            List<string> editables = new List<string>();
+            List<string> readOnlys = new List<string>();
+            AddGroups(_controller.IsGeneralSettingsBasicEnabled, editables, readOnlys, "Basic");
+            AddGroups(_controller.IsGeneralSettingsConnectionEnabled, editables, readOnlys, "ConnectionType");
+            AddGroups(_controller.IsGeneralSettingsMediaEnabled, editables, readOnlys, "Hardware");
+            AddGroups(_controller.IsGeneralSettingsPrinterSettingsEnabled || _secureChange, editables, readOnlys, "HardwareEx", "Settings");
+            if (_controller.FileOutSimulationAvailable())
+            {
+                AddGroups(_controller.IsGeneralSettingsPrintToFileEnabled, editables, readOnlys, "PrintToFile", "PrintToFileEx");
+            }
+            _secureChange = false;
+
+            QUARORIOPropertyPage page = new QUARORIOPropertyPage(new object[] { _controller.Printer },
+                Localized.Resources.ResourceTypes.GetPrinterPropertiesRessourceType(),
+                new[] { "Basic", "Connection", "Paper", "Printer Settings", "Print to file" }, false,
+                editables.ToArray(), readOnlys.ToArray());
+
+            // Detached while loading, so values set by the load do not come back as edits.
+            mConfigPropertyEditor.OnPropertyValueChangedDescriptive -= ConfigPropertyEditorOnPropertyValueChanged;
+            mConfigPropertyEditor.PropertyObject = page;
+            mConfigPropertyEditor.OnPropertyValueChangedDescriptive += ConfigPropertyEditorOnPropertyValueChanged;
+        }
+
+        private static void AddGroups(bool editable, List<string> editables, List<string> readOnlys, params string[] groups)
+        {
+            (editable ? editables : readOnlys).AddRange(groups);
+        }
+
         private void AddNewPaperSize()
         {
             IMediaSizeDialogController addSizeController = _controller.GetMediaSizeDialogController();

@@ -22,7 +22,7 @@ namespace QUARORIO.CP.QuarorioComboBoxes
             Role = role;
             if (comboItem != null)
             {
-                TypeDescriptor.AddAssociation(this, comboItem);
+                TypeDescriptor.CreateAssociation(this, comboItem);
             }
         }
 

@@ -708,6 +708,20 @@ namespace QUARORIO.Dialogs.QUARORIOAboutBoxDlg
 		/// Checks if the version differs and
 		/// changes the info according
 		/// </summary>
+		public string GetProductVersion()
+		{
+			var versionReader = new VersionReader();
+			string productVersion = versionReader.ProductVersionStr;
+
+			string baseLineVersion = versionReader.BaseLineVersionStr;
+			if (!string.IsNullOrWhiteSpace(baseLineVersion))
+			{
+				productVersion = string.Format(QUARORIO.Localized.Resources.Properties.Resources.About_ExportDlg_WithBaseLineVersion, productVersion, baseLineVersion);
+			}
+
+			return productVersion;
+		}
+
 		private void CheckSetup()
 		{
 			// On a mismatch, the label keeps its text, gets the mismatch note on a new line, and

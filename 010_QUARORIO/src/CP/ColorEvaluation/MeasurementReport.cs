@@ -14,10 +14,16 @@ namespace QUARORIO.CP.ColorEvaluation
     /// the proof control data as its Results element.
     /// </summary>
     [Serializable]
-    public class MeasurementReport
+    public class MeasurementReport : QUARORIO.Caching.Interfaces.IMeasureInternal
     {
         private List<SpotColorEntry> _samples = new List<SpotColorEntry>();
         private List<ChannelEntry> _channels = new List<ChannelEntry>();
+        private bool _measureInternal;
+        private string _chartIdString;
+        private QUARORIO.CPTypes.ProofControlAddOnProcessingMode _labelPrintMode;
+        private QUARORIO.CPTypes.ProofControlAddOnProcessingMode _externalPrinter;
+        private QUARORIO.CPTypes.Types.StandardProofControlFilter _preferedSoftwareFilter;
+        private ICollection<QUARORIO.Caching.Interfaces.ISpotMeasure> _spotMeasure = new List<QUARORIO.Caching.Interfaces.ISpotMeasure>();
 
         public VerificationLabelType LabelType;
 
@@ -39,6 +45,14 @@ namespace QUARORIO.CP.ColorEvaluation
         public OverallStatistics DerivedStatistics = new OverallStatistics();
 
         /// <summary>
+        /// The gamut check: a sample whose distance to the printer gamut lies between the lower
+        /// and the upper boundary is near the gamut border, above the upper one out of gamut.
+        /// </summary>
+        public double OutOfGamutLowerBoundary;
+
+        public double OutOfGamutUpperBoundary;
+
+        /// <summary>
         /// The name of the difference metric, as the report texts show it.
         /// </summary>
         [XmlIgnore]
@@ -46,6 +60,76 @@ namespace QUARORIO.CP.ColorEvaluation
         {
             get { return Metric.ToString(); }
         }
+
+        #region IMeasureInternal
+
+        bool QUARORIO.Caching.Interfaces.IMeasureInternal.MeasureInternal
+        {
+            get { return _measureInternal; }
+            set { _measureInternal = value; }
+        }
+
+        string QUARORIO.Caching.Interfaces.IMeasureInternal.ChartIDString
+        {
+            get { return _chartIdString; }
+            set { _chartIdString = value; }
+        }
+
+        ColorDifferenceMetric QUARORIO.Caching.Interfaces.IMeasureInternal.DifferenceMetric
+        {
+            get { return Metric; }
+            set { Metric = value; }
+        }
+
+        ColorDifferenceCalculationSpace QUARORIO.Caching.Interfaces.IMeasureInternal.DifferenceCalculationSpace
+        {
+            get { return DifferenceCalculationSpace; }
+            set { DifferenceCalculationSpace = value; }
+        }
+
+        double QUARORIO.Caching.Interfaces.IMeasureInternal.OutOfGamutLowerBoundary
+        {
+            get { return OutOfGamutLowerBoundary; }
+            set { OutOfGamutLowerBoundary = value; }
+        }
+
+        double QUARORIO.Caching.Interfaces.IMeasureInternal.OutOfGamutUpperBoundary
+        {
+            get { return OutOfGamutUpperBoundary; }
+            set { OutOfGamutUpperBoundary = value; }
+        }
+
+        string QUARORIO.Caching.Interfaces.IMeasureInternal.GamutFile
+        {
+            get { return GamutFile; }
+            set { GamutFile = value; }
+        }
+
+        QUARORIO.CPTypes.ProofControlAddOnProcessingMode QUARORIO.Caching.Interfaces.IMeasureInternal.MeasureReportLabelPrintMode
+        {
+            get { return _labelPrintMode; }
+            set { _labelPrintMode = value; }
+        }
+
+        QUARORIO.CPTypes.ProofControlAddOnProcessingMode QUARORIO.Caching.Interfaces.IMeasureInternal.MeasureReportExternalPrinter
+        {
+            get { return _externalPrinter; }
+            set { _externalPrinter = value; }
+        }
+
+        QUARORIO.CPTypes.Types.StandardProofControlFilter QUARORIO.Caching.Interfaces.IMeasureInternal.PreferedSoftwareFilter
+        {
+            get { return _preferedSoftwareFilter; }
+            set { _preferedSoftwareFilter = value; }
+        }
+
+        ICollection<QUARORIO.Caching.Interfaces.ISpotMeasure> QUARORIO.Caching.Interfaces.IMeasureInternal.SpotMeasure
+        {
+            get { return _spotMeasure; }
+            set { _spotMeasure = value; }
+        }
+
+        #endregion
 
         [XmlIgnore]
         public List<SpotColorEntry> SamplesCollection
@@ -117,6 +201,8 @@ namespace QUARORIO.CP.ColorEvaluation
                 Metric = reference.Metric;
                 DifferenceCalculationSpace = reference.DifferenceCalculationSpace;
                 PaperTintCMYK = reference.PaperTintCMYK;
+                OutOfGamutLowerBoundary = reference.OutOfGamutLowerBoundary;
+                OutOfGamutUpperBoundary = reference.OutOfGamutUpperBoundary;
                 _samples = reference._samples;
                 _channels = reference._channels;
                 return QuarorioResultFactory.GetSuccess();

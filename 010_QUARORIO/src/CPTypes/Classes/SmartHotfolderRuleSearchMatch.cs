@@ -22,8 +22,6 @@ namespace QUARORIO.CPTypes.Classes
         /// </summary>
         Equals,
         StandardName,
-        Include = Contains,
-        StartsWith = BeginsWith,
     }
 
     /// <summary>
@@ -152,8 +150,6 @@ namespace QUARORIO.CPTypes.Classes
         /// </summary>
         InFolder,
         Checksum,
-        Include = Contains,
-        StartsWith = BeginsWith,
     }
     /// <summary>
     /// Get / Set the ImageSearchMatch value using the QMWeb value as argument

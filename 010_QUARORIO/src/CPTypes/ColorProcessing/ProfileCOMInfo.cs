@@ -176,6 +176,11 @@ namespace QUARORIO.CPTypes.ColorProcessing
                 set { _sourceInks = value; }
             }
 
+            /// <summary>
+            /// Full path of the profile file read.
+            /// </summary>
+            public string FullProfileName { get; set; }
+
             public QUARORIO.ColorDomain.DeviceType DeviceTypeForReferenceColorDomain { get; set; }
 
             public double ImageSetterResolution { get; set; }
@@ -191,6 +196,7 @@ namespace QUARORIO.CPTypes.ColorProcessing
                 _profileColorsCollection = new Dictionary<int, string>();
                 _sourceInks = new List<SourceInk>();
                 MakeProfileLicCheck = false;
+                FullProfileName = null;
                 DeviceTypeForReferenceColorDomain = default(QUARORIO.ColorDomain.DeviceType);
                 ImageSetterResolution = 0d;
             }
@@ -206,6 +212,21 @@ namespace QUARORIO.CPTypes.ColorProcessing
                 public string InkName { get; set; }
                 public string DataSource { get; set; }
                 public ChannelType ProfileChannelType { get; set; }
+
+                /// <summary>
+                /// Screen angle in degrees the ink was characterised with.
+                /// </summary>
+                public double ScreenAngle { get; set; }
+
+                /// <summary>
+                /// Screen ruling in LPI the ink was characterised with.
+                /// </summary>
+                public double ScreenRuling { get; set; }
+
+                /// <summary>
+                /// How the ink is screened (its screen type).
+                /// </summary>
+                public ScreenState InkUsage { get; set; }
             }
 
             //---------------------------------------------------
@@ -218,6 +239,17 @@ namespace QUARORIO.CPTypes.ColorProcessing
                 private IDictionary<string, string> _printModes = new Dictionary<string, string>();
 
                 public ColorSpace CS { get; set; }
+
+                /// <summary>
+                /// The name (description) the profile gives itself.
+                /// </summary>
+                public string ProfileName { get; set; }
+
+                /// <summary>
+                /// Checksum of the profile data, as OutputParams.Checksum.
+                /// </summary>
+                public uint Checksum { get; set; }
+
                 public ProfileExtensionType Extension { get; set; }
                 public StandardProofControlFilter MeasuringMode { get; set; }
                 public bool IsDeviceLink { get; set; }
@@ -338,6 +370,16 @@ namespace QUARORIO.CPTypes.ColorProcessing
                         {
                             get { return _colorValues; }
                         }
+
+                        /// <summary>
+                        /// The Lab target of the profile at these channel values.
+                        /// </summary>
+                        public global::QUARORIO.BasicTypes.Definitions.Lab Lab { get; set; }
+
+                        public static explicit operator global::QUARORIO.BasicTypes.Definitions.Lab(Fulcrum fulcrum)
+                        {
+                            return fulcrum.Lab;
+                        }
                     }
                 }
             }
@@ -348,6 +390,12 @@ namespace QUARORIO.CPTypes.ColorProcessing
                 private IList<Guid> _printerTypeCollectionSupportingSharperDotsMethod = new List<Guid>();
 
                 public MxProfileType MXProfileType { get; set; }
+
+                /// <summary>
+                /// Checksum of the profile data, as OutputParams.Checksum.
+                /// </summary>
+                public uint Checksum { get; set; }
+
                 public ProfileExtensionType Extension { get; set; }
                 public ColorSpace InputCS { get; set; }
                 public ColorSpace OutputCS { get; set; }

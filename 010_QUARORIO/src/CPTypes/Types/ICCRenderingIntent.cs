@@ -41,6 +41,5 @@ namespace QUARORIO.CPTypes.Types
 		Default = 6,
 		NoneSet,
 		Undefined,
-		Perceptual = icPerceptual,
 	}
 }

@@ -51,10 +51,10 @@ namespace QUARORIO.XmlClasses.ImageCombinations
         [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public ImagesImagePageParams pageParams { get; set; }
 
-        /// <remarks/>
+        /// <remarks>Each colour element with its content (its text is the colour, e.g. "CMYK:Cyan").</remarks>
         [XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
-        [XmlArrayItemAttribute("color", Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
-        public string[] colors { get; set; }
+        [XmlArrayItemAttribute("color", typeof(System.Xml.XmlNode[]), Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        public System.Xml.XmlNode[][] colors { get; set; }
     }
 
     /// <remarks>The page of a multi-page file the image comes from.</remarks>

@@ -22,7 +22,7 @@ namespace QUARORIO.Db.EntityCache
         }
 
         private FrameCache(IDbGUI dbGUI, IJobTreeAccessor jobTreeAccessor)
-            : base(false)
+            : base()
         {
             _dbGUI = dbGUI;
             _jobTreeAccessor = jobTreeAccessor;

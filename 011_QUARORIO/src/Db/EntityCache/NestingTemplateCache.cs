@@ -21,7 +21,7 @@ namespace QUARORIO.Db.EntityCache
         }
 
         private NestingTemplateCache(DbNestingTemplate db)
-            : base(false)
+            : base()
         {
             _dbCommon = db;
         }

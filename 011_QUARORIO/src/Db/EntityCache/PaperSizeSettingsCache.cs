@@ -17,7 +17,7 @@ namespace QUARORIO.Db.EntityCache
         }
 
         private PaperSizeSettingsCache(IDbGUI dbGUI)
-            : base(false)
+            : base()
         {
             _dbGUI = dbGUI;
         }

@@ -23,7 +23,7 @@ namespace QUARORIO.Db.EntityCache
         }
 
         private PrinterTypeSettingsCache(IDbGUI dbGUI)
-            : base(false)
+            : base()
         {
             _dbGUI = dbGUI;
         }

@@ -20,7 +20,7 @@ namespace QUARORIO.Db.EntityCache
         }
 
         private SpotColorCache(IDbCommon db, ICaliContainerPool caliContainerPool)
-            : base(false)
+            : base()
         {
             _db = db;
             _caliContainerPool = caliContainerPool;

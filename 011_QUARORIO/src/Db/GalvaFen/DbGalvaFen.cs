@@ -823,7 +823,7 @@ namespace QUARORIO.Db.GalvaFen
 
                 if (this._connectionState == null)
                 {
-                    return GalvaFenConnectionState.Stopped;
+                    return GalvaFenConnectionState.Disconnected;
                 }
 
                 return (GalvaFenConnectionState)this._connectionState;

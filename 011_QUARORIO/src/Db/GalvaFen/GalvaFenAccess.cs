@@ -1714,7 +1714,7 @@ namespace QUARORIO.Db.GalvaFen
 
                 System.Guid ticketID = (System.Guid)dRow["ID"];
 
-                DataSet ds = selector.Select(ExtraDAL.GetDownloadableGalvaFenFiles(ticketID));
+                DataSet ds = selector.Select(ExtraDAL.GetDownloadableGalvaFenFiles(selector.Adaption, ticketID));
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow dataRow in ds.Tables[0].Rows)
@@ -1831,7 +1831,7 @@ namespace QUARORIO.Db.GalvaFen
                         }
                         catch
                         {
-                            DataSet ticketData = selector.Select(ExtraDAL.GetGalvaFenTicket(dRow["ID"].ToString()));
+                            DataSet ticketData = selector.Select(ExtraDAL.GetGalvaFenTicket(selector.Adaption, new Guid(dRow["ID"].ToString())));
 
 
                             // This indexes Rows[0] without checking the row count. An empty result

@@ -18,6 +18,19 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf
 		CnCpAdvancedPaper _advancedPaper;
 		List<IcpMeasureChart> _measureCharts;
         InternalMeasurementDevices _measurementDevice;
+
+        /// <summary>
+        /// Measures the valid charts of the job, dried as the page's advanced paper says, with the
+        /// measurement device of the page.
+        /// </summary>
+        public CnGaroMeasure(ICnPrintMode printMode, ICnPaper paper, IcpPage page, ICnData table, IcpMeasureJob measureJob)
+            : base(printMode, paper, page, table)
+        {
+            _needsLabel = measureJob.NeedsLabel;
+            _measureCharts = new List<IcpMeasureChart>(measureJob.ValidCharts);
+            _advancedPaper = page.HwPageSettings.HwCalisetSettings.AdvancedPaper as CnCpAdvancedPaper;
+            _measurementDevice = (page.HwPageSettings as CnCpPrintJobPageHwSettings).MeasurementDevice;
+        }
         
 		/// <summary>
 		/// Drying time in seconds. Without the active fan it is AirTime minutes × 60. With the fan,

@@ -97,10 +97,10 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf
                 case HeadAlignType.Simple :
                     ((ExecutingOn as CnHwDevice).GetStatusServer(ExecutionContext)).HeadAlignSimple(ExecutionContext);
                     break;
-                case HeadAlignType.StandardX400:
+                case HeadAlignType.StandardNewModels:
                     ((ExecutingOn as CnHwDevice).GetStatusServer(ExecutionContext)).HeadAlignStandardX400(ExecutionContext);
                     break;
-                case HeadAlignType.Initial:
+                case HeadAlignType.InitialAdjustment:
                     ((ExecutingOn as CnHwDevice).GetStatusServer(ExecutionContext)).HeadAlignInitial(ExecutionContext);
                     break;
                 // Unknown modes fall back to the standard alignment.

@@ -195,7 +195,7 @@ namespace QUARORIO.PrnService.Driver.Common.Db
                 {
                     // A job whose XML cannot be loaded is still attached, but marked for
                     // cancellation.
-                    action.Ticket.Current.RequestCancel(CpCancellationReason.InterpretedJobError);
+                    action.Ticket.Current.RequestCancel(CpCancellationReason.ServiceDriven);
                 }
             }
 
@@ -347,17 +347,17 @@ namespace QUARORIO.PrnService.Driver.Common.Db
             {
                 switch (actionResponse.Cp05StyleStatus)
                 {
-                    // Unknown leaves the database row untouched.
-                    case Cp05StylePrintJobStatus.Unknown:
+                    // None (status unknown) leaves the database row untouched.
+                    case Cp05StylePrintJobStatus.None:
                         // Do nothing - the printservice was shut down and we don't know if the printjob was completed;
                         break;
                     case Cp05StylePrintJobStatus.Done:
                         this._IDb.SetJobResultSuccess(cp05PrintJob.JobId, null);
                         break;
-                    case Cp05StylePrintJobStatus.Canceled:
+                    case Cp05StylePrintJobStatus.Cancelled:
                         // In case that the job was created manually with API, we will not have an userId so don't accept the cancellation since it will be 
                         // canceled when the other two print tasks are successful, after that the internal warning message will also be set there
-                        if ((cp05PrintJob.Ticket.Current.CancellationReason & CpCancellationReason.Manual) != 0)
+                        if ((cp05PrintJob.Ticket.Current.CancellationReason & CpCancellationReason.CreatorDriven) != 0)
                         {
                             break;
                         }
@@ -366,7 +366,7 @@ namespace QUARORIO.PrnService.Driver.Common.Db
                     case Cp05StylePrintJobStatus.CanceledWrongPaper:
                         // In case that the job was created manually with API, we will not have an userId so don't accept the cancellation since it will be 
                         // canceled when the other two print tasks are successfull, after that the internal warning message will also be set there
-                        if ((cp05PrintJob.Ticket.Current.CancellationReason & CpCancellationReason.Manual) != 0)
+                        if ((cp05PrintJob.Ticket.Current.CancellationReason & CpCancellationReason.CreatorDriven) != 0)
                         {
                             break;
                         }

@@ -53,7 +53,7 @@ namespace QUARORIO.PrnService.Driver.Common.HostLabelJob
       ChainInfo chainId = new ChainInfo();
       chainId.chainType = ChainInfo.ChainType.ctPrint;
       Cp05PrintJobStatusSink statusSink = new Cp05PrintJobStatusSink(((IcpAction)this.ActionPrintJob).Response.Current as QUARORIO.PrnShared.Common.CpAction.Cp05PrintJobResponse, this.ExecutionContext);
-      this.SetupInitialStateForChain(chainId, (JobReceivedInfo)null);
+      this.SetupInitialStateForChain(chainId, (ChainList)null);
       foreach (IcpPage page in ((IcpPrintJob)this.ActionPrintJob).Pages)
       {
         using (LabelJobChainProcessor ripJobChain = new LabelJobChainProcessor(chainId, this.ExecutionContext, page, statusSink))
@@ -61,13 +61,13 @@ namespace QUARORIO.PrnService.Driver.Common.HostLabelJob
           this.CheckForCancel();
           this._progressingChain = (ChainProcessor)ripJobChain;
           ripJobChain.HwPrintJob = (IHwPrintJob)this._hwLabelJob;
-          this.PromoteStateForChain(HostProcessingExecutor.States.RipReady, chainId, (JobReceivedInfo)null);
+          this.PromoteStateForChain(HostProcessingExecutor.States.RipReady, chainId, (ChainList)null);
           // A timeout of -1 waits with no limit, until MeetOutput signals.
           this.WaitAny(new WaitHandle[1]
           {
             (WaitHandle) this._proceedRipEvent
           }, -1);
-          this.PromoteStateForChain(HostProcessingExecutor.States.RipWorking, chainId, (JobReceivedInfo)null);
+          this.PromoteStateForChain(HostProcessingExecutor.States.RipWorking, chainId, (ChainList)null);
           this._hwLabelJob.StartJob(this.ActionPrintJob);
           Logger.LogDetail("HostLabelJob process. Action ID = {0}.", new object[1]
           {

@@ -8,8 +8,8 @@ using System.Threading;
 namespace QUARORIO.PrnService.Driver.Common.HostMeasurement
 {
   /// <summary>
-  /// Runs one measurement job on its own thread and walks the shared state through Processing,
-  /// Drying/Measuring and Processed, failing or cancelling from any of them.
+  /// Runs one measurement job on its own thread and walks the shared state through Prepairing,
+  /// Drying/Measuring and MeasuringDone, failing or cancelling from any of them.
   /// </summary>
   internal class HostMeasurementExecutor : ExecutorBase<States>
   {
@@ -64,12 +64,12 @@ namespace QUARORIO.PrnService.Driver.Common.HostMeasurement
 
     protected override States StateProcessing
     {
-      get { return States.Processing; }
+      get { return States.Prepairing; }
     }
 
     protected override States StateProcessed
     {
-      get { return States.Processed; }
+      get { return States.MeasuringDone; }
     }
 
     protected override States StateFailed
@@ -130,10 +130,10 @@ namespace QUARORIO.PrnService.Driver.Common.HostMeasurement
     {
       try
       {
-        _state.Promote(States.Processing);
+        _state.Promote(States.Prepairing);
 
         // StartJob returns false when output goes to a file; then no measurement runs and the job
-        // still moves straight to Processed.
+        // still moves straight to MeasuringDone.
         if (StartJob())
         {
           // Cleared before handlers are attached so the first Drying event of this run restarts
@@ -142,7 +142,7 @@ namespace QUARORIO.PrnService.Driver.Common.HostMeasurement
           MeasureJob();
         }
 
-        _state.Promote(States.Processed);
+        _state.Promote(States.MeasuringDone);
       }
       catch (System.Exception)
       {
@@ -243,37 +243,37 @@ namespace QUARORIO.PrnService.Driver.Common.HostMeasurement
     private static ChangeableState<States>.StateTransition[] allowedTrans = new ChangeableState<States>.StateTransition[]
     {
     // initial, processing
-    new ChangeableState<States>.StateTransition( States.Initial, States.Processing ),
+    new ChangeableState<States>.StateTransition( States.Waiting, States.Prepairing ),
     // processing, drying
-    new ChangeableState<States>.StateTransition( States.Processing, States.Drying ),
+    new ChangeableState<States>.StateTransition( States.Prepairing, States.Drying ),
     // processing, measuring
-    new ChangeableState<States>.StateTransition( States.Processing, States.Measuring ),
+    new ChangeableState<States>.StateTransition( States.Prepairing, States.Measuring ),
     // drying, measuring - driver states
     new ChangeableState<States>.StateTransition(States.Drying, States.Measuring),
     new ChangeableState<States>.StateTransition(States.Measuring, States.Drying),
     // processing, processed
-    new ChangeableState<States>.StateTransition( States.Processing, States.Processed ),
+    new ChangeableState<States>.StateTransition( States.Prepairing, States.MeasuringDone ),
     // measuring, processed
-    new ChangeableState<States>.StateTransition( States.Measuring, States.Processed ),
+    new ChangeableState<States>.StateTransition( States.Measuring, States.MeasuringDone ),
     // initial, cancelled
-    new ChangeableState<States>.StateTransition(States.Initial, States.Cancelled),
+    new ChangeableState<States>.StateTransition(States.Waiting, States.Cancelled),
     // processing, cancelled
-    new ChangeableState<States>.StateTransition(States.Processing, States.Cancelled),
+    new ChangeableState<States>.StateTransition(States.Prepairing, States.Cancelled),
     // drying, cancelled
     new ChangeableState<States>.StateTransition(States.Drying, States.Cancelled),
     // measuring, cancelled
     new ChangeableState<States>.StateTransition(States.Measuring, States.Cancelled),
 
     // initial, failed
-    new ChangeableState<States>.StateTransition(States.Initial, States.Failed),
+    new ChangeableState<States>.StateTransition(States.Waiting, States.Failed),
     // drying, failed
     new ChangeableState<States>.StateTransition(States.Drying, States.Failed),
     // measuring, failed
     new ChangeableState<States>.StateTransition(States.Measuring, States.Failed),
     // processing, failed
-    new ChangeableState<States>.StateTransition(States.Processing, States.Failed),
+    new ChangeableState<States>.StateTransition(States.Prepairing, States.Failed),
     // processing, processed
-    new ChangeableState<States>.StateTransition(States.Processing, States.Processed)
+    new ChangeableState<States>.StateTransition(States.Prepairing, States.MeasuringDone)
     };
     #endregion
   }

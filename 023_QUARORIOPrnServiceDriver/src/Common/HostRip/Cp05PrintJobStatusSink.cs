@@ -11,6 +11,8 @@ namespace QUARORIO.PrnService.Driver.Common.HostRip
 		private  readonly ExecutionContextDual _context;
 		private string _writeImageRecentMessage;
 		private int _writeImageDistinctCounter;
+		// Reports of the image writer carry the id of its engine class.
+		private static readonly Guid s_knownSourceGMGimageWrite = typeof(CPInterop.Container4GMGimageWrite).GUID;
 		public Cp05PrintJobStatusSink(Cp05PrintJobResponse jobResponse, ExecutionContextDual context)
 		{
 			_jobResponse = jobResponse;
@@ -72,23 +74,23 @@ namespace QUARORIO.PrnService.Driver.Common.HostRip
 				switch(_jobResponse.Cp05StyleStatus)
 				{
 					#region Enum Conversion
-					case Cp05StylePrintJobStatus.Aborted:
+					case Cp05StylePrintJobStatus.Cancelled:
 						status = CPInterop.StatusType.stIsAborted;
 						break;
 					case Cp05StylePrintJobStatus.Done:
 						status = CPInterop.StatusType.stIsCompletedSuccessfully;
 						break;
-					case Cp05StylePrintJobStatus.Errored:
+					case Cp05StylePrintJobStatus.Error:
 						status = CPInterop.StatusType.stIsWithErr;
 						break;
-					case Cp05StylePrintJobStatus.InProgress:
+					case Cp05StylePrintJobStatus.Processing:
 						status = CPInterop.StatusType.stInProgress;
 						break;
-					case Cp05StylePrintJobStatus.New:
+					case Cp05StylePrintJobStatus.None:
 						status = CPInterop.StatusType.stNew;
 						break;
-					// Paused has no native equivalent and is reported as not started.
-					case Cp05StylePrintJobStatus.Paused:
+					// Hold has no native equivalent and is reported as not started.
+					case Cp05StylePrintJobStatus.Hold:
 						status = CPInterop.StatusType.stNotStarted;
 						break;
 					case Cp05StylePrintJobStatus.Queued:

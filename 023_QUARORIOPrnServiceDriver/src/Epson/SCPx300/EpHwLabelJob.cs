@@ -49,7 +49,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
             // Same order as a normal page: take the reused stream, create the print interface,
             // then StartJob and StartPage, moving _epPhase to InJob and InPage.
             _page = page;
-            _progress.Set(HwPrintJobProgressPhases.StartingPage, Array.IndexOf(_job.Pages, _page));
+            _progress.Set(HwPrintJobProgressPhases.PageProcessing, Array.IndexOf(_job.Pages, _page));
             EvaluateJobAndGetStream();
 
             _epPrint = CreateEpPrintInterface(IsLabelJob());

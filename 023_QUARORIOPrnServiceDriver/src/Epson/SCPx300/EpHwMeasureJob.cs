@@ -118,10 +118,10 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
                         break;
                     case EpStateId.DEF_WAITING_FOR_RESET:
                         Logger.LogWarning("Error state for epson measure job, error is {0}", ((EpErrorId)epStatusServer.PrinterError));
-                        OnInternalMeasureStateChanged(new MeasureStateEventArgs(States.measureError));
+                        OnInternalMeasureStateChanged(new MeasureStateEventArgs(States.Failed));
                         break;
-                    case EpStateId.DEF_INVALID:
-                    case EpStateId.DEF_MEMORYINITIALIZING:
+                    case EpStateId.Unknown:
+                    case EpStateId.PrinterInitializing:
                     case EpStateId.DEF_PRINTER_OVERHEAT:
                     case EpStateId.DEF_PRINTER_OVERCOOL:
                         Logging.LogMessage(state1.ToString());
@@ -133,12 +133,12 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
                         if (_driedJob)
                         {
                             Logger.LogDetail("Measuring state for epson measure job");
-                            OnInternalMeasureStateChanged(new MeasureStateEventArgs(States.measuring, MeasureStream?.TryGetMeasureProgress() ?? 0));
+                            OnInternalMeasureStateChanged(new MeasureStateEventArgs(States.Measuring, MeasureStream?.TryGetMeasureProgress() ?? 0));
                         }
                         else
                         {
                             Logger.LogDetail("Prepairing state for epson measure job");
-                            OnInternalMeasureStateChanged(new MeasureStateEventArgs(States.prepaire));
+                            OnInternalMeasureStateChanged(new MeasureStateEventArgs(States.Prepairing));
                         }
                         break;
                     case EpStateId.DEF_PRINTING:
@@ -146,9 +146,9 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
                         // mean measuring.
                         _driedJob = true;
                         Logger.LogDetail("Drying state for epson measure job");
-                        OnInternalMeasureStateChanged(new MeasureStateEventArgs(States.dry));
+                        OnInternalMeasureStateChanged(new MeasureStateEventArgs(States.Drying));
                         break;
-                    case EpStateId.DEF_BUSY:
+                    case EpStateId.Busy:
                     case EpStateId.DEF_NO_DEF:
                         Logger.LogMessage("Unknown state for epson measure job");
                         break;
@@ -319,7 +319,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
                     EpMeasurementData measData = new EpMeasurementData(measResult, chart.PatchCount, chart.PatchCountX);
                     _deviceName = measData.Device;
                     MeasurementDataWrapper2 dataWrapper = new MeasurementDataWrapper2(D50ConstStr, TwoDegreeConstStr,
-						(ushort)GetFilter(_job, chart), (ushort)MeasurementDataVersion.Version_0, true);
+						(ushort)GetFilter(_job, chart), 0, true);
                     // Step between spectral samples: span / sample count + 1, using integer
                     // division.
                     int range = (EpMeasurementData.EndSpectrum - EpMeasurementData.StartSpectrum)
@@ -362,7 +362,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
                         if (dataWrapper == null)
                         {
                             dataWrapper = new MeasurementDataWrapper2(D50ConstStr, TwoDegreeConstStr, (ushort)GetFilter(_job, chart),
-                                (ushort)MeasurementDataVersion.Version_0, true);
+                                0, true);
                             int range = (EpMeasurementData.EndSpectrum - EpMeasurementData.StartSpectrum)
                                 / measData.PatchData[0].SpectralData.Length + 1;
                             dataWrapper.InitData(chart.Spots.Length, measData.PatchData[0].SpectralData.Length,

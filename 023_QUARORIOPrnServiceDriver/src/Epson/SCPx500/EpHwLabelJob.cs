@@ -54,7 +54,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
 		public void StartPageDummy(IcpPage page)
 		{
             _page = page;
-            _progress.Set(HwPrintJobProgressPhases.InPage, Array.IndexOf(_job.Pages, _page));
+            _progress.Set(HwPrintJobProgressPhases.PageProcessing, Array.IndexOf(_job.Pages, _page));
             EvaluateJobAndGetStream();
 
             // Start printing is only sent when this is not a label job. IsLabelJob always returns

@@ -127,7 +127,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
 					case EpStateId.ReadyAct:    // PPU ReadyAct
 					case EpStateId.PromptWait:    // US
 					case EpStateId.HeaterCoolingWait:    // Japan
-						OnInternalMeasureStateChanged(new MeasureStateEventArgs(States.Idle));
+						OnInternalMeasureStateChanged(new MeasureStateEventArgs(States.Ready));
 						break;
 					// Off-Line Set Status
 					case EpStateId.WaitingForPrinting:
@@ -137,7 +137,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
 					case EpStateId.SCTMode:
 					case EpStateId.Error:
 						Logger.LogWarning("Error state for epson measure job, error is {0}", (EpErrorId)statusServer.PrinterError);
-						OnInternalMeasureStateChanged(new MeasureStateEventArgs(States.NotReady));
+						OnInternalMeasureStateChanged(new MeasureStateEventArgs(States.Failed));
 						break;
 
 					case EpStateId.CleaningRequested:    // SCT Maintenance should be executed.
@@ -165,13 +165,13 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
 						}
 						break;
 
-					case EpStateId.Drying:
+					case EpStateId.InkDrying:
 						_driedJob = true;
 						Logger.LogDetail("Drying state for epson measure job");
-						OnInternalMeasureStateChanged(new MeasureStateEventArgs(States.Dryed));
+						OnInternalMeasureStateChanged(new MeasureStateEventArgs(States.Drying));
 						break;
 
-					case EpStateId.None:
+					case EpStateId.Unknown:
 						Logger.LogMessage("Unknown state for epson measure job");
 						break;
 				}

@@ -477,7 +477,7 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
                     .CustomPaperNo;
 
             // check printmode color or bw
-            int printMode = _page.HwPageSettings.HwCalisetSettings.Printmode;
+            var printMode = _page.HwPageSettings.HwCalisetSettings.Printmode;
 
             return new HpJobPacker(_job, _page, _imageInfo, _stream,
                 installedHpName, statusServer, paperWidth,
@@ -617,7 +617,7 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
                     // The latest stage reported wins: label, then measuring, then printing.
                     if ((iLabelProgress > 0) && (iLabelProgress <= 100))
                     {
-                        jobState.Set(CpResponsePhases.Writing, iLabelProgress);
+                        jobState.Set(CpResponsePhases.PrintingLabels, iLabelProgress);
                     }
                     else if ((iMeasureProgress > 0) && (iMeasureProgress <= 100))
                     {

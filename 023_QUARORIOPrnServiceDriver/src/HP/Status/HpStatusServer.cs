@@ -295,7 +295,7 @@ namespace QUARORIO.PrnService.Driver.HP.Status
                     result = HPStateId.Unknown;
                     break;
                 case "TurnOff":
-                    result = HPStateId.Offline;
+                    result = HPStateId.ShutDown;
                     break;
                 case "LegacyUserReportedTopLevelStatus":
                     result = HPStateId.Unknown;

@@ -36,10 +36,10 @@ namespace QUARORIO.PrnService.Driver.Mimaki.Status
                     case MiCartridgeStateEnum.NotPresent: 
                         return -1;
 
-                    case MiCartridgeStateEnum.Present:
+                    case MiCartridgeStateEnum.Empty:
                         return 0;
 
-                    // States other than NotPresent and Present pass the capacity through
+                    // States other than NotPresent and Empty pass the capacity through
                     // unchanged. It is not scaled to percent here.
                     default:
                         return Capacity;

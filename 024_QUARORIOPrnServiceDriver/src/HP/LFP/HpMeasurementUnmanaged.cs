@@ -10,5 +10,14 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
         /// Native HP measurement interface; only its address is kept.
         /// </summary>
         private long _storage;
+
+        /// <summary>
+        /// Stand-in for the native readiness query: the native engine is not part of this build,
+        /// so the device never reports ready.
+        /// </summary>
+        public bool isReady()
+        {
+            return false;
+        }
     }
 }

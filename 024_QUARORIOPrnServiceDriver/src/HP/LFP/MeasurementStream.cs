@@ -95,7 +95,7 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
 				{
 					break;
 				}
-				if (Module1.emv(_hpMeasure))
+				if (_hpMeasure->isReady())
 				{
 					Logger.LogMessage("MeasurementStream::WaitForDeviceReady reached ready state");
 					_isSessionStarted = true;

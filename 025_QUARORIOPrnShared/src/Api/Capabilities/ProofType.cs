@@ -7,6 +7,10 @@ namespace QUARORIO.PrnShared.Api.Capabilities
   {
     DotProof,
     ContoneProof,
-    FormProof
+    FormProof,
+    /// <summary>
+    /// No proof style given for the page.
+    /// </summary>
+    None
   }
 }

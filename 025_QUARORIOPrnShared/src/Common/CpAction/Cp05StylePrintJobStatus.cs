@@ -14,6 +14,9 @@ namespace QUARORIO.PrnShared.Common.CpAction
         ProcessingLabels,
         Cancelled,
         Done,
-        Hold
+        Hold,
+        Queued,
+        CanceledWrongPaper,
+        TransferringHWToMyTRAFFIClient
     }
 }

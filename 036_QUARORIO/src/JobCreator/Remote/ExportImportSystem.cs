@@ -75,7 +75,7 @@ namespace JobCreator.Remote
                 {
                     var job = _jcSystem.SystemDB.Entities.RemoteJob.GetData(item.ID);
                     if (job.IsCancelled &&
-                        job.FtpUploadStatus != FtpUploadStatus.CanceledByUser)
+                        job.UploadStatus != UploadStatus.CanceledByUser)
                     {
                         _exportImportEngine.CancelCurrentRemoteJob(job.ID);
                     }

@@ -55,7 +55,7 @@ namespace QUARORIO.Nesting
         public NestingFrameTiler(QUARORIO.JobCreator.IJCSystem jcSystem)
         {
             _jcSystem = jcSystem;
-            _interop = new Interop();
+            _interop = new CPInterop.Interop();
         }
         #endregion
 
@@ -172,7 +172,7 @@ namespace QUARORIO.Nesting
                             res = QuarorioResultFactory.GetErrorFromException(new Exception(Resources.JobErrMsg_FrameCannotAdded));
 
                             result.NestedResults.Add(res);
-                            if (!_jcSystem.DbCommon.SetFrameState(frame.ID, FrameState.Error, res.UserMessage))
+                            if (!_jcSystem.DbCommon.SetFrameState(frame.ID, (int)FrameState.Error, res.UserMessage))
                             {
                                 result.NestedResults.Add(QuarorioResultFactory.GetErrorFromException(new Exception(string.Format(Resources.UnableToSaveFrameState, frame.GetImageName()))));
                             }

@@ -854,8 +854,8 @@ namespace QUARORIO.CP.Validation
                                         // same family, but different Media or print modes
                                     else
                                     {
-                                        List<CP.CaliContainers.CaliContainer> calisetsForPrinterOne = _caliContainerPool.GetCaliContainers(printerOne.PrinterTypeID, ppo.MediaID);
-                                        List<CP.CaliContainers.CaliContainer> calisetsForPrinterTwo = _caliContainerPool.GetCaliContainers(printerTwo.PrinterTypeID, ppt.MediaID);
+                                        List<CP.CaliContainers.CaliContainer> calisetsForPrinterOne = _caliContainerPool.GetCaliContainers(printerOne.PrinterTypeID, ppo.MediaID, null, null);
+                                        List<CP.CaliContainers.CaliContainer> calisetsForPrinterTwo = _caliContainerPool.GetCaliContainers(printerTwo.PrinterTypeID, ppt.MediaID, null, null);
 
                                         // Within a family, the two printers must share at least
                                         // one calibration container for their respective media. An

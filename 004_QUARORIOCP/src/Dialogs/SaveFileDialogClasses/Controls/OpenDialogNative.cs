@@ -497,7 +497,7 @@ namespace QUARORIO.CP.Dialogs.SaveFileDialogClasses.Controls
             {
               // Skips requests with no flags or with bit 0x1 set. Example: a requested width of
               // 600 with a 200-wide panel becomes 800.
-              if ((wp.flags != 0) && ((wp.flags & 0x1) != 0x1))
+              if ((wp.flags != 0) && (((int)wp.flags & 0x1) != 0x1))
               {
                 mOriginalSize = new Size(wp.cx, wp.cy);
                 wp.cx = wp.cx + mSourceControl.Width;
@@ -512,7 +512,7 @@ namespace QUARORIO.CP.Dialogs.SaveFileDialogClasses.Controls
             }
             if (mSourceControl.StartLocation == AddonWindowLocation.Bottom)
             {
-              if ((wp.flags != 0) && ((wp.flags & 0x1) != 0x1))
+              if ((wp.flags != 0) && (((int)wp.flags & 0x1) != 0x1))
               {
                 mOriginalSize = new Size(wp.cx, wp.cy);
                 wp.cy = wp.cy + mSourceControl.Height;

@@ -260,7 +260,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
         private System.Windows.Forms.TableLayoutPanel _tableLayoutPanelBody;
         private System.Windows.Forms.Button _btnEditRules;
         private System.Windows.Forms.Label _lblPreview;
-        private QuarorioChannelMappingRuleView _quarorioChannelMappingRuleView;
+        private QUARORIO.CP.Dialogs.ChannelMapping.QuarorioChannelMappingRuleView _quarorioChannelMappingRuleView;
         private System.Windows.Forms.TableLayoutPanel _tableLayoutPanelInfo;
         private System.Windows.Forms.Label _lblInfo;
         private System.Windows.Forms.PictureBox _pbInfo;

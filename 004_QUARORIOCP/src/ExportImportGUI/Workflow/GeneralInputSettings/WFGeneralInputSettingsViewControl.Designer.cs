@@ -2,6 +2,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.GeneralInputSettings
 {
     using System.ComponentModel;
     using System.Windows.Forms;
+    using global::BasicTools.Help;
 
     [QUARORIO.Tools.Attributes.QUARORIOContextHelp("26")]
     public class WFGeneralInputSettingsViewControl : UserControl

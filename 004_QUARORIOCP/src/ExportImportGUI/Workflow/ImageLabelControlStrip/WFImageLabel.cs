@@ -72,7 +72,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageLabelControlStrip
                 _controllerExisting = LabelControllerFactory.GetWfImageLabelController();
 
                 _controllerExisting.Init(_cpSystem.SystemDB.Entities.LabelTemplates, _cpSystem.SystemDefaults, _cpSystem.JobManager, _cpSystem.SystemPools.Units,
-                    _workflowFromDb, _leftImageLabel);
+                    _workflowFromDb, _leftImageLabel, null, null, false);
 
                 _controllerExisting.UpdateView();
             }
@@ -83,7 +83,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageLabelControlStrip
             _controllerImported = LabelControllerFactory.GetWfImageLabelController();
 
             _controllerImported.Init(_cpSystem.SystemDB.Entities.LabelTemplates, _cpSystem.SystemDefaults, _cpSystem.JobManager, _cpSystem.SystemPools.Units,
-                    _workflowFromImport, _rightImageLabel);
+                    _workflowFromImport, _rightImageLabel, null, null, false);
 
             _controllerImported.UpdateView();
 

@@ -262,7 +262,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
 
         private List<StripType> GetStripTypesForJob(QUARORIO.Caching.Interfaces.IJob jobRoot)
         {
-            var images = jobRoot.GetImageFrames().ConvertAll(elem => elem.GetImageFromFrame());
+            var images = FrameUtil.GetImageFrames(jobRoot).ConvertAll(elem => elem.GetImageFromFrame());
             bool isValidROIJob = images.Exists(i => i.ColorProcess.ProofType != ProofType.None && (i.ColorProcess.TypeOfProfile == ProfileType.ICCProfile && i.ColorProcess.StandardDetailID != Guid.Empty));
             //Standard item
             List<StripType> commonStripsList = new List<StripType>() { StripType.Device };

@@ -345,6 +345,100 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
             }
         }
 
+        private void m_checkBoxPrinterCaliStrip_CheckedChanged(object sender, EventArgs e)
+        {
+            EnablePrinterCaliStrip(m_checkBoxPrinterCaliStrip.Checked);
+
+            if (m_inRefresh)
+            {
+                return;
+            }
+
+            if (m_checkBoxPrinterCaliStrip.Checked)
+            {
+                // The calibration strip is built with the device, type and position now chosen in
+                // the combos; Bundler_OnEndUpdateCaliStrip unchecks the box again on abort.
+                if (GetCaliJobStrips().Count == 0)
+                {
+                    AddJobStrip(StripProcessingType.CalibrationStrip, StripType.printerCalibration,
+                        _caliStripCombosController.SelectedMeasurementDevice, _caliStripCombosController.SelectedStripItem,
+                        _caliStripCombosController.SelectedStripPosition, Bundler_OnEndUpdateCaliStrip);
+                }
+            }
+            else
+            {
+                IJobElement theJob = _dialogController.SelectionProvider.DataRoot;
+                _dialogController.CPSystem.JobManager.RemoveJobStripFromJob(StripProcessingType.CalibrationStrip, Guid.Empty, ref theJob);
+            }
+
+            try
+            {
+                StripInfo info = new StripInfo();
+
+                info.IsStripChanged = true;
+                info.StripNo = 2;
+                info.Enabled = m_checkBoxPrinterCaliStrip.Checked;
+                info.StripName = _caliStripCombosController.SelectedStripItem.Name;
+                info.StripType = StripProcessingType.CalibrationStrip.ToString();
+
+                _dialogController.CPSystem.Revulytics.TrackEvent(Revulytics.EventGroup.JOB, Revulytics.EventName.UPDATE_STRIP, info);
+            }
+            catch (Exception ex)
+            {
+                global::BasicTools.Logging.Logging.LogException(ex);
+            }
+        }
+
+        /// <summary>
+        /// Returns the job's proof strips. A job without one gets it added, built from the proof
+        /// strip combos, as the job's pending operation; until the bundler has run it the list is
+        /// empty, and the new strip already carries the combos' values.
+        /// </summary>
+        private List<IJobStrip> GetOrAddProofJobStrip()
+        {
+            List<IJobStrip> jobStrips = GetProofJobStrips();
+            if (jobStrips.Count > 0 || _progressDialog != null)
+            {
+                return jobStrips;
+            }
+
+            IJob job = _dialogController.SelectionProvider.DataRoot as IJob;
+            if (job == null)
+            {
+                return jobStrips;
+            }
+
+            // Custom colour processes keep their proof strip as a ProfilingGenericStrip.
+            StripProcessingType processingType = job.ColorProcess.IsCustom ? StripProcessingType.ProfilingGenericStrip : StripProcessingType.Proofstrip;
+            AddJobStrip(processingType, StripType.proofStandard, _proofStripCombosController.SelectedMeasurementDevice,
+                _proofStripCombosController.SelectedStripItem, _proofStripCombosController.SelectedStripPosition, Bundler_OnEndUpdateProofStrip);
+
+            return jobStrips;
+        }
+
+        private void AddJobStrip(StripProcessingType processingType, StripType stripType, Guid measurementDevice, ComboItem<Guid> stripItem,
+            LabelStripPosition position, QUARORIO.CP.Validation.Interfaces.OnEndUpdateHandler<IJobElement> onEndUpdate)
+        {
+            IJob job = _dialogController.SelectionProvider.DataRoot as IJob;
+            if (job == null || _progressDialog != null)
+            {
+                return;
+            }
+
+            bool measureInternal = _dialogController.CPSystem.SystemPools.MeasurementDevicePool.IsInternalMeasurementDevice(measurementDevice);
+
+            _progressDialog = new ProgressDialog();
+            _progressDialog.SetupAndShow(FindForm(), QUARORIO.Localized.Resources.Properties.Resources.Strips, true);
+            _dialogController.Bundler.OnEndUpdate += onEndUpdate;
+
+            ((QUARORIO.Caching.JobElements.IJobElementOperation)job).SetOperation(
+                new QUARORIO.Caching.JobElements.JobElementOperationDelegate(_dialogController.CPSystem.JobManager.AddJobStripsToJobOperation),
+                _progressDialog.ShowProgress, new List<QUARORIO.CP.Validation.UpdateGroup>(),
+                processingType, measurementDevice, measureInternal, stripType, stripItem.Name, stripItem.ID, position,
+                _dialogController.CPSystem.JobAccessor.CreateMeasurementTerms(), Guid.Empty, string.Empty, false, job);
+            _dialogController.Bundler.ParameterChange(this, new QUARORIO.CP.Proxy.ProxyArgs(job, QUARORIO.CP.Validation.UpdateGroup.JobElementOperation, 0));
+        }
+
         /// <summary>
         /// One-shot handler: it detaches itself once an update concerning this panel arrives or the
         /// progress dialog is aborted, so later bundler updates are ignored.

@@ -205,7 +205,7 @@ namespace QUARORIO.CP.Amazon.Services
                 case PrintStatus.RenderingTest:
                     return _cpAppSyncService.System.SystemDB.DBGUI.HoldJob(pstechid);
                 case PrintStatus.Cancelling:
-                case PrintStatus.OnHold:
+                case PrintStatus.Held:
                 case PrintStatus.Printed:
                 case PrintStatus.RenderingIndigo:
                 case PrintStatus.RenderingScreen:

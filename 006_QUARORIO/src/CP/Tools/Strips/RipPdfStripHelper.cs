@@ -39,7 +39,7 @@ namespace QUARORIO.CP.Tools.Strips
             StripCacheItem stripCacheItem = _cpSystem.SystemPools.StripPool.GetStripInfo(stripID);
             string ripPropertiesAsXml = GenericXmlClassSerializer<RipProperties>.SaveXmlToString(stripRipProperties);
             string ripOutputFolder = _cpSystem.SystemDefaults.RipProperties.AdvancedRipProperties.RipOutputFolder;
-            PathType nativePathType = PathType.Native;
+            PathType nativePathType = PathType.Absolute;
             string absolutePathName = string.Empty;
 			// Strip PDF paths are stored in translated form and must be made absolute before the
 			// file check.

@@ -9,7 +9,7 @@ namespace CPTools.Pools.Pools
     /// </summary>
     public class SpotColorPoolEnvironment
     {
-        public SpotColorPoolEnvironment(ICPDatabase db, IProductInfo productInfo, IUpdatesCollector updatesCollector)
+        public SpotColorPoolEnvironment(ICPDatabase db, IProductInfo productInfo, ISpotUpdatesCollector updatesCollector)
         {
             Db = db;
             ProductInfo = productInfo;
@@ -20,7 +20,7 @@ namespace CPTools.Pools.Pools
 
         public IProductInfo ProductInfo { get; private set; }
 
-        public IUpdatesCollector UpdatesCollector { get; private set; }
+        public ISpotUpdatesCollector UpdatesCollector { get; private set; }
 
         public ICaliContainerPool CaliContainerPool { get; set; }
 

@@ -40,7 +40,7 @@ namespace QUARORIO.CP.Channels.Controllers
             if (_selectedImages[0].LastChannelOrderCreationMethod != chanelOrderEnum)
             {
                 _selectedImages[0].LastChannelOrderCreationMethod = chanelOrderEnum;
-                _modelUpdater.Resort(_selectionProvider.DataRoot, chanelOrderEnum, GetSelectedImages());
+                _modelUpdater.Resort(_selectionProvider.DataRoot, chanelOrderEnum, GetSelectedImages(), GroupIDList);
             }
         }
 

@@ -187,7 +187,6 @@ namespace QUARORIO.CP.Details.CaliSet
             //
             // PrintSettingsGroupBox
             // 
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.Controls.Add(this._panelMain);
             this.FullHeight = 91;
             this.Name = "PrintSettingsGroupBox";

@@ -211,10 +211,10 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
 
             // Each command is refreshed through the menu controller. The enabled state each one
             // ends up with is set by the update handlers registered for its key.
-            _controller.MenuController.UpdateUI(ADD_CALIBRATION, new UpdateUIStruct(true));
-            _controller.MenuController.UpdateUI(DELETE_CALIBRATION, new UpdateUIStruct(true));
-            _controller.MenuController.UpdateUI(DUPLICATE_CALIBRATION, new UpdateUIStruct(true));
-            _controller.MenuController.UpdateUI(SET_AS_REFERENCE_CALIBRATION, new UpdateUIStruct(true));
+            _controller.MenuController.UpdateUI(ADD_CALIBRATION, new UpdateUIStruct(true, false, String.Empty));
+            _controller.MenuController.UpdateUI(DELETE_CALIBRATION, new UpdateUIStruct(true, false, String.Empty));
+            _controller.MenuController.UpdateUI(DUPLICATE_CALIBRATION, new UpdateUIStruct(true, false, String.Empty));
+            _controller.MenuController.UpdateUI(SET_AS_REFERENCE_CALIBRATION, new UpdateUIStruct(true, false, String.Empty));
         }
         #endregion
 

@@ -601,7 +601,7 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
                         {
                             if (_profileInfo.OutParams.IccInfo != null)
                             {
-                                if (_profileInfo.OutParams.IccInfo.CS != QUARORIO.CPTypes.DeviceProfile.ICCColorSpace.eICC_RGB)
+                                if (_profileInfo.OutParams.IccInfo.CS != QUARORIO.CPTypes.Types.ColorSpace.csRGB)
                                 {
                                     profileCOMInfo = false;
                                 }

@@ -133,7 +133,7 @@ namespace QUARORIO.CP.Dialogs.Media
 			if (e.RowIndex < 0)
 				return;
 
-			PaperSettings.PaperTypeClass paperType = _dgv.Rows[e.RowIndex].Tag as PaperSettings.PaperTypeClass;
+			CPTypes.PaperSettings.PaperTypeClass paperType = _dgv.Rows[e.RowIndex].Tag as CPTypes.PaperSettings.PaperTypeClass;
 			// The request holds only the clicked row's paper type, not its check state.
 			var model = new MediaExchangeDialogModel(MediaExchangeDialogModel.ViewAction.RequestPrinterDialog);
 
@@ -188,7 +188,7 @@ namespace QUARORIO.CP.Dialogs.Media
 		{
 			var model = new MediaExchangeDialogModel(MediaExchangeDialogModel.ViewAction.CheckedChanged);
 
-			IMediaExchangeListItem item = new MediaExchangeListItem(_dgv.Rows[rowIndex].Tag as PaperSettings.PaperTypeClass);
+			IMediaExchangeListItem item = new MediaExchangeListItem(_dgv.Rows[rowIndex].Tag as CPTypes.PaperSettings.PaperTypeClass);
 			item.Checked = itemChecked;
 			model.Media.Add(item);
 

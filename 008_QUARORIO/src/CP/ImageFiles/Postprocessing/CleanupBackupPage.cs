@@ -127,7 +127,7 @@ namespace QUARORIO.CP.ImageFiles.Postprocessing
         {
             // UpdateData may arrive off the UI thread, so the refresh is re-posted to the UI
             // thread with BeginInvoke; the caller returns before the page has refreshed.
-            if(this.InvokeRequiredShort() == true)
+            if(InvokeCheck.InvokeRequiredShort(this) == true)
             {
                 BeginInvoke(new EventHandler(RefreshControls), new object[] { sender, e });
                 return;

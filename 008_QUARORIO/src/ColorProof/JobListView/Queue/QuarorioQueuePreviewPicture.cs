@@ -122,7 +122,7 @@ namespace QUARORIO.ColorProof.JobListView.Queue
         {
             if (_owner != null)
             {
-                if (_owner.InvokeRequiredShort() == true)
+                if (InvokeCheck.InvokeRequiredShort(_owner) == true)
                 {
                     // The preview callback can arrive on another thread. Re-entering on the
                     // owner's UI thread keeps _bitmap changes in step with Draw.
@@ -160,7 +160,7 @@ namespace QUARORIO.ColorProof.JobListView.Queue
         {
             if (_owner != null)
             {
-                if (_owner.InvokeRequiredShort() == true)
+                if (InvokeCheck.InvokeRequiredShort(_owner) == true)
                 {
                     _owner.BeginInvoke(new CreateDeletePictureCallback(CreatePicture));
                     return;
@@ -178,7 +178,7 @@ namespace QUARORIO.ColorProof.JobListView.Queue
         {
             if (_owner != null)
             {
-                if (_owner.InvokeRequiredShort() == true)
+                if (InvokeCheck.InvokeRequiredShort(_owner) == true)
                 {
                     _owner.BeginInvoke(new CreateDeletePictureCallback(DeletePicture));
                     return;

@@ -48,7 +48,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf.x400
       ICnPrintMode printMode = caliSettings.Printmode as ICnPrintMode;
       ICnPrinting printingData = job.Printer.GetPrintingCapabilities() as ICnPrinting;
       ICnData dataTable = printingData.GetProcessingData(paper, printMode);
-      int channels = printMode.ChannelCount;
+      int channels = printMode.ChannelCount.InputChannels;
 
       // The minimum length is set before validation so the page size used for the chart limits
       // already includes it.
@@ -151,7 +151,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf.x400
     /// </summary>
     private void ValidateCharts(IcpPage page)
     {
-      IcpPageSize size = page.HwPageSettings.PaperSize;
+      PaperSize size = page.HwPageSettings.PaperSize;
 
       double measurableLimitRightMm = size.Width;
       // Example: a 610 mm wide page with a 5 mm left margin gives 610 - 90 - 5 = 515 mm; below 550

@@ -32,6 +32,21 @@ namespace QUARORIO.PrnShared.Epson.HTM2.Capabilities
         /// Matches the pattern used above, only written without spaces around ResourceType.
         /// </summary>
         [QUARORIOLabel("WhiteOnWhiteOnColor",ResourceType=typeof(Properties.Resources), SearchValue = "WhiteOnWhiteOnColor")]
-        WhiteOnWhiteOnColor
+        WhiteOnWhiteOnColor,
+        // Colour modes of the SC-S printers (EpHtm2).
+        [QUARORIOLabel("RaWM", ResourceType = typeof(Properties.Resources), SearchValue = "RaWM")]
+        RaWM,
+        [QUARORIOLabel("XbWM", ResourceType = typeof(Properties.Resources), SearchValue = "XbWM")]
+        XbWM,
+        [QUARORIOLabel("CmyWM", ResourceType = typeof(Properties.Resources), SearchValue = "CmyWM")]
+        CmyWM,
+        [QUARORIOLabel("Cmy", ResourceType = typeof(Properties.Resources), SearchValue = "Cmy")]
+        Cmy,
+        [QUARORIOLabel("ColorfulWMG", ResourceType = typeof(Properties.Resources), SearchValue = "ColorfulWMG")]
+        ColorfulWMG,
+        [QUARORIOLabel("MonoWM", ResourceType = typeof(Properties.Resources), SearchValue = "MonoWM")]
+        MonoWM,
+        [QUARORIOLabel("CmykWMG", ResourceType = typeof(Properties.Resources), SearchValue = "CmykWMG")]
+        CmykWMG
     }
 }

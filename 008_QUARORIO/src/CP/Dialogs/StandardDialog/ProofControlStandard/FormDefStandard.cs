@@ -14,15 +14,12 @@ using QUARORIO.CPTypes.Strip;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Controls;
-using QUARORIO.Preview.Mixed.Helper;
 using QUARORIO.Tools.Attributes;
 using QUARORIO.Types.Enums;
 using QUARORIO.CPTools.Controls;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.BasicTypes.Definitions;
 using CPTools.ProductInfo.Boundaries;
-using QUARORIO.CP.Standard.ConversionClasses;
-using QUARORIO.CP.Dialogs.StandardDialog.Helper.Compliancies;
 using _Resources = QUARORIO.CPTypes.Properties.Resources;
 using _LocalResources = QUARORIO.Localized.Resources.Properties.Resources;
 
@@ -168,7 +165,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             
             // With "None" selected, the spot-colour maximum does not apply, so its label and
             // editor are disabled. varAnalysisSpotColor_SelectChanged keeps this in step later.
-            if (this.varAnalysisSpotColor.ControlText == AnalysisConvert.ToString(Analysis.AnalysisTypeNone))
+            if (this.varAnalysisSpotColor.ControlText == AnalysisConvert.ToString(AnalysisType.None))
             {
                 this.staticMaximumSpotColor.Enabled = false;
                 this.varMaximumSpotColor.Enabled = false;
@@ -717,7 +714,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             {
                 if (_controlStripCtrl1.WedgeControl.GetMultiPatches().Count > 0)
                 {
-                    ruleForm.SetDialogParams(this.linkRule1.Text, Rule.RuleTypeDifference, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
+                    ruleForm.SetDialogParams(this.linkRule1.Text, RuleType.Maximum, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
                 }
                 else
                 {
@@ -798,7 +795,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             {
                 if (_controlStripCtrl1.WedgeControl.GetMultiPatches().Count > 0)
                 {
-                    ruleForm.SetDialogParams(this.linkRule2.Text, Rule.RuleTypeDifference, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
+                    ruleForm.SetDialogParams(this.linkRule2.Text, RuleType.Maximum, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
                 }
                 else
                 {
@@ -871,7 +868,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             }
             else
             {
-                ruleForm.SetDialogParams(this.linkRule3.Text, Rule.RuleTypeDifference, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
+                ruleForm.SetDialogParams(this.linkRule3.Text, RuleType.Maximum, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
 
                 if (_controlStripCtrl1.WedgeControl.GetMultiPatches().Count <= 0)
                 {
@@ -944,7 +941,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             }
             else
             {
-                ruleForm.SetDialogParams(this.linkRule4.Text, Rule.RuleTypeDifference, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
+                ruleForm.SetDialogParams(this.linkRule4.Text, RuleType.Maximum, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
 
                 if (_controlStripCtrl1.WedgeControl.GetMultiPatches().Count <= 0)
                 {
@@ -1017,7 +1014,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             }
             else
             {
-                ruleForm.SetDialogParams(this.linkRule5.Text, Rule.RuleTypeDifference, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
+                ruleForm.SetDialogParams(this.linkRule5.Text, RuleType.Maximum, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
 
                 if (_controlStripCtrl1.WedgeControl.GetMultiPatches().Count <= 0)
                 {
@@ -1090,7 +1087,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             }
             else
             {
-                ruleForm.SetDialogParams(this.linkRule6.Text, Rule.RuleTypeDifference, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
+                ruleForm.SetDialogParams(this.linkRule6.Text, RuleType.Maximum, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
 
                 if (_controlStripCtrl1.WedgeControl.GetMultiPatches().Count <= 0)
                 {
@@ -1454,7 +1451,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
                 this.Standard.SpotColorAnalysis = AnalysisConvert.ToEnum(this.varAnalysisSpotColor.ControlText);
                 // Same rule as in Init: with "None" the maximum does not apply, so its editor is
                 // disabled.
-                if (AnalysisConvert.ToEnum(this.varAnalysisSpotColor.ControlText) != Analysis.AnalysisTypeNone)
+                if (AnalysisConvert.ToEnum(this.varAnalysisSpotColor.ControlText) != AnalysisType.None)
                 {                    
                     this.staticMaximumSpotColor.Enabled = true;
                     this.varMaximumSpotColor.Enabled = true;
@@ -1683,7 +1680,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
 
         private bool IsStandardAnalysisTypeISO12647Compliant()
         {
-            return Standard.Analysis == Analysis.AnalysisTypeDE2000;
+            return Standard.Analysis == AnalysisType.dE00;
         }
 
         private bool IsStandardAvgDeltaEISO12647Compliant()
@@ -1700,7 +1697,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
 
         private bool IsStandardSpotColorAnalysisTypeISO12647Compliant()
         {
-            return Standard.SpotColorAnalysis == Analysis.AnalysisTypeDE2000;
+            return Standard.SpotColorAnalysis == AnalysisType.dE00;
         }
 
         private bool IsStandardSpotColorMaxDeltaEISO12647Compliant()
@@ -1710,7 +1707,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             // Reads the combo text rather than Standard.SpotColorAnalysis. With "None" selected
             // this check fails whatever the maximum, so a standard without spot-colour analysis is
             // never ISO compliant.
-            if (AnalysisConvert.ToEnum(this.varAnalysisSpotColor.ControlText) != Analysis.AnalysisTypeNone)
+            if (AnalysisConvert.ToEnum(this.varAnalysisSpotColor.ControlText) != AnalysisType.None)
             {
                 // Inclusive limit: 2.5 passes.
                 if (Standard.SpotColorMaxDeltaE <= 2.5)
@@ -1762,8 +1759,8 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
         /// </summary>
         private bool IsRuleSubstrateComplient(RuleOfStandard rule)
         {
-            bool isIsoNormSubstrateRuleCompliant = rule.Analysis == Analysis.AnalysisTypeDE2000
-                && rule.RuleType == Rule.RuleTypeDifference
+            bool isIsoNormSubstrateRuleCompliant = rule.Analysis == AnalysisType.dE00
+                && rule.RuleType == RuleType.Maximum
                 && rule.Criteria <= 3
                 && rule.Fields.Count == 1;
 
@@ -1785,8 +1782,8 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
         /// </summary>
         private bool IsRulePrimaryMaxDE00Complient(RuleOfStandard rule)
         {
-            bool isIsoNormPrimaryDeltaE00Compliant = rule.Analysis == Analysis.AnalysisTypeDE2000
-                 && rule.RuleType == Rule.RuleTypeDifference
+            bool isIsoNormPrimaryDeltaE00Compliant = rule.Analysis == AnalysisType.dE00
+                 && rule.RuleType == RuleType.Maximum
                  && rule.Criteria <= 3
                  && rule.Fields.Count == 4;
 
@@ -1848,8 +1845,8 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
         /// </summary>
         private bool IsRulePrimaryMaxDHComplient(RuleOfStandard rule)
         {
-            bool isIsoNormPrimaryDeltaHCompliant = rule.Analysis == Analysis.AnalysisTypeDH
-                && rule.RuleType == Rule.RuleTypeDifference
+            bool isIsoNormPrimaryDeltaHCompliant = rule.Analysis == AnalysisType.dH
+                && rule.RuleType == RuleType.Maximum
                 && rule.Criteria <= 2.5
                 && rule.Fields.Count == 3;
 
@@ -1969,7 +1966,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
         private bool IsRuleGrayAvgComplient(RuleOfStandard rule, List<PCIMultiColorIndex> grayPatches)
         {
             return rule.Analysis == Analysis.AnalysisTypeLLAverage
-                   && rule.RuleType == Rule.RuleTypeAverage
+                   && rule.RuleType == RuleType.Average
                    && rule.Criteria <= 2
                     && ContainsAllItems(rule.Fields, grayPatches);
         }
@@ -1981,7 +1978,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
         private bool IsRuleGrayMaxComplient(RuleOfStandard rule, List<PCIMultiColorIndex> grayPatches)
         {
             return rule.Analysis == Analysis.AnalysisTypeLLAverage
-                  && rule.RuleType == Rule.RuleTypeDifference
+                  && rule.RuleType == RuleType.Maximum
                   && rule.Criteria <= 3.5
                     && ContainsAllItems(rule.Fields, grayPatches);
         }

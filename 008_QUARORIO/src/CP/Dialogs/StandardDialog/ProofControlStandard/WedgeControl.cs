@@ -393,7 +393,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
 						if( this._standard!=null && this._wedge!=null )
 						{
 							Lab lab = this._standard.Patches[this.GetPatchStandardIndex(j, i)].Target;
-							Color fillColor = BasicTools.ColorTool.Lab2Color(lab.L, lab.a, lab.b);
+							Color fillColor = global::BasicTools.ColorTool.Lab2Color(lab.L, lab.a, lab.b);
 							pe.Graphics.FillRectangle(new SolidBrush(fillColor), x, y, _patchSize + 1,_patchSize + 1);
 						}
 					}

@@ -48,8 +48,8 @@ namespace QUARORIO.PrnService.Common.CpAction
 
 				ProcessResolution.unit = 
                     doc.DocumentElement.SelectSingleNode("Settings/ResolutionUnit").InnerText == "7075B751-7EE7-49FA-8AC1-9C8B120DDBC7" ? 
-                    Resolution.Units.PixelsPerInch : 
-                    Resolution.Units.PixelsPerCentimeter;
+                    Resolution.Units.dpi : 
+                    Resolution.Units.ppm;
 
                 #region PrintMode
                 PrintMode = Guid.Empty;

@@ -1,0 +1,637 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Xml;
+
+using QUARORIO.BasicTypes.Types;
+using QUARORIO.CPTypes;
+using QUARORIO.CPTypes.PaperSettings;
+using QUARORIO.CPTypes.QuarorioResult;
+using QUARORIO.Db.Entities;
+
+namespace QUARORIO.Db
+{
+    /// <summary>
+    /// The IDbGUI members for printing and deleting jobs, the job lists, printer states and paper
+    /// sizes: reads run on a read-only accessor, writes in a transaction committed on success.
+    /// </summary>
+    public partial class DbLocalGUI
+    {
+        #region Printing and cancelling
+
+        bool IDbGUI.PrintJob(Guid jobID, PrintStatus currentJobState)
+        {
+            // A job that is already on its way to the printer is left as it is.
+            if (currentJobState == PrintStatus.Waiting || currentJobState == PrintStatus.InRip || currentJobState == PrintStatus.Processing)
+                return true;
+            return SetJobStateWithPutOnHold(jobID, (int)PrintStatus.Waiting, false, string.Empty);
+        }
+
+        /// <summary>
+        /// Like PrintJob, and releases a hold on the job as well.
+        /// </summary>
+        bool IDbGUI.PrintAndForceJob(Guid jobID)
+        {
+            return SetJobStateWithPutOnHold(jobID, (int)PrintStatus.Waiting, false, string.Empty);
+        }
+
+        bool IDbGUI.PrintNestingJob(Guid jobID)
+        {
+            return SetJobStateWithPutOnHold(jobID, (int)PrintStatus.NestingPrinted, false, string.Empty);
+        }
+
+        /// <summary>
+        /// Prints the job the image (frame) belongs to.
+        /// </summary>
+        bool IDbGUI.PrintImage(Guid imageID)
+        {
+            Guid jobID;
+            if (!((IDbGUI)this).GetJobIdFromFrame(imageID, out jobID))
+                return false;
+            return ((IDbGUI)this).PrintJob(jobID);
+        }
+
+        /// <summary>
+        /// Cancels the job the image (frame) belongs to.
+        /// </summary>
+        bool IDbGUI.CancelImage(Guid imageID)
+        {
+            Guid jobID;
+            if (!((IDbGUI)this).GetJobIdFromFrame(imageID, out jobID))
+                return false;
+            return ((IDbGUI)this).CancelJob(jobID);
+        }
+
+        IQuarorioResult IDbGUI.TryToRestart(Guid printerID, int waitForUserActionUseCase)
+        {
+            return TransactionRepeater.Run(TransactionRepeater.ReportExceptionAsQuarorioResult, () =>
+            {
+                var jobs = new List<Guid>();
+                using (var selector = Factory.BeginReadOnlyAccess())
+                {
+                    var printerJobs = new QUARORIOTable("Job");
+                    printerJobs.AddStringColumn("ID");
+                    printerJobs.AddGuidCondition("Printer", printerID);
+                    var ds = selector.Select(printerJobs);
+                    if (ds == null)
+                        return QuarorioResultFactory.GetCustomError("");
+                    var f2M = selector.Adaption.FieldCast.Item1;
+                    foreach (DataRow row in ds.Tables[0].Rows)
+                        jobs.Add(f2M.Cast<Guid>(row["ID"]));
+                }
+
+                // Only jobs that wait for this user action are started again.
+                using (var accessor = Factory.BeginTransaction())
+                {
+                    foreach (Guid jobID in jobs)
+                    {
+                        var state = JobTree.JobDbUtil.ReadJobState(accessor, jobID);
+                        if (state == null || state.State != PrintStatus.WaitForUserAction)
+                            continue;
+                        int useCase;
+                        if (!string.IsNullOrEmpty(state.WaitForUserActionState) && int.TryParse(state.WaitForUserActionState, out useCase) && useCase != waitForUserActionUseCase)
+                            continue;
+                        if (!SetJobState(accessor, jobID, (int)PrintStatus.Waiting, string.Empty))
+                            return QuarorioResultFactory.GetCustomError("");
+                    }
+                    accessor.Commit();
+                }
+                return QuarorioResultFactory.GetSuccess();
+            });
+        }
+
+        #endregion
+
+        #region Deleting jobs
+
+        bool IDbGUI.DeleteJob(Guid jobID)
+        {
+            return DeleteJob(jobID, false);
+        }
+
+        bool IDbGUI.ForceDeleteJob(Guid jobID)
+        {
+            return DeleteJob(jobID, false);
+        }
+
+        /// <summary>
+        /// Deletes the job only when none of its frames holds RIP resources (in or waiting for
+        /// the RIP).
+        /// </summary>
+        bool IDbGUI.DeleteJobWithoutJobResources(Guid jobID)
+        {
+            return DeleteJob(jobID, true);
+        }
+
+        private bool DeleteJob(Guid jobID, bool onlyWithoutResources)
+        {
+            return TransactionRepeater.Run(false, () =>
+            {
+                using (var accessor = Factory.BeginTransaction())
+                {
+                    if (onlyWithoutResources && FramesUseResources(accessor, jobID))
+                        return false;
+                    if (!CreateDbJob().DeleteJobComplete(accessor, jobID).Succeeded)
+                        return false;
+                    accessor.Commit();
+                }
+                return true;
+            });
+        }
+
+        private static bool FramesUseResources(IDbReadonly selector, Guid jobID)
+        {
+            var frames = new QUARORIOTable("Frame");
+            frames.AddStringColumn("State");
+            frames.AddGuidCondition("JobID", jobID);
+            var ds = selector.Select(frames);
+            if (ds == null)
+                return true;
+            var f2M = selector.Adaption.FieldCast.Item1;
+            foreach (DataRow row in ds.Tables[0].Rows)
+            {
+                string state = f2M.Cast<string>(row["State"]);
+                if (state == QUARORIO.Caching.Interfaces.FrameState.InRip.ToString() || state == QUARORIO.Caching.Interfaces.FrameState.Ripping.ToString() || state == QUARORIO.Caching.Interfaces.FrameState.WaitingForRip.ToString()
+                    || state == ((int)QUARORIO.Caching.Interfaces.FrameState.InRip).ToString() || state == ((int)QUARORIO.Caching.Interfaces.FrameState.Ripping).ToString() || state == ((int)QUARORIO.Caching.Interfaces.FrameState.WaitingForRip).ToString())
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Writes the new priority of the job and the time of the change (JobState.LastUpdate, in
+        /// ticks), so the job sorts as the user dragged it.
+        /// </summary>
+        bool IDbGUI.UpdateJobPriorityAndUpdateTimeColums(Guid jobID, int prirority, DateTime updateTime)
+        {
+            return RunModify(accessor =>
+            {
+                var job = new QUARORIOTable("Job");
+                job.AddNumericColumn("Priority", prirority);
+                job.AddGuidCondition("ID", jobID);
+                if (accessor.Update(job) <= 0)
+                    return false;
+                var state = new QUARORIOTable("JobState");
+                state.AddLongColumn("LastUpdate", updateTime.Ticks);
+                state.AddGuidCondition("Job", jobID);
+                return accessor.Update(state) >= 0;
+            });
+        }
+
+        #endregion
+
+        #region Job lists
+
+        bool IDbGUI.GetJobList(string sortedCol, bool sortAscending, ref string items)
+        {
+            return GetJobListXml(Guid.Empty, s => !IsHistoryState(s) && !IsDeletedState(s), sortedCol, sortAscending, ref items);
+        }
+
+        bool IDbGUI.GetHistoryList(string sortedCol, bool sortAscending, ref string items)
+        {
+            return GetJobListXml(Guid.Empty, IsHistoryState, sortedCol, sortAscending, ref items);
+        }
+
+        bool IDbGUI.GetAllJobsList(string sortedCol, bool sortAscending, ref string items)
+        {
+            return GetJobListXml(Guid.Empty, s => true, sortedCol, sortAscending, ref items);
+        }
+
+        /// <summary>
+        /// The jobs of one printer that are not in the history.
+        /// </summary>
+        bool IDbGUI.GetQueueItems(Guid printerID, ref string items)
+        {
+            return GetJobListXml(printerID, s => !IsHistoryState(s) && !IsDeletedState(s), null, true, ref items);
+        }
+
+        private static bool IsHistoryState(PrintStatus state)
+        {
+            return state == PrintStatus.InHistory || state == PrintStatus.InHistoryImagesDeleted;
+        }
+
+        private static bool IsDeletedState(PrintStatus state)
+        {
+            return state == PrintStatus.Deleted || state == PrintStatus.ReadyToDelete;
+        }
+
+        private static readonly string[] s_jobListColumns = { "ID", "Name", "SerialNr", "Printer", "Priority", "Copies", "Comment", "Created", "LastPrinted", "Purpose", "JobType" };
+
+        /// <summary>
+        /// &lt;Jobs&gt; with one &lt;Job&gt; per job (its columns, State and Message), sorted by
+        /// sortedCol when that is one of the listed columns, else by priority and creation time.
+        /// </summary>
+        private bool GetJobListXml(Guid printerID, Func<PrintStatus, bool> stateFilter, string sortedCol, bool sortAscending, ref string items)
+        {
+            return RunRead(ref items, selector =>
+            {
+                var job = new QUARORIOTable("Job");
+                foreach (string column in s_jobListColumns)
+                    job.AddStringColumn(column);
+                if (printerID != Guid.Empty)
+                    job.AddGuidCondition("Printer", printerID);
+                var jobs = selector.Select(job);
+                if (jobs == null)
+                    return null;
+
+                var jobState = new QUARORIOTable("JobState");
+                jobState.AddStringColumn("Job");
+                jobState.AddStringColumn("State");
+                jobState.AddStringColumn("Message");
+                var states = selector.Select(jobState);
+                if (states == null)
+                    return null;
+
+                var f2M = selector.Adaption.FieldCast.Item1;
+                var stateOfJob = new Dictionary<Guid, KeyValuePair<PrintStatus, string>>();
+                foreach (DataRow row in states.Tables[0].Rows)
+                {
+                    PrintStatus state;
+                    try
+                    {
+                        state = f2M.Cast<PrintStatus>(row["State"]);
+                    }
+                    catch (Exception)
+                    {
+                        state = PrintStatus.Unknown;
+                    }
+                    stateOfJob[f2M.Cast<Guid>(row["Job"])] = new KeyValuePair<PrintStatus, string>(state, f2M.Cast<string>(row["Message"]) ?? string.Empty);
+                }
+
+                DataView view = jobs.Tables[0].DefaultView;
+                view.Sort = !string.IsNullOrEmpty(sortedCol) && s_jobListColumns.Contains(sortedCol)
+                    ? "[" + sortedCol + "]" + (sortAscending ? " ASC" : " DESC")
+                    : "[Priority] DESC, [Created] ASC";
+
+                var doc = new XmlDocument();
+                XmlElement root = doc.CreateElement("Jobs");
+                doc.AppendChild(root);
+                foreach (DataRowView rowView in view)
+                {
+                    Guid id = f2M.Cast<Guid>(rowView["ID"]);
+                    KeyValuePair<PrintStatus, string> state;
+                    if (!stateOfJob.TryGetValue(id, out state))
+                        state = new KeyValuePair<PrintStatus, string>(PrintStatus.Unknown, string.Empty);
+                    if (!stateFilter(state.Key))
+                        continue;
+
+                    XmlElement jobNode = doc.CreateElement("Job");
+                    foreach (string column in s_jobListColumns)
+                    {
+                        XmlElement value = doc.CreateElement(column);
+                        object field = rowView[column];
+                        if (field is DateTime)
+                            value.InnerText = XmlConvert.ToString((DateTime)field, XmlDateTimeSerializationMode.RoundtripKind);
+                        else if (field != null && field != DBNull.Value)
+                            value.InnerText = column == "ID" || column == "Printer" ? f2M.Cast<Guid>(field).ToString() : Convert.ToString(field, System.Globalization.CultureInfo.InvariantCulture);
+                        jobNode.AppendChild(value);
+                    }
+                    XmlElement stateNode = doc.CreateElement("State");
+                    stateNode.InnerText = ((int)state.Key).ToString();
+                    jobNode.AppendChild(stateNode);
+                    XmlElement messageNode = doc.CreateElement("Message");
+                    messageNode.InnerText = state.Value;
+                    jobNode.AppendChild(messageNode);
+                    root.AppendChild(jobNode);
+                }
+                return doc.OuterXml;
+            });
+        }
+
+        /// <summary>
+        /// The names of the jobs one of whose frames refers to the strip in its strip XML.
+        /// </summary>
+        bool IDbGUI.GetJobNamesFromFramesForStripID(Guid stripID, out string[] jobNames)
+        {
+            return GetJobNamesFromFrames(ExtraDAL.GetJobNamesAndStripXmlFromFrames(), "StripXml", stripID, out jobNames);
+        }
+
+        /// <summary>
+        /// The names of the jobs one of whose images uses the standard detail.
+        /// </summary>
+        bool IDbGUI.GetJobNamesFromFramesForStdDetailID(Guid standardDetailID, out string[] jobNames)
+        {
+            return GetJobNamesFromFrames(ExtraDAL.GetJobNamesAndImageDefXmlFromFrames(), "ImageDefXml", standardDetailID, out jobNames);
+        }
+
+        private bool GetJobNamesFromFrames((string, IEnumerable<System.Data.Common.DbParameter>) query, string xmlColumn, Guid id, out string[] jobNames)
+        {
+            return TransactionRepeater.Run<bool, string[]>(false, out jobNames, (out string[] names) =>
+            {
+                names = new string[0];
+                using (var selector = Factory.BeginReadOnlyAccess())
+                {
+                    var ds = selector.Select(query);
+                    if (ds == null)
+                        return false;
+                    var f2M = selector.Adaption.FieldCast.Item1;
+                    string idText = id.ToString();
+                    var found = new List<string>();
+                    foreach (DataRow row in ds.Tables[0].Rows)
+                    {
+                        string xml = f2M.Cast<string>(row[xmlColumn]);
+                        if (string.IsNullOrEmpty(xml) || xml.IndexOf(idText, StringComparison.OrdinalIgnoreCase) < 0)
+                            continue;
+                        string name = f2M.Cast<string>(row["Name"]) ?? string.Empty;
+                        if (!found.Contains(name))
+                            found.Add(name);
+                    }
+                    names = found.ToArray();
+                }
+                return true;
+            });
+        }
+
+        #endregion
+
+        #region Frames
+
+        /// <summary>
+        /// The stored state of the frame as &lt;Frame&gt; with ID, JobID and State.
+        /// </summary>
+        bool IDbGUI.ReadFrameStateXml(Guid frameID, out string frameXml)
+        {
+            frameXml = string.Empty;
+            return RunRead(ref frameXml, selector =>
+            {
+                var frame = new QUARORIOTable("Frame");
+                frame.AddStringColumn("JobID");
+                frame.AddStringColumn("State");
+                frame.AddGuidCondition("ID", frameID);
+                var ds = selector.Select(frame);
+                if (ds == null || ds.Tables[0].Rows.Count != 1)
+                    return null;
+                var f2M = selector.Adaption.FieldCast.Item1;
+                var doc = new XmlDocument();
+                XmlElement root = doc.CreateElement("Frame");
+                doc.AppendChild(root);
+                AppendElement(root, "ID", frameID.ToString());
+                AppendElement(root, "JobID", f2M.Cast<Guid>(ds.Tables[0].Rows[0]["JobID"]).ToString());
+                AppendElement(root, "State", f2M.Cast<string>(ds.Tables[0].Rows[0]["State"]) ?? string.Empty);
+                return doc.OuterXml;
+            });
+        }
+
+        private static void AppendElement(XmlElement parent, string name, string text)
+        {
+            XmlElement child = parent.OwnerDocument.CreateElement(name);
+            child.InnerText = text;
+            parent.AppendChild(child);
+        }
+
+        #endregion
+
+        #region Printer states and printers for paper
+
+        CPTypes.Types.PrinterProperties IDbGUI.GetPrinterStatus(Guid printerID)
+        {
+            return new DbPrinterStatus(Factory).Get(printerID);
+        }
+
+        CPTypes.Types.PrinterProperties[] IDbGUI.GetPrinterStatus()
+        {
+            return new DbPrinterStatus(Factory).Get();
+        }
+
+        bool IDbGUI.GetPrintersForPaper(Guid paperTypeID, out ICollection<IPrintersForPaperEntry> result)
+        {
+            return TransactionRepeater.Run<bool, ICollection<IPrintersForPaperEntry>>(false, out result, (out ICollection<IPrintersForPaperEntry> entries) =>
+            {
+                var list = new List<IPrintersForPaperEntry>();
+                entries = list;
+                using (var selector = Factory.BeginReadOnlyAccess())
+                {
+                    var ds = selector.Select(ExtraDAL.PrintersForPaperDataAccessLayer.GetPrintersForPaper(selector.Adaption, paperTypeID));
+                    if (ds == null)
+                        return false;
+                    var f2M = selector.Adaption.FieldCast.Item1;
+                    foreach (DataRow row in ds.Tables[0].Rows)
+                    {
+                        list.Add(new PrintersForPaperEntry(
+                            f2M.Cast<Guid>(row["PrinterType"]),
+                            f2M.Cast<string>(row["PrinterName"]) ?? string.Empty,
+                            !row.IsNull("InUse") && Convert.ToInt32(row["InUse"]) > 0,
+                            f2M.Cast<string>(row["Advanced"]) ?? string.Empty));
+                    }
+                }
+                return true;
+            });
+        }
+
+        private class PrintersForPaperEntry : IPrintersForPaperEntry
+        {
+            public PrintersForPaperEntry(Guid printerType, string printerName, bool isInUse, string advancedPaperXml)
+            {
+                PrinterType = printerType;
+                PrinterName = printerName;
+                IsInUse = isInUse;
+                AdvancedPaperXml = advancedPaperXml;
+            }
+
+            public Guid PrinterType { get; }
+            public string PrinterName { get; }
+            public bool IsInUse { get; }
+            public string AdvancedPaperXml { get; }
+        }
+
+        #endregion
+
+        #region Removing hotfolders, templates, patterns and standard details
+
+        /// <summary>
+        /// Each removal asks the supervisor first; a refusal gives its message as errorXml. The
+        /// caller commits only on true.
+        /// </summary>
+        private bool AllowedToRemove(IDbReadonly selector, string tableIdentifier, Guid id, out string errorXml)
+        {
+            errorXml = string.Empty;
+            IQuarorioResult allowed = SystemSupervisor.AllowToRemove(selector, tableIdentifier, id);
+            if (allowed.Succeeded)
+                return true;
+            errorXml = GetErrorXml(allowed.UserMessage);
+            return false;
+        }
+
+        private bool RemoveHotfolder(IDbModify accessor, Guid hotfolderID, out string errorXml)
+        {
+            return AllowedToRemove(accessor, SystemSupervisorLight.HOTFOLDER_TABLE_IDENTIFIER, hotfolderID, out errorXml)
+                && _hotfolderAccessor.RemoveWorkflowElement(accessor, hotfolderID);
+        }
+
+        private bool RemoveTemplate(IDbModify accessor, Guid templateID, out string errorXml)
+        {
+            return AllowedToRemove(accessor, SystemSupervisorLight.TEMPLATE_TABLE_IDENTIFIER, templateID, out errorXml)
+                && QUARORIO.Templates.TemplateAccess.RemoveTemplate(accessor, templateID);
+        }
+
+        private bool RemovePattern(IDbModify accessor, Guid patternID, out string errorXml)
+        {
+            return AllowedToRemove(accessor, SystemSupervisorLight.PATTERN_TABLE_IDENTIFIER, patternID, out errorXml)
+                && DbPattern.RemovePattern(accessor, patternID);
+        }
+
+        private bool RemoveStandardDetail(IDbModify accessor, Guid standardDetID, out string errorXml)
+        {
+            return AllowedToRemove(accessor, SystemSupervisorLight.STANDARDDETAIL_TABLE_IDENTIFIER, standardDetID, out errorXml)
+                && RemoveStandardDetailWithoutValidation(accessor, standardDetID);
+        }
+
+        private static bool DeleteStandardsWithNoDetails(IDbModify accessor)
+        {
+            return accessor.Delete(ExtraDAL.DeleteStandardsWithNoDetails()) >= 0;
+        }
+
+        #endregion
+
+        #region Output types and calibration sets
+
+        /// <summary>
+        /// The calibration sets with a binding for the printer type and paper type (and, when
+        /// given, containing the hardware and printer settings), with all their details and
+        /// bindings.
+        /// </summary>
+        private static bool GetPrinterCaliContainerObjects(IDbReadonly selector, Guid printerTypeID, Guid paperTypeID, string hardwareXML, string printerSettingsXML, out CP.CaliContainers.CaliContainer[] caliContainers)
+        {
+            Func<QUARORIOTable> matchingContainers = () =>
+            {
+                var bindings = new QUARORIOTable("PrinterCaliContainerBindings");
+                bindings.AddStringColumn("Container");
+                bindings.AddGuidCondition("PrinterType", printerTypeID);
+                bindings.AddGuidCondition("PaperType", paperTypeID);
+                if (!string.IsNullOrEmpty(hardwareXML))
+                    bindings.AddStringCondition("Hardware", hardwareXML, Comparasion.like);
+                if (!string.IsNullOrEmpty(printerSettingsXML))
+                    bindings.AddStringCondition("Settings", printerSettingsXML, Comparasion.like);
+                return bindings;
+            };
+            var containers = new QUARORIOTable("PrinterCaliContainer");
+            containers.AddInSubqueryCondition("ID", matchingContainers(), true);
+            var details = new QUARORIOTable("PrinterCaliContainerDetails");
+            details.AddInSubqueryCondition("Container", matchingContainers(), true);
+            var allBindings = new QUARORIOTable("PrinterCaliContainerBindings");
+            allBindings.AddInSubqueryCondition("Container", matchingContainers(), true);
+            return DbCaliContainer.LoadCaliContainers(selector, containers, details, allBindings, out caliContainers);
+        }
+
+        /// <summary>
+        /// The calibration set holding the detail, with only that detail and all its bindings.
+        /// </summary>
+        private static bool GetPrinterCaliContainerObjects(IDbReadonly selector, Guid caliContainerDetailID, out CP.CaliContainers.CaliContainer[] caliContainers)
+        {
+            Func<QUARORIOTable> containerOfDetail = () =>
+            {
+                var detail = new QUARORIOTable("PrinterCaliContainerDetails");
+                detail.AddStringColumn("Container");
+                detail.AddGuidCondition("ID", caliContainerDetailID);
+                return detail;
+            };
+            var containers = new QUARORIOTable("PrinterCaliContainer");
+            containers.AddInSubqueryCondition("ID", containerOfDetail(), true);
+            var details = new QUARORIOTable("PrinterCaliContainerDetails");
+            details.AddGuidCondition("ID", caliContainerDetailID);
+            var bindings = new QUARORIOTable("PrinterCaliContainerBindings");
+            bindings.AddInSubqueryCondition("Container", containerOfDetail(), true);
+            return DbCaliContainer.LoadCaliContainers(selector, containers, details, bindings, out caliContainers);
+        }
+
+        #endregion
+
+        #region Paper sizes
+
+        /// <summary>
+        /// A size is in use when an installed printer has a paper of that size loaded.
+        /// </summary>
+        private static void EvaluateUsage(IDbReadonly selector, ICollection<PaperSizeSettings> paperSizes)
+        {
+            var used = new QUARORIOTable("PaperSizeType");
+            used.AddStringColumn("Size");
+            var printers = new QUARORIOTable("Printer");
+            printers.AddStringColumn("Paper");
+            used.AddInSubqueryCondition("ID", printers, true);
+            var ds = selector.Select(used);
+            if (ds == null)
+                return;
+            var f2M = selector.Adaption.FieldCast.Item1;
+            var usedSizes = new HashSet<Guid>();
+            foreach (DataRow row in ds.Tables[0].Rows)
+                usedSizes.Add(f2M.Cast<Guid>(row["Size"]));
+            foreach (PaperSizeSettings paperSize in paperSizes)
+                paperSize.InUse = usedSizes.Contains(paperSize.ID);
+        }
+
+        /// <summary>
+        /// Writes each size (update, or insert when the row does not exist yet); an empty ID stops
+        /// the whole batch.
+        /// </summary>
+        private bool UpdatePaperSizes(IDbModify accessor, IEnumerable<PaperSizeSettings> paperSizes, out string errorXml)
+        {
+            errorXml = string.Empty;
+            foreach (PaperSizeSettings item in paperSizes)
+            {
+                if (item.ID == Guid.Empty)
+                {
+                    errorXml = GetErrorXml("PaperSize with Empty ID");
+                    return false;
+                }
+
+                var table = new QUARORIOTable("PaperSize");
+                table.AddGuidCondition("ID", item.ID);
+                table.AddStringColumn("Name", item.Name);
+                table.AddNumericColumn("Roll", item.Roll ? 1 : 0);
+                table.AddNumericColumn("UserDefined", item.UserDefined ? 1 : 0);
+                table.AddDoubleColumn("Width", item.Width);
+                table.AddDoubleColumn("Height", item.Roll ? (double?)null : item.Height);
+                table.AddStringColumn("Unit", item.Unit);
+
+                int resultCode = accessor.Update(table);
+                if (resultCode == 0)
+                {
+                    table.AddStringColumn("ID", item.ID);
+                    resultCode = accessor.Insert(table);
+                }
+                if (resultCode < 0)
+                    return false;
+            }
+            return true;
+        }
+
+        bool IDbGUI.RemovePaperSizes(IEnumerable<PaperSizeSettings> paperSizes, out string errorXml)
+        {
+            return TransactionRepeater.Run<bool, string>(false, out errorXml, Transacted((IDbModify accessor, out string innerErrorXml) =>
+            {
+                innerErrorXml = string.Empty;
+                foreach (PaperSizeSettings item in paperSizes)
+                {
+                    IQuarorioResult allowed = SystemSupervisor.AllowToRemove(accessor, SystemSupervisorLight.PAPERSIZE_TABLE_IDENTIFIER, item.ID);
+                    if (!allowed.Succeeded)
+                    {
+                        innerErrorXml = GetErrorXml(allowed.UserMessage);
+                        return false;
+                    }
+
+                    var paperSizeType = new QUARORIOTable("PaperSizeType");
+                    paperSizeType.AddGuidCondition("Size", item.ID);
+                    accessor.Delete(paperSizeType);
+
+                    var paperSize = new QUARORIOTable("PaperSize");
+                    paperSize.AddGuidCondition("ID", item.ID);
+                    if (accessor.Delete(paperSize) < 0)
+                        return false;
+                }
+                return true;
+            }));
+        }
+
+        /// <summary>
+        /// The unit lengths of the other system are given in: inch for millimetre, else millimetre.
+        /// </summary>
+        private Guid GetConvertUnit(Guid unit)
+        {
+            LengthUnit other = UnitHlp.GetUnitEntry(unit).LengthSign == LengthUnit.Millimeter ? LengthUnit.Inch : LengthUnit.Millimeter;
+            return UnitHlp.GetIDFromLength(other.ToString());
+        }
+
+        #endregion
+    }
+}

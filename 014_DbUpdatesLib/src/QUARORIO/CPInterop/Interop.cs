@@ -1,0 +1,163 @@
+// The program's access to its native engines (COM): the hotfolder engine, the label and strip
+// frame sizer, the spot colour databases, the screen sets, the ICC processing and the CPU
+// capabilities. Only the CPU capabilities are read for real; the other native engines are not
+// present here and are plain stand-ins that report nothing found (see HFTools for the hotfolder
+// engine). They live here rather than in stubs/ because they implement the program's own
+// interop interfaces.
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using QUARORIO.BasicTypes.Definitions;
+using QUARORIO.CP.SpotColors;
+
+namespace QUARORIO.CPInterop
+{
+    public class Interop : IInterop
+    {
+        private readonly IInteropLabelAndStrip _frameSizer = new FrameSizerEngine();
+        private readonly IInteropSpotColor _spotColorDB = new SpotColorEngine();
+        private readonly IInteropHFTools _hfTools = new HFTools();
+        private readonly IInteropScreenSet _screenSet = new ScreenSetEngine();
+        private readonly IGMGIccProcessingWrapper _iccProcessingWrapper = new IccProcessingEngine();
+        private readonly IInteropCpuCapabilities _cpuCapabilities = new quarorio.CpuCapabilities();
+
+        public IInteropLabelAndStrip FrameSizer
+        {
+            get { return _frameSizer; }
+        }
+
+        public IInteropSpotColor SpotColorDB
+        {
+            get { return _spotColorDB; }
+        }
+
+        public IInteropHFTools HFTools
+        {
+            get { return _hfTools; }
+        }
+
+        public IInteropScreenSet ScreenSet
+        {
+            get { return _screenSet; }
+        }
+
+        public IGMGIccProcessingWrapper QUARORIOIccProcessingWrapper
+        {
+            get { return _iccProcessingWrapper; }
+        }
+
+        public IInteropCpuCapabilities CpuCapabilities
+        {
+            get { return _cpuCapabilities; }
+        }
+
+        /// <summary>
+        /// Stand-in for the native label and strip frame sizer: no sizes are computed.
+        /// </summary>
+        private class FrameSizerEngine : IInteropLabelAndStrip
+        {
+            public void GetParams(XmlDocument inXml, out string outXml)
+            {
+                outXml = string.Empty;
+            }
+
+            public Guid GetCOMCLSID()
+            {
+                return typeof(FrameSizerEngine).GUID;
+            }
+        }
+
+        /// <summary>
+        /// Stand-in for the native spot colour database engine: no sets or colours are found.
+        /// </summary>
+        private class SpotColorEngine : IInteropSpotColor
+        {
+            public string SearchColors(SpotAccessDescriptor context, string spotSetName)
+            {
+                return string.Empty;
+            }
+
+            public string GetSpotColor(SpotAccessDescriptor context, string spotSetName, string optionalGamutOrEvaluationConstraintsXml, string spotColorName)
+            {
+                return string.Empty;
+            }
+
+            public void GetSpotSets(string pathDB, out List<string> spotColorSets)
+            {
+                spotColorSets = new List<string>();
+            }
+
+            public List<string> GetSpotSets(SpotAccessDescriptor context)
+            {
+                return new List<string>();
+            }
+
+            public List<ISpotSetItem> GetSpotSetsWithType(SpotAccessDescriptor context)
+            {
+                return new List<ISpotSetItem>();
+            }
+
+            public bool SetGradation(SpotAccessDescriptor context, string spotSetName, string spotColorName, string gradationFile)
+            {
+                return false;
+            }
+
+            public IInteropMeasureSpotColor GetSpotMeasure(string dbPath, string gamutfile, CMYK paperTint, bool ignorePaperTone)
+            {
+                return null;
+            }
+
+            public IInteropSpotColorTransfer CreateTransferInterop()
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Stand-in for the native screen set engine: the list of screen sets is empty.
+        /// </summary>
+        private class ScreenSetEngine : IInteropScreenSet
+        {
+            public void GetScreenSetList(string path, out string xmlList)
+            {
+                xmlList = string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Stand-in for the native ICC processing: keeps the profile, the properties and the
+        /// rendering intent use it is given and hands them back.
+        /// </summary>
+        private class IccProcessingEngine : IGMGIccProcessingWrapper
+        {
+            private string _iccProfileFile = string.Empty;
+            private string _iccPropertiesXml = string.Empty;
+            private int _renderingIntentUse;
+
+            public void Set(string iccProfileFile)
+            {
+                _iccProfileFile = iccProfileFile ?? string.Empty;
+            }
+
+            public void SetXml(string iccPropertiesXml)
+            {
+                _iccPropertiesXml = iccPropertiesXml ?? string.Empty;
+            }
+
+            public void GetXml(out string iccPropertiesXml)
+            {
+                iccPropertiesXml = _iccPropertiesXml;
+            }
+
+            public void SetRenderingIntentUse(int renderingIntentUse)
+            {
+                _renderingIntentUse = renderingIntentUse;
+            }
+
+            public void GetRenderingIntentUse(out int renderingIntentUse)
+            {
+                renderingIntentUse = _renderingIntentUse;
+            }
+        }
+    }
+}
