@@ -14,7 +14,8 @@ namespace QUARORIO.ColorDomain
     BARBIERI,
     ERROR_UNDEFINED,
     OTHERS,
-    DummyType
+    DummyType,
+    sRGB
     }
 }
 

@@ -51,6 +51,7 @@ namespace QUARORIO.CP.Workflow
 
             // This control receives GUI updates only for the backup/cleanup group.
             _groupIDs.Add(UpdateGroup.WorkflowBackupCleanup);
+            _groupIDs.Add(UpdateGroup.HotFolder);
         }
 
         #endregion
@@ -174,6 +175,16 @@ namespace QUARORIO.CP.Workflow
             _backupDeleteTime.DoubleChanged -= _backupDeleteTime_DoubleChanged;
         }
 
+        /// <summary>
+        /// The cleanup settings of the workflow or hotfolder the dialog edits, or null.
+        /// </summary>
+        private static QUARORIO.Caching.Interfaces.ICleanupBackupParams CleanupSettingsOf(IWorkflowElement root)
+        {
+            if (root is IWorkflow)
+                return ((IWorkflow)root).CleanupSettings;
+            return root is IHotfolder ? ((IHotfolder)root).CleanupSettings : null;
+        }
+
         private void RefreshControls(object sender, EventArgs e)
         {
             bool? invokeRequired = InvokeCheck.InvokeRequiredShort(this);
@@ -198,15 +209,17 @@ namespace QUARORIO.CP.Workflow
                 return;
             }
 
-            var workflow = _dialogController.SelectionProvider.DataRoot as IWorkflow;
+            var workflow = CleanupSettingsOf(_dialogController.SelectionProvider.DataRoot);
             if (workflow == null)
             {
                 return;
             }
 
+            _informationLabel.Text = _dialogController.SelectionProvider.DataRoot is IHotfolder ? Resources.InfoMsg_HF_CleanupInfo : Resources.InfoMsg_WF_CleanupInfo;
+
             // Without cleanup settings the controls keep their previous or designer values and
             // stay wired.
-            if (workflow.CleanupSettings == null)
+            if (workflow == null)
             {
                 return;
             }
@@ -216,7 +229,7 @@ namespace QUARORIO.CP.Workflow
             // them.
             DisableControls();
 
-            _cbCleanup.Checked = workflow.CleanupSettings.DeleteFile;
+            _cbCleanup.Checked = workflow.DeleteFile;
             // The panel takes its enabled state from the stored flag at refresh time, so its inner
             // controls are greyed out while cleanup is off.
             panel1.Enabled = _cbCleanup.Checked;
@@ -224,30 +237,30 @@ namespace QUARORIO.CP.Workflow
             // Value is assigned before the range from the settings replaces the designer defaults
             // (1 to 10080 here, 1 to 1440 for backup deletion). Keep in mind that the limits
             // change after the value is set.
-            _cleanupTime.Value = workflow.CleanupSettings.DeleteFileTime;
-            _cleanupTime.MaxVal = workflow.CleanupSettings.DeleteFileTimeMax;
-            _cleanupTime.MinVal = workflow.CleanupSettings.DeleteFileTimeMin;
+            _cleanupTime.Value = workflow.DeleteFileTime;
+            _cleanupTime.MaxVal = workflow.DeleteFileTimeMax;
+            _cleanupTime.MinVal = workflow.DeleteFileTimeMin;
             // The unit text comes from the settings, so the designer's "min" is only a placeholder
             // until the first refresh.
-            _cleanupTime.DisplayString = TimeUnitString.GetTimeUnitString(workflow.CleanupSettings.DeleteFileTimeUnit);
+            _cleanupTime.DisplayString = TimeUnitString.GetTimeUnitString(workflow.DeleteFileTimeUnit);
 
-            _cbBackup.Checked = workflow.CleanupSettings.DoBackup;
+            _cbBackup.Checked = workflow.DoBackup;
             panel2.Enabled = _cbBackup.Checked;
 
-            _backupPath.folderName = workflow.CleanupSettings.DestinationFolder;
-            _tbPrefix.Text = workflow.CleanupSettings.BackupPrefix;
-            _tbSuffix.Text = workflow.CleanupSettings.BackupSuffix;
+            _backupPath.folderName = workflow.DestinationFolder;
+            _tbPrefix.Text = workflow.BackupPrefix;
+            _tbSuffix.Text = workflow.BackupSuffix;
             // Both radio buttons are set explicitly so the pair always mirrors the single
             // Overwrite flag. Only _radioOverwrite has a handler, so a click on _radioNumber
             // reaches the settings through _radioOverwrite unchecking.
-            _radioOverwrite.Checked = workflow.CleanupSettings.Overwrite;
-            _radioNumber.Checked = !workflow.CleanupSettings.Overwrite;
-            _cbDeleteBackup.Checked = workflow.CleanupSettings.DeleteFromBackupFolder;
+            _radioOverwrite.Checked = workflow.Overwrite;
+            _radioNumber.Checked = !workflow.Overwrite;
+            _cbDeleteBackup.Checked = workflow.DeleteFromBackupFolder;
             _backupDeleteTime.Enabled = _cbDeleteBackup.Checked;
-            _backupDeleteTime.Value = workflow.CleanupSettings.BackupDeleteFileTime;
-            _backupDeleteTime.MaxVal = workflow.CleanupSettings.BackupDeleteFileTimeMax;
-            _backupDeleteTime.MinVal = workflow.CleanupSettings.BackupDeleteFileTimeMin;
-            _backupDeleteTime.DisplayString = TimeUnitString.GetTimeUnitString(workflow.CleanupSettings.BackupDeleteFileTimeUnit);
+            _backupDeleteTime.Value = workflow.BackupDeleteFileTime;
+            _backupDeleteTime.MaxVal = workflow.BackupDeleteFileTimeMax;
+            _backupDeleteTime.MinVal = workflow.BackupDeleteFileTimeMin;
+            _backupDeleteTime.DisplayString = TimeUnitString.GetTimeUnitString(workflow.BackupDeleteFileTimeUnit);
 
             // Reattach only after every control holds the stored values, so later user edits reach
             // CleanupSettings again.
@@ -286,14 +299,14 @@ namespace QUARORIO.CP.Workflow
 
             // Every handler writes into the workflow currently selected in the dialog, not one
             // captured at load time.
-            var workflow = _dialogController.SelectionProvider.DataRoot as IWorkflow;
+            var workflow = CleanupSettingsOf(_dialogController.SelectionProvider.DataRoot);
 
             if (workflow == null)
             {
                 return;
             }
 
-            workflow.CleanupSettings.DeleteFile = _cbCleanup.Checked;
+            workflow.DeleteFile = _cbCleanup.Checked;
         }
 
         private void _cleanupTime_DoubleChanged(object sender, EventArgsDoubleValue e)
@@ -303,7 +316,7 @@ namespace QUARORIO.CP.Workflow
                 return;
             }
 
-            var workflow = _dialogController.SelectionProvider.DataRoot as IWorkflow;
+            var workflow = CleanupSettingsOf(_dialogController.SelectionProvider.DataRoot);
 
             if (workflow == null)
             {
@@ -312,7 +325,7 @@ namespace QUARORIO.CP.Workflow
 
             // The editor allows no decimal places, so the cast only drops a fractional part such
             // as 60.0 → 60.
-            workflow.CleanupSettings.DeleteFileTime = (int)_cleanupTime.Value;
+            workflow.DeleteFileTime = (int)_cleanupTime.Value;
         }
 
         private void _cbBackup_CheckedChanged(object sender, EventArgs e)
@@ -322,14 +335,14 @@ namespace QUARORIO.CP.Workflow
                 return;
             }
 
-            var workflow = _dialogController.SelectionProvider.DataRoot as IWorkflow;
+            var workflow = CleanupSettingsOf(_dialogController.SelectionProvider.DataRoot);
 
             if (workflow == null)
             {
                 return;
             }
 
-            workflow.CleanupSettings.DoBackup = _cbBackup.Checked;
+            workflow.DoBackup = _cbBackup.Checked;
         }
 
         private void _backupPath_FolderNameChanged(object sender, EventArgs e)
@@ -339,14 +352,14 @@ namespace QUARORIO.CP.Workflow
                 return;
             }
 
-            var workflow = _dialogController.SelectionProvider.DataRoot as IWorkflow;
+            var workflow = CleanupSettingsOf(_dialogController.SelectionProvider.DataRoot);
 
             if (workflow == null)
             {
                 return;
             }
 
-            workflow.CleanupSettings.DestinationFolder = _backupPath.folderName;
+            workflow.DestinationFolder = _backupPath.folderName;
         }
 
         private void _tbPrefix_TextChanged(object sender, EventArgs e)
@@ -356,14 +369,14 @@ namespace QUARORIO.CP.Workflow
                 return;
             }
 
-            var workflow = _dialogController.SelectionProvider.DataRoot as IWorkflow;
+            var workflow = CleanupSettingsOf(_dialogController.SelectionProvider.DataRoot);
 
             if (workflow == null)
             {
                 return;
             }
 
-            workflow.CleanupSettings.BackupPrefix = _tbPrefix.Text;
+            workflow.BackupPrefix = _tbPrefix.Text;
         }
 
         private void _tbSuffix_TextChanged(object sender, EventArgs e)
@@ -373,14 +386,14 @@ namespace QUARORIO.CP.Workflow
                 return;
             }
 
-            var workflow = _dialogController.SelectionProvider.DataRoot as IWorkflow;
+            var workflow = CleanupSettingsOf(_dialogController.SelectionProvider.DataRoot);
 
             if (workflow == null)
             {
                 return;
             }
 
-            workflow.CleanupSettings.BackupSuffix = _tbSuffix.Text;
+            workflow.BackupSuffix = _tbSuffix.Text;
         }
 
         private void _radioOverwrite_CheckedChanged(object sender, EventArgs e)
@@ -390,14 +403,14 @@ namespace QUARORIO.CP.Workflow
                 return;
             }
 
-            var workflow = _dialogController.SelectionProvider.DataRoot as IWorkflow;
+            var workflow = CleanupSettingsOf(_dialogController.SelectionProvider.DataRoot);
 
             if (workflow == null)
             {
                 return;
             }
 
-            workflow.CleanupSettings.Overwrite = _radioOverwrite.Checked;
+            workflow.Overwrite = _radioOverwrite.Checked;
         }
 
         private void _cbDeleteBackup_CheckedChanged(object sender, EventArgs e)
@@ -407,14 +420,14 @@ namespace QUARORIO.CP.Workflow
                 return;
             }
 
-            var workflow = _dialogController.SelectionProvider.DataRoot as IWorkflow;
+            var workflow = CleanupSettingsOf(_dialogController.SelectionProvider.DataRoot);
 
             if (workflow == null)
             {
                 return;
             }
 
-            workflow.CleanupSettings.DeleteFromBackupFolder = _cbDeleteBackup.Checked;
+            workflow.DeleteFromBackupFolder = _cbDeleteBackup.Checked;
         }
 
         private void _backupDeleteTime_DoubleChanged(object sender, EventArgsDoubleValue e)
@@ -424,7 +437,7 @@ namespace QUARORIO.CP.Workflow
                 return;
             }
 
-            var workflow = _dialogController.SelectionProvider.DataRoot as IWorkflow;
+            var workflow = CleanupSettingsOf(_dialogController.SelectionProvider.DataRoot);
 
             if (workflow == null)
             {
@@ -433,7 +446,7 @@ namespace QUARORIO.CP.Workflow
 
             // Same truncation as the cleanup time: the stored value is whole units of
             // BackupDeleteFileTimeUnit.
-            workflow.CleanupSettings.BackupDeleteFileTime = (int)_backupDeleteTime.Value;
+            workflow.BackupDeleteFileTime = (int)_backupDeleteTime.Value;
         }
 
         #endregion

@@ -1035,7 +1035,7 @@ namespace QUARORIO.Controls
                     bool curSetOneBit = false;
                     if (img != null)
                     {
-                        bool isRipCandidate = img.IsRipCandidate();
+                        bool isRipCandidate = QUARORIO.CPTypes.Helpers.ImageTool.IsRipCandidate(img);
                         // One-bit covers real 1-bit sources and RIP candidates; it allows dot and
                         // form proofs.
                         curSetOneBit = (img.SourceImageDescription.BitsPerChannel == 1) || isRipCandidate;
@@ -1140,7 +1140,7 @@ namespace QUARORIO.Controls
                         isMxdProfileInUse = profExtType == QUARORIO.BasicTypes.Types.ProfileExtensionType.MxnDotProofProfile;
 
                         // check for RIP candiate: Rip output mode takes precedence over "profile contains mx5 and/or MxdProfile"
-                        if (img.IsRipCandidate())
+                        if (QUARORIO.CPTypes.Helpers.ImageTool.IsRipCandidate(img))
                         {
                             mxdProfile = true;
 

@@ -575,6 +575,50 @@ namespace QUARORIO.Db
         #region Standards
 
         /// <summary>
+        /// All proof standards with their details; the pool builds their printer and paper
+        /// indexes. Null when the database cannot be read.
+        /// </summary>
+        public QUARORIO.CP.Standard.Standard[] GetStandards()
+        {
+            return TransactionRepeater.Run<QUARORIO.CP.Standard.Standard[]>((QUARORIO.CP.Standard.Standard[])null, () =>
+            {
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                    return StandardRelated.StandardSpotColorDbUtil.ReadStandards(selector, _pathTranslator);
+            });
+        }
+
+        /// <summary>
+        /// All spot colours with their details; null when the database cannot be read.
+        /// </summary>
+        public QUARORIO.CP.SpotColors.SpotColor[] GetSpotColor()
+        {
+            return TransactionRepeater.Run<QUARORIO.CP.SpotColors.SpotColor[]>((QUARORIO.CP.SpotColors.SpotColor[])null, () =>
+            {
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                    return StandardRelated.StandardSpotColorDbUtil.ReadSpotColors(selector);
+            });
+        }
+
+        /// <summary>
+        /// The spot colours with a detail for a calibration set of the printer type.
+        /// </summary>
+        public QUARORIO.CP.SpotColors.SpotColor[] GetSpotColorsForOutputType(Guid outputTypeID)
+        {
+            return TransactionRepeater.Run<QUARORIO.CP.SpotColors.SpotColor[]>((QUARORIO.CP.SpotColors.SpotColor[])null, () =>
+            {
+                using (IDbCustomizeableReadonly selector = Factory.BeginReadOnlyAccess())
+                {
+                    var spotColors = StandardRelated.StandardSpotColorDbUtil.ReadSpotColors(selector);
+                    var containers = StandardRelated.StandardSpotColorDbUtil.ReadCaliContainersOfPrinterType(selector, outputTypeID);
+                    if (spotColors == null || containers == null)
+                        return null;
+                    return Array.FindAll(spotColors, spotColor => Array.Exists(spotColor.GetDetails(),
+                        detail => detail.CaliContainerIDs.Exists(containers.Contains)));
+                }
+            });
+        }
+
+        /// <summary>
         /// The ID of the first standard with this name; false when there is none.
         /// </summary>
         public bool GetStandardIdByName(string standardName, ref Guid stdId)

@@ -208,7 +208,7 @@ namespace QUARORIO.Db
         {
             return TransactionRepeater.Run<QUARORIO.CPTypes.QuarorioResult.IQuarorioResult, double, double, bool>(TransactionRepeater.ReportExceptionAsQuarorioResult,
                 out mediaUsage_SqrM, out totalInkUsage_ml, out isJobAccountingDataAvailable,
-                (out double mediaUsage, out double inkUsage, out bool isAvailable) => _jobAccounting.GetJobAccountingData(Factory, aJobGUID, out mediaUsage, out inkUsage, out isAvailable));
+                (out double mediaUsage, out double inkUsage, out bool isAvailable) => _jobAccounting.GetJobAccountingData(this, aJobGUID, out mediaUsage, out inkUsage, out isAvailable));
         }
 
         QUARORIO.CPTypes.QuarorioResult.IQuarorioResult IDbGUI.SetJobAccountingData(Guid aJobGUID, double mediaUsage_SqrM, double totalInkUsage_ml)

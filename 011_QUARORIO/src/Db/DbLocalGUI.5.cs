@@ -18,6 +18,8 @@ namespace QUARORIO.Db
     /// </summary>
     public partial class DbLocalGUI
     {
+        private readonly CPTypes.JobList.IJobAccounting _jobAccounting = new QUARORIO.Db.JobTree.JobAccounting();
+
         #region Printing and cancelling
 
         bool IDbGUI.PrintJob(Guid jobID, PrintStatus currentJobState)
@@ -160,8 +162,8 @@ namespace QUARORIO.Db
         }
 
         /// <summary>
-        /// Writes the new priority of the job and the time of the change (JobState.LastUpdate, in
-        /// ticks), so the job sorts as the user dragged it.
+        /// Writes the new priority and creation time of the job, so it sorts where the user
+        /// dragged it (callers pass the creation time of its new neighbour plus a tick).
         /// </summary>
         bool IDbGUI.UpdateJobPriorityAndUpdateTimeColums(Guid jobID, int prirority, DateTime updateTime)
         {
@@ -169,13 +171,9 @@ namespace QUARORIO.Db
             {
                 var job = new QUARORIOTable("Job");
                 job.AddNumericColumn("Priority", prirority);
+                job.AddDateTimeColumn("Created", updateTime);
                 job.AddGuidCondition("ID", jobID);
-                if (accessor.Update(job) <= 0)
-                    return false;
-                var state = new QUARORIOTable("JobState");
-                state.AddLongColumn("LastUpdate", updateTime.Ticks);
-                state.AddGuidCondition("Job", jobID);
-                return accessor.Update(state) >= 0;
+                return accessor.Update(job) > 0;
             });
         }
 
@@ -380,6 +378,18 @@ namespace QUARORIO.Db
             parent.AppendChild(child);
         }
 
+        /// <summary>
+        /// The connect information stored with the frame (image); false when there is no such
+        /// frame.
+        /// </summary>
+        private static bool DoGetImageConnectJobInfo(DbAccessFactory factory, Guid frameID, ref string imageConnectInfoXML)
+        {
+            using (var selector = factory.BeginReadOnlyAccess())
+            {
+                return JobTree.FrameDbUtil.ReadFrameConnectInfo(selector, frameID, ref imageConnectInfoXML).Succeeded;
+            }
+        }
+
         #endregion
 
         #region Printer states and printers for paper
@@ -533,6 +543,91 @@ namespace QUARORIO.Db
             var bindings = new QUARORIOTable("PrinterCaliContainerBindings");
             bindings.AddInSubqueryCondition("Container", containerOfDetail(), true);
             return DbCaliContainer.LoadCaliContainers(selector, containers, details, bindings, out caliContainers);
+        }
+
+        #endregion
+
+        #region Writing standards and spot colours
+
+        private bool SetStandardEntityIntern(IDbModify accessor, CP.Standard.Standard standardEntity)
+        {
+            return StandardRelated.StandardSpotColorDbUtil.WriteStandard(accessor, _pathTranslator, standardEntity);
+        }
+
+        /// <summary>
+        /// standardName only names the standard the details belong to; they are written under
+        /// standardID.
+        /// </summary>
+        private bool SetStandardDetailsIntern(IDbModify accessor, Guid standardID, IEnumerable<CP.Standard.StandardDetail> details, string standardName, bool updateCalibrations)
+        {
+            return StandardRelated.StandardSpotColorDbUtil.WriteStandardDetails(accessor, standardID, details, updateCalibrations);
+        }
+
+        private bool SetSpotColorIntern(IDbModify accessor, CP.SpotColors.SpotColor spotColorEntity)
+        {
+            return StandardRelated.StandardSpotColorDbUtil.WriteSpotColor(accessor, spotColorEntity);
+        }
+
+        private bool SetSpotColorDetailsIntern(IDbModify accessor, Guid spotColorID, IEnumerable<CP.SpotColors.SpotColorDetail> details, bool updateCalibrations)
+        {
+            return StandardRelated.StandardSpotColorDbUtil.WriteSpotColorDetails(accessor, spotColorID, details, updateCalibrations);
+        }
+
+        #endregion
+
+        #region Unused items
+
+        /// <summary>
+        /// Collects what is installed, not deactivated and used nowhere: printer types without an
+        /// installed printer, and paper types, calibration sets, standard details and spot colour
+        /// details the supervisor would allow to remove.
+        /// </summary>
+        private bool GetAllUnusedItemsIntern(ref IActivationItemsHandle handle)
+        {
+            if (handle == null)
+                handle = new CPTypes.SystemActivationDialog.ActivationItemsHandle();
+            IActivationItemsHandle items = handle;
+
+            using (var selector = Factory.BeginReadOnlyAccess())
+            {
+                var f2M = selector.Adaption.FieldCast.Item1;
+                Func<(string, IEnumerable<System.Data.Common.DbParameter>), List<Guid>> readIDs = query =>
+                {
+                    var ds = selector.Select(query);
+                    if (ds == null)
+                        return null;
+                    var ids = new List<Guid>();
+                    foreach (DataRow row in ds.Tables[0].Rows)
+                        if (!row.IsNull(0))
+                            ids.Add(f2M.Cast<Guid>(row[0]));
+                    return ids;
+                };
+
+                var printerTypes = readIDs(ExtraDAL.GetIDsFromNotDeactivatedPrinterTypes(selector.Adaption));
+                var installedTypes = readIDs(ExtraDAL.GetTypeIDsFromInstalledPrinters());
+                var paperTable = new QUARORIOTable("PaperType");
+                paperTable.AddStringColumn("ID");
+                paperTable.AddStringCondition("ActivationStatus", ActivationStatus.Deactivated.ToString(), Comparasion.non_equal);
+                var paperTypes = readIDs(paperTable.SelectQuery(selector.Adaption));
+                var caliContainers = readIDs(ExtraDAL.GetIDsFromNotDeactivatedCaliContainerAll(selector.Adaption));
+                var standardDetails = readIDs(ExtraDAL.GetIDsForNotDeactivatedStandardDetailsAll(selector.Adaption));
+                var spotColorDetails = readIDs(ExtraDAL.GetIDsFromNotDeactivatedSpotColorDetailsAll(selector.Adaption));
+                if (printerTypes == null || installedTypes == null || paperTypes == null || caliContainers == null || standardDetails == null || spotColorDetails == null)
+                    return false;
+
+                items.Printers.AddRange(printerTypes.Where(id => !installedTypes.Contains(id) && !items.Printers.Contains(id)));
+                Action<List<Guid>, string, List<Guid>> addUnused = (candidates, tableIdentifier, target) =>
+                {
+                    foreach (Guid id in candidates)
+                        if (!target.Contains(id) && SystemSupervisor.AllowToRemove(selector, tableIdentifier, id).Succeeded)
+                            target.Add(id);
+                };
+                addUnused(paperTypes, SystemSupervisorLight.PAPERTYPE_TABLE_IDENTIFIER, items.Papers);
+                addUnused(caliContainers, SystemSupervisorLight.CALICONTAINER_TABLE_IDENTIFIER, items.Calibrations);
+                addUnused(standardDetails, SystemSupervisorLight.STANDARDDETAIL_TABLE_IDENTIFIER, items.Standards);
+                addUnused(spotColorDetails, SystemSupervisorLight.SPOTCOLORDETAIL_TABLE_IDENTIFIER, items.SpotColors);
+            }
+            return true;
         }
 
         #endregion

@@ -309,9 +309,9 @@ namespace DbSetup.ScriptEngine
             databases.AddRange(Directory.GetFiles(theScript.VariableManager.GetVariableValue("GMGVAR(AppDataDir)"), "*.sdf"));
             foreach (string dataBase in databases)
             {
-                // GMGDBName is overwritten with each full path. After the loop it still holds the
-                // last file found.
-                theScript.VariableManager.StoreVariableValue("GMGVAR(GMGDBName)", dataBase);
+                // GMGDBName is overwritten with each database name. After the loop it still holds
+                // the last file found.
+                theScript.VariableManager.StoreVariableValue("GMGVAR(GMGDBName)", Path.GetFileNameWithoutExtension(dataBase));
               
                 status.ExtendLastInfo(dataBase);
                 status.ExtendLastInfo(Environment.NewLine);

@@ -91,8 +91,9 @@ namespace DbSetup.ScriptEngine
         }
 
         /// <summary>
-        /// Copies the database file into GMGVAR(CURRENTBACKUP) (a folder, created when missing) as
-        /// "name.backupextension"; a missing database file is no error, there is nothing to save.
+        /// Copies the database file to GMGVAR(DBOUTFILE) when given (-out), else into
+        /// GMGVAR(CURRENTBACKUP) (a folder, created when missing) as "name.backupextension"; a
+        /// missing database file is no error, there is nothing to save.
         /// </summary>
         public virtual bool PerformBackup(Script theScript, SetupStatus status)
         {
@@ -109,8 +110,10 @@ namespace DbSetup.ScriptEngine
                 backupDir = appDataDir;
             try
             {
-                Directory.CreateDirectory(backupDir);
-                string backupFile = Path.Combine(backupDir, dbName + "." + BackupFileExtension);
+                string backupFile = theScript.VariableManager.PatchVariables2String(theScript.VariableManager.GetVariableValue(VariableConstants.DBOUTFILEVARIABLE));
+                if (string.IsNullOrEmpty(backupFile))
+                    backupFile = Path.Combine(backupDir, dbName + "." + BackupFileExtension);
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(backupFile)));
                 File.Copy(dbFilePath, backupFile, true);
                 status.AddInfo("Backup written to " + backupFile + ". ");
                 return true;

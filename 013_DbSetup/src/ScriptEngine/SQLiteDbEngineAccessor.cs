@@ -373,9 +373,9 @@ namespace DbSetup.ScriptEngine
             // The "superatm" database file in the same directory is left out of the report.
             foreach (var dbFile in Directory.GetFiles(theScript.VariableManager.GetVariableValue(VariableConstants.APPDATA_DIR_VAR), $"*.{this.DBFileExtension}").Where(f => Path.GetFileNameWithoutExtension(f) != "superatm"))
             {
-                // DBNAME_VAR is overwritten with each full file path and stays set to the last
+                // DBNAME_VAR is overwritten with each database name and stays set to the last
                 // file after the loop. GetConnection then combines it with the app-data directory.
-                theScript.VariableManager.StoreVariableValue(VariableConstants.DBNAME_VAR, dbFile);
+                theScript.VariableManager.StoreVariableValue(VariableConstants.DBNAME_VAR, Path.GetFileNameWithoutExtension(dbFile));
                 status.ExtendLastInfo(dbFile);
                 status.ExtendLastInfo(Environment.NewLine);
 

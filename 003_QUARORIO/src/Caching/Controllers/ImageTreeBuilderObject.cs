@@ -590,13 +590,13 @@ namespace QUARORIO.Caching.Controllers
 
             image.ColorProcess = srcColorProcess;
             ((CPTypes.ColorProcessing.IICC)srcColorProcess.Profiles.First(item => item.ProfileType == CPTypes.ColorProcessing.ProfileType.FidelityICC)).Engine = this._defaultEngine;
-            // For any standard other than a PDF standard, every proof type except NoSim is forced
-            // to overprint simulation.
+            // For any standard other than a PDF standard, every proof type except contone (descreening, no dot
+            // simulation) is forced to dot proof (overprint simulation).
             if (srcColorProcess.TypeOfStandardDefinition != CPTypes.ColorProcessing.StandardType.PDFStandard)
             {
-                if (srcColorProcess.ProofType != CPTypes.ColorProcessing.ProofDataType.NoSim)
+                if (srcColorProcess.ProofType != (int)CPTypes.Types.OneBitProofType.Descreening)
                 {  // Overprint preview is only permited for bitmaps //
-                    image.ColorProcess.ProofType = CPTypes.ColorProcessing.ProofDataType.OverPrintSim;
+                    image.ColorProcess.ProofType = (int)CPTypes.Types.OneBitProofType.DotProof;
                 }
             }
 

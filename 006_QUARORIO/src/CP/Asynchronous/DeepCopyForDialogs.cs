@@ -256,7 +256,7 @@ namespace QUARORIO.CP.Asynchronous
             // A failure here is only logged and does not stop the dialog from opening.
             try
             {
-                LayerJobRelatedVisitor lLayerJobRelatedVisitor = VisitorFactory.GetLayerJobRelatedVisitor(
+                IVisitorLauncher<IJobElement> lLayerJobRelatedVisitor = VisitorFactory.GetLayerJobRelatedVisitor(
                         _cpSystem.SystemPools.PrinterTypePool,
                         _cpSystem.SystemPools.PrinterPool,
                         _cpSystem.SystemPools.CaliContainers,

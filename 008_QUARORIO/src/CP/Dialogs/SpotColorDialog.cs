@@ -83,10 +83,10 @@ namespace QUARORIO.CP.Dialogs
             
             toolStrip1.BackColor = ProductPalette.Current.GetColor(CPTypes.ProductInfo.ProductColors.ToolbarColor);
             
-            _propertiesBtn.Picture = new Bitmap(Properties._0320_070612_tab_spotcolorset_properties);
-            _caliSetsBtn.Picture = new Bitmap(Properties._0320_070612_tab_calibrationsets);
-            _importBtn.Picture = new Bitmap(Properties._0320_07612_tab_import);
-            _infoBtn.Picture = new Bitmap(Properties._infoBtn_Picture);
+            _propertiesBtn.Picture = new Bitmap(QUARORIO.CPTools.Controls.Properties.Resources._0320_070612_tab_spotcolorset_properties);
+            _caliSetsBtn.Picture = new Bitmap(QUARORIO.CPTools.Controls.Properties.Resources._0320_070612_tab_calibrationsets);
+            _importBtn.Picture = new Bitmap(QUARORIO.CPTools.Controls.Properties.Resources._0320_07612_tab_import);
+            _infoBtn.Picture = new Bitmap(QUARORIO.CPTools.Controls.Properties.Resources._infoBtn_Picture);
             _descriptionsList = new Dictionary<string, QuarorioWarningDescription>();
 
             QUARORIO.Tools.ControlUtilties.QATools.Namer.ApplyTo(this);
@@ -204,10 +204,10 @@ namespace QUARORIO.CP.Dialogs
                 helpToolStripButton.Visible = saveToolStripButton.Visible = false;
                 helpToolStripMenuItem.Visible = saveToolStripMenuItem.Visible = false;
                 quarorioToolStripButtonSeparator2.Visible = false;
-                cancelToolStripButton.Image = Properties.ready_icon;
-                cancelToolStripButton.Text = Properties.CancelToolStripButtonAndMenuItemImportedDlgText;
-                cancelToolStripButton.ToolTipText = Properties.CancelToolStripButtonAndMenuItemImportedDlgText;
-                cancelToolStripMenuItem.Text = Properties.CancelToolStripButtonAndMenuItemImportedDlgText;
+                cancelToolStripButton.Image = QUARORIO.CPTools.Controls.Properties.Resources.ready_icon;
+                cancelToolStripButton.Text = QUARORIO.CPTools.Controls.Properties.Resources.CancelToolStripButtonAndMenuItemImportedDlgText;
+                cancelToolStripButton.ToolTipText = QUARORIO.CPTools.Controls.Properties.Resources.CancelToolStripButtonAndMenuItemImportedDlgText;
+                cancelToolStripMenuItem.Text = QUARORIO.CPTools.Controls.Properties.Resources.CancelToolStripButtonAndMenuItemImportedDlgText;
                 // Row 2 is the status bar row. Its height is set to zero because an imported spot
                 // colour is never validated.
                 tableLayoutPanel1.RowStyles[2].Height = 0;

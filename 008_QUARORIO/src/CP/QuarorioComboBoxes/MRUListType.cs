@@ -17,5 +17,6 @@ namespace QUARORIO.CP.QuarorioComboBoxes
         FilterStandard = 8,
         FilterSpotColor = 9,
         FilterHotfoldersByType = 10,
+        ChannelMappingRuleFilter = 11,
     }
 }

@@ -10,6 +10,12 @@ namespace QUARORIO.CPTypes.ColorDefinition
    /// </summary>
    public class ColorContextTool
    {
+      /// <summary>
+      /// Colour space of a colourised PDF source in extended CMYK: the four process colours plus N
+      /// further inks (such as white).
+      /// </summary>
+      public const string CmykPlusNSpaceStr = "CMYK+N";
+
       public static bool HasGlossInk(IColorDefinition col)
       {
          return HasLayerInk(col.ColorVal, "devu::gloss");

@@ -363,5 +363,72 @@ namespace QUARORIO.CPTypes.StaticFct
             return QuarorioResultFactory.GetSuccess();
         }
 
+        /// <summary>
+        /// The XMP properties that tell how the image was created; GetCreationMetadata returns
+        /// them under their names without prefix.
+        /// </summary>
+        private static readonly string[] s_creationMetadataTags = { "xmp:CreatorTool", "xmp:CreateDate", "xmp:ModifyDate", "pdf:Producer" };
+
+        /// <summary>
+        /// extract the creation metadata (creator tool, creation and modification date, producer) from the XMP of an image
+        /// </summary>
+        /// <param name="image"></param>
+        /// <returns>tag name without prefix (e.g. "CreatorTool") -> value; empty when the image has no XMP</returns>
+        public static IDictionary<string, string> GetCreationMetadata(Caching.Interfaces.IImage image)
+        {
+            // A property may stand as an attribute of rdf:Description or as its child element.
+            // The first value found for a tag wins.
+            IDictionary<string, string> creationMetadata = new Dictionary<string, string>();
+
+            if (null != image && image.SourceImageDescription is IXMPSourceImageDescription)
+            {
+                try
+                {
+                    string xmp = (image.SourceImageDescription as IXMPSourceImageDescription).XMP;
+                    if (!string.IsNullOrEmpty(xmp))
+                    {
+                        global::System.Xml.XmlDocument xmlDocumentXmp = Tools.XML.XmlUtil.GetXmlDocumentFromString(xmp);
+
+                        foreach (global::System.Xml.XmlNode rdfDescriptionNode in xmlDocumentXmp.GetElementsByTagName("rdf:Description"))
+                        {
+                            foreach (string tag in s_creationMetadataTags)
+                            {
+                                string key = tag.Substring(tag.IndexOf(':') + 1);
+                                if (creationMetadata.ContainsKey(key))
+                                {
+                                    continue;
+                                }
+
+                                global::System.Xml.XmlNode valueNode = (null != rdfDescriptionNode.Attributes) ? rdfDescriptionNode.Attributes[tag] : null;
+                                if (null == valueNode)
+                                {
+                                    foreach (global::System.Xml.XmlNode childNode in rdfDescriptionNode.ChildNodes)
+                                    {
+                                        if (childNode.Name == tag)
+                                        {
+                                            valueNode = childNode;
+                                            break;
+                                        }
+                                    }
+                                }
+
+                                if (null != valueNode && !string.IsNullOrEmpty(valueNode.InnerText))
+                                {
+                                    creationMetadata.Add(key, valueNode.InnerText.Trim());
+                                }
+                            }
+                        }
+                    }
+                }
+                catch (global::System.Xml.XmlException ex)
+                {
+                    Logging.LogException(ex);
+                    creationMetadata.Clear();
+                }
+            }
+
+            return creationMetadata;
+        }
+
     }
 }

@@ -484,7 +484,11 @@ namespace CPTools.Pools.Pools
             }
 
             printer.PrinterStatus = (QueueStatus)status;
-            printer.Comment = string.IsNullOrEmpty(message) ? printer.Comment : message;
+            if (!string.IsNullOrEmpty(message))
+            {
+                printer.SetError(ErrorType.PrinterState, message);
+            }
+
             return true;
         }
 

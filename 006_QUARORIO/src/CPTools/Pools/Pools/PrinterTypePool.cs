@@ -47,14 +47,35 @@ namespace CPTools.Pools.Pools
         {
             var classes = new Dictionary<Guid, Type>();
             var models = new Dictionary<Guid, PrinterBase.PrinterModelCapabilities>();
-            foreach (Type type in typeof(PrinterBase).Assembly.GetTypes())
+            Type[] types;
+            try
+            {
+                types = typeof(PrinterBase).Assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                // Printer classes whose types can't be loaded on this system are left out.
+                types = e.Types.Where(t => t != null).ToArray();
+            }
+
+            foreach (Type type in types)
             {
                 if (!type.IsSubclassOf(typeof(PrinterBase)) || type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null)
                 {
                     continue;
                 }
 
-                PrinterBase.PrinterModelCapabilities model = PrinterFactoryUtil.CreatePrinterModelPart(type);
+                PrinterBase.PrinterModelCapabilities model;
+                try
+                {
+                    model = PrinterFactoryUtil.CreatePrinterModelPart(type);
+                }
+                catch (Exception e)
+                {
+                    global::BasicTools.Logging.Logging.Log("Printer type " + type.Name + " left out: " + e.Message);
+                    continue;
+                }
+
                 if (model.PrinterTypeID == Guid.Empty || classes.ContainsKey(model.PrinterTypeID))
                 {
                     continue;

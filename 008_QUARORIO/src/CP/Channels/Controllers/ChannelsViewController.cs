@@ -92,7 +92,10 @@ namespace QUARORIO.CP.Channels.Controllers
             Control viewControl = _channelsView as Control;
             if (viewControl != null && parentControl != null)
             {
+                // The view of the previous controller is replaced.
+                List<Control> oldControls = parentControl.Controls.Cast<Control>().ToList();
                 parentControl.Controls.Clear();
+                oldControls.ForEach(c => c.Dispose());
                 viewControl.Dock = DockStyle.Fill;
                 parentControl.Controls.Add(viewControl);
             }

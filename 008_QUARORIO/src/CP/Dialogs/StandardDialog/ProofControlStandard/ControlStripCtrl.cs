@@ -30,6 +30,15 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             get { return _wedgeControl; }
         }
 
+        /// <summary>
+        /// The wedge's ChangeSelection, passed on with the wedge as sender.
+        /// </summary>
+        public event System.EventHandler<QUARORIO.CP.Dialogs.StandardDialog.Args.ChangeSelectionEventArgs> WedgeSelectionChange
+        {
+            add { _wedgeControl.ChangeSelection += value; }
+            remove { _wedgeControl.ChangeSelection -= value; }
+        }
+
         public Color BorderColor
         {
             get { return _borderColor; }

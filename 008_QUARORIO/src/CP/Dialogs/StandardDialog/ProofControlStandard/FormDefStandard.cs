@@ -325,11 +325,11 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             // it matches what is saved.
             if (IsISO12647Compliant())
             {
-                this.Standard.ISONormVersion = QUARORIO.CP.Standard.Standard.StandardISONormVersion;
+                this.Standard.ISONormVersion = QUARORIO.Types.Enums.ISONormVersionEnum.ISO12647_7_3;
             }
             else
             {
-                this.Standard.ISONormVersion = QUARORIO.CP.Standard.Standard.StandardCustomNormVersion;
+                this.Standard.ISONormVersion = QUARORIO.Types.Enums.ISONormVersionEnum.None;
             }
 
             string errorMessage = string.Empty;
