@@ -174,6 +174,11 @@ namespace QUARORIO.Controls
 
             return selectedIndex;
         }
+        public int ButtonListTop
+        {
+            get { return mNavigationToolbarControl.ButtonListTop; }
+            set { mNavigationToolbarControl.ButtonListTop = value; }
+        }
         public int NavigationBarWidth
         {
             get { return mNavigationToolbarControl.Width; }

@@ -586,7 +586,8 @@ namespace QUARORIO.Controls
         public enum ButtonType
         {
             Radio = 0,
-            Normal = 1
+            Normal = 1,
+            Picture = 2
         }
         
         /// <summary>

@@ -339,4 +339,139 @@ internal sealed partial class Settings : ApplicationSettingsBase
 			this["ColorPalette"] = value;
 		}
 	}
+
+	[UserScopedSetting]
+	[DebuggerNonUserCode]
+	[DefaultSettingValue("True")]
+	public bool SoftProofForQueue
+	{
+		get
+		{
+			return (bool)this["SoftProofForQueue"];
+		}
+		set
+		{
+			this["SoftProofForQueue"] = value;
+		}
+	}
+
+	[UserScopedSetting]
+	[DebuggerNonUserCode]
+	[DefaultSettingValue("False")]
+	public bool PrintOrderRow
+	{
+		get
+		{
+			return (bool)this["PrintOrderRow"];
+		}
+		set
+		{
+			this["PrintOrderRow"] = value;
+		}
+	}
+
+	[UserScopedSetting]
+	[DebuggerNonUserCode]
+	[DefaultSettingValue("")]
+	public string SfgFolder
+	{
+		get
+		{
+			return (string)this["SfgFolder"];
+		}
+		set
+		{
+			this["SfgFolder"] = value;
+		}
+	}
+
+	[UserScopedSetting]
+	[DebuggerNonUserCode]
+	[DefaultSettingValue("")]
+	public string SpotColorDB
+	{
+		get
+		{
+			return (string)this["SpotColorDB"];
+		}
+		set
+		{
+			this["SpotColorDB"] = value;
+		}
+	}
+
+	[UserScopedSetting]
+	[DebuggerNonUserCode]
+	[DefaultSettingValue("")]
+	public string SpotColorSet
+	{
+		get
+		{
+			return (string)this["SpotColorSet"];
+		}
+		set
+		{
+			this["SpotColorSet"] = value;
+		}
+	}
+
+	[UserScopedSetting]
+	[DebuggerNonUserCode]
+	[DefaultSettingValue("100, 100")]
+	public System.Drawing.Point SpotDBLocation
+	{
+		get
+		{
+			return (System.Drawing.Point)this["SpotDBLocation"];
+		}
+		set
+		{
+			this["SpotDBLocation"] = value;
+		}
+	}
+
+	[UserScopedSetting]
+	[DebuggerNonUserCode]
+	[DefaultSettingValue("800, 600")]
+	public System.Drawing.Size SpotDBSize
+	{
+		get
+		{
+			return (System.Drawing.Size)this["SpotDBSize"];
+		}
+		set
+		{
+			this["SpotDBSize"] = value;
+		}
+	}
+
+	[UserScopedSetting]
+	[DebuggerNonUserCode]
+	[DefaultSettingValue("100, 100")]
+	public System.Drawing.Point SpotDefineLocation
+	{
+		get
+		{
+			return (System.Drawing.Point)this["SpotDefineLocation"];
+		}
+		set
+		{
+			this["SpotDefineLocation"] = value;
+		}
+	}
+
+	[UserScopedSetting]
+	[DebuggerNonUserCode]
+	[DefaultSettingValue("480, 420")]
+	public System.Drawing.Size SpotDefineSize
+	{
+		get
+		{
+			return (System.Drawing.Size)this["SpotDefineSize"];
+		}
+		set
+		{
+			this["SpotDefineSize"] = value;
+		}
+	}
 }

@@ -47,7 +47,7 @@ namespace QUARORIO.Db
             bool success = true;
             // success starts true and goes by reference, so the transformer reports failure by
             // changing it.
-            var transformer = CPInterop.Rip.PSandPDFtoTIFFPreviewPreprocess.CreateForWorkflow(currentRipProperties, baseDirectory, quarorioManualRipServiceURL);
+            var transformer = global::CPInterop.Rip.PSandPDFtoTIFFPreviewPreprocess.CreateForWorkflow(currentRipProperties, baseDirectory, quarorioManualRipServiceURL);
             var resultImageTreeNodeXml = transformer.CreateTIFFfromPDFPSwithImageTreeXmlforPreview(imageTreeNodeXml, ref success, ripOutputFolder);
             if (!string.IsNullOrEmpty(resultImageTreeNodeXml))
             {

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml;
 
 using QUARORIO.BasicTypes.Types;
+using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.QuarorioResult;
@@ -543,6 +544,423 @@ namespace QUARORIO.Db
             var bindings = new QUARORIOTable("PrinterCaliContainerBindings");
             bindings.AddInSubqueryCondition("Container", containerOfDetail(), true);
             return DbCaliContainer.LoadCaliContainers(selector, containers, details, bindings, out caliContainers);
+        }
+
+        #endregion
+
+        #region Hotfolder files
+
+        /// <summary>
+        /// The files of the hotfolder that are in images of active jobs, as Files with one
+        /// Combo (URL, WorkflowID, PrinterID, JobID, ImageID, State) each.
+        /// </summary>
+        bool IDbGUI.GetHotfolderFileInfos(Guid hotfolderID, ref string items)
+        {
+            return RunRead(ref items, selector =>
+            {
+                var ds = selector.Select(ExtraDAL.GetHotfolderFileInfos(selector.Adaption, hotfolderID));
+                if (ds == null)
+                    return null;
+                var f2M = selector.Adaption.FieldCast.Item1;
+                var doc = new XmlDocument();
+                XmlElement root = doc.CreateElement("Files");
+                doc.AppendChild(root);
+                foreach (DataRow row in ds.Tables[0].Rows)
+                {
+                    XmlElement combo = doc.CreateElement("Combo");
+                    AppendElement(combo, "URL", f2M.Cast<string>(row["URL"]) ?? string.Empty);
+                    AppendElement(combo, "WorkflowID", GuidText(f2M, row, "WorkflowID"));
+                    AppendElement(combo, "PrinterID", GuidText(f2M, row, "Printer"));
+                    AppendElement(combo, "JobID", GuidText(f2M, row, "ID"));
+                    AppendElement(combo, "ImageID", GuidText(f2M, row, "Image"));
+                    AppendElement(combo, "State", f2M.Cast<string>(row["State"]) ?? string.Empty);
+                    root.AppendChild(combo);
+                }
+                return doc.OuterXml;
+            });
+        }
+
+        private static string GuidText(CPTypes.DB.IDbField2Model f2M, DataRow row, string column)
+        {
+            return row.IsNull(column) ? Guid.Empty.ToString() : f2M.Cast<Guid>(row[column]).ToString();
+        }
+
+        /// <summary>
+        /// The files of the hotfolder that wait in a workflow on hold (Workflow.Status 1), as
+        /// Files with one Combo (URL, WorkflowID) each.
+        /// </summary>
+        bool IDbGUI.GetHotfolderFileInfosOfHeldWorkflow(Guid hotfolderID, ref string items)
+        {
+            return RunRead(ref items, selector =>
+            {
+                var heldWorkflows = new QUARORIOTable("Workflow");
+                heldWorkflows.AddStringColumn("ID");
+                heldWorkflows.AddStringCondition("Status", "1");
+                var files = new QUARORIOTable("File");
+                files.AddStringColumn("URL");
+                files.AddStringColumn("Workflow");
+                files.AddGuidCondition("HotfolderID", hotfolderID);
+                files.AddInSubqueryCondition("Workflow", heldWorkflows, true);
+                var ds = selector.Select(files);
+                if (ds == null)
+                    return null;
+                var f2M = selector.Adaption.FieldCast.Item1;
+                var doc = new XmlDocument();
+                XmlElement root = doc.CreateElement("Files");
+                doc.AppendChild(root);
+                foreach (DataRow row in ds.Tables[0].Rows)
+                {
+                    XmlElement combo = doc.CreateElement("Combo");
+                    AppendElement(combo, "URL", f2M.Cast<string>(row["URL"]) ?? string.Empty);
+                    AppendElement(combo, "WorkflowID", GuidText(f2M, row, "Workflow"));
+                    root.AppendChild(combo);
+                }
+                return doc.OuterXml;
+            });
+        }
+
+        /// <summary>
+        /// Counts as GetHotfolderFileCounts does (recognized: typed and beyond; not recognized:
+        /// error or unrecognized backup), leaving out the proof files (type Proof).
+        /// </summary>
+        bool IDbGUI.GetHotfolderFileCountWithoutProofFiles(Guid hotfolderID, out int overallCount, out int recognizedCount, out int notRecognisedCount)
+        {
+            int overall = 0, recognized = 0, notRecognised = 0;
+            bool success = TransactionRepeater.Run(false, () =>
+            {
+                overall = recognized = notRecognised = 0;
+                var files = new QUARORIOTable("File");
+                files.AddNumericColumn("Status");
+                files.AddStringColumn("Params");
+                files.AddGuidCondition("HotfolderID", hotfolderID);
+                using (var selector = Factory.BeginReadOnlyAccess())
+                {
+                    var ds = selector.Select(files);
+                    if (ds == null)
+                        return false;
+                    var f2M = selector.Adaption.FieldCast.Item1;
+                    foreach (DataRow row in ds.Tables[0].Rows)
+                    {
+                        if (DbFileAccess.ReadFileTypeID(f2M.Cast<string>(row["Params"])) == CPTypes.ImageTypes.ImageTypes.Proof)
+                            continue;
+                        var status = (BasicTypes.States.FileStatus)f2M.Cast<int>(row["Status"]);
+                        overall++;
+                        if (status == BasicTypes.States.FileStatus.Error || status == BasicTypes.States.FileStatus.InUnrecognizedBackup)
+                            notRecognised++;
+                        else if (status != BasicTypes.States.FileStatus.New && status != BasicTypes.States.FileStatus.Changed && status != BasicTypes.States.FileStatus.TempType)
+                            recognized++;
+                    }
+                }
+                return true;
+            });
+            overallCount = overall;
+            recognizedCount = recognized;
+            notRecognisedCount = notRecognised;
+            return success;
+        }
+
+        /// <summary>
+        /// The files of the hotfolder in one processing state, with their creation time.
+        /// </summary>
+        List<CPTypes.DB.FileReportEntryBase> IDbGUI.GetHotfolderFileByStatus(Guid hotfolderID, BasicTypes.States.FileProcessState fileProcessState)
+        {
+            return TransactionRepeater.Run<List<CPTypes.DB.FileReportEntryBase>>((List<CPTypes.DB.FileReportEntryBase>)null, () =>
+            {
+                using (var selector = Factory.BeginReadOnlyAccess())
+                {
+                    (string, IEnumerable<System.Data.Common.DbParameter>) query;
+                    switch (fileProcessState)
+                    {
+                        case BasicTypes.States.FileProcessState.Recognized:
+                            query = ExtraDAL.GetHotfolderRecognizedFiles(selector.Adaption, hotfolderID);
+                            break;
+                        case BasicTypes.States.FileProcessState.Unrecognized:
+                        case BasicTypes.States.FileProcessState.UnRecognized:
+                        case BasicTypes.States.FileProcessState.UnrecognizedByUserWF:
+                        case BasicTypes.States.FileProcessState.Failed:
+                            query = ExtraDAL.GetHotfolderNotRecognizedFiles(selector.Adaption, hotfolderID);
+                            break;
+                        case BasicTypes.States.FileProcessState.Processing:
+                            query = ExtraDAL.GetHotfolderProcessingFiles(selector.Adaption, hotfolderID);
+                            break;
+                        case BasicTypes.States.FileProcessState.Processed:
+                            query = ExtraDAL.GetHotfolderPrintedFiles(selector.Adaption, hotfolderID);
+                            break;
+                        default:
+                            query = ExtraDAL.GetHotfolderFoundFiles(selector.Adaption, hotfolderID);
+                            break;
+                    }
+                    var ds = selector.Select(query);
+                    if (ds == null)
+                        return null;
+                    var f2M = selector.Adaption.FieldCast.Item1;
+                    var entries = new List<CPTypes.DB.FileReportEntryBase>();
+                    foreach (DataRow row in ds.Tables[0].Rows)
+                    {
+                        DateTime created = row.IsNull("Created") ? DateTime.MinValue : f2M.Cast<DateTime>(row["Created"]);
+                        entries.Add(new CPTypes.DB.FileReportEntryBase(f2M.Cast<string>(row["URL"]), fileProcessState, created));
+                    }
+                    return entries;
+                }
+            });
+        }
+
+        /// <summary>
+        /// Deletes the files of the hotfolder that were not recognized and belong to no image.
+        /// </summary>
+        bool IDbGUI.DeleteUnrecognizedFiles(Guid hotfolderID)
+        {
+            return RunModify(accessor =>
+            {
+                var ds = accessor.Select(ExtraDAL.GetHotfolderNotRecognizedFiles(accessor.Adaption, hotfolderID));
+                if (ds == null)
+                    return false;
+                var f2M = accessor.Adaption.FieldCast.Item1;
+                foreach (DataRow row in ds.Tables[0].Rows)
+                {
+                    var file = new QUARORIOTable("File");
+                    file.AddGuidCondition("ID", f2M.Cast<Guid>(row["ID"]));
+                    if (accessor.Delete(file) < 0)
+                        return false;
+                }
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// Removes the link of the frame's files to the frame, so the files can be cleaned up.
+        /// </summary>
+        bool IDbGUI.TrytoReleaseFile(Guid frameID)
+        {
+            return RunModify(accessor => JobTree.FileDbUtil.RemoveFileImages(accessor, frameID).Succeeded);
+        }
+
+        #endregion
+
+        #region Frames, nesting and analysis
+
+        bool IDbGUI.DeleteFrame(Guid frameID)
+        {
+            return RunModify(accessor => JobTree.FrameDbUtil.DeleteFrame(accessor, frameID, false).Succeeded);
+        }
+
+        /// <summary>
+        /// The workflows the frames of the job came from, as Workflows with one WorkflowID each.
+        /// </summary>
+        bool IDbGUI.GetParticipatedWorkflowIDsFromJob(Guid jobID, out string workflowIDsXML)
+        {
+            workflowIDsXML = string.Empty;
+            return RunRead(ref workflowIDsXML, selector =>
+            {
+                var frames = new QUARORIOTable("Frame");
+                frames.AddStringColumn("WorkflowID");
+                frames.AddGuidCondition("JobID", jobID);
+                var ds = selector.Select(frames);
+                if (ds == null)
+                    return null;
+                var f2M = selector.Adaption.FieldCast.Item1;
+                var doc = new XmlDocument();
+                XmlElement root = doc.CreateElement("Workflows");
+                doc.AppendChild(root);
+                var seen = new HashSet<Guid>();
+                foreach (DataRow row in ds.Tables[0].Rows)
+                {
+                    if (row.IsNull("WorkflowID"))
+                        continue;
+                    Guid workflowID = f2M.Cast<Guid>(row["WorkflowID"]);
+                    if (workflowID != Guid.Empty && seen.Add(workflowID))
+                        AppendElement(root, "WorkflowID", workflowID.ToString());
+                }
+                return doc.OuterXml;
+            });
+        }
+
+        /// <summary>
+        /// Lets the job observers see the jobs again: the change counter of their state rows is
+        /// raised.
+        /// </summary>
+        bool IDbGUI.ForceJobUpdate(Guid[] jobIDs)
+        {
+            return RunModify(accessor =>
+            {
+                foreach (Guid jobID in jobIDs)
+                {
+                    if (accessor.Update(("UPDATE [JobState] SET [LastUpdate] = [LastUpdate] + 1 WHERE [Job] = @job",
+                            new[] { accessor.Adaption.CreateParameter("job", jobID) })) < 0)
+                        return false;
+                }
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// The frames of the jobs waiting for the RIP or being analysed, each with its job.
+        /// </summary>
+        IQuarorioResult IDbGUI.GetFramesForAnalysis(out List<IFrame> frames, out List<Guid> jobIds)
+        {
+            var frameList = new List<IFrame>();
+            var jobList = new List<Guid>();
+            frames = frameList;
+            jobIds = jobList;
+            List<Guid> jobs = ReadJobsInStates(new[] { PrintStatus.Waiting, PrintStatus.Analyzing });
+            if (jobs == null)
+                return QuarorioResultFactory.GetErrorFromException(new InvalidOperationException("GetFramesForAnalysis"));
+            DbFrame dbFrame = CreateDbFrame();
+            foreach (Guid jobID in jobs)
+            {
+                List<IFrame> jobFrames;
+                if (!dbFrame.ReadFrames(jobID, out jobFrames))
+                    continue;
+                foreach (IFrame frame in jobFrames)
+                {
+                    frameList.Add(frame);
+                    jobList.Add(jobID);
+                }
+            }
+            return QuarorioResultFactory.GetSuccess();
+        }
+
+        /// <summary>
+        /// The jobs in nesting; null when they cannot be read.
+        /// </summary>
+        List<IJob> IDbGUI.GetJobsForNesting()
+        {
+            List<Guid> jobs = ReadJobsInStates(new[] { PrintStatus.Nesting });
+            return jobs == null ? null : ReadJobs(jobs);
+        }
+
+        /// <summary>
+        /// The jobs that have a nesting template but wait to be printed outside the nesting; null
+        /// when they cannot be read.
+        /// </summary>
+        List<IJob> IDbGUI.GetJobsNotInNesting()
+        {
+            List<Guid> jobs = ReadJobsInStates(new[] { PrintStatus.Waiting, PrintStatus.Held });
+            if (jobs == null)
+                return null;
+            List<IJob> result = ReadJobs(jobs);
+            return result.FindAll(job => job.NestingTemplateID != Guid.Empty);
+        }
+
+        private List<Guid> ReadJobsInStates(PrintStatus[] states)
+        {
+            return TransactionRepeater.Run<List<Guid>>((List<Guid>)null, () =>
+            {
+                using (var selector = Factory.BeginReadOnlyAccess())
+                {
+                    var ds = selector.Select(ExtraDAL.GetJobsInStates(selector.Adaption, states));
+                    if (ds == null)
+                        return null;
+                    var f2M = selector.Adaption.FieldCast.Item1;
+                    return ds.Tables[0].Rows.Cast<DataRow>().Select(row => f2M.Cast<Guid>(row["Job"])).Distinct().ToList();
+                }
+            });
+        }
+
+        private List<IJob> ReadJobs(IEnumerable<Guid> jobIDs)
+        {
+            var jobs = new List<IJob>();
+            foreach (Guid jobID in jobIDs)
+            {
+                IJob job;
+                if (((IDbGUI)this).ReadJob(jobID, out job) && job != null)
+                    jobs.Add(job);
+            }
+            return jobs;
+        }
+
+        /// <summary>
+        /// The nesting template of the workflow the frame came from (its stored XML).
+        /// </summary>
+        bool IDbGUI.GetNestingParametersForFrame(Guid frameID, ref string nestingParametersXML)
+        {
+            return RunRead(ref nestingParametersXML, selector =>
+            {
+                var workflow = new QUARORIOTable("Workflow");
+                workflow.AddStringColumn("NestingTemplateID");
+                var frame = new QUARORIOTable("Frame");
+                frame.AddStringColumn("WorkflowID");
+                frame.AddGuidCondition("ID", frameID);
+                workflow.AddInSubqueryCondition("ID", frame, true);
+                var ds = selector.Select(workflow);
+                if (ds == null || ds.Tables[0].Rows.Count == 0 || ds.Tables[0].Rows[0].IsNull("NestingTemplateID"))
+                    return null;
+                var f2M = selector.Adaption.FieldCast.Item1;
+                var template = new QUARORIOTable("Templates");
+                template.AddStringColumn("Xml");
+                template.AddGuidCondition("ID", f2M.Cast<Guid>(ds.Tables[0].Rows[0]["NestingTemplateID"]));
+                var templates = selector.Select(template);
+                if (templates == null || templates.Tables[0].Rows.Count == 0)
+                    return null;
+                return f2M.Cast<string>(templates.Tables[0].Rows[0]["Xml"]) ?? string.Empty;
+            });
+        }
+
+        /// <summary>
+        /// The label and strip settings stored with the printer.
+        /// </summary>
+        bool IDbGUI.GetPrinterJobAddons(Guid printerID, ref string labelXML, ref string stripXML)
+        {
+            string label = null, strip = null;
+            bool read = TransactionRepeater.Run(false, () =>
+            {
+                var printer = new QUARORIOTable("Printer");
+                printer.AddStringColumn("LabelXml");
+                printer.AddStringColumn("StripXml");
+                printer.AddGuidCondition("ID", printerID);
+                using (var selector = Factory.BeginReadOnlyAccess())
+                {
+                    var ds = selector.Select(printer);
+                    if (ds == null || ds.Tables[0].Rows.Count == 0)
+                        return false;
+                    var f2M = selector.Adaption.FieldCast.Item1;
+                    label = f2M.Cast<string>(ds.Tables[0].Rows[0]["LabelXml"]) ?? string.Empty;
+                    strip = f2M.Cast<string>(ds.Tables[0].Rows[0]["StripXml"]) ?? string.Empty;
+                    return true;
+                }
+            });
+            if (read)
+            {
+                labelXML = label;
+                stripXML = strip;
+            }
+            return read;
+        }
+
+        #endregion
+
+        #region Workflow protocol and proof control
+
+        IQuarorioResult IDbGUI.SetWorkflowProtocolEntry(Guid workflowID, IQuarorioResult operationResult, DateTime time)
+        {
+            return TransactionRepeater.Run(TransactionRepeater.ReportExceptionAsQuarorioResult, () =>
+            {
+                using (IDbCommitableModify accessor = Factory.BeginTransaction())
+                {
+                    var result = WorkflowProtocol.WorkflowProtocolerFactory.GetWorkflowProtocoler(string.Empty, string.Empty)
+                        .SetWorkflowProtocolEntry(accessor, workflowID, operationResult, time);
+                    if (result.Succeeded)
+                        accessor.Commit();
+                    return result;
+                }
+            });
+        }
+
+        IQuarorioResult IDbGUI.GetWorkflowProtocol(Guid workflowID, WorkflowProtocol.WorkflowProtocolFilter filter, out string workflowProtocolXML)
+        {
+            return TransactionRepeater.Run<IQuarorioResult, string>(TransactionRepeater.ReportExceptionAsQuarorioResult, out workflowProtocolXML, (out string xml) =>
+            {
+                using (var selector = Factory.BeginReadOnlyAccess())
+                    return WorkflowProtocol.WorkflowProtocolerFactory.GetWorkflowProtocoler(string.Empty, string.Empty)
+                        .GetWorkflowProtocol(selector, workflowID, filter, out xml);
+            });
+        }
+
+        IQuarorioResult IProofControlAccess.GetRelatedProofControlEvalResultsForJob(Guid jobID, out Guid caliSetID, out IDictionary<Guid, KeyValuePair<string, List<string>>> frameToEvalResultsLUT)
+        {
+            return TransactionRepeater.Run<IQuarorioResult, Guid, IDictionary<Guid, KeyValuePair<string, List<string>>>>(TransactionRepeater.ReportExceptionAsQuarorioResult,
+                out caliSetID, out frameToEvalResultsLUT,
+                (out Guid caliSet, out IDictionary<Guid, KeyValuePair<string, List<string>>> lut) => GetRelatedProofControlEvalResultsForJob(this, jobID, out caliSet, out lut));
         }
 
         #endregion

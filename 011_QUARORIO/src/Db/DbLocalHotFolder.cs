@@ -266,7 +266,7 @@ namespace QUARORIO.Db
         /// named Db3Connector instances
         /// </summary>
         private static readonly ObjectPool2<IDb3Connector> s_db3Connectors =
-            new ObjectPool2<IDb3Connector>(() => DbLightExternalPortal.CreateDb3Connector(new Interop()));
+            new ObjectPool2<IDb3Connector>(() => DbLightExternalPortal.CreateDb3Connector(new CPInterop.Interop()));
 
         /// <summary>
         /// handle and write workflow protocol informations for `CombineHFFiles` commands.

@@ -35,6 +35,8 @@ using QUARORIO.Tools;
 using QUARORIO.Tools.XML;
 
 using Task = System.Threading.Tasks.Task;
+using Settings = QUARORIO.Db.Properties.Settings;
+
 namespace QUARORIO.Db
 {
     [ClassInterface(ClassInterfaceType.None)]

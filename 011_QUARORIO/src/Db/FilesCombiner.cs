@@ -61,7 +61,7 @@ namespace QUARORIO.Db
             }
         }
 
-        struct FileToProcess
+        internal struct FileToProcess
         {
             public string FilePath;
             public int FileCopies;
@@ -507,7 +507,7 @@ namespace QUARORIO.Db
         /// Rows with no match, and files no longer on disk, are skipped. A copies value that is
         /// missing or below 1 becomes 1, and a non-integer value throws.
         /// </summary>
-        private static List<FileToProcess> GetFilesFromFilesList(IDbReadonly selector, string filesXML)
+        internal static List<FileToProcess> GetFilesFromFilesList(IDbReadonly selector, string filesXML)
         {
             List<FileToProcess> fileList = new List<FileToProcess>();
             var filesXMLDoc = new FileImageCollection(filesXML);

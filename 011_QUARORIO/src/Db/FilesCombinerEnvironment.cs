@@ -13,6 +13,7 @@ using QUARORIO.CPInterop;
 using System.Collections.Generic;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes.SmartHotfolder;
+using Settings = QUARORIO.Db.Properties.Settings;
 
 namespace QUARORIO.Db {
     /// <summary>
@@ -29,7 +30,7 @@ namespace QUARORIO.Db {
         private readonly IDbInfoCache _dbInfoCache;
         private readonly IDbReadonly _selector;
         private readonly IJobTreeAccessor _jobTreeAccessor;
-        private static readonly IInterop _interop = new Interop();
+        private static readonly IInterop _interop = new CPInterop.Interop();
 
         private ISpotSetTool _spotSetTool;
         private ScaleOption?  _defaultScaleOption;

@@ -181,7 +181,7 @@ namespace QUARORIO.Db.Entities
         /// Read the file type ID from an xml string.
         /// May fail if the xml string is invalid. 
         /// </summary>
-        static Guid? ReadFileTypeID(string paramsStr)
+        internal static Guid? ReadFileTypeID(string paramsStr)
         {
             // Null or empty params mean no type ID. Bad XML or a malformed GUID also return null
             // instead of throwing.

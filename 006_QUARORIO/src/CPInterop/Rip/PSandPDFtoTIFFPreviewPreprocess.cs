@@ -30,6 +30,14 @@ namespace CPInterop.Rip
             return new PSandPDFtoTIFFPreviewPreprocess(ripProperties.AdvancedRipProperties.RipOutputFolder);
         }
 
+        /// <summary>
+        /// For a workflow's preview (database layer); the workflow's RIP output folder is used.
+        /// </summary>
+        public static PSandPDFtoTIFFPreviewPreprocess CreateForWorkflow(IRipProperties ripProperties, string baseDirectory, string manualRipServiceURL)
+        {
+            return new PSandPDFtoTIFFPreviewPreprocess(ripProperties.AdvancedRipProperties.RipOutputFolder);
+        }
+
         public bool RipSuccess { get; private set; }
 
         public string RipErrorMessage { get; private set; } = string.Empty;

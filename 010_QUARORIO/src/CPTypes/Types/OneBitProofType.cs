@@ -5,7 +5,7 @@ namespace QUARORIO.CPTypes.Types
 {
 	/// <summary>
 	/// Values follow declaration order: DotProof 0, Descreening 1, FormProof 2. Descreening carries
-	/// the ContoneProof label and search value.
+	/// the ContoneProof label and search value; Contone is its other name (proof type 1).
 	/// </summary>
 	[Guid("737BDDCF-8736-46a1-AD0F-EFDF344E2DB2")]
 	/// <summary>
@@ -31,11 +31,11 @@ namespace QUARORIO.CPTypes.Types
 		FormProof,
 		Raster,
 		PhotoRetouched,
-		Contone,
 		None,
 		FM,
 		Proof,
 		OneBit,
 		Dot = DotProof,
+		Contone = Descreening,
 	}
 }

@@ -464,7 +464,7 @@ namespace QUARORIO.Db.GalvaFen
                 }
 
                 // Status is compared as the text form of the integer enum value.
-                if (dRow["Status"].ToString() == ((int)FileStatus.Pending).ToString())
+                if (dRow["Status"].ToString() == ((int)FileStatus.added).ToString())
                 {
                     files.Files.Add(f);
                 }
