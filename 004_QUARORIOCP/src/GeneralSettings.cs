@@ -931,7 +931,7 @@ namespace QUARORIO.CP
             {
                 var loggerCategoriesList = new ArrayList();
                 loggerCategoriesList.Add(@"Job Report Settings");
-                if (this._systemDefaults.LoggerEntriesMethod == EntriesMethod.DeleteEntriesByCount)
+                if (this._systemDefaults.LoggerEntriesMethod == EntriesMethod.EntryCount)
                     loggerCategoriesList.Add(@"Job Report Count Settings");
                 else
                 {
@@ -1039,11 +1039,11 @@ namespace QUARORIO.CP
         {
             switch (_systemDefaults.CleanupTimeUnit)
             {
-                case DayTimeUnit.Minute:
+                case DayTimeUnit.Minutes:
                     return 60;
-                case DayTimeUnit.Hour:
+                case DayTimeUnit.Hours:
                     return 60;
-                case DayTimeUnit.Day:
+                case DayTimeUnit.Days:
                     return 24;
                 case DayTimeUnit.Month:
                     return 365;

@@ -697,13 +697,6 @@ namespace QUARORIO.Controls
             Waiting = 0,
             InCycle = 1,
             Finished = 2,
-            // Names the calibration wizard uses for the same three states.
-            None = Waiting,
-            Disabled = Waiting,
-            Active = InCycle,
-            Enabled = InCycle,
-            Done = Finished,
-            Visited = Finished
         }
 					
 		#endregion // VisualStepsCtrl.

@@ -311,7 +311,7 @@ namespace QUARORIO.Controls
                     //se lo step è stato trovato allora c'è un problema
                     else
                     {
-                        TraceBase<GenericTrace>.StaticTrace(TraceLevels.WARNLog, "More than one step is set to be selected!");
+                        TraceBase<GenericTrace>.StaticTrace(TraceLevels.Warning, "More than one step is set to be selected!");
                     }
                 }
 

@@ -219,7 +219,7 @@ namespace QUARORIO.Db
             ~ReadOperations()
 			{
 				// Cleanup still runs from the finalizer as a last resort for undisposed accessors.
-				_log.TraceIf(!_disposed, TraceLevels.ErrorHandling, "Finalizing undisposed database accessor"); // test flag: literature states this should never happen and is faulty
+				_log.TraceIf(!_disposed, TraceLevels.Error, "Finalizing undisposed database accessor"); // test flag: literature states this should never happen and is faulty
 				CallCleanUp();
 			}
 
@@ -492,7 +492,7 @@ namespace QUARORIO.Db
 			{
 				blobData = null;
 
-				_log.Trace(TraceLevels.Database, () => SQLAccessLog.FormatStatement(commandText, parArray));
+				_log.Trace(TraceLevels.Verbose, () => SQLAccessLog.FormatStatement(commandText, parArray));
 
 				if (string.IsNullOrEmpty(commandText))
 				{
@@ -525,7 +525,7 @@ namespace QUARORIO.Db
 				var dataSetToFill = new DataSet();
 				ds = dataSetToFill;
 
-				_log.Trace(TraceLevels.Database, () => SQLAccessLog.FormatStatement(commandText, parArray));
+				_log.Trace(TraceLevels.Verbose, () => SQLAccessLog.FormatStatement(commandText, parArray));
 
 				if (string.IsNullOrEmpty(commandText))
 				{
@@ -653,7 +653,7 @@ namespace QUARORIO.Db
 			{
 				if (!_disposed)
 				{
-					_log.Trace(TraceLevels.Database, "CallCleanUp called");
+					_log.Trace(TraceLevels.Verbose, "CallCleanUp called");
 					try
 					{
 						CleanUp();

@@ -190,7 +190,7 @@ namespace QUARORIO.Db
 			/// </summary>
 			private int ExecuteString(string commandText, IEnumerable<DbParameter> parameters, bool checkAffectedRows)
 			{
-				_log.Trace(TraceLevels.Database, () => SQLAccessLog.FormatStatement(commandText, parameters));
+				_log.Trace(TraceLevels.Verbose, () => SQLAccessLog.FormatStatement(commandText, parameters));
 
 				var ret = 0;
 				var success = InterlockedRetryRequest(

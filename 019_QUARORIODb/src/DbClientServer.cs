@@ -295,7 +295,7 @@ namespace QUARORIO.Db
         public void SyncToDb()
         {
             // Traces only under a condition that the readonly, always-set lock object never meets.
-            TraceIf(_intialised && _lockObject == null, TraceLevels.Exception, "DbClientServer not initialised!!");
+            TraceIf(_intialised && _lockObject == null, TraceLevels.Error, "DbClientServer not initialised!!");
 
             lock (_lockObject)
             {

@@ -3,8 +3,9 @@ using System;
 namespace QUARORIO.Db
 {
     /// <summary>
-    /// Writes the state of a hotfolder (Hotfolder.Status, kept as the number's text, and
-    /// Hotfolder.Message) inside the caller's transaction; the caller commits.
+    /// Writes the state of a hotfolder (Hotfolder.Status, kept by its HotFolderState name as
+    /// enums are stored, and Hotfolder.Message) inside the caller's transaction; the caller
+    /// commits.
     /// </summary>
     internal static class HotfolderTools
     {
@@ -17,7 +18,7 @@ namespace QUARORIO.Db
                 return false;
 
             var table = new QUARORIOTable("Hotfolder");
-            table.AddStringColumn("Status", hotfolderStatus.ToString());
+            table.AddStringColumn("Status", ((QUARORIO.Types.HotFolderState)hotfolderStatus).ToString());
             table.AddStringColumn("Message", stateMessage ?? string.Empty);
             table.AddGuidCondition("ID", hotfolderID);
             return accessor.Update(table) > 0;

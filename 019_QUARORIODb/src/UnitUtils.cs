@@ -134,7 +134,7 @@ namespace QUARORIO.Db
             else
             {
                 // Inch is the default when the setting is missing or empty.
-                return ScreenSizeUnit.inch;
+                return ScreenSizeUnit.lpi;
             }
         }
 

@@ -446,15 +446,15 @@ namespace QUARORIO.Dialogs.CaliWizard
 
                 if (i < _currentStep)
                 {
-                    step.State = QuarorioControlConstants.VisualStepState.Done;
+                    step.State = QuarorioControlConstants.VisualStepState.Finished;
                 }
                 else if (i > _currentStep)
                 {
-                    step.State = QuarorioControlConstants.VisualStepState.None;
+                    step.State = QuarorioControlConstants.VisualStepState.Waiting;
                 }
                 else
                 {
-                    step.State = QuarorioControlConstants.VisualStepState.Active;
+                    step.State = QuarorioControlConstants.VisualStepState.InCycle;
                 }
                 ++i;
             }

@@ -74,7 +74,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             this.device = device;
             // The device type must have a constructor that takes one colour-space argument; CMYK
             // is passed here.
-            object retval = Activator.CreateInstance(device.DeviceType, new object[] { MeasurementConstants.ColorSpace.CMYK });
+            object retval = Activator.CreateInstance(device.DeviceType, new object[] { MeasurementConstants.ColorSpace.Cmyk });
 
             if (retval is IMeasureDevice)
             {

@@ -275,7 +275,7 @@ namespace QUARORIO.Dialogs.CaliWizard
 
             break;
 
-          case PreLinState.Init:
+          case PreLinState.NotStarted:
             doSecondIteration = true;
             break;
 

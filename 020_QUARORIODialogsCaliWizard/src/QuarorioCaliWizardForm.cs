@@ -119,24 +119,24 @@ namespace QUARORIO.Dialogs.CaliWizard
             // All five markers start disabled. Only settings is selected, and markers become
             // reachable as their steps complete.
             visualStepsControl.IsWhiteLinearization = _isWhiteLinearization;
-            _settingVisualStep = new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Disabled, QuarorioCaliWizardResources.settings_enabled,
+            _settingVisualStep = new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Waiting, QuarorioCaliWizardResources.settings_enabled,
                 QuarorioCaliWizardResources.QuarorioVisualStepsControl_SettingsStep_Text);
             _settingVisualStep.Selected = true;
             AddVisualStep(_settingVisualStep);
 
-            _printingVisualStep = new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Disabled, QuarorioCaliWizardResources.print_enabled,
+            _printingVisualStep = new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Waiting, QuarorioCaliWizardResources.print_enabled,
                 QuarorioCaliWizardResources.QuarorioVisualStepsControl_PrintStep_Text);
             AddVisualStep(_printingVisualStep);
 
-            _measureVisualStep = new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Disabled, QuarorioCaliWizardResources.measure_enabled,
+            _measureVisualStep = new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Waiting, QuarorioCaliWizardResources.measure_enabled,
                 QuarorioCaliWizardResources.QuarorioVisualStepsControl_MeasureStep_Text);
             AddVisualStep(_measureVisualStep);
 
-            _evaluateVisualStep = new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Disabled, QuarorioCaliWizardResources.evaluate_enabled,
+            _evaluateVisualStep = new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Waiting, QuarorioCaliWizardResources.evaluate_enabled,
                 QuarorioCaliWizardResources.QuarorioVisualStepsControl_EvaluateStep_Text);
             AddVisualStep(_evaluateVisualStep);
 
-            _saveVisualStep = new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Disabled, QuarorioCaliWizardResources.finish_enabled,
+            _saveVisualStep = new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Waiting, QuarorioCaliWizardResources.finish_enabled,
                 QuarorioCaliWizardResources.QuarorioVisualStepsControl_SaveStep_Text);
             AddVisualStep(_saveVisualStep);
 
@@ -243,10 +243,10 @@ namespace QUARORIO.Dialogs.CaliWizard
             // and reset. PerformNextCommand then moves forward from there into the new iteration's
             // printing.
             _currentStep                              = 0;
-            _printingVisualStep.State                 = ControlConstants.VisualStepState.Disabled;
-            _measureVisualStep.State                  = ControlConstants.VisualStepState.Disabled;
-            _evaluateVisualStep.State                 = ControlConstants.VisualStepState.Disabled;
-            _saveVisualStep.State                     = ControlConstants.VisualStepState.Disabled;
+            _printingVisualStep.State                 = ControlConstants.VisualStepState.Waiting;
+            _measureVisualStep.State                  = ControlConstants.VisualStepState.Waiting;
+            _evaluateVisualStep.State                 = ControlConstants.VisualStepState.Waiting;
+            _saveVisualStep.State                     = ControlConstants.VisualStepState.Waiting;
 
             ctrlCaliWizardPrintingStep.ResetStep();
             ctrlCaliWizardMeasureStep.ResetStep();
@@ -283,7 +283,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             PreLinState state = CaliWizard.MeasureStep.PreLinStatus;
             // OK and ReleaseInstrumentError end the run without an iteration to accept. In those
             // states Next keeps its default appearance instead of offering "accept iteration".
-            if (state != PreLinState.OK &&
+            if (state != PreLinState.Finished &&
                 state != PreLinState.ReleaseInstrumentError)
             {
                 if (selectedMeasureAction != null)
@@ -355,30 +355,30 @@ namespace QUARORIO.Dialogs.CaliWizard
 
             if (isReady)
             {
-                SetStepState(_settingVisualStep, ControlConstants.VisualStepState.Visited);
+                SetStepState(_settingVisualStep, ControlConstants.VisualStepState.Finished);
             }
 
             // A changed measurement condition invalidates results gathered under the old
             // condition. Visited later steps are therefore demoted to enabled, so they stay
             // reachable but no longer count as done.
-            if (_printingVisualStep.State == ControlConstants.VisualStepState.Visited)
+            if (_printingVisualStep.State == ControlConstants.VisualStepState.Finished)
             {
-                SetStepState(_printingVisualStep, ControlConstants.VisualStepState.Enabled);
+                SetStepState(_printingVisualStep, ControlConstants.VisualStepState.InCycle);
             }
 
-            if (_measureVisualStep.State == ControlConstants.VisualStepState.Visited)
+            if (_measureVisualStep.State == ControlConstants.VisualStepState.Finished)
             {
-                SetStepState(_measureVisualStep, ControlConstants.VisualStepState.Enabled);
+                SetStepState(_measureVisualStep, ControlConstants.VisualStepState.InCycle);
             }
 
-            if (_evaluateVisualStep.State == ControlConstants.VisualStepState.Visited)
+            if (_evaluateVisualStep.State == ControlConstants.VisualStepState.Finished)
             {
-                SetStepState(_evaluateVisualStep, ControlConstants.VisualStepState.Enabled);
+                SetStepState(_evaluateVisualStep, ControlConstants.VisualStepState.InCycle);
             }
 
-            if (_saveVisualStep.State == ControlConstants.VisualStepState.Visited)
+            if (_saveVisualStep.State == ControlConstants.VisualStepState.Finished)
             {
-                SetStepState(_saveVisualStep, ControlConstants.VisualStepState.Enabled);
+                SetStepState(_saveVisualStep, ControlConstants.VisualStepState.InCycle);
             }
         }
 
@@ -425,7 +425,7 @@ namespace QUARORIO.Dialogs.CaliWizard
                         // ReleaseInstrumentError, Next is relabelled and given the cancel image,
                         // because the only way on is to leave. In any other pre-linearization
                         // state Next is hidden.
-                        if (CaliWizard.MeasureStep.PreLinStatus == PreLinState.OK ||
+                        if (CaliWizard.MeasureStep.PreLinStatus == PreLinState.Finished ||
                             CaliWizard.MeasureStep.PreLinStatus == PreLinState.ReleaseInstrumentError)
                         {
                             SetVisible(btnNext, true);
@@ -452,7 +452,7 @@ namespace QUARORIO.Dialogs.CaliWizard
                     nextButtonVisible = true;
                     // In the same two end states the save step offers to close instead of finish.
                     // The break leaves the else branch unused for this case.
-                    if (CaliWizard.MeasureStep.PreLinStatus == PreLinState.OK ||
+                    if (CaliWizard.MeasureStep.PreLinStatus == PreLinState.Finished ||
                         CaliWizard.MeasureStep.PreLinStatus == PreLinState.ReleaseInstrumentError)
                     {
                         ChangeNextButtonAppereance(QuarorioCaliWizardResources.QuarorioCaliWizardClose);
@@ -469,7 +469,7 @@ namespace QUARORIO.Dialogs.CaliWizard
                 // pre-linearization evaluate step in white mode, and from the normal evaluate step
                 // otherwise.
                 case 5:
-                    if (CaliWizard.MeasureStep.PreLinStatus != PreLinState.OK &&
+                    if (CaliWizard.MeasureStep.PreLinStatus != PreLinState.Finished &&
                         CaliWizard.MeasureStep.PreLinStatus != PreLinState.ReleaseInstrumentError)
                     {
                         if (_isWhiteLinearization)
@@ -523,22 +523,22 @@ namespace QUARORIO.Dialogs.CaliWizard
                     break;
 
                 case 1:
-                    _settingVisualStep.State = ControlConstants.VisualStepState.Visited;
+                    _settingVisualStep.State = ControlConstants.VisualStepState.Finished;
                     _printingVisualStep.Selected = true;
                     break;
 
                 case 2:
-                    _printingVisualStep.State = ControlConstants.VisualStepState.Visited;
+                    _printingVisualStep.State = ControlConstants.VisualStepState.Finished;
                     _measureVisualStep.Selected = true;
                     break;
 
                 case 3:
-                    _measureVisualStep.State = ControlConstants.VisualStepState.Visited;
+                    _measureVisualStep.State = ControlConstants.VisualStepState.Finished;
                     _evaluateVisualStep.Selected = true;
                     break;
 
                 case 4:
-                    _evaluateVisualStep.State = ControlConstants.VisualStepState.Visited;
+                    _evaluateVisualStep.State = ControlConstants.VisualStepState.Finished;
                     _saveVisualStep.Selected = true;
                     break;
             }
@@ -633,12 +633,12 @@ namespace QUARORIO.Dialogs.CaliWizard
             // keeps its previous state.
             if (measDevice != null)
             {
-                SetStepState(_settingVisualStep, ControlConstants.VisualStepState.Visited);
+                SetStepState(_settingVisualStep, ControlConstants.VisualStepState.Finished);
             }
-            SetStepState(_printingVisualStep, ControlConstants.VisualStepState.Disabled);
-            SetStepState(_measureVisualStep, ControlConstants.VisualStepState.Disabled);
-            SetStepState(_evaluateVisualStep, ControlConstants.VisualStepState.Disabled);
-            SetStepState(_saveVisualStep, ControlConstants.VisualStepState.Disabled);
+            SetStepState(_printingVisualStep, ControlConstants.VisualStepState.Waiting);
+            SetStepState(_measureVisualStep, ControlConstants.VisualStepState.Waiting);
+            SetStepState(_evaluateVisualStep, ControlConstants.VisualStepState.Waiting);
+            SetStepState(_saveVisualStep, ControlConstants.VisualStepState.Waiting);
 
             ResetAllSteps();
         }
@@ -648,7 +648,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             // Printing is marked done only on success. A failed print leaves the marker as it was.
             if (e.Success)
             {
-                _printingVisualStep.State = ControlConstants.VisualStepState.Visited;
+                _printingVisualStep.State = ControlConstants.VisualStepState.Finished;
             }
             PrintinEnded();
         }
@@ -664,24 +664,24 @@ namespace QUARORIO.Dialogs.CaliWizard
         /// </summary>
         private void PrintigStarted()
         {
-            if (_printingVisualStep.State == ControlConstants.VisualStepState.Visited)
+            if (_printingVisualStep.State == ControlConstants.VisualStepState.Finished)
             {
-                SetStepState(_printingVisualStep, ControlConstants.VisualStepState.Enabled);
+                SetStepState(_printingVisualStep, ControlConstants.VisualStepState.InCycle);
             }
 
-            if (_measureVisualStep.State == ControlConstants.VisualStepState.Visited)
+            if (_measureVisualStep.State == ControlConstants.VisualStepState.Finished)
             {
-                SetStepState(_measureVisualStep, ControlConstants.VisualStepState.Enabled);
+                SetStepState(_measureVisualStep, ControlConstants.VisualStepState.InCycle);
             }
 
-            if (_evaluateVisualStep.State == ControlConstants.VisualStepState.Visited)
+            if (_evaluateVisualStep.State == ControlConstants.VisualStepState.Finished)
             {
-                SetStepState(_evaluateVisualStep, ControlConstants.VisualStepState.Enabled);
+                SetStepState(_evaluateVisualStep, ControlConstants.VisualStepState.InCycle);
             }
 
-            if (_saveVisualStep.State == ControlConstants.VisualStepState.Visited)
+            if (_saveVisualStep.State == ControlConstants.VisualStepState.Finished)
             {
-                SetStepState(_saveVisualStep, ControlConstants.VisualStepState.Enabled);
+                SetStepState(_saveVisualStep, ControlConstants.VisualStepState.InCycle);
             }
         }
 
@@ -705,7 +705,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             // Measuring is marked done only when the chart reports itself fully measured.
             if (CaliWizard.MeasureStep.Chart.Measured)
             {
-                SetStepState(_measureVisualStep, ControlConstants.VisualStepState.Visited);
+                SetStepState(_measureVisualStep, ControlConstants.VisualStepState.Finished);
             }
         }
         protected override void ResetStepState()
@@ -713,20 +713,20 @@ namespace QUARORIO.Dialogs.CaliWizard
             // The measure marker is demoted only if the chart is no longer measured. Evaluation
             // and save are always demoted, because they depend on a measurement that may change.
             if (!CaliWizard.MeasureStep.Chart.Measured &&
-                _measureVisualStep.State == ControlConstants.VisualStepState.Visited)
+                _measureVisualStep.State == ControlConstants.VisualStepState.Finished)
             {
-                SetStepState(_measureVisualStep, ControlConstants.VisualStepState.Enabled);
+                SetStepState(_measureVisualStep, ControlConstants.VisualStepState.InCycle);
             }
 
 
-            if (_evaluateVisualStep.State == ControlConstants.VisualStepState.Visited)
+            if (_evaluateVisualStep.State == ControlConstants.VisualStepState.Finished)
             {
-                SetStepState(_evaluateVisualStep, ControlConstants.VisualStepState.Enabled);
+                SetStepState(_evaluateVisualStep, ControlConstants.VisualStepState.InCycle);
             }
 
-            if (_saveVisualStep.State == ControlConstants.VisualStepState.Visited)
+            if (_saveVisualStep.State == ControlConstants.VisualStepState.Finished)
             {
-                SetStepState(_saveVisualStep, ControlConstants.VisualStepState.Enabled);
+                SetStepState(_saveVisualStep, ControlConstants.VisualStepState.InCycle);
             }
         }
         #endregion

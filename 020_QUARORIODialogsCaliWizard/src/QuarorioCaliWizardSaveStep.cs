@@ -164,12 +164,12 @@ namespace QUARORIO.Dialogs.CaliWizard
             // A failed or threshold-failed pre-linearisation takes priority over every error
             // value. Both panels are hidden, only the reason and the statement that calibration
             // cannot proceed are shown, and the pass/fail icons are left untouched.
-            if (CaliWizard.MeasureStep != null && (CaliWizard.MeasureStep.PreLinStatus == PreLinState.Failed || CaliWizard.MeasureStep.PreLinStatus == PreLinState.Threshold_Failed))
+            if (CaliWizard.MeasureStep != null && (CaliWizard.MeasureStep.PreLinStatus == PreLinState.InError || CaliWizard.MeasureStep.PreLinStatus == PreLinState.ThresholdsNotReached))
             {
                 pnlBlackPatches.Visible = false;
                 pnlColorPatches.Visible = false;
                 string prelinFailed = string.Empty;
-                if (CaliWizard.MeasureStep.PreLinStatus == PreLinState.Failed)
+                if (CaliWizard.MeasureStep.PreLinStatus == PreLinState.InError)
                 {
                     prelinFailed = QuarorioCaliWizardResources.QuarorioCaliWizardEvaluateStep_PreLinFailed;
                 }
@@ -347,12 +347,12 @@ namespace QUARORIO.Dialogs.CaliWizard
                 return;
             }
 
-            if (CaliWizard.MeasureStep != null && (CaliWizard.MeasureStep.PreLinStatus == PreLinState.Failed || CaliWizard.MeasureStep.PreLinStatus == PreLinState.Threshold_Failed))
+            if (CaliWizard.MeasureStep != null && (CaliWizard.MeasureStep.PreLinStatus == PreLinState.InError || CaliWizard.MeasureStep.PreLinStatus == PreLinState.ThresholdsNotReached))
             {
                 pnlBlackPatches.Visible = false;
                 pnlColorPatches.Visible = false;
                 string prelinFailed = string.Empty;
-                if (CaliWizard.MeasureStep.PreLinStatus == PreLinState.Failed)
+                if (CaliWizard.MeasureStep.PreLinStatus == PreLinState.InError)
                 {
                     prelinFailed = QuarorioCaliWizardResources.QuarorioCaliWizardEvaluateStep_PreLinFailed;
                 }

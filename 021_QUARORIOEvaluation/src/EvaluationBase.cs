@@ -408,7 +408,7 @@ namespace QUARORIO.Evaluation
             // Unlike the steps around it, this is not guarded by result, so it also runs after a
             // failed input check; when the measurement was never created (empty input XML) this
             // dereferences null.
-            if (measurement.ProfileTypeBase == ProfileBaseType.ProofControl)
+            if (measurement.ProfileTypeBase == ProfileBaseType.Profile)
             {
                 try
                 {

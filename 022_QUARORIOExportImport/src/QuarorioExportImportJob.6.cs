@@ -581,7 +581,7 @@ namespace QUARORIO.ExportImport
             //create spot color db template file for export archive service
             const string embeddedSpotDbTemplateFileNameForExport = "Embedded.db3";
             const string spotDbTemplateFileNameForExportRelativePath = "SpotColors\\\\";
-            PathType typeOfPath = PathType.Local;
+            PathType typeOfPath = PathType.FileSystem;
             spotDBTemplateFileForExportAbsoluteFileName = String.Empty;
             // The relative path is a regular string literal and the prefix is a verbatim one, so
             // both contain doubled backslashes. DeleteUnwantedBackslashes reduces them after

@@ -146,9 +146,9 @@ namespace QUARORIO.ExportImport
 				stripFilePathName = _resourceXml.SelectSingleNode("Strip/Params/Preview/Images/Files/filepathname").InnerText;
 				stripWidth = XmlConvert.ToDouble(_resourceXml.SelectSingleNode("Strip/Params/StripWidth").InnerText);
 				stripHeight = XmlConvert.ToDouble(_resourceXml.SelectSingleNode("Strip/Params/StripHeight").InnerText);
-				if (_resourceXml.SelectSingleNode("Strip/Params/StripUnit").InnerText == LengthUnit.millimeter.ToString())
+				if (_resourceXml.SelectSingleNode("Strip/Params/StripUnit").InnerText == LengthUnit.mm.ToString())
 				{
-					unit = LengthUnit.millimeter;
+					unit = LengthUnit.mm;
 				}
 
 				_measurementDeviceID = new Guid(_resourceXml.SelectSingleNode("Strip/Params/MeasurementDeviceID").InnerText);

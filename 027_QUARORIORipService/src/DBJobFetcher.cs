@@ -51,7 +51,7 @@ namespace QUARORIO.Rip.Service
 
             if (_runningJob == null)
             {
-                Logging.Trace(this, TraceLevels.Information, "db job fetche check db rip job is null.");
+                Logging.Trace(this, TraceLevels.Info, "db job fetche check db rip job is null.");
                 return;
             }
 
@@ -233,7 +233,7 @@ namespace QUARORIO.Rip.Service
             {
                 _thread.Start();
 
-                Logging.Trace(this, TraceLevels.Important, "DBJobFetcher: Rip images fatching is started.");
+                Logging.Trace(this, TraceLevels.Warning, "DBJobFetcher: Rip images fatching is started.");
             }
         }
 
@@ -241,7 +241,7 @@ namespace QUARORIO.Rip.Service
         {
             _running = false;
 
-            Logging.Trace(this, TraceLevels.Important, "DBJobFetcher: Rip images fatching is stopped.");
+            Logging.Trace(this, TraceLevels.Warning, "DBJobFetcher: Rip images fatching is stopped.");
         }
 
         public event EventHandler<JobsEventArgs> NewJobsAdded;

@@ -97,7 +97,7 @@ namespace QUARORIO.Rip.Service
                 // a running server.
                 _ripServer.StartService();
                 
-                Logging.Trace(this, TraceLevels.Production, "QuarorioRipService: Rip service start succeeded.");
+                Logging.Trace(this, TraceLevels.Info, "QuarorioRipService: Rip service start succeeded.");
                 
                 _jobFetcher.Start();
 
@@ -112,7 +112,7 @@ namespace QUARORIO.Rip.Service
             {
                 // A second Start is only logged, so handlers and the server are never created
                 // twice.
-                Logging.Trace(this, TraceLevels.Alert, "QuarorioRipService: Attempting to start RipService that is already started.");
+                Logging.Trace(this, TraceLevels.Error, "QuarorioRipService: Attempting to start RipService that is already started.");
 
             }
         }
@@ -139,11 +139,11 @@ namespace QUARORIO.Rip.Service
 
                 _running = false;
 
-                Logging.Trace(this, TraceLevels.Production, "QuarorioRipService: Rip service stopped succeessfully.");
+                Logging.Trace(this, TraceLevels.Info, "QuarorioRipService: Rip service stopped succeessfully.");
             }
             else 
             {
-                Logging.Trace(this, TraceLevels.Alert, "QuarorioRipService: Attempting to stop RipService that is already stopped.");
+                Logging.Trace(this, TraceLevels.Error, "QuarorioRipService: Attempting to stop RipService that is already stopped.");
             }
         }
         #endregion Public Methods
@@ -160,7 +160,7 @@ namespace QUARORIO.Rip.Service
             {
                 var ripJobsArray = new IRipJob[jobsToAdd.Count];
                 jobsToAdd.CopyTo(ripJobsArray, 0);
-                Logging.Trace(this, TraceLevels.Production, "QuarorioRipService: New jobs are added into the RipServer:");
+                Logging.Trace(this, TraceLevels.Info, "QuarorioRipService: New jobs are added into the RipServer:");
                 this._ripServer.RipJobDataAccessor.AddNewJob(ripJobsArray);
             }
         }
@@ -247,7 +247,7 @@ namespace QUARORIO.Rip.Service
                 {
                     this.IsTerminationRequested = true;
 
-                    Logging.Trace(this, TraceLevels.Production, "QuarorioRipService: Rip service stopped succeessfully for next restart.");
+                    Logging.Trace(this, TraceLevels.Info, "QuarorioRipService: Rip service stopped succeessfully for next restart.");
                     System.Diagnostics.Process.GetCurrentProcess().Kill();
                 }
             }
@@ -261,7 +261,7 @@ namespace QUARORIO.Rip.Service
 
         public void Dispose()
         {
-            Logging.Trace(this, TraceLevels.Production, "QuarorioRipService: RipService instance is disposed.");
+            Logging.Trace(this, TraceLevels.Info, "QuarorioRipService: RipService instance is disposed.");
 
             Dispose(true);
             GC.SuppressFinalize(this);
@@ -273,7 +273,7 @@ namespace QUARORIO.Rip.Service
         /// </summary>
         ~QuarorioRipService()
         {
-            Logging.Trace(this, TraceLevels.Production, "QuarorioRipService: RipService instance is finalized.");
+            Logging.Trace(this, TraceLevels.Info, "QuarorioRipService: RipService instance is finalized.");
             Dispose(false);
         }
 

@@ -108,7 +108,7 @@ namespace QUARORIO.Shared.Measurement.Devices
 
         public override AvailMeasurementDevice GetRepositoryDeviceType()
         {
-            return AvailMeasurementDevice.EyeOneIO;
+            return AvailMeasurementDevice.GretagMacbethEyeOne_iO;
         }
 
         public override Type GetMeasurementDeviceType()

@@ -40,7 +40,7 @@ namespace QUARORIO.Shared.Measurement.Devices
                 string physFilterVal = isis.GetOption("PhysicalFilter");
                 if (string.IsNullOrEmpty(physFilterVal))
                 {
-                    Trace(TraceLevels.Debug, "physFilterVal is empty");
+                    Trace(TraceLevels.Verbose, "physFilterVal is empty");
                     return false;
                 }
 

@@ -79,7 +79,7 @@ namespace QUARORIO.Shared.Measurement.Devices
         /// </summary>
         public override AvailMeasurementDevice GetRepositoryDeviceType()
         {
-            return AvailMeasurementDevice.ISis;
+            return AvailMeasurementDevice.GretagMacbethISis;
         }
 
         #endregion DeviceConnectionBase Members

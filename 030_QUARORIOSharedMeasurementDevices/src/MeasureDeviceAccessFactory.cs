@@ -91,11 +91,11 @@ namespace QUARORIO.Shared.Measurement.Devices
                 {
                     case MeasureDeviceAccessFactory.GRETAG_MACBETH_SPECTROSCAN_UV_STR:
                     case MeasureDeviceAccessFactory.GRETAG_MACBETH_SPECTROSCAN_STR:
-                        return MeasureStep.ChartRepository.AvailMeasurementDevice.Spectroscan;
+                        return MeasureStep.ChartRepository.AvailMeasurementDevice.GretagMacbethSpectroscan;
 
                     case MeasureDeviceAccessFactory.GRETAG_MACBETH_EYE_ONE_UV_STR:
                     case MeasureDeviceAccessFactory.GRETAG_MACBETH_EYE_ONE_STR:
-                        return MeasureStep.ChartRepository.AvailMeasurementDevice.EyeOne;
+                        return MeasureStep.ChartRepository.AvailMeasurementDevice.GretagMacbethEyeOne;
 
                     case MeasureDeviceAccessFactory.XRITE_EYE_ONE_PRO2_UV_STR:
                     case MeasureDeviceAccessFactory.XRITE_EYE_ONE_PRO2_STR:
@@ -103,7 +103,7 @@ namespace QUARORIO.Shared.Measurement.Devices
                     // but not in the string key or type lookups, which throw for them.
                     case "I13":
                     case "IO3":
-                        return MeasureStep.ChartRepository.AvailMeasurementDevice.EyeOne;
+                        return MeasureStep.ChartRepository.AvailMeasurementDevice.GretagMacbethEyeOne;
 
                     case MeasureDeviceAccessFactory.BARBIERI_SPECTRO_LFP:
                     // Barbieri names with a " UV" suffix are accepted here and in CreateDevice,
@@ -111,7 +111,7 @@ namespace QUARORIO.Shared.Measurement.Devices
                     case MeasureDeviceAccessFactory.BARBIERI_SPECTRO_LFP + " UV":
                     case MeasureDeviceAccessFactory.BARBIERI_SPECTRO_SWING:
                     case MeasureDeviceAccessFactory.BARBIERI_SPECTRO_SWING + " UV":
-                        return MeasureStep.ChartRepository.AvailMeasurementDevice.BarbieriSprectroLFP;
+                        return MeasureStep.ChartRepository.AvailMeasurementDevice.BarbieriSpectroLFP;
 
                     case MeasureDeviceAccessFactory.BARBIERI_SPECTROPAD:
                     case MeasureDeviceAccessFactory.BARBIERI_SPECTROPAD + " UV":
@@ -119,7 +119,7 @@ namespace QUARORIO.Shared.Measurement.Devices
 
                     // The dummy device reports the Barbieri LFP repository type.
                     case MeasureDeviceAccessFactory.GMGDUMMYMEASUREDEVICE:
-                        return MeasureStep.ChartRepository.AvailMeasurementDevice.BarbieriSprectroLFP;
+                        return MeasureStep.ChartRepository.AvailMeasurementDevice.BarbieriSpectroLFP;
 
                     default:
                         throw new NotSupportedException(sDeviceName);

@@ -75,7 +75,7 @@ namespace QUARORIO.Shared.Measurement.Devices
 
         public QUARORIOBaseMeasureDevice()
         {
-            Trace( TraceLevels.VerboseLevel, "ctor" );
+            Trace( TraceLevels.Verbose, "ctor" );
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace QUARORIO.Shared.Measurement.Devices
         /// </summary>
         public void Dispose()
         {
-            Trace(TraceLevels.VerboseLevel, "Dispose");
+            Trace(TraceLevels.Verbose, "Dispose");
 
             DisposeInternal();
         }

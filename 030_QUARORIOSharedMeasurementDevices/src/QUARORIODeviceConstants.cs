@@ -622,8 +622,6 @@ namespace QUARORIO.Shared.Measurement.Devices
             /// above.
             /// </summary>
             DI_NO_ERROR				,
-            /// <summary>The call succeeded: the same value as DI_NO_ERROR.</summary>
-            DI_SUCCESS = DI_NO_ERROR,
             DI_ERROR				,
             DI_CRITICAL				,
             DI_WARNING				,

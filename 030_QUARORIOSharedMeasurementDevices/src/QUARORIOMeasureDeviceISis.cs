@@ -107,7 +107,7 @@ namespace QUARORIO.Shared.Measurement.Devices
 
             //Initialize device to default values.
             ISIS.iSisErrorType deviceError = InitDevice();
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 DisplayDeviceError(deviceError);
                 return;
@@ -129,7 +129,7 @@ namespace QUARORIO.Shared.Measurement.Devices
             while (!bw.CancellationPending && !chartIsInserted)
             {
                 deviceError = s_isis.IsChartInserted(ref chartIsInserted);
-                if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+                if (deviceError != ISIS.iSisErrorType.NoError)
                 {
                     DisplayDeviceError(deviceError);
                     return;
@@ -147,7 +147,7 @@ namespace QUARORIO.Shared.Measurement.Devices
                 !_userInterface.RunningUnattended);
 
             deviceError = s_isis.TriggerPreScan();
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 DisplayDeviceError(deviceError);
                 return;
@@ -163,7 +163,7 @@ namespace QUARORIO.Shared.Measurement.Devices
                  !_userInterface.RunningUnattended);
 
             deviceError = DoMeasurement(bw);
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 DisplayDeviceError(deviceError);
                 return;
@@ -193,7 +193,7 @@ namespace QUARORIO.Shared.Measurement.Devices
         private ISIS.iSisErrorType DoMeasurement(BackgroundWorker bw)
         {
             //Get measurement result.
-            ISIS.iSisErrorType retVal = ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS;
+            ISIS.iSisErrorType retVal = ISIS.iSisErrorType.NoError;
             QUARORIOTemplateWraper chart = new QUARORIOTemplateWraper();
             chart.ChartPageProperties = _page.TemplateProperties;
 
@@ -208,7 +208,7 @@ namespace QUARORIO.Shared.Measurement.Devices
 
                 //we read 2 lines from the chart
                 retVal = s_isis.TriggerMeasurement(false);
-                if (retVal != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+                if (retVal != ISIS.iSisErrorType.NoError)
                 {
                     break;
                 }
@@ -222,12 +222,12 @@ namespace QUARORIO.Shared.Measurement.Devices
 
                     // break leaves only the column loop, and the outer loop goes on with the next
                     // row pair. The method returns the retVal from the last call made.
-                    if (retVal != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS || null == triStimulus)
+                    if (retVal != ISIS.iSisErrorType.NoError || null == triStimulus)
                         break;
 
                     retVal = s_isis.GetSpectrum(row, column, ref spectrum);
 
-                    if (retVal != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS || null == spectrum)
+                    if (retVal != ISIS.iSisErrorType.NoError || null == spectrum)
                         break;
 
                     //color data of first measured patch
@@ -241,12 +241,12 @@ namespace QUARORIO.Shared.Measurement.Devices
                     {
                         retVal = s_isis.GetTriStimulus(row + 1, column, ref triStimulus);
 
-                        if (retVal != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS || null == triStimulus)
+                        if (retVal != ISIS.iSisErrorType.NoError || null == triStimulus)
                             break;
 
                         retVal = s_isis.GetSpectrum(row + 1, column, ref spectrum);
 
-                        if (retVal != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS || null == spectrum)
+                        if (retVal != ISIS.iSisErrorType.NoError || null == spectrum)
                             break;
                         patchNo = patchNo + chart.NoOfColumns;
                         _page.Patches[patchNo].AddColor(new BraraNexLab(triStimulus[0], triStimulus[1], triStimulus[2]));
@@ -269,27 +269,27 @@ namespace QUARORIO.Shared.Measurement.Devices
 
             ISIS.iSisErrorType deviceError = s_isis.SetOption("ColorSpaceDescription.Type",
                 QUARORIODllWrapperISis.ColorSpaceValueToDeviceString(ColorSpace));
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
 
             deviceError = s_isis.SetOption("Colorimetric.Illumination",
                 QUARORIODllWrapperISis.IlluminationValueToDeviceString(Illumination));
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
 
             deviceError = s_isis.SetOption("Colorimetric.Observer",
                 QUARORIODllWrapperISis.ObserverValueToDeviceString(Observer));
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
 
             deviceError = s_isis.SetOption("ChartType", "0");
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
@@ -299,71 +299,71 @@ namespace QUARORIO.Shared.Measurement.Devices
             // Numbers use the invariant format, so the device always receives '.' as the decimal
             // separator.
             deviceError = s_isis.SetOption("NumberOfRows", template.NoOfRows.ToString(NumberFormatInfo.InvariantInfo));
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
 
             deviceError = s_isis.SetOption("NumberOfColumns", template.NoOfColumns.ToString(NumberFormatInfo.InvariantInfo));
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
 
             //large bar
             deviceError = s_isis.SetOption("LargeBarSizeX", template.GetDoubleProperty("BarSizeX:").ToString(NumberFormatInfo.InvariantInfo));
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
 
             deviceError = s_isis.SetOption("LargeBarSizeY", template.GetDoubleProperty("BarSizeY:").ToString(NumberFormatInfo.InvariantInfo));
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
 
             deviceError = s_isis.SetOption("DistToLargeBar", template.GetDoubleProperty("DistancePaperEdgeToBar:").ToString(NumberFormatInfo.InvariantInfo));
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
 
             deviceError = s_isis.SetOption("DistToFirstLineY", template.GetDoubleProperty("DistBarToFirstLine:").ToString(NumberFormatInfo.InvariantInfo));
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
 
             //markers
             deviceError = s_isis.SetOption("MarkerDistance", template.GetDoubleProperty("MarkersDistance:").ToString(NumberFormatInfo.InvariantInfo));
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
 
             deviceError = s_isis.SetOption("DistToFirstField", template.GetDoubleProperty("MarkerPatchDistance:").ToString(NumberFormatInfo.InvariantInfo));
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
 
             //measurement area size
             deviceError = s_isis.SetOption("PatchSizeX", template.PatchSizeX.ToString(NumberFormatInfo.InvariantInfo));
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
             
             deviceError = s_isis.SetOption("PatchSizeY", template.PatchSizeY.ToString(NumberFormatInfo.InvariantInfo));
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
 
             //chart size
             deviceError = s_isis.SetOption("ChartSizeX", template.GetDoubleProperty("ChartSizeX:").ToString(NumberFormatInfo.InvariantInfo));
-            if (deviceError != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (deviceError != ISIS.iSisErrorType.NoError)
             {
                 return deviceError;
             }
@@ -381,7 +381,7 @@ namespace QUARORIO.Shared.Measurement.Devices
             if (UseUVCut)
             {
                 ISIS.iSisErrorType retVal = s_isis.SetOption("MeasurementFlow", "0");
-                if (retVal != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+                if (retVal != ISIS.iSisErrorType.NoError)
                 {
                     return retVal;
                 }
@@ -392,19 +392,19 @@ namespace QUARORIO.Shared.Measurement.Devices
                 string isisPhysFilterValue = s_isis.GetOption("PhysicalFilter");
                 if (string.IsNullOrEmpty(isisPhysFilterValue))
                 {
-                    return ISIS.iSisErrorType.QUARORIOEnum_MES_ERR_NODEVICE;
+                    return ISIS.iSisErrorType.DeviceNotConnected;
                 }
 
                 if (isisPhysFilterValue.Equals("1"))
                 {
                     ISIS.iSisErrorType retVal = s_isis.SetOption("MeasurementFlow", "1");
-                    if (retVal != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+                    if (retVal != ISIS.iSisErrorType.NoError)
                     {
                         return retVal;
                     }
                     return s_isis.SetOption("IlluminationMode", "1");
                 }
-                return ISIS.iSisErrorType.QUARORIOEnum_MES_ERR;
+                return ISIS.iSisErrorType.UnknownError;
             }
         }
 
@@ -416,7 +416,7 @@ namespace QUARORIO.Shared.Measurement.Devices
             bool isChartInserted = false;
             ISIS.iSisErrorType retVal = s_isis.IsChartInserted(ref isChartInserted);
 
-            if (retVal == ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (retVal == ISIS.iSisErrorType.NoError)
             {
                 if (isChartInserted)
                 {
@@ -437,7 +437,7 @@ namespace QUARORIO.Shared.Measurement.Devices
 
             bool isChartInserted = false;
             ISIS.iSisErrorType retVal = s_isis.IsChartInserted(ref isChartInserted);
-            if (retVal == ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS && isChartInserted)
+            if (retVal == ISIS.iSisErrorType.NoError && isChartInserted)
             {
                 s_isis.MoveHome();
             }
@@ -484,7 +484,7 @@ namespace QUARORIO.Shared.Measurement.Devices
             _userInterface.SetStatusMessage(QUARORIODeviceResource.MeasureControl_StatusCheckingConnection,
                 false);
 
-            return s_isis.IsConnected() == ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS;
+            return s_isis.IsConnected() == ISIS.iSisErrorType.NoError;
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace QUARORIO.Shared.Measurement.Devices
             }
 
             ISIS.iSisErrorType retVal = s_isis.SetOption("MeasurementFlow", newFlowValue);
-            if (retVal != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (retVal != ISIS.iSisErrorType.NoError)
             {
                 return retVal;
             }
@@ -45,12 +45,12 @@ namespace QUARORIO.Shared.Measurement.Devices
             // The enum name itself is sent as the illumination condition, so it must match what
             // the device accepts.
             retVal = s_isis.SetOption("IlluminationCondition", _softwarefilter.ToString());
-            if (retVal != ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS)
+            if (retVal != ISIS.iSisErrorType.NoError)
             {
                 return retVal;
             }
 
-            return ISIS.iSisErrorType.QUARORIOEnum_MES_SUCCESS;
+            return ISIS.iSisErrorType.NoError;
         }
     }
 }

@@ -310,7 +310,7 @@ namespace QUARORIO.Printers
             }
             else
             {
-                Trace(TraceLevels.Debug, "no error, so cleaning up error list...");
+                Trace(TraceLevels.Verbose, "no error, so cleaning up error list...");
                 ClearAllErrors();
             }
 
@@ -392,7 +392,7 @@ namespace QUARORIO.Printers
         {
             // Both margin values and the 17 mm limit are in millimetres; callers convert from
             // their job unit.
-            get { return LengthUnit.Millimeter; }
+            get { return LengthUnit.mm; }
         }
 
         #endregion

@@ -80,7 +80,7 @@ namespace QUARORIO.Printers
 
 			XmlNode printerSpecsNode = XmlTool.GetXmlNode(xmlUtil.DocumentElement, BraraNexXmlDoc.PrinterSpecsElement);
 			// This only traces. A null node is passed on to ReadXmlNode as it is.
-			StaticTraceIf(printerSpecsNode == null, TraceLevels.All, "printerSpecsNode is null");
+			StaticTraceIf(printerSpecsNode == null, TraceLevels.Verbose, "printerSpecsNode is null");
 
 			string sPrintMode = XmlTool.ReadXmlNode(printerSpecsNode, "PrintMode");
 			if (string.IsNullOrEmpty(sPrintMode))
@@ -405,7 +405,7 @@ namespace QUARORIO.Printers
 					}
 					catch (Exception ex)
 					{
-						Trace(TraceLevels.Errors, "Ex900Base::InitBiDiAccessObject(): " + ex.Message);
+						Trace(TraceLevels.Error, "Ex900Base::InitBiDiAccessObject(): " + ex.Message);
 						// A failed init leaves no object and marks communication as impossible, so
 						// the ink poll stops sending.
 						_biDiAccessObj = null;
@@ -492,8 +492,8 @@ namespace QUARORIO.Printers
 					{
 						QUARORIO_PrinterRemote.QUARORIO_ERROR err = _biDiAccessObj.sendCmdEx(ref comXml, true, true, new fAsyncSend(StatusCallback), REMOTE_TIME_OUT);
 						bRet = (err == QUARORIO_PrinterRemote.QUARORIO_ERROR.NO_QUARORIO_ERROR);
-						TraceIf(err == QUARORIO_PrinterRemote.QUARORIO_ERROR.SNMP_NOT_AVAILABLE, TraceLevels.All, _snmpErrorStr);
-						TraceIf(!bRet && err != QUARORIO_PrinterRemote.QUARORIO_ERROR.SNMP_NOT_AVAILABLE, TraceLevels.Errors, err.ToString());
+						TraceIf(err == QUARORIO_PrinterRemote.QUARORIO_ERROR.SNMP_NOT_AVAILABLE, TraceLevels.Verbose, _snmpErrorStr);
+						TraceIf(!bRet && err != QUARORIO_PrinterRemote.QUARORIO_ERROR.SNMP_NOT_AVAILABLE, TraceLevels.Error, err.ToString());
 					}
 				}
 				catch (QUARORIO_PrinterRemote.QUARORIO_Exception ex)
@@ -905,12 +905,12 @@ namespace QUARORIO.Printers
 				// The trace only fires when SwitchToError returns true.
 				if (base.SwitchToError(btmError))
 				{
-					Trace(TraceLevels.Errors, "new error set: " + btmError.ToString());
+					Trace(TraceLevels.Error, "new error set: " + btmError.ToString());
 				}
 			}
 			else
 			{
-				Trace(TraceLevels.Methods, "no error, so cleaning up error list...");
+				Trace(TraceLevels.Verbose, "no error, so cleaning up error list...");
 				base.ClearAllErrors();
 
 			}
@@ -1523,7 +1523,7 @@ namespace QUARORIO.Printers
 						}
 						return;
 					}
-					StaticTrace(TraceLevels.All, "Internal Error - no print mode for current paper (SetResolution())");
+					StaticTrace(TraceLevels.Verbose, "Internal Error - no print mode for current paper (SetResolution())");
 				}
 				// Fallback of 600 dpi when no paper is selected or no print mode has been stored
 				// for the current paper.
@@ -1588,7 +1588,7 @@ namespace QUARORIO.Printers
 					{
 						return _currentPrintModePerPaper[Media.CurrentPaper.PaperID].CaliType;
 					}
-					StaticTrace(TraceLevels.All, "Internal Error - no print mode for current paper (GetRequiredCalibrationType())");
+					StaticTrace(TraceLevels.Verbose, "Internal Error - no print mode for current paper (GetRequiredCalibrationType())");
 				}
 				// When no paper is selected, or no print mode is stored for it, the type falls
 				// back to Dot. The trace only fires in the second case.
@@ -1626,7 +1626,7 @@ namespace QUARORIO.Printers
 					pos = name.IndexOf(token);
 				}
 
-				StaticTraceIf(pos == 0, TraceLevels.All, "pos is 0");
+				StaticTraceIf(pos == 0, TraceLevels.Verbose, "pos is 0");
 				if (pos >= 0)
 				{
 					name = name.Remove(pos, token.Length);

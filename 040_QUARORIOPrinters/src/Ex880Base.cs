@@ -349,7 +349,7 @@ namespace QUARORIO.Printers
 					QUARORIO_ERROR err = _biDiAccessObj.sendCmdEx(ref commandData, true, true, new fAsyncSend(StatusCallback), REMOTE_TIME_OUT);
 					if( err != QUARORIO_ERROR.QUARORIO_SUCCESS )
 					{
-						TraceIf(err == QUARORIO_ERROR.QUARORIO_RET_NO_STATUS_INFO, TraceLevels.Notification, _snmpErrorStr);
+						TraceIf(err == QUARORIO_ERROR.QUARORIO_RET_NO_STATUS_INFO, TraceLevels.Info, _snmpErrorStr);
 						TraceIf(err != QUARORIO_ERROR.QUARORIO_RET_NO_STATUS_INFO, TraceLevels.Error, err.ToString());
 						return false;
 					}

@@ -1652,7 +1652,7 @@ namespace QUARORIO.Printers
                         return PreLinType.ICC_XYZ_LAB_PRELIN;
 
                     /* otherwise no pre lin required */
-                    return PreLinType.NO_PRELIN;
+                    return PreLinType.None;
                 }
             } 
             #endregion

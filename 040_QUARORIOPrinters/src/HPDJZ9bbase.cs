@@ -361,7 +361,7 @@ namespace QUARORIO.Printers
 					if (this.GetRequiredCalibrationType() == CaliType.DotGainStep)
 						return PreLinType.PrelinMTMgrayBalance;
 					else
-						return PreLinType.Off;
+						return PreLinType.None;
 				}
 			}
 

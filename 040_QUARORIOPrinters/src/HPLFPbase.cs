@@ -564,7 +564,7 @@ namespace QUARORIO.Printers
                 }
                 else
                 {
-                    this.Trace(TraceLevels.Debug, "no error, so cleaning up error list...");
+                    this.Trace(TraceLevels.Verbose, "no error, so cleaning up error list...");
                     ClearAllErrors();
                 }
             }

@@ -238,7 +238,7 @@ namespace QUARORIO.Printers
                     }
                     else
                     {
-                        return PreLinType.hprtNONE;
+                        return PreLinType.None;
                     }
                 }
             }

@@ -1843,9 +1843,9 @@ namespace QUARORIO.Printers
 
                     double widht = Math.Round(mPrinterMedium.Width, 0);
                     QUARORIO.BasicTypes.Types.LengthUnit lengthUnit = base.PrinterPool.GetDefaultLenghtUnit();
-                    if (lengthUnit == QUARORIO.BasicTypes.Types.LengthUnit.Inch)
+                    if (lengthUnit == QUARORIO.BasicTypes.Types.LengthUnit.inch)
                     {
-                        widht = Units.ConvertLength(Units.GetLengthUnitID(QUARORIO.BasicTypes.Types.LengthUnit.MilliMeter), Units.GetLengthUnitID(QUARORIO.BasicTypes.Types.LengthUnit.Inch), widht);
+                        widht = Units.ConvertLength(Units.GetLengthUnitID(QUARORIO.BasicTypes.Types.LengthUnit.mm), Units.GetLengthUnitID(QUARORIO.BasicTypes.Types.LengthUnit.inch), widht);
                         widht = Math.Round(widht, 1);
                     }
                     String mediumSize = String.Empty;
@@ -1858,9 +1858,9 @@ namespace QUARORIO.Printers
                     else if (mPrinterMedium.LoadedPaperType == LoadedMediaType.Empty)
                     {
                         double height = Math.Round(mPrinterMedium.Height, 0);
-                        if (lengthUnit == QUARORIO.BasicTypes.Types.LengthUnit.Inch)
+                        if (lengthUnit == QUARORIO.BasicTypes.Types.LengthUnit.inch)
                         {
-                            height = Units.ConvertLength(Units.GetLengthUnitID(QUARORIO.BasicTypes.Types.LengthUnit.MilliMeter), Units.GetLengthUnitID(QUARORIO.BasicTypes.Types.LengthUnit.Inch), height);
+                            height = Units.ConvertLength(Units.GetLengthUnitID(QUARORIO.BasicTypes.Types.LengthUnit.mm), Units.GetLengthUnitID(QUARORIO.BasicTypes.Types.LengthUnit.inch), height);
                             height = Math.Round(height, 1);
                         }
                         mediumSize = widht.ToString() + " x " + height.ToString() + SPACE_STR + lengthUnit.ToString();

@@ -9,9 +9,7 @@ namespace ISIS
     public enum iSisErrorType
     {
         NoError = 0,
-        QUARORIOEnum_MES_SUCCESS = NoError,
         DeviceNotConnected,
-        QUARORIOEnum_MES_ERR_NODEVICE = DeviceNotConnected,
         DeviceNotReady,
         NoChartInDevice,
         PaperJam,
@@ -27,7 +25,6 @@ namespace ISIS
         WorkflowError,
         Exception,
         UnknownError,
-        QUARORIOEnum_MES_ERR = UnknownError
     }
 
     /// <summary>

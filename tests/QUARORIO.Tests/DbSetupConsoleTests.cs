@@ -4,6 +4,7 @@ using Xunit;
 namespace QUARORIO.Tests
 {
     // DbSetup with arguments runs its console (SetupKernel.cs.cs); the exit code tells the installer the result.
+    [Collection("DbSetup")]
     public class DbSetupConsoleTests
     {
         [Fact]

@@ -149,7 +149,7 @@ namespace QUARORIO.CacheStructure
             channel.ColorDefinition.ColorVal = new List<ColorVal>();
             channel.ColorDefinition.FoundInDB = false;
             channel.ColorDefinition.WithPrinterCalibration = true;
-            channel.ColorDefinition.CombineType = SpotCombineType.Normal;
+            channel.ColorDefinition.CombineType = SpotCombineType.ctAdd;
             cols.Add(channel);
             _channels = cols;
 

@@ -86,7 +86,7 @@ namespace QUARORIO.Types
         /// <returns></returns>
         public override IQuarorioResult VisitJob(QUARORIO.Caching.JobElements.Job job)
         {
-            Trace(TraceLevels.VisitorTracing, ".VisitJob()");
+            Trace(TraceLevels.Verbose, ".VisitJob()");
 
             // Every image below this job uses this printer to choose its background channels.
             _printerInstanceID = job.Printer;
@@ -112,7 +112,7 @@ namespace QUARORIO.Types
         /// <returns></returns>
         public override IQuarorioResult VisitFrame(QUARORIO.Caching.JobElements.Frame frame)
         {
-            Trace(TraceLevels.VisitorTracing, ".VisitFrame()");
+            Trace(TraceLevels.Verbose, ".VisitFrame()");
 
             IQuarorioResult retVal = QuarorioResultFactory.GetSuccess();
 
@@ -142,7 +142,7 @@ namespace QUARORIO.Types
         /// <returns></returns>
         public override IQuarorioResult VisitImage(QUARORIO.Caching.JobElements.ImageDef image)
         {
-            Trace(TraceLevels.VisitorTracing, ".VisitImage()");
+            Trace(TraceLevels.Verbose, ".VisitImage()");
 
             IQuarorioResult retVal = QuarorioResultFactory.GetSuccess();
 
@@ -173,7 +173,7 @@ namespace QUARORIO.Types
         /// <returns></returns>
         public override IQuarorioResult VisitJobRoot(QUARORIO.Caching.JobElements.JobRoot jobRoot)
         {
-            Trace(TraceLevels.VisitorTracing, ".VisitJobRoot()");
+            Trace(TraceLevels.Verbose, ".VisitJobRoot()");
 
             foreach (IJobElement elem in jobRoot.ChildsList)
             {

@@ -61,7 +61,7 @@ namespace QUARORIO.Types
         {
             try
             {
-                Trace(TraceLevels.VisitorTracing, ".Start()");
+                Trace(TraceLevels.Verbose, ".Start()");
 
                 // Exceptions thrown anywhere in the walk are turned into an error result here
                 // instead of reaching the caller.
@@ -85,7 +85,7 @@ namespace QUARORIO.Types
         /// <returns></returns>
         public override IQuarorioResult VisitJob(QUARORIO.Caching.JobElements.Job job)
         {
-            Trace(TraceLevels.VisitorTracing, ".VisitJob()");
+            Trace(TraceLevels.Verbose, ".VisitJob()");
 
             foreach (IJobElement elem in job.ChildsList)
             {
@@ -108,7 +108,7 @@ namespace QUARORIO.Types
         /// <returns></returns>
         public override IQuarorioResult VisitFrame(QUARORIO.Caching.JobElements.Frame frame)
         {
-            Trace(TraceLevels.VisitorTracing, ".VisitFrame()");
+            Trace(TraceLevels.Verbose, ".VisitFrame()");
 
             IQuarorioResult retVal = QuarorioResultFactory.GetSuccess();
 
@@ -138,7 +138,7 @@ namespace QUARORIO.Types
         /// <returns></returns>
         public override IQuarorioResult VisitImage(QUARORIO.Caching.JobElements.ImageDef image)
         {
-            Trace(TraceLevels.VisitorTracing, ".VisitImage()");
+            Trace(TraceLevels.Verbose, ".VisitImage()");
 
             IQuarorioResult retVal = QuarorioResultFactory.GetSuccess();
 
@@ -146,7 +146,7 @@ namespace QUARORIO.Types
             // success.
             if (_currentWorkflow == null)
             {
-                Trace(TraceLevels.InternalMessage, "Internal Message: WorkflowToJobDescreeningMappingVisitor::VisitImage: No workflow found. This is no problem when you have imported a job from a workflow which does not exist on your system");
+                Trace(TraceLevels.Verbose, "Internal Message: WorkflowToJobDescreeningMappingVisitor::VisitImage: No workflow found. This is no problem when you have imported a job from a workflow which does not exist on your system");
                 return retVal;
             }
 
@@ -257,7 +257,7 @@ namespace QUARORIO.Types
         /// <returns></returns>
         public override IQuarorioResult VisitJobRoot(QUARORIO.Caching.JobElements.JobRoot jobRoot)
         {
-            Trace(TraceLevels.VisitorTracing, ".VisitJobRoot()");
+            Trace(TraceLevels.Verbose, ".VisitJobRoot()");
 
             foreach (IJobElement elem in jobRoot.ChildsList)
             {

@@ -74,7 +74,7 @@ namespace QUARORIO.Types
         {
             try
             {
-                Trace(TraceLevels.Debug, "Start()");
+                Trace(TraceLevels.Verbose, "Start()");
                 return VisitChildPattern.VisitChild(this, jobElement);
             }
             catch (Exception ex)
@@ -89,7 +89,7 @@ namespace QUARORIO.Types
 
         public override IQuarorioResult VisitJob(Job job)
         {
-            Trace(TraceLevels.Debug, ".VisitJob()");
+            Trace(TraceLevels.Verbose, ".VisitJob()");
 
             // Child results are ignored, so one failed image does not stop the rest of the job or
             // change its success result.
@@ -103,7 +103,7 @@ namespace QUARORIO.Types
 
         public override IQuarorioResult VisitFrame(Frame frame)
         {
-            Trace(TraceLevels.Debug, ".VisitFrame()");
+            Trace(TraceLevels.Verbose, ".VisitFrame()");
             IQuarorioResult result = QuarorioResultFactory.GetSuccess();
             // Remembered so strip completion can inspect the frame's image and sibling strips. It
             // is cleared afterwards, so strips outside a frame see null.
@@ -119,7 +119,7 @@ namespace QUARORIO.Types
 
         public override IQuarorioResult VisitImage(ImageDef image)
         {
-            Trace(TraceLevels.Debug, ".VisitImage()");
+            Trace(TraceLevels.Verbose, ".VisitImage()");
 
             MapColorPreprocessing(image);
             MapColorProcess(image);
@@ -275,10 +275,10 @@ namespace QUARORIO.Types
             // Workflow mirroring applies only when the image has no mirroring of its own. With a
             // 90° rotation the axes swap, so a vertical mirror gives the same result as a
             // horizontal one on an unrotated image.
-            if (_workflow.ImageProcessSettings.Mirror && image.Layout.Mirror == MirroringOption.None)
+            if (_workflow.ImageProcessSettings.Mirror && image.Layout.Mirror == MirroringOption.mirNone)
             {
-                if (image.Layout.Rotate == RotationOption.Rotate90right ||
-                    image.Layout.Rotate == RotationOption.Rotate90Left)
+                if (image.Layout.Rotate == RotationOption.rot90 ||
+                    image.Layout.Rotate == RotationOption.rot270)
                 {
                     image.Layout.MirVer();
                 }
@@ -573,7 +573,7 @@ namespace QUARORIO.Types
 
         public override IQuarorioResult VisitStrip(Strip strip)
         {
-            Trace(TraceLevels.Debug, ".VisitStrip()");
+            Trace(TraceLevels.Verbose, ".VisitStrip()");
 
             // Only the first strip visited in this visitor's lifetime takes this branch, because
             // _firstStripDone is never reset. It builds a strip from the first default entry, and
@@ -601,7 +601,7 @@ namespace QUARORIO.Types
 
         public override IQuarorioResult VisitJobRoot(JobRoot jobRoot)
         {
-            Trace(TraceLevels.Debug, ".VisitJobRoot()");
+            Trace(TraceLevels.Verbose, ".VisitJobRoot()");
 
             foreach (var child in jobRoot.ChildsList)
             {
@@ -687,7 +687,7 @@ namespace QUARORIO.Types
 
             // Data conversion with PDF processing on disables the whole preprocessing chain. With
             // it off, the conversion type drops back to Default.
-            if (image.ProcessPDF == PDFProcessing.On)
+            if (image.ProcessPDF == PDFProcessing.XoneXthree)
             {
                 if (image.ConversionTypeForCt == ConversionType.DataConversion)
                 {
@@ -718,24 +718,24 @@ namespace QUARORIO.Types
                 // Apply. This is applied along the whole chain.
                 if (string.IsNullOrEmpty(image.SourceImageDescription.EmbeddedProfileName))
                 {
-                    if (image.ColorPreprocess.UseEmbedded == EmbeddedICCProfile.Use)
+                    if (image.ColorPreprocess.UseEmbedded == EmbeddedICCProfile.Embedded)
                     {
                         this.SetUseEmbededProperty(image.ColorPreprocess, EmbeddedICCProfile.AsIs);
                     }
 
-                    if (image.ColorPreprocessForLW.UseEmbedded == EmbeddedICCProfile.Use)
+                    if (image.ColorPreprocessForLW.UseEmbedded == EmbeddedICCProfile.Embedded)
                     {
                         this.SetUseEmbededProperty(image.ColorPreprocessForLW, EmbeddedICCProfile.AsIs);
                     }
                 }
                 else
                 {
-                    if (image.ColorPreprocess.UseEmbedded == EmbeddedICCProfile.Use)
+                    if (image.ColorPreprocess.UseEmbedded == EmbeddedICCProfile.Embedded)
                     {
                         this.SetUseEmbededProperty(image.ColorPreprocess, EmbeddedICCProfile.Apply);
                     }
 
-                    if (image.ColorPreprocessForLW.UseEmbedded == EmbeddedICCProfile.Use)
+                    if (image.ColorPreprocessForLW.UseEmbedded == EmbeddedICCProfile.Embedded)
                     {
                         this.SetUseEmbededProperty(image.ColorPreprocessForLW, EmbeddedICCProfile.Apply);
                     }

@@ -91,7 +91,7 @@ namespace QUARORIO.CP.AutoCaliWizard
         /// </summary>
         public void Dispose()
         {
-            Trace(TraceLevels.DebugLevel3, "Dispose");
+            Trace(TraceLevels.Verbose, "Dispose");
             ProfileUtil.DeleteTemporary(this._caliProfile, _logCategoryName);
             ProfileUtil.DeleteTemporary(this._preLinProfile, _logCategoryName);
         }
@@ -120,7 +120,7 @@ namespace QUARORIO.CP.AutoCaliWizard
             _paperTypeDisplayName = _printer.Media.GetPaperTypeName();
             if (String.IsNullOrEmpty(_paperTypeDisplayName))
             {
-                Trace(TraceLevels.SystemOnly, $"{"Init: no display name for paper type: "} {_caliContainerBinding.PaperType.ToString()}");
+                Trace(TraceLevels.Info, $"{"Init: no display name for paper type: "} {_caliContainerBinding.PaperType.ToString()}");
                 
                 return QuarorioResultFactory.GetCustomError(string.Format("Internal error: Paper type {0} not found in DB", _caliContainerBinding.PaperType.ToString()));
             }
@@ -130,12 +130,12 @@ namespace QUARORIO.CP.AutoCaliWizard
             ConnectionType connectionType = _printer.CurrentConnection.ConnectType;
             // Only TCP/IP and USB are accepted. The address or device name becomes
             // PrinterConnectionData for display.
-            if (ConnectionType.TCPIP == connectionType)
+            if (ConnectionType.TcpIp == connectionType)
             {
                 PrinterTcpipConnection connectionTcpip = _printer.CurrentConnection as PrinterTcpipConnection;
                 if (connectionTcpip == null)
                 {
-                    Trace(TraceLevels.SystemOnly, $"{this.GetType().ToString()}: {"Init"}: {"printer connection instance not TCP/IP!"}");
+                    Trace(TraceLevels.Info, $"{this.GetType().ToString()}: {"Init"}: {"printer connection instance not TCP/IP!"}");
                     return QuarorioResultFactory.GetCustomError("Internal error: Printer connection instance not TCP/IP");
                 }
 
@@ -146,7 +146,7 @@ namespace QUARORIO.CP.AutoCaliWizard
                 PrinterUSBConnection connectionUsb = _printer.CurrentConnection as PrinterUSBConnection;
                 if (connectionUsb == null)
                 {
-                    Trace(TraceLevels.SystemOnly, $"{this.GetType().ToString()}: {"Init"}: {"printer connection instance not USB!"}");
+                    Trace(TraceLevels.Info, $"{this.GetType().ToString()}: {"Init"}: {"printer connection instance not USB!"}");
                     return QuarorioResultFactory.GetCustomError("Internal error: Printer connection instance not USB");
                 }
 
@@ -154,7 +154,7 @@ namespace QUARORIO.CP.AutoCaliWizard
             }
             else
             {
-                Trace(TraceLevels.SystemOnly, $"{this.GetType().ToString()}: {"Init"}: {"printer must be connected via TCP/IP or USB to use measurement services"}");
+                Trace(TraceLevels.Info, $"{this.GetType().ToString()}: {"Init"}: {"printer must be connected via TCP/IP or USB to use measurement services"}");
                 return QuarorioResultFactory.GetCustomError("Internal error: Auto calibration triggered for printer without TCP/IP or USB connection");
             }
 
@@ -309,7 +309,7 @@ namespace QUARORIO.CP.AutoCaliWizard
             }
 
             // create first PreLineariziation profile
-            if (_preLinType != PreLinType.Off)
+            if (_preLinType != PreLinType.None)
             {
                 result = CreateFirstPreLinProfileInstance(inputProfile, out _preLinProfile);
                 if (!result.Succeeded)
@@ -451,7 +451,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 
             if (printer == null || caliContainerBinding == null || cpSystem == null)
             {
-                StaticTrace(TraceLevels.SystemOnly, $"{"AutoCaliProcess"}: {"Create"}: {"invalid arguments"}");
+                StaticTrace(TraceLevels.Info, $"{"AutoCaliProcess"}: {"Create"}: {"invalid arguments"}");
             }
 
 			// The caller's out value is set only on success. After a failed Init the caller gets
@@ -652,7 +652,7 @@ namespace QUARORIO.CP.AutoCaliWizard
             CaliContainerDetail caliContDetail = GetInternalDeviceCaliContDetails(x900InternalDevice);
             if (caliContDetail == null)
             {
-                Trace(TraceLevels.SystemOnly, $"{"AutoCaliProcess"}: {"GetProfileNames"}: {string.Format("no calibration details for internal device in cali container: {0}", _caliContainerBinding.ID.ToString())}");
+                Trace(TraceLevels.Info, $"{"AutoCaliProcess"}: {"GetProfileNames"}: {string.Format("no calibration details for internal device in cali container: {0}", _caliContainerBinding.ID.ToString())}");
                 return QuarorioResultFactory.GetCustomError(Resources.AutoCaliWizardError_NoInternalDevice);
             }
 
@@ -980,7 +980,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 
         bool IAutoCaliWizardDisplayParams.IsPreCalibrationSteps
         {
-            get { return _preLinType != PreLinType.Off; }
+            get { return _preLinType != PreLinType.None; }
         }
 
         string IAutoCaliWizardDisplayParams.PrinterName
@@ -1085,7 +1085,7 @@ namespace QUARORIO.CP.AutoCaliWizard
         {
             try
             {
-                this.Trace(TraceLevels.DebugLevel3, "Copy " + profile.FileName + " -> " + _outputProfile);
+                this.Trace(TraceLevels.Verbose, "Copy " + profile.FileName + " -> " + _outputProfile);
                 File.Copy(profile.FileName, _outputProfile, true);
             }
             catch (Exception exc)

@@ -92,7 +92,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 
 																try
 																{
-																				Trace(TraceLevels.Total, "Dispose");
+																				Trace(TraceLevels.Verbose, "Dispose");
 																				if (_iterationProfiles != null)
 																				{
 																								// Must run before the temporaries are deleted below.
@@ -269,7 +269,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 										{
 												if (_caliIterationComplete != null)
 												{
-																Trace(TraceLevels.Total, "### triggering Cali Iteration COMPLETE");
+																Trace(TraceLevels.Verbose, "### triggering Cali Iteration COMPLETE");
 																_caliIterationComplete(this, new EventArgs());
 												}
 										}
@@ -380,7 +380,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 																				_calibrationProcessStatus = value;
 																				if (_calibrationProcessUpdate != null)
 																				{
-																								Trace(TraceLevels.Total, "### triggering Calibration PROCESS Status");
+																								Trace(TraceLevels.Verbose, "### triggering Calibration PROCESS Status");
 																								_calibrationProcessUpdate(this, new EventArgs());
 																				}
 																}
@@ -450,7 +450,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 																				_preLinIterationStatus = value;
 																				if (_PreCaliIterationUpdate != null)
 																				{
-																								Trace(TraceLevels.Total, "### triggering Pre-Calibration ITERATION Status");
+																								Trace(TraceLevels.Verbose, "### triggering Pre-Calibration ITERATION Status");
 																								_PreCaliIterationUpdate(this, new EventArgs());
 																				}
 																}
@@ -515,7 +515,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 										{
 												if (_PreCaliIterationComplete != null)
 												{
-																Trace(TraceLevels.Total, "### triggering Pre Lin Iteration COMPLETE");
+																Trace(TraceLevels.Verbose, "### triggering Pre Lin Iteration COMPLETE");
 																_PreCaliIterationComplete(this, new EventArgs());
 												}
 										}
@@ -571,7 +571,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 																				_calibrationIterationStatus = value;
 																				if (_caliIterationUpdate != null)
 																				{
-																								Trace(TraceLevels.Total, "### triggering Calibration ITERATION Status");
+																								Trace(TraceLevels.Verbose, "### triggering Calibration ITERATION Status");
 																								_caliIterationUpdate(this, new EventArgs());
 																				}
 																}

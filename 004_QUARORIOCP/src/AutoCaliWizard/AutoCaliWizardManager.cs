@@ -712,7 +712,7 @@ namespace QUARORIO.CP.AutoCaliWizard
         [MethodImpl(MethodImplOptions.Synchronized)]
         private void SendUpdateEvents()
         {
-            Trace(TraceLevels.Details, "Thread ENTERS SendUpdateEvents.");
+            Trace(TraceLevels.Verbose, "Thread ENTERS SendUpdateEvents.");
             try
             {
                 // The state is copied to a local because StateEventArgs takes it by ref.
@@ -748,7 +748,7 @@ namespace QUARORIO.CP.AutoCaliWizard
             }
 
             // This line is not reached when a subscriber throws.
-            Trace(TraceLevels.Details, "Thread LEAVES SendUpdateEvents.");
+            Trace(TraceLevels.Verbose, "Thread LEAVES SendUpdateEvents.");
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -943,7 +943,7 @@ namespace QUARORIO.CP.AutoCaliWizard
                                         rowData.MaxPreLinDeltaEValid = mCaliWizardData.IsPreLinearisationValueWithinThreshold(id);
                                         break;
                                     default:
-                                        Trace(TraceLevels.System, string.Format("Internal Error: Pre Lin Error ID not supported: {0}", id));
+                                        Trace(TraceLevels.Info, string.Format("Internal Error: Pre Lin Error ID not supported: {0}", id));
                                         // This continue moves to the next ID in the foreach, so an
                                         // unsupported ID never reaches the threshold check and
                                         // cannot turn the status red.
@@ -991,7 +991,7 @@ namespace QUARORIO.CP.AutoCaliWizard
         [MethodImpl(MethodImplOptions.Synchronized)]
         private void OnCaliProcessChanged(object sender, EventArgs e)
         {
-            Trace(TraceLevels.Details, "Thread ENTERS OnCaliProcessChanged: " + mCaliWizardData.CalibrationProcessStatus.ToString());
+            Trace(TraceLevels.Verbose, "Thread ENTERS OnCaliProcessChanged: " + mCaliWizardData.CalibrationProcessStatus.ToString());
 
             // Statuses not listed here keep the current state, but update events are still sent.
             switch (mCaliWizardData.CalibrationProcessStatus)
@@ -1100,7 +1100,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 
             SendUpdateEvents();
 
-            Trace(TraceLevels.Details, "Thread LEAVES OnCaliProcessChanged.");
+            Trace(TraceLevels.Verbose, "Thread LEAVES OnCaliProcessChanged.");
         }
 
         private void mCaliWizardData_CalibrationCanceled(object sender, EventArgs e)
@@ -1119,7 +1119,7 @@ namespace QUARORIO.CP.AutoCaliWizard
                 if (mCaliWizardData.CalibrationProcessStatus !=
                     CaliProcessStatus.Finished)
                 {
-                    Trace(TraceLevels.Details, "### UpdateCaliIterationData called by Thread ");
+                    Trace(TraceLevels.Verbose, "### UpdateCaliIterationData called by Thread ");
                     UpdateCaliIterationData();
                 }
             }
@@ -1132,7 +1132,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 
         private void OnPreCaliIterationComplete(object sender, EventArgs e)
         {
-            Trace(TraceLevels.Details, "### UpdatePreLinIterationData called by Thread ");
+            Trace(TraceLevels.Verbose, "### UpdatePreLinIterationData called by Thread ");
             UpdatePreLinIterationData();
         }
 

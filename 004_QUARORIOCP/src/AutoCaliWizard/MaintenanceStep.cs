@@ -205,7 +205,7 @@ namespace QUARORIO.CP.AutoCaliWizard
                 }
 
                 // Start polling the printer status
-                if ((_printer.Model.IsBiDirPrinter()) && (null != _printer.CurrentConnection) && (_printer.CurrentConnection.ConnectType == ConnectionType.Ethernet))
+                if ((_printer.Model.IsBiDirPrinter()) && (null != _printer.CurrentConnection) && (_printer.CurrentConnection.ConnectType == ConnectionType.ETHERNET))
                 {
                     StartWorker();
                 }

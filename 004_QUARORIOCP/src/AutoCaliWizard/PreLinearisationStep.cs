@@ -88,7 +88,7 @@ namespace QUARORIO.CP.AutoCaliWizard
                 return QuarorioResultFactory.GetCustomError(String.Format("Internal error: Failed to retrieve paper settings from DB for size: {0}", _printerCS.Media.PaperSize));
             }
 
-            double chartWidth = _system.SystemPools.Units.ConvertLength(paperSize.Unit, _system.SystemPools.Units.GetLengthUnitID(LengthUnit.Millimeters), paperSize.Width);
+            double chartWidth = _system.SystemPools.Units.ConvertLength(paperSize.Unit, _system.SystemPools.Units.GetLengthUnitID(LengthUnit.mm), paperSize.Width);
             IQuarorioResult result = _system.SystemPools.ChartsRepository.GetChart(_printer.PrinterInstanceMeasDev, _preLinType, chartWidth, out _chart);
             if (!result.Succeeded || _chart == null)
             {

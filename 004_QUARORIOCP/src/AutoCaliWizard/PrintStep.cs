@@ -59,7 +59,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 
             // The chart repository is queried in millimetres whatever unit the paper settings
             // store; for example a width of 10 inches would arrive as 254.
-            chartWidth = system.SystemPools.Units.ConvertLength(standardPaperSizeSettings.Unit, system.SystemPools.Units.GetLengthUnitID(LengthUnit.Millimeters), standardPaperSizeSettings.Width);
+            chartWidth = system.SystemPools.Units.ConvertLength(standardPaperSizeSettings.Unit, system.SystemPools.Units.GetLengthUnitID(LengthUnit.mm), standardPaperSizeSettings.Width);
 
             // The chart depends on the measurement device and on the calibration type required by
             // the current print mode configuration, not only on the paper width.

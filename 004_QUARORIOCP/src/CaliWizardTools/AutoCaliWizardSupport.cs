@@ -141,7 +141,7 @@ namespace QUARORIO.CP.CaliWizardTools
 
             // If this is a scheduled calibration, we must check if the printer supports 
             // multiple equal triggers on different setups.
-            if (callSource == CallSource.Scheduling)
+            if (callSource == CallSource.Scheduler)
             {
                 // Only the first maintenance entry decides whether scheduled triggers are
                 // serialized through the queue.
@@ -184,7 +184,7 @@ namespace QUARORIO.CP.CaliWizardTools
         private IQuarorioResult StartAutomaticCalibration(PrinterBase printer, CaliContainer caliContainer, Guid caliID)
         {
             Guid sessionID = Guid.NewGuid();
-            if (_callSource == CallSource.CP_GO)
+            if (_callSource == CallSource.ColorProofGo)
             {
                 _cpSystem.SystemDB.DBCommon.WriteApplicationEvent("Cloud Event", Properties.Resources.ACW_CallSource_CPGo);
             }
@@ -224,7 +224,7 @@ namespace QUARORIO.CP.CaliWizardTools
                     , caliID
                     , serviceCPSystem
                     , out process
-                    , _callSource == CallSource.Scheduling);
+                    , _callSource == CallSource.Scheduler);
 
                 if (quarorioResult.Succeeded == false)
                 {
@@ -250,12 +250,12 @@ namespace QUARORIO.CP.CaliWizardTools
                 lStateMachine.AutoCaliWizardData.SessionID = sessionID;
                 // Wizards started from CP_GO always close on success, whatever the user's view
                 // setting is.
-                lStateMachine.AutoCaliWizardData.AutoCloseOnSuccess = _cpSystem.DefaultViewSettings.CloseAutoCaliWizardOnSuccess || _callSource == CallSource.CP_GO;
+                lStateMachine.AutoCaliWizardData.AutoCloseOnSuccess = _cpSystem.DefaultViewSettings.CloseAutoCaliWizardOnSuccess || _callSource == CallSource.ColorProofGo;
                 #endregion
 
                 var wizardManager = new AutoCaliWizardManager(lStateMachine.AutoCaliWizardData);
 
-                if (_callSource == CallSource.Scheduling)
+                if (_callSource == CallSource.Scheduler)
                 {
                     wizardManager.IsScheduledCalibration = true;
                 }
@@ -526,7 +526,7 @@ namespace QUARORIO.CP.CaliWizardTools
                 string callSource = string.Empty;
                 switch (_callSource)
                 {
-                    case CallSource.Scheduling:
+                    case CallSource.Scheduler:
                         callSource = Properties.Resources.ACW_CallSource_Scheduled;
                         break;
 
@@ -537,7 +537,7 @@ namespace QUARORIO.CP.CaliWizardTools
                     case CallSource.CI:
                         callSource = Properties.Resources.ACW_CallSource_Manual;
                         break;
-                    case CallSource.CP_GO:
+                    case CallSource.ColorProofGo:
                         callSource = Properties.Resources.ACW_CallSource_CPGo;
                         break;
                 }
@@ -639,7 +639,7 @@ namespace QUARORIO.CP.CaliWizardTools
                 {
                     return;
                 }
-                if (callsource == CallSource.CP_GO)
+                if (callsource == CallSource.ColorProofGo)
                 {
                     wizardForm.WizardManager.AutoCloseOnError = true;
                     _cpSystem.SystemDB.DBCommon.WriteApplicationEvent("Cloud Event", Properties.Resources.ACW_CallSource_CPGo_Cancel);

@@ -186,7 +186,7 @@ namespace QUARORIO.CP.Dialogs
         private void rbtSearchProfile_CheckedChanged(object sender, EventArgs e)
         {
             ffcCustomProfileFolder.Enabled = rbtSearchProfile.Checked;
-            _model.EditingRule.SearchType = rbtSearchProfile.Checked ? SmartHotfolderRuleSearchType.Profile : SmartHotfolderRuleSearchType.ProofStandard;
+            _model.EditingRule.SearchType = rbtSearchProfile.Checked ? SmartHotfolderRuleSearchType.Profile : SmartHotfolderRuleSearchType.SearchProofStandard;
             _controller.Validate();
         }
 
@@ -210,7 +210,7 @@ namespace QUARORIO.CP.Dialogs
                 _model.EditingRule.Folder = ffcCustomProfileFolder.folderName.Trim();
                 _model.EditingRule.SearchType = rbtSearchProfile.Checked
                     ? SmartHotfolderRuleSearchType.Profile
-                    : SmartHotfolderRuleSearchType.ProofStandard;
+                    : SmartHotfolderRuleSearchType.SearchProofStandard;
                 _controller.Update();
             }
             else
@@ -407,14 +407,14 @@ namespace QUARORIO.CP.Dialogs
             {
                 switch (positionButton)
                 {
-                    case QUARORIOCustomTablePosButtonEventArgs.PosButton.First:
-                        positionButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.Last;
+                    case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonTop:
+                        positionButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonBottom;
                         break;
-                    case QUARORIOCustomTablePosButtonEventArgs.PosButton.Last: positionButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.First;
+                    case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonBottom: positionButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonTop;
                         break;
-                    case QUARORIOCustomTablePosButtonEventArgs.PosButton.Up: positionButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.Down;
+                    case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonUp: positionButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonDown;
                         break;
-                    case QUARORIOCustomTablePosButtonEventArgs.PosButton.Down: positionButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.Up;
+                    case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonDown: positionButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonUp;
                         break;
                 }
             }
@@ -423,16 +423,16 @@ namespace QUARORIO.CP.Dialogs
 
             switch (positionButton)
             {
-                case QUARORIOCustomTablePosButtonEventArgs.PosButton.First:
+                case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonTop:
                     selectedRuleDetail.Priority = 1;
                     break;
-                case QUARORIOCustomTablePosButtonEventArgs.PosButton.Last:
+                case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonBottom:
                     selectedRuleDetail.Priority = _model.EditingRule.RuleMappingDetails.Count;
                     break;
-                case QUARORIOCustomTablePosButtonEventArgs.PosButton.Up:
+                case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonUp:
                     selectedRuleDetail.Priority -= 1;
                     break;
-                case QUARORIOCustomTablePosButtonEventArgs.PosButton.Down:
+                case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonDown:
                     selectedRuleDetail.Priority += 1;
                     break;
             }
@@ -443,8 +443,8 @@ namespace QUARORIO.CP.Dialogs
             // becomes 5 and the details at indexes 4, 3 and 2 become 4, 3 and 2.
             switch (positionButton)
             {
-                case QUARORIOCustomTablePosButtonEventArgs.PosButton.First:
-                case QUARORIOCustomTablePosButtonEventArgs.PosButton.Up:
+                case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonTop:
+                case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonUp:
                     // The moved detail sits at index currentPriority - 1, which this range never
                     // reaches, so only the details it jumped over are renumbered.
                     for (int oldPriority = selectedRuleDetail.Priority; oldPriority < currentPriority; oldPriority++)
@@ -452,8 +452,8 @@ namespace QUARORIO.CP.Dialogs
                         _model.EditingRule.RuleMappingDetails[oldPriority - 1].Priority = oldPriority + 1;
                     }
                     break;
-                case QUARORIOCustomTablePosButtonEventArgs.PosButton.Down:
-                case QUARORIOCustomTablePosButtonEventArgs.PosButton.Last:
+                case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonDown:
+                case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonBottom:
                     for (int newPriority = selectedRuleDetail.Priority; newPriority > currentPriority; newPriority--)
                         _model.EditingRule.RuleMappingDetails[newPriority - 1].Priority = newPriority - 1;
                     break;
@@ -514,7 +514,7 @@ namespace QUARORIO.CP.Dialogs
             // Pushes the current control values into the model before the test runs; unlike OK,
             // the name and folder are not trimmed here.
             _model.EditingRule.Name = tbRuleSetName.Text;
-            _model.EditingRule.SearchType = rbtSearchProofStandard.Checked ? SmartHotfolderRuleSearchType.ProofStandard : SmartHotfolderRuleSearchType.Profile;
+            _model.EditingRule.SearchType = rbtSearchProofStandard.Checked ? SmartHotfolderRuleSearchType.SearchProofStandard : SmartHotfolderRuleSearchType.Profile;
             _model.EditingRule.Folder = ffcCustomProfileFolder.folderName;
             _model.ImageNameForTest = ffcImageName.fileName;
             _controller.RefreshTest();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.QuarorioResult;
@@ -217,8 +218,9 @@ namespace QUARORIO.FilterEngine
         }
 
         /// <summary>
-        /// Without filters the updates pass as they are. With filters an update may move an entry
-        /// into or out of the filtered list, so the list is asked to read all items again.
+        /// Without filters the updates pass as they are. With filters only the updates of entries
+        /// that pass them, and all deletions, reach the list; a full refresh always passes, since
+        /// the list then reads its filtered items again.
         /// </summary>
         private void ForwardUpdates(Guid callerID, UpdateItem[] updateIDs, bool fullRefresh)
         {
@@ -233,7 +235,40 @@ namespace QUARORIO.FilterEngine
             {
                 filtered = caller.Filters.Count > 0;
             }
-            caller.Destination(updateIDs, fullRefresh || filtered);
+            if (!filtered || fullRefresh || updateIDs == null)
+            {
+                caller.Destination(updateIDs, fullRefresh);
+                return;
+            }
+
+            string items = string.Empty;
+            if (!GetItems(callerID, caller.Source.Column4Sort, caller.Source.AscendingSort, ref items).Succeeded)
+            {
+                return;
+            }
+
+            HashSet<Guid> passing = new HashSet<Guid>();
+            if (!string.IsNullOrEmpty(items))
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.XmlResolver = null;
+                doc.LoadXml(items);
+                foreach (XmlNode job in doc.SelectNodes(JOB_NODES_XPATH))
+                {
+                    XmlNode idNode = job.SelectSingleNode("ID");
+                    Guid id;
+                    if (idNode != null && Guid.TryParse(idNode.InnerText, out id))
+                    {
+                        passing.Add(id);
+                    }
+                }
+            }
+
+            UpdateItem[] forwarded = updateIDs.Where(u => u != null && (u.IsActionDelete || passing.Contains(u.ID))).ToArray();
+            if (forwarded.Length > 0)
+            {
+                caller.Destination(forwarded, false);
+            }
         }
 
         private static bool Passes(XmlNode job, List<Filter> filters)

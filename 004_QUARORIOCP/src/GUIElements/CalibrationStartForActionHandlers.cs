@@ -174,7 +174,7 @@ namespace QUARORIO.CP.GUIElements
             var caliWizardSupport = new CaliWizardSupport(cpSystem);
             StringCollection usedMeasurementDevices = GetDefaultUsedMeasurementDevices(cpSystem);
             QUARORIOPropertyItemCollection gmgprops;
-            IQuarorioResult hresult = caliWizardSupport.GetStartParameter(calibrationParams.SelectedPrinterID, calibrationParams.CaliSetID, calibrationParams.PrinterCaliID, usedMeasurementDevices, PreLinType.eNone, out wizardStartParams, out gmgprops);
+            IQuarorioResult hresult = caliWizardSupport.GetStartParameter(calibrationParams.SelectedPrinterID, calibrationParams.CaliSetID, calibrationParams.PrinterCaliID, usedMeasurementDevices, PreLinType.None, out wizardStartParams, out gmgprops);
             if (!hresult.Succeeded)
             {
                 GenericTrace.StaticTrace("Internal: CalibrationStartForActionHandlers", hresult);
@@ -183,8 +183,8 @@ namespace QUARORIO.CP.GUIElements
             else
             {
                 // These traces only log a null value; the start call below still runs with it.
-                GenericTrace.StaticTraceIf(wizardStartParams == null, "Internal: CalibrationStartForActionHandlers", TraceLevels.Critical, "Internal Error: wizardStartParams is null");
-                GenericTrace.StaticTraceIf(gmgprops == null, "Internal: CalibrationStartForActionHandlers", TraceLevels.Critical, "Internal Error: measureDevs is null");
+                GenericTrace.StaticTraceIf(wizardStartParams == null, "Internal: CalibrationStartForActionHandlers", TraceLevels.Error, "Internal Error: wizardStartParams is null");
+                GenericTrace.StaticTraceIf(gmgprops == null, "Internal: CalibrationStartForActionHandlers", TraceLevels.Error, "Internal Error: measureDevs is null");
 
                 // Printer is Resourcesaving if the Color Domain is with White
                 bool isResourceSaving = printer.Model.InkColorDomain.IsWhiteInInkColorDomain();

@@ -1368,7 +1368,7 @@ namespace QUARORIO.CP.GUIElements
             switch (wfp.CurrentWorkflowCategory)
             {
                 case WorkflowCategory.None:
-                    _details.FocusDetailsControl(GUIType.Unknown);
+                    _details.FocusDetailsControl(GUIType.None);
                     break;
                 case WorkflowCategory.OverView:
                     if (_wfOverviewCellSelection.CurrentCellInfo == null)
@@ -1377,7 +1377,7 @@ namespace QUARORIO.CP.GUIElements
                     }
                     switch (_wfOverviewCellSelection.CurrentCellInfo.TheCellType)
                     {
-                        case CellType.PrinterHeader:
+                        case CellType.Printer:
                             _details.FocusDetailsControl(GUIType.PrintersGUI);
                             break;
                         case CellType.ProofHeader:
@@ -1414,7 +1414,7 @@ namespace QUARORIO.CP.GUIElements
                     _details.FocusDetailsControl(GUIType.PrintersGUI);
                     break;
                 default:
-                    _details.FocusDetailsControl(GUIType.Unknown);
+                    _details.FocusDetailsControl(GUIType.None);
                     break;
             }
         }
@@ -1660,7 +1660,7 @@ namespace QUARORIO.CP.GUIElements
                     break;
                 case SystemCategory.ColorConversionPolicy:
                 case SystemCategory.None:
-                    _details.FocusDetailsControl(GUIType.Unknown);
+                    _details.FocusDetailsControl(GUIType.None);
                     break;
             }
         }

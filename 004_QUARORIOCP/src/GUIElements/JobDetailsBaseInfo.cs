@@ -276,7 +276,7 @@ namespace QUARORIO.CP.GUIElements
                             mJobTypeLabel.Text = Resources.Properties.Resources.ManualJob;
                             break;
                         }
-                    case JobType.WorkFlow:
+                    case JobType.Workflow:
                         {
                             mJobTypeLabel.Text = Resources.Properties.Resources.WorkflowJob;
                             break;
@@ -286,7 +286,7 @@ namespace QUARORIO.CP.GUIElements
                             mJobTypeLabel.Text = Resources.Properties.Resources.RemoteJob;
                             break;
                         }
-                    case JobType.StandardAPI:
+                    case JobType.StandardApi:
                         {
                             mJobTypeLabel.Text = Resources.Properties.Resources.StandardAPIJob;
                             break;
@@ -358,12 +358,12 @@ namespace QUARORIO.CP.GUIElements
 
                         // The area comes back in square metres and is converted to the system's
                         // default area unit for display.
-                        double areaConsumedInDefaultAreaUnit = UnitConverter.Convert(areaConsumed, AreaUnit.Sqm,
+                        double areaConsumedInDefaultAreaUnit = UnitConverter.Convert(areaConsumed, AreaUnit.MeterSq,
                                                                 mCPSystem.SystemDefaults.DefaultAreaUnit);
 
                         // Any default unit other than square metres is shown with the square-feet
                         // suffix.
-                        string areaUnit = mCPSystem.SystemDefaults.DefaultAreaUnit == AreaUnit.Sqm
+                        string areaUnit = mCPSystem.SystemDefaults.DefaultAreaUnit == AreaUnit.MeterSq
                                                 ? Resources.Properties.Resources.sqrm
                                                 : Resources.Properties.Resources.sqrft;
 
@@ -589,7 +589,7 @@ namespace QUARORIO.CP.GUIElements
 
                     // For unconverted PDFs the profile shown is the one embedded in the source.
                     // Otherwise it is the output profile of the colour preprocessing.
-                    if (iImage.ProcessPDF == PDFProcessing.DontConvert)
+                    if (iImage.ProcessPDF == PDFProcessing.No)
                     {
                         if (iImage.SourceImageDescription != null &&
                             !string.IsNullOrEmpty(iImage.SourceImageDescription.EmbeddedProfileName))
@@ -712,7 +712,7 @@ namespace QUARORIO.CP.GUIElements
                 {
                     // A preprocessing name is shown only for the Preproc profile type, and then it
                     // is the input profile's file name. Any other case leaves the label empty.
-                    if (iImage.ColorPreprocess != null && iImage.ColorPreprocess.TypeOfProfile == ColorProcessing.ProfileType.Preproc)
+                    if (iImage.ColorPreprocess != null && iImage.ColorPreprocess.TypeOfProfile == QUARORIO.CPTypes.ColorProcessing.ProfileType.Preproc)
                     {
                         mImagePreProcessingLabel.Text = Path.GetFileName(iImage.ColorPreprocess.InputProfileICC);
                     }

@@ -390,7 +390,7 @@ namespace QUARORIO.CP.GUIElements
                                     {
                                         try
                                         {
-                                            if (image.Layout.Rotate == RotationOption.Rotation90 || image.Layout.Rotate == RotationOption.Rotation270)
+                                            if (image.Layout.Rotate == RotationOption.rot90 || image.Layout.Rotate == RotationOption.rot270)
                                             {
                                                 _originalWidth = (Single) image.Layout.OrgHeight;
                                                 _originalHeight = (Single) image.Layout.OrgWidth;

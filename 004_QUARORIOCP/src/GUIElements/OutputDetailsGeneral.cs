@@ -230,7 +230,7 @@ namespace QUARORIO.CP.GUIElements
 
                             if (key == "TcpIp")
                             {
-                                mConnectionLabel.Links[0].Tag = ConnectionType.TCPIP;
+                                mConnectionLabel.Links[0].Tag = ConnectionType.TcpIp;
                                 mConnectionLabel.Enabled = true;
                                 if (string.IsNullOrWhiteSpace(mConnectionLabel.Text))
                                 {
@@ -272,7 +272,7 @@ namespace QUARORIO.CP.GUIElements
                                 // leaves Tag as it was.
                                 if (val.ToLower().Contains("tcpip"))
                                 {
-                                    mConnectionLabel.Links[0].Tag = ConnectionType.TCPIP;
+                                    mConnectionLabel.Links[0].Tag = ConnectionType.TcpIp;
                                     mConnectionLabel.Enabled = true;
                                 }
                                 else if (val.ToLower().Contains("spooler"))
@@ -583,7 +583,7 @@ namespace QUARORIO.CP.GUIElements
             try
             {
                 //TCPIP URL
-                if (linkData != null && type == ConnectionType.TCPIP)
+                if (linkData != null && type == ConnectionType.TcpIp)
                 {
                     linkData = "http://" + linkData;
                     System.Diagnostics.Process.Start(linkData);

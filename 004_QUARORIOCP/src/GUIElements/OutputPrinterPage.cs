@@ -286,7 +286,7 @@ namespace QUARORIO.CP.GUIElements
 		/// </summary>
 		public void UpdatePrinter()
 		{
-			GenericTrace.StaticTrace(this, TraceLevels.Api, "UpdatePrinter");
+			GenericTrace.StaticTrace(this, TraceLevels.Verbose, "UpdatePrinter");
 
 			ReloadMaintenanceSettings();
 			RefreshCalibrationList();
@@ -323,7 +323,7 @@ namespace QUARORIO.CP.GUIElements
 		/// </summary>
 		private void ReloadPrinterList()
 		{
-			GenericTrace.StaticTrace(this, TraceLevels.Api, "ReloadPrinterList");
+			GenericTrace.StaticTrace(this, TraceLevels.Verbose, "ReloadPrinterList");
 
 			PrinterBase[] printers = _cpSystem.SystemPools.PrinterPool.GetAllPrinters();
 			if (printers == null)

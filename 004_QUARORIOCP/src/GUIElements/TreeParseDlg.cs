@@ -10,7 +10,7 @@ using QUARORIO.CPTypes.System;
 namespace QUARORIO.CP.GUIElements
 {
     /// <summary>
-    /// Shows the structure of a job or image as a tree: every public property with its value,
+    /// Shows the structure of a job, image or workflow as a tree: every public property with its value,
     /// objects and collections as branches.
     /// </summary>
     public class TreeParseDlg : Form
@@ -28,6 +28,19 @@ namespace QUARORIO.CP.GUIElements
         /// Fills the tree with the element's properties.
         /// </summary>
         public void SetTreeView(ICPSystem cpSystem, IJobElement element)
+        {
+            ShowTree(element);
+        }
+
+        /// <summary>
+        /// Fills the tree with the workflow's properties.
+        /// </summary>
+        public void SetTreeView(QUARORIO.Types.IWorkflow workflow)
+        {
+            ShowTree(workflow);
+        }
+
+        private void ShowTree(object element)
         {
             _treeView.BeginUpdate();
             _treeView.Nodes.Clear();

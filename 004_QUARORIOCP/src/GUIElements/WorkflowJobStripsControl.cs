@@ -434,7 +434,7 @@ namespace QUARORIO.CP.GUIElements
                 {
                     m_proofStrips.Add(strip);
                 }
-                if (strip.TypeOfStripProcessing == BasicTypes.Types.StripProcessingType.PrinterCalibration)
+                if (strip.TypeOfStripProcessing == BasicTypes.Types.StripProcessingType.JobCalibrationStrip)
                 {
                     m_caliStrips.Add(strip);
                 }
@@ -604,7 +604,7 @@ namespace QUARORIO.CP.GUIElements
                     {
                         proofStrips.Add(pstrip);
                     }
-                    if (pstrip.TypeOfStripProcessing == BasicTypes.Types.StripProcessingType.PrinterCalibration)
+                    if (pstrip.TypeOfStripProcessing == BasicTypes.Types.StripProcessingType.JobCalibrationStrip)
                     {
                         caliStrips.Add(pstrip);
                     }

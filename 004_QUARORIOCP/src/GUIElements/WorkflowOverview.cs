@@ -253,12 +253,12 @@ namespace QUARORIO.CP.GUIElements
 
             switch (cellType)
             {
-                case CellType.Output:
+                case CellType.Printer:
                     _printerSelectionPublisher.SetSelection(new SelectionItem(e.PrinterID, SelectableType.Output), true, false);
                     _isPrinterHeaderSelected = true;
                     break;
 
-                case CellType.InputGroup:
+                case CellType.HotFolder:
                     foreach (Guid guid in e.SelectedHotfolders)
                     {
                         // Empty guids and ids no longer found in the hotfolder pool are skipped,
@@ -283,7 +283,7 @@ namespace QUARORIO.CP.GUIElements
 
                     break;
 
-                case CellType.InputRow:
+                case CellType.WorkFlow:
                     foreach (Guid guid in e.SelectedWorkflows)
                     {
                         if (guid != Guid.Empty)
@@ -465,13 +465,13 @@ namespace QUARORIO.CP.GUIElements
         {
             switch (e.CellType)
             {
-                case CellType.InputGroup:
+                case CellType.HotFolder:
                     if (AppForm.MenuControl != null)
                     {
                         AppForm.MenuControl.ExecuteCommand(Name, "Hotfolder.Edit");
                     }
                     break;
-                case CellType.InputRow:
+                case CellType.WorkFlow:
                     if (AppForm.MenuControl != null)
                     {
                         AppForm.MenuControl.ExecuteCommand(Name, "Workflow.Edit");

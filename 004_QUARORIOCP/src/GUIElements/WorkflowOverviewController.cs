@@ -12,6 +12,7 @@ using QUARORIO.CP.Printer;
 using QUARORIO.Controls.WorkflowView.DataModel;
 using QUARORIO.Controls.WorkflowView.EventArguments;
 using QUARORIO.Controls.WorkflowView.Interfaces;
+using QUARORIO.Controls.WorkflowView.Enums;
 using QUARORIO.CPTypes.ColorProcessing;
 using QUARORIO.CPTypes.Interfaces.ImpositionProofer;
 using QUARORIO.CPTypes.System;
@@ -249,10 +250,10 @@ namespace QUARORIO.CP.GUIElements
                 _workflowView.OnSelectionChanged -= WorkflowViewOnSelectionChanged;
                 // _currentCellInfo is null until the first selection, so this throws if no cell
                 // was ever selected; the catch logs and rethrows.
-                if (_currentCellInfo.Hotfolder != iHotFolderId || _currentCellInfo.TheCellType != QuarorioControlConstants.CellType.Hotfolder)
+                if (_currentCellInfo.Hotfolder != iHotFolderId || _currentCellInfo.TheCellType != CellType.HotFolder)
                 {
                     int index = _workflowView.SelectCell(iHotFolderId, Guid.Empty);
-                    _currentCellInfo = new WFOverviewSelectionChangedEventArgs(iHotFolderId, Guid.Empty, "0", QuarorioControlConstants.CellType.Hotfolder, Guid.Empty, index);
+                    _currentCellInfo = new WFOverviewSelectionChangedEventArgs(iHotFolderId, Guid.Empty, "0", CellType.HotFolder, Guid.Empty, index);
                 }
             }
             catch (Exception ex)
@@ -274,9 +275,9 @@ namespace QUARORIO.CP.GUIElements
             try
             {
                 _workflowView.OnSelectionChanged -= WorkflowViewOnSelectionChanged;
-                if (_currentCellInfo.Workflow != iWorkflowId || _currentCellInfo.TheCellType != QuarorioControlConstants.CellType.Workflow)
+                if (_currentCellInfo.Workflow != iWorkflowId || _currentCellInfo.TheCellType != CellType.WorkFlow)
                 {
-                    _currentCellInfo = new WFOverviewSelectionChangedEventArgs(Guid.Empty, iWorkflowId, "0", QuarorioControlConstants.CellType.Workflow, Guid.Empty);
+                    _currentCellInfo = new WFOverviewSelectionChangedEventArgs(Guid.Empty, iWorkflowId, "0", CellType.WorkFlow, Guid.Empty);
                     _workflowView.SelectCell(iWorkflowId, Guid.Empty);
                 }
             }
@@ -299,9 +300,9 @@ namespace QUARORIO.CP.GUIElements
             try
             {
                 _workflowView.OnSelectionChanged -= WorkflowViewOnSelectionChanged;                
-                if (_currentCellInfo.PrinterID != iPrinterId || _currentCellInfo.TheCellType != QuarorioControlConstants.CellType.Printer)
+                if (_currentCellInfo.PrinterID != iPrinterId || _currentCellInfo.TheCellType != CellType.Printer)
                 {
-                    _currentCellInfo = new WFOverviewSelectionChangedEventArgs(Guid.Empty, Guid.Empty, "0", QuarorioControlConstants.CellType.Printer, iPrinterId);
+                    _currentCellInfo = new WFOverviewSelectionChangedEventArgs(Guid.Empty, Guid.Empty, "0", CellType.Printer, iPrinterId);
                     _workflowView.SelectCell(Guid.Empty, iPrinterId);
                 }
             }
@@ -327,7 +328,7 @@ namespace QUARORIO.CP.GUIElements
             try
             {
                 _workflowView.OnSelectionChanged -= WorkflowViewOnSelectionChanged;                
-                _currentCellInfo = new WFOverviewSelectionChangedEventArgs(Guid.Empty, Guid.Empty, "0", QuarorioControlConstants.CellType.None, Guid.Empty);
+                _currentCellInfo = new WFOverviewSelectionChangedEventArgs(Guid.Empty, Guid.Empty, "0", CellType.Unknown, Guid.Empty);
                 _workflowView.DeselectCell(Guid.Empty, iPrinterId);
             }
             catch (Exception ex)
@@ -352,9 +353,9 @@ namespace QUARORIO.CP.GUIElements
             try
             {
                 _workflowView.OnSelectionChanged -= WorkflowViewOnSelectionChanged;
-                if (_currentCellInfo.Hotfolder != iHotFolderId || _currentCellInfo.TheCellType != QuarorioControlConstants.CellType.Hotfolder)
+                if (_currentCellInfo.Hotfolder != iHotFolderId || _currentCellInfo.TheCellType != CellType.HotFolder)
                 {
-                    _currentCellInfo = new WFOverviewSelectionChangedEventArgs(iHotFolderId, Guid.Empty, "0", QuarorioControlConstants.CellType.Hotfolder, Guid.Empty);
+                    _currentCellInfo = new WFOverviewSelectionChangedEventArgs(iHotFolderId, Guid.Empty, "0", CellType.HotFolder, Guid.Empty);
                 }
             }
             catch (Exception ex)
@@ -1019,13 +1020,13 @@ namespace QUARORIO.CP.GUIElements
                 return;
             }
 
-            if (wfState == 1 && lWorkflow.CurrentWorkflowState != WorkflowState.OnHold)
+            if (wfState == 1 && lWorkflow.CurrentWorkflowState != WorkflowState.Hold)
             {
-                lWorkflow.CurrentWorkflowState = WorkflowState.OnHold;
+                lWorkflow.CurrentWorkflowState = WorkflowState.Hold;
             }
-            else if (wfState == 3 && lWorkflow.CurrentWorkflowState == WorkflowState.OnHold)
+            else if (wfState == 3 && lWorkflow.CurrentWorkflowState == WorkflowState.Hold)
             {
-                lWorkflow.CurrentWorkflowState = WorkflowState.Processing;
+                lWorkflow.CurrentWorkflowState = WorkflowState.Process;
             }
 
             IHotfolder lHotfolder = null;
@@ -1063,7 +1064,7 @@ namespace QUARORIO.CP.GUIElements
                         // Smart and imposition folders keep the fixed text set when the row was
                         // created; only other types recompute the standard name.
                         if (lHotfolderContainer.HotfolderType != HotfolderType.SmartHotfolder &&
-                            lHotfolderContainer.HotfolderType != HotfolderType.ImpositionHotfolder)
+                            lHotfolderContainer.HotfolderType != HotfolderType.Imposition)
                         {
                             lWorkflowContainer.StandardName = GetStandardName(lWorkflow);
                         }
@@ -1300,28 +1301,28 @@ namespace QUARORIO.CP.GUIElements
             return standardName;
         }
         /// <summary>
-        /// An inactive workflow shows Inactive whatever its state; unknown states show NotReady.
+        /// An inactive workflow shows Deactivated whatever its state; unknown states show Held.
         /// </summary>
         private QuarorioControlConstants.OverviewWorkFlowState ConvertWorkflowStateToOverviewWorkFlowState(QUARORIO.Types.WorkflowState iWorkflowStatus, bool isWorkflowActive)
         {
-            QuarorioControlConstants.OverviewWorkFlowState newState = QuarorioControlConstants.OverviewWorkFlowState.NotReady;
+            QuarorioControlConstants.OverviewWorkFlowState newState = QuarorioControlConstants.OverviewWorkFlowState.Held;
 
             if (!isWorkflowActive)
             {
-                return QuarorioControlConstants.OverviewWorkFlowState.Inactive;
+                return QuarorioControlConstants.OverviewWorkFlowState.Deactivated;
             }
 
             switch (iWorkflowStatus)
             {
-                case QUARORIO.Types.WorkflowState.OnHold:
-                    newState = QuarorioControlConstants.OverviewWorkFlowState.NotReady;
+                case QUARORIO.Types.WorkflowState.Hold:
+                    newState = QuarorioControlConstants.OverviewWorkFlowState.Held;
                     break;
                 case QUARORIO.Types.WorkflowState.ProofsArrived:
                     newState = QuarorioControlConstants.OverviewWorkFlowState.Ready;
                     break;
                 case (QUARORIO.Types.WorkflowState.Waiting):
-                case (QUARORIO.Types.WorkflowState.Processing):
-                    newState = QuarorioControlConstants.OverviewWorkFlowState.Busy;
+                case (QUARORIO.Types.WorkflowState.Process):
+                    newState = QuarorioControlConstants.OverviewWorkFlowState.InProces;
                     break;
                 case (QUARORIO.Types.WorkflowState.Error):
                     newState = QuarorioControlConstants.OverviewWorkFlowState.Error;
@@ -1334,37 +1335,37 @@ namespace QUARORIO.CP.GUIElements
 
         private QuarorioControlConstants.OverviewWorkFlowState ConvertHotFolderStateToOverviewWorkFlowState(HotFolderState iHotFolderStatus)
         {
-            QuarorioControlConstants.OverviewWorkFlowState newState = QuarorioControlConstants.OverviewWorkFlowState.NotReady;
+            QuarorioControlConstants.OverviewWorkFlowState newState = QuarorioControlConstants.OverviewWorkFlowState.Held;
             switch (iHotFolderStatus)
             {
                 case HotFolderState.Idle:
-                    newState = QuarorioControlConstants.OverviewWorkFlowState.NotReady;
+                    newState = QuarorioControlConstants.OverviewWorkFlowState.Held;
                     break;
-                case HotFolderState.Enabled:
+                case HotFolderState.Active:
                     newState = QuarorioControlConstants.OverviewWorkFlowState.Ready;
                     break;
                 case HotFolderState.Error:
                     newState = QuarorioControlConstants.OverviewWorkFlowState.Error;
                     break;
                 case HotFolderState.Paused:
-                    newState = QuarorioControlConstants.OverviewWorkFlowState.Busy;
+                    newState = QuarorioControlConstants.OverviewWorkFlowState.InProces;
                     break;
             }
             return newState;
         }
 
         /// <summary>
-        /// A printer that is not an imposition proofer and has no calibration shows Failure before
-        /// its queue state is checked. Queue states not listed show NotReady.
+        /// A printer that is not an imposition proofer and has no calibration shows NotCalibrated
+        /// before its queue state is checked. Queue states not listed show Held.
         /// </summary>
         private QuarorioControlConstants.OverviewWorkFlowState GetOverviewWorkFlowState(PrinterBase iPrinter)
         {
-            QuarorioControlConstants.OverviewWorkFlowState overViewState = QuarorioControlConstants.OverviewWorkFlowState.NotReady;
+            QuarorioControlConstants.OverviewWorkFlowState overViewState = QuarorioControlConstants.OverviewWorkFlowState.Held;
 
             if (iPrinter.PrinterTypeID != ImpositionProoferConstants.ImpositionProoferTypeId &&
                 !_cpSystem.SystemPools.PrinterPool.HasCalibration(iPrinter))
             {
-                overViewState = QuarorioControlConstants.OverviewWorkFlowState.Failure;
+                overViewState = QuarorioControlConstants.OverviewWorkFlowState.NotCalibrated;
             }
             else
             {
@@ -1372,11 +1373,11 @@ namespace QUARORIO.CP.GUIElements
                 {
                     case QueueStatus.RestartAfterError:
                     case QueueStatus.WaitingForPaper:
-                        overViewState = QuarorioControlConstants.OverviewWorkFlowState.Busy;
+                        overViewState = QuarorioControlConstants.OverviewWorkFlowState.InProces;
                         break;
                     case QueueStatus.Stopped:
                     case QueueStatus.LeadsheetError:
-                        overViewState = QuarorioControlConstants.OverviewWorkFlowState.NotReady;
+                        overViewState = QuarorioControlConstants.OverviewWorkFlowState.Held;
                         break;
                     case QueueStatus.Operational:
                         overViewState = QuarorioControlConstants.OverviewWorkFlowState.Ready;
@@ -1416,7 +1417,7 @@ namespace QUARORIO.CP.GUIElements
                 case HotfolderType.SmartHotfolder:
                     lWorkflowContainer.StandardName = Resources.WorkflowOverview_ProofStandard_SmartHf_ShowRuleSet;
                     break;
-                case HotfolderType.ImpositionHotfolder:
+                case HotfolderType.Imposition:
                     lWorkflowContainer.StandardName = Resources.WorkflowOverview_ProofStandard_ImpositionWf_BasicColorManagement;
                     break;
                 default:
@@ -2032,7 +2033,7 @@ namespace QUARORIO.CP.GUIElements
             HotfolderFileCount lFileCounts = new HotfolderFileCount();
 
             bool success;
-            if (lHotfolderContainer.HotfolderType == HotfolderType.SmartHotfolder || lHotfolderContainer.HotfolderType == HotfolderType.SmartProofHotfolder)
+            if (lHotfolderContainer.HotfolderType == HotfolderType.SmartHotfolder || lHotfolderContainer.HotfolderType == HotfolderType.SmartHotfolder)
             {
                 success = _cpSystem.SystemDB.DBGUI.GetHotfolderFileCountWithoutProofFiles(lHotfolderContainer.ID,
                     out lFileCounts.OverallFileCount, out lFileCounts.RecognizedFileCount, out lFileCounts.NotRecognisedFileCount);
@@ -2057,7 +2058,7 @@ namespace QUARORIO.CP.GUIElements
         private HotfolderFileCount GetHotfolderFileCounts(IHotfolderContainer lHotfolderContainer, IEnumerable<HotfolderFileCount> allCounters)
         {
             HotfolderFileCount lFileCounts;
-            if (lHotfolderContainer.HotfolderType == HotfolderType.SmartHotfolder || lHotfolderContainer.HotfolderType == HotfolderType.SmartProofHotfolder)
+            if (lHotfolderContainer.HotfolderType == HotfolderType.SmartHotfolder || lHotfolderContainer.HotfolderType == HotfolderType.SmartHotfolder)
             {
                 lFileCounts = new HotfolderFileCount{HotfolderID = lHotfolderContainer.ID};
                 bool success = _cpSystem.SystemDB.DBGUI.GetHotfolderFileCountWithoutProofFiles(lHotfolderContainer.ID,

@@ -86,7 +86,7 @@ namespace QUARORIO.CP.ProductUpdate
 		{
 			try
 			{
-				Trace(TraceLevels.Debug, "Execute ProductUpdate");
+				Trace(TraceLevels.Verbose, "Execute ProductUpdate");
 
 				ProductUpdateData pui = CheckAvailableUpdates();
 
@@ -149,7 +149,7 @@ namespace QUARORIO.CP.ProductUpdate
 
 		public void CheckForCP_CloseEvent(AppForm app, ProductUpdateData pui)
 		{
-			Trace(TraceLevels.Debug, "************ ColorProof-EventFromSchedulerTask ************");
+			Trace(TraceLevels.Verbose, "************ ColorProof-EventFromSchedulerTask ************");
 
 			string res2 = string.Empty;
 			_system.SystemPools.InfoTablePool.ReadInfo("CheckForUpdates", "CloseCP", out res2);
@@ -165,8 +165,8 @@ namespace QUARORIO.CP.ProductUpdate
 			{
 				res2 = string.Empty;
 				_system.SystemPools.InfoTablePool.ReadInfo("CheckForUpdates", pui.ProductType+"VersionToSkip", out res2);
-				Trace(TraceLevels.Debug, "Scheduler event for new patch updates.");
-				Trace(TraceLevels.Debug, "VersionToSkip : " + res2);
+				Trace(TraceLevels.Verbose, "Scheduler event for new patch updates.");
+				Trace(TraceLevels.Verbose, "VersionToSkip : " + res2);
 				Version versionToSkip;
 				if (!string.IsNullOrEmpty(res2) && Version.TryParse(res2, out versionToSkip))
 				{
@@ -174,7 +174,7 @@ namespace QUARORIO.CP.ProductUpdate
 					pui = GetProductUpdate(pui.ProductType);
 					if (pui != null && versionToSkip.CompareTo(pui.GetVersion()) < 0)
 					{
-						Trace(TraceLevels.Debug, "Production Version > VersiontoSkip ");
+						Trace(TraceLevels.Verbose, "Production Version > VersiontoSkip ");
 					}
 					else
 					{
@@ -246,7 +246,7 @@ namespace QUARORIO.CP.ProductUpdate
 			// update to new release - check licenses
 			if (!pui.IsEntitled)
 			{
-				Trace(TraceLevels.Debug, "Update has no entitlement");
+				Trace(TraceLevels.Verbose, "Update has no entitlement");
 				return UpdateType.None;
 			}
 
@@ -256,7 +256,7 @@ namespace QUARORIO.CP.ProductUpdate
 
 			if (!isLicAvailable)
 			{
-				Trace(TraceLevels.Debug, "License for Update is not available.");
+				Trace(TraceLevels.Verbose, "License for Update is not available.");
 				return UpdateType.None;
 			}
 
@@ -298,7 +298,7 @@ namespace QUARORIO.CP.ProductUpdate
 				TargetProductVersion = pui
 			};
 
-			Trace(TraceLevels.Debug, "AskForUpdate: " + dialogType);
+			Trace(TraceLevels.Verbose, "AskForUpdate: " + dialogType);
 			MsgBoxResult missTypedResult = MsgBoxResult.Unchecked_No;
 			switch (dialogType)
 			{
@@ -321,7 +321,7 @@ namespace QUARORIO.CP.ProductUpdate
 					break;
 			}
 
-			Trace(TraceLevels.Debug, "AskForUpdate User Answer: " + missTypedResult);
+			Trace(TraceLevels.Verbose, "AskForUpdate User Answer: " + missTypedResult);
 
 			TrackEvent(info);
 			if (missTypedResult == MsgBoxResult.Checked_Yes || missTypedResult == MsgBoxResult.Unchecked_Yes)
@@ -339,7 +339,7 @@ namespace QUARORIO.CP.ProductUpdate
 
 			if (missTypedResult == MsgBoxResult.Checked_No)
 			{
-				Trace(TraceLevels.Debug, "Skip update: " + pui.ProductType + " " + pui.Version);
+				Trace(TraceLevels.Verbose, "Skip update: " + pui.ProductType + " " + pui.Version);
 				_system.SystemPools.InfoTablePool.WriteInfo("CheckForUpdates", pui.ProductType + "VersionToSkip", pui.Version);
 			}
 
@@ -356,23 +356,23 @@ namespace QUARORIO.CP.ProductUpdate
 				return;
 			}
 
-			Trace(TraceLevels.Debug, "Trying to shutdown CP.");
+			Trace(TraceLevels.Verbose, "Trying to shutdown CP.");
 
 			String pathPatchExe = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);//usually the installpath
 			if (string.IsNullOrEmpty(pathPatchExe))
 			{
-				Trace(TraceLevels.Debug, "Reading data from Reg." + pathPatchExe);
+				Trace(TraceLevels.Verbose, "Reading data from Reg." + pathPatchExe);
 				pathPatchExe = RegTool.ReadRegistryStringLocalMachine(@"SOFTWARE\QUARORIO\System", "Application", string.Empty);
 				pathPatchExe = Path.GetDirectoryName(pathPatchExe);
 			}
 			pathPatchExe = Path.Combine(pathPatchExe, INSTALL_PATCH_EXE_NAME);
-			Trace(TraceLevels.Debug, "Path: " + pathPatchExe);
+			Trace(TraceLevels.Verbose, "Path: " + pathPatchExe);
 
 			ProcessStartInfo psi = new ProcessStartInfo();
 			psi.FileName = Path.GetFileName(pathPatchExe);
 			psi.WorkingDirectory = Path.GetDirectoryName(pathPatchExe);
 			psi.Arguments = "\"" + GetLocalUpdateFile() + "\"";
-			Trace(TraceLevels.Debug, "Trying to shutdown CP.");
+			Trace(TraceLevels.Verbose, "Trying to shutdown CP.");
 			_system.SystemPools.InfoTablePool.WriteInfo("CheckForUpdates", pui.ProductType + "VersionToSkip", "");
 			app.CloseWithoutConfirmations();
 			Process p = Process.Start(psi);
@@ -469,7 +469,7 @@ namespace QUARORIO.CP.ProductUpdate
 
 			private ProductUpdateData GetProductUpdate(ProductUpdateData.ProductUpdateType updateType)
 			{
-				Trace(TraceLevels.Debug, "GetProductUpdate: " + updateType);
+				Trace(TraceLevels.Verbose, "GetProductUpdate: " + updateType);
 				ProductUpdateData pui = null;
 				if (ProductUpdateV2Enabled)
 				{

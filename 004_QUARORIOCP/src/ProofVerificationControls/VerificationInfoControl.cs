@@ -204,13 +204,13 @@ namespace QUARORIO.CP.ProofVerificationControls
                     string.Format(
                         Resources.SpotColorVerificationMaxDeltaEAllColors,
                         ProofControlResult.GetCorrectDeltaSign(proofControlResult.MeasurementReport.DifferenceMetric)),
-                    proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.MaxDeltaEAllColors
+                    proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.AllColors
                         ? maxDe
                         : string.Empty,
                     (proofControlResult.MeasurementReport.DerivedStatistics.MaxDeltaEOverall < 0)
                         ? Resources.NoMessage
                         : string.Format(formatting, proofControlResult.MeasurementReport.DerivedStatistics.MaxDeltaEOverall),
-                    proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.MaxDeltaEAllColors
+                    proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.AllColors
                         ? maxDePassed
                         : null);
                 _tableLayoutPanelVerificationItems.Controls.Add(_headerItems[0]);
@@ -220,13 +220,13 @@ namespace QUARORIO.CP.ProofVerificationControls
                     string.Format(
                         Resources.SpotColorVerificationMaxDeltaEInGamutColors,
                         ProofControlResult.GetCorrectDeltaSign(proofControlResult.MeasurementReport.DifferenceMetric)),
-                    proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.MaxDeltaEInGamutColors
+                    proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.InGamutColors
                         ? maxDe
                         : string.Empty,
                     (proofControlResult.MeasurementReport.DerivedStatistics.MaxDeltaEInGamut < 0)
                         ? Resources.NoMessage
                         : string.Format(formatting, proofControlResult.MeasurementReport.DerivedStatistics.MaxDeltaEInGamut),
-                    (proofControlResult.MeasurementReport.DerivedStatistics.MaxDeltaEInGamut > 0 && proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.MaxDeltaEInGamutColors)
+                    (proofControlResult.MeasurementReport.DerivedStatistics.MaxDeltaEInGamut > 0 && proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.InGamutColors)
                         ? maxDePassed
                         : null);
                 _tableLayoutPanelVerificationItems.Controls.Add(_headerItems[1]);
@@ -236,13 +236,13 @@ namespace QUARORIO.CP.ProofVerificationControls
                     string.Format(
                         Resources.SpotColorVerificationAverageDeltaEAllColors,
                         ProofControlResult.GetCorrectDeltaSign(proofControlResult.MeasurementReport.DifferenceMetric)),
-                    proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.MaxDeltaEAllColors
+                    proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.AllColors
                         ? avgDe
                         : string.Empty,
                     (proofControlResult.MeasurementReport.DerivedStatistics.AverageDeltaEOverall < 0)
                         ? Resources.NoMessage
                         : string.Format(formatting, proofControlResult.MeasurementReport.DerivedStatistics.AverageDeltaEOverall),
-                    proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.MaxDeltaEAllColors
+                    proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.AllColors
                         ? avgDePassed
                         : null);
                 _tableLayoutPanelVerificationItems.Controls.Add(_headerItems[2]);
@@ -252,13 +252,13 @@ namespace QUARORIO.CP.ProofVerificationControls
                     string.Format(
                         Resources.SpotColorVerificationAverageDeltaEInGamutColors,
                         ProofControlResult.GetCorrectDeltaSign(proofControlResult.MeasurementReport.DifferenceMetric)),
-                    proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.MaxDeltaEInGamutColors
+                    proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.InGamutColors
                         ? avgDe
                         : string.Empty,
                     (proofControlResult.MeasurementReport.DerivedStatistics.AverageDeltaEInGamut < 0)
                         ? Resources.NoMessage
                         : string.Format(formatting, proofControlResult.MeasurementReport.DerivedStatistics.AverageDeltaEInGamut),
-                    (proofControlResult.MeasurementReport.DerivedStatistics.AverageDeltaEInGamut > 0 && proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.MaxDeltaEInGamutColors)
+                    (proofControlResult.MeasurementReport.DerivedStatistics.AverageDeltaEInGamut > 0 && proofControlResult.MeasurementReport.DerivedStatistics.ValidationResultDependsOn == ProofControlAddOnValidationResult.InGamutColors)
                         ? avgDePassed
                         : null);
                 _tableLayoutPanelVerificationItems.Controls.Add(_headerItems[3]);

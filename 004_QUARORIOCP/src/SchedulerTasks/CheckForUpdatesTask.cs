@@ -58,7 +58,7 @@ namespace QUARORIO.CP.SchedulerTasks
       _cpSystem.SystemDB.DBCommon.ReadDbInfo("CheckForUpdates", "VersionVerifiedOn", out strLastVersionVerifiedDate);
       if (String.IsNullOrEmpty(strLastVersionVerifiedDate))
       {
-        Trace(TraceLevels.Information, "VersionVerifiedOn in DB is EMPTY.");
+        Trace(TraceLevels.Info, "VersionVerifiedOn in DB is EMPTY.");
         return true;
       }
 
@@ -67,7 +67,7 @@ namespace QUARORIO.CP.SchedulerTasks
       String temp = String.Empty;
       if (DateTime.Compare(curDate, lastCheckedDate) != 0)
       {
-        Trace(TraceLevels.Information, "Current date and DB date are NOT same.");
+        Trace(TraceLevels.Info, "Current date and DB date are NOT same.");
         return true;
       }
       return false;
@@ -78,7 +78,7 @@ namespace QUARORIO.CP.SchedulerTasks
       System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
       doc.XmlResolver = null;
       this._prodLatestPatchVersion = string.Empty;
-      Trace(TraceLevels.Information, "Expected Path for Patch :" + this._cpSystem.AmazonService.Settings.PatchInfoURL);
+      Trace(TraceLevels.Info, "Expected Path for Patch :" + this._cpSystem.AmazonService.Settings.PatchInfoURL);
       try
       {
         XmlReaderSettings readerSettings = new XmlReaderSettings();
@@ -90,7 +90,7 @@ namespace QUARORIO.CP.SchedulerTasks
         if (node != null)
           _prodLatestPatchVersion = node.InnerText.Trim();
 
-        Trace(TraceLevels.Information, "LatestVersion: " + _prodLatestPatchVersion);
+        Trace(TraceLevels.Info, "LatestVersion: " + _prodLatestPatchVersion);
 
         node = doc.SelectSingleNode("SetupInfo/PatchInfo/URL");
 
@@ -99,26 +99,26 @@ namespace QUARORIO.CP.SchedulerTasks
           this._patchURL = node.InnerText.Trim();
           this._cpSystem.SystemDB.DBCommon.WriteDbInfo("CheckForUpdates", "PatchURL", this._patchURL);
         }
-        Trace(TraceLevels.Information, "Path URL: " + _patchURL);
+        Trace(TraceLevels.Info, "Path URL: " + _patchURL);
 
         node = doc.SelectSingleNode("SetupInfo/PatchInfo/Name");
         if (node != null)
           _patchName = node.InnerText.Trim();
         
-        Trace(TraceLevels.Information, "Path Name: " + _patchName);
+        Trace(TraceLevels.Info, "Path Name: " + _patchName);
 
       }
       catch (Exception e)
       {
         Logging.LogException(e);
-        Trace(TraceLevels.Information, "Patch does not exist: " + e.Message);
+        Trace(TraceLevels.Info, "Patch does not exist: " + e.Message);
       }
     }
     private bool UpdateVersionVerifiedDate()
     {
       string date = DateTime.Now.ToString("dd\\/MM\\/yyyy");
 
-      Trace(TraceLevels.Information, "VersionVerifiedOn: " + date);
+      Trace(TraceLevels.Info, "VersionVerifiedOn: " + date);
       
       return _cpSystem.SystemDB.DBCommon.WriteDbInfo("CheckForUpdates", "VersionVerifiedOn", date);
     }
@@ -132,7 +132,7 @@ namespace QUARORIO.CP.SchedulerTasks
 
       _prodCurVersion = _cpSystem.AmazonService.Settings.CurrentCPVersion;
 
-      Trace(TraceLevels.Information, "Before comparison :: curVer -> " + _prodCurVersion + "\tproductionVer -> " + _prodLatestPatchVersion);
+      Trace(TraceLevels.Info, "Before comparison :: curVer -> " + _prodCurVersion + "\tproductionVer -> " + _prodLatestPatchVersion);
 
       if (!String.IsNullOrEmpty(_prodLatestPatchVersion) && !String.IsNullOrEmpty(_prodCurVersion))
       {
@@ -142,12 +142,12 @@ namespace QUARORIO.CP.SchedulerTasks
         // Latest patch version
         Version production_Version = new Version(_prodLatestPatchVersion);
 
-        Trace(TraceLevels.Information, "cur_Version: " + cur_Version + "\tproduction_Version: " + production_Version);
+        Trace(TraceLevels.Info, "cur_Version: " + cur_Version + "\tproduction_Version: " + production_Version);
         
         if (cur_Version.CompareTo(production_Version) < 0)
         {
           _cpSystem.SystemDB.DBCommon.WriteDbInfo("CheckForUpdates", "UpdatesAvailable", "1");
-          Trace(TraceLevels.Information, "Updates are available.");
+          Trace(TraceLevels.Info, "Updates are available.");
           retVal = true;
         }
       }
@@ -182,30 +182,30 @@ namespace QUARORIO.CP.SchedulerTasks
     {
       try
       {
-        Trace(TraceLevels.Information, "************ ColorProof-CheckForUpdatesTask ************");
+        Trace(TraceLevels.Info, "************ ColorProof-CheckForUpdatesTask ************");
 
         if (NeedToVerify())
         {
-          Trace(TraceLevels.Information, "Need to verify.");
+          Trace(TraceLevels.Info, "Need to verify.");
 
           if (AreUpdatesAvailable())
           {
-            Trace(TraceLevels.Information, "Downloading the patch.");
+            Trace(TraceLevels.Info, "Downloading the patch.");
             if (!DownloadThePatch())
             {
-              Trace(TraceLevels.NonFatal, "Unable to download the patch.");
+              Trace(TraceLevels.Warning, "Unable to download the patch.");
               return QuarorioResultFactory.GetSuccess();
             }
-            Trace(TraceLevels.Information, "Downloaded the patch.");
+            Trace(TraceLevels.Info, "Downloaded the patch.");
             bool returnValue = _cpSystem.SystemDB.DBCommon.WriteDbInfo("CheckForUpdates", "CloseCP", "yes");
-            Trace(TraceLevels.Information, "Updating DB for CloseCP :" + returnValue);
+            Trace(TraceLevels.Info, "Updating DB for CloseCP :" + returnValue);
           }
           else {
-            Trace(TraceLevels.Information, "Updates are NOT available.");
+            Trace(TraceLevels.Info, "Updates are NOT available.");
           }
         }
         else {
-            Trace(TraceLevels.Information, "Need NOT to verify.");
+            Trace(TraceLevels.Info, "Need NOT to verify.");
           }
         }
       catch (Exception ex)

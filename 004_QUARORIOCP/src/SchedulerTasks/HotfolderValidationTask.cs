@@ -58,7 +58,7 @@ namespace QUARORIO.CP.SchedulerTasks
                         {
                             // Re-enabling passes the message, which is empty when no error was
                             // found.
-                            _cpSystem.SystemPools.HotfolderPool.SetHotfolderState(hotfolders[i].ID, HotFolderState.Enabled, hotfolderErrorMessage);    
+                            _cpSystem.SystemPools.HotfolderPool.SetHotfolderState(hotfolders[i].ID, HotFolderState.Active, hotfolderErrorMessage);    
                         }
                     }
                 }

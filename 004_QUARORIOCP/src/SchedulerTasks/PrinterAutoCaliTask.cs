@@ -215,7 +215,7 @@ namespace QUARORIO.CP.SchedulerTasks
 
                         Logging.LogMessage(string.Format(_msgStartAutoCali, "Internal Message: Init End"));
                         _system.SystemDB.DBCommon.WriteApplicationEvent(QUARORIO.Localized.Resources.Properties.Resources.ApplicationEventSource_AutoCalibration, QUARORIO.Localized.Resources.Properties.Resources.ApplicationEvent_CalibrationStarted);
-                        res = _system.AutoCaliWizardSupport.AutoCalibratePrinter(prn, con, iPc.ID, CallSource.CP_Scheduler);
+                        res = _system.AutoCaliWizardSupport.AutoCalibratePrinter(prn, con, iPc.ID, CallSource.Scheduler);
                         Logging.LogMessage(string.Format(_msgStartAutoCali, "Internal Message: Started"));
 
                         if (!res.Succeeded)

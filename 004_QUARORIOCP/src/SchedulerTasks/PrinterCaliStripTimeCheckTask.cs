@@ -66,7 +66,7 @@ namespace QUARORIO.CP.SchedulerTasks
 
                                 if (isTimeForExecuteTask)
                                 {
-                                    Trace(TraceLevels.Detail, "Find cali set for " + printer.PrinterName);
+                                    Trace(TraceLevels.Verbose, "Find cali set for " + printer.PrinterName);
 
                                     // Calibration all media
                                     // Disabled
@@ -90,7 +90,7 @@ namespace QUARORIO.CP.SchedulerTasks
                                         // Only containers made by this creator are checked.
                                         if (iCali.Creator == Standard.Standard.QUARORIOCreatorID)
                                         {
-                                            Trace(TraceLevels.Detail, "Find printer cali for " + iCali.Name);
+                                            Trace(TraceLevels.Verbose, "Find printer cali for " + iCali.Name);
 
                                             PrinterCaliColection pcc = _cpSystem.SystemPools.PrinterCalibrationPool.Get(iCali);
 
@@ -100,7 +100,7 @@ namespace QUARORIO.CP.SchedulerTasks
 
                                             foreach (PrinterCali pc in found)
                                             {
-                                                Trace(TraceLevels.Detail, "Execute cali check for " + pc.Calibration);
+                                                Trace(TraceLevels.Verbose, "Execute cali check for " + pc.Calibration);
 
                                                 _cpSystem.SystemDB.DBCommon.WriteApplicationEvent(Resources.ApplicationEvent_CaliCheck, Resources.ApplicationEvent_CaliCheckStarted);
 
@@ -129,7 +129,7 @@ namespace QUARORIO.CP.SchedulerTasks
 
                                     if (isTimeForExecuteTask)
                                     {
-                                        Trace(TraceLevels.Detail, "Find cali set for " + printer.PrinterName);
+                                        Trace(TraceLevels.Verbose, "Find cali set for " + printer.PrinterName);
 
                                         // Calibration all media
                                         // Disabled
@@ -151,7 +151,7 @@ namespace QUARORIO.CP.SchedulerTasks
                                         {
                                             if (iCali.Creator == Standard.Standard.QUARORIOCreatorID)
                                             {
-                                                Trace(TraceLevels.Detail, "Find printer cali for " + iCali.Name);
+                                                Trace(TraceLevels.Verbose, "Find printer cali for " + iCali.Name);
 
                                                 PrinterCaliColection pcc = _cpSystem.SystemPools.PrinterCalibrationPool.Get(iCali);
 
@@ -159,7 +159,7 @@ namespace QUARORIO.CP.SchedulerTasks
 
                                                 foreach (PrinterCali pc in found)
                                                 {
-                                                    Trace(TraceLevels.Detail, "Execute cali check for " + pc.Calibration);
+                                                    Trace(TraceLevels.Verbose, "Execute cali check for " + pc.Calibration);
 
                                                     _cpSystem.SystemDB.DBCommon.WriteApplicationEvent(Resources.ApplicationEvent_CaliCheck, Resources.ApplicationEvent_CaliCheckStarted);
 

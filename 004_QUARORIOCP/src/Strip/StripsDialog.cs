@@ -210,7 +210,7 @@ namespace QUARORIO.CP.Strip
             
             // Any other result sends an empty list, and that clears every message currently shown,
             // validator messages included.
-            if (e.sucess == ParamsStrip.ImportStrip.ImportResult.SameName)
+            if (e.sucess == ParamsStrip.ImportStrip.ImportResult.srSameName)
             {
                 theMessages.Add(_stripsCtrlValidator.SameNameWarning);
             }
@@ -325,7 +325,7 @@ namespace QUARORIO.CP.Strip
                             isOkToSave = false;
                             break;
                         }
-                        else if (theCurrent.Type == WarningType.Informational)
+                        else if (theCurrent.Type == WarningType.Information)
                         {
                             isInformationAvailable = true;
                         }
@@ -362,7 +362,7 @@ namespace QUARORIO.CP.Strip
 
         private void UpdateStrip()
         {
-            ParamsStrip.ImportStrip.ImportResult theResult = ParamsStrip.ImportStrip.ImportResult.Ok;
+            ParamsStrip.ImportStrip.ImportResult theResult = ParamsStrip.ImportStrip.ImportResult.srOK;
 
             // Edit mode skips the file import; only the name and file checks run.
             if (this._paramsStrip.IsEditMode == false)
@@ -377,7 +377,7 @@ namespace QUARORIO.CP.Strip
                 _paramsStrip.ImportParams.StripResult(theResult);
             }
 
-            if (theResult == ParamsStrip.ImportStrip.ImportResult.Ok)
+            if (theResult == ParamsStrip.ImportStrip.ImportResult.srOK)
             {
                 theResult = ImportCheck();
                 _paramsStrip.ImportParams.StripResult(theResult);
@@ -386,7 +386,7 @@ namespace QUARORIO.CP.Strip
             // The database write, the Imported flag and the cache rebuild happen only when every
             // check has passed. The cache is rebuilt after the write so that it includes this
             // strip.
-            if (theResult == ParamsStrip.ImportStrip.ImportResult.Ok)
+            if (theResult == ParamsStrip.ImportStrip.ImportResult.srOK)
             {
                 UpdateStripInDb();
 
@@ -440,15 +440,15 @@ namespace QUARORIO.CP.Strip
             // NoStrip even when the name is also empty.
             if (_paramsStrip.ImportParams.FilePathName == null || _paramsStrip.ImportParams.FilePathName.Length <= 0)
             {
-                return ParamsStrip.ImportStrip.ImportResult.NoStrip;
+                return ParamsStrip.ImportStrip.ImportResult.srNoStrip;
             }
             else if (_paramsStrip.ImportParams.StripName == null || _paramsStrip.ImportParams.StripName.Length <= 0)
             {
-                return ParamsStrip.ImportStrip.ImportResult.NoName;
+                return ParamsStrip.ImportStrip.ImportResult.srNoName;
             }
             else
             {
-                return ParamsStrip.ImportStrip.ImportResult.Ok;
+                return ParamsStrip.ImportStrip.ImportResult.srOK;
             }
         }
 

@@ -58,7 +58,7 @@ namespace QUARORIO.CP.Strip
         ModeOfLastSearch = global::QUARORIO.BasicTypes.Types.SearchMode.Initial,
         FreqUnit = systemDefaults.DefaultScreenUnit,
         ScreenAngle = 0.0,
-        ScreenFreq = UnitConverter.Convert(60.0, global::QUARORIO.BasicTypes.Types.ScreenSizeUnit.Lpi, systemDefaults.DefaultScreenUnit),
+        ScreenFreq = UnitConverter.Convert(60.0, global::QUARORIO.BasicTypes.Types.ScreenSizeUnit.lpi, systemDefaults.DefaultScreenUnit),
         ScreenType = ScreenState.Unknown
       };
       if (info.OutParams.HasRasterParams)
@@ -75,7 +75,7 @@ namespace QUARORIO.CP.Strip
         {
           refInfo.ScreenType = ScreenState.Continuous;
           refInfo.ScreenAngle = 0.0;
-          refInfo.ScreenFreq = UnitConverter.Convert(60.0, global::QUARORIO.BasicTypes.Types.ScreenSizeUnit.Lpi, systemDefaults.DefaultScreenUnit);
+          refInfo.ScreenFreq = UnitConverter.Convert(60.0, global::QUARORIO.BasicTypes.Types.ScreenSizeUnit.lpi, systemDefaults.DefaultScreenUnit);
         }
       }
       return refInfo;
@@ -101,7 +101,7 @@ namespace QUARORIO.CP.Strip
         ModeOfLastSearch = global::QUARORIO.BasicTypes.Types.SearchMode.Initial,
         FreqUnit = systemDefaults.DefaultScreenUnit,
         ScreenAngle = 0.0,
-        ScreenFreq = UnitConverter.Convert(60.0, global::QUARORIO.BasicTypes.Types.ScreenSizeUnit.Lpi, systemDefaults.DefaultScreenUnit),
+        ScreenFreq = UnitConverter.Convert(60.0, global::QUARORIO.BasicTypes.Types.ScreenSizeUnit.lpi, systemDefaults.DefaultScreenUnit),
         ScreenType = ScreenState.Unknown
       };
 
@@ -122,7 +122,7 @@ namespace QUARORIO.CP.Strip
         {
           refInfo.ScreenType = ScreenState.Continuous;
           refInfo.ScreenAngle = 0.0;
-          refInfo.ScreenFreq = UnitConverter.Convert(60.0, global::QUARORIO.BasicTypes.Types.ScreenSizeUnit.Lpi, systemDefaults.DefaultScreenUnit);
+          refInfo.ScreenFreq = UnitConverter.Convert(60.0, global::QUARORIO.BasicTypes.Types.ScreenSizeUnit.lpi, systemDefaults.DefaultScreenUnit);
         }
       }
 

@@ -268,7 +268,7 @@ namespace QUARORIO.CP.ToolBox
 
                     // If initialization fails, no file is requested but DownloadFinished is still
                     // raised.
-                    if (initResult == WellKnownInitializationError.Done)
+                    if (initResult == WellKnownInitializationError.Ok)
                     {
                         // Create list of temporary objects
                         List<global::CPTools.Updates.FileRequest> fileModels =
@@ -343,7 +343,7 @@ namespace QUARORIO.CP.ToolBox
         {
             switch (initResult)
             {
-                case WellKnownInitializationError.Done:
+                case WellKnownInitializationError.Ok:
                     return "Connection succeeded";
                 case WellKnownInitializationError.CantConnectRepository:
                     return "Can't connect to update server";
@@ -365,13 +365,13 @@ namespace QUARORIO.CP.ToolBox
         {
             switch (patchError)
             {
-                case WellKnownUpdateError.Done:
+                case WellKnownUpdateError.Ok:
                     return "Patch succeeded";
-                case WellKnownUpdateError.CantDownload:
+                case WellKnownUpdateError.DownloadFailed:
                     return "Download failed";
                 case WellKnownUpdateError.FileNotFound:
                     return "Requested file isn't available";
-                case WellKnownUpdateError.FileCreation:
+                case WellKnownUpdateError.FileOperationFailed:
                     return "Target file can't be created";
                 default:
                     return "General patch error";

@@ -179,7 +179,7 @@ namespace QUARORIO.CP.ToolBox
 
                     // If initialization fails, no file is requested but DownloadFinished is still
                     // raised.
-                    if (initResult == WellKnownInitializationError.Done)
+                    if (initResult == WellKnownInitializationError.Ok)
                     {
                         // Create list of temporary objects
                         List<global::CPTools.Updates.FileRequest> fileModels =
@@ -287,7 +287,7 @@ namespace QUARORIO.CP.ToolBox
         {
             switch (initResult)
             {
-                case WellKnownInitializationError.Done:
+                case WellKnownInitializationError.Ok:
                     return "Connection succeeded";
                 case WellKnownInitializationError.CantConnectRepository:
                     return "Can't connect to update server";
@@ -309,13 +309,13 @@ namespace QUARORIO.CP.ToolBox
         {
             switch (patchError)
             {
-                case WellKnownUpdateError.Done:
+                case WellKnownUpdateError.Ok:
                     return "Patch succeeded";
-                case WellKnownUpdateError.CantDownload:
+                case WellKnownUpdateError.DownloadFailed:
                     return "Download failed";
                 case WellKnownUpdateError.FileNotFound:
                     return "Requested file isn't available";
-                case WellKnownUpdateError.FileCreation:
+                case WellKnownUpdateError.FileOperationFailed:
                     return "Target file can't be created";
                 // Unknown codes get the general error text.
                 default:

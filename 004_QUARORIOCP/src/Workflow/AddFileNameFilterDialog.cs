@@ -124,7 +124,7 @@ namespace QUARORIO.CP.Workflow
             // item's ID is the enum value, not its position.
             mComboFilter.Items.Add(new ComboItem<int>((int)FileFilterType.BeginsWith, Resources.FIleFilter_SearchMatch_BeginsWith));
             mComboFilter.Items.Add(new ComboItem<int>((int)FileFilterType.Contains, Resources.FIleFilter_SearchMatch_Contains));
-            mComboFilter.Items.Add(new ComboItem<int>((int)FileFilterType.ContainsInPath, Resources.FIleFilter_SearchMatch_ContainsFilePath));
+            mComboFilter.Items.Add(new ComboItem<int>((int)FileFilterType.ContainsFilePath, Resources.FIleFilter_SearchMatch_ContainsFilePath));
             mComboFilter.Items.Add(new ComboItem<int>((int)FileFilterType.EndsWith, Resources.FIleFilter_SearchMatch_EndsWith));
 
             if (mComboFilter.SelectedValue == null)
@@ -235,7 +235,7 @@ namespace QUARORIO.CP.Workflow
                     filterType = FileFilterType.EndsWith;
                     break;
                 case 3:
-                    filterType = FileFilterType.ContainsInPath;
+                    filterType = FileFilterType.ContainsFilePath;
                     break;
             }
 
@@ -257,7 +257,7 @@ namespace QUARORIO.CP.Workflow
                     filterTypeIndex = 1;
                     break;
 
-                case FileFilterType.ContainsInPath:
+                case FileFilterType.ContainsFilePath:
                     filterTypeIndex = 2;
                     break;
 

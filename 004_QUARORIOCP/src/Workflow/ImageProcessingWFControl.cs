@@ -286,7 +286,7 @@ namespace QUARORIO.CP.Workflow
                     // Tile is shown as an unchecked "larger than paper" box, not as a combo entry.
                     // SetupLargeImageCommbo leaves Tile out of the list, so any other value checks
                     // the box and is selected in the combo.
-                    if (element.ImageProcessSettings.LargerThanPaper == BasicTypes.Types.LargeImage.Tile)
+                    if (element.ImageProcessSettings.LargerThanPaper == BasicTypes.Types.LargeImage.lImgTiling)
                         mImageLargerThanPaperSizeCheckBox.Checked = false;
                     else
                     {
@@ -304,7 +304,7 @@ namespace QUARORIO.CP.Workflow
                                 mLengthRadioButton.Checked = true;
                             }
                             break;
-                        case Types.ScalingUnit.Percentage:
+                        case Types.ScalingUnit.Percent:
                         default:
                             {
                                 mLengthRadioButton.Checked = false;
@@ -314,7 +314,7 @@ namespace QUARORIO.CP.Workflow
 
                     // The percentage radio is checked explicitly because clearing the length radio
                     // alone does not select its partner.
-                    if (element.ImageProcessSettings.CurrentScalingUnit == Types.ScalingUnit.Percentage)
+                    if (element.ImageProcessSettings.CurrentScalingUnit == Types.ScalingUnit.Percent)
                     {
                         mPercentageRadioButton.Checked = true;
                     }
@@ -422,7 +422,7 @@ namespace QUARORIO.CP.Workflow
             {
                 // Tile must stay out of the list. In this control it is expressed only by clearing
                 // the checkbox, and RefreshControls relies on that.
-                if (enumValue == BasicTypes.Types.LargeImage.Tile)
+                if (enumValue == BasicTypes.Types.LargeImage.lImgTiling)
                     continue;//ignore this type
 
                 ComboItem<BasicTypes.Types.LargeImage> combos = new ComboItem<BasicTypes.Types.LargeImage>(enumValue, GetLargeImageDisplayString(enumValue));
@@ -484,16 +484,16 @@ namespace QUARORIO.CP.Workflow
             string sScaleOption = string.Empty;
             switch (iScaleOption)
             {
-                case (Enums.ScaleOption.Bicubic):
+                case (Enums.ScaleOption.stBicubic):
                     sScaleOption = Resources.ScaleOption_Bicubic;
                     break;
-                case (Enums.ScaleOption.Bilinear):
+                case (Enums.ScaleOption.stBilinear):
                     sScaleOption = Resources.ScaleOption_Bilinear;
                     break;
-                case (Enums.ScaleOption.RepeatPixel):
+                case (Enums.ScaleOption.stRepeatPixel):
                     sScaleOption = Resources.ScaleOption_RepeatPixel;
                     break;
-                case (Enums.ScaleOption.SuperSamp):
+                case (Enums.ScaleOption.stSuperSamp):
                     sScaleOption = Resources.ScaleOption_SuperSamp;
                     break;
                 default:
@@ -512,22 +512,22 @@ namespace QUARORIO.CP.Workflow
 
             switch (iLargeImage)
             {
-                case BasicTypes.Types.LargeImage.RotateCentreCrop:
+                case BasicTypes.Types.LargeImage.lImgRotateCenterAndCrop:
                     sLargeImage = Resources.RotateCentreCrop;
                     break;
-                case BasicTypes.Types.LargeImage.CentreCrop:
+                case BasicTypes.Types.LargeImage.lImgCenterAndCrop:
                     sLargeImage = Resources.CentreCrop;
                     break;
-                case BasicTypes.Types.LargeImage.Rotate:
+                case BasicTypes.Types.LargeImage.lImgRotate:
                     sLargeImage = Resources.Rotate;
                     break;
-                case BasicTypes.Types.LargeImage.RotateScaleToFit:
+                case BasicTypes.Types.LargeImage.lImgRotateAndScale:
                     sLargeImage = Resources.RotateScaleToFit;
                     break;
-                case BasicTypes.Types.LargeImage.ScaleToFit:
+                case BasicTypes.Types.LargeImage.lImgScale:
                     sLargeImage = Resources.ScaleToFit;
                     break;
-                case BasicTypes.Types.LargeImage.Tile:
+                case BasicTypes.Types.LargeImage.lImgTiling:
                     sLargeImage = Resources.Tile;
                     break;
                 default:
@@ -626,7 +626,7 @@ namespace QUARORIO.CP.Workflow
             mLongEdgeLengthEdit.DisplayString = lengthUnit.ToString();
             mShortEdgeLengthEdit.DisplayString = lengthUnit.ToString();
 
-            if (lengthUnit == BasicTypes.Types.LengthUnit.Inch)
+            if (lengthUnit == BasicTypes.Types.LengthUnit.inch)
             {
                 this.mLongEdgeLengthEdit.Increment = IMPERIAL_INCREMENTAL_STEP;
                 this.mShortEdgeLengthEdit.Increment = IMPERIAL_INCREMENTAL_STEP;
@@ -650,7 +650,7 @@ namespace QUARORIO.CP.Workflow
                 if (element != null)
                 {
                     // An unchecked box always maps to Tile.
-                    BasicTypes.Types.LargeImage largerThanPaper = BasicTypes.Types.LargeImage.Tile;
+                    BasicTypes.Types.LargeImage largerThanPaper = BasicTypes.Types.LargeImage.lImgTiling;
                     if (mImageLargerThanPaperSizeCheckBox.Checked)
                     {
                         // When the box is checked with no selection, the first entry is chosen. It
@@ -725,7 +725,7 @@ namespace QUARORIO.CP.Workflow
                 if (element != null)
                 {
                     // Anything other than a checked length radio maps to Percentage.
-                    Types.ScalingUnit newScalingUnit = Types.ScalingUnit.Percentage;
+                    Types.ScalingUnit newScalingUnit = Types.ScalingUnit.Percent;
                     if (mLengthRadioButton.Checked)
                     {
                         newScalingUnit = Types.ScalingUnit.Lenght;

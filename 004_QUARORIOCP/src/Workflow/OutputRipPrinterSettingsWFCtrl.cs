@@ -351,7 +351,7 @@ namespace QUARORIO.CP.Workflow
 
             // Lpi items get the 5 to 120 range. Any other unit has both bounds multiplied by 2.54,
             // giving 12.7 to 304.8.
-            if (iScreenSetListViewItem.FormatUnit == ScreenSizeUnit.Lpi)
+            if (iScreenSetListViewItem.FormatUnit == ScreenSizeUnit.lpi)
             {
                 iScreenSetListViewItem.MinFormatValue = MIN_FORMAT_VALUE;
                 iScreenSetListViewItem.MaxFormatValue = MAX_FORMAT_VALUE;

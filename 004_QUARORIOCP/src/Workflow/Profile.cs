@@ -201,7 +201,7 @@ namespace QUARORIO.CP.Workflow
                     _labelRenderingIntend.Enabled = true;
                     _comboBoxRenderingIntend.Enabled = true;
 
-                    if (cbEmbedded.SelectedValue != null && (EmbeddedICCProfile)cbEmbedded.SelectedValue == EmbeddedICCProfile.EmbeddedOnly)
+                    if (cbEmbedded.SelectedValue != null && (EmbeddedICCProfile)cbEmbedded.SelectedValue == EmbeddedICCProfile.Embedded)
                     {
                         _openFileBoxProfile.Enabled = false;
                     }

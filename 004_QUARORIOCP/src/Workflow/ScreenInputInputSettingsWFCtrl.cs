@@ -325,7 +325,7 @@ namespace QUARORIO.CP.Workflow
         {
             // With nothing selected, the combo reports StandartMode. The workflow receives that
             // value instead of an empty one.
-            HFSearchMode hfSearchMode = HFSearchMode.StandartMode;
+            HFSearchMode hfSearchMode = HFSearchMode.hfsmStandard;
 
             ComboItem<HFSearchMode> selectedItem = (ComboItem<HFSearchMode>)iCombo.SelectedItem;
 
@@ -397,7 +397,7 @@ namespace QUARORIO.CP.Workflow
             // Millimetre channels accept a format from 5 to 120. For any other unit both limits
             // are multiplied by the centimetres-per-inch factor, giving 5 × 2.54 = 12.7 and 120 ×
             // 2.54 = 304.8.
-            if (iScreenSetListViewItem.FormatUnit == ScreenSizeUnit.Mm)
+            if (iScreenSetListViewItem.FormatUnit == ScreenSizeUnit.MM)
             {
                 iScreenSetListViewItem.MinFormatValue = _minFormatValue;
                 iScreenSetListViewItem.MaxFormatValue = _maxFormatValue;
@@ -424,13 +424,13 @@ namespace QUARORIO.CP.Workflow
 
             switch (iHfSearchMode)
             {
-                case HFSearchMode.StandartMode:
+                case HFSearchMode.hfsmStandard:
                     result = Resources.Dialogs_Workflow_ScreenSerchMode_Standard;
                 break;
-                case HFSearchMode.FullSizeMode:
+                case HFSearchMode.hfsmFull:
                     result = Resources.Dialogs_Workflow_ScreenSerchMode_FullSize;
                     break;
-                case HFSearchMode.AdaptiveMode:
+                case HFSearchMode.hfsmAdaptive:
                     result = Resources.Dialogs_Workflow_ScreenSerchMode_Adaptive;
                     break;
                 default:

@@ -73,7 +73,7 @@ namespace QUARORIO.CP.Workflow
                         return _imgInactive;
                     switch (_workflow.CurrentWorkflowState)
                     {
-                        case WorkflowState.OnHold:
+                        case WorkflowState.Hold:
                             return _imgHold;
                         default:
                             return _imgContinue;
@@ -485,12 +485,12 @@ namespace QUARORIO.CP.Workflow
             // Hold is offered only for an active workflow that is not already on hold. Continue is
             // offered only for an active workflow that is on hold, so at most one of the two is
             // enabled.
-            var holdACtive = _selectedItem != null && _selectedItem.Active && _selectedItem.Workflow.CurrentWorkflowState != WorkflowState.OnHold;
+            var holdACtive = _selectedItem != null && _selectedItem.Active && _selectedItem.Workflow.CurrentWorkflowState != WorkflowState.Hold;
             // Hold shows as checked only in the Idle state; any other non-hold state leaves both
             // Hold and Continue unchecked.
             var holdFlag = _selectedItem != null && _selectedItem.Workflow.CurrentWorkflowState == WorkflowState.Idle;
-            var startActive = _selectedItem != null && _selectedItem.Active && _selectedItem.Workflow.CurrentWorkflowState == WorkflowState.OnHold;
-            var startFLag = _selectedItem != null && _selectedItem.Workflow.CurrentWorkflowState == WorkflowState.OnHold;
+            var startActive = _selectedItem != null && _selectedItem.Active && _selectedItem.Workflow.CurrentWorkflowState == WorkflowState.Hold;
+            var startFLag = _selectedItem != null && _selectedItem.Workflow.CurrentWorkflowState == WorkflowState.Hold;
 
 
             // The leading true, which DeActivate passes as false, is assumed to mark the command
@@ -619,9 +619,9 @@ namespace QUARORIO.CP.Workflow
 
             // Hold only moves a workflow into OnHold; pressing it again does not toggle it back.
             // Continue returns a held workflow to Idle.
-            if (_selectedItem.Workflow.CurrentWorkflowState != WorkflowState.OnHold)
+            if (_selectedItem.Workflow.CurrentWorkflowState != WorkflowState.Hold)
             {
-                _selectedItem.Workflow.CurrentWorkflowState = WorkflowState.OnHold;
+                _selectedItem.Workflow.CurrentWorkflowState = WorkflowState.Hold;
 
                 UpdateButtonState();
             }
@@ -633,7 +633,7 @@ namespace QUARORIO.CP.Workflow
             if (_selectedItem == null)
                 return;
 
-            if (_selectedItem.Workflow.CurrentWorkflowState == WorkflowState.OnHold)
+            if (_selectedItem.Workflow.CurrentWorkflowState == WorkflowState.Hold)
             {
                 _selectedItem.Workflow.CurrentWorkflowState = WorkflowState.Idle;
 

@@ -1078,7 +1078,7 @@ namespace QUARORIO.CP
         /// </summary>
         public void ActivateColorProofSystem()
         {
-            Logging.Trace("CPSystem", TraceLevels.High, "ActivateColorProofSystem");
+            Logging.Trace("CPSystem", TraceLevels.Warning, "ActivateColorProofSystem");
 
             // Update collection is started, and its period set, before database triggers resume.
             // Deactivation undoes the same steps.
@@ -1109,7 +1109,7 @@ namespace QUARORIO.CP
         /// </summary>
         public void DeactivateColorProofSystem()
         {
-            Logging.Trace("CPSystem", TraceLevels.High, "DeactivateColorProofSystem");
+            Logging.Trace("CPSystem", TraceLevels.Warning, "DeactivateColorProofSystem");
 
             try
             {

@@ -20,6 +20,7 @@ using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.Localized.Resources.Properties;
 using CPTools.Pools.Updates;
+using QUARORIO.ColorManagement.Profile;
 
 namespace QUARORIO.CP
 {

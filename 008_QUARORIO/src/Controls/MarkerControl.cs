@@ -215,19 +215,19 @@ namespace QUARORIO.Controls
                 string asFrame = Localized.Resources.Properties.Resources.Marker_AsFrame;
                 string asLine = Localized.Resources.Properties.Resources.Marker_AsLine;
 
-                _imageType.Add(new ComboItemTag<string, MarkerInfo>(inside, inside, new MarkerInfo(inside, MarkerType.Inside, false, MarkerLineType.Type1, Resources.Bildformat_Innen)));
-                _imageType.Add(new ComboItemTag<string, MarkerInfo>(outside, outside, new MarkerInfo(outside, MarkerType.Outside, false, MarkerLineType.Type1, Resources.Bildformat_Aussen)));
+                _imageType.Add(new ComboItemTag<string, MarkerInfo>(inside, inside, new MarkerInfo(inside, MarkerType.markInside, false, MarkerLineType.Solid, Resources.Bildformat_Innen)));
+                _imageType.Add(new ComboItemTag<string, MarkerInfo>(outside, outside, new MarkerInfo(outside, MarkerType.markOutside, false, MarkerLineType.Solid, Resources.Bildformat_Aussen)));
                 // The "as frame" entry has the same MarkerType as the inside entry (Inside). Only
                 // IsLine = true tells them apart, so the index lookup must compare IsLine for
                 // Inside markers.
-                _imageType.Add(new ComboItemTag<string, MarkerInfo>(asFrame, asFrame, new MarkerInfo(asFrame, MarkerType.Inside, true, MarkerLineType.Type1, Resources.Bildformat_Rahmen)));
+                _imageType.Add(new ComboItemTag<string, MarkerInfo>(asFrame, asFrame, new MarkerInfo(asFrame, MarkerType.markInside, true, MarkerLineType.Solid, Resources.Bildformat_Rahmen)));
 
                 // The cut list has the same order and tags as the image list. GetMarkerIndex only
                 // walks the image list, yet its result is also used as a cut-combo index, which
                 // depends on these two lists staying aligned.
-                _cutType.Add(new ComboItemTag<string, MarkerInfo>(inside, inside, new MarkerInfo(inside, MarkerType.Inside, false, MarkerLineType.Type1, Resources.Beschnittenes_Format_Innen)));
-                _cutType.Add(new ComboItemTag<string, MarkerInfo>(outside, outside, new MarkerInfo(outside, MarkerType.Outside, false, MarkerLineType.Type1, Resources.Beschnittenes_Format_Aussen)));
-                _cutType.Add(new ComboItemTag<string, MarkerInfo>(asFrame, asFrame, new MarkerInfo(asFrame, MarkerType.Inside, true, MarkerLineType.Type1, Resources.Beschnittenes_Format_Rahmen)));
+                _cutType.Add(new ComboItemTag<string, MarkerInfo>(inside, inside, new MarkerInfo(inside, MarkerType.markInside, false, MarkerLineType.Solid, Resources.Beschnittenes_Format_Innen)));
+                _cutType.Add(new ComboItemTag<string, MarkerInfo>(outside, outside, new MarkerInfo(outside, MarkerType.markOutside, false, MarkerLineType.Solid, Resources.Beschnittenes_Format_Aussen)));
+                _cutType.Add(new ComboItemTag<string, MarkerInfo>(asFrame, asFrame, new MarkerInfo(asFrame, MarkerType.markInside, true, MarkerLineType.Solid, Resources.Beschnittenes_Format_Rahmen)));
 
                 // Paper tint area, TX-197 [added textual name of paper tint area]
                 _paperTintAreaType.Add(new ComboItem<PaperTintAreaType>(CPTypes.Types.PaperTintAreaType.NoPaperTintArea, CPTypes.Properties.Resources.NoPaperTintArea));
@@ -238,13 +238,13 @@ namespace QUARORIO.Controls
                 imagesInside.Add(Resources.Mittellinie_Beide_Kanten_Innen);
                 imagesInside.Add(Resources.Mittellinie_Lange_Kante_Innen);
                 imagesInside.Add(Resources.Mittellinie_Schmale_Kante_Innen);
-                _middleType.Add(new ComboItemTag<string, MiddleMarkerInfo>(inside, inside, new MiddleMarkerInfo(inside, MarkerType.Inside, false, MarkerLineType.Type1, imagesInside)));
+                _middleType.Add(new ComboItemTag<string, MiddleMarkerInfo>(inside, inside, new MiddleMarkerInfo(inside, MarkerType.markInside, false, MarkerLineType.Solid, imagesInside)));
 
                 var imagesOutside = new List<Image>();
                 imagesOutside.Add(Resources.Mittellinie_Beide_Kanten_Aussen);
                 imagesOutside.Add(Resources.Mittellinie_Lange_Kante_Aussen);
                 imagesOutside.Add(Resources.Mittellinie_Schmale_Kante_Aussen);
-                _middleType.Add(new ComboItemTag<string, MiddleMarkerInfo>(outside, outside, new MiddleMarkerInfo(outside, MarkerType.Outside, false, MarkerLineType.Type1, imagesOutside)));
+                _middleType.Add(new ComboItemTag<string, MiddleMarkerInfo>(outside, outside, new MiddleMarkerInfo(outside, MarkerType.markOutside, false, MarkerLineType.Solid, imagesOutside)));
 
                 var imagesRect = new List<Image>();
                 imagesRect.Add(Resources.Mittellinie_Beide_Kanten_Linie);
@@ -252,7 +252,7 @@ namespace QUARORIO.Controls
                 imagesRect.Add(Resources.Mittellinie_Schmale_Kante_Linie);
                 // As with the frame entry, the line entry shares MarkerType.Inside with the inside
                 // entry and is told apart only by IsLine.
-                _middleType.Add(new ComboItemTag<string, MiddleMarkerInfo>(asLine, asLine, new MiddleMarkerInfo(asLine, MarkerType.Inside, true, MarkerLineType.Type1, imagesRect)));
+                _middleType.Add(new ComboItemTag<string, MiddleMarkerInfo>(asLine, asLine, new MiddleMarkerInfo(asLine, MarkerType.markInside, true, MarkerLineType.Solid, imagesRect)));
 
             }
 
@@ -272,7 +272,7 @@ namespace QUARORIO.Controls
                     {
                         // There is only one Outside entry, so IsLine is not checked here. A stored
                         // Outside marker with IsLine = true still selects index 1.
-                        if (markerType == MarkerType.Outside || item.Tag.IsLine == isLine)
+                        if (markerType == MarkerType.markOutside || item.Tag.IsLine == isLine)
                         {
                             return i;
                         }
@@ -296,7 +296,7 @@ namespace QUARORIO.Controls
                 {
                     if (item.Tag.MarkerType == markerType && item.Tag.LineType == markerLineType)
                     {
-                        if (markerType == MarkerType.Outside || item.Tag.IsLine == isLine)
+                        if (markerType == MarkerType.markOutside || item.Tag.IsLine == isLine)
                         {
                             GetMarkPos(markPos, ref chkLongEdge, ref chkShortEdge);
                             return i;
@@ -1108,7 +1108,7 @@ namespace QUARORIO.Controls
             {
                 List<ColorVal> color = GetColorList(cmykColorPickerImage.SelectedColor);
 
-                MarkerType markerType = MarkerType.None;
+                MarkerType markerType = MarkerType.markNo;
 
                 if (enabled)
                     markerType = comboItemTag.Tag.MarkerType;
@@ -1130,7 +1130,7 @@ namespace QUARORIO.Controls
                 double left = 0, right = 0, top = 0, bottom = 0;
                 GetCutFormatMargins(ref left, ref right, ref top, ref bottom);
 
-                MarkerType markerType = MarkerType.None;
+                MarkerType markerType = MarkerType.markNo;
 
                 if (enabled)
                     markerType = comboItemTag.Tag.MarkerType;
@@ -1149,7 +1149,7 @@ namespace QUARORIO.Controls
             {
                 List<ColorVal> color = GetColorList(cmykColorPickerMiddle.SelectedColor);
 
-                MarkerType markerType = MarkerType.None;
+                MarkerType markerType = MarkerType.markNo;
 
                 if (enabled)
                     markerType = comboItemTag.Tag.MarkerType;
@@ -1207,10 +1207,10 @@ namespace QUARORIO.Controls
             }
             else
             {
-                EnableImageFormat(bruttoMarker.Appear != MarkerType.None);
-                chkImageFormat.Checked = (bruttoMarker.Appear != MarkerType.None);
+                EnableImageFormat(bruttoMarker.Appear != MarkerType.markNo);
+                chkImageFormat.Checked = (bruttoMarker.Appear != MarkerType.markNo);
 
-                if (bruttoMarker.Appear != MarkerType.None)
+                if (bruttoMarker.Appear != MarkerType.markNo)
                 {
                     // The index comes from the image list. Unknown combinations fall back to entry
                     // 0.
@@ -1240,15 +1240,15 @@ namespace QUARORIO.Controls
             }
             else
             {
-                EnableCutFormat(nettoMarker.Appear != MarkerType.None);
+                EnableCutFormat(nettoMarker.Appear != MarkerType.markNo);
 
                 // Margins are set before the checkbox and combo change, so any cut event they
                 // raise includes the stored margins.
                 marginCutFormat.setMargins(nettoMarker.Left, nettoMarker.Top, nettoMarker.Right, nettoMarker.Bottom);
 
-                chkCutFormat.Checked = (nettoMarker.Appear != MarkerType.None);
+                chkCutFormat.Checked = (nettoMarker.Appear != MarkerType.markNo);
 
-                if (nettoMarker.Appear != MarkerType.None)
+                if (nettoMarker.Appear != MarkerType.markNo)
                 {
                     // Uses the image-list lookup. This works only because the cut list is built in
                     // the same order.
@@ -1273,16 +1273,16 @@ namespace QUARORIO.Controls
             }
             else
             {
-                EnableMiddleLine(middleMarker.Appear != MarkerType.None);
+                EnableMiddleLine(middleMarker.Appear != MarkerType.markNo);
 
-                chkMiddleLine.Checked = (middleMarker.Appear != MarkerType.None);
+                chkMiddleLine.Checked = (middleMarker.Appear != MarkerType.markNo);
 
                 // The current edge states are the fallback. GetMiddleMarkerIndex overwrites them
                 // only when the stored type matches an entry.
                 bool chkLongEdged = this.chkLongEdge.Checked;
                 bool chkShortEdged = this.chkShortEdge.Checked;
 
-                if (middleMarker.Appear != MarkerType.None)
+                if (middleMarker.Appear != MarkerType.markNo)
                 {
                     comboMiddleLine.SelectedIndex = _comboController.GetMiddleMarkerIndex(middleMarker.Appear, middleMarker.LineType, middleMarker.IsLine, middleMarker.MarkPos, ref chkLongEdged, ref chkShortEdged);
                     // At this point the checkboxes still show the old edges, so the preview and

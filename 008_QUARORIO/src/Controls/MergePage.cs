@@ -570,10 +570,10 @@ namespace QUARORIO.Controls
                 
                 // Sizes given in inches are converted to millimetres. Only the width unit is
                 // checked, and it also decides the height.
-                if (image.SourceImageDescription.WidthUnit == LengthUnit.INCH)
+                if (image.SourceImageDescription.WidthUnit == LengthUnit.inch)
                 {
-                    fileProps.Height = this._dialogController.CPSystem.SystemPools.Units.ConvertLength(LengthUnit.INCH, LengthUnit.MILLIMETER, fileProps.Height);
-                    fileProps.Width = this._dialogController.CPSystem.SystemPools.Units.ConvertLength(LengthUnit.INCH, LengthUnit.MILLIMETER, fileProps.Width);
+                    fileProps.Height = this._dialogController.CPSystem.SystemPools.Units.ConvertLength(LengthUnit.inch, LengthUnit.mm, fileProps.Height);
+                    fileProps.Width = this._dialogController.CPSystem.SystemPools.Units.ConvertLength(LengthUnit.inch, LengthUnit.mm, fileProps.Width);
                 }
 
                 // Only offset rows for CT images inside an LW-containing image are editable. All
@@ -588,10 +588,10 @@ namespace QUARORIO.Controls
 
                 // Offsets use the same inch check as the size, so the row values stay in
                 // millimetres when the source unit is inches.
-                if (image.SourceImageDescription.WidthUnit == LengthUnit.INCH)
+                if (image.SourceImageDescription.WidthUnit == LengthUnit.inch)
                 {
-                    fileProps.OffsetX = this._dialogController.CPSystem.SystemPools.Units.ConvertLength(LengthUnit.INCH, LengthUnit.MILLIMETER, fileProps.OffsetX);
-                    fileProps.OffsetY = this._dialogController.CPSystem.SystemPools.Units.ConvertLength(LengthUnit.INCH, LengthUnit.MILLIMETER, fileProps.OffsetY);
+                    fileProps.OffsetX = this._dialogController.CPSystem.SystemPools.Units.ConvertLength(LengthUnit.inch, LengthUnit.mm, fileProps.OffsetX);
+                    fileProps.OffsetY = this._dialogController.CPSystem.SystemPools.Units.ConvertLength(LengthUnit.inch, LengthUnit.mm, fileProps.OffsetY);
                 }
 
                 fileProps.Image = image;

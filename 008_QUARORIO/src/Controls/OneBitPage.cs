@@ -301,7 +301,7 @@ namespace QUARORIO.Controls
             lItem.ColourName = CheckMultiICC(lChannel.ChannelName);
 
             lItem.FormatUnit = lChannel.ScreenInfo.FreqUnit;
-            if (lChannel.ScreenInfo.FreqUnit == ScreenSizeUnit.Imperial)
+            if (lChannel.ScreenInfo.FreqUnit == ScreenSizeUnit.lpi)
             {
                 lItem.MinFormatValue  = MIN_IMPERIAL_FREQUENCY;
                 lItem.MaxFormatValue = MAX_IMPERIAL_FREQUENCY;

@@ -1159,7 +1159,7 @@ namespace QUARORIO.Controls
                                 else
                                 {
                                     // contone proof
-                                    curProofType = (int)OneBitProofType.Contone;    
+                                    curProofType = (int)OneBitProofType.Descreening;    
                                 }
                             }
                         }
@@ -1174,7 +1174,7 @@ namespace QUARORIO.Controls
                         {
                             if (img.ColorProcess.ProofType != (int)OneBitProofType.FormProof)
                             {
-                                curProofType = (int)OneBitProofType.Contone;
+                                curProofType = (int)OneBitProofType.Descreening;
                             }
                             else
                             {

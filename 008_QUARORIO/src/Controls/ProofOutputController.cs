@@ -424,7 +424,7 @@ namespace QUARORIO.Controls
                                     }
                                     else if (contone)
                                     {
-                                        _detList.Add(new StandardDetailInfo(det.ID, (int)OneBitProofType.Contone, det.Version));
+                                        _detList.Add(new StandardDetailInfo(det.ID, (int)OneBitProofType.Descreening, det.Version));
                                     }
                                     else if (formProofFLG && isOneBit)
                                     {
@@ -432,7 +432,7 @@ namespace QUARORIO.Controls
                                     }
                                     else
                                     {
-                                        int proofType = ((det.ProofStyle == (int)OneBitProofType.DotProof) && _dotProofLicened) ? (int)OneBitProofType.DotProof : (int)OneBitProofType.Contone;
+                                        int proofType = ((det.ProofStyle == (int)OneBitProofType.DotProof) && _dotProofLicened) ? (int)OneBitProofType.DotProof : (int)OneBitProofType.Descreening;
                                         dotProofDevicelinkProfile = proofType == (int)OneBitProofType.DotProof ? true : false;
                                         _detList.Add(new StandardDetailInfo(det.ID, proofType, det.Version));
                                     }
@@ -450,7 +450,7 @@ namespace QUARORIO.Controls
                                     }
                                     else if (contone)
                                     {
-                                        _detList.Add(new StandardDetailInfo(det.ID, (int)OneBitProofType.Contone, det.Version));
+                                        _detList.Add(new StandardDetailInfo(det.ID, (int)OneBitProofType.Descreening, det.Version));
                                     }
                                     else if (formProofFLG && isOneBit)
                                     {
@@ -458,14 +458,14 @@ namespace QUARORIO.Controls
                                     }
                                     else
                                     {
-                                        int proofType = det.ProofStyle == (int)OneBitProofType.DotProof && _dotProofOpenColorLicened ? (int)OneBitProofType.DotProof : (int)OneBitProofType.Contone;
+                                        int proofType = det.ProofStyle == (int)OneBitProofType.DotProof && _dotProofOpenColorLicened ? (int)OneBitProofType.DotProof : (int)OneBitProofType.Descreening;
                                         openColorDotProofDevicelinkProfile = proofType == (int)OneBitProofType.DotProof ? true : false;
                                         _detList.Add(new StandardDetailInfo(det.ID, proofType, det.Version));
                                     }
                                 }
                                 else
                                 {
-                                    _detList.Add(new StandardDetailInfo(det.ID, (int)OneBitProofType.Contone, det.Version));
+                                    _detList.Add(new StandardDetailInfo(det.ID, (int)OneBitProofType.Descreening, det.Version));
                                 }
                             }
                         }
@@ -585,7 +585,7 @@ namespace QUARORIO.Controls
                 }
                 if (!mxdProfileInUse)
                 {
-                    _proofType.Add(new ComboItemTag<int, StandardDetailInfo>((int)OneBitProofType.Contone, QUARORIOPropertyItemCollection.GetLabelForEnum(typeof(OneBitProofType), names[(int)OneBitProofType.Contone]), contoneDetail));
+                    _proofType.Add(new ComboItemTag<int, StandardDetailInfo>((int)OneBitProofType.Descreening, QUARORIOPropertyItemCollection.GetLabelForEnum(typeof(OneBitProofType), names[(int)OneBitProofType.Descreening]), contoneDetail));
                    
                 }
                 if (formProofFLG && isOnebit)
@@ -605,13 +605,13 @@ namespace QUARORIO.Controls
             private StandardDetailInfo GetFirstContoneDetail()
             {
                 if (_stdID == Guid.Empty)                           
-                    return new StandardDetailInfo(Guid.Empty, (int)QUARORIO.CPTypes.Types.OneBitProofType.Contone, string.Empty);
+                    return new StandardDetailInfo(Guid.Empty, (int)QUARORIO.CPTypes.Types.OneBitProofType.Descreening, string.Empty);
                 else
                 {
 
                     foreach (StandardDetailInfo info in _detList)
                     {
-                        if (info.ProofTypeEnum == OneBitProofType.Contone)
+                        if (info.ProofTypeEnum == OneBitProofType.Descreening)
                         {
                             return info;
                         }

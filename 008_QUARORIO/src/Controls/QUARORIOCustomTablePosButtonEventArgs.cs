@@ -36,12 +36,6 @@ namespace QUARORIO.Controls
             posButtonUp,
             posButtonDown,
             posButtonBottom,
-            Top = posButtonTop,
-            Up = posButtonUp,
-            Down = posButtonDown,
-            Bottom = posButtonBottom,
-            First = posButtonTop,
-            Last = posButtonBottom
 
         };
     }

@@ -427,7 +427,7 @@ namespace QUARORIO.Controls
 			columnUnit.HeaderText = Resources.ScreenTable_Header_Unit;
 			columnUnit.ToolTipText = columnUnit.HeaderText;
 			columnUnit.Items.Add(ScreenSizeUnit.MM);
-			columnUnit.Items.Add(ScreenSizeUnit.LPI);
+			columnUnit.Items.Add(ScreenSizeUnit.lpi);
 
 			//  Angle
 			DataGridViewTextBoxColumn columnAngle = new DataGridViewTextBoxColumn();
@@ -665,7 +665,7 @@ namespace QUARORIO.Controls
 			columnUnit.HeaderText = Resources.ScreenTable_Header_Unit;
 			columnUnit.ToolTipText = columnUnit.HeaderText;
 			columnUnit.Items.Add(ScreenSizeUnit.MM);
-			columnUnit.Items.Add(ScreenSizeUnit.LPI);
+			columnUnit.Items.Add(ScreenSizeUnit.lpi);
 
 			_gridViewComboItemAngle = new DataGridViewComboBoxColumn();
 

@@ -34,6 +34,5 @@ namespace QUARORIO.CPTypes
     NotActivateable,
     Tolerate,
     Standard,
-    Active = Activated,
   }
 }

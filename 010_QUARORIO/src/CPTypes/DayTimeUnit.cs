@@ -22,8 +22,5 @@ namespace QUARORIO.CPTypes
     [QUARORIOLabel("Days", SearchValue = "Days", ResourceType = typeof(Properties.Resources))]
     Days,
     Month,
-    Day = Days,
-    Hour = Hours,
-    Minute = Minutes,
   }
 }

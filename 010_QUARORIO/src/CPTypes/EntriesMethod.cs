@@ -16,8 +16,5 @@ namespace QUARORIO.CPTypes
 
     [QUARORIOLabel("Time Limit", SearchValue = "TimeLimit", ResourceType = typeof(Properties.Resources))]
     Time,
-    DeleteEntriesByCount = EntryCount,
-    NumberMethod = EntryCount,
-    TimeMethod = Time,
   }
 }

@@ -15,7 +15,5 @@ namespace QUARORIO.CPTypes
     WorkflowAPIProvider = 7,
     StandardAPIProvider = 8,
     DropfolderProvider = 9,
-    StandardAPI = StandardApi,
-    WorkFlow = Workflow,
   }
 }

@@ -30,17 +30,7 @@ namespace QUARORIO.CPTypes
             BrazilianPortuguese = 6,
             Chinese = 7,
 
-            en = English,
-            de = German,
-            fr = French,
-            it = Italian,
-            ja = Japanese,
-            es = Spanish,
 
-            lgIdUsEnglish = English,
-            lgIdUsSpanish = Spanish,
-            lgIdUsPortuguese = BrazilianPortuguese,
-            lgIdChina = Chinese,
         }
 
         public static LanguageID ReadRegistryLanguage()

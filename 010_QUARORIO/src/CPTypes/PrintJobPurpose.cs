@@ -25,6 +25,5 @@ namespace QUARORIO.CPTypes
         PJP_DEFAULT,
         VirtualProof,
         undefined,
-        Normal = Regular,
     }
 }

@@ -31,7 +31,5 @@ namespace QUARORIO.CPTypes
     CutStrip,
     Off,
     DevicePriority,
-    both = Both,
-    off = Off,
   }
 }

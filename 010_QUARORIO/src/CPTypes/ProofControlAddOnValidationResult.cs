@@ -18,8 +18,5 @@ namespace QUARORIO.CPTypes
 		WithinInkSetGamut,
 		InGamutDeltaE,
 		None,
-		MaxDeltaEAllColors = AllColors,
-		MaxDeltaEInGamutColors = InGamutColors,
-		OverallDeltaE = OverallStatistics,
   }
 }

@@ -23,7 +23,5 @@ namespace QUARORIO.CPTypes
         [QUARORIOLabel("Monthly", ResourceType = typeof(Resources), SearchValue = "Months")]
         Months,
         Minutes,
-        Month = Months,
-        Week = Weeks,
     }
 }

@@ -15,8 +15,5 @@ namespace QUARORIO.CPTypes
         Orange = 7,
         Request = 8,
         None = 9,
-        ERROR = Error,
-        INFO = Information,
-        Informational = Information,
     }
 }

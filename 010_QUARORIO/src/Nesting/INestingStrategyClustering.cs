@@ -14,8 +14,6 @@ namespace QUARORIO.Nesting
 	{
 		Bicubic,
 		NearestNeighbour,
-		BicubicSampling = Bicubic,
-		NearestNeighbourSampling = NearestNeighbour,
 	}
 
 	/// <summary>

@@ -37,9 +37,6 @@ namespace QUARORIO.Types
 		Postscript,
 		SmartForm,
 		StdAPI,
-		ImpositionHotfolder = Imposition,
-		SmartProofHotfolder = SmartHotfolder,
-		AutomationHotfolder = Automation,
 	}
 
 	/// <summary>
@@ -62,7 +59,6 @@ namespace QUARORIO.Types
 		EndsWith,
 		ContainsFilePath,
 		Ignore,
-		ContainsInPath = ContainsFilePath,
 	}
 
 	/// <summary>
@@ -94,8 +90,6 @@ namespace QUARORIO.Types
 		Paused = 13,
 		Waiting = 14,
 		Watching = 15,
-		Enabled = Active,
-		Activated = Active,
 	}
 
 	public enum ConversionType

@@ -10,6 +10,5 @@ namespace QUARORIO.Types
 		Lenght,
 		Physical,
 		Units,
-		Percentage = Percent,
 	};
 }

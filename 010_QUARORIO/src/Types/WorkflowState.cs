@@ -24,7 +24,5 @@ namespace QUARORIO.Types
         Normal,
         ProofsArrived,
         Waiting,
-        OnHold = Hold,
-        Processing = Process,
     }
 }

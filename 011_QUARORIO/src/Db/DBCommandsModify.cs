@@ -113,7 +113,7 @@ namespace QUARORIO.Db
             byte[] data)
         {
             // Update the Frame table
-            GenericTrace.StaticTrace("Preview", TraceLevels.Detail, "SetPreview " + imageID);
+            GenericTrace.StaticTrace("Preview", TraceLevels.Verbose, "SetPreview " + imageID);
             QUARORIOTable tbl = new QUARORIOTable("Frame");
             tbl.AddGuidCondition("ID", imageID);
             tbl.AddBinaryColumn("Preview", data);
@@ -136,7 +136,7 @@ namespace QUARORIO.Db
                 }
                 if (!updateTest)
                 {
-                    GenericTrace.StaticTrace("Preview", TraceLevels.Errors, "SetPreview: Unable to update preview in DB for frame: " + imageID);
+                    GenericTrace.StaticTrace("Preview", TraceLevels.Error, "SetPreview: Unable to update preview in DB for frame: " + imageID);
                 }
             } 
             return updateTest;
@@ -150,7 +150,7 @@ namespace QUARORIO.Db
             Guid imageID)
         {
             // Update the Frame table
-            GenericTrace.StaticTrace("Preview", TraceLevels.Detail, "ResetPreview " + imageID);
+            GenericTrace.StaticTrace("Preview", TraceLevels.Verbose, "ResetPreview " + imageID);
 
             QUARORIOTable tbl = new QUARORIOTable("Frame");
             tbl.AddGuidCondition("ID", imageID);
@@ -172,7 +172,7 @@ namespace QUARORIO.Db
                 }
                 if (!updateTest)
                 {
-                    GenericTrace.StaticTrace("Preview", TraceLevels.Errors, "ResetPreview: Unable to update preview in DB for frame: " + imageID);
+                    GenericTrace.StaticTrace("Preview", TraceLevels.Error, "ResetPreview: Unable to update preview in DB for frame: " + imageID);
                 }
             }
             return updateTest;
@@ -208,7 +208,7 @@ namespace QUARORIO.Db
                 }
                 if (!updateTest)
                 {
-                    GenericTrace.StaticTrace("Preview", TraceLevels.Errors, "SetStripPreview: Unable to update preview in DB for frame: " + stripID);
+                    GenericTrace.StaticTrace("Preview", TraceLevels.Error, "SetStripPreview: Unable to update preview in DB for frame: " + stripID);
                 }
             }
             return updateTest;
@@ -610,7 +610,7 @@ namespace QUARORIO.Db
                     {
                         proofControlDefinition = absolutePath;
                     }
-                    pathType = QUARORIO.Util.Interfaces.PathType.RelativePath;
+                    pathType = QUARORIO.Util.Interfaces.PathType.Relative;
                 }
                 xmlWriter.WriteElementString("ProofControlDefinition", proofControlDefinition ?? string.Empty);
 

@@ -31,7 +31,7 @@ namespace QUARORIO.Db
         /// </summary>
         public static CPTypes.System.IDb3Connector CreateDb3Connector(QUARORIO.CPInterop.IInterop interop)
         {
-            return QUARORIO.Db.SpotColor.SpotDb3Connector.Create(interop);
+            return SpotDb3Connector.Create(interop);
         }
 
         public static IPathTranslate GetPathTranslator(CPTypes.DB.ConnectionStringBase connectionString)

@@ -694,14 +694,14 @@ namespace QUARORIO.Db
         #region Workflow, hotfolder and job states, strips, application events
 
         /// <summary>
-        /// Workflow.Status holds the state number as text.
+        /// Workflow.Status holds the WorkflowState by name, as enums are stored.
         /// </summary>
         public bool SetWorkflowStatus(Guid workflowID, int workflowStatus, string stateMessage)
         {
             return RunModify(accessor =>
             {
                 var table = new QUARORIOTable("Workflow");
-                table.AddStringColumn("Status", workflowStatus.ToString());
+                table.AddStringColumn("Status", ((QUARORIO.Types.WorkflowState)workflowStatus).ToString());
                 table.AddStringColumn("Message", stateMessage ?? string.Empty);
                 table.AddGuidCondition("ID", workflowID);
                 return accessor.Update(table) > 0;
@@ -722,10 +722,10 @@ namespace QUARORIO.Db
                     if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
                         return false;
                     var f2M = selector.Adaption.FieldCast.Item1;
-                    int status;
-                    if (!int.TryParse(f2M.Cast<string>(ds.Tables[0].Rows[0]["Status"]), out status))
+                    QUARORIO.Types.WorkflowState status;
+                    if (!Enum.TryParse(f2M.Cast<string>(ds.Tables[0].Rows[0]["Status"]), true, out status))
                         return false;
-                    localStatus = status;
+                    localStatus = (int)status;
                     localMessage = f2M.Cast<string>(ds.Tables[0].Rows[0]["Message"]) ?? string.Empty;
                 }
                 return true;

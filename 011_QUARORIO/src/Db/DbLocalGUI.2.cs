@@ -671,13 +671,13 @@ namespace QUARORIO.Db
             }
 
             // tolerance added to the maximum dimensions
-            if (UnitHlp.GetUnitEntry(unit).LengthSign == LengthUnit.Millimeter)
+            if (UnitHlp.GetUnitEntry(unit).LengthSign == LengthUnit.mm)
             {
                 rollMaxWidth += 1;
                 sheetMaxWidth += 1;
                 sheetMaxHeight += 1;
             }
-            else if (UnitHlp.GetUnitEntry(unit).LengthSign == LengthUnit.Inch)
+            else if (UnitHlp.GetUnitEntry(unit).LengthSign == LengthUnit.inch)
             {
                 rollMaxWidth += 0.04;
                 sheetMaxWidth += 0.04;

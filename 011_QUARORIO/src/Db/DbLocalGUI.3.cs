@@ -462,7 +462,7 @@ namespace QUARORIO.Db
                 }
 
                 string relInitialCalPath = string.Empty;
-                QUARORIO.Util.Interfaces.PathType pathType = QUARORIO.Util.Interfaces.PathType.Undefined;
+                QUARORIO.Util.Interfaces.PathType pathType = QUARORIO.Util.Interfaces.PathType.Invalid;
                 // If the path cannot be made relative, the absolute path is stored unchanged.
                 if (!_pathTranslator.TranslateToRelativePath(initialCalPath, ref relInitialCalPath, ref pathType))
                 {
@@ -475,7 +475,7 @@ namespace QUARORIO.Db
                 {
                     string relGamutPath = string.Empty;
                     // pathType is reset because the previous translation may have changed it.
-                    pathType = QUARORIO.Util.Interfaces.PathType.Undefined;
+                    pathType = QUARORIO.Util.Interfaces.PathType.Invalid;
                     if (!_pathTranslator.TranslateToRelativePath(gamutPath, ref relGamutPath, ref pathType))
                     {
                         relGamutPath = gamutPath;

@@ -92,8 +92,9 @@ namespace QUARORIO.Db
                         var state = JobTree.JobDbUtil.ReadJobState(accessor, jobID);
                         if (state == null || state.State != PrintStatus.WaitForUserAction)
                             continue;
-                        int useCase;
-                        if (!string.IsNullOrEmpty(state.WaitForUserActionState) && int.TryParse(state.WaitForUserActionState, out useCase) && useCase != waitForUserActionUseCase)
+                        // The use case is stored by name (a number where the name is unknown).
+                        BasicTypes.States.WaitForUserActionUseCase useCase;
+                        if (!string.IsNullOrEmpty(state.WaitForUserActionState) && Enum.TryParse(state.WaitForUserActionState, true, out useCase) && (int)useCase != waitForUserActionUseCase)
                             continue;
                         if (!SetJobState(accessor, jobID, (int)PrintStatus.Waiting, string.Empty))
                             return QuarorioResultFactory.GetCustomError("");
@@ -586,7 +587,7 @@ namespace QUARORIO.Db
         }
 
         /// <summary>
-        /// The files of the hotfolder that wait in a workflow on hold (Workflow.Status 1), as
+        /// The files of the hotfolder that wait in a workflow on hold (Workflow.Status Hold), as
         /// Files with one Combo (URL, WorkflowID) each.
         /// </summary>
         bool IDbGUI.GetHotfolderFileInfosOfHeldWorkflow(Guid hotfolderID, ref string items)
@@ -595,7 +596,7 @@ namespace QUARORIO.Db
             {
                 var heldWorkflows = new QUARORIOTable("Workflow");
                 heldWorkflows.AddStringColumn("ID");
-                heldWorkflows.AddStringCondition("Status", "1");
+                heldWorkflows.AddStringCondition("Status", QUARORIO.Types.WorkflowState.Hold.ToString());
                 var files = new QUARORIOTable("File");
                 files.AddStringColumn("URL");
                 files.AddStringColumn("Workflow");
@@ -1141,7 +1142,7 @@ namespace QUARORIO.Db
         /// </summary>
         private Guid GetConvertUnit(Guid unit)
         {
-            LengthUnit other = UnitHlp.GetUnitEntry(unit).LengthSign == LengthUnit.Millimeter ? LengthUnit.Inch : LengthUnit.Millimeter;
+            LengthUnit other = UnitHlp.GetUnitEntry(unit).LengthSign == LengthUnit.mm ? LengthUnit.inch : LengthUnit.mm;
             return UnitHlp.GetIDFromLength(other.ToString());
         }
 

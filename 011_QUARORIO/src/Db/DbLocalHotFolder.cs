@@ -368,7 +368,7 @@ namespace QUARORIO.Db
             // A missing protocoler is only traced, and DeleteOldAndWriteNewProtocol would then
             // throw.
             if (_combineHFFilesStateProtocoler == null)
-                _tracer.Trace(TraceLevels.Exception, "_workflowProtocoler is null");
+                _tracer.Trace(TraceLevels.Error, "_workflowProtocoler is null");
         }
 
         #endregion
@@ -402,7 +402,7 @@ namespace QUARORIO.Db
         /// <returns>true in any case, exceptions won't be swallowed - but handled ..</returns>
         bool IDbHotFolder2.StartHFFile(Guid hotfolderID)
         {
-            _tracer.Trace(TraceLevels.ExceptionDetails, "StartHFFile: " + hotfolderID);
+            _tracer.Trace(TraceLevels.Error, "StartHFFile: " + hotfolderID);
             try
             {
                 // refresh the network map to ensure that the folder below was renamed are known ;)
@@ -443,7 +443,7 @@ namespace QUARORIO.Db
         {
             #region tracing
 
-            _tracer.Trace(TraceLevels.ExceptionDetails, "RegisterHFFile " + fileName);
+            _tracer.Trace(TraceLevels.Error, "RegisterHFFile " + fileName);
 
             #endregion
 
@@ -456,7 +456,7 @@ namespace QUARORIO.Db
                 {
                     #region tracing
 
-                    _tracer.Trace(TraceLevels.ExceptionDetails, "IsUnwantedFileForHFRegister = true");
+                    _tracer.Trace(TraceLevels.Error, "IsUnwantedFileForHFRegister = true");
 
                     #endregion
 
@@ -541,7 +541,7 @@ namespace QUARORIO.Db
         /// <returns>true in any case, exceptions won't be swallowed - but handled ..</returns>
         bool IDbHotFolder2.StopHFFile(Guid hotfolderID, bool cancelRun)
         {
-            _tracer.Trace(TraceLevels.ExceptionDetails, "StopHFFile: " + hotfolderID);
+            _tracer.Trace(TraceLevels.Error, "StopHFFile: " + hotfolderID);
             try
             {
                 FileScanContext currentScanContext = GetOrCreateFileContext(hotfolderID);
@@ -653,14 +653,14 @@ namespace QUARORIO.Db
                 // themselves are deleted last. A negative result is only traced and does not abort
                 // the transaction.
                 if (accessor.Delete(deleteQuery) < 0)
-                    _tracer.Trace(TraceLevels.Exception, "StopHFFile: Delete file image failed.");
+                    _tracer.Trace(TraceLevels.Error, "StopHFFile: Delete file image failed.");
 
                 // delete associated Discarded frames and Jobs
                 DeleteRelatedFramesAndJobs(accessor, framesToDelete);
 
                 // the files we took out the frames for, has to be deleted
                 if (!DbFileAccess.DeleteFiles(accessor, filesWithoutCurrentContext))
-                    _tracer.Trace(TraceLevels.Exception, "StopHFFile: Delete files failed.");
+                    _tracer.Trace(TraceLevels.Error, "StopHFFile: Delete files failed.");
                 return true;
             }
             return false;
@@ -680,7 +680,7 @@ namespace QUARORIO.Db
         {
             #region tracing
 
-            _tracer.Trace(TraceLevels.ExceptionDetails, "StartHFType: " + hotfolderID);
+            _tracer.Trace(TraceLevels.Error, "StartHFType: " + hotfolderID);
 
             #endregion
 
@@ -776,7 +776,7 @@ namespace QUARORIO.Db
 
                 #region tracing
 
-                _tracer.Trace(TraceLevels.ExceptionDetails, "TypeHFFile: "
+                _tracer.Trace(TraceLevels.Error, "TypeHFFile: "
                     + fileID + " " + workflowID + " " + fileStat);
 
                 #endregion
@@ -797,7 +797,7 @@ namespace QUARORIO.Db
                         {
                             fileParams = string.Empty;
                             fileStat = FileStatus.InvalidPageNumber;
-                            _tracer.Trace(TraceLevels.Exception, "Too much channels found in file " + fileID);
+                            _tracer.Trace(TraceLevels.Error, "Too much channels found in file " + fileID);
                         }
                     }
                     catch (Exception e) { _tracer.Trace(e, ""); }
@@ -807,7 +807,7 @@ namespace QUARORIO.Db
 
                 if (!_dbFile.UpdateFile(fileID, fileStat, workflowID, fileParams))
                 {
-                    _tracer.Trace(TraceLevels.Exception, "TypeHFFile: Update file failed.");
+                    _tracer.Trace(TraceLevels.Error, "TypeHFFile: Update file failed.");
                     return false;
                 }
                 return true;
@@ -831,7 +831,7 @@ namespace QUARORIO.Db
         {
             #region tracing
 
-            _tracer.Trace(TraceLevels.ExceptionDetails, "StopHFType");
+            _tracer.Trace(TraceLevels.Error, "StopHFType");
 
             #endregion
 
@@ -855,7 +855,7 @@ namespace QUARORIO.Db
         {
             #region tracing
 
-            _tracer.Trace(TraceLevels.ExceptionDetails, "StartHFCombine: " + workflowID
+            _tracer.Trace(TraceLevels.Error, "StartHFCombine: " + workflowID
                 + " " + hotfolderID);
 
             #endregion
@@ -1112,7 +1112,7 @@ namespace QUARORIO.Db
         {
             #region tracing
 
-            _tracer.Trace(TraceLevels.ExceptionDetails, "CombineHFFilesError");
+            _tracer.Trace(TraceLevels.Error, "CombineHFFilesError");
 
             #endregion
 
@@ -1186,7 +1186,7 @@ namespace QUARORIO.Db
         {
             #region tracing
 
-            _tracer.Trace(TraceLevels.ExceptionDetails, "CombineHFFiles: " + workflowID
+            _tracer.Trace(TraceLevels.Error, "CombineHFFiles: " + workflowID
                 + " " + patternID);
 
             #endregion
@@ -1389,7 +1389,7 @@ namespace QUARORIO.Db
         /// <returns>true in any cases, exception won't be swallowd.</returns>
         bool IDbHotFolder2.StopHFCombine(String statusString, bool isError)
         {
-            _tracer.Trace(TraceLevels.ExceptionDetails, "StopHFCombine: " + statusString);
+            _tracer.Trace(TraceLevels.Error, "StopHFCombine: " + statusString);
             try
             {
                 // use the context of the current file combination
@@ -1454,7 +1454,7 @@ namespace QUARORIO.Db
             out String imagesXml)
         {
             #region tracing
-            _tracer.Trace(TraceLevels.ExceptionDetails, "GetPageCount: " + file);
+            _tracer.Trace(TraceLevels.Error, "GetPageCount: " + file);
             #endregion
 
             try
@@ -1545,7 +1545,7 @@ namespace QUARORIO.Db
             {
                 #region tracing
 
-                _tracer.Trace(TraceLevels.ExceptionDetails, "RegisterHFFileIntern new " + currentScanContext.HotfolderID + " " + fileName);
+                _tracer.Trace(TraceLevels.Error, "RegisterHFFileIntern new " + currentScanContext.HotfolderID + " " + fileName);
 
                 #endregion
 
@@ -1601,7 +1601,7 @@ namespace QUARORIO.Db
                     {
                         if (!FrameDbUtil.DeleteFrame(accessor, val.FrameId, false).Succeeded)
                         {
-                            _tracer.Trace(TraceLevels.Exception, String.Format("{0}: {1}: {2}", "DeleteRelatedFramesAndJobs", val.FrameId, "Delete frame failed."));
+                            _tracer.Trace(TraceLevels.Error, String.Format("{0}: {1}: {2}", "DeleteRelatedFramesAndJobs", val.FrameId, "Delete frame failed."));
                         }
                     }
                 }
@@ -1655,7 +1655,7 @@ namespace QUARORIO.Db
                     // still written and committed.
                     if (!result.Succeeded)
                     {
-                        _tracer.Trace(TraceLevels.ExceptionDetails, 
+                        _tracer.Trace(TraceLevels.Error, 
                             String.Format("{0}: {1}: {2}", GetType().ToString(), "DeleteOldAndWriteNewProtocol", result.UserMessage));
                     }
 
@@ -1666,7 +1666,7 @@ namespace QUARORIO.Db
                             entry.Result, entry.Time);
                         if (!result.Succeeded)
                         {
-                            _tracer.Trace(TraceLevels.ExceptionDetails, 
+                            _tracer.Trace(TraceLevels.Error, 
                                 String.Format("{0}: {1}: {2}", GetType().ToString(), "DeleteOldAndWriteNewProtocol", result.UserMessage));
                         }
                     }

@@ -74,7 +74,7 @@ namespace QUARORIO.Db
         {
             try
             {
-                _trace.Trace(TraceLevels.Full, "StartPAUpdate");
+                _trace.Trace(TraceLevels.Verbose, "StartPAUpdate");
                 List<JobForDelete> jobsForDelete;
 
                 // Phase one is a read-only pass that chooses the jobs. Phase two deletes them, and
@@ -236,7 +236,7 @@ namespace QUARORIO.Db
 
         private bool RemovePAFile(IDbModify accessor, Guid fileID)
         {
-            _trace.Trace(TraceLevels.Dump, "RemovePAFile " + fileID.ToString());
+            _trace.Trace(TraceLevels.Verbose, "RemovePAFile " + fileID.ToString());
 
             QUARORIOTable tbl = new QUARORIOTable("File");
             tbl.AddGuidCondition("ID", fileID, Comparasion.equal, true);
@@ -278,7 +278,7 @@ namespace QUARORIO.Db
 
         public bool StopPAUpdate(IDbModify accessor)
         {
-            _trace.Trace(TraceLevels.Full, "StopPAUpdate");
+            _trace.Trace(TraceLevels.Verbose, "StopPAUpdate");
 
             lock (_lockMovingRelated)
             {
@@ -287,7 +287,7 @@ namespace QUARORIO.Db
                 // retried, the moves are not written again.
                 foreach (KeyValuePair<String, String> pair in _movedFilesOld2NewName)
                 {
-                    _trace.Trace(TraceLevels.Full, "Write moved file " + pair.Key + " -> " + pair.Value);
+                    _trace.Trace(TraceLevels.Verbose, "Write moved file " + pair.Key + " -> " + pair.Value);
                     FileMoved2Writer.Write(accessor, pair.Key, pair.Value);                
                 }
                 _movedFilesOld2NewName.Clear();
@@ -327,7 +327,7 @@ namespace QUARORIO.Db
             // returns true and leaves timestamp unchanged.
             if ((ds == null) || (ds.Tables[0].Rows.Count != 1))
             {
-                _trace.Trace(TraceLevels.DetailFailures, "ReadPATimestampFromFile file not found " + fileID.ToString());
+                _trace.Trace(TraceLevels.Error, "ReadPATimestampFromFile file not found " + fileID.ToString());
                 return false;
             }
 
@@ -341,11 +341,11 @@ namespace QUARORIO.Db
                 // The timestamp is the local DateTime in ticks (100 ns units), as written by
                 // SetPATimestampToFile with DateTime.Now.
                 timestamp = pat.Value.Ticks;
-                _trace.Trace(TraceLevels.Full, "ReadPATimestampFromFile " + fileID.ToString() + ": " + timestamp.ToString());
+                _trace.Trace(TraceLevels.Verbose, "ReadPATimestampFromFile " + fileID.ToString() + ": " + timestamp.ToString());
             }
             else
             {
-                _trace.Trace(TraceLevels.Full, "ReadPATimestampFromFile " + fileID.ToString());
+                _trace.Trace(TraceLevels.Verbose, "ReadPATimestampFromFile " + fileID.ToString());
             }
 
             return true;
@@ -376,7 +376,7 @@ namespace QUARORIO.Db
 
         private bool SetPATimestampToFile(IDbModify accessor, Guid fileID)
         {
-            _trace.Trace(TraceLevels.Dump, "SetPATimestampToFile " + fileID.ToString());
+            _trace.Trace(TraceLevels.Verbose, "SetPATimestampToFile " + fileID.ToString());
 
             QUARORIOTable tbl = new QUARORIOTable("File");
 
@@ -411,7 +411,7 @@ namespace QUARORIO.Db
 
         private bool SetPABackupFile(IDbModify accessor, Guid fileID, string fileXML)
         {
-            _trace.Trace(TraceLevels.Full, "SetPABackupFile " + fileID.ToString() + " " + fileXML);
+            _trace.Trace(TraceLevels.Verbose, "SetPABackupFile " + fileID.ToString() + " " + fileXML);
 
             try
             {
@@ -521,7 +521,7 @@ namespace QUARORIO.Db
                 tbl.AddStringColumn("PostAction", pathAndFilename);
                 tbl.AddDateTimeColumn("PostActionTime", now);
 
-                _trace.Trace(TraceLevels.Dump, "Add Backup for " + filePN + " ");
+                _trace.Trace(TraceLevels.Verbose, "Add Backup for " + filePN + " ");
                 if (accessor.Insert(tbl) <= 0)
                     return false;
             }
@@ -558,7 +558,7 @@ namespace QUARORIO.Db
 
         private bool SetPAError(IDbModify accessor, Guid fileID, string errorXML)
         {
-            _trace.Trace(TraceLevels.Fails, "PostActionError for File " + fileID.ToString() + " " + errorXML);
+            _trace.Trace(TraceLevels.Error, "PostActionError for File " + fileID.ToString() + " " + errorXML);
 
             QUARORIOTable tbl = new QUARORIOTable("File");
             tbl.AddGuidCondition("ID", fileID, Comparasion.equal, true);
@@ -595,7 +595,7 @@ namespace QUARORIO.Db
 
         public bool UpdatePASettings(IDbModify accessor, Guid fileID, string postActionXML)
         {
-            _trace.Trace(TraceLevels.Full, "UpdatePASettings " + fileID.ToString() + " " + postActionXML);
+            _trace.Trace(TraceLevels.Verbose, "UpdatePASettings " + fileID.ToString() + " " + postActionXML);
 
             XmlDocument doc = new XmlDocument();
             try
@@ -644,7 +644,7 @@ namespace QUARORIO.Db
                 // document.
                 string pathAndFilename = cleanUpBackupParametersXml.OuterXml;
 
-                _trace.Trace(TraceLevels.Dump, "Do UpdatePASettings " + fileID.ToString() + " " + pathAndFilename);
+                _trace.Trace(TraceLevels.Verbose, "Do UpdatePASettings " + fileID.ToString() + " " + pathAndFilename);
 
                 QUARORIOTable tbl = new QUARORIOTable("File");
                 tbl.AddGuidCondition("ID", fileID, Comparasion.equal, true);
@@ -815,7 +815,7 @@ namespace QUARORIO.Db
                 // Job should be deleted
                 if (oldestJob != null)
                 {
-                    _trace.Trace(TraceLevels.Dump, "DeleteOldestJob " + oldestJob.Id.ToString());
+                    _trace.Trace(TraceLevels.Verbose, "DeleteOldestJob " + oldestJob.Id.ToString());
                     oldestJob.DeleteJob = true;
                     sortedJobs.Remove(oldestJob);
                 }
@@ -852,7 +852,7 @@ namespace QUARORIO.Db
                 // days with an age of 6.9 days gives 6, so the job is kept.
                 if (def.CleanupTimeValue <= (int)difference)
                 {
-                    _trace.Trace(TraceLevels.Dump, "DeleteJobsWithTimeConstraint " + job.Id.ToString() + " " + job.DateTime.ToString());
+                    _trace.Trace(TraceLevels.Verbose, "DeleteJobsWithTimeConstraint " + job.Id.ToString() + " " + job.DateTime.ToString());
                     job.DeleteJob = true;
                 }
             }
@@ -1055,7 +1055,7 @@ namespace QUARORIO.Db
             // remove not delete references
             foreach (var item in allFileReferences)
             {
-                _trace.Trace(TraceLevels.Full, "Remove file for cleanup " + item);
+                _trace.Trace(TraceLevels.Verbose, "Remove file for cleanup " + item);
                 filesForCleanup.RemoveAll(f => f.FilePathName == item);
             }
 
@@ -1099,7 +1099,7 @@ namespace QUARORIO.Db
                     var refFile = filesForCleanup.Find(f => f.FilePathName.ToLower() == fileref.ToLower());// sometimes filename in wrapper and job ticket file are not equal
                     if (refFile == null)
                     {
-                        _trace.Trace(TraceLevels.Full, "Add unknown sub file " + fileref);
+                        _trace.Trace(TraceLevels.Verbose, "Add unknown sub file " + fileref);
                         // A referenced sub file with no cleanup record gets a fresh ID, so it can
                         // be listed. It has no File row, so its backup insert below runs against
                         // an ID that was never stored.
@@ -1108,7 +1108,7 @@ namespace QUARORIO.Db
                     }
                     else
                     {
-                        _trace.Trace(TraceLevels.Full, "Modify sub file " + fileref);
+                        _trace.Trace(TraceLevels.Verbose, "Modify sub file " + fileref);
                     }
                     // The sub file takes on the parent's status, post-action settings and time, so
                     // it is cleaned up or backed up together with the ticket that names it.
@@ -1335,7 +1335,7 @@ namespace QUARORIO.Db
 
             foreach (ZombieFile zombie in toBeDeleted)
             {
-                _trace.Trace(TraceLevels.Dump, "Delete Database entry for file" + zombie.Url);
+                _trace.Trace(TraceLevels.Verbose, "Delete Database entry for file" + zombie.Url);
                 FileDbUtil.TryRemoveFile(accessor, zombie.Url);
             }
 
@@ -1445,19 +1445,19 @@ namespace QUARORIO.Db
 
                 if (String.IsNullOrEmpty(OldFileName))
                 {
-                    _trace.Trace(TraceLevels.DetailFailures, "MovedFileFromTo " + OldFileID.ToString() + ": Unable to get filename: " + NewFileName);
+                    _trace.Trace(TraceLevels.Error, "MovedFileFromTo " + OldFileID.ToString() + ": Unable to get filename: " + NewFileName);
                     return;
                 }
 
                 // If the same old name is moved again, only the latest target is kept.
                 if (!_movedFilesOld2NewName.ContainsKey(OldFileName))
                 {
-                    _trace.Trace(TraceLevels.Full, "Add files moved " + OldFileID.ToString() + " " + OldFileName + " -> " + NewFileName);
+                    _trace.Trace(TraceLevels.Verbose, "Add files moved " + OldFileID.ToString() + " " + OldFileName + " -> " + NewFileName);
                     _movedFilesOld2NewName.Add(OldFileName, NewFileName);
                 }
                 else
                 {
-                    _trace.Trace(TraceLevels.Full, "Replace files moved " + OldFileID.ToString() + " " + OldFileName + " -> " + NewFileName);
+                    _trace.Trace(TraceLevels.Verbose, "Replace files moved " + OldFileID.ToString() + " " + OldFileName + " -> " + NewFileName);
                     _movedFilesOld2NewName[OldFileName] = NewFileName;
                 }
 

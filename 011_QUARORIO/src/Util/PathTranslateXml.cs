@@ -74,7 +74,7 @@ namespace QUARORIO.Util {
       if (!string.IsNullOrEmpty(localXmlAttributeContent) && localXmlAttributeContent == "true"
         && !string.IsNullOrEmpty(currChild.InnerText)) {
         var path = currChild.InnerText;
-        var type = PathType.Undef;
+        var type = PathType.Invalid;
         var valueConverted = false;
 
         switch (direction) {

@@ -195,7 +195,7 @@ namespace QUARORIO.Workflow
           // Filtering happens before the unit change, so rejected elements are never converted.
           if (!FilterWorkflowElement(selector, we))
           {
-            GenericTrace.StaticTrace("Db", TraceLevels.Debug, we.Name + " not accepted");
+            GenericTrace.StaticTrace("Db", TraceLevels.Verbose, we.Name + " not accepted");
             continue;
           }
 

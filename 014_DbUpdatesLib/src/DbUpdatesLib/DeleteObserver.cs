@@ -89,7 +89,7 @@ namespace DbUpdatesLib
 
         public void StartTracking()
         {
-            Trace(TraceLevels.Information, "Start");
+            Trace(TraceLevels.Info, "Start");
 
             _stopTracking = false;
         }
@@ -98,7 +98,7 @@ namespace DbUpdatesLib
         {
             // Format item 0 is the observer name, and items 1 and 2 are the total time and the
             // delete-query time; both reset to zero below.
-            Trace(TraceLevels.Flow, string.Format("Stop: used time|{1:hh\\:mm\\:ss\\,fff}||{2:hh\\:mm\\:ss\\,fff}|{0}", nameof(DeleteObserver), _timeUsed, _timeUsedDelete));
+            Trace(TraceLevels.Verbose, string.Format("Stop: used time|{1:hh\\:mm\\:ss\\,fff}||{2:hh\\:mm\\:ss\\,fff}|{0}", nameof(DeleteObserver), _timeUsed, _timeUsedDelete));
             _timeUsed = TimeSpan.Zero;
             _timeUsedDelete = TimeSpan.Zero;
             _stopTracking = true;
@@ -139,7 +139,7 @@ namespace DbUpdatesLib
                 }
 
                 _deletes = CollectAllDeletes(conn);
-                Trace(TraceLevels.Information, "Collect Changes " + _deletes.Values.Count);
+                Trace(TraceLevels.Info, "Collect Changes " + _deletes.Values.Count);
             }
             catch (SqlCeException ex)
             {

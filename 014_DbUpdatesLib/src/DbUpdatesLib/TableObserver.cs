@@ -116,13 +116,13 @@ namespace DbUpdatesLib
 
         public void StartTracking()
         {
-            Trace(TraceLevels.Information, "Start");
+            Trace(TraceLevels.Info, "Start");
             _stopTracking = false;
         }
 
         public void StopTracking()
         {
-            Trace(TraceLevels.Debug, $"Stop: used time|{_timeUsed:hh\\:mm\\:ss\\,fff}|{_timeUsedUpdate:hh\\:mm\\:ss\\,fff}||{_tableToObserve.TableName}");
+            Trace(TraceLevels.Verbose, $"Stop: used time|{_timeUsed:hh\\:mm\\:ss\\,fff}|{_timeUsedUpdate:hh\\:mm\\:ss\\,fff}||{_tableToObserve.TableName}");
             _timeUsed = TimeSpan.Zero;
             _timeUsedUpdate = TimeSpan.Zero;
             // Set after resetting timers; Collect checks it before querying and again before
@@ -137,7 +137,7 @@ namespace DbUpdatesLib
             SqlCeConnection connection = null;
             try
             {
-                Trace(TraceLevels.Information, "EnableChangeTracking");
+                Trace(TraceLevels.Info, "EnableChangeTracking");
                 connection = (SqlCeConnection)_connectionPool.GetConnection();
                 using (SqlCeChangeTracking tracking = new SqlCeChangeTracking(connection))
                 {
@@ -177,8 +177,8 @@ namespace DbUpdatesLib
             }
             catch (Exception e)
             {
-                Trace(TraceLevels.Information, "Failed to enable change tracking for table: " + _tableToObserve.TableName);
-                Trace(TraceLevels.Information, e.Message);
+                Trace(TraceLevels.Info, "Failed to enable change tracking for table: " + _tableToObserve.TableName);
+                Trace(TraceLevels.Info, e.Message);
                 Logging.Log(e);
             }
             finally
@@ -218,7 +218,7 @@ namespace DbUpdatesLib
                 // and sorted by BSN with the inserts and updates.
                 changes.AddRange(_deletedRows);
 
-                Trace(TraceLevels.Information, "Collect Changes " + changes.Count);
+                Trace(TraceLevels.Info, "Collect Changes " + changes.Count);
                 changes.Sort((x, y) => x.GetTxBsn.CompareTo(y.GetTxBsn));
 
                 if (_stopTracking)
@@ -304,8 +304,8 @@ namespace DbUpdatesLib
             }
             catch (Exception ex)
             {
-                Trace(TraceLevels.Information, "Exception during AddInsertIndexToSystemColumns for table: " + _tableToObserve.TableName);
-                Trace(TraceLevels.Information, ex.Message);
+                Trace(TraceLevels.Info, "Exception during AddInsertIndexToSystemColumns for table: " + _tableToObserve.TableName);
+                Trace(TraceLevels.Info, ex.Message);
                 Logging.Log(ex);
             }
         }
@@ -349,8 +349,8 @@ namespace DbUpdatesLib
             }
             catch (Exception ex)
             {
-                Trace(TraceLevels.Information, "Exception during AddUpdateIndexToSystemColumns for table: " + _tableToObserve.TableName);
-                Trace(TraceLevels.Information, ex.Message);
+                Trace(TraceLevels.Info, "Exception during AddUpdateIndexToSystemColumns for table: " + _tableToObserve.TableName);
+                Trace(TraceLevels.Info, ex.Message);
                 Logging.Log(ex);
             }
         }
@@ -438,7 +438,7 @@ namespace DbUpdatesLib
         {
             try
             {
-                Trace(TraceLevels.Information, "ExecuteEventHandler for " + _tableToObserve.TableName);
+                Trace(TraceLevels.Info, "ExecuteEventHandler for " + _tableToObserve.TableName);
 
                 using (new PrinterCookieManagementPermission())
                 {
@@ -531,8 +531,8 @@ namespace DbUpdatesLib
             }
             catch (SqlCeException ex)
             {
-                Trace(TraceLevels.Information, "Failed to purge tombstone for table: " + _tableToObserve.TableName);
-                Trace(TraceLevels.Information, ex.Message);
+                Trace(TraceLevels.Info, "Failed to purge tombstone for table: " + _tableToObserve.TableName);
+                Trace(TraceLevels.Info, ex.Message);
                 Logging.Log(ex);
                 if (connection != null)
                 {
@@ -542,8 +542,8 @@ namespace DbUpdatesLib
             }
             catch (Exception exception)
             {
-                Trace(TraceLevels.Information, "Failed to purge tombstone for table: " + _tableToObserve.TableName);
-                Trace(TraceLevels.Information, exception.Message);
+                Trace(TraceLevels.Info, "Failed to purge tombstone for table: " + _tableToObserve.TableName);
+                Trace(TraceLevels.Info, exception.Message);
                 Logging.Log(exception);
             }
             finally

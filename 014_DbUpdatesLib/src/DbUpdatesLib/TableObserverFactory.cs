@@ -126,7 +126,7 @@ namespace DbUpdatesLib
         {
             var msg = "Connection string must be initialized";
             var ex = new Exception(msg);
-            Trace(TraceLevels.Information, msg);
+            Trace(TraceLevels.Info, msg);
             Logging.Log(ex);
             throw ex;
         }
@@ -135,7 +135,7 @@ namespace DbUpdatesLib
         {
             var msg = "TableName string must be initialized";
             var ex = new Exception(msg);
-            Trace(TraceLevels.Information, msg);
+            Trace(TraceLevels.Info, msg);
             Logging.Log(ex);
             throw ex;
         }

@@ -127,22 +127,22 @@ namespace quarorio.AboutDlg
             // below normally falls through to the _ALL file.
             switch (languageRegistyValue)
             {
-                case LanguageUtil.LanguageID.en:
+                case LanguageUtil.LanguageID.English:
                     eulaFile += "_EN" + ".rtf";
                     break;
-                case LanguageUtil.LanguageID.de:
+                case LanguageUtil.LanguageID.German:
                     eulaFile += "_DE" + ".rtf";
                     break;
-                case LanguageUtil.LanguageID.fr:
+                case LanguageUtil.LanguageID.French:
                     eulaFile += "_FR" + ".rtf";
                     break;
-                case LanguageUtil.LanguageID.it:
+                case LanguageUtil.LanguageID.Italian:
                     eulaFile += "_IT" + ".rtf";
                     break;
-                case LanguageUtil.LanguageID.ja:
+                case LanguageUtil.LanguageID.Japanese:
                     eulaFile += "_JA" + ".rtf";
                     break;
-                case LanguageUtil.LanguageID.es:
+                case LanguageUtil.LanguageID.Spanish:
                     eulaFile += "_ES" + ".rtf";
                     break;
             }

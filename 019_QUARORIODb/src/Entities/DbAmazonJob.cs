@@ -368,8 +368,8 @@ WHERE Frame.ImageDefXml IS NOT NULL
             // are treated as millimetres already.
             if (GetUnit(selector, xmlNode, out LengthUnit unit))
             {
-                width = UnitConverter.Convert(width, unit, LengthUnit.MM);
-                height = UnitConverter.Convert(height, unit, LengthUnit.MM);
+                width = UnitConverter.Convert(width, unit, LengthUnit.mm);
+                height = UnitConverter.Convert(height, unit, LengthUnit.mm);
             }
 
             return (WidthInMM: width, HeightInMM: height);
@@ -382,7 +382,7 @@ WHERE Frame.ImageDefXml IS NOT NULL
         {
             // Returns false when there is no UnitID element, no result table, or a LengthSign that
             // names no LengthUnit. The comparison ignores case. A malformed UnitID throws instead.
-            unit = LengthUnit.MM;
+            unit = LengthUnit.mm;
             string? unitID = layoutNode?.SelectSingleNode(paramNameUnitID)?.InnerText!;
             if (unitID == null)
             {

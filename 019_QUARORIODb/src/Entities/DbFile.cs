@@ -95,7 +95,7 @@ namespace QUARORIO.Db.Entities
             // before Commit.
             if(accessor.Update(table) <= 0)
             {
-                Trace(TraceLevels.Full, "RegisterHFFileIntern: Update file failed.");
+                Trace(TraceLevels.Verbose, "RegisterHFFileIntern: Update file failed.");
                 return false;
             }
 
@@ -121,7 +121,7 @@ namespace QUARORIO.Db.Entities
 
             if(accessor.Insert(table) <= 0)
             {
-                Trace(TraceLevels.Full, "RegisterHFFileIntern: Insert file failed.");
+                Trace(TraceLevels.Verbose, "RegisterHFFileIntern: Insert file failed.");
                 return false;
             }
 
@@ -242,7 +242,7 @@ namespace QUARORIO.Db.Entities
             if (result.Succeeded)
                 return;
 
-            Log(TraceLevels.Full, addons);
+            Log(TraceLevels.Verbose, addons);
             Trace(result);
         }
         #endregion

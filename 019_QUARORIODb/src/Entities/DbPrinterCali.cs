@@ -531,7 +531,7 @@ namespace QUARORIO.Db.Entities
                     var pcalResult = accessor.Delete(table3);
                     // A failed delete is only traced. The cleanup continues and still returns
                     // true.
-                    if (pcalResult < 0) Trace(TraceLevels.Default, "Delete failed.");
+                    if (pcalResult < 0) Trace(TraceLevels.Info, "Delete failed.");
                 }
             }
 

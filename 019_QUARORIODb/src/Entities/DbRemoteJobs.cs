@@ -140,7 +140,7 @@ namespace QUARORIO.Db.Entities
             QUARORIOTable quarorioTable = GetRemoteJobTableForWrite(data);                      
             if (accessor.Insert(quarorioTable) <= 0)
             {
-                Trace(TraceLevels.error, "Set: Insert failed.");
+                Trace(TraceLevels.Error, "Set: Insert failed.");
                 return false;
             }
             return true;
@@ -156,7 +156,7 @@ namespace QUARORIO.Db.Entities
             quarorioTable.AddGuidCondition("ID", data.ID, Comparasion.equal, true);
             if (transaction.Update(quarorioTable) <= 0)
             {
-                Trace(TraceLevels.error, "UpdateData: Update failed.");
+                Trace(TraceLevels.Error, "UpdateData: Update failed.");
                 return false;
             }
             return true;
@@ -176,7 +176,7 @@ namespace QUARORIO.Db.Entities
 
             if (transaction.Delete(quarorioTable) <= 0)
             {
-                Trace(TraceLevels.error, "DeleteAllData: Delete failed.");
+                Trace(TraceLevels.Error, "DeleteAllData: Delete failed.");
                 return false;
             }
             return true;

@@ -29,7 +29,7 @@ namespace QUARORIO.Db.JobTree
 
 			if (dbResult != null && dbResult.Tables[0].Rows.Count > 0)
 			{
-				global::BasicTools.TraceBase<GenericTrace>.StaticTraceIf(dbResult.Tables[0].Rows.Count > 1, TraceLevels.Warnings, "More than one PrinterCali found.");
+				global::BasicTools.TraceBase<GenericTrace>.StaticTraceIf(dbResult.Tables[0].Rows.Count > 1, TraceLevels.Warning, "More than one PrinterCali found.");
 				IDbField2Model castAdapter = selector.Adaption.FieldCast.Item1;
 
 				isUpToDate = true;

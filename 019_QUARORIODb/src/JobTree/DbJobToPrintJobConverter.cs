@@ -136,7 +136,7 @@ namespace QUARORIO.Db.JobTree
 				if (string.IsNullOrEmpty(caliGamutFile) && detailFallback != null)
 				{
 					caliGamutFile = detailFallback.GamutFile;
-					Logging.Trace(caliContainer, TraceLevels.Warnings, "Internal Message: no spectro csc found. Fallback csc used.");
+					Logging.Trace(caliContainer, TraceLevels.Warning, "Internal Message: no spectro csc found. Fallback csc used.");
 				}
 			}
 

@@ -794,7 +794,7 @@ namespace QUARORIO.Db.JobTree
 				{
 					gmgtable.AddLongColumn("LastUpdate", lastID);
 				}
-				TraceBase<JobDbUtil>.StaticTrace(TraceLevels.LogXhigh, string.Concat(new string[]
+				TraceBase<JobDbUtil>.StaticTrace(TraceLevels.Verbose, string.Concat(new string[]
 				{
 					"WriteJobState: ",
 					readenState.JobID.ToString(),
@@ -827,7 +827,7 @@ namespace QUARORIO.Db.JobTree
 			DataSet dataSet = selector.Select(gmgtable);
 			if (dataSet == null)
 			{
-				TraceBase<JobDbUtil>.StaticTrace(TraceLevels.Ignore, string.Format("{0}: {1}: {2}", "JobDbUtil", "GetCurrentJobState", "Variable ds is null."));
+				TraceBase<JobDbUtil>.StaticTrace(TraceLevels.Verbose, string.Format("{0}: {1}: {2}", "JobDbUtil", "GetCurrentJobState", "Variable ds is null."));
 				return result;
 			}
 			if (dataSet.Tables[0].Rows.Count != 0)
@@ -842,7 +842,7 @@ namespace QUARORIO.Db.JobTree
 				}
 				catch (Exception ex)
 				{
-					TraceBase<JobDbUtil>.StaticTrace(TraceLevels.Ignore, string.Format("{0}: {1}: {2}", "JobDbUtil", "GetCurrentJobState", ex.Message));
+					TraceBase<JobDbUtil>.StaticTrace(TraceLevels.Verbose, string.Format("{0}: {1}: {2}", "JobDbUtil", "GetCurrentJobState", ex.Message));
 				}
 				// A null message leaves the caller's stateMessage unchanged.
 				stateMessage = (idbField2Model.Cast<string>(dataRow["Message"]) ?? stateMessage);
@@ -874,7 +874,7 @@ namespace QUARORIO.Db.JobTree
 				DataSet dataSet = selector.Select(ExtraDAL.GetProcessingJobsForPrinter(selector.Adaption, printerID));
 				if (dataSet == null)
 				{
-					TraceBase<JobDbUtil>.StaticTrace(TraceLevels.Ignore, string.Format("{0}: {1}: {2}", "JobDbUtil", "GetUnexpectedEndedJobsFromPrinter", "Variable ds is null."));
+					TraceBase<JobDbUtil>.StaticTrace(TraceLevels.Verbose, string.Format("{0}: {1}: {2}", "JobDbUtil", "GetUnexpectedEndedJobsFromPrinter", "Variable ds is null."));
 					result = null;
 				}
 				else

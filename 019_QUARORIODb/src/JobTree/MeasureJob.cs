@@ -314,7 +314,7 @@ namespace QUARORIO.Db.JobTree
             {
                 case CPTypes.ColorProcessing.ProfileType.MxProfile:
                     IMX mxProfile = colorProcessStandard.UsedProfile as IMX;
-                    if(colorProcessStandard.ProofType == (int)OneBitProofType.Dot)
+                    if(colorProcessStandard.ProofType == (int)OneBitProofType.DotProof)
                     {
                         strReturn = mxProfile.DotProofProfile;
                     }
@@ -328,7 +328,7 @@ namespace QUARORIO.Db.JobTree
                     break;
                 case CPTypes.ColorProcessing.ProfileType.MxnProfile:
                     IMXN mxnProfile = colorProcessStandard.UsedProfile as IMXN;
-                    if(colorProcessStandard.ProofType == (int)OneBitProofType.Dot)
+                    if(colorProcessStandard.ProofType == (int)OneBitProofType.DotProof)
                     {
                         strReturn = mxnProfile.DotProofProfile;
                     }

@@ -81,7 +81,7 @@ namespace QUARORIO.Db.JobTree
             // Entry point: reads the next ready job of one printer, merges printer, paper and
             // calibration settings and writes the complete JobXML document. Every failure jumps to
             // endUp, so xmlJob is only assigned on the no-job path and at the very end.
-            StaticTrace(TraceLevels.All, nameof(GetJobXml));
+            StaticTrace(TraceLevels.Verbose, nameof(GetJobXml));
 
             IQuarorioResult result = QuarorioResultFactory.GetSuccess();
 
@@ -252,7 +252,7 @@ namespace QUARORIO.Db.JobTree
                 // The job still goes on, but the warning is carried into the returned result.
                 if (printerSettingsResult.IsWarning)
                 {
-                    StaticTrace(TraceLevels.Job, "Warning: Missing Printer Job Parameters!" + Environment.NewLine + QuarorioResultLogging.GetResultMessages(printerSettingsResult));
+                    StaticTrace(TraceLevels.Info, "Warning: Missing Printer Job Parameters!" + Environment.NewLine + QuarorioResultLogging.GetResultMessages(printerSettingsResult));
                     result = QuarorioResultFactory.CombineAndCorrectResult(result, printerSettingsResult, Resources.Error_CreateXmlJob);
                 }
 
@@ -299,7 +299,7 @@ namespace QUARORIO.Db.JobTree
                 // example a layout height of 10 inch gives 254 mm, which wins over a frame extent
                 // of 200 mm.
                 LengthUnit targetUnitType = unitHlp.GetUnitEntry(iJob.Layout.UnitID).LengthSign;
-                double orgJobHeight = UnitConverter.Convert(iJob.Layout.OrgHeight, targetUnitType, LengthUnit.Millimeter);
+                double orgJobHeight = UnitConverter.Convert(iJob.Layout.OrgHeight, targetUnitType, LengthUnit.mm);
                 jobHeight = Math.Max(jobHeight, orgJobHeight);
 
                 // write pages and jobsize elements
@@ -471,8 +471,8 @@ endUp:
         /// </summary>
         public static IQuarorioResult CombineCuttingSideJob(IJob printJob, DbUnit unitHlp, out string combinedFile, string tempPath, double jobWidth)
         {
-            Guid smallerUnitID = unitHlp.GetIDFromLength(LengthUnit.Millimeter.ToString());
-            Guid biggerUnitID = unitHlp.GetIDFromLength(LengthUnit.Inch.ToString());
+            Guid smallerUnitID = unitHlp.GetIDFromLength(LengthUnit.mm.ToString());
+            Guid biggerUnitID = unitHlp.GetIDFromLength(LengthUnit.inch.ToString());
             CuttingCombiner combiner = new CuttingCombiner();
             SideJobCuttingCombinerVisitor visitor = new SideJobCuttingCombinerVisitor(tempPath, smallerUnitID, biggerUnitID, jobWidth, combiner);
             return visitor.Start(printJob, out combinedFile);
@@ -925,7 +925,7 @@ endUp:
         private static IQuarorioResult MakeAdditionalLabelInfoNode(IDbReadonly selector, IPathTranslate pathTranslator, List<LabelInfo> labelList,
             ref string additionalLabelInfo, LabelDesignVersion labelDesignVersion)
         {
-            if (labelDesignVersion == LabelDesignVersion.NotSpecified)
+            if (labelDesignVersion == LabelDesignVersion.Unknown)
             {
                 return QuarorioResultFactory.GetSuccess();
             }
@@ -1015,7 +1015,7 @@ endUp:
             // Writes the Images, JobStrip and JobLabel nodes for all frames of the job, collects
             // their ImageRef parts into pageXmlImgPart, and returns the largest frame extent in
             // millimetres.
-            labelDesignVersion = LabelDesignVersion.NotSpecified;
+            labelDesignVersion = LabelDesignVersion.Unknown;
             pageXmlImgPart = string.Empty;
             jobWidth = 0;
             jobHeight = 0;
@@ -1052,8 +1052,8 @@ endUp:
                 LengthUnit targetUnitType = unitHlp.GetUnitEntry(iFrame.Layout.UnitID).LengthSign;
                 // a4 and a5 of the frame CTM are added to width and height, so the extent covers
                 // the translated frame. For example width 100 mm with a4 = 20 mm gives 120 mm.
-                double w = UnitConverter.Convert(iFrame.Layout.Width + iFrame.Layout.GetCTM().a4, targetUnitType, LengthUnit.Millimeter);
-                double h = UnitConverter.Convert(iFrame.Layout.Height + iFrame.Layout.GetCTM().a5, targetUnitType, LengthUnit.Millimeter);
+                double w = UnitConverter.Convert(iFrame.Layout.Width + iFrame.Layout.GetCTM().a4, targetUnitType, LengthUnit.mm);
+                double h = UnitConverter.Convert(iFrame.Layout.Height + iFrame.Layout.GetCTM().a5, targetUnitType, LengthUnit.mm);
                 jobWidth = Math.Max(jobWidth, w);
                 jobHeight = Math.Max(jobHeight, h);
                 // The geometry is changed for the print chain only after the extent has been taken
@@ -1073,7 +1073,7 @@ endUp:
 
                 FrameType frameType = FrameUtil.GetFrameType(iFrame);
                 LengthUnit lengthUnitDomainValue = unitHlp.GetUnitEntry(iJob.Layout.UnitID).LengthSign;
-                LabelDesignVersion ldVersion = LabelDesignVersion.Version30;
+                LabelDesignVersion ldVersion = LabelDesignVersion.V3;
                 switch (frameType)
                 {
                     case FrameType.ImageFrame:
@@ -1102,7 +1102,7 @@ endUp:
                     default:
                         return QuarorioResultFactory.GetErrorFromException(new NotImplementedException("No valid frame type"));
                 }
-                labelDesignVersion = LabelDesignVersion.NotSpecified;
+                labelDesignVersion = LabelDesignVersion.Unknown;
             }
 
             //Write the JobLabel from labelFrame
@@ -1222,7 +1222,7 @@ endUp:
             IJobProtocol jobProtocoler, Guid jobID, LengthUnit lengthUnitDomain, bool paperTintSimulation, Guid paperTypeID,
             out LabelDesignVersion labelDesignVersion)
         {
-            labelDesignVersion = LabelDesignVersion.NotSpecified;
+            labelDesignVersion = LabelDesignVersion.Unknown;
             writer.WriteStartElement("JobStrip");
 
             string jobStripXml;
@@ -1412,7 +1412,7 @@ endUp:
             Guid calicontainerDetailID, PrinterInternalMeasurementDeviceConstraints measureConstraints, Guid jobID,
             LengthUnit lengthUnitDomain, bool paperTintSimulation, Guid paperTypeID, ref string pageXmlImgPart, out LabelDesignVersion labelDesignVersion)
         {
-            labelDesignVersion = LabelDesignVersion.NotSpecified;
+            labelDesignVersion = LabelDesignVersion.Unknown;
             IImage iImage = GetIImageFromFrame(iFrame);
             var hasV2Strip = FrameHasSpotColorV2Strip(iFrame);
 
@@ -2175,7 +2175,7 @@ endUp:
                 return;
             }
 
-            PathType type = PathType.Unknown;
+            PathType type = PathType.Invalid;
 
             string fileName = string.Empty;
             string stdSymbol = string.Empty;
@@ -2470,7 +2470,7 @@ endUp:
             Guid baseDBIDOfStrip = Guid.Empty;
             Guid stripTypeID = Guid.Empty;
             bool measureInternal = false;
-            LabelStripPosition stripPosition = LabelStripPosition.Bottom;
+            LabelStripPosition stripPosition = LabelStripPosition.cspBottom;
             // Extract specific ids
             try
             {
@@ -2542,7 +2542,7 @@ endUp:
                 {
                     string location = c.Cast<string>(row["Location"]);
                     tmpFilePathName = string.Empty;
-                    PathType type = PathType.Unknown;
+                    PathType type = PathType.Invalid;
                     if (!pathTranslator.TranslateToAbsolutePath(location, ref tmpFilePathName, ref type))
                     {
                         tmpFilePathName = location;
@@ -2861,9 +2861,9 @@ endUp:
                 }
                 // Only Y is shifted by the strip offset, in millimetres. For example an offset of
                 // 1 inch is 25.4 mm, so an area top of 5 becomes 30.4.
-                if (offsetUnit == LengthUnit.Inch)
+                if (offsetUnit == LengthUnit.inch)
                 {
-                    offsetY = UnitConverter.Convert(offsetY, LengthUnit.Inch, LengthUnit.Millimeter);
+                    offsetY = UnitConverter.Convert(offsetY, LengthUnit.inch, LengthUnit.mm);
                 }
                 using (XmlTextWriterString writer = new XmlTextWriterString())
                 {
@@ -2904,10 +2904,10 @@ endUp:
             {
                 return false;
             }
-            if (offsetUnit == LengthUnit.Inch)
+            if (offsetUnit == LengthUnit.inch)
             {
-                offsetX = UnitConverter.Convert(offsetX, LengthUnit.Inch, LengthUnit.Millimeter);
-                offsetY = UnitConverter.Convert(offsetY, LengthUnit.Inch, LengthUnit.Millimeter);
+                offsetX = UnitConverter.Convert(offsetX, LengthUnit.inch, LengthUnit.mm);
+                offsetY = UnitConverter.Convert(offsetY, LengthUnit.inch, LengthUnit.mm);
             }
 
             using (XmlTextWriterString writer = new XmlTextWriterString())
@@ -2916,7 +2916,7 @@ endUp:
                 writer.WriteElementString("DatabaseID", id.ToString());
                 writer.WriteElementString("OffsetX", XmlConvert.ToString(offsetX));
                 writer.WriteElementString("OffsetY", XmlConvert.ToString(offsetY));
-                writer.WriteElementString("LengthUnit", LengthUnit.Millimeter.ToString());
+                writer.WriteElementString("LengthUnit", LengthUnit.mm.ToString());
 
                 if (measureConstraints != null && measureConstraints.MeasureInternal)
                 {

@@ -109,7 +109,7 @@ namespace QUARORIO.Db.ProofControlAddOn
 					try
 					{
 						string translatedFileNameRaw = string.Empty;
-						PathType pathType = PathType.quarorio_install_dir;
+						PathType pathType = PathType.ApplicationBinDirectory;
 						// Translation failure keeps the stored path unchanged, so a row is never
 						// dropped just because its path cannot be resolved.
 						if (_pathTranslator.TranslateToAbsolutePath(filePathName, ref translatedFileNameRaw, ref pathType))
@@ -157,7 +157,7 @@ namespace QUARORIO.Db.ProofControlAddOn
 			try
 			{
 				string relativeFileName = string.Empty;
-				PathType pathType = PathType.quarorio_install_dir;
+				PathType pathType = PathType.ApplicationBinDirectory;
 				// The path is stored relative when possible so it stays valid if the install
 				// directory moves; otherwise the absolute path is kept.
 				if (_pathTranslator.TranslateToRelativePath(filePathName, ref relativeFileName, ref pathType))
@@ -327,7 +327,7 @@ namespace QUARORIO.Db.ProofControlAddOn
 						try
 						{
 							string translatedFileNameRaw = string.Empty;
-							PathType pathType = PathType.quarorio_install_dir;
+							PathType pathType = PathType.ApplicationBinDirectory;
 							if (_pathTranslator.TranslateToAbsolutePath(definitionFile, ref translatedFileNameRaw, ref pathType))
 							{
 								definitionFile = translatedFileNameRaw;
@@ -376,7 +376,7 @@ namespace QUARORIO.Db.ProofControlAddOn
                 // Missing or empty mode defaults to off for direct labels.
                 if (!DbUtil.ReadInfo(selector, _pathTranslator, "ProofControl", "DirectLabelMode", out directLabelMode) || directLabelMode == string.Empty)
                 {
-                    directLabelMode = ProofControlAddOnProcessingMode.off.ToString();
+                    directLabelMode = ProofControlAddOnProcessingMode.Off.ToString();
                 }
                 xmlWtiter.WriteElementString("DirectLabelMode", directLabelMode);
 
@@ -391,7 +391,7 @@ namespace QUARORIO.Db.ProofControlAddOn
                 // direct-label default.
                 if (!DbUtil.ReadInfo(selector, _pathTranslator, "ProofControl", "ExternalLabelMode", out externalLabelMode) || externalLabelMode == string.Empty)
                 {
-                    externalLabelMode = ProofControlAddOnProcessingMode.both.ToString();
+                    externalLabelMode = ProofControlAddOnProcessingMode.Both.ToString();
                 }
                 xmlWtiter.WriteElementString("ExternalLabelMode", externalLabelMode);
 
@@ -543,7 +543,7 @@ namespace QUARORIO.Db.ProofControlAddOn
 					try
 					{
 						string translatedFileNameRaw = string.Empty;
-						PathType pathType = PathType.quarorio_install_dir;
+						PathType pathType = PathType.ApplicationBinDirectory;
 						// Failed translation is only traced and the stored path is written as is.
 						if (_pathTranslator.TranslateToAbsolutePath(filePathName, ref translatedFileNameRaw, ref pathType))
 						{

@@ -88,7 +88,7 @@ namespace QUARORIO.Db.StandardRelated
                 var proof = new StandardProofControl
                 {
                     ID = f2M.Cast<Guid>(row["ID"]),
-                    FilePathName = ToAbsolute(pathTranslator, f2M.Cast<string>(row["ProofControlStandard"]), PathType.StandardXmlFile),
+                    FilePathName = ToAbsolute(pathTranslator, f2M.Cast<string>(row["ProofControlStandard"]), PathType.ProofControlData),
                 };
                 StandardProofControlFilter filter;
                 if (TryParseEnum(f2M.Cast<string>(row["Filter"]), out filter))
@@ -169,7 +169,7 @@ namespace QUARORIO.Db.StandardRelated
                 proofTable.AddStringColumn("Standard", standard.ID);
                 proofTable.AddStringColumn("Filter", proof.Filter);
                 proofTable.AddStringColumn("Backing", proof.Backing);
-                proofTable.AddStringColumn("ProofControlStandard", ToRelative(pathTranslator, proof.FilePathName, PathType.StandardXmlFile));
+                proofTable.AddStringColumn("ProofControlStandard", ToRelative(pathTranslator, proof.FilePathName, PathType.ProofControlData));
                 if (accessor.Insert(proofTable) <= 0)
                     return false;
             }

@@ -12,7 +12,7 @@ namespace QUARORIO.Db.Utilities
     {
         public DbEntityException(Object entity)
         {
-            GenericTrace.StaticTrace(entity, TraceLevels.Critical, "DbEntityException");
+            GenericTrace.StaticTrace(entity, TraceLevels.Error, "DbEntityException");
         }
     }
 

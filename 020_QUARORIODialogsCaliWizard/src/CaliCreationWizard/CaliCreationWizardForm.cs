@@ -20,17 +20,17 @@ namespace QUARORIO.Dialogs.CaliWizard.CaliCreationWizard
         {
             WizardTitle = QuarorioCaliWizardResources.QuarorioCaliWizardForm_Title_Text;
 
-            QUARORIO.Controls.VisualStep settingVisualStep = new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Disabled,
+            QUARORIO.Controls.VisualStep settingVisualStep = new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Waiting,
                 QuarorioCaliWizardResources.settings_enabled, QuarorioCaliWizardResources.QuarorioVisualStepsControl_SettingsStep_Text);
             settingVisualStep.Selected = true;
             AddVisualStep(settingVisualStep);
-            AddVisualStep(new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Disabled,
+            AddVisualStep(new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Waiting,
                 QuarorioCaliWizardResources.evaluate_enabled, QuarorioCaliWizardResources.QuarorioVisualStepsControl_EvaluateStep_Text));
-            AddVisualStep(new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Disabled,
+            AddVisualStep(new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Waiting,
                 QuarorioCaliWizardResources.print_enabled, QuarorioCaliWizardResources.QuarorioVisualStepsControl_PrintStep_Text));
-            AddVisualStep(new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Disabled,
+            AddVisualStep(new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Waiting,
                 QuarorioCaliWizardResources.measure_enabled, QuarorioCaliWizardResources.QuarorioVisualStepsControl_MeasureStep_Text));
-            AddVisualStep(new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Disabled,
+            AddVisualStep(new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Waiting,
                 QuarorioCaliWizardResources.finish_enabled, QuarorioCaliWizardResources.QuarorioVisualStepsControl_SaveStep_Text));
 
             ctrlSettingStep = new CaliCreationWizardSettingStep();

@@ -280,9 +280,9 @@ namespace QUARORIO.Dialogs.CaliWizard.CaliCreationWizard {
             bool isDeviceTagInList = true;
 
             if (initialLoad) {
-                GenericTrace.StaticTrace(this, TraceLevels.General, "Start detection ...");
+                GenericTrace.StaticTrace(this, TraceLevels.Info, "Start detection ...");
             } else {
-                GenericTrace.StaticTrace(this, TraceLevels.General, "Restart detection ...");
+                GenericTrace.StaticTrace(this, TraceLevels.Info, "Restart detection ...");
             }
 
             if (initialLoad && this.CaliWizard.MeasureDevice != null) {
@@ -325,7 +325,7 @@ namespace QUARORIO.Dialogs.CaliWizard.CaliCreationWizard {
                 }
             }
 
-            GenericTrace.StaticTrace(this, TraceLevels.General, "Detection finished.");
+            GenericTrace.StaticTrace(this, TraceLevels.Info, "Detection finished.");
 
             foreach (MeasDeviceTagInfo deviceTag in devices) {
                 detectedDevices.Add(deviceTag.DisplayName, deviceTag);
@@ -337,7 +337,7 @@ namespace QUARORIO.Dialogs.CaliWizard.CaliCreationWizard {
         /// wrapper for AddDeviceToTheList. It's just for the logging and exception handling purpose.
         /// </summary>
         private void AddDeviceToTheListWrapper(List<MeasDeviceTagInfo> devices, MeasDeviceTagInfo deviceTag, string deviceName, ref bool cancellationPending) {
-            GenericTrace.StaticTrace(this, TraceLevels.General, "Device " + deviceName + " (" + deviceTag.DeviceType.Name + ") ... ");
+            GenericTrace.StaticTrace(this, TraceLevels.Info, "Device " + deviceName + " (" + deviceTag.DeviceType.Name + ") ... ");
             try {
                 lock (_deviceSearcherSync) {
                     _deviceSearcher = new MeasurementDeviceSearcher(devices, deviceTag, deviceName, _isWhiteLinearization);

@@ -120,7 +120,7 @@ namespace QUARORIO.Evaluation.SpotColor
             bool retVal = false;
             // M0 and M2 are accepted in both directions whatever the mode, and a standard without
             // a filter accepts any measurement.
-            if (pcStandardFilter == Filter.NoFilter || 
+            if (pcStandardFilter == Filter.NotSet || 
                 pcStandardFilter == measurementFilter ||
                 (pcStandardFilter == Filter.M2 && measurementFilter == Filter.M0) ||
                 pcStandardFilter == Filter.M0 && measurementFilter == Filter.M2)
@@ -175,7 +175,7 @@ namespace QUARORIO.Evaluation.SpotColor
 
                 // Unused on the standard side accepts any measurement backing.
                 if (standardDef.Backing != measurement.MeasurementParams.Backing 
-                    && standardDef.Backing != Backing.Unused)
+                    && standardDef.Backing != Backing.NA)
                 {
                     continue;
                 }
@@ -346,7 +346,7 @@ namespace QUARORIO.Evaluation.SpotColor
                                 // A filter value with no case here stays NoFilter, and
                                 // CheckFilterCompatibility accepts NoFilter for any measurement
                                 // filter.
-                                Filter filter = Filter.NoFilter;
+                                Filter filter = Filter.NotSet;
                                 switch (filterEnum)
                                 {
                                     case StandardProofControlFilter.M0:
@@ -370,11 +370,11 @@ namespace QUARORIO.Evaluation.SpotColor
                                 // A backing value with no case here stays Unused, which
                                 // GetCorrespondingStandardDefinition accepts for any measurement
                                 // backing.
-                                Backing backing = Backing.Unused;
+                                Backing backing = Backing.NA;
                                 switch (backingEnum)
                                 {
                                     case StandardProofControlBacking.White:
-                                        backing = Backing.PaperWhite;
+                                        backing = Backing.White;
                                         break;
                                     case StandardProofControlBacking.Black:
                                         backing = Backing.Black;

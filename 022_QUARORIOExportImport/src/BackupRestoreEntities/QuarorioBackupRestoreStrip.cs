@@ -534,10 +534,10 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 
                 node = xmlParamsNode.SelectSingleNode("StripUnit");
                 // Any unit text other than Inches falls back to millimetres.
-                if (node.InnerText == LengthUnit.Inches.ToString())
-                    stripRestoreParams.StripLengthUnit = LengthUnit.Inches;
+                if (node.InnerText == LengthUnit.inch.ToString())
+                    stripRestoreParams.StripLengthUnit = LengthUnit.inch;
                 else
-                    stripRestoreParams.StripLengthUnit = LengthUnit.Millimeters;
+                    stripRestoreParams.StripLengthUnit = LengthUnit.mm;
 
                 node = xmlParamsNode.SelectSingleNode("StripWidth");
                 stripRestoreParams.StripWidth = System.Xml.XmlConvert.ToDouble(node.InnerText);

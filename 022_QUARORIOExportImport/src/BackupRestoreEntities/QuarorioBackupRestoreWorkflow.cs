@@ -526,7 +526,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 
             // The activated printer type IDs, copied once and then used for every Contains check
             // below.
-            var availablePrinters = new List<Guid>(_cpSystem.SystemPools.PrinterPool.GetAllActivatedPrinterTypeIDs(PrinterTypeFilter.AllPrinters));
+            var availablePrinters = new List<Guid>(_cpSystem.SystemPools.PrinterPool.GetAllActivatedPrinterTypeIDs(PrinterTypeFilter.NoFilter));
 
             if (availablePrinters.Count > 0)
             {

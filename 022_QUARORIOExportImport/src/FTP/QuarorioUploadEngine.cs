@@ -1035,7 +1035,7 @@ namespace QUARORIO.ExportImport.FTP
                                                 errorMessage = string.IsNullOrEmpty(errorMessage) ? result.UserMessage : errorMessage;
                                                 _currentUploadTask.Message = string.Format(QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferFailed_StatusMessage, errorMessage);
                                                 _currentUploadTask.UploadStatus = UploadStatus.Error;
-                                                Trace(TraceLevels.Normal, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
+                                                Trace(TraceLevels.Info, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
                                                 _remoteJob.UpdateRemoteJob(_currentUploadTask);
                                             }
                                         }
@@ -1050,7 +1050,7 @@ namespace QUARORIO.ExportImport.FTP
                                 {
                                     _currentUploadTask.Message = string.Format(QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferFailed_StatusMessage, ex.Message);
                                     _currentUploadTask.UploadStatus = UploadStatus.Error;
-                                    Trace(TraceLevels.Normal, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
+                                    Trace(TraceLevels.Info, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
                                     _remoteJob.UpdateRemoteJob(_currentUploadTask);
                                 }
                             }
@@ -1099,7 +1099,7 @@ namespace QUARORIO.ExportImport.FTP
                         // temporary file cleanup at the end of this method.
                         if (isTaskCanceled)
                         {
-                            Trace(TraceLevels.Session, "ftp: stop Upload");
+                            Trace(TraceLevels.Info, "ftp: stop Upload");
                             return convertResult;
                         }
 
@@ -1204,7 +1204,7 @@ namespace QUARORIO.ExportImport.FTP
                                             {
                                                 _currentUploadTask.Message = string.Format(QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferFailed_StatusMessage, errorMessage);
                                                 _currentUploadTask.UploadStatus = UploadStatus.Error;
-                                                Trace(TraceLevels.Normal, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
+                                                Trace(TraceLevels.Info, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
                                                 _remoteJob.UpdateRemoteJob(_currentUploadTask);
                                             }
                                         }                                        
@@ -1219,7 +1219,7 @@ namespace QUARORIO.ExportImport.FTP
                                 {
                                     _currentUploadTask.Message = QuarorioExportImportResource.QuarorioFtpTaskStatus_IdenticalFile_StatusMessage;
                                     _currentUploadTask.UploadStatus = UploadStatus.Error;
-                                    Trace(TraceLevels.Normal, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
+                                    Trace(TraceLevels.Info, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
                                     _remoteJob.UpdateRemoteJob(_currentUploadTask);
                                 }
                             }
@@ -1288,7 +1288,7 @@ namespace QUARORIO.ExportImport.FTP
                                 {
                                     _currentUploadTask.Message = string.Format(QuarorioExportImportResource.QuarorioFtpTaskStatus_TransferFailed_StatusMessage, ex.Message);
                                     _currentUploadTask.UploadStatus = UploadStatus.Error;
-                                    Trace(TraceLevels.Normal, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
+                                    Trace(TraceLevels.Info, "UploadStatus " + _currentUploadTask.UploadStatus.ToString());
                                     _remoteJob.UpdateRemoteJob(_currentUploadTask);
                                 }
                             }

@@ -147,10 +147,10 @@ namespace QUARORIO.ExportImport.RemoteProofingLoadingBalancing
             var unitPrinterPaper = UnitConverter.GetUnitFromID(printerPaperSizeSettings.Unit, units);
 
             double jobPaperHeight;
-            if (unitJobPaper != LengthUnit.Inch)
+            if (unitJobPaper != LengthUnit.inch)
             {
-                printerLoadBalancingData.JobPaperWidth = UnitConverter.Convert(jobPaperSizeSettings.Width, LengthUnit.Millimeter, LengthUnit.Inch);
-                jobPaperHeight = UnitConverter.Convert(jobPaperSizeSettings.Height, LengthUnit.Millimeter, LengthUnit.Inch);
+                printerLoadBalancingData.JobPaperWidth = UnitConverter.Convert(jobPaperSizeSettings.Width, LengthUnit.mm, LengthUnit.inch);
+                jobPaperHeight = UnitConverter.Convert(jobPaperSizeSettings.Height, LengthUnit.mm, LengthUnit.inch);
             }
             else
             {
@@ -159,10 +159,10 @@ namespace QUARORIO.ExportImport.RemoteProofingLoadingBalancing
             }
 
             double printerPaperHeight;
-            if (unitPrinterPaper != LengthUnit.Inch)
+            if (unitPrinterPaper != LengthUnit.inch)
             {
-                printerLoadBalancingData.PrinterPaperWidth = UnitConverter.Convert(printerPaperSizeSettings.Width, LengthUnit.Millimeter, LengthUnit.Inch);
-                printerPaperHeight = UnitConverter.Convert(printerPaperSizeSettings.Height, LengthUnit.Millimeter, LengthUnit.Inch);
+                printerLoadBalancingData.PrinterPaperWidth = UnitConverter.Convert(printerPaperSizeSettings.Width, LengthUnit.mm, LengthUnit.inch);
+                printerPaperHeight = UnitConverter.Convert(printerPaperSizeSettings.Height, LengthUnit.mm, LengthUnit.inch);
             }
             else
             {
@@ -200,7 +200,7 @@ namespace QUARORIO.ExportImport.RemoteProofingLoadingBalancing
             var units = _cpSystem.WorkflowPools.Units.GetPoolDic();
             RectangleF printableArea = new RectangleF();
             var result = _cpSystem.JobAccessor.GetPrintableArea(job, paperSizeSettings, printer.PrinterTypeSettings, units,out printableArea);
-            printableWidth = UnitConverter.Convert(printableArea.Width, jobUnit, LengthUnit.Inch);
+            printableWidth = UnitConverter.Convert(printableArea.Width, jobUnit, LengthUnit.inch);
             return result;
         }
 
@@ -224,7 +224,7 @@ namespace QUARORIO.ExportImport.RemoteProofingLoadingBalancing
                 // instead.
                 printableWidth = printerLoadBalancingData.PrinterPaperWidth;
             }
-            if (jobUnt != LengthUnit.Inch) imageWidth = UnitConverter.Convert(imageWidth, LengthUnit.Millimeter, LengthUnit.Inch);
+            if (jobUnt != LengthUnit.inch) imageWidth = UnitConverter.Convert(imageWidth, LengthUnit.mm, LengthUnit.inch);
             if (Comparer.IsNotEqual(imageWidth, printableWidth))
                  result = false;
             if (result)
@@ -241,10 +241,10 @@ namespace QUARORIO.ExportImport.RemoteProofingLoadingBalancing
                                 var xOffset = child.Layout.OffsetX;
                                 var width = child.Layout.Width;
 
-                                if (jobUnt != LengthUnit.Inch)
+                                if (jobUnt != LengthUnit.inch)
                                 {
-                                    xOffset = UnitConverter.Convert(xOffset, LengthUnit.Millimeter, LengthUnit.Inch);
-                                    width = UnitConverter.Convert(width, LengthUnit.Millimeter, LengthUnit.Inch);
+                                    xOffset = UnitConverter.Convert(xOffset, LengthUnit.mm, LengthUnit.inch);
+                                    width = UnitConverter.Convert(width, LengthUnit.mm, LengthUnit.inch);
                                 }
  
                                 if (Rounder.Round(xOffset + width) <= Rounder.Round(printableWidth))

@@ -453,10 +453,10 @@ namespace QUARORIO.PrnService.Driver.Mutoh
         private string GetJobName(IcpPrintJob job)
         {
             LanguageUtil.LanguageID languageID = LanguageUtil.ReadRegistryLanguage();
-            if (languageID == LanguageUtil.LanguageID.lgIdUsEnglish ||
-                languageID == LanguageUtil.LanguageID.lgIdUsSpanish ||
-                languageID == LanguageUtil.LanguageID.lgIdUsPortuguese ||
-                languageID == LanguageUtil.LanguageID.lgIdChina
+            if (languageID == LanguageUtil.LanguageID.English ||
+                languageID == LanguageUtil.LanguageID.Spanish ||
+                languageID == LanguageUtil.LanguageID.BrazilianPortuguese ||
+                languageID == LanguageUtil.LanguageID.Chinese
                )
             {
                 return string.Format("Job {0}", job.JobNumber);

@@ -13,8 +13,7 @@ namespace QUARORIO.PrnService.Driver.CanoniPF
         OutOfMemoryError = 103,
         MediaUpdateError = 104,
         MctInstallationError = 105,
-        // Results under the names the media integration request uses; kNoError is Success.
-        kNoError = Success,
+        // Results under the names the media integration request uses.
         kNoConnection = 106,
         kPrinterOffline = 107,
         kNotSync = 108

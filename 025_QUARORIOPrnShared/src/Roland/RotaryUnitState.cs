@@ -10,9 +10,5 @@ namespace QUARORIO.PrnShared.Roland
 		NotSet = 0,
 		RotaryUnitSet = 1,
 		SmallRotaryUnitSet = 2,
-		/// <summary>
-		/// The status server's name for NoStatus (no or unreadable rotary item).
-		/// </summary>
-		None = NoStatus
 	}
 }

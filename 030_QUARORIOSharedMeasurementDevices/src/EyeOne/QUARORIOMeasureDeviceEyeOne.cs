@@ -32,7 +32,7 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
             Illumination = MeasurementConstants.Illumination.D50;
             Observer = MeasurementConstants.Observer.TwoDegree;
             WhiteBase = QUARORIODeviceConstants.WhiteBase.Absolute;
-            DensityStandard = MeasurementConstants.DensityStandard.Iso841Status_E;
+            DensityStandard = MeasurementConstants.DensityStandard.E;
             DensityFilterMode = QUARORIODeviceConstants.DensityFilterMode.Auto;
             DeviceMeasurementMode = QUARORIODeviceConstants.MeasurementMode.ReflectanceScan;
             PatchRecognitionEnabled = QUARORIODeviceConstants.RecognitionEnabled.no;

@@ -151,7 +151,7 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
             Illumination = MeasurementConstants.Illumination.D50;
             WhiteBase = QUARORIODeviceConstants.WhiteBase.Absolute;
             Observer = MeasurementConstants.Observer.TwoDegree;
-            DensityStandard = MeasurementConstants.DensityStandard.Iso841Status_E;
+            DensityStandard = MeasurementConstants.DensityStandard.E;
             DensityFilterMode = QUARORIODeviceConstants.DensityFilterMode.Auto;
 
             // The device must be open before options, the serial number and the filter can be read
@@ -162,7 +162,7 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
             _deviceDllWrapper.DeviceSoftwareFilter = DeviceSoftwareFilter.ToString();
             // Dual scan is used only on i1Pro2 devices that report it, and not with the UV filter.
             if (_deviceDllWrapper.Isi1ProV2 && measurementModes.Contains("DualReflectanceScan")
-                && DeviceSoftwareFilter != MeasurementConstants.DeviceFilter.Uv)
+                && DeviceSoftwareFilter != MeasurementConstants.DeviceFilter.UV)
             {
                 DeviceMeasurementMode = QUARORIODeviceConstants.MeasurementMode.DualReflectanceScan;
             }
@@ -1195,7 +1195,7 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
                 _actualScanSpeed = _minScanSpeed;
             }
 
-            GenericTrace.StaticTrace("MeasureDevice", TraceLevels.Debug, "Actual speed = " + _actualScanSpeed.ToString());
+            GenericTrace.StaticTrace("MeasureDevice", TraceLevels.Verbose, "Actual speed = " + _actualScanSpeed.ToString());
 
             // The new speed is sent at once. A failure to set it is recorded as the current error
             // but not returned.

@@ -49,7 +49,7 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
                 // Remote mode is set only after a successful enumeration. If it fails, its code
                 // becomes the connect result, but the handle stays set, so the device still counts
                 // as connected.
-                if ((QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes)errorCode == QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes.DI_SUCCESS)
+                if ((QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes)errorCode == QUARORIODeviceConstants.KonicaMinoltaFD75ErrorCodes.DI_NO_ERROR)
                 {
                     // force remote mode - if not can be used that panel button for chande system or calibration
                     errorCode = SetRemoteMode();

@@ -69,7 +69,7 @@ namespace QUARORIO.MeasureStep
 
         IMeasureStep IMeasureStepFactory.CreateMeasureStep(MeasDeviceTagInfo measDeviceTagInfo, string inputProfile, IMeasureCondition thresholds, PreLinType preLinType, IMeasureCondition prelinThresholds)
         {
-            Trace(TraceLevels.API, "CreateMeasureStep " + preLinType + ": " + inputProfile);
+            Trace(TraceLevels.Verbose, "CreateMeasureStep " + preLinType + ": " + inputProfile);
 
             if (measDeviceTagInfo == null) {
                 throw new ArgumentNullException("measDeviceTagInfo");
@@ -129,7 +129,7 @@ namespace QUARORIO.MeasureStep
             IMeasureStep MeasureStep;
             // Any pre-linearization type other than PreLinNone builds a PreLinMeasureStep that
             // measures the pre-lin chart as well as the main profile.
-            if (preLinType != PreLinType.PreLinNone)
+            if (preLinType != PreLinType.None)
             {
                 IProfile prelinProfile;
                 // The pre-lin profile is built from the input profile and saved to disk before the
@@ -236,7 +236,7 @@ namespace QUARORIO.MeasureStep
                 throw new ArgumentNullException("measDeviceTagInfo");
             }
 
-            Trace(TraceLevels.API, "GetProfileNames: " + measDeviceTagInfo.CaliContainerDetailID.ToString());
+            Trace(TraceLevels.Verbose, "GetProfileNames: " + measDeviceTagInfo.CaliContainerDetailID.ToString());
 
             inputProfile = string.Empty;
             outputProfile = string.Empty;
@@ -535,21 +535,21 @@ namespace QUARORIO.MeasureStep
         {
             string ext = Path.GetExtension(fileName);
             if (ext.Equals(".mx3", StringComparison.InvariantCultureIgnoreCase))
-                return ProfileType.MPP3;
+                return ProfileType.Mx3Profile;
 
             if (ext.Equals(".mx3x", StringComparison.InvariantCultureIgnoreCase))
-                return ProfileType.MPP3;
+                return ProfileType.Mx3Profile;
 
             if (ext.Equals(".mx4", StringComparison.InvariantCultureIgnoreCase))
-                return ProfileType.MPP4;
+                return ProfileType.Mx4Profile;
 
             if (ext.Equals(".mx4x", StringComparison.InvariantCultureIgnoreCase))
-                return ProfileType.MPP4;
+                return ProfileType.Mx4Profile;
 
             if (ext.Equals(".mxc", StringComparison.InvariantCultureIgnoreCase))
-                return ProfileType.MCP;
+                return ProfileType.MxcProfile;
 
-            return ProfileType.NoType;
+            return ProfileType.UnknownProfile;
         }
 
         private string GetMsgBoxCaption()

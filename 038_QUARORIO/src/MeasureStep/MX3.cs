@@ -11,7 +11,7 @@ namespace QUARORIO.MeasureStep
         protected override IQuarorioResult Init(string inputProfile, string orgGammutPath, IMeasureCondition thresholds)
         {
             IQuarorioResult rv = base.Init(inputProfile, orgGammutPath, thresholds);
-            this._ProfileType = ProfileType.MPP3;
+            this._ProfileType = ProfileType.Mx3Profile;
             return rv;
         }
     }

@@ -105,7 +105,7 @@ namespace QUARORIO.MeasureStep
         /// <returns></returns>
         protected virtual IQuarorioResult Init(string inputProfile, string orgGammutPath, IMeasureCondition thresholds)
         {
-            Trace(TraceLevels.Level3, "Init: " + inputProfile);
+            Trace(TraceLevels.Verbose, "Init: " + inputProfile);
             if (!File.Exists(inputProfile))
                 return QuarorioResultFactory.GetCustomError(string.Format(Strings.ERROR_InputCaliFileNotFound, inputProfile));
             // =============================
@@ -118,7 +118,7 @@ namespace QUARORIO.MeasureStep
             // explicit SaveAs.
             try
             {
-                Trace(TraceLevels.Level3, "Copy " + inputProfile + " -> " + tempProfileCopy);
+                Trace(TraceLevels.Verbose, "Copy " + inputProfile + " -> " + tempProfileCopy);
                 File.Copy(inputProfile, tempProfileCopy, true);
                 // The copy inherits the source attributes. A read-only source would otherwise make
                 // every later WriteToFile on the copy fail.
@@ -244,17 +244,17 @@ namespace QUARORIO.MeasureStep
 
         void IProfile.Open()
         {
-            Trace(TraceLevels.Level3, "Open:" + m_FileName);
+            Trace(TraceLevels.Verbose, "Open:" + m_FileName);
             // Open may be called only once per instance. Callers that only need an instance check
             // for null themselves before calling.
             if (null != this._printerProfile)
             {
-                this.Trace(TraceLevels.Level0, "There already is an opened profile!");
+                this.Trace(TraceLevels.Error, "There already is an opened profile!");
                 throw new InvalidOperationException(Strings.ERROR_InternalErrorPrefix + "There already is an opened profile!");
             }
             if (string.IsNullOrEmpty(m_FileName))
             {
-                this.Trace(TraceLevels.Level0, "profile file name not set!");
+                this.Trace(TraceLevels.Error, "profile file name not set!");
                 throw new InvalidOperationException(Strings.ERROR_InternalErrorPrefix + "Profile file name not set!");
             }
             try
@@ -264,7 +264,7 @@ namespace QUARORIO.MeasureStep
                 {
                     this._printerProfile = new InteropPrinterProfile();
                 }
-                this.TraceIf(null == this._printerProfile, TraceLevels.Level0, "Failed to instantiate profile instance.");
+                this.TraceIf(null == this._printerProfile, TraceLevels.Error, "Failed to instantiate profile instance.");
 
                 this._printerProfile.Init(this.m_FileName);
                 this._printerProfile.CheckCaliFile();
@@ -280,7 +280,7 @@ namespace QUARORIO.MeasureStep
 
         IQuarorioResult IProfile.SaveAs(string filename)
         {
-            Trace(TraceLevels.Level3, "SaveAs:" + filename);
+            Trace(TraceLevels.Verbose, "SaveAs:" + filename);
             if (null == this._printerProfile)
             {
                 throw new InvalidOperationException(Strings.ERROR_InternalErrorPrefix + "There is no open profile to save!");
@@ -309,7 +309,7 @@ namespace QUARORIO.MeasureStep
                 // The reloaded instance only serves CheckCaliFile. The open profile keeps pointing
                 // at its own data.
                 var copyPrinterProfile = new InteropPrinterProfile();
-                this.TraceIf(null == copyPrinterProfile, TraceLevels.Level0, "Failed to instantiate profile instance for corrupted file.");
+                this.TraceIf(null == copyPrinterProfile, TraceLevels.Error, "Failed to instantiate profile instance for corrupted file.");
                 copyPrinterProfile.Init(filename);
                 copyPrinterProfile.CheckCaliFile();
 
@@ -325,15 +325,15 @@ namespace QUARORIO.MeasureStep
 
         void IProfile.Save()
         {
-            Trace(TraceLevels.Level3, "Save:" + m_FileName);
+            Trace(TraceLevels.Verbose, "Save:" + m_FileName);
             if (null == this._printerProfile)
             {
-                this.Trace(TraceLevels.Level0, "There is no open profile to save!");
+                this.Trace(TraceLevels.Error, "There is no open profile to save!");
                 throw new InvalidOperationException(Strings.ERROR_InternalErrorPrefix + "There is no open profile to save!");
             }
             if (string.IsNullOrEmpty(m_FileName))
             {
-                this.Trace(TraceLevels.Level0, "profile file name not set!");
+                this.Trace(TraceLevels.Error, "profile file name not set!");
                 throw new InvalidOperationException(Strings.ERROR_InternalErrorPrefix + "Profile file name not set!");
             }
 
@@ -355,7 +355,7 @@ namespace QUARORIO.MeasureStep
         {
             if (string.IsNullOrEmpty(this.m_FileName))
             {
-                this.Trace(TraceLevels.Level0, "profile file name not set!");
+                this.Trace(TraceLevels.Error, "profile file name not set!");
                 throw new QUARORIOMeasureStepException(Strings.ERROR_InternalErrorPrefix + "Profile file name not set!");
             }
 
@@ -363,7 +363,7 @@ namespace QUARORIO.MeasureStep
             // The clone is created from the current working file, not from the original input. Its
             // own Init therefore copies the working file again into a new temp file.
             var result = Create(this.m_FileName, this.m_orgGammutPath, this.m_thresholds, out clone);
-            this.TraceIf(null == clone, TraceLevels.Level0, "profile instance is null"); 
+            this.TraceIf(null == clone, TraceLevels.Error, "profile instance is null"); 
             
             if (result.Succeeded == false)
             {
@@ -377,7 +377,7 @@ namespace QUARORIO.MeasureStep
             var res = ((IProfileCalculations)clone).CalculateTargetValues();
             if (res == false)
             {
-                Trace(TraceLevels.Level0, "CreateNew: failed to calculate new target values!");
+                Trace(TraceLevels.Error, "CreateNew: failed to calculate new target values!");
                 return null;
             }
             clone.Save();
@@ -434,7 +434,7 @@ namespace QUARORIO.MeasureStep
 
         bool IProfileCalculations.SetMeasuredValues(IChart chart)
         {
-            Trace(TraceLevels.Level3, "SetMeasurementResult for:" + m_FileName);
+            Trace(TraceLevels.Verbose, "SetMeasurementResult for:" + m_FileName);
             if (null == this._printerProfile)
             {
                 ((IProfile)this).Open();
@@ -484,7 +484,7 @@ namespace QUARORIO.MeasureStep
         IQuarorioResult IProfileCalculations.SetMeasuredValues(MeasurementDataWrapper data)
         {
 
-            Trace(TraceLevels.Level3, "SetMeasurementResult for:" + m_FileName);
+            Trace(TraceLevels.Verbose, "SetMeasurementResult for:" + m_FileName);
             if (null == this._printerProfile)
             {
                 ((IProfile)this).Open();
@@ -514,7 +514,7 @@ namespace QUARORIO.MeasureStep
         IQuarorioResult IProfileCalculations.SetMeasuredValues(byte[] binData)
         {
 
-            Trace(TraceLevels.Level3, "SetMeasurementResult for:" + m_FileName);
+            Trace(TraceLevels.Verbose, "SetMeasurementResult for:" + m_FileName);
             IQuarorioResult retVal = QuarorioResultFactory.GetSuccess();
             if (null == this._printerProfile)
             {
@@ -635,7 +635,7 @@ namespace QUARORIO.MeasureStep
         {
             if (null == this._printerProfile)
             {
-                Trace(TraceLevels.Level0, "no profile instance to be processed!");
+                Trace(TraceLevels.Error, "no profile instance to be processed!");
                 throw new InvalidOperationException(string.Format(Strings.ERROR_InternalError, _noProfileInstance)); 
             }
 
@@ -666,7 +666,7 @@ namespace QUARORIO.MeasureStep
 
         IQuarorioResult IProfileAccess.GetLabResultsFromChart(IChart chart, out t_labResult[] pResults)
         {
-            Trace(TraceLevels.Level3, "GetLabResultsFromChart");
+            Trace(TraceLevels.Verbose, "GetLabResultsFromChart");
             // Send patch values (CIELab) in one flattend array.
             // That means, we have to erase the grouping by pages.
 
@@ -682,7 +682,7 @@ namespace QUARORIO.MeasureStep
 
         IQuarorioResult IProfileAccess.CalcNewLin(int nCount, t_labResult[] pResults)
         {
-            Trace(TraceLevels.Level3, "CalcNewLin not implemented:" + m_FileName);
+            Trace(TraceLevels.Verbose, "CalcNewLin not implemented:" + m_FileName);
 
             return QuarorioResultFactory.GetSuccess();
         }
@@ -721,7 +721,7 @@ namespace QUARORIO.MeasureStep
 
         IQuarorioResult IProfileAccess.Open(string fileName)
         {
-            Trace(TraceLevels.Level3, "Open:" + fileName);
+            Trace(TraceLevels.Verbose, "Open:" + fileName);
             if (null == this._printerProfile)
             {
                 this._printerProfile = new InteropPrinterProfile();
@@ -733,7 +733,7 @@ namespace QUARORIO.MeasureStep
 
         IQuarorioResult IProfileAccess.SaveAs(string filename)
         {
-            Trace(TraceLevels.Level3, "SaveAs:" + filename);
+            Trace(TraceLevels.Verbose, "SaveAs:" + filename);
             if (null == this._printerProfile)
             {
                 this._printerProfile = new InteropPrinterProfile();
@@ -745,7 +745,7 @@ namespace QUARORIO.MeasureStep
 
         IQuarorioResult IProfileAccess.setBaseLin(string filename)
         {
-            Trace(TraceLevels.Level3, "setBaseLin:" + m_FileName + " -> " + filename);
+            Trace(TraceLevels.Verbose, "setBaseLin:" + m_FileName + " -> " + filename);
             // Both operands test the same field, so Open runs only when no profile is open yet.
             if (null == this._printerProfile || null == this._printerProfile)
             {
@@ -758,7 +758,7 @@ namespace QUARORIO.MeasureStep
 
         IQuarorioResult IProfileAccess.SetCurrentValues(int nCount, t_labResult[] pResults)
         {
-            Trace(TraceLevels.Level3, "SetCurrentValues for:" + m_FileName);
+            Trace(TraceLevels.Verbose, "SetCurrentValues for:" + m_FileName);
             if (null == this._printerProfile)
             {
                 this._printerProfile = new InteropPrinterProfile();
@@ -802,7 +802,7 @@ namespace QUARORIO.MeasureStep
 
         IQuarorioResult IProfilePrelinAccess.CalcPrelinFromCurrentValues(int nCount, t_labResult[] pResults)
         {
-            Trace(TraceLevels.Level3, "CalcPrelinFromCurrentValues (CalcLinForInk) for:" + m_FileName);
+            Trace(TraceLevels.Verbose, "CalcPrelinFromCurrentValues (CalcLinForInk) for:" + m_FileName);
 
             IQuarorioResult result = QuarorioResultFactory.GetSuccess();
             if (null == this._printerProfile)
@@ -922,7 +922,7 @@ namespace QUARORIO.MeasureStep
 
         public IQuarorioResult CalcLinAndSetMeasurementResult(PreLinType linType, int count, t_labResult[] results)
         {
-            Trace(TraceLevels.Level3, "CalcLinAndSetMeasurementResult for: " + m_FileName + " " + linType.ToString());
+            Trace(TraceLevels.Verbose, "CalcLinAndSetMeasurementResult for: " + m_FileName + " " + linType.ToString());
 
             IQuarorioResult retVal = QuarorioResultFactory.GetError(QuarorioResultType.NotSupported);
             // PrelinRegionLightness 

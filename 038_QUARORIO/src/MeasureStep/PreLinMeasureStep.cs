@@ -97,7 +97,7 @@ namespace QUARORIO.MeasureStep
                 throw new QUARORIOMeasureStepException(result.UserMessage);
             }
             _preLinState = linearization.IsResultOk(PreLinType.Module_Measure, _prelinThresholds)
-                ? PreLinState.OK : PreLinState.ThresholdsNotReached;
+                ? PreLinState.Finished : PreLinState.ThresholdsNotReached;
         }
 
         /// <summary>

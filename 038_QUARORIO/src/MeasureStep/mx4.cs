@@ -12,7 +12,7 @@ namespace QUARORIO.MeasureStep
         protected override IQuarorioResult Init(string inputProfile, string orgGammutPath, IMeasureCondition thresholds)
         {
             IQuarorioResult rv = base.Init(inputProfile, orgGammutPath, thresholds);
-            this._ProfileType = ProfileType.MPP4;
+            this._ProfileType = ProfileType.Mx4Profile;
             return rv;
         }
     }

@@ -249,9 +249,9 @@ namespace QUARORIO.Printers.Canon
             // 36 Inch.
             width = System.Math.Round(width, 0);
             LengthUnit unit = PrinterPool.GetDefaultLenghtUnit();
-            if (unit == LengthUnit.Inch)
+            if (unit == LengthUnit.inch)
             {
-                width = this.Units.ConvertLength(this.Units.GetLengthUnitID(LengthUnit.Millimeter), this.Units.GetLengthUnitID(LengthUnit.Inch), width);
+                width = this.Units.ConvertLength(this.Units.GetLengthUnitID(LengthUnit.mm), this.Units.GetLengthUnitID(LengthUnit.inch), width);
                 width = System.Math.Round(width, 1);
             }
 
@@ -264,9 +264,9 @@ namespace QUARORIO.Printers.Canon
             else
             {
                 height = System.Math.Round(height, 0);
-                if (unit == LengthUnit.Inch)
+                if (unit == LengthUnit.inch)
                 {
-                    height = this.Units.ConvertLength(this.Units.GetLengthUnitID(LengthUnit.Millimeter), this.Units.GetLengthUnitID(LengthUnit.Inch), height);
+                    height = this.Units.ConvertLength(this.Units.GetLengthUnitID(LengthUnit.mm), this.Units.GetLengthUnitID(LengthUnit.inch), height);
                     height = System.Math.Round(height, 1);
                 }
                 displayValue = width.ToString() + " x " + height.ToString() + " " + unit.ToString();
@@ -608,7 +608,7 @@ namespace QUARORIO.Printers.Canon
             _needsUpdate = false;
 
             UpdatePaperType(printerStatus.PaperName);
-            UpdatePaperSize(new PaperSizeSettings(System.Guid.Empty, string.Empty, printerStatus.IsRoll, printerStatus.PaperSizeWidth, printerStatus.PaperSizeHeight, this.Units.GetLengthUnitID(LengthUnit.Millimeter)));
+            UpdatePaperSize(new PaperSizeSettings(System.Guid.Empty, string.Empty, printerStatus.IsRoll, printerStatus.PaperSizeWidth, printerStatus.PaperSizeHeight, this.Units.GetLengthUnitID(LengthUnit.mm)));
             UpdatePaperPath(printerStatus.IsRoll, printerStatus.IsManualFeed);
             UpdatePaperOrientation(printerStatus.Portrait);
 
@@ -868,7 +868,7 @@ namespace QUARORIO.Printers.Canon
                 // Borderless printing by size is offered only for rolls.
                 if (!paperSize.Roll) 
                     return false;
-                System.Guid mmId = this.Environment.Units.GetLengthUnitID(LengthUnit.Millimeter);
+                System.Guid mmId = this.Environment.Units.GetLengthUnitID(LengthUnit.mm);
                 double width = this.Environment.Units.ConvertLength(paperSize.Unit, mmId, paperSize.Width);
                 // The width is converted to millimetres and then multiplied by 10 to match the
                 // tenth-of-millimetre units of the borderless sizes. For example, 914.4 mm becomes

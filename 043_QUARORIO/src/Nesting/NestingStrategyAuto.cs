@@ -43,7 +43,7 @@ namespace QUARORIO.Nesting
         private bool _sheetSettingsEnable = false;
         private int _sheetMinPaperUsage = 60;
 
-        private ImageOrientation _imgOrientation = ImageOrientation.NoRotate;
+        private ImageOrientation _imgOrientation = ImageOrientation.ioNoRotate;
         private double _distance = 5;
         private bool _useSingleLineMode = false;
 
@@ -334,7 +334,7 @@ namespace QUARORIO.Nesting
             {
                 
                 string unitStr = Resources.Millimetres;
-                if (_unit == LengthUnit.InchUnit)
+                if (_unit == LengthUnit.inch)
                 {
                     unitStr = Resources.Inches;
                 }
@@ -415,22 +415,22 @@ namespace QUARORIO.Nesting
                 string imgOrientationString = Resources.Label_AutomaticPlacement;
                 switch (_imgOrientation)
                 {
-                    case ImageOrientation.Auto:
+                    case ImageOrientation.ioAuto:
                         imgOrientationString = string.Format(Resources.ItemValueFormat,
                                                                 imgOrientationString,
                                                                 Resources.Label_ImageOrientationAutomatic);
                         break;
-                    case ImageOrientation.NoRotate:
+                    case ImageOrientation.ioNoRotate:
                         imgOrientationString = string.Format(Resources.ItemValueFormat,
                                                                 imgOrientationString,
                                                                 Resources.Label_ImageOrientationNoRotate);
                         break;
-                    case ImageOrientation.Portrait:
+                    case ImageOrientation.ioPortrait:
                         imgOrientationString = string.Format(Resources.ItemValueFormat,
                                                                 imgOrientationString,
                                                                 Resources.Label_ImageOrientationPortrait);
                         break;
-                    case ImageOrientation.Landscape:
+                    case ImageOrientation.ioLandscape:
                         imgOrientationString = string.Format(Resources.ItemValueFormat,
                                                                 imgOrientationString,
                                                                 Resources.Label_ImageOrientationLandscape);

@@ -27,7 +27,7 @@ namespace QUARORIO.Nesting
                 return width;
 
             LengthUnit u1 = LengthUnit.MetreUnit;
-            LengthUnit u2 = LengthUnit.InchUnit;
+            LengthUnit u2 = LengthUnit.inch;
             foreach (KeyValuePair<LengthUnit, Guid> pair in unitList)
             {
                 if (pair.Value == paper.Unit)

@@ -24,7 +24,7 @@ namespace QUARORIO.Nesting
 		/// </summary>
 		public System.Boolean CenterImage { get { return _centerImage; } set { _centerImage = value; } }
 
-		private OneImageOrientation _imgOrientation = OneImageOrientation.NoRotate;
+		private OneImageOrientation _imgOrientation = OneImageOrientation.oioNoRotate;
 		/// <summary>
 		/// Gets or sets image page orientation
 		/// </summary>
@@ -173,13 +173,13 @@ namespace QUARORIO.Nesting
 				String strOrientation = QUARORIO.Localized.Resources.Properties.Resources.Label_ImageOrientation;
 				switch (_imgOrientation)
 				{
-					case OneImageOrientation.NoRotate:
+					case OneImageOrientation.oioNoRotate:
 						strOrientation = String.Format(QUARORIO.Localized.Resources.Properties.Resources.ItemValueFormat, strOrientation, QUARORIO.Localized.Resources.Properties.Resources.Label_ImageOrientationNoRotate);
 						break;
-					case OneImageOrientation.ForcePortrait:
+					case OneImageOrientation.oioPortrait:
 						strOrientation = String.Format(QUARORIO.Localized.Resources.Properties.Resources.ItemValueFormat, strOrientation, QUARORIO.Localized.Resources.Properties.Resources.Label_ImageOrientationPortrait);
 						break;
-					case OneImageOrientation.ForceLandscape:
+					case OneImageOrientation.oioLandscape:
 						strOrientation = String.Format(QUARORIO.Localized.Resources.Properties.Resources.ItemValueFormat, strOrientation, QUARORIO.Localized.Resources.Properties.Resources.Label_ImageOrientationLandscape);
 						break;
 					default:

@@ -56,7 +56,7 @@ namespace QUARORIO.Nesting
 		#endregion
 
 		#region Properties
-		private ImageOrientation _imgOrientation = ImageOrientation.NoRotate;
+		private ImageOrientation _imgOrientation = ImageOrientation.ioNoRotate;
 		/// <summary>
 		/// Gets or sets image page orientation.
 		/// </summary>

@@ -124,7 +124,7 @@ namespace QUARORIO.Nesting
 		/// </summary>
 		public Int32 SheetMinPaperUsage { get { return _sheetMinPaperUsage; } set { _sheetMinPaperUsage = value; } }
 
-		private ImageOrientation _imgOrientation = ImageOrientation.NoRotate;
+		private ImageOrientation _imgOrientation = ImageOrientation.ioNoRotate;
 		/// <summary>
 		/// Gets or sets image page orientation.
 		/// </summary>
@@ -404,16 +404,16 @@ namespace QUARORIO.Nesting
 				String strOrientation = QUARORIO.Localized.Resources.Properties.Resources.Label_ImageOrientation;
 				switch (_imgOrientation)
 				{
-					case ImageOrientation.Automatic:
+					case ImageOrientation.ioAuto:
 						strOrientation = String.Format(QUARORIO.Localized.Resources.Properties.Resources.ItemValueFormat, strOrientation, QUARORIO.Localized.Resources.Properties.Resources.Label_ImageOrientationAutomatic);
 						break;
-					case ImageOrientation.NoRotate:
+					case ImageOrientation.ioNoRotate:
 						strOrientation = String.Format(QUARORIO.Localized.Resources.Properties.Resources.ItemValueFormat, strOrientation, QUARORIO.Localized.Resources.Properties.Resources.Label_ImageOrientationNoRotate);
 						break;
-					case ImageOrientation.Portrait:
+					case ImageOrientation.ioPortrait:
 						strOrientation = String.Format(QUARORIO.Localized.Resources.Properties.Resources.ItemValueFormat, strOrientation, QUARORIO.Localized.Resources.Properties.Resources.Label_ImageOrientationPortrait);
 						break;
-					case ImageOrientation.Landscape:
+					case ImageOrientation.ioLandscape:
 						strOrientation = String.Format(QUARORIO.Localized.Resources.Properties.Resources.ItemValueFormat, strOrientation, QUARORIO.Localized.Resources.Properties.Resources.Label_ImageOrientationLandscape);
 						break;
 					default:

@@ -205,7 +205,7 @@ namespace QUARORIO.Types
 
                 if (rootImage != null)
                 {
-                    global::BasicTools.TraceBase<GenericTrace>.StaticTrace(global::BasicTools.Logging.TraceLevels.Usually, "accepted: " + acceptedByFilter.ToString() + "root image file:" + rootImage.FilePathName);
+                    global::BasicTools.TraceBase<GenericTrace>.StaticTrace(global::BasicTools.Logging.TraceLevels.Info, "accepted: " + acceptedByFilter.ToString() + "root image file:" + rootImage.FilePathName);
                 }
 
                 // A rejection ends the chain with success, so callers must read the flag rather

@@ -160,7 +160,7 @@ namespace QUARORIO.Types
                     }
                 // Unknown groups are traced and return null rather than throwing.
                 default:
-                    Trace(TraceLevels.ERROR, "Unknown update group: "+group);
+                    Trace(TraceLevels.Error, "Unknown update group: "+group);
                     break;
             }
 
@@ -258,7 +258,7 @@ namespace QUARORIO.Types
                     break;
                 // Unknown groups are traced, and the list may already hold the direct validator.
                 default:
-                    Trace(TraceLevels.ERROR, "Unknown update group: " + group);
+                    Trace(TraceLevels.Error, "Unknown update group: " + group);
                     break;
             }
 

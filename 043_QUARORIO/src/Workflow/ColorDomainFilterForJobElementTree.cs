@@ -78,7 +78,7 @@ namespace QUARORIO.Workflow
             acceptedByFilter = false;
             try
             {
-                TraceIf(jobElementTree == null, BsTools.Logging.TraceLevels.Severe, "AcceptJobElementTree: Variable jobElementTree is null.");
+                TraceIf(jobElementTree == null, BsTools.Logging.TraceLevels.Error, "AcceptJobElementTree: Variable jobElementTree is null.");
 
                 // With no colour spaces selected, every tree is rejected, and the depth check
                 // below is never reached.
@@ -128,20 +128,20 @@ namespace QUARORIO.Workflow
 
                 if (channelTypesFromCollection == null)
                 {
-                    Trace(BsTools.Logging.TraceLevels.Severe, "AcceptJobElementTree: Variable channelTypeCollection is null.");
+                    Trace(BsTools.Logging.TraceLevels.Error, "AcceptJobElementTree: Variable channelTypeCollection is null.");
                 }
                 else if (channelTypesFromCollection.Count <= 0)
                 {
-                    Trace(BsTools.Logging.TraceLevels.Severe, "AcceptJobElementTree: Variable channelTypeCollection is empty.");
+                    Trace(BsTools.Logging.TraceLevels.Error, "AcceptJobElementTree: Variable channelTypeCollection is empty.");
                 }
 
                 if (channelCollection == null)
                 {
-                    Trace(BsTools.Logging.TraceLevels.Severe, "AcceptJobElementTree: Variable channelCollection is null.");
+                    Trace(BsTools.Logging.TraceLevels.Error, "AcceptJobElementTree: Variable channelCollection is null.");
                 }
                 else if (channelCollection.Count <= 0)
                 {
-                    Trace(BsTools.Logging.TraceLevels.Severe, "AcceptJobElementTree: Variable channelCollection is empty.");
+                    Trace(BsTools.Logging.TraceLevels.Error, "AcceptJobElementTree: Variable channelCollection is empty.");
                 }
               
                 if (rootImage != null)
@@ -237,7 +237,7 @@ namespace QUARORIO.Workflow
                 }
           
                 // The message text dereferences rootImage whether or not the condition holds.
-                TraceIf(rootImage != null, BsTools.Logging.TraceLevels.Info0, "accepted: " + acceptedByFilter.ToString() + "root image file:" + rootImage.FilePathName);
+                TraceIf(rootImage != null, BsTools.Logging.TraceLevels.Info, "accepted: " + acceptedByFilter.ToString() + "root image file:" + rootImage.FilePathName);
 
                 //pdf files should be accepted always
                 if (rootImage.SourceImageDescription.FileTypeEnum == QUARORIO.CPTypes.ImageTypes.FileType.pdfV1_3)

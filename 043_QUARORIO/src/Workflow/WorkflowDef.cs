@@ -53,7 +53,7 @@ namespace QUARORIO.Workflow
         /// Defaults to millimetres; a workflow that is created new and never given a unit measures
         /// in millimetres.
         /// </summary>
-        private QUARORIO.BasicTypes.Types.LengthUnit _unit = QUARORIO.BasicTypes.Types.LengthUnit.Millimetre;
+        private QUARORIO.BasicTypes.Types.LengthUnit _unit = QUARORIO.BasicTypes.Types.LengthUnit.mm;
 
         /// <summary>
         /// The length unit of the workflow

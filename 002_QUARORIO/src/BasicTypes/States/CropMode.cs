@@ -1,13 +1,12 @@
 namespace QUARORIO.BasicTypes.States
 {
     /// <summary>
-    /// How the crop area of an image is given. WidthAndHeight is another name of WidthHeight.
+    /// How the crop area of an image is given.
     /// </summary>
     public enum CropMode
     {
         WidthHeight,
         TwoPoints,
         Border,
-        WidthAndHeight = WidthHeight
     }
 }

@@ -54,13 +54,5 @@ namespace QUARORIO.BasicTypes.States
         OR,
         Manual,
         Mpp,
-        // Other names of None (no pre-linearization), as the printers and wizards call it.
-        NONE = None,
-        Off = None,
-        NoPreLin = None,
-        PreLinNone = None,
-        eNone = None,
-        hprtNONE = None,
-        NO_PRELIN = None
     }
 }

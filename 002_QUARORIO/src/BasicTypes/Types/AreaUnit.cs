@@ -8,8 +8,5 @@ namespace QUARORIO.BasicTypes.Types
     {
         MeterSq,
         FeetSq,
-        sqrm = MeterSq,
-        Sqm = MeterSq,
-        AREAUNIT_SQRM = MeterSq
     }
 }

@@ -65,14 +65,10 @@ namespace QUARORIO.BasicTypes.Types
         Top,
         Bottom,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         Label_placed_at_right,
         Label_Placed_at_bottom,
-        Strip_placed_at_BOTTOM = Bottom,
-        Strip_placed_at_RIGHT = Right,
-        Strip_placed_at_LEFT = Left,
-        Strip_placed_at_TOP = Top
     }
 
 
@@ -82,10 +78,9 @@ namespace QUARORIO.BasicTypes.Types
         sptScreen,
         sptSolid,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         DefaultSpt,
-        UseByDefault = sptScreen
     }
 
     /// <summary>
@@ -109,10 +104,6 @@ namespace QUARORIO.BasicTypes.Types
     {
         Solid,
         Dash,
-        /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
-        /// </summary>
-        Type1 = Solid
     }
 
     /// <summary>
@@ -129,7 +120,7 @@ namespace QUARORIO.BasicTypes.Types
         ioNoRotate,
         ioReset,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         NeverRotated,
         BothNotRotated,
@@ -138,19 +129,6 @@ namespace QUARORIO.BasicTypes.Types
         ReverseLandscape,
         Rotate90Degrees,
         Undefined,
-        Landscape = ioLandscape,
-        Portrait = ioPortrait,
-        NoRotate = ioNoRotate,
-        Auto = ioAuto,
-        Automatic = ioAuto,
-        Default = ioAuto,
-        IO_Portrait = ioPortrait,
-        IO_Landscape = ioLandscape,
-        IO_Auto = ioAuto,
-        IO_None = ioNoRotate,
-        None = ioNoRotate,
-        ForcePortrait = ioPortrait,
-        ForceLandscape = ioLandscape
     }
 
     [Guid("8BDB4954-BC19-4dab-A0B1-088EDA7BD530")]
@@ -160,14 +138,11 @@ namespace QUARORIO.BasicTypes.Types
         oioPortrait,
         oioLandscape,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         AlreadyLandscape,
         Rotate90,
         Rotate270,
-        NoRotate = oioNoRotate,
-        ForcePortrait = oioPortrait,
-        ForceLandscape = oioLandscape
     }
 
     [Guid("A0E858D8-1692-4b5c-A692-6A61F0269909")]
@@ -177,17 +152,6 @@ namespace QUARORIO.BasicTypes.Types
         mirHorizontal,
         mirVertical,
         mirBoth,
-        /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
-        /// </summary>
-        M_NONE = mirNone,
-        None = mirNone,
-        M_HOR = mirHorizontal,
-        Horizontally = mirHorizontal,
-        M_VER = mirVertical,
-        Vertically = mirVertical,
-        M_BOTH = mirBoth,
-        Both = mirBoth
     }
 
     /// <summary>
@@ -247,7 +211,7 @@ namespace QUARORIO.BasicTypes.Types
         Mandatory,
         Optional,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         Show
     }
@@ -266,16 +230,12 @@ namespace QUARORIO.BasicTypes.Types
         hfsmFull,
         hfsmAdaptive,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         SearchPreferred,
         Diamond,
         HighSpeed,
         HighQuality,
-        Standard = hfsmStandard,
-        StandartMode = hfsmStandard,
-        FullSizeMode = hfsmFull,
-        AdaptiveMode = hfsmAdaptive
     }
 
     [Guid("47BAA3FD-784B-4a89-B82D-28DD05F686F7")]
@@ -319,7 +279,7 @@ namespace QUARORIO.BasicTypes.Types
         JobProfileStrip,
         ImageStandardStrip,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         LiveProof,
         Proofing,
@@ -340,14 +300,6 @@ namespace QUARORIO.BasicTypes.Types
         Copy,
         AllImages,
         FastRIP,
-        StripProcessTypeNone = Unknown,
-        CalibrationStrip = JobCalibrationStrip,
-        StripProcessTypeJobCalibration = JobCalibrationStrip,
-        PrinterCalibration = JobCalibrationStrip,
-        Calibration = JobCalibrationStrip,
-        ProfilingGenericStrip = JobProfileStrip,
-        JobProof = JobStandardStrip,
-        Proofstrip = JobStandardStrip
     }
 
     [Guid("B37B3357-D560-4d78-81EF-0FC79DCE124B")]
@@ -358,18 +310,13 @@ namespace QUARORIO.BasicTypes.Types
         markOutside,
         markBoth,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         TopRight,
         Always,
         NoPaperTint,
         Cross,
         CropCross,
-        None = markNo,
-        DoNotAppear = markNo,
-        Inside = markInside,
-        Outside = markOutside,
-        UpperAndLower = markBoth
     }
 
 
@@ -388,7 +335,7 @@ namespace QUARORIO.BasicTypes.Types
         cspLongShort,
         cspLeft,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         Top,
         Landscape,
@@ -409,18 +356,6 @@ namespace QUARORIO.BasicTypes.Types
         Inside,
         BottomRight,
         AnchorRight,
-        Bottom = cspBottom,
-        Down = cspBottom,
-        Below = cspBottom,
-        Right = cspRight,
-        Left = cspLeft,
-        Auto = cspAuto,
-        Short = cspShort,
-        ShortEdge = cspShort,
-        NotSet = cspNone,
-        No = cspNone,
-        Up = Top,
-        Above = Top
     } ;
 
     [Guid("B85DD8DD-7D04-4512-B23D-A52FD2B9603A")]
@@ -429,12 +364,6 @@ namespace QUARORIO.BasicTypes.Types
         spmWithout,
         spmWithColorProfile,
         spmWithPrintercali,
-        /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
-        /// </summary>
-        NoColorManagement = spmWithout,
-        WithProfileAndPrinterCalibration = spmWithColorProfile,
-        WithPrinterCalibration = spmWithPrintercali
     };
 
     [Guid("0E11279F-605C-46f7-A3A0-65981345AF3B")]
@@ -443,7 +372,7 @@ namespace QUARORIO.BasicTypes.Types
         ctAdd,
         ctMultiply,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         KEEP,
         Undefined,
@@ -452,8 +381,6 @@ namespace QUARORIO.BasicTypes.Types
         Opaque,
         KnockOut,
         ColorMaskCombine,
-        Multiply = ctMultiply,
-        Normal = ctAdd
     }
 
 
@@ -475,17 +402,12 @@ namespace QUARORIO.BasicTypes.Types
         Separation,
         Custom,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         AllSeparationCMYK,
         DeviceN,
         OutputColorSpaceMultiChannel,
         Pantone_x3,
-        CMYK = Cmyk,
-        DeviceCmyk = Cmyk,
-        OutputColorSpaceCMYK = Cmyk,
-        RGB = Rgb,
-        DeviceSeparation = Separation
     }
 
     [Guid("EB83484D-435C-4837-A4CE-624ADCFB6C51")]
@@ -500,7 +422,7 @@ namespace QUARORIO.BasicTypes.Types
         Mxn,
         Mxd,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         Calib5,
         ContoneandDotProof,
@@ -529,7 +451,7 @@ namespace QUARORIO.BasicTypes.Types
         mm,
         inch,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         MetreUnit,
         Meters,
@@ -540,22 +462,6 @@ namespace QUARORIO.BasicTypes.Types
         Unknown,
         NotSet,
         Undefined,
-        Inch = inch,
-        INCH = inch,
-        Inches = inch,
-        InchUnit = inch,
-        luInch = inch,
-        Imperial = inch,
-        Millimeter = mm,
-        MM = mm,
-        Millimeters = mm,
-        Milimeter = mm,
-        MilliMeters = mm,
-        MILLIMETER = mm,
-        MilliMeter = mm,
-        millimeter = mm,
-        Millimetre = mm,
-        UNIT_POINT = Point
     }
 
     [Guid("D722F402-75B8-489a-B3B9-183F8FD89264")]
@@ -564,19 +470,12 @@ namespace QUARORIO.BasicTypes.Types
         ppm,
         dpi,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         DotPerCentimeter,
         cm,
         PixelPerLength,
         PixelPerAreaInch,
-        DPI = dpi,
-        DotPerInch = dpi,
-        DotsPerInch = dpi,
-        PPI = dpi,
-        pixelsPerInch = dpi,
-        ruPixelPerInch = dpi,
-        Inches = dpi
     }
 
     [Guid("BF94FB8A-B426-4be8-9659-F607F982AFE5")]
@@ -585,24 +484,11 @@ namespace QUARORIO.BasicTypes.Types
         lpcm,
         lpi,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         CentimeterPerProcessInch,
         MM,
         Microns,
-        LPI = lpi,
-        Lpi = lpi,
-        LPi = lpi,
-        ssLpi = lpi,
-        suLpi = lpi,
-        ScreenSizeUnitLPI = lpi,
-        Linesperinch = lpi,
-        Inch = lpi,
-        inch = lpi,
-        Imperial = lpi,
-        LinesPerCm = lpcm,
-        Cm = lpcm,
-        Mm = MM
     }
 
     [Guid("B2F7E9A6-A73F-4b76-9BCB-290675B396EB")]
@@ -615,7 +501,7 @@ namespace QUARORIO.BasicTypes.Types
         lImgScale,
         lImgTiling,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         Tumble90,
         MiddleBottom,
@@ -634,16 +520,6 @@ namespace QUARORIO.BasicTypes.Types
         LandscapeAndFlipped,
         LandscapeAndFlippedForbidden,
         LandscapeForced,
-        Tile = lImgTiling,
-        Rotate = lImgRotate,
-        Allow_Rotate = lImgRotate,
-        CentreCrop = lImgCenterAndCrop,
-        CentreCropRotate = lImgRotateCenterAndCrop,
-        RotateCentreCrop = lImgRotateCenterAndCrop,
-        ScaleToFit = lImgScale,
-        FitToPrintable = lImgScale,
-        ShrinkToPrintingArea = lImgScale,
-        RotateScaleToFit = lImgRotateAndScale
     }
 
     [Guid("847297FB-8169-4208-A7A4-9C6467D9236C")]
@@ -654,7 +530,7 @@ namespace QUARORIO.BasicTypes.Types
         rot180,
         rot270,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         Portrait,
         Landscape,
@@ -664,35 +540,6 @@ namespace QUARORIO.BasicTypes.Types
         Hor,
         Ver,
         MaxHor,
-        R0 = rot0,
-        eNotRotated = rot0,
-        None = rot0,
-        Normal = rot0,
-        RotationNone = rot0,
-        NoRotation = rot0,
-        upright = rot0,
-        Original = rot0,
-        Default = rot0,
-        R90 = rot90,
-        e90 = rot90,
-        Rotation90 = rot90,
-        ROTATE_90 = rot90,
-        RotationCW90 = rot90,
-        Rotated90CW = rot90,
-        Right90 = rot90,
-        Rotate90right = rot90,
-        ninetyDeg = rot90,
-        R180 = rot180,
-        e180 = rot180,
-        Up180 = rot180,
-        Rotated180 = rot180,
-        R270 = rot270,
-        e270_counterclockwize = rot270,
-        Rotation270 = rot270,
-        ROTATE_270 = rot270,
-        Left90 = rot270,
-        Rotated90CCW = rot270,
-        Rotate90Left = rot270
     }
 
     [Guid("7B6E77A0-6883-445b-90A3-5E7454E5970E")]
@@ -715,10 +562,6 @@ namespace QUARORIO.BasicTypes.Types
         pdftScitexCT,
         pdftJPEG,
         pdftPhotoEps,
-        /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
-        /// </summary>
-        TIFF = pdftTIFF
     }
 
     [Guid("51312BA8-EAF8-44ef-B738-64409C5128FC")]
@@ -728,20 +571,10 @@ namespace QUARORIO.BasicTypes.Types
         EmbeddedIfDefined,
         Embedded,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         AsIs,
         Apply,
-        UseIfAvail = EmbeddedIfDefined,
-        Defined = DefinedProfile,
-        UseStandard = DefinedProfile,
-        Ignore = DefinedProfile,
-        No = DefinedProfile,
-        Use = Embedded,
-        EmbeddedOnly = Embedded,
-        Yes = Embedded,
-        UseImageDefined = Embedded,
-        UseFileDefined = EmbeddedIfDefined
     }
 
     [Guid("682FF0AA-F3BA-4bc9-AA2E-EC40BE207034")]
@@ -781,18 +614,12 @@ namespace QUARORIO.BasicTypes.Types
         No,
         XoneXthree,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         ConversionIfNeeded,
         PrefarablyColorimetric,
         PrefarablyGeomitric,
         Init4Box,
-        None = No,
-        DontConvert = No,
-        PDFX1_PDFX3 = XoneXthree,
-        Convert = XoneXthree,
-        AlwaysConvert = XoneXthree,
-        On = XoneXthree
     }
 
     [Guid("871A75F9-CD03-4dbd-8E42-91424E62AAB4")]
@@ -801,10 +628,6 @@ namespace QUARORIO.BasicTypes.Types
         pcUncoded,
         pcOriginal,
         pcFlate,
-        /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
-        /// </summary>
-        Flate = pcFlate
     }
 
     [Guid("B85F4281-1021-4529-B25B-520EC37C7B2B")]
@@ -814,10 +637,6 @@ namespace QUARORIO.BasicTypes.Types
         icOriginal,
         icFlate,
         icDCT,
-        /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
-        /// </summary>
-        Flate = icFlate
     }
 
     [Guid("1281C37D-2233-40E3-AC74-D9616B429120")]
@@ -828,13 +647,10 @@ namespace QUARORIO.BasicTypes.Types
         V3,
         Unknown,
         /// <summary>
-        /// The names other parts use: another name of a value above, or a further value.
+        /// Further values that other parts use.
         /// </summary>
         ImageBasedLabel,
         v46,
         Version4,
-        NotSpecified = Unknown,
-        v2 = V2,
-        Version30 = V3
     }
 }

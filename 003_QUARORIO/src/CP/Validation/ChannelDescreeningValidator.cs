@@ -146,7 +146,7 @@ namespace QUARORIO.CP.Validation
                 minAngleTolerance.Add(channel.ScreenInfo.ScreenAngle - 10);
                 maxAngleTolerance.Add(channel.ScreenInfo.ScreenAngle + 10);
                 double freq = channel.ScreenInfo.ScreenFreq;
-                if (channel.ScreenInfo.FreqUnit == ScreenSizeUnit.LPI)
+                if (channel.ScreenInfo.FreqUnit == ScreenSizeUnit.lpi)
                 {
                     // Converts lines per inch to lines per cm. For example, 150 LPI becomes about
                     // 59.06, which gives a band of about 50.20 to 67.92.
@@ -178,7 +178,7 @@ namespace QUARORIO.CP.Validation
                         }
 
                         double freq = channel.ScreenInfo.ScreenFreq;
-                        if (channel.ScreenInfo.FreqUnit == ScreenSizeUnit.LPI)
+                        if (channel.ScreenInfo.FreqUnit == ScreenSizeUnit.lpi)
                         {
                             freq = freq / 2.54;
                         }
@@ -228,13 +228,13 @@ namespace QUARORIO.CP.Validation
                 {
                     // Both sides are in DPI, and they are compared with exact equality, so any
                     // converted difference at all warns.
-                    if (UnitConverter.Convert(image.SourceImageDescription.ResolutionX, image.SourceImageDescription.ResolutionUnitX, ResolutionUnit.DPI) != profileInfo.ImageSetterResolution)
+                    if (UnitConverter.Convert(image.SourceImageDescription.ResolutionX, image.SourceImageDescription.ResolutionUnitX, ResolutionUnit.dpi) != profileInfo.ImageSetterResolution)
                     {
                         var error = new ChannelDescreeningError<IJobElement>(image)
                         {
                             Rank = MsgRank.Warning,
                             GroupID = UpdateGroup.DeviceErrors,
-                            Description = string.Format(Resources.MJMValidationWarningMessage_ScreenResolutionDoesNotMatch, UnitConverter.Convert(image.SourceImageDescription.ResolutionX, image.SourceImageDescription.ResolutionUnitX, ResolutionUnit.DPI), profileInfo.ImageSetterResolution),
+                            Description = string.Format(Resources.MJMValidationWarningMessage_ScreenResolutionDoesNotMatch, UnitConverter.Convert(image.SourceImageDescription.ResolutionX, image.SourceImageDescription.ResolutionUnitX, ResolutionUnit.dpi), profileInfo.ImageSetterResolution),
                         };
 
                         valRes.errors.Add(error);
@@ -263,7 +263,7 @@ namespace QUARORIO.CP.Validation
                             valRes.errors.Add(error);
                         }
 
-                        double screenRuling = UnitConverter.Convert(channel.ScreenInfo.ScreenFreq, channel.ScreenInfo.FreqUnit, ScreenSizeUnit.LPI);
+                        double screenRuling = UnitConverter.Convert(channel.ScreenInfo.ScreenFreq, channel.ScreenInfo.FreqUnit, ScreenSizeUnit.lpi);
 
                         // The tolerance is 10% of the channel's own ruling. For example, at 150
                         // LPI a profile ruling from 135 to 165 passes.

@@ -866,7 +866,7 @@ namespace QUARORIO.CP.Validation
                             {
                                 ICCProfileInfo inputIccInfo;
                                 WrapperFactorySingleton.Factory.TryGetIccProfileInfo(icc2.InputProfile, out inputIccInfo);
-                                if (inputIccInfo != null && inputIccInfo.CS == ColorSpace.CIELab)
+                                if (inputIccInfo != null && inputIccInfo.CS == ColorSpace.csLAB)
                                 {
                                     mapImageCSToCMYK = false;
                                 }
@@ -934,7 +934,7 @@ namespace QUARORIO.CP.Validation
                                     }
                                 }
 
-                                if (mxnInfo != null && mxnInfo.CS == ColorSpace.CIELab)
+                                if (mxnInfo != null && mxnInfo.CS == ColorSpace.csLAB)
                                 {
                                     mapImageCSToCMYK = false;
                                 }
@@ -975,7 +975,7 @@ namespace QUARORIO.CP.Validation
                     // A Lab image is validated as CMYK unless the chosen input or MXN profile
                     // itself works in Lab. This lines it up with CMYK standards that IsCSDifferent
                     // would otherwise see as compatible anyway.
-                    if (mapImageCSToCMYK && imageCS == ColorSpace.CIELab)
+                    if (mapImageCSToCMYK && imageCS == ColorSpace.csLAB)
                     {
                         imageCS = ColorSpace.csCMYK;
                     }
@@ -1381,7 +1381,7 @@ namespace QUARORIO.CP.Validation
                                                                      image.SourceImageDescription.FileTypeEnum == FileType.iftPDF;
                                 avoidIccValidationForPdfPS = avoidIccValidationForPdfPS &&
                                                               image.ColorPreprocess.UseEmbedded ==
-                                                              EmbeddedICCProfile.UseIfAvail;
+                                                              EmbeddedICCProfile.EmbeddedIfDefined;
 
                                 string strIccProfile = string.Empty;
                                 string strIccEnbedded = string.Empty;
@@ -1418,7 +1418,7 @@ namespace QUARORIO.CP.Validation
                                 break;
                         }
                     }
-                    else if (image.ProcessPDF == PDFProcessing.AlwaysConvert && System.IO.File.Exists(image.ColorPreprocess.OutputProfileICC))
+                    else if (image.ProcessPDF == PDFProcessing.XoneXthree && System.IO.File.Exists(image.ColorPreprocess.OutputProfileICC))
                     {
                         if (image.ConversionTypeForCt == ConversionType.AlwaysConvert || image.ConversionTypeForLw == ConversionType.AlwaysConvert)
                         {
@@ -1490,7 +1490,7 @@ namespace QUARORIO.CP.Validation
                 string inputProfileICC = colorPreprocess.InputProfileICC;
                 // UseIfAvail means the profile comes from the image file itself. For
                 // PDF/PostScript the check is skipped entirely, and preprozInCS is left as it was.
-                if (colorPreprocess.UseEmbedded == EmbeddedICCProfile.UseIfAvail)
+                if (colorPreprocess.UseEmbedded == EmbeddedICCProfile.EmbeddedIfDefined)
                 {
                     inputProfileICC = imgFileName;
                     if (avoidIccValidationForPdfPS)
@@ -1764,7 +1764,7 @@ namespace QUARORIO.CP.Validation
                                                               ||
                                                               image.SourceImageDescription.FileTypeEnum == FileType.iftPDF;
                             avoidIccValidationForPdfPS = avoidIccValidationForPdfPS &&
-                                                          preprocess.UseEmbedded == EmbeddedICCProfile.UseIfAvail;
+                                                          preprocess.UseEmbedded == EmbeddedICCProfile.EmbeddedIfDefined;
 
 
                             string strIccProfile = string.Empty;
@@ -1902,7 +1902,7 @@ namespace QUARORIO.CP.Validation
                                                                      image.SourceImageDescription.FileTypeEnum == FileType.iftPDF;
                                 avoidIccValidationForPdfPS = avoidIccValidationForPdfPS &&
                                                               image.ColorPreprocessForLW.UseEmbedded ==
-                                                              EmbeddedICCProfile.UseIfAvail;
+                                                              EmbeddedICCProfile.EmbeddedIfDefined;
 
                                 string strIccProfile = string.Empty;
                                 string strIccEmbedded = string.Empty;
@@ -2044,7 +2044,7 @@ namespace QUARORIO.CP.Validation
                                                               ||
                                                               image.SourceImageDescription.FileTypeEnum == FileType.iftPDF;
                             avoidIccValidationForPdfPS = avoidIccValidationForPdfPS &&
-                                                          preprocess.UseEmbedded == EmbeddedICCProfile.UseIfAvail;
+                                                          preprocess.UseEmbedded == EmbeddedICCProfile.EmbeddedIfDefined;
 
                             string strIccProfile = string.Empty;
                             string strIccEmdedded = string.Empty;
@@ -2097,7 +2097,7 @@ namespace QUARORIO.CP.Validation
                     if (ImageTool.GetStandardMxProfileType(image.ColorProcess) ==
                         MxProfileType.RGBMonitorStandard)
                     {
-                        if (image.ProcessPDF == PDFProcessing.AlwaysConvert)
+                        if (image.ProcessPDF == PDFProcessing.XoneXthree)
                         {
                             string tmp = Resources.InfoMsg_PDFXprozNotAvailableForRgbStandard;
                             errors.Add(CreateInfo(image, tmp));
@@ -2227,7 +2227,7 @@ namespace QUARORIO.CP.Validation
                                     // only if that file exists. Otherwise the image file itself is
                                     // read as the profile source.
                                     if (image.SourceImageDescription.XoneXthreeDefinitionAvailable &&
-                                        image.ProcessPDF == PDFProcessing.AlwaysConvert)
+                                        image.ProcessPDF == PDFProcessing.XoneXthree)
                                     {
                                         if (File.Exists(image.SourceImageDescription.EmbeddedProfileName))
                                         {
@@ -2485,8 +2485,8 @@ namespace QUARORIO.CP.Validation
                 // CMYK and CIELab are treated as interchangeable here, so CMYK against Lab is not
                 // a difference. A null inCS never equals imageCS, so it counts as different.
                 if (imageCS != inCS
-                    && !(imageCS == ColorSpace.csCMYK && inCS == ColorSpace.CIELab)
-                    && !(imageCS == ColorSpace.CIELab && inCS == ColorSpace.csCMYK))
+                    && !(imageCS == ColorSpace.csCMYK && inCS == ColorSpace.csLAB)
+                    && !(imageCS == ColorSpace.csLAB && inCS == ColorSpace.csCMYK))
                 {
                     return true;
                 }
@@ -2501,7 +2501,7 @@ namespace QUARORIO.CP.Validation
             {
                 if (printer.Model.InkColorDomain.HasInkColorDomainNonCMYKMembers())
                 {
-                    return ColorSpace.CIELab;
+                    return ColorSpace.csLAB;
                 }
 
                 return ColorSpace.csCMYK;

@@ -180,7 +180,7 @@ namespace QUARORIO.CP.Validation
 
                 if (image != null)
                 {
-                    if (markType != MarkerType.None)
+                    if (markType != MarkerType.markNo)
                     {
                         // The netto mark margins overlap when their sum reaches the image size,
                         // for example left 50 plus right 50 against a width of 100.
@@ -490,8 +490,8 @@ namespace QUARORIO.CP.Validation
                                                 // Despite its name this holds the strip channel
                                                 // frequency, converted to lpi so both sides of the
                                                 // comparison share one unit.
-                                                double imgFreq = UnitConverter.Convert(stripChanScreened.ScreenFreq, stripChanScreened.FreqUnitType, ScreenSizeUnit.Lpi);
-                                                double imgScreenFreq = UnitConverter.Convert(imgChan.ScreenInfo.ScreenFreq, imgChan.ScreenInfo.FreqUnit, ScreenSizeUnit.Lpi);
+                                                double imgFreq = UnitConverter.Convert(stripChanScreened.ScreenFreq, stripChanScreened.FreqUnitType, ScreenSizeUnit.lpi);
+                                                double imgScreenFreq = UnitConverter.Convert(imgChan.ScreenInfo.ScreenFreq, imgChan.ScreenInfo.FreqUnit, ScreenSizeUnit.lpi);
                                                 // The tolerance is ten percent of the image
                                                 // frequency, for example an image at 150 lpi accepts
                                                 // strip frequencies from 135 to 165 lpi.

@@ -127,7 +127,7 @@ namespace QUARORIO.CP.Validation
 				}
 				// Only multicolour ICC profiles have channels to map, so any other colour space
 				// passes.
-				if (_profileInfo.OutParams.IccInfo.CS != ColorSpace.Iccmulticolour)
+				if (_profileInfo.OutParams.IccInfo.CS != ColorSpace.MultiColourICC)
 				{
 					return QuarorioResultFactory.GetSuccess();
 				}

@@ -28,7 +28,7 @@ namespace QUARORIO.CP.Validation
 
 		public IQuarorioResult Validate(IJobElement jobElement, ref IList<IValidatorResult<IJobElement>> valResults)
 		{
-			TraceIf(CacheGlobal.GeneralTraceSwitch.Level == TraceLevel.Info, TraceLevels.Methods, ToString() + "Validate()");
+			TraceIf(CacheGlobal.GeneralTraceSwitch.Level == TraceLevel.Info, TraceLevels.Verbose, ToString() + "Validate()");
 			IValidatorResult<IJobElement> valRes = new ValidationResult<IJobElement>(jobElement, UpdateGroup.PaperSize);
 			// The result is added before the checks, so an entry exists even when validation
 			// returns early.

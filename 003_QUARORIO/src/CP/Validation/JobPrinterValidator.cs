@@ -37,7 +37,7 @@ namespace QUARORIO.CP.Validation
 			valResults.Add(valRes);
 			try
 			{
-				Trace(TraceLevels.Signatures, ".Validate()");
+				Trace(TraceLevels.Verbose, ".Validate()");
 				// A non-job element throws here, and the catch turns this into an error result.
 				IJob job = (IJob)jobElement;
 				Guid printerID = job.Printer;

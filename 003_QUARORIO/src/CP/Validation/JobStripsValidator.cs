@@ -485,7 +485,7 @@ namespace QUARORIO.CP.Validation
 
       double rasterAngle = 0.0;
       double rasterSize = 0.0;
-      ScreenSizeUnit rasterSizeUnit = ScreenSizeUnit.ScreenSizeUnitLPI;
+      ScreenSizeUnit rasterSizeUnit = ScreenSizeUnit.lpi;
       bool foundValidRasterAngle = false;
 
       // The first image with raster parameters sets the reference values.
@@ -731,11 +731,11 @@ namespace QUARORIO.CP.Validation
           IJobStrip strip = (IJobStrip) jobElement;
           if(
             strip.TypeOfStripProcessing == StripProcessingType.StripProcessTypeProofControl
-            || strip.TypeOfStripProcessing == StripProcessingType.StripProcessTypeNone)
+            || strip.TypeOfStripProcessing == StripProcessingType.Unknown)
           {
             proofStrips.Add(strip);
           }
-          else if(strip.TypeOfStripProcessing == StripProcessingType.StripProcessTypeJobCalibration)
+          else if(strip.TypeOfStripProcessing == StripProcessingType.JobCalibrationStrip)
           {
             caliStrips.Add(strip);
           }

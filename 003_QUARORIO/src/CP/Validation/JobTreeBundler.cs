@@ -56,11 +56,11 @@ namespace QUARORIO.CP.Validation
     {
       if (e == null)
       {
-        TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.CriticalEvent, "JobTreeBundler: Check your USCHI Attributes");
+        TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Error, "JobTreeBundler: Check your USCHI Attributes");
       }
       else
       {
-        TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.CriticalEvent,
+        TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Error,
                 String.Format("Bundler: parameter {0} change event called with root {1} - {2}!",
                               e.Group, e.ValidationRoot, ((IJobElement)e.ValidationRoot).ID));
         AcceptChangeNotification(e);
@@ -108,7 +108,7 @@ namespace QUARORIO.CP.Validation
           if (_workingList.Count == 0 || !WorklistContainsAlready(e))
           {
 
-            TraceIf(JobTreeBundler.QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.CriticalEvent,
+            TraceIf(JobTreeBundler.QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Error,
               $"Bundler transaction: added {e.Group} to working list!");
             _workingList.Add(e);
           }
@@ -118,7 +118,7 @@ namespace QUARORIO.CP.Validation
       public void EnterTransaction(string name)
       {
         lock (_lock){
-          TraceIf(JobTreeBundler.QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.CriticalEvent,
+          TraceIf(JobTreeBundler.QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Error,
                   $"Bundler transaction: entering transaction block {name} in working list!");
           _workingList.Add(new TransactionBoundary(name, true));
         }
@@ -127,7 +127,7 @@ namespace QUARORIO.CP.Validation
       public void LeaveTransaction(string name)
       {
         lock (_lock){
-          TraceIf(JobTreeBundler.QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.CriticalEvent,
+          TraceIf(JobTreeBundler.QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Error,
                   $"Bundler transaction: leaving transaction block {name} in working list!");
 
           // A Begin marker directly followed by its own Leave is removed, so an empty transaction
@@ -477,7 +477,7 @@ namespace QUARORIO.CP.Validation
       {
         if (_bundlingStatus.IsCalledFromBundling)
         {
-          TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.CriticalEvent, $"Bundler: bundling started already!");
+          TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Error, $"Bundler: bundling started already!");
           AddToLogList(e);
         }
         else
@@ -491,7 +491,7 @@ namespace QUARORIO.CP.Validation
 
     private void Elapsed() {
       try{
-        TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.CriticalEvent, "++++++++++++++++++ timer start ++++++++++++++++++");
+        TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Error, "++++++++++++++++++ timer start ++++++++++++++++++");
         Thread.CurrentThread.CurrentUICulture = _currentUICulture;
         Thread.CurrentThread.CurrentCulture = _currentCulture;
 
@@ -502,7 +502,7 @@ namespace QUARORIO.CP.Validation
           ProcessChangeNotification(request);
           request = _workingList.Dequeue();
         }
-        TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.CriticalEvent, "++++++++++++++++++ timer end ++++++++++++++++++");
+        TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Error, "++++++++++++++++++ timer end ++++++++++++++++++");
       }
       catch (OperationCanceledException e){
         this.Trace(e, "_timer_Elapsed");
@@ -551,9 +551,9 @@ namespace QUARORIO.CP.Validation
 
     private KeyValuePair<IJobElement, IList<UpdateGroup>>? StartVisitor(UpdateGroup updateGroup, IJobElement valRoot)
     {
-      TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.CriticalEvent, "******************************************************************************");
-      TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.CriticalEvent, "JobTreeBundler.StartVisitor() update group:" + updateGroup + "valroot:  " + valRoot);
-      TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.CriticalEvent, "******************************************************************************");
+      TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Error, "******************************************************************************");
+      TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Error, "JobTreeBundler.StartVisitor() update group:" + updateGroup + "valroot:  " + valRoot);
+      TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Error, "******************************************************************************");
       // When the root cannot be locked, or is not an ISyncItem, no visitor runs and null is
       // returned.
       var lockable = valRoot as ISyncItem;

@@ -325,7 +325,7 @@ namespace QUARORIO.CP.Validation
 
 			// Increase the job area rectangle to compensate the rounding error, which can be a little bit different than the UI has
 			// only by inches mm and cm are without rounding error
-			if (_unitPool != null && _unitPool.GetLengthUnit(frameElement.Layout.UnitID) == LengthUnit.Inch)
+			if (_unitPool != null && _unitPool.GetLengthUnit(frameElement.Layout.UnitID) == LengthUnit.inch)
 			{
 				// For inch layouts the width gets extra tolerance of 15, because converted values
 				// may round differently than the UI shows.

@@ -339,7 +339,7 @@ namespace QUARORIO.CP.Validation
             }
             
             //Check image color space
-            if (settings.AdvancedRipProperties.OutputColorSpace == BasicTypes.OutputColorSpaceType.DeviceCmyk)
+            if (settings.AdvancedRipProperties.OutputColorSpace == BasicTypes.OutputColorSpaceType.Cmyk)
             {
                 // In DeviceCmyk output, spot channels are an error when the file is not
                 // preseparated, or when it is a Photoshop EPS that will be ripped.
@@ -366,7 +366,7 @@ namespace QUARORIO.CP.Validation
             if (image.SourceImageDescription.IsPreseparated == ImageTypes.PreseparationValue.False)
             {
                 // file is NOT preseparated
-                if (settings.AdvancedRipProperties.OutputColorSpace != BasicTypes.OutputColorSpaceType.DeviceSeparation)
+                if (settings.AdvancedRipProperties.OutputColorSpace != BasicTypes.OutputColorSpaceType.Separation)
                 {
                     AddErrorValidationResult(Properties.Resources.ErrMsg_RipProperties_NoColorManagementOnPreseparatedFile,
                     image, ref valRes);
@@ -386,7 +386,7 @@ namespace QUARORIO.CP.Validation
             {
                 // file is preseparated
                 // validations if using "Device Separation Color Space"
-                if (settings.AdvancedRipProperties.OutputColorSpace == BasicTypes.OutputColorSpaceType.DeviceSeparation ||
+                if (settings.AdvancedRipProperties.OutputColorSpace == BasicTypes.OutputColorSpaceType.Separation ||
                     settings.AdvancedRipProperties.OutputColorSpace == BasicTypes.OutputColorSpaceType.DeviceN)
                 {
                     int nespotColorCounter = 0;
@@ -449,7 +449,7 @@ namespace QUARORIO.CP.Validation
 
                         // The ruling is converted to LPI first, so channels that use other units
                         // compare on the same scale as the profile.
-                        double channelRulingLPI = UnitConverter.Convert(channel.ScreenFrequency, channel.Unit, BasicTypes.ScreenSizeUnit.LPI);
+                        double channelRulingLPI = UnitConverter.Convert(channel.ScreenFrequency, channel.Unit, BasicTypes.ScreenSizeUnit.lpi);
                         // The tolerance is 10 percent of the channel ruling. A 150 LPI channel
                         // accepts ink rulings from 135 to 165.
                         if (Math.Abs(channelRulingLPI - sourceInk.ScreenRuling) > 0.1 * channelRulingLPI)

@@ -311,7 +311,7 @@ namespace QUARORIO.CacheStructure.Controllers
 		/// <returns></returns>
         private IndexChannelDefinition GetIndexChannelDefinitionForMultiColorStrip(StripProofControlWrapper stripWrapper, ref IList<IChannel> stripChannels, bool isIDEAllianceECG)
 		{
-			if (this._stripPool == null) { TraceBase<GenericTrace>.StaticTrace(TraceLevels.Debug, "No strip pool"); return null; }
+			if (this._stripPool == null) { TraceBase<GenericTrace>.StaticTrace(TraceLevels.Verbose, "No strip pool"); return null; }
 			if (stripWrapper == null) { return null; }
 
 			// Get the striproot channels copy
@@ -500,7 +500,7 @@ namespace QUARORIO.CacheStructure.Controllers
 		/// <returns></returns>
 		private IndexChannelDefinition GetIndexChannelDefinition(StripProofControlWrapper stripWrapper, IEnumerable<IChannel> stripChannels)
 		{
-			if (this._stripPool == null) { TraceBase<GenericTrace>.StaticTrace(TraceLevels.Debug, "No strip pool"); return null; }
+			if (this._stripPool == null) { TraceBase<GenericTrace>.StaticTrace(TraceLevels.Verbose, "No strip pool"); return null; }
 			if (stripWrapper == null) { return null; }
 
 			// Get the striproot channels copy

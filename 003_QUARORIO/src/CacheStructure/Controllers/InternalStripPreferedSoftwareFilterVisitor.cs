@@ -355,7 +355,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 case ProofControl.BaseTypes.Filter.M4:
                     ret = StandardProofControlFilter.M2;
                     break;
-                case Filter.NoFilter:
+                case Filter.NotSet:
                     ret = StandardProofControlFilter.NotDefined;
                     break;
             }

@@ -62,7 +62,7 @@ namespace QUARORIO.CacheStructure.Controllers
         {
             if ( job == null )
             {
-                Trace( TraceLevels.Errors, "JobAddOnHelper: Job == null" );
+                Trace( TraceLevels.Error, "JobAddOnHelper: Job == null" );
                 return;
             }
 
@@ -75,15 +75,15 @@ namespace QUARORIO.CacheStructure.Controllers
                     case FrameType.Unknown:
                         // An unknown frame ends construction before Init, so the gap and the
                         // wrappers are left at their defaults.
-                        Trace( TraceLevels.Errors, "JobAddOnHelper: Job containes unknown frames" );
+                        Trace( TraceLevels.Error, "JobAddOnHelper: Job containes unknown frames" );
                         return;
 
                     case FrameType.JobStripFrame:
-                        TraceIf( fr == null, TraceLevels.Errors, "JobAddOnHelper: JobStrip not found" );
+                        TraceIf( fr == null, TraceLevels.Error, "JobAddOnHelper: JobStrip not found" );
                         wrappers.Add( new StripWrapper( fr ) );
                         break;
 
-                    case FrameType.Label:
+                    case FrameType.JobLabelFrame:
                         wrappers.Add( new LabelWrapper( fr ) );
                         break;
                 }
@@ -113,21 +113,21 @@ namespace QUARORIO.CacheStructure.Controllers
 
             if ( stripStdWrappers.Exists( s => s.ProcessingType == StripProcessingType.Unknown ) )
             {
-                Trace( TraceLevels.Errors, "JobAddOnHelper: Job containes unknown frames" );
+                Trace( TraceLevels.Error, "JobAddOnHelper: Job containes unknown frames" );
                 return;
             }
 
             // Only the first calibration strip is kept. Every other strip is laid out as a
             // standard strip.
-            _stripCaliWrapper  = stripStdWrappers.Find( s => s.ProcessingType == StripProcessingType.CalibrationStrip );
-            _stripsWrapperStds = stripStdWrappers.FindAll( s => s.ProcessingType != StripProcessingType.CalibrationStrip );
+            _stripCaliWrapper  = stripStdWrappers.Find( s => s.ProcessingType == StripProcessingType.JobCalibrationStrip );
+            _stripsWrapperStds = stripStdWrappers.FindAll( s => s.ProcessingType != StripProcessingType.JobCalibrationStrip );
             _labelWrapper      = wrappers.Find( s => s is ILabelWrapperBase ) as ILabelWrapperBase;
             
             // Both limits are the job width, so the standard strips are filled out to the full job
             // width.
             if ( !CalcLastBottomGap( width, width ) )
             {
-                Trace( TraceLevels.Errors, "JobAddOnHelper initialization failed!" );
+                Trace( TraceLevels.Error, "JobAddOnHelper initialization failed!" );
             }
         }
         #endregion
@@ -173,7 +173,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
             _lastBottomGap =  _jobAddOnsGap + stdGap + calGap + labelgap;
             
-            Trace( TraceLevels.Miscellaneous, "BottomGap: " + _lastBottomGap );
+            Trace( TraceLevels.Verbose, "BottomGap: " + _lastBottomGap );
             
             return true;
         }
@@ -197,7 +197,7 @@ namespace QUARORIO.CacheStructure.Controllers
             // linesHight[0] is a 0 sentinel, and entry i+1 belongs to strip i, holding the
             // cumulative height down to the bottom of that strip's row.
             linesHight.Add( 0 );
-            Trace( TraceLevels.Miscellaneous, "LineHeight" + (linesHight.Count - 1) + ": " + linesHight[linesHight.Count - 1] );
+            Trace( TraceLevels.Verbose, "LineHeight" + (linesHight.Count - 1) + ": " + linesHight[linesHight.Count - 1] );
             
 
             // Standard strips will be placed in a left-justified grid
@@ -206,7 +206,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
             foreach ( IFrameWrapperBase wrapper in _stripsWrapperStds )
             {
-                Trace( TraceLevels.Miscellaneous, "StripHeight: " + wrapper.LayoutHeight );
+                Trace( TraceLevels.Verbose, "StripHeight: " + wrapper.LayoutHeight );
                 
                 double  height = 0; 
 
@@ -248,7 +248,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
                 linesHight.Add( height );
 
-                Trace( TraceLevels.Miscellaneous, curRow + " " + (numInRow -1)  + " StandardStripsGap" + (linesHight.Count - 1) + ": " + linesHight[linesHight.Count - 1] );
+                Trace( TraceLevels.Verbose, curRow + " " + (numInRow -1)  + " StandardStripsGap" + (linesHight.Count - 1) + ": " + linesHight[linesHight.Count - 1] );
               
             }
 
@@ -274,7 +274,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
                 wrapper.UnsavedPosition =  new PositionItem( xpos, linehight );
 
-                Trace( TraceLevels.Miscellaneous, "StandardStripsPos " + wrapper.UnsavedPosition );
+                Trace( TraceLevels.Verbose, "StandardStripsPos " + wrapper.UnsavedPosition );
             }
             
             // Now that we've calculated how much space a standard row will 
@@ -298,7 +298,7 @@ namespace QUARORIO.CacheStructure.Controllers
             {
                 jobCaliStripGap = _stripCaliWrapper.LayoutHeight + _jobAddOnsGap;
 
-                Trace( TraceLevels.Miscellaneous, "StripCaliGap: " + jobCaliStripGap );
+                Trace( TraceLevels.Verbose, "StripCaliGap: " + jobCaliStripGap );
             }
 
             return jobCaliStripGap;
@@ -320,7 +320,7 @@ namespace QUARORIO.CacheStructure.Controllers
             {
                 jobLabelGap =  _labelWrapper.LayoutHeight + _jobAddOnsGap;
 
-                Trace( TraceLevels.Miscellaneous, "JobLabelGap: " + jobLabelGap );
+                Trace( TraceLevels.Verbose, "JobLabelGap: " + jobLabelGap );
             } 
 
             return jobLabelGap;
@@ -450,7 +450,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 
                 switch (_jobLabel.Position)
                 {
-                    case LabelStripPosition.Left:
+                    case LabelStripPosition.cspLeft:
                         _position = ElementPostion.Left;
                         break;
 
@@ -499,11 +499,11 @@ namespace QUARORIO.CacheStructure.Controllers
                 // Positions other than Left and Right map to Bottom.
                 switch (_jobStrip.Position)
                 {
-                    case LabelStripPosition.Left:
+                    case LabelStripPosition.cspLeft:
                         _position = ElementPostion.Left;
                         break;
                     
-                    case LabelStripPosition.Right:
+                    case LabelStripPosition.cspRight:
                         _position = ElementPostion.Right;
                         break;
                     

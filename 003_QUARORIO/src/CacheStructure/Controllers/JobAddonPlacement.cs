@@ -76,7 +76,7 @@ namespace QUARORIO.CacheStructure.Controllers
         /// </summary>
         public bool SetJobAddOnsAndGetRestrictedAreas(double jobWidth, double jobHeight, double maxRightStripEdge)
         {
-            Trace(TraceLevels.Registration, "JobSize: " + jobWidth + " " + jobHeight);
+            Trace(TraceLevels.Info, "JobSize: " + jobWidth + " " + jobHeight);
             maxRightStripEdge = (maxRightStripEdge > 0) ? maxRightStripEdge : jobWidth;
             bool status = SetJobAddOnsAndGetRestrictedAreasInternal(jobWidth, jobHeight, maxRightStripEdge);
 
@@ -110,23 +110,23 @@ namespace QUARORIO.CacheStructure.Controllers
 
                 switch (restrictedRect.Pos)
                 {
-                    case ElementPostion.Strip_placed_at_LEFT:
+                    case ElementPostion.Left:
                         printArea.X += RectUtil.GetRectInt(restrictedRect.Width);
                         printArea.Width -= RectUtil.GetRectInt(restrictedRect.Width);
                         break;
-                    case ElementPostion.Strip_placed_at_TOP:
+                    case ElementPostion.Top:
                         printArea.Y += RectUtil.GetRectInt(restrictedRect.Height);
                         printArea.Height -= RectUtil.GetRectInt(restrictedRect.Height);
                         break;
-                    case ElementPostion.Strip_placed_at_RIGHT:
+                    case ElementPostion.Right:
                         printArea.Width -= RectUtil.GetRectInt(restrictedRect.Width);
                         break;
-                    case ElementPostion.Strip_placed_at_BOTTOM:
+                    case ElementPostion.Bottom:
                         printArea.Height -= RectUtil.GetRectInt(restrictedRect.Height);
                         break;
                 }
             }
-            Trace(TraceLevels.Registration, "JobAddonRect: " + printArea.ToString());
+            Trace(TraceLevels.Info, "JobAddonRect: " + printArea.ToString());
             return printArea;
         }
 
@@ -167,7 +167,7 @@ namespace QUARORIO.CacheStructure.Controllers
             double minRightCaliStripHeight = 0;
             if (this.CaliStrip != null)
             {
-                if (CaliStrip.Position == ElementPostion.Strip_placed_at_RIGHT || CaliStrip.Position == ElementPostion.Strip_placed_at_LEFT)
+                if (CaliStrip.Position == ElementPostion.Right || CaliStrip.Position == ElementPostion.Left)
                 {
                     // A side calibration strip sets a minimum height. Later Y offsets are clamped
                     // to it, so bottom elements never move up into the strip.
@@ -199,7 +199,7 @@ namespace QUARORIO.CacheStructure.Controllers
             // shortened it. The rectangle is rebuilt with the final height and the strip takes it
             // as LayoutOrgHeight. This expects SetCaliStripAreasInternal to have added a rectangle
             // with the strip's ID.
-            if (this.CaliStrip != null && CaliStrip.Position != ElementPostion.Strip_placed_at_BOTTOM)
+            if (this.CaliStrip != null && CaliStrip.Position != ElementPostion.Bottom)
             {
                 RectHelper oldCaliStripRect = RestrictedRects.Find(r => r.ID == CaliStrip.ID);
                 RestrictedRects.RemoveAll(r => r.ID == CaliStrip.ID);
@@ -215,7 +215,7 @@ namespace QUARORIO.CacheStructure.Controllers
         {
             double labelHeight = .0;
 
-            if (this.Label != null && Label.Position == ElementPostion.Strip_placed_at_BOTTOM) labelHeight = Label.LayoutHeight;
+            if (this.Label != null && Label.Position == ElementPostion.Bottom) labelHeight = Label.LayoutHeight;
 
             // The height comes from maxRightStripEdge, not from jobWidth, so strips only need to
             // fit up to that edge.
@@ -235,13 +235,13 @@ namespace QUARORIO.CacheStructure.Controllers
                     // start added. Strips with no unsaved position keep their current offsets.
                     stdStrip.LayoutOffsetX = stdStrip.UnsavedPosition.OffsetX;
                     stdStrip.LayoutOffsetY = stdStrip.UnsavedPosition.offY + proofStripYOffset;
-                    Trace(TraceLevels.Registration, "StripSize: " + stdStrip.LayoutOffsetX + " " + stdStrip.LayoutOffsetY);
+                    Trace(TraceLevels.Info, "StripSize: " + stdStrip.LayoutOffsetX + " " + stdStrip.LayoutOffsetY);
                 }
             }
 
             // A single rectangle with an empty ID covers the full job width for all proof strips.
-            RectHelper proofStripArea = new RectHelper(Guid.Empty, 0, proofStripYOffset, jobWidth, proofStripsAreaHeight, ElementPostion.Strip_placed_at_BOTTOM);
-            Trace(TraceLevels.Registration, "Strips: " + proofStripArea.ToString());
+            RectHelper proofStripArea = new RectHelper(Guid.Empty, 0, proofStripYOffset, jobWidth, proofStripsAreaHeight, ElementPostion.Bottom);
+            Trace(TraceLevels.Info, "Strips: " + proofStripArea.ToString());
 
             _restrictedRectsLocal.Add(proofStripArea);
 
@@ -255,7 +255,7 @@ namespace QUARORIO.CacheStructure.Controllers
             // label is pulled back this far so it does not touch its neighbours.
             double overlayGap = (_unit == LengthUnit.mm) ? 0.2 : 0.007874015748031498;
 
-            if (Label.Position == ElementPostion.Strip_placed_at_RIGHT)
+            if (Label.Position == ElementPostion.Right)
             {
                 // A right label goes to the left of anything already in rightGap, such as a right
                 // calibration strip, and ends above bottomGap.
@@ -264,7 +264,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 Label.LayoutOffsetY = .0;
                 Label.LayoutOrgHeight = jobHeight - bottomGap - overlayGap;
             }
-            else if (Label.Position == ElementPostion.Strip_placed_at_BOTTOM)
+            else if (Label.Position == ElementPostion.Bottom)
             {
                 bottomGap = bottomGap + CalcLabelBottomGap();
                 // Clamped to the side calibration strip's minimum height like the proof strips,
@@ -273,8 +273,8 @@ namespace QUARORIO.CacheStructure.Controllers
                 Label.LayoutOffsetX = .0;
                 Label.LayoutOrgWidth = jobWidth;
 
-                if (this.CaliStrip != null && (CaliStrip.Position == ElementPostion.Strip_placed_at_RIGHT
-                                    || CaliStrip.Position == ElementPostion.Strip_placed_at_LEFT))
+                if (this.CaliStrip != null && (CaliStrip.Position == ElementPostion.Right
+                                    || CaliStrip.Position == ElementPostion.Left))
                 {
                     // The label's height is taken from a side calibration strip, so the strip ends
                     // above the bottom label.
@@ -288,7 +288,7 @@ namespace QUARORIO.CacheStructure.Controllers
             }
 
             RectHelper labelRect = new RectHelper(Label.ID, Label.LayoutOffsetX, Label.LayoutOffsetY, Label.LayoutWidth, Label.LayoutHeight, Label.Position);
-            Trace(TraceLevels.Registration, "Label: " + labelRect.ToString());
+            Trace(TraceLevels.Info, "Label: " + labelRect.ToString());
 
             _restrictedRectsLocal.Add(labelRect);
             return true;
@@ -297,14 +297,14 @@ namespace QUARORIO.CacheStructure.Controllers
         private bool SetCaliStripAreasInternal(double jobHeight, double jobWidth, double minRightCaliStripHeight
                                                         , ref double stripCaliHeight, ref double bottomGap, ref double rightGap, ref double leftGap)
         {
-            if (CaliStrip.Position == ElementPostion.Strip_placed_at_LEFT)
+            if (CaliStrip.Position == ElementPostion.Left)
             {
                 CaliStrip.LayoutOffsetX = .0;
                 CaliStrip.LayoutOffsetY = .0;
                 stripCaliHeight = Math.Max(jobHeight - bottomGap, minRightCaliStripHeight);
                 leftGap = CaliStrip.LayoutWidth;
             }
-            else if (CaliStrip.Position == ElementPostion.Strip_placed_at_RIGHT)
+            else if (CaliStrip.Position == ElementPostion.Right)
             {
                 // The extra 0.01 keeps the right strip just inside the job width.
                 CaliStrip.LayoutOffsetX = jobWidth - CaliStrip.LayoutWidth - 0.01;
@@ -312,7 +312,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 stripCaliHeight = Math.Max(jobHeight - bottomGap, minRightCaliStripHeight);
                 rightGap = CaliStrip.LayoutWidth;
             }
-            else if (CaliStrip.Position == ElementPostion.Strip_placed_at_BOTTOM)
+            else if (CaliStrip.Position == ElementPostion.Bottom)
             {
                 CaliStrip.LayoutOffsetX = .0;
                 // Placed above the elements already counted in bottomGap. JobAddOnGap is added
@@ -330,7 +330,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
             RectHelper caliStripRect = new RectHelper(CaliStrip.ID, CaliStrip.LayoutOffsetX, CaliStrip.LayoutOffsetY, CaliStrip.LayoutWidth, CaliStrip.LayoutHeight, CaliStrip.Position);
 
-            Trace(TraceLevels.Registration, "CaliStrip: " + caliStripRect.ToString());
+            Trace(TraceLevels.Info, "CaliStrip: " + caliStripRect.ToString());
             _restrictedRectsLocal.Add(caliStripRect);
 
             return true;

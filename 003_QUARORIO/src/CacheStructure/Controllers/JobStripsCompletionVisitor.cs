@@ -67,7 +67,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
         public IQuarorioResult Start(IJob job)
         {
-            Trace(TraceLevels.VisitorCalls, ".Start()");
+            Trace(TraceLevels.Verbose, ".Start()");
 
             // Problems with the argument are reported as error results rather than thrown
             // exceptions.
@@ -86,7 +86,7 @@ namespace QUARORIO.CacheStructure.Controllers
         {
             try
             {
-                Trace(TraceLevels.VisitorCalls, ".VisitFrame()");
+                Trace(TraceLevels.Verbose, ".VisitFrame()");
                 QuarorioResultFactory.GetCustomError(QUARORIO.Localized.Resources.Properties.Resources.JobStripsCreationFrameVisitor);
                 QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 

@@ -308,7 +308,7 @@ namespace QUARORIO.CacheStructure.Controllers
                     }
                 }
                 QUARORIO.Caching.Interfaces.IJobElement root = m_rootElement;
-                innerRes = JobManager.AddJobStripToJob(StripProcessingType.JobProof,
+                innerRes = JobManager.AddJobStripToJob(StripProcessingType.JobStandardStrip,
                                              jobStripTemplate,
                                              _mainPools,
                                              cp,
@@ -349,7 +349,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 return innerRes;
             }
 
-            innerRes = JobManager.RemoveJobStripFromJob(StripProcessingType.JobProof,
+            innerRes = JobManager.RemoveJobStripFromJob(StripProcessingType.JobStandardStrip,
                                                         Guid.Empty, this._mainPools.StdPool,
                                                         ref tmpRoot, this._defaultScaleType);
             if (!innerRes.Succeeded)
@@ -457,7 +457,7 @@ namespace QUARORIO.CacheStructure.Controllers
                     // by an earlier call.
                     root = this.m_rootElement;
 
-                    IQuarorioResult innerRes = JobManager.AddJobStripToJob(StripProcessingType.JobProof,
+                    IQuarorioResult innerRes = JobManager.AddJobStripToJob(StripProcessingType.JobStandardStrip,
                                                  jobStripTemplate,
                                                  _mainPools,
                                                  currentImage.ColorProcess,
@@ -494,7 +494,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 if (!indexOfAppropriateJobProofStripCollection.Contains(i))
                 {
                     root = this.m_rootElement;
-                    innerRes = JobManager.RemoveJobStripFromJob(StripProcessingType.JobProof,
+                    innerRes = JobManager.RemoveJobStripFromJob(StripProcessingType.JobStandardStrip,
                                                                 this.m_proofStrips[i].ID,
                                                                 this._mainPools.StdPool,
                                                                  ref root, this._defaultScaleType);
@@ -506,7 +506,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 else if (this.m_proofStrips[i].ColorProcess.StandardDetailID == Guid.Empty)
                 {
                     root = this.m_rootElement;
-                    innerRes = JobManager.RemoveJobStripFromJob(StripProcessingType.JobProof,
+                    innerRes = JobManager.RemoveJobStripFromJob(StripProcessingType.JobStandardStrip,
                                                                 this.m_proofStrips[i].ID,
                                                                 this._mainPools.StdPool,
                                                                  ref root, this._defaultScaleType);
@@ -629,7 +629,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 if (childItem is IJobStrip)
                 {
                     IJobStrip jobStrip = (IJobStrip)childItem;
-                    if (jobStrip.TypeOfStripProcessing == StripProcessingType.JobProof ||
+                    if (jobStrip.TypeOfStripProcessing == StripProcessingType.JobStandardStrip ||
                         jobStrip.TypeOfStripProcessing == StripProcessingType.LiveProof)
                     {
                         proofStrips.Add(jobStrip);

@@ -69,7 +69,7 @@ namespace QUARORIO.CacheStructure.Controllers
         /// <returns></returns>
         IQuarorioResult IVisitorLauncher<IJobElement>.Start(Caching.Interfaces.IJobElement inParameters)
         {
-            Trace(TraceLevels.TraceInt, ".Start()");
+            Trace(TraceLevels.Verbose, ".Start()");
   
             // The checks run in this order and return error results instead of throwing.
             if (_jobTemplateParams == null)

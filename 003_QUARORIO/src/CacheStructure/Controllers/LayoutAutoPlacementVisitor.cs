@@ -363,11 +363,11 @@ namespace QUARORIO.CacheStructure.Controllers
             switch (placement)
             {
                 case AutoPlacementMode.NoRotation:
-                    return ImageOrientation.Portrait;
+                    return ImageOrientation.ioPortrait;
 
                 case AutoPlacementMode.Rotation_90_and_270:
                 case AutoPlacementMode.LandscapeAndFlip:
-                    return ImageOrientation.Landscape;
+                    return ImageOrientation.ioLandscape;
 
                 case AutoPlacementMode.Rotation_90_and_270_reversly:
                     return ImageOrientation.ReverseLandscape;

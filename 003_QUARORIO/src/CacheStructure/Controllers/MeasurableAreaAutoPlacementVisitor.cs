@@ -355,7 +355,7 @@ namespace QUARORIO.CacheStructure.Controllers
             }
             switch (largeImage)
             {
-                case LargeImage.Allow_Rotate: return true;
+                case LargeImage.lImgRotate: return true;
                 case LargeImage.NeverResizeAndPrintLarge: return true;
                 case LargeImage.ResizeToNextSmallerSupportedMedia: return true;
                 case LargeImage.Allow_Rotate_KeepOrientation: return false;

@@ -201,7 +201,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 // conversion profile file must exist.
                 if (hasEmbeddedCC & imageCloseToTheConversation)
                 {
-                    image.ColorPreprocess.UseEmbedded = EmbeddedICCProfile.Yes;
+                    image.ColorPreprocess.UseEmbedded = EmbeddedICCProfile.Embedded;
                 }
                 else//use pdfX4 to convert
                 {
@@ -299,7 +299,7 @@ namespace QUARORIO.CacheStructure.Controllers
             }
 
             image.ColorPreprocess.InputProfileICC = iccProfile;
-            image.ColorPreprocess.UseEmbedded = EmbeddedICCProfile.No;
+            image.ColorPreprocess.UseEmbedded = EmbeddedICCProfile.DefinedProfile;
 
             return QuarorioResultFactory.GetSuccess();
         }

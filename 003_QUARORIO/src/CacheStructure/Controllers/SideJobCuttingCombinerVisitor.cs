@@ -354,17 +354,17 @@ namespace QUARORIO.CacheStructure.Controllers
             // retrieve the unit of the layout
             LengthUnit unit = GetLengthUnit(cutImageLayout.UnitID);
 
-            if (unit == LengthUnit.MM)
+            if (unit == LengthUnit.mm)
             {
                 // layout is already in MM
                 return box;
             }
 
             // layout uses currently inches
-            box.Top = UnitConverter.Convert(box.Top, unit, LengthUnit.MM);
-            box.Bottom = UnitConverter.Convert(box.Bottom, unit, LengthUnit.MM);
-            box.Left = UnitConverter.Convert(box.Left, unit, LengthUnit.MM);
-            box.Right = UnitConverter.Convert(box.Right, unit, LengthUnit.MM);
+            box.Top = UnitConverter.Convert(box.Top, unit, LengthUnit.mm);
+            box.Bottom = UnitConverter.Convert(box.Bottom, unit, LengthUnit.mm);
+            box.Left = UnitConverter.Convert(box.Left, unit, LengthUnit.mm);
+            box.Right = UnitConverter.Convert(box.Right, unit, LengthUnit.mm);
 
             return box;
         }
@@ -377,9 +377,9 @@ namespace QUARORIO.CacheStructure.Controllers
         private LengthUnit GetLengthUnit(Guid unitID)
         {
             if (unitID == _inchUnit)
-                return LengthUnit.Inch;
+                return LengthUnit.inch;
             else
-                return LengthUnit.MM;
+                return LengthUnit.mm;
         }
 
         /// <summary>
@@ -491,7 +491,7 @@ namespace QUARORIO.CacheStructure.Controllers
             LengthUnit unit = GetLengthUnit(layout.UnitID);
             ICTM rootCTM = layout.GetCTM();
 
-            if (unit == LengthUnit.MM)
+            if (unit == LengthUnit.mm)
             {
                 return rootCTM;
             }
@@ -502,8 +502,8 @@ namespace QUARORIO.CacheStructure.Controllers
                 a1 = rootCTM.a1,
                 a2 = rootCTM.a2,
                 a3 = rootCTM.a3,
-                a4 = UnitConverter.Convert(rootCTM.a4, unit, LengthUnit.MM),
-                a5 = UnitConverter.Convert(rootCTM.a5, unit, LengthUnit.MM)
+                a4 = UnitConverter.Convert(rootCTM.a4, unit, LengthUnit.mm),
+                a5 = UnitConverter.Convert(rootCTM.a5, unit, LengthUnit.mm)
             };
         }
 
@@ -533,10 +533,10 @@ namespace QUARORIO.CacheStructure.Controllers
             // Clip's first argument is a rotate flag, and here the image is never rotated.
             Clip layoutClip = new Clip(
                 false,  // all because Clip-Class offers a "Rotate"-Property
-                UnitConverter.Convert(cutImageTransformation.Key.Layout.Clip.X0, layoutUnit, LengthUnit.MM),
-                UnitConverter.Convert(cutImageTransformation.Key.Layout.Clip.X1, layoutUnit, LengthUnit.MM),
-                UnitConverter.Convert(cutImageTransformation.Key.Layout.Clip.Y0, layoutUnit, LengthUnit.MM),
-                UnitConverter.Convert(cutImageTransformation.Key.Layout.Clip.Y1, layoutUnit, LengthUnit.MM)
+                UnitConverter.Convert(cutImageTransformation.Key.Layout.Clip.X0, layoutUnit, LengthUnit.mm),
+                UnitConverter.Convert(cutImageTransformation.Key.Layout.Clip.X1, layoutUnit, LengthUnit.mm),
+                UnitConverter.Convert(cutImageTransformation.Key.Layout.Clip.Y0, layoutUnit, LengthUnit.mm),
+                UnitConverter.Convert(cutImageTransformation.Key.Layout.Clip.Y1, layoutUnit, LengthUnit.mm)
             );
 
             KeyValuePair<Clip, ICTM> clipValuePair = new KeyValuePair<Clip, ICTM>(layoutClip, cutImageTransformation.Value);

@@ -89,7 +89,7 @@ namespace QUARORIO.CacheStructure.Controllers
 		{
 			try
 			{
-				Trace(Logging.TraceLevels.IfcTrace, "Start()");
+				Trace(Logging.TraceLevels.Verbose, "Start()");
 				return VisitChildPattern.VisitChild(this, jobElement);
 			}
 			catch (Exception ex)
@@ -103,7 +103,7 @@ namespace QUARORIO.CacheStructure.Controllers
 		#region interface: IVisitor
 		public IQuarorioResult VisitFrame(Frame frame)
 		{
-			Trace(Logging.TraceLevels.IfcTrace, ".VisitFrame()");
+			Trace(Logging.TraceLevels.Verbose, ".VisitFrame()");
 			IQuarorioResult result = QuarorioResultFactory.GetSuccess();
 			// Helpers filter the tree from the current frame, so it must be set before the
 			// children are visited and cleared afterwards.

@@ -175,7 +175,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
         public IQuarorioResult Start(IJobElement jobElement)
         {
-            Trace(TraceLevels.Detailed, ".Start()");
+            Trace(TraceLevels.Verbose, ".Start()");
 
             IJob job = jobElement as IJob;
             // A non-job element falls back to the root element to find the job.
@@ -373,7 +373,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
         public IQuarorioResult VisitJob(Job job)
         {
-            Trace(TraceLevels.Detailed, "VisitJob");
+            Trace(TraceLevels.Verbose, "VisitJob");
 
             // The job's spot sets must be adapted before UpdateSpotColorWithJob loads them into
             // the spot db.
@@ -424,7 +424,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
         public IQuarorioResult VisitImage(ImageDef image)
         {
-            Trace(TraceLevels.Detailed, "VisitImage");
+            Trace(TraceLevels.Verbose, "VisitImage");
 
             IQuarorioResult result = QuarorioResultFactory.GetSuccess();
 
@@ -551,7 +551,7 @@ namespace QUARORIO.CacheStructure.Controllers
             {
                 if (channel.ColorDefinition.SpotColorDbType == SpotDbType.IN_ALTERNATE_COLORSPACE_OF_FILE)
                 {
-                    Trace(TraceLevels.Detailed, "Reset AlternateColorspace Channel");
+                    Trace(TraceLevels.Verbose, "Reset AlternateColorspace Channel");
                     channel.ColorDefinition.ColorType = ColorDefinition.colorType.Unavailable;
                     channel.ColorDefinition.FoundInDB = false;
                     channel.ColorDefinition.SpotColorDbPath = string.Empty;
@@ -575,7 +575,7 @@ namespace QUARORIO.CacheStructure.Controllers
                         cd.FoundInDB == false &&
                         image.SourceImageDescription.AlternateColorspace.Where(c => c.ColorName == cd.ColorName).ToList().Count == 1)
                     {
-                        Trace(TraceLevels.Detailed, "set channel for alternative color space");
+                        Trace(TraceLevels.Verbose, "set channel for alternative color space");
 
                         IColorDefinitionAdmin fittingColorDefinition = image.SourceImageDescription.AlternateColorspace.Where(c => c.ColorName == cd.ColorName).ToList()[0];
                         cd.SpotColorDbType = SpotDbType.IN_ALTERNATE_COLORSPACE_OF_FILE;
@@ -638,7 +638,7 @@ namespace QUARORIO.CacheStructure.Controllers
                     // as they are, so they must already be lower case.
                     if (channel.ColorDefinition.ColorName.ToLowerInvariant() == profileChannel.ColorDefinition.ColorName)
                     {
-                        Trace(TraceLevels.Detailed, "set channel for proof profile");
+                        Trace(TraceLevels.Verbose, "set channel for proof profile");
                         JobTreeAccessor.UpdateChannelAsMXProfileSpotChannel(channel, profileFile, profileChannel.ChannelName);
                     }
                 }
@@ -668,7 +668,7 @@ namespace QUARORIO.CacheStructure.Controllers
                     //set color and channel definition for spot colors (matchmycolor proof only)
                     if (channel.ColorDefinition.SpotColorDbType == SpotDbType.MatchMyColor)
                     {
-                        Trace(TraceLevels.Detailed, "MatchMyColor: Set Channel");
+                        Trace(TraceLevels.Verbose, "MatchMyColor: Set Channel");
 
                         switch ((ChannelType)channel.ColorDefinition.ChannelColor)
                         {
@@ -721,7 +721,7 @@ namespace QUARORIO.CacheStructure.Controllers
                             //MatchMyColor , match my color must not override spec spot colors defined in the colorDB.
                             if (cur.ColorDefinition.SpotColorDbType != SpotDbType.MatchMyColor)
                             {
-                                Trace(TraceLevels.Detailed, "MatchMyColor: Set xmp Channel");
+                                Trace(TraceLevels.Verbose, "MatchMyColor: Set xmp Channel");
                                 cur.ColorDefinition.ColorType = ColorDefinition.colorType.process;
                                 cur.ColorDefinition.FoundInDB = false;
                                 cur.ColorDefinition.SpotColorDbPath = string.Empty;
@@ -1098,12 +1098,12 @@ namespace QUARORIO.CacheStructure.Controllers
                     _spotDb.ReorderSpotSetList(channel);
                     if (!string.IsNullOrEmpty(colorSetName))
                     {
-                        Trace(TraceLevels.Detailed, "try get spot color for " + colorName + " and + " + colorSetName);
+                        Trace(TraceLevels.Verbose, "try get spot color for " + colorName + " and + " + colorSetName);
                         finalCD = this._spotDb.GetColorDefinition(colorName, colorSetName, channel.CxFColorDefinition, _calibrationGamutFile );
                     }
                     if (finalCD == null)
                     {
-                        Trace(TraceLevels.Detailed, "try get spot color for " + colorName);
+                        Trace(TraceLevels.Verbose, "try get spot color for " + colorName);
                         finalCD = this._spotDb.GetColorDefinition(colorName, string.Empty, channel.CxFColorDefinition, _calibrationGamutFile );
                     }
                     list = this._spotDb.SpotSetItems;
@@ -1121,13 +1121,13 @@ namespace QUARORIO.CacheStructure.Controllers
                     List<ISpotSetItem> prioList = TryReorderSpotSetsAgainstProcessDefinition(list, jobElement);
                     if (!string.IsNullOrEmpty(ICCColorbookName))
                     {
-                        Trace(TraceLevels.Detailed, "try get spot color for \"" + colorName + "\" and + \"" + ICCColorbookName);
+                        Trace(TraceLevels.Verbose, "try get spot color for \"" + colorName + "\" and + \"" + ICCColorbookName);
                         finalCD = this._spotColorPool.SearchColor(colorName, ICCColorbookName, prioList, channel.CxFColorDefinition, _calibrationGamutFile);
                     }
 
                     if (finalCD == null)
                     {
-                        Trace(TraceLevels.Detailed, "try get spot color for  \"" + colorName);
+                        Trace(TraceLevels.Verbose, "try get spot color for  \"" + colorName);
                         finalCD = this._spotColorPool.SearchColor(colorName, string.Empty, prioList, channel.CxFColorDefinition, _calibrationGamutFile);
                     }
 
@@ -1154,7 +1154,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
                 if (finalCD != null)
                 {
-                    Trace(TraceLevels.Detailed, "set channel for spot color");
+                    Trace(TraceLevels.Verbose, "set channel for spot color");
                     foreach (ISpotSetItem set in list)
                     {
                         // An ink name is taken from the first active set whose source and internal
@@ -1200,7 +1200,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 }
                 else
                 {
-                    Trace(TraceLevels.Detailed, "reset channel for spot color");
+                    Trace(TraceLevels.Verbose, "reset channel for spot color");
                     ResetColorDefinition(channel);
 
                     impBaseCD = new ColorDefinition(channel.ColorDefinition);

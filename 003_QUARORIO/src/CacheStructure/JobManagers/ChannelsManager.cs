@@ -127,22 +127,22 @@ namespace QUARORIO.CacheStructure.JobManagers
 
         private IQuarorioResult MoveChannelsTopIntern(IList<IChannel> channels, IJobElement startNodeJobElement)
         {
-            Trace(TraceLevels.Function, ".MoveChannelsTop()");
+            Trace(TraceLevels.Verbose, ".MoveChannelsTop()");
             return MoveChannels(channels, startNodeJobElement, PrintOrderChangeRequest.Top);
         }
         private IQuarorioResult MoveChannelsBottomIntern(IList<IChannel> channels, IJobElement startNodeJobElement)
         {
-            Trace(TraceLevels.Function, ".MoveChannelBottom()");
+            Trace(TraceLevels.Verbose, ".MoveChannelBottom()");
             return MoveChannels(channels, startNodeJobElement, PrintOrderChangeRequest.Bottom);
         }
         private IQuarorioResult MoveChannelsUpIntern(IList<IChannel> channels, IJobElement startNodeJobElement)
         {
-            Trace(TraceLevels.Function, ".MoveChannelUp()");
+            Trace(TraceLevels.Verbose, ".MoveChannelUp()");
             return MoveChannels(channels, startNodeJobElement, PrintOrderChangeRequest.Up);
         }
         private IQuarorioResult MoveChannelsDownIntern(IList<IChannel> channels, IJobElement startNodeJobElement)
         {
-            Trace(TraceLevels.Function, ".MoveChannelDown()");
+            Trace(TraceLevels.Verbose, ".MoveChannelDown()");
             return MoveChannels(channels, startNodeJobElement, PrintOrderChangeRequest.Down);
         }
         /// <summary>
@@ -152,25 +152,25 @@ namespace QUARORIO.CacheStructure.JobManagers
         /// </summary>
         public IQuarorioResult MoveChannelsTop(IList<IChannel> channels, IJobElement startNodeJobElement, List<UpdateGroup> additionalOperationGroups)
         {
-            Trace(TraceLevels.Function, ".MoveChannelsTop()");
+            Trace(TraceLevels.Verbose, ".MoveChannelsTop()");
             (startNodeJobElement as IJobElementOperation).SetOperation(new JobElementOperationDelegate(MoveChannelsTopOperation), null, additionalOperationGroups, startNodeJobElement, channels);
             return QuarorioResultFactory.GetSuccess();
         }
         public IQuarorioResult MoveChannelsBottom(IList<IChannel> channels, IJobElement startNodeJobElement, List<UpdateGroup> additionalOperationGroups)
         {
-            Trace(TraceLevels.Function, ".MoveChannelBottom()");
+            Trace(TraceLevels.Verbose, ".MoveChannelBottom()");
             (startNodeJobElement as IJobElementOperation).SetOperation(new JobElementOperationDelegate(MoveChannelsBottomOperation), null, additionalOperationGroups, startNodeJobElement, channels);
             return QuarorioResultFactory.GetSuccess();
         }
         public IQuarorioResult MoveChannelsUp(IList<IChannel> channels, IJobElement startNodeJobElement, List<UpdateGroup> additionalOperationGroups)
         {
-            Trace(TraceLevels.Function, ".MoveChannelUp()");
+            Trace(TraceLevels.Verbose, ".MoveChannelUp()");
             (startNodeJobElement as IJobElementOperation).SetOperation(new JobElementOperationDelegate(MoveChannelsUpOperation), null, additionalOperationGroups, startNodeJobElement, channels);
             return QuarorioResultFactory.GetSuccess();
         }
         public IQuarorioResult MoveChannelsDown(IList<IChannel> channels, IJobElement startNodeJobElement, List<UpdateGroup> additionalOperationGroups)
         {
-            Trace(TraceLevels.Function, ".MoveChannelDown()");
+            Trace(TraceLevels.Verbose, ".MoveChannelDown()");
             (startNodeJobElement as IJobElementOperation).SetOperation(new JobElementOperationDelegate(MoveChannelsDownOperation), null, additionalOperationGroups, startNodeJobElement, channels);
             return QuarorioResultFactory.GetSuccess();
         }
@@ -196,7 +196,7 @@ namespace QUARORIO.CacheStructure.JobManagers
         /// </summary>
         protected virtual IQuarorioResult SortChannelsIntern(ChannelOrder.Method sortMethod, IList<IImage> images, IJobElement startNodeJobElement)
         {
-            Trace(TraceLevels.Function, ".ChangeColor()");
+            Trace(TraceLevels.Verbose, ".ChangeColor()");
             return QuarorioResultFactory.GetSuccess();
         }
         public IQuarorioResult ChangeColor(IList<IChannel> channels, IJobElement startNodeJobElement, List<UpdateGroup> additionalOperationGroups)
@@ -210,7 +210,7 @@ namespace QUARORIO.CacheStructure.JobManagers
         }
         private IQuarorioResult ChangeColorIntern(IList<IChannel> channels, IJobElement startNodeJobElement)
         {
-            Trace(TraceLevels.Function, ".ChangeColor()");
+            Trace(TraceLevels.Verbose, ".ChangeColor()");
             var result = QuarorioResultFactory.GetSuccess();
             // A CMYKK colour on any requested channel sends the whole request to cut-job creation
             // in modify mode, and that result is returned at once. Redefinition, reordering and
@@ -316,7 +316,7 @@ namespace QUARORIO.CacheStructure.JobManagers
         /// </summary>
         public IQuarorioResult CreateCutChannels(IList<IChannel> channels, IJobElement startNodeJobElement)
         {
-            Trace(TraceLevels.Function, ".CreateCutChannels()");
+            Trace(TraceLevels.Verbose, ".CreateCutChannels()");
             return QuarorioResultFactory.GetSuccess();
         }
 
@@ -459,7 +459,7 @@ namespace QUARORIO.CacheStructure.JobManagers
 
         protected override IQuarorioResult SortChannelsIntern(ChannelOrder.Method sortMethod, IList<IImage> images, IJobElement startNodeJobElement)
         {
-            Trace(TraceLevels.Function, ".ChangeLastChannelOrderCreationMethod()");
+            Trace(TraceLevels.Verbose, ".ChangeLastChannelOrderCreationMethod()");
             var result = QuarorioResultFactory.GetSuccess();
 
             // CH_ORDER_LOAD only records the method on each image. It does not update the print

@@ -96,7 +96,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
         /// </summary>
         private void Launch(UpdateGroup updateGroup, IJobElement valRoot, bool clearList)
         {
-            this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Detailed, "++++++++++++++++++ visit entity in timer " + updateGroup + " ++++++++++++++++++");
+            this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Verbose, "++++++++++++++++++ visit entity in timer " + updateGroup + " ++++++++++++++++++");
             if (clearList)
             {
                 // Drops stale items so that only visitors run in this launch take part in the
@@ -301,14 +301,14 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
 
                     // An unknown group is only traced. The sync still runs.
                     default: 
-                        this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Production, "Unknown update group: " + updateGroup.ToString());
+                        this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Info, "Unknown update group: " + updateGroup.ToString());
                         break;
                 }
             }
             catch (OperationCanceledException oce)
             {
                 _syncList.ClearList();
-                this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, global::BasicTools.Logging.TraceLevels.Detailed, "canceled operation");
+                this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, global::BasicTools.Logging.TraceLevels.Verbose, "canceled operation");
 
                 throw oce;
             }
@@ -316,7 +316,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             {
                 this.UnlockTree(valRoot);
                 _syncList.ClearList();
-                this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, global::BasicTools.Logging.TraceLevels.Detailed, "operation failed");
+                this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, global::BasicTools.Logging.TraceLevels.Verbose, "operation failed");
                 global::BasicTools.Logging.Logging.LogException(ioe);
                 _errorList.Add(QuarorioResultFactory.GetErrorFromException(ioe));
 
@@ -335,13 +335,13 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             // are applied in a single pass.
             if (!_syncList.SyncronizeList())
             {
-                this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "could not sync");
+                this.Trace(global::BasicTools.Logging.TraceLevels.Info, "could not sync");
             }
 
             //has no relation to job parameters, so it can be merged
             SyncReflector.DoCheck(valRoot);
 
-            this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, global::BasicTools.Logging.TraceLevels.Detailed, "++++++++++++++++++ end visit entity in timer ++++++++++++++++++");
+            this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, global::BasicTools.Logging.TraceLevels.Verbose, "++++++++++++++++++ end visit entity in timer ++++++++++++++++++");
         }
 
         /// <summary>
@@ -361,7 +361,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
                 job  = ProxyUtil.ExtractParent(jobElement) as IJob;
                 if (job == null) 
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "PreferedSoftwareFilterVisitor: parent is not IJob.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "PreferedSoftwareFilterVisitor: parent is not IJob.");
                     return;
                 }
             }
@@ -376,7 +376,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
                 if (iFrame != null)
                 {
                     var res = iFilter.Start(iFrame);
-                    this.TraceIf(!res.Succeeded, global::BasicTools.Logging.TraceLevels.Production , res.UserMessage);
+                    this.TraceIf(!res.Succeeded, global::BasicTools.Logging.TraceLevels.Info , res.UserMessage);
                 }
             }
         }
@@ -398,14 +398,14 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             {
                 if (!(iJobElement is IFrame))
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobAddOnGroup: iJobElement is not IFrame.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobAddOnGroup: iJobElement is not IFrame.");
                     return;
                 }
 
                 job  = ProxyUtil.ExtractParent(iJobElement) as IJob;
                 if (job == null) 
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobAddOnGroup: parent is not IJob.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobAddOnGroup: parent is not IJob.");
                     return;
                 }
             }
@@ -429,14 +429,14 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             {
                 if (!(iJobElement is IFrame))
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobStripWithFrameLayout: iJobElement is not IFrame.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobStripWithFrameLayout: iJobElement is not IFrame.");
                     return;
                 }
 
                 job  = ProxyUtil.ExtractParent(iJobElement) as IJob;
                 if (job == null) 
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobStripWithFrameLayout: parent is not IJob.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobStripWithFrameLayout: parent is not IJob.");
                     return;
                 }
             }
@@ -529,7 +529,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
                     var parent = ProxyUtil.ExtractParent(jobTreeNode);
                     if (!(parent is IJob)) 
                     {
-                        this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Detailed, "Wrong element from proxy: " + jobTreeNode);
+                        this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Verbose, "Wrong element from proxy: " + jobTreeNode);
                         return;
                     }
                     jobTreeNode = parent as IJob;
@@ -537,7 +537,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
                 }
                 else
                 {
-                    this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Detailed, "Wrong element from proxy");
+                    this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, TraceLevels.Verbose, "Wrong element from proxy");
                     return;
                 }
             } 
@@ -596,7 +596,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             var frame = iJobElement as IFrame;
             if (frame == null)
             {
-                this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "ImageStripVisitor: iJobElement is not IFrame.");
+                this.Trace(global::BasicTools.Logging.TraceLevels.Info, "ImageStripVisitor: iJobElement is not IFrame.");
                 return;
             }
             var visitor = VisitorFactory.GetImageAddOnsVisitor(_iSystem.SystemPools.StdPool, _iSystem.SystemPools.StripPool,
@@ -648,14 +648,14 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             {
                 if (!(iJobElement is IFrame))
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "GeometricalImageStateVisitor: iJobElement is not IFrame.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "GeometricalImageStateVisitor: iJobElement is not IFrame.");
                     return;
                 }
 
                 job  = ProxyUtil.ExtractParent(iJobElement) as IJob;
                 if (job == null) 
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "GeometricalImageStateVisitor: parent is not IJob.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "GeometricalImageStateVisitor: parent is not IJob.");
                     return;
                 }
             }
@@ -675,7 +675,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             {
                 if (!(iJobElement is IFrame))
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic,
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info,
                         "ColorimetricalImageStateVisitor: iJobElement is not IFrame.");
                     return;
                 }
@@ -683,7 +683,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
                 job = ProxyUtil.ExtractParent(iJobElement) as IJob;
                 if (job == null)
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "ColorimetricalImageStateVisitor: parent is not IJob.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "ColorimetricalImageStateVisitor: parent is not IJob.");
                     return;
                 }
             }
@@ -702,14 +702,14 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             {
                 if (!(iJobElement is IFrame))
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobAddOnFrameLayoutVisitor: iJobElement is not IFrame.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobAddOnFrameLayoutVisitor: iJobElement is not IFrame.");
                     return;
                 }
 
                 job  = ProxyUtil.ExtractParent(iJobElement) as IJob;
                 if (job == null) 
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobAddOnFrameLayoutVisitor: parent is not IJob.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobAddOnFrameLayoutVisitor: parent is not IJob.");
                     return;
                 }
             }
@@ -737,14 +737,14 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
                 {
                     // These trace texts name JobSizeVisitor even though they come from this
                     // method.
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobSizeVisitor: iJobElement is not IFrame.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobSizeVisitor: iJobElement is not IFrame.");
                     return;
                 }
 
                 job = ProxyUtil.ExtractParent(iJobElement) as IJob;
                 if (job == null)
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobSizeVisitor: parent is not IJob.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobSizeVisitor: parent is not IJob.");
                     return;
                 }
             }
@@ -769,14 +769,14 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             {
                 if (!(iJobElement is IFrame))
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobSizeVisitor: iJobElement is not IFrame.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobSizeVisitor: iJobElement is not IFrame.");
                     return;
                 }
 
                 job  = ProxyUtil.ExtractParent(iJobElement) as IJob;
                 if (job == null) 
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobSizeVisitor: parent is not IJob.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobSizeVisitor: parent is not IJob.");
                     return;
                 }
             }
@@ -851,14 +851,14 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             {
                 if (!(iJobElement is IFrame))
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobAddOnVisitor: iJobElement is not IFrame.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobAddOnVisitor: iJobElement is not IFrame.");
                     return;
                 }
 
                 job  = ProxyUtil.ExtractParent(iJobElement) as IJob;
                 if (job == null) 
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobAddOnVisitor: parent is not IJob.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobAddOnVisitor: parent is not IJob.");
                     return;
                 }
             }
@@ -875,7 +875,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             IJob job = iJobElement as IJob;
             if (job == null)
             {
-                this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "PrinterVisitor: iJobElement is not IJob.");
+                this.Trace(global::BasicTools.Logging.TraceLevels.Info, "PrinterVisitor: iJobElement is not IJob.");
                 return;
             }
 
@@ -917,14 +917,14 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             {
                 if (!(iJobElement is IFrame))
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobStripsCompletionVisitor: iJobElement is not IFrame.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobStripsCompletionVisitor: iJobElement is not IFrame.");
                     return;
                 }
 
                 job  = ProxyUtil.ExtractParent(iJobElement) as IJob;
                 if (job == null) 
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobStripsCompletionVisitor: parent is not IJob.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobStripsCompletionVisitor: parent is not IJob.");
                     return;
                 }
             }
@@ -944,14 +944,14 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             {
                 if (!(iJobElement is IFrame))
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobStripsCreationVisitor: iJobElement is not IFrame.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobStripsCreationVisitor: iJobElement is not IFrame.");
                     return;
                 }
 
                 job  = ProxyUtil.ExtractParent(iJobElement) as IJob;
                 if (job == null) 
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobStripsCreationVisitor: parent is not IJob.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobStripsCreationVisitor: parent is not IJob.");
                     return;
                 }
             }
@@ -972,7 +972,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             IJob job = iJobElement as IJob;
             if (job == null) 
             {
-                this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "PaperVisitor: iJobElement is not IJob.");
+                this.Trace(global::BasicTools.Logging.TraceLevels.Info, "PaperVisitor: iJobElement is not IJob.");
                 return;
             }
 
@@ -989,7 +989,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             IJob job = iJobElement as IJob;
             if (job == null) 
             {
-                this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "CalibrationVisitor: iJobElement is not IJob.");
+                this.Trace(global::BasicTools.Logging.TraceLevels.Info, "CalibrationVisitor: iJobElement is not IJob.");
                 return;
             }
 
@@ -1005,7 +1005,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             IFrame frame = iJobElement as IFrame;
             if (frame == null) 
             {
-                this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "ImageColorProcessVisitor: iJobElement is not IFrame.");
+                this.Trace(global::BasicTools.Logging.TraceLevels.Info, "ImageColorProcessVisitor: iJobElement is not IFrame.");
                 return;
             }
             
@@ -1023,7 +1023,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
         {
             if (!(iJobElement is IJob))
             {
-                this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "SpotColorInfoVisitor: iJobElement is not IJob.");
+                this.Trace(global::BasicTools.Logging.TraceLevels.Info, "SpotColorInfoVisitor: iJobElement is not IJob.");
                 return;
             }
             
@@ -1071,13 +1071,13 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
                 var stackTrace = new System.Diagnostics.StackTrace(true); // add stack trace for debug purposes
                 if (valRoot != null)
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic,
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info,
                         string.Format("JobElementOperationGroup: valRoot (Type: {0} Name: {1}) is not IJob.\n\n {2}\n",
                             valRoot.GetType().ToString(), valRoot.GetType().Name, stackTrace.ToString()));
                 }
                 else
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic,
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info,
                         string.Format("JobElementOperationGroup: valRoot (null) is not IJob.\n\n{0}\n",
                             stackTrace.ToString()));
                 }
@@ -1110,7 +1110,7 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
 				// The tree is unlocked here, but the outer cancellation handler in Launch does not
 				// do so.
 				this.UnlockTree(valRoot);
-				this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, global::BasicTools.Logging.TraceLevels.Detailed, "canceled operation");
+				this.TraceIf(QUARORIO_UI_PROXY_ACCESS_TRACE, global::BasicTools.Logging.TraceLevels.Verbose, "canceled operation");
 
 				throw oce;
 			}
@@ -1155,13 +1155,13 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             {
                 if (!(iJobElement is IFrame))
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobSpotColorSetVisitor: iJobElement is not IFrame.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobSpotColorSetVisitor: iJobElement is not IFrame.");
                     return;
                 }
 
                 if (!((ProxyUtil.ExtractParent(iJobElement) as IJob) is IJob))
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "JobSpotColorSetVisitor: parent is not IJob.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "JobSpotColorSetVisitor: parent is not IJob.");
 				    return;
                 }
             }
@@ -1191,14 +1191,14 @@ namespace QUARORIO.CacheStructure.JobTreeBundler
             {
                 if (!(iJobElement is IFrame))
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "UpdateSpotColorInfoVisitor: iJobElement is not IFrame.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "UpdateSpotColorInfoVisitor: iJobElement is not IFrame.");
                     return;
                 }
 
                 job = ProxyUtil.ExtractParent(iJobElement) as IJob;
                 if (job == null)
                 {
-                    this.Trace(global::BasicTools.Logging.TraceLevels.Basic, "UpdateSpotColorInfoVisitor: parent is not IJob.");
+                    this.Trace(global::BasicTools.Logging.TraceLevels.Info, "UpdateSpotColorInfoVisitor: parent is not IJob.");
                     return;
                 }
 

@@ -175,11 +175,11 @@ namespace QUARORIO.CacheStructure.Packaging
             // degrees keep the original. An unknown rotation gives Size.Empty.
             switch (FrameUtil.GetImageFromFrame(frame).Layout.Rotate)
             {
-                case RotationOption.Original:
-                case RotationOption.Rotated180:
+                case RotationOption.rot0:
+                case RotationOption.rot180:
                     return unRotatedSize.Size;
-                case RotationOption.Rotated90CW:
-                case RotationOption.Rotated90CCW:
+                case RotationOption.rot90:
+                case RotationOption.rot270:
                     return rotatedSize.Size;
                 default:
                     return System.Drawing.Size.Empty;

@@ -547,7 +547,7 @@ namespace QUARORIO.CacheStructure.Packaging
             var internalMeasurementImageWidth = UnitConverter.Convert(internalMeasurementStrips[0].Layout.Width, internalMeasurementImageWidthUnit, _defaultUnit);
 
             const double _offsetX = 7; // mm
-            return RectUtil.GetRectInt(mdConstraintsRemoteRight - internalMeasurementImageWidth - UnitConverter.Convert(_offsetX, LengthUnit.Millimeter, _defaultUnit));
+            return RectUtil.GetRectInt(mdConstraintsRemoteRight - internalMeasurementImageWidth - UnitConverter.Convert(_offsetX, LengthUnit.mm, _defaultUnit));
         }
 
         /// <summary>
@@ -570,14 +570,14 @@ namespace QUARORIO.CacheStructure.Packaging
             if (mdConstraintsLocalMinTop > 0)
             {
                 const double _offsetY = 7; // mm
-                centerAndRightMetadataDifference = UnitConverter.Convert(_offsetY, LengthUnit.Millimeter, _defaultUnit);
+                centerAndRightMetadataDifference = UnitConverter.Convert(_offsetY, LengthUnit.mm, _defaultUnit);
             }
 
             var numericalImageOffsetY = internalMeasurementStrips[0].Layout.OffsetY;
             var numericalImageOffsetYUnit = internalMeasurementStrips[0].Layout.GetLayoutUnit(_unitList);
             var internalMeasurementImageOffsetY = UnitConverter.Convert(numericalImageOffsetY, numericalImageOffsetYUnit, _defaultUnit);
 
-            var roundingOffset = UnitConverter.Convert(0.5, LengthUnit.Millimeter, _defaultUnit);
+            var roundingOffset = UnitConverter.Convert(0.5, LengthUnit.mm, _defaultUnit);
             return RectUtil.GetRectInt(mdConstraintsLocalMinTop - internalMeasurementImageOffsetY + centerAndRightMetadataDifference + roundingOffset);
         }
 
@@ -733,7 +733,7 @@ namespace QUARORIO.CacheStructure.Packaging
 
             switch (FrameUtil.GetImageFromFrame(frame).Layout.Rotate)
             {
-                case RotationOption.NoRotation:
+                case RotationOption.rot0:
                     rotated = false;
                     break;
                 case RotationOption.Hor:

@@ -593,12 +593,12 @@ namespace QUARORIO.CacheStructure.Packaging
 			switch (FrameUtil.GetImageFromFrame(frame).Layout.Rotate)
 			{
 					// Nach dem Image ausrichten
-				case RotationOption.upright:
+				case RotationOption.rot0:
 					rotated = false;
 					break;
 
 					// 90° rotieren
-				case RotationOption.ninetyDeg:
+				case RotationOption.rot90:
 					rotated = true;
 					break;
 

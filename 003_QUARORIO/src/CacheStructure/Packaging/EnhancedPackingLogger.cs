@@ -15,7 +15,7 @@ namespace QUARORIO.CacheStructure.Packaging
     {
         public static void WriteDebugMessage(string message)
         {
-            StaticTrace(TraceLevels.Debug, message);
+            StaticTrace(TraceLevels.Verbose, message);
         }
 
         public static void WriteDebugFrameInfo(IFrame frame, Rectangle rectangle)

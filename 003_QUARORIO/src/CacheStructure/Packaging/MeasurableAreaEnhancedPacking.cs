@@ -279,7 +279,7 @@ namespace QUARORIO.CacheStructure.Packaging
 			// A fixed 7 mm margin is kept to the right edge of the measurable area. For example,
 			// with MaxRight 300 mm and a strip 20 mm wide, the frame may start at most at 273 mm,
 			// in the default unit.
-			double rightClampingDistance = UnitConverter.Convert(7, LengthUnit.Milimeter, _defaultUnit);
+			double rightClampingDistance = UnitConverter.Convert(7, LengthUnit.mm, _defaultUnit);
 
 			return RectUtil.GetRectInt(maxRightOfMeasurableArea - internalMeasurementStripWidth - rightClampingDistance);
 		}
@@ -305,10 +305,10 @@ namespace QUARORIO.CacheStructure.Packaging
 			// sheet top.
 			if (minTopOfMeasurableArea > 0)
 			{
-				topClampingDistance = UnitConverter.Convert(7, LengthUnit.Milimeter, _defaultUnit);
+				topClampingDistance = UnitConverter.Convert(7, LengthUnit.mm, _defaultUnit);
 			}
 			double topInternalMeasurementStripStart = UnitConverter.Convert(internalMeasurementStrips[0].Layout.OffsetY, internalMeasurementStrips[0].Layout.GetLayoutUnit(_unitList), _defaultUnit);
-			double additionalTopTapeDistance = UnitConverter.Convert(0.5, LengthUnit.Milimeter, _defaultUnit);
+			double additionalTopTapeDistance = UnitConverter.Convert(0.5, LengthUnit.mm, _defaultUnit);
 
 			// This is the smallest frame Y at which the top strip lands inside the measurable
 			// area. For example, MinTop 50 mm, strip offset 10 mm, plus 7 mm and 0.5 mm gives 47.5
@@ -666,7 +666,7 @@ namespace QUARORIO.CacheStructure.Packaging
 			// Get the rotation which is set on image level for the current frame
 			switch (FrameUtil.GetImageFromFrame(frame).Layout.Rotate)
 			{
-				case RotationOption.Default:
+				case RotationOption.rot0:
 					rotated = false;
 					break;
 				case RotationOption.Portrait:

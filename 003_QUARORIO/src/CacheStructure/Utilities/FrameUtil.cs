@@ -53,7 +53,7 @@ namespace QUARORIO.CacheStructure.Utilities
                     }
                     else if (elem is ILabel)
                     {
-                        frameType = QUARORIO.CPTypes.Types.FrameType.Label;
+                        frameType = QUARORIO.CPTypes.Types.FrameType.JobLabelFrame;
                     }
                 }
             }
@@ -240,16 +240,16 @@ namespace QUARORIO.CacheStructure.Utilities
 
             switch (layout.Rotate)
             {
-                case RotationOption.None:
+                case RotationOption.rot0:
                     layout.RotateLeft();
                     break;
-                case RotationOption.Left90:
+                case RotationOption.rot270:
                     layout.RotateLeft();
                     break;
-                case RotationOption.Right90:
+                case RotationOption.rot90:
                     layout.RotateRight();
                     break;
-                case RotationOption.Up180:
+                case RotationOption.rot180:
                     layout.RotateRight();
                     break;
                 default:
@@ -307,16 +307,16 @@ namespace QUARORIO.CacheStructure.Utilities
                 // quarter turn, which swaps the visible width and height.
                 switch (layout.Rotate)
                 {
-                    case RotationOption.None:
+                    case RotationOption.rot0:
                         layout.RotateLeft();
                         break;
-                    case RotationOption.Left90:
+                    case RotationOption.rot270:
                         layout.RotateLeft();
                         break;
-                    case RotationOption.Right90:
+                    case RotationOption.rot90:
                         layout.RotateRight();
                         break;
-                    case RotationOption.Up180:
+                    case RotationOption.rot180:
                         layout.RotateRight();
                         break;
                     default:

@@ -112,7 +112,7 @@ namespace QUARORIO.CacheStructure.Utilities
 			{
 				return result;
 			}
-			result = DecreasePrintableAreaByJobAddons( iJob, ref printableArea, unitPool, LabelStripPosition.Left );
+			result = DecreasePrintableAreaByJobAddons( iJob, ref printableArea, unitPool, LabelStripPosition.cspLeft );
 			return result;
 		}
 
@@ -136,7 +136,7 @@ namespace QUARORIO.CacheStructure.Utilities
 
 				if( ( frameType == FrameType.JobStripFrame ) || ( frameType == FrameType.JobLabelFrame ) )
 				{
-					LabelStripPosition locationPositionOfLabelStrip = LabelStripPosition.NotSet;
+					LabelStripPosition locationPositionOfLabelStrip = LabelStripPosition.cspNone;
 
 					switch( frameType )
 					{
@@ -162,16 +162,16 @@ namespace QUARORIO.CacheStructure.Utilities
 
 					if( locationPositionOfLabelStrip == position )
 					{
-						if( ( locationPositionOfLabelStrip == LabelStripPosition.Top ) || ( locationPositionOfLabelStrip == LabelStripPosition.Left ) )
+						if( ( locationPositionOfLabelStrip == LabelStripPosition.Top ) || ( locationPositionOfLabelStrip == LabelStripPosition.cspLeft ) )
 						{
 							stripWidth = jobElement.Layout.Width;
 							stripHeight = jobElement.Layout.Height;
 
 							switch( locationPositionOfLabelStrip )
 							{
-								case LabelStripPosition.NotSet:
-								case LabelStripPosition.Right:
-								case LabelStripPosition.Bottom:
+								case LabelStripPosition.cspNone:
+								case LabelStripPosition.cspRight:
+								case LabelStripPosition.cspBottom:
 								default:
 									break;
 								case LabelStripPosition.Top:
@@ -179,7 +179,7 @@ namespace QUARORIO.CacheStructure.Utilities
 									// length unit. Left items subtract only their width.
 									stripHeightTotal += stripHeight + ImagePlacement.GetJobAddOnsGap( unitPool.GetLengthUnit( jobElement.Layout.UnitID ) );
 									break;
-								case LabelStripPosition.Left:
+								case LabelStripPosition.cspLeft:
 									stripWidthTotal += stripWidth;
 									break;
 							}
@@ -197,7 +197,7 @@ namespace QUARORIO.CacheStructure.Utilities
 				printableArea.Height -= ( float )stripHeightTotal;
 			}
 
-			if( position == LabelStripPosition.Left )
+			if( position == LabelStripPosition.cspLeft )
 			{
 				printableArea.Width -= ( float )stripWidthTotal;
 			}

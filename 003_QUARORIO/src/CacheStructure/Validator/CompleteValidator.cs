@@ -40,7 +40,7 @@ namespace QUARORIO.CacheStructure.Validator
 
         public IQuarorioResult Validate(IJobElement jobElement, ref IList<IValidatorResult<IJobElement>> valResults)
         {
-            TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Debug2, "Complete Validation");
+            TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Verbose, "Complete Validation");
 
             // Make sure we where actually given an IJob
             if (jobElement == null)
@@ -76,7 +76,7 @@ namespace QUARORIO.CacheStructure.Validator
                 // No null check here, unlike the frame loop; the lists hold only types for which
                 // the factory returned a validator.
                 localValidator = _validatorFactory.GetValidator(jobElement, updateGroup);
-                TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Debug2, localValidator.ToString());
+                TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Verbose, localValidator.ToString());
                 res = localValidator.Validate(jobElement, ref valResults);
                 if (!res.Succeeded)
                     return res;
@@ -87,25 +87,25 @@ namespace QUARORIO.CacheStructure.Validator
             {
                 if (frameElement is IFrame)
                 {
-                    TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Debug2, "***************************");
+                    TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Verbose, "***************************");
                     // Reads the first child without a count check, even when tracing is off, so a
                     // frame with no children throws here.
-                    TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Debug2, ((IChilds)frameElement).ReadOnlyChildsList[0].ToString());
-                    TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Debug2, "***************************");
+                    TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Verbose, ((IChilds)frameElement).ReadOnlyChildsList[0].ToString());
+                    TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Verbose, "***************************");
 
                     foreach (UpdateGroup updateGroup in _frameValList.Values)
                     {
                         localValidator = _validatorFactory.GetValidator(frameElement, updateGroup);
                         if (localValidator != null)
                         {
-                            TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Debug2, localValidator.ToString());
+                            TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Verbose, localValidator.ToString());
                             res = localValidator.Validate(frameElement, ref valResults);
                             if (!res.Succeeded)
                                 return res;
                         }
                         else
                         {
-                            TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Debug3, "Could not create validator");
+                            TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Verbose, "Could not create validator");
                         }
                     }
                 }

@@ -44,7 +44,7 @@ namespace QUARORIO.CacheStructure.Validator
             }
 
             //Validate Positioning
-            if (label.Position != LabelStripPosition.Above && label.Position != LabelStripPosition.Below)
+            if (label.Position != LabelStripPosition.Top && label.Position != LabelStripPosition.cspBottom)
             {
                 JobCommonError<IJobElement> existing_label_error = new JobCommonError<IJobElement>();
                 valRes.errors.Add(existing_label_error);

@@ -79,7 +79,7 @@ namespace QUARORIO.CacheStructure.Validator
                                         ve.Rank = QUARORIO.UIErrorUpdater.MsgRank.medium;
                                         // Frame type picks job label or image label wording for
                                         // the same error.
-                                        if (type == FrameType.Label)
+                                        if (type == FrameType.JobLabelFrame)
                                         {
                                             ve.Description = String.Format("{0}: {1}", ResourcesLocalized.ErrMsg_JobLabel_CustomerLogoNotFound, logoPath);
                                         }
@@ -110,7 +110,7 @@ namespace QUARORIO.CacheStructure.Validator
                                             valRes.errors.Add(ve);
                                             ve.GroupID = UpdateGroup.CommonLabel;
                                             ve.Rank = QUARORIO.UIErrorUpdater.MsgRank.medium;
-                                            if (type == FrameType.Label)
+                                            if (type == FrameType.JobLabelFrame)
                                             {
                                                 ve.Description = String.Format("{0}: {1}", ResourcesLocalized.ErrMsg_JobLabel_InvalidFile, logoPath);
                                             }

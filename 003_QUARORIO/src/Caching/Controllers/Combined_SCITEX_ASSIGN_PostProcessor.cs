@@ -183,8 +183,8 @@ namespace QUARORIO.Caching.Controllers
             {
                 refSourceImageDescription = new JobElements.SourceImageDescription()
                 {
-                    ResolutionUnitX = ResolutionUnit.PPI,
-                    ResolutionUnitY = ResolutionUnit.PPI,
+                    ResolutionUnitX = ResolutionUnit.dpi,
+                    ResolutionUnitY = ResolutionUnit.dpi,
 
                     ResolutionX = 300,
                     ResolutionY = 300

@@ -102,7 +102,7 @@ namespace QUARORIO.Caching.Controllers
             ref QUARORIO.Caching.Interfaces.IImage rootImage
         )
         {
-            Trace(global::BasicTools.Logging.TraceLevels.Debug, ".CreateImageTree()");
+            Trace(global::BasicTools.Logging.TraceLevels.Verbose, ".CreateImageTree()");
 
             // The wrapper factory singleton is rebuilt from the interop tools on every call, so
             // later wrapper creation in this job uses this builder's interop.
@@ -303,7 +303,7 @@ namespace QUARORIO.Caching.Controllers
         /// <param name="rootImage"></param>
         private void SetRootImageProperties(QUARORIO.Caching.Interfaces.ImageFileGroup imageFileGroup, Interfaces.ProccessingParamsIDs imageProccessingParameters, bool dontRipPhotoshopEps, ref QUARORIO.Caching.Interfaces.IImage rootImage)
         {
-            Trace(global::BasicTools.Logging.TraceLevels.Debug, "SetRootImageProperties()");
+            Trace(global::BasicTools.Logging.TraceLevels.Verbose, "SetRootImageProperties()");
 
             var imageInfoFromFile = imageFileGroup.ImageFilesGroup.files.@file;
 
@@ -416,7 +416,7 @@ namespace QUARORIO.Caching.Controllers
         /// <returns></returns>
         private CPTypes.QuarorioResult.IQuarorioResult CreateImageSubTree(QUARORIO.XmlClasses.ImageCombinations.t_ImageFileHierachy childsInfoFromFile, Interfaces.ProccessingParamsIDs imageProccessingParameters, QUARORIO.Caching.Interfaces.IImage parentImage, Interfaces.IRipProperties ripProperties, CP.Printer.PrinterBase.PrinterModelCapabilities printerModel)
         {
-            Trace(global::BasicTools.Logging.TraceLevels.Debug, ".CreateImageSubTree()");
+            Trace(global::BasicTools.Logging.TraceLevels.Verbose, ".CreateImageSubTree()");
             // Exceptional case: No child image info, this occurs for instance in combined image
             if (childsInfoFromFile == null)
             {
@@ -487,7 +487,7 @@ namespace QUARORIO.Caching.Controllers
         /// <returns></returns>
         private CPTypes.QuarorioResult.IQuarorioResult SetChildImageProperties(QUARORIO.XmlClasses.ImageCombinations.t_ImageFileHierachyFile imageInfoFromFile, Interfaces.ProccessingParamsIDs imageProccessingParameters, Interfaces.IRipProperties ripProperties, ref QUARORIO.Caching.Interfaces.IImage image)
         {
-            Trace(global::BasicTools.Logging.TraceLevels.Debug, ".SetChildImageProperties()");
+            Trace(global::BasicTools.Logging.TraceLevels.Verbose, ".SetChildImageProperties()");
 
             CPTypes.QuarorioResult.IQuarorioResult res;
 
@@ -534,7 +534,7 @@ namespace QUARORIO.Caching.Controllers
         /// <returns></returns>
         private CPTypes.QuarorioResult.IQuarorioResult DeriveAndCompleteImageProperties(QUARORIO.Caching.Interfaces.IImage image, CacheStructure.Image.Channel.ChannelMappingProvider channelMapping)
         {
-            Trace(global::BasicTools.Logging.TraceLevels.Debug, ".DeriveAndCompleteImageProperties()");
+            Trace(global::BasicTools.Logging.TraceLevels.Verbose, ".DeriveAndCompleteImageProperties()");
 
             CPTypes.QuarorioResult.IQuarorioResult res = CPTypes.QuarorioResult.QuarorioResultFactory.GetError(CPTypes.QuarorioResult.QuarorioResultType.UnknownError);
 
@@ -624,7 +624,7 @@ namespace QUARORIO.Caching.Controllers
             // other cases ProcessPDF is left as it was.
             if (isMxProfile)
             {
-                image.ProcessPDF = BasicTypes.Types.PDFProcessing.Convert;
+                image.ProcessPDF = BasicTypes.Types.PDFProcessing.XoneXthree;
             }
             else if (image.SourceImageDescription.XoneXthreeDefinitionAvailable && !isMxProfile)
             {

@@ -50,8 +50,8 @@ namespace QUARORIO.Caching.Controllers
         /// </summary>
         public JMSystemDefaults(IDbInfoCache dbInfoCache)
         {
-            _defaultUnit = LengthUnit.Inch;
-            _defaultScreenUnit = ScreenSizeUnit.LPi;
+            _defaultUnit = LengthUnit.inch;
+            _defaultScreenUnit = ScreenSizeUnit.lpi;
             _manualOnebitImageInvert = false;
             _manualOnebitImageMirror = false;
 

@@ -80,7 +80,7 @@ namespace QUARORIO.Caching.Controllers
                         return theResult;
                     }
                 }
-                else if (theStripProcessingType == StripProcessingType.Calibration)
+                else if (theStripProcessingType == StripProcessingType.JobCalibrationStrip)
                 {
                     localQuarorioResult = AddCaliStrips(theStripProcessingType, measurementDevice, measureInternal, theStripType, stripName, stripTypeID, stripPosition,
                                                    measurementTerms, rootNode, overrideLabelVersion);

@@ -101,7 +101,7 @@ namespace QUARORIO.Caching.Controllers
         public JobTreeBuilder(JobElementFactory jobElementFactory, IWorkflowPools iPools, IInterop interop, Dictionary<LengthUnit, Guid> unitList, JMSystemDefaults systemDefaults,
                                     ScaleOption defaultScaleType, ICCEngine defaultEngine, IDbCommon db, IPathTranslate pathTranslator)
         {
-            Trace(TraceLevels.TraceLevel3, "JobTreeBuilder()");
+            Trace(TraceLevels.Verbose, "JobTreeBuilder()");
 
             _iPools = iPools;
 
@@ -143,7 +143,7 @@ namespace QUARORIO.Caching.Controllers
         /// </summary>
         public IQuarorioResult CreateJobTrees(List<ImageFileGroup> imageFileGroupList, DefaultAdditionalJobElements defaultAdditionalJobElements, JobTemplateParams defJobTemplParams, ProccessingParamsIDs jobProccessingParameters,bool allowMultipleJobs, IRipProperties ripProperties , PrinterBase printer, Guid patternId, ref List<IJobRoot> jobList)
         {
-            Trace(TraceLevels.TraceLevel3, ".CreateJobTrees()");
+            Trace(TraceLevels.Verbose, ".CreateJobTrees()");
 
             IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.NotSet);
 
@@ -226,7 +226,7 @@ namespace QUARORIO.Caching.Controllers
             result = this.GetPrintableArea(currentJob, out printableArea);
 
             if(result.IsError){
-                Trace(TraceLevels.TraceLevel1, result.UserMessage);
+                Trace(TraceLevels.Info, result.UserMessage);
                 return result;
             }
 
@@ -292,7 +292,7 @@ namespace QUARORIO.Caching.Controllers
                         // The job being left behind gets its add-on positioning before the frame
                         // moves on. A failure there is only traced.
                         IQuarorioResult res = VisitorFactory.GetJobAddOnLayoutPositionVisitor(_iPools.Units, _iPools.PaperPool, _iPools.PrinterPool, _systemDefaults.DefaultUnit).Start(currentJob);
-                        TraceIf(!res.Succeeded, TraceLevels.TraceLevel1, res.UserMessage);
+                        TraceIf(!res.Succeeded, TraceLevels.Info, res.UserMessage);
                         // currentJob and layoutPositionVisitor are passed by ref and replaced with
                         // the new job's instances. Every following frame is therefore checked
                         // against and added to the new job.
@@ -321,7 +321,7 @@ namespace QUARORIO.Caching.Controllers
                         if (jelem2 is ILabel)
                         {
                             ILabel jl = jelem2 as ILabel;
-                            if (jl.DesignVersion == LabelDesignVersion.V2 && jl.Position == LabelStripPosition.Down)
+                            if (jl.DesignVersion == LabelDesignVersion.V2 && jl.Position == LabelStripPosition.cspBottom)
                             {
                                 needToRecalcaulateJob = true;
                                 break;
@@ -358,7 +358,7 @@ namespace QUARORIO.Caching.Controllers
                     jobsizeVisitor.Start(job);
 
                     IQuarorioResult res = VisitorFactory.GetJobAddOnLayoutPositionVisitor(_iPools.Units, _iPools.PaperPool, _iPools.PrinterPool, _systemDefaults.DefaultUnit).Start(job);
-                    TraceIf(!res.Succeeded, TraceLevels.TraceLevel1, res.UserMessage);
+                    TraceIf(!res.Succeeded, TraceLevels.Info, res.UserMessage);
 
                     StartPreferedSoftwareFilterVisitor(job);
 
@@ -382,7 +382,7 @@ namespace QUARORIO.Caching.Controllers
 
                // Every child of the job is cast to IFrame, including strip and label frames.
                IQuarorioResult result = VisitorFactory.GetPreferedSoftwareFilterVisitor(_iPools.StripPool,_iPools.StdPool, printer).Start((IFrame)je);
-               TraceIf(!result.Succeeded, TraceLevels.TraceLevel1, result.UserMessage);
+               TraceIf(!result.Succeeded, TraceLevels.Info, result.UserMessage);
             }
         }
 
@@ -471,7 +471,7 @@ namespace QUARORIO.Caching.Controllers
 
         public IQuarorioResult AddImagesToJobTree(List<ImageFileGroup> imageFileGroupList, DefaultAdditionalJobElements defaultAdditionalJobElements, JobTemplateParams defaultJobTemplParams, ProccessingParamsIDs jobProccessingParameters, IRipProperties ripProperties, PrinterBase printer, Guid patternId, ref IJob job, ref IList<Guid> addedFrameIDCollection)
         {
-            Trace(TraceLevels.TraceLevel3, ".AddImagesToJobTree()");
+            Trace(TraceLevels.Verbose, ".AddImagesToJobTree()");
 
             IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.NotSet);
 
@@ -566,7 +566,7 @@ namespace QUARORIO.Caching.Controllers
                 if (!result.Succeeded && QuarorioResultType.MaxImagesReached == result.ResultType)
                 {
                     //image does not fit on this paper -> ignore
-                    Trace(TraceLevels.TraceLevel1, "it not fits paper size");
+                    Trace(TraceLevels.Info, "it not fits paper size");
                 }
             }
 
@@ -792,7 +792,7 @@ namespace QUARORIO.Caching.Controllers
 
         IQuarorioResult RefreshConstraintsBasedJobElements(ImageFileGroup imageFileGroup, DefaultAdditionalJobElements defaultAdditionalJobElements, ProccessingParamsIDs jobProccessingParameters)
         {
-            Trace(TraceLevels.TraceLevel3, ".RefreshConstraintsBasedJobElements()");
+            Trace(TraceLevels.Verbose, ".RefreshConstraintsBasedJobElements()");
 
             // The primer strip, derivate strip and image label are cloned again for every image
             // group, and each clone gets a fresh ID. The frame built next then owns objects that
@@ -834,7 +834,7 @@ namespace QUARORIO.Caching.Controllers
 
         IQuarorioResult CreateConstraintsBasedJobElements(List<ImageFileGroup> imageFileGroupList, DefaultAdditionalJobElements defaultAdditionalJobElements, ProccessingParamsIDs jobProccessingParameters)
         {
-            Trace(TraceLevels.TraceLevel3, ".CreateConstraintsBasedJobElements()");
+            Trace(TraceLevels.Verbose, ".CreateConstraintsBasedJobElements()");
 
             IQuarorioResult result = QuarorioResultFactory.GetSuccess();
 
@@ -844,7 +844,7 @@ namespace QUARORIO.Caching.Controllers
             {
                 // Strips that create MxN data are always forced to the Up position.
                 if (jobstrip.TypeOfStripProcessing == StripProcessingType.CreateMxn || jobstrip.TypeOfStripProcessing == StripProcessingType.CreateMxnPdf)
-                    jobstrip.Position = LabelStripPosition.Up;
+                    jobstrip.Position = LabelStripPosition.Top;
 
                 IJobElement jobStripTree = this.GetJobStripTreeFromDefault(jobTreeRules, jobstrip, null);
 
@@ -924,7 +924,7 @@ namespace QUARORIO.Caching.Controllers
                 ((IJobElement)labelForJobStrip).Layout.UnitID = iJobStrip.Layout.UnitID;
                 // A strip at Down or Right gets its label placed Down; every other position gets
                 // Up.
-                JobStripsBuilder.CompleteLabelForJobStrip(labelForJobStrip, (strip.Position == LabelStripPosition.Down || strip.Position == LabelStripPosition.Right ? LabelStripPosition.Down : LabelStripPosition.Up));
+                JobStripsBuilder.CompleteLabelForJobStrip(labelForJobStrip, (strip.Position == LabelStripPosition.cspBottom || strip.Position == LabelStripPosition.cspRight ? LabelStripPosition.cspBottom : LabelStripPosition.Top));
             }
 
             //clone it for each other jobStripTree
@@ -974,7 +974,7 @@ namespace QUARORIO.Caching.Controllers
 
         IQuarorioResult GetPaperSettingsAndCalculateLayout(LengthUnit defaultUnit, IJob job, ProccessingParamsIDs jobProccessingParameters, out ILayout layout)
         {
-            Trace(TraceLevels.TraceLevel3, ".CalculateLayout()");
+            Trace(TraceLevels.Verbose, ".CalculateLayout()");
 
             layout = null;
 
@@ -1025,7 +1025,7 @@ namespace QUARORIO.Caching.Controllers
 
         IQuarorioResult SetJobProperties(IJob job, ProccessingParamsIDs jobProccessingParameters, JobTemplateParams defJobTemplParams)
         {
-            Trace(TraceLevels.TraceLevel3, ".SetJobProperties()");
+            Trace(TraceLevels.Verbose, ".SetJobProperties()");
 
             IQuarorioResult result = QuarorioResultFactory.GetSuccess();
 
@@ -1078,7 +1078,7 @@ namespace QUARORIO.Caching.Controllers
 
             // A calibration binding failure is only traced; the job is still created with this
             // colour process.
-            TraceIf(!result.Succeeded, TraceLevels.TraceLevel1, result.UserMessage);
+            TraceIf(!result.Succeeded, TraceLevels.Info, result.UserMessage);
 
             cpCali.PrinterAdvanced = printer.GetJobSettingsXml();
 
@@ -1109,7 +1109,7 @@ namespace QUARORIO.Caching.Controllers
 
         IQuarorioResult SetFrameProperties(IFrame frame, IFrame defaultFrame, Guid defaultUnitID)
         {
-            Trace(TraceLevels.TraceLevel3, ".SetFrameProperties()");
+            Trace(TraceLevels.Verbose, ".SetFrameProperties()");
 
             frame.ID = Guid.NewGuid();
 
@@ -1170,7 +1170,7 @@ namespace QUARORIO.Caching.Controllers
             {
                 string name = FrameUtil.GetImageName(iFrame);
                 string pageNo = FrameUtil.GetImagePageNo(iFrame);
-                Trace(TraceLevels.TraceLevel3, "BuildAndFillImageTreeForFrame( Frame: " + name + " " + pageNo + ")");
+                Trace(TraceLevels.Verbose, "BuildAndFillImageTreeForFrame( Frame: " + name + " " + pageNo + ")");
             }
 
             IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.NotSet);
@@ -1553,7 +1553,7 @@ namespace QUARORIO.Caching.Controllers
 
         IQuarorioResult BuildAndFillStripsForFrame(IFrame frame, Types.IWorkflow workflow)
         {
-            Trace(TraceLevels.TraceLevel3, ".BuildAndFillDefaultStripForFrame()");
+            Trace(TraceLevels.Verbose, ".BuildAndFillDefaultStripForFrame()");
 
             IQuarorioResult result = PrepareStripAndAddToFrame(_constraintStripPrimer, frame, workflow);
 
@@ -1716,7 +1716,7 @@ namespace QUARORIO.Caching.Controllers
 
         IQuarorioResult BuildAndFillLabelForFrame(IFrame frame)
         {
-            Trace(TraceLevels.TraceLevel3, ".BuildAndFillLabelForFrame()");
+            Trace(TraceLevels.Verbose, ".BuildAndFillLabelForFrame()");
             IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.NotSet);
             
             IJobElement currentFrameElement = frame;

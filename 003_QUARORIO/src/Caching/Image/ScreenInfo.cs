@@ -21,7 +21,7 @@ namespace QUARORIO.Caching.Image
         #region --- properties ------------
         protected double _screenFreq;
         protected double _screenAngle;
-        protected QUARORIO.BasicTypes.Types.ScreenSizeUnit _freqUnit = QUARORIO.BasicTypes.Types.ScreenSizeUnit.Lpi;
+        protected QUARORIO.BasicTypes.Types.ScreenSizeUnit _freqUnit = QUARORIO.BasicTypes.Types.ScreenSizeUnit.lpi;
         protected SearchMode _searchMode;
         protected ScreenState _screenType;
 

@@ -305,32 +305,32 @@ namespace QUARORIO.Caching.JobElements
 			{
 				switch (this.Rotate)
 				{
-					case RotationOption.R270: 
+					case RotationOption.rot270: 
 						switch (this.Mirror)
 						{
-							case MirroringOption.M_HOR: return RotateFlipType.Rotate90FlipX;
-							case MirroringOption.M_VER: return RotateFlipType.Rotate270FlipX;
+							case MirroringOption.mirHorizontal: return RotateFlipType.Rotate90FlipX;
+							case MirroringOption.mirVertical: return RotateFlipType.Rotate270FlipX;
 							default: return RotateFlipType.Rotate270FlipNone;
 						} 
-					case RotationOption.R180: 
+					case RotationOption.rot180: 
 						switch (this.Mirror)
 						{
-							case MirroringOption.M_HOR: return RotateFlipType.Rotate180FlipX;
-							case MirroringOption.M_VER: return RotateFlipType.RotateNoneFlipX;
+							case MirroringOption.mirHorizontal: return RotateFlipType.Rotate180FlipX;
+							case MirroringOption.mirVertical: return RotateFlipType.RotateNoneFlipX;
 							default: return RotateFlipType.Rotate180FlipNone;
 						} 
-					case RotationOption.R90: 
+					case RotationOption.rot90: 
 						switch (this.Mirror)
 						{
-							case MirroringOption.M_HOR: return RotateFlipType.Rotate270FlipX;
-							case MirroringOption.M_VER: return RotateFlipType.Rotate90FlipX;
+							case MirroringOption.mirHorizontal: return RotateFlipType.Rotate270FlipX;
+							case MirroringOption.mirVertical: return RotateFlipType.Rotate90FlipX;
 							default: return RotateFlipType.Rotate90FlipNone;
 						} 
 					default: 
 						switch (this.Mirror)
 						{
-							case MirroringOption.M_HOR: return RotateFlipType.RotateNoneFlipX;
-							case MirroringOption.M_VER: return RotateFlipType.Rotate180FlipX;
+							case MirroringOption.mirHorizontal: return RotateFlipType.RotateNoneFlipX;
+							case MirroringOption.mirVertical: return RotateFlipType.Rotate180FlipX;
 							default: return RotateFlipType.RotateNoneFlipNone;
 						} 
 				}
@@ -344,32 +344,32 @@ namespace QUARORIO.Caching.JobElements
 			{
 				switch (this.Rotate)
 				{
-					case RotationOption.R270: 
+					case RotationOption.rot270: 
 						switch (this.Mirror)
 						{
-							case MirroringOption.M_HOR: return RotateMirrorType.M5;
-							case MirroringOption.M_VER: return RotateMirrorType.M7;
+							case MirroringOption.mirHorizontal: return RotateMirrorType.M5;
+							case MirroringOption.mirVertical: return RotateMirrorType.M7;
 							default: return RotateMirrorType.M1;
 						} 
-					case RotationOption.R180: 
+					case RotationOption.rot180: 
 						switch (this.Mirror)
 						{
-							case MirroringOption.M_HOR: return RotateMirrorType.M6;
-							case MirroringOption.M_VER: return RotateMirrorType.M4;
+							case MirroringOption.mirHorizontal: return RotateMirrorType.M6;
+							case MirroringOption.mirVertical: return RotateMirrorType.M4;
 							default: return RotateMirrorType.M2;
 						} 
-					case RotationOption.R90: 
+					case RotationOption.rot90: 
 						switch (this.Mirror)
 						{
-							case MirroringOption.M_HOR: return RotateMirrorType.M7;
-							case MirroringOption.M_VER: return RotateMirrorType.M5;
+							case MirroringOption.mirHorizontal: return RotateMirrorType.M7;
+							case MirroringOption.mirVertical: return RotateMirrorType.M5;
 							default: return RotateMirrorType.M3;
 						} 
 					default: 
 						switch (this.Mirror)
 						{
-							case MirroringOption.M_HOR: return RotateMirrorType.M4;
-							case MirroringOption.M_VER: return RotateMirrorType.M6;
+							case MirroringOption.mirHorizontal: return RotateMirrorType.M4;
+							case MirroringOption.mirVertical: return RotateMirrorType.M6;
 							default: return RotateMirrorType.M0;
 						} 
 				}
@@ -510,17 +510,17 @@ namespace QUARORIO.Caching.JobElements
     public void RotateLeft() //CCW
     {
       switch(this._rotate) {
-        case RotationOption.R0:
-          this._rotate = RotationOption.R270;
+        case RotationOption.rot0:
+          this._rotate = RotationOption.rot270;
           break;
-        case RotationOption.R90:
-          this._rotate = RotationOption.R0;
+        case RotationOption.rot90:
+          this._rotate = RotationOption.rot0;
           break;
-        case RotationOption.R180:
-          this._rotate = RotationOption.R90;
+        case RotationOption.rot180:
+          this._rotate = RotationOption.rot90;
           break;
-        case RotationOption.R270:
-          this._rotate = RotationOption.R180;
+        case RotationOption.rot270:
+          this._rotate = RotationOption.rot180;
           break;
         default:
           throw new ArgumentOutOfRangeException();
@@ -532,17 +532,17 @@ namespace QUARORIO.Caching.JobElements
     public void RotateRight() // CW  
     {
       switch(this._rotate) {
-        case RotationOption.R0:
-          this._rotate = RotationOption.R90;
+        case RotationOption.rot0:
+          this._rotate = RotationOption.rot90;
           break;
-        case RotationOption.R90:
-          this._rotate = RotationOption.R180;
+        case RotationOption.rot90:
+          this._rotate = RotationOption.rot180;
           break;
-        case RotationOption.R180:
-          this._rotate = RotationOption.R270;
+        case RotationOption.rot180:
+          this._rotate = RotationOption.rot270;
           break;
-        case RotationOption.R270:
-          this._rotate = RotationOption.R0;
+        case RotationOption.rot270:
+          this._rotate = RotationOption.rot0;
           break;
         default:
           throw new ArgumentOutOfRangeException();
@@ -554,17 +554,17 @@ namespace QUARORIO.Caching.JobElements
     public void MirHor()
     {
       switch(this._mirror) {
-        case MirroringOption.M_NONE:
-          this._mirror = MirroringOption.M_HOR;
+        case MirroringOption.mirNone:
+          this._mirror = MirroringOption.mirHorizontal;
           break;
-        case MirroringOption.M_HOR:
-          this._mirror = MirroringOption.M_NONE;
+        case MirroringOption.mirHorizontal:
+          this._mirror = MirroringOption.mirNone;
           break;
-        case MirroringOption.M_VER:
-          this._mirror = MirroringOption.M_BOTH;
+        case MirroringOption.mirVertical:
+          this._mirror = MirroringOption.mirBoth;
           break;
-        case MirroringOption.M_BOTH:
-          this._mirror = MirroringOption.M_VER;
+        case MirroringOption.mirBoth:
+          this._mirror = MirroringOption.mirVertical;
           break;
         default:
           throw new ArgumentOutOfRangeException();
@@ -575,17 +575,17 @@ namespace QUARORIO.Caching.JobElements
     public void MirVer()
     {
       switch(this._mirror) {
-        case MirroringOption.M_NONE:
-          this._mirror = MirroringOption.M_VER;
+        case MirroringOption.mirNone:
+          this._mirror = MirroringOption.mirVertical;
           break;
-        case MirroringOption.M_HOR:
-          this._mirror = MirroringOption.M_BOTH;
+        case MirroringOption.mirHorizontal:
+          this._mirror = MirroringOption.mirBoth;
           break;
-        case MirroringOption.M_VER:
-          this._mirror = MirroringOption.M_NONE;
+        case MirroringOption.mirVertical:
+          this._mirror = MirroringOption.mirNone;
           break;
-        case MirroringOption.M_BOTH:
-          this._mirror = MirroringOption.M_HOR;
+        case MirroringOption.mirBoth:
+          this._mirror = MirroringOption.mirHorizontal;
           break;
         default:
           throw new ArgumentOutOfRangeException();
@@ -701,7 +701,7 @@ namespace QUARORIO.Caching.JobElements
     {
 			get
 			{
-				return (this.Rotate == RotationOption.R270 || this.Rotate == RotationOption.R90);
+				return (this.Rotate == RotationOption.rot270 || this.Rotate == RotationOption.rot90);
 			}
     }
 
@@ -835,23 +835,23 @@ namespace QUARORIO.Caching.JobElements
         if(this._ctm.a1 > 0  ||  this._ctm.a2 > 0)
           throw new ArgumentOutOfRangeException();
         else {
-          this._rotate = RotationOption.R0;
+          this._rotate = RotationOption.rot0;
           if(this._ctm.a0 > 0) {
             //no rot
             if(this._ctm.a3 > 0) 	 {
-              this._mirror = MirroringOption.M_NONE;
+              this._mirror = MirroringOption.mirNone;
             } else {	//mir
-              this._mirror = MirroringOption.M_VER;
+              this._mirror = MirroringOption.mirVertical;
             }
           } else {
             if(this._ctm.a3 > 0) 	 {
-              this._mirror = MirroringOption.M_HOR;
+              this._mirror = MirroringOption.mirHorizontal;
             } else {
               // A flip on both axes without rotation equals a 180° turn. Because of this, A2Val
               // never returns M_BOTH, and a mirror set to M_BOTH becomes R180 with M_NONE after
               // RefreshVal.
-              this._mirror = MirroringOption.M_NONE;
-              this._rotate = RotationOption.R180;
+              this._mirror = MirroringOption.mirNone;
+              this._rotate = RotationOption.rot180;
             }
           }
         }
@@ -861,19 +861,19 @@ namespace QUARORIO.Caching.JobElements
         else {
           if(this._ctm.a1 > 0) {
             if(this._ctm.a2 > 0) {
-              this._mirror = MirroringOption.M_HOR;
-              this._rotate = RotationOption.R270;
+              this._mirror = MirroringOption.mirHorizontal;
+              this._rotate = RotationOption.rot270;
             } else {
-              this._mirror = MirroringOption.M_NONE;
-              this._rotate = RotationOption.R90;
+              this._mirror = MirroringOption.mirNone;
+              this._rotate = RotationOption.rot90;
             }
           } else {
             if(this._ctm.a2 > 0) {
-              this._mirror = MirroringOption.M_NONE;
-              this._rotate = RotationOption.R270;
+              this._mirror = MirroringOption.mirNone;
+              this._rotate = RotationOption.rot270;
             } else {
-              this._mirror = MirroringOption.M_HOR;
-              this._rotate = RotationOption.R90;
+              this._mirror = MirroringOption.mirHorizontal;
+              this._rotate = RotationOption.rot90;
             }
           }
         }
@@ -890,29 +890,29 @@ namespace QUARORIO.Caching.JobElements
       Double coordA0 = this.ScaleX / 100;
       Double coordA1 = this.ScaleY / 100;
 
-      if(this._mirror == MirroringOption.M_HOR || this._mirror == MirroringOption.M_BOTH)
+      if(this._mirror == MirroringOption.mirHorizontal || this._mirror == MirroringOption.mirBoth)
         coordA0 *= -1;
 
-      if(this._mirror == MirroringOption.M_VER || this._mirror == MirroringOption.M_BOTH)
+      if(this._mirror == MirroringOption.mirVertical || this._mirror == MirroringOption.mirBoth)
         coordA1 *= -1;
 
       // orient
-      if(this._rotate == RotationOption.R0) {
+      if(this._rotate == RotationOption.rot0) {
         this._ctm.a0 = coordA0;
         this._ctm.a1 = 0;
         this._ctm.a2 = 0;
         this._ctm.a3 = coordA1;
-      } else if(this._rotate == RotationOption.R90) {
+      } else if(this._rotate == RotationOption.rot90) {
         this._ctm.a0 = 0;
         this._ctm.a1 = coordA0;
         this._ctm.a2 = -coordA1;
         this._ctm.a3 = 0;
-      } else if(this._rotate == RotationOption.R180) {
+      } else if(this._rotate == RotationOption.rot180) {
         this._ctm.a0 = -coordA0;
         this._ctm.a1 = 0;
         this._ctm.a2 = 0;
         this._ctm.a3 = -coordA1;
-      } else if(this._rotate == RotationOption.R270) {
+      } else if(this._rotate == RotationOption.rot270) {
         this._ctm.a0 = 0;
         this._ctm.a1 = -coordA0;
         this._ctm.a2 = coordA1;

@@ -539,7 +539,7 @@ namespace QUARORIO.Caching.JobElements
             // Output mode, unit and filter are fixed, while anti-aliasing, its quality, the EPS
             // option and the resolution come from the application settings.
             props.RipOutputMode = RipOutputMode.DirectRip;
-            props.ResoulutionUnit = ResolutionUnit.Inches;
+            props.ResoulutionUnit = ResolutionUnit.dpi;
             props.Antialiasing = QUARORIO.CacheStructure.Properties.Settings.Default.Antialiasing;
             props.AntialiasingQuality = QUARORIO.CacheStructure.Properties.Settings.Default.AntialiasingQuality;
             props.AntialiasingFilter = AntialiasFilter.box;

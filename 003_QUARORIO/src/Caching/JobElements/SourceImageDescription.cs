@@ -37,8 +37,8 @@ namespace QUARORIO.Caching.JobElements
         private int _bitsPerChannel = 8;
         private double _resX;
         private double _resY;
-        private ResolutionUnit _resXUnit = ResolutionUnit.pixelsPerInch;
-        private ResolutionUnit _resYUnit = ResolutionUnit.pixelsPerInch;
+        private ResolutionUnit _resXUnit = ResolutionUnit.dpi;
+        private ResolutionUnit _resYUnit = ResolutionUnit.dpi;
         private double _width;
         private double _height;
         private LengthUnit _widthUnit;

@@ -34,7 +34,7 @@ namespace QUARORIO.Caching.JobElements
 		protected Guid m_stripTypeID = Guid.Empty;
 		protected string m_name = String.Empty;
 		protected string m_filepathname = String.Empty;
-		protected LabelStripPosition m_position = LabelStripPosition.Bottom;
+		protected LabelStripPosition m_position = LabelStripPosition.cspBottom;
 		protected bool m_isOneBit;
 		protected bool m_enable = true;
 		protected ICollection<IChannel> m_channels; // a list of IChannel-instances

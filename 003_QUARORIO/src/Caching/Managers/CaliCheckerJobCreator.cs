@@ -292,7 +292,7 @@ namespace QUARORIO.Caching.Managers
                         caliStrip.UsePrinterInternalStripIfAvailable = false;
                         // The strip is always placed on the left at order 0 with no offset, and
                         // the printer's internal strip is never used.
-                        caliStrip.Position = LabelStripPosition.Left;
+                        caliStrip.Position = LabelStripPosition.cspLeft;
 
                         // Type of strip
                         valNode = XmlTool.GetXmlNode(document.DocumentElement, "Params|StripType");

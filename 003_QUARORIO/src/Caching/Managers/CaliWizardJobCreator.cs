@@ -106,7 +106,7 @@ namespace QUARORIO.Caching.Managers
             // return.
             frameID = Guid.Empty;
             job = null;
-            Trace(TraceLevels.System, "NewAutoCaliWizardJob: " + chartFileNamePath + " "  + caliFileNamePath);
+            Trace(TraceLevels.Info, "NewAutoCaliWizardJob: " + chartFileNamePath + " "  + caliFileNamePath);
 
             // Works on a clone, so the handler below can change settings for this job without
             // touching the printer in the pool.
@@ -160,7 +160,7 @@ namespace QUARORIO.Caching.Managers
             {
                 return QuarorioResultFactory.GetCustomError("Internal error: Failed to write job to DB!");
             }
-            Trace(TraceLevels.System, "Job: " + job.Name + " " + clioPrinter.PrinterName);
+            Trace(TraceLevels.Info, "Job: " + job.Name + " " + clioPrinter.PrinterName);
             CreatePreview(job); 
             return result;
         }
@@ -355,7 +355,7 @@ namespace QUARORIO.Caching.Managers
             IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.SystemError);
             frameIDCollection = new List<Guid>();
             job = null;
-            Trace(TraceLevels.System, "NewCaliWizardJobIntern: " + printer.PrinterName + " " + caliFileNamePath);
+            Trace(TraceLevels.Info, "NewCaliWizardJobIntern: " + printer.PrinterName + " " + caliFileNamePath);
 
             String jobTemplateParams = _cpSystem.SystemPools.JobTemplatePool.GetJobTemplateParams(caliJobTemplateID);
             JobTemplateParams param = GenericXmlClassSerializer<JobTemplateParams>.LoadXmlFromString(jobTemplateParams);

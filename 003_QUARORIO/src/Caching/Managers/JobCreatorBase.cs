@@ -249,7 +249,7 @@ namespace QUARORIO.Caching.Managers
 
             // MinTop is in millimetres but offsets use the default unit, so it is converted first.
             // Example: MinTop 30 mm, top measured frame at 10 mm, so every frame moves down 20.
-            double offset = CPTypes.StaticFct.UnitConverter.Convert(constraints.ProofJobLimits.MinTop, BasicTypes.Types.LengthUnit.Millimeter, _cpSystem.SystemDefaults.DefaultUnit) - startAtMM;
+            double offset = CPTypes.StaticFct.UnitConverter.Convert(constraints.ProofJobLimits.MinTop, BasicTypes.Types.LengthUnit.mm, _cpSystem.SystemDefaults.DefaultUnit) - startAtMM;
             // Frames already at or below the minimum are not moved up.
             if (offset < 0)
                 return;

@@ -2459,7 +2459,7 @@ namespace QUARORIO.Caching.Managers
 
         private Guid GetUnitIDFromString(string strUnit, Dictionary<LengthUnit, Guid> unitList)
         {
-            LengthUnit unit = LengthUnit.Millimeter;
+            LengthUnit unit = LengthUnit.mm;
             try
             {
                 unit = (LengthUnit)Enum.Parse(typeof(LengthUnit), strUnit);

@@ -55,7 +55,7 @@ namespace QUARORIO.Caching.Managers
                 {
                     foreach (t_ImageFileHierachyFile subImage in imageFilesGroup.ImageFilesGroup.files.file.SubImages.files)
                     {
-                        Trace(TraceLevels.Information, subImage.FileName);
+                        Trace(TraceLevels.Info, subImage.FileName);
 
                         File file = new File { FileName = subImage.FileName };
                         image.Files.Add(file);
@@ -63,7 +63,7 @@ namespace QUARORIO.Caching.Managers
                 }
                 else
                 {
-                    Trace(TraceLevels.Information, imageFilesGroup.ImageFilesGroup.files.file.FileName);
+                    Trace(TraceLevels.Info, imageFilesGroup.ImageFilesGroup.files.file.FileName);
 
                     // Single-file groups with a name already taken are skipped before the image is
                     // added, so a repeated file gives no second image. Sub-image files are not
@@ -246,7 +246,7 @@ namespace QUARORIO.Caching.Managers
             var rulesetNode = hotfolderDoc.DocumentElement.SelectSingleNode("RulesetForSmartHotfolder");
             if (rulesetNode == null)
             {
-                Trace(TraceLevels.Information, "No RuleSet.");
+                Trace(TraceLevels.Info, "No RuleSet.");
                 return null;
             }
 
@@ -255,7 +255,7 @@ namespace QUARORIO.Caching.Managers
             var guidRuleSet = new Guid(rulesetNode.InnerText);
             if (guidRuleSet == Guid.Empty)
             {
-                Trace(TraceLevels.Information, "RuleSet id not found: " + rulesetNode.InnerText);
+                Trace(TraceLevels.Info, "RuleSet id not found: " + rulesetNode.InnerText);
                 return null;
             }
 
@@ -263,7 +263,7 @@ namespace QUARORIO.Caching.Managers
             db.GetSingleSmartHotfolderRuleSet(guidRuleSet, ref ruleSet);
             if (string.IsNullOrEmpty(ruleSet))
             {
-                Trace(TraceLevels.Information, "RuleSet not found: " + rulesetNode.InnerText);
+                Trace(TraceLevels.Info, "RuleSet not found: " + rulesetNode.InnerText);
                 return null;
             }
 

@@ -164,7 +164,7 @@ namespace QUARORIO.Caching.Managers
                 // 300 mm becomes 3000. ProcessHeaderElements converts it back to the default unit.
                 _jobManager.GetPrintableArea(jobs[i], out paperArea);
 
-                ProcessHeaderElements(param, imageFrames[0], headerImage[0], headerLabels[0], _cpSystem.SystemPools.Units.ConvertLength(LengthUnit.Millimeters, LengthUnit.Tenth_Millimeters, paperArea.Width));
+                ProcessHeaderElements(param, imageFrames[0], headerImage[0], headerLabels[0], _cpSystem.SystemPools.Units.ConvertLength(LengthUnit.mm, LengthUnit.Tenth_Millimeters, paperArea.Width));
 
                 //Perform a new job's autoplacement
                 job.State = PrintStatus.None;
@@ -184,8 +184,8 @@ namespace QUARORIO.Caching.Managers
             });
 
             LengthUnit defaultUnit = _cpSystem.SystemDefaults.DefaultUnit;
-            double offsetXY = UnitConverter.Convert(5.0, LengthUnit.Millimeters, defaultUnit);
-            double offsetFrameY = UnitConverter.Convert(20.0, LengthUnit.Millimeters, defaultUnit);
+            double offsetXY = UnitConverter.Convert(5.0, LengthUnit.mm, defaultUnit);
+            double offsetFrameY = UnitConverter.Convert(20.0, LengthUnit.mm, defaultUnit);
             double paperSizeInCurrentUnit = UnitConverter.Convert(paperSize, LengthUnit.Tenth_Millimeters, defaultUnit);
 
             // The header frame sits 5 mm in from the top-left corner.
@@ -287,7 +287,7 @@ namespace QUARORIO.Caching.Managers
                     if (setChannel != null)
                     {
                         channel.AddScreenInfo();
-                        channel.ScreenInfo.FreqUnit = ScreenSizeUnit.Linesperinch;
+                        channel.ScreenInfo.FreqUnit = ScreenSizeUnit.lpi;
                         channel.ScreenInfo.ModeOfLastSearch = SearchMode.ColorProperties;
                         channel.ScreenInfo.ScreenType = ScreenState.ChannelSpecific;
 
@@ -346,7 +346,7 @@ namespace QUARORIO.Caching.Managers
                         // parameters with the default screen type. Process channels are
                         // channel-specific instead.
                         channel.AddScreenInfo();
-                        channel.ScreenInfo.FreqUnit = ScreenSizeUnit.Linesperinch;
+                        channel.ScreenInfo.FreqUnit = ScreenSizeUnit.lpi;
                         channel.ScreenInfo.ModeOfLastSearch = SearchMode.ColorProperties;
                         channel.ScreenInfo.ScreenAngle = param.SpotColorScreenAngle;
                         channel.ScreenInfo.ScreenFreq = param.SpotColorScreenFreq;

@@ -92,7 +92,7 @@ namespace QUARORIO.CP.ExportImportGUI.ChannelMapping
             this._importedRuleName.Text = _importedRule.Name;
             // Each radio button reflects one search type; for any other type, neither is checked.
             this._importedSearchProofStandard.Checked = _importedRule.SearchType == SmartHotfolderRuleSearchType.SimulationProfilesAvailable ? true : false;
-            this._importedCustomProfile.Checked = _importedRule.SearchType == SmartHotfolderRuleSearchType.OneCustomProfile ? true : false;
+            this._importedCustomProfile.Checked = _importedRule.SearchType == SmartHotfolderRuleSearchType.SearchCustomProfile ? true : false;
             this._importedFolder.Text = _importedRule.Folder;
             this._importedchBoxPutJobInError.Checked = _importedRule.PutJobInErrorInCaseNoRuleApplied;
 
@@ -104,7 +104,7 @@ namespace QUARORIO.CP.ExportImportGUI.ChannelMapping
             {
                 this._existingRuleName.Text = _existingRule.Name;
                 this._existingSearchProofStandard.Checked = _existingRule.SearchType == SmartHotfolderRuleSearchType.SimulationProfilesAvailable ? true : false;
-                this._existingCustomProfile.Checked = _existingRule.SearchType == SmartHotfolderRuleSearchType.OneCustomProfile ? true : false;
+                this._existingCustomProfile.Checked = _existingRule.SearchType == SmartHotfolderRuleSearchType.SearchCustomProfile ? true : false;
                 this._existingFolder.Text = _existingRule.Folder;
                 this._existingchBoxPutJobInError.Checked = _existingRule.PutJobInErrorInCaseNoRuleApplied;
 

@@ -97,7 +97,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
                 // started are ignored.
                 if (_currentTask == sender)
                 {
-                    if (e.ErrorType == QuarorioExportImportConstantsEnums.QuarorioExportImportError.NONE)
+                    if (e.ErrorType == QuarorioExportImportConstantsEnums.QuarorioExportImportError.NoError)
                     {
                         AddMessage(e.Message, false);
                         // Items are marked before FinishTask releases the import loop, because the

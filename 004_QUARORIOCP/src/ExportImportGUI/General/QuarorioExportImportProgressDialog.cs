@@ -574,7 +574,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
                 // conflicts present, the OK click still goes straight on to saving or copying.
                 if (sender == _exportImportTask)
                 {
-                    if (e.ErrorType == QuarorioExportImportConstantsEnums.QuarorioExportImportError.None)
+                    if (e.ErrorType == QuarorioExportImportConstantsEnums.QuarorioExportImportError.NoError)
                     {
                         AddMessage(e.Message, QuarorioExportImportMessageType.Info);
 
@@ -1235,7 +1235,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
                             }
                             break;
                         }
-                    case ImportDataType.Standard:
+                    case ImportDataType.ProofStandard:
                         {
                             foreach (IQuarorioImportCompareResult subCompareResult in compareResult.DetailsDifferences)
                             {
@@ -1251,7 +1251,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
                             }
                             break;
                         }
-                    case ImportDataType.CaliSet:
+                    case ImportDataType.CaliContainer:
                         {
                             AddResultItem(compareResult, _exportImportTask);
                             break;
@@ -1616,12 +1616,12 @@ namespace QUARORIO.CP.ExportImportGUI.General
                             AddResultItem(compareResult, _exportImportTask);
                             break;
                         }
-                    case ImportDataType.ChannelMapping:
+                    case ImportDataType.ChannelMappingRule:
                         {
                             AddResultItem(compareResult, _exportImportTask);
                             break;
                         }
-                    case ImportDataType.SmartHotfolder:
+                    case ImportDataType.SmartHotfolderRule:
                         {
                             AddResultItem(compareResult, _exportImportTask);
                             break;
@@ -2021,7 +2021,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
                                             break;
                                         }
 
-                                    case ImportDataType.Standard:
+                                    case ImportDataType.ProofStandard:
                                     case ImportDataType.Detail:
                                         {
                                             Standard.Standard dbStandard = null;
@@ -2135,7 +2135,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
 
                                             break;
                                         }
-                                    case ImportDataType.CaliSet:
+                                    case ImportDataType.CaliContainer:
                                         {
                                             CaliContainer cc = null;
 
@@ -2308,7 +2308,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
 
                                             break;
                                         }
-                                    case ImportDataType.ChannelMapping:
+                                    case ImportDataType.ChannelMappingRule:
                                         {
                                             if (rowTag == null)
                                             {
@@ -2343,7 +2343,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
 
                                             break;
                                         }
-                                    case ImportDataType.SmartHotfolder:
+                                    case ImportDataType.SmartHotfolderRule:
                                         {
                                             if (rowTag == null)
                                             {

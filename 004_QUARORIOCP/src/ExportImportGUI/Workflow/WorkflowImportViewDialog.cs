@@ -276,7 +276,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow
             // automation type. In that case the filter and separation pattern pages are left out.
             var hf = _cpSystem.SystemPools.HotfolderPool.GetHotfolder(_workflow.Hotfolder);
 
-            if (hf.HotfolderType == QUARORIO.Types.HotfolderType.AutomationHotfolder)
+            if (hf.HotfolderType == QUARORIO.Types.HotfolderType.Automation)
                 IsAutomationHotfolder = true;
             else
                 IsAutomationHotfolder = false;

@@ -532,7 +532,7 @@ namespace QUARORIO.CP.GUIElements.JobGridView
                             _listItems.GetCacheItem(
                                 _id,
                                 _cacheItemHlp,
-                                QUARORIO.Cache.Interface.CacheUpdateType.Full,
+                                QUARORIO.Cache.Interface.CacheUpdateType.All,
                                 false);
                         }
                     }

@@ -141,7 +141,7 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
             // with no hotfolder, and UpdateList then returns at once.
             StopPageUpdate();
 
-            if (selArgs.TheCellType != CellType.hotfolder)
+            if (selArgs.TheCellType != CellType.HotFolder)
                 return;
 
             _selectedHF = _cpSystem.SystemPools.HotfolderPool.GetHotfolder(selArgs.Hotfolder);

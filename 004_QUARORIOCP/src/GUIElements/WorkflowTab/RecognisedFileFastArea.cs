@@ -148,15 +148,15 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
             // idle.
             StopPageUpdate();  // Perhpas the newly selected thing is not supported by the detailView
             
-            if (selArgs.TheCellType != QUARORIO.Controls.WorkflowView.Enums.CellType.HotFoldersSupported &&
-                selArgs.TheCellType != QUARORIO.Controls.WorkflowView.Enums.CellType.HotFoldersWithoutDestinations)
+            if (selArgs.TheCellType != QUARORIO.Controls.WorkflowView.Enums.CellType.RecognisedFiles &&
+                selArgs.TheCellType != QUARORIO.Controls.WorkflowView.Enums.CellType.AllFiles)
             {
                 return;  // We only know about this two
             }
 
-            // Only HotFoldersWithoutDestinations cells ask Create for unrecognised and found files
+            // Only AllFiles cells ask Create for unrecognised and found files
             // as well. The same flag picks the title above.
-            _withUnrecognizedAndFoundFiles = selArgs.TheCellType == QUARORIO.Controls.WorkflowView.Enums.CellType.HotFoldersWithoutDestinations;
+            _withUnrecognizedAndFoundFiles = selArgs.TheCellType == QUARORIO.Controls.WorkflowView.Enums.CellType.AllFiles;
             _selectedHF = _cpSystem.SystemPools.HotfolderPool.GetHotfolder(selArgs.Hotfolder);
             
             // StopPageUpdate has already nulled the field, so a failed lookup leaves the panel

@@ -138,9 +138,9 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
             // placeholder and unsubscribes from file updates.
             StopPageUpdate();  // Perhpas the newly selected thing is not supported by the detailView
 
-            // Only HotFoldersWithoutSupportedFiles cells are shown here. For any other cell the
+            // Only UnrecognisedFiles cells are shown here. For any other cell the
             // panel stays idle after StopPageUpdate.
-            if (selArgs.TheCellType != QUARORIO.Controls.WorkflowView.Enums.CellType.HotFoldersWithoutSupportedFiles)
+            if (selArgs.TheCellType != QUARORIO.Controls.WorkflowView.Enums.CellType.UnrecognisedFiles)
             {
                 return;  // We only know about this one
             }

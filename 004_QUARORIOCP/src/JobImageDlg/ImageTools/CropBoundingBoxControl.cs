@@ -111,13 +111,13 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
                 // before converting to the layout unit; x0 = 36 gives 0.5 in, which is 12.7 in
                 // millimetres.
                 double left = (Convert.ToDouble(boundingBoxNode.SelectSingleNode("x0").InnerText) / 72.0);
-                left = UnitConverter.Convert(left, LengthUnit.Inch, lengthUnit);
+                left = UnitConverter.Convert(left, LengthUnit.inch, lengthUnit);
                 double right = (Convert.ToDouble(boundingBoxNode.SelectSingleNode("x1").InnerText) / 72.0);
-                right = UnitConverter.Convert(right, LengthUnit.Inch, lengthUnit);
+                right = UnitConverter.Convert(right, LengthUnit.inch, lengthUnit);
                 double top = (Convert.ToDouble(boundingBoxNode.SelectSingleNode("y0").InnerText) / 72.0);
-                top = UnitConverter.Convert(top, LengthUnit.Inch, lengthUnit);
+                top = UnitConverter.Convert(top, LengthUnit.inch, lengthUnit);
                 double bottom = (Convert.ToDouble(boundingBoxNode.SelectSingleNode("y1").InnerText) / 72.0);
-                bottom = UnitConverter.Convert(bottom, LengthUnit.Inch, lengthUnit);
+                bottom = UnitConverter.Convert(bottom, LengthUnit.inch, lengthUnit);
 
                 // y0 becomes Top and y1 becomes Bottom as taken from the node, with no flip of the
                 // PDF y axis.

@@ -11,7 +11,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools {
         /// <summary>
         /// Mode in force until the first assignment; no event is raised for this initial value.
         /// </summary>
-        CropMode _cropMode = CropMode.WidthAndHeight;
+        CropMode _cropMode = CropMode.WidthHeight;
         #endregion Fields
 
         #region Constructors

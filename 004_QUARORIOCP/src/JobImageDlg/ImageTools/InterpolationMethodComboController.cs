@@ -127,22 +127,22 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 
         private string GetUIStringForInterpolationMethodEnum(string enumName)
         {
-            if(enumName == ScaleOption.Bicubic.ToString())
+            if(enumName == ScaleOption.stBicubic.ToString())
             {
                 return Resources.ScaleOption_Bicubic;
             }
            
-            if (enumName == ScaleOption.Bilinear.ToString())
+            if (enumName == ScaleOption.stBilinear.ToString())
             {
                 return Resources.ScaleOption_Bilinear;
             }
             
-            if (enumName == ScaleOption.RepeatPixel.ToString())
+            if (enumName == ScaleOption.stRepeatPixel.ToString())
             {
                 return Resources.ScaleOption_RepeatPixel;
             }
             
-            if (enumName == ScaleOption.SuperSamp.ToString())
+            if (enumName == ScaleOption.stSuperSamp.ToString())
             {
                 return Resources.ScaleOption_SuperSamp;
             }

@@ -129,8 +129,8 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 
 			// MinVal is read as points and converted to the default unit, so that is what the
 			// designer's 0.01 means for the metric fields.
-			m_stringEditHeightMetric.MinVal = QUARORIO.CPTypes.StaticFct.UnitConverter.Convert(m_stringEditHeightMetric.MinVal, LengthUnit.UNIT_POINT, m_dialogController.CPSystem.SystemDefaults.DefaultUnit);
-			m_stringEditWidthMetric.MinVal = QUARORIO.CPTypes.StaticFct.UnitConverter.Convert(m_stringEditWidthMetric.MinVal, LengthUnit.UNIT_POINT, m_dialogController.CPSystem.SystemDefaults.DefaultUnit);
+			m_stringEditHeightMetric.MinVal = QUARORIO.CPTypes.StaticFct.UnitConverter.Convert(m_stringEditHeightMetric.MinVal, LengthUnit.Point, m_dialogController.CPSystem.SystemDefaults.DefaultUnit);
+			m_stringEditWidthMetric.MinVal = QUARORIO.CPTypes.StaticFct.UnitConverter.Convert(m_stringEditWidthMetric.MinVal, LengthUnit.Point, m_dialogController.CPSystem.SystemDefaults.DefaultUnit);
 
 			m_comboBoxInterpolationMethod.DataSource = m_interpolComboController.TheScaleOption;
 			m_comboBoxInterpolationMethod.DisplayMember = InterpolationMethodComboController.ScaleOptionDisplayMember;
@@ -965,7 +965,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 				// When the image is rotated by 90 or 270 degrees, its displayed width and height
 				// are swapped relative to OrgWidth and OrgHeight, so the inverse ratio is used.
 				bool orgProportion = true;
-				if (elem.Layout.Rotate == RotationOption.ROTATE_90 || elem.Layout.Rotate == RotationOption.ROTATE_270)
+				if (elem.Layout.Rotate == RotationOption.rot90 || elem.Layout.Rotate == RotationOption.rot270)
 					orgProportion = false;
 
 				switch (direction)

@@ -50,7 +50,7 @@ namespace QUARORIO.DeviceCalibration
                 // MX or MXC file
                 if(null == profileParams ||
                     !profileParams.IsValid ||
-                    QUARORIO.CPTypes.ColorProcessing.ProfileType.Input != profileParams.TypeOfProfile ||
+                    QUARORIO.CPTypes.ColorProcessing.ProfileType.InputProfile != profileParams.TypeOfProfile ||
                     null == profileParams.MxInfo ||
                     !profileParams.MxInfo.IsValidCali)
                 {

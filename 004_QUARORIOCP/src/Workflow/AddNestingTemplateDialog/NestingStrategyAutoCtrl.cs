@@ -198,9 +198,9 @@ namespace QUARORIO.CP.Workflow.AddNestingTemplateDialog
             // colour.
             _LinePanel.BackColor = global::CPTools.ProductInfo.Boundaries.ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.SeparatorLine);
             // Item order matters: _rotationCheckBox_CheckedChanged selects index 0 as the default.
-            _rotationComboBox.Items.Add(new AutoRotationComboItem(Resources.Portrait, QUARORIO.BasicTypes.Types.ImageOrientation.Portrait));
-            _rotationComboBox.Items.Add(new AutoRotationComboItem(Resources.Landscape, QUARORIO.BasicTypes.Types.ImageOrientation.Landscape));
-            _rotationComboBox.Items.Add(new AutoRotationComboItem(Resources.Auto, QUARORIO.BasicTypes.Types.ImageOrientation.Auto));
+            _rotationComboBox.Items.Add(new AutoRotationComboItem(Resources.Portrait, QUARORIO.BasicTypes.Types.ImageOrientation.ioPortrait));
+            _rotationComboBox.Items.Add(new AutoRotationComboItem(Resources.Landscape, QUARORIO.BasicTypes.Types.ImageOrientation.ioLandscape));
+            _rotationComboBox.Items.Add(new AutoRotationComboItem(Resources.Auto, QUARORIO.BasicTypes.Types.ImageOrientation.ioAuto));
 
             pbAutomaticNesting.Image = global::QUARORIO.CP.Properties.Resources.CP05_Nesting_Automatic_Icon;
             textBoxAutomaticNestingInfo.Text = Resources.LabelAutomaticNestingInfo;

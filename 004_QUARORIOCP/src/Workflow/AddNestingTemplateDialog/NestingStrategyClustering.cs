@@ -129,8 +129,8 @@ namespace QUARORIO.CP.Workflow.AddNestingTemplateDialog
             _fitToClusterSizeComboBox.Items.Add(new FitToClusterMethodComboItem(Resources.ScaleToFitLongEdge, FitToClusterSize.ScaleToFitLongEdge)); //Scale to fit long edge
             _fitToClusterSizeComboBox.Items.Add(new FitToClusterMethodComboItem(Resources.ScaleToFitShortEdge, FitToClusterSize.ScaleToFitShortEdge)); //Scale to fit short edge
 
-            _fitToClusterSizeMethodComboBox.Items.Add(new FitToClusterSamplingMethodComboItem(Resources.ScaleOption_Bicubic, FitToClusterSizeSampleMethod.BicubicSampling)); //Bicubic
-            _fitToClusterSizeMethodComboBox.Items.Add(new FitToClusterSamplingMethodComboItem(Resources.ScaleOption_NearestNeighbour, FitToClusterSizeSampleMethod.NearestNeighbourSampling)); //Nearest Neighbor
+            _fitToClusterSizeMethodComboBox.Items.Add(new FitToClusterSamplingMethodComboItem(Resources.ScaleOption_Bicubic, FitToClusterSizeSampleMethod.Bicubic)); //Bicubic
+            _fitToClusterSizeMethodComboBox.Items.Add(new FitToClusterSamplingMethodComboItem(Resources.ScaleOption_NearestNeighbour, FitToClusterSizeSampleMethod.NearestNeighbour)); //Nearest Neighbor
         }
 		
         /// <summary>

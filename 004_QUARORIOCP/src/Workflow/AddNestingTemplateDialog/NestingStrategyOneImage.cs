@@ -144,11 +144,11 @@ namespace QUARORIO.CP.Workflow.AddNestingTemplateDialog
         {
             this._rotationMethodComboBox.Items.Add(
                 new OneImageRotationComboItem(QUARORIO.Localized.Resources.Properties.Resources.Portrait
-                    , OneImageOrientation.ForcePortrait));
+                    , OneImageOrientation.oioPortrait));
 
             this._rotationMethodComboBox.Items.Add(
                 new OneImageRotationComboItem(QUARORIO.Localized.Resources.Properties.Resources.Landscape
-                , OneImageOrientation.ForceLandscape));
+                , OneImageOrientation.oioLandscape));
         }
 
         #endregion

@@ -128,15 +128,15 @@ namespace QUARORIO.CP.Workflow.AddNestingTemplateDialog
             // Index 0, Portrait, is what ticking the rotation box selects when the combo is blank.
             this._rotationComboBox.Items.Add(
                                     new AutoRotationComboItem(QUARORIO.Localized.Resources.Properties.Resources.Portrait,
-                                    ImageOrientation.ForcePortrait));
+                                    ImageOrientation.ioPortrait));
 
             this._rotationComboBox.Items.Add(
                                     new AutoRotationComboItem(QUARORIO.Localized.Resources.Properties.Resources.Landscape,
-                                    ImageOrientation.ForceLandscape));
+                                    ImageOrientation.ioLandscape));
 
             this._rotationComboBox.Items.Add(
                                     new AutoRotationComboItem(QUARORIO.Localized.Resources.Properties.Resources.Auto,
-                                    ImageOrientation.Auto));
+                                    ImageOrientation.ioAuto));
 
             this.textBoxSingleLineNestingInfo.Text = QUARORIO.Localized.Resources.Properties.
                             Resources.LabelOneInputFilePerJobNestingInfo; 

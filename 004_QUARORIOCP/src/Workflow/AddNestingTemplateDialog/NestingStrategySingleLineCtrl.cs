@@ -103,7 +103,7 @@ namespace QUARORIO.CP.Workflow.AddNestingTemplateDialog
 				_nestingStrategySingleLine = nestingStrategySingleLine;
 				_maximumImageAgeStringEdit.Value = nestingStrategySingleLine.MaxImageAgeValue;
 				SetMaximumImageAgeDisplayString( nestingStrategySingleLine );
-				if( nestingStrategySingleLine.ImageOrientation == ImageOrientation.IO_None )
+				if( nestingStrategySingleLine.ImageOrientation == ImageOrientation.ioNoRotate )
 				{
 					_rotationCheckBox.Checked = false;
 					_rotationComboBox.SelectedIndex = -1;
@@ -151,9 +151,9 @@ namespace QUARORIO.CP.Workflow.AddNestingTemplateDialog
         private void Init()
         {
             _LinePanel.BackColor = ProductPalette.Current.GetColor(ProductColors.PrimaryLightColor);
-            _rotationComboBox.Items.Add(new AutoRotationComboItem(Resources.Portrait, ImageOrientation.IO_Portrait));
-            _rotationComboBox.Items.Add(new AutoRotationComboItem(Resources.Landscape, ImageOrientation.IO_Landscape));
-            _rotationComboBox.Items.Add(new AutoRotationComboItem(Resources.Auto, ImageOrientation.IO_Auto));
+            _rotationComboBox.Items.Add(new AutoRotationComboItem(Resources.Portrait, ImageOrientation.ioPortrait));
+            _rotationComboBox.Items.Add(new AutoRotationComboItem(Resources.Landscape, ImageOrientation.ioLandscape));
+            _rotationComboBox.Items.Add(new AutoRotationComboItem(Resources.Auto, ImageOrientation.ioAuto));
 
             pbSingleLineNesting.Image = global::QUARORIO.CP.Properties.Resources.CP05_Nesting_SingleLine_Icon;
 
@@ -207,7 +207,7 @@ namespace QUARORIO.CP.Workflow.AddNestingTemplateDialog
                 return;
             if( !_rotationCheckBox.Checked )
             {
-                _nestingStrategySingleLine.ImageOrientation = ImageOrientation.IO_None;
+                _nestingStrategySingleLine.ImageOrientation = ImageOrientation.ioNoRotate;
             }
             // Selecting index 0 (Portrait, the first item added in Init) raises
             // SelectedIndexChanged, which is what stores the orientation.

@@ -1658,7 +1658,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
             {
                 foreach (StandardDetailInfo info in _detList)
                 {
-                    if (info.ProofTypeEnum == OneBitProofType.Contone)
+                    if (info.ProofTypeEnum == OneBitProofType.Descreening)
                         return info;
                 }
                 return null;

@@ -45,8 +45,8 @@ namespace AWSSignatureV4_S3_Sample.Util
     public SubscriptionIotWebSocket(string iotDataEndpointUrl, string iotThingName, uint keepAliveSec = 30)
     {
       _iotThingName = iotThingName;
-      Trace(TraceLevels.L5, "Create " + iotDataEndpointUrl);
-      Trace(TraceLevels.L5, "MQTT Keep alive interval is set to: " + keepAliveSec.ToString());
+      Trace(TraceLevels.Verbose, "Create " + iotDataEndpointUrl);
+      Trace(TraceLevels.Verbose, "MQTT Keep alive interval is set to: " + keepAliveSec.ToString());
       // The cast keeps only the low 16 bits, so 65536 becomes 0. The same value is also used as
       // the communication timeout.
       _keepAliveSec = (ushort)keepAliveSec;
@@ -101,7 +101,7 @@ namespace AWSSignatureV4_S3_Sample.Util
     /// </summary>
     public bool Connect()
     {
-      const TraceLevels method = TraceLevels.L5;
+      const TraceLevels method = TraceLevels.Verbose;
 
       try
       {
@@ -110,27 +110,27 @@ namespace AWSSignatureV4_S3_Sample.Util
 
         bool isConnected = IsConnected;
 
-        TraceIf(!isConnected, TraceLevels.ERROR, "Failed to connect");
+        TraceIf(!isConnected, TraceLevels.Error, "Failed to connect");
         TraceIf(isConnected, method, "Successfully connected");
         return isConnected;
 
       }
       catch (Exception e)
       {
-        TraceBase<AmazonBase>.StaticTrace(TraceLevels.L5, e, "SubscriptionIotWebSocket.Connect failure");
+        TraceBase<AmazonBase>.StaticTrace(TraceLevels.Verbose, e, "SubscriptionIotWebSocket.Connect failure");
         throw new ConnectException(e);
       }
     }
 
     public void Disconnect()
     {
-      Trace(TraceLevels.L5, "Disconnect");
+      Trace(TraceLevels.Verbose, "Disconnect");
       _mqttClient.DisconnectAsync().GetAwaiter();
     }
 
     public ushort Publish(string topic, byte[] payload)
     {
-      Trace(TraceLevels.L5, "Publish " + topic);
+      Trace(TraceLevels.Verbose, "Publish " + topic);
 
       // QoS 0 gives no broker acknowledgment. GetValueOrDefault returns 0 when the result has no
       // identifier.
@@ -146,7 +146,7 @@ namespace AWSSignatureV4_S3_Sample.Util
 
     public ushort Subscribe(string[] topics)
     {
-      Trace(TraceLevels.L5, "Subscribe");
+      Trace(TraceLevels.Verbose, "Subscribe");
 
       // Subscribing needs a live connection, so the check runs before any topic is sent.
       if (!_mqttClient.IsConnected)
@@ -168,7 +168,7 @@ namespace AWSSignatureV4_S3_Sample.Util
         }
         catch (Exception ex)
         {
-          Trace(TraceLevels.WARN, $"Failed to subscribe to topic '{topic}': {ex.Message}");
+          Trace(TraceLevels.Warning, $"Failed to subscribe to topic '{topic}': {ex.Message}");
           // Rethrowing stops the loop. Topics that came earlier in the array stay subscribed.
           throw;
         }
@@ -190,7 +190,7 @@ namespace AWSSignatureV4_S3_Sample.Util
     /// </summary>
     private Task _mqttClient_ApplicationMessageReceivedAsync(MqttApplicationMessageReceivedEventArgs e)
     {
-      Trace(TraceLevels.L5, "MqttMsgPublishReceived");
+      Trace(TraceLevels.Verbose, "MqttMsgPublishReceived");
       var msg = new IotMessage
       {
         Topic = e.ApplicationMessage.Topic,
@@ -206,7 +206,7 @@ namespace AWSSignatureV4_S3_Sample.Util
     /// </summary>
     private Task _mqttClient_DisconnectedAsync(MqttClientDisconnectedEventArgs arg)
     {
-      Trace(TraceLevels.L5, "ConnectionClosed");
+      Trace(TraceLevels.Verbose, "ConnectionClosed");
       OnConnectionClosed?.Invoke(EventArgs.Empty);
 
       return Task.CompletedTask;
@@ -214,7 +214,7 @@ namespace AWSSignatureV4_S3_Sample.Util
 
     private Task _mqttClient_ConnectedAsync(MqttClientConnectedEventArgs arg)
     {
-      Trace(TraceLevels.L5, "Connected");
+      Trace(TraceLevels.Verbose, "Connected");
 
       return Task.CompletedTask;
     }
@@ -245,7 +245,7 @@ namespace AWSSignatureV4_S3_Sample.Util
           trace.AppendLine();
           trace.AppendLine(args.LogMessage.Exception.ToString());
         }
-        Trace(TraceLevels.L5, trace.ToString());
+        Trace(TraceLevels.Verbose, trace.ToString());
       };
       return logger;
     }

@@ -22,12 +22,12 @@ namespace QUARORIO.CP.Amazon
 
         public void Start()
         {
-            Trace(global::BasicTools.Logging.TraceLevels.Api, "Start");
+            Trace(global::BasicTools.Logging.TraceLevels.Verbose, "Start");
         }
 
         public void Stop()
         {
-            Trace(global::BasicTools.Logging.TraceLevels.Api, "Stop");
+            Trace(global::BasicTools.Logging.TraceLevels.Verbose, "Stop");
 
             try
             {
@@ -97,7 +97,7 @@ namespace QUARORIO.CP.Amazon
         {
             try
             {
-                Trace(global::BasicTools.Logging.TraceLevels.Api, "Subscribe " + request.Query);
+                Trace(global::BasicTools.Logging.TraceLevels.Verbose, "Subscribe " + request.Query);
 
                 // Adds to the request's own parameter map; reusing the same request adds cpId
                 // twice and the Add throws.

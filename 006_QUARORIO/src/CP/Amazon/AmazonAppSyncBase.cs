@@ -26,7 +26,7 @@ namespace QUARORIO.CP.Amazon
 
         public void Start()
         {
-            Trace(TraceLevels.Api, "Start");
+            Trace(TraceLevels.Verbose, "Start");
             StartInternal();
         }
 
@@ -36,7 +36,7 @@ namespace QUARORIO.CP.Amazon
 
         public void Stop()
         {
-            Trace(TraceLevels.Api, "Stop");
+            Trace(TraceLevels.Verbose, "Stop");
             StopInternal();
         }
 

@@ -87,7 +87,7 @@ namespace QUARORIO.CP.Amazon
     }
     public T AppSyncQuery<T>(IGraphQLMessage query)
     {
-      Trace(global::BasicTools.Logging.TraceLevels.Extended, query.Query);
+      Trace(global::BasicTools.Logging.TraceLevels.Verbose, query.Query);
       var requestUri = new Uri(Settings.AmazonJobSyncUri);
       var info = _credentials.GetCredentials();
 
@@ -132,8 +132,8 @@ namespace QUARORIO.CP.Amazon
       catch (Exception ex)
       {
         // The raw report is traced only when one was received, to help diagnose a parse failure.
-        TraceIf(!string.IsNullOrEmpty(report), global::BasicTools.Logging.TraceLevels.Extended, report);
-        Trace(global::BasicTools.Logging.TraceLevels.Concise, "GetCredentialDataFromPool: " + ex.Message);
+        TraceIf(!string.IsNullOrEmpty(report), global::BasicTools.Logging.TraceLevels.Verbose, report);
+        Trace(global::BasicTools.Logging.TraceLevels.Info, "GetCredentialDataFromPool: " + ex.Message);
         return null;
       }
     }
@@ -210,7 +210,7 @@ namespace QUARORIO.CP.Amazon
       AmazonModule ret = GetCredentialDataIntern();
       if (ret == null)
       {
-        Trace(global::BasicTools.Logging.TraceLevels.Concise, "No credentials after refresh");
+        Trace(global::BasicTools.Logging.TraceLevels.Info, "No credentials after refresh");
         return;
       }
       // Past this point a change in the session token, user id or id token was seen. While no
@@ -226,18 +226,18 @@ namespace QUARORIO.CP.Amazon
       // still counts as authenticated and is only traced.
       if (!string.IsNullOrEmpty(ret.AwsAccessKey) && !string.IsNullOrEmpty(ret.AwsSecretKey) && !string.IsNullOrEmpty(ret.AwsToken) && !string.IsNullOrEmpty(ret.AwsUserId))
       {
-        Trace(global::BasicTools.Logging.TraceLevels.Extended, "Authenticated: " + ret.AwsAccessKey);
+        Trace(global::BasicTools.Logging.TraceLevels.Verbose, "Authenticated: " + ret.AwsAccessKey);
         // AuthChanged fires only when credentials appear or disappear, or when the stage changes.
         // Rotating the keys of an existing session raises no event.
         IsAuthChanged = _credentials == null;
         _credentials = new SessionAWSCredentials(ret.AwsAccessKey, ret.AwsSecretKey, ret.AwsToken);
         _awsUserId = ret.AwsUserId;
         _idToken = ret.AwsIdToken;
-        TraceIf(string.IsNullOrEmpty(_idToken), global::BasicTools.Logging.TraceLevels.Concise, "Authenticated but no id token");
+        TraceIf(string.IsNullOrEmpty(_idToken), global::BasicTools.Logging.TraceLevels.Info, "Authenticated but no id token");
       }
       else
       {
-        Trace(global::BasicTools.Logging.TraceLevels.Extended, "Not Authenticated");
+        Trace(global::BasicTools.Logging.TraceLevels.Verbose, "Not Authenticated");
         _awsUserId = string.Empty;
         _idToken = string.Empty;
         IsAuthChanged = _credentials != null;
@@ -252,8 +252,8 @@ namespace QUARORIO.CP.Amazon
         var settings = Newtonsoft.Json.JsonConvert.DeserializeObject<AmazonSerivceSettingsData>(ret.SettingsJson);
         _settingsJson = ret.SettingsJson;
         _settings.Refresh(settings);
-        Trace(global::BasicTools.Logging.TraceLevels.Extended, "AppSync: " + ret.AwsJobSyncUri);
-        Trace(global::BasicTools.Logging.TraceLevels.Extended, "Stage: " + _settings.Stage.ToString());
+        Trace(global::BasicTools.Logging.TraceLevels.Verbose, "AppSync: " + ret.AwsJobSyncUri);
+        Trace(global::BasicTools.Logging.TraceLevels.Verbose, "Stage: " + _settings.Stage.ToString());
       }
       if (IsAuthChanged || oldStage != _settings.Stage)
       {

@@ -619,11 +619,11 @@ namespace QUARORIO.CP.Amazon
                         // Rule types are compared without regard to case. Average and Maximum
                         // rules get " avg" or " max" added to the name, and any other type keeps
                         // the bare name.
-                        if (inkRule.RuleType.ToLower() == RuleType.Average.ToString().ToLower())
+                        if (inkRule.RuleType.ToLower() == RuleType.AVG.ToString().ToLower())
                         {
                             ruleNamePlusType = inkRule.RuleName + " avg";
                         }
-                        else if (inkRule.RuleType.ToLower() == RuleType.Maximum.ToString().ToLower())
+                        else if (inkRule.RuleType.ToLower() == RuleType.MAX.ToString().ToLower())
                         {
                             ruleNamePlusType = inkRule.RuleName + " max";
                         }

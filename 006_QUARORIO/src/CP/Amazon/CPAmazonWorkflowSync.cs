@@ -137,20 +137,20 @@ namespace QUARORIO.CP.Amazon
 			{
 				// First throws when no profile is in use, so such a workflow cannot be converted.
 				var firstUsedProfile = w.ColorManagementSettings.ColorProcess.Profiles.First(x => x.InUse);
-				var isDotProof = w.ColorManagementSettings.ColorProcess.ProofType == ProofType.DotProof;
+				var isDotProof = w.ColorManagementSettings.ColorProcess.ProofType == (int)QUARORIO.CPTypes.Types.OneBitProofType.DotProof;
 				var firstUsedProfileName = String.Empty;
 
 				// For MX and MXN the dot-proof or contone profile is picked by proof type; other
 				// profile types leave the name empty.
 				switch (firstUsedProfile.ProfileType)
 				{
-					case ProfileType.MX:
+					case ProfileType.MxProfile:
 						firstUsedProfileName = isDotProof ? (firstUsedProfile as IMX).DotProofProfile : (firstUsedProfile as IMX).ContoneProfile;
 						break;
-					case ProfileType.ICC:
+					case ProfileType.ICCProfile:
 						firstUsedProfileName = (firstUsedProfile as IICC).InputProfile;
 						break;
-					case ProfileType.MXN:
+					case ProfileType.MxnProfile:
 						firstUsedProfileName = isDotProof ? (firstUsedProfile as IMXN).DotProofProfile : (firstUsedProfile as IMXN).ContoneProfile;
 						break;
 				}

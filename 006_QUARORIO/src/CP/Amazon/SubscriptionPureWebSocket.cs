@@ -268,7 +268,7 @@ namespace QUARORIO.CP.Amazon
             }
             catch (SocketClosingException exc)
             {
-                Trace(TraceLevels.Information, exc.Message );
+                Trace(TraceLevels.Info, exc.Message );
                 _receiving = false;
                 Dispose();
             }

@@ -125,7 +125,7 @@ namespace QUARORIO.CP.AmazonS3
             }
             catch (Exception e)
             {
-                Trace(TraceLevels.normal, $"Problem with access to Amazon S3, exception message is: {e.Message}");
+                Trace(TraceLevels.Info, $"Problem with access to Amazon S3, exception message is: {e.Message}");
             }
 
             return keys;
@@ -153,7 +153,7 @@ namespace QUARORIO.CP.AmazonS3
                     GetObjectResponse response = client.GetObject(request);
                     response.WriteResponseStreamToFile(pathForDownloadedContent);
 
-                    Trace(TraceLevels.detailed, $"Downloaded file from Amazon S3: {key}");
+                    Trace(TraceLevels.Verbose, $"Downloaded file from Amazon S3: {key}");
 
                     quarorioResult = QuarorioResultFactory.GetSuccess();
                 }

@@ -304,7 +304,7 @@ namespace QUARORIO.CP.Asynchronous
                             { 
                                 // First() throws when no ICC profile exists, and the whole DoWork
                                 // then ends as failed.
-                                IICC iccProfile = image.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICC) as IICC;
+                                IICC iccProfile = image.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
 
                                 //If we don't have a Target ICC profile check if MXN is active
                                 if (string.IsNullOrEmpty(iccProfile.InputProfile) || !File.Exists(iccProfile.InputProfile))
@@ -323,8 +323,8 @@ namespace QUARORIO.CP.Asynchronous
                                             .CreateChannelMappingProvider(_cpSystem.SystemDB.DBCommon, workflow, image.SourceImageDescription.ProcessDefinition);
 
                                         //If we don't have the MxN target file but MxN is activated we need to create new ones
-                                        if (image.ColorProcess.ProofType == (int)ProofType.Simulation && string.IsNullOrEmpty(mxNProfile.ContoneProfile) ||
-                                            image.ColorProcess.ProofType == (int)ProofType.Halftone && string.IsNullOrEmpty(mxNProfile.DotProofProfile))
+                                        if (image.ColorProcess.ProofType == (int)QUARORIO.CPTypes.Types.OneBitProofType.Descreening && string.IsNullOrEmpty(mxNProfile.ContoneProfile) ||
+                                            image.ColorProcess.ProofType == (int)QUARORIO.CPTypes.Types.OneBitProofType.DotProof && string.IsNullOrEmpty(mxNProfile.DotProofProfile))
                                         {
                                             //Create MxN + RealXY + Black Point + Channel Order
                                             _cpSystem.OpenColorService.StartProfileCreatorsForImage(_destinationRoot, image, image.LastChannelOrderCreationMethod,

@@ -219,7 +219,7 @@ namespace QUARORIO.CP.Asynchronous
                     EndJobSetJobToDialog();
                     break;
                 default:
-                    Logging.Trace("Job", TraceLevels.Context, "Unknown Postaction");
+                    Logging.Trace("Job", TraceLevels.Verbose, "Unknown Postaction");
                     break;
             }
         }
@@ -249,7 +249,7 @@ namespace QUARORIO.CP.Asynchronous
                 {
                     // The dialog gets the first child of the root, not the root itself, and it is
                     // reached even when completing from defaults failed.
-                    iJobRoot = iJobRoot.ReadOnlyChildsList[0];
+                    iJobRoot = ((IChilds)iJobRoot).ReadOnlyChildsList[0];
                 }
                 try
                 {
@@ -264,7 +264,7 @@ namespace QUARORIO.CP.Asynchronous
             }
             else
             {
-                Logging.Trace("Job", TraceLevels.Context, "_dialogController == null || _jobRootList == null || _jobRootList.Count == 0");
+                Logging.Trace("Job", TraceLevels.Verbose, "_dialogController == null || _jobRootList == null || _jobRootList.Count == 0");
             }
         }
         private void EndJobSaveInDb()

@@ -493,7 +493,7 @@ namespace QUARORIO.CP.Emailing
                                     usedProfile = frameImage.ColorProcess.ProofType == 1 ? imx.ContoneProfile : imx.DotProofProfile;
                                     break;
                                 }
-                            case ProfileType.ICC:
+                            case ProfileType.ICCProfile:
                                 {
                                     IICC icc = (IICC)frameImage.ColorProcess.UsedProfile;
                                     usedProfile = icc.InputProfile;

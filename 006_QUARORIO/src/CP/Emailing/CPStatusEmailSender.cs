@@ -470,7 +470,7 @@ namespace QUARORIO.CP.Emailing
 
             foreach (IJobElement jobFrames in _job.ReadOnlyChildsList) {
                 if (jobFrames is IFrame) {
-                    foreach (IJobElement jobImage in jobFrames.ReadOnlyChildsList) {
+                    foreach (IJobElement jobImage in ((IFrame)jobFrames).ReadOnlyChildsList) {
                         if (jobImage is IImage) {
                             if (imagesNo < maxNumberOfImages) {
                                 if (!((IImage)jobImage).PageNumber.Equals("0")) {
@@ -595,7 +595,7 @@ namespace QUARORIO.CP.Emailing
             {
                 if (jobFrame is IFrame)
                 {
-                    foreach (IJobElement jobImage in jobFrame.ReadOnlyChildsList)
+                    foreach (IJobElement jobImage in ((IFrame)jobFrame).ReadOnlyChildsList)
                     {
                         if (jobImage is IImage)
                         {
@@ -666,13 +666,13 @@ namespace QUARORIO.CP.Emailing
 
         /// <summary>
         /// Picks the best-fit variant of the standard profile. For IMX the choice depends only on a
-        /// DotProofProfile being present. IMXN needs both a TTBestFit proof type and a
+        /// DotProofProfile being present. IMXN needs both a dot proof type and a
         /// DotProofProfile. All other profile types use the proof type alone.
         /// </summary>
         string GetCheckSumForProfile(IImage image)
         {
             uint checksum;
-            bool ttBestFit = image.ColorProcess.ProofType == ProofType.TTBestFit;
+            bool ttBestFit = image.ColorProcess.ProofType == (int)QUARORIO.CPTypes.Types.OneBitProofType.DotProof;
             switch (image.ColorProcess.TypeOfProfile)
             {
                 case ProfileType.IMX:
@@ -684,7 +684,7 @@ namespace QUARORIO.CP.Emailing
                 case ProfileType.IMXN:
                     {
                         IMXN tempIMXN = image.ColorProcess.UsedProfile as IMXN;
-                        ttBestFit = image.ColorProcess.ProofType == ProofType.TTBestFit && !String.IsNullOrEmpty(tempIMXN.DotProofProfile);
+                        ttBestFit = image.ColorProcess.ProofType == (int)QUARORIO.CPTypes.Types.OneBitProofType.DotProof && !String.IsNullOrEmpty(tempIMXN.DotProofProfile);
                     }
                     break;
             }
@@ -727,7 +727,7 @@ namespace QUARORIO.CP.Emailing
             {
                 if (jobFrames is IFrame)
                 {
-                    foreach (IJobElement jobImage in jobFrames.ReadOnlyChildsList)
+                    foreach (IJobElement jobImage in ((IFrame)jobFrames).ReadOnlyChildsList)
                     {
                         if (jobImage is IImage)
                         {

@@ -277,7 +277,7 @@ namespace QUARORIO.CP.Emailing
 
                 // The proof lookup above runs before this check, so it also runs for jobs that are
                 // not Normal.
-                if (job.Purpose != PrintJobPurpose.Normal)
+                if (job.Purpose != PrintJobPurpose.Regular)
                 {
                     return;
                 }
@@ -632,7 +632,7 @@ namespace QUARORIO.CP.Emailing
                     return;
                 }
 
-                if (job.Purpose != PrintJobPurpose.Normal)
+                if (job.Purpose != PrintJobPurpose.Regular)
                 {
                     return;
                 }

@@ -82,7 +82,7 @@ namespace QUARORIO.CP.Emailing
                         // Only OverallDeltaE and InGamutDeltaE fill the deviation values. Any
                         // other value leaves both strings empty, and the max and average rows are
                         // skipped.
-                        if (depenedsOn == ProofControlAddOnValidationResult.OverallDeltaE)
+                        if (depenedsOn == ProofControlAddOnValidationResult.OverallStatistics)
                         {
                             maxDeltaE = pcResult.MeasurementReport.DerivedStatistics.MaxDeltaEOverall.ToString("F");
                             averageDeltaE = pcResult.MeasurementReport.DerivedStatistics.AverageDeltaEOverall.ToString("F");

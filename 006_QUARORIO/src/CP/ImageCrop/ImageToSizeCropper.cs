@@ -121,7 +121,7 @@ namespace QUARORIO.CP.ImageCrop
 
                         // The added 1 mm pulls the right edge in a little further than the
                         // computed overlap, so the result lands just inside the printable width.
-                        jobElement.Layout.Right += diff + UnitConverter.Convert(1, LengthUnit.MilliMeters, unit);
+                        jobElement.Layout.Right += diff + UnitConverter.Convert(1, LengthUnit.mm, unit);
                     }
 
                     // X1 is written back only when the right crop went through or was not needed.
@@ -160,7 +160,7 @@ namespace QUARORIO.CP.ImageCrop
 
                             // Same 1 mm extra as on the right side so the bottom edge lands inside
                             // the printable height.
-                            jobElement.Layout.Bottom += diff + UnitConverter.Convert(1, LengthUnit.MilliMeters, unit);
+                            jobElement.Layout.Bottom += diff + UnitConverter.Convert(1, LengthUnit.mm, unit);
                         }
 
                         if (bottomCropIsDone && originalY1 != newY1)
@@ -186,14 +186,14 @@ namespace QUARORIO.CP.ImageCrop
                 {
                     IStrip strip = element as IStrip;
 
-                    if (strip.Position == LabelStripPosition.Bottom)
+                    if (strip.Position == LabelStripPosition.cspBottom)
                         bottom = bottom + strip.Layout.OrgHeight;
                 }
                 else
                 {
                     ILabel label = element as ILabel;
 
-                    if (label.Position == LabelStripPosition.Bottom)
+                    if (label.Position == LabelStripPosition.cspBottom)
                         bottom = bottom + label.Layout.OrgHeight;
                 }
             }
@@ -213,8 +213,8 @@ namespace QUARORIO.CP.ImageCrop
                 double differenceHeight = imageHeight - bottom;
 
                 LabelStripPosition position;
-                LabelStripPosition currentRealPosition = LabelStripPosition.Bottom;
-                LabelStripPosition newRealPosition = LabelStripPosition.Bottom;
+                LabelStripPosition currentRealPosition = LabelStripPosition.cspBottom;
+                LabelStripPosition newRealPosition = LabelStripPosition.cspBottom;
 
                 foreach (IJobElement element in variabilePositionElements)
                 {
@@ -228,9 +228,9 @@ namespace QUARORIO.CP.ImageCrop
 
                     // After the cut the element moves from the right to the bottom, and its width
                     // then lies along the vertical.
-                    if (currentRealPosition == LabelStripPosition.Right && newRealPosition == LabelStripPosition.Bottom)
+                    if (currentRealPosition == LabelStripPosition.cspRight && newRealPosition == LabelStripPosition.cspBottom)
                         bottom = bottom + element.Layout.OrgWidth;
-                    else if (currentRealPosition == newRealPosition && currentRealPosition == LabelStripPosition.Bottom)
+                    else if (currentRealPosition == newRealPosition && currentRealPosition == LabelStripPosition.cspBottom)
                         bottom = bottom + element.Layout.OrgHeight;
                 }
             }
@@ -249,8 +249,8 @@ namespace QUARORIO.CP.ImageCrop
                 double differenceWidth = imageWidth - right;
 
                 LabelStripPosition position;
-                LabelStripPosition currentRealPosition = LabelStripPosition.Bottom;
-                LabelStripPosition newRealPosition = LabelStripPosition.Bottom;
+                LabelStripPosition currentRealPosition = LabelStripPosition.cspBottom;
+                LabelStripPosition newRealPosition = LabelStripPosition.cspBottom;
 
                 foreach (IJobElement element in variabilePositionElements)
                 {
@@ -264,9 +264,9 @@ namespace QUARORIO.CP.ImageCrop
 
                     // An element that moves from the bottom to the right after the cut adds its
                     // height, which then runs horizontally.
-                    if (currentRealPosition == LabelStripPosition.Bottom && newRealPosition == LabelStripPosition.Right)
+                    if (currentRealPosition == LabelStripPosition.cspBottom && newRealPosition == LabelStripPosition.cspRight)
                         right = right + element.Layout.OrgHeight;
-                    else if (currentRealPosition == newRealPosition && currentRealPosition == LabelStripPosition.Right)
+                    else if (currentRealPosition == newRealPosition && currentRealPosition == LabelStripPosition.cspRight)
                     {
                         right = right + element.Layout.OrgWidth;
 
@@ -274,7 +274,7 @@ namespace QUARORIO.CP.ImageCrop
                         // on the right for the remaining width. The step is one default unit, not
                         // 1 mm.
                         newRealPosition = GetRealJobElementPosition(imageWidth - right, imageHeight, position);
-                        while (newRealPosition != LabelStripPosition.Right)
+                        while (newRealPosition != LabelStripPosition.cspRight)
                         {
                             right -= 1;
                             newRealPosition = GetRealJobElementPosition(imageWidth - right, imageHeight, position);
@@ -295,9 +295,9 @@ namespace QUARORIO.CP.ImageCrop
             LabelStripPosition realPosition = position;
 
             if (position == LabelStripPosition.Landscape)
-                realPosition = IsLandscapeImage(width, height) ? LabelStripPosition.Bottom : LabelStripPosition.Right;
+                realPosition = IsLandscapeImage(width, height) ? LabelStripPosition.cspBottom : LabelStripPosition.cspRight;
             else
-                realPosition = IsLandscapeImage(width, height) ? LabelStripPosition.Right : LabelStripPosition.Bottom;
+                realPosition = IsLandscapeImage(width, height) ? LabelStripPosition.cspRight : LabelStripPosition.cspBottom;
 
             return realPosition;
         }
@@ -318,14 +318,14 @@ namespace QUARORIO.CP.ImageCrop
                 {
                     IStrip strip = element as IStrip;
 
-                    if (strip.Position == LabelStripPosition.Right)
+                    if (strip.Position == LabelStripPosition.cspRight)
                         right = right + strip.Layout.OrgWidth;
                 }
                 else
                 {
                     ILabel label = element as ILabel;
 
-                    if (label.Position == LabelStripPosition.Right)
+                    if (label.Position == LabelStripPosition.cspRight)
                         right = right + label.Layout.OrgWidth;
                 }
             }
@@ -340,7 +340,7 @@ namespace QUARORIO.CP.ImageCrop
         private static double DecreaseBottomExtendedPaperTintArea(double frameOffsetBottom, double availableJobHeight, double frameOffsetY, double frameHeight)
         {
             double newFrameOffsetBottom = frameOffsetBottom;
-            double margin = UnitConverter.Convert(1, LengthUnit.MilliMeters, unit);
+            double margin = UnitConverter.Convert(1, LengthUnit.mm, unit);
 
             while (newFrameOffsetBottom >= margin)
             {
@@ -360,7 +360,7 @@ namespace QUARORIO.CP.ImageCrop
         private static double DecreaseRightExtendedPaperTintArea(double frameOffsetRight, double availableJobWidth, double frameOffsetX, double frameWidth)
         {
             double newFrameOffsetRight = frameOffsetRight;
-            double margin = UnitConverter.Convert(1, LengthUnit.MilliMeters, unit);
+            double margin = UnitConverter.Convert(1, LengthUnit.mm, unit);
 
             while (newFrameOffsetRight >= margin)
             {
@@ -385,7 +385,7 @@ namespace QUARORIO.CP.ImageCrop
                 {
                     IStrip strip = element as IStrip;
 
-                    if (strip.Position == LabelStripPosition.Right && (strip.Layout.Height + frameOffsetY) > availableJobHeight)
+                    if (strip.Position == LabelStripPosition.cspRight && (strip.Layout.Height + frameOffsetY) > availableJobHeight)
                         return false;
                 }
             }
@@ -428,7 +428,7 @@ namespace QUARORIO.CP.ImageCrop
                 {
                     IStrip strip = element as IStrip;
 
-                    if (strip.Position == LabelStripPosition.Bottom && (strip.Layout.Width + frameOffsetX) > availableJobWidth)
+                    if (strip.Position == LabelStripPosition.cspBottom && (strip.Layout.Width + frameOffsetX) > availableJobWidth)
                         return false;
                 }
             }
@@ -495,8 +495,8 @@ namespace QUARORIO.CP.ImageCrop
 
                         switch (position)
                         {
-                            case LabelStripPosition.Right:
-                            case LabelStripPosition.Bottom:
+                            case LabelStripPosition.cspRight:
+                            case LabelStripPosition.cspBottom:
                                 elementsWithConstPosition.Add(strip);
                                 break;
                             case LabelStripPosition.Portrait:
@@ -516,8 +516,8 @@ namespace QUARORIO.CP.ImageCrop
 
                         switch (position)
                         {
-                            case LabelStripPosition.Right:
-                            case LabelStripPosition.Bottom:
+                            case LabelStripPosition.cspRight:
+                            case LabelStripPosition.cspBottom:
                                 elementsWithConstPosition.Add(label);
                                 break;
                             case LabelStripPosition.Portrait:
@@ -542,7 +542,7 @@ namespace QUARORIO.CP.ImageCrop
             if (job.HasJobLabel())
             {
                 IJobElement jobLabelSplit = job.ReadOnlyChildsList.First(x => (FrameUtil.GetFrameType(x as IFrame) == FrameType.JobLabelSplit));
-                if (((jobLabelSplit as IFrame).ReadOnlyChildsList.First(x => (x is ILabel)) as ILabel).Position == LabelStripPosition.Bottom)
+                if (((jobLabelSplit as IFrame).ReadOnlyChildsList.First(x => (x is ILabel)) as ILabel).Position == LabelStripPosition.cspBottom)
                     availableJobHeight = jobLabelSplit.Layout.OffsetY;
                 else
                     availableJobWidth = jobLabelSplit.Layout.OffsetX;

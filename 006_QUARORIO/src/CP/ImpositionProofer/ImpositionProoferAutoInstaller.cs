@@ -86,7 +86,7 @@ namespace QUARORIO.CP.ImpositionProofer {
                 // only logged, and installation then goes ahead as if printers existed.
                 if (GetWindowsSpoolerCount() == 0) {
                     Trace(
-                        TraceLevels.VerboseWarning,
+                        TraceLevels.Warning,
                         "No Windows spooler/printer found on system. Skip adding impostion proofer.");
                     return;
                 }
@@ -108,7 +108,7 @@ namespace QUARORIO.CP.ImpositionProofer {
             InitNewImpositionProofer(impositionProofer);
 
             if (_printerPool.UpdatePrinterPool(impositionProofer).Succeeded) {
-                Trace(TraceLevels.VerboseInfo, "Imposition Proofer added");
+                Trace(TraceLevels.Verbose, "Imposition Proofer added");
             } else {
                 throw new InvalidOperationException("Error - imposition Proofer not added");
             }
@@ -131,7 +131,7 @@ namespace QUARORIO.CP.ImpositionProofer {
             // An empty spooler name means no OS printer was found; setup still continues, leaving
             // DefaultICC unset and the media size at A4.
             if (String.IsNullOrEmpty(((IPrinterSpoolerConnection)impositionProofer.CurrentConnection).Spooler)) {
-                Trace(TraceLevels.VerboseInfo, "OS has no printers installed. Can not initialize Imposition Proofer.");
+                Trace(TraceLevels.Verbose, "OS has no printers installed. Can not initialize Imposition Proofer.");
             } else {
                 List<String> iccProfiles = Win32Gdi.GetProfilesForPrinter(((IPrinterSpoolerConnection)impositionProofer.CurrentConnection).Spooler);
                 if (iccProfiles.Count > 0) {
@@ -191,7 +191,7 @@ namespace QUARORIO.CP.ImpositionProofer {
             paper.UserDefined = true;
 
             if (!_impositionProoferMediaSizeManagement.UpdatePaperSizeWidthAndHeight(ref paper, ((IPrinterSpoolerConnection)impositionProofer.CurrentConnection).Spooler)) {
-                Trace(TraceLevels.VerboseInfo,
+                Trace(TraceLevels.Verbose,
                       "Imposition proofer media size left with default - A4. Could not take size from spooler.");
             }
 
@@ -259,7 +259,7 @@ namespace QUARORIO.CP.ImpositionProofer {
                 // Short pauses between pool updates keep these steps apart in time; the order
                 // itself is kept either way.
                 Thread.Sleep(10);
-                _hotfolderPool.SetHotfolderState(defaultImpositionProoferHotfolder.ID, HotFolderState.Activated, String.Empty);
+                _hotfolderPool.SetHotfolderState(defaultImpositionProoferHotfolder.ID, HotFolderState.Active, String.Empty);
 
                 Thread.Sleep(10);
                 _workflowPool.UpdateWorkflowPool(defaultImpositionProoferWorkflow);
@@ -368,7 +368,7 @@ namespace QUARORIO.CP.ImpositionProofer {
             defaultImpositionProoferWorkflow.ColorManagementSettings.ProofStandardID = Guid.Empty;
             defaultImpositionProoferWorkflow.ColorManagementSettings.ColorProcess.StandardName = Resources.Custom;
 
-            if (defaultImpositionProoferWorkflow.ColorManagementSettings.ColorProcess.TypeOfProfile == ProfileType.MX) {
+            if (defaultImpositionProoferWorkflow.ColorManagementSettings.ColorProcess.TypeOfProfile == ProfileType.MxProfile) {
                 ((IMX)defaultImpositionProoferWorkflow.ColorManagementSettings.ColorProcess.UsedProfile).ContoneProfile =
                     _impositionProoferColorManagement.GetStandardContone();
                 ((IMX)defaultImpositionProoferWorkflow.ColorManagementSettings.ColorProcess.UsedProfile).ICCCharacterizationProfile =

@@ -70,7 +70,7 @@ namespace QUARORIO.CP.ImpositionProofer {
             RemoveMediaSize(printerMediaSize);
 
             if (_printerPool.RemovePrinter(printerBase.PrinterID)) {
-                Trace(TraceLevels.VerboseInfo, "Imposition Proofer removed");
+                Trace(TraceLevels.Verbose, "Imposition Proofer removed");
             } else {
                 throw new InvalidOperationException("Error - imposition Proofer not removed");
             }

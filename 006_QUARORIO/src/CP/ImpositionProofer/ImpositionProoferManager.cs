@@ -88,19 +88,19 @@ namespace QUARORIO.CP.ImpositionProofer
             int numberOfImpositionProofersSupported = GetNumberOfImpositionProofersSupported(installedImpositionProofers);
             int numberOfInstalledImpositionProofers = installedImpositionProofers.Count;
 
-            Trace(TraceLevels.Debug,
+            Trace(TraceLevels.Verbose,
                     "ImpositionProoferManager - Counting imposition proofer(s) Lics: " + numberOfImpositionProofersSupported.ToString() + " Installed: " + numberOfInstalledImpositionProofers.ToString());
 
             // Equal counts do nothing. For example, 3 licences and 1 installed installs 2, while 1
             // licence and 3 installed removes 2.
             if (numberOfImpositionProofersSupported > numberOfInstalledImpositionProofers)
             {
-                Trace(TraceLevels.Debug, "ImpositionProoferManager - installing imposition proofer(s) " + (numberOfImpositionProofersSupported - numberOfInstalledImpositionProofers));
+                Trace(TraceLevels.Verbose, "ImpositionProoferManager - installing imposition proofer(s) " + (numberOfImpositionProofersSupported - numberOfInstalledImpositionProofers));
                 AddImpositionProofers(numberOfInstalledImpositionProofers, numberOfImpositionProofersSupported);
             }
             else if (numberOfImpositionProofersSupported < numberOfInstalledImpositionProofers)
             {
-                Trace(TraceLevels.Debug, "ImpositionProoferManager - uninstalling imposition proofer(s) " + (numberOfInstalledImpositionProofers - numberOfImpositionProofersSupported));
+                Trace(TraceLevels.Verbose, "ImpositionProoferManager - uninstalling imposition proofer(s) " + (numberOfInstalledImpositionProofers - numberOfImpositionProofersSupported));
                 RemoveImpositionProofers(numberOfInstalledImpositionProofers, numberOfImpositionProofersSupported);
             }
         }
@@ -216,13 +216,13 @@ namespace QUARORIO.CP.ImpositionProofer
         {
             if (!_entityUpdate.Activation.Activate<PrinterTypeSettings>(ImpositionProoferTypeId).Succeeded)
             {
-                Trace(TraceLevels.Default, "Error - imposition Proofer not added");
+                Trace(TraceLevels.Info, "Error - imposition Proofer not added");
                 return false;
             }
 
             if (!_entityUpdate.Activation.Activate<PaperTypeClass>(ImpositionProoferConstants.ImpositionProoferPaperTypeId).Succeeded)
             {
-                Trace(TraceLevels.Default, "Error - imposition Proofer not added");
+                Trace(TraceLevels.Info, "Error - imposition Proofer not added");
                 return false;
             }
 

@@ -31,7 +31,7 @@ namespace QUARORIO.CP.ImpositionProofer
             {
                 if(_spoolerDocumentPropertiesPersistance == null)
                 {
-                    Trace(TraceLevels.Default, "ImpositionProoferMediaSizeManagement is not initialised.");
+                    Trace(TraceLevels.Info, "ImpositionProoferMediaSizeManagement is not initialised.");
                     return false;
                 }
                 bool isRoll;
@@ -71,7 +71,7 @@ namespace QUARORIO.CP.ImpositionProofer
             }
             else
             {
-                Trace(TraceLevels.Debug, "Media Size set from Windows spooler settings.");
+                Trace(TraceLevels.Verbose, "Media Size set from Windows spooler settings.");
                 // With nothing saved, naming the printer makes the default page settings come from
                 // the spooler.
                 printerSettings.PrinterName = spooler;

@@ -19,7 +19,7 @@ namespace QUARORIO.CP.ImpositionProofer
         {
             if (!Directory.Exists(Path.Combine(SoftwareSuiteEnvironment.GetAppDataPathForSuite(), ImpositionProoferConstants.ImpositionProoferSettingsFolderName)))
             {
-                Trace(TraceLevels.Debug, "ImpositionProoferSettings folder is created");
+                Trace(TraceLevels.Verbose, "ImpositionProoferSettings folder is created");
                 Directory.CreateDirectory(Path.Combine(SoftwareSuiteEnvironment.GetAppDataPathForSuite(), ImpositionProoferConstants.ImpositionProoferSettingsFolderName));
             }
 
@@ -38,7 +38,7 @@ namespace QUARORIO.CP.ImpositionProofer
                 {
                     fs.WriteByte(Marshal.ReadByte(ptrDevModeOutput, i));
                 }
-                Trace(TraceLevels.Debug, string.Format("Document Properties for {0} saved in ImpositionProoferSettings folder", printerName));
+                Trace(TraceLevels.Verbose, string.Format("Document Properties for {0} saved in ImpositionProoferSettings folder", printerName));
             }
             catch (Exception ex)
             {
@@ -61,7 +61,7 @@ namespace QUARORIO.CP.ImpositionProofer
         {
             if (!Directory.Exists(Path.Combine(SoftwareSuiteEnvironment.GetAppDataPathForSuite(), ImpositionProoferConstants.ImpositionProoferSettingsFolderName)))
             {
-                Trace(TraceLevels.Debug, string.Format("Document Properties for {0} does not exist in ImpositionProoferSettings folder", printerName));
+                Trace(TraceLevels.Verbose, string.Format("Document Properties for {0} does not exist in ImpositionProoferSettings folder", printerName));
                 return IntPtr.Zero;
             }
 
@@ -81,11 +81,11 @@ namespace QUARORIO.CP.ImpositionProofer
                     {
                         Marshal.WriteByte(intPtr, i, devmode[i]);
                     }
-                    Trace(TraceLevels.Debug, string.Format("Document Properties for {0} read from ImpositionProoferSettings folder", printerName));
+                    Trace(TraceLevels.Verbose, string.Format("Document Properties for {0} read from ImpositionProoferSettings folder", printerName));
                 }
                 else
                 {
-                    Trace(TraceLevels.Debug, string.Format("Document Properties for {0} does not exist in ImpositionProoferSettings folder", printerName));
+                    Trace(TraceLevels.Verbose, string.Format("Document Properties for {0} does not exist in ImpositionProoferSettings folder", printerName));
                 }
             }
             catch (Exception ex)

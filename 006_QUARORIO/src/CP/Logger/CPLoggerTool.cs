@@ -52,10 +52,10 @@ namespace QUARORIO.CP.Logger
         {
             switch (_systemDefaults.LoggerEntriesMethod)
             {
-                case EntriesMethod.NumberMethod:
+                case EntriesMethod.EntryCount:
                     CountCleanup();
                     break;
-                case EntriesMethod.TimeMethod:
+                case EntriesMethod.Time:
                     TimeCleanup();
                     break;
             }
@@ -536,12 +536,12 @@ namespace QUARORIO.CP.Logger
                         // Days are converted to hours, e.g. 3 days gives 72 hours.
                         move = ExistsOldEntryInLog(logFileName, _systemDefaults.LoggerTime * 24);
                         break;
-                    case TimeUnits.Week:
+                    case TimeUnits.Weeks:
                         // Compares week numbers only, so the same week number in another year
                         // counts as unchanged.
                         move = (CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(creationTime, CalendarWeekRule.FirstFullWeek, DayOfWeek.Monday) != CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(DateTime.Now, CalendarWeekRule.FirstFullWeek, DayOfWeek.Monday));
                         break;
-                    case TimeUnits.Month:
+                    case TimeUnits.Months:
                         // Compares month only, so the same month a year later does not rotate.
                         move = (creationTime.Month != (DateTime.Now.Month));
                         break;

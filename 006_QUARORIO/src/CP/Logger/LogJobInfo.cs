@@ -266,10 +266,10 @@ namespace QUARORIO.CP.Logger
 
             if (isUsageRecorded)
             {
-                CPTypes.StaticFct.UnitConverter.Convert(mediaSize, AreaUnit.sqrm, _cpSystem.SystemDefaults.DefaultAreaUnit);
+                CPTypes.StaticFct.UnitConverter.Convert(mediaSize, AreaUnit.MeterSq, _cpSystem.SystemDefaults.DefaultAreaUnit);
                 // The unit label follows the system's default area unit. Any unit other than sqrm
                 // is labelled as square feet.
-                string areaUnitName = _cpSystem.SystemDefaults.DefaultAreaUnit == AreaUnit.sqrm
+                string areaUnitName = _cpSystem.SystemDefaults.DefaultAreaUnit == AreaUnit.MeterSq
                     ? Resources.sqrm
                     : Resources.sqrft;
 
@@ -373,7 +373,7 @@ namespace QUARORIO.CP.Logger
 
                 // Only the PDF/X-1/X-3 processing mode is named. Every other mode is logged as
                 // none.
-                if (img.ProcessPDF == PDFProcessing.PDFX1_PDFX3)
+                if (img.ProcessPDF == PDFProcessing.XoneXthree)
                 {
                     imgParameters.PDFFormat = "X1/X3";
                 }
@@ -505,9 +505,9 @@ namespace QUARORIO.CP.Logger
                                 // First throws InvalidOperationException if the image lacks an MX,
                                 // MXN or ICC profile. The as-cast yields null if a profile does
                                 // not implement the expected interface.
-                                var profileMX = currentImage.ColorProcess.Profiles.First(item => item.ProfileType == CPTypes.ColorProcessing.ProfileType.MX) as CPTypes.ColorProcessing.IMX;
-                                var profileMXN = currentImage.ColorProcess.Profiles.First(item => item.ProfileType == CPTypes.ColorProcessing.ProfileType.MXN) as CPTypes.ColorProcessing.IMXN;
-                                var profileICC = currentImage.ColorProcess.Profiles.First(item => item.ProfileType == CPTypes.ColorProcessing.ProfileType.ICC) as CPTypes.ColorProcessing.IICC;
+                                var profileMX = currentImage.ColorProcess.Profiles.First(item => item.ProfileType == CPTypes.ColorProcessing.ProfileType.MxProfile) as CPTypes.ColorProcessing.IMX;
+                                var profileMXN = currentImage.ColorProcess.Profiles.First(item => item.ProfileType == CPTypes.ColorProcessing.ProfileType.MxnProfile) as CPTypes.ColorProcessing.IMXN;
+                                var profileICC = currentImage.ColorProcess.Profiles.First(item => item.ProfileType == CPTypes.ColorProcessing.ProfileType.ICCProfile) as CPTypes.ColorProcessing.IICC;
 
                                 standardParams.StandardName = currentImage.ColorProcess.StandardName;
 

@@ -72,7 +72,7 @@ namespace QUARORIO.CP.Preview
                 {
                     // A unit mismatch is only traced, not corrected; the item is still built with
                     // the system's default unit, never the layout's own unit.
-                    TraceBase<FrameTreePreviewItem>.StaticTrace(TraceLevels.Always, "Different units!");
+                    TraceBase<FrameTreePreviewItem>.StaticTrace(TraceLevels.Info, "Different units!");
                 }
 
 

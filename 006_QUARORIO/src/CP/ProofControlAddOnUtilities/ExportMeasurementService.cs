@@ -600,7 +600,7 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
                 case AnalysisType.None:
                     throw new ArgumentException("No conversion for None");
 
-                case AnalysisType.CMC21:
+                case AnalysisType.dCMC:
                     metric = QUARORIO.BasicTypes.Definitions.ColorDifferenceMetric.CMC2;
                     break;
 
@@ -608,7 +608,7 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
                     metric = QUARORIO.BasicTypes.Definitions.ColorDifferenceMetric.CIE94;
                     break;
 
-                case AnalysisType.CIE76:
+                case AnalysisType.dE:
                     metric = QUARORIO.BasicTypes.Definitions.ColorDifferenceMetric.CIE76;
                     break;
 
@@ -616,7 +616,7 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
                     metric = QUARORIO.BasicTypes.Definitions.ColorDifferenceMetric.CIE2000;
                     break;
 
-                case AnalysisType.DE00:
+                case AnalysisType.dE00:
                     metric = QUARORIO.BasicTypes.Definitions.ColorDifferenceMetric.DE00;
                     break;
 
@@ -626,7 +626,7 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
                 case AnalysisType.dCh:
                     throw new ArgumentException("No conversion for dCh");
 
-                case AnalysisType.wDCh:
+                case AnalysisType.wdCh:
                     throw new ArgumentException("No conversion for wDCh");
                 default:
                     throw new ArgumentException("No conversion => Not Implemented");

@@ -220,11 +220,11 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities {
                                         _profileComInfo.OutParams.IccInfo != null &&
                                         _profileComInfo.OutParams.IccInfo.ICCInputColorsValuesCollection != null) {
                                         foreach (var kvp in _profileComInfo.OutParams.IccInfo.ICCInputColorsValuesCollection) {
-                                            // Matching ignores case; the first match wins and ends
+                                            // The key is the input channel number; its name is matched, ignoring case; the first match wins and ends
                                             // the search, and with no match the entry keeps no Lab
                                             // values, HasReferenceData false and InGamut
                                             // Undefined.
-                                            if (kvp.Key.ToLower() == spotSetInfo.SpotColorName.ToLower()) {
+                                            if (_profileComInfo.OutParams.IccInfo.ICCInputColorsCollection[kvp.Key].ToLower() == spotSetInfo.SpotColorName.ToLower()) {
                                                 spotSetInfo.LabValues = new Lab(
                                                     _profileComInfo.OutParams.IccInfo.ICCInputColorsValuesCollection[kvp.Key]
                                                         .LabReference.L,

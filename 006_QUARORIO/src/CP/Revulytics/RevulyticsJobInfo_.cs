@@ -310,10 +310,10 @@ namespace QUARORIO.CP.Revulytics
                             }
 
                             string profileFilePathName = string.Empty;
-                            if (element.ColorProcess.TypeOfProfile == ProfileType.MX)
+                            if (element.ColorProcess.TypeOfProfile == ProfileType.MxProfile)
                             {
                                 IMX curMxProfile = element.ColorProcess.Profiles
-                                        .First(x => x.ProfileType == ProfileType.MX) as
+                                        .First(x => x.ProfileType == ProfileType.MxProfile) as
                                     IMX;
                                 // ProofType 0 selects the dot-proof profile. Any other value
                                 // selects the contone profile. The MXN branch below follows the
@@ -327,10 +327,10 @@ namespace QUARORIO.CP.Revulytics
                                     profileFilePathName = curMxProfile.ContoneProfile;
                                 }
                             }
-                            else if (element.ColorProcess.TypeOfProfile == ProfileType.ICC)
+                            else if (element.ColorProcess.TypeOfProfile == ProfileType.ICCProfile)
                             {
                                 profileFilePathName = (element.ColorProcess.Profiles
-                                        .First(x => x.ProfileType == ProfileType.ICC) as
+                                        .First(x => x.ProfileType == ProfileType.ICCProfile) as
                                     IICC).InputProfile;
                             }
                             else if (element.ColorProcess.TypeOfProfile == ProfileType.NextGenMX)

@@ -78,11 +78,11 @@ namespace QUARORIO.CP.SpotColorIteration
         {
             fileList = new Dictionary<string, IPageSelectionInfo>();
             RipProperties paramsProccessAndPDFRip = null;
-            if (param.ProofType == CPTypes.Types.OneBitProofType.Contone)
+            if (param.ProofType == CPTypes.Types.OneBitProofType.Descreening)
             {
                 paramsProccessAndPDFRip = GetContoneRipProperites();
             }
-            else if (param.ProofType == CPTypes.Types.OneBitProofType.Dot)
+            else if (param.ProofType == CPTypes.Types.OneBitProofType.DotProof)
             {
                 // Header images are always ripped with four process channels, whatever the chart's
                 // channel count.
@@ -157,11 +157,11 @@ namespace QUARORIO.CP.SpotColorIteration
             RipProperties paramsProccessAndPDFRip = null;
             // A proof type other than Contone or Dot leaves the properties null, and null is then
             // serialised. The header path rejects such a type instead.
-            if (param.ProofType == CPTypes.Types.OneBitProofType.Contone)
+            if (param.ProofType == CPTypes.Types.OneBitProofType.Descreening)
             {
                 paramsProccessAndPDFRip = GetContoneRipProperites();
             }
-            if (param.ProofType == CPTypes.Types.OneBitProofType.Dot)
+            if (param.ProofType == CPTypes.Types.OneBitProofType.DotProof)
             {
                 paramsProccessAndPDFRip = GetDotProofRipProperites(param, channelCount);
             }
@@ -251,7 +251,7 @@ namespace QUARORIO.CP.SpotColorIteration
         {
             var rip = new RipProperties();
             rip.Antialiasing = false;
-            rip.ResoulutionUnit = BasicTypes.Types.ResolutionUnit.DotsPerInch;
+            rip.ResoulutionUnit = BasicTypes.Types.ResolutionUnit.dpi;
             rip.RipOutputMode = CPTypes.Types.RipOutputMode.ColorSeparations;
             IScreenSet screenSet = null;
             // Only the first screen set in the pool is used. An empty pool leaves screenSet null,

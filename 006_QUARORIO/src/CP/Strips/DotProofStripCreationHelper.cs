@@ -133,7 +133,7 @@ namespace QUARORIO.CP.Strips
             {
                string convertedFile = string.Empty;
                ImageCOMInfo.OutputParams printTiffInfo = null;
-               QUARORIO.CPTypes.QuarorioResult.IQuarorioResult result = converter.ConvertOneBit2Tiff(inputFileNames[i], strWorkingDir, out convertedFile, out printTiffInfo, QUARORIO.BasicTypes.Types.RotationOption.RotationNone);
+               QUARORIO.CPTypes.QuarorioResult.IQuarorioResult result = converter.ConvertOneBit2Tiff(inputFileNames[i], strWorkingDir, out convertedFile, out printTiffInfo, QUARORIO.BasicTypes.Types.RotationOption.rot0);
                if (result.IsError || string.IsNullOrEmpty(convertedFile))
                {
                   break;
@@ -255,7 +255,7 @@ namespace QUARORIO.CP.Strips
 
                   string firstProcessedLocation = string.Empty;
                   ImageCOMInfo.OutputParams firstTiffParams = null;
-                  if (!converter.ConvertOneBit2Tiff(inputFile.FullName, inputTempLocation, out firstProcessedLocation, out firstTiffParams, RotationOption.RotationCW90).Succeeded)
+                  if (!converter.ConvertOneBit2Tiff(inputFile.FullName, inputTempLocation, out firstProcessedLocation, out firstTiffParams, RotationOption.rot90).Succeeded)
                   {
                      // Stops at the first failed rotation; files prepared so far stay in the
                      // returned array.
@@ -348,7 +348,7 @@ namespace QUARORIO.CP.Strips
             double descreaningSizeInCm = item.Value.RasterSize;
 
             // Divides by 2.54, e.g. 150 becomes 59.06.
-            if (item.Value.RasterSizeUnit == ScreenSizeUnit.Inch)
+            if (item.Value.RasterSizeUnit == ScreenSizeUnit.lpi)
             {
                descreaningSizeInCm = descreaningSizeInCm / 2.54;
             }

@@ -171,7 +171,7 @@ namespace QUARORIO.CP.SystemImpl
                     // whole Type element for later use.
                     retArray[i].description = XmlTool.ReadXmlNode(oTypeNode, "Extension");
                     retArray[i].extraParams = oTypeNode.OuterXml;
-                    retArray[i].type = GUIControlingType.TYPE_IMAGE_TYPE;
+                    retArray[i].type = GUIControlingType.imageType;
                     oTypeNode = oTypeNode.NextSibling;
                     i++;
                 }
@@ -238,7 +238,7 @@ namespace QUARORIO.CP.SystemImpl
                     retArray[i].id = System.Xml.XmlConvert.ToGuid(XmlTool.ReadXmlNode(oPatternNode, "id"));
                     retArray[i].name = XmlTool.ReadXmlNode(oPatternNode, "name");
                     retArray[i].description = XmlTool.ReadXmlNode(oPatternNode, "description");
-                    retArray[i].type = GUIControlingType.TYPE_IMAGE_PATTERN;
+                    retArray[i].type = GUIControlingType.pattern;
                     oPatternNode = oPatternNode.NextSibling;
                     i++;
                 }

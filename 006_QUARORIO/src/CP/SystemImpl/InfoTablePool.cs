@@ -187,7 +187,7 @@ namespace QUARORIO.CP.SystemImpl
             if (!_db.ReadDbInfo(id, key, out valueStr))
             {
                 valueStr = string.Empty;
-                Trace(TraceLevels.MinimalLevel,
+                Trace(TraceLevels.Error,
 					((("InfoTablePool: Info not found in pool. " + id.ToString()) + " ") + key.ToString())
 					);
                 return QuarorioResultFactory.GetError(QuarorioResultType.DataNotAvailable);

@@ -31,7 +31,7 @@ namespace QUARORIO.CP.SystemImpl
 
             // Every occurrence of the executable path placeholder in the defaults XML is replaced
             // with the application base directory before parsing.
-            var searchPath = "*" + PathType.Executable + "*";
+            var searchPath = "*" + PathType.ApplicationBinDirectory + "*";
             var pathName = string.Empty;
             pathName = System.AppDomain.CurrentDomain.BaseDirectory;
 

@@ -112,10 +112,10 @@ namespace QUARORIO.CP.Tools
                             // job log text is converted to the default area unit.
                             _cpDatabase.DBGUI.SetJobAccountingData(keyVal.Key, threadObj.MediaUsage_SqrM, threadObj.TotalInkUsage_ml);
 
-                            double mediaUsageCPDefaultUnit = UnitConverter.Convert(threadObj.MediaUsage_SqrM, AreaUnit.AREAUNIT_SQRM, _cpICPSystemDefaults.DefaultAreaUnit);
+                            double mediaUsageCPDefaultUnit = UnitConverter.Convert(threadObj.MediaUsage_SqrM, AreaUnit.MeterSq, _cpICPSystemDefaults.DefaultAreaUnit);
                             // Any default area unit other than square metres is labelled as square
                             // feet.
-                            string areaUnitText = _cpICPSystemDefaults.DefaultAreaUnit == AreaUnit.AREAUNIT_SQRM ? QUARORIO.Localized.Resources.Properties.Resources.sqrm : QUARORIO.Localized.Resources.Properties.Resources.sqrft;
+                            string areaUnitText = _cpICPSystemDefaults.DefaultAreaUnit == AreaUnit.MeterSq ? QUARORIO.Localized.Resources.Properties.Resources.sqrm : QUARORIO.Localized.Resources.Properties.Resources.sqrft;
                             string jobProtocolText = QUARORIO.Localized.Resources.Properties.Resources.JobAccountingInformationFormat(mediaUsageCPDefaultUnit, areaUnitText, threadObj.TotalInkUsage_ml);
                             _cpDatabase.DBGUI.SetJobProtocolEntry(keyVal.Key, QuarorioResultFactory.GetSuccess(jobProtocolText), DateTime.Now);
                         }

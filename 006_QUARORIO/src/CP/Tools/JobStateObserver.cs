@@ -198,7 +198,7 @@ namespace QUARORIO.CP.Tools
                     RemoveFileFrameRelation(jobID);
 
                     // finish job in SM
-                    _cpDatabase.DBCommon.SetJobState(jobID, SMJobState.SMJobStateSetFinished, string.Empty);
+                    _cpDatabase.DBCommon.SetJobState(jobID, (int)PrintStatus.Finished, string.Empty);
                     _cpDatabase.DBCommon.ResetJobStateMachine();
 
                     // start it again

@@ -35,6 +35,11 @@ namespace CPTools.Pools
             return new SmartHotfolderRuleSetApplier(db);
         }
 
+        public static QUARORIO.CP.Patterns.IPatternGenerator CreatePatternGenerator()
+        {
+            return new PatternGenerator();
+        }
+
         /// <summary>
         /// Opens the external file (in the ExternalFiles folder beside the program) that the Guid
         /// names.

@@ -53,7 +53,7 @@ namespace CPTools.Updates
                     {
                         source.TemporalLocation = TempFileManagement.GetTempFileName();
                         CopyTo(reader, source.TemporalLocation, responseFileSize, progressHandler);
-                        source.SetState(DownloadState.Finished);
+                        source.SetState(DownloadState.Done);
 
                         reader.Close();
                     }
@@ -63,9 +63,9 @@ namespace CPTools.Updates
             catch (Exception ex)
             {
                 if (ex is WebException && ex.Message.Contains("(550)"))
-                    source.SetState(DownloadState.NotFoundInRepository);
+                    source.SetState(DownloadState.MissingOnServer);
                 else
-                    source.SetState(DownloadState.DownloadError);
+                    source.SetState(DownloadState.Failed);
             }
 
             SignalProgress(progressHandler, 100);

@@ -59,19 +59,19 @@ namespace CPTools.Updates
 
             public void Reset()
             {
-                Trace(TraceLevels.Message, "Reset");
+                Trace(TraceLevels.Info, "Reset");
                 _currentAutoResetEvent.Reset();
             }
 
             public void WaitOne()
             {
-                Trace(TraceLevels.Message, "WaitOne");
+                Trace(TraceLevels.Info, "WaitOne");
                 _currentAutoResetEvent.WaitOne();
             }
 
             public void Set()
             {
-                Trace(TraceLevels.Message, "Stop");
+                Trace(TraceLevels.Info, "Stop");
                 _currentAutoResetEvent.Set();
             }
 
@@ -328,7 +328,7 @@ namespace CPTools.Updates
                 {
                     continue;
                 }
-                if (selectUpdatesDialogItem.EntityType != EntityType.Standard && selectUpdatesDialogItem.EntityType != EntityType.SpotColorStandard)
+                if (selectUpdatesDialogItem.EntityType != EntityType.ProofStandard && selectUpdatesDialogItem.EntityType != EntityType.SpotColorStandard)
                 {
                     continue;
                 }
@@ -348,7 +348,7 @@ namespace CPTools.Updates
         protected override string InstallUpdatesIntern(List<SelectUpdatesDialogItem> data, EventHandler<DownloadProgressChangedEventArgs> progressHandler)
         {
             List<SelectUpdatesDialogItem> standardDialogItems = data.FindAll(i => i.UpdateType == EntityUpdateType.New || i.UpdateType == EntityUpdateType.Updated);
-            standardDialogItems = standardDialogItems.FindAll(i => i.EntityType == EntityType.Standard || i.EntityType == EntityType.SpotColorStandard);
+            standardDialogItems = standardDialogItems.FindAll(i => i.EntityType == EntityType.ProofStandard || i.EntityType == EntityType.SpotColorStandard);
             // Several items can share one ticket, so the ticket ids are made distinct. Each main
             // ticket is then marked and tracked for progress only once.
             List<Guid> distinctStandards =
@@ -632,7 +632,7 @@ namespace CPTools.Updates
                     continue;
                 }
 
-                Trace(TraceLevels.Message, "Ticket Update " + galvaFenTicket.ID + " " + galvaFenTicket.State);
+                Trace(TraceLevels.Info, "Ticket Update " + galvaFenTicket.ID + " " + galvaFenTicket.State);
 
                 switch (galvaFenTicket.State)
                 {
@@ -670,7 +670,7 @@ namespace CPTools.Updates
         /// </summary>
         private void CancelTicket(DTOGalvaFenContainerTicket containerTicket)
         {
-            Trace(TraceLevels.Message, "CancelTicket " + containerTicket.ID + " " + containerTicket.State);
+            Trace(TraceLevels.Info, "CancelTicket " + containerTicket.ID + " " + containerTicket.State);
             DeleteWaitingIfAllDownloaded(containerTicket);
             DeleteValidatedIfAllWaiting(containerTicket);
             RemoveGalvaFenTicket(containerTicket);
@@ -904,7 +904,7 @@ namespace CPTools.Updates
                     return;
                 }
 
-                if (selectUpdatesDialogItem.EntityType != EntityType.Standard && selectUpdatesDialogItem.EntityType != EntityType.SpotColorStandard)
+                if (selectUpdatesDialogItem.EntityType != EntityType.ProofStandard && selectUpdatesDialogItem.EntityType != EntityType.SpotColorStandard)
                 {
                     return;
                 }
@@ -945,7 +945,7 @@ namespace CPTools.Updates
             SelectUpdatesDialogItem selectUpdatesDialogItem, List<SelectUpdatesDialogItem> allPending)
         {
             IEnumerable<SelectUpdatesDialogItem> otherMainTickets =
-                allPending.Where(data => (data.EntityType == EntityType.SpotColorStandard || data.EntityType == EntityType.Standard) && data.Id != selectUpdatesDialogItem.Id);
+                allPending.Where(data => (data.EntityType == EntityType.SpotColorStandard || data.EntityType == EntityType.ProofStandard) && data.Id != selectUpdatesDialogItem.Id);
             foreach (SelectUpdatesDialogItem otherMainTicket in otherMainTickets)
             {
                 var otherReferences = new List<SelectUpdatesDialogItem>();

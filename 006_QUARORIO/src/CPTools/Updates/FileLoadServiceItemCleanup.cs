@@ -75,7 +75,7 @@ namespace CPTools.Updates
         {
             // updateIDs is used only for this trace; the sweep itself covers all update items, not
             // just the ones in the event.
-            Trace(TraceLevels.Trace, $"DeleteOrphanedUpdates for db updates {updateIDs.Length}");
+            Trace(TraceLevels.Verbose, $"DeleteOrphanedUpdates for db updates {updateIDs.Length}");
 
             List<SelectUpdatesDialogItem> updates = _env.EntityUpdateItemPool.GetAllEntityUpdateItems();
 
@@ -99,9 +99,9 @@ namespace CPTools.Updates
             // deletes the update.
             switch (type)
             {
-                case EntityType.Spot:
+                case EntityType.SpotColor:
                     return _env.SpotPool.GetDetail(id);
-                case EntityType.Std:
+                case EntityType.ProofStandard:
                     return _env.StdPool.GetDetail(id);
                 case EntityType.Calibration:
                     return _env.CaliPool.Get(id);
@@ -119,7 +119,7 @@ namespace CPTools.Updates
         {
             // Both the passed list and the pool are modified, so the caller's list shrinks in
             // place.
-            Trace(TraceLevels.Trace, $"Check for delete orphan update {updates.Count}");
+            Trace(TraceLevels.Verbose, $"Check for delete orphan update {updates.Count}");
             var toDelete = new List<SelectUpdatesDialogItem>();
             foreach (var update in updates)
             {
@@ -133,10 +133,10 @@ namespace CPTools.Updates
                             IEntity entity = GetEntity(update.EntityId, update.EntityType);
                             if (entity == null)
                             {
-                                Trace(TraceLevels.Trace, $"Mark orphan update {update.Id.ToString()} because {update.EntityType.ToString()} is missing");
+                                Trace(TraceLevels.Verbose, $"Mark orphan update {update.Id.ToString()} because {update.EntityType.ToString()} is missing");
                                 toDelete.Add(update);
                             }
-                            else if (entity.ActivationStatus == ActivationStatus.Active)
+                            else if (entity.ActivationStatus == ActivationStatus.Activated)
                             {
                                 // An active target keeps the update; any other activation status
                                 // marks it as an orphan.
@@ -144,7 +144,7 @@ namespace CPTools.Updates
                             }
                             else
                             {
-                                Trace(TraceLevels.Trace, $"Mark orphan update {update.Id.ToString()} because {update.EntityType.ToString()} is {entity.ActivationStatus.ToString()}");
+                                Trace(TraceLevels.Verbose, $"Mark orphan update {update.Id.ToString()} because {update.EntityType.ToString()} is {entity.ActivationStatus.ToString()}");
                                 toDelete.Add(update);
                             }
                             break;
@@ -156,7 +156,7 @@ namespace CPTools.Updates
                             fileLoadServiceOpenColor.UpdateItemType(update);
                             if (update.UpdateType == EntityUpdateType.Delete && update.InstallationState == InstallationState.Installed)
                             {
-                                Trace(TraceLevels.Trace, $"Mark orphan update {update.Id.ToString()} because {update.EntityType.ToString()} is Installed");
+                                Trace(TraceLevels.Verbose, $"Mark orphan update {update.Id.ToString()} because {update.EntityType.ToString()} is Installed");
                                 toDelete.Add(update);
                             }
                             break;
@@ -169,7 +169,7 @@ namespace CPTools.Updates
             // over it would throw.
             foreach (var update in toDelete)
             {
-                Trace(TraceLevels.Trace, $"Delete orphan update {update.Id.ToString()}");
+                Trace(TraceLevels.Verbose, $"Delete orphan update {update.Id.ToString()}");
                 updates.Remove(update);
                 _env.EntityUpdateItemPool.RemoveEntityUpdateItem(update);
             }

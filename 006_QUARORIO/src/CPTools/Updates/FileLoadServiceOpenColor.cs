@@ -56,7 +56,7 @@ namespace CPTools.Updates
         {
             if (string.IsNullOrEmpty(sourcePath))
             {
-                Trace(TraceLevels.Information, "'SearchForUpdates' not called because OpenColor Server address is not entered.");
+                Trace(TraceLevels.Info, "'SearchForUpdates' not called because OpenColor Server address is not entered.");
                 return false;
             }
 
@@ -257,7 +257,7 @@ namespace CPTools.Updates
                 tmpItem.Id = Guid.NewGuid();
                 tmpItem.EntityId = project.Id;
                 tmpItem.EntityName = project.Name;
-                tmpItem.EntityType = EntityType.Standard;
+                tmpItem.EntityType = EntityType.ProofStandard;
                 tmpItem.Source = UpdateDataType.OpenColor;
                 tmpItem.Version = string.Empty;
                 tmpItem.Date = project.LastChange;
@@ -336,7 +336,7 @@ namespace CPTools.Updates
                 return;
             }
 
-            if (paperType.ActivationStatus != ActivationStatus.Active)
+            if (paperType.ActivationStatus != ActivationStatus.Activated)
             {
                 updateType = EntityUpdateType.Blocked;
                 errorMessage = GetPrinterMediaError(new[] { oc.PrinterType.Value }, new[] { oc.PaperType.Value });
@@ -344,7 +344,7 @@ namespace CPTools.Updates
             }
 
             var typeSettings = _env.PrinterTypePool.GetTypeSettingsForPrinter(oc.PrinterType.Value);
-            if (typeSettings == null || typeSettings.ActivationStatus != ActivationStatus.Active)
+            if (typeSettings == null || typeSettings.ActivationStatus != ActivationStatus.Activated)
             {
                 updateType = EntityUpdateType.Blocked;
                 errorMessage = GetPrinterMediaError(new[] { oc.PrinterType.Value }, new[] { oc.PaperType.Value });
@@ -705,7 +705,7 @@ namespace CPTools.Updates
                 }
                 standard.AddNewDetailWithoutRefresh(newDetail);
             }
-            newDetail.ActivationStatus = ActivationStatus.Active;
+            newDetail.ActivationStatus = ActivationStatus.Activated;
 
             // This searches all cali containers, not only activated ones, so one just installed
             // above is found as well.

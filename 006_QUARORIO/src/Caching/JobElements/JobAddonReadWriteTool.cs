@@ -163,7 +163,7 @@ namespace QUARORIO.Caching.JobElements
 
                     foreach (Interfaces.IJobStrip js in strips)
                     {
-                        global::BasicTools.TraceBase<global::BasicTools.Logging.GenericTrace>.StaticTrace(global::BasicTools.Logging.TraceLevels.Full, string.Format("Write - Strip Type: {0}, Process Type: {1}", js.TypeOfStrip.ToString(), js.TypeOfStripProcessing.ToString()));
+                        global::BasicTools.TraceBase<global::BasicTools.Logging.GenericTrace>.StaticTrace(global::BasicTools.Logging.TraceLevels.Verbose, string.Format("Write - Strip Type: {0}, Process Type: {1}", js.TypeOfStrip.ToString(), js.TypeOfStripProcessing.ToString()));
 
                         if (!(js is JobStrip))
                         {
@@ -172,7 +172,7 @@ namespace QUARORIO.Caching.JobElements
                             return false;
                         }
 
-                        (js as JobStrip).Position = QUARORIO.BasicTypes.Types.LabelStripPosition.Right;
+                        (js as JobStrip).Position = QUARORIO.BasicTypes.Types.LabelStripPosition.cspRight;
 
                         var serializedStrip = GenericXmlClassSerializer<JobStrip>.SaveXmlToStringWithoutDeclaration(js as JobStrip);
                         wtr.WriteRaw(serializedStrip);

@@ -66,7 +66,7 @@ namespace CPTools.Controller
           itm.PrintStatus != CPTypes.PrintStatus.NoResults &&
           itm.PrintStatus != CPTypes.PrintStatus.DeletedOnProcessController)
         {
-          this.Trace(TraceLevels.Detailed, "Cancel Job: " + itm.Name);
+          this.Trace(TraceLevels.Verbose, "Cancel Job: " + itm.Name);
           _cpSystem.SystemDB.DBGUI.CancelJob(itm.ID);
         }
       }
@@ -80,7 +80,7 @@ namespace CPTools.Controller
     #region Analyse Plugin interface commands
     void UpdatesCollector_UpdatesJobsEvent(UpdateItem[] updateIDs, bool fullRefresh)
     {
-      Trace(TraceLevels.Detailed, "UpdatesCollector_UpdatesJobsEvent: " + updateIDs.Length);
+      Trace(TraceLevels.Verbose, "UpdatesCollector_UpdatesJobsEvent: " + updateIDs.Length);
 
       if (_jobSync.InvokeRequired)
       {
@@ -111,7 +111,7 @@ namespace CPTools.Controller
 
     void UpdateJobStatus(System.Guid jobID)
     {
-      Trace(TraceLevels.Detailed, "UpdateJobStatus: " + jobID);
+      Trace(TraceLevels.Verbose, "UpdateJobStatus: " + jobID);
 
       PrintStatus result;
       string jobMessage;
@@ -126,7 +126,7 @@ namespace CPTools.Controller
         return;
       }
 
-      this.Trace(TraceLevels.Detailed, string.Format("Current: {1} - Got status update: {0}", result.ToString(), jobID));
+      this.Trace(TraceLevels.Verbose, string.Format("Current: {1} - Got status update: {0}", result.ToString(), jobID));
 
       switch (result)
       {
@@ -167,7 +167,7 @@ namespace CPTools.Controller
         default:
           {
             SendJobStatus(jobMessage, -1, Wizard.ProgressBarType._Unknown);
-            this.Trace(TraceLevels.Base, "Got UNHANDLED status update: " + result.ToString());
+            this.Trace(TraceLevels.Info, "Got UNHANDLED status update: " + result.ToString());
           }
           break;
       }
@@ -175,7 +175,7 @@ namespace CPTools.Controller
 
     void JobProgressTracker_UpdateJobProgressEvent(UpdateJobProgressItem[] updateIDs, bool fullRefresh)
     {
-      Trace(TraceLevels.Detailed, "JobProgressTracker_UpdateJobProgressEvent: " + updateIDs.Length);
+      Trace(TraceLevels.Verbose, "JobProgressTracker_UpdateJobProgressEvent: " + updateIDs.Length);
 
       if (_jobSync.InvokeRequired)
       {
@@ -220,7 +220,7 @@ namespace CPTools.Controller
             continue;
           default:
             SendJobStatus(_jobs[item.ID].PrintMessage, -1, Wizard.ProgressBarType._Unknown);
-            this.Trace(TraceLevels.Base, "Got UNHANDLED status update: " + _jobs[item.ID].PrintStatus.ToString());
+            this.Trace(TraceLevels.Info, "Got UNHANDLED status update: " + _jobs[item.ID].PrintStatus.ToString());
             break;
         }
       }
@@ -235,7 +235,7 @@ namespace CPTools.Controller
     
     void SendJobStart(string message)
     {
-      this.Trace(TraceLevels.Detailed, "Job Start : " + message);
+      this.Trace(TraceLevels.Verbose, "Job Start : " + message);
 
       if (JobStart != null)
       {
@@ -253,7 +253,7 @@ namespace CPTools.Controller
     
     void SendJobFinish(System.Guid id, bool isCanceled, string message)
     {
-      this.Trace(TraceLevels.Detailed, " Send Job Status " + message);
+      this.Trace(TraceLevels.Verbose, " Send Job Status " + message);
 
       if (JobFinish != null)
       {
@@ -270,7 +270,7 @@ namespace CPTools.Controller
     
     void SendJobStatus(string message, int progress, Wizard.ProgressBarType progressBarType)
     {
-      this.Trace(TraceLevels.Detailed, "Iteration Status " + progress + ": " + message);
+      this.Trace(TraceLevels.Verbose, "Iteration Status " + progress + ": " + message);
 
       if (IterationStatus != null)
       {

@@ -218,7 +218,7 @@ namespace QUARORIO.CP.Dialogs
 
         public void Init(Dialogs.Interfaces.ICaliSetCtrlController controller)
         {
-            controller.Trace(TraceLevels.Debug, "Init");
+            controller.Trace(TraceLevels.Verbose, "Init");
             _controller = controller;
             _filter = controller.CaliContainersFilter;
             _calibrationSetFastAreaGeneral.Init(_controller.Pools);
@@ -264,7 +264,7 @@ namespace QUARORIO.CP.Dialogs
             }
 
 
-            _controller.Trace(TraceLevels.Debug, "End Init");
+            _controller.Trace(TraceLevels.Verbose, "End Init");
             // Runs before UpdateUI so the default filter entry drives the first population of the
             // combos and the grid.
             InitCustomComboBox();
@@ -307,25 +307,25 @@ namespace QUARORIO.CP.Dialogs
             if (_controller == null)
                 return;
 
-            _controller.Trace(TraceLevels.Debug, "UpdateUI");
+            _controller.Trace(TraceLevels.Verbose, "UpdateUI");
 
             // Order matters. The paper list depends on the printer selection, the grid filter
             // reads both combos, and the details read the grid.
             UpdatePrinterComboBox();
 
-            _controller.Trace(TraceLevels.Debug, "End UpdatePrinterComboBox");
+            _controller.Trace(TraceLevels.Verbose, "End UpdatePrinterComboBox");
 
             UpdatePaperComboBox();
 
-            _controller.Trace(TraceLevels.Debug, "End UpdatePaperComboBox");
+            _controller.Trace(TraceLevels.Verbose, "End UpdatePaperComboBox");
 
             UpdateCaliContainerView(false);
 
-            _controller.Trace(TraceLevels.Debug, "End UpdateDetails");
+            _controller.Trace(TraceLevels.Verbose, "End UpdateDetails");
 
             UpdateDetails();
 
-            _controller.Trace(TraceLevels.Debug, "End UpdateUI");
+            _controller.Trace(TraceLevels.Verbose, "End UpdateUI");
         }
 
         private void UpdateDetails()

@@ -1738,7 +1738,7 @@ namespace QUARORIO.CP.Dialogs
 		
 		private void _controller_ParamsChanged(object sender, EventArgs e)
 		{
-            _controller.Trace(TraceLevels.General,"StandardConfigurationChanged");
+            _controller.Trace(TraceLevels.Info,"StandardConfigurationChanged");
 			if (!_controller.IsOCDetail)
             {
 				// Runs before validation so the ICC output check sees the current profile.

@@ -825,7 +825,7 @@ namespace QUARORIO.CP.Dialogs
 
         private void SpotColorConfigurationChanged(object sender, EventArgs e)
         {
-            _controller.Trace(TraceLevels.Detailed, "SpotColorConfigurationChanged");
+            _controller.Trace(TraceLevels.Verbose, "SpotColorConfigurationChanged");
 
             // The selection is cached before UpdateSpotColorName, which reads it.
             _selectedSpotSet = _mainSpotColorImport.SelectedSpotColor;

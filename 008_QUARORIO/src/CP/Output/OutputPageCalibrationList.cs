@@ -308,7 +308,7 @@ namespace QUARORIO.CP.Output
             if (!_cpSystem.SystemPools.PrinterCalibrationPool.GetPrinterCaliForPrinter(printer.PrinterID, out printerCalis).Succeeded ||
                 printerCalis == null && printer.PrinterTypeID != ImpositionProoferConstants.ImpositionProoferTypeId)
             {
-                GenericTrace.StaticLog(this, TraceLevels.Debug, "[RefreshCalibrationList] Printer without calibration set in DB.");
+                GenericTrace.StaticLog(this, TraceLevels.Verbose, "[RefreshCalibrationList] Printer without calibration set in DB.");
                 return;
             }
 
@@ -365,7 +365,7 @@ namespace QUARORIO.CP.Output
             // A failed custom lookup is only logged; the container rows are still shown.
             if (!_cpSystem.SystemPools.PrinterCalibrationPool.GetCustomPrinterCalisForPrinter(printer.PrinterID, out customCalis).Succeeded || customCalis == null)
             {
-                GenericTrace.StaticLog(this, TraceLevels.Debug, "[RefreshCalibrationList] Unable to get custom calibration");
+                GenericTrace.StaticLog(this, TraceLevels.Verbose, "[RefreshCalibrationList] Unable to get custom calibration");
             }
             else
             {

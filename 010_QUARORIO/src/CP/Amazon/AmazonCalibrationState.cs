@@ -34,8 +34,6 @@ namespace QUARORIO.CP.Amazon
             Error,
             Running,
             ProgressUpdate,
-            InProgress = Running,
-            Success = Succeeded,
         }
 
         public AmazonCalibrationState()

@@ -19,9 +19,6 @@ namespace QUARORIO.CP.Calibration
         CaliPage,
         ColorProofUI,
         OutputPage,
-        CP_GO = ColorProofGo,
-        Scheduling = Scheduler,
-        CP_Scheduler = Scheduler,
     };
 
     public interface IAutoCalibrationWizardSupport

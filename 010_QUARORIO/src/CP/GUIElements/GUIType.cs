@@ -117,7 +117,6 @@ namespace QUARORIO.CP.GUIElements
         StripGUI = 32,
         ThumbnailGUI = 33,
         TreeMediaGUI = 34,
-        Unknown = None,
     
     }
 }

@@ -2215,7 +2215,7 @@ namespace QUARORIO.CP.Printer
                 if (Environment.PaperPool == null)
                 {
                     // Without a paper pool the list is empty and the selection is not changed.
-                    StaticTrace(TraceLevels.Alert, "Paper pool not present in PrinterBase");
+                    StaticTrace(TraceLevels.Error, "Paper pool not present in PrinterBase");
                     return ret;
                 }
 
@@ -2278,7 +2278,7 @@ namespace QUARORIO.CP.Printer
 
                 if (Environment.PaperPool == null)
                 {
-                    StaticTrace(TraceLevels.Alert, "Paper pool not present in PrinterBase");
+                    StaticTrace(TraceLevels.Error, "Paper pool not present in PrinterBase");
                     return ret;
                 }
 
@@ -2292,7 +2292,7 @@ namespace QUARORIO.CP.Printer
 
                 if (sizes == null)
                 {
-                    StaticTrace(TraceLevels.Alert, "Paper pool returns null.");
+                    StaticTrace(TraceLevels.Error, "Paper pool returns null.");
                     return ret;
                 }
 
@@ -2509,7 +2509,7 @@ namespace QUARORIO.CP.Printer
                 }
                 if (hpIDs != null && mediaList.Count != hpIDs.Count)
                 {
-                    StaticTrace(TraceLevels.Alert, "Internal Error: UploadMediasToDb - media list does not match hp ID list.");
+                    StaticTrace(TraceLevels.Error, "Internal Error: UploadMediasToDb - media list does not match hp ID list.");
                     return;
                 }
 
@@ -2521,7 +2521,7 @@ namespace QUARORIO.CP.Printer
 
                 if (papersInDb == null)
                 {
-                    StaticTrace(TraceLevels.Alert, "Internal Error:  Database papers not found.");
+                    StaticTrace(TraceLevels.Error, "Internal Error:  Database papers not found.");
                     return;
                 }
 
@@ -3185,7 +3185,7 @@ namespace QUARORIO.CP.Printer
                 // The width is converted from the size's own unit to inches. Example: 610 mm gives
                 // 610 / 25.4 ≈ 24.02 in. An unknown size returns an error and leaves the width at
                 // 0.
-                currentPaperWidth = units.ConvertLength(paperSizeSettings.Unit, units.GetLengthUnitID(QUARORIO.BasicTypes.Types.LengthUnit.Inch), paperSizeSettings.Width);
+                currentPaperWidth = units.ConvertLength(paperSizeSettings.Unit, units.GetLengthUnitID(QUARORIO.BasicTypes.Types.LengthUnit.inch), paperSizeSettings.Width);
 
                 return QuarorioResultFactory.GetSuccess();
             }

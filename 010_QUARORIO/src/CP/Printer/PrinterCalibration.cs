@@ -117,7 +117,7 @@ namespace QUARORIO.CP.Printer
                 lastCalibrationDate = value;
                 // With no separate prelinearization (NONE), the prelinearization date follows the
                 // calibration date. LastPrelinearizationDate then reports this value.
-                if (_printerCaliSeparatPrelinearization.PrelinType == PreLinType.NONE)
+                if (_printerCaliSeparatPrelinearization.PrelinType == PreLinType.None)
                 {
                     _printerCaliSeparatPrelinearization.LastLinearizationDate = value;
                 }
@@ -402,7 +402,7 @@ namespace QUARORIO.CP.Printer
         {
             // Any type other than NONE, including CUSTOM set by the DeltaLW setters, counts as
             // separate.
-            if (_printerCaliSeparatPrelinearization.PrelinType != PreLinType.NONE)
+            if (_printerCaliSeparatPrelinearization.PrelinType != PreLinType.None)
                 return true;
             return false;
         }
@@ -580,7 +580,7 @@ namespace QUARORIO.CP.Printer
         /// MinValue until a date is assigned. Only real changes are stored.
         /// </summary>
         private DateTime _lastPrelinDate = DateTime.MinValue;
-        private PreLinType _prelinType = PreLinType.NONE;
+        private PreLinType _prelinType = PreLinType.None;
 
         /// <summary>
         /// A description for LastLinearizationDate property. A serializer will use that description 

@@ -107,8 +107,6 @@ namespace QUARORIO.CP.Printer
         SpoolerOnly,
         NetworkOrUsb,
         BraraNexRIP,
-        TCPIP = TcpIp,
-        Ethernet = ETHERNET,
     };
 
     /// <summary>
@@ -279,7 +277,6 @@ namespace QUARORIO.CP.Printer
         Landscape = 2,
         Rollpaper = 3,
         Sheet = 4,
-        Roll = Rollpaper,
     }
 
     /// <summary>

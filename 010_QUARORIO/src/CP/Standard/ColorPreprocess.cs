@@ -123,7 +123,7 @@ namespace QUARORIO.CP.Standard
         /// </summary>
         public bool UseEmbeddedICC
         {
-            get { return _useEmbedded != EmbeddedICCProfile.Ignore; }
+            get { return _useEmbedded != EmbeddedICCProfile.DefinedProfile; }
             set { }
         }
 

@@ -234,7 +234,7 @@ namespace QUARORIO.CP.Standard
             List<StandardDetail> retList = GetActivatedDetailIntern(printerTypeID, paperTypeID, strVersion, caliContainerIDCollection);
             if (retList != null && retList.Count > 0)
             {
-                GenericTrace.StaticTraceIf(retList.Count > 1, this, TraceLevels.Information, "More than one standard detail found");
+                GenericTrace.StaticTraceIf(retList.Count > 1, this, TraceLevels.Info, "More than one standard detail found");
                 return retList[0];
             }
 

@@ -659,12 +659,12 @@ namespace QUARORIO.CP.Tools
 				this._yPixel = 0;
 				this._resX = 0.0;
 				this._resY = 0.0;
-				this._resXUnit = ResolutionUnit.ruPixelPerInch;
-				this._resYUnit = ResolutionUnit.ruPixelPerInch;
+				this._resXUnit = ResolutionUnit.dpi;
+				this._resYUnit = ResolutionUnit.dpi;
 				this._width = 0.0;
 				this._height = 0.0;
-				this._widthUnit = LengthUnit.luInch;
-				this._heightUnit = LengthUnit.luInch;
+				this._widthUnit = LengthUnit.inch;
+				this._heightUnit = LengthUnit.inch;
 				this._channels = 0;
 				this._fileType = QUARORIO.CPTypes.ImageTypes.FileType.iftUnknown;
 				this._bitsPerChannel = 0;
@@ -677,7 +677,7 @@ namespace QUARORIO.CP.Tools
 				this._fileName = "";
 				this._hasRasterParams = false;
 				this._rasterSize = 0.0;
-				this._rasterSizeUnit = ScreenSizeUnit.suLpi;
+				this._rasterSizeUnit = ScreenSizeUnit.lpi;
 				this._rasterAngle = 0.0;
 			}
 

@@ -36,7 +36,7 @@ public class ChartDataBase
         for (var i = _entries.Count - 1; i >= 0; i--)
             if (stripDatabaseIDs.Contains(_entries[i].DatabaseID))
             {
-                var pathtype = PathType.FILESYSTEM;
+                var pathtype = PathType.FileSystem;
                 var destPath = string.Empty;
                 pathTranslate.TranslateToAbsolutePath("*FileSystem*" + @"\" + _entries[i].Template, ref destPath,
                     ref pathtype);
@@ -82,7 +82,7 @@ public class ChartDataBase
 
     public bool Load(IPathTranslate pathTranslate, string chartDataFileName)
     {
-        var pathtype = PathType.FILESYSTEM;
+        var pathtype = PathType.FileSystem;
         var destPath = string.Empty;
         pathTranslate.TranslateToAbsolutePath("*FileSystem*" + @"\" + chartDataFileName, ref destPath, ref pathtype);
         return Load(destPath);
@@ -100,7 +100,7 @@ public class ChartDataBase
 
     public bool Save(IPathTranslate pathTranslate, string chartDataFileName)
     {
-        var pathtype = PathType.FILESYSTEM;
+        var pathtype = PathType.FileSystem;
         var destPath = string.Empty;
         pathTranslate.TranslateToAbsolutePath("*FileSystem*" + @"\" + chartDataFileName, ref destPath, ref pathtype);
         // An empty register deletes its file and returns false. A failed delete is logged, not

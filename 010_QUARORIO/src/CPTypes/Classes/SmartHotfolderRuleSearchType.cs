@@ -12,7 +12,5 @@ namespace QUARORIO.CPTypes.Classes
         SearchCustomProfile,
         Profile,
         SimulationProfilesAvailable,
-        ProofStandard = SearchProofStandard,
-        OneCustomProfile = SearchCustomProfile,
     }
 }

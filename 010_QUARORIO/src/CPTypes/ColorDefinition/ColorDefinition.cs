@@ -155,7 +155,7 @@ namespace QUARORIO.CPTypes.ColorDefinition
             this._colorType = colorType.fromDB;
             this._color = ChannelType.Unknown;
             this._colorName = "";
-            this._combineType = SpotCombineType.Normal;
+            this._combineType = SpotCombineType.ctAdd;
             this._opacity = 0;
             this._withColorProfile = false;
             this._withPrinterCalibration = true;

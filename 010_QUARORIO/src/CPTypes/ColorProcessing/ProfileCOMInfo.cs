@@ -362,6 +362,16 @@ namespace QUARORIO.CPTypes.ColorProcessing
                         get { return _fulcrums; }
                     }
 
+                    /// <summary>
+                    /// The reference (target) Lab the profile holds for this input colour.
+                    /// </summary>
+                    public global::QUARORIO.BasicTypes.Definitions.Lab LabReference { get; set; }
+
+                    /// <summary>
+                    /// Whether the printer reaches the reference colour.
+                    /// </summary>
+                    public bool inGamut { get; set; }
+
                     public class Fulcrum
                     {
                         private List<ColorVal> _colorValues = new List<ColorVal>();

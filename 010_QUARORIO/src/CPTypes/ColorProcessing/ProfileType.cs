@@ -60,9 +60,5 @@ namespace QUARORIO.CPTypes.ColorProcessing
         Print = 52,
         ProfileTypeOnlyICCProfile = 53,
         RGB = 54,
-        ICC = ICCProfile,
-        MX = MxProfile,
-        MXN = MxnProfile,
-        Input = InputProfile,
     }
 }

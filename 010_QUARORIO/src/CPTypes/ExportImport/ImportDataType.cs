@@ -26,9 +26,5 @@ namespace QUARORIO.CPTypes.ExportImport
         ControlStrip,
         Detail,
         PaperSizeWithDetails,
-        CaliSet = CaliContainer,
-        ChannelMapping = ChannelMappingRule,
-        SmartHotfolder = SmartHotfolderRule,
-        Standard = ProofStandard,
     }
 }

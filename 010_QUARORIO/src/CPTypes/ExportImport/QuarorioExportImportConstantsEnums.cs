@@ -170,8 +170,6 @@ namespace QUARORIO.CPTypes.ExportImport
             TargetRunMode3PrinterNotFound,
             XmlDocNotFound,
             XmlSchemaValidatioError,
-            NONE = NoError,
-            None = NoError,
         }
 
         /// <summary>

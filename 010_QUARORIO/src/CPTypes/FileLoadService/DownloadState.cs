@@ -11,8 +11,5 @@ namespace QUARORIO.CPTypes.FileLoadService
         Failed,
         NotChecked,
         Successful,
-        DownloadError = Failed,
-        Finished = Done,
-        NotFoundInRepository = MissingOnServer,
     }
 }

@@ -38,10 +38,6 @@ namespace QUARORIO.CPTypes.FileLoadService
         OutputCondition,
         ProcessStandard,
         SpotColorCurve,
-        Standard = ProofStandard,
-        Paper = Media,
-        Spot = SpotColor,
-        Std = ProofStandard,
     }
     
 }

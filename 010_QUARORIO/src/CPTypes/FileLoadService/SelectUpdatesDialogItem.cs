@@ -215,6 +215,19 @@ namespace QUARORIO.CPTypes.FileLoadService
         }
         
         /// <summary>
+        /// The GalvaFen ticket of a container server item; Guid.Empty for items of other sources.
+        /// </summary>
+        [XmlIgnore]
+        public Guid GalvaFenTicketId
+        {
+            get
+            {
+                var containerServerContext = _context as SelectUpdatesDialogItemContainerServerContext;
+                return containerServerContext != null ? containerServerContext.GalvaFenTicketId : Guid.Empty;
+            }
+        }
+
+        /// <summary>
         /// Dependencies tooltip string
         /// </summary>
         [XmlIgnore]

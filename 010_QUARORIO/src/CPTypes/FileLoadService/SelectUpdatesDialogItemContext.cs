@@ -312,6 +312,11 @@ namespace QUARORIO.CPTypes.FileLoadService
         {
         }
 
+        /// <summary>
+        /// The GalvaFen (container server) ticket that brings this item.
+        /// </summary>
+        public Guid GalvaFenTicketId { get; set; }
+
         public override string GetXml()
         {
             return GetXml<SelectUpdatesDialogItemContainerServerContext>();

@@ -15,6 +15,5 @@ namespace QUARORIO.CPTypes.FileLoadService
         FileCorrupted,
         FileDownloadError,
         None,
-        Done = Ok,
     }
 }

@@ -11,8 +11,5 @@ namespace QUARORIO.CPTypes.FileLoadService
         FileOperationFailed,
         Other,
         FileNotFound,
-        CantDownload = DownloadFailed,
-        Done = Ok,
-        FileCreation = FileOperationFailed,
     }
 }

@@ -324,7 +324,7 @@ namespace QUARORIO.CPTypes.GamutViewer
                     if (preprocess.InUse)
                     {
                         // When the image defines the profile, the image file itself is listed.
-                        if (preprocess.UseEmbedded == BasicTypes.Types.EmbeddedICCProfile.UseImageDefined)
+                        if (preprocess.UseEmbedded == BasicTypes.Types.EmbeddedICCProfile.Embedded)
                         {
                             jobGamutViewerObject = new JobGamutViewerObject();
                             jobGamutViewerObject.FileName = img.FilePathName;
@@ -333,7 +333,7 @@ namespace QUARORIO.CPTypes.GamutViewer
                                 filesToOpenInGamut.Add(jobGamutViewerObject);
                         }
 
-                        if (preprocess.UseEmbedded == BasicTypes.Types.EmbeddedICCProfile.UseFileDefined)
+                        if (preprocess.UseEmbedded == BasicTypes.Types.EmbeddedICCProfile.EmbeddedIfDefined)
                         {
                             // With no embedded profile name, the item's ICC input profile is used
                             // instead, but only when the item is an ICC profile and the path is
@@ -359,7 +359,7 @@ namespace QUARORIO.CPTypes.GamutViewer
                             }
                         }
 
-                        if (preprocess.UseEmbedded == BasicTypes.Types.EmbeddedICCProfile.UseStandard && preprocess.TypeOfProfile == ProfileType.ICCProfile && !string.IsNullOrEmpty(preprocess.InputProfileICC))
+                        if (preprocess.UseEmbedded == BasicTypes.Types.EmbeddedICCProfile.DefinedProfile && preprocess.TypeOfProfile == ProfileType.ICCProfile && !string.IsNullOrEmpty(preprocess.InputProfileICC))
                         {
                             jobGamutViewerObject = new JobGamutViewerObject();
                             jobGamutViewerObject.FileName = preprocess.InputProfileICC;
@@ -401,7 +401,7 @@ namespace QUARORIO.CPTypes.GamutViewer
                     {
                         if (preprocessForLw.InUse)
                         {
-                            if (img.ColorPreprocessForLW.UseEmbedded == BasicTypes.Types.EmbeddedICCProfile.UseImageDefined)
+                            if (img.ColorPreprocessForLW.UseEmbedded == BasicTypes.Types.EmbeddedICCProfile.Embedded)
                             {
                                 jobGamutViewerObject = new JobGamutViewerObject();
                                 jobGamutViewerObject.FileName = img.FilePathName;
@@ -410,7 +410,7 @@ namespace QUARORIO.CPTypes.GamutViewer
                                     filesToOpenInGamut.Add(jobGamutViewerObject);
                             }
 
-                            if (img.ColorPreprocessForLW.UseEmbedded == BasicTypes.Types.EmbeddedICCProfile.UseFileDefined)
+                            if (img.ColorPreprocessForLW.UseEmbedded == BasicTypes.Types.EmbeddedICCProfile.EmbeddedIfDefined)
                             {
                                 if (string.IsNullOrEmpty(img.SourceImageDescription.EmbeddedPDFProfileName))
                                 {
@@ -433,7 +433,7 @@ namespace QUARORIO.CPTypes.GamutViewer
                                 }
                             }
 
-                            if (img.ColorPreprocessForLW.UseEmbedded == BasicTypes.Types.EmbeddedICCProfile.UseStandard && !string.IsNullOrEmpty(preprocessForLw.InputProfileICC))
+                            if (img.ColorPreprocessForLW.UseEmbedded == BasicTypes.Types.EmbeddedICCProfile.DefinedProfile && !string.IsNullOrEmpty(preprocessForLw.InputProfileICC))
                             {
                                 jobGamutViewerObject = new JobGamutViewerObject();
                                 jobGamutViewerObject.FileName = preprocessForLw.InputProfileICC;

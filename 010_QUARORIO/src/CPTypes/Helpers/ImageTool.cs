@@ -543,7 +543,7 @@ namespace QUARORIO.CPTypes.Helpers
                             case QUARORIO.BasicTypes.Types.OutputColorSpaceType.OutputColorSpaceMultiChannel:
                                 targetColorSpace = ColorSpace.csMulti;
                                 break;
-                            case QUARORIO.BasicTypes.Types.OutputColorSpaceType.OutputColorSpaceCMYK:
+                            case QUARORIO.BasicTypes.Types.OutputColorSpaceType.Cmyk:
                                 targetColorSpace = ColorSpace.csCMYK;
                                 break;
                         }

@@ -70,7 +70,7 @@ namespace QUARORIO.CPTypes.Helpers
                 // For all RGB sep files, GATF and CT should be removed. Bug2254
                 // WorkFlow will set the Parameters
                 // CPI will Lock the Parameters
-                image.ProcessPDF = PDFProcessing.None;
+                image.ProcessPDF = PDFProcessing.No;
             };
 
             return QuarorioResultFactory.GetSuccess();
@@ -225,10 +225,10 @@ namespace QUARORIO.CPTypes.Helpers
             switch (separationType)
             {
                 case Separation.AllToCmykSepFiles:
-                    advancedRipProperties.OutputColorSpace = OutputColorSpaceType.CMYK;
+                    advancedRipProperties.OutputColorSpace = OutputColorSpaceType.Cmyk;
                     break;
                 case Separation.AllToRgbSepFiles:
-                    advancedRipProperties.OutputColorSpace = OutputColorSpaceType.RGB; 
+                    advancedRipProperties.OutputColorSpace = OutputColorSpaceType.Rgb; 
                     break;
                 default:
                     advancedRipProperties.OutputColorSpace = OutputColorSpaceType.AllSeparationCMYK;
@@ -258,12 +258,12 @@ namespace QUARORIO.CPTypes.Helpers
             // The two checks are exclusive. Any output colour space other than RGB or CMYK maps to
             // AllSep.
             Separation sep = Separation.AllSep;
-            if(OutputColorSpace== OutputColorSpaceType.RGB)
+            if(OutputColorSpace== OutputColorSpaceType.Rgb)
             {
                 sep = Separation.AllToRgbSepFiles;
             }
 
-            if (OutputColorSpace== OutputColorSpaceType.CMYK)
+            if (OutputColorSpace== OutputColorSpaceType.Cmyk)
             {
                 sep = Separation.AllToCmykSepFiles;
             }
@@ -283,10 +283,10 @@ namespace QUARORIO.CPTypes.Helpers
             string sepType = string.Empty;
             switch (prop.AdvancedRipProperties.OutputColorSpace)
             {
-                case OutputColorSpaceType.CMYK:
+                case OutputColorSpaceType.Cmyk:
                     sepType = Resources.RipSeparationType_AllToCmykSepFiles;
                     break;
-                case OutputColorSpaceType.RGB:
+                case OutputColorSpaceType.Rgb:
                     sepType = Resources.RipSeparationType_AllToRgbSepFiles;
                     break;
                 case OutputColorSpaceType.AllSeparationCMYK:

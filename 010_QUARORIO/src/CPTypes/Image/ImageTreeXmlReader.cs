@@ -284,7 +284,7 @@ namespace QUARORIO.CPTypes.Image
         /// </summary>
         private OutputColorSpaceType ReadChannels(XmlDataDocument doc)
         {
-            OutputColorSpaceType outputColorSpaceType = OutputColorSpaceType.CMYK;
+            OutputColorSpaceType outputColorSpaceType = OutputColorSpaceType.Cmyk;
 
             if (doc == null)
                 return outputColorSpaceType;

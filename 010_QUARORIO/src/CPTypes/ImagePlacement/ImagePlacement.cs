@@ -137,7 +137,7 @@ namespace QUARORIO.CPTypes.ImagePlacement
         public double GetDistanceX(LengthUnit unit)
         {
             // Unlike the properties, these accessors take an explicit unit and do not round.
-            return UnitConverter.Convert(_distanceX, LengthUnit.MM, unit);
+            return UnitConverter.Convert(_distanceX, LengthUnit.mm, unit);
         }
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace QUARORIO.CPTypes.ImagePlacement
         /// <param name="unit">unit for the return value</param>
         public double GetDistanceY(LengthUnit unit)
         {
-            return UnitConverter.Convert(_distanceY, LengthUnit.MM, unit);
+            return UnitConverter.Convert(_distanceY, LengthUnit.mm, unit);
         }
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace QUARORIO.CPTypes.ImagePlacement
         /// <param name="unit">unit for the return value</param>
         public double GetImageMovementStep(LengthUnit unit)
         {
-            return UnitConverter.Convert(_imageMovementStep, LengthUnit.MM, unit);
+            return UnitConverter.Convert(_imageMovementStep, LengthUnit.mm, unit);
         }
 
         /// <summary>
@@ -167,7 +167,7 @@ namespace QUARORIO.CPTypes.ImagePlacement
         {
             // These setters store the converted value as given. Neither the 0 clamp nor the step
             // minimum is applied.
-            _distanceX = UnitConverter.Convert(val, unit, LengthUnit.MM);
+            _distanceX = UnitConverter.Convert(val, unit, LengthUnit.mm);
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace QUARORIO.CPTypes.ImagePlacement
         /// <param name="unit">unit of the given value</param>
         public void SetDistanceY(double val, LengthUnit unit)
         {
-            _distanceY = UnitConverter.Convert(val, unit, LengthUnit.MM);
+            _distanceY = UnitConverter.Convert(val, unit, LengthUnit.mm);
         }
 
         /// <summary>
@@ -187,7 +187,7 @@ namespace QUARORIO.CPTypes.ImagePlacement
         /// <param name="unit">unit of the given value</param>
         public void SetImageMovementStep(double val, LengthUnit unit)
         {
-            _imageMovementStep = UnitConverter.Convert(val, unit, LengthUnit.MM);
+            _imageMovementStep = UnitConverter.Convert(val, unit, LengthUnit.mm);
         }
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace QUARORIO.CPTypes.ImagePlacement
         public static double GetJobAddOnsGap(LengthUnit unit)
         {
             // Fixed 2 mm gap, independent of any instance settings.
-            return UnitConverter.Convert(2, LengthUnit.MM, unit);
+            return UnitConverter.Convert(2, LengthUnit.mm, unit);
         }
         /// <summary>
         /// Converts the double value to int (x= 100*value)
@@ -302,7 +302,7 @@ namespace QUARORIO.CPTypes.ImagePlacement
 
         private double GetValue(double val)
         {
-            val = UnitConverter.Convert(val, LengthUnit.MM, _unit);
+            val = UnitConverter.Convert(val, LengthUnit.mm, _unit);
             return Math.Round(val, 3);
         }
 
@@ -311,7 +311,7 @@ namespace QUARORIO.CPTypes.ImagePlacement
         /// </summary>
         private double SetValue(double val)
         {
-            val = UnitConverter.Convert(val, _unit, LengthUnit.MM);
+            val = UnitConverter.Convert(val, _unit, LengthUnit.mm);
             if (val < 0)
             {
                 val = 0;
@@ -328,13 +328,13 @@ namespace QUARORIO.CPTypes.ImagePlacement
             // kept as is in Inch, where the minimum is 0.0254 mm.
             double min = MIN_DISTANCE_MM;
 
-            if (_unit == LengthUnit.Inch)
+            if (_unit == LengthUnit.inch)
             { // set the minimum step for inch
-                min = UnitConverter.Convert(MIN_DISTANCE_INCH, _unit, LengthUnit.MM);
+                min = UnitConverter.Convert(MIN_DISTANCE_INCH, _unit, LengthUnit.mm);
             }
 
             // convert value to mm
-            val = UnitConverter.Convert(val, _unit, LengthUnit.MM);
+            val = UnitConverter.Convert(val, _unit, LengthUnit.mm);
 
             if (val < min)
             { // step smaller than mimumum

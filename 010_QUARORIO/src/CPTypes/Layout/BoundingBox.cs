@@ -328,23 +328,23 @@ namespace QUARORIO.CPTypes.Layout
             switch(layout.Mirror)
             {
                 // Horizontal mirroring.
-                case MirroringOption.Horizontally:
+                case MirroringOption.mirHorizontal:
                     ExchangeValues(ref order[0], ref order[2]);
                     break;
 
                 // Vertical mirroring.
-                case MirroringOption.Vertically:
+                case MirroringOption.mirVertical:
                     ExchangeValues(ref order[1], ref order[3]);
                     break;
 
                 // Both horizontal and vertical mirroring.
-                case MirroringOption.Both:
+                case MirroringOption.mirBoth:
                     ExchangeValues(ref order[0], ref order[2]);
                     ExchangeValues(ref order[1], ref order[3]);
                     break;
 
                 // No mirroring.
-                case MirroringOption.None:
+                case MirroringOption.mirNone:
                 default:
                     break;
             }
@@ -352,22 +352,22 @@ namespace QUARORIO.CPTypes.Layout
             switch(layout.Rotate)
             {
                 // 90 degrees clockwise.
-                case RotationOption.e90:
+                case RotationOption.rot90:
                     Rotate(order, 1);
                     break;
 
                 // 180 degrees.
-                case RotationOption.e180:
+                case RotationOption.rot180:
                     Rotate(order, 2);
                     break;
 
                 // 90 degrees counterclockwise.
-                case RotationOption.e270_counterclockwize:
+                case RotationOption.rot270:
                     Rotate(order, 3);
                     break;
 
                 // No rotation.
-                case RotationOption.eNotRotated:
+                case RotationOption.rot0:
                 default:
                     break;
             }
@@ -447,7 +447,7 @@ namespace QUARORIO.CPTypes.Layout
                 // to the job unit. A missing or unparsable element gives 0 with no error, and it
                 // reads as a real coordinate.
                 value = XmlConvert.ToDouble(node.SelectSingleNode(valueName).InnerText) / 72;
-                value = UnitConverter.Convert(value, LengthUnit.Inch, jobUnit);
+                value = UnitConverter.Convert(value, LengthUnit.inch, jobUnit);
             }
             catch{}
 

@@ -43,13 +43,13 @@ namespace QUARORIO.CPTypes.Layout
                         ILayout layout = image.Layout;
                         switch (image.Layout.Rotate)
                         {
-                            case RotationOption.eNotRotated:
+                            case RotationOption.rot0:
                                 // An unrotated image needs nothing. Continue skips to the next
                                 // child, so any code added after the switch does not run for it.
                                 continue;
                             // Two quarter turns give the half turn, and the clip turns 180 as
                             // well. The axes keep their places, so size and scale are not swapped.
-                            case RotationOption.e180:
+                            case RotationOption.rot180:
                                 layout.RotateLeft();
                                 layout.RotateLeft();
                                 layout.RotateClip(180);
@@ -58,7 +58,7 @@ namespace QUARORIO.CPTypes.Layout
                             //The folowing 2 cases modify the image orientation in order to rotate it 
                             //accordingly to the expected effect (to do the same task that CP is doing
                             // for printing imposed images that have 90 or 270 degess angle rotation)
-                            case RotationOption.e270_counterclockwize:
+                            case RotationOption.rot270:
                                 //needs a counter clockwise 90 degrees rotation 
                                 layout.RotateRight();
                                 // A quarter turn exchanges the axes, so the original size and the
@@ -67,16 +67,16 @@ namespace QUARORIO.CPTypes.Layout
                                 layout.SwapScale();
                                 // Mirroring reverses the clip turn: 270 without mirroring, 90 with
                                 // any mirroring. The mirror is read from image.Layout.
-                                layout.RotateClip(image.Layout.Mirror == MirroringOption.None ? 270 : 90);
+                                layout.RotateClip(image.Layout.Mirror == MirroringOption.mirNone ? 270 : 90);
                                 image.Layout = layout;
                                 break;
-                            case RotationOption.e90:
+                            case RotationOption.rot90:
                                 //needs a 90 degrees clockwise rotation 
                                 layout.RotateLeft();
                                 layout.SwapOrgWidthAndHeight();
                                 layout.SwapScale();
                                 // The same rule in reverse: 90 unmirrored, 270 with any mirroring.
-                                layout.RotateClip(image.Layout.Mirror == MirroringOption.None ? 90 : 270);
+                                layout.RotateClip(image.Layout.Mirror == MirroringOption.mirNone ? 90 : 270);
                                 image.Layout = layout;
                                 break;
                         }
@@ -98,7 +98,7 @@ namespace QUARORIO.CPTypes.Layout
             XmlNode ripPlInfoNode = xmlDocument.SelectSingleNode("FrameTreeRoot/ImageDef/RipProperties/RipPageLayout");
             if (ripPlInfoNode == null)
             {
-                cpRotateParam = RotationOption.eNotRotated;
+                cpRotateParam = RotationOption.rot0;
             }
             else
             {
@@ -126,51 +126,51 @@ namespace QUARORIO.CPTypes.Layout
             image.RipProperties.RipPageLayout.Mirror = image.Layout.Mirror;
             switch (image.Layout.Mirror)
             {
-                case MirroringOption.None:
+                case MirroringOption.mirNone:
                     image.RipProperties.RipPageLayout.Rotate = image.Layout.Rotate;
                     break;
                 // A single-axis mirror reverses the turn direction: 90 and 270 swap, and 180
                 // becomes unrotated. Example: Horizontally with e180 gives eNotRotated. None and
                 // Both copy the rotation unchanged.
-                case MirroringOption.Horizontally:
+                case MirroringOption.mirHorizontal:
                     image.RipProperties.RipPageLayout.Rotate = image.Layout.Rotate;
 
-                    if (image.RipProperties.RipPageLayout.Rotate != RotationOption.eNotRotated)
+                    if (image.RipProperties.RipPageLayout.Rotate != RotationOption.rot0)
                     {
                         switch (image.RipProperties.RipPageLayout.Rotate)
                         {
-                            case RotationOption.e90:
-                                image.RipProperties.RipPageLayout.Rotate = RotationOption.e270_counterclockwize;
+                            case RotationOption.rot90:
+                                image.RipProperties.RipPageLayout.Rotate = RotationOption.rot270;
                                 break;
-                            case RotationOption.e270_counterclockwize:
-                                image.RipProperties.RipPageLayout.Rotate = RotationOption.e90;
+                            case RotationOption.rot270:
+                                image.RipProperties.RipPageLayout.Rotate = RotationOption.rot90;
                                 break;
-                            case RotationOption.e180:
-                                image.RipProperties.RipPageLayout.Rotate = RotationOption.eNotRotated;
+                            case RotationOption.rot180:
+                                image.RipProperties.RipPageLayout.Rotate = RotationOption.rot0;
                                 break;
                         }
                     }
                     break;
-                case MirroringOption.Vertically:
+                case MirroringOption.mirVertical:
                     image.RipProperties.RipPageLayout.Rotate = image.Layout.Rotate;
 
-                    if (image.RipProperties.RipPageLayout.Rotate != RotationOption.eNotRotated)
+                    if (image.RipProperties.RipPageLayout.Rotate != RotationOption.rot0)
                     {
                         switch (image.RipProperties.RipPageLayout.Rotate)
                         {
-                            case RotationOption.e90:
-                                image.RipProperties.RipPageLayout.Rotate = RotationOption.e270_counterclockwize;
+                            case RotationOption.rot90:
+                                image.RipProperties.RipPageLayout.Rotate = RotationOption.rot270;
                                 break;
-                            case RotationOption.e270_counterclockwize:
-                                image.RipProperties.RipPageLayout.Rotate = RotationOption.e90;
+                            case RotationOption.rot270:
+                                image.RipProperties.RipPageLayout.Rotate = RotationOption.rot90;
                                 break;
-                            case RotationOption.e180:
-                                image.RipProperties.RipPageLayout.Rotate = RotationOption.eNotRotated;
+                            case RotationOption.rot180:
+                                image.RipProperties.RipPageLayout.Rotate = RotationOption.rot0;
                                 break;
                         }
                     }
                     break;
-                case MirroringOption.Both:
+                case MirroringOption.mirBoth:
                     image.RipProperties.RipPageLayout.Rotate = image.Layout.Rotate;
                     break;
             }

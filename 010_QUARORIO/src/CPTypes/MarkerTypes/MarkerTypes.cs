@@ -25,7 +25,7 @@ namespace QUARORIO.CPTypes.MarkerTypes
         /// <summary>
         /// These defaults apply when a marker is built or deserialized without these values.
         /// </summary>
-        protected MarkerType _appear = MarkerType.UpperAndLower;
+        protected MarkerType _appear = MarkerType.markBoth;
         protected bool _isLine = true;
         protected MarkerLineType _lineType;
         protected List<ColorVal> _colorVal;

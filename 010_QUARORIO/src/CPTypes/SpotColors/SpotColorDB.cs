@@ -262,7 +262,7 @@ namespace QUARORIO.CPTypes.SpotColors
                     // remaining deletes. The map is cleared in every case.
                     foreach (string tempFile in _tempFiles.Values)
                     {
-                        Trace(TraceLevels.Information, "Delete Tempfile: " + tempFile);
+                        Trace(TraceLevels.Info, "Delete Tempfile: " + tempFile);
 
                         global::System.IO.File.Delete(tempFile);
                     }
@@ -293,7 +293,7 @@ namespace QUARORIO.CPTypes.SpotColors
                 // GetTempFileName has already created an empty file, so the copy must overwrite
                 // it.
                 global::System.IO.File.Copy(origFile, newTempFile, true);
-                Trace(TraceLevels.Information, "Create DB3 Copy: " + origFile + " -> " + newTempFile);
+                Trace(TraceLevels.Info, "Create DB3 Copy: " + origFile + " -> " + newTempFile);
 
                 FileInfo tempFileInfo = new FileInfo(newTempFile);
                 // The copy takes over the source's read-only attribute. Clearing it lets the copy

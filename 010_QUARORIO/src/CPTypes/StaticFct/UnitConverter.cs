@@ -29,16 +29,16 @@ namespace QUARORIO.CPTypes.StaticFct
                 case ResolutionUnit.DotPerCentimeter:
                     switch(convertUnit)
                     {
-                        case ResolutionUnit.DotPerInch:
+                        case ResolutionUnit.dpi:
                             result = result * 25.4d;
                             break;
                     }
                     break;
 
-                case ResolutionUnit.DotPerInch:
+                case ResolutionUnit.dpi:
                     switch (convertUnit)
                     {
-                        case ResolutionUnit.DotPerInch:
+                        case ResolutionUnit.dpi:
                             break;
 
                         case ResolutionUnit.DotPerCentimeter:
@@ -74,25 +74,25 @@ namespace QUARORIO.CPTypes.StaticFct
 
             switch(orgUnit)
             {
-                case LengthUnit.Millimeter:
+                case LengthUnit.mm:
                     switch (convertUnit)
                     {
-                        case LengthUnit.Millimeter:
+                        case LengthUnit.mm:
                             break;
 
-                        case LengthUnit.Inch:
+                        case LengthUnit.inch:
                             result = result / 25.4d;
                             break;
                     }
                     break;
 
-                case LengthUnit.Inch:
+                case LengthUnit.inch:
                     switch (convertUnit)
                     {
-                        case LengthUnit.Inch:
+                        case LengthUnit.inch:
                             break;
 
-                        case LengthUnit.Millimeter:
+                        case LengthUnit.mm:
                             result = result * 25.4d;
                             break;
                     }
@@ -169,10 +169,10 @@ namespace QUARORIO.CPTypes.StaticFct
 
             switch (orgUnit)
             {
-                case ScreenSizeUnit.Inch:
+                case ScreenSizeUnit.lpi:
                     result = d1 * 2.54d;
                     break;
-                case ScreenSizeUnit.Cm:
+                case ScreenSizeUnit.lpcm:
                     result = d1 / 2.54d;
                     break;
 

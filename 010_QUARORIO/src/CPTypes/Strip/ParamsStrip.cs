@@ -38,7 +38,7 @@ namespace QUARORIO.CPTypes.Strip
 
 			private double _screenFreq;
 			private double _screenAngle;
-			private ScreenSizeUnit _freqUnit = ScreenSizeUnit.ssLpi;
+			private ScreenSizeUnit _freqUnit = ScreenSizeUnit.lpi;
 			private ScreenState _screenType = ScreenState.sptScreen;
 			private SearchMode _searchMode = SearchMode.searchingUnknown;
 			private ChannelType _channelType;
@@ -114,10 +114,6 @@ namespace QUARORIO.CPTypes.Strip
 				srUnexpected,
 				NoInput,
 				Passed,
-				Ok = srOK,
-				NoName = srNoName,
-				NoStrip = srNoStrip,
-				SameName = srSameName,
 			}
 
 			/// <summary>

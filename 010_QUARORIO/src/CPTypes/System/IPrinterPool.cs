@@ -39,7 +39,6 @@ namespace QUARORIO.CPTypes.System
         PrinterWithoutMonitorStation,
         Processing,
         WithSupportedDeviceType,
-        AllPrinters = NoFilter,
  };
     /// <summary>
     /// Contract for the shared printer pool: creating, cloning and removing printers, lookups by ID

@@ -64,7 +64,5 @@ namespace QUARORIO.CPTypes.Types
 		Invalid = 21,
 		Lab_520 = 22,
 		RGB_320 = 23,
-		CIELab = csLAB,
-		Iccmulticolour = MultiColourICC,
 	}
 }

@@ -41,6 +41,5 @@ namespace QUARORIO.CPTypes.Types
 		Stripe = 18,
 		eProcess = 19,
 		Strip = 20,
-		Label = JobLabelFrame,
 	}
 }

@@ -20,11 +20,5 @@ namespace QUARORIO.CPTypes.Types
 		spotColor = 9,
 		Caliberation = 10,
 		Dependent = 11,
-		Profiles_SpotColors = spotColor,
-		Profiles_Standards = standard,
-		Profiles_CaliSets = caliContainer,
-		Profiles_Media = paper,
-		TYPE_IMAGE_PATTERN = pattern,
-		TYPE_IMAGE_TYPE = imageType,
 	}
 }

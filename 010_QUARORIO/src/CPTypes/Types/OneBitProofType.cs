@@ -35,7 +35,5 @@ namespace QUARORIO.CPTypes.Types
 		FM,
 		Proof,
 		OneBit,
-		Dot = DotProof,
-		Contone = Descreening,
 	}
 }

@@ -36,9 +36,5 @@ namespace QUARORIO.CPTypes.Types
 		ConvertWithFilter = 7,
 		NotSet = 8,
 		forceDpi = 9,
-		Bicubic = stBicubic,
-		Bilinear = stBilinear,
-		RepeatPixel = stRepeatPixel,
-		SuperSamp = stSuperSamp,
 	}
 }

@@ -43,8 +43,8 @@ namespace QUARORIO.CPTypes.Workflow
 		private bool _ignorePSColorMan = true;
 		private int _memoryUsage = 32;
 
-		private PDFPageCoding _pdfPageCoding = PDFPageCoding.Flate;
-		private PDFImageCoding _pdfImageCoding = PDFImageCoding.Flate;
+		private PDFPageCoding _pdfPageCoding = PDFPageCoding.pcFlate;
+		private PDFImageCoding _pdfImageCoding = PDFImageCoding.icFlate;
 
 		private List<Types.ColorSpace> _colorSpaceFilters = new List<Types.ColorSpace>();
 		private List<Types.ChannelDepth> _channelDepthFilters = new List<Types.ChannelDepth>();
@@ -946,8 +946,8 @@ namespace QUARORIO.CPTypes.Workflow
 						// object held before.
 						_pdfBoundingBox = (Types.PDFBoundingBoxes)Tools.XML.XmlTool.ReadXmlNodeInt(postscript, "PDFBoundingBox", 0);
 
-						_pdfPageCoding = (PDFPageCoding)Tools.XML.XmlTool.ReadXmlNodeInt(postscript, "PageCoding", (int)PDFPageCoding.Flate);
-						_pdfImageCoding = (PDFImageCoding)Tools.XML.XmlTool.ReadXmlNodeInt(postscript, "ImageCoding", (int)PDFImageCoding.Flate);
+						_pdfPageCoding = (PDFPageCoding)Tools.XML.XmlTool.ReadXmlNodeInt(postscript, "PageCoding", (int)PDFPageCoding.pcFlate);
+						_pdfImageCoding = (PDFImageCoding)Tools.XML.XmlTool.ReadXmlNodeInt(postscript, "ImageCoding", (int)PDFImageCoding.icFlate);
 					}
 					_ignoreCreated = Tools.XML.XmlTool.ReadXmlNodeBool(disk, "Advanced|ignoreCreated", false);
 					_ignoreModified = Tools.XML.XmlTool.ReadXmlNodeBool(disk, "Advanced|ignoreModified", false);
@@ -1055,7 +1055,7 @@ namespace QUARORIO.CPTypes.Workflow
 			_screenParams.Clear();
 			var ciInput = new ScreenInput();
 			ciInput.Channel = ChannelType.Cyan;
-			ciInput.RasterState = SptType.UseByDefault;
+			ciInput.RasterState = SptType.sptScreen;
 			ciInput.Lpcm = 60.0d;
 			ciInput.Angle = 0.0d;
 			ciInput.Auto = true;
@@ -1063,7 +1063,7 @@ namespace QUARORIO.CPTypes.Workflow
 			_screenParams.Add(ciInput);
 			var meInput = new ScreenInput();
 			meInput.Channel = ChannelType.Magenta;
-			meInput.RasterState = SptType.UseByDefault;
+			meInput.RasterState = SptType.sptScreen;
 			meInput.Lpcm = 60.0d;
 			meInput.Angle = 0.0d;
 			meInput.Auto = true;
@@ -1071,7 +1071,7 @@ namespace QUARORIO.CPTypes.Workflow
 			_screenParams.Add(meInput);
 			var yeInput = new ScreenInput();
 			yeInput.Channel = ChannelType.Yellow;
-			yeInput.RasterState = SptType.UseByDefault;
+			yeInput.RasterState = SptType.sptScreen;
 			yeInput.Lpcm = 60.0d;
 			yeInput.Angle = 0.0d;
 			yeInput.Auto = true;
@@ -1079,7 +1079,7 @@ namespace QUARORIO.CPTypes.Workflow
 			_screenParams.Add(yeInput);
 			var ke = new ScreenInput();
 			ke.Channel = ChannelType.Black;
-			ke.RasterState = SptType.UseByDefault;
+			ke.RasterState = SptType.sptScreen;
 			ke.Lpcm = 60.0d;
 			ke.Angle = 0.0d;
 			ke.Auto = true;
@@ -1124,7 +1124,7 @@ namespace QUARORIO.CPTypes.Workflow
 				_angle = 0.0d;
 				_lpcm = 60.0d;
 				_sharp = 0;
-				_rasterState = SptType.UseByDefault;
+				_rasterState = SptType.sptScreen;
 				_hfSearchMode = HFSearchMode.SearchPreferred;
 			}
 

@@ -23,13 +23,13 @@ namespace QUARORIO.CPTypes.Workflow
         int _sharpness3D = 0;
         WorkflowStandardCollection _standards;
         bool _saveImage = false;
-        OutFileFormats _imageFormat = OutFileFormats.TIFF;
+        OutFileFormats _imageFormat = OutFileFormats.pdftTIFF;
         int _jpgQuality = 1;
         int _tiffComression = 1;
         int _epsCoding = 0;
         bool _autoResolution = true;
         double _resoulution = 12.0;
-        ResolutionUnit _resoulutionUnit = ResolutionUnit.DPI;
+        ResolutionUnit _resoulutionUnit = ResolutionUnit.dpi;
         bool _nameSameAsInput = true;
         string _prefix = "__";
         string _name = string.Empty;
@@ -676,13 +676,13 @@ namespace QUARORIO.CPTypes.Workflow
 			}
 
 			this._saveImage = false;
-			this._imageFormat = OutFileFormats.TIFF;
+			this._imageFormat = OutFileFormats.pdftTIFF;
 			this._jpgQuality = 1;
 			this._tiffComression = 1;
 			this._epsCoding = 0;
 			this._autoResolution = true;
 			this._resoulution = 12.0;
-			this._resoulutionUnit = ResolutionUnit.DPI;
+			this._resoulutionUnit = ResolutionUnit.dpi;
 			this._nameSameAsInput = true;
 			this._prefix = "__";
 			this._name = string.Empty;

@@ -36,6 +36,5 @@ namespace QUARORIO.Cache.Interface
         New = 0x00000040,
         ObjectItemsChanged = 0x00000080,
         UpdateItems = 0x00000100,
-        Full = All,
     }
 }

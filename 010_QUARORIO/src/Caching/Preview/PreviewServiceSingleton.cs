@@ -100,13 +100,13 @@ namespace QUARORIO.Caching.Preview
 					// 2 client is added. Otherwise a merged request replaces it under the same ID.
 					if (oldRequest.SuperseedsPhase1Of(previewParams))
 					{
-						Trace(BasicTools.Logging.TraceLevels.Diagnostic, "Adding new client to existing request. " +
+						Trace(BasicTools.Logging.TraceLevels.Verbose, "Adding new client to existing request. " +
 							 previewParams.ImageID.ToString());
 						oldRequest.ExtendPhase2Params(previewParams);
 					}
 					else
 					{
-						Trace(BasicTools.Logging.TraceLevels.Diagnostic, "Adding new merged request with old and new clients " +
+						Trace(BasicTools.Logging.TraceLevels.Verbose, "Adding new merged request with old and new clients " +
 							previewParams.ImageID.ToString());
 
 						TraceIf(oldRequest.RawImageData.Length > previewParams.RawImageData.Length, BasicTools.Logging.TraceLevels.Error, "new buffer is smaller that old one!");
@@ -138,7 +138,7 @@ namespace QUARORIO.Caching.Preview
 				}
 
 				TraceIf(request == null, BasicTools.Logging.TraceLevels.Error, "Request is null");
-				TraceIf(request != null, BasicTools.Logging.TraceLevels.Diagnostic, "Request canceled");
+				TraceIf(request != null, BasicTools.Logging.TraceLevels.Verbose, "Request canceled");
 
 				bool cancelRequest = false;
 				// Cancel request:
@@ -283,7 +283,7 @@ namespace QUARORIO.Caching.Preview
 
 			private void  EnqueueNewRequest(RGBPreviewParams previewParams)
 			{
-				Trace(BasicTools.Logging.TraceLevels.Diagnostic, "EnqueueNewRequest " + previewParams.ImageID.ToString() + " : 1 + " + _requests.Count.ToString() + ", HighPrio: " + previewParams.HighPriority.ToString() + " " + previewParams.RawImageData.Length.ToString());
+				Trace(BasicTools.Logging.TraceLevels.Verbose, "EnqueueNewRequest " + previewParams.ImageID.ToString() + " : 1 + " + _requests.Count.ToString() + ", HighPrio: " + previewParams.HighPriority.ToString() + " " + previewParams.RawImageData.Length.ToString());
 				
 				// This overwrites any earlier request with the same ID. The older queue entry for
 				// that ID then resolves to this request.
@@ -311,7 +311,7 @@ namespace QUARORIO.Caching.Preview
 			{
 				string TRACESTR = "ProcPreviewRequest() " + prevRequest.ImageID.ToString();
 
-				Trace(BasicTools.Logging.TraceLevels.Diagnostic, TRACESTR);
+				Trace(BasicTools.Logging.TraceLevels.Verbose, TRACESTR);
 
 				if (prevRequest.Phase2.Count == 0 ||
 					prevRequest.Cancelled)
@@ -350,7 +350,7 @@ namespace QUARORIO.Caching.Preview
 									if (phase2.OnReady != null)
 									{
 										Delegate[] invokeArray = phase2.OnReady.GetInvocationList();
-										Trace(BasicTools.Logging.TraceLevels.Diagnostic, TRACESTR + " notify " + invokeArray.Length.ToString() + " clients");
+										Trace(BasicTools.Logging.TraceLevels.Verbose, TRACESTR + " notify " + invokeArray.Length.ToString() + " clients");
 										foreach (Delegate handler in invokeArray)
 										{
 											PreviewPartCreatedDelegate target = (PreviewPartCreatedDelegate)handler;
@@ -371,7 +371,7 @@ namespace QUARORIO.Caching.Preview
 						}
 				}
 
-			Trace(BasicTools.Logging.TraceLevels.Diagnostic,  TRACESTR + " done");
+			Trace(BasicTools.Logging.TraceLevels.Verbose,  TRACESTR + " done");
 			}
 
 
@@ -399,7 +399,7 @@ namespace QUARORIO.Caching.Preview
 			private static Image CreateNewRGBImage(RGBPreviewParams p, ref Color paperTint)
 			{
 				BasicTools.TraceBase<PreviewService>.StaticTrace(BasicTools.Logging.TraceLevels
-					 .Diagnostic, "CreateNewRGBImage " + p.RawImageData.Length.ToString());
+					 .Verbose, "CreateNewRGBImage " + p.RawImageData.Length.ToString());
 				byte[] rawImageData = p.RawImageData;
 				try
 				{
@@ -447,13 +447,13 @@ namespace QUARORIO.Caching.Preview
 			private static void MergeRGBWithAlpha(byte[] rawConvertedImageData, byte[] rawConvertedAImageData, out Bitmap mergedBitmap)
 			{
 				BasicTools.TraceBase<PreviewService>.StaticTrace(BasicTools.Logging.TraceLevels
-					.Diagnostic, "MergeRGBWithAlpha: " + rawConvertedImageData.Length.ToString() + " " + rawConvertedAImageData.Length.ToString());
+					.Verbose, "MergeRGBWithAlpha: " + rawConvertedImageData.Length.ToString() + " " + rawConvertedAImageData.Length.ToString());
 
 				Bitmap highResImage = new Bitmap(new MemoryStream(rawConvertedImageData));
 
 
 				BasicTools.TraceBase<PreviewService>.StaticTrace(BasicTools.Logging.TraceLevels
-					.Diagnostic, "MergeRGBWithAlpha highResImage: " + highResImage.Height.ToString() + " " + highResImage.Width.ToString());
+					.Verbose, "MergeRGBWithAlpha highResImage: " + highResImage.Height.ToString() + " " + highResImage.Width.ToString());
 				try
 				{
 					mergedBitmap = null;

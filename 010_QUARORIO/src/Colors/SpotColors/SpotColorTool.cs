@@ -415,7 +415,7 @@ namespace QUARORIO.Colors.SpotColors
                 {
                     Trace.TraceError(string.Format("{0}: {1}: {2}", "SpotColorTool", "ReadSpotColorXml", "Unable to read SpotProcessMode: " + tmp));
                     // An unreadable mode means no colour management.
-                    spotProcessMode = SpotProcessMode.NoColorManagement;
+                    spotProcessMode = SpotProcessMode.spmWithout;
                 }
 
                 // Both flags are reset first, so only the two listed modes turn anything on. A
@@ -427,11 +427,11 @@ namespace QUARORIO.Colors.SpotColors
                 {
                     default: //no color management
                         break;
-                    case SpotProcessMode.WithProfileAndPrinterCalibration:
+                    case SpotProcessMode.spmWithColorProfile:
                         spotColor.WithColorProfile = true;
                         spotColor.WithPrinterCalibration = true;
                         break;
-                    case SpotProcessMode.WithPrinterCalibration:
+                    case SpotProcessMode.spmWithPrintercali:
                         spotColor.WithPrinterCalibration = true; 
                         break;
                 }

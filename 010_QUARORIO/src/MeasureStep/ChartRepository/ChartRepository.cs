@@ -76,11 +76,6 @@ namespace QUARORIO.MeasureStep.ChartRepository
         [XmlEnum("IO3")]
         IO3,
         Xrite500Series,
-        BarbieriSprectroLFP = BarbieriSpectroLFP,
-        EyeOne = GretagMacbethEyeOne,
-        ISis = GretagMacbethISis,
-        EyeOneIO = GretagMacbethEyeOne_iO,
-        Spectroscan = GretagMacbethSpectroscan,
     }
 
     #endregion

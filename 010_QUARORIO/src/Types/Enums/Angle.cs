@@ -7,7 +7,5 @@ namespace QUARORIO.Types.Enums
     {
         TwoDegrees,
         TenDegrees,
-        AngleDeg2 = TwoDegrees,
-        AngleDeg10 = TenDegrees,
     }
 }

@@ -14,9 +14,5 @@ namespace QUARORIO.Types.Enums
         ERROR_UNDEFINED = 102,
         OTHERS = 103,
         XRITE,
-        BarbieriMD = BARBIERI,
-        Gretag = GMDI,
-        Other = OTHERS,
-        Unknown = UNKNOWN,
     }
 }

@@ -7,7 +7,5 @@ namespace QUARORIO.Types.Enums
     {
         AVG = 0,
         MAX = 1,
-        Average = AVG,
-        Maximum = MAX,
     }
 }

@@ -226,13 +226,13 @@ namespace QUARORIO.Db.Entities
 
                 // delete strips
                 var deleteStrip = accessor.Delete((@"DELETE FROM Strip WHERE ContextID = @contextID", MakeParameter()));
-                TraceIf(deleteStrip > 0, TraceLevels.Debug, "Deleted job context " + deleteStrip + " strips for " +
+                TraceIf(deleteStrip > 0, TraceLevels.Verbose, "Deleted job context " + deleteStrip + " strips for " +
                         jobID);
 
                 //delete label template
                 deleteStrip = accessor.Delete((@"DELETE FROM LabelTemplate WHERE ContextID = @contextID",
                     MakeParameter()));
-                TraceIf(deleteStrip > 0, TraceLevels.Debug,
+                TraceIf(deleteStrip > 0, TraceLevels.Verbose,
                     "Deleted job context " + deleteStrip + " LabelTemplate for " + jobID);
 
                 // delete device measurement settings
@@ -241,26 +241,26 @@ namespace QUARORIO.Db.Entities
                     accessor.Delete(
                         (@"DELETE FROM StandardDetailsCaliContainers WHERE StandardDetail IN (SELECT StandardDetails.ID FROM StandardDetails, Standard WHERE StandardDetails.Standard = Standard.ID AND  Standard.ContextID = @contextID)",
                             MakeParameter()));
-                TraceIf(deleteStrip > 0, TraceLevels.Debug,
+                TraceIf(deleteStrip > 0, TraceLevels.Verbose,
                     "Deleted job context " + deleteStrip + " StandardDetailsCaliContainers for " + jobID);
                 
                 deleteStrip =
                     accessor.Delete(
                         (@"DELETE FROM StandardDetails WHERE ID IN (SELECT StandardDetails.ID FROM StandardDetails, Standard WHERE StandardDetails.Standard = Standard.ID AND  Standard.ContextID = @contextID)",
                             MakeParameter()));
-                TraceIf(deleteStrip > 0, TraceLevels.Debug,
+                TraceIf(deleteStrip > 0, TraceLevels.Verbose,
                     "Deleted job context " + deleteStrip + " StandardDetails for " + jobID);
 
                 deleteStrip = accessor.Delete((@"DELETE FROM Standard WHERE ContextID = @contextID",
                     MakeParameter()));
-                TraceIf(deleteStrip > 0, TraceLevels.Debug,
+                TraceIf(deleteStrip > 0, TraceLevels.Verbose,
                     "Deleted job context " + deleteStrip + " Standard for " + jobID);
 
                 deleteStrip =
                     accessor.Delete(
                         (@"DELETE FROM SpotColorDetailsCaliContainer WHERE SpotColorDetail IN (SELECT SpotColorDetails.ID FROM SpotColorDetails, SpotColor WHERE SpotColorDetails.SpotColor = SpotColor.ID AND  SpotColor.ContextID = @contextID)",
                             MakeParameter()));
-                TraceIf(deleteStrip > 0, TraceLevels.Debug,
+                TraceIf(deleteStrip > 0, TraceLevels.Verbose,
                     "Deleted job context " + deleteStrip + " SpotColorDetailsCaliContainer for " + jobID);
 
 
@@ -268,12 +268,12 @@ namespace QUARORIO.Db.Entities
                     accessor.Delete(
                         (@"DELETE FROM SpotColorDetails WHERE ID IN (SELECT SpotColorDetails.ID FROM SpotColorDetails, SpotColor WHERE SpotColorDetails.SpotColor = SpotColor.ID AND  SpotColor.ContextID = @contextID)",
                             MakeParameter()));
-                TraceIf(deleteStrip > 0, TraceLevels.Debug,
+                TraceIf(deleteStrip > 0, TraceLevels.Verbose,
                     "Deleted job context " + deleteStrip + " SpotColorDetails for " + jobID);
 
                 deleteStrip = accessor.Delete((@"DELETE FROM SpotColor WHERE ContextID = @contextID",
                     MakeParameter()));
-                TraceIf(deleteStrip > 0, TraceLevels.Debug,
+                TraceIf(deleteStrip > 0, TraceLevels.Verbose,
                     "Deleted job context " + deleteStrip + " SpotColor for " + jobID);
             }
 

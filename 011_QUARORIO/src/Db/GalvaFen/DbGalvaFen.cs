@@ -72,7 +72,7 @@ namespace QUARORIO.Db.GalvaFen
                     localGalvaFenContainerTickets = this.GalvaFenAccess.GetGalvaFenContainerTickets(ts);
                     if (localGalvaFenContainerTickets != null)
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenContainerTickets");
+                        Trace(TraceLevels.Verbose, "GetGalvaFenContainerTickets");
 
                         return true;
                     }
@@ -94,7 +94,7 @@ namespace QUARORIO.Db.GalvaFen
                     localGalvaFenJobTickets = this.GalvaFenAccess.GetGalvaFenJobTickets(ts);
                     if (localGalvaFenJobTickets != null)
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenJobTickets");
+                        Trace(TraceLevels.Verbose, "GetGalvaFenJobTickets");
                         return true;
                     }
                     else
@@ -116,7 +116,7 @@ namespace QUARORIO.Db.GalvaFen
                     localGalvaFenCommandTickets = this.GalvaFenAccess.GetGalvaFenCommandTickets(ts);
                     if (localGalvaFenCommandTickets != null)
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenCommandTickets");
+                        Trace(TraceLevels.Verbose, "GetGalvaFenCommandTickets");
                         return true;
                     }
                     else
@@ -153,7 +153,7 @@ namespace QUARORIO.Db.GalvaFen
                     localGalvaFenTicket = this.GalvaFenAccess.GetGalvaFenTicket(ts, id);
                     if (localGalvaFenTicket != null)
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenTicket: " + id.ToString());
+                        Trace(TraceLevels.Verbose, "GetGalvaFenTicket: " + id.ToString());
                         return true;
                     }
                     else
@@ -169,7 +169,7 @@ namespace QUARORIO.Db.GalvaFen
 
         bool IDbGalvaFen.RemoveGalvaFenTicket(Guid id)
         {
-            Trace(TraceLevels.Debug, "RemoveGalvaFenTicket");
+            Trace(TraceLevels.Verbose, "RemoveGalvaFenTicket");
 
             return TransactionRepeater.Run<bool>(false, () =>
             {
@@ -204,12 +204,12 @@ namespace QUARORIO.Db.GalvaFen
                     {
                         if (!this.GalvaFenAccess.AddOrUpdateGalvaFenTicket(ts, ticket))
                         {
-                            Trace(TraceLevels.Debug, "AddOrUpdateGalvaFenTicket: " + ticket.ID + " failed");
+                            Trace(TraceLevels.Verbose, "AddOrUpdateGalvaFenTicket: " + ticket.ID + " failed");
                             return false;
                         }
                         else
                         {
-                            Trace(TraceLevels.Debug,"AddOrUpdateGalvaFenTicket: " + ticket.ID );
+                            Trace(TraceLevels.Verbose,"AddOrUpdateGalvaFenTicket: " + ticket.ID );
                         }
                     }
 
@@ -228,12 +228,12 @@ namespace QUARORIO.Db.GalvaFen
                 {
                     if (!this.GalvaFenAccess.AddOrUpdateGalvaFenTicket(ts, galvaFenTicket))
                     {
-                        Trace(TraceLevels.Debug, "AddOrUpdateGalvaFenTicket: " + galvaFenTicket.ID + " failed");
+                        Trace(TraceLevels.Verbose, "AddOrUpdateGalvaFenTicket: " + galvaFenTicket.ID + " failed");
                         return false;
                     }
                     else
                     {
-                        Trace(TraceLevels.Debug, "AddOrUpdateGalvaFenTicket: " + galvaFenTicket.ID );
+                        Trace(TraceLevels.Verbose, "AddOrUpdateGalvaFenTicket: " + galvaFenTicket.ID );
                     }
 
                     ts.Commit();
@@ -253,12 +253,12 @@ namespace QUARORIO.Db.GalvaFen
                     localGalvaFenFiles= GalvaFenAccess.GetGalvaFenFilesForJobticket(ts, jobticketId);
                     if (localGalvaFenFiles != null)
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenFilesForJobticket " + jobticketId.ToString()+ ": " + localGalvaFenFiles.Count);
+                        Trace(TraceLevels.Verbose, "GetGalvaFenFilesForJobticket " + jobticketId.ToString()+ ": " + localGalvaFenFiles.Count);
                         return true;
                     }
                     else
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenFilesForJobticket failed: " + jobticketId.ToString() );
+                        Trace(TraceLevels.Verbose, "GetGalvaFenFilesForJobticket failed: " + jobticketId.ToString() );
                         return false;
                     }
                     
@@ -280,7 +280,7 @@ namespace QUARORIO.Db.GalvaFen
                     localHasGalvaFenImage =false;
                     if (localGalvaFenFiles != null)
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenFilesForFrame " + frameId.ToString() + ": " + localGalvaFenFiles.Count);
+                        Trace(TraceLevels.Verbose, "GetGalvaFenFilesForFrame " + frameId.ToString() + ": " + localGalvaFenFiles.Count);
                         if(localGalvaFenFiles.Count >0)
                         {
                             localHasGalvaFenImage = GalvaFenAccess.ExistsGalvaFenImageForFrame(ts,frameId);
@@ -322,7 +322,7 @@ namespace QUARORIO.Db.GalvaFen
                     localFile = GalvaFenAccess.GetFile(ts, fileId);
                     if (localFile != null)
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenFile: " + fileId);
+                        Trace(TraceLevels.Verbose, "GetGalvaFenFile: " + fileId);
                         return true;
                     }
                     else 
@@ -343,7 +343,7 @@ namespace QUARORIO.Db.GalvaFen
                     localGalvaFenFile = GalvaFenAccess.GetGalvaFenFileByFileId(ts, fileId);
                     if (localGalvaFenFile != null)
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenFileByFileId: " + fileId);
+                        Trace(TraceLevels.Verbose, "GetGalvaFenFileByFileId: " + fileId);
                         return true;
                     }
                     else
@@ -364,7 +364,7 @@ namespace QUARORIO.Db.GalvaFen
                     localGalvaFenFile = GalvaFenAccess.GetGalvaFenFile(ts, id);
                     if (localGalvaFenFile != null)
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenFile: " + id);
+                        Trace(TraceLevels.Verbose, "GetGalvaFenFile: " + id);
                         return true;
                     }
                     else
@@ -379,7 +379,7 @@ namespace QUARORIO.Db.GalvaFen
 
         bool IDbGalvaFen.RemoveGalvaFenFile(Guid id)
         {
-            Trace(TraceLevels.Debug, "RemoveGalvaFenFile");
+            Trace(TraceLevels.Verbose, "RemoveGalvaFenFile");
 
             return TransactionRepeater.Run<bool>(false, () =>
             {
@@ -414,7 +414,7 @@ namespace QUARORIO.Db.GalvaFen
                         return false;
                     }
                     ts.Commit();
-                    Trace(TraceLevels.Debug, "AddOrUpdateGalvaFenFile: " + galvaFenFile.ID);
+                    Trace(TraceLevels.Verbose, "AddOrUpdateGalvaFenFile: " + galvaFenFile.ID);
                 }
                 return true;
             });
@@ -423,7 +423,7 @@ namespace QUARORIO.Db.GalvaFen
         #region download
         bool IDbGalvaFen.GetGalvaFenItem(Guid id, out DTOGalvaFenItem galvaFenItem)
         {
-            Trace(TraceLevels.Debug, "GetGalvaFenItem");
+            Trace(TraceLevels.Verbose, "GetGalvaFenItem");
             
             return TransactionRepeater.Run<bool, DTOGalvaFenItem>(false, out galvaFenItem, (out DTOGalvaFenItem localGalvaFenItem) =>
             {
@@ -441,7 +441,7 @@ namespace QUARORIO.Db.GalvaFen
         /// </summary>
         bool IDbGalvaFen.GetGalvaFenWorkflowByName(string workflowName, out DTOGalvaFenItem galvaFenWorkflow)
         {
-            Trace(TraceLevels.Debug, "GetGalvaFenWorkflowByWorkflowID");
+            Trace(TraceLevels.Verbose, "GetGalvaFenWorkflowByWorkflowID");
 
             return TransactionRepeater.Run<bool, DTOGalvaFenItem>(false, out galvaFenWorkflow, (out DTOGalvaFenItem localGalvaFenWorkflow) =>
             {
@@ -454,7 +454,7 @@ namespace QUARORIO.Db.GalvaFen
 
         bool IDbGalvaFen.GetGalvaFenWorkflowByWorkflowID(Guid workflowID, out DTOGalvaFenItem galvaFenWorkflow)
         {
-            Trace(TraceLevels.Debug, "GetGalvaFenWorkflowByWorkflowID");
+            Trace(TraceLevels.Verbose, "GetGalvaFenWorkflowByWorkflowID");
 
             return TransactionRepeater.Run<bool, DTOGalvaFenItem>(false, out galvaFenWorkflow, (out DTOGalvaFenItem localGalvaFenWorkflow) =>
             {
@@ -470,7 +470,7 @@ namespace QUARORIO.Db.GalvaFen
 
         bool IDbGalvaFen.RemoveGalvaFenItem(Guid id)
         {
-            Trace(TraceLevels.Debug, "RemoveGalvaFenItem");
+            Trace(TraceLevels.Verbose, "RemoveGalvaFenItem");
             
             return TransactionRepeater.Run<bool>(false, () =>
             {
@@ -490,7 +490,7 @@ namespace QUARORIO.Db.GalvaFen
 
         bool IDbGalvaFen.AddOrUpdateGalvaFenItem(DTOGalvaFenItem galvaFenItem)
         {
-            Trace(TraceLevels.Debug, "AddOrUpdateGalvaFenItem");
+            Trace(TraceLevels.Verbose, "AddOrUpdateGalvaFenItem");
 
             return TransactionRepeater.Run<bool>(false, () =>
             {
@@ -511,7 +511,7 @@ namespace QUARORIO.Db.GalvaFen
         #region download
         bool IDbGalvaFen.GetGalvaFenWorkflows(out List<DTOGalvaFenItem> galvaFenWorkflows)
         {
-            Trace(TraceLevels.Debug, "GetGalvaFenWorkflows");
+            Trace(TraceLevels.Verbose, "GetGalvaFenWorkflows");
 
             return TransactionRepeater.Run<bool, List<DTOGalvaFenItem>>(false, out galvaFenWorkflows, (out List<DTOGalvaFenItem> localGalvaFenWorkflows) =>
             {
@@ -528,7 +528,7 @@ namespace QUARORIO.Db.GalvaFen
         /// </summary>
         bool IDbGalvaFen.GetGalvaFenContainers(out List<DTOGalvaFenItem> galvaFenContainers)
         {
-            Trace(TraceLevels.Debug, "GetGalvaFenContainers");
+            Trace(TraceLevels.Verbose, "GetGalvaFenContainers");
 
             return TransactionRepeater.Run<bool, List<DTOGalvaFenItem>>(false, out galvaFenContainers, (out List<DTOGalvaFenItem> localGalvaFenContainers) =>
             {
@@ -551,12 +551,12 @@ namespace QUARORIO.Db.GalvaFen
                     localcoZoneImages = this.GalvaFenAccess.GetGalvaFenImageReprints(ts, galvaFenImage);
                     if (localcoZoneImages != null)
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenImageReprints for " + galvaFenImage.ID.ToString() + ": " + localcoZoneImages.Count);
+                        Trace(TraceLevels.Verbose, "GetGalvaFenImageReprints for " + galvaFenImage.ID.ToString() + ": " + localcoZoneImages.Count);
                         return true;
                     }
                     else
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenImageReprints " + galvaFenImage.ID.ToString() + ": failed");
+                        Trace(TraceLevels.Verbose, "GetGalvaFenImageReprints " + galvaFenImage.ID.ToString() + ": failed");
                         return false;
                     }
                 }
@@ -570,7 +570,7 @@ namespace QUARORIO.Db.GalvaFen
         /// </summary>
         bool IDbGalvaFen.GetGalvaFenImagesForJobticket(out List<DTOGalvaFenImage> galvaFenImages, Guid jobticketId)
         {
-            Trace(TraceLevels.Debug, "GetGalvaFenImagesForJobticket: " + jobticketId.ToString());
+            Trace(TraceLevels.Verbose, "GetGalvaFenImagesForJobticket: " + jobticketId.ToString());
             galvaFenImages = TransactionRepeater.Run(new List<DTOGalvaFenImage>(), () =>
             {
                 using (IDbCustomizeableReadonly ts = this.Factory.BeginReadOnlyAccess())
@@ -591,12 +591,12 @@ namespace QUARORIO.Db.GalvaFen
                     localcoZoneImages = this.GalvaFenAccess.GetUnsendDeletedGalvaFenImages(ts);
                     if (localcoZoneImages != null)
                     {
-                        Trace(TraceLevels.Debug, "GetUnsendDeletedGalvaFenImages: " + localcoZoneImages.Count);
+                        Trace(TraceLevels.Verbose, "GetUnsendDeletedGalvaFenImages: " + localcoZoneImages.Count);
                         return true;
                     }
                     else
                     {
-                        Trace(TraceLevels.Debug, "GetUnsendDeletedGalvaFenImages: failed");
+                        Trace(TraceLevels.Verbose, "GetUnsendDeletedGalvaFenImages: failed");
                         return false;
                     }
                 }
@@ -612,12 +612,12 @@ namespace QUARORIO.Db.GalvaFen
                     localcoZoneImages = this.GalvaFenAccess.GetGalvaFenImages(ts);
                     if (localcoZoneImages != null)
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenImages: " + localcoZoneImages.Count);
+                        Trace(TraceLevels.Verbose, "GetGalvaFenImages: " + localcoZoneImages.Count);
                         return true;
                     }
                     else
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenImages: failed");
+                        Trace(TraceLevels.Verbose, "GetGalvaFenImages: failed");
                         return false;
                     }
                 }
@@ -626,7 +626,7 @@ namespace QUARORIO.Db.GalvaFen
 
         bool IDbGalvaFen.GetGalvaFenImage(Guid id, out DTOGalvaFenImage galvaFenImage)
         {
-            Trace(TraceLevels.Debug, "GetGalvaFenImage");
+            Trace(TraceLevels.Verbose, "GetGalvaFenImage");
 
             return TransactionRepeater.Run<bool, DTOGalvaFenImage>(false, out galvaFenImage, (out DTOGalvaFenImage localGalvaFenImage) =>
             {
@@ -647,12 +647,12 @@ namespace QUARORIO.Db.GalvaFen
                     localGalvaFenImage = this.GalvaFenAccess.GetGalvaFenImageForFrameId(ts, frameId);
                     if (localGalvaFenImage != null)
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenImageFromFrameId: FrameID " + frameId);
+                        Trace(TraceLevels.Verbose, "GetGalvaFenImageFromFrameId: FrameID " + frameId);
                         return true;
                     }
                     else
                     {
-                        Trace(TraceLevels.Debug, "GetGalvaFenImageFromFrameId: failed");
+                        Trace(TraceLevels.Verbose, "GetGalvaFenImageFromFrameId: failed");
                         return false;
                     }
                 }
@@ -662,7 +662,7 @@ namespace QUARORIO.Db.GalvaFen
         #endregion download
         bool IDbGalvaFen.RemoveGalvaFenImage(Guid id)
         {
-            Trace(TraceLevels.Debug, "RemoveGalvaFenImage");
+            Trace(TraceLevels.Verbose, "RemoveGalvaFenImage");
 
             return TransactionRepeater.Run<bool>(false, () =>
             {
@@ -686,7 +686,7 @@ namespace QUARORIO.Db.GalvaFen
         /// </summary>
         bool IDbGalvaFen.AddOrUpdateGalvaFenImage(DTOGalvaFenImage galvaFenImage)
         {
-            Trace(TraceLevels.Debug, "AddOrUpdateGalvaFenImage: " + galvaFenImage.ID + " " + galvaFenImage.State + " " + galvaFenImage.UserFriendlyName);
+            Trace(TraceLevels.Verbose, "AddOrUpdateGalvaFenImage: " + galvaFenImage.ID + " " + galvaFenImage.State + " " + galvaFenImage.UserFriendlyName);
 
 
             return TransactionRepeater.Run<bool>(false, () =>
@@ -714,7 +714,7 @@ namespace QUARORIO.Db.GalvaFen
                     localDownloadableGalvaFenFiles = this.GalvaFenAccess.GetDownloadableGalvaFenFiles(ts);
                     if (localDownloadableGalvaFenFiles != null)
                     {
-                        Trace(TraceLevels.Debug, "GetDownloadableTickets: " + localDownloadableGalvaFenFiles.Count);
+                        Trace(TraceLevels.Verbose, "GetDownloadableTickets: " + localDownloadableGalvaFenFiles.Count);
                         return true;
                     }
                     else
@@ -737,7 +737,7 @@ namespace QUARORIO.Db.GalvaFen
                 using (IDbCustomizeableReadonly ts = this.Factory.BeginReadOnlyAccess())
                 {
                     lastPrintedLocal = this.GalvaFenAccess.GetLastPrintedDateForJob(ts, jobId);
-                    Trace(TraceLevels.Debug, "GetLastPrintedDateForJob: " + lastPrintedLocal.ToString());
+                    Trace(TraceLevels.Verbose, "GetLastPrintedDateForJob: " + lastPrintedLocal.ToString());
                     return true;
                 }
             });
@@ -761,7 +761,7 @@ namespace QUARORIO.Db.GalvaFen
                         return false;
                     }
                     ts.Commit();
-                    Trace(TraceLevels.Debug, "AddDownloadedGalvaFenFileToDataBase: " + file.ID);
+                    Trace(TraceLevels.Verbose, "AddDownloadedGalvaFenFileToDataBase: " + file.ID);
                 }
                 return true;
             });
@@ -779,7 +779,7 @@ namespace QUARORIO.Db.GalvaFen
                         return false;
                     }
                     ts.Commit();
-                    Trace(TraceLevels.Debug, "RemoveFileEntryFromDatabase: " + fileId);
+                    Trace(TraceLevels.Verbose, "RemoveFileEntryFromDatabase: " + fileId);
                 }
                 return true;
             });
@@ -802,7 +802,7 @@ namespace QUARORIO.Db.GalvaFen
                         return false;
                     }
                     ts.Commit();
-                    Trace(TraceLevels.Debug, "StartProcessingDownloadedFile: " + fileId);
+                    Trace(TraceLevels.Verbose, "StartProcessingDownloadedFile: " + fileId);
                 }
                 return true;
             });

@@ -26,7 +26,7 @@ namespace QUARORIO.CP.Asynchronous {
         /// Does nothing if the id is unknown, so Clear(id) must have registered the job first.
         /// </summary>
         public void Add(Guid id, IAsyncItemStarter asyncStarter) {
-            Trace(TraceLevels.Detail, "Add " + id);
+            Trace(TraceLevels.Verbose, "Add " + id);
             lock (_requiredAsyncItemsPerJob) {
                 if (_requiredAsyncItemsPerJob.ContainsKey(id)) {
                     _requiredAsyncItemsPerJob[id].Add(asyncStarter);
@@ -38,7 +38,7 @@ namespace QUARORIO.CP.Asynchronous {
         /// Unlike Remove, this leaves an emptied job list in place, so the job stays registered.
         /// </summary>
         public void RemoveOnly(Guid id, IAsyncItemStarter asyncStarter) {
-            Trace(TraceLevels.Detail, "RemoveOnly " + id);
+            Trace(TraceLevels.Verbose, "RemoveOnly " + id);
             lock (_requiredAsyncItemsPerJob) {
                 if (_requiredAsyncItemsPerJob.ContainsKey(id)) {
                     _requiredAsyncItemsPerJob[id].Remove(asyncStarter);
@@ -51,7 +51,7 @@ namespace QUARORIO.CP.Asynchronous {
         /// entirely.
         /// </summary>
         public bool Remove(Guid id, IAsyncItemStarter asyncStarter) {
-            Trace(TraceLevels.Detail, "Remove " + id);
+            Trace(TraceLevels.Verbose, "Remove " + id);
             lock (_requiredAsyncItemsPerJob) {
                 if (_requiredAsyncItemsPerJob.ContainsKey(id)) {
                     _requiredAsyncItemsPerJob[id].Remove(asyncStarter);
@@ -69,7 +69,7 @@ namespace QUARORIO.CP.Asynchronous {
         /// job id gets added.
         /// </summary>
         public void Clear(Guid id) {
-            Trace(TraceLevels.Detail, "Clear " + id);
+            Trace(TraceLevels.Verbose, "Clear " + id);
             lock (_requiredAsyncItemsPerJob) {
 
                 if (!_requiredAsyncItemsPerJob.ContainsKey(id)) {
@@ -85,7 +85,7 @@ namespace QUARORIO.CP.Asynchronous {
         /// the first failure is returned without running the rest.
         /// </summary>
         public virtual IQuarorioResult Run(Guid id) {
-            Trace(TraceLevels.Detail, "Run " + id);
+            Trace(TraceLevels.Verbose, "Run " + id);
             if (_dbCommon == null || _asyncManager == null) {
                 return QuarorioResultFactory.GetErrorFromException(new NullReferenceException("Running screen params"));
             }

@@ -944,7 +944,7 @@ namespace QUARORIO.CP.Asynchronous
                 screenInfo.ScreenType = (ScreenState)screenState;
             }
 
-			ScreenSizeUnit screenSizeUnit = ScreenSizeUnit.LPI;
+			ScreenSizeUnit screenSizeUnit = ScreenSizeUnit.lpi;
 			double doubleAngle = 0;
 			double doubleFrequenz = 60;
 
@@ -960,7 +960,7 @@ namespace QUARORIO.CP.Asynchronous
 			}
 			catch (Exception)
 			{
-				screenSizeUnit = ScreenSizeUnit.LPI;
+				screenSizeUnit = ScreenSizeUnit.lpi;
 				doubleAngle = 0;
 				doubleFrequenz = 60;
 			}
@@ -1113,7 +1113,7 @@ namespace QUARORIO.CP.Asynchronous
 				ic.ScreenInfo.ScreenAngle = dAngle;
 				// The adaptive result value is converted as if it were in LPI into the system's
 				// default screen unit.
-				ic.ScreenInfo.ScreenFreq = UnitConverter.Convert(lpcm, ScreenSizeUnit.LPI, _systemDefaults.DefaultScreenUnit);
+				ic.ScreenInfo.ScreenFreq = UnitConverter.Convert(lpcm, ScreenSizeUnit.lpi, _systemDefaults.DefaultScreenUnit);
                 ic.ScreenInfo.FreqUnit = _systemDefaults.DefaultScreenUnit;
 
 				ic.ScreenInfo.ScreenType = scState;

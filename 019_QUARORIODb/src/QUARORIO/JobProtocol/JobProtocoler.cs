@@ -109,7 +109,7 @@ namespace QUARORIO.JobProtocol
             jobProtocolXML = string.Empty;
             try
             {
-                Trace(global::BasicTools.Logging.TraceLevels.Function, ".GetJobProtocol()");
+                Trace(global::BasicTools.Logging.TraceLevels.Verbose, ".GetJobProtocol()");
 
                 // Prebuilt wrapper error; failures from the steps below are nested inside it so
                 // callers see both the generic message and the cause.
@@ -182,7 +182,7 @@ namespace QUARORIO.JobProtocol
         {
             try
             {
-                Trace(global::BasicTools.Logging.TraceLevels.Function, ".DeleteJobProtocol()");
+                Trace(global::BasicTools.Logging.TraceLevels.Verbose, ".DeleteJobProtocol()");
 
                 QUARORIOTable aTable = new QUARORIOTable("JobProtocol");
 
@@ -208,7 +208,7 @@ namespace QUARORIO.JobProtocol
             entryCollection = new List<Guid>();
             try
             {
-                Trace(global::BasicTools.Logging.TraceLevels.Function, ".GetJobProtocolEntriesForJob()");
+                Trace(global::BasicTools.Logging.TraceLevels.Verbose, ".GetJobProtocolEntriesForJob()");
 
                 QUARORIOTable aSelectTable = new QUARORIOTable("JobProtocol");
 
@@ -243,7 +243,7 @@ namespace QUARORIO.JobProtocol
         /// </summary>
         bool IJobProtocolIntern.SetJobProtocolEntryForCOM(Guid jobID, string operationResult, long time)
         {
-            Trace(global::BasicTools.Logging.TraceLevels.Function, ".SetJobProtocolEntry()");
+            Trace(global::BasicTools.Logging.TraceLevels.Verbose, ".SetJobProtocolEntry()");
             return true;
         }
 
@@ -258,7 +258,7 @@ namespace QUARORIO.JobProtocol
         {
             try
             {
-                Trace(global::BasicTools.Logging.TraceLevels.Function, "ChangeOperationResultsForPrintStatusChange()");
+                Trace(global::BasicTools.Logging.TraceLevels.Verbose, "ChangeOperationResultsForPrintStatusChange()");
 
                 IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
@@ -324,7 +324,7 @@ namespace QUARORIO.JobProtocol
 
             try
             {
-                Trace(global::BasicTools.Logging.TraceLevels.Function, ".SetJobProtocolEntry: " + operationResult.UserMessage);
+                Trace(global::BasicTools.Logging.TraceLevels.Verbose, ".SetJobProtocolEntry: " + operationResult.UserMessage);
 
                 IQuarorioResult result = QuarorioResultFactory.GetError(QuarorioResultType.UnknownError);
 
@@ -410,7 +410,7 @@ namespace QUARORIO.JobProtocol
             PrintStatus curPrintState,
             bool jobFoundInDB)
         {
-            Trace(global::BasicTools.Logging.TraceLevels.Function, ".MakeNewJobProtoclEntryInDB()");
+            Trace(global::BasicTools.Logging.TraceLevels.Verbose, ".MakeNewJobProtoclEntryInDB()");
 
             QUARORIOTable aTable = new QUARORIOTable("JobProtocol");
 
@@ -441,7 +441,7 @@ namespace QUARORIO.JobProtocol
             out bool jobFoundInDB,
             out PrintStatus printState)
         {
-            Trace(global::BasicTools.Logging.TraceLevels.Function, ".GetCurrentPrintState()");
+            Trace(global::BasicTools.Logging.TraceLevels.Verbose, ".GetCurrentPrintState()");
 
             //find out which print state the job has on all printers
             QUARORIOTable aSelectTable = new QUARORIOTable("JobState");
@@ -521,7 +521,7 @@ namespace QUARORIO.JobProtocol
             string prevPrintState = converter.Cast<string>(
                                       ds.Tables[0].Rows[0]["StateBeforeResult"]);
 
-            Trace(global::BasicTools.Logging.TraceLevels.Function, 
+            Trace(global::BasicTools.Logging.TraceLevels.Verbose, 
                     "Print States: " + printState.ToString() + " " + prevPrintState);
 
             // True when the stored state equals the current one or the last entry had no state,
@@ -557,7 +557,7 @@ namespace QUARORIO.JobProtocol
                 IQuarorioResult operationResult,
                 out string resultXML)
         {
-            Trace(global::BasicTools.Logging.TraceLevels.Function, ".CreateOperationResultXML()");
+            Trace(global::BasicTools.Logging.TraceLevels.Verbose, ".CreateOperationResultXML()");
 
             StringBuilder resultStringBuilder = new StringBuilder();
             // A fragment written into a StringBuilder; on failure the writer is left open and its

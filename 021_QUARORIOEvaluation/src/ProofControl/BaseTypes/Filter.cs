@@ -6,8 +6,6 @@ namespace ProofControl.BaseTypes
     public enum Filter
     {
         NotSet,
-        /// <summary>Spot colour name of NotSet: the standard accepts any filter.</summary>
-        NoFilter = NotSet,
         DIN16536,
         ISO13655,
         M0,

@@ -8,8 +8,6 @@ namespace ProofControl.EvaluationBase.MeasurementClasses
         Unknown,
         /// <summary>The program's own printer profile (MX, MXN).</summary>
         Profile,
-        /// <summary>Older name of Profile: a proof control measurement of the program's own profile.</summary>
-        ProofControl = Profile,
         ICCProfile
     }
 }

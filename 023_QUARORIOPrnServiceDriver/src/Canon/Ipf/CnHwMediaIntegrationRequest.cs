@@ -32,7 +32,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf
                 return false;
             }
             var errorCode = GetMediaServer().SyncQuarorioMedia(ExecutionContext);
-            if (errorCode == CanonMitStatus.kNoError)
+            if (errorCode == CanonMitStatus.Success)
             {   //Sync media was ok, disable the timer
                 // The media list is fetched only after a successful sync, so on failure the
                 // previous list is kept.
@@ -50,7 +50,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf
             // An offline printer and any unlisted code both map to Unknown.
             switch (errorCode)
             {
-                case CanonMitStatus.kNoError:
+                case CanonMitStatus.Success:
                     return LoadedMediaStatus.Mit_Ok;
                 case CanonMitStatus.kNoConnection:
                     return LoadedMediaStatus.SoftwareUnAvailable;

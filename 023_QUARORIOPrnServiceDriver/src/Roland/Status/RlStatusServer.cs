@@ -439,13 +439,13 @@ namespace QUARORIO.PrnService.Driver.Roland.Status
 
         private PrnShared.Roland.RotaryUnitState ParseRotaryStatusItem()
         {
-            PrnShared.Roland.RotaryUnitState result = PrnShared.Roland.RotaryUnitState.None;
+            PrnShared.Roland.RotaryUnitState result = PrnShared.Roland.RotaryUnitState.NoStatus;
             // A present but unparsable value leaves the result at None; TryParse would otherwise
             // write its default.
             if (_statusItems.ContainsKey(RlStatusItemIdEnum.RotaryUnit) &&
                 !Enum.TryParse(_statusItems[RlStatusItemIdEnum.RotaryUnit], out result))
             {
-                result = PrnShared.Roland.RotaryUnitState.None;
+                result = PrnShared.Roland.RotaryUnitState.NoStatus;
             }
 
             return result;

@@ -10,6 +10,23 @@ namespace QUARORIO.PrnService.Driver.Epson.SCS
 {
     public partial class EpsonHtm2Managed : IEpsonPrintInterface
     {
+        #region Constructor
+
+        /// <summary>
+        /// Keeps the output stream and the HTM2 parameter XML of the job for the Epson print SDK;
+        /// without the SDK no native print interface is created from them.
+        /// </summary>
+        public EpsonHtm2Managed(QUARORIO.PrnShared.Api.IDualStream stream, string xml)
+        {
+            _stream = stream;
+            _xml = xml;
+        }
+
+        private readonly QUARORIO.PrnShared.Api.IDualStream _stream;
+        private readonly string _xml;
+
+        #endregion
+
         #region Unmanaged Wrapper
 
         public unsafe EpsonPrintInterfaceUnmanaged* _epPrint;

@@ -48,6 +48,11 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
 
         protected IHpzPrintInterface _hpPrintInterface;
 
+        /// <summary>
+        /// The dot proof pattern of the page (none for a contone page).
+        /// </summary>
+        protected IPattern _dotProofPattern;
+
         #endregion
 
         #region Temporary Methods
@@ -121,6 +126,16 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
                 _preScaleX = raster.PreScaleX;
                 _preScaleY = raster.PreScaleY;
             }
+        }
+
+        /// <summary>
+        /// A dot proof page: print mode and channels come from the page's calibration settings, and
+        /// the dot proof pattern stands in for a rasterizer (no pre-scale).
+        /// </summary>
+        public HpzR2PlRasterManaged(ExecutionContextDual ctx, IDualStream stream, IImageInfo imageParams, QUARORIO.PrnShared.Api.CpAction.IcpPrintJobPageCalisetHwSettings caliSettings, IPattern pattern)
+            : this(ctx, stream, null, imageParams, caliSettings.Printmode, caliSettings.ChannelCount)
+        {
+            _dotProofPattern = pattern;
         }
     }
 }

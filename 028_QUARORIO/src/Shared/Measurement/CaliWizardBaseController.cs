@@ -534,7 +534,7 @@ namespace QUARORIO.Shared.Measurement
 
         protected virtual IMeasureStep CreateInitialMeasureStep(string inputProfile)
         {
-            var data = _factory.CreateMeasureStep(this.MeasureDevice, inputProfile, this.Condition, PreLinType.NoPreLin, null);
+            var data = _factory.CreateMeasureStep(this.MeasureDevice, inputProfile, this.Condition, PreLinType.None, null);
             return data;
         }
 
@@ -1223,7 +1223,7 @@ namespace QUARORIO.Shared.Measurement
             QUARORIOTemplateWraper temp = new QUARORIOTemplateWraper();
             temp.ChartPageProperties = page.TemplateProperties;
             temp.PatchList = page.Patches;
-            var pretype = PreLinType.NoPreLin;
+            var pretype = PreLinType.None;
             // The prelinearization type passed on is always NoPreLin; only the step's IsPreLinStep
             // flag varies.
             bool isPrelin = this.MeasureStep.IsPreLinStep;

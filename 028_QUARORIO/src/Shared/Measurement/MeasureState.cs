@@ -2,7 +2,7 @@ namespace QUARORIO.Shared.Measurement
 {
     /// <summary>
     /// Values are explicit and not contiguous (0, 3, 4, 10, 20, 21, 30-32), so never derive a value from a
-    /// member's position; the last six names are aliases.
+    /// member's position.
     /// </summary>
     public enum ProfileType
     {
@@ -16,16 +16,9 @@ namespace QUARORIO.Shared.Measurement
         Display = 30,
         DisplayMultiple = 31,
         DisplayAccuracy = 32,
-        // Names the measure steps and wizard pages use for the values above.
-        MPP3 = Mx3Profile,
-        MX3 = Mx3Profile,
-        MPP4 = Mx4Profile,
-        MCP = MxcProfile,
-        NoType = UnknownProfile,
-        Undefined = UnknownProfile
     }
     /// <summary>
-    /// Values are implicit, 0 to 10, in the order declared; the last four names are aliases.
+    /// Values are implicit, 0 to 10, in the order declared.
     /// </summary>
     public enum PreLinState
     {
@@ -46,10 +39,5 @@ namespace QUARORIO.Shared.Measurement
         ReleaseInstrumentError,
         NonLinearizable,
         NotApply,
-        // Names the wizard pages use for the states above.
-        Init = NotStarted,
-        Failed = InError,
-        OK = Finished,
-        Threshold_Failed = ThresholdsNotReached,
     }
 }

@@ -215,7 +215,6 @@ namespace QUARORIO.Shared.Measurement
             ICC_InputLab,
             CpLuvU,
             HunterLab,
-            CMYK = Cmyk
         }
 
         /// <summary>
@@ -355,8 +354,6 @@ namespace QUARORIO.Shared.Measurement
             Ax,
             [QUARORIO.Tools.Attributes.QUARORIOLabel("Status Mx", ResourceType = typeof(QUARORIO.Shared.Measurement.Properties.Resources), SearchValue = "DensityStdStatusMx")]
             Mx,
-            /// <summary>Status E under the name the device code uses; the same standard as E.</summary>
-            Iso841Status_E = E,
         }
 
         public enum SpectroDeviceError
@@ -384,7 +381,6 @@ namespace QUARORIO.Shared.Measurement
             FilterStatusT,
             FilterStatusE,
             FilterStatusI,
-            Uv = UV
         }
         #endregion 
 

@@ -30,7 +30,7 @@ namespace QUARORIO.Cz
             try
             {
                 // Init is called from Execute after a failure, so it must tolerate repeated calls.
-                Trace(TraceLevels.Dump, "Init()");
+                Trace(TraceLevels.Verbose, "Init()");
 
                 LanguageUtil.SetThreadLanguage();
 
@@ -66,7 +66,7 @@ namespace QUARORIO.Cz
         {
             try
             {
-                Trace(TraceLevels.Dump, "Execute()");
+                Trace(TraceLevels.Verbose, "Execute()");
 
                 LanguageUtil.SetThreadLanguage();
 
@@ -106,7 +106,7 @@ namespace QUARORIO.Cz
         {
             try
             {
-                Trace(TraceLevels.Dump, "Exit()");
+                Trace(TraceLevels.Verbose, "Exit()");
 
                 // Throws if Init never created the publisher, and the exception is logged as -1.
                 _publisher.Exit();

@@ -352,7 +352,7 @@ namespace QUARORIO.Nesting
 		public bool SetJobState(PrintStatus state , string message)
 		{
 
-            Trace(TraceLevels.Detailed, "Set Job state " + state + " " + message);
+            Trace(TraceLevels.Verbose, "Set Job state " + state + " " + message);
             return _jcSystem.DbCommon.SetJobState(Job.ID, (int)state, message);
 		}
 
@@ -362,7 +362,7 @@ namespace QUARORIO.Nesting
 			PrintStatus state = PrintStatus.PRINTING; 
 			string message = String.Empty;
 			_jcSystem.DbCommon.GetJobState(Job.ID , ref state , ref message);
-            Trace(TraceLevels.Detailed, "Got Job state " + state + " " + message);
+            Trace(TraceLevels.Verbose, "Got Job state " + state + " " + message);
 			return state;
 		}
 
@@ -598,7 +598,7 @@ namespace QUARORIO.Nesting
 		    if (Job.NestingTemplateID == Guid.Empty)
 		    {
 		        result = IsNoNestingJobComplete(out complete);
-		        TraceIf(complete, TraceLevels.Detailed, "IsNoNestingJobComplete: true");
+		        TraceIf(complete, TraceLevels.Verbose, "IsNoNestingJobComplete: true");
                 return result;
 		    }
 
@@ -615,7 +615,7 @@ namespace QUARORIO.Nesting
 
 			if (complete)
 			{
-                Trace(TraceLevels.Detailed, "IsJobComplete: true");
+                Trace(TraceLevels.Verbose, "IsJobComplete: true");
 				return QuarorioResultFactory.GetSuccess();
 			}
 			
@@ -624,7 +624,7 @@ namespace QUARORIO.Nesting
 
 			complete = Template.IsComplete(this);
 			
-			TraceIf(complete, TraceLevels.Detailed, "Template.IsComplete: true");
+			TraceIf(complete, TraceLevels.Verbose, "Template.IsComplete: true");
 			
 			return QuarorioResultFactory.GetSuccess();
 		}
@@ -695,7 +695,7 @@ namespace QUARORIO.Nesting
 
 			_jobProgressTracker.SetProgress(progress);
 
-            Trace(TraceLevels.Detailed, "Nesting progress is " + progress);
+            Trace(TraceLevels.Verbose, "Nesting progress is " + progress);
 
 			return QuarorioResultFactory.GetSuccess();
 		}

@@ -36,7 +36,7 @@ namespace QUARORIO.Nesting
             ILayout layout = frame.Layout;
             if (!Fits(layout.Width, layout.Height, areaWidth, areaHeight) && Fits(layout.Height, layout.Width, areaWidth, areaHeight))
             {
-                Trace(TraceLevels.General, "DoLargeImageTransformation: RotateLeft");
+                Trace(TraceLevels.Info, "DoLargeImageTransformation: RotateLeft");
                 foreach (IJobElement elem in frame.ReadOnlyChildsList)
                 {
                     if (elem is IImage)
@@ -53,7 +53,7 @@ namespace QUARORIO.Nesting
 
             if (!Fits(layout.Width, layout.Height, areaWidth, areaHeight))
             {
-                Trace(TraceLevels.General, "DoLargeImageTransformation: frame " + layout.Width + "x" + layout.Height + " does not fit " + areaWidth + "x" + areaHeight);
+                Trace(TraceLevels.Info, "DoLargeImageTransformation: frame " + layout.Width + "x" + layout.Height + " does not fit " + areaWidth + "x" + areaHeight);
                 IQuarorioResult error = QuarorioResultFactory.GetError(QuarorioResultType.FrameLayoutError);
                 error.UserMessage = string.Format(Resources.FrameNotPlacedOnMedia, frame.GetImageName());
                 return error;

@@ -121,7 +121,7 @@ namespace QUARORIO.Nesting
                         continue;
                     }
 
-                    Trace(TraceLevels.General, "Tile Frame " + iCount + " - " + frame.SerialNumber + " of " + nestingCandidates.Count + " into " + candidates.Value.Count + " jobs");
+                    Trace(TraceLevels.Info, "Tile Frame " + iCount + " - " + frame.SerialNumber + " of " + nestingCandidates.Count + " into " + candidates.Value.Count + " jobs");
                     // The offsets are reset so that an offset from an earlier placement does not
                     // carry into this placement attempt.
                     frame.Layout.OffsetX = 0;
@@ -181,7 +181,7 @@ namespace QUARORIO.Nesting
                         else
                         {
                             jobInfos.Add(newInfo);
-                            newInfo.Trace(TraceLevels.General, "Created new job for frame " + frame.SerialNumber);
+                            newInfo.Trace(TraceLevels.Info, "Created new job for frame " + frame.SerialNumber);
                             candidates.Value.Clear();
 
                             // The new job is offered to this frame and to every later candidate
@@ -230,7 +230,7 @@ namespace QUARORIO.Nesting
                     }
                 }
 
-                TraceIf(!string.IsNullOrEmpty(debugInfos), TraceLevels.General, "Frames without job relation saved: " + debugInfos);
+                TraceIf(!string.IsNullOrEmpty(debugInfos), TraceLevels.Info, "Frames without job relation saved: " + debugInfos);
             }
 
             return result;
@@ -246,7 +246,7 @@ namespace QUARORIO.Nesting
 
             if (isFrameCompatible)
             {
-                jobNestingInfo.Trace(TraceLevels.General, "Add to nesting candidate frame " + frame.SerialNumber);
+                jobNestingInfo.Trace(TraceLevels.Info, "Add to nesting candidate frame " + frame.SerialNumber);
                 if (!nestingCandidate.Value.Contains(jobNestingInfo.ID))
                 {
                     nestingCandidate.Value.Add(jobNestingInfo.ID);
@@ -269,7 +269,7 @@ namespace QUARORIO.Nesting
                 // skipped.
                 if (jobInfo.ProcessingError.IsError)
                 {
-                    jobInfo.Trace(TraceLevels.General, "Frame " + frame.SerialNumber + " does not fit to LargeImageJob");
+                    jobInfo.Trace(TraceLevels.Info, "Frame " + frame.SerialNumber + " does not fit to LargeImageJob");
                     continue;
                 }
 
@@ -292,7 +292,7 @@ namespace QUARORIO.Nesting
                 if (complete)
                 {
                     _currentFrameBeforExit++;
-                    jobInfo.Trace(TraceLevels.General, "Job is complete. Waiting: " + (_exitTilerAfterFrames - _currentFrameBeforExit));
+                    jobInfo.Trace(TraceLevels.Info, "Job is complete. Waiting: " + (_exitTilerAfterFrames - _currentFrameBeforExit));
                     // Once _exitTilerAfterFrames complete jobs have been seen for this frame (5 by
                     // default), the search stops. The caller then leaves the tiling loop without
                     // creating a new job.
@@ -321,7 +321,7 @@ namespace QUARORIO.Nesting
         }
         private bool TryToPlaceFrameOnJob(IFrame frame, JobNestingInformation info, ref IQuarorioResult result)
         {
-            info.Trace(TraceLevels.General, "TryToPlaceFrame " + frame.SerialNumber + " on Job");
+            info.Trace(TraceLevels.Info, "TryToPlaceFrame " + frame.SerialNumber + " on Job");
             //Check if frame is compatible to job
             bool isFrameCompatible = false;
             IQuarorioResult res = WorkflowNestingHelper.IsFrameCompatible(frame, info, _jcSystem, ref isFrameCompatible);
@@ -383,7 +383,7 @@ namespace QUARORIO.Nesting
                 frame.Layout.Width == lastFrame.Layout.Width &&
                 frame.Layout.Height == lastFrame.Layout.Height)
             {
-                info.Trace(TraceLevels.General, "Frame of same size already tried to place: Skip PlaceFrame");
+                info.Trace(TraceLevels.Info, "Frame of same size already tried to place: Skip PlaceFrame");
                 //return last result again
                 return lastResult;
             }
@@ -648,7 +648,7 @@ namespace QUARORIO.Nesting
                 jobInfo.Trace(res);
             }
 
-            jobInfo.Trace(TraceLevels.General, "New JobSize " + job.Layout.Width + "x" + job.Layout.Height);
+            jobInfo.Trace(TraceLevels.Info, "New JobSize " + job.Layout.Width + "x" + job.Layout.Height);
             return jobSizeVisitorResult;
         }
 
@@ -749,7 +749,7 @@ namespace QUARORIO.Nesting
                 autoPlacementResult = autoPlacementVisitor.VisitJob(info.Job as QUARORIO.Caching.JobElements.Job);
             }
 
-            info.Trace(TraceLevels.General, "JobSize after AP:  " + info.Job.Layout.Width + "x" + info.Job.Layout.Height);
+            info.Trace(TraceLevels.Info, "JobSize after AP:  " + info.Job.Layout.Width + "x" + info.Job.Layout.Height);
 
             // A full job returns the capacity result only when it already has images. For an empty
             // job the code goes on as if the placement had worked.
@@ -785,7 +785,7 @@ namespace QUARORIO.Nesting
             // auto-placement can move or rotate any of them.
             foreach (IJobElement jobElement in info.Job.ReadOnlyChildsList)
             {
-                if (jobElement.IsImageFrame())
+                if (FrameUtil.IsImageFrame(jobElement))
                 {
                     layoutSizeVisitor.Start(jobElement);
                 }
@@ -886,14 +886,14 @@ namespace QUARORIO.Nesting
                 #region add error handling
                 if (needToRemainFrame)
                 {
-                    info.Trace(TraceLevels.General, "LayoutProblem on Empty Job");
+                    info.Trace(TraceLevels.Info, "LayoutProblem on Empty Job");
                     //case 1: empty job
                     //correct values
                     hasAddError = false;
                     // The add-on space is taken off nestingArea before the large image
                     // transformation, so the transformed image fits inside the job's strips and
                     // labels.
-                    rRes = info.Job.DecreasePrintableAreaByJobAddons(_jcSystem.Pools.Units, ref nestingArea);
+                    rRes = JobUtil.DecreasePrintableAreaByJobAddons(info.Job, _jcSystem.Pools.Units, ref nestingArea);
                     if (!rRes.Succeeded)
                     {
                         return rRes;
@@ -970,7 +970,7 @@ namespace QUARORIO.Nesting
                 }
                 else
                 {
-                    info.Trace(TraceLevels.General, "LayoutProblem on full Job");
+                    info.Trace(TraceLevels.Info, "LayoutProblem on full Job");
                     // LayoutProblem on current job - remove
                     List<IFrame> removeCandidates = GetImageFramesFromJobWithID(ids, info.Job);
                     if (removeCandidates.Count == 0)
@@ -1009,7 +1009,7 @@ namespace QUARORIO.Nesting
             // The job is then not marked dirty here.
             if (hasOverlappingErrors)
             {
-                info.Trace(TraceLevels.General, "LayoutProblem with Job Addons");
+                info.Trace(TraceLevels.Info, "LayoutProblem with Job Addons");
                 //case 2: Add ons with same posion as frame
                 info.ProcessingError = QuarorioResultFactory.GetError(QuarorioResultType.ELEMENT_BOUNDARY_ERROR);
             }
@@ -1035,7 +1035,7 @@ namespace QUARORIO.Nesting
                             // This cast assumes ReadOnlyChildsList is a List. Any other collection
                             // type gives null here, and Find then throws.
                             ILabel label = (frame.ReadOnlyChildsList as List<IJobElement>).Find(x => x is ILabel) as ILabel;
-                            if (label != null && label.DesignVersion == LabelDesignVersion.v2 &&
+                            if (label != null && label.DesignVersion == LabelDesignVersion.V2 &&
                                 label.Position == LabelStripPosition.Trailer)
                             {
                                 return true;
@@ -1074,7 +1074,7 @@ namespace QUARORIO.Nesting
             }
             else
             {
-                return new SquareFrameComparer(SortOrder.Decremental);
+                return new SquareFrameComparer(SortOrder.Descending);
             }
         }
         private static IImage GetRootImageFromFrame(IJobElement elem)
@@ -1146,7 +1146,7 @@ namespace QUARORIO.Nesting
 
             #endregion
 
-            info.Trace(TraceLevels.General, "Frame " + frame.SerialNumber + " removed");
+            info.Trace(TraceLevels.Info, "Frame " + frame.SerialNumber + " removed");
             return rRes;
         }
         private IQuarorioResult RemoveFrameFromJobs(IFrame frame, IList<Guid> candidates)
@@ -1186,26 +1186,26 @@ namespace QUARORIO.Nesting
                     // Landscape a 300x200 image is turned left to 200x300.
                     switch (imgOrientation)
                     {
-                        case ImageOrientation.Landscape:
+                        case ImageOrientation.ioLandscape:
                             if (width > height)
                             {
                                 needRotation = true;
                             }
                             break;
-                        case ImageOrientation.Portrait:
+                        case ImageOrientation.ioPortrait:
                             if (height > width)
                             {
                                 needRotation = true;
                             }
                             break;
-                        case ImageOrientation.None:
-                        case ImageOrientation.Default:
+                        case ImageOrientation.ioNoRotate:
+                        case ImageOrientation.ioAuto:
                             break;
                     }
 
                     if (needRotation)
                     {
-                        Trace(TraceLevels.General, "DoImageRotation: RotateLeft");
+                        Trace(TraceLevels.Info, "DoImageRotation: RotateLeft");
                         layout.RotateLeft();
                         IQuarorioResult res = layoutSizeVisitor.Start(frame);
                         if (!res.Succeeded)
@@ -1265,13 +1265,13 @@ namespace QUARORIO.Nesting
             // spacing 5, a frame of width 50 goes to x 105 when the area is at least 155 wide.
             if (x + thisFrameLayout.Width > printableArea.Width)
             {
-                Trace(TraceLevels.General, "DoFrameTranslation: Set offset new line " + maxheight);
+                Trace(TraceLevels.Info, "DoFrameTranslation: Set offset new line " + maxheight);
                 thisFrameLayout.OffsetX = 0.0;
                 thisFrameLayout.OffsetY = maxheight;
             }
             else
             {
-                Trace(TraceLevels.General, "DoFrameTranslation: Set offset " + x + " " + y);
+                Trace(TraceLevels.Info, "DoFrameTranslation: Set offset " + x + " " + y);
                 thisFrameLayout.OffsetX = x;
                 thisFrameLayout.OffsetY = y;
             }
@@ -1501,7 +1501,7 @@ namespace QUARORIO.Nesting
                 string imageFrames = string.Empty;
                 foreach (IJobElement iJobElement in jobInfo.Job.ReadOnlyChildsList)
                 {
-                    if (iJobElement.IsImageFrame())
+                    if (FrameUtil.IsImageFrame(iJobElement))
                     {
                         IFrame iFrame = iJobElement as IFrame;
                         if (!string.IsNullOrEmpty(imageFrames))
@@ -1512,14 +1512,14 @@ namespace QUARORIO.Nesting
                     }
                 }
 
-                jobInfo.Trace(TraceLevels.General, "Current Frames: " + imageFrames);
+                jobInfo.Trace(TraceLevels.Info, "Current Frames: " + imageFrames);
             }
         }
         private void WriteDebugPlaceFrameInfo(JobNestingInformation jobInfo, IFrame frame)
         {
             if (TraceLevel == System.Diagnostics.TraceLevel.Verbose)
             {
-                jobInfo.Trace(TraceLevels.General, "Add Frame: " + frame.SerialNumber + " (" +
+                jobInfo.Trace(TraceLevels.Info, "Add Frame: " + frame.SerialNumber + " (" +
                     frame.GetImageName() + " page: " + frame.GetImagePageNo() + ") " +
                     frame.Layout.Width + "x" + frame.Layout.Height);
             }

@@ -235,7 +235,7 @@ namespace QUARORIO.Nesting
             JobNestingInformation newJobInfo = new JobNestingInformation(_jcSystem);
             newJobInfo.Init(data);
 
-            newJobInfo.Trace(TraceLevels.Information, String.Concat("CreateJobForNesting for Frame:", frame.SerialNumber, " Printer: ", printerID));
+            newJobInfo.Trace(TraceLevels.Info, String.Concat("CreateJobForNesting for Frame:", frame.SerialNumber, " Printer: ", printerID));
 
             IColorProcessStandard iCps = frame.TryToGetColorProcessStandard();
 
@@ -461,7 +461,7 @@ namespace QUARORIO.Nesting
             // If a suitable job has been found, return
             if (jobIds.Count != 0)
             {
-                Trace(TraceLevels.Information, "Found existing Jobs " + jobIds.Count + " of " + _jobInfos.Count + " for frame " + frame.SerialNumber);
+                Trace(TraceLevels.Info, "Found existing Jobs " + jobIds.Count + " of " + _jobInfos.Count + " for frame " + frame.SerialNumber);
                 return QuarorioResultFactory.GetSuccess();
             }
 
@@ -572,7 +572,7 @@ namespace QUARORIO.Nesting
             if (TraceLevel == System.Diagnostics.TraceLevel.Verbose)
             {
                 JobNestingInformation ni = GetJob(jobID);
-                Trace(TraceLevels.Information, "AddJobToDirtyList " + ni);
+                Trace(TraceLevels.Info, "AddJobToDirtyList " + ni);
             }
             if (!_dirtyJobs.Contains(jobID))
             {
@@ -601,10 +601,10 @@ namespace QUARORIO.Nesting
                 // dirty list by Clear.
                 if(!info.Job.HasImage())
                 {
-                    info.Trace(TraceLevels.Information, "SaveDirtyJobsToDb failed. No image");
+                    info.Trace(TraceLevels.Info, "SaveDirtyJobsToDb failed. No image");
                     continue;
                 }
-                info.Trace(TraceLevels.Information, "SaveDirtyJobsToDb");
+                info.Trace(TraceLevels.Info, "SaveDirtyJobsToDb");
                 IQuarorioResult result = SaveBackToDB(info);
                 // An early return leaves _dirtyJobs uncleared, so jobs that were already saved are
                 // written again on the next call.
@@ -620,7 +620,7 @@ namespace QUARORIO.Nesting
         public IQuarorioResult SaveBackToDB(JobNestingInformation info)
         {
             IJob job = info.Job;
-            info.Trace(TraceLevels.Information, "SaveBackToDB " + job.Layout.Width + "x" + job.Layout.Height);
+            info.Trace(TraceLevels.Info, "SaveBackToDB " + job.Layout.Width + "x" + job.Layout.Height);
             // The other jobs must be collected before the write, because WriteJobAndFrames can
             // move frames to this job and the database lookup would then return this job's ID.
             List<Guid> forceUpdateJobs = GetForceUpdateJobList(job);
@@ -637,7 +637,7 @@ namespace QUARORIO.Nesting
 
             if (info != null)
             {
-                info.Trace(TraceLevels.Information, "Save Protocol");
+                info.Trace(TraceLevels.Info, "Save Protocol");
 
                 // Each entry is stored under its own timestamp key. The protocol is cleared even
                 // if the job write failed, so those entries are only kept in the database.
@@ -931,7 +931,7 @@ namespace QUARORIO.Nesting
                 if (TryGetPrinter(i, workflowNesting, isRipFrame, frameLayout, out printerID))
                 {
                     PrinterUsed(printerID);
-                    Trace(TraceLevels.Information, "Found printer " + printerID + " for level " + i);
+                    Trace(TraceLevels.Info, "Found printer " + printerID + " for level " + i);
                     break;
                 }
                 i++;
@@ -1205,9 +1205,9 @@ namespace QUARORIO.Nesting
                 case LargeImage.TilingSizeBased:
                     Assert("NestingJobPool: Tiling of large images is not implemented.");
                     return true;
-                case LargeImage.FitToPrintable:
+                case LargeImage.lImgScale:
                 default:
-                    if (workflowNesting.LargeImageStrategy == LargeImage.FitToPrintable)
+                    if (workflowNesting.LargeImageStrategy == LargeImage.lImgScale)
                     {
                         Layout frameLayoutRotate = new Layout(frameLayout);
                         frameLayoutRotate.RotateLeft();
@@ -1315,7 +1315,7 @@ namespace QUARORIO.Nesting
             jobLabel.ID = Guid.NewGuid();
             jobLabel.Localization = Thread.CurrentThread.CurrentCulture.Name;
 
-            info.Trace(TraceLevels.Information, "Add Job Label: " + jobLabel.ID + " " + jobLabel.Layout.Width + "x" + jobLabel.Layout.Height);
+            info.Trace(TraceLevels.Info, "Add Job Label: " + jobLabel.ID + " " + jobLabel.Layout.Width + "x" + jobLabel.Layout.Height);
             IList<IValidatorResult<IJobElement>> validatorResults = new List<IValidatorResult<IJobElement>>();
             JobLabelValidator validatorLabel = new JobLabelValidator();
             IQuarorioResult validationResult = validatorLabel.Validate(jobLabel, ref validatorResults);
@@ -1370,7 +1370,7 @@ namespace QUARORIO.Nesting
                     // are skipped, as are disabled strips.
                     if (jobStrip.Enable && !IsCustomDefaultStrip(std.StandardDetailID, jobStrip.StripTypeID))
                     {
-                        info.Trace(TraceLevels.Information, "Add Job Strip: " + jobStrip.ID + " " + jobStrip.Layout.Width + "x" + jobStrip.Layout.Height);
+                        info.Trace(TraceLevels.Info, "Add Job Strip: " + jobStrip.ID + " " + jobStrip.Layout.Width + "x" + jobStrip.Layout.Height);
                         defaultAdditionalJobElements.DefaultJobStripList.Add(new JobStrip(jobStrip));
                     }
                 }

@@ -217,10 +217,10 @@ namespace QUARORIO.Rip
                                         return QuarorioResultFactory.GetCustomError(userMessage);
                                     }
                                     
-                                    var partialNonPreviewTask = partialPreviewTask.CreateNonPreviewTask(filePath);
+                                    var partialNonPreviewTask = partialPreviewTask.CreateNonPreviewTask(filePath, stdProperties.UseNextGenProfiles);
 
-                                    selectedProofTypeTasks.AddTask(partialNonPreviewTask, image, frame, hasChannelMapping,_jcSystem.SystemDefaults.OpenColorProfilesReservedFolderPath);
-                                    previewTasks.AddTask(partialPreviewTask, image, frame, hasChannelMapping, _jcSystem.SystemDefaults.OpenColorProfilesReservedFolderPath);
+                                    selectedProofTypeTasks.AddTask((global::QUARORIO.McpProxy.McpProfileTask)partialNonPreviewTask, image, frame, hasChannelMapping,_jcSystem.SystemDefaults.OpenColorProfilesReservedFolderPath);
+                                    previewTasks.AddTask((global::QUARORIO.McpProxy.McpProfileTask)partialPreviewTask, image, frame, hasChannelMapping, _jcSystem.SystemDefaults.OpenColorProfilesReservedFolderPath);
                                 }
                             }
                         }
@@ -297,7 +297,7 @@ namespace QUARORIO.Rip
             if (image.ColorProcess.TypeOfProfile == ProfileType.MxnProfile)
             {
                 IMXN mxn = image.ColorProcess.UsedProfile as IMXN;
-                string profileFromMxn = image.ColorProcess.ProofType == ProofType.Contone ? mxn.DotProofProfile : mxn.ContoneProfile;
+                string profileFromMxn = image.ColorProcess.ProofType == (int)QUARORIO.CPTypes.Types.OneBitProofType.Descreening ? mxn.DotProofProfile : mxn.ContoneProfile;
                 if (!string.IsNullOrEmpty(profileFromMxn) && System.IO.File.Exists(profileFromMxn))
                 {
                     int iPosOpenColor = profileFromMxn.IndexOf("mcppreview");

@@ -65,7 +65,7 @@ namespace QUARORIO.Workflow
 
         private void OnAsyncItemsCompletedSuccessfully(object sender, IJob job, bool putOnHold)
         {
-            Trace(TraceLevels.Normal, "OnAsyncItemsCompletedSuccessfully");
+            Trace(TraceLevels.Info, "OnAsyncItemsCompletedSuccessfully");
             // The completion event is raised only when Remove reports true for this job and
             // starter. A starter that was already removed, or one that was cleared by
             // PrepareForProcess, raises nothing.
@@ -77,7 +77,7 @@ namespace QUARORIO.Workflow
 
         public void PrepareForProcess(Guid jobId)
         {
-            Trace(TraceLevels.Normal, "PrepareForProcess");
+            Trace(TraceLevels.Info, "PrepareForProcess");
             // This drops the async items registered earlier for the job, so their later
             // completions no longer raise the event.
             _requiredAsyncItemsPerJob.Clear(jobId);
@@ -88,7 +88,7 @@ namespace QUARORIO.Workflow
             try
             {
                 IJob curJob = jobInfo.Job;
-                jobInfo.Trace(TraceLevels.Normal, "Process ");
+                jobInfo.Trace(TraceLevels.Info, "Process ");
 
                 var workflowCache = _jcSystem.Workflows as IWorkflowCache;
                 var spotColorCache = _jcSystem.SpotColors as QUARORIO.Caching.ISpotColorCache;
@@ -128,7 +128,7 @@ namespace QUARORIO.Workflow
             try
             {
                 IJob curJob = jobInfo.Job;
-                jobInfo.Trace(TraceLevels.Normal, "ProcessPreRIP");
+                jobInfo.Trace(TraceLevels.Info, "ProcessPreRIP");
 
                 IQuarorioResult result = _jcSystem.JobTreeAccessor.CompletePreRIPWorkflowJob(_jcSystem.Workflows as IWorkflowCache, ref curJob);
 
@@ -145,7 +145,7 @@ namespace QUARORIO.Workflow
                                                       ref PrintStatus jobStateAfterPostProcessing)
         {
             IJob curJob = jobInfo.Job;
-            jobInfo.Trace(TraceLevels.Normal, "ProcessScreeningInfo");
+            jobInfo.Trace(TraceLevels.Info, "ProcessScreeningInfo");
             try
             {
                 bool jobStateMustBeSetAfterPostprocessing;
@@ -172,7 +172,7 @@ namespace QUARORIO.Workflow
 
         public IQuarorioResult ProcessMulticolorInfo(JobNestingInformation info, bool putOnHold, ref bool needsMulticolorProfiles)
         {
-            info.Trace(TraceLevels.Normal, "ProcessMulticolorInfo");
+            info.Trace(TraceLevels.Info, "ProcessMulticolorInfo");
             try
             {
                 return BuildRequiredMcpProfileCreatorsForImagesInJob(info.Job, putOnHold, false, ref needsMulticolorProfiles);
@@ -186,7 +186,7 @@ namespace QUARORIO.Workflow
 
         public IQuarorioResult ProcessMulticolorInfoForPreview(JobNestingInformation jobInfo)
         {
-            jobInfo.Trace(TraceLevels.Normal, "ProcessMulticolorInfoForPreview");
+            jobInfo.Trace(TraceLevels.Info, "ProcessMulticolorInfoForPreview");
             try
             {
                 // Preview-only runs never create content tasks, so the flag's value is discarded.
@@ -202,7 +202,7 @@ namespace QUARORIO.Workflow
 
         public IQuarorioResult StartAllAsyncItemsInJob(Guid jobId)
         {
-            Trace(TraceLevels.Normal, "StartAllAsyncItemsInJob " + jobId);
+            Trace(TraceLevels.Info, "StartAllAsyncItemsInJob " + jobId);
             return _requiredAsyncItemsPerJob.Run(jobId);
         }
 
@@ -315,7 +315,7 @@ namespace QUARORIO.Workflow
                             Trace(TraceLevels.Verbose, error);
                             return QuarorioResultFactory.GetCustomError(error);
                         }
-                        mcpCreatorForThumbnail.AddTask(curTask, cur, frame, channelMappingProvider, _jcSystem.SystemDefaults.OpenColorProfilesReservedFolderPath);
+                        mcpCreatorForThumbnail.AddTask((global::QUARORIO.McpProxy.McpProfileTask)curTask, cur, frame, channelMappingProvider, _jcSystem.SystemDefaults.OpenColorProfilesReservedFolderPath);
 
                         // result is still the success value assigned at the top and is not
                         // reassigned inside the loop, so this branch is not taken in the shown
@@ -331,8 +331,8 @@ namespace QUARORIO.Workflow
                         // runs, a matching content task.
                         if (!isOnlyPreviewRequired)
                         {
-                            ICPMcpProfileTask curTaskContentMaker = curTask.CreateNonPreviewTask(outputGamutFile);
-                            mcpCreatorContentMaker.AddTask(curTaskContentMaker, cur, frame, channelMappingProvider, _jcSystem.SystemDefaults.OpenColorProfilesReservedFolderPath);
+                            ICPMcpProfileTask curTaskContentMaker = curTask.CreateNonPreviewTask(outputGamutFile, paramsDetail.UseNextGenProfiles);
+                            mcpCreatorContentMaker.AddTask((global::QUARORIO.McpProxy.McpProfileTask)curTaskContentMaker, cur, frame, channelMappingProvider, _jcSystem.SystemDefaults.OpenColorProfilesReservedFolderPath);
                         }
                     }
                 }
@@ -361,21 +361,21 @@ namespace QUARORIO.Workflow
 
         private void curScreeninfo_ProcessingFinished(object sender, IJob job, IDbCommon db, bool putOnHold)
         {
-            Trace(TraceLevels.Normal, "curScreeninfo_ProcessingFinished " + job.ID);
+            Trace(TraceLevels.Info, "curScreeninfo_ProcessingFinished " + job.ID);
             ((ScreenInfoCalculator)sender).ProcessingFinishedSuccessfully -= curScreeninfo_ProcessingFinished;
             OnAsyncItemsCompletedSuccessfully(sender, job, putOnHold);
         }
 
         private void mcpCreator_ProcessingFinished(object sender, MulticolorProfileCreator.ImageMcpProfileTaskList tasks)
         {
-            Trace(TraceLevels.Normal, "mcpCreator_ProcessingFinished " + tasks.JobID);
+            Trace(TraceLevels.Info, "mcpCreator_ProcessingFinished " + tasks.JobID);
             ((MulticolorProfileCreator)sender).ProcessingFinishedSuccessfully -= mcpCreator_ProcessingFinished;
             OnAsyncItemsCompletedSuccessfully(sender, tasks.Job, tasks.PutOnHold);
         }
 
         private void mcpCreator_PreviewFinished(object sender, MulticolorProfileCreator.ImageMcpProfileTaskList tasks)
         {
-            Trace(TraceLevels.Normal, "mcpCreator_PreviewFinished " + tasks.JobID);
+            Trace(TraceLevels.Info, "mcpCreator_PreviewFinished " + tasks.JobID);
             ((MulticolorProfileCreator)sender).ProcessingFinishedSuccessfully -= mcpCreator_PreviewFinished;
             OnAsyncItemsCompletedSuccessfully(sender, tasks.Job, tasks.PutOnHold);
         }
@@ -387,8 +387,8 @@ namespace QUARORIO.Workflow
             // otherwise only the contone profile file, and in both cases the file must exist on
             // disk.
             return cur.ColorProcess.TypeOfProfile != ProfileType.MxnProfile ||
-                   (cur.ColorProcess.ProofType != Enums.ProofTypes.DotProofing && !string.IsNullOrEmpty((cur.ColorProcess.UsedProfile as IMXN).ContoneProfile) && File.Exists((cur.ColorProcess.UsedProfile as IMXN).ContoneProfile)) ||
-                   (cur.ColorProcess.ProofType == Enums.ProofTypes.DotProofing && !string.IsNullOrEmpty((cur.ColorProcess.UsedProfile as IMXN).DotProofProfile) && File.Exists((cur.ColorProcess.UsedProfile as IMXN).DotProofProfile));
+                   (cur.ColorProcess.ProofType != (int)QUARORIO.CPTypes.Types.OneBitProofType.DotProof && !string.IsNullOrEmpty((cur.ColorProcess.UsedProfile as IMXN).ContoneProfile) && File.Exists((cur.ColorProcess.UsedProfile as IMXN).ContoneProfile)) ||
+                   (cur.ColorProcess.ProofType == (int)QUARORIO.CPTypes.Types.OneBitProofType.DotProof && !string.IsNullOrEmpty((cur.ColorProcess.UsedProfile as IMXN).DotProofProfile) && File.Exists((cur.ColorProcess.UsedProfile as IMXN).DotProofProfile));
         }
 
         private IWorkflow GetWorkflowForFrame(IFrame frame)
@@ -406,7 +406,7 @@ namespace QUARORIO.Workflow
                     return SearchMode.HighSpeed;
                 case HFSearchMode.HighQuality:
                     return SearchMode.HighQuality;
-                case HFSearchMode.Standard:
+                case HFSearchMode.hfsmStandard:
                     return SearchMode.Standard;
             }
             // Any HFSearchMode value other than the three listed maps to Undefined.

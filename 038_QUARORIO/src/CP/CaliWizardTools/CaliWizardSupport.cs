@@ -265,7 +265,7 @@ namespace QUARORIO.CP.CaliWizardTools
         {
             // An undefined profile type gives no last results, so the wizard shows none.
             var profileType = CaliWizardStepFactory.GetProfileType(printerCali.Calibration);
-            if (profileType == ProfileType.Undefined)
+            if (profileType == ProfileType.UnknownProfile)
             {
                 return;
             }
@@ -294,7 +294,7 @@ namespace QUARORIO.CP.CaliWizardTools
             
             // MX3 profiles also carry luminance values. Other profiles use the MX4 IDs plus the
             // two white lightness keys.
-            if (profileType == ProfileType.MX3)
+            if (profileType == ProfileType.Mx3Profile)
             {
                 wizard.LastCalibrationResults.MeasureState.ErrorIDs = new List<string>(MeasurementConstants.MX3SupportedErrorIDs);
                 errorValues.Add("CaliWizardAverageLuminanceDeltaErrorKey", printerCali.DeltaLAverageMeasured);

@@ -198,7 +198,7 @@ namespace QUARORIO.CP.CaliWizardTools
         private static IMeasureCondition CreateCondition(ICalibrationRules rules, ProfileType profileType)
         {
             QuarorioCustomCondition condition = new QuarorioCustomCondition();
-            condition.ThresholdIDs = new List<string>(profileType == ProfileType.MX3
+            condition.ThresholdIDs = new List<string>(profileType == ProfileType.Mx3Profile
                 ? MeasurementConstants.MX3SupportedErrorIDs
                 : MeasurementConstants.MX4SupportedErrorIDs);
             if (rules != null)

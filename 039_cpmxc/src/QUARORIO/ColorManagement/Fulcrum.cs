@@ -19,7 +19,7 @@ namespace QUARORIO.ColorManagement
 
         public ColorValues Value { get; private set; }
 
-        public Lab Target { get; private set; }
+        public Lab Target { get; set; }
 
         public Lab Current { get; private set; }
     }

@@ -124,7 +124,7 @@ namespace QUARORIO.CP.Validation
         {
             if (wfprinterprops.BackgroundChannels != null &&
                 wfprinterprops.BackgroundChannels.BackgroundMode == BackgroundModeType.PrintUndercoatWithNonWhite &&
-                wfprinterprops.RelatedColorProcess.ProofType == ProofType.None)
+                wfprinterprops.RelatedColorProcess.ProofType == (int)QUARORIO.CPTypes.Types.OneBitProofType.None)
             {
                 string errorDescription = string.Format(Resources.ErrMsg_UndercoatModeNonWhiteNotAllowed);
                 QUARORIO.CacheStructure.Controllers.UndercoatError<IWorkflowElement> error = new QUARORIO.CacheStructure.Controllers.UndercoatError<IWorkflowElement>(valRes.relatedItem) { GroupID = valRes.relatedGroup, Rank = MsgRank.high, Description = errorDescription };

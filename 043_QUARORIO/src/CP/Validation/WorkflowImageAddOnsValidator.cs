@@ -74,7 +74,7 @@ namespace QUARORIO.CP.Validation
                 IImage defaultImage = FrameUtil.GetImageFromFrame(currFrame);
                 if (defaultImage != null)
                 {
-                    if (currFrame.NettoMark.Appear != MarkerType.DoNotAppear)
+                    if (currFrame.NettoMark.Appear != MarkerType.markNo)
                     {
                         // Opposing margins must together stay below the image size. Example: Left
                         // 50 plus Right 60 on a width of 100 reaches 110, which is at least 100,

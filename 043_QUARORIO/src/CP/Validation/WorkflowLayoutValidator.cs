@@ -57,7 +57,7 @@ namespace QUARORIO.CP.Validation
         {
             WorkflowLayoutError<IWorkflowElement> validatorError = null;
             //validates that no scaling parameters are used  if no scaling rool is available
-            if (iWorkflow.ImageProcessSettings.UseScaling && iWorkflow.ColorManagementSettings.ColorProcess.ProofType == ProofType.Simulation)
+            if (iWorkflow.ImageProcessSettings.UseScaling && iWorkflow.ColorManagementSettings.ColorProcess.ProofType == (int)QUARORIO.CPTypes.Types.OneBitProofType.Descreening)
             {
                 bool useScalingLongEdge = false;
                 bool usePercentageScalingLongEdge = false;

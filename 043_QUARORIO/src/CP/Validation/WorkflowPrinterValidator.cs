@@ -128,7 +128,7 @@ namespace QUARORIO.CP.Validation
             if (iWorkflowElement == null || !(iWorkflowElement is Types.IWorkflow))
                 return QuarorioResultFactory.GetErrorFromException(new ArgumentNullException());
 
-            Trace(TraceLevels.Informational, "Validate");
+            Trace(TraceLevels.Info, "Validate");
             IQuarorioResult lResult = QuarorioResultFactory.GetSuccess();
             IValidatorResult<Types.IWorkflowElement> lValidationResult = new ValidationResult<Types.IWorkflowElement>(iWorkflowElement, UpdateGroup.Workflow);
             // The result object is added to the caller's list before any check runs. Entries
@@ -783,7 +783,7 @@ namespace QUARORIO.CP.Validation
                 return QuarorioResultFactory.GetCustomError(Localized.Resources.Properties.Resources.WfPrinterValidator_NoPrinterSettingsForWf);
             }
 
-            Trace(TraceLevels.Informational, "ValidatePrinters");
+            Trace(TraceLevels.Info, "ValidatePrinters");
 
             // Validate printersettings for workflow
             WorkflowPrinterError<Types.IWorkflowElement> lError = null;

@@ -205,7 +205,7 @@ namespace QUARORIO.CP.Validation
         {
           // The first PDF or PostScript filter decides the outcome: anything other than a dot
           // proof, or a dot proof with a screen set chosen, ends the loop with no error.
-          if (iWorkflow.ColorManagementSettings.ColorProcess.ProofType != ProofType.Dot ||
+          if (iWorkflow.ColorManagementSettings.ColorProcess.ProofType != (int)OneBitProofType.DotProof ||
               iWorkflow.RipSettings.ScreenSet != Guid.Empty)
             break;
 
@@ -323,7 +323,7 @@ namespace QUARORIO.CP.Validation
           bool _hasOpenColorProfile = iWorkflow.WFPrinterSettings.Values
             .Any(x => x.InUse && x.RelatedColorProcess.TypeOfProfile == ProfileType.OpenColor);
 
-          if (!(iWorkflow.ColorManagementSettings.ColorProcess.ProofType == ProofType.Dot &&
+          if (!(iWorkflow.ColorManagementSettings.ColorProcess.ProofType == (int)OneBitProofType.DotProof &&
               _hasOpenColorProfile))
             break;
 

@@ -108,7 +108,7 @@ namespace QUARORIO.CP.Validation
 					{
 						// A one-bit strip cannot go with a contone proof, and a contone strip
 						// cannot go with a one-bit (dot) proof.
-						if (kvp.Value.RelatedColorProcess.ProofType == ProofType.ContoneProof && strip.IsOneBit)
+						if (kvp.Value.RelatedColorProcess.ProofType == (int)OneBitProofType.Descreening && strip.IsOneBit)
 						{
 							var valErr = new StripError<IWorkflowElement>(iWorkflowElement);
 							valErr.Rank = MsgRank.Show;
@@ -116,7 +116,7 @@ namespace QUARORIO.CP.Validation
 							valResult.errors.Add(valErr);
 							return QuarorioResultFactory.GetSuccess();
 						}
-						else if (kvp.Value.RelatedColorProcess.ProofType == ProofType.OnebitProof && strip.IsOneBit == false)
+						else if (kvp.Value.RelatedColorProcess.ProofType == (int)OneBitProofType.DotProof && strip.IsOneBit == false)
 						{
 							var valErr = new StripError<IWorkflowElement>(iWorkflowElement);
 							valErr.Rank = MsgRank.Show;
@@ -150,7 +150,7 @@ namespace QUARORIO.CP.Validation
 								var profileInfo = _profileInfo;
 								// The dot-proof profile is used for one-bit proofs and the contone
 								// profile otherwise.
-								string profilePath = kvp.Value.RelatedColorProcess.ProofType == ProofType.OnebitProof ? mx.DotProofProfile : mx.ContoneProfile;
+								string profilePath = kvp.Value.RelatedColorProcess.ProofType == (int)OneBitProofType.DotProof ? mx.DotProofProfile : mx.ContoneProfile;
 								// If the profile file is missing, this failure is ignored here and
 								// the existence check below skips the rest. Only a file that
 								// exists but cannot be read returns an error result.
@@ -239,7 +239,7 @@ namespace QUARORIO.CP.Validation
 									var profileInfoMxn = _profileInfo;
 									// The profile is picked by proof type in the same way as for
 									// MxImpl.
-									string contoneProfileMxN = kvp.Value.RelatedColorProcess.ProofType == ProofType.OnebitProof ? mxn.DotProofProfile : mxn.ContoneProfile;
+									string contoneProfileMxN = kvp.Value.RelatedColorProcess.ProofType == (int)OneBitProofType.DotProof ? mxn.DotProofProfile : mxn.ContoneProfile;
 									if (!profileInfoMxn.GetProfileInfo(contoneProfileMxN) || profileInfoMxn.OutParams == null)
 									{
 										if (File.Exists(contoneProfileMxN))

@@ -457,7 +457,7 @@ namespace QUARORIO.WorkflowStructure.Controllers
 		/// <param name="iWorkflow"></param>
 		public void MergeWorkflowPrinterProperties(IWorkflow iWorkflow, IDictionary<Guid, IWFPrinterProperties> printersProperties, bool useMatchingByPrinterTypeId, QUARORIO.CP.Standard.Standard customStandard)
 		{
-			Trace(TraceLevels.Program, "MergeWorkflowPrinterProperties");
+			Trace(TraceLevels.Info, "MergeWorkflowPrinterProperties");
             List<Guid> allreadyMerged = new List<Guid>();
 
 			foreach (Guid printerId in printersProperties.Keys)
@@ -656,7 +656,7 @@ namespace QUARORIO.WorkflowStructure.Controllers
 		/// <returns>QUARORIO.CPTypes.QuarorioResult.IQuarorioResult</returns>
 		public IQuarorioResult CreateWorkflowPrinterProperties(Guid iPrinterId, out IWFPrinterProperties printerProperties)
 		{
-			Trace(TraceLevels.Program, "CreateWorkflowPrinterProperties");
+			Trace(TraceLevels.Info, "CreateWorkflowPrinterProperties");
 			
 			printerProperties = null;
 			WFPrinterProperties prop = new WFPrinterProperties();
@@ -697,7 +697,7 @@ namespace QUARORIO.WorkflowStructure.Controllers
 		/// <returns>QUARORIO.CPTypes.QuarorioResult.IQuarorioResult</returns>
 		public IQuarorioResult AddWorkflowPrinterProperties(IWorkflow iWorkflow, Guid iPrinterId)
 		{
-			Trace(TraceLevels.Program, "AddWorkflowPrinterProperties");
+			Trace(TraceLevels.Info, "AddWorkflowPrinterProperties");
 			
 			IWFPrinterProperties printerProperties;
 			IQuarorioResult quarorioResult = this.CreateWorkflowPrinterProperties(iPrinterId, out printerProperties);
@@ -720,7 +720,7 @@ namespace QUARORIO.WorkflowStructure.Controllers
 		/// <returns>QUARORIO.CPTypes.QuarorioResult.IQuarorioResult</returns>
 		public IQuarorioResult RemoveWorkflowPrinterProperties(IWorkflow iWorkflow, Guid iPrinterId)
 		{
-			Trace(TraceLevels.Program, "RemoveWorkflowPrinterProperties");
+			Trace(TraceLevels.Info, "RemoveWorkflowPrinterProperties");
 			
 			// Always succeeds. Removing a printer the workflow does not contain is left to the
 			// workflow.

@@ -93,6 +93,8 @@ namespace QUARORIO.Pool.Data
         public string AwsJobSyncUri;
         public string AwsIdToken;
         public string SettingsJson;
+        // Non-empty while the companion is refreshing the credentials.
+        public string IsRefreshing;
         public AmazonModule()
         {
         }

@@ -30,7 +30,7 @@ namespace QUARORIO.Util.Interfaces
 		/// </summary>
 		ApplicationBinDirectory,
 		/// <summary>
-		/// The names other parts use: another name of a value above, or a further kind of path.
+		/// Further kinds of path that other parts use.
 		/// </summary>
 		Invalid,
 		Relative,
@@ -48,17 +48,6 @@ namespace QUARORIO.Util.Interfaces
 		Network,
 		FileSystemTemplate,
 		Icc_Profiles,
-		FILESYSTEM = FileSystem,
-		Local = FileSystem,
-		quarorio_install_dir = ApplicationBinDirectory,
-		Executable = ApplicationBinDirectory,
-		ProofStandard = ProofControlData,
-		StandardXmlFile = ProofControlData,
-		RelativePath = Relative,
-		Unknown = Invalid,
-		Undefined = Invalid,
-		Undef = Invalid,
-		NotDefined = Invalid
 	}
 
 

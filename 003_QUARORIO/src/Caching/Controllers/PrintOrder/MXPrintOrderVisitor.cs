@@ -46,7 +46,7 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
         /// </summary>
         public void VisitProfileChannels(IImage rootImageElement, int startIndex)
         {
-            this.Trace(TraceLevels.Stream, "Order MX Channels with start PO: " + startIndex);
+            this.Trace(TraceLevels.Verbose, "Order MX Channels with start PO: " + startIndex);
             List<IChannel> channels = new List<IChannel>(rootImageElement.Channels);
 
             List<IChannel> multiICCChannels = channels.FindAll((IChannel c) => IsMultiICCChannel(c));

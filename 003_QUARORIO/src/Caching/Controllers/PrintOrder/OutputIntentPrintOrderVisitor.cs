@@ -39,7 +39,7 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
 
             string pdfList = string.Empty;
             pdfOrderList.ForEach(c => pdfList += c + " ");
-            Trace(TraceLevels.Stream, "Order against OutputIntent: " + pdfList);
+            Trace(TraceLevels.Verbose, "Order against OutputIntent: " + pdfList);
 
             List<Guid> foundChannels = new List<Guid>();
             // The channels found by GetPrintOrderIndex are collected in foundChannels before the
@@ -124,7 +124,7 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
                 List<IChannel> wrongOrderedChanneles = channels.FindAll(c => foundChannels.Contains(c.ID)
                                                                             && !processChannels.Exists(pc => pc.ID == c.ID)
                                                                             && (c.ColorDefinition.PrintOrder >= minProcessChannel && c.ColorDefinition.PrintOrder <= maxProcessChannel));
-                Trace(TraceLevels.Stream, "Order wrong mapped spot channels: " + wrongOrderedChanneles.Count + " after " + maxProcessChannel);
+                Trace(TraceLevels.Verbose, "Order wrong mapped spot channels: " + wrongOrderedChanneles.Count + " after " + maxProcessChannel);
                 foreach (var wrongChannel in wrongOrderedChanneles)
                 {
                     wrongChannel.ColorDefinition.PrintOrder = printOrderSpot;
@@ -134,7 +134,7 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
             else
             {
                 List<IChannel> unknownChannels = channels.FindAll(c => !foundChannels.Contains(c.ID) && c.IsMultiICC);
-                Trace(TraceLevels.Stream, "Order unknown profile channels: " + unknownChannels.Count);
+                Trace(TraceLevels.Verbose, "Order unknown profile channels: " + unknownChannels.Count);
                 foreach (var unknownChannel in unknownChannels)
                 {
                     unknownChannel.ColorDefinition.PrintOrder = multiICCchannelPrintOrder;
@@ -164,7 +164,7 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
 
             // Order the remaining unknown spot channels
             var unknownNonMultiICCChannels = channels.FindAll(c => !foundChannels.Contains(c.ID) && !c.IsMultiICC);
-            Trace(TraceLevels.Stream, "Order unknown spot channels: " + unknownNonMultiICCChannels.Count);
+            Trace(TraceLevels.Verbose, "Order unknown spot channels: " + unknownNonMultiICCChannels.Count);
             foreach (var unknownChannel in unknownNonMultiICCChannels)
             {
                 // Unmatched C, M, Y and K channels keep their existing order; all other unmatched

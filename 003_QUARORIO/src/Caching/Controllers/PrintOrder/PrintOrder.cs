@@ -37,7 +37,7 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
         /// </summary>
         public void VisitImageChannels(IImage image)
         {
-            this.Trace(TraceLevels.Main, "Visit image channels");
+            this.Trace(TraceLevels.Info, "Visit image channels");
             this.VisitImageChannelsIntern(image);
 
             List<IChannel> cSortedChannels = new List<IChannel>(image.Channels);
@@ -46,7 +46,7 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
             // channels will print in.
             cSortedChannels.Sort(new ComparePrintOrder());
             cSortedChannels.ForEach(c => { s += c.ChannelName + " ";});
-            this.Trace(TraceLevels.Main, "Result " + s);
+            this.Trace(TraceLevels.Info, "Result " + s);
         }
 
         protected abstract void VisitImageChannelsIntern(IImage image);

@@ -54,21 +54,21 @@ namespace QUARORIO.CP.Dialogs.SmartHotfolder.Controller
       // mirrored to act on priority order.
       if (_view.SortOrder == System.Windows.Forms.SortOrder.Descending)
       {
-        if (tableButton == QUARORIOCustomTablePosButtonEventArgs.PosButton.Top)
+        if (tableButton == QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonTop)
         {
-          tableButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.Bottom;
+          tableButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonBottom;
         }
-        else if (tableButton == QUARORIOCustomTablePosButtonEventArgs.PosButton.Bottom)
+        else if (tableButton == QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonBottom)
         {
-          tableButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.Top;
+          tableButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonTop;
         }
-        else if (tableButton == QUARORIOCustomTablePosButtonEventArgs.PosButton.Up)
+        else if (tableButton == QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonUp)
         {
-          tableButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.Down;
+          tableButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonDown;
         }
-        else if (tableButton == QUARORIOCustomTablePosButtonEventArgs.PosButton.Down)
+        else if (tableButton == QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonDown)
         {
-          tableButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.Up;
+          tableButton = QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonUp;
         }
       }
 
@@ -77,19 +77,19 @@ namespace QUARORIO.CP.Dialogs.SmartHotfolder.Controller
 
       switch (tableButton)
       {
-        case QUARORIOCustomTablePosButtonEventArgs.PosButton.Top:
+        case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonTop:
           item.Priority = 1;
           selectedIndex = 0;
           break;
-        case QUARORIOCustomTablePosButtonEventArgs.PosButton.Bottom:
+        case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonBottom:
           item.Priority = _model.SpotColorSetItems.Count;
           selectedIndex = _model.SpotColorSetItems.Count - 1;
           break;
-        case QUARORIOCustomTablePosButtonEventArgs.PosButton.Up:
+        case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonUp:
           item.Priority = item.Priority - 1;
           selectedIndex--;
           break;
-        case QUARORIOCustomTablePosButtonEventArgs.PosButton.Down:
+        case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonDown:
           item.Priority = item.Priority + 1;
           selectedIndex++;
           break;
@@ -100,15 +100,15 @@ namespace QUARORIO.CP.Dialogs.SmartHotfolder.Controller
       // Example Down from 2: the entry at 3 becomes 2.
       switch (tableButton)
       {
-        case QUARORIOCustomTablePosButtonEventArgs.PosButton.Up:
-        case QUARORIOCustomTablePosButtonEventArgs.PosButton.Top:
+        case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonUp:
+        case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonTop:
           for (int i = item.Priority; i < itemOldPosition; i++)
           {
             _model.SpotColorSetItems[i-1].Priority = i + 1;
           }
           break;
-        case QUARORIOCustomTablePosButtonEventArgs.PosButton.Down:
-        case QUARORIOCustomTablePosButtonEventArgs.PosButton.Bottom:
+        case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonDown:
+        case QUARORIOCustomTablePosButtonEventArgs.PosButton.posButtonBottom:
           for (int i = item.Priority; i > itemOldPosition; i--)
           {
             _model.SpotColorSetItems[i-1].Priority = i - 1;

@@ -83,11 +83,11 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.GeneralInputSettings
         {
             switch (searchMode)
             {
-                case HFSearchMode.StandartMode:
+                case HFSearchMode.hfsmStandard:
                     return Resources.Dialogs_Workflow_ScreenSerchMode_Standard;
-                case HFSearchMode.FullSizeMode:
+                case HFSearchMode.hfsmFull:
                     return Resources.Dialogs_Workflow_ScreenSerchMode_FullSize;
-                case HFSearchMode.AdaptiveMode:
+                case HFSearchMode.hfsmAdaptive:
                     return Resources.Dialogs_Workflow_ScreenSerchMode_Adaptive;
                 default:
                     return searchMode.ToString();

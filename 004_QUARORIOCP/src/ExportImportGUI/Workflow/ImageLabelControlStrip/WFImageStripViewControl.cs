@@ -88,19 +88,19 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageLabelControlStrip
             // entry in the position combo.
             switch (position)
             {
-                case LabelStripPosition.Bottom:
+                case LabelStripPosition.cspBottom:
                     return Resources.Dialogs_Workflow_Label_BottomPos;
-                case LabelStripPosition.Right:
+                case LabelStripPosition.cspRight:
                     return Resources.Dialogs_Workflow_Label_RightPos;
-                case LabelStripPosition.Short:
+                case LabelStripPosition.cspShort:
                     return Resources.Dialogs_Workflow_Label_ShortPos;
                 case LabelStripPosition.Long:
                     return Resources.Dialogs_Workflow_Label_LongPos;
-                case LabelStripPosition.Auto:
+                case LabelStripPosition.cspAuto:
                     return Resources.Dialogs_Workflow_Label_AutoPos;
-                case LabelStripPosition.Left:
+                case LabelStripPosition.cspLeft:
                     return Resources.Dialogs_Workflow_Label_Left;
-                case LabelStripPosition.No:
+                case LabelStripPosition.cspNone:
                     return Resources.Dialogs_Workflow_Label_NoStripTip;
                 default:
                     return string.Empty;

@@ -123,7 +123,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageLabelControlStrip
             }
 
             //Compare Format
-            if (db.BruttoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.None && import.BruttoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.None)
+            if (db.BruttoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.markNo && import.BruttoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.markNo)
             {
                 // Line type and colour are compared only when the mark appears on both sides. If
                 // neither side shows it, nothing is marked.
@@ -136,8 +136,8 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageLabelControlStrip
                     _rightMarker.HighlightImageFormatLabel(QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
                 }
             }
-            else if ((db.BruttoMark.Appear == QUARORIO.BasicTypes.Types.MarkerType.None && import.BruttoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.None)
-                    || (db.BruttoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.None && import.BruttoMark.Appear == QUARORIO.BasicTypes.Types.MarkerType.None))
+            else if ((db.BruttoMark.Appear == QUARORIO.BasicTypes.Types.MarkerType.markNo && import.BruttoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.markNo)
+                    || (db.BruttoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.markNo && import.BruttoMark.Appear == QUARORIO.BasicTypes.Types.MarkerType.markNo))
             {
                 // Reached when exactly one side has the mark set to None. Every format control is
                 // then marked without comparing values.
@@ -147,7 +147,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageLabelControlStrip
             }
 
             //Compare Cutmarks
-            if (db.NettoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.None && import.NettoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.None)
+            if (db.NettoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.markNo && import.NettoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.markNo)
             {
                 // Same rule as the format mark, with the four edges also compared one by one.
                 if (db.NettoMark.LineType != import.NettoMark.LineType)
@@ -176,8 +176,8 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageLabelControlStrip
                 }
                 
             }
-            else if ((db.NettoMark.Appear == QUARORIO.BasicTypes.Types.MarkerType.None && import.NettoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.None)
-                    || (db.NettoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.None && import.NettoMark.Appear == QUARORIO.BasicTypes.Types.MarkerType.None))
+            else if ((db.NettoMark.Appear == QUARORIO.BasicTypes.Types.MarkerType.markNo && import.NettoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.markNo)
+                    || (db.NettoMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.markNo && import.NettoMark.Appear == QUARORIO.BasicTypes.Types.MarkerType.markNo))
             {
                 // Here the colour label is marked only when the colours differ. The checkbox, line
                 // type and all four edges are marked regardless.
@@ -195,7 +195,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageLabelControlStrip
                 
             }
             //Compare FoldMarks
-            if (db.MiddleMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.None && import.MiddleMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.None)
+            if (db.MiddleMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.markNo && import.MiddleMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.markNo)
             {
 
                 // A change of mark position marks both the long-edge and short-edge checkboxes.
@@ -213,8 +213,8 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageLabelControlStrip
                     _rightMarker.HighlightMiddleLineColorLabel(QuarorioExportImportGUIConstants.HIGHLIGHT_COLOR);
                 }
             }
-            else if ((db.MiddleMark.Appear == QUARORIO.BasicTypes.Types.MarkerType.None && import.MiddleMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.None)
-                    || (db.MiddleMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.None && import.MiddleMark.Appear == QUARORIO.BasicTypes.Types.MarkerType.None))
+            else if ((db.MiddleMark.Appear == QUARORIO.BasicTypes.Types.MarkerType.markNo && import.MiddleMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.markNo)
+                    || (db.MiddleMark.Appear != QUARORIO.BasicTypes.Types.MarkerType.markNo && import.MiddleMark.Appear == QUARORIO.BasicTypes.Types.MarkerType.markNo))
             {
                 // When fold marks appear on only one side, colour is not compared and its label is
                 // not marked.

@@ -233,7 +233,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageProcessing
                     _cropBoundingBox._comboBoxMode.Width = (_cropBoundingBox.Width) - 15;
 
                     // Checked for every large-image handling except Tile.
-                    mImageLargerThanPaperSizeCheckBox.Checked = !(workflow.ImageProcessSettings.LargerThanPaper == LargeImage.Tile);
+                    mImageLargerThanPaperSizeCheckBox.Checked = !(workflow.ImageProcessSettings.LargerThanPaper == LargeImage.lImgTiling);
                     mScalingCheckBox.Checked = workflow.ImageProcessSettings.UseScaling;
 
                     // Any unit other than Units, including values not listed, shows as percentage.
@@ -311,16 +311,16 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageProcessing
             string lScaleOption = string.Empty;
             switch (iScaleOption)
             {
-                case ScaleOption.Bicubic:
+                case ScaleOption.stBicubic:
                     lScaleOption = Resources.ScaleOption_Bicubic;
                     break;
-                case ScaleOption.Bilinear:
+                case ScaleOption.stBilinear:
                     lScaleOption = Resources.ScaleOption_Bilinear;
                     break;
-                case ScaleOption.RepeatPixel:
+                case ScaleOption.stRepeatPixel:
                     lScaleOption = Resources.ScaleOption_RepeatPixel;
                     break;
-                case ScaleOption.SuperSamp:
+                case ScaleOption.stSuperSamp:
                     lScaleOption = Resources.ScaleOption_SuperSamp;
                     break;
                 default:
@@ -339,22 +339,22 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageProcessing
             string lLargeImage = string.Empty;
             switch (iLargeImage)
             {
-                case LargeImage.CentreCropRotate:
+                case LargeImage.lImgRotateCenterAndCrop:
                     lLargeImage = Resources.RotateCentreCrop;
                     break;
-                case LargeImage.CentreCrop:
+                case LargeImage.lImgCenterAndCrop:
                     lLargeImage = Resources.CentreCrop;
                     break;
-                case LargeImage.Rotate:
+                case LargeImage.lImgRotate:
                     lLargeImage = Resources.Rotate;
                     break;
-                case LargeImage.RotateScaleToFit:
+                case LargeImage.lImgRotateAndScale:
                     lLargeImage = Resources.RotateScaleToFit;
                     break;
-                case LargeImage.ScaleToFit:
+                case LargeImage.lImgScale:
                     lLargeImage = Resources.ScaleToFit;
                     break;
-                case LargeImage.Tile:
+                case LargeImage.lImgTiling:
                     lLargeImage = Resources.Tile;
                     break;
                 default:
@@ -402,7 +402,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ImageProcessing
         {
             mLongEdgeLengthEdit.DisplayString = lengthUnit.ToString();
             mShortEdgeLengthEdit.DisplayString = lengthUnit.ToString();
-            if (lengthUnit == LengthUnit.Imperial)
+            if (lengthUnit == LengthUnit.inch)
             {
                 mLongEdgeLengthEdit.Increment = IMPERIAL_INCREMENTAL_STEP;
                 mShortEdgeLengthEdit.Increment = IMPERIAL_INCREMENTAL_STEP;

@@ -245,7 +245,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.PrintSettings
 			iScreenSetListViewItem.DotShape = iScreenSetChannel.DotForm;
 			iScreenSetListViewItem.FormatUnit = iScreenSetChannel.Unit;
 
-			if (iScreenSetListViewItem.FormatUnit == ScreenSizeUnit.LinesPerCm)
+			if (iScreenSetListViewItem.FormatUnit == ScreenSizeUnit.lpcm)
 			{
 				iScreenSetListViewItem.MinFormatValue = MIN_FORMAT_VALUE;
 				iScreenSetListViewItem.MaxFormatValue = MAX_FORMAT_VALUE;

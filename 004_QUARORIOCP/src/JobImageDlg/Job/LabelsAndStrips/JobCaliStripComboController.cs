@@ -34,7 +34,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
 		private ComboItem<Guid> m_selectedStripItem = new ComboItem<Guid>(Guid.Empty, string.Empty);
 
 		private BindingSource m_stripPosition = new BindingSource();
-		private LabelStripPosition m_selectedStripPosition = LabelStripPosition.Bottom;
+		private LabelStripPosition m_selectedStripPosition = LabelStripPosition.cspBottom;
 
 		private bool _isEmbeddedStrip = false;
 		#endregion
@@ -425,25 +425,25 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
 		{
 			m_stripPosition.Clear();
 
-			ComboItem<LabelStripPosition> co = new ComboItem<LabelStripPosition>(LabelStripPosition.Bottom, GetUIStringForLabelStripPositionEnum(LabelStripPosition.Bottom.ToString()));
+			ComboItem<LabelStripPosition> co = new ComboItem<LabelStripPosition>(LabelStripPosition.cspBottom, GetUIStringForLabelStripPositionEnum(LabelStripPosition.cspBottom.ToString()));
 			m_stripPosition.Add(co);
 
 			// Bottom is the only position offered. The event fires only if the position was
 			// something else before.
-			SelectedStripPosition = LabelStripPosition.Bottom;
+			SelectedStripPosition = LabelStripPosition.cspBottom;
 		}
 
 		private string GetUIStringForLabelStripPositionEnum(string enumName)
 		{
-			if (enumName == LabelStripPosition.Bottom.ToString())
+			if (enumName == LabelStripPosition.cspBottom.ToString())
 			{
 				return Localized.Resources.Properties.Resources.Bottom;
 			}
-			if (enumName == LabelStripPosition.Left.ToString())
+			if (enumName == LabelStripPosition.cspLeft.ToString())
 			{
 				return Localized.Resources.Properties.Resources.Left;
 			}
-			if (enumName == LabelStripPosition.Right.ToString())
+			if (enumName == LabelStripPosition.cspRight.ToString())
 			{
 				return Localized.Resources.Properties.Resources.Right;
 			}

@@ -155,7 +155,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
             #endregion
 
             string dialogPath = String.Empty;
-            PathType type = PathType.Local;
+            PathType type = PathType.FileSystem;
             controller.CPSystem.PathTranslator.TranslateToAbsolutePath(QUARORIO.CP.Properties.Settings.Default.Default_Proof_Profiles_Path, ref dialogPath, ref type);
             m_openFileBoxProofStripProfile.DefaultPathForOpenFileDlg = dialogPath;
 
@@ -315,11 +315,11 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
                 // the removal must name that processing type; other jobs use Proofstrip.
                 if (theJob is IJob && (theJob as IJob).ColorProcess.IsCustom)
                 {
-                    _dialogController.CPSystem.JobManager.RemoveJobStripFromJob(StripProcessingType.ProfilingGenericStrip, Guid.Empty, ref theJob);
+                    _dialogController.CPSystem.JobManager.RemoveJobStripFromJob(StripProcessingType.JobProfileStrip, Guid.Empty, ref theJob);
                 }
                 else
                 {
-                    _dialogController.CPSystem.JobManager.RemoveJobStripFromJob(StripProcessingType.Proofstrip, Guid.Empty, ref theJob);
+                    _dialogController.CPSystem.JobManager.RemoveJobStripFromJob(StripProcessingType.JobStandardStrip, Guid.Empty, ref theJob);
                 }
             }
 
@@ -335,7 +335,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
                 info.StripNo = 1;
                 info.Enabled = m_checkBoxProofStrip.Checked;
                 info.StripName = _proofStripCombosController.SelectedStripItem.Name;
-                info.StripType = StripProcessingType.Proofstrip.ToString();
+                info.StripType = StripProcessingType.JobStandardStrip.ToString();
 
                 _dialogController.CPSystem.Revulytics.TrackEvent(Revulytics.EventGroup.JOB, Revulytics.EventName.UPDATE_STRIP, info);
             }
@@ -360,7 +360,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
                 // the combos; Bundler_OnEndUpdateCaliStrip unchecks the box again on abort.
                 if (GetCaliJobStrips().Count == 0)
                 {
-                    AddJobStrip(StripProcessingType.CalibrationStrip, StripType.printerCalibration,
+                    AddJobStrip(StripProcessingType.JobCalibrationStrip, StripType.printerCalibration,
                         _caliStripCombosController.SelectedMeasurementDevice, _caliStripCombosController.SelectedStripItem,
                         _caliStripCombosController.SelectedStripPosition, Bundler_OnEndUpdateCaliStrip);
                 }
@@ -368,7 +368,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
             else
             {
                 IJobElement theJob = _dialogController.SelectionProvider.DataRoot;
-                _dialogController.CPSystem.JobManager.RemoveJobStripFromJob(StripProcessingType.CalibrationStrip, Guid.Empty, ref theJob);
+                _dialogController.CPSystem.JobManager.RemoveJobStripFromJob(StripProcessingType.JobCalibrationStrip, Guid.Empty, ref theJob);
             }
 
             try
@@ -379,7 +379,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
                 info.StripNo = 2;
                 info.Enabled = m_checkBoxPrinterCaliStrip.Checked;
                 info.StripName = _caliStripCombosController.SelectedStripItem.Name;
-                info.StripType = StripProcessingType.CalibrationStrip.ToString();
+                info.StripType = StripProcessingType.JobCalibrationStrip.ToString();
 
                 _dialogController.CPSystem.Revulytics.TrackEvent(Revulytics.EventGroup.JOB, Revulytics.EventName.UPDATE_STRIP, info);
             }
@@ -409,7 +409,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
             }
 
             // Custom colour processes keep their proof strip as a ProfilingGenericStrip.
-            StripProcessingType processingType = job.ColorProcess.IsCustom ? StripProcessingType.ProfilingGenericStrip : StripProcessingType.Proofstrip;
+            StripProcessingType processingType = job.ColorProcess.IsCustom ? StripProcessingType.JobProfileStrip : StripProcessingType.JobStandardStrip;
             AddJobStrip(processingType, StripType.proofStandard, _proofStripCombosController.SelectedMeasurementDevice,
                 _proofStripCombosController.SelectedStripItem, _proofStripCombosController.SelectedStripPosition, Bundler_OnEndUpdateProofStrip);
 
@@ -609,7 +609,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
                 info.StripNo = 1;
                 info.Enabled = m_comboBoxProofStripType.Enabled;
                 info.StripName = _proofStripCombosController.SelectedStripItem.Name;
-                info.StripType = StripProcessingType.Proofstrip.ToString();
+                info.StripType = StripProcessingType.JobStandardStrip.ToString();
 
                 _dialogController.CPSystem.Revulytics.TrackEvent(Revulytics.EventGroup.JOB, Revulytics.EventName.UPDATE_STRIP, info);
             }
@@ -786,7 +786,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
                 info.StripNo = 2;
                 info.Enabled = m_comboBoxPrinterCaliStripType.Enabled;
                 info.StripName = _caliStripCombosController.SelectedStripItem.Name;
-                info.StripType = StripProcessingType.CalibrationStrip.ToString();
+                info.StripType = StripProcessingType.JobCalibrationStrip.ToString();
 
                 _dialogController.CPSystem.Revulytics.TrackEvent(Revulytics.EventGroup.JOB, Revulytics.EventName.UPDATE_STRIP, info);
             }
@@ -1155,8 +1155,8 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
         {
             return GetJobStrips(_dialogController.SelectionProvider.DataRoot, new List<StripProcessingType>()
                                                                                                     {
-                                                                                                        StripProcessingType.ProfilingGenericStrip, 
-                                                                                                        StripProcessingType.Proofstrip
+                                                                                                        StripProcessingType.JobProfileStrip, 
+                                                                                                        StripProcessingType.JobStandardStrip
                                                                                                     });
         }
 
@@ -1164,7 +1164,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
         {
             return GetJobStrips(_dialogController.SelectionProvider.DataRoot, new List<StripProcessingType>()
                                                                                                     {
-                                                                                                        StripProcessingType.CalibrationStrip
+                                                                                                        StripProcessingType.JobCalibrationStrip
                                                                                                     });
         }
 

@@ -54,7 +54,7 @@ namespace QUARORIO.CP.Amazon.Services
         /// </summary>
         public override void DeleteAction(Guid id, bool succeeded, string message)
         {
-            Trace(TraceLevels.Default, "DeleteAction: Id " + id);
+            Trace(TraceLevels.Info, "DeleteAction: Id " + id);
             GraphQLMutation query = new GraphQLMutation
             {
                 Command = "deleteCpAction",
@@ -119,11 +119,11 @@ namespace QUARORIO.CP.Amazon.Services
                     } return;
                 case ActionType.StartPrinter:
                     {
-                        _cpAppSyncService.System.SystemPools.PrinterPool.SetPrinterStatus(GetActionEntityId(actionEvent), QUARORIO.CPTypes.PrintQueueStatus.Running, string.Empty);
+                        _cpAppSyncService.System.SystemPools.PrinterPool.SetPrinterStatus(GetActionEntityId(actionEvent), (int)QUARORIO.BasicTypes.States.QueueStatus.Running, string.Empty);
                     } return;
                 case ActionType.PausePrinter:
                     {
-                        _cpAppSyncService.System.SystemPools.PrinterPool.SetPrinterStatus(GetActionEntityId(actionEvent), QUARORIO.CPTypes.PrintQueueStatus.Paused, string.Empty);
+                        _cpAppSyncService.System.SystemPools.PrinterPool.SetPrinterStatus(GetActionEntityId(actionEvent), (int)QUARORIO.BasicTypes.States.QueueStatus.Paused, string.Empty);
                     } return;
                 case ActionType.ChangePrinterPaper:
                     {
@@ -166,7 +166,7 @@ namespace QUARORIO.CP.Amazon.Services
         {
             try
             {
-                this.Trace(TraceLevels.Default, obj.ToString());
+                this.Trace(TraceLevels.Info, obj.ToString());
                 String json = obj.Message.Trim();
                 if (string.IsNullOrEmpty(json))
                     return;
@@ -240,7 +240,7 @@ namespace QUARORIO.CP.Amazon.Services
             // otherwise.
             if (_cpAppSyncService.System.SystemPools.PaperPool.IsPaperSizeRoll(printer.Media.PaperSize))
             {
-                printer.Media.PaperOrientation = PaperOrientation.Roll;
+                printer.Media.PaperOrientation = PaperOrientation.Rollpaper;
             }
             else
             {

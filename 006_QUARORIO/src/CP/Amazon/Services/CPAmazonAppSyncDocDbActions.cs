@@ -81,7 +81,7 @@ namespace QUARORIO.CP.Amazon.Services
         {
             try
             {
-                this.Trace(global::BasicTools.Logging.TraceLevels.Default, obj.ToString());
+                this.Trace(global::BasicTools.Logging.TraceLevels.Info, obj.ToString());
                 string json = obj.Message.Trim();
                 if (string.IsNullOrEmpty(json))
                     throw new Exception("Empty or Null Json data in response");
@@ -116,7 +116,7 @@ namespace QUARORIO.CP.Amazon.Services
         /// </summary>
         public bool ExecuteChannelMappingAction(IAmazonAction actionEvent)
         {
-            this.Trace(global::BasicTools.Logging.TraceLevels.Default, "ExecuteChannelMappingAction ");
+            this.Trace(global::BasicTools.Logging.TraceLevels.Info, "ExecuteChannelMappingAction ");
             Guid id = this.GetActionEntityId(actionEvent, "jobId");
             IJobTreeAccessor jobTreeAccessor = JobTreeAccessorFactory.CreateJobTreeAccessor();
             IJobManager jobManager = JobManager.CreateJobManager(_cpAppSyncService.System, _cpAppSyncService.System.HfServiceSystem.DbInfoCache);

@@ -62,7 +62,7 @@ namespace QUARORIO.CP.Amazon.Services
             var cs = printer.caliSets.Find(c => _env.System.SystemPools.CaliContainers.GetCaliContainerDetail(c.CaliSetDetail)?.ID == wizardManager.CaliSetId);
             if (cs == null)
             {
-                Trace(global::BasicTools.Logging.TraceLevels.Inform, "Caliset not found for update");
+                Trace(global::BasicTools.Logging.TraceLevels.Info, "Caliset not found for update");
                 return;
             }
             // Message is the process status name; the detail stays empty unless a final state is
@@ -103,10 +103,10 @@ namespace QUARORIO.CP.Amazon.Services
             switch (wizardManager.CalibrationProcesState)
             {
                 case CaliProcessStatus.Done:
-                    state.Status = AmazonCalibrationState.CaliStatus.Success;
+                    state.Status = AmazonCalibrationState.CaliStatus.Succeeded;
                     break;
                 case CaliProcessStatus.IterateAgain:
-                    state.Status = AmazonCalibrationState.CaliStatus.InProgress;
+                    state.Status = AmazonCalibrationState.CaliStatus.Running;
                     break;
                 case CaliProcessStatus.Cancelled:
                 case CaliProcessStatus.NotDone:

@@ -74,7 +74,7 @@ namespace QUARORIO.CP.Amazon.Tasks
         {
             if (!NeedsUpdate(item))
             {
-                Trace(TraceLevels.All, "Skip " + item.Id.ToString());
+                Trace(TraceLevels.Verbose, "Skip " + item.Id.ToString());
                 return true;
             }
 

@@ -60,7 +60,7 @@ namespace QUARORIO.CP.Amazon.Tasks
                 var equalEntities = localEntities.FindAll(cj => awsEntities.Exists(aj => aj.Equals(cj)));
                 _enitityEnv.CacheExistingEntities(equalEntities);
 
-                Trace(global::BasicTools.Logging.TraceLevels.All, $"Sync new {newEntities.Count}, Removed {removedEntities.Count}, Changed {changedEntities.Count}, Equal {equalEntities.Count} of {awsEntities.Count} Entities");
+                Trace(global::BasicTools.Logging.TraceLevels.Verbose, $"Sync new {newEntities.Count}, Removed {removedEntities.Count}, Changed {changedEntities.Count}, Equal {equalEntities.Count} of {awsEntities.Count} Entities");
                 return base.ProcessInternal();
             }
             finally

@@ -22,12 +22,12 @@ namespace QUARORIO.CP.Amazon.Tasks
 
         public override void Process()
         {
-            this.Trace(TraceLevels.Verbose3, "Start");
+            this.Trace(TraceLevels.Verbose, "Start");
             // An unauthorized pass returns before the decrement, so waiting for authorization
             // never uses up retries.
             if (!_env.Auth.IsAuthorized)
             {
-                this.Trace(TraceLevels.Results, "Authorization Failed.");
+                this.Trace(TraceLevels.Info, "Authorization Failed.");
                 Result = TaskResult.Retry;
                 return;
             }
@@ -43,14 +43,14 @@ namespace QUARORIO.CP.Amazon.Tasks
                 if (IsMaxRetryReached)
                 {
                     Result = TaskResult.ProcessingError;
-                    this.Trace(TraceLevels.Results, "Stop task. Max retries reached.");
+                    this.Trace(TraceLevels.Info, "Stop task. Max retries reached.");
                 }
-                this.Trace(TraceLevels.Verbose3, "Failed. Retries: " + _retry);
+                this.Trace(TraceLevels.Verbose, "Failed. Retries: " + _retry);
                 return;
                  
             }
 
-            this.Trace(TraceLevels.Verbose3, "Succeeded");
+            this.Trace(TraceLevels.Verbose, "Succeeded");
         }
 
         protected int RetryCount

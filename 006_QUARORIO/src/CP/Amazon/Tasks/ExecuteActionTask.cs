@@ -41,11 +41,11 @@ namespace QUARORIO.CP.Amazon.Tasks
                 if (Guid.TryParse(_actionEvent.id, out id))
                     _executor.DeleteAction(id, result.Succeeded, result.UserMessage);
                 else
-                    this.Log(TraceLevels.Errors, $"Failed retry {RetryCount}: {result.UserMessage}");
+                    this.Log(TraceLevels.Error, $"Failed retry {RetryCount}: {result.UserMessage}");
             }
             else
             {
-                this.Log(TraceLevels.Errors, $"Failed retry {RetryCount}: {result.UserMessage}");
+                this.Log(TraceLevels.Error, $"Failed retry {RetryCount}: {result.UserMessage}");
             }
 
             return Result;

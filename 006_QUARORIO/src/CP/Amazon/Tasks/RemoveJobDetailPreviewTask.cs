@@ -24,7 +24,7 @@ namespace QUARORIO.CP.Amazon.Tasks
             // An unknown or changed item counts as done, so the task does not retry it.
             if (!CacheItemExists(item))
             {
-                Trace(TraceLevels.All, "Skip " + item.Id.ToString());
+                Trace(TraceLevels.Verbose, "Skip " + item.Id.ToString());
                 return true;
             }
 

@@ -24,7 +24,7 @@ namespace QUARORIO.CP.Amazon.Tasks
                 var awsPrinters = GetPrinters();
                 if (awsPrinters == null) return TaskResult.Retry;
 
-                this.Trace(TraceLevels.Verbose3, "Amazon Printer count " + awsPrinters.Count);
+                this.Trace(TraceLevels.Verbose, "Amazon Printer count " + awsPrinters.Count);
 
                 // Printers that exist only locally are added, and printers that exist only
                 // remotely are removed.
@@ -48,7 +48,7 @@ namespace QUARORIO.CP.Amazon.Tasks
                 if (updJobs.Count > 0)
                     _env.Dispatcher.AddTask(new UpdatePrintersTask(_printerEnv, updJobs));
 
-                this.Trace(TraceLevels.Verbose3,
+                this.Trace(TraceLevels.Verbose,
                     $"Sync new {newJobs.Count}, Removed {removeJobs.Count}, Changed {updJobs.Count} Jobs");
             }
             finally

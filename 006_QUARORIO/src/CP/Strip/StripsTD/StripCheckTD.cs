@@ -83,12 +83,12 @@ namespace QUARORIO.CP.Strip.StripsTD
                 double fileHeight = imageCOMInfo.OutParams.Height;
                 // Sizes are compared in millimetres, so inch values are scaled by 25.4. For
                 // example, 2 in becomes 50.8 mm.
-                if (imageCOMInfo.OutParams.WidthUnit == LengthUnit.Inch)
+                if (imageCOMInfo.OutParams.WidthUnit == LengthUnit.inch)
                 {
                     fileWidth *= 25.4;
                 }
 
-                if (imageCOMInfo.OutParams.HeightUnit == LengthUnit.Inch)
+                if (imageCOMInfo.OutParams.HeightUnit == LengthUnit.inch)
                 {
                     fileHeight *= 25.4;
                 }
@@ -111,7 +111,7 @@ namespace QUARORIO.CP.Strip.StripsTD
 
                     // The new size is always written in millimetres, matching the converted file
                     // values.
-                    string paramsStripNew = this.UpdateStripXML(element.description, fileWidth, fileHeight, LengthUnit.Millimeter);
+                    string paramsStripNew = this.UpdateStripXML(element.description, fileWidth, fileHeight, LengthUnit.mm);
                     if (string.IsNullOrEmpty(paramsStripNew))
                     {
                         continue;
@@ -271,7 +271,7 @@ namespace QUARORIO.CP.Strip.StripsTD
                 // The unit name is matched case-insensitively. An unknown name throws, and the
                 // method then returns false.
                 LengthUnit u = (LengthUnit)Enum.Parse(typeof(LengthUnit), s, true);
-                if (u == LengthUnit.Inch)
+                if (u == LengthUnit.inch)
                 {
                     w = w * 25.4;
                     h = h * 25.4;

@@ -277,9 +277,9 @@ namespace QUARORIO.CP.Strip.StripsTD
          double widthCmp = imageInfo.OutParams.Width;
          double heightCmp = imageInfo.OutParams.Height;
          // Both sizes are brought to millimetres before comparison, e.g. 2 inch becomes 50.8 mm.
-         if (imageInfo.OutParams.WidthUnit == LengthUnit.Inch)
+         if (imageInfo.OutParams.WidthUnit == LengthUnit.inch)
             widthCmp *= 25.4;
-         if (imageInfo.OutParams.HeightUnit == LengthUnit.Inch)
+         if (imageInfo.OutParams.HeightUnit == LengthUnit.inch)
             heightCmp *= 25.4;
 
          string parameters = string.Empty;
@@ -302,7 +302,7 @@ namespace QUARORIO.CP.Strip.StripsTD
             double height = double.Parse(imageInfoDoc.SelectSingleNode("/ImageInfo/page/size/height").InnerText,
                NumberFormatInfo.InvariantInfo);
 
-            if (unit == LengthUnit.Inch)
+            if (unit == LengthUnit.inch)
             {
                width *= 25.4;
                height *= 25.4;
@@ -433,112 +433,112 @@ namespace QUARORIO.CP.Strip.StripsTD
          {
             Description = "Please enter Strip name.",
             TooltipText = "Please enter Strip name.",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
          // This warning is created but never added by the checks in this class.
          _stripNameExistsWarning = new QuarorioWarningDescription
          {
             Description = "Strip name already used.",
             TooltipText = "Strip name already used.",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
          _noStripNameForbbidenCharsWarning = new QuarorioWarningDescription
          {
             Description = "Name contains forbidden characters.",
             TooltipText = "Name contains forbidden characters.",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
          _noTiffWarrning = new QuarorioWarningDescription
          {
             Description = "Tiff image is not provided in Import Control Folder.",
             TooltipText = "Tiff image is not provided in Import Control Folder.",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
          _noPdfWarrning = new QuarorioWarningDescription
          {
             Description = "PDF image is not provided in Import Control Folder.",
             TooltipText = "PDF image is not provided in Import Control Folder.",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
          _noProofControlDefinitionFileWarning = new QuarorioWarningDescription
          {
             Description = "PCI wedge file is not provided in Import Control Folder.",
             TooltipText = "PCI wedge file is not provided in Import Control Folder.",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
          _proofControlDefinitionNotValidWarning = new QuarorioWarningDescription
          {
             Description = "PCI wedge file is not valid.",
             TooltipText = "PCI wedge file is not valid.",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
          _noTplFileWarning = new QuarorioWarningDescription
          {
             Description = "TPL file is not provided in Import Control Folder.",
             TooltipText = "TPL file is not provided in Import Control Folder.",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
          _noPermissionForOutputFolder = new QuarorioWarningDescription
          {
             Description = "No permission to create Output folder.",
             TooltipText = "No permission to create Output folder.",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
          _noImportFolderWarning = new QuarorioWarningDescription
          {
             Description = "Import Folder not provided.",
             TooltipText = "Import Folder not provided.",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
          _infoAboutFiles = new QuarorioWarningDescription
          {
-            Type = WarningType.INFO
+            Type = WarningType.Information
          };
          _notCorrectSize = new QuarorioWarningDescription
          {
             Description = "Size of Tiff and PDF not same.",
             TooltipText = "Size of Tiff and PDF not same.",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
          _noWedgeIDWarning = new QuarorioWarningDescription
          {
             Description = "No Wedge ID in Xml.",
             TooltipText = "No Wedge ID in Xml.",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
          _deviceNotCorrectInXmlWarning = new QuarorioWarningDescription
          {
             Description = "Device ID in PCI wedge file is not same as selected Device ID.",
             TooltipText = "Device ID in PCI wedge file is not same as selected Device ID.",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
          _checkSumNotCorrect = new QuarorioWarningDescription
          {
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
 
          _unexpectedError = new QuarorioWarningDescription
          {
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
 
          _tplDestinationFolderNotCorrect = new QuarorioWarningDescription
          {
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
 
          _noChartDataEntryName = new QuarorioWarningDescription
          {
             Description = "Please enter ChartData.xml entry Name",
             TooltipText = "Please enter ChartData.xml entry Name",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
 
          _noChartDataEntryManufacturer = new QuarorioWarningDescription
          {
             Description = "Please enter ChartData.xml entry Manufacturer",
             TooltipText = "Please enter ChartData.xml entry Manufacturer",
-            Type = WarningType.ERROR
+            Type = WarningType.Error
          };
       }
    }

@@ -323,7 +323,7 @@ namespace QUARORIO.CP.Strips.StripsTD
         {
             //get file destination
             string nameAbsolutePath = string.Empty;
-            PathType pathType = PathType.Local;
+            PathType pathType = PathType.FileSystem;
 
 
             string filePathNamePDFSystemLocation = string.Format(STRIPS_SYSTEM_FOLDER, "*FileSystem*");
@@ -532,7 +532,7 @@ namespace QUARORIO.CP.Strips.StripsTD
             if (_isPDFNew)
             {
                 string nameAbsolutePath = string.Empty;
-                PathType pathType = PathType.Local;
+                PathType pathType = PathType.FileSystem;
 
                 string filePathNamePDF = string.Format(STRIPS_SYSTEM_FOLDER, "*FileSystem*");
 
@@ -551,7 +551,7 @@ namespace QUARORIO.CP.Strips.StripsTD
             if (_isTplNew)
             {
                 string nameAbsolutePath = string.Empty;
-                PathType pathType = PathType.Local;
+                PathType pathType = PathType.FileSystem;
 
                 string filePathNamePDF = _stripParams.TplFileDestination;
 
@@ -569,7 +569,7 @@ namespace QUARORIO.CP.Strips.StripsTD
             {
                 //get file destination
                 string nameAbsolutePath = string.Empty;
-                PathType pathType = PathType.Local;
+                PathType pathType = PathType.FileSystem;
 
 
                 string prfControlFileSystemLocation = string.Format(PCI_WEDGE_XML_SYSTEM_FOLDER, "*ProofControlData*");

@@ -106,7 +106,7 @@ namespace QUARORIO.CP.Tools.Strips
                     ImageCOMInfo.OutputParams outputparams = null;
                     // The converter chooses the name of the converted file and returns it in
                     // outputFilePathName90.
-                    if (OneBit2TiffInteropConverter.ConvertOneBit2Tiff(currentFileInfo.FullName, currentFileInfo.Directory.FullName, out outputFilePathName90, out outputparams, RotationOption.Normal).Succeeded)
+                    if (OneBit2TiffInteropConverter.ConvertOneBit2Tiff(currentFileInfo.FullName, currentFileInfo.Directory.FullName, out outputFilePathName90, out outputparams, RotationOption.rot0).Succeeded)
                     {
                         FileInfo pre0FileInfo = new FileInfo(outputFilePathName90);
                         // Each ripped file ends up as name_k0.tif and its converted copy as

@@ -133,7 +133,7 @@ namespace QUARORIO.CP.Updates.Upload
             // All selection and progress state is reset first, so each upload starts from empty
             // lists and a zero finish count.
             InitState();
-            _uploadType = GUIControlingType.Profiles_Standards;
+            _uploadType = GUIControlingType.standard;
             _uploadUserName = username;
             _uploadPassword = password;
             foreach (Guid stdId in standardIds.Keys)
@@ -165,7 +165,7 @@ namespace QUARORIO.CP.Updates.Upload
         public void StartSpotUpload(string username, string password, Dictionary<Guid, List<Guid>> spotIds)
         {
             InitState();
-            _uploadType = GUIControlingType.Profiles_SpotColors;
+            _uploadType = GUIControlingType.spotColor;
             _uploadUserName = username;
             _uploadPassword = password;
 
@@ -286,10 +286,10 @@ namespace QUARORIO.CP.Updates.Upload
         {
             switch (_uploadType)
             {
-                case GUIControlingType.Profiles_Standards:
+                case GUIControlingType.standard:
                     CheckOwnerIdForStandardsDetails();
                     break;
-                case GUIControlingType.Profiles_SpotColors:
+                case GUIControlingType.spotColor:
                     CheckOwnerIdForSpotDetails();
                     break;
             }
@@ -340,11 +340,11 @@ namespace QUARORIO.CP.Updates.Upload
             AddCaliSetForUpload();
             switch (_uploadType)
             {
-                case GUIControlingType.Profiles_Standards:
+                case GUIControlingType.standard:
                     AddStandardDetailForUpload();
                     AddStandardForUpload();
                     break;
-                case GUIControlingType.Profiles_SpotColors:
+                case GUIControlingType.spotColor:
                     AddSpotDetailForUpload();
                     AddSpotForUpload();
                     break;
@@ -581,11 +581,11 @@ namespace QUARORIO.CP.Updates.Upload
                 InitUploadProgress();
                 switch (_uploadType)
                 {
-                    case GUIControlingType.Profiles_Standards:
+                    case GUIControlingType.standard:
                         CheckOwnerIdForStandardReferencesNotFoundOnServer();
                         CreateContainersForStandardsAndReferences();
                         break;
-                    case GUIControlingType.Profiles_SpotColors:
+                    case GUIControlingType.spotColor:
                         CheckOwnerIdForSpotReferencesNotFoundOnServer();
                         CreateContainersForSpotsAndReferences();
                         break;
@@ -1199,7 +1199,7 @@ namespace QUARORIO.CP.Updates.Upload
             }
             switch (_uploadType)
             {
-                case GUIControlingType.Profiles_Standards:
+                case GUIControlingType.standard:
                     foreach (Guid std in _selectedCustomStandardDetails)
                     {
                         SetOwnerIdToStandardDetailAndIcrementVersion(std);
@@ -1212,7 +1212,7 @@ namespace QUARORIO.CP.Updates.Upload
                     // to decide which standards count as empty.
                     RemoveStandardWithNoDetails();
                     break;
-                case GUIControlingType.Profiles_SpotColors:
+                case GUIControlingType.spotColor:
                     foreach (Guid spot in _selectedCustomSpotDetails)
                     {
                         SetOwnerIdToSpotDetailAndIcrementVersion(spot);
@@ -1354,50 +1354,50 @@ namespace QUARORIO.CP.Updates.Upload
         {
             //returned statistics are only those which where really uploaded and not allredy present on server
             Dictionary<GUIControlingType, List<Guid>> uploadStatistics = new Dictionary<GUIControlingType, List<Guid>>();
-            uploadStatistics.Add(GUIControlingType.Profiles_Media, new List<Guid>());
-            uploadStatistics.Add(GUIControlingType.Profiles_CaliSets, new List<Guid>());
-            uploadStatistics.Add(GUIControlingType.Profiles_Standards, new List<Guid>());
-            uploadStatistics.Add(GUIControlingType.Profiles_SpotColors, new List<Guid>());
+            uploadStatistics.Add(GUIControlingType.paper, new List<Guid>());
+            uploadStatistics.Add(GUIControlingType.caliContainer, new List<Guid>());
+            uploadStatistics.Add(GUIControlingType.standard, new List<Guid>());
+            uploadStatistics.Add(GUIControlingType.spotColor, new List<Guid>());
             foreach (Guid mediaId in _selectedCustomMedias)
             {
                 if (GetDTOGalvaFenContainer(mediaId) != null)
                 {
-                    uploadStatistics[GUIControlingType.Profiles_Media].Add(mediaId);
+                    uploadStatistics[GUIControlingType.paper].Add(mediaId);
                 }
             }
             foreach (Guid caliId in _selectedCustomCaliContainers)
             {
                 if (GetDTOGalvaFenContainer(caliId) != null)
                 {
-                    uploadStatistics[GUIControlingType.Profiles_CaliSets].Add(caliId);
+                    uploadStatistics[GUIControlingType.caliContainer].Add(caliId);
                 }
             }
             foreach (Guid standardId in _selectedCustomStandards)
             {
                 if (GetDTOGalvaFenContainer(standardId) != null)
                 {
-                    uploadStatistics[GUIControlingType.Profiles_Standards].Add(standardId);
+                    uploadStatistics[GUIControlingType.standard].Add(standardId);
                 }
             }
             foreach (Guid spotId in _selectedCustomSpots)
             {
                 if (GetDTOGalvaFenContainer(spotId) != null)
                 {
-                    uploadStatistics[GUIControlingType.Profiles_SpotColors].Add(spotId);
+                    uploadStatistics[GUIControlingType.spotColor].Add(spotId);
                 }
             }
             foreach (Guid standardDetailId in _selectedCustomStandardDetails)
             {
                 if (GetDTOGalvaFenContainer(standardDetailId) != null)
                 {
-                    uploadStatistics[GUIControlingType.Profiles_Standards].Add(standardDetailId);
+                    uploadStatistics[GUIControlingType.standard].Add(standardDetailId);
                 }
             }
             foreach (Guid spotDetailId in _selectedCustomSpotDetails)
             {
                 if (GetDTOGalvaFenContainer(spotDetailId) != null)
                 {
-                    uploadStatistics[GUIControlingType.Profiles_SpotColors].Add(spotDetailId);
+                    uploadStatistics[GUIControlingType.spotColor].Add(spotDetailId);
                 }
             }
             return uploadStatistics;

@@ -221,7 +221,7 @@ namespace CPTools.Pools.Pools
             if (_pathTranslator == null || string.IsNullOrEmpty(path))
                 return path;
             string absolute = string.Empty;
-            PathType pathType = PathType.Unknown;
+            PathType pathType = PathType.Invalid;
             return _pathTranslator.TranslateToAbsolutePath(path, ref absolute, ref pathType) ? absolute : path;
         }
 

@@ -88,7 +88,7 @@ namespace CPTools.Controller.PaperFeedAdjustment
         /// </summary>
         public bool Init(Guid printerId)
         {
-            Trace(TraceLevels.Medium, "Init");
+            Trace(TraceLevels.Info, "Init");
 
             _sessionId = Guid.NewGuid();
 
@@ -188,7 +188,7 @@ namespace CPTools.Controller.PaperFeedAdjustment
             if (_previousPrinterStatus != QueueStatus.Held)
             {
                 // set printer on hold
-                Trace(TraceLevels.Medium, "Set printer state to hold");
+                Trace(TraceLevels.Info, "Set printer state to hold");
                 _cpSystem.SystemPools.PrinterPool.SetPrinterStatus(_printer.PrinterID, (int)QueueStatus.Held, string.Empty);
             }
 
@@ -273,7 +273,7 @@ namespace CPTools.Controller.PaperFeedAdjustment
         /// </summary>
         public void Stop()
         {
-            Trace(TraceLevels.Medium, "Stop Wizard");
+            Trace(TraceLevels.Info, "Stop Wizard");
 
             _jobMonitor.IterationStatus -= _jobMonitor_IterationStatus;
             _jobMonitor.JobFinish -= _jobMonitor_JobFinish;
@@ -286,11 +286,11 @@ namespace CPTools.Controller.PaperFeedAdjustment
             if (!_isSuccessful)
             {
                 SavePaperFeed(_previousPaperFeed);
-                Trace(TraceLevels.Medium, "Wizard was unsuccessful");
+                Trace(TraceLevels.Info, "Wizard was unsuccessful");
             }
             else
             {
-                Trace(TraceLevels.Medium, "Wizard was successful");
+                Trace(TraceLevels.Info, "Wizard was successful");
             }
 
             _cpSystem.SystemResourceManager.UnLockResources(_sessionId);
@@ -330,7 +330,7 @@ namespace CPTools.Controller.PaperFeedAdjustment
             // already held is not set again.
             if (_previousPrinterStatus != _printer.PrinterStatus)
             {
-                Trace(TraceLevels.Medium, "Set printer state to " + _previousPrinterStatus.ToString());
+                Trace(TraceLevels.Info, "Set printer state to " + _previousPrinterStatus.ToString());
                 _cpSystem.SystemPools.PrinterPool.SetPrinterStatus(_printer.PrinterID, (int)_previousPrinterStatus, string.Empty);
             }
         }
@@ -537,7 +537,7 @@ namespace CPTools.Controller.PaperFeedAdjustment
 
         private void OnProcessChanged(IterationStatusArgs e)
         {
-            Trace(TraceLevels.Medium, "OnProcessChanged: " + e.Message);
+            Trace(TraceLevels.Info, "OnProcessChanged: " + e.Message);
 
             if (ProgressChanged != null)
             {
@@ -800,7 +800,7 @@ namespace CPTools.Controller.PaperFeedAdjustment
                 DeltaLab CieCyanDelta = new DeltaLab(CieCyanMeasurement, CieCyanReference);
                 job.AvgDeltaE += CieCyanDelta.DeltaE76();
 
-                Trace(TraceLevels.Medium, String.Format("Cyan: {0},{1},{2}, {3},{4},{5} => {6}  Magenta: {7},{8},{9}, {10},{11},{12} => {13}",
+                Trace(TraceLevels.Info, String.Format("Cyan: {0},{1},{2}, {3},{4},{5} => {6}  Magenta: {7},{8},{9}, {10},{11},{12} => {13}",
                                                         spotColorMeasurement.L,
                                                         spotColorMeasurement.a,
                                                         spotColorMeasurement.b,
@@ -853,7 +853,7 @@ namespace CPTools.Controller.PaperFeedAdjustment
                 }
             }
 
-            Trace(TraceLevels.Medium, "Delta E: " + job.AvgDeltaE);
+            Trace(TraceLevels.Info, "Delta E: " + job.AvgDeltaE);
 
             // The job has to be appended before NeedsAnotherIteration runs, because that method
             // reads the last entries of _evaluatedJobs.
@@ -877,7 +877,7 @@ namespace CPTools.Controller.PaperFeedAdjustment
 
             if (!_cpSystem.SystemDB.DBGUI.GetCaliContainerBindings(printerTypeId, paperTypeId, out caliContainerBinding))
             {
-                Trace(TraceLevels.Normal, "GetCaliContainerBindings failed");
+                Trace(TraceLevels.Info, "GetCaliContainerBindings failed");
                 return null;
             }
 
@@ -933,7 +933,7 @@ namespace CPTools.Controller.PaperFeedAdjustment
 
             if (parameters.CalibrationSetBindingID == Guid.Empty)
             {
-                Trace(TraceLevels.Normal, "CaliContainerBindings not found");
+                Trace(TraceLevels.Info, "CaliContainerBindings not found");
                 return null;
             }
 
@@ -945,7 +945,7 @@ namespace CPTools.Controller.PaperFeedAdjustment
 
             if (chartList.Count == 0)
             {
-                Trace(TraceLevels.Normal, "chart not found");
+                Trace(TraceLevels.Info, "chart not found");
                 return null;
             }
 
@@ -978,7 +978,7 @@ namespace CPTools.Controller.PaperFeedAdjustment
             _parameters.CurrentIteration++;
             job = null;
 
-            Trace(TraceLevels.Medium, "Create Job Iteration " + _parameters.CurrentIteration);
+            Trace(TraceLevels.Info, "Create Job Iteration " + _parameters.CurrentIteration);
 
             // The feed is written to the paper settings before NewJobs creates the job that will
             // print with it.
@@ -1019,11 +1019,11 @@ namespace CPTools.Controller.PaperFeedAdjustment
                 || (advancedPaperEx500 != null
                 && advancedPaperEx500.PaperFeed == paperFeed))
             {
-                Trace(TraceLevels.Medium, "Using paper feed " + paperFeed);
+                Trace(TraceLevels.Info, "Using paper feed " + paperFeed);
             }
             else
             {
-                Trace(TraceLevels.Medium, "Saving drying settings and paper feed " + paperFeed);
+                Trace(TraceLevels.Info, "Saving drying settings and paper feed " + paperFeed);
             }
 
             _printerPaper.BeginMediaConfiguration();

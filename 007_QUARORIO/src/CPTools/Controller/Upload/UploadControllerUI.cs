@@ -188,7 +188,7 @@ namespace CPTools.Controller.Upload
         Model.UploadedEntities.Add(
           new UploadDownloadResultTableItem 
           { EntityName = paperType.Name, 
-            EntityType = QUARORIOLabelAttribute.GetLabelForEnumItem(CPTypes.FileLoadService.EntityType.Paper), 
+            EntityType = QUARORIOLabelAttribute.GetLabelForEnumItem(CPTypes.FileLoadService.EntityType.Media), 
             Version = paperType.InstallationVersion
           });
         }

@@ -141,14 +141,14 @@ namespace QUARORIO.CP.ConsistencyCheck
 						double fileWidth = comInfo.OutParams.Width;
 						double fileHeight = comInfo.OutParams.Height;
 
-						if(comInfo.OutParams.WidthUnit == LengthUnit.Inch)
+						if(comInfo.OutParams.WidthUnit == LengthUnit.inch)
 						{
 							// Converts inches to millimetres, so that both sizes are compared in
 							// millimetres. Example: 2 in becomes 50.8 mm.
 							fileWidth *= 25.4;
 						}
 
-						if(comInfo.OutParams.HeightUnit == LengthUnit.Inch)
+						if(comInfo.OutParams.HeightUnit == LengthUnit.inch)
 						{
 							fileHeight *= 25.4;
 						}
@@ -260,7 +260,7 @@ namespace QUARORIO.CP.ConsistencyCheck
 
 					s = XmlTool.ReadXmlNode(top, "Params/StripUnit");
 					LengthUnit units = (LengthUnit) Enum.Parse(typeof(LengthUnit), s, true);
-					if (units == LengthUnit.Inch)
+					if (units == LengthUnit.inch)
 					{
 						w *= 25.4;
 						h *= 25.4;
@@ -287,7 +287,7 @@ namespace QUARORIO.CP.ConsistencyCheck
 
 					s = XmlTool.ReadXmlNode(top, "Params/StripUnit");
 					LengthUnit units = (LengthUnit)Enum.Parse(typeof(LengthUnit), s, true);
-					if (units == LengthUnit.Inch)
+					if (units == LengthUnit.inch)
 					{
 						w *= 25.4;
 						h *= 25.4;

@@ -413,7 +413,7 @@ namespace QUARORIO.CP.Controller
                     // and skipped, so the remaining standards still get refreshed.
                     if (std == null)
                     {
-                        this.Trace(global::BasicTools.Logging.TraceLevels.Fatal, "Standard is null. Pool maybe not refreshed."); continue;
+                        this.Trace(global::BasicTools.Logging.TraceLevels.Error, "Standard is null. Pool maybe not refreshed."); continue;
                     }
 
                     // The refresh uses the system container pool, so the saved container must

@@ -127,7 +127,7 @@ namespace QUARORIO.CP.Controller
             // check against.
             if (printerCali.CalibrationOutdated)
             {
-                Trace(TraceLevels.Debug, @"No automatic calibration check because there is no valid calibration");
+                Trace(TraceLevels.Verbose, @"No automatic calibration check because there is no valid calibration");
                 return null;
             }
 

@@ -66,7 +66,7 @@ namespace QUARORIO.CP.Controller
         /// <returns>IHotfolder:created hotfolder object</returns>
         public IHotfolder CreateDefaultHotfolder()
         {
-            Trace(TraceLevels.Project, "CreateDefaultHotfolder");
+            Trace(TraceLevels.Info, "CreateDefaultHotfolder");
             try
             {
                 // An empty or missing reference XML yields null rather than an exception.

@@ -739,7 +739,7 @@ namespace QUARORIO.CP.Controller
             if (!string.IsNullOrEmpty(proofStandardFilePath) && File.Exists(proofStandardFilePath))
             {
                 string path = string.Empty;
-                PathType pathType = PathType.StandardXmlFile;
+                PathType pathType = PathType.ProofControlData;
 
                 if (CPSystem.PathTranslator.TranslateToRelativePath(proofStandardFilePath, ref path, ref pathType))
                 {
@@ -837,7 +837,7 @@ namespace QUARORIO.CP.Controller
         /// </summary>
         public string GetPath()
         {
-            PathType type = PathType.ProofStandard;
+            PathType type = PathType.ProofControlData;
             string absoluteResult = string.Empty;
             CPSystem.PathTranslator.TranslateToAbsolutePath("C:\\", ref absoluteResult, ref type);
             return absoluteResult;

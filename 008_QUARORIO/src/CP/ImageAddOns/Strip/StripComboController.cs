@@ -464,14 +464,14 @@ namespace QUARORIO.CP.ImageAddOns.Strip
 
                 // Bottom is always offered; ShortEdge, LongEdge and Right only for devices that
                 // are not internal. Any other enum member is never listed.
-                if (stripPosition == LabelStripPosition.Bottom.ToString())
+                if (stripPosition == LabelStripPosition.cspBottom.ToString())
                 {
                     ComboItem<LabelStripPosition> itemBottom = new ComboItem<LabelStripPosition>((LabelStripPosition)enumArray.GetValue(i), uiString);
                     m_stripPosition.Add(itemBottom);
                 }
                 else if (!_devicePool.IsInternalMeasurementDevice(selectedMeasurementDevice))
                 {
-                    if (stripPosition == LabelStripPosition.ShortEdge.ToString())
+                    if (stripPosition == LabelStripPosition.cspShort.ToString())
                     {
                         ComboItem<LabelStripPosition> itemShortEdge = new ComboItem<LabelStripPosition>((LabelStripPosition)enumArray.GetValue(i), uiString);
                         m_stripPosition.Add(itemShortEdge);
@@ -481,7 +481,7 @@ namespace QUARORIO.CP.ImageAddOns.Strip
                         ComboItem<LabelStripPosition> itemLongEdge = new ComboItem<LabelStripPosition>((LabelStripPosition)enumArray.GetValue(i), uiString);
                         m_stripPosition.Add(itemLongEdge);
                     }
-                    else if (stripPosition == LabelStripPosition.Right.ToString())
+                    else if (stripPosition == LabelStripPosition.cspRight.ToString())
                     {
                         ComboItem<LabelStripPosition> itemRight = new ComboItem<LabelStripPosition>((LabelStripPosition)enumArray.GetValue(i), uiString);
                         m_stripPosition.Add(itemRight);
@@ -497,12 +497,12 @@ namespace QUARORIO.CP.ImageAddOns.Strip
         /// </summary>
         private string GetUIStringForLabelStripPositionEnum(string enumName)
         {
-            if (enumName == LabelStripPosition.Bottom.ToString())
+            if (enumName == LabelStripPosition.cspBottom.ToString())
             {
                 return(Localized.Resources.Properties.Resources.LabelPosition_Bottom);
             }
 
-            else if (enumName == LabelStripPosition.ShortEdge.ToString())
+            else if (enumName == LabelStripPosition.cspShort.ToString())
             {
                 return(Localized.Resources.Properties.Resources.LabelPosition_ShortEdge);
             }
@@ -512,7 +512,7 @@ namespace QUARORIO.CP.ImageAddOns.Strip
                 return (Localized.Resources.Properties.Resources.LabelPosition_LongEdge);
             }
 
-            else if (enumName == LabelStripPosition.Right.ToString())
+            else if (enumName == LabelStripPosition.cspRight.ToString())
             {
                 return(Localized.Resources.Properties.Resources.LabelPosition_Right);
             }

@@ -359,8 +359,8 @@ namespace QUARORIO.ColorProof.JobListView.Queue
                                 Guid unitID = Guid.Empty;
                                 if (Guid.TryParse(unitNode.InnerText, out unitID))
                                 {
-                                    if (_cpSystem.SystemPools.Units.GetLengthUnit(unitID) == LengthUnit.Inches)
-                                        jobSize = _cpSystem.SystemPools.Units.ConvertArea(LengthUnit.Inches, LengthUnit.Meters, jobSize);
+                                    if (_cpSystem.SystemPools.Units.GetLengthUnit(unitID) == LengthUnit.inch)
+                                        jobSize = _cpSystem.SystemPools.Units.ConvertArea(LengthUnit.inch, LengthUnit.Meters, jobSize);
                                 }
                             }
                         }

@@ -444,10 +444,10 @@ namespace QUARORIO.Colors.SpotColors.Dialogs
             // first, so a Multiply definition shows opacity 0 whatever the model holds.
             switch (this._currentColDef.CombineType)
             {
-                case SpotCombineType.Normal:
+                case SpotCombineType.ctAdd:
                     this._cbMultiply.Checked = false;
                     break;
-                case SpotCombineType.Multiply:
+                case SpotCombineType.ctMultiply:
                     this._cbMultiply.Checked = true;
                     break;
                 default:
@@ -633,11 +633,11 @@ namespace QUARORIO.Colors.SpotColors.Dialogs
             colorDefinition.WithPrinterCalibration = _cbWithCali.Checked;
             if(_cbMultiply.Checked)
             {
-                colorDefinition.CombineType = SpotCombineType.Multiply;
+                colorDefinition.CombineType = SpotCombineType.ctMultiply;
             }
             else
             {
-                colorDefinition.CombineType = SpotCombineType.Normal;
+                colorDefinition.CombineType = SpotCombineType.ctAdd;
             }
             return colorDefinition;
         }

@@ -857,7 +857,7 @@ namespace QUARORIO.Colors.SpotColors.Dialogs
             _optimizedCb.Checked = oldColorItem.ColorDef.IsSpotColorOptimized;
             _cbWithCali.Checked = oldColorItem.ColorDef.WithPrinterCalibration;
             _cbWithProfile.Checked = oldColorItem.ColorDef.WithColorProfile;
-            if (oldColorItem.ColorDef.CombineType == SpotCombineType.Multiply)
+            if (oldColorItem.ColorDef.CombineType == SpotCombineType.ctMultiply)
             {
                 _cbMultiply.Checked = true;
                 return;

@@ -26,7 +26,7 @@ namespace JobCreator.QUARORIO.Boundaries
             {
                 layout.OffsetY = printableArea.Height / 2 - layout.Height / 2;
             }
-            StaticTrace(TraceLevels.Information, "DoImage Center: " + layout.OffsetX + " " + layout.OffsetY);
+            StaticTrace(TraceLevels.Info, "DoImage Center: " + layout.OffsetX + " " + layout.OffsetY);
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace JobCreator.QUARORIO.Boundaries
         public static LargeImage GetLargeImageStrategy(IWorkflow workflow)
         {
             //previous default calue for workflow.ImageProcessSettings is null and the default strategy is ShrikToPrintingArea
-            LargeImage value = LargeImage.ShrinkToPrintingArea;
+            LargeImage value = LargeImage.lImgScale;
             if (workflow == null || workflow.ImageProcessSettings == null)
                 return value;
 

@@ -29,7 +29,7 @@ namespace QUARORIO.Cz.Publisher
 
         public void Init()
         {
-            Trace(TraceLevels.Dump, "Init");
+            Trace(TraceLevels.Verbose, "Init");
 
             // release jcSystem
             QUARORIO.JobCreator.JCSystem.Release(_jcSystem);
@@ -63,7 +63,7 @@ namespace QUARORIO.Cz.Publisher
 
         public void Exit()
         {
-            Trace(TraceLevels.Dump, "Exit");
+            Trace(TraceLevels.Verbose, "Exit");
 
             // The dispatcher stops before the queue and system it uses are torn down.
             _dispatcher.Exit();

@@ -19,19 +19,19 @@ namespace QUARORIO.JobCreator.Boundaries
 
         bool imageSettings = false;
         ImageOrientation imgOrientation = 0;
-        OneImageOrientation oneImgOrientation = OneImageOrientation.NoRotate;
+        OneImageOrientation oneImgOrientation = OneImageOrientation.oioNoRotate;
         bool centerImage = false;
 
         bool jobSettings = false;
         double rollMaxLength = 0;
-        LengthUnit rollMaxLengthUnit = LengthUnit.Inch;
+        LengthUnit rollMaxLengthUnit = LengthUnit.inch;
 
         bool frameSettings = false;
         double frameDistance = 0;
-        LengthUnit frameDistUnit = LengthUnit.Inch;
+        LengthUnit frameDistUnit = LengthUnit.inch;
 
         bool clusterSettings = false;
-        LengthUnit clusterDistUnit = LengthUnit.Inch;
+        LengthUnit clusterDistUnit = LengthUnit.inch;
         double clusterDistance = 0;
         double clusterWidth = 0;
         double clusterHeight = 0;
@@ -91,8 +91,8 @@ namespace QUARORIO.JobCreator.Boundaries
                         // Images defaults to Auto here, while the field initialiser gives 0. A
                         // template with an Images node and no ImageOrientation element ends up
                         // with Auto.
-                        imgOrientation = ImageOrientation.Auto;
-                        oneImgOrientation = OneImageOrientation.NoRotate;
+                        imgOrientation = ImageOrientation.ioAuto;
+                        oneImgOrientation = OneImageOrientation.oioNoRotate;
                         centerImage = false;
 
                         ReadImageRotation(imagesNode, ref imgOrientation, ref oneImgOrientation, ref centerImage);
@@ -103,7 +103,7 @@ namespace QUARORIO.JobCreator.Boundaries
                     {
                         jobSettings = true;
                         rollMaxLength = 0;
-                        rollMaxLengthUnit = LengthUnit.Inch;
+                        rollMaxLengthUnit = LengthUnit.inch;
 
                         ReadJobSettings(jobNode, ref rollMaxLength, ref rollMaxLengthUnit);
                     }
@@ -113,7 +113,7 @@ namespace QUARORIO.JobCreator.Boundaries
                     {
                         frameSettings = true;
                         frameDistance = 0;
-                        frameDistUnit = LengthUnit.Inch;
+                        frameDistUnit = LengthUnit.inch;
 
                         ReadFrameSettings(frameNode, ref frameDistance, ref frameDistUnit);
                     }
@@ -125,7 +125,7 @@ namespace QUARORIO.JobCreator.Boundaries
                         clusterWidth = 0;
                         clusterHeight = 0;
                         clusterDistance = 0;
-                        clusterDistUnit = LengthUnit.Inch;
+                        clusterDistUnit = LengthUnit.inch;
 
                         ReadClusteringSettings(clusterNode, ref clusterWidth, ref clusterHeight, ref clusterDistance, ref clusterDistUnit);
                     }
@@ -289,13 +289,13 @@ namespace QUARORIO.JobCreator.Boundaries
             {
                 case OneImageOrientation.Rotate90:
                     {
-                        imgOrientation = ImageOrientation.Portrait;
+                        imgOrientation = ImageOrientation.ioPortrait;
                         break;
                     }
 
                 case OneImageOrientation.Rotate270:
                     {
-                        imgOrientation = ImageOrientation.Landscape;
+                        imgOrientation = ImageOrientation.ioLandscape;
                         break;
                     }
             }

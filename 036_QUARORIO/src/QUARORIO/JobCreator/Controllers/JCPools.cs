@@ -66,7 +66,7 @@ namespace QUARORIO.JobCreator.Controllers
         public void Init(ICPDatabase db, IProductInfo info, ICPSystemDefaults defaults, IInterop interop)
         {
             string path = string.Empty;
-            PathType t = PathType.Unknown;
+            PathType t = PathType.Invalid;
             // Resolves the file-system root into an absolute path, which the charts repository
             // then uses.
             DbLightExternalPortal.GetPathTranslator(new QUARORIO.CPTypes.DB.QUARORIOConnectString()).TranslateToAbsolutePath("*FileSystem*", ref path, ref t);

@@ -18,6 +18,22 @@ namespace QUARORIO.ColorManagement.Profile
         public ColorSpaceDefinition OutCS { get; private set; }
 
         /// <summary>
+        /// The calibration table of the black channel.
+        /// </summary>
+        public FulcrumGrid CalBlack { get; set; }
+
+        /// <summary>
+        /// The gamut tables of the extra inks: CMY with blue, green, orange and red.
+        /// </summary>
+        public FulcrumGrid GamutCMYB { get; set; }
+
+        public FulcrumGrid GamutCMYG { get; set; }
+
+        public FulcrumGrid GamutCMYO { get; set; }
+
+        public FulcrumGrid GamutCMYR { get; set; }
+
+        /// <summary>
         /// The channel of the white ink in the output colour space; -1 when it has none.
         /// </summary>
         public int GetIndexOfWhite()

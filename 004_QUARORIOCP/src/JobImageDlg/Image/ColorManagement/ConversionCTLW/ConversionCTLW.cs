@@ -394,7 +394,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
             // Set the default Initial directory for browse button.  
             string mxDir = string.Empty;
 
-            PathType pathType = PathType.NotDefined;
+            PathType pathType = PathType.Invalid;
             // The configured default ICC profile path may be relative; it is translated to an
             // absolute path for the browse dialog's starting directory.
             _dialogControler.CPSystem.PathTranslator.TranslateToAbsolutePath(Settings.Default.Default_ICC_Profiles_path, ref mxDir,
@@ -793,7 +793,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                                     || images[0].SourceImageDescription.FileTypeEnum == FileType.iftPDF) &&
                                     (images[0].SourceImageDescription.XoneXthreeDefinitionAvailable || mxProfileType != MxProfileType.ICC));
                 checkBoxPDF.Enabled = enablePDF;                
-                checkBoxPDF.Checked = images[0].ProcessPDF == QUARORIO.BasicTypes.Types.PDFProcessing.On;
+                checkBoxPDF.Checked = images[0].ProcessPDF == QUARORIO.BasicTypes.Types.PDFProcessing.XoneXthree;
 
                 ColorSpace collectiveColorDomain = ColorSpace.None;
                 collectiveColorDomain = ColorspaceFromChannels.GetColorSpace(images[0].Channels, true);
@@ -1242,7 +1242,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                 checkBoxPDF.Enabled = true;
             }
            
-            checkBoxPDF.Checked = image.ProcessPDF == QUARORIO.BasicTypes.Types.PDFProcessing.On && image.ConversionTypeForCt == ConversionType.Embedded;
+            checkBoxPDF.Checked = image.ProcessPDF == QUARORIO.BasicTypes.Types.PDFProcessing.XoneXthree && image.ConversionTypeForCt == ConversionType.Embedded;
             _fullMode = (image.SourceImageDescription.FileTypeEnum == FileType.iftPDF
                                 || image.SourceImageDescription.FileTypeEnum == FileType.EPDF);
 
@@ -1334,7 +1334,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                 checkBoxPDF.Enabled = true;
             }
 
-            checkBoxPDF.Checked = image.ProcessPDF == QUARORIO.BasicTypes.Types.PDFProcessing.On && image.ConversionTypeForLw == ConversionType.Embedded; 
+            checkBoxPDF.Checked = image.ProcessPDF == QUARORIO.BasicTypes.Types.PDFProcessing.XoneXthree && image.ConversionTypeForLw == ConversionType.Embedded; 
             _fullMode = (image.SourceImageDescription.FileTypeEnum == FileType.iftPDF
                                 || image.SourceImageDescription.FileTypeEnum == FileType.EPDF);
 

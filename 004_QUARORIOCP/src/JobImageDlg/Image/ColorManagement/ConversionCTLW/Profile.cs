@@ -464,7 +464,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
             List<ShowItem> t_itemList = new List<ShowItem>();
             // Defined is always the first entry, so selecting index 0 below always succeeds and
             // the count check after it never disables the box.
-            t_itemList.Add(new ShowItem(EmbeddedICCProfile.Defined, Resources.EmbeddedICC_DefinedProfile));
+            t_itemList.Add(new ShowItem(EmbeddedICCProfile.DefinedProfile, Resources.EmbeddedICC_DefinedProfile));
 
             // Full mode offers both embedded choices; otherwise Embedded appears only when the
             // image really has an embedded profile name.
@@ -663,7 +663,7 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                                     // fires the embedded handler, which writes Defined to every
                                     // selected image.
                                     if (_isLW)
-                                        cbEmbedded.SelectedValue = EmbeddedICCProfile.Defined;
+                                        cbEmbedded.SelectedValue = EmbeddedICCProfile.DefinedProfile;
                                 }
                                 else
                                 {
@@ -684,12 +684,12 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
         private EmbeddedICCProfile GetEmbeddedEnum(object selItem)
         {
             if (selItem == null)
-                return EmbeddedICCProfile.Defined;
+                return EmbeddedICCProfile.DefinedProfile;
             else
             {
                 ShowItem t_objFromList = selItem as ShowItem;
                 if (t_objFromList == null)
-                    return EmbeddedICCProfile.Defined;
+                    return EmbeddedICCProfile.DefinedProfile;
                 else
                     return (EmbeddedICCProfile)t_objFromList.Key;
             }

@@ -23,7 +23,7 @@ namespace CPTools.Pools.Pools.WFUpdateCaching
 
     public void Save(Guid printerID, IWFPrinterProperties theIWFPrinterProperties)
     {
-      Trace(TraceLevels.L5, "Save Workflow Properties");
+      Trace(TraceLevels.Verbose, "Save Workflow Properties");
       // If the properties are null, nothing is recorded for that printer.
       if (theIWFPrinterProperties != null)
       {
@@ -37,12 +37,12 @@ namespace CPTools.Pools.Pools.WFUpdateCaching
     public void Restore(ICPSystem cpSystem, IWorkflow workflow)
     {
       if (workflow == null) { return; }
-      Trace(TraceLevels.L5, "Restore: " + workflow.Name);
+      Trace(TraceLevels.Verbose, "Restore: " + workflow.Name);
 
       // The map is not cleared here, so every call to Restore applies all saved bindings again.
       foreach (KeyValuePair<Guid, Guid> printer2CaliContainerID in _printer2CaliContainerID)
       {
-        TraceIf(!(workflow.WFPrinterSettings.ContainsKey(printer2CaliContainerID.Key)), TraceLevels.WARN, "Restore of printer settings not possible for workflow " + workflow.Name);
+        TraceIf(!(workflow.WFPrinterSettings.ContainsKey(printer2CaliContainerID.Key)), TraceLevels.Warning, "Restore of printer settings not possible for workflow " + workflow.Name);
         //Before we insert a printer setting we have to check if the printer name is in workflow settings dictionary
         //because if the printer was deleted than this check shoud be true and no printer setting will be restored
         if (workflow.WFPrinterSettings.ContainsKey(printer2CaliContainerID.Key))

@@ -95,7 +95,7 @@ namespace CPTools.Controller.Labels.Controllers
       model.CustomerLogoWidth = label.CustomerLogoWidth;
       model.CustomerLogoHeight = label.CustomerLogoHeight;
 
-      if (label.Position == LabelStripPosition.Right)
+      if (label.Position == LabelStripPosition.cspRight)
       {
         model.CurrentPosition = ComboItemPositionRightId;
       }
@@ -103,7 +103,7 @@ namespace CPTools.Controller.Labels.Controllers
       {
         model.CurrentPosition = ComboItemPositionLongId;
       }
-      else if (label.Position == LabelStripPosition.Short)
+      else if (label.Position == LabelStripPosition.cspShort)
       {
         model.CurrentPosition = ComboItemPositionShortId;
       }
@@ -158,11 +158,11 @@ namespace CPTools.Controller.Labels.Controllers
 
       if (model.CurrentPosition == ComboItemPositionBottomId)
       {
-        label.Position = LabelStripPosition.Bottom;
+        label.Position = LabelStripPosition.cspBottom;
       }
       else if (model.CurrentPosition == ComboItemPositionRightId)
       {
-        label.Position = LabelStripPosition.Right;
+        label.Position = LabelStripPosition.cspRight;
       }
       else if (model.CurrentPosition == ComboItemPositionLongId)
       {
@@ -170,7 +170,7 @@ namespace CPTools.Controller.Labels.Controllers
       }
       else if (model.CurrentPosition == ComboItemPositionShortId)
       {
-        label.Position = LabelStripPosition.Short;
+        label.Position = LabelStripPosition.cspShort;
       }
 
       label.Style = model.LabelFormat;

@@ -208,7 +208,7 @@ namespace CPTools.Controller.Labels.Controllers
                 model.CustomerLogoHeight = label.CustomerLogoHeight;
 
                 // Any position not matched below, including Bottom, shows as Bottom.
-                if (label.Position == LabelStripPosition.Right)
+                if (label.Position == LabelStripPosition.cspRight)
                 {
                     model.CurrentPosition = ComboItemPositionRightId;
                 }

@@ -207,9 +207,9 @@ namespace CPTools.Controller.Labels.Controllers
             jobLabel.Layout.UnitID = Units.GetLengthUnitID(SystemDefaults.DefaultUnit);
 
             if (labelModel.CurrentPosition == ComboItemPositionBottomId)
-                jobLabel.Position = LabelStripPosition.Bottom;
+                jobLabel.Position = LabelStripPosition.cspBottom;
             else if (labelModel.CurrentPosition == ComboItemPositionRightId)
-                jobLabel.Position = LabelStripPosition.Right;
+                jobLabel.Position = LabelStripPosition.cspRight;
 
             jobLabel.Style = labelModel.LabelFormat;
 

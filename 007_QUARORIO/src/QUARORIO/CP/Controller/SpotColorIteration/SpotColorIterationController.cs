@@ -597,7 +597,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 
 		public void OnLoadingSpotColorsProgressChanged(int progress, string spotColorName)
 		{
-			Trace(TraceLevels.Normal, " LoadingSpotColors Status " + progress + ": " + spotColorName);
+			Trace(TraceLevels.Info, " LoadingSpotColors Status " + progress + ": " + spotColorName);
 			if (LoadingProgressSpotColorsStatus != null)
 			{
 				LoadingSpotColorsStatusArgs args = new LoadingSpotColorsStatusArgs();
@@ -614,7 +614,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 
 		public void OnIterationStatusChanged(string message, int progress, ProgressBarType progressBarType)
 		{
-			Trace(TraceLevels.Normal, "Iteration Status " + progress + ": " + message);
+			Trace(TraceLevels.Info, "Iteration Status " + progress + ": " + message);
 			if (IterationStatus != null)
 			{
 				IterationStatusArgs args = new IterationStatusArgs();
@@ -632,7 +632,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 
 		public void OnLoadSpotColorsStatusChanged(IQuarorioResult result)
 		{
-			Trace(TraceLevels.Normal, " LoadSpotColors Status " + result.ToString());
+			Trace(TraceLevels.Info, " LoadSpotColors Status " + result.ToString());
 			if (SpotColorsStatus != null)
 			{
 				LoadSpotColorsStatusArgs args = new LoadSpotColorsStatusArgs();
@@ -649,7 +649,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 
 		public void OnIterationStart()
 		{
-			Trace(TraceLevels.Normal, " Iteration started");
+			Trace(TraceLevels.Info, " Iteration started");
 			if (IterationStart != null)
 			{
 				IterationStart(this, new EventArgs());
@@ -663,7 +663,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 
 		public void OnIterationFinish(bool allColorsWithinRange)
 		{
-			Trace(TraceLevels.Normal, " Iteration finished");
+			Trace(TraceLevels.Info, " Iteration finished");
 			if (IterationFinish != null)
 			{
 				IterationFinishEventArgs args = new IterationFinishEventArgs();
@@ -1283,7 +1283,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 
 		internal void EndIteration()
 		{
-			Trace(TraceLevels.Normal, "EndIteration" + CurrentIteration);
+			Trace(TraceLevels.Info, "EndIteration" + CurrentIteration);
 			UpdateSpotColorResultItems();
 			SpotColorIterationManager manager = CurrentIterationItem as SpotColorIterationManager;
 			// Auto mode starts the next round until the number of rounds reaches _iterationCycles.
@@ -1302,12 +1302,12 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 				{
 					if (!IsManualIterationMode)
 					{
-						Trace(TraceLevels.Normal, "Max Iterations reached.");
+						Trace(TraceLevels.Info, "Max Iterations reached.");
 						OnIterationFinish(false);
 					}
 					else
 					{
-						Trace(TraceLevels.Normal, "Manual started iteration finished.");
+						Trace(TraceLevels.Info, "Manual started iteration finished.");
 						OnIterationFinish(false);
 					}
 				}
@@ -1315,13 +1315,13 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 			else
 			{
 				OnIterationFinish(true);
-				Trace(TraceLevels.Normal, "All spotColors within range.");
+				Trace(TraceLevels.Info, "All spotColors within range.");
 			}
 		}
 
 		internal IQuarorioResult CloseIterations()
 		{
-			Trace(TraceLevels.Normal, "Close");
+			Trace(TraceLevels.Info, "Close");
 			lock (_iterationItems)
 			{
 				foreach (IMatchSpotColorIterationItem item in _iterationItems)
@@ -1610,7 +1610,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 			}
 			else
 			{
-				Trace(TraceLevels.Normal, "No iteration to accept.");
+				Trace(TraceLevels.Info, "No iteration to accept.");
 			}
 			CloseIterations();
 			DisposeIterations();
@@ -1977,7 +1977,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 
 			Pools.PrinterPool.GetPaperSizes(_parameters.PrinterID, ref paperSizes, ref printerTypeSettings, ref hqStripAvailable, ref rowMode);
 
-			double paperWidthInch = Pools.Units.ConvertLength(paperSizes.Unit, Pools.Units.GetLengthUnitID(LengthUnit.Inch), paperSizes.Width);
+			double paperWidthInch = Pools.Units.ConvertLength(paperSizes.Unit, Pools.Units.GetLengthUnitID(LengthUnit.inch), paperSizes.Width);
 
 			// Job size depends on paper width: up to 17 inch gives 30 images, up to 24 inch gives
 			// 60, and anything wider, or no printer, gives 80.

@@ -198,10 +198,10 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
                     Trace(TraceLevels.Error, "Failed to write job to DB: " + job.Name + " " + _controller.Printer.PrinterName);
                     return QuarorioResultFactory.GetCustomError("Internal error: Failed to write job to DB!");
                 }
-                Trace(TraceLevels.API, "Job: " + job.Name + " " + _controller.Printer.PrinterName);
+                Trace(TraceLevels.Verbose, "Job: " + job.Name + " " + _controller.Printer.PrinterName);
             }
 
-            Trace(TraceLevels.API, "Generate Preview");
+            Trace(TraceLevels.Verbose, "Generate Preview");
             res = CPSystem.Preview.StartImagePreviewMaker(jobs);
             if (!res.Succeeded)
                 return res;

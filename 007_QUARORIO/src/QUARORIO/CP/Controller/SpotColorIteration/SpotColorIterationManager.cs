@@ -95,7 +95,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
         internal IQuarorioResult Start(SpotColorIterationParams param)
         {
             _param = param;
-            Trace(TraceLevels.API, "Start");
+            Trace(TraceLevels.Verbose, "Start");
             IQuarorioResult res = _controller.LockSpotColorResources();
             if (!res.Succeeded)
             {

@@ -102,7 +102,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
         /// </summary>
         public void Dispose()
         {
-            Trace(TraceLevels.API, "Dispose");
+            Trace(TraceLevels.Verbose, "Dispose");
             //Dispose Managed Ressources
             if (_allSpotColors != null)
             {
@@ -239,7 +239,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
                     _loadedSpotColorPathModifiedDateTime = currentSpotColorPathModifiedDateTime;
                 }               
 
-                Trace(TraceLevels.API, "Start Loading SpotColors");
+                Trace(TraceLevels.Verbose, "Start Loading SpotColors");
 
                 // In this list are all SpotColors stored
                 if (_colors == null)
@@ -390,7 +390,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
                         }
                     }
                     
-                    Trace(TraceLevels.API, "Finish loading SpotColors");
+                    Trace(TraceLevels.Verbose, "Finish loading SpotColors");
 
                     // Sorting happens only once the whole list is built, using SpotColorItem's own
                     // ordering.
@@ -433,14 +433,14 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
                     _restart = false;                    
                     if (this._restartLoader != null)
                     {
-                        Trace(TraceLevels.API, "Restart");
+                        Trace(TraceLevels.Verbose, "Restart");
                         _restartLoader.StartAsyncLoading(); 
                         _restartLoader = null;                        
                     }
                     return;
                 }
 
-                Trace(TraceLevels.API, "Canceled");
+                Trace(TraceLevels.Verbose, "Canceled");
 
                 result = QuarorioResultFactory.GetCustomWarning("Loading spotcolor canceld");
             }
@@ -448,13 +448,13 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
             {
                 result = e.Result as IQuarorioResult;
 
-                Trace(TraceLevels.API, "Finish with Result " + e.Result.ToString());
+                Trace(TraceLevels.Verbose, "Finish with Result " + e.Result.ToString());
             }
             else
             {
                 result = QuarorioResultFactory.GetSuccess();
 
-                Trace(TraceLevels.API, "Finish without result");
+                Trace(TraceLevels.Verbose, "Finish without result");
             }
             _loader.OnLoadSpotColorsStatusChanged(result);
         }

@@ -102,8 +102,8 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
                                               LightConvert.ToString(QUARORIO.Types.Enums.Light.D65)};
             
             // init angle
-            this.varAngle.Items = new string[]{ AngleConvert.ToString(QUARORIO.Types.Enums.Angle.AngleDeg2),
-                                              AngleConvert.ToString(QUARORIO.Types.Enums.Angle.AngleDeg10)};
+            this.varAngle.Items = new string[]{ AngleConvert.ToString(QUARORIO.Types.Enums.Angle.TwoDegrees),
+                                              AngleConvert.ToString(QUARORIO.Types.Enums.Angle.TenDegrees)};
 
             // init filter
             this.varFilter.Items = new string[]{ QUARORIOPropertyItemCollection.GetLabelForEnum(typeof(StandardProofControlFilter), StandardProofControlFilter.NonUV.ToString()),
@@ -117,12 +117,12 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
                                               QUARORIOPropertyItemCollection.GetLabelForEnum(typeof(StandardProofControlBacking), StandardProofControlBacking.Black.ToString()) };
             // init measurement device CS
             this.varCS.Items = new string[]{ MeasurementDeviceCS.ToString(DeviceTypeForMeasurementDataWrapper.XRGA),
-                                         MeasurementDeviceCS.ToString(DeviceTypeForMeasurementDataWrapper.Gretag),
+                                         MeasurementDeviceCS.ToString(DeviceTypeForMeasurementDataWrapper.GMDI),
                                          MeasurementDeviceCS.ToString(DeviceTypeForMeasurementDataWrapper.XRITE),
                                          MeasurementDeviceCS.ToString(DeviceTypeForMeasurementDataWrapper.NIST),
-                                         MeasurementDeviceCS.ToString(DeviceTypeForMeasurementDataWrapper.Unknown),
-                                         MeasurementDeviceCS.ToString(DeviceTypeForMeasurementDataWrapper.BarbieriMD),
-                                         MeasurementDeviceCS.ToString(DeviceTypeForMeasurementDataWrapper.Other)};
+                                         MeasurementDeviceCS.ToString(DeviceTypeForMeasurementDataWrapper.UNKNOWN),
+                                         MeasurementDeviceCS.ToString(DeviceTypeForMeasurementDataWrapper.BARBIERI),
+                                         MeasurementDeviceCS.ToString(DeviceTypeForMeasurementDataWrapper.OTHERS)};
 
             // init analysis
             string[] globalAnalysisItems = new string[Analysis.GlobalRulesCount];
@@ -714,7 +714,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             {
                 if (_controlStripCtrl1.WedgeControl.GetMultiPatches().Count > 0)
                 {
-                    ruleForm.SetDialogParams(this.linkRule1.Text, RuleType.Maximum, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
+                    ruleForm.SetDialogParams(this.linkRule1.Text, RuleType.MAX, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
                 }
                 else
                 {
@@ -795,7 +795,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             {
                 if (_controlStripCtrl1.WedgeControl.GetMultiPatches().Count > 0)
                 {
-                    ruleForm.SetDialogParams(this.linkRule2.Text, RuleType.Maximum, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
+                    ruleForm.SetDialogParams(this.linkRule2.Text, RuleType.MAX, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
                 }
                 else
                 {
@@ -868,7 +868,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             }
             else
             {
-                ruleForm.SetDialogParams(this.linkRule3.Text, RuleType.Maximum, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
+                ruleForm.SetDialogParams(this.linkRule3.Text, RuleType.MAX, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
 
                 if (_controlStripCtrl1.WedgeControl.GetMultiPatches().Count <= 0)
                 {
@@ -941,7 +941,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             }
             else
             {
-                ruleForm.SetDialogParams(this.linkRule4.Text, RuleType.Maximum, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
+                ruleForm.SetDialogParams(this.linkRule4.Text, RuleType.MAX, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
 
                 if (_controlStripCtrl1.WedgeControl.GetMultiPatches().Count <= 0)
                 {
@@ -1014,7 +1014,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             }
             else
             {
-                ruleForm.SetDialogParams(this.linkRule5.Text, RuleType.Maximum, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
+                ruleForm.SetDialogParams(this.linkRule5.Text, RuleType.MAX, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
 
                 if (_controlStripCtrl1.WedgeControl.GetMultiPatches().Count <= 0)
                 {
@@ -1087,7 +1087,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             }
             else
             {
-                ruleForm.SetDialogParams(this.linkRule6.Text, RuleType.Maximum, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
+                ruleForm.SetDialogParams(this.linkRule6.Text, RuleType.MAX, 3, AnalysisConvert.ToEnum(this.varAnalysis.ControlText));
 
                 if (_controlStripCtrl1.WedgeControl.GetMultiPatches().Count <= 0)
                 {
@@ -1760,7 +1760,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
         private bool IsRuleSubstrateComplient(RuleOfStandard rule)
         {
             bool isIsoNormSubstrateRuleCompliant = rule.Analysis == AnalysisType.dE00
-                && rule.RuleType == RuleType.Maximum
+                && rule.RuleType == RuleType.MAX
                 && rule.Criteria <= 3
                 && rule.Fields.Count == 1;
 
@@ -1783,7 +1783,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
         private bool IsRulePrimaryMaxDE00Complient(RuleOfStandard rule)
         {
             bool isIsoNormPrimaryDeltaE00Compliant = rule.Analysis == AnalysisType.dE00
-                 && rule.RuleType == RuleType.Maximum
+                 && rule.RuleType == RuleType.MAX
                  && rule.Criteria <= 3
                  && rule.Fields.Count == 4;
 
@@ -1846,7 +1846,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
         private bool IsRulePrimaryMaxDHComplient(RuleOfStandard rule)
         {
             bool isIsoNormPrimaryDeltaHCompliant = rule.Analysis == AnalysisType.dH
-                && rule.RuleType == RuleType.Maximum
+                && rule.RuleType == RuleType.MAX
                 && rule.Criteria <= 2.5
                 && rule.Fields.Count == 3;
 
@@ -1966,7 +1966,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
         private bool IsRuleGrayAvgComplient(RuleOfStandard rule, List<PCIMultiColorIndex> grayPatches)
         {
             return rule.Analysis == Analysis.AnalysisTypeLLAverage
-                   && rule.RuleType == RuleType.Average
+                   && rule.RuleType == RuleType.AVG
                    && rule.Criteria <= 2
                     && ContainsAllItems(rule.Fields, grayPatches);
         }
@@ -1978,7 +1978,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
         private bool IsRuleGrayMaxComplient(RuleOfStandard rule, List<PCIMultiColorIndex> grayPatches)
         {
             return rule.Analysis == Analysis.AnalysisTypeLLAverage
-                  && rule.RuleType == RuleType.Maximum
+                  && rule.RuleType == RuleType.MAX
                   && rule.Criteria <= 3.5
                     && ContainsAllItems(rule.Fields, grayPatches);
         }

@@ -30,8 +30,8 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
         public RuleForm()
         {
             InitializeComponent();
-            _comboBoxRuleType.Items.Add(RuleType.Average);
-            _comboBoxRuleType.Items.Add(RuleType.Maximum);
+            _comboBoxRuleType.Items.Add(RuleType.AVG);
+            _comboBoxRuleType.Items.Add(RuleType.MAX);
             for (int i = 0; i < Analysis.Count - 3; i++)
             {
                 AnalysisType analysis = Analysis.GetAtGlobalIndex(i);
@@ -45,7 +45,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
         public void SetDialogParams(string name, RuleType ruleType, double criteria, AnalysisType analysis)
         {
             _textBoxName.Text = name;
-            _comboBoxRuleType.SelectedItem = ruleType == RuleType.Average ? RuleType.Average : RuleType.Maximum;
+            _comboBoxRuleType.SelectedItem = ruleType == RuleType.AVG ? RuleType.AVG : RuleType.MAX;
             _numericCriteria.Value = Math.Max(_numericCriteria.Minimum, Math.Min(_numericCriteria.Maximum, (decimal)criteria));
             string analysisText = AnalysisConvert.ToString(analysis);
             if (!_comboBoxAnalysis.Items.Contains(analysisText))
@@ -62,7 +62,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
 
         public RuleType GetRuleType()
         {
-            return _comboBoxRuleType.SelectedItem is RuleType ? (RuleType)_comboBoxRuleType.SelectedItem : RuleType.Maximum;
+            return _comboBoxRuleType.SelectedItem is RuleType ? (RuleType)_comboBoxRuleType.SelectedItem : RuleType.MAX;
         }
 
         public double GetCriteria()

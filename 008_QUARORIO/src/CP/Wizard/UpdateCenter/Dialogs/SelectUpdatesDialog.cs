@@ -944,7 +944,7 @@ namespace QUARORIO.CP.Wizard.UpdateCenter.Dialogs
                 case EntityType.Media:
                     headerName = QUARORIO.Localized.Resources.Properties.Resources.Main_System_MediaTab;
                     break;
-                case EntityType.Standard:
+                case EntityType.ProofStandard:
                     headerName = QUARORIO.Localized.Resources.Properties.Resources.Main_System_StandardTab;
                     break;
                 case EntityType.SpotColor:
@@ -1054,7 +1054,7 @@ namespace QUARORIO.CP.Wizard.UpdateCenter.Dialogs
             EntityType itemGroup = item.EntityType;
             if (itemGroup == EntityType.Profile)//Show profiles in standard group
             {
-                itemGroup = EntityType.Standard;
+                itemGroup = EntityType.ProofStandard;
             }
             if (itemGroup == EntityType.DeviceLink)
             {

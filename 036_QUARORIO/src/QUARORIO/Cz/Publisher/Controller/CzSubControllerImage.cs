@@ -179,7 +179,7 @@ namespace QUARORIO.Cz.Publisher.Controller
                 return;
             }
 
-            Trace(TraceLevels.Debug, "Image State or PCI Update " + updatedGalvaFenImage.State + " " + updatedGalvaFenImage.TransmittedState);
+            Trace(TraceLevels.Verbose, "Image State or PCI Update " + updatedGalvaFenImage.State + " " + updatedGalvaFenImage.TransmittedState);
             ICollection<CpProofVerificationResult> proofVerificationResults = GetProofVerificationResults(updatedGalvaFenImage);
             CpImageStatusUpdate update = PrepareDifferentDataForSendingAndCheckJobticketState(updatedGalvaFenImage, proofVerificationResults);
             AddStatusUpdate(update);
@@ -709,7 +709,7 @@ namespace QUARORIO.Cz.Publisher.Controller
             Environment.GalvaFenDb.GetGalvaFenImageReprints(out allImageFramesWithReprintsForSamePage, galvaFenImage);
             DTOGalvaFenImage oldestGalvaFenImage = GetOldestGalvaFenImage(allImageFramesWithReprintsForSamePage);
             CzImageState mostAliveState = CalculateMostAliveState(allImageFramesWithReprintsForSamePage);
-            Trace(TraceLevels.Debug, "MostAliveState " + allImageFramesWithReprintsForSamePage.Count + " : " + mostAliveState);
+            Trace(TraceLevels.Verbose, "MostAliveState " + allImageFramesWithReprintsForSamePage.Count + " : " + mostAliveState);
 
 
             DTOGalvaFenTicket ticket;

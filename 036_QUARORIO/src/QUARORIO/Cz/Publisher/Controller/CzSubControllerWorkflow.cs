@@ -89,7 +89,7 @@ namespace QUARORIO.Cz.Publisher.Controller
             // get the workflows to publish
             ICollection<CpWorkflow> publishedWorkflows = helper.GetPublishedWorkflows();
 
-            this.Trace(TraceLevels.Operation, "Workflows to publish: " + publishedWorkflows.Count);
+            this.Trace(TraceLevels.Info, "Workflows to publish: " + publishedWorkflows.Count);
 
             // The data object always carries the full set of published workflows, not just the
             // changed ones.

@@ -191,7 +191,7 @@ namespace QUARORIO.Cz.Publisher.Dispatcher
         {
             try
             {
-                Trace(TraceLevels.Information, "UpdatesWorkflowEvent: AddWorkflowTask");
+                Trace(TraceLevels.Info, "UpdatesWorkflowEvent: AddWorkflowTask");
                 _env.WorkflowCache.NextRound();
                 AddWorkflowTask(updateIDs);
             }
@@ -216,7 +216,7 @@ namespace QUARORIO.Cz.Publisher.Dispatcher
 
                 if (fileUpdater.UpdatedJobtickets.Count == 0) return;
 
-                Trace(TraceLevels.Information, "UpdatesFileEvent: AddJobStateTask");
+                Trace(TraceLevels.Info, "UpdatesFileEvent: AddJobStateTask");
                 foreach (var jobticket in fileUpdater.UpdatedJobtickets)
                 {
                     RegisterJobStateTask(jobticket);
@@ -242,7 +242,7 @@ namespace QUARORIO.Cz.Publisher.Dispatcher
                 updater.ProcessFrameUpdateItems(updateIDs);
                 if (updater.IsGalvaFenImageTableChanged)
                 {
-                    Trace(TraceLevels.Information, "UpdatesFrameEvent: AddFrameTask");
+                    Trace(TraceLevels.Info, "UpdatesFrameEvent: AddFrameTask");
                     RegisterFrameTask(updater.UpdatedGalvaFenImages, 0);
                 }
             }
@@ -263,7 +263,7 @@ namespace QUARORIO.Cz.Publisher.Dispatcher
 
                 if (jobstateUpdater.IsGalvaFenImageTableChanged)
                 {
-                    Trace(TraceLevels.Information, "UpdatesJobStateEvent: AddFrameTask");
+                    Trace(TraceLevels.Info, "UpdatesJobStateEvent: AddFrameTask");
                     RegisterFrameTask(jobstateUpdater.UpdatedGalvaFenImages, 0);
                 }
             }

@@ -263,10 +263,10 @@ namespace QUARORIO.Cz.Publisher.Helpers
             BasicTypes.Types.LengthUnit soureUnit = UnitConverter.GetUnitFromID(paperSettings.Unit, unitDict);
 
             //converts de paper with taking the correct Length unit
-            if (soureUnit != BasicTypes.Types.LengthUnit.Inch)
+            if (soureUnit != BasicTypes.Types.LengthUnit.inch)
             {
-                paperWidth = UnitConverter.Convert(paperSettings.Width, BasicTypes.Types.LengthUnit.Milimeter,
-                    BasicTypes.Types.LengthUnit.Inch);
+                paperWidth = UnitConverter.Convert(paperSettings.Width, BasicTypes.Types.LengthUnit.mm,
+                    BasicTypes.Types.LengthUnit.inch);
             }
             else
             {
