@@ -715,6 +715,7 @@ namespace QUARORIO.Controls
 			Warning = 3,
 			Deactivated = 4,
             NotCalibrated = 5,
+            Ready = 6,
 		}
 		#endregion
 

@@ -368,7 +368,7 @@ namespace QUARORIO.FilterEngine
                 case FilterType.JobState:
                     return new string[] { "State" };
                 case FilterType.PrintStatusFilter:
-                    return new string[] { "PrintStatus" };
+                    return new string[] { "State" };
                 case FilterType.JobType:
                     return new string[] { "JobType" };
                 default:

@@ -613,7 +613,7 @@ namespace QUARORIO.CP.GUIElements
 		{
 			PrinterBase printer = _cpSystem.SystemPools.PrinterPool.GetPrinter(printerID);
 			// Printers licensed as ProcessServerDatabase cannot change media here.
-			if (printerID == Guid.Empty || printer.License == BasicCPOption.ProcessServerDatabase)
+			if (printerID == Guid.Empty || printer.License == Licenses.ProcessServerDatabase)
 				return;
 
 			Guid resourceRequestingGuid = Guid.NewGuid();

@@ -11,6 +11,7 @@ namespace DbUpdatesLib
         File,
         FileMovedTo,
         Frame,
+        GalvaFenTicket,
         Hotfolder,
         InfoDetails,
         Job,

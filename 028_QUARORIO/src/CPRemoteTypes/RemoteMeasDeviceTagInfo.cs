@@ -14,5 +14,6 @@ namespace CPRemoteTypes
         public string DisplayName;
         public string propDevice;
         public bool propUV;
+        public bool HasSoftwareFilter;
     }
 }

@@ -241,7 +241,7 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
                     // glyph shape follows the proof style of the first detail in both cases.
                     if (standard.GetFirstDetail() != null && !String.IsNullOrEmpty(standard.GetFirstDetail().MXN))
                     {
-                        if (standard.GetFirstDetail().ProofStyle == Standard.Standard.ProofStyle.MultiTileImage) // Multitile Image Device Link
+                        if (standard.GetFirstDetail().ProofStyle == QUARORIO.CPTypes.ProofStyle.MxD) // Multitile Image Device Link
                         {
                             // Once set, this flag stays true for the life of the controller, even
                             // if a later refill finds no standard with a glyph.
@@ -262,7 +262,7 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
                         return false;
                     })) 
                     {
-                        if(standard.GetFirstDetail().ProofStyle == Standard.Standard.ProofStyle.MultiTileImage) // Multitile Image Device Link
+                        if(standard.GetFirstDetail().ProofStyle == QUARORIO.CPTypes.ProofStyle.MxD) // Multitile Image Device Link
                         {
                             _hasGlyph = true;
                             item.Image = Helper.ConvertToGrayscale(Resources.MultiMxdImage_12x12);

@@ -44,7 +44,13 @@ namespace QUARORIO.CPWebClient
       this.Init();
     }
 
-    
+    private void Init()
+    {
+      _layoutPreviewCollectoin = new List<ILayoutPreview>();
+      _previewCacheItem = new PreviewCacheItem();
+      _previewCacheItem.ChangedRGBImage += _previewCacheItem_ChangedRGBImage;
+      LayoutPreviewChange += FramePreviewMaker_LayoutPreviewChange;
+    }
 
     #endregion
 

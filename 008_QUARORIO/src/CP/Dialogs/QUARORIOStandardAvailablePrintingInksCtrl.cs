@@ -270,8 +270,8 @@ namespace QUARORIO.CP.Dialogs
             {
                 channel = ChannelType.CIECustom;
             }
-            return new ColorDefinitionModel(channel, ColorDefinitionType.Custom)
-            { ColorName = "Multi ICC: " + colorName };
+            return new ColorDefinitionModel(channel, -1)
+            { ColorName = "Multi ICC: " + colorName, ColorType = QUARORIO.CPTypes.ColorDefinition.ColorDefinition.colorType.Custom };
         }
 
         protected override void Dispose(bool disposing)

@@ -228,10 +228,11 @@ namespace QUARORIO.CP.Queue
         }
 
         /// <summary>
-        /// Logs one queue into the filter service, restricts it to this printer, adds the crash
-        /// status filter, filters the job list and hands the result to the queue. Returns the first
-        /// failing step's result; the update subscription made after login stays in place on a
-        /// later failure.
+        /// Logs one queue into the filter service, restricts it to this printer, adds the InRip
+        /// status filter (the rip queue keeps only jobs in the RIP, the print queue all others),
+        /// filters the job list and hands the result to the queue. Returns the first failing
+        /// step's result; the update subscription made after login stays in place on a later
+        /// failure.
         /// </summary>
         private IQuarorioResult InitQueue(IQueueStripList queueStripList,
                                      out Guid filterID,
@@ -262,7 +263,7 @@ namespace QUARORIO.CP.Queue
             }
 
             result = _filterService.AddFilter(filterID,
-                                                                           PrintStatus.CRASH.ToString(),
+                                                                           QUARORIO.CPTypes.PrintStatus.InRip.ToString(),
                                                                            FilterType.PrintStatusFilter, !ripMode);
             if (!result.Succeeded)
             {

@@ -60,5 +60,6 @@ namespace QUARORIO.CPTypes.ColorProcessing
         Print = 52,
         ProfileTypeOnlyICCProfile = 53,
         RGB = 54,
+        Preproc = 55,
     }
 }

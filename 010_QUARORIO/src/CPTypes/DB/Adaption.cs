@@ -50,6 +50,12 @@ namespace QUARORIO.CPTypes.DB
         public abstract void MarkNewChangeTrackingCycle(DbConnection connection, out long ecsn, out long ebsn);
 
         public abstract bool IsSessionSupported { get; }
+
+        /// <summary>
+        /// Tags the connection error messages this adaption hands on with their originator.
+        /// </summary>
+        public IDbErrorWriter ErrorWriter => _errorWriter;
+        protected readonly DbErrorWriter _errorWriter = new DbErrorWriter();
     }
 
     class DbAdaptionCe : DbAdaption
@@ -190,8 +196,8 @@ namespace QUARORIO.CPTypes.DB
         SqlCeInfoMessageEventHandler CreateEventAdapter(Action<IEnumerable<string>> sink)
         {
             // Passes null to the handler when there is no error collection. Otherwise the strings
-            // are produced lazily, each time the handler enumerates them.
-            return (sender, e) => sink(e?.Errors == null ? null : CeErrorsToStrings(e.Errors));
+            // are produced lazily, each time the handler enumerates them, tagged with the originator.
+            return (sender, e) => sink(e?.Errors == null ? null : _errorWriter.Write(CeErrorsToStrings(e.Errors)));
         }
 
         static IEnumerable<string> CeErrorsToStrings(SqlCeErrorCollection errors)

@@ -1477,5 +1477,6 @@ namespace QUARORIO.CPTypes.ProductInfo
         TonerRestriction = 20116,
         USBToken_Hardware = 20117,
         WhiteBackground = 20118,
+        ProcessServerDatabase = 20119,
     }
 }

@@ -39,6 +39,7 @@ namespace QUARORIO.CPTypes.System
         event UpdatesDelegate UpdatesInfoDetailsEvent;
         event UpdatesDelegate UpdatesEntityUpdateItemEvent;
         event UpdatesDelegate UpdatesAppEventEvent;
+        event UpdatesDelegate UpdatesGalvaFenTicketEvent;
         #endregion
     }
 }

@@ -71,6 +71,7 @@ namespace QUARORIO.CPInterop
         public event UpdatesDelegate UpdatesLabelTemplateEvent;
         public event UpdatesDelegate UpdatesEntityUpdateItemEvent;
         public event UpdatesDelegate UpdatesAppEventEvent;
+        public event UpdatesDelegate UpdatesGalvaFenTicketEvent;
         #endregion
 
         #region Interface Implementation

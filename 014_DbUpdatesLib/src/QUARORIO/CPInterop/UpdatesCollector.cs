@@ -48,6 +48,7 @@ namespace QUARORIO.CPInterop
         public event UpdatesDelegate UpdatesEntityUpdateItemEvent;
         public event UpdatesDelegate UpdatesAppEventEvent;
         public event UpdatesDelegate UpdatesRemoteJobEvent;
+        public event UpdatesDelegate UpdatesGalvaFenTicketEvent;
         
         /// <summary>
         /// Last known print status per job ID, filled only from JobState inserts and updates. Job
@@ -140,6 +141,8 @@ namespace QUARORIO.CPInterop
             _updatesEngine.LogInForUpdates(TableName.EntityUpdateItems);
             _updatesEngine.LogInForUpdates(TableName.AppEvent);
             _updatesEngine.LogInForUpdates(TableName.RemoteJob);
+            _updatesEngine.LogInForUpdates(TableName.InfoDetails);
+            _updatesEngine.LogInForUpdates(TableName.GalvaFenTicket);
         }
 
         public void Stop()
@@ -326,6 +329,11 @@ namespace QUARORIO.CPInterop
             if (e.TableName == TableName.RemoteJob)
             {
                 HandleRemoteJobTableChanges(e.ChangedResultEntries);
+            }
+
+            if (e.TableName == TableName.GalvaFenTicket)
+            {
+                HandleGalvaFenTicketTableChanges(e.ChangedResultEntries);
             }
         }
         
@@ -1038,6 +1046,24 @@ namespace QUARORIO.CPInterop
             if (allUpdates.Length != 0)
             {
                 Update(allUpdates, this.UpdatesRemoteJobEvent, false);
+            }
+        }
+
+        private void HandleGalvaFenTicketTableChanges(List<IChangeResultEntry> changeResults)
+        {
+            UpdateItem[] allUpdates = new UpdateItem[changeResults.Count];
+
+            for (int i = 0; i < changeResults.Count; i++)
+            {
+                Guid id = (Guid)changeResults[i].GetResultEntryValue(ColumnName.ID).DataValue;
+                uint action = RowChangeTypeToActionUint(changeResults[i].ResultChangeType);
+
+                allUpdates[i] = new UpdateItem(id, action);
+            }
+
+            if (allUpdates.Length != 0)
+            {
+                Update(allUpdates, this.UpdatesGalvaFenTicketEvent, false);
             }
         }
 

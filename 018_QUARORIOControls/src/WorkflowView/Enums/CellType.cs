@@ -6,7 +6,8 @@ namespace QUARORIO.Controls.WorkflowView.Enums
     public enum CellType
     {
         /// <summary>
-        /// Same members as the OverviewTable CellType, kept separate per namespace.
+        /// The OverviewTable CellType's members, kept separate per namespace, plus the header rows
+        /// of the workflow overview.
         /// </summary>
         Header,
         Cell,
@@ -16,6 +17,12 @@ namespace QUARORIO.Controls.WorkflowView.Enums
         UnrecognisedFiles,
         RecognisedFiles,
         AllFiles,
-        Unknown
+        Unknown,
+        ProofHeader,
+        StandardHeader,
+        CaliSetHeader,
+        SoftproofingHeader,
+        DeviceLinkHeader,
+        SpectroPropertyHeader
     }
 }

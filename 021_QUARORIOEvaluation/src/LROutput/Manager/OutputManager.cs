@@ -61,8 +61,9 @@ namespace LROutputManager
         }
 
         /// <summary>
-        /// Writes the report as an HTML file into the configured folder (or the temp folder when
-        /// the target is no folder) and returns its path.
+        /// Writes the report as an HTML file into a new folder of its own inside the configured
+        /// folder (or the temp folder when the target is no folder) and returns its path. Callers
+        /// delete the preview's whole folder afterwards.
         /// </summary>
         public bool CreateReportPreview(string resultsXml, out string previewHtmlFilePath, out string errorMessage)
         {
@@ -78,6 +79,7 @@ namespace LROutputManager
             {
                 folder = Path.GetTempPath();
             }
+            folder = Path.Combine(folder, Guid.NewGuid().ToString());
             LRConfiguration previewConfiguration = new LRConfiguration(_reportConfiguration.LogoFilePath,
                 new Target.LRTarget(_reportConfiguration.Target.TargetType, Path.Combine(folder, Guid.NewGuid() + ".html")));
             return DeliverReport(resultsXml, previewConfiguration, true, out previewHtmlFilePath, out errorMessage);

@@ -263,7 +263,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
         private List<StripType> GetStripTypesForJob(QUARORIO.Caching.Interfaces.IJob jobRoot)
         {
             var images = FrameUtil.GetImageFrames(jobRoot).ConvertAll(elem => elem.GetImageFromFrame());
-            bool isValidROIJob = images.Exists(i => i.ColorProcess.ProofType != ProofType.None && (i.ColorProcess.TypeOfProfile == ProfileType.ICCProfile && i.ColorProcess.StandardDetailID != Guid.Empty));
+            bool isValidROIJob = images.Exists(i => i.ColorProcess.ProofType != (int)QUARORIO.CPTypes.Types.OneBitProofType.None && (i.ColorProcess.TypeOfProfile == ProfileType.ICCProfile && i.ColorProcess.StandardDetailID != Guid.Empty));
             //Standard item
             List<StripType> commonStripsList = new List<StripType>() { StripType.Device };
             //Add this strip type for ROI Database Mode.

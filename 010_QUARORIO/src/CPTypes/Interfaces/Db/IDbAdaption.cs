@@ -141,5 +141,10 @@ namespace QUARORIO.CPTypes.Interfaces.Db
         /// Gets if this DBMS supports session.
         /// </summary>
         bool IsSessionSupported { get; }
+
+        /// <summary>
+        /// Gets the writer that tags the errors this adaption reports with their originator.
+        /// </summary>
+        IDbErrorWriter ErrorWriter { get; }
     }
 }

@@ -1960,24 +1960,24 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
         }
 
         /// <summary>
-        /// Grey average criterion: LLAverage analysis, average rule type, a criterion of at most 2,
+        /// Grey average criterion: dCh analysis, average rule type, a criterion of at most 2,
         /// over the grey patches.
         /// </summary>
         private bool IsRuleGrayAvgComplient(RuleOfStandard rule, List<PCIMultiColorIndex> grayPatches)
         {
-            return rule.Analysis == Analysis.AnalysisTypeLLAverage
+            return rule.Analysis == AnalysisType.dCh
                    && rule.RuleType == RuleType.AVG
                    && rule.Criteria <= 2
                     && ContainsAllItems(rule.Fields, grayPatches);
         }
 
         /// <summary>
-        /// Grey maximum criterion: LLAverage analysis, difference rule type, a criterion of at most
+        /// Grey maximum criterion: dCh analysis, difference rule type, a criterion of at most
         /// 3.5, over the same grey patches.
         /// </summary>
         private bool IsRuleGrayMaxComplient(RuleOfStandard rule, List<PCIMultiColorIndex> grayPatches)
         {
-            return rule.Analysis == Analysis.AnalysisTypeLLAverage
+            return rule.Analysis == AnalysisType.dCh
                   && rule.RuleType == RuleType.MAX
                   && rule.Criteria <= 3.5
                     && ContainsAllItems(rule.Fields, grayPatches);
