@@ -183,6 +183,156 @@ namespace CPTools.ProductInfo.Boundaries
                 case ProductColors.Transition_Panels_Background_Top:
                 case ProductColors.Separator_Line:
                     return GetColor(ProductColors.Line);
+                // Text and fore colours are black, as Button_3D_Shadow is in both themes.
+                case ProductColors.Black: case ProductColors.ColBlack: case ProductColors.BlackText: case ProductColors.MenuText:
+                case ProductColors.MenuTextColor: case ProductColors.worflowText: case ProductColors.TABCOLOR1: case ProductColors.CPTextColor:
+                case ProductColors.CP_MENU_TEXT: case ProductColors.EnabledMenuText: case ProductColors.MenuBarItemForeColor:
+                case ProductColors.MenuItemFrontColor: case ProductColors.MainFont: case ProductColors.TextCaptionForeColor:
+                case ProductColors.TextForeground: case ProductColors.TextDark: case ProductColors.ControlDefaultDominantText:
+                case ProductColors.CPRuleSetTemplatesMenuForeColor: case ProductColors.Remote_EmailMessageText:
+                case ProductColors.menuStrip_TextColor: case ProductColors.NavbarForecolor: case ProductColors.TabControlHeaderSelectedTextColor:
+                case ProductColors.TabHeaderSelectedText: case ProductColors.TabHeaderNonSelectedText: case ProductColors.DatabaseTabText_Color:
+                case ProductColors.DatabaseTabSelectedText_Color: case ProductColors.QueuePrinterInfo: case ProductColors.ToolbarText:
+                case ProductColors.BoxFontSelected: case ProductColors.DialogNamesBackground: case ProductColors.SkinColor:
+                case ProductColors.WindowShadow:
+                    return GetColor(ProductColors.Button_3D_Shadow);
+                // Dark greys take the slate of Button_Top.
+                case ProductColors.Gunmetal: case ProductColors.CarbonGray: case ProductColors.CarbonGrey: case ProductColors.DarkModeBackground:
+                    return GetColor(ProductColors.Button_Top);
+                // Main, form and content backgrounds use Component_Background.
+                case ProductColors.PrimaryBackColor: case ProductColors.windowContentBackground: case ProductColors.MAIN_CONTENT_BACKGROUND_COLOR:
+                case ProductColors.MainBack: case ProductColors.Back_Main: case ProductColors.FormBackground: case ProductColors.FormBackColor:
+                case ProductColors.GeneralCP_BG: case ProductColors.BasicBack: case ProductColors.BackColor: case ProductColors.ControlBackground:
+                case ProductColors.ControlBack: case ProductColors.CPContentColor: case ProductColors.DialogBackground:
+                case ProductColors.DialogControlBackground: case ProductColors.BG_C: case ProductColors.PanelBackground:
+                case ProductColors.WindowBase: case ProductColors.ButtonBase: case ProductColors.MainListBackgroundColor:
+                case ProductColors.WorkflowOverviewBackgroundColor: case ProductColors.ManualJobManagerBackground:
+                case ProductColors.ColorManagementTab_Bg: case ProductColors.ColorTabBackGround: case ProductColors.SubTabControlBGColor:
+                case ProductColors.RemoteTabPageBackColor: case ProductColors.Remote_FormPanelBackColor: case ProductColors.PanelInformationBackColor:
+                case ProductColors.InformationControlBackground: case ProductColors.ColorInfoPanel: case ProductColors.InfoBoxBackColor2:
+                case ProductColors.PopupBackground: case ProductColors.ToolBackground: case ProductColors.NestedArea:
+                case ProductColors.ContainersWizardUpload: case ProductColors.CwBackgroundBrush: case ProductColors.Grid_BackgroundColor:
+                case ProductColors.DialogPanel: case ProductColors.UserEditorsBackground: case ProductColors.PageBorder:
+                case ProductColors.ForgroundColorIndex1: case ProductColors.ColorFilterArea: case ProductColors.ColorMainFilterBackground:
+                case ProductColors.ProductBackColor: case ProductColors.MarketSegment: case ProductColors.Nesting: case ProductColors.ColorProof:
+                    return GetColor(ProductColors.Component_Background);
+                // Light backgrounds use the void background.
+                case ProductColors.SecondaryBackColor: case ProductColors.BackgroundLight: case ProductColors.LightBackgroung:
+                case ProductColors.ControlLightLight: case ProductColors.CpControlLight1: case ProductColors.SoftCommonLighten:
+                case ProductColors.PrimaryLightColor: case ProductColors.CPLeftSidePanelRowBackground: case ProductColors.ImageListCellDefaultColor:
+                case ProductColors.ExportImport_WF_FilterSepPacthPattenrSettings_GroupBoxRowRegularColor: case ProductColors.OutputToolBarColor:
+                case ProductColors.FramesEditControlFixedTextBackground: case ProductColors.WizardHelpTextBackColor:
+                case ProductColors.Remote_ImageBorder: case ProductColors.ForeColor:
+                    return GetColor(ProductColors.Component_ColumnVoidBackground);
+                // Cell, input and list backgrounds use Window.
+                case ProductColors.ColCellBackground: case ProductColors.TextBoxBackgroundColor: case ProductColors.SearchField:
+                case ProductColors.DialogItemBackground_menuWindows: case ProductColors.DialogItemBackground_settingsWindows:
+                case ProductColors.TreeNode: case ProductColors.QueuePrinterInfoMain: case ProductColors.QueuePrinterInfoSubText:
+                case ProductColors.EvenRow: case ProductColors.EvenRowBackground:
+                    return GetColor(ProductColors.Window);
+                // Alternating rows follow Row_Background_Alternate.
+                case ProductColors.AlternatingRowBackColor: case ProductColors.PropertyGridAlternateRowBackground:
+                case ProductColors.PropertyEditorAlternatingRowBackground: case ProductColors.CPAlternateContentColor:
+                case ProductColors.XControlGridAlternativeRow: case ProductColors.RemoteInterlaceRowsColor:
+                case ProductColors.OverviewControlBackSeparator: case ProductColors.BackgroundAlternate: case ProductColors.Other_Grey_1:
+                case ProductColors.TableGray: case ProductColors.LightGray:
+                    return GetColor(ProductColors.Row_Background_Alternate);
+                // Menus, tool strips, headers and category rows use the Text grey, as tabs do.
+                case ProductColors.ColMenuStrip: case ProductColors.MenuBackground: case ProductColors.MenuBackColor:
+                case ProductColors.ToolStripGradientMiddle: case ProductColors.ToolbarMiddle: case ProductColors.ToolStripBackColor:
+                case ProductColors.ToolStripBackgroundColor: case ProductColors.ToolBarBackgroundColor: case ProductColors.BackColor_ToolBar:
+                case ProductColors.ToolbarColor: case ProductColors.CPToolstripColor: case ProductColors.PlanningLegacyToolstrip:
+                case ProductColors.ManualJobManagerToolStripBackground: case ProductColors.SubToolbarBackgroundNormal:
+                case ProductColors.NavbarBackground: case ProductColors.NavigationBar: case ProductColors.TabControlHeader:
+                case ProductColors.TabHeader: case ProductColors.TabHeaderColor: case ProductColors.TabControlHeaderBackColor:
+                case ProductColors.HeaderMainColor: case ProductColors.Header__background_color: case ProductColors.ControlTabHeaderColor:
+                case ProductColors.DatabaseTabHeader_Color: case ProductColors.ImagePreviewTabHeaderColor: case ProductColors.XGridHeader:
+                case ProductColors.TableHeader: case ProductColors.GroupHeader: case ProductColors.PanelHeaderBackColor:
+                case ProductColors.PageHeaderBorderAndBackground: case ProductColors.MidleColor_Header: case ProductColors.CaliWizardHeader:
+                case ProductColors.CwTitleBackgroundBrush: case ProductColors.CwTabHeaderBackgroundBrush:
+                case ProductColors.OverviewGroupTitleBarBack: case ProductColors.Remote_PanelTitleBackColor: case ProductColors.DialogPanelCaption:
+                case ProductColors.CPGridCaptionColor: case ProductColors.GroupCaptionLarge: case ProductColors.CategoryBackColor:
+                case ProductColors.PropertyGridCategoryBackground: case ProductColors.PropertyEditorCategoryBackground:
+                case ProductColors.FramesEditControlCategoryBackground: case ProductColors.ControlPanelColor1:
+                case ProductColors.WizardMenueBackColor: case ProductColors.DarkLightGrey: case ProductColors.DarkMediumGrey:
+                case ProductColors.TABCOLOR5: case ProductColors.TABCOLOR6: case ProductColors.Gray2: case ProductColors.Gray4:
+                case ProductColors.Other_Grey_2: case ProductColors.MediumLightGray: case ProductColors.DistintcGray: case ProductColors.SoftCommon:
+                case ProductColors.Colorproof3TabMenu: case ProductColors.SoftProofTabColor:
+                case ProductColors.ButtonPanelForeground: case ProductColors.COLOR_50: case ProductColors.Background_B5:
+                case ProductColors.BackColorItemButtonsAuxiliary: case ProductColors.ButtonEnabled: case ProductColors.ToolstripButtonColor:
+                    return GetColor(ProductColors.Text);
+                // Disabled and inactive parts use Row_Background_Unselected_2.
+                case ProductColors.TabHeaderDisabled: case ProductColors.TabDisabledHeader: case ProductColors.TabHeaderDisabledBackground:
+                case ProductColors.TabHeaderDisabledColor: case ProductColors.TabControlHeaderBackgroundDisabled:
+                case ProductColors.ControlTabHeaderDisabledColor: case ProductColors.DatabaseTabDisabled_HeaderColor:
+                case ProductColors.ImagePreviewTabDisabledHeaderColor: case ProductColors.MainPane_DisabledTabHeaderBackground:
+                case ProductColors.FastInfoAreaHeaderDisabledBackground: case ProductColors.HeaderDisabled: case ProductColors.PanelDisabledColor:
+                case ProductColors.CpControlDisabledLight1: case ProductColors.DisabledItemButtons: case ProductColors.ButtonDisabled:
+                case ProductColors.DisabledGStiterAndSidebarColor: case ProductColors.ToolBarInactiveBackgroundColor:
+                case ProductColors.TextBoxDisabledBackground: case ProductColors.PlanningTabcontrolBorderDisabled: case ProductColors.Boundary_B5:
+                case ProductColors.COLOR_17: case ProductColors.Color27: case ProductColors.ButtonDisabledBorder:
+                case ProductColors.UC_TabControl__header__Customer__gradDark:
+                    return GetColor(ProductColors.Row_Background_Unselected_2);
+                // Disabled text and disabled borders use Line.
+                case ProductColors.DatabaseTabDisabledText_Color: case ProductColors.TabHeaderDisabledText:
+                case ProductColors.HeaderDisabledBorderColor: case ProductColors.DatabaseTabSelectedTab_BorderDisabledColor:
+                    return GetColor(ProductColors.Line);
+                // Borders, frames, edges and grid lines use Line.
+                case ProductColors.BorderBackground: case ProductColors.Border: case ProductColors.BorderColor2: case ProductColors.BorderColorLight:
+                case ProductColors.BorderDefaultColor: case ProductColors.BorderLight: case ProductColors.DefaultBorder:
+                case ProductColors.GridBorder: case ProductColors.GridColor: case ProductColors.GridLines: case ProductColors.ColumnHeader:
+                case ProductColors.TableCellDataBorder: case ProductColors.DataGridCellsLine: case ProductColors.DataGridEdge:
+                case ProductColors.PanelBorder: case ProductColors.PanelFrameColor: case ProductColors.TabBorder: case ProductColors.TabBorderColor:
+                case ProductColors.TabControlBorder: case ProductColors.ColorTabControlBorder: case ProductColors.ControlTabBorderColor:
+                case ProductColors.PlanningTabcontrolBorder: case ProductColors.MainPane_NormalTabHeaderBorder:
+                case ProductColors.DatabaseTabSelectedTab_BorderColor: case ProductColors.Back_TabsBodyBorder: case ProductColors.ControlBorder:
+                case ProductColors.InputBorders: case ProductColors.ControlDark: case ProductColors.OuterFrame: case ProductColors.Outer_edge_color:
+                case ProductColors.Boundary_B2: case ProductColors.HeaderBorderColor: case ProductColors.OutputPanels_EventLogEdge:
+                case ProductColors.FastInfoAreaBorders: case ProductColors.COLOR_13: case ProductColors.Color23:
+                case ProductColors.DialogToolBarColor: case ProductColors.EditAttributesBorderOutside:
+                case ProductColors.ExportImport_WF_FilterSepPacthPattenrSettings_GroupBoxBorderColor: case ProductColors.UC_CheckBox__checkButton:
+                case ProductColors.ColorLid: case ProductColors.ReviewForeground: case ProductColors.DialogItemBackground_rulesOverview:
+                case ProductColors.ColorListColorFieldBorder: case ProductColors.ButtonFrameBorder: case ProductColors.PTB08:
+                case ProductColors.PTB09: case ProductColors.QuarorioPage_Border: case ProductColors.PaletteColor21: case ProductColors.F_M_C:
+                case ProductColors.BORDER_FILL: case ProductColors.SHAPE_BORDER: case ProductColors.FastAreaSettingArea_Border:
+                case ProductColors.CPGroupFrame: case ProductColors.TaskGroupBox: case ProductColors.ProductGradientDarkColor:
+                case ProductColors.DarkAcid: case ProductColors.ContourLiner:
+                    return GetColor(ProductColors.Line);
+                // Separators and divider lines follow Separator_Line.
+                case ProductColors.ListLineColor: case ProductColors.ItemLine: case ProductColors.SeparatorLine: case ProductColors.DividerLineColor:
+                case ProductColors.BigButtonsDividerColor: case ProductColors.ButtonSplitterColor: case ProductColors.FormHeaderLine:
+                case ProductColors.ProductEnclosingLineColor: case ProductColors.ProductControlColor_34: case ProductColors.ClrIdent20:
+                case ProductColors.color8: case ProductColors.SpotColorBrowserLineColor: case ProductColors.PlanningDivider:
+                    return GetColor(ProductColors.Separator_Line);
+                // Selected and active items follow Row_Background_Selected.
+                case ProductColors.worflowItemSelected: case ProductColors.ImageListCellSelectedColor: case ProductColors.TabHeaderSelectedBackground:
+                case ProductColors.DatabaseTabSelected_HeaderColor: case ProductColors.TabHeaderSelectedColor:
+                case ProductColors.TabPageHeaderSelected: case ProductColors.TabSelectedBackground: case ProductColors.TabHeaderActive:
+                case ProductColors.HeaderActive: case ProductColors.ToolstripStripesSelected: case ProductColors.ControlTabSelectionHighLightBGColor:
+                case ProductColors.Page__Active_field_color: case ProductColors.ToolstripButtonPressedColor:
+                    return GetColor(ProductColors.Row_Background_Selected);
+                // The darker selection and selected borders use Column_Item_Selected_Border.
+                case ProductColors.worflowItemSelectedDark: case ProductColors.TabControlBorderSelected: case ProductColors.BorderInnerActive:
+                case ProductColors.NavigationSearchButtonSelectedBackColor: case ProductColors.RemoteBorderColor:
+                    return GetColor(ProductColors.Column_Item_Selected_Border);
+                // Hover backgrounds use Button_Down_2.
+                case ProductColors.Hover: case ProductColors.TabHeaderMouseOverBackground: case ProductColors.DatabaseTabHeader_HoverColor:
+                case ProductColors.ControlMouseOver: case ProductColors.ButtonMouseOver: case ProductColors.ButtonStatusHover:
+                    return GetColor(ProductColors.Button_Down_2);
+                // Highlights, accents and the brand blues use Button_3D_Focus.
+                case ProductColors.Highlight: case ProductColors.Hightlight: case ProductColors.CPControlHighLight1: case ProductColors.BrandPrimary:
+                case ProductColors.BrandSecondary: case ProductColors.GeneralAccent: case ProductColors.ActionColor: case ProductColors.Blue:
+                case ProductColors.QUARORIOBlue: case ProductColors.BraraNex_Blue: case ProductColors.GradientBlue:
+                case ProductColors.CPToolstripSaveButtonFormColor: case ProductColors.DialogFrame:
+                    return GetColor(ProductColors.Button_3D_Focus);
+                // Light blues use Row_Background_Unselected_3.
+                case ProductColors.PaleBlue: case ProductColors.LightBlue: case ProductColors.LiteBlue: case ProductColors.BlueLight:
+                    return GetColor(ProductColors.Row_Background_Unselected_3);
+                // Red fill uses Slider_Ball_Leading_Color, red in both themes.
+                case ProductColors.Crimson1_Fill_357: return GetColor(ProductColors.Slider_Ball_Leading_Color);
+                case ProductColors.White: return System.Drawing.Color.White;
+                case ProductColors.SeaFoamGreen: return System.Drawing.ColorTranslator.FromHtml("#9FE2BF");
+                case ProductColors.ProductFormSpecialsViolet: return System.Drawing.Color.Violet;
                 // Members without a case are cast to their numeric value and used as an index into
                 // Colors. This relies on the base members, such as Component_Background and Line,
                 // having values that match their positions in the array. For example,
@@ -323,6 +473,156 @@ namespace CPTools.ProductInfo.Boundaries
                 case ProductColors.Transition_Panels_Background_Top:
                 case ProductColors.Separator_Line:
                     return GetColor(ProductColors.Line);
+                // Text and fore colours are black, as Button_3D_Shadow is in both themes.
+                case ProductColors.Black: case ProductColors.ColBlack: case ProductColors.BlackText: case ProductColors.MenuText:
+                case ProductColors.MenuTextColor: case ProductColors.worflowText: case ProductColors.TABCOLOR1: case ProductColors.CPTextColor:
+                case ProductColors.CP_MENU_TEXT: case ProductColors.EnabledMenuText: case ProductColors.MenuBarItemForeColor:
+                case ProductColors.MenuItemFrontColor: case ProductColors.MainFont: case ProductColors.TextCaptionForeColor:
+                case ProductColors.TextForeground: case ProductColors.TextDark: case ProductColors.ControlDefaultDominantText:
+                case ProductColors.CPRuleSetTemplatesMenuForeColor: case ProductColors.Remote_EmailMessageText:
+                case ProductColors.menuStrip_TextColor: case ProductColors.NavbarForecolor: case ProductColors.TabControlHeaderSelectedTextColor:
+                case ProductColors.TabHeaderSelectedText: case ProductColors.TabHeaderNonSelectedText: case ProductColors.DatabaseTabText_Color:
+                case ProductColors.DatabaseTabSelectedText_Color: case ProductColors.QueuePrinterInfo: case ProductColors.ToolbarText:
+                case ProductColors.BoxFontSelected: case ProductColors.DialogNamesBackground: case ProductColors.SkinColor:
+                case ProductColors.WindowShadow:
+                    return GetColor(ProductColors.Button_3D_Shadow);
+                // Dark greys take the slate of Button_Top.
+                case ProductColors.Gunmetal: case ProductColors.CarbonGray: case ProductColors.CarbonGrey: case ProductColors.DarkModeBackground:
+                    return GetColor(ProductColors.Button_Top);
+                // Main, form and content backgrounds use Component_Background.
+                case ProductColors.PrimaryBackColor: case ProductColors.windowContentBackground: case ProductColors.MAIN_CONTENT_BACKGROUND_COLOR:
+                case ProductColors.MainBack: case ProductColors.Back_Main: case ProductColors.FormBackground: case ProductColors.FormBackColor:
+                case ProductColors.GeneralCP_BG: case ProductColors.BasicBack: case ProductColors.BackColor: case ProductColors.ControlBackground:
+                case ProductColors.ControlBack: case ProductColors.CPContentColor: case ProductColors.DialogBackground:
+                case ProductColors.DialogControlBackground: case ProductColors.BG_C: case ProductColors.PanelBackground:
+                case ProductColors.WindowBase: case ProductColors.ButtonBase: case ProductColors.MainListBackgroundColor:
+                case ProductColors.WorkflowOverviewBackgroundColor: case ProductColors.ManualJobManagerBackground:
+                case ProductColors.ColorManagementTab_Bg: case ProductColors.ColorTabBackGround: case ProductColors.SubTabControlBGColor:
+                case ProductColors.RemoteTabPageBackColor: case ProductColors.Remote_FormPanelBackColor: case ProductColors.PanelInformationBackColor:
+                case ProductColors.InformationControlBackground: case ProductColors.ColorInfoPanel: case ProductColors.InfoBoxBackColor2:
+                case ProductColors.PopupBackground: case ProductColors.ToolBackground: case ProductColors.NestedArea:
+                case ProductColors.ContainersWizardUpload: case ProductColors.CwBackgroundBrush: case ProductColors.Grid_BackgroundColor:
+                case ProductColors.DialogPanel: case ProductColors.UserEditorsBackground: case ProductColors.PageBorder:
+                case ProductColors.ForgroundColorIndex1: case ProductColors.ColorFilterArea: case ProductColors.ColorMainFilterBackground:
+                case ProductColors.ProductBackColor: case ProductColors.MarketSegment: case ProductColors.Nesting: case ProductColors.ColorProof:
+                    return GetColor(ProductColors.Component_Background);
+                // Light backgrounds use the void background.
+                case ProductColors.SecondaryBackColor: case ProductColors.BackgroundLight: case ProductColors.LightBackgroung:
+                case ProductColors.ControlLightLight: case ProductColors.CpControlLight1: case ProductColors.SoftCommonLighten:
+                case ProductColors.PrimaryLightColor: case ProductColors.CPLeftSidePanelRowBackground: case ProductColors.ImageListCellDefaultColor:
+                case ProductColors.ExportImport_WF_FilterSepPacthPattenrSettings_GroupBoxRowRegularColor: case ProductColors.OutputToolBarColor:
+                case ProductColors.FramesEditControlFixedTextBackground: case ProductColors.WizardHelpTextBackColor:
+                case ProductColors.Remote_ImageBorder: case ProductColors.ForeColor:
+                    return GetColor(ProductColors.Component_ColumnVoidBackground);
+                // Cell, input and list backgrounds use Window.
+                case ProductColors.ColCellBackground: case ProductColors.TextBoxBackgroundColor: case ProductColors.SearchField:
+                case ProductColors.DialogItemBackground_menuWindows: case ProductColors.DialogItemBackground_settingsWindows:
+                case ProductColors.TreeNode: case ProductColors.QueuePrinterInfoMain: case ProductColors.QueuePrinterInfoSubText:
+                case ProductColors.EvenRow: case ProductColors.EvenRowBackground:
+                    return GetColor(ProductColors.Window);
+                // Alternating rows follow Row_Background_Alternate.
+                case ProductColors.AlternatingRowBackColor: case ProductColors.PropertyGridAlternateRowBackground:
+                case ProductColors.PropertyEditorAlternatingRowBackground: case ProductColors.CPAlternateContentColor:
+                case ProductColors.XControlGridAlternativeRow: case ProductColors.RemoteInterlaceRowsColor:
+                case ProductColors.OverviewControlBackSeparator: case ProductColors.BackgroundAlternate: case ProductColors.Other_Grey_1:
+                case ProductColors.TableGray: case ProductColors.LightGray:
+                    return GetColor(ProductColors.Row_Background_Alternate);
+                // Menus, tool strips, headers and category rows use the Text grey, as tabs do.
+                case ProductColors.ColMenuStrip: case ProductColors.MenuBackground: case ProductColors.MenuBackColor:
+                case ProductColors.ToolStripGradientMiddle: case ProductColors.ToolbarMiddle: case ProductColors.ToolStripBackColor:
+                case ProductColors.ToolStripBackgroundColor: case ProductColors.ToolBarBackgroundColor: case ProductColors.BackColor_ToolBar:
+                case ProductColors.ToolbarColor: case ProductColors.CPToolstripColor: case ProductColors.PlanningLegacyToolstrip:
+                case ProductColors.ManualJobManagerToolStripBackground: case ProductColors.SubToolbarBackgroundNormal:
+                case ProductColors.NavbarBackground: case ProductColors.NavigationBar: case ProductColors.TabControlHeader:
+                case ProductColors.TabHeader: case ProductColors.TabHeaderColor: case ProductColors.TabControlHeaderBackColor:
+                case ProductColors.HeaderMainColor: case ProductColors.Header__background_color: case ProductColors.ControlTabHeaderColor:
+                case ProductColors.DatabaseTabHeader_Color: case ProductColors.ImagePreviewTabHeaderColor: case ProductColors.XGridHeader:
+                case ProductColors.TableHeader: case ProductColors.GroupHeader: case ProductColors.PanelHeaderBackColor:
+                case ProductColors.PageHeaderBorderAndBackground: case ProductColors.MidleColor_Header: case ProductColors.CaliWizardHeader:
+                case ProductColors.CwTitleBackgroundBrush: case ProductColors.CwTabHeaderBackgroundBrush:
+                case ProductColors.OverviewGroupTitleBarBack: case ProductColors.Remote_PanelTitleBackColor: case ProductColors.DialogPanelCaption:
+                case ProductColors.CPGridCaptionColor: case ProductColors.GroupCaptionLarge: case ProductColors.CategoryBackColor:
+                case ProductColors.PropertyGridCategoryBackground: case ProductColors.PropertyEditorCategoryBackground:
+                case ProductColors.FramesEditControlCategoryBackground: case ProductColors.ControlPanelColor1:
+                case ProductColors.WizardMenueBackColor: case ProductColors.DarkLightGrey: case ProductColors.DarkMediumGrey:
+                case ProductColors.TABCOLOR5: case ProductColors.TABCOLOR6: case ProductColors.Gray2: case ProductColors.Gray4:
+                case ProductColors.Other_Grey_2: case ProductColors.MediumLightGray: case ProductColors.DistintcGray: case ProductColors.SoftCommon:
+                case ProductColors.Colorproof3TabMenu: case ProductColors.SoftProofTabColor:
+                case ProductColors.ButtonPanelForeground: case ProductColors.COLOR_50: case ProductColors.Background_B5:
+                case ProductColors.BackColorItemButtonsAuxiliary: case ProductColors.ButtonEnabled: case ProductColors.ToolstripButtonColor:
+                    return GetColor(ProductColors.Text);
+                // Disabled and inactive parts use Row_Background_Unselected_2.
+                case ProductColors.TabHeaderDisabled: case ProductColors.TabDisabledHeader: case ProductColors.TabHeaderDisabledBackground:
+                case ProductColors.TabHeaderDisabledColor: case ProductColors.TabControlHeaderBackgroundDisabled:
+                case ProductColors.ControlTabHeaderDisabledColor: case ProductColors.DatabaseTabDisabled_HeaderColor:
+                case ProductColors.ImagePreviewTabDisabledHeaderColor: case ProductColors.MainPane_DisabledTabHeaderBackground:
+                case ProductColors.FastInfoAreaHeaderDisabledBackground: case ProductColors.HeaderDisabled: case ProductColors.PanelDisabledColor:
+                case ProductColors.CpControlDisabledLight1: case ProductColors.DisabledItemButtons: case ProductColors.ButtonDisabled:
+                case ProductColors.DisabledGStiterAndSidebarColor: case ProductColors.ToolBarInactiveBackgroundColor:
+                case ProductColors.TextBoxDisabledBackground: case ProductColors.PlanningTabcontrolBorderDisabled: case ProductColors.Boundary_B5:
+                case ProductColors.COLOR_17: case ProductColors.Color27: case ProductColors.ButtonDisabledBorder:
+                case ProductColors.UC_TabControl__header__Customer__gradDark:
+                    return GetColor(ProductColors.Row_Background_Unselected_2);
+                // Disabled text and disabled borders use Line.
+                case ProductColors.DatabaseTabDisabledText_Color: case ProductColors.TabHeaderDisabledText:
+                case ProductColors.HeaderDisabledBorderColor: case ProductColors.DatabaseTabSelectedTab_BorderDisabledColor:
+                    return GetColor(ProductColors.Line);
+                // Borders, frames, edges and grid lines use Line.
+                case ProductColors.BorderBackground: case ProductColors.Border: case ProductColors.BorderColor2: case ProductColors.BorderColorLight:
+                case ProductColors.BorderDefaultColor: case ProductColors.BorderLight: case ProductColors.DefaultBorder:
+                case ProductColors.GridBorder: case ProductColors.GridColor: case ProductColors.GridLines: case ProductColors.ColumnHeader:
+                case ProductColors.TableCellDataBorder: case ProductColors.DataGridCellsLine: case ProductColors.DataGridEdge:
+                case ProductColors.PanelBorder: case ProductColors.PanelFrameColor: case ProductColors.TabBorder: case ProductColors.TabBorderColor:
+                case ProductColors.TabControlBorder: case ProductColors.ColorTabControlBorder: case ProductColors.ControlTabBorderColor:
+                case ProductColors.PlanningTabcontrolBorder: case ProductColors.MainPane_NormalTabHeaderBorder:
+                case ProductColors.DatabaseTabSelectedTab_BorderColor: case ProductColors.Back_TabsBodyBorder: case ProductColors.ControlBorder:
+                case ProductColors.InputBorders: case ProductColors.ControlDark: case ProductColors.OuterFrame: case ProductColors.Outer_edge_color:
+                case ProductColors.Boundary_B2: case ProductColors.HeaderBorderColor: case ProductColors.OutputPanels_EventLogEdge:
+                case ProductColors.FastInfoAreaBorders: case ProductColors.COLOR_13: case ProductColors.Color23:
+                case ProductColors.DialogToolBarColor: case ProductColors.EditAttributesBorderOutside:
+                case ProductColors.ExportImport_WF_FilterSepPacthPattenrSettings_GroupBoxBorderColor: case ProductColors.UC_CheckBox__checkButton:
+                case ProductColors.ColorLid: case ProductColors.ReviewForeground: case ProductColors.DialogItemBackground_rulesOverview:
+                case ProductColors.ColorListColorFieldBorder: case ProductColors.ButtonFrameBorder: case ProductColors.PTB08:
+                case ProductColors.PTB09: case ProductColors.QuarorioPage_Border: case ProductColors.PaletteColor21: case ProductColors.F_M_C:
+                case ProductColors.BORDER_FILL: case ProductColors.SHAPE_BORDER: case ProductColors.FastAreaSettingArea_Border:
+                case ProductColors.CPGroupFrame: case ProductColors.TaskGroupBox: case ProductColors.ProductGradientDarkColor:
+                case ProductColors.DarkAcid: case ProductColors.ContourLiner:
+                    return GetColor(ProductColors.Line);
+                // Separators and divider lines follow Separator_Line.
+                case ProductColors.ListLineColor: case ProductColors.ItemLine: case ProductColors.SeparatorLine: case ProductColors.DividerLineColor:
+                case ProductColors.BigButtonsDividerColor: case ProductColors.ButtonSplitterColor: case ProductColors.FormHeaderLine:
+                case ProductColors.ProductEnclosingLineColor: case ProductColors.ProductControlColor_34: case ProductColors.ClrIdent20:
+                case ProductColors.color8: case ProductColors.SpotColorBrowserLineColor: case ProductColors.PlanningDivider:
+                    return GetColor(ProductColors.Separator_Line);
+                // Selected and active items follow Row_Background_Selected.
+                case ProductColors.worflowItemSelected: case ProductColors.ImageListCellSelectedColor: case ProductColors.TabHeaderSelectedBackground:
+                case ProductColors.DatabaseTabSelected_HeaderColor: case ProductColors.TabHeaderSelectedColor:
+                case ProductColors.TabPageHeaderSelected: case ProductColors.TabSelectedBackground: case ProductColors.TabHeaderActive:
+                case ProductColors.HeaderActive: case ProductColors.ToolstripStripesSelected: case ProductColors.ControlTabSelectionHighLightBGColor:
+                case ProductColors.Page__Active_field_color: case ProductColors.ToolstripButtonPressedColor:
+                    return GetColor(ProductColors.Row_Background_Selected);
+                // The darker selection and selected borders use Column_Item_Selected_Border.
+                case ProductColors.worflowItemSelectedDark: case ProductColors.TabControlBorderSelected: case ProductColors.BorderInnerActive:
+                case ProductColors.NavigationSearchButtonSelectedBackColor: case ProductColors.RemoteBorderColor:
+                    return GetColor(ProductColors.Column_Item_Selected_Border);
+                // Hover backgrounds use Button_Down_2.
+                case ProductColors.Hover: case ProductColors.TabHeaderMouseOverBackground: case ProductColors.DatabaseTabHeader_HoverColor:
+                case ProductColors.ControlMouseOver: case ProductColors.ButtonMouseOver: case ProductColors.ButtonStatusHover:
+                    return GetColor(ProductColors.Button_Down_2);
+                // Highlights, accents and the brand blues use Button_3D_Focus.
+                case ProductColors.Highlight: case ProductColors.Hightlight: case ProductColors.CPControlHighLight1: case ProductColors.BrandPrimary:
+                case ProductColors.BrandSecondary: case ProductColors.GeneralAccent: case ProductColors.ActionColor: case ProductColors.Blue:
+                case ProductColors.QUARORIOBlue: case ProductColors.BraraNex_Blue: case ProductColors.GradientBlue:
+                case ProductColors.CPToolstripSaveButtonFormColor: case ProductColors.DialogFrame:
+                    return GetColor(ProductColors.Button_3D_Focus);
+                // Light blues use Row_Background_Unselected_3.
+                case ProductColors.PaleBlue: case ProductColors.LightBlue: case ProductColors.LiteBlue: case ProductColors.BlueLight:
+                    return GetColor(ProductColors.Row_Background_Unselected_3);
+                // Red fill uses Slider_Ball_Leading_Color, red in both themes.
+                case ProductColors.Crimson1_Fill_357: return GetColor(ProductColors.Slider_Ball_Leading_Color);
+                case ProductColors.White: return System.Drawing.Color.White;
+                case ProductColors.SeaFoamGreen: return System.Drawing.ColorTranslator.FromHtml("#9FE2BF");
+                case ProductColors.ProductFormSpecialsViolet: return System.Drawing.Color.Violet;
                 // This branch carries the same dependency on enum values matching array positions
                 // as the grey theme.
                 default: return GetColor((int)colorId);
