@@ -54,6 +54,7 @@ namespace QUARORIO.CP
         private ProductUpdate.ProductUpdate _productUpdate;
         private WorkflowActionHandler mWorkflowActionHandler;
         private OutputActionHandler mOutputActionHandler;
+        private JobActionHandler mJobActionHandler;
 
         private IJobStateObserver _jobStateObserver;
         private IJobAccountingObserver _jobStateObserver4JobAccounting;
@@ -114,6 +115,8 @@ namespace QUARORIO.CP
 
             mWorkflowActionHandler = new WorkflowActionHandler(_controller);
             mOutputActionHandler = new OutputActionHandler(_controller);
+            mJobActionHandler = new JobActionHandler(_controller);
+            _controller.MenuController.RegisterForExecuteCommand("Hotfolder.EditRuleSets", mEditSmartHotfolderRuleSets_Click);
 
             _jobStateObserver.Start();
             _jobStateObserver4JobAccounting.Register();

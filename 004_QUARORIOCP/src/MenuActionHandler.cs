@@ -8,6 +8,7 @@ using QUARORIO.CP.ExportImportGUI.General;
 using QUARORIO.CP.GUIElements;
 using QUARORIO.CPTypes.Interfaces.AdminPassword;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
+using QUARORIO.CPTypes.Interfaces.Controller.LogsProcessing;
 using QUARORIO.CPTypes.System;
 
 namespace QUARORIO.CP
@@ -28,6 +29,15 @@ namespace QUARORIO.CP
         private const string SYSTEM_ADMIN_MODE = "System.AdminMode";
         private const string SYSTEM_ADMIN_PASSWORD = "System.AdminPassword";
         private const string SYSTEM_NO_PASSWORD = "System.NoPassword";
+        private const string SYSTEM_REMOTE_SITES = "System.RemoteSites";
+        private const string SYSTEM_RESTORE = "System.Restore";
+        private const string SYSTEM_USED_MEAS_DEVS = "System.UsedMeasDevs";
+        private const string SYSTEM_FOLDER = "System.Folder";
+        private const string HELP_ABOUT = "Help.About";
+        private const string HELP_SHOW_HELP = "Help.ShowHelp";
+        private const string HELP_CONFIG_ERROR_REPORT = "Help.ConfigErrorReport";
+        private const string HELP_RESET_SYSTEM_LOG_FILES = "Help.ResetSystemLogFiles";
+        private const string ABOUT_XML_STR = "aboutCP05.xml";
 
         #endregion
 
@@ -103,6 +113,14 @@ namespace QUARORIO.CP
             MenuControl.RegisterForExecuteCommand(SYSTEM_ADMIN_MODE, new ExecuteCommandDelegate(ToggleAdminMode));
             MenuControl.RegisterForExecuteCommand(SYSTEM_ADMIN_PASSWORD, new ExecuteCommandDelegate(ChangeAdminPassword));
             MenuControl.RegisterForExecuteCommand(SYSTEM_NO_PASSWORD, new ExecuteCommandDelegate(RemoveAdminPassword));
+            MenuControl.RegisterForExecuteCommand(SYSTEM_REMOTE_SITES, new ExecuteCommandDelegate(RemoteSites));
+            MenuControl.RegisterForExecuteCommand(SYSTEM_RESTORE, new ExecuteCommandDelegate(Restore));
+            MenuControl.RegisterForExecuteCommand(SYSTEM_USED_MEAS_DEVS, new ExecuteCommandDelegate(UsedMeasDevs));
+            MenuControl.RegisterForExecuteCommand(SYSTEM_FOLDER, new ExecuteCommandDelegate(SystemFolder));
+            MenuControl.RegisterForExecuteCommand(HELP_ABOUT, new ExecuteCommandDelegate(About));
+            MenuControl.RegisterForExecuteCommand(HELP_SHOW_HELP, (sender, e) => global::BasicTools.Help.QuarorioRipHelp.Instance.OpenHelpWindow(Form.ActiveForm));
+            MenuControl.RegisterForExecuteCommand(HELP_CONFIG_ERROR_REPORT, new ExecuteCommandDelegate(ConfigErrorReport));
+            MenuControl.RegisterForExecuteCommand(HELP_RESET_SYSTEM_LOG_FILES, new ExecuteCommandDelegate(ResetSystemLogFiles));
             MenuControl.RegisterForUpdateUI(SYSTEM_ADMIN_MODE, new UpdateUIDelegate(UpdateAdminMode));
             MenuControl.RegisterForUpdateUI(SYSTEM_NO_PASSWORD, new UpdateUIDelegate(UpdateNoPassword));
             return true;
@@ -162,6 +180,91 @@ namespace QUARORIO.CP
             _controller.GetAdminPasswordController().RemovePassword();
             if (OnRemoveAdminPass != null)
                 OnRemoveAdminPass();
+        }
+
+        private void RemoteSites(object sender, EventArgs e)
+        {
+            using (RemoteSitesDlg dlg = new RemoteSitesDlg(_cpSystem.ProductInfo, _cpSystem.SystemPools.RemoteSitePool, _cpSystem.SystemPools.WorkflowPool, Guid.Empty))
+            {
+                dlg.ShowDialog();
+            }
+        }
+
+        private void UsedMeasDevs(object sender, EventArgs e)
+        {
+            using (SystemSettings.UsedMeasDevDialog dlg = new SystemSettings.UsedMeasDevDialog(_cpSystem.SystemPools.MeasurementDevicePool, _cpSystem.ProductInfo.ProductIcon))
+            {
+                dlg.ShowDialog();
+            }
+        }
+
+        private void SystemFolder(object sender, EventArgs e)
+        {
+            using (SystemSettings.ColorProofFolder dlg = new SystemSettings.ColorProofFolder(_cpSystem.SystemDB.DBCommon, _cpSystem.ProductInfo.ProductIcon))
+            {
+                dlg.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// Restores the environment from a backup file the user picks.
+        /// </summary>
+        private void Restore(object sender, EventArgs e)
+        {
+            RestoreDescription restoreDescription = new RestoreDescription();
+            using (OpenFileDialog fileDlg = new OpenFileDialog())
+            {
+                if (fileDlg.ShowDialog() != DialogResult.OK)
+                    return;
+                restoreDescription.BackupFilePath = fileDlg.FileName;
+            }
+            restoreDescription.ManualRestore = true;
+            restoreDescription.RequestDatetime = DateTime.Now;
+
+            using (QuarorioSystemRestoreDlg dlg = new QuarorioSystemRestoreDlg(_cpSystem.BackupRestoreEngine, _cpSystem.ProductInfo.ProductIcon, _controling, restoreDescription))
+            {
+                dlg.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// Shows the product, its version and the check of the installed modules.
+        /// </summary>
+        private void About(object sender, EventArgs e)
+        {
+            using (QUARORIO.Dialogs.QUARORIOAboutBoxDlg.QUARORIOAboutBoxDlg dlg = new QUARORIO.Dialogs.QUARORIOAboutBoxDlg.QUARORIOAboutBoxDlg())
+            {
+                dlg.Icon = _cpSystem.ProductInfo.ProductIcon;
+                dlg.Caption = _cpSystem.ProductInfo.ProductCaption;
+                dlg.ProductCopyright = _cpSystem.ProductInfo.ProductCopyright;
+                dlg.TradeMarkText = _cpSystem.ProductInfo.ProductTradeMark;
+                dlg.ProductIcon = _cpSystem.ProductInfo.ProductIcon.ToBitmap();
+                dlg.StartModuleCheck(ABOUT_XML_STR);
+                dlg.ShowDialog();
+            }
+        }
+
+        private void ConfigErrorReport(object sender, EventArgs e)
+        {
+            using (GUIElements.TechnicalSupportErrorReport.ConfigErrorReportDlg dlg = new GUIElements.TechnicalSupportErrorReport.ConfigErrorReportDlg())
+            {
+                dlg.Init(_cpSystem);
+                dlg.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// After the user confirms, deletes the job and system log files.
+        /// </summary>
+        private void ResetSystemLogFiles(object sender, EventArgs e)
+        {
+            if (MessageBox.Show(Localized.Resources.Properties.Resources.MenuActionHandler_ResetSystemLogFilesText, Localized.Resources.Properties.Resources.MenuActionHandler_ResetSystemLogFilesCaption,
+                    MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return;
+
+            ILogsProcessingController logsController = _controller.CreateLogsProcessingController();
+            logsController.DoMainLogsCleanup();
+            logsController.DoAdditionalLogsCleanup();
         }
 
         private void UpdateAdminMode(UpdateUIStruct uiStruct)

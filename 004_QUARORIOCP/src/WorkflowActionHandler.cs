@@ -52,6 +52,35 @@ namespace QUARORIO.CP
             _controller.MenuController.RegisterForExecuteCommand(WORKFLOW_EDIT, EditWorkflow);
             _controller.MenuController.RegisterForExecuteCommand(HOTFOLDER_ADD, AddHotfolder);
             _controller.MenuController.RegisterForExecuteCommand(WORKFLOW_ADD, AddWorkflow);
+            _controller.MenuController.RegisterForExecuteCommand("Hotfolder.Duplicate", DuplicateHotfolder);
+            _controller.MenuController.RegisterForExecuteCommand("Hotfolder.Remove", RemoveHotfolder);
+            _controller.MenuController.RegisterForExecuteCommand("Hotfolder.Hold", (s, e) => SetHotfolderState(HotFolderState.Hold));
+            _controller.MenuController.RegisterForExecuteCommand("Hotfolder.Continue", (s, e) => SetHotfolderState(HotFolderState.Active));
+            _controller.MenuController.RegisterForExecuteCommand("Hotfolder.Rescan", RescanHotfolder);
+            _controller.MenuController.RegisterForExecuteCommand("Hotfolder.Migrate", MigrateHotfolder);
+            _controller.MenuController.RegisterForExecuteCommand("Workflow.Rescan", RescanHotfolder);
+            _controller.MenuController.RegisterForExecuteCommand("Workflow.Duplicate", DuplicateWorkflow);
+            _controller.MenuController.RegisterForExecuteCommand("Workflow.Remove", RemoveWorkflow);
+            _controller.MenuController.RegisterForExecuteCommand("Workflow.Hold", (s, e) => SetWorkflowState(WorkflowState.Hold));
+            _controller.MenuController.RegisterForExecuteCommand("Workflow.Continue", (s, e) => SetWorkflowState(WorkflowState.Idle));
+            _controller.MenuController.RegisterForExecuteCommand("Workflow.Activate", (s, e) => SetWorkflowActive(true));
+            _controller.MenuController.RegisterForExecuteCommand("Workflow.Deactivate", (s, e) => SetWorkflowActive(false));
+            _controller.MenuController.RegisterForExecuteCommand("Workflow.MoveUp", (s, e) => MoveWorkflow(-1));
+            _controller.MenuController.RegisterForExecuteCommand("Workflow.MoveDown", (s, e) => MoveWorkflow(1));
+        }
+
+        /// <summary>
+        /// Every selected item of the given kind, as the workflow overview publishes it.
+        /// </summary>
+        private List<Guid> GetSelectedIds(SelectableType type)
+        {
+            List<Guid> ids = new List<Guid>();
+            foreach (SelectionItem item in mCpSystem.SystemPools.SelectionPool.Query(type).SelectedItems)
+            {
+                if (item.Guid != Guid.Empty)
+                    ids.Add(item.Guid);
+            }
+            return ids;
         }
 
         /// <summary>
@@ -192,6 +221,162 @@ namespace QUARORIO.CP
             IQuarorioResult result = mCpSystem.SystemPools.WorkflowPool.UpdateWorkflowPool(workflow);
             if (!result.Succeeded)
                 MessageBox.Show(result.UserMessage);
+        }
+
+        /// <summary>
+        /// Opens the hotfolder dialog on a copy of the selected hotfolder under a new name; OK stores it.
+        /// </summary>
+        private void DuplicateHotfolder(object sender, EventArgs e)
+        {
+            IHotfolder hotfolder = mCpSystem.SystemPools.HotfolderPool.DuplicateHotfolder(GetSelectedId(SelectableType.InputGroup));
+            if (hotfolder != null)
+                ShowInputDialog(hotfolder, new List<IWorkflow>());
+        }
+
+        /// <summary>
+        /// Opens the workflow dialog on a copy of the selected workflow under a new name; OK stores it.
+        /// </summary>
+        private void DuplicateWorkflow(object sender, EventArgs e)
+        {
+            IWorkflow workflow = mCpSystem.SystemPools.WorkflowPool.DuplicateWorkflow(GetSelectedId(SelectableType.InputRow));
+            if (workflow != null)
+                ShowWorkflowDialog(workflow);
+        }
+
+        /// <summary>
+        /// After the user confirms, removes the selected hotfolders with their workflows.
+        /// </summary>
+        private void RemoveHotfolder(object sender, EventArgs e)
+        {
+            List<Guid> ids = GetSelectedIds(SelectableType.InputGroup);
+            if (ids.Count == 0 || MessageBox.Show(ids.Count == 1 ? Localized.Resources.Properties.Resources.MenuActionHandler_DelHF : Localized.Resources.Properties.Resources.MenuActionHandler_DelHFs,
+                    string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return;
+
+            foreach (Guid id in ids)
+            {
+                IQuarorioResult result = QuarorioResultFactory.GetSuccess();
+                foreach (Guid workflowId in mCpSystem.SystemPools.WorkflowPool.GetAllWorkflowsIDsForHotfolder(id))
+                {
+                    if (result.Succeeded)
+                        result = mCpSystem.SystemPools.WorkflowPool.RemoveWorkflow(workflowId);
+                }
+                if (result.Succeeded)
+                    result = mCpSystem.SystemPools.HotfolderPool.RemoveHotfolder(id);
+                if (!result.Succeeded)
+                    MessageBox.Show(result.UserMessage);
+            }
+        }
+
+        /// <summary>
+        /// After the user confirms, removes the selected workflows.
+        /// </summary>
+        private void RemoveWorkflow(object sender, EventArgs e)
+        {
+            List<Guid> ids = GetSelectedIds(SelectableType.InputRow);
+            if (ids.Count == 0 || MessageBox.Show(ids.Count == 1 ? Localized.Resources.Properties.Resources.MenuActionHandler_DelWF : Localized.Resources.Properties.Resources.MenuActionHandler_DelWFs,
+                    string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return;
+
+            foreach (Guid id in ids)
+            {
+                IQuarorioResult result = mCpSystem.SystemPools.WorkflowPool.RemoveWorkflow(id);
+                if (!result.Succeeded)
+                    MessageBox.Show(result.UserMessage);
+            }
+        }
+
+        private void SetHotfolderState(HotFolderState state)
+        {
+            foreach (Guid id in GetSelectedIds(SelectableType.InputGroup))
+                mCpSystem.SystemPools.HotfolderPool.SetHotfolderState(id, state, string.Empty);
+        }
+
+        /// <summary>
+        /// Hold puts the selected workflows on hold, Continue returns them to Idle (as the
+        /// workflow order in the hotfolder dialog does).
+        /// </summary>
+        private void SetWorkflowState(WorkflowState state)
+        {
+            foreach (Guid id in GetSelectedIds(SelectableType.InputRow))
+                mCpSystem.SystemPools.WorkflowPool.SetWorkflowState(id, state, string.Empty);
+        }
+
+        private void SetWorkflowActive(bool active)
+        {
+            foreach (Guid id in GetSelectedIds(SelectableType.InputRow))
+            {
+                IWorkflow workflow = mCpSystem.SystemPools.WorkflowPool.CloneWorkflow(id);
+                if (workflow == null || workflow.IsActive == active)
+                    continue;
+                workflow.IsActive = active;
+                IQuarorioResult result = mCpSystem.SystemPools.WorkflowPool.UpdateWorkflowPool(workflow);
+                if (!result.Succeeded)
+                    MessageBox.Show(result.UserMessage);
+            }
+        }
+
+        /// <summary>
+        /// Swaps the sequence order of the selected workflow with its neighbour (step -1: the one
+        /// before, 1: the one after) in its hotfolder.
+        /// </summary>
+        private void MoveWorkflow(int step)
+        {
+            IWorkflow selected = mCpSystem.SystemPools.WorkflowPool.GetWorkflow(GetSelectedId(SelectableType.InputRow));
+            if (selected == null)
+                return;
+
+            List<IWorkflow> sorted = new List<IWorkflow>(mCpSystem.SystemPools.WorkflowPool.GetAllWorkflowsForHotfolderSorted(selected.Hotfolder));
+            int index = sorted.FindIndex(w => w.ID == selected.ID);
+            if (index < 0 || index + step < 0 || index + step >= sorted.Count)
+                return;
+
+            IWorkflow workflow = mCpSystem.SystemPools.WorkflowPool.CloneWorkflow(selected.ID);
+            IWorkflow neighbour = mCpSystem.SystemPools.WorkflowPool.CloneWorkflow(sorted[index + step].ID);
+            int order = workflow.SequenceOrderIndex;
+            workflow.SequenceOrderIndex = neighbour.SequenceOrderIndex;
+            neighbour.SequenceOrderIndex = order;
+            IQuarorioResult result = mCpSystem.SystemPools.WorkflowPool.UpdateWorkflowPool(workflow);
+            if (result.Succeeded)
+                result = mCpSystem.SystemPools.WorkflowPool.UpdateWorkflowPool(neighbour);
+            if (!result.Succeeded)
+                MessageBox.Show(result.UserMessage);
+        }
+
+        /// <summary>
+        /// Offers the hotfolders that share the selected hotfolder's parent folder and can be
+        /// merged into it; OK migrates the ticked ones.
+        /// </summary>
+        private void MigrateHotfolder(object sender, EventArgs e)
+        {
+            IHotfolder hotfolder = mCpSystem.SystemPools.HotfolderPool.GetHotfolder(GetSelectedId(SelectableType.InputGroup));
+            if (hotfolder == null)
+                return;
+
+            IList<IHotfolder> hfForMigration = new List<IHotfolder>();
+            Dictionary<CPTypes.HFValidationErrorTypes, List<IHotfolder>> hfNotCompatible = new Dictionary<CPTypes.HFValidationErrorTypes, List<IHotfolder>>();
+            Dictionary<CPTypes.HFValidationErrorTypes, List<IHotfolder>> hfNotCompatibleButHold = new Dictionary<CPTypes.HFValidationErrorTypes, List<IHotfolder>>();
+            _controller.HotfolderContoller.ValidateHotfoldersForMigration(hotfolder, ref hfForMigration, ref hfNotCompatible, ref hfNotCompatibleButHold);
+            using (Dialogs.HotfolderMigrationDialog dlg = new Dialogs.HotfolderMigrationDialog())
+            {
+                dlg.Init(hfForMigration);
+                if (dlg.ShowDialog() == DialogResult.OK)
+                    _controller.HotfolderContoller.MigrateHotfolders(hotfolder.ID, dlg.SelectedHotfolders);
+            }
+        }
+
+        /// <summary>
+        /// Has the recognised files of the selected hotfolder (or of the selected workflow's
+        /// hotfolder) scanned again.
+        /// </summary>
+        private void RescanHotfolder(object sender, EventArgs e)
+        {
+            Guid hotfolderId = GetSelectedId(SelectableType.InputGroup);
+            IWorkflow selected = mCpSystem.SystemPools.WorkflowPool.GetWorkflow(GetSelectedId(SelectableType.InputRow));
+            if (hotfolderId == Guid.Empty && selected != null)
+                hotfolderId = selected.Hotfolder;
+            if (hotfolderId != Guid.Empty)
+                mCpSystem.SystemDB.Entities.File.RescanRecognizedFiles(hotfolderId);
         }
 
         /// <summary>

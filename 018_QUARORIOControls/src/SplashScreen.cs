@@ -145,7 +145,7 @@ namespace QUARORIO.Controls
             {
                 Rectangle textBounds = new Rectangle(10, ClientSize.Height - 24, ClientSize.Width - 20, 20);
                 TextRenderer.DrawText(e.Graphics, s_copyright, Font, textBounds, Color.Gray,
-                    TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+                    TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
             }
         }
 

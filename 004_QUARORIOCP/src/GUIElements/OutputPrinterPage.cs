@@ -1817,6 +1817,8 @@ namespace QUARORIO.CP.GUIElements
 
 			AppForm.MenuControl.RegisterForExecuteCommand(PRINTER_ADD_CALI_STR, new ExecuteCommandDelegate(OnAddCaliPrinter));
 			AppForm.MenuControl.RegisterForExecuteCommand(PRINTER_REMOVE_CALI_STR, new ExecuteCommandDelegate(OnRemoveCaliPrinter));
+			AppForm.MenuControl.RegisterForExecuteCommand(PRINTER_REMOVE_CALI_TOOLBAR_STR, new ExecuteCommandDelegate(OnRemoveCaliPrinter));
+			AppForm.MenuControl.RegisterForUpdateUI(PRINTER_REMOVE_CALI_TOOLBAR_STR, new UpdateUIDelegate(UpdateUISelectedCalibration));
 
 			AppForm.MenuControl.RegisterForUpdateUI(PRINTER_REMOVE_CALI_STR, new UpdateUIDelegate(UpdateUISelectedCalibration));
 		}

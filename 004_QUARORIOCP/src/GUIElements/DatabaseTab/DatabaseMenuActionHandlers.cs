@@ -7,6 +7,8 @@ using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Controller;
 using QUARORIO.CP.DatabaseTab;
 using QUARORIO.CP.Dialogs;
+using QUARORIO.CP.SpotColors;
+using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.System;
@@ -25,6 +27,8 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
         private const string DATABASE_EXPAND_STR = "Database.Expand";
         private const string DATABASE_COLLAPSE_STR = "Database.Collapse";
         private const string DATABASE_REMOVE_STR = "Database.Remove";
+        private const string DATABASE_EDIT_STR = "Database.Edit";
+        private const string DATABASE_DUPLICATE_STR = "Database.Duplicate";
         #endregion
 
         #region Fields
@@ -56,6 +60,39 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             menu.RegisterForUpdateUI(DATABASE_EXPAND_STR, UpdateExpandCollapse);
             menu.RegisterForUpdateUI(DATABASE_COLLAPSE_STR, UpdateExpandCollapse);
             menu.RegisterForUpdateUI(DATABASE_REMOVE_STR, UpdateRemove);
+            foreach (string area in new string[] { "Standard", "SpotColor", "Papers", "CaliContainer" })
+                menu.RegisterForExecuteCommand(area + ".Remove", OnRemove);
+            menu.RegisterForExecuteCommand(DATABASE_EDIT_STR, OnEdit);
+            menu.RegisterForExecuteCommand("Standard.Properties", OnEdit);
+            menu.RegisterForExecuteCommand("SpotColor.Properties", OnEdit);
+            menu.RegisterForExecuteCommand("Standard.TDProperties", (s, e) => { if (SelectedNode is StandardNode) ShowStandardDialog(_controller.StandardDialog.EditTDStandard(SelectedNode.Tag.ID, SelectedNode.Tag.ID2, false)); });
+            menu.RegisterForExecuteCommand(DATABASE_DUPLICATE_STR, OnDuplicate);
+            menu.RegisterForExecuteCommand("Standard.Duplicate", OnDuplicate);
+            menu.RegisterForExecuteCommand("Standard.Add", (s, e) => ShowStandardDialog(_controller.StandardDialog.CreateNewStandard(false, SelectedCaliSetId)));
+            menu.RegisterForExecuteCommand("Standard.AddMcp", (s, e) => ShowStandardDialog(_controller.StandardDialog.CreateNewMCPStandard(false)));
+            menu.RegisterForExecuteCommand("Standard.TDAddQUARORIO", (s, e) => ShowStandardDialog(_controller.StandardDialog.CreateTDNewQuarorioStandard(false, SelectedCaliSetId)));
+            menu.RegisterForExecuteCommand("SpotColor.Add", (s, e) => ShowSpotColorDialog(_controller.CPSystem.SystemPools.SpotColorPool.CreateSpotColor(), Guid.Empty, DialogAccessLevel.Manager, true));
+            menu.RegisterForExecuteCommand("Papers.Add", (s, e) => ShowPaperDialog(Guid.NewGuid(), false, Localized.Resources.Properties.Resources.Dialogs_Papers_NewPaper));
+            menu.RegisterForExecuteCommand("Papers.Properties", (s, e) => { if (SelectedNode is MediaNode) ShowPaperDialog(SelectedNode.Tag.ID, false, Localized.Resources.Properties.Resources.Dialogs_Papers_PaperProperties); });
+            menu.RegisterForExecuteCommand("Papers.Duplicate", (s, e) => { if (SelectedNode is MediaNode) ShowPaperDialog(SelectedNode.Tag.ID, true, Localized.Resources.Properties.Resources.Dialogs_Papers_Duplicate); });
+            menu.RegisterForUpdateUI(DATABASE_EDIT_STR, uiStruct => uiStruct.Enabled = ActivePage != null && (SelectedNode is StandardNode || SelectedNode is SpotColorNode));
+            menu.RegisterForUpdateUI(DATABASE_DUPLICATE_STR, uiStruct => uiStruct.Enabled = ActivePage != null && SelectedNode is StandardNode);
+        }
+
+        /// <summary>
+        /// The one node selected on the active page (null when none or several are).
+        /// </summary>
+        private HierarchicalDataNode SelectedNode
+        {
+            get { return _selected.Count == 1 && _selected[0].Tag != null ? _selected[0] : null; }
+        }
+
+        /// <summary>
+        /// The calibration set a new standard is created for: the selected one, else none.
+        /// </summary>
+        private Guid SelectedCaliSetId
+        {
+            get { return SelectedNode is CaliSetNode ? SelectedNode.Tag.ID : Guid.Empty; }
         }
 
         /// <summary>
@@ -103,6 +140,76 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             if (page != null)
             {
                 page.ExpandCollapseAll(false);
+            }
+        }
+        #endregion
+
+        #region Edit / duplicate
+        /// <summary>
+        /// Opens the dialog of the selected standard or spot colour; the dialog stores the changes
+        /// on OK and sets its own access level (read-only outside admin mode).
+        /// </summary>
+        private void OnEdit(object sender, EventArgs e)
+        {
+            HierarchicalDataNode node = ActivePage != null ? SelectedNode : null;
+            if (node is StandardNode)
+            {
+                ShowStandardDialog(_controller.StandardDialog.EditStandard(node.Tag.ID, node.Tag.ID2));
+            }
+            else if (node is SpotColorNode)
+            {
+                SpotColor spotColor = _controller.CPSystem.SystemPools.SpotColorPool.GetSpotColorCopy(node.Tag.ID, node.Tag.ID2, false);
+                if (spotColor == null)
+                {
+                    return;
+                }
+                ShowSpotColorDialog(spotColor, node.Tag.ID2, _controller.CPSystem.AdminMode ? DialogAccessLevel.Manager : DialogAccessLevel.ReadOnly, false);
+            }
+        }
+
+        private void ShowSpotColorDialog(SpotColor spotColor, Guid spotColorDetailID, DialogAccessLevel accessLevel, bool isNew)
+        {
+            SpotColorDialogController spotColorController = new SpotColorDialogController(_controller, spotColor, spotColorDetailID, null, Guid.Empty,
+                accessLevel, false, isNew, Properties.Settings.Default.Default_SpotColors_Files_Path);
+            using (SpotColorDialog dialog = new SpotColorDialog())
+            {
+                dialog.Init(spotColorController);
+                dialog.ShowDialog();
+            }
+        }
+
+        private void OnDuplicate(object sender, EventArgs e)
+        {
+            HierarchicalDataNode node = ActivePage != null ? SelectedNode : null;
+            if (node is StandardNode)
+            {
+                ShowStandardDialog(_controller.StandardDialog.CreateDuplicateStandard(node.Tag.ID, node.Tag.ID2, false));
+            }
+        }
+
+        /// <summary>
+        /// Opens the paper dialog on the given paper (a new ID: a new paper; duplicate: a copy of
+        /// it) for the printer type of the selected media node; the dialog stores it on OK.
+        /// </summary>
+        private void ShowPaperDialog(Guid paperID, bool duplicate, string title)
+        {
+            PaperTypeClass paper = _controller.CPSystem.SystemPools.PaperPool.GetPaperType(paperID);
+            Guid printerTypeID = SelectedNode is MediaNode && SelectedNode.Parent != null && SelectedNode.Parent.Tag != null ? SelectedNode.Parent.Tag.ID : Guid.Empty;
+            DialogAccessLevel accessLevel = _controller.CPSystem.AdminMode ? DialogAccessLevel.Manager : DialogAccessLevel.ReadOnly;
+            using (SystemSettings.PaperPropertiesDialog dialog = new SystemSettings.PaperPropertiesDialog(_controller.GetPaperProperties(accessLevel, false), paperID,
+                paper == null ? string.Empty : paper.Name, paper == null ? 0 : paper.Priority, duplicate, title, printerTypeID))
+            {
+                dialog.ShowDialog();
+            }
+        }
+
+        private static void ShowStandardDialog(StandardDialogController standardController)
+        {
+            using (standardController)
+            using (QUARORIOStandardSettingsDialog dialog = new QUARORIOStandardSettingsDialog())
+            {
+                dialog.Init(standardController);
+                dialog.ShowDialog();
             }
         }
         #endregion

@@ -30,7 +30,7 @@ namespace QUARORIO.CP.Dialogs.RepositoryFile
             _system = system;
             InitializeComponent();
 
-            Text = _system.ProductInfo.ProductCaption;
+            Text = Localized.Resources.Properties.Resources.General_Title;
             lblInfoMessage.Text = string.Format("The repository file {0} (or {1}) was not found. Select the folder that holds it.",
                 QUARORIO.CPTypes.Repository.RepositoryFile.GetPkgRepositoryFileName(_system.SystemDB),
                 QUARORIO.CPTypes.Repository.RepositoryFile.GetZipRepositoryFileName(_system.SystemDB));

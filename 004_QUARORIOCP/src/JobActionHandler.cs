@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using QUARORIO.CP.Controller;
+using QUARORIO.CP.Dialogs;
+using QUARORIO.CPTypes.Interfaces.Controller.Job;
+using QUARORIO.CPTypes.System;
+using QUARORIO.Selection;
+
+namespace QUARORIO.CP
+{
+    /// <summary>
+    /// Handles the job commands of the main menu, the job list and the printer queues (print,
+    /// hold, cancel, delete) on the selected jobs (print: and images).
+    /// </summary>
+    public class JobActionHandler
+    {
+        #region fields
+
+        private const string HISTORY_TOOLBAR_STR = "HistoryToolbar";
+
+        private readonly ControllerFactory _controller;
+        private readonly ICPSystem _cpSystem;
+
+        #endregion
+
+        public JobActionHandler(ControllerFactory controller)
+        {
+            _controller = controller;
+            _cpSystem = controller.CPSystem;
+            foreach (string area in new string[] { "Image", "JobQueue" })
+            {
+                _controller.MenuController.RegisterForExecuteCommand(area + ".Print", PrintJobs);
+                _controller.MenuController.RegisterForExecuteCommand(area + ".Hold", HoldJobs);
+                _controller.MenuController.RegisterForExecuteCommand(area + ".Cancel", CancelJobs);
+                _controller.MenuController.RegisterForExecuteCommand(area + ".Delete", (sender, e) => DeleteJobs(IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));
+            }
+            _controller.MenuController.RegisterForExecuteCommand("History.Delete", (sender, e) => DeleteJobs(SelectableType.HistoryJob));
+        }
+
+        /// <summary>
+        /// The selected jobs, as the job list and the printer queues publish them.
+        /// </summary>
+        private List<Guid> GetSelectedJobIds()
+        {
+            return GetSelectedIds(SelectableType.Job);
+        }
+
+        private List<Guid> GetSelectedIds(SelectableType type)
+        {
+            List<Guid> ids = new List<Guid>();
+            foreach (SelectionItem item in _cpSystem.SystemPools.SelectionPool.Query(type).SelectedItems)
+            {
+                if (item.Guid != Guid.Empty)
+                    ids.Add(item.Guid);
+            }
+            return ids;
+        }
+
+        /// <summary>
+        /// True when the history toolbar sent the command (it sends the job list's Image.* ids).
+        /// </summary>
+        private static bool IsHistory(EventArgs e)
+        {
+            ExecuteCommandArgs args = e as ExecuteCommandArgs;
+            return args != null && args.SenderID == HISTORY_TOOLBAR_STR;
+        }
+
+        #region commands
+
+        private void PrintJobs(object sender, EventArgs e)
+        {
+            List<Guid> jobs = GetSelectedIds(IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job);
+            List<Guid> images = GetSelectedIds(IsHistory(e) ? SelectableType.HistoryImage : SelectableType.Image);
+            if (jobs.Count > 0 || images.Count > 0)
+                _controller.MenuActionController.PrintJobsAndImagesAsync(images, jobs);
+        }
+
+        private void HoldJobs(object sender, EventArgs e)
+        {
+            foreach (Guid jobId in GetSelectedJobIds())
+                _cpSystem.SystemDB.DBGUI.HoldJob(jobId);
+        }
+
+        private void CancelJobs(object sender, EventArgs e)
+        {
+            foreach (Guid jobId in GetSelectedJobIds())
+                _cpSystem.SystemDB.DBGUI.CancelJob(jobId);
+        }
+
+        /// <summary>
+        /// After the user confirms (and chooses whether the image files go too), deletes the
+        /// selected jobs (of the job list and queues, or of the history) and lists the files that
+        /// could not be deleted.
+        /// </summary>
+        private void DeleteJobs(SelectableType type)
+        {
+            List<Guid> jobs = GetSelectedIds(type);
+            if (jobs.Count == 0)
+                return;
+
+            bool deleteFiles;
+            using (QuarorioDeleteJobImageDialog dlg = new QuarorioDeleteJobImageDialog())
+            {
+                dlg.Init();
+                dlg.Message = Localized.Resources.Properties.Resources.Dialogs_QuarorioDeleteJobImageDialog_DeleteMsg;
+                if (dlg.ShowDialog() != DialogResult.OK)
+                    return;
+                deleteFiles = dlg.FileSystemImagesShouldBeDeleted;
+            }
+
+            List<string> notDeletedJobNames, notDeletedFileNames, notDeletedRipTempFolders;
+            _controller.CreateJobRemoveController().DoJobsDelete(jobs, deleteFiles, out notDeletedJobNames, out notDeletedFileNames, out notDeletedRipTempFolders, null);
+            if (notDeletedFileNames.Count > 0)
+                MessageBox.Show(string.Join(Environment.NewLine, notDeletedFileNames), Localized.Resources.Properties.Resources.MenuActionHandler_ImageFilesDeletingFailed);
+        }
+
+        #endregion
+    }
+}
