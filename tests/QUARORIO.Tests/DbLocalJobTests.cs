@@ -1,59 +1,116 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using System.Xml;
+using CPTools.Pools;
 using DbSetup.Cmd;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.DB;
+using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Db;
+using QUARORIO.Workflow;
+using QUARORIO.Types;
+using QUARORIO.WorkflowProtocol;
 using Xunit;
 
 namespace QUARORIO.Tests
 {
-    // The hotfolder service's database (DbLocalHotFolder, on DbLocal/DbBase and the connection pool of
-    // DbConnectionPoolManager) works on the database DbSetup creates: it stores smart hotfolder rule sets
-    // (HotfolderController, ExportImport) and reads them back.
+    // The program's databases (DbLocalGUI and the hotfolder service's DbLocalHotFolder, on DbLocal/DbBase with connections
+    // from DbConnectionPoolManager) opened on a SQLite database created the way DbSetup creates it: hotfolders (HotfolderPool),
+    // settings (DbInfo), the workflow protocol (WorkflowProtocolerFactory) and the standards smart hotfolder rules look up.
     [Collection("DbSetup")]
     public class DbLocalJobTests : IDisposable
     {
+        // The program's own connection string (QUARORIOConnectString) names a fixed file; this one names the test's.
         private sealed class TestDatabase : ConnectionStringBase
         {
             public TestDatabase(string file) : base("Data Source=" + file + ";BusyTimeout=600;", DbProviderOption.SQLite, false) { }
         }
 
-        private readonly string _name = "t" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        private string DbFile => Path.Combine(Application.StartupPath, _name + ".db");
+        private readonly string _file = Path.Combine(Application.StartupPath, "t" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".db");
+        private readonly DbLocalHotFolder _db;
 
         public DbLocalJobTests()
         {
-            Assert.Equal(0, new SetupConsole().Run(new[] { "silent", "-p", "SQLite", "-name", _name, "-reg", "False" }));
+            Assert.Equal(0, new SetupConsole().Run(new[] { "silent", "-p", "SQLite", "-name", Path.GetFileNameWithoutExtension(_file), "-reg", "False" }));
+            _db = new DbLocalHotFolder(new TestDatabase(_file));
         }
 
         public void Dispose()
         {
-            DbConnectionPoolManager.GetPool(new TestDatabase(DbFile)).Dispose();
+            DbConnectionPoolManager.GetPool(new TestDatabase(_file)).Dispose();
             System.Data.SQLite.SQLiteConnection.ClearAllPools();
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            File.Delete(DbFile);
+            File.Delete(_file);
         }
 
         [Fact]
-        public void Explore()
+        public void SettingIsStoredAndReadBackAndAMissingOneIsReported()
         {
-            var db = new DbLocalHotFolder(new TestDatabase(DbFile));
-            Console.WriteLine("standards: " + db.GetStandardNamesForJobCreation().Count);
-            Assert.True(db.WriteDbInfo("DefaultViewSettings", "DefaultSpotColorSettingsFromPDf", "False"));
-            string v;
-            Assert.True(db.ReadDbInfo("DefaultViewSettings", "DefaultSpotColorSettingsFromPDf", out v));
-            Console.WriteLine("v=" + v);
-            var wf = Guid.NewGuid();
-            var p = QUARORIO.WorkflowProtocol.WorkflowProtocolerFactory.GetWorkflowProtocoler("A", "B");
-            var r = p.SetWorkflowProtocolEntry(db, wf, QUARORIO.CPTypes.QuarorioResult.QuarorioResultFactory.GetSuccess("done"), DateTime.Now);
-            Console.WriteLine("set " + r.Succeeded + " " + r.UserMessage);
-            string xml;
-            r = p.GetWorkflowProtocol(db, wf, QUARORIO.WorkflowProtocol.WorkflowProtocolFilter.whole, out xml);
-            Console.WriteLine("get " + r.Succeeded + " " + xml);
+            Assert.True(_db.WriteDbInfo("DefaultViewSettings", "DefaultSpotColorSettingsFromPDf", "False"));
+            Assert.True(_db.ReadDbInfo("DefaultViewSettings", "DefaultSpotColorSettingsFromPDf", out string value));
+            Assert.Equal("False", value);
+            Assert.False(_db.ReadDbInfo("DefaultViewSettings", "NoSuchSetting", out value));
+        }
+
+        [Fact]
+        public void HotfolderIsStoredUpdatedAndRemovedAsTheHotfolderPoolDoes()
+        {
+            IDbGUI db = new DbLocalGUI(new TestDatabase(_file));
+            IHotfolder hotfolder = WorkflowStructureFactory.CreateHotfolder();
+            hotfolder.Name = "Coated";
+            hotfolder.SetPath(Path.Combine(Path.GetTempPath(), "coated"));
+            Assert.True(db.SetHotfolder(hotfolder.ID, hotfolder));
+            hotfolder.Name = "Coated 2";
+            Assert.True(db.SetHotfolder(hotfolder.ID, hotfolder));
+
+            string xml = null;
+            Assert.True(((IDbCommon)db).GetHotfolders(ref xml));
+            Assert.Single(Regex.Matches(xml, "<ID>" + hotfolder.ID + "</ID>"));
+            Assert.Contains("<Name>Coated 2</Name>", xml);
+            Assert.Contains("<Path>" + hotfolder.Path + "</Path>", xml);
+
+            Assert.True(db.RemoveHotfolder(hotfolder.ID, out _));
+            xml = null;
+            Assert.False(((IDbCommon)db).GetHotfolder(hotfolder.ID, ref xml));
+        }
+
+        [Fact]
+        public void WorkflowProtocolKeepsEntriesByStateAndFiltersTheLastStatesErrors()
+        {
+            Guid workflow = Guid.NewGuid();
+            DateTime time = new DateTime(2024, 5, 1, 8, 0, 0);
+            IWorkflowProtocol waiting = WorkflowProtocolerFactory.GetWorkflowProtocoler("Waiting", "Waiting");
+            IWorkflowProtocol combining = WorkflowProtocolerFactory.GetWorkflowProtocoler("Combining", "Combining");
+            Assert.True(waiting.SetWorkflowProtocolEntry(_db, workflow, QuarorioResultFactory.GetCustomError("old error"), time).Succeeded);
+            Assert.True(combining.SetWorkflowProtocolEntry(_db, workflow, QuarorioResultFactory.GetSuccess("combined"), time.AddSeconds(1)).Succeeded);
+            Assert.True(combining.SetWorkflowProtocolEntry(_db, workflow, QuarorioResultFactory.GetCustomError("no image"), time.AddSeconds(2)).Succeeded);
+
+            Assert.True(waiting.GetWorkflowProtocol(_db, workflow, WorkflowProtocolFilter.whole, out string xml).Succeeded);
+            Assert.Equal(2, Regex.Matches(xml, "<Entry>").Count);
+            Assert.Equal(3, Regex.Matches(xml, "<OperationResults>").Count);
+
+            Assert.True(waiting.GetWorkflowProtocol(_db, workflow, WorkflowProtocolFilter.currentStateWithErrors, out xml).Succeeded);
+            Assert.Contains("<State>Combining</State>", xml);
+            Assert.Contains("no image", xml);
+            Assert.DoesNotContain("combined", xml);
+            Assert.DoesNotContain("old error", xml);
+
+            Assert.True(waiting.DeleteWorkflowProtocol(_db, workflow).Succeeded);
+            waiting.GetWorkflowProtocol(_db, workflow, WorkflowProtocolFilter.whole, out xml);
+            Assert.DoesNotContain("<OperationResults>", xml);
+        }
+
+        [Fact]
+        public void RuleThatMatchesTheImageFindsNoProofStandardWhenTheDatabaseHasNone()
+        {
+            var rules = new SmartHotfolderRuleEntity { Folder = Path.GetTempPath(), SearchType = SmartHotfolderRuleSearchType.SearchProofStandard };
+            rules.RuleMappingDetails.Add(new SmartHotfolderRuleDetailsEntity { ImageRuleType = SmartHotfolderRuleSearchMatchImage.BeginsWith, ImageRuleValue = "ISO", ProofRuleType = SmartHotfolderRuleSearchMatchProof.Contains, ProofRuleValue = "Coated" });
+
+            CPToolsPoolsFactory.CreateSmartHotfolderRuleSetApplier(_db).ApplyRules(rules, rules.Folder, Path.Combine(rules.Folder, "ISO_1.tif"),
+                out string proof, out SmartHotfolderRuleDetailsEntity used, out _, out string proofValue);
+            Assert.Same(rules.RuleMappingDetails[0], used);
+            Assert.Equal("Coated", proofValue);
+            Assert.Equal(string.Empty, proof);
         }
     }
 }

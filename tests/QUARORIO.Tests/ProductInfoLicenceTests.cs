@@ -14,8 +14,7 @@ namespace QUARORIO.Tests
             productInfo.BeginInit(false);
             try
             {
-                bool initialised = productInfo.EndInit();
-                System.Console.WriteLine("EndInit " + initialised);
+                productInfo.EndInit();
                 Assert.False(productInfo.IsLicenseAvailable(Licenses.LCS_PRODUCT_COLORPOOF));
                 Assert.False(productInfo.IsRemoteProofOnlyLicenseAvailable());
             }

@@ -7,10 +7,12 @@ using QUARORIO.CP.CaliContainers;
 using QUARORIO.CP.Controller;
 using QUARORIO.CP.DatabaseTab;
 using QUARORIO.CP.Dialogs;
+using QUARORIO.CP.Dialogs.CaliContainers;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.PaperSettings;
+using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
 
 namespace QUARORIO.CP.GUIElements.DatabaseTab
@@ -75,6 +77,9 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             menu.RegisterForExecuteCommand("Papers.Add", (s, e) => ShowPaperDialog(Guid.NewGuid(), false, Localized.Resources.Properties.Resources.Dialogs_Papers_NewPaper));
             menu.RegisterForExecuteCommand("Papers.Properties", (s, e) => { if (SelectedNode is MediaNode) ShowPaperDialog(SelectedNode.Tag.ID, false, Localized.Resources.Properties.Resources.Dialogs_Papers_PaperProperties); });
             menu.RegisterForExecuteCommand("Papers.Duplicate", (s, e) => { if (SelectedNode is MediaNode) ShowPaperDialog(SelectedNode.Tag.ID, true, Localized.Resources.Properties.Resources.Dialogs_Papers_Duplicate); });
+            menu.RegisterForExecuteCommand("CaliContainer.Properties", (s, e) => { if (SelectedNode is CaliSetNode) EditCaliContainer(SelectedNode.Tag.ID, false); });
+            menu.RegisterForExecuteCommand("CaliContainer.Duplicate", (s, e) => { if (SelectedNode is CaliSetNode) EditCaliContainer(SelectedNode.Tag.ID, true); });
+            menu.RegisterForExecuteCommand("CaliContainer.Add", (s, e) => ShowCaliContainerDialog(new CaliContainer(), DialogAccessLevel.Manager, true, false));
             menu.RegisterForUpdateUI(DATABASE_EDIT_STR, uiStruct => uiStruct.Enabled = ActivePage != null && (SelectedNode is StandardNode || SelectedNode is SpotColorNode));
             menu.RegisterForUpdateUI(DATABASE_DUPLICATE_STR, uiStruct => uiStruct.Enabled = ActivePage != null && SelectedNode is StandardNode);
         }
@@ -200,6 +205,65 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
                 paper == null ? string.Empty : paper.Name, paper == null ? 0 : paper.Priority, duplicate, title, printerTypeID))
             {
                 dialog.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// Opens the calibration set dialog on a copy of the pooled set: read-only unless in admin
+        /// mode and not a QUARORIO set; a duplicate is a new set (new IDs, own creator, "copy of"
+        /// version) at Manager level, as for standards.
+        /// </summary>
+        private void EditCaliContainer(Guid caliContainerID, bool duplicate)
+        {
+            CaliContainer pooled = _controller.CPSystem.SystemPools.CaliContainers.Get(caliContainerID);
+            if (pooled == null)
+            {
+                return;
+            }
+            if (duplicate)
+            {
+                CaliContainer copy = pooled.Copy();
+                copy.Creator = Guid.Empty;
+                ShowCaliContainerDialog(copy, DialogAccessLevel.Manager, true, true);
+            }
+            else
+            {
+                ShowCaliContainerDialog(new CaliContainer(pooled), !pooled.IsQUARORIOCaliContainer && _controller.CPSystem.AdminMode ? DialogAccessLevel.Manager : DialogAccessLevel.ReadOnly, false, false);
+            }
+        }
+
+        /// <summary>
+        /// Shows the calibration set dialog; on OK (not read-only) the saved set is stored in the
+        /// pool and the standards and spot colours that use it are refreshed.
+        /// </summary>
+        private void ShowCaliContainerDialog(CaliContainer caliContainer, DialogAccessLevel accessLevel, bool isNew, bool duplicate)
+        {
+            ICaliContainerDialog caliController = _controller.CreateCaliContainerDialogController(accessLevel, false);
+            caliController.Container = caliContainer;
+            if (duplicate)
+            {
+                caliController.InitDuplicate(true);
+                caliContainer.Version = caliController.GetVersionString(_controller.CPSystem.SystemPools.CaliContainers.Get());
+            }
+            else
+            {
+                caliController.Init(isNew);
+            }
+            using (QuarorioNewCaliContainerDialog dialog = new QuarorioNewCaliContainerDialog())
+            {
+                dialog.Init(caliController, null, isNew);
+                if (dialog.ShowDialog() != DialogResult.OK || accessLevel == DialogAccessLevel.ReadOnly)
+                {
+                    return;
+                }
+                IQuarorioResult result = _controller.CPSystem.SystemPools.CaliContainers.Set(dialog.CaliContainer);
+                if (!result.Succeeded)
+                {
+                    MessageBox.Show(result.UserMessage);
+                    return;
+                }
+                caliController.CheckStandardCalis();
+                caliController.CheckSpotColorCalis();
             }
         }
 

@@ -144,6 +144,7 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             ICPSystemPools pools = _cpSystem.SystemPools;
             Dictionary<Guid, PrinterNode> printerNodes = new Dictionary<Guid, PrinterNode>();
             Dictionary<string, HierarchicalDataNode> mediaNodes = new Dictionary<string, HierarchicalDataNode>();
+            AppForm main = AppForm.Controling.Main;
 
             foreach (CaliContainer caliSet in pools.CaliContainers.Get().OrderBy(c => c.Name))
             {
@@ -161,6 +162,7 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
                         string imageName = printerClass == null ? null : QUARORIOImageAttribute.GetImageNameForType(printerClass);
                         printerNode = new PrinterNode(pools.PrinterTypePool.GetPrinterTypeName(binding.PrinterType), _imageCache, imageName);
                         printerNode.Tag = new TagInfo(binding.PrinterType, false, false);
+                        printerNode.Menu = main.PrinterTypeContextMenu;
                         printerNode.IsVisible = true;
                         printerNodes.Add(binding.PrinterType, printerNode);
                     }
@@ -173,6 +175,7 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
                         mediaNode = new MediaNode(paper == null ? string.Empty : paper.Name);
                         mediaNode.Tag = new TagInfo(binding.PaperType, false, false);
                         mediaNode.Status = paper == null ? CPTypes.ActivationStatus.Activated : paper.ActivationStatus;
+                        mediaNode.Menu = main.PapersContextMenu;
                         AddChild(printerNode, mediaNode);
                         mediaNodes.Add(mediaKey, mediaNode);
                     }
@@ -180,6 +183,7 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
                     CaliSetNode caliSetNode = new CaliSetNode(caliSet.Name);
                     caliSetNode.Tag = new TagInfo(caliSet.ID, caliSet.IsQUARORIOCaliContainer, false);
                     caliSetNode.Status = caliSet.ActivationStatus;
+                    caliSetNode.Menu = main.CaliContainerContextMenu;
                     AddChild(mediaNode, caliSetNode);
 
                     if (_tabType == TabType.StandardsTab)
@@ -208,6 +212,7 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
                 }
                 StandardNode node = new StandardNode(detail.ParentName);
                 node.Tag = new TagInfo(detail.ParentID, detail.IsQUARORIO, false) { ID2 = detail.ID };
+                node.Menu = AppForm.Controling.Main.StandardContextMenu;
                 node.Status = detail.ActivationStatus;
                 AddChild(caliSetNode, node);
             }
@@ -225,6 +230,7 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
                 }
                 SpotColorNode node = new SpotColorNode(detail.ParentName);
                 node.Tag = new TagInfo(detail.ParentID, false, false) { ID2 = detail.ID };
+                node.Menu = AppForm.Controling.Main.SpotColorContext;
                 node.Status = detail.ActivationStatus;
                 AddChild(caliSetNode, node);
             }

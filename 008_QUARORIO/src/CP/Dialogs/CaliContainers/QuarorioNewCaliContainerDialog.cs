@@ -131,6 +131,15 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
             }
         }
 
+        /// <summary>
+        /// The calibration set as saved by the dialog (for an existing set a copy of its content);
+        /// the caller stores it after OK.
+        /// </summary>
+        public CaliContainer CaliContainer
+        {
+            get { return _caliContainer; }
+        }
+
         #endregion
 
         #region Public methods

@@ -1,0 +1,35 @@
+using ProofControl.EvaluationBase.CommonClasses;
+using ProofControl.EvaluationBase.Enums;
+using ProofControl.EvaluationBase.EvaluationClasses;
+using Xunit;
+
+namespace QUARORIO.Tests
+{
+    // Proof control (StandardEvaluation.EvaluateResult) passes or rejects each measured patch by its colour
+    // difference to the standard's target (DeltaLab) in the formula the standard or its rule names.
+    public class ProofControlDeltaLabTests
+    {
+        private static double DeltaE(Lab target, Lab sample, AnalysisType analysis) => new DeltaLab(target, sample, analysis).DeltaE;
+
+        [Fact]
+        public void LightnessDifferenceIsWeightedByEachFormula()
+        {
+            var target = new Lab(50, 0, 0);
+            var sample = new Lab(60, 0, 0);
+            Assert.Equal(10, DeltaE(target, sample, AnalysisType.dE76), 3);
+            Assert.Equal(10, DeltaE(target, sample, AnalysisType.dE94), 3);      // graphic arts: SL = 1
+            Assert.Equal(9.4706, DeltaE(target, sample, AnalysisType.dE2000), 3); // SL at mean L 55
+            Assert.Equal(4.5943, DeltaE(target, sample, AnalysisType.dE1CMC), 3); // CMC 2:1, SL of the target
+            Assert.Equal(9.1886, DeltaE(target, sample, AnalysisType.dE2CMC), 3); // CMC 1:1
+            Assert.Equal(0, DeltaE(target, sample, AnalysisType.dCh), 3);
+        }
+
+        [Fact]
+        public void DeltaE2000MatchesPublishedPairAndMissingValueGivesNoDifference()
+        {
+            // Sharma, Wu, Dalal (2005), pair 1.
+            Assert.Equal(2.0425, DeltaE(new Lab(50, 2.6772, -79.7751), new Lab(50, 0, -82.7485), AnalysisType.dE2000), 3);
+            Assert.True(double.IsNaN(DeltaE(new Lab(50, 0, 0), new Lab { L = 50, A = 0 }, AnalysisType.dE2000)));
+        }
+    }
+}
