@@ -23,8 +23,24 @@ namespace QUARORIO.Win32.Wrappers
 		[DllImport(Mpr)]
 		public static extern ErrorCodes WNetCloseEnum(IntPtr hEnum);
 
-		[DllImport(Mpr, CharSet = CharSet.Auto)]
-		public static extern ErrorCodes WNetGetUniversalName(string lpLocalPath, InfoLevel dwInfoLevel, IntPtr lpBuffer, ref uint lpBufferSize);
+		[DllImport(Mpr, CharSet = CharSet.Auto, EntryPoint = "WNetGetUniversalName")]
+		private static extern ErrorCodes WNetGetUniversalNameNative(string lpLocalPath, InfoLevel dwInfoLevel, IntPtr lpBuffer, ref uint lpBufferSize);
+
+		/// <summary>
+		/// the universal (UNC) name of a local path; ERROR_NOT_SUPPORTED where the system has no mpr.dll
+		/// (Mono outside Windows), so that callers keep the path as given
+		/// </summary>
+		public static ErrorCodes WNetGetUniversalName(string lpLocalPath, InfoLevel dwInfoLevel, IntPtr lpBuffer, ref uint lpBufferSize)
+		{
+			try
+			{
+				return WNetGetUniversalNameNative(lpLocalPath, dwInfoLevel, lpBuffer, ref lpBufferSize);
+			}
+			catch (DllNotFoundException)
+			{
+				return ErrorCodes.ERROR_NOT_SUPPORTED;
+			}
+		}
 
 		[DllImport(Mpr, CharSet = CharSet.Auto, EntryPoint = "WNetGetLastError")]
 		private static extern ErrorCodes WNetGetLastErrorNative(ref uint lpError, StringBuilder lpErrorBuf, uint nErrorBufSize, StringBuilder lpNameBuf, uint nNameBufSize);

@@ -1,0 +1,149 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using DbSetup.Cmd;
+using Microsoft.Win32;
+using QUARORIO.CPTypes.DB;
+using QUARORIO.Db;
+using QUARORIO.Tools.XML;
+using QUARORIO.Types;
+using QUARORIO.Workflow;
+using Xunit;
+
+namespace QUARORIO.Tests
+{
+    // Hotfolder service registers a file (IDbHotFolder2 on DbLocalHotFolder, DbFile), the post action records its move
+    // (IDbPostActionMoveFiles.MovedFileFromTo + IDbPostAction.StopPAUpdate on DbLocalPostAction, which opens the database DbSetup
+    // names in DBInit), and the job file watcher reads and deletes the move (IDbJobAccessManaged.GetFileMovedTo / DeleteFileMovedToEntry).
+    [Collection("DbSetup")]
+    public class FileMovedToJobTests : IDisposable
+    {
+        private sealed class TestDatabase : ConnectionStringBase
+        {
+            public TestDatabase(string file) : base("Data Source=" + file + ";BusyTimeout=600;", DbProviderOption.SQLite, false) { }
+        }
+
+        private readonly string _file = Path.Combine(Application.StartupPath, "t" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".db");
+        private readonly string _share = "\\" + Path.Combine(Path.GetTempPath(), "hf" + Guid.NewGuid().ToString("N").Substring(0, 8)).Replace('/', '\\') + "\\";
+
+        public FileMovedToJobTests()
+        {
+            Assert.Equal(0, new SetupConsole().Run(new[] { "silent", "-p", "SQLite", "-name", Path.GetFileNameWithoutExtension(_file), "-reg", "False" }));
+            Directory.CreateDirectory(_share);
+        }
+
+        public void Dispose()
+        {
+            DbConnectionPoolManager.GetPool(new TestDatabase(_file)).Dispose();
+            System.Data.SQLite.SQLiteConnection.ClearAllPools();
+            File.Delete(_file);
+            Directory.Delete(_share, true);
+        }
+
+        // DbLocalPostAction reads its database from DBInit (QUARORIOConnectString) when it is made; the value is put back at once.
+        private DbLocalPostAction PostActionOnTestDatabase()
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\QUARORIO\System"))
+            {
+                object old = key.GetValue("DBInit");
+                key.SetValue("DBInit", "Data Source=" + _file + ";");
+                try { return new DbLocalPostAction(); }
+                finally { if (old == null) key.DeleteValue("DBInit"); else key.SetValue("DBInit", old); }
+            }
+        }
+
+        private object Scalar(string sql)
+        {
+            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _file))
+            {
+                connection.Open();
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = sql;
+                    return command.ExecuteScalar();
+                }
+            }
+        }
+
+        private static Guid AsGuid(object value) => value is byte[] bytes ? new Guid(bytes) : Guid.Parse(value.ToString());
+
+        private IHotfolder StoredHotfolder()
+        {
+            IHotfolder hotfolder = WorkflowStructureFactory.CreateHotfolder();
+            hotfolder.Name = "Coated";
+            hotfolder.SetPath(_share);
+            Assert.True(((IDbGUI)new DbLocalGUI(new TestDatabase(_file))).SetHotfolder(hotfolder.ID, hotfolder));
+            return hotfolder;
+        }
+
+        // One scan round of the hotfolder service over the given files of the share.
+        private void ScanRound(IDbHotFolder2 service, IHotfolder hotfolder, params string[] images)
+        {
+            Assert.True(service.StartHFFile(hotfolder.ID));
+            foreach (string image in images)
+                Assert.True(service.RegisterHFFile(hotfolder.ID, image, File.GetCreationTime(image).Ticks, File.GetLastWriteTime(image).Ticks,
+                    false, false, GenericXmlTypeClassSerializer.SaveXmlToString(hotfolder)));
+            Assert.True(service.StopHFFile(hotfolder.ID, false));
+        }
+
+        // The service registers share (UNC) names as they are; a drive path would be mapped through Windows' mpr.dll
+        // (FolderShareUtility.GetURLFromPath), which Mono lacks. Here the share name reads the temp folder (MONO_IOMAP).
+        private string RegisteredImage(out Guid fileId)
+        {
+            string image = _share + "a.tif";
+            File.WriteAllText(image, "x");
+            ScanRound(new DbLocalHotFolder(new TestDatabase(_file)), StoredHotfolder(), image);
+            fileId = AsGuid(Scalar("select ID from File"));
+            return image;
+        }
+
+        [Fact]
+        public void RegisteredFileMovedByThePostActionIsReadAndDeletedByTheJobFileWatcher()
+        {
+            string image = RegisteredImage(out Guid fileId);
+            string moved = _share + @"done\a.tif";
+            DbLocalPostAction postAction = PostActionOnTestDatabase();
+            ((IDbPostActionMoveFiles)postAction).MovedFileFromTo(fileId, moved);
+            Assert.True(((IDbPostAction)postAction).StopPAUpdate());
+
+            IDbJobAccessManaged watcher = new DbLocalGUI(new TestDatabase(_file));
+            Guid entry = AsGuid(Scalar("select ID from FileMovedTo"));
+            Assert.True(watcher.GetFileMovedTo(entry, out string from, out string to));
+            Assert.Equal(image, from);
+            Assert.Equal(moved, to);
+            watcher.DeleteFileMovedToEntry(entry);
+            Assert.False(watcher.GetFileMovedTo(entry, out _, out _));
+        }
+
+        [Fact]
+        public void FileMovedTwiceKeepsOnlyTheLatestTargetAndIsWrittenOnce()
+        {
+            RegisteredImage(out Guid fileId);
+            DbLocalPostAction postAction = PostActionOnTestDatabase();
+            ((IDbPostActionMoveFiles)postAction).MovedFileFromTo(fileId, _share + @"first\a.tif");
+            ((IDbPostActionMoveFiles)postAction).MovedFileFromTo(fileId, _share + @"second\a.tif");
+            ((IDbPostActionMoveFiles)postAction).MovedFileFromTo(Guid.NewGuid(), _share + @"unknown\a.tif");
+            Assert.True(((IDbPostAction)postAction).StopPAUpdate());
+            Assert.True(((IDbPostAction)postAction).StopPAUpdate());
+
+            Assert.Equal(1L, Scalar("select count(*) from FileMovedTo"));
+            Assert.Equal(_share + @"second\a.tif", Scalar("select NewFileName from FileMovedTo"));
+        }
+
+        [Fact]
+        public void FileMissingFromTheNextScanRoundIsDeleted()
+        {
+            IHotfolder hotfolder = StoredHotfolder();
+            IDbHotFolder2 service = new DbLocalHotFolder(new TestDatabase(_file));
+            string image = _share + "a.tif";
+            File.WriteAllText(image, "x");
+            ScanRound(service, hotfolder, image);
+            ScanRound(service, hotfolder, image);
+            Assert.Equal(1L, Scalar("select count(*) from File"));
+
+            File.Delete(image);
+            ScanRound(service, hotfolder);
+            Assert.Equal(0L, Scalar("select count(*) from File"));
+        }
+    }
+}
