@@ -5,6 +5,7 @@ using QUARORIO.CP.Boundaries;
 using QUARORIO.CP.Controller;
 using QUARORIO.CP.Validation.Interfaces;
 using QUARORIO.CP.Workflow;
+using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Caching.Controllers;
@@ -67,6 +68,10 @@ namespace QUARORIO.CP
             _controller.MenuController.RegisterForExecuteCommand("Workflow.Deactivate", (s, e) => SetWorkflowActive(false));
             _controller.MenuController.RegisterForExecuteCommand("Workflow.MoveUp", (s, e) => MoveWorkflow(-1));
             _controller.MenuController.RegisterForExecuteCommand("Workflow.MoveDown", (s, e) => MoveWorkflow(1));
+            _controller.MenuController.RegisterForExecuteCommand("Workflow.Export", ExportWorkflows);
+            _controller.MenuController.RegisterForExecuteCommand("Workflow.Import", ImportWorkflows);
+            _controller.MenuController.RegisterForExecuteCommand("Hotfolder.Export", ExportHotfolders);
+            _controller.MenuController.RegisterForExecuteCommand("Hotfolder.Import", (s, e) => ImportTask(mCpSystem.ExportImportEngine.CreateExportImportHotfolder()));
         }
 
         /// <summary>
@@ -341,6 +346,80 @@ namespace QUARORIO.CP
                 result = mCpSystem.SystemPools.WorkflowPool.UpdateWorkflowPool(neighbour);
             if (!result.Succeeded)
                 MessageBox.Show(result.UserMessage);
+        }
+
+        /// <summary>
+        /// Exports the selected workflows to the file picked in the save dialog.
+        /// </summary>
+        private void ExportWorkflows(object sender, EventArgs e)
+        {
+            List<IWorkflow> workflows = new List<IWorkflow>();
+            foreach (Guid id in GetSelectedIds(SelectableType.InputRow))
+                workflows.Add(mCpSystem.SystemPools.WorkflowPool.GetWorkflow(id));
+            if (workflows.Count == 0)
+                return;
+
+            IExportImportWorkflow task = mCpSystem.ExportImportEngine.CreateExportImportWorkflow();
+            task.Workflows = workflows;
+            ExportTask(task, workflows[0].Name);
+        }
+
+        /// <summary>
+        /// Exports the selected hotfolders (the engine adds their workflows) to the file picked in
+        /// the save dialog.
+        /// </summary>
+        private void ExportHotfolders(object sender, EventArgs e)
+        {
+            List<IHotfolder> hotfolders = new List<IHotfolder>();
+            foreach (Guid id in GetSelectedIds(SelectableType.InputGroup))
+                hotfolders.Add(mCpSystem.SystemPools.HotfolderPool.GetHotfolder(id));
+            if (hotfolders.Count == 0)
+                return;
+
+            IExportImportHotfolder task = mCpSystem.ExportImportEngine.CreateExportImportHotfolder();
+            task.Hotfolders = hotfolders;
+            ExportTask(task, hotfolders[0].Name);
+        }
+
+        /// <summary>
+        /// Imports workflows; one whose hotfolder doesn't exist here goes to the selected hotfolder.
+        /// </summary>
+        private void ImportWorkflows(object sender, EventArgs e)
+        {
+            IExportImportWorkflow task = mCpSystem.ExportImportEngine.CreateExportImportWorkflow();
+            task.RelatedHotfolderIDForImport = GetSelectedId(SelectableType.InputGroup);
+            ImportTask(task);
+        }
+
+        private void ExportTask(IExportImportTask task, string name)
+        {
+            using (Dialogs.ExportControl dlg = new Dialogs.ExportControl(mCpSystem.ProductInfo, task))
+            {
+                dlg.SetFileNameForSaveFileDialog(name);
+                dlg.ProductIcon = mCpSystem.ProductInfo.ProductIcon;
+                if (dlg.ShowDialog() == DialogResult.OK)
+                    ShowProgressDialog(task, Dialogs.ExportImportEnum.Export);
+            }
+        }
+
+        /// <summary>
+        /// Picks the file, then the progress dialog runs the import (with the import view dialogs);
+        /// the engine stores the imported elements through the pools.
+        /// </summary>
+        private void ImportTask(IExportImportTask task)
+        {
+            Dialogs.ImportControl dlg = new Dialogs.ImportControl();
+            dlg.ProductIcon = mCpSystem.ProductInfo.ProductIcon;
+            dlg.ExportImportTask = task;
+            dlg.OpenImgDlgMode = Dialogs.OpenImageDlg.OpenImageDlg.OpenImageDlgMode.ImportExport;
+            if (dlg.ShowDialog() == DialogResult.OK)
+                ShowProgressDialog(task, Dialogs.ExportImportEnum.Import);
+        }
+
+        private void ShowProgressDialog(IExportImportTask task, Dialogs.ExportImportEnum exportOrImport)
+        {
+            using (ExportImportGUI.General.QuarorioExportImportProgressDialog dlg = new ExportImportGUI.General.QuarorioExportImportProgressDialog(mCpSystem, task, exportOrImport))
+                dlg.ShowDialog();
         }
 
         /// <summary>
