@@ -1,8 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using QUARORIO.CP.Boundaries;
 using QUARORIO.CP.Controller;
 using QUARORIO.CP.Dialogs;
+using QUARORIO.CP.JobImageDlg;
+using QUARORIO.CP.Validation.Interfaces;
+using QUARORIO.CPTypes.QuarorioResult;
+using QUARORIO.Caching.Controllers;
+using QUARORIO.Caching.Interfaces;
 using QUARORIO.CPTypes.Interfaces.Controller.Job;
 using QUARORIO.CPTypes.System;
 using QUARORIO.Selection;
@@ -34,6 +40,7 @@ namespace QUARORIO.CP
                 _controller.MenuController.RegisterForExecuteCommand(area + ".Hold", HoldJobs);
                 _controller.MenuController.RegisterForExecuteCommand(area + ".Cancel", CancelJobs);
                 _controller.MenuController.RegisterForExecuteCommand(area + ".Delete", (sender, e) => DeleteJobs(IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));
+                _controller.MenuController.RegisterForExecuteCommand(area + ".Properties", (sender, e) => ShowJobProperties(IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));
             }
             _controller.MenuController.RegisterForExecuteCommand("History.Delete", (sender, e) => DeleteJobs(SelectableType.HistoryJob));
         }
@@ -113,6 +120,41 @@ namespace QUARORIO.CP
             _controller.CreateJobRemoveController().DoJobsDelete(jobs, deleteFiles, out notDeletedJobNames, out notDeletedFileNames, out notDeletedRipTempFolders, null);
             if (notDeletedFileNames.Count > 0)
                 MessageBox.Show(string.Join(Environment.NewLine, notDeletedFileNames), Localized.Resources.Properties.Resources.MenuActionHandler_ImageFilesDeletingFailed);
+        }
+
+        /// <summary>
+        /// Opens the job dialog on the first selected job as read from the database (a history
+        /// job read-only); OK writes the job and its frames back.
+        /// </summary>
+        private void ShowJobProperties(SelectableType type)
+        {
+            List<Guid> jobs = GetSelectedIds(type);
+            IJob job = null;
+            if (jobs.Count == 0 || !_cpSystem.SystemDB.DBGUI.ReadJob(jobs[0], out job) || job == null)
+                return;
+
+            using (JobImage dlg = new JobImage())
+            {
+                IDialogController<IJobElement> dialogController = new DialogController<IJobElement>(false);
+                IResources res = new DialogResources();
+                res.SetImageStateIcon(UIErrorUpdater.MsgRank.Error, Properties.Resources.imgError);
+                res.SetImageStateIcon(UIErrorUpdater.MsgRank.None, Properties.Resources.imgDots);
+                res.SetImageStateIcon(UIErrorUpdater.MsgRank.Warning, Properties.Resources.imgWarning);
+                IQuarorioResult result = dialogController.Init(_cpSystem, _cpSystem.JobManager.CreateValidatorFactory(), null, dlg,
+                    _cpSystem.JobManager.GetTreeBundler(), res);
+                if (!result.Succeeded)
+                {
+                    MessageBox.Show(result.UserMessage);
+                    return;
+                }
+
+                dialogController.SelectionProvider.DataRoot = SyncReflector.StartSync<IJobElement>(job, dialogController.Bundler);
+                if (dlg.ShowDialog(dialogController, type == SelectableType.HistoryJob) != DialogResult.OK)
+                    return;
+            }
+
+            if (!_cpSystem.SystemDB.DBGUI.WriteJobAndFrames(job))
+                MessageBox.Show(Localized.Resources.Properties.Resources.WriteJobAndFramesBackToDbFailed);
         }
 
         #endregion
