@@ -11,6 +11,7 @@ using QUARORIO.CP.Dialogs.CaliContainers;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.Interfaces;
+using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
@@ -31,6 +32,8 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
         private const string DATABASE_REMOVE_STR = "Database.Remove";
         private const string DATABASE_EDIT_STR = "Database.Edit";
         private const string DATABASE_DUPLICATE_STR = "Database.Duplicate";
+        private const string DATABASE_EXPORT_STR = "Database.Export";
+        private const string DATABASE_IMPORT_STR = "Database.Import";
         #endregion
 
         #region Fields
@@ -82,6 +85,19 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             menu.RegisterForExecuteCommand("CaliContainer.Add", (s, e) => ShowCaliContainerDialog(new CaliContainer(), DialogAccessLevel.Manager, true, false));
             menu.RegisterForUpdateUI(DATABASE_EDIT_STR, uiStruct => uiStruct.Enabled = ActivePage != null && (SelectedNode is StandardNode || SelectedNode is SpotColorNode));
             menu.RegisterForUpdateUI(DATABASE_DUPLICATE_STR, uiStruct => uiStruct.Enabled = ActivePage != null && SelectedNode is StandardNode);
+
+            menu.RegisterForExecuteCommand(DATABASE_EXPORT_STR, OnExport);
+            menu.RegisterForExecuteCommand(DATABASE_IMPORT_STR, OnImport);
+            menu.RegisterForUpdateUI(DATABASE_EXPORT_STR, UpdateExport);
+            menu.RegisterForUpdateUI(DATABASE_IMPORT_STR, uiStruct => uiStruct.Enabled = ActivePage != null && _controller.CPSystem.AdminMode);
+            menu.RegisterForExecuteCommand("Standard.Export", (s, e) => { if (_selected.Count > 0 && _selected[0] is StandardNode) OnExport(s, e); });
+            menu.RegisterForExecuteCommand("SpotColor.Export", (s, e) => { if (_selected.Count > 0 && _selected[0] is SpotColorNode) OnExport(s, e); });
+            menu.RegisterForExecuteCommand("Papers.Export", (s, e) => { if (_selected.Count > 0 && _selected[0] is MediaNode) OnExport(s, e); });
+            menu.RegisterForExecuteCommand("CaliContainer.Export", (s, e) => { if (_selected.Count > 0 && _selected[0] is CaliSetNode) OnExport(s, e); });
+            menu.RegisterForExecuteCommand("Standard.Import", (s, e) => ImportItems(typeof(StandardNode)));
+            menu.RegisterForExecuteCommand("SpotColor.Import", (s, e) => ImportItems(typeof(SpotColorNode)));
+            menu.RegisterForExecuteCommand("Papers.Import", (s, e) => ImportItems(typeof(MediaNode)));
+            menu.RegisterForExecuteCommand("CaliContainer.Import", (s, e) => ImportItems(typeof(CaliSetNode)));
         }
 
         /// <summary>
@@ -274,6 +290,188 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             {
                 dialog.Init(standardController);
                 dialog.ShowDialog();
+            }
+        }
+        #endregion
+
+        #region Export / import
+        /// <summary>
+        /// Admin mode only (as for strips), and only for one kind of exportable node: standards or
+        /// spot colours (several), a medium or a calibration set (one, the engine task holds one).
+        /// </summary>
+        private void UpdateExport(UpdateUIStruct uiStruct)
+        {
+            uiStruct.Enabled = ActivePage != null && _controller.CPSystem.AdminMode && _selected.Count > 0
+                && _selected.All(n => n.GetType() == _selected[0].GetType() && n.Tag != null)
+                && (_selected[0] is StandardNode || _selected[0] is SpotColorNode
+                    || (_selected.Count == 1 && (_selected[0] is MediaNode || _selected[0] is CaliSetNode)));
+        }
+
+        /// <summary>
+        /// Exports the selection with the engine's task for its kind: standards and spot colours as
+        /// export copies restricted to the selected details, a medium or a calibration set as is.
+        /// </summary>
+        private void OnExport(object sender, EventArgs e)
+        {
+            UpdateUIStruct check = new UpdateUIStruct(false, false, string.Empty);
+            UpdateExport(check);
+            if (!check.Enabled)
+            {
+                return;
+            }
+
+            ICPSystemPools pools = _controller.CPSystem.SystemPools;
+            IExportImportEngine engine = _controller.CPSystem.ExportImportEngine;
+            if (_selected[0] is StandardNode)
+            {
+                List<QUARORIO.CP.Standard.Standard> standards = new List<QUARORIO.CP.Standard.Standard>();
+                foreach (IGrouping<Guid, HierarchicalDataNode> group in _selected.GroupBy(n => n.Tag.ID))
+                {
+                    List<Guid> detailIds = group.Select(n => n.Tag.ID2).Where(id => id != Guid.Empty).Distinct().ToList();
+                    QUARORIO.CP.Standard.Standard standard = detailIds.Count > 0
+                        ? pools.StdPool.GetRestrictedStandardCopy(group.Key, detailIds, true)
+                        : pools.StdPool.GetStandardCopy(group.Key, true);
+                    if (standard != null)
+                    {
+                        standards.Add(standard);
+                    }
+                }
+                if (standards.Count == 0)
+                {
+                    return;
+                }
+                IExportImportStandard task = engine.CreateExportImportStandard();
+                task.Standards = standards;
+                ExportTask(task, standards[0].Name);
+            }
+            else if (_selected[0] is SpotColorNode)
+            {
+                List<SpotColor> spotColors = new List<SpotColor>();
+                foreach (IGrouping<Guid, HierarchicalDataNode> group in _selected.GroupBy(n => n.Tag.ID))
+                {
+                    List<Guid> detailIds = group.Select(n => n.Tag.ID2).Where(id => id != Guid.Empty).Distinct().ToList();
+                    SpotColor spotColor = detailIds.Count > 0
+                        ? pools.SpotColorPool.GetSpotColorCopy(group.Key, detailIds, true)
+                        : pools.SpotColorPool.GetSpotColorCopy(group.Key, Guid.Empty, true);
+                    if (spotColor != null)
+                    {
+                        spotColors.Add(spotColor);
+                    }
+                }
+                if (spotColors.Count == 0)
+                {
+                    return;
+                }
+                IExportImportSpot task = engine.CreateExportImportSpot();
+                task.SpotColors = spotColors;
+                ExportTask(task, spotColors[0].Name);
+            }
+            else if (_selected[0] is MediaNode)
+            {
+                PaperTypeClass media = pools.PaperPool.GetPaperType(_selected[0].Tag.ID);
+                if (media == null)
+                {
+                    return;
+                }
+                IExportImportMedia task = engine.CreateExportImportMedia();
+                task.Media = media;
+                ExportTask(task, media.Name);
+            }
+            else if (_selected[0] is CaliSetNode)
+            {
+                CaliContainer caliContainer = pools.CaliContainers.Get(_selected[0].Tag.ID);
+                if (caliContainer == null)
+                {
+                    return;
+                }
+                IExportImportCaliSets task = engine.CreateExportImportCaliSets();
+                task.CaliContainer = caliContainer;
+                ExportTask(task, caliContainer.Name);
+            }
+        }
+
+        /// <summary>
+        /// Database.Import: spot colours on the spot colour page; on the standards page the kind of
+        /// the selected node (medium, calibration set), else standards.
+        /// </summary>
+        private void OnImport(object sender, EventArgs e)
+        {
+            DatabaseTabPage page = ActivePage;
+            if (page == null)
+            {
+                return;
+            }
+            if (page == _spotColorsPage)
+            {
+                ImportItems(typeof(SpotColorNode));
+            }
+            else if (_selected.Count > 0 && (_selected[0] is MediaNode || _selected[0] is CaliSetNode))
+            {
+                ImportItems(_selected[0].GetType());
+            }
+            else
+            {
+                ImportItems(typeof(StandardNode));
+            }
+        }
+
+        /// <summary>
+        /// Admin mode only (as for strips): picks the file, then the progress dialog runs the
+        /// engine's import for the kind; the engine stores the imported elements through the pools.
+        /// </summary>
+        private void ImportItems(Type nodeType)
+        {
+            if (!_controller.CPSystem.AdminMode)
+            {
+                return;
+            }
+            IExportImportEngine engine = _controller.CPSystem.ExportImportEngine;
+            IExportImportTask task;
+            if (nodeType == typeof(SpotColorNode))
+            {
+                task = engine.CreateExportImportSpot();
+            }
+            else if (nodeType == typeof(MediaNode))
+            {
+                task = engine.CreateExportImportMedia();
+            }
+            else if (nodeType == typeof(CaliSetNode))
+            {
+                task = engine.CreateExportImportCaliSets();
+            }
+            else
+            {
+                task = engine.CreateExportImportStandard();
+            }
+
+            ImportControl dlg = new ImportControl();
+            dlg.ProductIcon = _controller.CPSystem.ProductInfo.ProductIcon;
+            dlg.ExportImportTask = task;
+            dlg.OpenImgDlgMode = Dialogs.OpenImageDlg.OpenImageDlg.OpenImageDlgMode.ImportExport;
+            if (dlg.ShowDialog() == DialogResult.OK)
+            {
+                ShowProgressDialog(task, ExportImportEnum.Import);
+            }
+        }
+
+        private void ExportTask(IExportImportTask task, string name)
+        {
+            using (ExportControl dlg = new ExportControl(_controller.CPSystem.ProductInfo, task))
+            {
+                dlg.SetFileNameForSaveFileDialog(name);
+                dlg.ProductIcon = _controller.CPSystem.ProductInfo.ProductIcon;
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    ShowProgressDialog(task, ExportImportEnum.Export);
+                }
+            }
+        }
+
+        private void ShowProgressDialog(IExportImportTask task, ExportImportEnum exportOrImport)
+        {
+            using (ExportImportGUI.General.QuarorioExportImportProgressDialog dlg = new ExportImportGUI.General.QuarorioExportImportProgressDialog(_controller.CPSystem, task, exportOrImport))
+            {
+                dlg.ShowDialog();
             }
         }
         #endregion
