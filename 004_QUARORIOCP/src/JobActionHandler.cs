@@ -43,6 +43,9 @@ namespace QUARORIO.CP
                 _controller.MenuController.RegisterForExecuteCommand(area + ".Properties", (sender, e) => ShowJobProperties(IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));
             }
             _controller.MenuController.RegisterForExecuteCommand("History.Delete", (sender, e) => DeleteJobs(SelectableType.HistoryJob));
+            _controller.MenuController.RegisterForExecuteCommand("Image.Duplicate", DuplicateJobs);
+            _controller.MenuController.RegisterForExecuteCommand("Job.ExpandAll", (sender, e) => GetJobList(e).ExpandCollapseAllJobs(true));
+            _controller.MenuController.RegisterForExecuteCommand("Job.CollapseAll", (sender, e) => GetJobList(e).ExpandCollapseAllJobs(false));
         }
 
         /// <summary>
@@ -73,6 +76,14 @@ namespace QUARORIO.CP
             return args != null && args.SenderID == HISTORY_TOOLBAR_STR;
         }
 
+        /// <summary>
+        /// The job list whose toolbar sent the command: the history's or the job list's.
+        /// </summary>
+        private static GUIElements.JobListWorking GetJobList(EventArgs e)
+        {
+            return IsHistory(e) ? (GUIElements.JobListWorking)AppForm.Controling.HistoryPage : AppForm.Controling.JobPage;
+        }
+
         #region commands
 
         private void PrintJobs(object sender, EventArgs e)
@@ -81,6 +92,30 @@ namespace QUARORIO.CP
             List<Guid> images = GetSelectedIds(IsHistory(e) ? SelectableType.HistoryImage : SelectableType.Image);
             if (jobs.Count > 0 || images.Count > 0)
                 _controller.MenuActionController.PrintJobsAndImagesAsync(images, jobs);
+        }
+
+        /// <summary>
+        /// As the details pane's Multiply button: asks for the number of copies, then copies each
+        /// selected job that often on a worker thread.
+        /// </summary>
+        private void DuplicateJobs(object sender, EventArgs e)
+        {
+            List<Guid> jobs = GetSelectedJobIds();
+            if (jobs.Count == 0)
+                return;
+
+            int numberOfCopies;
+            using (GUIElements.JobMultiplyDialog dlg = new GUIElements.JobMultiplyDialog())
+            {
+                if (dlg.ShowDialog() != DialogResult.OK)
+                    return;
+                numberOfCopies = dlg.NumberOfCopies;
+            }
+            new System.Threading.Thread(() =>
+            {
+                foreach (Guid jobId in jobs)
+                    GUIElements.JobDetailsBaseInfo.Multiply(_cpSystem, new QUARORIO.CPTypes.JobProgressTracker.JobProgressTrackerClient(), jobId, numberOfCopies);
+            }).Start();
         }
 
         private void HoldJobs(object sender, EventArgs e)

@@ -108,6 +108,7 @@ namespace QUARORIO.CP
             menuController.Init(_cpSystem);
             MenuControl.RegisterForExecuteCommand(FILE_EXIT, new ExecuteCommandDelegate(Exit));
             MenuControl.RegisterForExecuteCommand(FILE_OPEN, new ExecuteCommandDelegate(OpenImage));
+            MenuControl.RegisterForExecuteCommand("Job.CreateJob", new ExecuteCommandDelegate(OpenImage));
             MenuControl.RegisterForExecuteCommand(FILE_IMPORT_COLLECTION, new ExecuteCommandDelegate(ImportJob));
             MenuControl.RegisterForExecuteCommand(SYSTEM_DIVERSE, new ExecuteCommandDelegate(Diverse));
             MenuControl.RegisterForExecuteCommand(SYSTEM_ADMIN_MODE, new ExecuteCommandDelegate(ToggleAdminMode));

@@ -1832,27 +1832,32 @@ namespace QUARORIO.CP.GUIElements
 
         private void StartMultiply(object numOfCopies)
         {
+            // The job ID comes from the current selection at the moment the thread runs.
+            Multiply(mCPSystem, _jobProgressServerObject, this._selection.Id, (int)numOfCopies);
+        }
+
+        /// <summary>
+        /// Writes numberOfCopies copies of the job with its previews and measurement results (a
+        /// count of zero or less does nothing); also run by the Image.Duplicate command.
+        /// </summary>
+        internal static void Multiply(ICPSystem cpSystem, JobProgressTrackerClient jobProgress, Guid jobID, int numberOfCopies)
+        {
             try
             {
-                // A count of zero or less does nothing.
-                int numberOfCopies = (int)numOfCopies;
-
                 if (numberOfCopies > 0)
                 {
-                    // The job ID comes from the current selection at the moment the thread runs.
-                    Guid jobID = this._selection.Id;
                     IJob oldJob;
                     List<IFrame> frames;
 
                     // The original job and its frames are loaded once, and every copy is cloned
                     // from that same object.
-                    mCPSystem.JobFactory.GetJobAndFrames(jobID, out oldJob, out frames);
+                    cpSystem.JobFactory.GetJobAndFrames(jobID, out oldJob, out frames);
 
                     for (int i = 0; i < numberOfCopies; i++)
                     {
                         IJob newJob = null;
                         IJobElement newJobElement = null;
-                        mCPSystem.JobManager.CloneCachedJob(oldJob, out newJobElement);
+                        cpSystem.JobManager.CloneCachedJob(oldJob, out newJobElement);
                         newJob = (IJob)newJobElement;
 
                         // A copy of a printed (Elapsed) job is written as Loaded first. It is
@@ -1865,11 +1870,11 @@ namespace QUARORIO.CP.GUIElements
 
                         // Must run before the writes below, because they store the copy under the
                         // IDs it holds at that point.
-                        mCPSystem.JobAccessor.ChangeJobIDs(newJob);
+                        cpSystem.JobAccessor.ChangeJobIDs(newJob);
 
                         // Frames are written before the job row that owns them.
-                        mCPSystem.SystemDB.DBGUI.WriteFrames(newJob);
-                        mCPSystem.SystemDB.DBGUI.WriteJob(newJob);
+                        cpSystem.SystemDB.DBGUI.WriteFrames(newJob);
+                        cpSystem.SystemDB.DBGUI.WriteJob(newJob);
 
                         // Old and new frames are paired by position. This relies on the clone
                         // keeping the same child count and order as the original, and the same
@@ -1881,13 +1886,13 @@ namespace QUARORIO.CP.GUIElements
 
                             byte[] preview;
                             int size = -1;
-                            mCPSystem.SystemDB.DBCommon.GetPreview(oldFrame.ID, out preview, out size);
+                            cpSystem.SystemDB.DBCommon.GetPreview(oldFrame.ID, out preview, out size);
 
                             // A size of -1 is the "no preview" marker. The preview is copied only
                             // when the read returned both data and a size.
                             if (preview != null && size != -1)
                             {
-                                mCPSystem.SystemDB.DBCommon.SetPreview(newFrame.ID, preview, size);
+                                cpSystem.SystemDB.DBCommon.SetPreview(newFrame.ID, preview, size);
                             }
 
                             for (int s = 0; s < oldFrame.ReadOnlyChildsList.Count; s++)
@@ -1906,13 +1911,13 @@ namespace QUARORIO.CP.GUIElements
                                     if (oldStripToCast.Enable && newStripToCast.Enable)
                                     {
                                         string[] measuredValue;
-                                        mCPSystem.SystemDB.DBProcessing.GetEvaluationResult(oldStripToCast.ID, oldFrame.ID, Guid.Empty, Guid.Empty, out measuredValue);
+                                        cpSystem.SystemDB.DBProcessing.GetEvaluationResult(oldStripToCast.ID, oldFrame.ID, Guid.Empty, Guid.Empty, out measuredValue);
 
                                         if (measuredValue != null && measuredValue.Length > 0)
                                         {
                                             // Only the first stored measurement value is carried
                                             // over to the copy.
-                                            mCPSystem.SystemDB.DBProcessing.SetEvaluationResult(newStripToCast.ID, newFrame.ID, Guid.Empty, Guid.Empty, measuredValue[0]);
+                                            cpSystem.SystemDB.DBProcessing.SetEvaluationResult(newStripToCast.ID, newFrame.ID, Guid.Empty, Guid.Empty, measuredValue[0]);
                                         }
                                     }
                                 }
@@ -1924,11 +1929,11 @@ namespace QUARORIO.CP.GUIElements
                                     IJobStrip newJobStripToCast = newStrip as IJobStrip;
 
                                     string[] measuredValue;
-                                    mCPSystem.SystemDB.DBProcessing.GetEvaluationResult(oldJobStripToCast.ID, oldFrame.ID, Guid.Empty, Guid.Empty, out measuredValue);
+                                    cpSystem.SystemDB.DBProcessing.GetEvaluationResult(oldJobStripToCast.ID, oldFrame.ID, Guid.Empty, Guid.Empty, out measuredValue);
 
                                     if (measuredValue != null && measuredValue.Length > 0)
                                     {
-                                        mCPSystem.SystemDB.DBProcessing.SetEvaluationResult(newJobStripToCast.ID, newFrame.ID, Guid.Empty, Guid.Empty, measuredValue[0]);
+                                        cpSystem.SystemDB.DBProcessing.SetEvaluationResult(newJobStripToCast.ID, newFrame.ID, Guid.Empty, Guid.Empty, measuredValue[0]);
                                     }
                                 }
                             }
@@ -1939,8 +1944,8 @@ namespace QUARORIO.CP.GUIElements
                             newJob.State = PrintStatus.Processed;
                             // Progress 100 and the Processed state are stored together, so the
                             // copy appears as fully processed like a finished job.
-                            _jobProgressServerObject.SetProgress(newJob.ID, 100);
-                            mCPSystem.SystemDB.DBProcessing.SetPrintStatus(newJob.ID, (int)PrintStatus.Processed, string.Empty);
+                            jobProgress.SetProgress(newJob.ID, 100);
+                            cpSystem.SystemDB.DBProcessing.SetPrintStatus(newJob.ID, (int)PrintStatus.Processed, string.Empty);
                         }
                     }
                 }

@@ -80,6 +80,17 @@ namespace QUARORIO.CP.GUIElements
         }
 
         /// <summary>
+        /// Expands (true) or collapses (false) every job of the list (Job.ExpandAll/CollapseAll).
+        /// </summary>
+        public void ExpandCollapseAllJobs(bool expand)
+        {
+            if (expand)
+                _jobGrid.ExpandAllJobs();
+            else
+                _jobGrid.CollapseAllJobs();
+        }
+
+        /// <summary>
         /// Reads the job ids from the source and makes the list show exactly these jobs: new ones
         /// are added, vanished ones removed, the others stay with their state.
         /// </summary>
