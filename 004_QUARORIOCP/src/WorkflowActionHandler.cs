@@ -71,7 +71,7 @@ namespace QUARORIO.CP
             _controller.MenuController.RegisterForExecuteCommand("Workflow.Export", ExportWorkflows);
             _controller.MenuController.RegisterForExecuteCommand("Workflow.Import", ImportWorkflows);
             _controller.MenuController.RegisterForExecuteCommand("Hotfolder.Export", ExportHotfolders);
-            _controller.MenuController.RegisterForExecuteCommand("Hotfolder.Import", (s, e) => ImportTask(mCpSystem.ExportImportEngine.CreateExportImportHotfolder()));
+            _controller.MenuController.RegisterForExecuteCommand("Hotfolder.Import", (s, e) => ImportTask(mCpSystem, mCpSystem.ExportImportEngine.CreateExportImportHotfolder()));
         }
 
         /// <summary>
@@ -361,7 +361,7 @@ namespace QUARORIO.CP
 
             IExportImportWorkflow task = mCpSystem.ExportImportEngine.CreateExportImportWorkflow();
             task.Workflows = workflows;
-            ExportTask(task, workflows[0].Name);
+            ExportTask(mCpSystem, task, workflows[0].Name);
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace QUARORIO.CP
 
             IExportImportHotfolder task = mCpSystem.ExportImportEngine.CreateExportImportHotfolder();
             task.Hotfolders = hotfolders;
-            ExportTask(task, hotfolders[0].Name);
+            ExportTask(mCpSystem, task, hotfolders[0].Name);
         }
 
         /// <summary>
@@ -388,17 +388,21 @@ namespace QUARORIO.CP
         {
             IExportImportWorkflow task = mCpSystem.ExportImportEngine.CreateExportImportWorkflow();
             task.RelatedHotfolderIDForImport = GetSelectedId(SelectableType.InputGroup);
-            ImportTask(task);
+            ImportTask(mCpSystem, task);
         }
 
-        private void ExportTask(IExportImportTask task, string name)
+        /// <summary>
+        /// Asks for the target file, then the progress dialog runs the export. The database tab's
+        /// export commands use it too.
+        /// </summary>
+        internal static void ExportTask(ICPSystem cpSystem, IExportImportTask task, string name)
         {
-            using (Dialogs.ExportControl dlg = new Dialogs.ExportControl(mCpSystem.ProductInfo, task))
+            using (Dialogs.ExportControl dlg = new Dialogs.ExportControl(cpSystem.ProductInfo, task))
             {
                 dlg.SetFileNameForSaveFileDialog(name);
-                dlg.ProductIcon = mCpSystem.ProductInfo.ProductIcon;
+                dlg.ProductIcon = cpSystem.ProductInfo.ProductIcon;
                 if (dlg.ShowDialog() == DialogResult.OK)
-                    ShowProgressDialog(task, Dialogs.ExportImportEnum.Export);
+                    ShowProgressDialog(cpSystem, task, Dialogs.ExportImportEnum.Export);
             }
         }
 
@@ -406,19 +410,19 @@ namespace QUARORIO.CP
         /// Picks the file, then the progress dialog runs the import (with the import view dialogs);
         /// the engine stores the imported elements through the pools.
         /// </summary>
-        private void ImportTask(IExportImportTask task)
+        internal static void ImportTask(ICPSystem cpSystem, IExportImportTask task)
         {
             Dialogs.ImportControl dlg = new Dialogs.ImportControl();
-            dlg.ProductIcon = mCpSystem.ProductInfo.ProductIcon;
+            dlg.ProductIcon = cpSystem.ProductInfo.ProductIcon;
             dlg.ExportImportTask = task;
             dlg.OpenImgDlgMode = Dialogs.OpenImageDlg.OpenImageDlg.OpenImageDlgMode.ImportExport;
             if (dlg.ShowDialog() == DialogResult.OK)
-                ShowProgressDialog(task, Dialogs.ExportImportEnum.Import);
+                ShowProgressDialog(cpSystem, task, Dialogs.ExportImportEnum.Import);
         }
 
-        private void ShowProgressDialog(IExportImportTask task, Dialogs.ExportImportEnum exportOrImport)
+        private static void ShowProgressDialog(ICPSystem cpSystem, IExportImportTask task, Dialogs.ExportImportEnum exportOrImport)
         {
-            using (ExportImportGUI.General.QuarorioExportImportProgressDialog dlg = new ExportImportGUI.General.QuarorioExportImportProgressDialog(mCpSystem, task, exportOrImport))
+            using (ExportImportGUI.General.QuarorioExportImportProgressDialog dlg = new ExportImportGUI.General.QuarorioExportImportProgressDialog(cpSystem, task, exportOrImport))
                 dlg.ShowDialog();
         }
 

@@ -342,7 +342,7 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
                 }
                 IExportImportStandard task = engine.CreateExportImportStandard();
                 task.Standards = standards;
-                ExportTask(task, standards[0].Name);
+                WorkflowActionHandler.ExportTask(_controller.CPSystem, task, standards[0].Name);
             }
             else if (_selected[0] is SpotColorNode)
             {
@@ -364,7 +364,7 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
                 }
                 IExportImportSpot task = engine.CreateExportImportSpot();
                 task.SpotColors = spotColors;
-                ExportTask(task, spotColors[0].Name);
+                WorkflowActionHandler.ExportTask(_controller.CPSystem, task, spotColors[0].Name);
             }
             else if (_selected[0] is MediaNode)
             {
@@ -375,7 +375,7 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
                 }
                 IExportImportMedia task = engine.CreateExportImportMedia();
                 task.Media = media;
-                ExportTask(task, media.Name);
+                WorkflowActionHandler.ExportTask(_controller.CPSystem, task, media.Name);
             }
             else if (_selected[0] is CaliSetNode)
             {
@@ -386,7 +386,7 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
                 }
                 IExportImportCaliSets task = engine.CreateExportImportCaliSets();
                 task.CaliContainer = caliContainer;
-                ExportTask(task, caliContainer.Name);
+                WorkflowActionHandler.ExportTask(_controller.CPSystem, task, caliContainer.Name);
             }
         }
 
@@ -444,35 +444,7 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
                 task = engine.CreateExportImportStandard();
             }
 
-            ImportControl dlg = new ImportControl();
-            dlg.ProductIcon = _controller.CPSystem.ProductInfo.ProductIcon;
-            dlg.ExportImportTask = task;
-            dlg.OpenImgDlgMode = Dialogs.OpenImageDlg.OpenImageDlg.OpenImageDlgMode.ImportExport;
-            if (dlg.ShowDialog() == DialogResult.OK)
-            {
-                ShowProgressDialog(task, ExportImportEnum.Import);
-            }
-        }
-
-        private void ExportTask(IExportImportTask task, string name)
-        {
-            using (ExportControl dlg = new ExportControl(_controller.CPSystem.ProductInfo, task))
-            {
-                dlg.SetFileNameForSaveFileDialog(name);
-                dlg.ProductIcon = _controller.CPSystem.ProductInfo.ProductIcon;
-                if (dlg.ShowDialog() == DialogResult.OK)
-                {
-                    ShowProgressDialog(task, ExportImportEnum.Export);
-                }
-            }
-        }
-
-        private void ShowProgressDialog(IExportImportTask task, ExportImportEnum exportOrImport)
-        {
-            using (ExportImportGUI.General.QuarorioExportImportProgressDialog dlg = new ExportImportGUI.General.QuarorioExportImportProgressDialog(_controller.CPSystem, task, exportOrImport))
-            {
-                dlg.ShowDialog();
-            }
+            WorkflowActionHandler.ImportTask(_controller.CPSystem, task);
         }
         #endregion
 
