@@ -21,26 +21,17 @@ namespace QUARORIO.Tests
     [Collection("DbSetup")]
     public class DbLocalJobTests : IDisposable
     {
-        // The program's own connection string (QUARORIOConnectString) names a fixed file; this one names the test's.
-        private sealed class TestDatabase : ConnectionStringBase
-        {
-            public TestDatabase(string file) : base("Data Source=" + file + ";BusyTimeout=600;", DbProviderOption.SQLite, false) { }
-        }
-
-        private readonly string _file = Path.Combine(Application.StartupPath, "t" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".db");
+        private readonly DbSetupDatabase _database = new DbSetupDatabase("t");
         private readonly DbLocalHotFolder _db;
 
         public DbLocalJobTests()
         {
-            Assert.Equal(0, new SetupConsole().Run(new[] { "silent", "-p", "SQLite", "-name", Path.GetFileNameWithoutExtension(_file), "-reg", "False" }));
-            _db = new DbLocalHotFolder(new TestDatabase(_file));
+            _db = new DbLocalHotFolder(_database.ConnectionString);
         }
 
         public void Dispose()
         {
-            DbConnectionPoolManager.GetPool(new TestDatabase(_file)).Dispose();
-            System.Data.SQLite.SQLiteConnection.ClearAllPools();
-            File.Delete(_file);
+            _database.Dispose();
         }
 
         [Fact]
@@ -55,7 +46,7 @@ namespace QUARORIO.Tests
         [Fact]
         public void HotfolderIsStoredUpdatedAndRemovedAsTheHotfolderPoolDoes()
         {
-            IDbGUI db = new DbLocalGUI(new TestDatabase(_file));
+            IDbGUI db = new DbLocalGUI(_database.ConnectionString);
             IHotfolder hotfolder = WorkflowStructureFactory.CreateHotfolder();
             hotfolder.Name = "Coated";
             hotfolder.SetPath(Path.Combine(Path.GetTempPath(), "coated"));

@@ -18,25 +18,17 @@ namespace QUARORIO.Tests
     [Collection("DbSetup")]
     public class FileMovedToJobTests : IDisposable
     {
-        private sealed class TestDatabase : ConnectionStringBase
-        {
-            public TestDatabase(string file) : base("Data Source=" + file + ";BusyTimeout=600;", DbProviderOption.SQLite, false) { }
-        }
-
-        private readonly string _file = Path.Combine(Application.StartupPath, "t" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".db");
+        private readonly DbSetupDatabase _database = new DbSetupDatabase("t");
         private readonly string _share = "\\" + Path.Combine(Path.GetTempPath(), "hf" + Guid.NewGuid().ToString("N").Substring(0, 8)).Replace('/', '\\') + "\\";
 
         public FileMovedToJobTests()
         {
-            Assert.Equal(0, new SetupConsole().Run(new[] { "silent", "-p", "SQLite", "-name", Path.GetFileNameWithoutExtension(_file), "-reg", "False" }));
             Directory.CreateDirectory(_share);
         }
 
         public void Dispose()
         {
-            DbConnectionPoolManager.GetPool(new TestDatabase(_file)).Dispose();
-            System.Data.SQLite.SQLiteConnection.ClearAllPools();
-            File.Delete(_file);
+            _database.Dispose();
             Directory.Delete(_share, true);
         }
 
@@ -46,7 +38,7 @@ namespace QUARORIO.Tests
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\QUARORIO\System"))
             {
                 object old = key.GetValue("DBInit");
-                key.SetValue("DBInit", "Data Source=" + _file + ";");
+                key.SetValue("DBInit", "Data Source=" + _database.File + ";");
                 try { return new DbLocalPostAction(); }
                 finally { if (old == null) key.DeleteValue("DBInit"); else key.SetValue("DBInit", old); }
             }
@@ -54,7 +46,7 @@ namespace QUARORIO.Tests
 
         private object Scalar(string sql)
         {
-            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _file))
+            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _database.File))
             {
                 connection.Open();
                 using (var command = connection.CreateCommand())
@@ -72,7 +64,7 @@ namespace QUARORIO.Tests
             IHotfolder hotfolder = WorkflowStructureFactory.CreateHotfolder();
             hotfolder.Name = "Coated";
             hotfolder.SetPath(_share);
-            Assert.True(((IDbGUI)new DbLocalGUI(new TestDatabase(_file))).SetHotfolder(hotfolder.ID, hotfolder));
+            Assert.True(((IDbGUI)new DbLocalGUI(_database.ConnectionString)).SetHotfolder(hotfolder.ID, hotfolder));
             return hotfolder;
         }
 
@@ -92,7 +84,7 @@ namespace QUARORIO.Tests
         {
             string image = _share + "a.tif";
             File.WriteAllText(image, "x");
-            ScanRound(new DbLocalHotFolder(new TestDatabase(_file)), StoredHotfolder(), image);
+            ScanRound(new DbLocalHotFolder(_database.ConnectionString), StoredHotfolder(), image);
             fileId = AsGuid(Scalar("select ID from File"));
             return image;
         }
@@ -106,7 +98,7 @@ namespace QUARORIO.Tests
             ((IDbPostActionMoveFiles)postAction).MovedFileFromTo(fileId, moved);
             Assert.True(((IDbPostAction)postAction).StopPAUpdate());
 
-            IDbJobAccessManaged watcher = new DbLocalGUI(new TestDatabase(_file));
+            IDbJobAccessManaged watcher = new DbLocalGUI(_database.ConnectionString);
             Guid entry = AsGuid(Scalar("select ID from FileMovedTo"));
             Assert.True(watcher.GetFileMovedTo(entry, out string from, out string to));
             Assert.Equal(image, from);
@@ -134,7 +126,7 @@ namespace QUARORIO.Tests
         public void FileMissingFromTheNextScanRoundIsDeleted()
         {
             IHotfolder hotfolder = StoredHotfolder();
-            IDbHotFolder2 service = new DbLocalHotFolder(new TestDatabase(_file));
+            IDbHotFolder2 service = new DbLocalHotFolder(_database.ConnectionString);
             string image = _share + "a.tif";
             File.WriteAllText(image, "x");
             ScanRound(service, hotfolder, image);

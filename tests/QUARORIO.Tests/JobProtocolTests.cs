@@ -18,29 +18,21 @@ namespace QUARORIO.Tests
     [Collection("DbSetup")]
     public class JobProtocolTests : IDisposable
     {
-        private sealed class TestDatabase : ConnectionStringBase
-        {
-            public TestDatabase(string file) : base("Data Source=" + file + ";BusyTimeout=600;", DbProviderOption.SQLite, false) { }
-        }
-
-        private readonly string _file = Path.Combine(Application.StartupPath, "p" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".db");
+        private readonly DbSetupDatabase _database = new DbSetupDatabase("p");
         private readonly IDbProcessing _printService;
         private readonly IDbGUI _gui;
         private readonly Guid _job = Guid.NewGuid();
 
         public JobProtocolTests()
         {
-            Assert.Equal(0, new SetupConsole().Run(new[] { "silent", "-p", "SQLite", "-name", Path.GetFileNameWithoutExtension(_file), "-reg", "False" }));
-            _printService = DbLightExternalPortal.CreateDbLocalProcessing(new TestDatabase(_file));
-            _gui = new DbLocalGUI(new TestDatabase(_file));
+            _printService = DbLightExternalPortal.CreateDbLocalProcessing(_database.ConnectionString);
+            _gui = new DbLocalGUI(_database.ConnectionString);
         }
 
         public void Dispose()
         {
             DbLightExternalPortal.DisposeForTest(_printService);
-            DbConnectionPoolManager.GetPool(new TestDatabase(_file)).Dispose();
-            System.Data.SQLite.SQLiteConnection.ClearAllPools();
-            File.Delete(_file);
+            _database.Dispose();
         }
 
         [Fact]

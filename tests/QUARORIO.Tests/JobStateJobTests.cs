@@ -14,31 +14,23 @@ namespace QUARORIO.Tests
     [Collection("DbSetup")]
     public class JobStateJobTests : IDisposable
     {
-        private sealed class TestDatabase : ConnectionStringBase
-        {
-            public TestDatabase(string file) : base("Data Source=" + file + ";BusyTimeout=600;", DbProviderOption.SQLite, false) { }
-        }
-
-        private readonly string _file = Path.Combine(Application.StartupPath, "t" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".db");
+        private readonly DbSetupDatabase _database = new DbSetupDatabase("t");
         private readonly Guid _job = Guid.NewGuid();
 
         public JobStateJobTests()
         {
-            Assert.Equal(0, new SetupConsole().Run(new[] { "silent", "-p", "SQLite", "-name", Path.GetFileNameWithoutExtension(_file), "-reg", "False" }));
             // A stored job's state row as JobDbUtil.WriteJob leaves it (a whole job needs a job tree built from printer pools).
             Sql("insert into JobState (ID, Job, State, Progress, LastUpdate, PutJobOnHold) values ('" + Guid.NewGuid() + "', '" + _job + "', 'Waiting', 0, 0, 'False')");
         }
 
         public void Dispose()
         {
-            DbConnectionPoolManager.GetPool(new TestDatabase(_file)).Dispose();
-            System.Data.SQLite.SQLiteConnection.ClearAllPools();
-            File.Delete(_file);
+            _database.Dispose();
         }
 
         private void Sql(string sql)
         {
-            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _file))
+            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _database.File))
             {
                 connection.Open();
                 using (var command = connection.CreateCommand())
@@ -52,7 +44,7 @@ namespace QUARORIO.Tests
         [Fact]
         public void JobSetReadyIsListedAsReady()
         {
-            var db = new DbLocalGUI(new TestDatabase(_file));
+            var db = new DbLocalGUI(_database.ConnectionString);
             Assert.Null(((IDbJobAccessManaged)db).GetAllReadyJobIds());
             Assert.True(db.SetJobState(_job, (int)PrintStatus.Ready, string.Empty));
             Assert.Equal(new[] { _job }, ((IDbJobAccessManaged)db).GetAllReadyJobIds());

@@ -22,32 +22,24 @@ namespace QUARORIO.Tests
     [Collection("DbSetup")]
     public class WorkflowReportTests : IDisposable
     {
-        private sealed class TestDatabase : ConnectionStringBase
-        {
-            public TestDatabase(string file) : base("Data Source=" + file + ";BusyTimeout=600;", DbProviderOption.SQLite, false) { }
-        }
-
-        private readonly string _file = Path.Combine(Application.StartupPath, "w" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".db");
+        private readonly DbSetupDatabase _database = new DbSetupDatabase("w");
         private readonly string _xml = Path.Combine(Path.GetTempPath(), "wfreport" + Guid.NewGuid().ToString("N") + ".xml");
         private readonly string _html = Path.Combine(Path.GetTempPath(), "wfreport" + Guid.NewGuid().ToString("N") + ".html");
         private readonly CPSystem _system;
 
         public WorkflowReportTests()
         {
-            Assert.Equal(0, new SetupConsole().Run(new[] { "silent", "-p", "SQLite", "-name", Path.GetFileNameWithoutExtension(_file), "-reg", "False" }));
-            _system = new CPSystem(new QUARORIO.CPTools.ProductInfo.ProductInfo(), Application.StartupPath, null, null, null, new TestDatabase(_file));
+            _system = new CPSystem(new QUARORIO.CPTools.ProductInfo.ProductInfo(), Application.StartupPath, null, null, null, _database.ConnectionString);
         }
 
         public void Dispose()
         {
             _system.CleanUp();
             _system.DisposeForTest();
-            DbConnectionPoolManager.GetPool(new TestDatabase(_file)).Dispose();
-            System.Data.SQLite.SQLiteConnection.ClearAllPools();
-            foreach (string f in new[] { _file, _xml, _html }) File.Delete(f);
+            foreach (string f in new[] { _xml, _html }) File.Delete(f);
+            _database.Dispose();
         }
 
-        // Fails in SetWorkflow: WorkflowAccess.CreateWorkflowElementTable writes no SequenceNumber, a NOT NULL column of Workflow.
         [Fact]
         public void ReportNamesTheWorkflowAndItsHotfolder()
         {
