@@ -1,3 +1,4 @@
+using System.IO;
 using DbSetup.Cmd;
 using Xunit;
 
@@ -13,6 +14,21 @@ namespace QUARORIO.Tests
             Assert.Equal(0, new SetupConsole().Run(new[] { "-h" }));
             Assert.Equal(-1, new SetupConsole().Run(new[] { "show", "silent" }));
             Assert.Equal(-1, new SetupConsole().Run(new[] { "-nosuchoption" }));
+        }
+
+        [Fact]
+        public void RemoveBacksUpTheDatabaseBeforeRemovingIt()
+        {
+            using (var db = new DbSetupDatabase("remove"))
+            {
+                string name = Path.GetFileNameWithoutExtension(db.File), backup = Path.ChangeExtension(db.File, ".dbl");
+                Assert.Equal(0, new SetupConsole().Run(new[] { "remove", "-name", name }));
+                Assert.False(File.Exists(db.File));
+                Assert.True(File.Exists(backup));
+                Assert.Equal(0, new SetupConsole().Run(new[] { "restore", "-name", name, "-b" }));
+                File.Delete(backup);
+                Assert.True(File.Exists(db.File));
+            }
         }
     }
 }

@@ -352,8 +352,9 @@ namespace QUARORIO.Common
         public override string ToString()
         {
             string newLine = Environment.NewLine;
-            // The program name shown is the file name of the assembly that called ToString.
-            string callingAssembly = Path.GetFileName(Assembly.GetCallingAssembly().Location);
+            // The program name shown is the file name of the started program (the calling assembly in a
+            // domain without one, as under a test runner).
+            string callingAssembly = Path.GetFileName((Assembly.GetEntryAssembly() ?? Assembly.GetCallingAssembly()).Location);
 
             string usage = " Synopsis" + newLine + newLine;
             if (_commands.Count > 0 && _options.Count > 0)

@@ -15,10 +15,11 @@ namespace QUARORIO.Common
     public class CommandLineProgram
     {
         /// <summary>
-        /// This is the calling assembly's file name. It appears in the default log name, the echoed
+        /// This is the started program's file name (the calling assembly's in a domain without one,
+        /// as under a test runner). It appears in the default log name, the echoed
         /// command line and each help example line.
         /// </summary>
-        private static string _appName = Path.GetFileName(Assembly.GetCallingAssembly().Location);
+        private static string _appName = Path.GetFileName((Assembly.GetEntryAssembly() ?? Assembly.GetCallingAssembly()).Location);
         private static string NL = Environment.NewLine;
 
         private StreamWriter _logFileWriter;
