@@ -236,8 +236,8 @@ namespace QUARORIO.Caching.Controllers
 		{
 			// First() throws if the image has no IMX, IMX_N or ICC profile, so every image must
 			// carry all three.
-			IMX imBase = image.ColorProcess.Profiles.First(item => (ProfileType)item.ProfileType == ProfileType.IMX) as IMX;
-			IMXN contone = image.ColorProcess.Profiles.First(item => (ProfileType)item.ProfileType == ProfileType.IMX_N) as IMXN;
+			IMX imBase = image.ColorProcess.Profiles.First(item => (ProfileType)item.ProfileType == ProfileType.MxProfile) as IMX;
+			IMXN contone = image.ColorProcess.Profiles.First(item => (ProfileType)item.ProfileType == ProfileType.MxnProfile) as IMXN;
 			IICC icc = image.ColorProcess.Profiles.First(item => (ProfileType)item.ProfileType == ProfileType.ICCProfile) as IICC;
 
 			if (imBase.InUse)

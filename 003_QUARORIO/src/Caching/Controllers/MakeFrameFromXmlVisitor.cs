@@ -193,13 +193,13 @@ namespace QUARORIO.Caching.Controllers
 						// Exactly one profile stays in use, chosen by TypeOfProfile; unknown types
 						// fall back to IMX. The dot proof decision later relies on these InUse
 						// flags.
-						IMX imBase = image.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.IMX) as IMX;
+						IMX imBase = image.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxProfile) as IMX;
 						IICC icc = image.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.ICCProfile) as IICC;
-						IMXN contone = image.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.IMX_N) as IMXN;
+						IMXN contone = image.ColorProcess.Profiles.First(item => item.ProfileType == ProfileType.MxnProfile) as IMXN;
 
 						switch (image.ColorProcess.TypeOfProfile)
 						{
-							case ProfileType.IMX_N:
+							case ProfileType.MxnProfile:
 								imBase.InUse = false;
 								icc.InUse = false;
 								break;
@@ -207,7 +207,7 @@ namespace QUARORIO.Caching.Controllers
 								imBase.InUse = false;
 								contone.InUse = false;
 								break;
-							case ProfileType.IMX:
+							case ProfileType.MxProfile:
 							default:
 								icc.InUse = false;
 								contone.InUse = false;

@@ -16,7 +16,7 @@ namespace QUARORIO.Caching.JobElements
     /// </summary>
     ///
     [Serializable]
-    public class Frame : QUARORIO.CP.Proxy.SyncItemBase, IFrame, System.ICloneable, QUARORIO.Util.Interfaces.ISerializeEventProvider
+    public class Frame : QUARORIO.CP.Proxy.SyncItemBase, IFrame, IVisited, System.ICloneable, QUARORIO.Util.Interfaces.ISerializeEventProvider
     {
         #region Member
         protected System.Guid _contextId = System.Guid.Empty;

@@ -56,24 +56,16 @@ namespace QUARORIO.ServiceTools.Remoting.Connection
                 {
                     pipeStream.Connect(timeOut);
                     byte[] sendBytes = Encoding.UTF8.GetBytes(sendStr);
-                    pipeStream.Write(sendBytes, 0, sendBytes.Length);
-                    // Waits until the server has read the whole request before reading the reply.
-                    pipeStream.WaitForPipeDrain();
+                    // Byte mode: a message is its length (Int32) followed by its UTF-8 bytes, as
+                    // PipeServer reads and writes it.
+                    BinaryWriter writer = new BinaryWriter(pipeStream);
+                    writer.Write(sendBytes.Length);
+                    writer.Write(sendBytes);
+                    writer.Flush();
 
-                    int chBufSize = 1024;
-                    byte[] inBuffer = new byte[chBufSize];
-                    int chBytesRead;
-                    StringBuilder sBuild = new StringBuilder();
-                    // Message mode makes IsMessageComplete mark the end of the reply; 1024-byte
-                    // chunks are appended until then.
-                    pipeStream.ReadMode = PipeTransmissionMode.Message;
-
-                    do
-                    {
-                        chBytesRead = pipeStream.Read(inBuffer, 0, chBufSize);
-                        sBuild.Append(Encoding.UTF8.GetString(inBuffer, 0, chBytesRead));
-                    } while (!pipeStream.IsMessageComplete);
-                    return GenericXmlClassSerializer<PipeResponse<V>>.LoadXmlFromString(sBuild.ToString());
+                    BinaryReader reader = new BinaryReader(pipeStream);
+                    string reply = Encoding.UTF8.GetString(reader.ReadBytes(reader.ReadInt32()));
+                    return GenericXmlClassSerializer<PipeResponse<V>>.LoadXmlFromString(reply);
                 }
             }
             catch (IOException e)

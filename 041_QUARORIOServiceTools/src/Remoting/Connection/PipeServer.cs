@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.Pipes;
 using System.Text;
 using System.Threading;
@@ -58,7 +59,13 @@ namespace QUARORIO.ServiceTools.Remoting.Connection
                 {
                     lock (_lock)
                     {
-                        _pipeStream = new NamedPipeServerStream(_pipeName, PipeDirection.InOut, -1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+                        _pipeStream = new NamedPipeServerStream(_pipeName, PipeDirection.InOut, -1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+                        // Dispose may have run before this stream was made; it would not close it.
+                        if (!_isActive)
+                        {
+                            _pipeStream.Dispose();
+                            break;
+                        }
                         _pipeStream.WaitForConnection();
                         Thread t = new Thread(ProcessClientThread);
                         t.Start(_pipeStream);
@@ -97,22 +104,15 @@ namespace QUARORIO.ServiceTools.Remoting.Connection
             NamedPipeServerStream pipeStream = (NamedPipeServerStream)o;
             try
             {
-                byte[] buffer = new byte[1024];
-                int bytesRead;
-                StringBuilder messageBuilder = new StringBuilder();
-
-                do
-                {                   
-                    if(!_isActive)
-                    {
-                        return;
-                    }
-                    bytesRead = pipeStream.Read(buffer, 0, buffer.Length);
-                    messageBuilder.Append(Encoding.UTF8.GetString(buffer, 0, bytesRead));                 
+                if(!_isActive)
+                {
+                    return;
                 }
-                while (!pipeStream.IsMessageComplete);
+                // Byte mode: a message is its length (Int32) followed by its UTF-8 bytes.
+                BinaryReader reader = new BinaryReader(pipeStream);
+                string request = Encoding.UTF8.GetString(reader.ReadBytes(reader.ReadInt32()));
 
-                var ret = GenericXmlClassSerializer<T>.LoadXmlFromString(messageBuilder.ToString());
+                var ret = GenericXmlClassSerializer<T>.LoadXmlFromString(request);
                 if (PipeMessage != null)
                 {
                     PipeResponse<V> responseClass = new PipeResponse<V>();
@@ -137,14 +137,22 @@ namespace QUARORIO.ServiceTools.Remoting.Connection
                     }
                     var xmlResponse = GenericXmlClassSerializer<PipeResponse<V>>.SaveXmlToString(responseClass);
                     var byteResponse = UTF8Encoding.UTF8.GetBytes(xmlResponse);
-                    pipeStream.Write(byteResponse, 0, byteResponse.Length);
-                    pipeStream.Flush();
+                    BinaryWriter writer = new BinaryWriter(pipeStream);
+                    writer.Write(byteResponse.Length);
+                    writer.Write(byteResponse);
+                    writer.Flush();
                 }
 
             }
             catch (Exception ex)
             {
                 Logging.LogException(ex);                
+            }
+            finally
+            {
+                // Under Mono the pipe instances share one listening socket, which Dispose below
+                // can only close once every answered instance is closed too.
+                pipeStream.Dispose();
             }
         }
 
