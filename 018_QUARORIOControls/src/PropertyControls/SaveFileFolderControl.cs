@@ -54,7 +54,7 @@ namespace QUARORIO.Controls.PropertyControls
 
             sfdFile = new SaveFileDialog();
             sfdFile.OverwritePrompt = false;
-            sfdFile.Filter = PropertyEditorResource.AllFilesFilter;
+            sfdFile.Filter = string.Format("{0} |*.*", PropertyEditorResource.AllFilesFilter);
 
             fbdFolder = new FolderBrowserDialog();
             fbdFolder.ShowNewFolderButton = true;

@@ -2,10 +2,12 @@ using QUARORIO.CP.CaliContainers;
 using QUARORIO.Tools.Attributes;
 using System;
 using System.Runtime.InteropServices;
-using Properties = QUARORIO.CPTypes.Properties;
 
 namespace QUARORIO.CP.CaliContainers
 {
+    // Declared here, the alias wins over the namespace QUARORIO.CP.Properties.
+    using Properties = QUARORIO.CPTypes.Properties;
+
     /// <summary>
     /// The fixed Guid gives this enum a stable COM identity, so it must not change.
     /// </summary>
