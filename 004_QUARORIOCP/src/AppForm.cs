@@ -108,13 +108,13 @@ namespace QUARORIO.CP
         {
             _controling.Tab = this.mButtonTabControl;
             _controling.Details = this._details;
-            _controling.PanelDynamic = this._panelWorking;
+            _controling.PanelDynamic = this._queuePanel;
             _controling.SplitRight = this.mFastAreaSplitContainer;
             _controling.SplitBottom = this.mMainSplitContainer;
+            mOutputActionHandler = new OutputActionHandler(_controller);
             _controling.Init(_controller);
 
             mWorkflowActionHandler = new WorkflowActionHandler(_controller);
-            mOutputActionHandler = new OutputActionHandler(_controller);
             mJobActionHandler = new JobActionHandler(_controller);
             _controller.MenuController.RegisterForExecuteCommand("Hotfolder.EditRuleSets", mEditSmartHotfolderRuleSets_Click);
 

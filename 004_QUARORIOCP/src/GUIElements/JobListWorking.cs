@@ -57,6 +57,7 @@ namespace QUARORIO.CP.GUIElements
             _jobGrid = new JobGridCtrl();
             _jobGrid.Dock = DockStyle.Fill;
             _jobGrid.PersitanceID = isHistory ? "HistoryListView" : "JobListView";
+            _jobGrid.StringResourceManager = Localized.Resources.Properties.Resources.ResourceManager;
             _jobGrid.JobSelectionChanged += JobGridJobSelectionChanged;
             Controls.Add(_jobGrid);
 
