@@ -148,9 +148,9 @@ namespace QUARORIO.CP.Dialogs
             this.lcStandards});
             this.lstDetails.FullRowSelect = true;
             this.lstDetails.Groups.AddRange(new System.Windows.Forms.ListViewGroup[] {
-            ((System.Windows.Forms.ListViewGroup)(resources.GetObject("lstDetails.Groups"))),
-            ((System.Windows.Forms.ListViewGroup)(resources.GetObject("lstDetails.Groups1"))),
-            ((System.Windows.Forms.ListViewGroup)(resources.GetObject("lstDetails.Groups2")))});
+            new System.Windows.Forms.ListViewGroup(resources.GetString("lstDetails.Groups"), System.Windows.Forms.HorizontalAlignment.Left),
+            new System.Windows.Forms.ListViewGroup(resources.GetString("lstDetails.Groups1"), System.Windows.Forms.HorizontalAlignment.Left),
+            new System.Windows.Forms.ListViewGroup(resources.GetString("lstDetails.Groups2"), System.Windows.Forms.HorizontalAlignment.Left)});
             this.lstDetails.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.None;
             this.lstDetails.HideSelection = false;
             this.lstDetails.Name = "lstDetails";
