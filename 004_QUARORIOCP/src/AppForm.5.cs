@@ -492,8 +492,8 @@ namespace QUARORIO.CP
 
             this.Text = _system.ProductInfo.ProductCaption;
 
-            // The old icon is disposed before it is replaced by the product icon.
-            if (base.Icon != null) base.Icon.Dispose();
+            // The designer sets no icon, so the old one is the default icon that every form shares
+            // (Mono's file dialogs and message boxes too): it is replaced, not disposed.
             base.Icon = _system.ProductInfo.ProductIcon;
 
             // Shown fires only after Init returns and the form is displayed. Work that needs the

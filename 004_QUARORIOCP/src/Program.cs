@@ -14,7 +14,8 @@ namespace QUARORIO.CP
 	/// </summary>
 	static class Program
 	{
-        private const String PROCESS_NAME_STR = "ColorProof";
+        // The running instance is this program under its own process name (the built exe's name).
+        private static readonly String PROCESS_NAME_STR = Process.GetCurrentProcess().ProcessName;
         private const String GUI_MAIN_THREAD_STR = "GUI Main Thread";
         private const String PRODUCT_INFO_IS_NULL_STR = "product info is null";
         private const String APP_MUTEX_STR = "{F49E7B17-C35C-4927-8001-E119CFA23474}";

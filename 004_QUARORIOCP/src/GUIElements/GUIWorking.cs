@@ -51,10 +51,10 @@ public class GUIWorking : UserControl, IMainTab
   {
     if( disposing )
     {
-      // This view owns its toolbar and tab page and disposes them with itself; the IsDisposed
-      // checks let an already disposed one be skipped.
+      // This view owns its toolbar and tab page and disposes them with itself; the checks let an
+      // already disposed one, or the tab page that is disposing this view as its child, be skipped.
       if( mToolBar != null && ! mToolBar.IsDisposed ) mToolBar.Dispose();
-      if( mTabPage != null && ! mTabPage.IsDisposed ) mTabPage.Dispose();
+      if( mTabPage != null && ! mTabPage.IsDisposed && ! mTabPage.Disposing ) mTabPage.Dispose();
 
       if( components != null )
         components.Dispose();
