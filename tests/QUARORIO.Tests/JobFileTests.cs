@@ -17,9 +17,13 @@ namespace QUARORIO.Tests
             server.StartServer(path => { if (received == null) { received = path; got.Set(); } });
             try
             {
-                Thread.Sleep(300);
-                NamedPipeClient.SendMessage("/tmp/a b/proof.job");
-                Assert.True(got.WaitOne(5000));
+                // The server thread may not listen yet: the client gives up after 1 s, so it tries again.
+                for (int i = 0; i < 10 && !got.WaitOne(0); i++)
+                {
+                    NamedPipeClient.SendMessage("/tmp/a b/proof.job");
+                    got.WaitOne(500);
+                }
+                Assert.True(got.WaitOne(0));
                 Assert.Equal("/tmp/a b/proof.job", received);
             }
             finally
