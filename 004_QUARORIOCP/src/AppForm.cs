@@ -117,6 +117,7 @@ namespace QUARORIO.CP
             mWorkflowActionHandler = new WorkflowActionHandler(_controller);
             mJobActionHandler = new JobActionHandler(_controller);
             _controller.MenuController.RegisterForExecuteCommand("Hotfolder.EditRuleSets", mEditSmartHotfolderRuleSets_Click);
+            _controller.MenuController.RegisterForExecuteCommand("Help.Check4Update", mInstallPatchUpdates_Click);
 
             _jobStateObserver.Start();
             _jobStateObserver4JobAccounting.Register();

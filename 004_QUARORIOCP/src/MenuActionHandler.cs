@@ -6,6 +6,7 @@ using QUARORIO.CP.Controller;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.CP.ExportImportGUI.General;
 using QUARORIO.CP.GUIElements;
+using QUARORIO.CPTypes.ErrorReporting;
 using QUARORIO.CPTypes.Interfaces.AdminPassword;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.CPTypes.Interfaces.Controller.LogsProcessing;
@@ -37,6 +38,9 @@ namespace QUARORIO.CP
         private const string HELP_SHOW_HELP = "Help.ShowHelp";
         private const string HELP_CONFIG_ERROR_REPORT = "Help.ConfigErrorReport";
         private const string HELP_RESET_SYSTEM_LOG_FILES = "Help.ResetSystemLogFiles";
+        private const string HELP_EXPORT_ERROR_REPORT = "Help.ExportErrorReport";
+        private const string HELP_LICENSE_UPDATE = "Help.LicenseUpdate";
+        private const string CONFIG_ERROR_REPORT_ID = "ConfigErrorReport";
         private const string ABOUT_XML_STR = "aboutCP05.xml";
 
         #endregion
@@ -122,6 +126,8 @@ namespace QUARORIO.CP
             MenuControl.RegisterForExecuteCommand(HELP_SHOW_HELP, (sender, e) => global::BasicTools.Help.QuarorioRipHelp.Instance.OpenHelpWindow(Form.ActiveForm));
             MenuControl.RegisterForExecuteCommand(HELP_CONFIG_ERROR_REPORT, new ExecuteCommandDelegate(ConfigErrorReport));
             MenuControl.RegisterForExecuteCommand(HELP_RESET_SYSTEM_LOG_FILES, new ExecuteCommandDelegate(ResetSystemLogFiles));
+            MenuControl.RegisterForExecuteCommand(HELP_EXPORT_ERROR_REPORT, new ExecuteCommandDelegate(ExportErrorReport));
+            MenuControl.RegisterForExecuteCommand(HELP_LICENSE_UPDATE, (sender, e) => _cpSystem.ProductInfo.ShowLicUpdateDlg(Form.ActiveForm != null ? Form.ActiveForm.Handle : IntPtr.Zero, true, true));
             MenuControl.RegisterForUpdateUI(SYSTEM_ADMIN_MODE, new UpdateUIDelegate(UpdateAdminMode));
             MenuControl.RegisterForUpdateUI(SYSTEM_NO_PASSWORD, new UpdateUIDelegate(UpdateNoPassword));
             return true;
@@ -240,6 +246,7 @@ namespace QUARORIO.CP
                 dlg.ProductCopyright = _cpSystem.ProductInfo.ProductCopyright;
                 dlg.TradeMarkText = _cpSystem.ProductInfo.ProductTradeMark;
                 dlg.ProductIcon = _cpSystem.ProductInfo.ProductIcon.ToBitmap();
+                dlg.CpuCapabilities = _cpSystem.Interop.CpuCapabilities;
                 dlg.StartModuleCheck(ABOUT_XML_STR);
                 dlg.ShowDialog();
             }
@@ -266,6 +273,35 @@ namespace QUARORIO.CP
             ILogsProcessingController logsController = _controller.CreateLogsProcessingController();
             logsController.DoMainLogsCleanup();
             logsController.DoAdditionalLogsCleanup();
+        }
+
+        /// <summary>
+        /// Packs the log files, chosen as the error report configuration says, into the archive
+        /// the user names.
+        /// </summary>
+        private void ExportErrorReport(object sender, EventArgs e)
+        {
+            string type, count, hours;
+            _cpSystem.SystemPools.InfoTablePool.ReadInfo(CONFIG_ERROR_REPORT_ID, "ConfigErrorReport_SelectedTypeOfLogging", out type);
+            _cpSystem.SystemPools.InfoTablePool.ReadInfo(CONFIG_ERROR_REPORT_ID, "ConfigErrorReport_Count", out count);
+            _cpSystem.SystemPools.InfoTablePool.ReadInfo(CONFIG_ERROR_REPORT_ID, "ConfigErrorReport_Hours", out hours);
+
+            // Without a saved configuration the configuration dialog's defaults apply.
+            TypeOfErrorReporting typeOfReporting = string.IsNullOrEmpty(type) ? TypeOfErrorReporting.TimeIntervall : (TypeOfErrorReporting)Enum.Parse(typeof(TypeOfErrorReporting), type);
+            int filesCount = string.IsNullOrEmpty(count) ? 15 : int.Parse(count);
+            int filesAge = string.IsNullOrEmpty(hours) ? 72 : int.Parse(hours);
+
+            using (SaveFileDialog dlg = new SaveFileDialog())
+            {
+                dlg.Filter = "ZIP (*.zip)|*.zip";
+                dlg.FileName = "ErrorReport.zip";
+                if (dlg.ShowDialog() != DialogResult.OK)
+                    return;
+
+                Cursor.Current = Cursors.WaitCursor;
+                _controller.CreateLogsProcessingController().DoErrorReportPacking(dlg.FileName, typeOfReporting, filesCount, filesAge, null);
+                Cursor.Current = Cursors.Default;
+            }
         }
 
         private void UpdateAdminMode(UpdateUIStruct uiStruct)

@@ -27,10 +27,12 @@ namespace QUARORIO.Shared.Tools.ExportImportTool
           return false;
         }
 
-        using (ZipArchive archive = ZipFile.Open(zipFile, File.Exists(zipFile) ? ZipArchiveMode.Update : ZipArchiveMode.Create))
+        ZipArchiveMode mode = File.Exists(zipFile) ? ZipArchiveMode.Update : ZipArchiveMode.Create;
+        using (ZipArchive archive = ZipFile.Open(zipFile, mode))
         {
           string entryName = Path.GetFileName(file);
-          ZipArchiveEntry existing = archive.GetEntry(entryName);
+          // A new archive has no entries to look up (GetEntry is not allowed in Create mode).
+          ZipArchiveEntry existing = mode == ZipArchiveMode.Update ? archive.GetEntry(entryName) : null;
           if (existing != null)
           {
             existing.Delete();

@@ -452,13 +452,20 @@ namespace QUARORIO.Dialogs.QUARORIOAboutBoxDlg
             }
             
             #region FIXED OS INFO
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from win32_OperatingSystem");
-            foreach (ManagementObject co in searcher.Get())
+            try
             {
-                // The WMI Name value holds several '|'-separated parts, and only the first is
-                // kept. If several objects are returned, the last one wins.
-                name= co["name"].ToString().Split('|')[0];
-                
+                ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from win32_OperatingSystem");
+                foreach (ManagementObject co in searcher.Get())
+                {
+                    // The WMI Name value holds several '|'-separated parts, and only the first is
+                    // kept. If several objects are returned, the last one wins.
+                    name= co["name"].ToString().Split('|')[0];
+                    
+                }
+            }
+            catch (NotImplementedException)
+            {
+                // Without WMI (Mono) the name from Environment.OSVersion is kept.
             }
             #endregion
 

@@ -80,9 +80,8 @@ namespace CPTools.Controller.LogsProcessing
     {
       List<string> logFiles = new List<string>();
 
-      // Unlike GetAllLogs, this does not skip folders that do not exist, so a missing folder makes
-      // Directory.GetFiles throw and nothing is deleted.
-      _additionalLogDirectoriesPaths.ToList().ForEach(x => logFiles.AddRange(Directory.GetFiles(x).ToList()));
+      // As in GetAllLogs, folders that do not exist hold no logs.
+      _additionalLogDirectoriesPaths.ToList().Where(Directory.Exists).ToList().ForEach(x => logFiles.AddRange(Directory.GetFiles(x).ToList()));
 
       foreach (string fileToDelete in logFiles)
       {

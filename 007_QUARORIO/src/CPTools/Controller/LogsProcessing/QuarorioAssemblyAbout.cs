@@ -310,13 +310,20 @@ namespace CPTools.Controller.LogsProcessing
       }
 
       // get specific OS name
-      ManagementObjectSearcher searcher = new ManagementObjectSearcher(new WqlObjectQuery("select * from win32_OperatingSystem"));
-
-      // The WMI name has extra parts after '|', and only the text before it is kept; with several
-      // results the last one wins.
-      foreach (ManagementObject managementObject in searcher.Get())
+      try
       {
-        OSDescription = managementObject["name"].ToString().Split('|')[0];
+        ManagementObjectSearcher searcher = new ManagementObjectSearcher(new WqlObjectQuery("select * from win32_OperatingSystem"));
+
+        // The WMI name has extra parts after '|', and only the text before it is kept; with several
+        // results the last one wins.
+        foreach (ManagementObject managementObject in searcher.Get())
+        {
+          OSDescription = managementObject["name"].ToString().Split('|')[0];
+        }
+      }
+      catch (NotImplementedException)
+      {
+        // Without WMI (Mono) the name from Environment.OSVersion is kept.
       }
 
       // make tool entry

@@ -27,7 +27,8 @@ namespace CPTools.Controller.LogsProcessing
         [XmlArrayItem("Modul")]
         public Modul[] Modules { get; set; }
 
-        public VersionInformationEnvironment Environment { get; set; }
+        // Set from the start, so the tools are reported even when the module check failed.
+        public VersionInformationEnvironment Environment { get; set; } = new VersionInformationEnvironment();
     }
 
     /// <summary>

@@ -1125,7 +1125,7 @@ namespace QUARORIO.CPTools.ProductInfo
             string copyright = String.Empty;
             object[] assemblyCopyrightAtts = Assembly.GetEntryAssembly().GetCustomAttributes(typeof(AssemblyCopyrightAttribute), false);
 
-            if (assemblyCopyrightAtts != null &&
+            if (assemblyCopyrightAtts.Length > 0 &&
                 assemblyCopyrightAtts[0] is AssemblyCopyrightAttribute)
             {
                 string copyrightStr = ((AssemblyCopyrightAttribute)assemblyCopyrightAtts[0]).Copyright;
