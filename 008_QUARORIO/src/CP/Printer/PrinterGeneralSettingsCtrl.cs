@@ -130,7 +130,7 @@ namespace QUARORIO.CP.Printer
             List<string> editables = new List<string>();
             List<string> readOnlys = new List<string>();
             AddGroups(_controller.IsGeneralSettingsBasicEnabled, editables, readOnlys, "Basic");
-            AddGroups(_controller.IsGeneralSettingsConnectionEnabled, editables, readOnlys, "ConnectionType");
+            AddGroups(_controller.IsGeneralSettingsConnectionEnabled, editables, readOnlys, "ConnectionType", "Connection", "SnmpDetails");
             AddGroups(_controller.IsGeneralSettingsMediaEnabled, editables, readOnlys, "Hardware");
             AddGroups(_controller.IsGeneralSettingsPrinterSettingsEnabled || _secureChange, editables, readOnlys, "HardwareEx", "Settings");
             if (_controller.FileOutSimulationAvailable())

@@ -141,7 +141,8 @@ namespace CPTools.Pools.Pools
             }
 
             bool isNew = GetPrinter(printer.PrinterID) == null;
-            if (!_environment.Db.DBGUI.SetPrinter(printer.PrinterID, printer.PrinterTypeID, printer.GetXML(), isNew))
+            // The database reads the Printer element below the document's root.
+            if (!_environment.Db.DBGUI.SetPrinter(printer.PrinterID, printer.PrinterTypeID, "<Printers>" + printer.GetXML() + "</Printers>", isNew))
             {
                 return QuarorioResultFactory.GetError(QuarorioResultType.DbError);
             }
