@@ -492,8 +492,8 @@ namespace QUARORIO.CP
 
             this.Text = _system.ProductInfo.ProductCaption;
 
-            // The old icon is disposed before it is replaced by the product icon.
-            if (base.Icon != null) base.Icon.Dispose();
+            // The form has no icon of its own: base.Icon is the default icon that every form
+            // shares, which Mono can no longer draw once disposed, so it is only replaced.
             base.Icon = _system.ProductInfo.ProductIcon;
 
             // Shown fires only after Init returns and the form is displayed. Work that needs the

@@ -409,6 +409,7 @@ namespace QUARORIO.CP
 
         private void DefaultViewSettings_EnableCalibrationRestoreChanged(bool isEnabled)
         {
+            this.mSystemEnableCalibrationRestore.Checked = isEnabled;
             UpdateActionHandlersUI();
         }
 

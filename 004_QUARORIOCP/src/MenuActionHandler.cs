@@ -33,6 +33,10 @@ namespace QUARORIO.CP
         private const string SYSTEM_RESTORE = "System.Restore";
         private const string SYSTEM_USED_MEAS_DEVS = "System.UsedMeasDevs";
         private const string SYSTEM_FOLDER = "System.Folder";
+        private const string SYSTEM_BACKUP = "System.Backup";
+        private const string SYSTEM_EXPORT_LOG_FILE = "System.ExportLogFile";
+        private const string SYSTEM_RESET_LOG_FILE = "System.ResetLogFile";
+        private const string SYSTEM_ENABLE_CALIBRATION_RESTORE = "System.EnableCalibrationRestore";
         private const string HELP_ABOUT = "Help.About";
         private const string HELP_SHOW_HELP = "Help.ShowHelp";
         private const string HELP_CONFIG_ERROR_REPORT = "Help.ConfigErrorReport";
@@ -118,6 +122,10 @@ namespace QUARORIO.CP
             MenuControl.RegisterForExecuteCommand(SYSTEM_RESTORE, new ExecuteCommandDelegate(Restore));
             MenuControl.RegisterForExecuteCommand(SYSTEM_USED_MEAS_DEVS, new ExecuteCommandDelegate(UsedMeasDevs));
             MenuControl.RegisterForExecuteCommand(SYSTEM_FOLDER, new ExecuteCommandDelegate(SystemFolder));
+            MenuControl.RegisterForExecuteCommand(SYSTEM_BACKUP, new ExecuteCommandDelegate(Backup));
+            MenuControl.RegisterForExecuteCommand(SYSTEM_EXPORT_LOG_FILE, (sender, e) => _cpSystem.LoggerTool.ExportLogFile());
+            MenuControl.RegisterForExecuteCommand(SYSTEM_RESET_LOG_FILE, (sender, e) => _cpSystem.LoggerTool.ResetLogFile());
+            MenuControl.RegisterForExecuteCommand(SYSTEM_ENABLE_CALIBRATION_RESTORE, (sender, e) => _cpSystem.DefaultViewSettings.EnableCalibrationRestore = !_cpSystem.DefaultViewSettings.EnableCalibrationRestore);
             MenuControl.RegisterForExecuteCommand(HELP_ABOUT, new ExecuteCommandDelegate(About));
             MenuControl.RegisterForExecuteCommand(HELP_SHOW_HELP, (sender, e) => global::BasicTools.Help.QuarorioRipHelp.Instance.OpenHelpWindow(Form.ActiveForm));
             MenuControl.RegisterForExecuteCommand(HELP_CONFIG_ERROR_REPORT, new ExecuteCommandDelegate(ConfigErrorReport));
@@ -202,6 +210,35 @@ namespace QUARORIO.CP
         private void SystemFolder(object sender, EventArgs e)
         {
             using (SystemSettings.ColorProofFolder dlg = new SystemSettings.ColorProofFolder(_cpSystem.SystemDB.DBCommon, _cpSystem.ProductInfo.ProductIcon))
+            {
+                dlg.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// Writes an environment backup to the file the user picks and shows its log.
+        /// </summary>
+        private void Backup(object sender, EventArgs e)
+        {
+            string path;
+            using (SaveFileDialog fileDlg = new SaveFileDialog())
+            {
+                fileDlg.Filter = Localized.Resources.Properties.Resources.SystemBackupDlg_FileNameFilter;
+                fileDlg.FileName = _cpSystem.EnvironmentBackupSchedulerIntervals.EnvBackupName;
+                if (fileDlg.ShowDialog() != DialogResult.OK)
+                    return;
+                path = fileDlg.FileName;
+            }
+
+            _cpSystem.SystemDB.DBCommon.WriteApplicationEvent(Localized.Resources.Properties.Resources.ApplicationEventSource_Backup, Localized.Resources.Properties.Resources.ApplicationEvent_EnvBackupStarted);
+            Cursor.Current = Cursors.WaitCursor;
+            bool succeeded = _cpSystem.BackupRestoreEngine.Backup(path);
+            Cursor.Current = Cursors.Default;
+            _cpSystem.SystemDB.DBCommon.WriteApplicationEvent(Localized.Resources.Properties.Resources.ApplicationEventSource_Backup, succeeded ? Localized.Resources.Properties.Resources.ApplicationEvent_EnvBackupFinished : Localized.Resources.Properties.Resources.ApplicationEvent_EnvBackupFailed);
+            if (!succeeded)
+                MessageBox.Show(Localized.Resources.Properties.Resources.SystemBackupDlg_FinishFailedMsg, _cpSystem.ProductInfo.ProductCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+            using (BackupRestoreLogPreviewDlg dlg = new BackupRestoreLogPreviewDlg(_cpSystem.BackupRestoreEngine.LogItems, BackupRestoreLogPreviewDlg.DialogPreviewMode.EntireLog))
             {
                 dlg.ShowDialog();
             }

@@ -23,6 +23,7 @@ namespace QUARORIO.Tests
                 Res.Dialogs_CaliContainer_GamutFilter,
                 Res.GUIElements_JobDetailsBaseInfo_SaveFileDialog_Filter,
                 Res.ImageFilesFilter,
+                Res.SystemBackupDlg_FileNameFilter,
                 Res.MJM_ColorManagement_ProofOutput_FileBoxStandardDlg_Filter,
                 Res.Workflow_Dialog_ColorManagement_ProofOutput_FileBoxStandardDlg_Filter,
                 quarorio.Properties.Resources.About_ExportDlg_Filter,

@@ -75,6 +75,20 @@ namespace QUARORIO.CP.GUIElements
 
             // The initial load waits until the window handle exists.
             HandleCreated += SystemHistoryCenter_HandleCreated;
+            AppForm.MenuControl.RegisterForExecuteCommand("System.ClearHistoryCenter", ClearHistory);
+        }
+
+        /// <summary>
+        /// Deletes every application event and empties both lists.
+        /// </summary>
+        private void ClearHistory(object sender, EventArgs e)
+        {
+            lock (_updateLockObj)
+            {
+                _cpSystem.SystemDB.Entities.ApplicationEvents.ClearAll();
+                _appEventsCompleteList.Clear();
+                _appEventsList.Clear();
+            }
         }
 
         void SystemHistoryCenter_HandleCreated(object sender, EventArgs e)
