@@ -410,6 +410,7 @@ namespace QUARORIO.CP
 
         private void DefaultViewSettings_EnableCalibrationRestoreChanged(bool isEnabled)
         {
+            this.mSystemEnableCalibrationRestore.Checked = isEnabled;
             UpdateActionHandlersUI();
         }
 
