@@ -1,4 +1,5 @@
 using System;
+using System.Data.SQLite;
 using System.IO;
 using System.Windows.Forms;
 using DbSetup.Cmd;
@@ -30,6 +31,15 @@ namespace QUARORIO.Tests
             Assert.True(File.Exists(DbFile(".db")));
             Assert.Equal(0, Run("silent", "-p", "SQLite", "-name", _name, "-reg", "False"));
             Assert.Equal(0, Run("check", "-name", _name));
+            // The base rows of the create step: length units and the printer types, in millimetres.
+            using (var connection = new SQLiteConnection("Data Source=" + DbFile(".db")))
+            {
+                connection.Open();
+                Assert.Equal(47L, new SQLiteCommand("SELECT COUNT(*) FROM PrinterType JOIN Unit ON Unit.ID = PrinterType.Unit WHERE LengthSign = 'mm'", connection).ExecuteScalar());
+                Assert.Equal("EpsonStylusPro4900", new SQLiteCommand("SELECT Name FROM PrinterType WHERE ID = 'f5cc1a73-25dc-4b47-a36a-36e0430a3037'", connection).ExecuteScalar());
+                Assert.Equal(2L, new SQLiteCommand("SELECT COUNT(*) FROM Unit WHERE LengthSign IN ('mm', 'inch')", connection).ExecuteScalar());
+            }
+            SQLiteConnection.ClearAllPools();
             Assert.Equal(0, Run("remove", "-name", _name));
             Assert.False(File.Exists(DbFile(".db")));
         }

@@ -9,8 +9,6 @@ namespace QUARORIO.CPTypes
         Warning = 1,
         Information = 2,
         Unknown = 3,
-        NON_BLOCKING_WARNING = 4,
-        BLOCKING_WARNING = 5,
         Red = 6,
         Orange = 7,
         Request = 8,

@@ -8,6 +8,7 @@ using QUARORIO.CP.Controller;
 using QUARORIO.CP.DatabaseTab;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.CP.Dialogs.CaliContainers;
+using QUARORIO.CP.Dialogs.Controller;
 using QUARORIO.CP.SpotColors;
 using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.Interfaces;
@@ -98,6 +99,8 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             menu.RegisterForExecuteCommand("SpotColor.Import", (s, e) => ImportItems(typeof(SpotColorNode)));
             menu.RegisterForExecuteCommand("Papers.Import", (s, e) => ImportItems(typeof(MediaNode)));
             menu.RegisterForExecuteCommand("CaliContainer.Import", (s, e) => ImportItems(typeof(CaliSetNode)));
+            menu.RegisterForExecuteCommand("PrinterTypes.Add", (s, e) => AddPrinterType(SelectedNode as PrinterNode));
+            menu.RegisterForExecuteCommand("PrinterTypes.Deactivate", OnDeactivatePrinterType);
         }
 
         /// <summary>
@@ -445,6 +448,40 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             }
 
             WorkflowActionHandler.ImportTask(_controller.CPSystem, task);
+        }
+        #endregion
+
+        #region Printer types
+        /// <summary>
+        /// The activation dialog: for the selected printer type its media, calibration sets and
+        /// details; without one, a new printer of a type to choose.
+        /// </summary>
+        private void AddPrinterType(PrinterNode node)
+        {
+            using (SystemActivationDialog dialog = new SystemActivationDialog(ActivePage != _spotColorsPage))
+            {
+                SystemActivationController controller = new SystemActivationController(_controller, Form.ActiveForm, ActivePage != _spotColorsPage, DialogAccessLevel.Add);
+                controller.Init(dialog, new SystemActivationModel(), new global::CPTools.Controller.SystemActivationDialog.DefaultEntitiesSelectorXml(), node);
+                if (dialog.ShowDialog(Form.ActiveForm) == DialogResult.OK && controller.CaliParams.IsCalibrationNeeded)
+                {
+                    CalibrationStartForActionHandlers.StartCalibration(controller.CaliParams, _controller.CPSystem);
+                }
+            }
+        }
+
+        private void OnDeactivatePrinterType(object sender, EventArgs e)
+        {
+            PrinterNode node = SelectedNode as PrinterNode;
+            if (node == null)
+            {
+                return;
+            }
+
+            IWin32Window owner = Form.ActiveForm;
+            List<Guid> printerTypes = new List<Guid> { node.Tag.ID };
+            Task deactivateTask = new Task(() => RemoveItemsActionHandler.RemoveDeactivatePrinterTypes(_controller, new ProgressDialog(ProgressBarStyle.Marquee, false),
+                new QuarorioShowReferencesDialog(), owner, null, printerTypes));
+            deactivateTask.Start();
         }
         #endregion
 

@@ -63,15 +63,15 @@ namespace QUARORIO.CP.Dialogs.Controller
             _owner = owner;
             _isStandardController = isStandardsController;
 
-            _noPrinterSelected = new QuarorioWarningDescription(Resources.DBTab_ActivationDlg_ErrorMsg_NoPrinterSelectd, WarningType.NON_BLOCKING_WARNING, Resources.DBTab_ActivationDlg_ErrorMsg_NoPrinterSelectd);
-            _printerInstanceNotReady = new QuarorioWarningDescription(Resources.DBTab_ActivationDlg_ErrorMsg_PrinterInstanceNtReady, WarningType.NON_BLOCKING_WARNING, Resources.DBTab_ActivationDlg_ErrorMsg_PrinterInstanceNtReady);
-            _noMediaForSelectedPrinterType = new QuarorioWarningDescription(Resources.DBTab_ActivationDlg_ErrorMsg_NoMediaForSelectedPrinterType, WarningType.NON_BLOCKING_WARNING, Resources.DBTab_ActivationDlg_ErrorMsg_NoMediaForSelectedPrinterType);
-            _noCalisetForSelectedPrinterMedia = new QuarorioWarningDescription(Resources.DBTab_ActivationDlg_ErrorMsg_NoCaliForSelectedPrinterMedia, WarningType.BLOCKING_WARNING, Resources.DBTab_ActivationDlg_ErrorMsg_NoCaliForSelectedPrinterMedia);
+            _noPrinterSelected = new QuarorioWarningDescription(Resources.DBTab_ActivationDlg_ErrorMsg_NoPrinterSelectd, WarningType.Warning, Resources.DBTab_ActivationDlg_ErrorMsg_NoPrinterSelectd);
+            _printerInstanceNotReady = new QuarorioWarningDescription(Resources.DBTab_ActivationDlg_ErrorMsg_PrinterInstanceNtReady, WarningType.Warning, Resources.DBTab_ActivationDlg_ErrorMsg_PrinterInstanceNtReady);
+            _noMediaForSelectedPrinterType = new QuarorioWarningDescription(Resources.DBTab_ActivationDlg_ErrorMsg_NoMediaForSelectedPrinterType, WarningType.Warning, Resources.DBTab_ActivationDlg_ErrorMsg_NoMediaForSelectedPrinterType);
+            _noCalisetForSelectedPrinterMedia = new QuarorioWarningDescription(Resources.DBTab_ActivationDlg_ErrorMsg_NoCaliForSelectedPrinterMedia, WarningType.Error, Resources.DBTab_ActivationDlg_ErrorMsg_NoCaliForSelectedPrinterMedia);
 
             if (_isStandardController)
-                _noDetailsForSelectedPrinterMediaCali = new QuarorioWarningDescription(Resources.DBTab_ActivationDlg_ErrorMsg_NoStandardForSelectedPrinterMediaCali, WarningType.BLOCKING_WARNING, Resources.DBTab_ActivationDlg_ErrorMsg_NoStandardForSelectedPrinterMediaCali);
+                _noDetailsForSelectedPrinterMediaCali = new QuarorioWarningDescription(Resources.DBTab_ActivationDlg_ErrorMsg_NoStandardForSelectedPrinterMediaCali, WarningType.Error, Resources.DBTab_ActivationDlg_ErrorMsg_NoStandardForSelectedPrinterMediaCali);
             else
-                _noDetailsForSelectedPrinterMediaCali = new QuarorioWarningDescription(Resources.DBTab_ActivationDlg_ErrorMsg_NoSpotColorsForSelectedPrinterMediaCali, WarningType.BLOCKING_WARNING, Resources.DBTab_ActivationDlg_ErrorMsg_NoSpotColorsForSelectedPrinterMediaCali);
+                _noDetailsForSelectedPrinterMediaCali = new QuarorioWarningDescription(Resources.DBTab_ActivationDlg_ErrorMsg_NoSpotColorsForSelectedPrinterMediaCali, WarningType.Error, Resources.DBTab_ActivationDlg_ErrorMsg_NoSpotColorsForSelectedPrinterMediaCali);
 
         }
 
