@@ -43,8 +43,10 @@ namespace QUARORIO.CP.SystemSettings
             if (!string.IsNullOrEmpty(error))
             {
                 MessageBox.Show(this, error, _controller.ProductCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                DialogResult = DialogResult.None;
+                return;
             }
+            // Set only once stored: Mono closes a modal form as soon as its result is set.
+            DialogResult = DialogResult.OK;
         }
 
         /// <summary>
@@ -131,7 +133,6 @@ namespace QUARORIO.CP.SystemSettings
             _paperPropertiesCtrl.Name = "_paperPropertiesCtrl";
 
             _okButton.Text = "OK";
-            _okButton.DialogResult = DialogResult.OK;
             _okButton.Location = new System.Drawing.Point(392, 430);
             _okButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             _okButton.Click += OkButton_Click;

@@ -101,7 +101,9 @@ namespace QUARORIO.Controls
         {
             this.InitializeComponent();
 
-            this._defaultFont = this.Font;
+            // Own copy: without a font of its own the table inherits the shared default font,
+            // which Dispose must not dispose.
+            this._defaultFont = (Font)this.Font.Clone();
             _dataGridChannelList.BackgroundColor =
                 ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.BackgroundAlternate);
             _dataGridChannelList.GridColor = 

@@ -83,6 +83,8 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             menu.RegisterForExecuteCommand("CaliContainer.Properties", (s, e) => { if (SelectedNode is CaliSetNode) EditCaliContainer(SelectedNode.Tag.ID, false); });
             menu.RegisterForExecuteCommand("CaliContainer.Duplicate", (s, e) => { if (SelectedNode is CaliSetNode) EditCaliContainer(SelectedNode.Tag.ID, true); });
             menu.RegisterForExecuteCommand("CaliContainer.Add", (s, e) => ShowCaliContainerDialog(new CaliContainer(), DialogAccessLevel.Manager, true, false));
+            menu.RegisterForExecuteCommand("CaliContainer.StartCaliCreationWizard", (s, e) => StartCaliCreationWizard());
+            menu.RegisterForExecuteCommand("SpotColor.Duplicate", (s, e) => { if (SelectedNode is SpotColorNode) DuplicateSpotColor(SelectedNode.Tag.ID, SelectedNode.Tag.ID2); });
             menu.RegisterForUpdateUI(DATABASE_EDIT_STR, uiStruct => uiStruct.Enabled = ActivePage != null && (SelectedNode is StandardNode || SelectedNode is SpotColorNode));
             menu.RegisterForUpdateUI(DATABASE_DUPLICATE_STR, uiStruct => uiStruct.Enabled = ActivePage != null && SelectedNode is StandardNode);
 
@@ -188,15 +190,50 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             }
         }
 
-        private void ShowSpotColorDialog(SpotColor spotColor, Guid spotColorDetailID, DialogAccessLevel accessLevel, bool isNew)
+        private void ShowSpotColorDialog(SpotColor spotColor, Guid spotColorDetailID, DialogAccessLevel accessLevel, bool isNew, bool duplicate = false)
         {
             SpotColorDialogController spotColorController = new SpotColorDialogController(_controller, spotColor, spotColorDetailID, null, Guid.Empty,
                 accessLevel, false, isNew, Properties.Settings.Default.Default_SpotColors_Files_Path);
+            // A duplicate works on its own copy of the spot colour file.
+            spotColorController.IsDuplicated = duplicate;
             using (SpotColorDialog dialog = new SpotColorDialog())
             {
                 dialog.Init(spotColorController);
                 dialog.ShowDialog();
             }
+        }
+
+        /// <summary>
+        /// A copy of the selected spot colour (new IDs) with the selected detail, opened as a new
+        /// spot colour at Manager level.
+        /// </summary>
+        private void DuplicateSpotColor(Guid spotColorID, Guid detailID)
+        {
+            SpotColor copy = _controller.CPSystem.SystemPools.SpotColorPool.GetSpotColorCopy(spotColorID, detailID, false);
+            if (copy != null)
+            {
+                ShowSpotColorDialog(copy, Guid.Empty, DialogAccessLevel.Manager, true, true);
+            }
+        }
+
+        /// <summary>
+        /// The creation wizard for the printer type and medium of the selected node (a printer
+        /// type alone: the printer's loaded medium).
+        /// </summary>
+        private void StartCaliCreationWizard()
+        {
+            HierarchicalDataNode node = SelectedNode;
+            if (node is CaliSetNode)
+            {
+                node = node.Parent;
+            }
+            Guid paperTypeID = node is MediaNode ? node.Tag.ID : Guid.Empty;
+            if (node is MediaNode)
+            {
+                node = node.Parent;
+            }
+            Guid printerTypeID = node is PrinterNode && node.Tag != null ? node.Tag.ID : Guid.Empty;
+            CalibrationStartForActionHandlers.StartCaliCreationWizard(printerTypeID, paperTypeID, _controller.CPSystem, false);
         }
 
         private void OnDuplicate(object sender, EventArgs e)

@@ -34,7 +34,9 @@ namespace QUARORIO.CP.Dialogs
         {
             InitializeComponent();
 
-            _defaultFont = this.Font;
+            // Own copy: without a font of its own the control inherits the shared default font,
+            // which CleanUp must not dispose.
+            _defaultFont = (Font)this.Font.Clone();
 
             // _errorList is still null here. ErrorVisualization(false) never reads it, because the
             // count check runs only when visible is true.

@@ -190,12 +190,13 @@ namespace QUARORIO.CP.Dialogs
             _fileColumn.HeaderText = "Proof control standard";
             _fileColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 
-            _grid.Columns.AddRange(new DataGridViewColumn[] { _priorityColumn, _filterColumn, _backingColumn, _fileColumn });
             _grid.Dock = DockStyle.Fill;
             _grid.ReadOnly = true;
             _grid.AllowUserToAddRows = false;
             _grid.AllowUserToDeleteRows = false;
             _grid.AllowUserToResizeRows = false;
+            // Columns after AllowUserToAddRows: Mono sizes AllCells columns over the new-row line.
+            _grid.Columns.AddRange(new DataGridViewColumn[] { _priorityColumn, _filterColumn, _backingColumn, _fileColumn });
             _grid.MultiSelect = false;
             _grid.RowHeadersVisible = false;
             _grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;

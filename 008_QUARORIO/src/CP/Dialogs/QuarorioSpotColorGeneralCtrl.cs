@@ -25,6 +25,9 @@ namespace QUARORIO.CP.Dialogs
 
         public QuarorioSpotColorGeneralCtrl()
         {
+            _nameComboBox.Name = "_nameComboBox";
+            _versionTextBox.Name = "_versionTextBox";
+            _descriptionTextBox.Name = "_descriptionTextBox";
             _nameLabel.Text = "Name:";
             _nameLabel.Bounds = new Rectangle(16, 20, 100, 20);
             _nameComboBox.Bounds = new Rectangle(120, 17, 300, 21);

@@ -201,7 +201,9 @@ namespace QUARORIO.CP.Dialogs
             foreach (var control in existingDataControls)
                 _tableLayoutPanelMain.Controls.Remove(control);
 
-            _tableLayoutPanelMain.ColumnStyles.RemoveAt(1);
+            // Under Mono the panel gets no styles from its resources.
+            if (_tableLayoutPanelMain.ColumnStyles.Count > 1)
+                _tableLayoutPanelMain.ColumnStyles.RemoveAt(1);
 
             foreach (Control control in _tableLayoutPanelMain.Controls)
                 if (_tableLayoutPanelMain.GetColumn(control) == 2)
@@ -241,7 +243,8 @@ namespace QUARORIO.CP.Dialogs
             if (rowControlToRemove != null)
             {
                 _tableLayoutPanelMain.Controls.Remove(rowControlToRemove);
-                _tableLayoutPanelMain.RowStyles.RemoveAt(0);
+                if (_tableLayoutPanelMain.RowStyles.Count > 0)
+                    _tableLayoutPanelMain.RowStyles.RemoveAt(0);
                 _tableLayoutPanelMain.RowCount--;
             }
         }

@@ -102,9 +102,14 @@ namespace CPTools.Pools.Pools
 
         #region creating/updating/deleting
 
+        /// <summary>
+        /// A new spot colour starts with one default detail.
+        /// </summary>
         public SpotColor CreateSpotColor()
         {
-            return new SpotColor { ID = Guid.NewGuid() };
+            SpotColor spotColor = new SpotColor { ID = Guid.NewGuid() };
+            spotColor.AddNewDetail(_env.CaliContainerPool);
+            return spotColor;
         }
 
         public bool UpdateSpotColorPool(SpotColor newSpotColor)

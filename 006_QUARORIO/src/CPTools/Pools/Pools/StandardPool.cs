@@ -140,9 +140,14 @@ namespace CPTools.Pools.Pools
             return true;
         }
 
+        /// <summary>
+        /// A new standard starts with one detail.
+        /// </summary>
         public Standard CreateStandard()
         {
-            return new Standard { ID = Guid.NewGuid() };
+            Standard standard = new Standard { ID = Guid.NewGuid() };
+            standard.AddNewDetail(_env.CaliContainerPool);
+            return standard;
         }
 
         /// <summary>

@@ -212,7 +212,9 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
             // The designer lays the panel out as existing data in column 0, a separator column 1
             // and imported data in column 2. After column 0's controls go, dropping style index 1
             // leaves two styles for the remaining columns.
-            _tableLayoutPanelMain.ColumnStyles.RemoveAt(1);
+            // Under Mono the panel gets no styles from its resources.
+            if (_tableLayoutPanelMain.ColumnStyles.Count > 1)
+                _tableLayoutPanelMain.ColumnStyles.RemoveAt(1);
 
             // The imported controls move from column 2 into column 0, so the single remaining
             // column holds them. Example: _textBoxImportedName goes from (2, 2) to (0, 2).
@@ -273,7 +275,9 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
             if (firstRowedControl != null)
             {
                 _tableLayoutPanelMain.Controls.Remove(firstRowedControl);
-                _tableLayoutPanelMain.RowStyles.RemoveAt(0);
+                // Under Mono the panel gets no styles from its resources.
+                if (_tableLayoutPanelMain.RowStyles.Count > 0)
+                    _tableLayoutPanelMain.RowStyles.RemoveAt(0);
                 _tableLayoutPanelMain.RowCount -= 1;
             }
         }

@@ -546,7 +546,9 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
 
             // Column 1 is the spacer between the two halves. After it is removed, the imported
             // controls in column 2 are moved to column 0, so the control ends up with one column.
-            _tableLayoutPanelMain.ColumnStyles.RemoveAt(1);
+            // Under Mono the panel gets no styles from its resources.
+            if (_tableLayoutPanelMain.ColumnStyles.Count > 1)
+                _tableLayoutPanelMain.ColumnStyles.RemoveAt(1);
 
             foreach (Control control in _tableLayoutPanelMain.Controls)
             {
@@ -591,7 +593,9 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
             if (removableControl != null)
             {
                 _tableLayoutPanelMain.Controls.Remove(removableControl);
-                _tableLayoutPanelMain.RowStyles.RemoveAt(0);
+                // Under Mono the panel gets no styles from its resources.
+                if (_tableLayoutPanelMain.RowStyles.Count > 0)
+                    _tableLayoutPanelMain.RowStyles.RemoveAt(0);
                 _tableLayoutPanelMain.RowCount = _tableLayoutPanelMain.RowCount - 1;
             }
 
