@@ -29,6 +29,12 @@ namespace QUARORIO.Controls.PropertyControls.Grid
         /// Upper limit on the decimal places the text box accepts for double and float rows.
         /// </summary>
         private const int MaxDecimalPlaces = 10;
+
+        /// <summary>
+        /// Mono's grid has no editing panel and keeps the editing control of its text box cell: the
+        /// cell sets up and places the EditType control itself.
+        /// </summary>
+        private static readonly bool OnMono = Type.GetType("Mono.Runtime") != null;
         #endregion Static fields
 
         #region Instance Constructors
@@ -61,7 +67,15 @@ namespace QUARORIO.Controls.PropertyControls.Grid
             // again for non-password rows after the text has been loaded.
             SetTextBoxFilter();
 
-            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            // Mono's text box cell would swap in its own editing control for the EditType one.
+            if (!OnMono)
+            {
+                base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            }
+            else
+            {
+                ((IDataGridViewEditingControl)this.DataGridView.EditingControl).EditingControlDataGridView = this.DataGridView;
+            }
             // The branches are tested in order and the first matching row type wins. If row types
             // derive from one another, keep the more specific type ahead of its base.
             if (this.OwningRow is PropertyGridQuarorioEditorRow)
@@ -361,8 +375,8 @@ namespace QUARORIO.Controls.PropertyControls.Grid
 
         #region PositionEditingControl
         /// <summary>
-        /// setLocation and setSize are always passed as false to the base. Every branch supplies
-        /// its own bounds instead.
+        /// setLocation and setSize are passed as false to the base (true under Mono, which has no
+        /// editing panel to place). Every branch supplies its own bounds instead.
         /// </summary>
         public override void PositionEditingControl(bool setLocation, bool setSize,
             Rectangle cellBounds, Rectangle cellClip, DataGridViewCellStyle cellStyle,
@@ -375,7 +389,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
             {
                 // The check-box editor is shifted one pixel right and down and made one pixel
                 // shorter, so it stays inside the cell border.
-                base.PositionEditingControl(false, false,
+                base.PositionEditingControl(OnMono, OnMono,
                     new Rectangle(cellBounds.X + 1, cellBounds.Y + 1, cellBounds.Width, cellBounds.Height - 1),
                     cellClip, cellStyle, false, false, isFirstDisplayedColumn, isFirstDisplayedRow);
             }
@@ -409,7 +423,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
 
                     // The width leaves room for the reset button plus 2 pixels. Example: width 200
                     // with a 20-pixel button gives 178.
-                    base.PositionEditingControl(false, false, new Rectangle(cellBounds.X,
+                    base.PositionEditingControl(OnMono, OnMono, new Rectangle(cellBounds.X,
                         cellBounds.Y + positionOffset, cellBounds.Width - resetRowButtonWidth - 2,
                         height), cellClip, cellStyle, false, false, isFirstDisplayedColumn, isFirstDisplayedRow);
                 }
@@ -417,7 +431,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
                 {
                     int positionOffset = (int)Math.Round((double)((Size.Height - DataGridView.EditingControl.Height) / 2), 0);
 
-                    base.PositionEditingControl(false, false, new Rectangle(cellBounds.X,
+                    base.PositionEditingControl(OnMono, OnMono, new Rectangle(cellBounds.X,
                         cellBounds.Y + positionOffset, cellBounds.Width,
                         height), cellClip, cellStyle, false, false, isFirstDisplayedColumn, isFirstDisplayedRow);
                 }
@@ -451,7 +465,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
                     // arrows 16. This gives x = 100 - 2 + 16 = 114 and width = 200 - 20 - 2 - 18 -
                     // 16 = 144. The clip is cut by the same 16 pixels so the editor never draws
                     // over the check box.
-                    base.PositionEditingControl(false, false, new Rectangle(cellBounds.X - 2 + checkBoxInactivePropertyAreaWidth,
+                    base.PositionEditingControl(OnMono, OnMono, new Rectangle(cellBounds.X - 2 + checkBoxInactivePropertyAreaWidth,
                         cellBounds.Y - 1, cellBounds.Width - resetRowButtonWidth - 2 - (numericUpDownArrowsWidth + 2) -
                         checkBoxInactivePropertyAreaWidth,
                         height), new Rectangle(cellClip.X + checkBoxInactivePropertyAreaWidth, cellClip.Y,
@@ -460,7 +474,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
                 }
                 else
                 {
-                    base.PositionEditingControl(false, false, new Rectangle(cellBounds.X - 2,
+                    base.PositionEditingControl(OnMono, OnMono, new Rectangle(cellBounds.X - 2,
                         cellBounds.Y - 1, cellBounds.Width,
                         height), cellClip, cellStyle, false, false, isFirstDisplayedColumn, isFirstDisplayedRow);
                 }

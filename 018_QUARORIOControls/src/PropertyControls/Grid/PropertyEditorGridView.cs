@@ -1183,6 +1183,32 @@ namespace QUARORIO.Controls.PropertyControls.Grid
             }
         }
 
+        /// <summary>
+        /// Mono's grid leaves the focus on itself; the editing control takes it as under .NET.
+        /// </summary>
+        public override bool BeginEdit(bool selectAll)
+        {
+            bool began = base.BeginEdit(selectAll);
+            if (began && EditingControl != null)
+            {
+                EditingControl.Focus();
+            }
+            return began;
+        }
+
+        /// <summary>
+        /// Mono's grid neither keeps the dirty state nor raises CurrentCellDirtyStateChanged, so
+        /// the change under way is noted here; Enter then commits it as under .NET.
+        /// </summary>
+        public override void NotifyCurrentCellDirty(bool dirty)
+        {
+            if (dirty)
+            {
+                _valueChanging = true;
+            }
+            base.NotifyCurrentCellDirty(dirty);
+        }
+
         protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
         {
             var booleanRow = Rows[e.RowIndex] as PropertyGridBooleanRow;

@@ -1,0 +1,44 @@
+using System.Reflection;
+using System.Windows.Forms;
+using QUARORIO.Controls.PropertyControls;
+using QUARORIO.Controls.PropertyControls.Grid;
+using QUARORIO.CPTypes.RemoteProofing;
+using Xunit;
+
+namespace QUARORIO.Tests
+{
+    // System settings are set through the property grid: a value typed into a text row's editing
+    // control and committed with Enter (EndEditOutside) reaches the object, as in the remote site dialog.
+    public class SystemSettingsTests
+    {
+        [Fact]
+        public void ValueTypedIntoTheGridIsWrittenToTheObject()
+        {
+            var site = new QUARORIORemoteSite();
+            using (var form = new Form { Width = 600, Height = 900 })
+            {
+                var editor = new PropertyEditor { Dock = DockStyle.Fill };
+                form.Controls.Add(editor);
+                form.Show();
+                editor.PropertyObject = site;
+                Application.DoEvents();
+                var grid = (PropertyEditorGridView)typeof(PropertyEditor)
+                    .GetField("mPropertyEditorGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
+                int row = 0;
+                while ("" + grid[1, row].FormattedValue != "FtpServerUrl")
+                {
+                    row++;
+                }
+
+                grid.Focus();
+                grid.CurrentCell = grid[2, row];
+                grid.BeginEdit(true);
+                var box = Assert.IsType<TextBoxEditingControl>(grid.EditingControl);
+                box.Text = "ftp.example.org";
+                grid.EndEditOutside();
+
+                Assert.Equal("ftp.example.org", site.FtpServerUrl);
+            }
+        }
+    }
+}
