@@ -36,6 +36,10 @@ public class GUIElementTabPage : QUARORIOTabPage
     elem.UserControl.Location = new System.Drawing.Point( Left + mMargin.Left, Top + mMargin.Top );
     elem.UserControl.Size = new Size( Width - (mMargin.Left + mMargin.Right), Height - (mMargin.Top + mMargin.Bottom) );
     elem.UserControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+    // The handle is made at this size, before the view is added: Mono takes the view's anchor
+    // distances again when the handle is made, and OnSizeChanged would make it at the page's
+    // final size (page shown before the main window has a handle), so the view never grew.
+    CreateHandle();
     Controls.Add( elem.UserControl );
   }
 

@@ -138,8 +138,8 @@ namespace QUARORIO.CP.Dialogs
                 _fullErrorDescription.Dispose();
             }
 
-            // This disposes the font object captured in the constructor, which is the control's
-            // inherited font at that moment.
+            // This disposes the font captured in the constructor: the control's own, from its
+            // resources ($this.Font), not the inherited default font.
             _defaultFont.Dispose();
         }            
 
