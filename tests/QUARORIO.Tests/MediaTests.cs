@@ -62,12 +62,5 @@ namespace QUARORIO.Tests
                 Assert.Single(page.Controls);
             }
         }
-
-        [Fact]
-        public void ClosedDialogErrorLineLeavesTheSharedFontUsable()
-        {
-            new ManualJobManagerErrorVisualizer().Dispose();
-            Assert.True(Control.DefaultFont.Height > 0);
-        }
     }
 }

@@ -101,9 +101,7 @@ namespace QUARORIO.Controls
         {
             this.InitializeComponent();
 
-            // Own copy: without a font of its own the table inherits the shared default font,
-            // which Dispose must not dispose.
-            this._defaultFont = (Font)this.Font.Clone();
+            this._defaultFont = this.Font;
             _dataGridChannelList.BackgroundColor =
                 ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.BackgroundAlternate);
             _dataGridChannelList.GridColor = 

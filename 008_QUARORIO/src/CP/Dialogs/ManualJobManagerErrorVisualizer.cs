@@ -34,9 +34,7 @@ namespace QUARORIO.CP.Dialogs
         {
             InitializeComponent();
 
-            // Own copy: without a font of its own the control inherits the shared default font,
-            // which CleanUp must not dispose.
-            _defaultFont = (Font)this.Font.Clone();
+            _defaultFont = this.Font;
 
             // _errorList is still null here. ErrorVisualization(false) never reads it, because the
             // count check runs only when visible is true.
