@@ -35,9 +35,7 @@ namespace CPTools.Pools.Pools
         public string FtpDownloadPassword { get; set; }
         public int FtpDownloadNumberOfRetries { get; set; } = 3;
         public string FtpDownloadTargetDir { get; set; }
-        // Never stored: the folder named for downloaded files below the suite's data folder.
-        public DirectoryInfo FtpDownloadHotFolderPath { get; set; } = new DirectoryInfo(Path.Combine(
-            QUARORIO.BasicTools.SoftwareSuiteEnvironment.GetAppDataPathForSuite(), QUARORIO.ExportImport.QuarorioExportImportConstants.DefaultDownloadedFilesFromFtpFolderName));
+        public DirectoryInfo FtpDownloadHotFolderPath { get; set; }
         public bool FtpDeleteJobAfterDownload { get; set; }
         public bool ImportJobWithHotFolder { get; set; }
         public DirectoryInfo ImportHotFolderPath { get; set; }
