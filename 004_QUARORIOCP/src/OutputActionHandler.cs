@@ -98,7 +98,7 @@ namespace QUARORIO.CP
         {
             Guid printerId = Guid.Empty;
             // make sure that all selected items are selectable devices and search the first one
-            ISelectionQuery<SelectionItem> SelectableItemsQuery = mCpSystem.SystemPools.SelectionPool.Query(SelectableType.PrinterUIElementInDBTree);
+            ISelectionQuery<SelectionItem> SelectableItemsQuery = mCpSystem.SystemPools.SelectionPool.Query(SelectableType.OutputPrinter);
             foreach (SelectionItem item in SelectableItemsQuery.SelectedItems)
             {
                 if (item.Guid != Guid.Empty)

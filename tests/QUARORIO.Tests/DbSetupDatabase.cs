@@ -32,6 +32,9 @@ namespace QUARORIO.Tests
             DbConnectionPoolManager.GetPool(ConnectionString).Dispose();
             System.Data.SQLite.SQLiteConnection.ClearAllPools();
             System.IO.File.Delete(File);
+            // The database utilities are singletons of the first database asked for: the next database starts them anew.
+            foreach (string name in new[] { "s_pathTranslator", "s_dbUnit", "s_dbInfo" })
+                typeof(QUARORIO.Db.UtilityFactory).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
     }
 }

@@ -490,7 +490,8 @@ namespace CPTools.Pools.Pools
                 printer.SetError(ErrorType.PrinterState, message);
             }
 
-            return true;
+            // The status of the list and the queue is the one stored in the database.
+            return _environment.Db.DBCommon.SetOutputStatus(printerID, status, message);
         }
 
         public bool SetPrinterAction(Guid printerID, PrinterActionType action, string actionXml)

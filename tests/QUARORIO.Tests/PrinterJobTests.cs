@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using CPTools.Pools.Pools;
+using QUARORIO.BasicTypes.States;
+using QUARORIO.CP;
+using QUARORIO.CP.Printer;
+using QUARORIO.CPTypes;
+using QUARORIO.CPTypes.PaperSettings;
+using QUARORIO.CPTypes.System;
+using Xunit;
+
+namespace QUARORIO.Tests
+{
+    // Printers on a DbSetup database, with the pools built as the program builds them (CPSystemPools.Init, without the
+    // licence check: the printer pool of the job creator does the same with checkPrinterLic false).
+    // One system and database for the class.
+    [Collection("DbSetup")]
+    public class PrinterJobTests : IClassFixture<PrinterJobTests.SystemFixture>
+    {
+        public sealed class SystemFixture : IDisposable
+        {
+            private readonly DbSetupDatabase _database = new DbSetupDatabase("p");
+            public readonly CPSystem System;
+
+            public SystemFixture()
+            {
+                System = new CPSystem(new QUARORIO.CPTools.ProductInfo.ProductInfo(), Application.StartupPath, null, null, null, _database.ConnectionString);
+            }
+
+            public void Dispose()
+            {
+                System.CleanUp();
+                System.DisposeForTest();
+                _database.Dispose();
+            }
+        }
+
+        private static readonly Guid Epson4900 = new Guid("f5cc1a73-25dc-4b47-a36a-36e0430a3037");
+        private readonly CPSystem _system;
+
+        public PrinterJobTests(SystemFixture fixture)
+        {
+            _system = fixture.System;
+        }
+
+        private PrinterTypePool TypePool(out PrinterPoolEnvironment environment)
+        {
+            ICPDatabase db = _system.SystemDB;
+            var units = new UnitPool(db, _system.SystemDefaults);
+            var papers = new PaperPool(db, units, _system.SystemDefaults.DefaultUnit);
+            var printerPapers = new PrinterPaperPool(db);
+            printerPapers.PreInit(papers);
+            var typeEnvironment = new PrinterTypePoolEnvironment(db, _system.UninitializedProductInfo, units) { PaperPool = papers, PrinterPaperPool = printerPapers };
+            var types = new PrinterTypePool(typeEnvironment, new PrinterTypePoolInitializerFrontend(db, _system.UninitializedProductInfo));
+            printerPapers.Init(papers, types);
+            environment = new PrinterPoolEnvironment(db, _system.UninitializedProductInfo, _system.SystemDefaults, units)
+            {
+                PaperPool = papers, CaliContainerPool = new CaliContainerPool(db), PrinterTypePool = types,
+                PrinterPaperPool = printerPapers, PrinterCalibrationPool = new PrinterCalibrationPool(db, null),
+            };
+            return types;
+        }
+
+        private PrinterPool NewPrinterPool()
+        {
+            PrinterPoolEnvironment environment;
+            TypePool(out environment);
+            return new PrinterPool(environment, false, null, false);
+        }
+
+        // A paper of the user (a type with one size) for the 4900, as Database > Papers stores it; a stored printer
+        // names its paper.
+        private void AddPaper(Guid type, Guid size)
+        {
+            PrinterPoolEnvironment environment;
+            TypePool(out environment);
+            IPaperPool papers = environment.PaperPool;
+            Assert.True(papers.AddPaper("Proof paper T", type, Guid.Empty));
+            Guid mm = new Guid("4f4d3c1e-7d3a-4a59-9a1c-0a6d2b7e1a01");
+            Assert.Null(papers.UpdatePaperSizes(new List<Guid>(), new Dictionary<Guid, PaperSizeSettings> { { size, new PaperSizeSettings(size, "A3 T", false, 297, 420, mm) } }));
+            Assert.Null(papers.UpdatePaperSizesAssignment(type, new List<Guid>(), new List<Guid> { size }));
+            Assert.True(environment.PrinterPaperPool.AssignPrinterTypesToPaperWithAdvSettingsAndUpdatePrinterPaperPool(new[] { new PrinterTypePaperAssignment(Guid.NewGuid(), Epson4900, type, string.Empty) }, null));
+        }
+
+        // Add printer (SystemActivationController stores the new printer through UpdatePrinterPool): a pool that
+        // reads the database again lists it.
+        private PrinterBase AddPrinter(string name)
+        {
+            Guid type = Guid.NewGuid(), size = Guid.NewGuid();
+            AddPaper(type, size);
+            PrinterBase printer = NewPrinterPool().CreateNewPrinter(Epson4900, false);
+            printer.PrinterName = name;
+            printer.Media.PaperType = type;
+            printer.Media.PaperSize = size;
+            PrinterPool pool = NewPrinterPool();
+            Assert.True(pool.UpdatePrinterPool(printer).Succeeded);
+            return printer;
+        }
+
+        [Fact]
+        public void AddedPrinterIsListedByANewPool()
+        {
+            PrinterBase printer = AddPrinter("Proof 4900 T");
+            PrinterBase listed = NewPrinterPool().GetPrinter(printer.PrinterID);
+            Assert.Equal("Proof 4900 T", listed.PrinterName);
+        }
+
+        // Hold and continue (OutputActionHandler.OnHoldPrinter/OnContinuePrinter): the state the menus and the list
+        // read back from the database (GetCurrentPrinterState).
+        [Fact]
+        public void HoldAndContinueAreStoredAsThePrinterState()
+        {
+            Guid id = AddPrinter("Proof 4900 H").PrinterID;
+            PrinterPool pool = NewPrinterPool();
+            Assert.True(pool.SetPrinterStatus(id, (int)QueueStatus.Lock, string.Empty));
+            Assert.Equal(QueueStatus.Lock, _system.SystemDB.DBGUI.GetPrinterStatus(id).status);
+            Assert.True(pool.SetPrinterStatus(id, (int)QueueStatus.Idle, string.Empty));
+            Assert.Equal(QueueStatus.Idle, _system.SystemDB.DBGUI.GetPrinterStatus(id).status);
+        }
+
+        // Deactivate printer type (PrinterTypeController.UpdateActivation): the type is stored as deactivated.
+        [Fact]
+        public void DeactivatedPrinterTypeIsReadBackDeactivated()
+        {
+            PrinterPoolEnvironment environment;
+            PrinterTypePool types = TypePool(out environment);
+            Guid epson7900 = new Guid("632a0bf4-11ef-4bc0-b4cf-3871072c5adb");
+            types.GetTypeSettingsForPrinter(epson7900).ActivationStatus = ActivationStatus.Deactivated;
+            Assert.True(types.UpdateTypeSettingsForPrinter(new[] { epson7900 }.ToList()));
+            Assert.Equal(ActivationStatus.Deactivated, TypePool(out environment).GetTypeSettingsForPrinter(epson7900).ActivationStatus);
+        }
+    }
+}
