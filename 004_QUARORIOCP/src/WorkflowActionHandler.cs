@@ -72,6 +72,8 @@ namespace QUARORIO.CP
             _controller.MenuController.RegisterForExecuteCommand("Workflow.Import", ImportWorkflows);
             _controller.MenuController.RegisterForExecuteCommand("Hotfolder.Export", ExportHotfolders);
             _controller.MenuController.RegisterForExecuteCommand("Hotfolder.Import", (s, e) => ImportTask(mCpSystem, mCpSystem.ExportImportEngine.CreateExportImportHotfolder()));
+            _controller.MenuController.RegisterForExecuteCommand("Workflow.AddPattern", (s, e) => ControlFactory.ShowPatternRecognitionWizard(_controller.GetPatternController(Guid.Empty)));
+            _controller.MenuController.RegisterForExecuteCommand("Workflow.ImportPattern", (s, e) => ImportTask(mCpSystem, mCpSystem.ExportImportEngine.CreateExportImportPattern()));
         }
 
         /// <summary>
@@ -122,6 +124,9 @@ namespace QUARORIO.CP
             }
 
             dialogController.SelectionProvider.DataRoot = SyncReflector.StartSync(dataRoot, dialogController.Bundler);
+            // The pool's first report (no error yet) reaches the dialog once it has logged in;
+            // the workflow dialog keeps Save disabled until then.
+            dialogController.ErrorPool.Refresh();
             return dialogController;
         }
 
@@ -322,8 +327,8 @@ namespace QUARORIO.CP
         }
 
         /// <summary>
-        /// Swaps the sequence order of the selected workflow with its neighbour (step -1: the one
-        /// before, 1: the one after) in its hotfolder.
+        /// Moves the selected workflow one place (step -1: before, 1: after its neighbour) in the
+        /// order of its hotfolder's workflows.
         /// </summary>
         private void MoveWorkflow(int step)
         {
@@ -336,14 +341,19 @@ namespace QUARORIO.CP
             if (index < 0 || index + step < 0 || index + step >= sorted.Count)
                 return;
 
-            IWorkflow workflow = mCpSystem.SystemPools.WorkflowPool.CloneWorkflow(selected.ID);
-            IWorkflow neighbour = mCpSystem.SystemPools.WorkflowPool.CloneWorkflow(sorted[index + step].ID);
-            int order = workflow.SequenceOrderIndex;
-            workflow.SequenceOrderIndex = neighbour.SequenceOrderIndex;
-            neighbour.SequenceOrderIndex = order;
-            IQuarorioResult result = mCpSystem.SystemPools.WorkflowPool.UpdateWorkflowPool(workflow);
-            if (result.Succeeded)
-                result = mCpSystem.SystemPools.WorkflowPool.UpdateWorkflowPool(neighbour);
+            // The workflows take their places in the new order as their sequence order (new
+            // workflows share the same index, so swapping the two indices alone changes nothing).
+            sorted.RemoveAt(index);
+            sorted.Insert(index + step, selected);
+            IQuarorioResult result = QuarorioResultFactory.GetSuccess();
+            for (int i = 0; i < sorted.Count && result.Succeeded; i++)
+            {
+                if (sorted[i].SequenceOrderIndex == i)
+                    continue;
+                IWorkflow workflow = mCpSystem.SystemPools.WorkflowPool.CloneWorkflow(sorted[i].ID);
+                workflow.SequenceOrderIndex = i;
+                result = mCpSystem.SystemPools.WorkflowPool.UpdateWorkflowPool(workflow);
+            }
             if (!result.Succeeded)
                 MessageBox.Show(result.UserMessage);
         }

@@ -55,6 +55,7 @@ namespace QUARORIO.Controls
         public MarginControl()
         {
             SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer, true);
+            SuspendLayout();
             DoubleEdit[] edits = { _left, _top, _right, _bottom };
             for (int i = 0; i < edits.Length; i++)
             {
@@ -70,6 +71,7 @@ namespace QUARORIO.Controls
             }
             _editBackColor = _left.InnerBackColor;
             Size = new Size(270, 79);
+            ResumeLayout();
         }
 
         #endregion Constructors

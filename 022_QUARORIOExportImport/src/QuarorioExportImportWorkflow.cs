@@ -2110,7 +2110,7 @@ namespace QUARORIO.ExportImport
             // folder exists here. This assumes the node is present.
             if (!string.IsNullOrEmpty(val) && Directory.Exists(val))
             {
-                node.InnerText = node.InnerText.Replace(node.InnerText, val);
+                node.InnerText = val;
             }
         }
 

@@ -18,6 +18,9 @@ namespace QUARORIO.CP.Boundaries
         private readonly IDialogController<ItemType> _controller;
         private readonly IValidatorFactory<ItemType> _validatorFactory;
         private IDialogAccess<ItemType> _dialog;
+        // The groups of the errors each validator reported last: errors carry their own group,
+        // not the update group that ran the validator, so they are replaced by these.
+        private readonly Dictionary<Type, HashSet<UpdateGroup>> _reportedGroups = new Dictionary<Type, HashSet<UpdateGroup>>();
 
         public UIFramework(IDialogController<ItemType> controller, IValidatorFactory<ItemType> validatorFactory, IDialogAccess<ItemType> dialog)
         {
@@ -39,6 +42,8 @@ namespace QUARORIO.CP.Boundaries
             if (updateList != null)
             {
                 Validate(updateList);
+                // With no error left the pool tells its observers so (a dialog enables Save).
+                _controller.ErrorPool.Refresh();
                 _controller.GUIUpdater.DoUpdates(updateList, null);
             }
 
@@ -95,6 +100,11 @@ namespace QUARORIO.CP.Boundaries
                     {
                         try
                         {
+                            HashSet<UpdateGroup> reported;
+                            if (!_reportedGroups.TryGetValue(validator.GetType(), out reported))
+                                _reportedGroups[validator.GetType()] = reported = new HashSet<UpdateGroup>();
+                            foreach (UpdateGroup group in reported)
+                                _controller.ErrorPool.RemoveErrors(item, group);
                             IList<IValidatorResult<ItemType>> results = new List<IValidatorResult<ItemType>>();
                             validator.Validate(item, ref results);
                             if (results == null)
@@ -112,6 +122,7 @@ namespace QUARORIO.CP.Boundaries
                                 foreach (IError<ItemType> error in result.errors)
                                 {
                                     _controller.ErrorPool.AddError(error);
+                                    reported.Add(error.GroupID);
                                 }
                             }
                         }

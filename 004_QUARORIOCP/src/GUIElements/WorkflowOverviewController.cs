@@ -1231,7 +1231,7 @@ namespace QUARORIO.CP.GUIElements
         /// <summary>
         /// Text shown as the proof standard: the standard's name when one is set, else the file
         /// name of the profile in use. Returns empty when nothing fits or any lookup throws. For
-        /// the IMX_N type a contone profile file that does not exist gives empty text, and the dot
+        /// an Mxn profile a contone profile file that does not exist gives empty text, and the dot
         /// proof profile is not tried in that case.
         /// </summary>
         private string GetStandardName(IWorkflow lWorkflow)
@@ -1249,7 +1249,7 @@ namespace QUARORIO.CP.GUIElements
                     var usedProfileType = lWorkflow.ColorManagementSettings.ColorProcess.TypeOfProfile;
                     switch (usedProfileType)
                     {
-                        case ProfileType.IMX:
+                        case ProfileType.MxProfile:
                             var imx = lWorkflow.ColorManagementSettings.ColorProcess.UsedProfile as IMX;
                             if (imx != null)
                             {
@@ -1270,7 +1270,7 @@ namespace QUARORIO.CP.GUIElements
                                 standardName = Path.GetFileName(icc.InputProfile);
                             }
                             break;
-                       case ProfileType.IMX_N:
+                       case ProfileType.MxnProfile:
                            var imx_n = lWorkflow.ColorManagementSettings.ColorProcess.UsedProfile as IMXN;
                             if (imx_n != null)
                             {
@@ -1318,7 +1318,7 @@ namespace QUARORIO.CP.GUIElements
                     newState = QuarorioControlConstants.OverviewWorkFlowState.Held;
                     break;
                 case QUARORIO.Types.WorkflowState.ProofsArrived:
-                    newState = QuarorioControlConstants.OverviewWorkFlowState.Ready;
+                    newState = QuarorioControlConstants.OverviewWorkFlowState.InProces;
                     break;
                 case (QUARORIO.Types.WorkflowState.Waiting):
                 case (QUARORIO.Types.WorkflowState.Process):
@@ -1342,7 +1342,7 @@ namespace QUARORIO.CP.GUIElements
                     newState = QuarorioControlConstants.OverviewWorkFlowState.Held;
                     break;
                 case HotFolderState.Active:
-                    newState = QuarorioControlConstants.OverviewWorkFlowState.Ready;
+                    newState = QuarorioControlConstants.OverviewWorkFlowState.InProces;
                     break;
                 case HotFolderState.Error:
                     newState = QuarorioControlConstants.OverviewWorkFlowState.Error;
@@ -1380,7 +1380,7 @@ namespace QUARORIO.CP.GUIElements
                         overViewState = QuarorioControlConstants.OverviewWorkFlowState.Held;
                         break;
                     case QueueStatus.Operational:
-                        overViewState = QuarorioControlConstants.OverviewWorkFlowState.Ready;
+                        overViewState = QuarorioControlConstants.OverviewWorkFlowState.InProces;
                         break;
                 }
             }

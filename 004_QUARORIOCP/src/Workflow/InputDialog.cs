@@ -173,13 +173,13 @@ namespace QUARORIO.CP.Workflow
                 {
                     switch (error.Rank)
                     {
-                        case MsgRank.failure:
+                        case MsgRank.Error:
                             worstWarningtype = WarningType.Error;
                             break;
                         case MsgRank.Warning:
                             worstWarningtype = WarningType.Warning;
                             break;
-                        case MsgRank.ready:
+                        case MsgRank.Info:
                             worstWarningtype = WarningType.Information;
                             break;
                     }

@@ -60,12 +60,14 @@ namespace QUARORIO.ExportImport.CommonHelpers
             SetAttribute(xmlDoc, node, AttributeIsFolder, isFolder.ToString());
         }
 
-        /// <summary>Removes the attributes of every element of the document.</summary>
+        /// <summary>Removes the attributes the export put on the elements (archived, folder); the
+        /// type attributes that the elements are read back by stay.</summary>
         public static void RemoveAllAttributes(XmlDocument xmlDoc)
         {
             foreach (XmlElement element in xmlDoc.SelectNodes("//*").Cast<XmlElement>())
             {
-                element.Attributes.RemoveAll();
+                element.RemoveAttribute(QuarorioExportImportConstants.AttributeArchived);
+                element.RemoveAttribute(AttributeIsFolder);
             }
         }
 

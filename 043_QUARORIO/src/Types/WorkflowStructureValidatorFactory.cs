@@ -62,6 +62,8 @@ namespace QUARORIO.Types
                     }
                 case UpdateGroup.HF_INPUT_PROFILE:
                 case UpdateGroup.HF_LINKED_PROFILE:
+                case UpdateGroup.Hotfolder_Common:
+                case UpdateGroup.Hotfolder_Input:
                     {
                         ret = new HFInputValidator(_cpSystem);
                         break;
@@ -97,6 +99,8 @@ namespace QUARORIO.Types
                     }
                 case UpdateGroup.WF_INPUT_PROFILE:
                 case UpdateGroup.WF_INPUTPROFILE_FILTERSTEPS:
+                case UpdateGroup.Workflow_Common:
+                case UpdateGroup.Workflow_Input:
                     {
                         ret = new WorkflowInputValidator(_cpSystem);
                         break;
@@ -238,6 +242,10 @@ namespace QUARORIO.Types
                     break;
                 // No additional validators for these groups
                 case UpdateGroup.NONE:
+                case UpdateGroup.Hotfolder_Common:
+                case UpdateGroup.Hotfolder_Input:
+                case UpdateGroup.Workflow_Common:
+                case UpdateGroup.Workflow_Input:
                 case UpdateGroup.HF_INPUT_PROFILE:
                 case UpdateGroup.HF_LINKED_PROFILE:
                 case UpdateGroup.HF_FILTER_PARAMETER:

@@ -512,9 +512,11 @@ namespace QUARORIO.CP.Proxy
 			{
 				return null;
 			}
-			return GetUpdateUseCase(
+			UpdateCaseTime[] retVal = GetUpdateUseCase(
 				ReflectionCache.GetCustomAttributes(pInfo, typeof(BundlerLatencyPeriod), false),
 				pInfo.GetCustomAttributes(typeof(ValidationUseCase), false));
+			MethodInfo interfaceSetter = retVal == null ? GetInterfaceMethod(pInfo.GetSetMethod(true)) : null;
+			return interfaceSetter == null ? retVal : GetUpdateUseCaseForProperty(interfaceSetter.DeclaringType.GetProperty(pInfo.Name));
 		}
 
 		private UpdateCaseTime[] GetUpdateUseCaseForFunction(MethodInfo calledMethod)
@@ -523,9 +525,34 @@ namespace QUARORIO.CP.Proxy
 			{
 				return null;
 			}
-			return GetUpdateUseCase(
+			UpdateCaseTime[] retVal = GetUpdateUseCase(
 				calledMethod.GetCustomAttributes(typeof(BundlerLatencyPeriod), false),
 				ReflectionCache.GetCustomAttributes(calledMethod, typeof(ValidationUseCase), false));
+			MethodInfo interfaceMethod = retVal == null ? GetInterfaceMethod(calledMethod) : null;
+			return interfaceMethod == null ? retVal : GetUpdateUseCaseForFunction(interfaceMethod);
+		}
+
+		/// <summary>
+		/// The interface member a class method implements. Under Mono the call message names the
+		/// class method where .NET names the interface member called, and the use cases are on the
+		/// interface members.
+		/// </summary>
+		private static MethodInfo GetInterfaceMethod(MethodInfo method)
+		{
+			if (method == null || method.DeclaringType.IsInterface)
+			{
+				return null;
+			}
+			foreach (Type iface in method.DeclaringType.GetInterfaces())
+			{
+				InterfaceMapping mapping = method.DeclaringType.GetInterfaceMap(iface);
+				int ix = Array.IndexOf(mapping.TargetMethods, method);
+				if (ix >= 0)
+				{
+					return mapping.InterfaceMethods[ix];
+				}
+			}
+			return null;
 		}
 
 		/// <summary>

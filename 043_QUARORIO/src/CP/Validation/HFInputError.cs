@@ -17,7 +17,7 @@ namespace QUARORIO.CP.Validation
             // Guid.Empty here, so all errors of this type share one id.
             _id = Guid.Empty;
             _groupID = UpdateGroup.HFInput;
-            _msgRank = MsgRank.high;
+            _msgRank = MsgRank.Error;
             _description = QUARORIO.Localized.Resources.Properties.Resources.InvalidHfInputSettings;
             _priority = 1;
 

@@ -20,8 +20,14 @@ namespace QUARORIO.Tools.QUARORIOFont
         {
             get
             {
-                // Each read creates a new Font, and the caller owns it and must dispose it.
-                return(Font.FromLogFont(_logFont));
+                // Each read creates a new Font, and the caller owns it and must dispose it. It is
+                // made from the fields, as Mono's Font.FromLogFont takes only its own LOGFONT type;
+                // a negative height is the character height in pixels.
+                FontStyle style = (_logFont.lfWeight >= 700 ? FontStyle.Bold : FontStyle.Regular)
+                    | (_logFont.lfItalic != 0 ? FontStyle.Italic : FontStyle.Regular)
+                    | (_logFont.lfUnderline != 0 ? FontStyle.Underline : FontStyle.Regular)
+                    | (_logFont.lfStrikeOut != 0 ? FontStyle.Strikeout : FontStyle.Regular);
+                return new Font(_logFont.lfFaceName, Math.Abs(_logFont.lfHeight), style, GraphicsUnit.Pixel, _logFont.lfCharSet);
             }
         }
 

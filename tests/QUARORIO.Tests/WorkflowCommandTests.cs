@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using QUARORIO.CP.Proxy;
+using QUARORIO.CP.Validation;
+using QUARORIO.CP.Validation.Interfaces;
+using QUARORIO.Caching.Controllers;
+using QUARORIO.Tools.XML;
+using QUARORIO.Types;
+using QUARORIO.UIErrorUpdater;
+using QUARORIO.Workflow;
+using Xunit;
+
+namespace QUARORIO.Tests
+{
+    // What the Workflow and Hotfolder commands (WorkflowActionHandler) rest on: the change reports of the element a
+    // dialog edits (proxy), the hotfolder check, the default workflow and its copies, the import of an export.
+    public class WorkflowCommandTests
+    {
+        private sealed class GroupRecorder : IBundler
+        {
+            public readonly List<UpdateGroup> Groups = new List<UpdateGroup>();
+            public void ParameterChange(object sender, ProxyArgs e) { Groups.Add(e.Group); }
+        }
+
+        // Answers every call with the given value where its type fits, else the return type's default.
+        private sealed class Answering : System.Runtime.Remoting.Proxies.RealProxy
+        {
+            private readonly object _value;
+            public Answering(Type type, object value) : base(type) { _value = value; }
+
+            public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
+            {
+                var call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
+                Type type = ((System.Reflection.MethodInfo)call.MethodBase).ReturnType;
+                object result = type.IsInstanceOfType(_value) ? _value : (type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null);
+                return new System.Runtime.Remoting.Messaging.ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        private static IWorkflow DefaultWorkflow()
+        {
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", "WorkflowDefaults.xml");
+            return (IWorkflow)WorkflowStructureFactory.Create(File.ReadAllText(file));
+        }
+
+        // Mono hands the proxy the class method, not the interface member that carries the use case: the hotfolder
+        // dialog's name and path must still reach the bundler, else no check of the dialog runs.
+        [Fact]
+        public void HotfolderChangesReachTheBundler()
+        {
+            IHotfolder hotfolder = WorkflowStructureFactory.CreateHotfolder();
+            var recorder = new GroupRecorder();
+            SyncReflector.StartSync(hotfolder, recorder);
+
+            hotfolder.Name = "Hot";
+            hotfolder.SetPath("/tmp/hot");
+
+            Assert.Contains(UpdateGroup.Hotfolder_Common, recorder.Groups);
+            Assert.Contains(UpdateGroup.Hotfolder_Input, recorder.Groups);
+        }
+
+        // Hotfolder > Add: the dialog's name and path changes run the input check, which refuses a hotfolder
+        // without name and folder with errors that block Save.
+        [Fact]
+        public void UnnamedHotfolderIsRefused()
+        {
+            IHotfolder hotfolder = WorkflowStructureFactory.CreateHotfolder();
+            IList<IValidatorResult<IWorkflowElement>> results = new List<IValidatorResult<IWorkflowElement>>();
+            // The check asks the system only for its workflow manager (licence question: no problem).
+            var manager = (QUARORIO.Workflow.Interfaces.IWorkflowManager)new Answering(typeof(QUARORIO.Workflow.Interfaces.IWorkflowManager), null).GetTransparentProxy();
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), manager).GetTransparentProxy();
+            foreach (IValidator<IWorkflowElement> validator in new WorkflowStructureValidatorFactory(system).GetValidators(hotfolder, UpdateGroup.Hotfolder_Input))
+                validator.Validate(hotfolder, ref results);
+
+            IError<IWorkflowElement>[] errors = results.SelectMany(r => r.errors).ToArray();
+            Assert.Equal(2, errors.Length);
+            Assert.All(errors, e => Assert.Equal(MsgRank.Error, e.Rank));
+        }
+
+        // Workflow > Properties and Duplicate work on a copy: it keeps the default label and frame, so the stored
+        // workflow can be read back.
+        [Fact]
+        public void CopiedWorkflowIsStoredWhole()
+        {
+            IWorkflow copy = (IWorkflow)WorkflowStructureFactory.Create(DefaultWorkflow());
+            string xml;
+            Assert.True(WorkflowStructureFactory.GetXml("Workflow", copy, out xml).Succeeded);
+
+            IWorkflow read = (IWorkflow)WorkflowStructureFactory.Create(xml);
+            Assert.NotNull(read.PrerequisiteJobElements.DefaultImageLabel);
+            Assert.NotNull(read.PrerequisiteJobElements.DefaultImageFrame);
+        }
+
+        // Workflow/Hotfolder > Import: the export's archive marks are taken off, the type attributes the
+        // elements are read back by stay.
+        [Fact]
+        public void ImportedXmlKeepsItsTypes()
+        {
+            string xml;
+            Assert.True(WorkflowStructureFactory.GetXml("Workflow", DefaultWorkflow(), out xml).Succeeded);
+            var doc = new XmlDocument();
+            doc.LoadXml(xml);
+            ((XmlElement)doc.SelectSingleNode("/WorkflowDef/Name")).SetAttribute("IsFolder", "False");
+
+            QUARORIO.ExportImport.CommonHelpers.CommonHelpers.RemoveAllAttributes(doc);
+
+            Assert.Equal(string.Empty, ((XmlElement)doc.SelectSingleNode("/WorkflowDef/Name")).GetAttribute("IsFolder"));
+            Assert.IsAssignableFrom<IWorkflow>(GenericXmlTypeClassSerializer.LoadXmlFromString(doc.InnerXml));
+        }
+    }
+}
