@@ -64,6 +64,18 @@ namespace QUARORIO.Tests
         }
 
         [Fact]
+        public void AddedPaperSizeIsOfferedToEveryPaper()
+        {
+            PaperPool pool = new PaperPool(_db, null, default(QUARORIO.BasicTypes.Types.LengthUnit));
+            System.Collections.Generic.Dictionary<Guid, QUARORIO.CPTypes.PaperSettings.PaperSizeSettings> sizes = new System.Collections.Generic.Dictionary<Guid, QUARORIO.CPTypes.PaperSettings.PaperSizeSettings>();
+            QUARORIO.CPTypes.PaperSettings.PaperSizeSettings size = new QUARORIO.CPTypes.PaperSettings.PaperSizeSettings(Guid.NewGuid(), "A4", false, 210, 297, Guid.Empty) { UserDefined = true };
+            sizes[size.ID] = size;
+            Assert.True(string.IsNullOrEmpty(pool.UpdatePaperSizes(new System.Collections.Generic.List<Guid>(), sizes)));
+            // The paper dialog lists the sizes of no paper type: all of them.
+            Assert.Contains(pool.GetPaperSizesArrayFilteredByPaperType(Guid.Empty), s => s.ID == size.ID);
+        }
+
+        [Fact]
         public void ClosedDialogErrorLineLeavesTheSharedFontUsable()
         {
             new ManualJobManagerErrorVisualizer().Dispose();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using QUARORIO.CP.Controller;
 using QUARORIO.CPTypes.PaperSettings;
@@ -31,7 +32,9 @@ namespace QUARORIO.CP.SystemSettings
             PaperSizeSettings paperSize = new PaperSizeSettings(Guid.NewGuid(), string.Empty, true, 0.0d, 0.0d, new Guid("316a57fc-eb02-4396-b56a-c7ece96b9617"));
             paperSize.UserDefined = true;
 
-            using (EditPaperSizeDialog dialog = new EditPaperSizeDialog(_controller.CPSystem, ref paperSize, new List<string>(), true))
+            // Names already used, for a unique name as on the paper properties page.
+            List<string> usedNames = _controller.CPSystem.SystemPools.PaperPool.GetAllPaperSizeSettings().Select(s => s.Name).ToList();
+            using (EditPaperSizeDialog dialog = new EditPaperSizeDialog(_controller.CPSystem, ref paperSize, usedNames, true))
             {
                 while (dialog.ShowDialog(owner) == DialogResult.OK)
                 {

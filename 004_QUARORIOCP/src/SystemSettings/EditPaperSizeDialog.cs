@@ -83,8 +83,10 @@ namespace QUARORIO.CP.SystemSettings
 
         private void OkButton_Click(object sender, EventArgs e)
         {
+            // Set here, not on the button: Mono closes a modal form as soon as its result is set.
             if (_readOnly)
             {
+                DialogResult = DialogResult.OK;
                 return;
             }
 
@@ -105,6 +107,7 @@ namespace QUARORIO.CP.SystemSettings
             GUIControlingElement unit = _unit.SelectedItem as GUIControlingElement;
             if (unit != null)
                 _paperSize.Unit = unit.id;
+            DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent()
@@ -119,6 +122,11 @@ namespace QUARORIO.CP.SystemSettings
             ((System.ComponentModel.ISupportInitialize)_width).BeginInit();
             ((System.ComponentModel.ISupportInitialize)_height).BeginInit();
             SuspendLayout();
+            _name.Name = "_name";
+            _roll.Name = "_roll";
+            _unit.Name = "_unit";
+            _width.Name = "_width";
+            _height.Name = "_height";
 
             TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 2, AutoSize = true };
             table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 40F));
@@ -137,7 +145,6 @@ namespace QUARORIO.CP.SystemSettings
             AddRow(table, Resources.Height, _height);
 
             _okButton.Text = "OK";
-            _okButton.DialogResult = DialogResult.OK;
             _okButton.Location = new Point(154, 170);
             _okButton.Click += OkButton_Click;
             _cancelButton.Text = "Cancel";

@@ -1178,7 +1178,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
             {
                 switch (compareResult.ImportDataType)
                 {
-                    case ImportDataType.PaperTypeWithDetails:
+                    case ImportDataType.Media:
                         {
                             // This value is not used below.
                             PaperTypeClass paperType = ((IExportImportMedia)_exportImportTask).Media;
@@ -1626,7 +1626,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
                             AddResultItem(compareResult, _exportImportTask);
                             break;
                         }
-                    case ImportDataType.ControlStrip:
+                    case ImportDataType.Strip:
                         {
                             AddResultItem(compareResult, _exportImportTask);
 
@@ -1965,7 +1965,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
 
                                 switch (compareResult.ImportDataType)
                                 {
-                                    case ImportDataType.PaperTypeWithDetails:
+                                    case ImportDataType.Media:
                                         {
                                             IExportImportMedia exportImportMedia = null;
 
@@ -1992,7 +1992,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
                                         }
 
 
-                                    case ImportDataType.PaperSizeWithDetails:
+                                    case ImportDataType.MediaSize:
                                         {
                                             PaperSizeSettings dbPaperSizeSettings = null;
                                             PaperSizeSettings fromFilePaperSizeSettings = null;
@@ -2022,7 +2022,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
                                         }
 
                                     case ImportDataType.ProofStandard:
-                                    case ImportDataType.Detail:
+                                    case ImportDataType.ProofStandardDetail:
                                         {
                                             Standard.Standard dbStandard = null;
                                             StandardDetail dbStandardDetail = null;
@@ -2378,7 +2378,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
 
                                             break;
                                         }
-                                    case ImportDataType.ControlStrip:
+                                    case ImportDataType.Strip:
                                     {
                                         var exportImportTask = (_exportImportTask is IExportImportStrip) ? (IExportImportStrip)_exportImportTask : (IExportImportStrip)rowTag.ExportImportTask;
                                         if (exportImportTask == null)
@@ -2527,7 +2527,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
 
                             // A media parent drives every other row. Each following row that can
                             // be imported takes the parent's choice.
-                            if (compareResult.ImportDataType == ImportDataType.PaperTypeWithDetails && _dataGridViewItems.RowCount > 1)
+                            if (compareResult.ImportDataType == ImportDataType.Media && _dataGridViewItems.RowCount > 1)
                             {
                                 for (int i = 1; i < _dataGridViewItems.RowCount; i++)
                                 {

@@ -81,6 +81,8 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             menu.RegisterForExecuteCommand("Papers.Add", (s, e) => ShowPaperDialog(Guid.NewGuid(), false, Localized.Resources.Properties.Resources.Dialogs_Papers_NewPaper));
             menu.RegisterForExecuteCommand("Papers.Properties", (s, e) => { if (SelectedNode is MediaNode) ShowPaperDialog(SelectedNode.Tag.ID, false, Localized.Resources.Properties.Resources.Dialogs_Papers_PaperProperties); });
             menu.RegisterForExecuteCommand("Papers.Duplicate", (s, e) => { if (SelectedNode is MediaNode) ShowPaperDialog(SelectedNode.Tag.ID, true, Localized.Resources.Properties.Resources.Dialogs_Papers_Duplicate); });
+            menu.RegisterForExecuteCommand("Papers.Sizes", (s, e) => AddPaperSize(SelectedNode is MediaNode ? SelectedNode.Tag.ID : Guid.Empty));
+            menu.RegisterForExecuteCommand("Papers.Advanced", (s, e) => { if (SelectedNode is MediaNode && SelectedNode.Parent is PrinterNode) ShowAdvancedPaper(SelectedNode.Parent.Tag.ID, SelectedNode.Tag.ID); });
             menu.RegisterForExecuteCommand("CaliContainer.Properties", (s, e) => { if (SelectedNode is CaliSetNode) EditCaliContainer(SelectedNode.Tag.ID, false); });
             menu.RegisterForExecuteCommand("CaliContainer.Duplicate", (s, e) => { if (SelectedNode is CaliSetNode) EditCaliContainer(SelectedNode.Tag.ID, true); });
             menu.RegisterForExecuteCommand("CaliContainer.Add", (s, e) => ShowCaliContainerDialog(new CaliContainer(), DialogAccessLevel.Manager, true, false));
@@ -261,6 +263,36 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
                 paper == null ? string.Empty : paper.Name, paper == null ? 0 : paper.Priority, duplicate, title, printerTypeID))
             {
                 dialog.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// Adds a user defined size as the printer dialog does; with a paper selected the size is
+        /// also assigned to it.
+        /// </summary>
+        private void AddPaperSize(Guid paperID)
+        {
+            DialogAccessLevel accessLevel = _controller.CPSystem.AdminMode ? DialogAccessLevel.Manager : DialogAccessLevel.ReadOnly;
+            IMediaSizeDialogController sizeController = paperID == Guid.Empty ? _controller.GetMediaSize(accessLevel) : _controller.GetMediaSize(paperID, accessLevel);
+            SystemSettings.AddRemovePaperSizesDialog dialog = new SystemSettings.AddRemovePaperSizesDialog();
+            dialog.Init(sizeController);
+            if (dialog.ShowDialog(Form.ActiveForm) == DialogResult.OK && paperID != Guid.Empty)
+            {
+                sizeController.UpdateMediaSizes(dialog.NewSize);
+            }
+        }
+
+        /// <summary>
+        /// The advanced (printer specific) settings of the selected paper for its printer type.
+        /// </summary>
+        private void ShowAdvancedPaper(Guid printerTypeID, Guid paperID)
+        {
+            PaperTypeClass paper = _controller.CPSystem.SystemPools.PaperPool.GetPaperType(paperID);
+            DialogAccessLevel accessLevel = _controller.CPSystem.AdminMode ? DialogAccessLevel.Manager : DialogAccessLevel.ReadOnly;
+            using (SystemSettings.AdvancedMediaProperties dialog = new SystemSettings.AdvancedMediaProperties())
+            {
+                dialog.Init(_controller.GetAdvancedMedia(printerTypeID, paperID, paper == null ? string.Empty : paper.Name, false, accessLevel));
+                dialog.ShowDialog(Form.ActiveForm);
             }
         }
 

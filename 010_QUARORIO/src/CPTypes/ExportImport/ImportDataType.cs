@@ -21,10 +21,6 @@ namespace QUARORIO.CPTypes.ExportImport
         Strip,
         ChannelMappingRule,
         SmartHotfolderRule,
-        DBLabelTemplate,
-        PaperTypeWithDetails,
-        ControlStrip,
-        Detail,
-        PaperSizeWithDetails,
+        DBLabelTemplate
     }
 }

@@ -205,6 +205,9 @@ namespace CPTools.Pools.Pools
 
         public PaperSizeSettings[] GetPaperSizesArrayFilteredByPaperType(Guid paperType)
         {
+            // No paper type: every size (the paper dialog lists them all, checking the paper's).
+            if (paperType == Guid.Empty)
+                return GetAllPaperSizeSettings();
             PaperTypeClass type = GetPaperType(paperType);
             return type != null ? type.Sizes.Values.ToArray() : new PaperSizeSettings[0];
         }
