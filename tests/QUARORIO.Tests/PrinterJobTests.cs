@@ -78,7 +78,7 @@ namespace QUARORIO.Tests
             TypePool(out environment);
             IPaperPool papers = environment.PaperPool;
             Assert.True(papers.AddPaper("Proof paper T", type, Guid.Empty));
-            Guid mm = new Guid("4f4d3c1e-7d3a-4a59-9a1c-0a6d2b7e1a01");
+            Guid mm = new Guid("316a57fc-eb02-4396-b56a-c7ece96b9617");
             Assert.Null(papers.UpdatePaperSizes(new List<Guid>(), new Dictionary<Guid, PaperSizeSettings> { { size, new PaperSizeSettings(size, "A3 T", false, 297, 420, mm) } }));
             Assert.Null(papers.UpdatePaperSizesAssignment(type, new List<Guid>(), new List<Guid> { size }));
             Assert.True(environment.PrinterPaperPool.AssignPrinterTypesToPaperWithAdvSettingsAndUpdatePrinterPaperPool(new[] { new PrinterTypePaperAssignment(Guid.NewGuid(), Epson4900, type, string.Empty) }, null));
