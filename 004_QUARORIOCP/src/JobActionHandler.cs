@@ -43,6 +43,8 @@ namespace QUARORIO.CP
                 _controller.MenuController.RegisterForExecuteCommand(area + ".Properties", (sender, e) => ShowJobProperties(IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));
             }
             _controller.MenuController.RegisterForExecuteCommand("History.Delete", (sender, e) => DeleteJobs(SelectableType.HistoryJob));
+            foreach (string area in new string[] { "Image", "JobQueue", "History" })
+                _controller.MenuController.RegisterForExecuteCommand(area + ".SaveAs", (sender, e) => SaveJobAs(area == "History" || IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));
             _controller.MenuController.RegisterForExecuteCommand("Image.Duplicate", DuplicateJobs);
             _controller.MenuController.RegisterForExecuteCommand("Job.ExpandAll", (sender, e) => GetJobList(e).ExpandCollapseAllJobs(true));
             _controller.MenuController.RegisterForExecuteCommand("Job.CollapseAll", (sender, e) => GetJobList(e).ExpandCollapseAllJobs(false));
@@ -155,6 +157,22 @@ namespace QUARORIO.CP
             _controller.CreateJobRemoveController().DoJobsDelete(jobs, deleteFiles, out notDeletedJobNames, out notDeletedFileNames, out notDeletedRipTempFolders, null);
             if (notDeletedFileNames.Count > 0)
                 MessageBox.Show(string.Join(Environment.NewLine, notDeletedFileNames), Localized.Resources.Properties.Resources.MenuActionHandler_ImageFilesDeletingFailed);
+        }
+
+        /// <summary>
+        /// Saves the first selected job as a job file: the export dialog picks the file, the
+        /// export progress dialog writes it.
+        /// </summary>
+        private void SaveJobAs(SelectableType type)
+        {
+            List<Guid> jobs = GetSelectedIds(type);
+            IJob job = null;
+            if (jobs.Count == 0 || !_cpSystem.SystemDB.DBGUI.ReadJob(jobs[0], out job) || job == null)
+                return;
+
+            CPTypes.Interfaces.ExportImport.IExportImportJob task = _cpSystem.ExportImportEngine.CreateExportImportJob();
+            task.ImportExportJob = job;
+            WorkflowActionHandler.ExportTask(_cpSystem, task, job.Name);
         }
 
         /// <summary>

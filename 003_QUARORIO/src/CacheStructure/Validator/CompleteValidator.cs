@@ -208,7 +208,8 @@ namespace QUARORIO.CacheStructure.Validator
 
         /// <summary>
         /// Keyed by validator type, so a validator that serves several update groups is listed only
-        /// once, under the first group. Excluding this class's own type prevents recursion.
+        /// once, under the first group. The complete group is not asked for: its validator is this
+        /// class, and making one here would recurse.
         /// </summary>
         private void MakeValidationList(IJobElement jobElement)
         {
@@ -217,7 +218,7 @@ namespace QUARORIO.CacheStructure.Validator
 
             foreach (UpdateGroup updateGroup in Enum.GetValues(typeof(UpdateGroup)))
             {
-                if (updateGroup != UpdateGroup.Undefined)
+                if (updateGroup != UpdateGroup.Undefined && updateGroup != UpdateGroup.UPDATE_COMPLETE)
                 {
                     IValidator<IJobElement> validator = _validatorFactory.GetValidator(jobElement, updateGroup);
                     if (validator != null)

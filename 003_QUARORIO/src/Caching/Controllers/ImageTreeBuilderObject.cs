@@ -565,7 +565,7 @@ namespace QUARORIO.Caching.Controllers
                 }
             }
             // ADD CLI CONTAINER INTO Image Standard  VERY IMPORTTANT
-            if (srcColorProcess.TypeOfProfile == CPTypes.ColorProcessing.ProfileType.FidelityICC &&
+            if (srcColorProcess.TypeOfProfile == CPTypes.ColorProcessing.ProfileType.ICCProfile &&
                 _imageProccessingParameters.CaliContainerID != Guid.Empty && this._caliContainerPool != null)
             {
                 CP.CaliContainers.CaliContainer.Binding bind = _caliContainerPool.GetCaliContainerBinding(_imageProccessingParameters.CaliContainerID);
@@ -576,7 +576,7 @@ namespace QUARORIO.Caching.Controllers
                     ((CPTypes.ColorProcessing.IICC)srcColorProcess.UsedProfile).OutputProfile = bind.ParentCaliContainer.PrinterICC;
                 }
             }
-            if (srcColorProcess.TypeOfProfile == CPTypes.ColorProcessing.ProfileType.MatrixMXN &&
+            if (srcColorProcess.TypeOfProfile == CPTypes.ColorProcessing.ProfileType.MxnProfile &&
                 _imageProccessingParameters.CaliContainerID != Guid.Empty && this._caliContainerPool != null)
             {
                 CP.CaliContainers.CaliContainer.Binding bind = _caliContainerPool.GetCaliContainerBinding(_imageProccessingParameters.CaliContainerID);
@@ -589,7 +589,7 @@ namespace QUARORIO.Caching.Controllers
             }
 
             image.ColorProcess = srcColorProcess;
-            ((CPTypes.ColorProcessing.IICC)srcColorProcess.Profiles.First(item => item.ProfileType == CPTypes.ColorProcessing.ProfileType.FidelityICC)).Engine = this._defaultEngine;
+            ((CPTypes.ColorProcessing.IICC)srcColorProcess.Profiles.First(item => item.ProfileType == CPTypes.ColorProcessing.ProfileType.ICCProfile)).Engine = this._defaultEngine;
             // For any standard other than a PDF standard, every proof type except contone (descreening, no dot
             // simulation) is forced to dot proof (overprint simulation).
             if (srcColorProcess.TypeOfStandardDefinition != CPTypes.ColorProcessing.StandardType.PDFStandard)
@@ -662,15 +662,15 @@ namespace QUARORIO.Caching.Controllers
             // Fidelity input profile. Other profile types leave it unchanged.
             switch (outputType)
             {
-                case CPTypes.ColorProcessing.ProfileType.MatrixICC:
+                case CPTypes.ColorProcessing.ProfileType.MxProfile:
                     CPTypes.ColorProcessing.IMX imx = image.ColorProcess.UsedProfile as CPTypes.ColorProcessing.IMX;
                     image.ColorPreprocess.OutputProfileICC = imx.ICCCharacterizationProfile;
                     break;
-                case CPTypes.ColorProcessing.ProfileType.FidelityICC:
+                case CPTypes.ColorProcessing.ProfileType.ICCProfile:
                     CPTypes.ColorProcessing.IICC iic = image.ColorProcess.UsedProfile as CPTypes.ColorProcessing.IICC;
                     image.ColorPreprocess.OutputProfileICC = iic.InputProfile;
                     break;
-                case CPTypes.ColorProcessing.ProfileType.MatrixMXN:
+                case CPTypes.ColorProcessing.ProfileType.MxnProfile:
                     CPTypes.ColorProcessing.IMXN imxN = image.ColorProcess.UsedProfile as CPTypes.ColorProcessing.IMXN;
                     image.ColorPreprocess.OutputProfileICC = imxN.ICCCharacterizationProfile;
                     break;

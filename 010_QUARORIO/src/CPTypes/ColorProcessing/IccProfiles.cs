@@ -306,8 +306,10 @@ namespace QUARORIO.CPTypes.ColorProcessing
             }
             get
             {
-                // Written as the enum name, which the setter reads back ignoring case.
-                return _engine.ToString();
+                // Written as the enum name, which the setter reads back ignoring case. The field is
+                // copied first: Mono loads no field address of an object in another context.
+                ICCEngine engine = _engine;
+                return engine.ToString();
             }
         }
         

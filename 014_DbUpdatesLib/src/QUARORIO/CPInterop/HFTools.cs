@@ -1,11 +1,22 @@
 // Stand-in for the native hotfolder engine (HFTools: file pattern matching, image analysis,
 // previews, colour conversion of previews, strips, page counts). The native engine is not
-// present here, so every operation that needs it reports that it is not supported (an error
+// present here: combining files to images reads TIFF, JPEG and PDF files itself (size,
+// resolution, channels); every other operation reports that it is not supported (an error
 // result, no output) instead of hanging; the profile access goes to the managed
 // PrinterProfileAccess. It lives here rather than in stubs/ because it implements the program's
 // own IInteropHFTools.
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Globalization;
+using System.Linq;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Xml;
+using System.Xml.Linq;
+using QUARORIO.CPTypes.ImageTypes;
 using QUARORIO.CP.Patterns;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.Classes;
@@ -79,7 +90,80 @@ namespace QUARORIO.CPInterop
         {
             imagesXml = string.Empty;
             errorResponseXml = string.Empty;
-            return NotSupported();
+            var images = new XElement("Images");
+            foreach (string file in fileNames.Keys)
+            {
+                XElement info = ReadImageInfo(file);
+                if (info == null)
+                {
+                    errorResponseXml += file + ": " + NotSupported().UserMessage + Environment.NewLine;
+                    continue;
+                }
+                images.Add(new XElement("Image",
+                    new XElement("files", new XElement("file", new XElement("FileName", file), new XElement("ImageInfo", info.ToString(SaveOptions.DisableFormatting)))),
+                    new XElement("TypeID", info.Element("common").Element("FoundCLSID").Value),
+                    new XElement("isNative", 1), new XElement("hasOneFile", 1), new XElement("multiCh", 0),
+                    new XElement("pageParams", new XElement("pageNumber", 1)),
+                    new XElement("colors", info.Element("page").Elements("colorInfo").Select(c => new XElement("color", (c.Element("color").Value == "Red" || c.Element("color").Value == "Green" || c.Element("color").Value == "Blue" ? "RGB:" : "CMYK:") + c.Element("color").Value)))));
+            }
+            if (!images.HasElements)
+                return NotSupported();
+            imagesXml = images.ToString(SaveOptions.DisableFormatting);
+            return QuarorioResultFactory.GetSuccess();
+        }
+
+        /// <summary>
+        /// The stand-in's image analysis: size, resolution and colour channels of a TIFF or JPEG
+        /// (read with System.Drawing) or of the first page of a PDF (its MediaBox, CMYK); null for
+        /// other files.
+        /// </summary>
+        internal static XElement ReadImageInfo(string file)
+        {
+            string ext = Path.GetExtension(file).ToLowerInvariant();
+            var common = new XElement("common", new XElement("FoundCLSID", string.Empty));
+            var page = new XElement("page");
+            var root = new XElement("ImageInfo", common, new XElement("pageNumber", 0), page);
+            string[] colors;
+            if (ext == ".pdf")
+            {
+                Match box = Regex.Match(File.ReadAllText(file, Encoding.GetEncoding(28591)), @"/MediaBox\s*\[\s*([-\d.]+)\s+([-\d.]+)\s+([-\d.]+)\s+([-\d.]+)");
+                if (!box.Success)
+                    return null;
+                Func<int, double> pt = i => double.Parse(box.Groups[i].Value, CultureInfo.InvariantCulture);
+                common.Element("FoundCLSID").Value = ImageTypes.PDF.ToString();
+                page.Add(new XElement("size", new XElement("width", XmlConvert.ToString((pt(3) - pt(1)) * 25.4 / 72)),
+                    new XElement("height", XmlConvert.ToString((pt(4) - pt(2)) * 25.4 / 72)), new XElement("usedUnit", "mm")),
+                    new XElement("info", new XElement("PDFoutParams", new XElement("typeDescription", "PDF"))));
+                colors = new[] { "Cyan", "Magenta", "Yellow", "Black" };
+            }
+            else if (ext == ".tif" || ext == ".tiff" || ext == ".jpg" || ext == ".jpeg")
+            {
+                bool tiff = ext.StartsWith(".tif");
+                using (Image image = Image.FromFile(file))
+                {
+                    colors = (image.Flags & (int)ImageFlags.ColorSpaceCmyk) != 0 || (image.Flags & (int)ImageFlags.ColorSpaceYcck) != 0
+                        ? new[] { "Cyan", "Magenta", "Yellow", "Black" }
+                        : (image.Flags & (int)ImageFlags.ColorSpaceGray) != 0 ? new[] { "Black" } : new[] { "Red", "Green", "Blue" };
+                    double resX = image.HorizontalResolution > 0 ? image.HorizontalResolution : 72;
+                    double resY = image.VerticalResolution > 0 ? image.VerticalResolution : 72;
+                    common.Element("FoundCLSID").Value = (tiff ? ImageTypes.Tiff : ImageTypes.Jpeg).ToString();
+                    page.Add(new XElement("info", new XElement("AdditionalParameters",
+                        new XElement("pixelParams", new XElement("pixelX", image.Width), new XElement("pixelY", image.Height)),
+                        new XElement("resParams", new XElement("resolutionX", XmlConvert.ToString(resX)), new XElement("resolutionY", XmlConvert.ToString(resY)),
+                            new XElement("resolutionX_unit", "dpi"), new XElement("resolutionY_unit", "dpi")),
+                        new XElement("dimParams", new XElement("width", XmlConvert.ToString(image.Width * 25.4 / resX)), new XElement("height", XmlConvert.ToString(image.Height * 25.4 / resY)),
+                            new XElement("width_unit", "mm"), new XElement("height_unit", "mm")),
+                        new XElement("fileParams", new XElement("channels", colors.Length), new XElement("filename", Path.GetFileName(file)),
+                            new XElement("filepathname", file), new XElement("filetype", tiff ? "iftTIFF" : "iftJPEG"), new XElement("bitsPerChannel", 8)))));
+                }
+            }
+            else
+            {
+                return null;
+            }
+            foreach (string color in colors)
+                page.Add(new XElement("colorInfo", new XElement("color", color)));
+            return root;
         }
 
         public byte[] GetPreviewDirect(string previewXML)

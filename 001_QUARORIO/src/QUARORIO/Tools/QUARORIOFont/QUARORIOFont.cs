@@ -20,8 +20,13 @@ namespace QUARORIO.Tools.QUARORIOFont
         {
             get
             {
-                // Each read creates a new Font, and the caller owns it and must dispose it.
-                return(Font.FromLogFont(_logFont));
+                // Each read creates a new Font, and the caller owns it and must dispose it. It is
+                // made from the LOGFONT fields (height in pixels), as Mono's Font.FromLogFont only
+                // takes its own LOGFONT type.
+                FontStyle style = (_logFont.lfWeight >= 700 ? FontStyle.Bold : FontStyle.Regular)
+                    | (_logFont.lfItalic != 0 ? FontStyle.Italic : 0) | (_logFont.lfUnderline != 0 ? FontStyle.Underline : 0)
+                    | (_logFont.lfStrikeOut != 0 ? FontStyle.Strikeout : 0);
+                return new Font(_logFont.lfFaceName, Math.Max(1, Math.Abs(_logFont.lfHeight)), style, GraphicsUnit.Pixel);
             }
         }
 

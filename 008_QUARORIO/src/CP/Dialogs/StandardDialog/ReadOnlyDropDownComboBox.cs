@@ -121,11 +121,13 @@ namespace QUARORIO.CP.Dialogs.StandardDialog
 
         protected override void Dispose(bool disposing)
         {
+            // The base first: while it is taken down the control still measures its text with
+            // its font, so the fonts are released after it.
+            base.Dispose(disposing);
             if (disposing) {
                 DisposePrivate();
                 components?.Dispose();
             }
-            base.Dispose(disposing);
         }
 
         //Required designer variable.

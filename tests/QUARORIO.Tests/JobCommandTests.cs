@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Xml;
+using QUARORIO.BasicTypes.Types;
+using QUARORIO.Caching.Factories;
+using QUARORIO.Caching.Interfaces;
+using QUARORIO.Caching.Managers;
+using QUARORIO.CPInterop;
+using QUARORIO.CPTypes.Types;
+using QUARORIO.Db;
+using Xunit;
+
+namespace QUARORIO.Tests
+{
+    // The job commands of the main window: File > Open reads the image (the hotfolder engine's stand-in) and the default
+// job template's elements; Image > Cancel on a stored job (JobActionHandler -> IDbGUI).
+    [Collection("DbSetup")]
+    public class JobCommandTests : IDisposable
+    {
+        private readonly DbSetupDatabase _database = new DbSetupDatabase("c");
+        private readonly Guid _job = Guid.NewGuid();
+
+        public JobCommandTests()
+        {
+            // The state row as JobDbUtil.WriteJob inserts it: no progress, no last update.
+            Sql("insert into JobState (ID, Job, State, WaitForUserActionState, PutJobOnHold) values ('" + Guid.NewGuid() + "', '" + _job + "', 'Waiting', '', 'False')");
+        }
+
+        public void Dispose()
+        {
+            _database.Dispose();
+        }
+
+        private object Sql(string sql)
+        {
+            using (var connection = new SQLiteConnection("Data Source=" + _database.File))
+            {
+                connection.Open();
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = sql;
+                    return command.ExecuteScalar();
+                }
+            }
+        }
+
+        [Fact]
+        public void CanceledJobIsCanceled()
+        {
+            IDbGUI db = new DbLocalGUI(_database.ConnectionString);
+            Assert.True(db.CancelJob(_job));
+            Assert.Equal("Canceled", Sql("select State from JobState where Job = '" + _job + "'"));
+        }
+    
+        [Fact]
+        public void OpenedTiffIsDescribedWithItsPixelsAndChannels()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "c" + Guid.NewGuid().ToString("N") + ".tif");
+            using (var bitmap = new Bitmap(40, 30))
+                bitmap.Save(file, ImageFormat.Tiff);
+            try
+            {
+                string info = HFTools.ReadImageInfo(file).ToString();
+                var description = SourceImageDescriptionReader.CreateImageSourceDescription(info, file, false);
+                Assert.Equal(40, description.XPixel);
+                Assert.Equal(30, description.YPixel);
+                Assert.Equal(3, description.FileInfoList.Count);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void DefaultJobTemplateGivesTheImageLabelAndMarks()
+        {
+            var doc = new XmlDocument();
+            doc.Load(Path.Combine(Path.GetDirectoryName(typeof(JobCommandTests).Assembly.Location), "Resources", "DefaultJobTemplates.xml"));
+            string defaults = doc.SelectSingleNode("/JobTemplateParams/JobTemplate/JobElementDefaults").OuterXml;
+            var units = new Dictionary<LengthUnit, Guid> { { LengthUnit.mm, Guid.NewGuid() } };
+            var elements = new DefaultAdditionalJobElements();
+
+            Assert.True(new JobTreeAccessor().GetColorProofConstraints(new JobElementFactory(), elements, units[LengthUnit.mm], defaults,
+                units, new GUIControlingElement[0], ScaleOption.stBicubic).Succeeded);
+            Assert.NotNull(elements.DefaultImageFrame.MarkDescription);
+            // New frames get a clone of the label; it keeps the label's elements.
+            ILabel label = (ILabel)((ICloneable)elements.DefaultImageLabel).Clone();
+            Assert.Equal(elements.DefaultImageLabel.LabelList.Count, label.LabelList.Count);
+            Assert.NotEmpty(label.LabelList);
+        }
+    }
+}
