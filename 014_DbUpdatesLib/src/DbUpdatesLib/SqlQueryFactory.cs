@@ -53,6 +53,13 @@ namespace DbUpdatesLib
                                                            "       (txcs.__sysTxCsn > @LCSN AND txcs.__sysTxCsn <= @ECSN) " +
                                                            "  )";
 
+        /// <summary>
+        /// The central change log of SQLite: one entry per changed row, numbered by ID, with the
+        /// observed columns of the row as AltID1..AltID3.
+        /// </summary>
+        private const string CmdEnumerateChangeLog = "SELECT ID, Operation, AltID1, AltID2, AltID3 FROM [DbChangeLog] "
+                                                   + "WHERE TableName = @TableName AND ID > @LCSN AND ID <= @ECSN ORDER BY ID";
+
         private const string CmdColumnName = "ut.{0}";
         private const string CommaCmdColumnName = ",ut.{0}";
 
@@ -61,6 +68,11 @@ namespace DbUpdatesLib
         internal static string GenerateCollectInsertedUpdatedRowsScript(TableEntityBase table)
         {
             return string.Format(CmdEnumerateInsertsUpdates, table.TableName, GenerateColumnSql(table.ColumnNames));
+        }
+
+        internal static string GenerateCollectChangeLogScript()
+        {
+            return CmdEnumerateChangeLog;
         }
 
         internal static string GenerateCollectMultipleDeletedRowsScript(IList<string> tableNames)

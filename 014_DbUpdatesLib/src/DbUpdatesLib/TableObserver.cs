@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using System.Data.SqlServerCe;
 using System.Diagnostics;
 using BasicTools;
@@ -129,7 +130,10 @@ namespace DbUpdatesLib
             // raising events.
             _stopTracking = true;
             System.Threading.Thread.Sleep(50);
-            PurgeTombstoneTable();
+            if (_connectionPool.Adaption.IsSessionSupported)
+            {
+                PurgeTombstoneTable();
+            }
         }
 
         public void EnableChangeTracking()
@@ -194,14 +198,14 @@ namespace DbUpdatesLib
         private bool Collect()
         {
             bool result = true;
-            SqlCeConnection connection = null;
+            DbConnection connection = null;
             DateTime fullTimeUsedStart = DateTime.UtcNow;
 
             try
             {
-                connection = (SqlCeConnection)_connectionPool.GetConnection();
+                connection = _connectionPool.GetConnection();
 
-                _loggingHelperForCollect.SetTracingSignature(this, connection);
+                _loggingHelperForCollect.SetTracingSignature(this, connection as SqlCeConnection);
                 _loggingHelperForCollect.LogEntryPointMessage(this);
 
                 // The connection is taken before this check, so a stopped observer still gets and
@@ -213,7 +217,9 @@ namespace DbUpdatesLib
                     return true;
                 }
 
-                List<IChangeResultEntry> changes = CollectInsertsUpdates(connection);
+                List<IChangeResultEntry> changes = _connectionPool.Adaption.UseCentralizedTrackingTable
+                    ? CollectFromChangeLog(connection)
+                    : CollectInsertsUpdates((SqlCeConnection)connection);
                 // Deletes come from a separate query covering all tables, so they are merged here
                 // and sorted by BSN with the inserts and updates.
                 changes.AddRange(_deletedRows);
@@ -476,6 +482,44 @@ namespace DbUpdatesLib
             {
                 _timeUsedUpdate += DateTime.UtcNow - updateTimeUsedStart;
             }
+        }
+
+        /// <summary>
+        /// Reads this table's entries of the central change log (SQLite). The triggers store the
+        /// observed columns in the order the observer names them (AltID1 for the first); a Guid,
+        /// stored as text, is given as a Guid, as Compact gives it.
+        /// </summary>
+        private List<IChangeResultEntry> CollectFromChangeLog(DbConnection connection)
+        {
+            var results = new List<IChangeResultEntry>();
+            using (DbCommand command = connection.CreateCommand())
+            {
+                command.CommandText = SqlQueryFactory.GenerateCollectChangeLogScript();
+                command.Parameters.Add(_connectionPool.Adaption.CreateBulkParameter("@TableName", DbType.String, _tableToObserve.TableName.ToString()));
+                command.Parameters.Add(_connectionPool.Adaption.CreateBulkParameter("@LCSN", DbType.Int64, _lcsn));
+                command.Parameters.Add(_connectionPool.Adaption.CreateBulkParameter("@ECSN", DbType.Int64, _ecsn));
+
+                using (DbDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        var op = (RowChageType)Enum.Parse(typeof(RowChageType), reader.GetString(1), true);
+                        var result = new ChangeResultEntry(op, reader.GetInt64(0));
+                        for (int n = 0; n < _tableToObserve.ColumnNames.Count && n < 3; n++)
+                        {
+                            object value = reader.GetValue(2 + n);
+                            Guid guid;
+                            if (value is string && Guid.TryParse((string)value, out guid))
+                            {
+                                value = guid;
+                            }
+                            result.AddResultEntry(_tableToObserve.ColumnNames[n], new ColumnResultDataTypeStruct(value.GetType(), value));
+                        }
+                        results.Add(result);
+                    }
+                }
+            }
+            return results;
         }
 
         private List<IChangeResultEntry> CreateResultsList(SqlCeDataReader reader)

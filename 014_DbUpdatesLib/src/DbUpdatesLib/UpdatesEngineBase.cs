@@ -14,7 +14,8 @@ namespace DbUpdatesLib
     /// change tracking cycle (the engine's commit and transaction sequence numbers), lets the
     /// delete observer and every table observer collect what changed since the last cycle, and
     /// hands each observer's changes to OnTableObserverChangedHandler. Needs a provider with
-    /// change tracking sessions (IDbAdaption.IsSessionSupported); with any other provider the
+    /// change tracking sessions (IDbAdaption.IsSessionSupported) or a central change log that
+    /// numbers the changes (UseCentralizedTrackingTable, SQLite); with any other provider the
     /// engine reports that it cannot observe and stays idle.
     /// </summary>
     [Log("ManagedDbUpdates")]
@@ -148,9 +149,9 @@ namespace DbUpdatesLib
             lock (_lock)
             {
                 EnsureConfigured();
-                if (!_connectionPool.Adaption.IsSessionSupported)
+                if (!_connectionPool.Adaption.IsSessionSupported && !_connectionPool.Adaption.UseCentralizedTrackingTable)
                 {
-                    Trace(TraceLevels.Warning, "Database updates can't be observed on " + _connectionPool.Adaption.UsedProvider + ": the provider has no change tracking sessions");
+                    Trace(TraceLevels.Warning, "Database updates can't be observed on " + _connectionPool.Adaption.UsedProvider + ": the provider has no change tracking");
                     return false;
                 }
                 if (_running) return true;
@@ -221,7 +222,8 @@ namespace DbUpdatesLib
             }
             _connectionPool.ReleaseConnection(connection);
 
-            if (observers.Count > 0)
+            // The central change log holds the deletes too; each table observer reads its own.
+            if (observers.Count > 0 && _connectionPool.Adaption.IsSessionSupported)
                 _deleteObserver.CollectTableChanges(ebsn, ecsn);
             foreach (TableObserver<TableEntityBase> observer in observers)
                 observer.CollectTableChanges(ebsn, ecsn, _deleteObserver.GetChangesForTable(observer.TableName.ToString()));

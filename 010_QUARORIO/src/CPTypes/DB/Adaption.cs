@@ -321,11 +321,19 @@ namespace QUARORIO.CPTypes.DB
         {
         }
 
+        /// <summary>
+        /// The central change log (DbChangeLog, written by the tracked tables' triggers) numbers its
+        /// entries: the highest number is where a new cycle reads up to. Entries stay, as more than
+        /// one program may read them.
+        /// </summary>
         public override void MarkNewChangeTrackingCycle(DbConnection connection, out long ecsn, out long ebsn)
         {
-            // Always throws. This adapter reports IsSessionSupported false and
-            // UseCentralizedTrackingTable true.
-            throw new InvalidOperationException($"{nameof(MarkNewChangeTrackingCycle)} can't handle {connection.GetType()} connection");
+            using (var command = connection.CreateCommand())
+            {
+                command.CommandText = "SELECT IFNULL(MAX(ID), 0) FROM [DbChangeLog]";
+                ecsn = Convert.ToInt64(command.ExecuteScalar());
+            }
+            ebsn = ecsn;
         }
 
         public override bool IsSessionSupported => false;

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Concurrent;
+using System.Data.SQLite;
+using System.Threading;
+using DbUpdatesLib;
+using QUARORIO.BasicTypes.States;
+using QUARORIO.CP.SystemImpl;
+using Xunit;
+
+namespace QUARORIO.Tests
+{
+    // The database updates engine on SQLite, as the updates collector of the main window uses it: a printer's state
+    // changed through the program's database call (hold: SetOutputStatus) reaches the engine's subscriber, keyed by
+    // its printer, as the queue and the printer list read it.
+    [Collection("DbSetup")]
+    public class DbUpdatesTests
+    {
+        [Fact]
+        public void StoredPrinterStateReachesTheEngineSubscriber()
+        {
+            using (var database = new DbSetupDatabase("u"))
+            {
+                var db = new CPSystemDB(database.ConnectionString);
+                // The status row an added printer has.
+                Guid printer = Guid.NewGuid();
+                using (var connection = new SQLiteConnection("Data Source=" + database.File))
+                using (var command = new SQLiteCommand("INSERT INTO PrintStatus (ID, Printer, Status, Progress) VALUES (@id, @printer, 6, 0)", connection))
+                {
+                    connection.Open();
+                    command.Parameters.AddWithValue("@id", Guid.NewGuid().ToString());
+                    command.Parameters.AddWithValue("@printer", printer.ToString());
+                    command.ExecuteNonQuery();
+                }
+                var engine = new UpdatesEngine { PoolingInterval = 100 };
+                engine.Configure(database.ConnectionString, EngineMode.LogInForSpecificUpdates);
+                var changes = new BlockingCollection<EngineResultsChangedEventArgs>();
+                engine.OnChange += (sender, e) => changes.Add(e);
+                Assert.True(engine.LogInForUpdates(TableName.PrintStatus, ColumnName.Printer));
+                Assert.True(engine.Start());
+                // The first cycle only sets where the engine starts.
+                Thread.Sleep(500);
+
+                Assert.True(db.DBCommon.SetOutputStatus(printer, (int)QueueStatus.Lock, string.Empty));
+                EngineResultsChangedEventArgs change;
+                bool seen = changes.TryTake(out change, 10000);
+                engine.Stop();
+
+                Assert.True(seen);
+                Assert.Equal(TableName.PrintStatus, change.TableName);
+                IChangeResultEntry entry = Assert.Single(change.ChangedResultEntries);
+                Assert.Equal(RowChageType.Update, entry.ResultChangeType);
+                Assert.Equal(printer, entry.GetResultEntryValue(ColumnName.Printer).DataValue);
+            }
+        }
+    }
+}
