@@ -141,7 +141,8 @@ namespace QUARORIO.CP
         /// </summary>
         private void PerformMediaExchange()
         {
-            _menuController.ExecuteCommand(MAIN_MENU_STR, "System.ExchangeMedia");
+            if (Array.Exists(_system.SystemPools.PaperPool.GetActivatedPaperTypesArray(), paper => !string.IsNullOrWhiteSpace(paper.NewPaperName)))
+                _menuController.ExecuteCommand(MAIN_MENU_STR, "System.ExchangeMedia");
         }
 
         #endregion

@@ -38,6 +38,12 @@ namespace QUARORIO.CP
         private const string SYSTEM_EXPORT_LOG_FILE = "System.ExportLogFile";
         private const string SYSTEM_RESET_LOG_FILE = "System.ResetLogFile";
         private const string SYSTEM_ENABLE_CALIBRATION_RESTORE = "System.EnableCalibrationRestore";
+        private const string SYSTEM_EXCHANGE_MEDIA = "System.ExchangeMedia";
+        private const string UPDATES_FILE = "Updates.File";
+        private const string UPDATES_OPEN_COLOR = "Updates.OpenColor";
+        private const string SYSTEM_DB_CHECK = "System.DbCheck";
+        private const string SYSTEM_FTP_UPLOADS = "System.FtpUploads";
+        private const string REMOVE_UNUSED_ITEMS = "UpdateApp.RemoveUnusedItems";
         private const string HELP_ABOUT = "Help.About";
         private const string HELP_SHOW_HELP = "Help.ShowHelp";
         private const string HELP_CONFIG_ERROR_REPORT = "Help.ConfigErrorReport";
@@ -130,6 +136,13 @@ namespace QUARORIO.CP
             MenuControl.RegisterForExecuteCommand(SYSTEM_EXPORT_LOG_FILE, (sender, e) => _cpSystem.LoggerTool.ExportLogFile());
             MenuControl.RegisterForExecuteCommand(SYSTEM_RESET_LOG_FILE, (sender, e) => _cpSystem.LoggerTool.ResetLogFile());
             MenuControl.RegisterForExecuteCommand(SYSTEM_ENABLE_CALIBRATION_RESTORE, (sender, e) => _cpSystem.DefaultViewSettings.EnableCalibrationRestore = !_cpSystem.DefaultViewSettings.EnableCalibrationRestore);
+            MenuControl.RegisterForExecuteCommand(SYSTEM_EXCHANGE_MEDIA, (sender, e) => new global::CPTools.Controller.Media.MediaExchangeController(new Dialogs.Media.MediaExchangeDialogView(), new Dialogs.Media.MediaExchangePrinterDialogView(),
+                _cpSystem.SystemPools.PaperPool, _cpSystem.SystemPools.PrinterPool, _cpSystem.SystemDB.DBCommon).ShowDialog());
+            MenuControl.RegisterForExecuteCommand(UPDATES_FILE, (sender, e) => ControlFactory.ShowUpdateCenterWizardDialog(new Wizard.UpdateCenter.UpdateCenterWizardController(_controller, CPTypes.FileLoadService.UpdateSource.Directory)));
+            MenuControl.RegisterForExecuteCommand(UPDATES_OPEN_COLOR, (sender, e) => ControlFactory.ShowUpdateCenterWizardDialog(new Wizard.UpdateCenter.UpdateCenterWizardController(_controller, CPTypes.FileLoadService.UpdateSource.OpenColor)));
+            MenuControl.RegisterForExecuteCommand(SYSTEM_DB_CHECK, (sender, e) => { using (ConsistencyCheckDlg dlg = new ConsistencyCheckDlg(_cpSystem)) dlg.ShowDialog(); });
+            MenuControl.RegisterForExecuteCommand(SYSTEM_FTP_UPLOADS, new ExecuteCommandDelegate(FtpUploads));
+            MenuControl.RegisterForExecuteCommand(REMOVE_UNUSED_ITEMS, new ExecuteCommandDelegate(RemoveUnusedItems));
             MenuControl.RegisterForExecuteCommand(HELP_ABOUT, new ExecuteCommandDelegate(About));
             MenuControl.RegisterForExecuteCommand(HELP_SHOW_HELP, (sender, e) => global::BasicTools.Help.QuarorioRipHelp.Instance.OpenHelpWindow(Form.ActiveForm));
             MenuControl.RegisterForExecuteCommand(HELP_CONFIG_ERROR_REPORT, new ExecuteCommandDelegate(ConfigErrorReport));
@@ -218,6 +231,54 @@ namespace QUARORIO.CP
             using (SystemSettings.ColorProofFolder dlg = new SystemSettings.ColorProofFolder(_cpSystem.SystemDB.DBCommon, _cpSystem.ProductInfo.ProductIcon))
             {
                 dlg.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// Removes what nothing uses (the database's list), after the question; printer types are deactivated.
+        /// </summary>
+        private void RemoveUnusedItems(object sender, EventArgs e)
+        {
+            string caption = Localized.Resources.Properties.Resources.RemoveUnusedItems_DialogTitle;
+            Db.IActivationItemsHandle unused = null;
+            if (!_cpSystem.SystemDB.DBGUI.GetAllUnusedItems(ref unused))
+            {
+                MessageBox.Show(Localized.Resources.Properties.Resources.RemoveUnusedItems_ErrorMessage, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+
+            var groups = new[] { Tuple.Create(Localized.Resources.Properties.Resources.RemoveUnusedItems_Not_Used_Printers, unused.Printers),
+                Tuple.Create(Localized.Resources.Properties.Resources.RemoveUnusedItems_Not_Used_Papers, unused.Papers),
+                Tuple.Create(Localized.Resources.Properties.Resources.RemoveUnusedItems_Not_Used_Calibrations, unused.Calibrations),
+                Tuple.Create(Localized.Resources.Properties.Resources.RemoveUnusedItems_Not_Used_Standards, unused.Standards),
+                Tuple.Create(Localized.Resources.Properties.Resources.RemoveUnusedItems_Not_Used_SpotColors, unused.SpotColors) };
+            string question = Localized.Resources.Properties.Resources.RemoveUnusedItems_DialogMessage;
+            foreach (var group in groups)
+                if (group.Item2.Count > 0)
+                    question += Environment.NewLine + group.Item1 + ": " + group.Item2.Count;
+            if (Array.TrueForAll(groups, group => group.Item2.Count == 0))
+                MessageBox.Show(Localized.Resources.Properties.Resources.RemoveUnusedItems_NoUnusedItemsMessage, caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            else if (MessageBox.Show(question, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            {
+                _controller.GetDetailsController().Remove<CP.SpotColors.SpotColorDetail>(unused.SpotColors);
+                _controller.GetDetailsController().Remove<CP.Standard.StandardDetail>(unused.Standards);
+                _controller.GetCaliContainerController().Remove(unused.Calibrations);
+                _controller.GetMediaController().Remove(unused.Papers);
+                _controller.GetPrinterTypeController().Deactivate(unused.Printers);
+            }
+        }
+
+        /// <summary>
+        /// Shows the FTP upload tasks the database holds.
+        /// </summary>
+        private void FtpUploads(object sender, EventArgs e)
+        {
+            using (Form form = new Form { Text = _cpSystem.ProductInfo.ProductCaption, Size = new System.Drawing.Size(860, 420), StartPosition = FormStartPosition.CenterParent })
+            {
+                var uploads = new Dialogs.RemoteSites.FtpUploadControl.FtpUploadControl { Name = "_ftpUploadControl", Dock = DockStyle.Fill };
+                form.Controls.Add(uploads);
+                form.Shown += (s, args) => uploads.RefreshFtpUploadTasks(_cpSystem.SystemDB.Entities.RemoteJob.GetAllRemoteJobs(), true);
+                form.ShowDialog();
             }
         }
 

@@ -392,7 +392,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 		private void CreateManualImportFolderXml()
 		{
 			String parentName = "ManualImportFolder";
-			CreateXmlNode(parentName, "ManualImportFolder", ((IExportImportEngineWf)_cpSystem.ExportImportEngine).ImportFolderPath.FullName);
+			CreateXmlNode(parentName, "ManualImportFolder", ((IExportImportEngineWf)_cpSystem.ExportImportEngine).ImportFolderPath?.FullName);
 		}
 
 		private void CreateRipSettingsXml()
@@ -464,8 +464,8 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 
 		private void CreatePapFilesXml()
 		{
-			// Each file in the systems papers folder becomes its own File element.
-			// Directory.GetFiles throws if the folder is missing, and that aborts the backup.
+			// Each file in the systems papers folder becomes its own File element; a system folder
+			// without a papers folder has no paper files to list.
 			// Restore does not read these elements back.
 			String parentName = "PapFiles";
 			String papFilesPath = String.Empty;
@@ -473,7 +473,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 
 			_cpSystem.PathTranslator.TranslateToAbsolutePath(Path.Combine(_cpSystem.PathTranslator.SystemPath, "papers"), ref papFilesPath, ref type);
 
-			foreach (var file in Directory.GetFiles(papFilesPath))
+			foreach (var file in Directory.Exists(papFilesPath) ? Directory.GetFiles(papFilesPath) : new string[0])
 			{
 				CreateXmlNode(parentName, "File", file);
 			}

@@ -152,9 +152,8 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
             CreateXmlNode(parentNodeName, "FtpDownloadUserName", receivingProofJobsSettings.FtpDownloadUserName);
             CreateXmlNode(parentNodeName, "FtpDownloadPassword", receivingProofJobsSettings.FtpDownloadPassword);
             CreateXmlNode(parentNodeName, "FtpDownloadNumberOfRetries", receivingProofJobsSettings.FtpDownloadNumberOfRetries.ToString(NumberFormatInfo.InvariantInfo));
-            // FullName stores the absolute directory path. This throws if the setting holds no
-            // DirectoryInfo.
-            CreateXmlNode(parentNodeName, "FtpDownloadHotFolderPath", receivingProofJobsSettings.FtpDownloadHotFolderPath.FullName);
+            // FullName stores the absolute directory path; an unset folder is written empty.
+            CreateXmlNode(parentNodeName, "FtpDownloadHotFolderPath", receivingProofJobsSettings.FtpDownloadHotFolderPath?.FullName);
             CreateXmlNode(parentNodeName, "FtpDeleteJobAfterDownload", receivingProofJobsSettings.FtpDeleteJobAfterDownload.ToString(CultureInfo.InvariantCulture));
             // Written under the name "FtpDownloadStartService" but read from
             // AutomatedJobImportFromFtp. Restore reads this name back as the start-service flag.
@@ -166,8 +165,8 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
             string parentNodeName = "HotFolderSettings";
 
             CreateXmlNode(parentNodeName, "ImportWithHotFolder", _cpSystem.CP05ReceivingProofJobsSettings.ImportJobWithHotFolder.ToString(CultureInfo.InvariantCulture));
-            CreateXmlNode(parentNodeName, "HotFolderPath", _cpSystem.CP05ReceivingProofJobsSettings.ImportHotFolderPath.FullName);
-            CreateXmlNode(parentNodeName, "DefaultBackupFolderPath", _cpSystem.CP05ReceivingProofJobsSettings.DefaultBackupFolderPath.FullName);
+            CreateXmlNode(parentNodeName, "HotFolderPath", _cpSystem.CP05ReceivingProofJobsSettings.ImportHotFolderPath?.FullName);
+            CreateXmlNode(parentNodeName, "DefaultBackupFolderPath", _cpSystem.CP05ReceivingProofJobsSettings.DefaultBackupFolderPath?.FullName);
         }
 
         private void CreateSendingProofJobsSettings()
@@ -254,7 +253,8 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                 string ftpDownloadUserName = downloadFtpSettingNode.SelectSingleNode("FtpDownloadUserName").InnerText;
                 string ftpDownloadPassword = downloadFtpSettingNode.SelectSingleNode("FtpDownloadPassword").InnerText;
                 int ftpDownloadNumberOfRetries = int.Parse(downloadFtpSettingNode.SelectSingleNode("FtpDownloadNumberOfRetries").InnerText, NumberFormatInfo.InvariantInfo);
-                DirectoryInfo ftpDownloadHotFolderPath = new DirectoryInfo(downloadFtpSettingNode.SelectSingleNode("FtpDownloadHotFolderPath").InnerText);
+                string ftpDownloadHotFolder = downloadFtpSettingNode.SelectSingleNode("FtpDownloadHotFolderPath").InnerText;
+                DirectoryInfo ftpDownloadHotFolderPath = ftpDownloadHotFolder.Length == 0 ? null : new DirectoryInfo(ftpDownloadHotFolder);
                 bool ftpDownloadStartService = bool.Parse(downloadFtpSettingNode.SelectSingleNode("FtpDownloadStartService").InnerText);
                 bool ftpDeleteJobAfterDownload = bool.Parse(downloadFtpSettingNode.SelectSingleNode("FtpDeleteJobAfterDownload").InnerText);
 
@@ -270,7 +270,8 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
         private void RestoreHotFolderSettingsDB()
         {
             bool importWithHotFolder = bool.Parse(_xmlDocument.DocumentElement.SelectSingleNode("HotFolderSettings/ImportWithHotFolder").InnerText);
-            DirectoryInfo hotFolderPath = new DirectoryInfo(_xmlDocument.DocumentElement.SelectSingleNode("HotFolderSettings/HotFolderPath").InnerText);
+            string hotFolder = _xmlDocument.DocumentElement.SelectSingleNode("HotFolderSettings/HotFolderPath").InnerText;
+            DirectoryInfo hotFolderPath = hotFolder.Length == 0 ? null : new DirectoryInfo(hotFolder);
             _cpSystem.CP05ReceivingProofJobsSettings.UpdateHotfolderSettings(importWithHotFolder, hotFolderPath);
 
             XmlNode defaultBackupFolder = _xmlDocument.DocumentElement.SelectSingleNode("HotFolderSettings/DefaultBackupFolderPath");

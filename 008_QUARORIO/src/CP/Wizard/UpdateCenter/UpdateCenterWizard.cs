@@ -155,11 +155,11 @@ namespace QUARORIO.CP.Wizard.UpdateCenter
 			// Any other source falls back to the folder page and leaves the page titles unset.
 			switch (_controller.Source)
 			{
-				case UpdateSource.Local:
+				case UpdateSource.Directory:
 					this._pageSearchPath = new QUARORIO.CP.Wizard.UpdateCenter.Pages.SearchPathPage();
 					this._pageSelectEntities.Title = this._pageCheckForFiles.Title = this._pageInstallEntities.Title = locTitle = Resources.FileUpdateWizard_TitleSelectFolder;
 					break;
-				case UpdateSource.ColorServer:
+				case UpdateSource.OpenColor:
 					this._pageSearchPath = new QUARORIO.CP.Wizard.UpdateCenter.Pages.OpenColorServerPage();
 					this._pageSelectEntities.Title = this._pageCheckForFiles.Title = this._pageInstallEntities.Title = locTitle = Resources.FileUpdateWizard_TitleOpenColor;
 					break;

@@ -25,7 +25,7 @@ namespace QUARORIO.CP.Wizard.UpdateCenter
             // Any source other than OpenColor uses the file service.
             switch (_source)
             {
-                case UpdateSource.File:
+                case UpdateSource.Directory:
                     _strategy = factory.CPSystem.EntityUpdate.FileLoadService.FileService;
                     break;
                 case UpdateSource.OpenColor:
@@ -126,7 +126,7 @@ namespace QUARORIO.CP.Wizard.UpdateCenter
 
         private void ResetSources()
         {
-            if (_source == UpdateSource.File)
+            if (_source == UpdateSource.Directory)
             {
                 (_strategy as IFileLoadServiceFileStrategy).SkipAmazonS3CloudSource = false;
             }
@@ -134,7 +134,7 @@ namespace QUARORIO.CP.Wizard.UpdateCenter
 
         private void SetSources()
         {
-            if (_source == UpdateSource.File)
+            if (_source == UpdateSource.Directory)
             {
                 (_strategy as IFileLoadServiceFileStrategy).SkipAmazonS3CloudSource = true;
             }
