@@ -769,6 +769,8 @@ namespace QUARORIO.CP
         /// </summary>
         private void AppForm_Shown(object sender, EventArgs e)
         {
+            // The main window is visible: the start screen has done its work.
+            SplashScreen.CloseForm();
             // The system and the scheduler timers start only once the window is visible.
             _system.ActivateColorProofSystem();
             QUARORIO.CPTools.Scheduler.AutoActionScheduler.Instance.StartTimerNotifications();
