@@ -35,8 +35,9 @@ namespace QUARORIO.Tests
             using (var connection = new SQLiteConnection("Data Source=" + DbFile(".db")))
             {
                 connection.Open();
-                Assert.Equal(47L, new SQLiteCommand("SELECT COUNT(*) FROM PrinterType JOIN Unit ON Unit.ID = PrinterType.Unit WHERE LengthSign = 'mm'", connection).ExecuteScalar());
+                Assert.Equal(87L, new SQLiteCommand("SELECT COUNT(*) FROM PrinterType JOIN Unit ON Unit.ID = PrinterType.Unit WHERE LengthSign = 'mm'", connection).ExecuteScalar());
                 Assert.Equal("EpsonStylusPro4900", new SQLiteCommand("SELECT Name FROM PrinterType WHERE ID = 'f5cc1a73-25dc-4b47-a36a-36e0430a3037'", connection).ExecuteScalar());
+                Assert.Equal("CanoniPF6300", new SQLiteCommand("SELECT Name FROM PrinterType WHERE ID = '5dd09988-3a4d-447b-a8c2-19c9cceaf644'", connection).ExecuteScalar());
                 Assert.Equal(2L, new SQLiteCommand("SELECT COUNT(*) FROM Unit WHERE LengthSign IN ('mm', 'inch')", connection).ExecuteScalar());
             }
             SQLiteConnection.ClearAllPools();

@@ -120,6 +120,36 @@ namespace QUARORIO.Tests
             Assert.Equal(QueueStatus.Idle, _system.SystemDB.DBGUI.GetPrinterStatus(id).status);
         }
 
+        // After a new start the pool's printers carry the stored state (the printer list draws PrinterStatus).
+        [Fact]
+        public void StoredStateIsReadByANewPool()
+        {
+            Guid id = AddPrinter("Proof 4900 L").PrinterID;
+            Assert.True(NewPrinterPool().SetPrinterStatus(id, (int)QueueStatus.Lock, string.Empty));
+            Assert.Equal(QueueStatus.Lock, NewPrinterPool().GetPrinter(id).PrinterStatus);
+        }
+
+        // Remove printer (RemoveItemsActionHandler.RemovePrinters): the printer leaves the database.
+        [Fact]
+        public void RemovedPrinterIsGoneFromANewPool()
+        {
+            // A pool made before the printer holds no licence cookie of it (the test's product info has no licence service).
+            PrinterPool pool = NewPrinterPool();
+            Guid id = AddPrinter("Proof 4900 R").PrinterID;
+            Assert.True(pool.RemovePrinter(id));
+            Assert.Null(NewPrinterPool().GetPrinter(id));
+        }
+
+        // Change paper (PaperChangeDialogController.Init): the printer's paper settings are found by its paper type.
+        [Fact]
+        public void ChangePaperFindsThePrintersPaperSettings()
+        {
+            PrinterBase printer = AddPrinter("Proof 4900 P");
+            PrinterPoolEnvironment environment;
+            TypePool(out environment);
+            Assert.NotNull(environment.PrinterPaperPool.GetPrinterInstancePaper(printer.Media.PaperType, printer.PrinterTypeID, printer.PrinterID));
+        }
+
         // Deactivate printer type (PrinterTypeController.UpdateActivation): the type is stored as deactivated.
         [Fact]
         public void DeactivatedPrinterTypeIsReadBackDeactivated()

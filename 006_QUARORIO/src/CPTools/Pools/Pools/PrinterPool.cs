@@ -14,6 +14,7 @@ using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.Printer;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
+using QUARORIO.CPTypes.Types;
 
 namespace CPTools.Pools.Pools
 {
@@ -111,6 +112,16 @@ namespace CPTools.Pools.Pools
                 printers[printerID] = printer;
             }
 
+            // The lists read the printer's status: the one stored in the database.
+            foreach (PrinterProperties stored in _environment.Db.DBGUI.GetPrinterStatus() ?? new PrinterProperties[0])
+            {
+                PrinterBase printer;
+                if (printers.TryGetValue(stored.id, out printer))
+                {
+                    printer.PrinterStatus = stored.status;
+                }
+            }
+
             lock (_lock)
             {
                 _printers = printers;
@@ -168,7 +179,9 @@ namespace CPTools.Pools.Pools
         public bool RemovePrinter(Guid prnID)
         {
             PrinterBase printer = GetPrinter(prnID);
-            if (!_environment.Db.DBCommon.RemovePrinter(prnID))
+            // The database removes a printer stored as Deleted; that status is refused while a workflow or job uses it.
+            if (!_environment.Db.DBCommon.SetOutputStatus(prnID, (int)QueueStatus.Deleted, string.Empty)
+                || !_environment.Db.DBCommon.RemovePrinter(prnID))
             {
                 return false;
             }

@@ -153,7 +153,7 @@ namespace QUARORIO.CP.Controller
             _printer = Pools.PrinterPool.ClonePrinter(sourelPrinter.PrinterID);
 
             _printerPaper = Pools.PrinterPaperPool.GetPrinterInstancePaper(
-                _printer.Media.PaperID, _printer.PrinterTypeID, _printerID);
+                _printer.Media.PaperType, _printer.PrinterTypeID, _printerID);
             _printerPaper.AccessRight = PrinterPaperAccessRight.ReadWrite;
 
             UpdatePrinterProperties();
