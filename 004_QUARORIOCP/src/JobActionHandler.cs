@@ -46,6 +46,7 @@ namespace QUARORIO.CP
             foreach (string area in new string[] { "Image", "JobQueue", "History" })
                 _controller.MenuController.RegisterForExecuteCommand(area + ".SaveAs", (sender, e) => SaveJobAs(area == "History" || IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));
             _controller.MenuController.RegisterForExecuteCommand("Image.Duplicate", DuplicateJobs);
+            _controller.MenuController.RegisterForExecuteCommand("Image.GamutViewer", ShowGamutViewer);
             _controller.MenuController.RegisterForExecuteCommand("Job.ExpandAll", (sender, e) => GetJobList(e).ExpandCollapseAllJobs(true));
             _controller.MenuController.RegisterForExecuteCommand("Job.CollapseAll", (sender, e) => GetJobList(e).ExpandCollapseAllJobs(false));
         }
@@ -118,6 +119,17 @@ namespace QUARORIO.CP
                 foreach (Guid jobId in jobs)
                     GUIElements.JobDetailsBaseInfo.Multiply(_cpSystem, new QUARORIO.CPTypes.JobProgressTracker.JobProgressTrackerClient(), jobId, numberOfCopies);
             }).Start();
+        }
+
+        /// <summary>
+        /// Opens the first selected job (its calibration and image profiles) in the gamut viewer.
+        /// </summary>
+        private void ShowGamutViewer(object sender, EventArgs e)
+        {
+            List<Guid> jobs = GetSelectedJobIds();
+            IJob job = null;
+            if (jobs.Count > 0 && _cpSystem.SystemDB.DBGUI.ReadJob(jobs[0], out job) && job != null)
+                _cpSystem.GamutViewerSettings.StartGamutViewerApp(job);
         }
 
         private void HoldJobs(object sender, EventArgs e)

@@ -57,6 +57,31 @@ namespace QUARORIO.Tests
         }
     
         [Fact]
+        public void HeldWaitingJobIsHeldUntilPrinted()
+        {
+            Sql("update JobState set Message = '' where Job = '" + _job + "'");
+            IDbGUI db = new DbLocalGUI(_database.ConnectionString);
+            Assert.True(db.HoldJob(_job));
+            Assert.Equal("Held|True", Sql("select State || '|' || PutJobOnHold from JobState where Job = '" + _job + "'"));
+            Assert.True(db.PrintJob(_job));
+            Assert.Equal("Waiting|False", Sql("select State || '|' || PutJobOnHold from JobState where Job = '" + _job + "'"));
+        }
+
+        [Fact]
+        public void ClosedJobDialogProfilePageLeavesItsFontUntilItsChildrenAreGone()
+        {
+            // The job properties dialog disposes this page on OK; its children measure text while they go.
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var page = new QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW.Profile();
+                form.Controls.Add(page);
+                form.CreateControl();
+                page.Dispose();
+                Assert.True(page.IsDisposed);
+            }
+        }
+
+        [Fact]
         public void OpenedTiffIsDescribedWithItsPixelsAndChannels()
         {
             string file = Path.Combine(Path.GetTempPath(), "c" + Guid.NewGuid().ToString("N") + ".tif");

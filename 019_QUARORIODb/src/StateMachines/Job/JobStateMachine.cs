@@ -236,6 +236,10 @@ namespace QUARORIO.Db.StateMachines.Job
                             new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
                                 JobStateAction.ProceedError,
                                 PrintStatus.Error),
+                            // The job list's Hold (Held, as from Ready); Print (Wait) continues it.
+                            new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.Rule(
+                                JobStateAction.Hold,
+                                PrintStatus.Held),
                         }),
                     // -------------------------------------------
                     new Machine<JobStateAction, PrintStatus, int, IDbReadonly>.State(

@@ -346,9 +346,6 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
             // lists.
             _comboBoxRenderingIntend.DataSource = null;
             cbEmbedded.DataSource = null;
-            // The font captured at construction is owned and disposed here, which is why CleanUp
-            // runs only on a disposing call.
-            _defaultFont.Dispose();
         }
 
 
@@ -755,6 +752,9 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
 				}
 			}
 			base.Dispose(disposing);
+            // The own font goes last: the children use it until they are disposed.
+            if (disposing)
+                _defaultFont.Dispose();
 		}
 
 		#region Component Designer generated code
