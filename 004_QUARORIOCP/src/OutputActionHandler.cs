@@ -107,6 +107,15 @@ namespace QUARORIO.CP
                     break;
                 }
             }
+            // The workflow overview publishes its printer column as Output.
+            if (printerId == Guid.Empty)
+            {
+                foreach (SelectionItem item in mCpSystem.SystemPools.SelectionPool.Query(SelectableType.Output).SelectedItems)
+                {
+                    if (item.Guid != Guid.Empty)
+                        return item.Guid;
+                }
+            }
             return printerId;
         }
 

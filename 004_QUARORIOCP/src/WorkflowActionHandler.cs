@@ -215,6 +215,9 @@ namespace QUARORIO.CP
             }
 
             workflow.Hotfolder = hotfolderId;
+            // The colour process visitor gives the new workflow its settings per installed printer.
+            IWorkflowElement element = workflow;
+            mCpSystem.WorkflowManager.UpdatePrintersForColorProofStandard(ref element);
             ShowWorkflowDialog(workflow);
         }
 

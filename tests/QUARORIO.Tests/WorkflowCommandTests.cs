@@ -110,5 +110,36 @@ namespace QUARORIO.Tests
             Assert.Equal(string.Empty, ((XmlElement)doc.SelectSingleNode("/WorkflowDef/Name")).GetAttribute("IsFolder"));
             Assert.IsAssignableFrom<IWorkflow>(GenericXmlTypeClassSerializer.LoadXmlFromString(doc.InnerXml));
         }
+
+        // Workflow > Add: a new workflow starts on the Custom standard (none ships here), so the colour process
+        // gives it settings for every installed printer instead of failing on a missing standard.
+        [Fact]
+        public void DefaultWorkflowStartsOnTheCustomStandard()
+        {
+            Assert.Equal(Guid.Empty, DefaultWorkflow().ColorManagementSettings.ProofStandardID);
+        }
+
+        private sealed class Page : QUARORIO.Dialog.IControlExtender
+        {
+            public int Updates;
+            public Guid ControlID { get; } = Guid.NewGuid();
+            public List<UpdateGroup> GroupIDList { get; set; } = new List<UpdateGroup>();
+            public bool UICheckerEnable { get; set; }
+            public void UpdateData(List<Guid> filter) { Updates++; }
+            public bool IsHandleCreated { get { return true; } }
+            public event EventHandler HandleCreated { add { } remove { } }
+        }
+
+        // A dialog page that logs in (its tab shown) is filled once with the current data, e.g. the workflow
+        // dialog's standard list; a second login of the same page does not fill it again.
+        [Fact]
+        public void PageLoggingInIsFilledOnce()
+        {
+            var updater = new QUARORIO.CP.Boundaries.GUIUpdater<IWorkflowElement>();
+            var page = new Page();
+            updater.LogIn(page);
+            updater.LogIn(page);
+            Assert.Equal(1, page.Updates);
+        }
     }
 }

@@ -27,10 +27,21 @@ namespace QUARORIO.CP.Boundaries
 
             lock (_lock)
             {
-                if (!_controls.Contains(control))
+                if (_controls.Contains(control))
                 {
-                    _controls.Add(control);
+                    return QuarorioResultFactory.GetSuccess();
                 }
+                _controls.Add(control);
+            }
+
+            // A page that logs in shows the data as it is now (pages that fill only on updates).
+            try
+            {
+                control.UpdateData(new List<Guid>());
+            }
+            catch (Exception ex)
+            {
+                Trace.TraceError("{0}: {1}: {2}", GetType().Name, "LogIn", ex.Message);
             }
             return QuarorioResultFactory.GetSuccess();
         }

@@ -2046,14 +2046,15 @@ namespace QUARORIO.CP.GUIElements
             RefreshCalibrationList();
         }
 
+		// The printer as selected on this page or in the workflow overview's printer column.
 		private void OnConfigurePrinter(object sender, EventArgs e)
 		{
-			Configure(mSelectedPrinter);
+			Configure(AppForm.Controling.Main.OutputActionManager.GetSelectedPrinterId());
 		}
 
 		private void OnChangePaper(object sender, EventArgs e)
 		{
-			ChangePaper(mSelectedPrinter);
+			ChangePaper(AppForm.Controling.Main.OutputActionManager.GetSelectedPrinterId());
 		}
 
 		private void OnCalibratePrinter(object sender, EventArgs e)
