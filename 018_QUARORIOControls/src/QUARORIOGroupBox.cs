@@ -57,6 +57,8 @@ namespace QUARORIO.Controls
         {
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
             _fullHeight = Height;
+            // The title line's place: callers stack added rows below the group's last child.
+            Controls.Add(new Control { Visible = false, Height = 0 });
         }
 
         #endregion Constructors

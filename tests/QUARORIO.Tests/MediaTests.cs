@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using CPTools.Pools.Pools;
 using QUARORIO.CP.Dialogs;
@@ -75,5 +76,33 @@ namespace QUARORIO.Tests
             Assert.Contains(pool.GetPaperSizesArrayFilteredByPaperType(Guid.Empty), s => s.ID == size.ID);
         }
 
+        [Fact]
+        public void CalibrationSetDetailsListTheMeasuringDevices()
+        {
+            // The add calibration set dialog of the standard dialog shows the selected set's devices.
+            using (QUARORIO.CP.Details.CalibrationSetFastAreaGeneral area = new QUARORIO.CP.Details.CalibrationSetFastAreaGeneral())
+            {
+                QUARORIO.CP.CaliContainers.MeasurementDevice device = QUARORIO.CP.CaliContainers.MeasurementDeviceFactory.CreateDevice(QUARORIO.CP.CaliContainers.MeasurementDeviceType.XRiteEyeOneProV2, false);
+                area.SetMeasuringDevices(new System.Collections.Generic.List<QUARORIO.CP.CaliContainers.MeasurementDevice> { device });
+                Control group = area.Controls.Find("gbMeasurentDevices", true)[0];
+                Assert.Contains(group.Controls.Cast<Control>(), c => c.Text == device.DeviceTypeName);
+            }
+        }
+
+        [Fact]
+        public void SizeAddedWithAPaperSelectedIsAssignedToIt()
+        {
+            // Database > Papers > Paper sizes with a paper selected: the size dialog's controller passes no list to remove.
+            PaperPool pool = new PaperPool(_db, null, default(QUARORIO.BasicTypes.Types.LengthUnit));
+            Guid type = Guid.NewGuid(), a4 = Guid.NewGuid(), roll = Guid.NewGuid();
+            Guid mm = new Guid("316a57fc-eb02-4396-b56a-c7ece96b9617");
+            Assert.True(pool.AddPaper("H31 T", type, Guid.Empty));
+            Assert.Null(pool.UpdatePaperSizes(new System.Collections.Generic.List<Guid>(), new System.Collections.Generic.Dictionary<Guid, QUARORIO.CPTypes.PaperSettings.PaperSizeSettings> {
+                { a4, new QUARORIO.CPTypes.PaperSettings.PaperSizeSettings(a4, "T A4", false, 210, 297, mm) },
+                { roll, new QUARORIO.CPTypes.PaperSettings.PaperSizeSettings(roll, "T 914", true, 914, 0, mm) } }));
+            Assert.Null(pool.UpdatePaperSizesAssignment(type, new System.Collections.Generic.List<Guid>(), new System.Collections.Generic.List<Guid> { a4 }));
+            Assert.Null(pool.UpdatePaperSizesAssignment(type, null, new System.Collections.Generic.List<Guid> { roll }));
+            Assert.Contains(pool.GetPaperSizesArrayFilteredByPaperType(type), s => s.ID == roll);
+        }
     }
 }

@@ -87,6 +87,7 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             menu.RegisterForExecuteCommand("CaliContainer.Duplicate", (s, e) => { if (SelectedNode is CaliSetNode) EditCaliContainer(SelectedNode.Tag.ID, true); });
             menu.RegisterForExecuteCommand("CaliContainer.Add", (s, e) => ShowCaliContainerDialog(new CaliContainer(), DialogAccessLevel.Manager, true, false));
             menu.RegisterForExecuteCommand("CaliContainer.StartCaliCreationWizard", (s, e) => StartCaliCreationWizard());
+            menu.RegisterForExecuteCommand("SpotColor.Optimize", (s, e) => { if (SelectedNode is SpotColorNode) ControlFactory.ShowSpotColorIterationWizard(_controller.GetSpotColorIteration(SelectedNode.Tag.ID2), Form.ActiveForm); });
             menu.RegisterForExecuteCommand("SpotColor.Duplicate", (s, e) => { if (SelectedNode is SpotColorNode) DuplicateSpotColor(SelectedNode.Tag.ID, SelectedNode.Tag.ID2); });
             menu.RegisterForUpdateUI(DATABASE_EDIT_STR, uiStruct => uiStruct.Enabled = ActivePage != null && (SelectedNode is StandardNode || SelectedNode is SpotColorNode));
             menu.RegisterForUpdateUI(DATABASE_DUPLICATE_STR, uiStruct => uiStruct.Enabled = ActivePage != null && SelectedNode is StandardNode);
@@ -587,8 +588,8 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
                 {
                     List<PaperTypeClass> papers = nodes.Select(n => pools.PaperPool.GetPaperType(n.Tag.ID)).Where(p => p != null).Distinct().ToList();
                     RemoveItemsActionHandler.RemoveDeactivateMedia(_controller, new ProgressDialog(ProgressBarStyle.Marquee, false), new QuarorioShowReferencesDialog(), owner,
-                        papers.Where(p => p.Creator == Guid.Empty || p.Creator == PaperTypeClass.QuarorioCreatorID).ToList(),
-                        papers.Where(p => p.Creator != Guid.Empty && p.Creator != PaperTypeClass.QuarorioCreatorID).ToList(),
+                        papers.Where(p => p.Creator == PaperTypeClass.QuarorioCreatorID).ToList(),
+                        papers.Where(p => p.Creator != PaperTypeClass.QuarorioCreatorID).ToList(),
                         ref removedItemIds);
                 }
                 else if (nodes[0] is CaliSetNode)

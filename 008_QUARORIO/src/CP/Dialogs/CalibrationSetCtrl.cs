@@ -114,7 +114,7 @@ namespace QUARORIO.CP.Dialogs
                 foreach (CaliContainer tempCaliContainer in _controller.RelatedCaliContainers.GetCaliContainers())
                 {
                     // Only enabled sets are listed in this mode.
-                    if (tempCaliContainer.ActivationStatus == ActivationStatus.Enabled)
+                    if (tempCaliContainer.ActivationStatus == ActivationStatus.Activated)
                     {
                         _currentCaliContainers.Add(tempCaliContainer);
                     }

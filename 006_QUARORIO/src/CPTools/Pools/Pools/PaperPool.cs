@@ -329,8 +329,8 @@ namespace CPTools.Pools.Pools
         }
 
         /// <summary>
-        /// Removes and adds papers (this paper type with the given sizes); null when all went well,
-        /// else the database's error.
+        /// Removes and adds papers (this paper type with the given sizes; no list to remove is none);
+        /// null when all went well, else the database's error.
         /// </summary>
         public string UpdatePaperSizesAssignment(Guid paperID, List<Guid> sizesForDelete, List<Guid> sizesToAdd)
         {
@@ -338,7 +338,7 @@ namespace CPTools.Pools.Pools
             List<Paper> toRemove;
             lock (_lock)
             {
-                toRemove = _papers.Where(p => p.TypeID == paperID && sizesForDelete.Contains(p.SizeID)).ToList();
+                toRemove = _papers.Where(p => p.TypeID == paperID && sizesForDelete != null && sizesForDelete.Contains(p.SizeID)).ToList();
             }
 
             if (toRemove.Count > 0 && !_db.DBGUI.RemovePapers(toRemove, out errorXml))

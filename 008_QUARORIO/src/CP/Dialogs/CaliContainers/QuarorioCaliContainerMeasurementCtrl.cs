@@ -892,8 +892,9 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
         private void dgvMeasurement_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
             //only interested in the situation that the control is already a combo box
-            //(and so the Datasource of the cell already is settled)
-            if (!(e.Control is ComboBox))
+            //(and so the Datasource of the cell already is settled; Mono starts editing while
+            //the grid is bound, before the combo holds an item)
+            if (!(e.Control is ComboBox) || ((ComboBox)e.Control).SelectedItem == null)
                 return;
 
             ComboBox cboControl = (ComboBox)e.Control;
