@@ -42,6 +42,7 @@ namespace QUARORIO.CP
                 _controller.MenuController.RegisterForExecuteCommand(area + ".Delete", (sender, e) => DeleteJobs(IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));
                 _controller.MenuController.RegisterForExecuteCommand(area + ".Properties", (sender, e) => ShowJobProperties(IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));
             }
+            _controller.MenuController.RegisterForExecuteCommand("JobQueue.PrintFirst", (sender, e) => GetSelectedJobIds().ForEach(_cpSystem.JobReassignPrinterManager.PrintFirstAsync));
             _controller.MenuController.RegisterForExecuteCommand("History.Delete", (sender, e) => DeleteJobs(SelectableType.HistoryJob));
             foreach (string area in new string[] { "Image", "JobQueue", "History" })
                 _controller.MenuController.RegisterForExecuteCommand(area + ".SaveAs", (sender, e) => SaveJobAs(area == "History" || IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));

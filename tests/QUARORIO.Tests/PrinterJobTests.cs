@@ -21,28 +21,53 @@ namespace QUARORIO.Tests
     {
         public sealed class SystemFixture : IDisposable
         {
-            private readonly DbSetupDatabase _database = new DbSetupDatabase("p");
+            internal readonly DbSetupDatabase Database = new DbSetupDatabase("p");
             public readonly CPSystem System;
 
             public SystemFixture()
             {
-                System = new CPSystem(new QUARORIO.CPTools.ProductInfo.ProductInfo(), Application.StartupPath, null, null, null, _database.ConnectionString);
+                System = new CPSystem(new QUARORIO.CPTools.ProductInfo.ProductInfo(), Application.StartupPath, null, null, null, Database.ConnectionString);
             }
 
             public void Dispose()
             {
                 System.CleanUp();
                 System.DisposeForTest();
-                _database.Dispose();
+                Database.Dispose();
             }
         }
 
         private static readonly Guid Epson4900 = new Guid("f5cc1a73-25dc-4b47-a36a-36e0430a3037");
         private readonly CPSystem _system;
+        private readonly DbSetupDatabase _database;
 
         public PrinterJobTests(SystemFixture fixture)
         {
             _system = fixture.System;
+            _database = fixture.Database;
+        }
+
+        // A job of the printer in the given state, as File > Open stores it (Job row and its state row).
+        private Guid AddJob(Guid printer, string state)
+        {
+            Guid job = Guid.NewGuid();
+            Sql("insert into Job (ID, UsedMediaSize, Name, Printer, PaperSize, Copies, Priority, AutoPlacement, AutoFinish, Created, NestingTemplateID, PaperTintSimulation)"
+                + " values ('" + job + "', 0, 'Job T', '" + printer + "', '" + Guid.Empty + "', 1, 5, 0, 1, '2026-01-01 10:00:00.000', '" + Guid.Empty + "', 1)");
+            Sql("insert into JobState (ID, Job, State, WaitForUserActionState, PutJobOnHold) values ('" + Guid.NewGuid() + "', '" + job + "', '" + state + "', '', 'False')");
+            return job;
+        }
+
+        private object Sql(string sql)
+        {
+            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _database.File))
+            {
+                connection.Open();
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = sql;
+                    return command.ExecuteScalar();
+                }
+            }
         }
 
         private PrinterTypePool TypePool(out PrinterPoolEnvironment environment)
@@ -160,6 +185,49 @@ namespace QUARORIO.Tests
             types.GetTypeSettingsForPrinter(epson7900).ActivationStatus = ActivationStatus.Deactivated;
             Assert.True(types.UpdateTypeSettingsForPrinter(new[] { epson7900 }.ToList()));
             Assert.Equal(ActivationStatus.Deactivated, TypePool(out environment).GetTypeSettingsForPrinter(epson7900).ActivationStatus);
+        }
+
+        // The printer's queue strip (NewQueueStrip.InitQueue): the database's queue items filtered by the printer and,
+        // for the print queue, by a state other than InRip.
+        [Fact]
+        public void PrinterQueueListsTheWaitingJobOfThePrinter()
+        {
+            PrinterBase printer = AddPrinter("Proof Q");
+            Guid waiting = AddJob(printer.PrinterID, "Waiting"), inRip = AddJob(printer.PrinterID, "InRip"), other = AddJob(Guid.NewGuid(), "Waiting");
+            var filters = new QUARORIO.FilterEngine.FilterService(null, null);
+            Guid caller;
+            Assert.True(filters.LogIn<QUARORIO.CacheStructure.Job.ICachedJob>(new QUARORIO.ColorProof.QueueSource(_system.SystemDB), (u, f) => { }, out caller).Succeeded);
+            filters.SetFilter(caller, printer.PrinterID.ToString(), QUARORIO.FilterEngine.FilterType.PrintersJobFilter, false);
+            filters.AddFilter(caller, PrintStatus.InRip.ToString(), QUARORIO.FilterEngine.FilterType.PrintStatusFilter, true);
+            string items = null;
+            Assert.True(filters.GetItems(caller, "State", true, ref items).Succeeded);
+            Assert.Contains(waiting.ToString(), items);
+            Assert.DoesNotContain(inRip.ToString(), items);
+            Assert.DoesNotContain(other.ToString(), items);
+        }
+
+        // Queue > Print first (JobActionHandler -> JobReassignPrinterManager.PrintFirstAsync) on a held job.
+        [Fact]
+        public void PrintFirstSendsAHeldJobToPrint()
+        {
+            Guid job = AddJob(Guid.NewGuid(), "Held");
+            _system.JobReassignPrinterManager.PrintFirstAsync(job);
+            for (int i = 0; i < 50 && !"Waiting".Equals(Sql("select State from JobState where Job = '" + job + "'")); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Equal("Waiting", Sql("select State from JobState where Job = '" + job + "'"));
+        }
+
+        // Printer > Hold stores Lock (OutputActionHandler; continue is offered for Lock and Paused): the printer list
+        // of the workflow pages draws it on hold, and ready again after continue (Idle).
+        [Fact]
+        public void HeldPrinterIsDrawnOnHoldInThePrinterList()
+        {
+            var setStatus = typeof(QUARORIO.CP.GUIElements.PrinterListControl).GetMethod("SetStatus", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            var item = new QUARORIO.CP.GUIElements.QuarorioListViewPrinterItem();
+            setStatus.Invoke(null, new object[] { item, QueueStatus.Lock });
+            Assert.Equal(QUARORIO.CP.GUIElements.QuarorioListViewPrinterItem.StatusIcon.OnHold, item.DisplayStatusIcon);
+            setStatus.Invoke(null, new object[] { item, QueueStatus.Idle });
+            Assert.Equal(QUARORIO.CP.GUIElements.QuarorioListViewPrinterItem.StatusIcon.Ready, item.DisplayStatusIcon);
         }
     }
 }

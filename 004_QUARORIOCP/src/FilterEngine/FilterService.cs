@@ -13,7 +13,7 @@ namespace QUARORIO.FilterEngine
     /// its update callback and gets a caller id; its filters are kept under that id. A list reads
     /// its items through GetItems, which reads the source and keeps only the Job entries
     /// (/Jobs/Job) that pass every filter. A filter compares its text with the child elements of a
-    /// Job entry that its filter type names (a printer filter looks at PrinterID, and so on);
+    /// Job entry that its filter type names (a printer filter looks at Printer, and so on);
     /// TextData and All look at every value of the entry.
     /// </summary>
     public class FilterService : IFilterService
@@ -346,7 +346,7 @@ namespace QUARORIO.FilterEngine
                 case FilterType.PrinterID:
                 case FilterType.PrintersJobFilter:
                 case FilterType.InstalledPrinterID:
-                    return new string[] { "PrinterID" };
+                    return new string[] { "Printer" };
                 case FilterType.WorkflowID:
                     return new string[] { "WorkflowID" };
                 case FilterType.HotfolderID:

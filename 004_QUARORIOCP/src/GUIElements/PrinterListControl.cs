@@ -139,6 +139,7 @@ namespace QUARORIO.CP.GUIElements
                     item.DisplayStatusIcon = QuarorioListViewPrinterItem.StatusIcon.Deleted;
                     break;
                 case QueueStatus.Paused:
+                case QueueStatus.Lock:
                 case QueueStatus.Held:
                 case QueueStatus.Inactive:
                     item.DisplayStatusIcon = QuarorioListViewPrinterItem.StatusIcon.OnHold;

@@ -288,7 +288,7 @@ namespace QUARORIO.Db
                         jobNode.AppendChild(value);
                     }
                     XmlElement stateNode = doc.CreateElement("State");
-                    stateNode.InnerText = ((int)state.Key).ToString();
+                    stateNode.InnerText = state.Key.ToString();
                     jobNode.AppendChild(stateNode);
                     XmlElement messageNode = doc.CreateElement("Message");
                     messageNode.InnerText = state.Value;
