@@ -287,6 +287,9 @@ namespace QUARORIO.Db
                     var cast = selector.Adaption.FieldCast.Item1;
                     foreach (System.Data.DataRow row in ds.Tables[0].Rows)
                     {
+                        // Files of jobs opened by hand have no hotfolder: their group counts for none.
+                        if (row["HotfolderID"] is DBNull)
+                            continue;
                         Guid hotfolderID = cast.Cast<Guid>(row["HotfolderID"]);
                         if (!perHotfolder.TryGetValue(hotfolderID, out HotfolderFileCount counts))
                             perHotfolder.Add(hotfolderID, counts = new HotfolderFileCount { HotfolderID = hotfolderID });
