@@ -179,7 +179,8 @@ namespace QUARORIO.CP
         {
             List<Guid> jobs = GetSelectedIds(type);
             IJob job = null;
-            if (jobs.Count == 0 || !_cpSystem.SystemDB.DBGUI.ReadJob(jobs[0], out job) || job == null)
+            // the job file holds the job with its frames (images)
+            if (jobs.Count == 0 || !CacheStructure.Utilities.JobUtil.ReadCompleteJob(jobs[0], _cpSystem.SystemDB, _cpSystem.JobAccessor, out job).Succeeded)
                 return;
 
             CPTypes.Interfaces.ExportImport.IExportImportJob task = _cpSystem.ExportImportEngine.CreateExportImportJob();

@@ -462,8 +462,20 @@ namespace QUARORIO.CP
         {
             using (QuarorioExportImportProgressDialog dlg = new QuarorioExportImportProgressDialog(_cpSystem, job, ExportImportEnum.Import))
             {
-                dlg.ShowDialog();
+                if (dlg.ShowDialog() != DialogResult.OK)
+                    return;
             }
+
+            // the imported job is validated, stored and started as the open dialog does with new jobs
+            Asynchronous.NewJobsStarter starter = new Asynchronous.NewJobsStarter(_cpSystem, _cpSystem.Interop,
+                new Dictionary<string, CPTypes.Interfaces.Dialog.IPageSelectionInfo>(), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty,
+                job.ImportExportJob, Asynchronous.NewJobsStarter.PostAction.SaveInDB, string.Empty, false);
+            QUARORIO.Db.IDbGUI dbGUI = null;
+            QUARORIO.Db.IDbCommon db = null;
+            _cpSystem.SystemCreatorNewDB(ref dbGUI, ref db);
+            CPTypes.QuarorioResult.IQuarorioResult res = starter.Run(_cpSystem.AsyncManager, (QUARORIO.Db.IDbCommon)dbGUI);
+            if (!res.Succeeded)
+                MessageBox.Show(res.UserMessage, _cpSystem.ProductInfo.ProductCaption);
         }
 
         #endregion

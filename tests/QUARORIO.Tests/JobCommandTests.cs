@@ -57,6 +57,26 @@ namespace QUARORIO.Tests
         }
     
         [Fact]
+        public void JobSavedAsJobFileIsReadWithItsFrames()
+        {
+            // Save as job reads the job as JobActionHandler.SaveJobAs does; the export writes its frames.
+            IJobTreeAccessor accessor = JobTreeAccessorFactory.CreateJobTreeAccessor();
+            Guid printer = Guid.NewGuid();
+            Sql("insert into Printer (ID, Name, Type, Paper) values ('" + printer + "', 'P', (select ID from PrinterType limit 1), '')");
+            var job = new QUARORIO.Caching.JobElements.Job { Name = "Job_S", Printer = printer, Layout = new QUARORIO.Caching.JobElements.Layout() };
+            var frame = new QUARORIO.Caching.JobElements.Frame();
+            frame.AddChild(new QUARORIO.Caching.JobElements.ImageDef { Name = "proof", ColorProcess = new QUARORIO.CP.Standard.ColorProcessStandard() });
+            Assert.True(accessor.AddFrameToJob(job, frame).Succeeded);
+            Assert.True(((IDbGUI)new DbLocalGUI(_database.ConnectionString)).WriteJobAndFrames(job));
+
+            IJob read;
+            Assert.True(QUARORIO.CacheStructure.Utilities.JobUtil.ReadCompleteJob(job.ID, new QUARORIO.CP.SystemImpl.CPSystemDB(_database.ConnectionString), accessor, out read).Succeeded);
+            List<string> frames;
+            Assert.True(accessor.GetFrameXmlsForJob(read, out frames).Succeeded);
+            Assert.Single(frames);
+        }
+
+        [Fact]
         public void HeldWaitingJobIsHeldUntilPrinted()
         {
             Sql("update JobState set Message = '' where Job = '" + _job + "'");
