@@ -104,5 +104,27 @@ namespace QUARORIO.Tests
             Assert.Null(pool.UpdatePaperSizesAssignment(type, null, new System.Collections.Generic.List<Guid> { roll }));
             Assert.Contains(pool.GetPaperSizesArrayFilteredByPaperType(type), s => s.ID == roll);
         }
+        [Fact]
+        public void SpotColourCopyForTheDialogsKeepsItsSourceAndADuplicateLeavesTheOriginalWhole()
+        {
+            SpotColorPool pool = new SpotColorPool(new SpotColorPoolEnvironment(_db, null, null) { CaliContainerPool = _caliSets }, false);
+            QUARORIO.CP.SpotColors.SpotColor spot = pool.CreateSpotColor();
+            spot.Name = "H31 S";
+            Assert.True(pool.UpdateSpotColorPool(spot));
+            Guid detail = spot.GetFirstDetail().ID;
+
+            // Properties: the dialog's controller looks the source up by the copy's ID.
+            QUARORIO.CP.SpotColors.SpotColor copy = pool.GetSpotColorCopy(spot.ID, detail, false);
+            Assert.Same(spot, pool.GetSpotColor(copy.ID));
+
+            // Duplicate: the handler gives the detail its own ID, the dialog the spot colour on save.
+            copy.ChangeDetailID(detail, _caliSets);
+            copy.ChangeSpotColorId();
+            copy.Name = "H31 S copy";
+            Assert.True(pool.UpdateSpotColorPool(copy));
+            SpotColorPool read = new SpotColorPool(new SpotColorPoolEnvironment(_db, null, null) { CaliContainerPool = _caliSets });
+            Assert.Equal(detail, read.GetSpotColor(spot.ID).GetFirstDetail().ID);
+            Assert.Single(read.GetSpotColor(copy.ID).GetDetails());
+        }
     }
 }

@@ -204,6 +204,9 @@ namespace QUARORIO.CP.GUIElements
             Controls.Add(mToolBar);
 
             // All the handles should be created before wittnessing the UpdateMessages
+            // (inside this page's own window: under Mono a hidden page whose handle is made before
+            // its parent's stays outside the window and never shows)
+            CreateControl();
             IntPtr whandler = mStandardsPage.Handle;
             // Reading Handle forces each page's window handle to be created. This happens before
             // the update events below are subscribed.

@@ -210,7 +210,7 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
         }
 
         /// <summary>
-        /// A copy of the selected spot colour (new IDs) with the selected detail, opened as a new
+        /// A copy of the selected spot colour with the selected detail, opened as a new
         /// spot colour at Manager level.
         /// </summary>
         private void DuplicateSpotColor(Guid spotColorID, Guid detailID)
@@ -218,6 +218,8 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             SpotColor copy = _controller.CPSystem.SystemPools.SpotColorPool.GetSpotColorCopy(spotColorID, detailID, false);
             if (copy != null)
             {
+                // The dialog gives the duplicate a new spot colour ID on save; its detail gets its own here.
+                copy.ChangeDetailID(copy.GetFirstDetail().ID, _controller.CPSystem.SystemPools.CaliContainers);
                 ShowSpotColorDialog(copy, Guid.Empty, DialogAccessLevel.Manager, true, true);
             }
         }

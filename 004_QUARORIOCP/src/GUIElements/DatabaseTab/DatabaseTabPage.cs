@@ -93,6 +93,8 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             _cpSystem.UpdatesCollector.UpdatesPrinterTypeEvent += UpdatesCollector_Updates;
             _cpSystem.UpdatesCollector.UpdatesStandardEvent += UpdatesCollector_Updates;
             _cpSystem.UpdatesCollector.UpdatesStandardDetailsEvent += UpdatesCollector_Updates;
+            _cpSystem.UpdatesCollector.UpdatesSpotColorEvent += UpdatesCollector_Updates;
+            _cpSystem.UpdatesCollector.UpdatesSpotColorDetailEvent += UpdatesCollector_Updates;
 
             Reload();
         }
@@ -108,6 +110,8 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             _cpSystem.UpdatesCollector.UpdatesPrinterTypeEvent -= UpdatesCollector_Updates;
             _cpSystem.UpdatesCollector.UpdatesStandardEvent -= UpdatesCollector_Updates;
             _cpSystem.UpdatesCollector.UpdatesStandardDetailsEvent -= UpdatesCollector_Updates;
+            _cpSystem.UpdatesCollector.UpdatesSpotColorEvent -= UpdatesCollector_Updates;
+            _cpSystem.UpdatesCollector.UpdatesSpotColorDetailEvent -= UpdatesCollector_Updates;
         }
         #endregion
 

@@ -93,8 +93,7 @@ namespace CPTools.Pools.Pools
             if (!copy.SetXML(source.GetXML(detailID), _env.CaliContainerPool))
                 return null;
 
-            if (!exportSpotColorCopy)
-                copy.ChangeSpotColorId();
+            // The copy keeps its ID: the dialog looks its source up by it and gives a duplicate a new one.
             return copy;
         }
 
