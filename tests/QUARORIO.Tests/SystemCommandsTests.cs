@@ -1,13 +1,19 @@
 using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Xml;
 using CPTools.Pools.Pools;
+using QUARORIO.CP.Dialogs;
 using QUARORIO.CP.Wizard.UpdateCenter;
+using QUARORIO.CPTypes.Classes;
+using QUARORIO.CPTypes.ProductInfo;
 using QUARORIO.CPTypes.FileLoadService;
 using QUARORIO.CPTypes.System;
 using QUARORIO.ExportImport.BackupRestoreEntities;
+using QUARORIO.Util.Interfaces;
 using Xunit;
 
 namespace QUARORIO.Tests
@@ -128,6 +134,52 @@ namespace QUARORIO.Tests
                 Assert.NotEmpty(unused.Printers);
                 Assert.Empty(unused.Papers);
                 Assert.Empty(unused.Calibrations);
+            }
+        }
+
+        // Label templates kept in memory: none stored at first, the saved one kept.
+        private sealed class LabelTemplates : Db.IDbLabelTemplate
+        {
+            public LabelTemplateEntity Saved;
+            public List<LabelTemplateEntity> GetLabelTemplates(bool userDefinedOnly) { return new List<LabelTemplateEntity>(); }
+            public List<LabelTemplateEntity> GetLabelTemplatesByCategory(BasicTypes.Types.LabelCategoryType categoryType) { return new List<LabelTemplateEntity>(); }
+            public LabelTemplateEntity GetSingleLabelTemplate(Guid id) { return null; }
+            public LabelTemplateEntity GetDefaultQuarorioImageLabel() { return null; }
+            public LabelTemplateEntity GetLabelTemplateByName(string name) { return null; }
+            public LabelTemplateEntity GetDefaultQuarorioJobLabel() { return null; }
+            public bool AddLabelTemplate(LabelTemplateEntity labelTemplate) { return false; }
+            public bool RemoveLabelTemplate(Guid id) { return false; }
+            public bool UpdateLabelTemplate(LabelTemplateEntity labelTemplate) { Saved = labelTemplate; return true; }
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        // A click on an element's check box in the label template dialog ticks it at once: Save is offered and stores it.
+        [Fact]
+        public void LabelTemplateWithAClickedElementIsSaved()
+        {
+            var templates = new LabelTemplates();
+            using (var dialog = new LabelTemplateEditDlg())
+            {
+                dialog.Init((IProductInfo)new EmptyAnswer(typeof(IProductInfo), null).GetTransparentProxy(),
+                    (IPathTranslate)new EmptyAnswer(typeof(IPathTranslate), null).GetTransparentProxy(), templates, null,
+                    LabelTemplateDialogMode.New, new Dictionary<string, string>());
+                Field<TextBox>(dialog, "tbLabelTemplateName").Text = "Lab T";
+                var tree = Field<DataGridView>(dialog, "_labelTemplateTree");
+                Assert.False(Field<ToolStripItem>(dialog, "saveToolStripButton").Enabled);
+
+                string element = ((QUARORIO.Controls.QUARORIOPropertyNode)tree.Rows[1].Tag).LabelContentType.ToString();
+                tree.CurrentCell = tree.Rows[1].Cells[1];
+                typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(tree, new object[] { new DataGridViewCellEventArgs(1, 1) });
+                Assert.True(Field<ToolStripItem>(dialog, "saveToolStripButton").Enabled);
+
+                typeof(LabelTemplateEditDlg).GetMethod("btnOK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                Assert.Equal("Lab T", templates.Saved.Name);
+                Assert.Contains("<LabelContentType>" + element + "</LabelContentType>", templates.Saved.LabelTemplateXml);
             }
         }
     }
