@@ -17,6 +17,7 @@ namespace QUARORIO.Tests
 {
     // What the Workflow and Hotfolder commands (WorkflowActionHandler) rest on: the change reports of the element a
     // dialog edits (proxy), the hotfolder check, the default workflow and its copies, the import of an export.
+    [Collection("DbSetup")]
     public class WorkflowCommandTests
     {
         private sealed class GroupRecorder : IBundler
@@ -140,6 +141,21 @@ namespace QUARORIO.Tests
             updater.LogIn(page);
             updater.LogIn(page);
             Assert.Equal(1, page.Updates);
+        }
+
+        // Workflow > Import: the import gives the workflow's image label the default image label template of the
+        // database; DbSetup writes it (the import stopped on a null template).
+        [Fact]
+        public void ImportedWorkflowGetsTheDefaultImageLabel()
+        {
+            using (var database = new DbSetupDatabase("wf"))
+            {
+                IWorkflow workflow = DefaultWorkflow();
+                workflow.PrerequisiteJobElements.DefaultImageLabel.ActivateLabels(new List<QUARORIO.BasicTypes.Types.LabelContentType> { QUARORIO.BasicTypes.Types.LabelContentType.PrinterName });
+                var db = new QUARORIO.CP.SystemImpl.CPSystemDB(database.ConnectionString);
+                QUARORIO.ExportImport.CommonHelpers.CommonWorkflowHelpers.UpdateWfImageLabel(workflow, db.Entities.LabelTemplates);
+                Assert.Equal(QUARORIO.CPTypes.Label.LabelConstants.QUARORIO_IMAGE_LABEL_ID, workflow.PrerequisiteJobElements.DefaultImageLabel.LabelTemplateId);
+            }
         }
     }
 }
