@@ -96,27 +96,17 @@ namespace QUARORIO.CP
         /// <returns></returns>
         public Guid GetSelectedPrinterId()
         {
-            Guid printerId = Guid.Empty;
-            // make sure that all selected items are selectable devices and search the first one
-            ISelectionQuery<SelectionItem> SelectableItemsQuery = mCpSystem.SystemPools.SelectionPool.Query(SelectableType.OutputPrinter);
-            foreach (SelectionItem item in SelectableItemsQuery.SelectedItems)
+            // the first selected device: the Output page publishes its printer as OutputPrinter, the
+            // workflow overview its printer column as Output
+            foreach (SelectableType type in new[] { SelectableType.OutputPrinter, SelectableType.Output })
             {
-                if (item.Guid != Guid.Empty)
-                {
-                    printerId = item.Guid;
-                    break;
-                }
-            }
-            // The workflow overview publishes its printer column as Output.
-            if (printerId == Guid.Empty)
-            {
-                foreach (SelectionItem item in mCpSystem.SystemPools.SelectionPool.Query(SelectableType.Output).SelectedItems)
+                foreach (SelectionItem item in mCpSystem.SystemPools.SelectionPool.Query(type).SelectedItems)
                 {
                     if (item.Guid != Guid.Empty)
                         return item.Guid;
                 }
             }
-            return printerId;
+            return Guid.Empty;
         }
 
         public Guid GetSelectedCaliSetId()
