@@ -175,6 +175,24 @@ namespace QUARORIO.Tests
             Assert.NotNull(environment.PrinterPaperPool.GetPrinterInstancePaper(printer.Media.PaperType, printer.PrinterTypeID, printer.PrinterID));
         }
 
+        // Change paper (PaperChangeDialogController.Init): the dialog starts from the stored orientation, so a size
+        // change keeps Portrait (the flag started as Landscape, which was shown and stored).
+        [Fact]
+        public void ChangePaperKeepsTheStoredOrientation()
+        {
+            PrinterBase printer = AddPrinter("Proof 4900 O");
+            PrinterPoolEnvironment environment;
+            TypePool(out environment);
+            var pools = new WorkflowCommandTests.Answering(typeof(ICPSystemPools), new PrinterPool(environment, false, null, false), environment.PrinterPaperPool, environment.PaperPool).GetTransparentProxy();
+            var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), pools).GetTransparentProxy();
+            var controller = new QUARORIO.CP.Controller.PaperChangeDialogController(new QUARORIO.CP.Controller.ControllerFactory(system), QUARORIO.CPTypes.Enums.DialogAccessLevel.ReadOnly);
+            controller.Init(printer.PrinterID);
+
+            Assert.True(controller.IsPortrait);
+            controller.PaperSize = printer.Media.PaperSize;
+            Assert.Equal(PaperOrientation.Portrait, controller.PaperOrientation);
+        }
+
         // Deactivate printer type (PrinterTypeController.UpdateActivation): the type is stored as deactivated.
         [Fact]
         public void DeactivatedPrinterTypeIsReadBackDeactivated()

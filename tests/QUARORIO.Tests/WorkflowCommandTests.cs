@@ -26,17 +26,17 @@ namespace QUARORIO.Tests
             public void ParameterChange(object sender, ProxyArgs e) { Groups.Add(e.Group); }
         }
 
-        // Answers every call with the given value where its type fits, else the return type's default.
-        private sealed class Answering : System.Runtime.Remoting.Proxies.RealProxy
+        // Answers every call with the first given value whose type fits, else the return type's default.
+        internal sealed class Answering : System.Runtime.Remoting.Proxies.RealProxy
         {
-            private readonly object _value;
-            public Answering(Type type, object value) : base(type) { _value = value; }
+            private readonly object[] _values;
+            public Answering(Type type, params object[] values) : base(type) { _values = values ?? new object[0]; }
 
             public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
             {
                 var call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
                 Type type = ((System.Reflection.MethodInfo)call.MethodBase).ReturnType;
-                object result = type.IsInstanceOfType(_value) ? _value : (type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null);
+                object result = _values.FirstOrDefault(type.IsInstanceOfType) ?? (type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null);
                 return new System.Runtime.Remoting.Messaging.ReturnMessage(result, null, 0, call.LogicalCallContext, call);
             }
         }
@@ -141,6 +141,50 @@ namespace QUARORIO.Tests
             updater.LogIn(page);
             updater.LogIn(page);
             Assert.Equal(1, page.Updates);
+        }
+
+        // Workflow dialog, colour management: the standard reaches the workflow when the user picks it in the list
+        // (the combo's commit); setting the list's index from code commits nothing.
+        [Fact]
+        public void PickedStandardIsCommittedSetIndexIsNot()
+        {
+            Guid standard = Guid.NewGuid();
+            var items = new System.Windows.Forms.BindingSource();
+            items.Add(new QUARORIO.CP.Definitions.ComboItem(Guid.Empty, "Custom", "Custom"));
+            items.Add(new QUARORIO.CP.Definitions.ComboItem(standard, "Std", "Std"));
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var combo = new QUARORIO.CP.QuarorioComboBoxes.QuarorioComboBoxWithRecentItems();
+                form.Controls.Add(combo);
+                combo.DataSource = items;
+                combo.DisplayMember = "Description";
+                combo.ValueMember = "ID";
+                var committed = new List<object>();
+                combo.SelectedValueChanged += (s, e) => committed.Add(combo.SelectedValue);
+                var inner = (System.Windows.Forms.ComboBox)combo.Controls[0];
+
+                inner.SelectedIndex = 1;
+                Assert.Empty(committed);
+                typeof(System.Windows.Forms.ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(inner, new object[] { EventArgs.Empty });
+                Assert.Equal(new object[] { standard }, committed);
+            }
+        }
+
+        // Workflow > Import pattern: the main item of a pattern file is read as the pattern; the main item of another
+        // file (a workflow export) gives a pattern without id, which the pool does not store.
+        [Fact]
+        public void PatternFileIsReadAWorkflowIsNotStoredAsPattern()
+        {
+            var pool = new QUARORIO.CP.SystemImpl.PatternPool(null, null);
+            Pattern pattern;
+            Assert.True(pool.CreatePattern("<Pattern><id>29292929-0000-4000-8000-000000000029</id><name>Pat C</name><userdefined>1</userdefined><expression>*_C.tif</expression></Pattern>", out pattern).Succeeded);
+            Assert.Equal(new Guid("29292929-0000-4000-8000-000000000029"), pattern.ID);
+            Assert.Equal("Pat C", pattern.Name);
+
+            string xml;
+            Assert.True(WorkflowStructureFactory.GetXml("Workflow", DefaultWorkflow(), out xml).Succeeded);
+            Assert.True(pool.CreatePattern(xml, out pattern).Succeeded);
+            Assert.False(pool.UpdatePatternPool(pattern).Succeeded);
         }
 
         // Workflow > Import: the import gives the workflow's image label the default image label template of the

@@ -151,6 +151,8 @@ namespace QUARORIO.CP.Controller
             // Cloning happens after the status change so the edits never touch the pooled
             // instance.
             _printer = Pools.PrinterPool.ClonePrinter(sourelPrinter.PrinterID);
+            // The dialog and the size setter read the flag: it starts from the stored orientation.
+            _isProtrait = _printer.Media.PaperOrientation != PaperOrientation.Landscape;
 
             _printerPaper = Pools.PrinterPaperPool.GetPrinterInstancePaper(
                 _printer.Media.PaperType, _printer.PrinterTypeID, _printerID);
