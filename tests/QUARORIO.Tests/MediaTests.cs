@@ -126,5 +126,28 @@ namespace QUARORIO.Tests
             Assert.Equal(detail, read.GetSpotColor(spot.ID).GetFirstDetail().ID);
             Assert.Single(read.GetSpotColor(copy.ID).GetDetails());
         }
+
+        [Fact]
+        public void UploadOfAStandardRunsIntoTheMissingCloudConnection()
+        {
+            QUARORIO.CP.Updates.Upload.UploadController upload = new QUARORIO.CP.Updates.Upload.UploadController();
+            upload.Init(null, null, null, _caliSets, null, new global::CPTools.Updates.CzContainerServerSystem());
+            string error = null;
+            bool validated = false;
+            upload.UploadErrorOccured += (s, e) => error = e.ErrorMessage;
+            upload.CredentialValidated += (s, e) => validated = true;
+            upload.StartStandardUpload("h31user", "h31pass", new System.Collections.Generic.Dictionary<Guid, System.Collections.Generic.List<Guid>>());
+            Assert.Equal(QUARORIO.Localized.Resources.Properties.Resources.AppForm_GalvaFen_ConnectionFailed, error);
+            Assert.False(validated);
+        }
+
+        [Fact]
+        public void EmxImportFindsTheReaderOnTheModelOfItsPrinterType()
+        {
+            Type printerClass = typeof(QUARORIO.CP.Printer.PrinterBase).Assembly.GetType("QUARORIO.Printers.ESC_P20500");
+            QUARORIO.CP.Printer.PrinterBase.PrinterModelCapabilities model = QUARORIO.CP.Printer.PrinterFactoryUtil.CreatePrinterModelPart(printerClass);
+            Assert.Equal(new Guid("7851157E-2BA3-4F71-A680-0AD1BE686894"), model.PrinterTypeID);
+            Assert.IsAssignableFrom<QUARORIO.CP.Printer.IEmxFileManager>(model);
+        }
     }
 }

@@ -69,9 +69,11 @@ namespace QUARORIO.CP
         }
 
 
+        private Updates.Upload.UploadController _uploadController = null;
+
         public QUARORIO.CPTypes.Interfaces.EntityUpdateSystem.IUploadController UploadController
         {
-            get { throw new NullReferenceException();}
+            get { return _uploadController; }
         }
 
         public QUARORIO.CPTypes.Interfaces.EntityUpdateSystem.IEntityChangeController EntityChangeController
@@ -192,6 +194,8 @@ namespace QUARORIO.CP
 
             _systemUpdate = new SystemUpdate(system, this);
             _openColorService = system.OpenColorService;
+            _uploadController = new Updates.Upload.UploadController();
+            _uploadController.Init(PaperPool, StdPool, SpotPool, CaliPool, ExportImportEngine, new global::CPTools.Updates.CzContainerServerSystem());
 
             // Runs last because the repository path comes from the info table or the system
             // defaults.

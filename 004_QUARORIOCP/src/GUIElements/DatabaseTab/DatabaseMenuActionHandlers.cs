@@ -9,13 +9,17 @@ using QUARORIO.CP.DatabaseTab;
 using QUARORIO.CP.Dialogs;
 using QUARORIO.CP.Dialogs.CaliContainers;
 using QUARORIO.CP.Dialogs.Controller;
+using QUARORIO.CP.Printer;
 using QUARORIO.CP.SpotColors;
+using QUARORIO.CP.Wizard.UploadWizard;
 using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.Interfaces;
 using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.CPTypes.PaperSettings;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.System;
+using QUARORIO.CPTypes.Types;
+using QUARORIO.CPTypes.UploadContainerWizard;
 
 namespace QUARORIO.CP.GUIElements.DatabaseTab
 {
@@ -104,6 +108,10 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             menu.RegisterForExecuteCommand("SpotColor.Import", (s, e) => ImportItems(typeof(SpotColorNode)));
             menu.RegisterForExecuteCommand("Papers.Import", (s, e) => ImportItems(typeof(MediaNode)));
             menu.RegisterForExecuteCommand("CaliContainer.Import", (s, e) => ImportItems(typeof(CaliSetNode)));
+            menu.RegisterForExecuteCommand("Standard.Upload", (s, e) => Upload(GUIControlingType.standard, typeof(StandardNode)));
+            menu.RegisterForExecuteCommand("SpotColor.Upload", (s, e) => Upload(GUIControlingType.spotColor, typeof(SpotColorNode)));
+            menu.RegisterForExecuteCommand("Papers.AddQUARORIO", (s, e) => AddPrinterType(SelectedNode is MediaNode ? SelectedNode.Parent as PrinterNode : SelectedNode as PrinterNode));
+            menu.RegisterForExecuteCommand("Papers.ImportEmx", (s, e) => ImportEmx(SelectedNode is MediaNode ? SelectedNode.Parent as PrinterNode : SelectedNode as PrinterNode));
             menu.RegisterForExecuteCommand("PrinterTypes.Add", (s, e) => AddPrinterType(SelectedNode as PrinterNode));
             menu.RegisterForExecuteCommand("PrinterTypes.Deactivate", OnDeactivatePrinterType);
         }
@@ -242,6 +250,51 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             }
             Guid printerTypeID = node is PrinterNode && node.Tag != null ? node.Tag.ID : Guid.Empty;
             CalibrationStartForActionHandlers.StartCaliCreationWizard(printerTypeID, paperTypeID, _controller.CPSystem, false);
+        }
+
+        /// <summary>
+        /// Uploads the selected standards or spot colours (id and detail ids) through the upload
+        /// wizard; without a selection nothing is uploaded.
+        /// </summary>
+        private void Upload(GUIControlingType type, Type nodeType)
+        {
+            Dictionary<Guid, List<Guid>> ids = new Dictionary<Guid, List<Guid>>();
+            foreach (HierarchicalDataNode node in _selected.Where(n => n != null && n.Tag != null && n.GetType() == nodeType))
+            {
+                if (!ids.ContainsKey(node.Tag.ID))
+                    ids.Add(node.Tag.ID, new List<Guid>());
+                ids[node.Tag.ID].Add(node.Tag.ID2);
+            }
+            if (ids.Count == 0)
+                return;
+            UploadContainerWizardModel model = new UploadContainerWizardModel { EntityType = type };
+            if (type == GUIControlingType.standard)
+                model.SelectedStandards = ids;
+            else
+                model.SelectedSpotColors = ids;
+            using (UploadContainerWizard wizard = new UploadContainerWizard(_controller.GetUploadController(model)))
+            {
+                wizard.ShowDialog(Form.ActiveForm);
+            }
+        }
+
+        /// <summary>
+        /// Imports the media and calibration sets of an EMX file through the model of the selected
+        /// printer type (only models that read EMX files do).
+        /// </summary>
+        private void ImportEmx(PrinterNode node)
+        {
+            IEmxFileManager emxManager = node != null && node.Tag != null ? _controller.CPSystem.SystemPools.PrinterTypePool.GetPrinterModelCapabilities(node.Tag.ID) as IEmxFileManager : null;
+            if (emxManager == null)
+                return;
+            using (OpenFileDialog dialog = new OpenFileDialog { Filter = "EMX (*.emx)|*.emx" })
+            {
+                if (dialog.ShowDialog(Form.ActiveForm) != DialogResult.OK)
+                    return;
+                IQuarorioResult result = emxManager.ImportEmx(_controller.CPSystem, dialog.FileName);
+                if (!result.Succeeded)
+                    MessageBox.Show(result.UserMessage);
+            }
         }
 
         private void OnDuplicate(object sender, EventArgs e)

@@ -320,6 +320,16 @@ namespace QUARORIO.CP.Controller
             // factory.
             return new PaperFeedAdjustmentController(_cpSystem);
         }
+
+        /// <summary>
+        /// Get the upload controller of the upload wizard
+        /// </summary>
+        public QUARORIO.CPTypes.Interfaces.Controller.Upload.IUploadControllerUI GetUploadController(QUARORIO.CPTypes.UploadContainerWizard.UploadContainerWizardModel model)
+        {
+            global::CPTools.Controller.Upload.UploadControllerUI uploadController = new global::CPTools.Controller.Upload.UploadControllerUI(this);
+            uploadController.Init(model);
+            return uploadController;
+        }
     }
 
 }
