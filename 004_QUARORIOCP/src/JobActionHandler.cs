@@ -45,7 +45,10 @@ namespace QUARORIO.CP
             _controller.MenuController.RegisterForExecuteCommand("JobQueue.PrintFirst", (sender, e) => GetSelectedJobIds().ForEach(_cpSystem.JobReassignPrinterManager.PrintFirstAsync));
             _controller.MenuController.RegisterForExecuteCommand("History.Delete", (sender, e) => DeleteJobs(SelectableType.HistoryJob));
             foreach (string area in new string[] { "Image", "JobQueue", "History" })
+            {
                 _controller.MenuController.RegisterForExecuteCommand(area + ".SaveAs", (sender, e) => SaveJobAs(area == "History" || IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));
+                _controller.MenuController.RegisterForExecuteCommand(area + ".SendTo", (sender, e) => SendJobsTo(area == "History" || IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));
+            }
             _controller.MenuController.RegisterForExecuteCommand("Image.Duplicate", DuplicateJobs);
             _controller.MenuController.RegisterForExecuteCommand("Image.GamutViewer", ShowGamutViewer);
             _controller.MenuController.RegisterForExecuteCommand("Job.ExpandAll", (sender, e) => GetJobList(e).ExpandCollapseAllJobs(true));
@@ -187,6 +190,41 @@ namespace QUARORIO.CP
             CPTypes.Interfaces.ExportImport.IExportImportJob task = _cpSystem.ExportImportEngine.CreateExportImportJob();
             task.ImportExportJob = job;
             WorkflowActionHandler.ExportTask(_cpSystem, task, job.Name);
+        }
+
+        /// <summary>
+        /// Sends the selected jobs to the remote site the user picks: each job is exported as save
+        /// as does and handed to the upload engine (a folder site gets a copy, an FTP site an upload).
+        /// </summary>
+        private void SendJobsTo(SelectableType type)
+        {
+            List<Guid> jobs = GetSelectedIds(type);
+            if (jobs.Count == 0)
+                return;
+
+            CPTypes.Interfaces.RemoteProofing.IGMGRemoteSite remoteSite;
+            using (Dialogs.RemoteSites.RemoteSiteSendToDlg dlg = new Dialogs.RemoteSites.RemoteSiteSendToDlg(_cpSystem.SystemPools.RemoteSitePool.GetAllRemoteSites()))
+            {
+                if (dlg.ShowDialog() != DialogResult.OK)
+                    return;
+                remoteSite = dlg.RemoteSite;
+            }
+
+            foreach (Guid jobId in jobs)
+            {
+                IJob job = null;
+                if (!CacheStructure.Utilities.JobUtil.ReadCompleteJob(jobId, _cpSystem.SystemDB, _cpSystem.JobAccessor, out job).Succeeded)
+                    continue;
+                CPTypes.Interfaces.ExportImport.IExportImportJob task = _cpSystem.ExportImportEngine.CreateExportImportJob();
+                task.ImportExportJob = job;
+                task.RemoteSiteID = remoteSite.ID;
+                task.RemoteSiteName = remoteSite.Name;
+                task.UsePasswordProtection = remoteSite.PasswordProtection;
+                task.Password = remoteSite.Password;
+                task.EmbeddedUseCase = remoteSite.ColorManagement == CPTypes.ColorManagementType.EmbedColorProfiles;
+                task.DisableModificationAfterJobImport = remoteSite.ReadOnlyJobAndImageSettings;
+                _cpSystem.ExportImportEngine.UploadTask(task);
+            }
         }
 
         /// <summary>

@@ -352,7 +352,8 @@ namespace BasicTools.Ftp
 			if (webEx == null)
 				return ex.Message;
 			FtpWebResponse response = webEx.Response as FtpWebResponse;
-			if (response != null)
+			// Mono hands a response without status on a failed connection; the exception status tells why.
+			if (response != null && response.StatusCode != FtpStatusCode.Undefined)
 			{
 				_lastStatus = response.StatusCode;
 				switch (response.StatusCode)
