@@ -114,6 +114,19 @@ namespace QUARORIO.Tests
         }
 
         [Fact]
+        public void EmbeddedExportStartsItsSpotDatabaseFromTheShippedTemplate()
+        {
+            // Send to / save as with embedded colour profiles: the export copies SpotColors/Embedded.db3 of the
+            // program folder and the pools' spot colour transfer starts the job's EmbeddedMod.db3 from it.
+            string template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SpotColors", "Embedded.db3");
+            string destination = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + "EmbeddedMod.db3");
+            using (IInteropSpotColorTransfer transfer = DbLightExternalPortal.CreateDb3Connector(new QUARORIO.CPInterop.Interop()).CreateSpotTransfer())
+                Assert.True(transfer.Init(template, destination, "Embedded").Succeeded);
+            Assert.True(File.Exists(destination));
+            File.Delete(destination);
+        }
+
+        [Fact]
         public void HeldWaitingJobIsHeldUntilPrinted()
         {
             Sql("update JobState set Message = '' where Job = '" + _job + "'");

@@ -1,14 +1,16 @@
 // The program's access to its native engines (COM): the hotfolder engine, the label and strip
 // frame sizer, the spot colour databases, the screen sets, the ICC processing and the CPU
 // capabilities. Only the CPU capabilities are read for real; the other native engines are not
-// present here and are plain stand-ins that report nothing found (see HFTools for the hotfolder
-// engine). They live here rather than in stubs/ because they implement the program's own
-// interop interfaces.
+// present here and are plain stand-ins that report nothing found (the spot colour transfer
+// copies the template only; see HFTools for the hotfolder engine). They live here rather than
+// in stubs/ because they implement the program's own interop interfaces.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Xml;
 using QUARORIO.BasicTypes.Definitions;
 using QUARORIO.CP.SpotColors;
+using QUARORIO.CPTypes.QuarorioResult;
 
 namespace QUARORIO.CPInterop
 {
@@ -109,7 +111,42 @@ namespace QUARORIO.CPInterop
 
             public IInteropSpotColorTransfer CreateTransferInterop()
             {
-                return null;
+                return new SpotColorTransferEngine();
+            }
+        }
+
+        /// <summary>
+        /// Stand-in for the native spot colour transfer: the destination database starts as a
+        /// copy of the template; no spot colour can be copied into it without the engine.
+        /// </summary>
+        private class SpotColorTransferEngine : IInteropSpotColorTransfer
+        {
+            public IQuarorioResult Init(string templateSpotColorDB, string destinationSpotColorDB, string destinationSpotColorSet)
+            {
+                try
+                {
+                    File.Copy(templateSpotColorDB, destinationSpotColorDB, true);
+                }
+                catch (Exception e)
+                {
+                    return QuarorioResultFactory.GetCustomError(e.Message);
+                }
+                return QuarorioResultFactory.GetSuccess();
+            }
+
+            public IQuarorioResult Transfer(string sourceSpotColorDB, string sourceSpotColorSet, string sourceSpotColor, out string finalNameForTransferedSpotColor)
+            {
+                finalNameForTransferedSpotColor = string.Empty;
+                return QuarorioResultFactory.GetError(QuarorioResultType.NotSupported);
+            }
+
+            public IQuarorioResult Cleanup()
+            {
+                return QuarorioResultFactory.GetSuccess();
+            }
+
+            public void Dispose()
+            {
             }
         }
 
