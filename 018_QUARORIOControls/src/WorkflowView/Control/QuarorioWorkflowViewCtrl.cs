@@ -165,6 +165,10 @@ namespace QUARORIO.Controls.WorkflowView.Control
         /// </summary>
         public int SelectCell(Guid rowGuid, Guid columnGuid)
         {
+            if (InvokeRequired)
+            {
+                return (int)Invoke(new Func<int>(() => SelectCell(rowGuid, columnGuid)));
+            }
             DataGridViewCell cell = FindCell(rowGuid, columnGuid);
             if (cell == null)
             {
@@ -234,6 +238,12 @@ namespace QUARORIO.Controls.WorkflowView.Control
         #region Build
         private void Rebuild(IEnumerable<IHotfolderContainer> hotfolders, IEnumerable<IPrinterContainer> printers)
         {
+            // The overview controller calls in from the updates thread; the grid is built on the UI thread.
+            if (InvokeRequired)
+            {
+                Invoke(new MethodInvoker(() => Rebuild(hotfolders, printers)));
+                return;
+            }
             _hotfolders = hotfolders == null ? new List<IHotfolderContainer>() : hotfolders.ToList();
             _printers = printers == null ? new List<IPrinterContainer>() : printers.ToList();
 
