@@ -124,9 +124,13 @@ namespace QUARORIO.CP
             }
 
             dialogController.SelectionProvider.DataRoot = SyncReflector.StartSync(dataRoot, dialogController.Bundler);
-            // The pool's first report (no error yet) reaches the dialog once it has logged in;
-            // the workflow dialog keeps Save disabled until then.
-            dialogController.ErrorPool.Refresh();
+            // Once the dialog shows, its element's input (the name) is validated as a typed change
+            // would be, so an empty name is reported and Save disabled before anything is typed.
+            ((Form)dialog).Shown += delegate
+            {
+                dialogController.Bundler.ParameterChange(this, new Proxy.ProxyArgs(dialogController.SelectionProvider.DataRoot,
+                    dataRoot is IHotfolder ? Validation.UpdateGroup.Hotfolder_Common : Validation.UpdateGroup.Workflow_Common, 0));
+            };
             return dialogController;
         }
 

@@ -187,6 +187,64 @@ namespace QUARORIO.Tests
             Assert.False(pool.UpdatePatternPool(pattern).Succeeded);
         }
 
+        private sealed class OpenedDialog : System.Windows.Forms.Form, QUARORIO.CP.Boundaries.IDialogAccess<IWorkflowElement>
+        {
+            public bool ExecuteErrorAction(IError<IWorkflowElement> anError) { return false; }
+            public void DataLoaded() { }
+            public void InitializationEnd() { }
+            public void StartProcessing() { }
+            public void EndProcessing() { }
+            public void Open() { OnShown(EventArgs.Empty); }
+        }
+
+        // Workflow > Add: the dialog checks the new workflow's input once it shows, so a name never typed is
+        // refused (ErrMsg_no_name blocks Save) instead of "Ready." and an unnamed workflow stored.
+        [Fact]
+        public void UnnamedWorkflowIsRefusedAtOpen()
+        {
+            object[] late = new object[2];
+            var manager = (QUARORIO.Workflow.Interfaces.IWorkflowManager)new Answering(typeof(QUARORIO.Workflow.Interfaces.IWorkflowManager), late).GetTransparentProxy();
+            var accessor = (QUARORIO.Workflow.Interfaces.IWorkflowAccessor)new Answering(typeof(QUARORIO.Workflow.Interfaces.IWorkflowAccessor), late).GetTransparentProxy();
+            var hotfolders = (QUARORIO.CPTypes.System.IHotfolderPool)new Answering(typeof(QUARORIO.CPTypes.System.IHotfolderPool)).GetTransparentProxy();
+            var pools = (QUARORIO.CPTypes.System.ICPSystemPools)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystemPools), hotfolders).GetTransparentProxy();
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), manager, accessor, pools).GetTransparentProxy();
+            late[0] = new WorkflowStructureValidatorFactory(system);
+            late[1] = new WorkflowTreeBundler(system);
+            var handler = (QUARORIO.CP.WorkflowActionHandler)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(QUARORIO.CP.WorkflowActionHandler));
+            const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(QUARORIO.CP.WorkflowActionHandler).GetField("mCpSystem", Private).SetValue(handler, system);
+            IWorkflow workflow = DefaultWorkflow();
+            workflow.Name = string.Empty;
+
+            using (var dialog = new OpenedDialog())
+            {
+                var controller = (QUARORIO.CP.Boundaries.IDialogController<IWorkflowElement>)typeof(QUARORIO.CP.WorkflowActionHandler)
+                    .GetMethod("CreateDialogController", Private).Invoke(handler, new object[] { dialog, workflow });
+                dialog.Open();
+
+                IList<IError<IWorkflowElement>> errors = null;
+                for (int i = 0; i < 100 && (errors == null || errors.Count == 0); i++)
+                {
+                    System.Threading.Thread.Sleep(50);
+                    controller.ErrorPool.GetAllErrors(out errors);
+                }
+                Assert.Contains(errors, e => e.Rank == MsgRank.Error && e.Description == QUARORIO.Localized.Resources.Properties.Resources.ErrMsg_no_name);
+            }
+        }
+
+        // Workflow dialog, colour management: the standard panel (standard list, proof type) comes first, the
+        // sharpening settings below it.
+        [Fact]
+        public void ColourPageShowsTheStandardAboveSharpening()
+        {
+            using (var page = new QUARORIO.CP.Workflow.ColorManagement.ProofOutput())
+            {
+                System.Windows.Forms.Control standard = page.Controls.Find("panelStd", true)[0];
+                System.Windows.Forms.Control sharpening = page.Controls.Find("_sharpeningParameterControl", true)[0];
+                Assert.True(standard.Bottom <= sharpening.Top);
+            }
+        }
+
         // Workflow > Import: the import gives the workflow's image label the default image label template of the
         // database; DbSetup writes it (the import stopped on a null template).
         [Fact]
