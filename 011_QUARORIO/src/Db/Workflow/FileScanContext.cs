@@ -102,10 +102,15 @@ namespace QUARORIO.Db.Workflow
 
         public void NewRound(List<HFRegisterFile> files)
         {
-            // The round tag is a single character drawn from c_characters.
-            _thisRoundSwitch = string.Empty;
-            int randomIndex = s_random.Next(0, c_characters.Length - 1);
-            _thisRoundSwitch += c_characters[randomIndex];
+            // The round tag is a single character drawn from c_characters; it differs from the
+            // last round's, else a file seen then and missing now would count as seen.
+            string lastRoundSwitch = _thisRoundSwitch;
+            do
+            {
+                _thisRoundSwitch = string.Empty;
+                int randomIndex = s_random.Next(0, c_characters.Length - 1);
+                _thisRoundSwitch += c_characters[randomIndex];
+            } while (_thisRoundSwitch == lastRoundSwitch);
 
             lock (_fileSwitches)
             {
