@@ -11,6 +11,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using QUARORIO.CP.Controller;
 using QUARORIO.CP.NamedPipe;
@@ -443,25 +444,20 @@ namespace QUARORIO.CP
         }
 
         /// <summary>
-        /// Fills the "send to" entry of the job context menu with the printers.
+        /// Fills the "sent to printer" entry of the queue's job context menu with the printers;
+        /// a printer moves the selected jobs to it.
         /// </summary>
         private void AddPrinterListToJobContextMenuItemSendTo()
         {
-            foreach (ToolStripItem item in this.mJobListViewContextMenuStrip.Items)
+            mQueueSentToPrinterJobContextMenuItem.DropDownItems.Clear();
+            foreach (QUARORIO.CP.Printer.PrinterBase printer in _system.SystemPools.PrinterPool.GetAllPrinters())
             {
-                ToolStripMenuItem sendTo = item as ToolStripMenuItem;
-                if (sendTo == null || !"JobQueue.SendTo".Equals(sendTo.Tag))
-                    continue;
-
-                sendTo.DropDownItems.Clear();
-                foreach (QUARORIO.CP.Printer.PrinterBase printer in _system.SystemPools.PrinterPool.GetAllPrinters())
-                {
-                    ToolStripMenuItem printerItem = new ToolStripMenuItem(printer.PrinterName);
-                    printerItem.Tag = "JobQueue.SendTo";
-                    printerItem.Name = printer.PrinterID.ToString();
-                    printerItem.Click += new EventHandler(this.Menu_Click);
-                    sendTo.DropDownItems.Add(printerItem);
-                }
+                Guid printerId = printer.PrinterID;
+                ToolStripMenuItem printerItem = new ToolStripMenuItem(printer.PrinterName);
+                printerItem.Name = printerId.ToString();
+                printerItem.Click += (s, e) => _system.JobReassignPrinterManager.ReassignJobsToPrinterAsync(
+                    _system.SystemPools.SelectionPool.Query(QUARORIO.Selection.SelectableType.Job).SelectedItems.Select(i => i.Guid).ToList(), printerId, true);
+                mQueueSentToPrinterJobContextMenuItem.DropDownItems.Add(printerItem);
             }
         }
 

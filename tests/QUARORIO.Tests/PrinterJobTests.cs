@@ -229,5 +229,35 @@ namespace QUARORIO.Tests
             setStatus.Invoke(null, new object[] { item, QueueStatus.Idle });
             Assert.Equal(QUARORIO.CP.GUIElements.QuarorioListViewPrinterItem.StatusIcon.Ready, item.DisplayStatusIcon);
         }
+
+        // Calibrate (OutputPrinterPage.Calibrate -> CaliWizardSupportBase.GetStartParameter): the printer's default
+        // calibration of a set (made at change paper) names a detail of the set, so the calibration list and the
+        // wizard find it, and the wizard's step factory reads it as PrinterCalibrations XML.
+        [Fact]
+        public void DefaultCalibrationOfASetIsFoundForTheCaliWizard()
+        {
+            PrinterBase printer = AddPrinter("Proof 4900 C");
+            var set = new QUARORIO.CP.CaliContainers.CaliContainer { ID = Guid.NewGuid(), Name = "Cali T", ActivationStatus = ActivationStatus.Activated };
+            string rules, custom;
+            QUARORIO.DeviceCalibration.CalibrationRulesFactory.CreateEx().GetXml(out rules, out custom);
+            set.SetCalibrationRulesXml(rules, custom);
+            var detail = new QUARORIO.CP.CaliContainers.CaliContainerDetail { InitialCalibration = "initial.mx3" };
+            detail.UpdateMeasurement(QUARORIO.CP.CaliContainers.MeasurementDeviceFactory.CreateDevice(QUARORIO.CP.CaliContainers.MeasurementDeviceType.XRiteEyeOneProV2, false));
+            set.AddDetail(detail);
+            set.Bindings[0].PrinterType = Epson4900;
+            set.Bindings[0].PaperType = printer.Media.PaperType;
+            Assert.True(new CaliContainerPool(_system.SystemDB).Set(set).Succeeded);
+
+            PrinterPoolEnvironment environment;
+            TypePool(out environment);
+            PrinterPool pool = new PrinterPool(environment, false, null, false);
+            pool.CreateDefaultPrinterCali(printer.PrinterID);
+            QUARORIO.CP.Printer.PrinterCali cali;
+            Assert.True(pool.GetPrinterCalibration(printer.PrinterID, environment.CaliContainerPool.Get(set.ID).Bindings[0], out cali));
+            Assert.Equal(detail.ID, cali.CaliContainerDetail);
+            QUARORIO.XmlClasses.PrinterCali.PrinterCalibrations xml;
+            Assert.True(new PrinterCalibrationPool(_system.SystemDB, null).GetPrinterCaliOrCustom(cali.ID, out xml).Succeeded);
+            Assert.Equal(cali.ID, new Guid(xml.PrinterCalibration[0].ID));
+        }
     }
 }

@@ -143,11 +143,13 @@ namespace QUARORIO.CP.SystemSettings
 		/// <param name="e"></param>
 		private void _buttonOK_Click(object sender, EventArgs e)
 		{
-			// Replaces the saved list entirely with the checked devices and persists it.
-			Settings.Default.Default_UsedMeasurementDevices.Clear();
+			// Replaces the saved list entirely with the checked devices and persists it (assigned:
+			// Mono saves a setting only when it is set, not when its collection changes).
 			var prArray = new string[_usedDevs.Count];
 			_usedDevs.CopyTo(prArray, 0);
-			Settings.Default.Default_UsedMeasurementDevices.AddRange(prArray);
+			var usedDevices = new StringCollection();
+			usedDevices.AddRange(prArray);
+			Settings.Default.Default_UsedMeasurementDevices = usedDevices;
 			Settings.Default.Save();
 			Close();
 		}

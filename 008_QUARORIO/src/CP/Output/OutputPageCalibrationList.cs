@@ -379,6 +379,11 @@ namespace QUARORIO.CP.Output
             }
 
             quarorioCustomTable1.DataSource = items;
+            // Mono maps the columns to the rows' properties only when the grid itself is bound
+            DataGridView grid = quarorioCustomTable1.Columns[0].DataGridView;
+            object source = grid.DataSource;
+            grid.DataSource = null;
+            grid.DataSource = source;
 
             // With nothing selected, the SelectionChanged handler keeps _selectedItem as it was.
             quarorioCustomTable1.ClearSelection();

@@ -27,9 +27,9 @@ namespace QUARORIO.XmlClasses.PrinterCaliSingle
         [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string CaliContainerDetailID { get; set; }
 
-        /// <remarks/>
-        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
-        public string SeparatPrelinearization { get; set; }
+        /// <remarks>The printer linearisation as the calibration writes it (an element).</remarks>
+        [XmlAnyElementAttribute("SeparatPrelinearization")]
+        public XmlElement SeparatPrelinearization { get; set; }
 
         /// <remarks/>
         [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]

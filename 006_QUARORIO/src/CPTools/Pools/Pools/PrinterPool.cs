@@ -394,7 +394,9 @@ namespace CPTools.Pools.Pools
                 return false;
             }
 
-            List<PrinterCali> calis = GetPrinterCalis(printerID).Where(c => c.CaliContainerDetail == binding.ID).ToList();
+            // a printer calibration names a detail of the binding's set (the database joins it to the details)
+            CaliContainer container = binding.ParentCaliContainer;
+            List<PrinterCali> calis = GetPrinterCalis(printerID).Where(c => container != null && container.DetailList.ContainsKey(c.CaliContainerDetail)).ToList();
             printerCali = calis.FirstOrDefault(c => !c.IsCustom) ?? calis.FirstOrDefault();
             return printerCali != null;
         }
@@ -436,7 +438,8 @@ namespace CPTools.Pools.Pools
         private void CreateDefaultPrinterCali(Guid printerID, CaliContainer.Binding binding)
         {
             PrinterCali existing;
-            if (GetPrinterCalibration(printerID, binding, out existing))
+            if (GetPrinterCalibration(printerID, binding, out existing) || binding.ParentCaliContainer == null
+                || binding.ParentCaliContainer.DetailList.Count == 0)
             {
                 return;
             }
@@ -444,7 +447,7 @@ namespace CPTools.Pools.Pools
             PrinterCali cali = PrinterCali.Create();
             cali.ID = Guid.NewGuid();
             cali.Printer = printerID;
-            cali.CaliContainerDetail = binding.ID;
+            cali.CaliContainerDetail = binding.ParentCaliContainer.DetailList.Keys.First();
             cali.PaperType = binding.PaperType;
             cali.Hardware = binding.Hardware;
             cali.Settings = binding.Settings;
