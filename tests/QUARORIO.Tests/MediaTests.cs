@@ -141,6 +141,24 @@ namespace QUARORIO.Tests
             Assert.False(validated);
         }
 
+        // The upload wizard (Standard/SpotColor/Database.Upload) places its buttons for its own width; they must lie
+        // inside the window and be high enough for their font's text (Mono drew none at 24 px).
+        [Fact]
+        public void UploadWizardButtonsLieInsideItsWindowAndFitTheirText()
+        {
+            var controller = (QUARORIO.CPTypes.Interfaces.Controller.Upload.IUploadControllerUI)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.Interfaces.Controller.Upload.IUploadControllerUI), new QUARORIO.CPTypes.UploadContainerWizard.UploadContainerWizardModel()).GetTransparentProxy();
+            using (var wizard = new QUARORIO.CP.Wizard.UploadWizard.UploadContainerWizard(controller))
+            {
+                wizard.PerformLayout();
+                foreach (string name in new[] { "_nextButton", "_cancelButton" })
+                {
+                    Button button = (Button)wizard.Controls.Find(name, true)[0];
+                    Assert.True(button.Right <= wizard.ClientSize.Width, name + " " + button.Bounds);
+                    Assert.True(button.Height >= button.PreferredSize.Height, name + " " + button.Bounds);
+                }
+            }
+        }
+
         [Fact]
         public void EmxImportFindsTheReaderOnTheModelOfItsPrinterType()
         {

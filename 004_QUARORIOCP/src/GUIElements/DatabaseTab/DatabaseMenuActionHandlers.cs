@@ -110,7 +110,12 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             menu.RegisterForExecuteCommand("CaliContainer.Import", (s, e) => ImportItems(typeof(CaliSetNode)));
             menu.RegisterForExecuteCommand("Standard.Upload", (s, e) => Upload(GUIControlingType.standard, typeof(StandardNode)));
             menu.RegisterForExecuteCommand("SpotColor.Upload", (s, e) => Upload(GUIControlingType.spotColor, typeof(SpotColorNode)));
+            menu.RegisterForUpdateUI("Database.Upload", uiStruct => uiStruct.Enabled = ActivePage != null && _selected.Count > 0 && (_selected[0] is StandardNode || _selected[0] is SpotColorNode));
+            menu.RegisterForExecuteCommand("Database.Upload", (s, e) => { if (_selected.Count > 0 && _selected[0] is SpotColorNode) Upload(GUIControlingType.spotColor, typeof(SpotColorNode)); else Upload(GUIControlingType.standard, typeof(StandardNode)); });
             menu.RegisterForExecuteCommand("Papers.AddQUARORIO", (s, e) => AddPrinterType(SelectedNode is MediaNode ? SelectedNode.Parent as PrinterNode : SelectedNode as PrinterNode));
+            menu.RegisterForExecuteCommand("CaliContainer.AddQUARORIO", (s, e) => AddPrinterType(SelectedNode is CaliSetNode ? SelectedNode.Parent : SelectedNode));
+            menu.RegisterForExecuteCommand("Standard.AddQUARORIO", (s, e) => AddPrinterType(SelectedNode is StandardNode ? SelectedNode.Parent : SelectedNode, true));
+            menu.RegisterForExecuteCommand("SpotColor.AddQUARORIO", (s, e) => AddPrinterType(SelectedNode is SpotColorNode ? SelectedNode.Parent : SelectedNode, false));
             menu.RegisterForExecuteCommand("Papers.ImportEmx", (s, e) => ImportEmx(SelectedNode is MediaNode ? SelectedNode.Parent as PrinterNode : SelectedNode as PrinterNode));
             menu.RegisterForExecuteCommand("PrinterTypes.Add", (s, e) => AddPrinterType(SelectedNode as PrinterNode));
             menu.RegisterForExecuteCommand("PrinterTypes.Deactivate", OnDeactivatePrinterType);
@@ -578,14 +583,20 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
 
         #region Printer types
         /// <summary>
-        /// The activation dialog: for the selected printer type its media, calibration sets and
-        /// details; without one, a new printer of a type to choose.
+        /// The activation dialog: for the selected printer type, medium or calibration set (the
+        /// dialog fixes these) its media, calibration sets and standards or spot colours; without
+        /// one, a new printer of a type to choose.
         /// </summary>
-        private void AddPrinterType(PrinterNode node)
+        private void AddPrinterType(HierarchicalDataNode node)
         {
-            using (SystemActivationDialog dialog = new SystemActivationDialog(ActivePage != _spotColorsPage))
+            AddPrinterType(node, ActivePage != _spotColorsPage);
+        }
+
+        private void AddPrinterType(HierarchicalDataNode node, bool standards)
+        {
+            using (SystemActivationDialog dialog = new SystemActivationDialog(standards))
             {
-                SystemActivationController controller = new SystemActivationController(_controller, Form.ActiveForm, ActivePage != _spotColorsPage, DialogAccessLevel.Add);
+                SystemActivationController controller = new SystemActivationController(_controller, Form.ActiveForm, standards, DialogAccessLevel.Add);
                 controller.Init(dialog, new SystemActivationModel(), new global::CPTools.Controller.SystemActivationDialog.DefaultEntitiesSelectorXml(), node);
                 if (dialog.ShowDialog(Form.ActiveForm) == DialogResult.OK && controller.CaliParams.IsCalibrationNeeded)
                 {

@@ -6,7 +6,7 @@ namespace QUARORIO.SDK.Controls
     /// <summary>
     /// Wizard form: the content panel that shows the current page, a divider line and the button
     /// bar with Back, Next and Cancel. The wizard forms wire the buttons to their WizardController
-    /// and place the pages in _contentPanel.
+    /// and place the pages in _contentPanel. The buttons grow to fit a larger font's text.
     /// </summary>
     public class WizardBase : Form
     {
@@ -34,6 +34,7 @@ namespace QUARORIO.SDK.Controls
             SuspendLayout();
 
             _previousButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            _previousButton.AutoSize = true;
             _previousButton.Location = new Point(260, 12);
             _previousButton.Name = "_previousButton";
             _previousButton.Size = new Size(90, 24);
@@ -42,6 +43,7 @@ namespace QUARORIO.SDK.Controls
             _previousButton.UseVisualStyleBackColor = true;
 
             _nextButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            _nextButton.AutoSize = true;
             _nextButton.Location = new Point(356, 12);
             _nextButton.Name = "_nextButton";
             _nextButton.Size = new Size(90, 24);
@@ -50,6 +52,7 @@ namespace QUARORIO.SDK.Controls
             _nextButton.UseVisualStyleBackColor = true;
 
             _cancelButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            _cancelButton.AutoSize = true;
             _cancelButton.Location = new Point(462, 12);
             _cancelButton.Name = "_cancelButton";
             _cancelButton.Size = new Size(90, 24);

@@ -26,6 +26,8 @@ namespace QUARORIO.CP.Wizard.UploadWizard
             // 
             // _previousButton
             // 
+            // The buttons are placed for the wizard's own width: kept there when the button bar takes it.
+            this._previousButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             this._previousButton.Font = new System.Drawing.Font("Verdana", 9.75F);
             this._previousButton.Location = new System.Drawing.Point(314, 15);
             this._previousButton.Size = new System.Drawing.Size(100, 24);
@@ -33,6 +35,7 @@ namespace QUARORIO.CP.Wizard.UploadWizard
             // 
             // _nextButton
             // 
+            this._nextButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             this._nextButton.Font = new System.Drawing.Font("Verdana", 9.75F);
             this._nextButton.Location = new System.Drawing.Point(420, 15);
             this._nextButton.Size = new System.Drawing.Size(100, 24);
@@ -41,6 +44,7 @@ namespace QUARORIO.CP.Wizard.UploadWizard
             // _cancelButton
             // 
             this._cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this._cancelButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             this._cancelButton.Font = new System.Drawing.Font("Verdana", 9.75F);
             this._cancelButton.Location = new System.Drawing.Point(536, 15);
             this._cancelButton.Size = new System.Drawing.Size(100, 24);
