@@ -277,5 +277,23 @@ namespace QUARORIO.Tests
             Assert.True(new PrinterCalibrationPool(_system.SystemDB, null).GetPrinterCaliOrCustom(cali.ID, out xml).Succeeded);
             Assert.Equal(cali.ID, new Guid(xml.PrinterCalibration[0].ID));
         }
+
+        // System > used measuring devices (UsedMeasDevDialog) offers the external devices of the measurement device
+        // pool; a fresh database brings one per device type the cali wizard can use, found by its type name as the
+        // wizard looks it up.
+        [Fact]
+        public void FreshDatabaseOffersTheMeasuringDevicesOfTheCaliWizard()
+        {
+            var pool = new MeasurementDevicePool(_system.SystemDB);
+            var offered = pool.GetAllMeasurementDevices().Values.Where(d => !d.IsPrinterInternal).ToList();
+            Assert.Equal(10, offered.Count);
+            Assert.Contains(offered, d => d.FullName == "X-Rite i1Pro 2");
+            var access = new QUARORIO.Shared.Measurement.Devices.MeasureDeviceAccessFactory();
+            foreach (var device in offered)
+            {
+                Assert.NotNull(access.GetTypeOfDeviceInstanceFromDisplayName(device.DevType));
+                Assert.Equal(device.ID, pool.GetMeasurementDeviceID(device.DevType.ToString()));
+            }
+        }
     }
 }
