@@ -167,5 +167,20 @@ namespace QUARORIO.Tests
             Assert.Equal(new Guid("7851157E-2BA3-4F71-A680-0AD1BE686894"), model.PrinterTypeID);
             Assert.IsAssignableFrom<QUARORIO.CP.Printer.IEmxFileManager>(model);
         }
+
+        // The calibration creation wizard is offered by the Mutoh VJ-628MP model; its printing capabilities come
+        // from the shipped configuration file (ExternalFiles/{4B6AD9C4-...}.xml), read by the model's own reader.
+        [Fact]
+        public void MutohModelReadsTheShippedPrinterConfiguration()
+        {
+            Type printerClass = typeof(QUARORIO.CP.Printer.PrinterBase).Assembly.GetType("QUARORIO.Printers.Mutoh.UVMP.MutohVJ_628MP");
+            var model = (QUARORIO.Printers.Adapter.AdapterBase.PrinterModelCapabilities)QUARORIO.CP.Printer.PrinterFactoryUtil.CreatePrinterModelPart(printerClass);
+            Assert.True(model.HaveCaliCreationWizard);
+            var printing = (QUARORIO.PrnShared.Mutoh.Capabilities.MutohPrinting)model.PrinterModel.GetPrintingCapabilities(null, null);
+            var mode = (QUARORIO.PrnShared.Mutoh.Capabilities.MutohPrintMode)printing.GetPrintmodes(printing.Papers.Single()).Single();
+            Assert.Equal(QUARORIO.PrnShared.Mutoh.Capabilities.MutohColorModeEnum.CMYK, mode.ColorMode);
+            Assert.Equal(720, mode.HorizontalResolution);
+            Assert.Equal(4, mode.InputChannels);
+        }
     }
 }

@@ -9,7 +9,8 @@ namespace QUARORIO.PrnShared.Printer
     /// <summary>
     /// A print mode as read from a printer's capability XML (elements in the "PrnTypes" namespace):
     /// resolution, channels, bit depth, direction and the external files for the proof types.
-    /// Derived printers override what their modes compute instead of store.
+    /// Derived printers override what their modes compute instead of store; the resolutions and
+    /// output channels are read under the element names each printer's mode gives them.
     /// </summary>
     [XmlType(Namespace = "PrnTypes")]
     public class PrintMode : ICapPrintmode, ICapExternalGradations, ICapExternalDistortions, ICloneable
@@ -41,12 +42,14 @@ namespace QUARORIO.PrnShared.Printer
             set { _name = value; }
         }
 
+        [XmlIgnore]
         public virtual int HorizontalResolution
         {
             get { return _horizontalResolution; }
             set { _horizontalResolution = value; }
         }
 
+        [XmlIgnore]
         public virtual int VerticalResolution
         {
             get { return _verticalResolution; }
@@ -59,6 +62,7 @@ namespace QUARORIO.PrnShared.Printer
             set { _inputChannels = value; }
         }
 
+        [XmlIgnore]
         public virtual int OutputChannels
         {
             get { return _outputChannels; }
