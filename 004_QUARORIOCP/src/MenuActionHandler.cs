@@ -470,12 +470,7 @@ namespace QUARORIO.CP
             Asynchronous.NewJobsStarter starter = new Asynchronous.NewJobsStarter(_cpSystem, _cpSystem.Interop,
                 new Dictionary<string, CPTypes.Interfaces.Dialog.IPageSelectionInfo>(), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty,
                 job.ImportExportJob, Asynchronous.NewJobsStarter.PostAction.SaveInDB, string.Empty, false);
-            QUARORIO.Db.IDbGUI dbGUI = null;
-            QUARORIO.Db.IDbCommon db = null;
-            _cpSystem.SystemCreatorNewDB(ref dbGUI, ref db);
-            CPTypes.QuarorioResult.IQuarorioResult res = starter.Run(_cpSystem.AsyncManager, (QUARORIO.Db.IDbCommon)dbGUI);
-            if (!res.Succeeded)
-                MessageBox.Show(res.UserMessage, _cpSystem.ProductInfo.ProductCaption);
+            starter.RunOnNewConnection();
         }
 
         #endregion

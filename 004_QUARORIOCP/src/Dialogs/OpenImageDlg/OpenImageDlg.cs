@@ -178,13 +178,7 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
             NewJobsStarter starter = new NewJobsStarter(_cpSystem, _cpSystem.Interop, fileNames, Guid.Empty, standardDetailID,
                 _controller.SelectedPrinter, _controller.SelectedCaliContainerBinding, null, NewJobsStarter.PostAction.SaveInDB,
                 _controller.CustomProfile, false);
-            // The background item works on a database connection of its own.
-            QUARORIO.Db.IDbGUI dbGUI = null;
-            QUARORIO.Db.IDbCommon db = null;
-            _cpSystem.SystemCreatorNewDB(ref dbGUI, ref db);
-            CPTypes.QuarorioResult.IQuarorioResult res = starter.Run(_cpSystem.AsyncManager, (QUARORIO.Db.IDbCommon)dbGUI);
-            if (!res.Succeeded)
-                MessageBox.Show(res.UserMessage, _cpSystem.ProductInfo.ProductCaption);
+            starter.RunOnNewConnection();
         }
 
         protected override void Dispose(bool disposing)

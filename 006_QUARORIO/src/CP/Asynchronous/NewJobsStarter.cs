@@ -82,6 +82,21 @@ namespace QUARORIO.CP.Asynchronous
             _dialogControllerSet.Set();
         }
         #endregion property
+
+        /// <summary>
+        /// Runs on a database connection of its own, as the background item needs, and shows a
+        /// start that failed.
+        /// </summary>
+        public void RunOnNewConnection()
+        {
+            IDbGUI dbGUI = null;
+            IDbCommon db = null;
+            _cpSystem.SystemCreatorNewDB(ref dbGUI, ref db);
+            IQuarorioResult res = Run(_cpSystem.AsyncManager, (IDbCommon)dbGUI);
+            if (!res.Succeeded)
+                System.Windows.Forms.MessageBox.Show(res.UserMessage, _cpSystem.ProductInfo.ProductCaption);
+        }
+
         #region IAsyncItemController Members
 
         public IQuarorioResult Run(ISyncAsyncManager asyncManager, IDbCommon db)
