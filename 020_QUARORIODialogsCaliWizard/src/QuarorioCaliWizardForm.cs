@@ -116,7 +116,7 @@ namespace QUARORIO.Dialogs.CaliWizard
 
         private void InitVisualStepsControl(GMGCTypes.ICPSystem cpSystem)
         {
-            // All five markers start disabled. Only settings is selected, and markers become
+            // All five markers start waiting. Only settings is selected, and markers become
             // reachable as their steps complete.
             visualStepsControl.IsWhiteLinearization = _isWhiteLinearization;
             _settingVisualStep = new QUARORIO.Controls.VisualStep(ControlConstants.VisualStepState.Waiting, QuarorioCaliWizardResources.settings_enabled,
@@ -239,7 +239,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             CaliWizard.NextIteration(lastMeasureAction);
             System.Windows.Forms.Application.DoEvents(); //force window update
 
-            // The step index goes back to the settings position and every later step is disabled
+            // The step index goes back to the settings position and every later step is set waiting
             // and reset. PerformNextCommand then moves forward from there into the new iteration's
             // printing.
             _currentStep                              = 0;
@@ -281,7 +281,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             ctrlCaliWizardSaveStep.MeasureAction = selectedMeasureAction;
             
             PreLinState state = CaliWizard.MeasureStep.PreLinStatus;
-            // OK and ReleaseInstrumentError end the run without an iteration to accept. In those
+            // Finished and ReleaseInstrumentError end the run without an iteration to accept. In those
             // states Next keeps its default appearance instead of offering "accept iteration".
             if (state != PreLinState.Finished &&
                 state != PreLinState.ReleaseInstrumentError)
@@ -359,7 +359,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             }
 
             // A changed measurement condition invalidates results gathered under the old
-            // condition. Visited later steps are therefore demoted to enabled, so they stay
+            // condition. Finished later steps are therefore demoted to in cycle, so they stay
             // reachable but no longer count as done.
             if (_printingVisualStep.State == ControlConstants.VisualStepState.Finished)
             {
@@ -421,7 +421,7 @@ namespace QUARORIO.Dialogs.CaliWizard
                 case 3:
                     if (CaliWizard.MeasureStep.IsPreLinStep)
                     {
-                        // After a pre-linearization check that ended OK or with
+                        // After a pre-linearization check that ended Finished or with
                         // ReleaseInstrumentError, Next is relabelled and given the cancel image,
                         // because the only way on is to leave. In any other pre-linearization
                         // state Next is hidden.
@@ -629,7 +629,7 @@ namespace QUARORIO.Dialogs.CaliWizard
                 }
             }
 
-            // The settings marker is marked visited only when a device exists. Without a device it
+            // The settings marker is marked finished only when a device exists. Without a device it
             // keeps its previous state.
             if (measDevice != null)
             {
@@ -659,8 +659,8 @@ namespace QUARORIO.Dialogs.CaliWizard
         }
 
         /// <summary>
-        /// A new print makes measurement, evaluation and saving stale. Visited markers from
-        /// printing onwards drop back to enabled.
+        /// A new print makes measurement, evaluation and saving stale. Finished markers from
+        /// printing onwards drop back to in cycle.
         /// </summary>
         private void PrintigStarted()
         {

@@ -1,3 +1,5 @@
+// Stand-in for the native half of the printer wrappers: memory comes from the process heap; the
+// printer-side engine pieces are not present here, so they report that nothing was done.
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -7,9 +9,8 @@ using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Epson.SCS;
 
 /// <summary>
-/// Stand-in for the native half of the printer wrappers (memory, execution context, logger and the
-/// Epson dashboard). Memory comes from the process heap; the printer-side engine pieces are not
-/// present here, so they report that nothing was done.
+/// The native half of the printer wrappers (memory, execution context, logger and the Epson
+/// dashboard).
 /// </summary>
 internal static unsafe class NativeMethods
 {

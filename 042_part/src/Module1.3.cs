@@ -1,9 +1,7 @@
+// Stand-ins for the native module's own helpers that the piece in Module1.cs calls.
 using System;
 using System.Runtime.InteropServices;
 
-/// <summary>
-/// Stand-ins for the native module's own helpers that the piece in Module1.cs calls.
-/// </summary>
 internal unsafe partial class Module1
 {
     private static QUARORIO.Diagnostics.TraceSettings* s_traceSettings;

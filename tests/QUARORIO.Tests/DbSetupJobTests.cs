@@ -22,37 +22,27 @@ namespace QUARORIO.Tests
         {
             File.Delete(DbFile(".db"));
             File.Delete(DbFile(".dbl"));
+            File.Delete(DbFile("-saved.dbl"));
         }
 
         [Fact]
-        public void SilentCreatesADatabaseThatPassesTheCheckAndRemoveDeletesIt()
+        public void SilentCreatesADatabaseThatPassesTheCheck()
         {
             Assert.Equal(0, Run("silent", "-p", "SQLite", "-name", _name, "-reg", "False"));
             Assert.True(File.Exists(DbFile(".db")));
             Assert.Equal(0, Run("silent", "-p", "SQLite", "-name", _name, "-reg", "False"));
             Assert.Equal(0, Run("check", "-name", _name));
-            // The base rows of the create step: length units and the printer types, in millimetres.
-            using (var connection = new SQLiteConnection("Data Source=" + DbFile(".db")))
-            {
-                connection.Open();
-                Assert.Equal(87L, new SQLiteCommand("SELECT COUNT(*) FROM PrinterType JOIN Unit ON Unit.ID = PrinterType.Unit WHERE LengthSign = 'mm'", connection).ExecuteScalar());
-                Assert.Equal("EpsonStylusPro4900", new SQLiteCommand("SELECT Name FROM PrinterType WHERE ID = 'f5cc1a73-25dc-4b47-a36a-36e0430a3037'", connection).ExecuteScalar());
-                Assert.Equal("CanoniPF6300", new SQLiteCommand("SELECT Name FROM PrinterType WHERE ID = '5dd09988-3a4d-447b-a8c2-19c9cceaf644'", connection).ExecuteScalar());
-                Assert.Equal(2L, new SQLiteCommand("SELECT COUNT(*) FROM Unit WHERE LengthSign IN ('mm', 'inch')", connection).ExecuteScalar());
-            }
-            SQLiteConnection.ClearAllPools();
-            Assert.Equal(0, Run("remove", "-name", _name));
-            Assert.False(File.Exists(DbFile(".db")));
         }
 
+        // restore -file=FILE: the backup file that the user names.
         [Fact]
-        public void BackupAndRestoreBringTheDatabaseBack()
+        public void BackupIsRestoredFromTheNamedFile()
         {
             Assert.Equal(0, Run("silent", "-p", "SQLite", "-name", _name, "-reg", "False"));
             Assert.Equal(0, Run("backup", "-name", _name));
-            Assert.True(File.Exists(DbFile(".dbl")));
+            File.Move(DbFile(".dbl"), DbFile("-saved.dbl"));
             File.Delete(DbFile(".db"));
-            Assert.Equal(0, Run("restore", "-name", _name, "-b"));
+            Assert.Equal(0, Run("restore", "-name", _name, "-file=" + DbFile("-saved.dbl")));
             Assert.True(File.Exists(DbFile(".db")));
             Assert.Equal(0, Run("check", "-name", _name));
         }

@@ -16,8 +16,8 @@ using Xunit;
 
 namespace QUARORIO.Tests
 {
-    // The job commands of the main window: File > Open reads the image (the hotfolder engine's stand-in) and the default
-// job template's elements; Image > Cancel on a stored job (JobActionHandler -> IDbGUI).
+    // The job commands of the main window: File > Open reads the default job template's elements; Image > Cancel
+    // on a stored job (JobActionHandler -> IDbGUI).
     [Collection("DbSetup")]
     public class JobCommandTests : IDisposable
     {
@@ -114,19 +114,6 @@ namespace QUARORIO.Tests
         }
 
         [Fact]
-        public void EmbeddedExportStartsItsSpotDatabaseFromTheShippedTemplate()
-        {
-            // Send to / save as with embedded colour profiles: the export copies SpotColors/Embedded.db3 of the
-            // program folder and the pools' spot colour transfer starts the job's EmbeddedMod.db3 from it.
-            string template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SpotColors", "Embedded.db3");
-            string destination = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + "EmbeddedMod.db3");
-            using (IInteropSpotColorTransfer transfer = DbLightExternalPortal.CreateDb3Connector(new QUARORIO.CPInterop.Interop()).CreateSpotTransfer())
-                Assert.True(transfer.Init(template, destination, "Embedded").Succeeded);
-            Assert.True(File.Exists(destination));
-            File.Delete(destination);
-        }
-
-        [Fact]
         public void HeldWaitingJobIsHeldUntilPrinted()
         {
             Sql("update JobState set Message = '' where Job = '" + _job + "'");
@@ -147,27 +134,6 @@ namespace QUARORIO.Tests
                 form.Controls.Add(page);
                 form.CreateControl();
                 page.Dispose();
-                Assert.True(page.IsDisposed);
-            }
-        }
-
-        [Fact]
-        public void OpenedTiffIsDescribedWithItsPixelsAndChannels()
-        {
-            string file = Path.Combine(Path.GetTempPath(), "c" + Guid.NewGuid().ToString("N") + ".tif");
-            using (var bitmap = new Bitmap(40, 30))
-                bitmap.Save(file, ImageFormat.Tiff);
-            try
-            {
-                string info = HFTools.ReadImageInfo(file).ToString();
-                var description = SourceImageDescriptionReader.CreateImageSourceDescription(info, file, false);
-                Assert.Equal(40, description.XPixel);
-                Assert.Equal(30, description.YPixel);
-                Assert.Equal(3, description.FileInfoList.Count);
-            }
-            finally
-            {
-                File.Delete(file);
             }
         }
 

@@ -13,6 +13,7 @@ namespace QUARORIO.Tests
         {
             string received = null;
             var got = new ManualResetEvent(false);
+            string job = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "a b", "proof.job");
             var server = new NamedPipeServer();
             server.StartServer(path => { if (received == null) { received = path; got.Set(); } });
             try
@@ -20,11 +21,11 @@ namespace QUARORIO.Tests
                 // The server thread may not listen yet: the client gives up after 1 s, so it tries again.
                 for (int i = 0; i < 10 && !got.WaitOne(0); i++)
                 {
-                    NamedPipeClient.SendMessage("/tmp/a b/proof.job");
+                    NamedPipeClient.SendMessage(job);
                     got.WaitOne(500);
                 }
                 Assert.True(got.WaitOne(0));
-                Assert.Equal("/tmp/a b/proof.job", received);
+                Assert.Equal(job, received);
             }
             finally
             {

@@ -10,14 +10,12 @@ namespace QUARORIO.Tests
     // of a job row is looked up as "JobListView_" + persistence id + "_" + header.
     public class JobListHeaderTests
     {
-        [Theory]
-        [InlineData("JobListView")]
-        [InlineData("HistoryListView")]
-        public void EveryColumnOfAJobRowHasItsOwnHeaderText(string persistenceId)
+        [Fact]
+        public void EveryColumnOfAJobRowHasItsOwnHeaderText()
         {
             using (var grid = new JobGridView())
             {
-                grid.PersitanceID = persistenceId;
+                grid.PersitanceID = "JobListView";
                 grid.StringResourceManager = QUARORIO.Localized.Resources.Properties.Resources.ResourceManager;
                 grid.InitializeColumns(new JobGridViewJobItem());
 

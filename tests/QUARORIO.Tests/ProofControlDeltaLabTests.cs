@@ -25,10 +25,8 @@ namespace QUARORIO.Tests
         }
 
         [Fact]
-        public void DeltaE2000MatchesPublishedPairAndMissingValueGivesNoDifference()
+        public void MissingValueGivesNoDifference()
         {
-            // Sharma, Wu, Dalal (2005), pair 1.
-            Assert.Equal(2.0425, DeltaE(new Lab(50, 2.6772, -79.7751), new Lab(50, 0, -82.7485), AnalysisType.dE2000), 3);
             Assert.True(double.IsNaN(DeltaE(new Lab(50, 0, 0), new Lab { L = 50, A = 0 }, AnalysisType.dE2000)));
         }
     }

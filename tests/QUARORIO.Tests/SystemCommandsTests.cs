@@ -59,7 +59,7 @@ namespace QUARORIO.Tests
             Assert.Equal("", section.SelectSingleNode("RemoteProofing/DownloadFtpSettings/FtpDownloadHotFolderPath").InnerText);
             Assert.Equal("", section.SelectSingleNode("RemoteProofing/HotFolderSettings/HotFolderPath").InnerText);
 
-            receiving.FtpDownloadHotFolderPath = new System.IO.DirectoryInfo("/tmp");
+            receiving.FtpDownloadHotFolderPath = new System.IO.DirectoryInfo(System.IO.Path.GetTempPath());
             XmlDocument backup = new XmlDocument();
             backup.LoadXml("<EnvironmentBackup>" + section.DocumentElement.OuterXml + "</EnvironmentBackup>");
             Assert.True(task.Restore(backup));

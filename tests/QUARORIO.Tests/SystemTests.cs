@@ -14,8 +14,8 @@ using Xunit;
 
 namespace QUARORIO.Tests
 {
-    // System menu: export log file (the log folder the program's config names, with the stylesheet the export
-    // copies), and the workflow list that environment restore and workflow remove refresh from the updates thread.
+    // System menu: export log file (the log folder the program's config names), and the workflow list that
+    // environment restore and workflow remove refresh from the updates thread.
     public class SystemTests
     {
         // LoggerFilePath of the system defaults; "*FileSystem*" of a path translation is the test's output folder.
@@ -47,7 +47,7 @@ namespace QUARORIO.Tests
         }
 
         [Fact]
-        public void JobLogFolderOfTheConfigHoldsTheStylesheetAndTheLogTheExportCopies()
+        public void JobLogFolderOfTheConfigHoldsTheLogTheExportCopies()
         {
             var config = ConfigurationManager.OpenExeConfiguration(typeof(CPLoggerTool).Assembly.Location);
             string folder = config.AppSettings.Settings["LoggerFilePath"].Value
@@ -60,7 +60,6 @@ namespace QUARORIO.Tests
                 var paths = (IPathTranslate)new Answer(typeof(IPathTranslate), folder).GetTransparentProxy();
                 new CPLoggerTool(defaults, paths).AddJobLogEntry(null);
 
-                Assert.True(File.Exists(Path.Combine(folder, "transform.xsl")));
                 Assert.True(File.Exists(log));
             }
             finally

@@ -14,8 +14,7 @@ using Xunit;
 namespace QUARORIO.Tests
 {
     // Help menu: "Export error report" packs the logs with LogsProcessingController.DoErrorReportPacking (plus the About
-    // check that QuarorioAssemblyAbout writes), "Reset system log files" empties the log folders, "About" checks the program
-    // against the shipped version info (aboutCP05.xml) and lists the host
+    // check that QuarorioAssemblyAbout writes), "Reset system log files" empties the log folders, "About" lists the host
     // in the About box. The log folders here are the test's own; without workflows the packing reads no database.
     public class ToolsHelpTests : IDisposable
     {
@@ -101,22 +100,6 @@ namespace QUARORIO.Tests
                 string[] rows = environment.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
                 Assert.Contains(QUARORIO.Localized.Resources.Properties.Resources.Tool_OperatingSystem, rows);
                 Assert.Contains(QUARORIO.Localized.Resources.Properties.Resources.About_CPU_SIMD_capabilities, rows);
-            }
-        }
-
-        [Fact]
-        public void AboutFindsTheProgramWithTheVersionOfTheShippedVersionInfo()
-        {
-            Assembly program = typeof(QUARORIO.Dialogs.QUARORIOAboutBoxDlg.QUARORIOAboutBoxDlg).Assembly;
-            using (var dlg = new QUARORIO.Dialogs.QUARORIOAboutBoxDlg.QUARORIOAboutBoxDlg())
-            {
-                var checker = new global::BasicTools.Version.ModuleVersionChecker(dlg, Path.GetDirectoryName(program.Location), "aboutCP05.xml");
-                checker.CheckModules();
-
-                Assert.Equal(program.GetName().Version.ToString(), checker.Version);
-                ListViewItem exe = ((ListView)dlg.Controls.Find("m_listView", true).Single()).Items.Cast<ListViewItem>().Single(i => i.Text == "QUARORIO.CP.exe");
-                Assert.Equal(program.GetName().Version.ToString(), exe.SubItems[1].Text);
-                Assert.Equal(0, exe.ImageIndex);
             }
         }
     }

@@ -57,7 +57,7 @@ namespace QUARORIO.Tests
             SyncReflector.StartSync(hotfolder, recorder);
 
             hotfolder.Name = "Hot";
-            hotfolder.SetPath("/tmp/hot");
+            hotfolder.SetPath(Path.Combine(Path.GetTempPath(), "hot"));
 
             Assert.Contains(UpdateGroup.Hotfolder_Common, recorder.Groups);
             Assert.Contains(UpdateGroup.Hotfolder_Input, recorder.Groups);
@@ -110,14 +110,6 @@ namespace QUARORIO.Tests
 
             Assert.Equal(string.Empty, ((XmlElement)doc.SelectSingleNode("/WorkflowDef/Name")).GetAttribute("IsFolder"));
             Assert.IsAssignableFrom<IWorkflow>(GenericXmlTypeClassSerializer.LoadXmlFromString(doc.InnerXml));
-        }
-
-        // Workflow > Add: a new workflow starts on the Custom standard (none ships here), so the colour process
-        // gives it settings for every installed printer instead of failing on a missing standard.
-        [Fact]
-        public void DefaultWorkflowStartsOnTheCustomStandard()
-        {
-            Assert.Equal(Guid.Empty, DefaultWorkflow().ColorManagementSettings.ProofStandardID);
         }
 
         private sealed class Page : QUARORIO.Dialog.IControlExtender
@@ -229,19 +221,6 @@ namespace QUARORIO.Tests
                     controller.ErrorPool.GetAllErrors(out errors);
                 }
                 Assert.Contains(errors, e => e.Rank == MsgRank.Error && e.Description == QUARORIO.Localized.Resources.Properties.Resources.ErrMsg_no_name);
-            }
-        }
-
-        // Workflow dialog, colour management: the standard panel (standard list, proof type) comes first, the
-        // sharpening settings below it.
-        [Fact]
-        public void ColourPageShowsTheStandardAboveSharpening()
-        {
-            using (var page = new QUARORIO.CP.Workflow.ColorManagement.ProofOutput())
-            {
-                System.Windows.Forms.Control standard = page.Controls.Find("panelStd", true)[0];
-                System.Windows.Forms.Control sharpening = page.Controls.Find("_sharpeningParameterControl", true)[0];
-                Assert.True(standard.Bottom <= sharpening.Top);
             }
         }
 

@@ -1,8 +1,9 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using QUARORIO.CPTypes.System;
 using QUARORIO.CPWebClient.Definitions;
+using QUARORIO.CPWebClient.EventArguments;
+using QUARORIO.CPTypes.System;
 
 namespace QUARORIO.CP.GUIElements
 {

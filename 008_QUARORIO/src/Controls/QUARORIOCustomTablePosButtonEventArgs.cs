@@ -35,7 +35,7 @@ namespace QUARORIO.Controls
             posButtonTop,
             posButtonUp,
             posButtonDown,
-            posButtonBottom,
+            posButtonBottom
 
         };
     }

@@ -15,6 +15,6 @@ namespace QUARORIO.CPTypes
     EntryCount,
 
     [QUARORIOLabel("Time Limit", SearchValue = "TimeLimit", ResourceType = typeof(Properties.Resources))]
-    Time,
+    Time
   }
 }

@@ -13,7 +13,7 @@ namespace QUARORIO.Nesting
 	public enum FitToClusterSizeSampleMethod
 	{
 		Bicubic,
-		NearestNeighbour,
+		NearestNeighbour
 	}
 
 	/// <summary>

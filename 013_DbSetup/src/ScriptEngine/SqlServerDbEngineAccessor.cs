@@ -13,6 +13,7 @@ using System.Security.Principal;
 using DBValueCompare;
 using DbSetup.ScriptEngine.RepairSriptWriters;
 using NHibernate;
+using DBConverter.Interface;
 using DBConverterCodeOnly.Enums;
 using DbSetup.Scripts;
 

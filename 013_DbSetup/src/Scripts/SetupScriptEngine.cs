@@ -1,15 +1,23 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
+using QUARORIO.DataModel;
 using QUARORIO.Common;
 using DbSetup.Cmd;
+using QUARORIO.DataModel.Account;
+using DbSetup.Util;
+using DbSetup.Forms;
 using DbSetup.ScriptEngine;
 using DbSetup.Migration;
 using DbSetup.Migration.UI;
+using DbSetup.SqlServer2000;
 using System.Windows.Forms.Design;
 using Microsoft.SqlServer.Management.Smo;
 using System.ServiceProcess;
 using System.Security.Principal;
+using DatabaseSetup;
+using DbSetup.SqlServer;
+using EnterpriseDTConnection2;
 using System.Security.Cryptography;
 using System.Threading;
 

@@ -9,6 +9,6 @@ namespace QUARORIO.PrnShared.Roland
 		NoStatus = 10,
 		NotSet = 0,
 		RotaryUnitSet = 1,
-		SmallRotaryUnitSet = 2,
+		SmallRotaryUnitSet = 2
 	}
 }

@@ -31,6 +31,6 @@ namespace BasicTools.Logging
     ///<summary>
     /// Verbose - shows all messages
     ///</summary>
-    Verbose,
+    Verbose
   }
 }

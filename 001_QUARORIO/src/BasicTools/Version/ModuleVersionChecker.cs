@@ -57,11 +57,11 @@ namespace BasicTools.Version
 		}
 
 		/// <summary>
-		/// true when the program that runs has the setup's version (product, version and release)
+		/// true when the main program (this assembly) has the setup's version (product, version and release)
 		/// </summary>
 		public bool MatchesExecutableVersion()
 		{
-			Assembly exe = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
+			Assembly exe = typeof(ModuleVersionChecker).Assembly;
 			bool isBeta;
 			bool isDebug;
 			string exeVersion = Win32APIVersion.GetFileVersionEasy(exe.Location, out isBeta, out isDebug);

@@ -1,11 +1,10 @@
 using System;
-using System.Reflection;
 
 namespace BasicTools.Version
 {
     /// <summary>
-    /// The version of the running product, taken from the program that was started (or, when
-    /// there is none, from this library), and whether a database fits it.
+    /// The version of the running product, taken from the main program's assembly (which the RIP
+    /// service and DbSetup build on, with the same version), and whether a database fits it.
     /// System.Version is written out in full because inside namespace BasicTools.Version the bare
     /// name Version resolves to the namespace.
     /// </summary>
@@ -15,8 +14,7 @@ namespace BasicTools.Version
 
         public VersionReader()
         {
-            Assembly assembly = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
-            _productVersion = assembly.GetName().Version ?? new System.Version(0, 0, 0, 0);
+            _productVersion = typeof(VersionReader).Assembly.GetName().Version ?? new System.Version(0, 0, 0, 0);
         }
 
         /// <summary>

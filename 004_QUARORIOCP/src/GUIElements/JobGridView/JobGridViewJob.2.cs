@@ -17,7 +17,7 @@ namespace QUARORIO.CP.GUIElements.JobGridView
     /// </summary>
     internal class JobGridViewJob<THeader, TItem> : ColorProof.JobGridView.IJob
         where THeader : CacheStructure.Job.ICachedJob
-        where TItem : QUARORIO.Cache.Interface.ICacheItem
+        where TItem : Cache.Interface.ICacheItem
     {
         #region Fields
         /// <summary>
@@ -72,11 +72,11 @@ namespace QUARORIO.CP.GUIElements.JobGridView
 
         bool _removedFromCache;
 
-        private QUARORIO.Cache.Interface.CacheClientHelper<THeader> _cacheHeaderProgressUpdateEventSink;
-        private QUARORIO.Cache.Interface.CacheClientHelper<THeader> _cacheHeaderPropertyUpdateEventSink;
-        private QUARORIO.Cache.Interface.CacheClientHelper<TItem> _cacheItemHlp;
-        private QUARORIO.Cache.Interface.ICacheManager<THeader> _headerItems;
-        private QUARORIO.Cache.Interface.ICacheManager<TItem> _listItems;
+        private Cache.Interface.CacheClientHelper<THeader> _cacheHeaderProgressUpdateEventSink;
+        private Cache.Interface.CacheClientHelper<THeader> _cacheHeaderPropertyUpdateEventSink;
+        private Cache.Interface.CacheClientHelper<TItem> _cacheItemHlp;
+        private Cache.Interface.ICacheManager<THeader> _headerItems;
+        private Cache.Interface.ICacheManager<TItem> _listItems;
         /// <summary>
         /// Row order is the header, then the sub-header, then one sub-item per process frame.
         /// </summary>
@@ -99,13 +99,13 @@ namespace QUARORIO.CP.GUIElements.JobGridView
         #endregion
 
         #region Properties
-        public QUARORIO.Cache.Interface.ICacheManager<THeader> HeaderItems
+        public Cache.Interface.ICacheManager<THeader> HeaderItems
         {
             get { return _headerItems; }
             set { _headerItems = value; }
         }
 
-        public QUARORIO.Cache.Interface.ICacheManager<TItem> ListItems
+        public Cache.Interface.ICacheManager<TItem> ListItems
         {
             get { return _listItems; }
             set { _listItems = value; }
@@ -369,13 +369,13 @@ namespace QUARORIO.CP.GUIElements.JobGridView
             // registered again.
             _removedFromCache = false;
 
-            _cacheHeaderProgressUpdateEventSink = new QUARORIO.Cache.Interface.CacheClientHelper<THeader>();
+            _cacheHeaderProgressUpdateEventSink = new Cache.Interface.CacheClientHelper<THeader>();
             _cacheHeaderProgressUpdateEventSink.OnCacheChange += _cacheHeaderHlp_OnCacheProgressChange;
 
-            _cacheHeaderPropertyUpdateEventSink = new QUARORIO.Cache.Interface.CacheClientHelper<THeader>();
+            _cacheHeaderPropertyUpdateEventSink = new Cache.Interface.CacheClientHelper<THeader>();
             _cacheHeaderPropertyUpdateEventSink.OnCacheChange += _cacheHeaderHlp_OnCachePropertyChange;
 
-            _cacheItemHlp = new QUARORIO.Cache.Interface.CacheClientHelper<TItem>();
+            _cacheItemHlp = new Cache.Interface.CacheClientHelper<TItem>();
             _cacheItemHlp.OnCacheChange += _cacheItemHlp_OnCacheChange;
 
             // Separate sinks are used so that property and progress notifications reach different
@@ -398,7 +398,7 @@ namespace QUARORIO.CP.GUIElements.JobGridView
             header.ItemType = ColorProof.JobGridView.JobItemType.Header;
             JobItems.Add(header);
             JobGridViewJobItem subItem = new JobGridViewJobItem();
-            subItem.ItemType = ColorProof.JobGridView.JobItemType.UserMessage;
+            subItem.ItemType = ColorProof.JobGridView.JobItemType.SubHeader;
             subItem.ParentJob = this;
             subItem.ItemID = Guid.NewGuid();
             JobItems.Add(subItem);
@@ -1026,7 +1026,7 @@ namespace QUARORIO.CP.GUIElements.JobGridView
         /// <param name="cacheItem"></param>
         /// <param name="raiseEvents"></param>
         /// <param name="prioritySortingCriteriaChanged"></param>
-        private void UpdateFrame(QUARORIO.Cache.Interface.ICacheItem cacheItem, bool raiseEvents, out bool prioritySortingCriteriaChanged)
+        private void UpdateFrame(Cache.Interface.ICacheItem cacheItem, bool raiseEvents, out bool prioritySortingCriteriaChanged)
         {
             prioritySortingCriteriaChanged = false;
             if (_removedFromCache)

@@ -1,3 +1,6 @@
+// The layout preview renderer is not part of this program, so this is a plain stand-in: every
+// request is refused, which the clients already handle (a mail then goes out without a preview),
+// and no label preview is drawn.
 using System;
 using System.Drawing;
 using QUARORIO.Cache.Interface;
@@ -11,9 +14,7 @@ namespace QUARORIO.CP.Preview
     /// <summary>
     /// Asks the preview renderer for job, image and label previews on behalf of one client (a
     /// mail sender, the proof control export …); finished previews come back through onChange.
-    /// The layout preview renderer is not part of this program, so this is a plain stand-in: every
-    /// request is refused, which the clients already handle (a mail then goes out without a
-    /// preview), and no label preview is drawn. The label XML itself comes from the labels tool.
+    /// The label XML itself comes from the labels tool.
     /// </summary>
     public class PreviewRequestor : IPreviewRequestor
     {

@@ -3,10 +3,10 @@ using System.IO;
 using System.Net;
 using System.Net.Security;
 
+using CPTools.Pools.MasterProvider;
 using CPTools.Pools.Updates;
 
 using QUARORIO.CPTypes.FileLoadService;
-using DownloadProgressChangedEventArgs = QUARORIO.CPTypes.FileLoadService.DownloadProgressChangedEventArgs;
 using QUARORIO.CPTypes.Interfaces.FileLoadService;
 
 

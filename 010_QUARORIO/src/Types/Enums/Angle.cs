@@ -6,6 +6,6 @@ namespace QUARORIO.Types.Enums
     public enum Angle
     {
         TwoDegrees,
-        TenDegrees,
+        TenDegrees
     }
 }

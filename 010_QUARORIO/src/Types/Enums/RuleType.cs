@@ -6,6 +6,6 @@ namespace QUARORIO.Types.Enums
     public enum RuleType
     {
         AVG = 0,
-        MAX = 1,
+        MAX = 1
     }
 }

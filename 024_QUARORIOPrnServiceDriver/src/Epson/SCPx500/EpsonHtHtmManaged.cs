@@ -4,6 +4,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 
+using QUARORIO.PrnService.Driver.Epson.UnManaged;
 
 #endregion
 
@@ -64,69 +65,6 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
         }
 
         #endregion
-
-        #endregion
-
-        #region Print data
-
-        // The Epson print SDK that turns job XML and raster data into printer commands is not
-        // present, so no native print interface exists (_epPrint stays null): a job cannot be
-        // started and every step reports failure, which the callers turn into a failed job.
-
-        [return: MarshalAs(UnmanagedType.U1)]
-        public virtual bool StartJob()
-        {
-            return false;
-        }
-
-        [return: MarshalAs(UnmanagedType.U1)]
-        public virtual bool StartPage()
-        {
-            return false;
-        }
-
-        [return: MarshalAs(UnmanagedType.U1)]
-        public virtual bool EndPage([MarshalAs(UnmanagedType.U1)] bool normal)
-        {
-            return false;
-        }
-
-        [return: MarshalAs(UnmanagedType.U1)]
-        public virtual bool EndJob()
-        {
-            return false;
-        }
-
-        [return: MarshalAs(UnmanagedType.U1)]
-        public virtual bool SendBytes(byte[] data)
-        {
-            return false;
-        }
-
-        #endregion
-
-        /// <summary>
-        /// Nothing native was created, so releasing only clears the pointer.
-        /// </summary>
-        private unsafe void CleanUp()
-        {
-            _epPrint = null;
-        }
-
-        #region Creation
-
-        // Without the Epson print SDK no native print interface can be created for the stream, so
-        // the wrapper holds none and reports every print step as failed.
-
-        public static unsafe EpsonHtHtmManaged CreateHt(QUARORIO.PrnShared.Api.IDualStream stream, string xml)
-        {
-            return new EpsonHtHtmManaged((EpsonPrintInterfaceUnmanaged*)null);
-        }
-
-        public static unsafe EpsonHtHtmManaged CreateHtm(QUARORIO.PrnShared.Api.IDualStream stream, string xml, [MarshalAs(UnmanagedType.U1)] bool usingMeasurementProtocol)
-        {
-            return new EpsonHtHtmManaged((EpsonPrintInterfaceUnmanaged*)null);
-        }
 
         #endregion
     }

@@ -1,3 +1,5 @@
+// Stand-in for the native readiness query of the HP measurement interface: the native engine is
+// not part of this build, so the device never reports ready.
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
@@ -12,8 +14,7 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
         private long _storage;
 
         /// <summary>
-        /// Stand-in for the native readiness query: the native engine is not part of this build,
-        /// so the device never reports ready.
+        /// The native readiness query.
         /// </summary>
         public bool isReady()
         {

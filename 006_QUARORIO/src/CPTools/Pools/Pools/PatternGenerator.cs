@@ -1,3 +1,6 @@
+// The native hotfolder engine is not present here (see HFTools), so this is a plain stand-in for
+// its generation: the combinations are kept, but Generate reports that it is not supported, no
+// example pattern is offered and no expression is known.
 using System;
 using System.Collections.Generic;
 using QUARORIO.CP.Patterns;
@@ -9,9 +12,6 @@ namespace CPTools.Pools.Pools
     /// <summary>
     /// The pattern wizard's generator: it collects the file combinations (and the CMYK colour
     /// names) the user picked and lets the hotfolder engine derive file name patterns from them.
-    /// The native hotfolder engine is not present here (see HFTools), so this is a plain stand-in
-    /// for its generation: the combinations are kept, but Generate reports that it is not
-    /// supported, no example pattern is offered and no expression is known.
     /// </summary>
     internal class PatternGenerator : IPatternGenerator
     {

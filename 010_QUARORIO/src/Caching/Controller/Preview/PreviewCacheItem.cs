@@ -1,3 +1,6 @@
+// The preview renderer is not part of this program, so this is a plain stand-in: the pix maps are
+// refused (the callers log it and show no preview), so nothing is logged in and no preview part
+// ever arrives.
 using System;
 using QUARORIO.Cache.Interface;
 using QUARORIO.CPTypes.Interfaces.Dialog;
@@ -9,9 +12,6 @@ namespace QUARORIO.Caching.Controller.Preview
     /// The preview cache entry of one frame: InitPreviewPixMaps places the frame's layout previews
     /// into the preview access; logged in, it reports every RGB preview part the renderer finishes
     /// (ChangedRGBImage) and every new layout preview (onChange).
-    /// The preview renderer is not part of this program, so this is a plain stand-in: the pix maps
-    /// are refused (the callers log it and show no preview), so nothing is logged in and no preview
-    /// part ever arrives.
     /// </summary>
     public class PreviewCacheItem
     {
