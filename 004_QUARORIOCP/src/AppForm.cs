@@ -60,6 +60,7 @@ namespace QUARORIO.CP
         private IJobStateObserver _jobStateObserver;
         private IJobAccountingObserver _jobStateObserver4JobAccounting;
         private IJobStateObserver4JobFileWatcher _jobStateObserver4JobFileWatcher;
+        private QUARORIO.Db.HotfolderService _hotfolderService;
         private IProofControlEvaluationObserver _proofControlEvaluationObserver;
 
         private int? _mainSplitterDistanceToRestore;
@@ -124,6 +125,8 @@ namespace QUARORIO.CP
             _jobStateObserver4JobAccounting.Register();
             _jobStateObserver4JobFileWatcher.Register();
             _proofControlEvaluationObserver.Register();
+            _hotfolderService = new QUARORIO.Db.HotfolderService(new QUARORIO.CPTypes.DB.QUARORIOConnectString());
+            _hotfolderService.Start();
             return true;
         }
 
@@ -382,6 +385,8 @@ namespace QUARORIO.CP
                 _jobStateObserver4JobAccounting.Unregister();
             if (_jobStateObserver4JobFileWatcher != null)
                 _jobStateObserver4JobFileWatcher.Unregister();
+            if (_hotfolderService != null)
+                _hotfolderService.Stop();
             if (_proofControlEvaluationObserver != null)
                 _proofControlEvaluationObserver.Unregister();
 

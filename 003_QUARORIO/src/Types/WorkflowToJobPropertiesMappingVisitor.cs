@@ -634,15 +634,15 @@ namespace QUARORIO.Types
 
             switch (colorSpace)
             {
-                case ColorSpace.CMYK_410:
+                case ColorSpace.csCMYK:
                     image.ColorPreprocess = new ColorPreprocess(_workflow.ColorManagementSettings.CTPreprocessSet.CMYK);
                     image.ColorPreprocessForLW = new ColorPreprocess(_workflow.ColorManagementSettings.LWPreprocessSet.CMYK);
                     break;
-                case ColorSpace.RGB_320:
+                case ColorSpace.csRGB:
                     image.ColorPreprocess = new ColorPreprocess(_workflow.ColorManagementSettings.CTPreprocessSet.RGB);
                     image.ColorPreprocessForLW = new ColorPreprocess(_workflow.ColorManagementSettings.LWPreprocessSet.RGB);
                     break;
-                case ColorSpace.Greyscale_120:
+                case ColorSpace.csGray:
                     image.ColorPreprocess = new ColorPreprocess(_workflow.ColorManagementSettings.CTPreprocessSet.Gray);
                     image.ColorPreprocessForLW = new ColorPreprocess(_workflow.ColorManagementSettings.LWPreprocessSet.Gray);
                     break;
@@ -663,7 +663,7 @@ namespace QUARORIO.Types
                         image.ColorPreprocessForLW = new ColorPreprocess(_workflow.ColorManagementSettings.LWPreprocessSet.CMYK);
                     }
                     break;
-                case ColorSpace.Lab_520:
+                case ColorSpace.csLAB:
                     image.ColorPreprocess = new ColorPreprocess(_workflow.ColorManagementSettings.CTPreprocessSet.LAB);
                     image.ColorPreprocessForLW = new ColorPreprocess(_workflow.ColorManagementSettings.LWPreprocessSet.LAB);
                     break;

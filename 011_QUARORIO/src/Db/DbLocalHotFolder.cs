@@ -872,6 +872,7 @@ namespace QUARORIO.Db
         {
             try
             {
+                lock (_lockCombineContextManagement) _currentCombineContext = new FileCombinationContext(workflowID);
                 StartHFCombineIntern(workflowID, hotfolderID, out patternFiles, out filesToIgnore);
                 return true;
             }

@@ -162,19 +162,19 @@ namespace QUARORIO.Workflow
                                 }
                                 break;
                               case T.WorkflowColorSpace.LAB:
-                                if (rootImageColorSpace == CGTypes.ColorSpace.ICCBasedLab)
+                                if (rootImageColorSpace == CGTypes.ColorSpace.csLAB)
                                 {
                                     accepted = true;
                                 }
                                 break;
                             case T.WorkflowColorSpace.RGB:
-                                if (rootImageColorSpace == CGTypes.ColorSpace.ICCBasedRGB)
+                                if (rootImageColorSpace == CGTypes.ColorSpace.csRGB)
                                 {
                                     accepted = true;
                                 }
                                 break;
                              case T.WorkflowColorSpace.GrayColors:
-                                if (rootImageColorSpace == CGTypes.ColorSpace.ICCBasedGray)
+                                if (rootImageColorSpace == CGTypes.ColorSpace.csGray)
                                 {
                                     accepted = true;
                                 }

@@ -122,18 +122,18 @@ namespace QUARORIO.WorkflowStructure.Controllers
             }
             tw.WriteEndElement(); // PaperTint
 
-            //mark types
-            defXml = QUARORIO.Tools.XML.GenericXmlTypeClassSerializer.SaveXmlToStringWithoutBody(workflowInst.PrerequisiteJobElements.DefaultImageFrame.BruttoMark);
+            //mark types (a default frame without marks gets them when its frames are built)
+            defXml = workflowInst.PrerequisiteJobElements.DefaultImageFrame.BruttoMark == null ? string.Empty : QUARORIO.Tools.XML.GenericXmlTypeClassSerializer.SaveXmlToStringWithoutBody(workflowInst.PrerequisiteJobElements.DefaultImageFrame.BruttoMark);
             if (!string.IsNullOrEmpty(defXml))
             {
                 tw.WriteRaw(defXml);
             }
-            defXml = QUARORIO.Tools.XML.GenericXmlTypeClassSerializer.SaveXmlToStringWithoutBody(workflowInst.PrerequisiteJobElements.DefaultImageFrame.NettoMark);
+            defXml = workflowInst.PrerequisiteJobElements.DefaultImageFrame.NettoMark == null ? string.Empty : QUARORIO.Tools.XML.GenericXmlTypeClassSerializer.SaveXmlToStringWithoutBody(workflowInst.PrerequisiteJobElements.DefaultImageFrame.NettoMark);
             if (!string.IsNullOrEmpty(defXml))
             {
                 tw.WriteRaw(defXml);
             }
-            defXml = QUARORIO.Tools.XML.GenericXmlTypeClassSerializer.SaveXmlToStringWithoutBody(workflowInst.PrerequisiteJobElements.DefaultImageFrame.MiddleMark);
+            defXml = workflowInst.PrerequisiteJobElements.DefaultImageFrame.MiddleMark == null ? string.Empty : QUARORIO.Tools.XML.GenericXmlTypeClassSerializer.SaveXmlToStringWithoutBody(workflowInst.PrerequisiteJobElements.DefaultImageFrame.MiddleMark);
             if (!string.IsNullOrEmpty(defXml))
             {
                 tw.WriteRaw(defXml);
