@@ -417,6 +417,7 @@ namespace QUARORIO.CP
             using (Dialogs.ExportControl dlg = new Dialogs.ExportControl(cpSystem.ProductInfo, task))
             {
                 dlg.SetFileNameForSaveFileDialog(name);
+                dlg.Filter = GetFileFilter(task);
                 dlg.ProductIcon = cpSystem.ProductInfo.ProductIcon;
                 if (dlg.ShowDialog() == DialogResult.OK)
                     ShowProgressDialog(cpSystem, task, Dialogs.ExportImportEnum.Export);
@@ -433,8 +434,38 @@ namespace QUARORIO.CP
             dlg.ProductIcon = cpSystem.ProductInfo.ProductIcon;
             dlg.ExportImportTask = task;
             dlg.OpenImgDlgMode = Dialogs.OpenImageDlg.OpenImageDlg.OpenImageDlgMode.ImportExport;
+            dlg.OpenDialog.Filter = GetFileFilter(task);
             if (dlg.ShowDialog() == DialogResult.OK)
                 ShowProgressDialog(cpSystem, task, Dialogs.ExportImportEnum.Import);
+        }
+
+        /// <summary>
+        /// The file type of the task's kind, as its export writes it and its import reads it (the
+        /// upload names the files of papers, calibration sets, standards and spot colours so); none
+        /// for other kinds.
+        /// </summary>
+        internal static string GetFileFilter(IExportImportTask task)
+        {
+            if (task is IExportImportWorkflow)
+                return FileFilter(Localized.Resources.Properties.Resources.WorkflowFileFilter, ".workflow");
+            if (task is IExportImportHotfolder)
+                return FileFilter(Localized.Resources.Properties.Resources.HotFolderFileFilter, ".hotfolder");
+            if (task is IExportImportPattern)
+                return FileFilter(Localized.Resources.Properties.Resources.QuarorioPatternFileFilterDescription, ".pattern");
+            if (task is IExportImportMedia)
+                return FileFilter(Localized.Resources.Properties.Resources.ColorProofMediaFilter, ".media");
+            if (task is IExportImportCaliSets)
+                return FileFilter(Localized.Resources.Properties.Resources.ColorProofCaliSetFilter, ".caliSet");
+            if (task is IExportImportStandard)
+                return FileFilter(Localized.Resources.Properties.Resources.SystemStandard_OnImportStandard_OpenDialogFilter, ".standard");
+            if (task is IExportImportSpot)
+                return FileFilter(Localized.Resources.Properties.Resources.SystemSpotColor_OnImportSpotColor_OpenDialogFilter, ".spot");
+            return null;
+        }
+
+        private static string FileFilter(string description, string extension)
+        {
+            return string.Format("{0} (*{1})|*{2}", description, extension, extension);
         }
 
         private static void ShowProgressDialog(ICPSystem cpSystem, IExportImportTask task, Dialogs.ExportImportEnum exportOrImport)

@@ -238,5 +238,70 @@ namespace QUARORIO.Tests
                 Assert.Equal(QUARORIO.CPTypes.Label.LabelConstants.QUARORIO_IMAGE_LABEL_ID, workflow.PrerequisiteJobElements.DefaultImageLabel.LabelTemplateId);
             }
         }
+        // Workflow > Hold (and every stored change): the pool writes the state to Workflow.Status too, where the
+        // workflows overview reads it before it shows a change of name, state, activity or order.
+        [Fact]
+        public void StoredWorkflowStateIsTheStatusTheOverviewReads()
+        {
+            using (var database = new DbSetupDatabase("wfstate"))
+            {
+                var db = new QUARORIO.CP.SystemImpl.CPSystemDB(database.ConnectionString);
+                var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), db).GetTransparentProxy();
+                var pool = new global::CPTools.Pools.Pools.WorkflowPool(system);
+                IWorkflow workflow = DefaultWorkflow();
+                workflow.ID = Guid.NewGuid();
+                int state = -1;
+                string message = null;
+
+                Assert.True(pool.UpdateWorkflowPool(workflow).Succeeded);
+                Assert.True(db.DBCommon.GetWorkflowStatus(workflow.ID, ref state, ref message));
+                Assert.True(pool.SetWorkflowState(workflow.ID, WorkflowState.Hold, "held").Succeeded);
+                Assert.True(db.DBCommon.GetWorkflowStatus(workflow.ID, ref state, ref message));
+                Assert.Equal(WorkflowState.Hold, (WorkflowState)state);
+                Assert.Equal("held", message);
+            }
+        }
+
+        // Workflow/Hotfolder > Export and Import, Database > Import: the file dialogs offer the file type that the
+        // kind's import reads; other kinds keep a dialog without filter.
+        [Fact]
+        public void FileDialogsOfferTheFileTypeOfTheKind()
+        {
+            Func<Type, string> filter = type => QUARORIO.CP.WorkflowActionHandler.GetFileFilter(
+                (QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportTask)new Answering(type).GetTransparentProxy());
+            Assert.EndsWith("|*.workflow", filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportWorkflow)));
+            Assert.EndsWith("|*.hotfolder", filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportHotfolder)));
+            Assert.EndsWith("|*.media", filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportMedia)));
+            Assert.EndsWith("|*.caliSet", filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportCaliSets)));
+            Assert.EndsWith("|*.standard", filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportStandard)));
+            Assert.EndsWith("|*.spot", filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportSpot)));
+            Assert.Null(filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportJob)));
+            using (var dialog = new System.Windows.Forms.SaveFileDialog())
+                dialog.Filter = filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportWorkflow));
+        }
+
+        // Workflow dialog, separation pattern page: its pattern buttons (blank placeholder images) show their text.
+        [Fact]
+        public void PatternButtonsShowTheirText()
+        {
+            using (var page = new QUARORIO.CP.Workflow.SeparationPatterns())
+            {
+                var button = (QUARORIO.Controls.ButtonXP)page.Controls.Find("_addPatternButtonXP", true)[0];
+                Func<string, byte[]> drawn = text =>
+                {
+                    button.Text = text;
+                    using (var bitmap = new System.Drawing.Bitmap(button.Width, button.Height))
+                    using (var stream = new MemoryStream())
+                    {
+                        button.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, button.Width, button.Height));
+                        bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
+                        return stream.ToArray();
+                    }
+                };
+                string shown = button.Text;
+                Assert.NotEmpty(shown);
+                Assert.NotEqual(drawn(string.Empty), drawn(shown));
+            }
+        }
     }
 }

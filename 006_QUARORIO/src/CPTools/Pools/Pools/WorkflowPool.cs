@@ -102,7 +102,9 @@ namespace CPTools.Pools.Pools
                 return QuarorioResultFactory.GetErrorFromException(new ArgumentNullException("workflow"));
             }
 
-            if (!_system.SystemDB.DBGUI.SetWorkflow(workflow.ID, workflow))
+            // The state goes to Workflow.Status too, where the workflow overview reads it.
+            if (!_system.SystemDB.DBGUI.SetWorkflow(workflow.ID, workflow) ||
+                !_system.SystemDB.DBCommon.SetWorkflowStatus(workflow.ID, (int)workflow.CurrentWorkflowState, workflow.Message))
             {
                 return QuarorioResultFactory.GetError(QuarorioResultType.DbError);
             }

@@ -37,6 +37,8 @@ namespace QUARORIO.CP.Wizard.PatternRecognition
             // 
             // _previousButton
             // 
+            // The buttons are placed for the wizard's own width: kept there when the button bar takes it.
+            _previousButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             _previousButton.Font = new System.Drawing.Font("Verdana", 9.75F);
             _previousButton.ImeMode = System.Windows.Forms.ImeMode.NoControl;
             _previousButton.Location = new System.Drawing.Point(286, 15);
@@ -46,6 +48,7 @@ namespace QUARORIO.CP.Wizard.PatternRecognition
             // 
             // _nextButton
             // 
+            _nextButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             _nextButton.Font = new System.Drawing.Font("Verdana", 9.75F);
             _nextButton.ImeMode = System.Windows.Forms.ImeMode.NoControl;
             _nextButton.Location = new System.Drawing.Point(402, 15);
@@ -57,6 +60,7 @@ namespace QUARORIO.CP.Wizard.PatternRecognition
             // _cancelButton
             // 
             _cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            _cancelButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             _cancelButton.Font = new System.Drawing.Font("Verdana", 9.75F);
             _cancelButton.Image = global::QUARORIO.CPTools.Controls.Properties.Resources.False_Enabled;
             _cancelButton.ImeMode = System.Windows.Forms.ImeMode.NoControl;

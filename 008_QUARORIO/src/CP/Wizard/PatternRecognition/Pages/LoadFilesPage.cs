@@ -45,13 +45,13 @@ namespace QUARORIO.CP.Wizard.PatternRecognition.Pages
 
             _addButton.Text = "Add...";
             _addButton.Location = new Point(428, 112);
-            _addButton.Size = new Size(90, 24);
+            _addButton.Size = new Size(90, 26);
             _addButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             _addButton.Click += AddButton_Click;
 
             _removeButton.Text = "Remove";
             _removeButton.Location = new Point(428, 142);
-            _removeButton.Size = new Size(90, 24);
+            _removeButton.Size = new Size(90, 26);
             _removeButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             _removeButton.Enabled = false;
             _removeButton.Click += RemoveButton_Click;
