@@ -136,6 +136,9 @@ namespace QUARORIO.Controls
             QATools.Namer.ApplyTo(iTabPage.Contents);
             QATools.Namer.ApplyTo(iTabPage);
             
+            // The bar places its buttons itself; a button still docked to fill its page would be
+            // laid out again on every placement, and the dialog would never be drawn.
+            iTabPage.Button.Dock = DockStyle.None;
             mNavigationToolbarControl.Controls.Add(iTabPage.Button);
             // Add mouse click event handler for tab buttons
             iTabPage.Button.MouseClick += new MouseEventHandler(this.TabButtonMouseClick);

@@ -55,6 +55,19 @@ namespace QUARORIO.Tests
             Assert.Equal("Copy of (2) V1", QUARORIO.CPTypes.Common.CPHelper.GetCopyOfString(copy, mask));
         }
 
+        // Standards add and Spot colours add: their dialogs' tab bar places the page buttons itself (a button left
+        // docked to fill its page was laid out again on every placement, and the dialog was never drawn).
+        [Fact]
+        public void TabBarOfTheStandardAndSpotColourDialogsPlacesItsPageButtons()
+        {
+            using (QUARORIO.Controls.ButtonTabCtrl tabs = new QUARORIO.Controls.ButtonTabCtrl())
+            using (QUARORIO.Controls.ButtonTabPageCtrl page = new QUARORIO.Controls.ButtonTabPageCtrl())
+            {
+                tabs.AddTabPage(page);
+                Assert.Equal(DockStyle.None, page.Button.Dock);
+            }
+        }
+
         [Fact]
         public void CalibrationSetDetailsListTheMeasuringDevices()
         {

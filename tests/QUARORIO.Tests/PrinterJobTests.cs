@@ -284,5 +284,46 @@ namespace QUARORIO.Tests
                 Assert.Equal(device.ID, pool.GetMeasurementDeviceID(device.DevType.ToString()));
             }
         }
+    
+        // The paper dialog of the database page (PaperPropertiesDialog OK) on the 4900's paper; the pools as the
+        // dialog's controller reaches them.
+        private PrinterPoolEnvironment SavePaperDialog(Guid type, bool duplicate, string name)
+        {
+            PrinterPoolEnvironment environment;
+            PrinterTypePool types = TypePool(out environment);
+            var pools = new WorkflowCommandTests.Answering(typeof(ICPSystemPools), new PrinterPool(environment, false, null, false), environment.PrinterPaperPool, environment.PaperPool, types).GetTransparentProxy();
+            var productInfo = new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.ProductInfo.IProductInfo)).GetTransparentProxy();
+            var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), pools, productInfo).GetTransparentProxy();
+            var controller = new QUARORIO.CP.Controller.ControllerFactory(system).GetPaperProperties(QUARORIO.CPTypes.Enums.DialogAccessLevel.Manager, false);
+            using (var dialog = new QUARORIO.CP.SystemSettings.PaperPropertiesDialog(controller, type, "Proof paper T", 0, duplicate, "T", Epson4900))
+            {
+                dialog.Controls.Find("_textBoxMediaName", true)[0].Text = name;
+                Assert.Null(typeof(QUARORIO.CP.SystemSettings.PaperPropertiesDialog).GetMethod("Save", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dialog, null));
+            }
+            return environment;
+        }
+
+        // Papers > Edit on the database page: the new name is stored.
+        [Fact]
+        public void EditedPaperKeepsItsNewName()
+        {
+            Guid type = Guid.NewGuid();
+            AddPaper(type, Guid.NewGuid());
+            Assert.Equal("Proof paper T satin", SavePaperDialog(type, false, "Proof paper T satin").PaperPool.GetPaperType(type).Name);
+        }
+
+        // Papers > Duplicate on the database page: the copy gets the printer types of its source, so the page lists it
+        // under them, as it lists every printer type with papers.
+        [Fact]
+        public void DuplicatedPaperIsListedUnderThePrinterTypeOfItsSource()
+        {
+            Guid type = Guid.NewGuid();
+            AddPaper(type, Guid.NewGuid());
+            PrinterPoolEnvironment environment = SavePaperDialog(type, true, "Proof paper T copy");
+            Guid copy = environment.PaperPool.GetPaperType("Proof paper T copy").ID;
+            Assert.NotEqual(type, copy);
+            Assert.Contains(copy, environment.PrinterPaperPool.GetAllPaperTypeIDsForPrinterType(Epson4900));
+            Assert.Contains(Epson4900, environment.PrinterTypePool.GetActivatedFilteredPrinterTypeIds(PrinterTypeFilter.TypesWithPapaers).Values);
+        }
     }
 }

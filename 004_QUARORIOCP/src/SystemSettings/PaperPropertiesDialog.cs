@@ -64,9 +64,19 @@ namespace QUARORIO.CP.SystemSettings
                 return string.Format("{0}: \"{1}\"", QUARORIO.Localized.Resources.Properties.Resources.Name, name);
             }
 
-            if (paperPool.GetPaperType(paperID) == null && !paperPool.AddPaper(name, paperID, _paperPropertiesCtrl.CreatorId))
+            // A new paper (a duplicate too) gets every checked size and printer type; an edited one
+            // keeps its rows and takes the new name.
+            PaperTypeClass stored = paperPool.GetPaperType(paperID);
+            bool isNew = stored == null;
+            if (isNew && !paperPool.AddPaper(name, paperID, _paperPropertiesCtrl.CreatorId))
             {
                 return string.Format("{0}: \"{1}\"", QUARORIO.Localized.Resources.Properties.Resources.Name, name);
+            }
+            if (!isNew && stored.Name != name)
+            {
+                stored.OrgPaperName = name;
+                if (!paperPool.UpdatePapers(new List<PaperTypeClass> { stored }))
+                    return string.Format("{0}: \"{1}\"", QUARORIO.Localized.Resources.Properties.Resources.Name, name);
             }
 
             // Sizes: those defined on the page first go to the size table, then the checked sizes
@@ -84,6 +94,7 @@ namespace QUARORIO.CP.SystemSettings
 
                 bool wasAssigned;
                 _paperPropertiesCtrl.BeginStateSize.TryGetValue(size.ID, out wasAssigned);
+                wasAssigned &= !isNew;
                 if (item.Checked && !wasAssigned)
                     sizesToAdd.Add(size.ID);
                 else if (!item.Checked && wasAssigned)
@@ -103,12 +114,12 @@ namespace QUARORIO.CP.SystemSettings
             {
                 bool wasAssigned;
                 _paperPropertiesCtrl.BeginStatePrinter.TryGetValue(printerType, out wasAssigned);
-                if (!wasAssigned)
+                if (isNew || !wasAssigned)
                     assignmentsToAdd.Add(new PrinterTypePaperAssignment(printerType, paperID, null));
             }
             foreach (KeyValuePair<Guid, bool> begin in _paperPropertiesCtrl.BeginStatePrinter)
             {
-                if (begin.Value && !selectedPrinterTypes.Contains(begin.Key))
+                if (begin.Value && !isNew && !selectedPrinterTypes.Contains(begin.Key))
                     assignmentsToRemove.Add(new PrinterTypePaperAssignment(begin.Key, paperID, null));
             }
             if (assignmentsToAdd.Count > 0 || assignmentsToRemove.Count > 0)

@@ -150,6 +150,20 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             Dictionary<string, HierarchicalDataNode> mediaNodes = new Dictionary<string, HierarchicalDataNode>();
             AppForm main = AppForm.Controling.Main;
 
+            // Every printer type with papers shows them, also where no calibration set binds them.
+            SortedList<string, Guid> printerTypes = _showDisabled ? pools.PrinterTypePool.GetFilteredPrinterTypeIds(PrinterTypeFilter.TypesWithPapaers)
+                : pools.PrinterTypePool.GetActivatedFilteredPrinterTypeIds(PrinterTypeFilter.TypesWithPapaers);
+            foreach (Guid printerType in printerTypes.Values)
+            {
+                foreach (PaperTypeClass paper in pools.PrinterPaperPool.GetAllPaperTypeIDsForPrinterType(printerType).Select(id => pools.PaperPool.GetPaperType(id)).OrderBy(p => p == null ? null : p.Name))
+                {
+                    if (paper != null && (_showDisabled || paper.ActivationStatus == CPTypes.ActivationStatus.Activated))
+                    {
+                        GetMediaNode(printerNodes, mediaNodes, printerType, paper.ID);
+                    }
+                }
+            }
+
             foreach (CaliContainer caliSet in pools.CaliContainers.Get().OrderBy(c => c.Name))
             {
                 if (!_showDisabled && caliSet.ActivationStatus != CPTypes.ActivationStatus.Activated)
@@ -159,30 +173,7 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
 
                 foreach (CaliContainer.Binding binding in caliSet.GetMasterBindings())
                 {
-                    PrinterNode printerNode;
-                    if (!printerNodes.TryGetValue(binding.PrinterType, out printerNode))
-                    {
-                        Type printerClass = pools.PrinterTypePool.GetPrinterClassType(binding.PrinterType);
-                        string imageName = printerClass == null ? null : QUARORIOImageAttribute.GetImageNameForType(printerClass);
-                        printerNode = new PrinterNode(pools.PrinterTypePool.GetPrinterTypeName(binding.PrinterType), _imageCache, imageName);
-                        printerNode.Tag = new TagInfo(binding.PrinterType, false, false);
-                        printerNode.Menu = main.PrinterTypeContextMenu;
-                        printerNode.IsVisible = true;
-                        printerNodes.Add(binding.PrinterType, printerNode);
-                    }
-
-                    string mediaKey = binding.PrinterType.ToString() + binding.PaperType.ToString();
-                    HierarchicalDataNode mediaNode;
-                    if (!mediaNodes.TryGetValue(mediaKey, out mediaNode))
-                    {
-                        PaperTypeClass paper = pools.PaperPool.GetPaperType(binding.PaperType);
-                        mediaNode = new MediaNode(paper == null ? string.Empty : paper.Name);
-                        mediaNode.Tag = new TagInfo(binding.PaperType, false, false);
-                        mediaNode.Status = paper == null ? CPTypes.ActivationStatus.Activated : paper.ActivationStatus;
-                        mediaNode.Menu = main.PapersContextMenu;
-                        AddChild(printerNode, mediaNode);
-                        mediaNodes.Add(mediaKey, mediaNode);
-                    }
+                    HierarchicalDataNode mediaNode = GetMediaNode(printerNodes, mediaNodes, binding.PrinterType, binding.PaperType);
 
                     CaliSetNode caliSetNode = new CaliSetNode(caliSet.Name);
                     caliSetNode.Tag = new TagInfo(caliSet.ID, caliSet.IsQUARORIOCaliContainer, false);
@@ -202,6 +193,40 @@ namespace QUARORIO.CP.GUIElements.DatabaseTab
             }
 
             return printerNodes.Values.OrderBy(p => p.Text).Cast<HierarchicalDataNode>().ToList();
+        }
+
+        /// <summary>
+        /// The node of the paper under the node of its printer type, both made the first time.
+        /// </summary>
+        private HierarchicalDataNode GetMediaNode(Dictionary<Guid, PrinterNode> printerNodes, Dictionary<string, HierarchicalDataNode> mediaNodes, Guid printerType, Guid paperType)
+        {
+            ICPSystemPools pools = _cpSystem.SystemPools;
+            AppForm main = AppForm.Controling.Main;
+            PrinterNode printerNode;
+            if (!printerNodes.TryGetValue(printerType, out printerNode))
+            {
+                Type printerClass = pools.PrinterTypePool.GetPrinterClassType(printerType);
+                string imageName = printerClass == null ? null : QUARORIOImageAttribute.GetImageNameForType(printerClass);
+                printerNode = new PrinterNode(pools.PrinterTypePool.GetPrinterTypeName(printerType), _imageCache, imageName);
+                printerNode.Tag = new TagInfo(printerType, false, false);
+                printerNode.Menu = main.PrinterTypeContextMenu;
+                printerNode.IsVisible = true;
+                printerNodes.Add(printerType, printerNode);
+            }
+
+            string mediaKey = printerType.ToString() + paperType.ToString();
+            HierarchicalDataNode mediaNode;
+            if (!mediaNodes.TryGetValue(mediaKey, out mediaNode))
+            {
+                PaperTypeClass paper = pools.PaperPool.GetPaperType(paperType);
+                mediaNode = new MediaNode(paper == null ? string.Empty : paper.Name);
+                mediaNode.Tag = new TagInfo(paperType, false, false);
+                mediaNode.Status = paper == null ? CPTypes.ActivationStatus.Activated : paper.ActivationStatus;
+                mediaNode.Menu = main.PapersContextMenu;
+                AddChild(printerNode, mediaNode);
+                mediaNodes.Add(mediaKey, mediaNode);
+            }
+            return mediaNode;
         }
 
         private void AddStandards(HierarchicalDataNode caliSetNode, Guid caliSetID)

@@ -157,6 +157,13 @@ namespace QUARORIO.CP.DatabaseTab
             // RowSpan 3 is painted as 6.
             int rowSpan = ((cellValue is PrinterNode) && cellValue.IsExpanded && cellValue.RowSpan < _minPrinterRowSpan) ?
                 _minPrinterRowSpan : cellValue.RowSpan;
+            // The blank rows that fill a printer's block lie below the span of the node above them.
+            if (rowIndex >= parentCellRowIndex + rowSpan)
+            {
+                cellValue = new HierarchicalDataNode(string.Empty);
+                parentCellRowIndex = rowIndex;
+                rowSpan = 0;
+            }
             // Each row of a span paints the whole spanned rectangle, clipped, so the result is the
             // same whichever row triggers the repaint.
             cellBounds = GetSpannedCellBoundsFromChildCellBounds(parentCellRowIndex, rowIndex, rowSpan, cellBounds);
@@ -219,6 +226,10 @@ namespace QUARORIO.CP.DatabaseTab
                 cellStyle.Font = new Font(cellStyle.Font, cellStyle.Font.Style | FontStyle.Italic);
                 cellStyle.ForeColor = Color.DarkGray;
             }
+
+            // Mono colours the text by the grid's own selection of the cell, which the node's replaces here.
+            if ((cellState & DataGridViewElementStates.Selected) == 0)
+                cellStyle.SelectionForeColor = cellStyle.ForeColor;
 
             // This path paints its own icon column and shifts the text right.
             if ((cellValue is StandardNode) && (cellValue.Tag is StandardTagInfo)) 

@@ -388,7 +388,7 @@ namespace QUARORIO.CP.SystemSettings
 
             // description holds the in-use flag as text. A value equal to "true", ignoring case,
             // locks the printer unless the paper is a duplicate.
-            GUIControlingElement[] selectedPrinterTypes = _cpSystem.SystemPools.PrinterTypePool.GetPrinterTypesFilteredByPaper(_paperID);
+            GUIControlingElement[] selectedPrinterTypes = _cpSystem.SystemPools.PrinterTypePool.GetPrinterTypesFilteredByPaper(_origPaperID);
             
             for (int i = 0; i < printersTypesIDs.GetLength(0); i++)
             {
