@@ -214,7 +214,10 @@ namespace QUARORIO.CP
 
         private void mEditChannelMappingRuleSets_Click(object sender, EventArgs e)
         {
-            _controling.SelectWorkflowTab();
+            using (Dialogs.ChannelMappingRulesDlg dlg = new Dialogs.ChannelMappingRulesDlg(_system) { Text = mEditChannelMappingRuleSets.Text.TrimEnd('\u2026') })
+            {
+                dlg.ShowDialog(this);
+            }
         }
 
         private void mEditSmartHotfolderRuleSets_Click(object sender, EventArgs e)

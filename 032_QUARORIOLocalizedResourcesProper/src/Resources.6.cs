@@ -1049,18 +1049,16 @@ namespace QUARORIO.Localized.Resources.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  All Smart Hotfolder Rules have been successfully updated!.
+        ///   Looks up a localized string similar to  Smart Hotfolder rule creation Bcp failed with the following erros:.
         /// </summary>
         public static string SysBcpRst_SmartHotfolderRuleSets_Bcp_failed_msg {
-            // The texts of this key and the next do not follow their key names. Callers get
-            // whatever text is stored under the key they pass.
             get {
                 return ResourceManager.GetString("SysBcpRst_SmartHotfolderRuleSets_Bcp_failed_msg", _resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to  Smart Hotfolder rule creation Bcp failed with the following erros:.
+        ///   Looks up a localized string similar to  All Smart Hotfolder Rules have been successfully updated!.
         /// </summary>
         public static string SysBcpRst_SmartHotfolderRuleSets_Bcp_success_msg {
             get {

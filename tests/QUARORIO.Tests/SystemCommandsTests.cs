@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
@@ -46,6 +47,18 @@ namespace QUARORIO.Tests
                     : type.IsValueType ? Activator.CreateInstance(type) : null;
                 return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
             }
+        }
+
+        [Fact]
+        public void BackupOfSmartHotfolderRuleSetsLogsItsSuccess()
+        {
+            var system = (ICPSystem)new EmptyAnswer(typeof(ICPSystem), new CP05ReceivingProofJobsSettings(null)).GetTransparentProxy();
+            var task = new QuarorioBackupRestoreSmartHotfolderRuleSet(system, null);
+            CPTypes.ExportImport.BackupRestoreLogItem log = null;
+            task.BackupFinished += (sender, e) => log = e.LogItem;
+
+            Assert.NotNull(task.Backup());
+            Assert.DoesNotContain("failed", log.LogMessages.Single().Text);
         }
 
         [Fact]

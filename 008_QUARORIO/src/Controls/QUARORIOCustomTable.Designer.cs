@@ -248,6 +248,10 @@ namespace QUARORIO.Controls
                     Int32 oldIndex = this._dataGridChannelList.FirstDisplayedScrollingRowIndex;
 
                     this._bindingSource.DataSource = value;
+                    // The grid maps its columns to the new source's properties only when its own
+                    // data source is set again.
+                    this._dataGridChannelList.DataSource = null;
+                    this._dataGridChannelList.DataSource = this._bindingSource;
 
                     if (!this._inRefresh)
                     {

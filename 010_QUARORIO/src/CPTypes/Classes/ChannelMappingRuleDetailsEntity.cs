@@ -554,7 +554,7 @@ namespace QUARORIO.CPTypes.Classes
                 // attributes reaches the serializer unchanged.
                 xml = xml.Replace(@"<ChannelMappingRule>",
                     @"<ChannelMappingRule xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" xmlns:xsd=""http://www.w3.org/2001/XMLSchema"" " +
-                    @"assembly=""CPTypes"" type=""QUARORIO.CPTypes.Classes.ChannelMappingRuleEntity"">");
+                    @"assembly=""" + typeof(ChannelMappingRuleEntity).Assembly.GetName().Name + @""" type=""QUARORIO.CPTypes.Classes.ChannelMappingRuleEntity"">");
 
                 ChannelMappingRuleEntity channelMappingRuleEntity = (ChannelMappingRuleEntity)GenericXmlTypeClassSerializer.LoadXmlFromString(xml);
 

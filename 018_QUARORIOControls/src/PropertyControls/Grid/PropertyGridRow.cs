@@ -1028,7 +1028,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
             Rectangle b = new System.Drawing.Rectangle(rowBounds.Left + Cells[0].Size.Width + Cells[1].Size.Width + IndentForCheckBoxInactiveProperty, rowBounds.Y + 3, Cells[2].Size.Width, Cells[2].Size.Height);
             Rectangle d = new System.Drawing.Rectangle(rowBounds.Left + Cells[0].Size.Width + Cells[1].Size.Width + 1, rowBounds.Y, Cells[2].Size.Width - 1, Cells[2].Size.Height - 1);
 
-            DrawSelectDaysEditingControl(g, b, d, Value.ToString(), this.InheritedStyle.BackColor, ((PropertyGridSelectDaysRow)row).MouseOverDay);
+            DrawSelectDaysEditingControl(g, b, d, Value.ToString(), Cells[2].InheritedStyle.BackColor, ((PropertyGridSelectDaysRow)row).MouseOverDay);
         }
 
         /// <summary>

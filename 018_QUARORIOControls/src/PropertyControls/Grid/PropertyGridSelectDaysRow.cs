@@ -109,8 +109,8 @@ namespace QUARORIO.Controls.PropertyControls.Grid
             {
                 return Days.None;
             }
-            // Boxes are 13x13 pixels, 50 pixels apart from x=10, y=3 in cell coordinates: Sunday
-            // at 10, Monday at 60, up to Saturday at 310. These must match where the boxes are
+            // Boxes are 13x13 pixels, 50 pixels apart from x=10, y=3 in cell coordinates: Monday
+            // at 10, Tuesday at 60, up to Sunday at 310. These must match where the boxes are
             // drawn.
             int x = 10;
             int y = 3;
@@ -118,13 +118,13 @@ namespace QUARORIO.Controls.PropertyControls.Grid
             int h = 13;
 
             //Checkbox rectangular areas
-            Rectangle rSun = new Rectangle(x, y, w, h);
-            Rectangle rMon= new Rectangle(x + 50, y, w, h);
-            Rectangle rTue = new Rectangle(x + 100, y, w, h);
-            Rectangle rWed = new Rectangle(x + 150, y, w, h);
-            Rectangle rThu = new Rectangle(x + 200, y, w, h);
-            Rectangle rFri = new Rectangle(x + 250, y, w, h);
-            Rectangle rSat = new Rectangle(x + 300, y, w, h);
+            Rectangle rMon = new Rectangle(x, y, w, h);
+            Rectangle rTue = new Rectangle(x + 50, y, w, h);
+            Rectangle rWed = new Rectangle(x + 100, y, w, h);
+            Rectangle rThu = new Rectangle(x + 150, y, w, h);
+            Rectangle rFri = new Rectangle(x + 200, y, w, h);
+            Rectangle rSat = new Rectangle(x + 250, y, w, h);
+            Rectangle rSun = new Rectangle(x + 300, y, w, h);
 
             
             if (rSun.Contains(e.Location))

@@ -95,7 +95,7 @@ namespace CPTools.Pools.Pools
                 int index = Sites.FindIndex(s => s.ID == remoteSite.ID);
                 if (!_db.UpdateRemoteSite(remoteSite.GetXml(), index >= 0))
                     return QuarorioResultFactory.GetCustomError("The remote site " + remoteSite.Name + " could not be saved.");
-                var copy = remoteSite.Copy();
+                var copy = (IGMGRemoteSite)remoteSite.Clone();
                 if (index >= 0)
                     Sites[index] = copy;
                 else

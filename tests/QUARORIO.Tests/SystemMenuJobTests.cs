@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using CPTools.Pools.Pools;
+using QUARORIO.Controls;
+using QUARORIO.Controls.PropertyControls.Grid;
+using QUARORIO.CP.Dialogs;
+using QUARORIO.CPTypes.AppEvent;
+using QUARORIO.CPTypes.Classes;
+using QUARORIO.CPTypes.Interfaces.AdminPassword;
+using QUARORIO.CPTypes.RemoteProofing;
+using QUARORIO.CPTypes.Scheduler;
+using QUARORIO.Db;
+using Xunit;
+
+namespace QUARORIO.Tests
+{
+    // System menu: remote sites (RemoteSitePool), the history centre's and the channel mapping rule dialog's grids
+    // (QUARORIOCustomTable), channel mapping rule sets stored and read back as the rule set list and the workflow's
+    // channel mapping page read them, the change-password dialog's layout and the general settings' day boxes.
+    [Collection("DbSetup")]
+    public class SystemMenuJobTests : IDisposable
+    {
+        private sealed class NoPassword : IAdminPasswordController
+        {
+            public string GetCurrentPassword() { return string.Empty; }
+            public void SetNewPassword(string newPassword) { }
+            public void RemovePassword() { }
+            public string GetMasterPassword() { return string.Empty; }
+        }
+
+        private readonly DbSetupDatabase _database = new DbSetupDatabase("s");
+
+        public void Dispose()
+        {
+            _database.Dispose();
+        }
+
+        [Fact]
+        public void RemoteSiteAddedInTheSessionIsRemovedFromTheDatabase()
+        {
+            IDbCommon db = new DbLocalGUI(_database.ConnectionString);
+            RemoteSitePool pool = new RemoteSitePool(db);
+            QUARORIORemoteSite site = new QUARORIORemoteSite { Name = "Site A", FtpServerUrl = "ftp.example.test" };
+
+            Assert.True(pool.UpdateRemoteSitePool(site).Succeeded);
+            Assert.Equal(site.ID, pool.GetAllRemoteSites().Single().ID);
+            Assert.True(pool.RemoveRemoteSite(site.ID).Succeeded);
+
+            Assert.Empty(new RemoteSitePool(db).GetAllRemoteSites());
+        }
+
+        [Fact]
+        public void GridMapsItsColumnsToASourceSetAfterItsWindowExists()
+        {
+            using (Form form = new Form())
+            {
+                QUARORIOCustomTable events = new QUARORIOCustomTable { AutoGenerateColumns = true };
+                QUARORIOCustomTable rules = new QUARORIOCustomTable();
+                form.Controls.Add(events);
+                form.Controls.Add(rules);
+                form.Show();
+
+                events.DataSource = new BindingList<AppEvent> { new AppEvent() };
+                Assert.NotEmpty(events.Columns);
+
+                rules.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "InputChannelName" });
+                rules.DataSource = new BindingSource { DataSource = new List<ChannelMappingRuleDetailsEntity> { new ChannelMappingRuleDetailsEntity { InputChannelName = "Spot1" } } };
+                Assert.Equal("Spot1", rules.Rows[0].Cells[0].Value);
+                // Under Mono a bound table that never ran a message loop fails to unbind on disposal.
+                form.Controls.Clear();
+            }
+        }
+
+        [Fact]
+        public void StoredChannelMappingRuleSetIsReadBack()
+        {
+            IDbCommon db = new DbLocalGUI(_database.ConnectionString);
+            ChannelMappingRuleEntity ruleSet = new ChannelMappingRuleEntity { ID = Guid.NewGuid(), Name = "Spot to cyan", Created = DateTime.Now };
+            ruleSet.RuleMappingDetails.Add(new ChannelMappingRuleDetailsEntity { ID = Guid.NewGuid(), RuleSetId = ruleSet.ID, InputChannelName = "Spot1", AliasName = "Cyan", ActionType = ChannelMappingRuleActionType.ColorRemap, Priority = 1 });
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(ruleSet.GetXml());
+            Assert.True(db.AddChannelMappingRuleSet(doc));
+
+            string xml = string.Empty;
+            Assert.True(db.GetChannelMapingRuleSets(ref xml));
+            doc.LoadXml(xml);
+            ChannelMappingRuleEntity read = new ChannelMappingRuleEntity();
+            Assert.True(read.SetXml(doc.SelectSingleNode("ChannelMappingRules/ChannelMappingRule").OuterXml));
+
+            Assert.Equal("Spot to cyan", read.Name);
+            Assert.Equal("Cyan", read.RuleMappingDetails.Single().AliasName);
+        }
+
+        [Fact]
+        public void ConfirmPasswordFieldStandsBesideItsLabelUnderTheNewPassword()
+        {
+            using (Form dlg = new QUARORIO.CP.Dialogs.QuarorioChangePasswordDialog(new NoPassword()))
+            {
+                Control Find(string name) => dlg.Controls.Find(name, true).Single();
+
+                Assert.Equal(Find("_NewPasswordTextBox").Left, Find("_ConfirmTextBox").Left);
+                Assert.Equal(Find("_ConfirmPasswordLabel").Top, Find("_ConfirmTextBox").Top);
+                Assert.True(Find("_ConfirmTextBox").Top > Find("_NewPasswordTextBox").Bottom);
+            }
+        }
+
+        [Fact]
+        public void FirstAndLastDayBoxesAreMondayAndSunday()
+        {
+            PropertyGridSelectDaysRow row = new PropertyGridSelectDaysRow();
+            MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
+
+            Assert.Equal(Days.Monday, row.IsMouseOverACheckBox(new DataGridViewCellMouseEventArgs((int)Columns.Value, 0, 15, 8, click)));
+            Assert.Equal(Days.Sunday, row.IsMouseOverACheckBox(new DataGridViewCellMouseEventArgs((int)Columns.Value, 0, 315, 8, click)));
+        }
+    }
+}
