@@ -132,7 +132,7 @@ namespace QUARORIO.CP
         {
             List<Guid> jobs = GetSelectedJobIds();
             IJob job = null;
-            if (jobs.Count > 0 && _cpSystem.SystemDB.DBGUI.ReadJob(jobs[0], out job) && job != null)
+            if (jobs.Count > 0 && CacheStructure.Utilities.JobUtil.ReadCompleteJob(jobs[0], _cpSystem.SystemDB, _cpSystem.JobAccessor, out job).Succeeded && job != null)
                 _cpSystem.GamutViewerSettings.StartGamutViewerApp(job);
         }
 
@@ -228,14 +228,14 @@ namespace QUARORIO.CP
         }
 
         /// <summary>
-        /// Opens the job dialog on the first selected job as read from the database (a history
-        /// job read-only); OK writes the job and its frames back.
+        /// Opens the job dialog on the first selected job as read from the database with its frames
+        /// (a history job read-only); OK writes the job and its frames back.
         /// </summary>
         private void ShowJobProperties(SelectableType type)
         {
             List<Guid> jobs = GetSelectedIds(type);
             IJob job = null;
-            if (jobs.Count == 0 || !_cpSystem.SystemDB.DBGUI.ReadJob(jobs[0], out job) || job == null)
+            if (jobs.Count == 0 || !CacheStructure.Utilities.JobUtil.ReadCompleteJob(jobs[0], _cpSystem.SystemDB, _cpSystem.JobAccessor, out job).Succeeded || job == null)
                 return;
 
             using (JobImage dlg = new JobImage())

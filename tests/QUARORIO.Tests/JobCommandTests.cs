@@ -10,6 +10,8 @@ using QUARORIO.Caching.Factories;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.Managers;
 using QUARORIO.CPInterop;
+using QUARORIO.CPTypes.Interfaces.Dialog;
+using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Db;
 using Xunit;
@@ -74,6 +76,72 @@ namespace QUARORIO.Tests
             List<string> frames;
             Assert.True(accessor.GetFrameXmlsForJob(read, out frames).Succeeded);
             Assert.Single(frames);
+        }
+
+        [Fact]
+        public void JobWrittenBackFromPropertiesKeepsItsImages()
+        {
+            // Image > Properties reads the job with its frames and OK writes it back (JobActionHandler.ShowJobProperties).
+            IJobTreeAccessor accessor = JobTreeAccessorFactory.CreateJobTreeAccessor();
+            Guid printer = Guid.NewGuid();
+            Sql("insert into Printer (ID, Name, Type, Paper) values ('" + printer + "', 'P', (select ID from PrinterType limit 1), '')");
+            var job = new QUARORIO.Caching.JobElements.Job { Name = "Job_P", Printer = printer, Layout = new QUARORIO.Caching.JobElements.Layout() };
+            var frame = new QUARORIO.Caching.JobElements.Frame();
+            frame.AddChild(new QUARORIO.Caching.JobElements.ImageDef { Name = "proof", ColorProcess = new QUARORIO.CP.Standard.ColorProcessStandard() });
+            Assert.True(accessor.AddFrameToJob(job, frame).Succeeded);
+            IDbGUI db = new DbLocalGUI(_database.ConnectionString);
+            Assert.True(db.WriteJobAndFrames(job));
+
+            IJob read;
+            Assert.True(QUARORIO.CacheStructure.Utilities.JobUtil.ReadCompleteJob(job.ID, new QUARORIO.CP.SystemImpl.CPSystemDB(_database.ConnectionString), accessor, out read).Succeeded);
+            read.Name = "Job_Q";
+            Assert.True(db.WriteJobAndFrames(read));
+            Assert.Equal(1L, Sql("select count(*) from Frame where JobID = '" + job.ID + "'"));
+        }
+
+        [Fact]
+        public void OpenedPostScriptFileIsToldWhyItWasNotTaken()
+        {
+            // File > Open groups the files through the hotfolder engine: a file it can't read is named in the error
+            // when alone, and in a warning beside the images that were taken.
+            string folder = Path.Combine(Path.GetTempPath(), "c" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string ps = Path.Combine(folder, "page.ps"), tif = Path.Combine(folder, "proof.tif");
+                File.WriteAllText(ps, "%!PS-Adobe-3.0\nshowpage\n");
+                using (var bitmap = new Bitmap(40, 30))
+                    bitmap.Save(tif, ImageFormat.Tiff);
+                List<ImageFileGroup> groups;
+                var alone = new Dictionary<string, IPageSelectionInfo> { { ps, new PageSelectionInfo { FileName = ps } } };
+                IQuarorioResult result = JobManager.GroupImagesForJobs(alone, Guid.Empty, string.Empty, new HFTools(), out groups, false, null);
+                Assert.False(result.Succeeded);
+                Assert.Contains("page.ps", result.UserMessage);
+
+                alone.Add(tif, new PageSelectionInfo { FileName = tif });
+                result = JobManager.GroupImagesForJobs(alone, Guid.Empty, string.Empty, new HFTools(), out groups, false, null);
+                Assert.Single(groups);
+                Assert.Contains(result.NestedResults, r => r.IsWarning && r.UserMessage.Contains("page.ps"));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void JobDialogPagesLieBesideItsNavigationBar()
+        {
+            // The job dialog (JobImage) fills its form with MainSettingsControl above its OK/Cancel panel.
+            using (var form = new System.Windows.Forms.Form { ClientSize = new Size(910, 620) })
+            {
+                var settings = new QUARORIO.CP.JobImageDlg.MainSettingsControl { Dock = System.Windows.Forms.DockStyle.Fill };
+                form.Controls.Add(settings);
+                form.PerformLayout();
+                System.Windows.Forms.Control bar = settings.Controls["quarorioNavigationBarControl1"], pages = settings.Controls["quarorioTabControl"];
+                Assert.True(bar.Right <= pages.Left);
+                Assert.True(pages.Width > 600 && pages.Right <= settings.ClientSize.Width && pages.Bottom <= settings.ClientSize.Height);
+            }
         }
 
         [Fact]

@@ -180,7 +180,7 @@ namespace QUARORIO.CP.JobImageDlg
             this.panelButtons.Controls.Add(this.buttonOK);
             this.panelButtons.Controls.Add(this.buttonCancel);
             this.panelButtons.Dock = DockStyle.Bottom;
-            this.panelButtons.Height = 40;
+            this.panelButtons.Size = new System.Drawing.Size(910, 40);
             this.panelButtons.Name = "panelButtons";
             this.panelButtons.TabIndex = 1;
             // 

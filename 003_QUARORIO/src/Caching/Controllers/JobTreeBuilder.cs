@@ -1072,6 +1072,8 @@ namespace QUARORIO.Caching.Controllers
             job.State = PrintStatus.Undefined;
 
             QUARORIO.CP.Proxy.ColorProcessCalibration cpCali = new QUARORIO.CP.Proxy.ColorProcessCalibration();
+            cpCali.PrinterTypeID = printer.PrinterTypeID;
+            cpCali.PaperTypeID = printer.Media.PaperType;
 
             result = cpCali.SetCalibrationBindingSystem(_iPools.PrinterPool, _iPools.CaliContainers,
                                          _jobProccessingParameters.CaliContainerID, jobProccessingParameters.PrinterID);

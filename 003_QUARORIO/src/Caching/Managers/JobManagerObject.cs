@@ -186,11 +186,11 @@ namespace QUARORIO.Caching.Managers
                 }
 
                 List<ImageFileGroup> groups;
-                result = JobManager.GroupImagesForJobs(fileList, patternID, _cpSystem.SystemDB.DBCommon.GetDbFileSettings(), _cpSystem.Interop.HFTools, out groups,
+                IQuarorioResult grouped = JobManager.GroupImagesForJobs(fileList, patternID, _cpSystem.SystemDB.DBCommon.GetDbFileSettings(), _cpSystem.Interop.HFTools, out groups,
                     false, ripProperties != null ? ripProperties.AdvancedRipProperties : null);
-                if (!result.Succeeded)
+                if (!grouped.Succeeded)
                 {
-                    return result;
+                    return grouped;
                 }
 
                 IJobTreeBuilder builder = JobTreeBuilderFactory.GetJobTreeBuilder(factory, systemPrefs, _cpSystem);
@@ -202,6 +202,11 @@ namespace QUARORIO.Caching.Managers
                 if (!result.Succeeded)
                 {
                     return result;
+                }
+                // files that were not taken are told as warnings beside the new jobs
+                foreach (IQuarorioResult warning in grouped.NestedResults)
+                {
+                    result.NestedResults.Add(warning);
                 }
 
                 foreach (IJobRoot root in roots)

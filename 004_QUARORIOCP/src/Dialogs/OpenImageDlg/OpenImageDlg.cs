@@ -116,25 +116,26 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
         private void InitializePanel()
         {
             SuspendLayout();
-            _standardCombo = AddCombo(0, _controller.Standards, OpenImageControler.StandardDisplayMember, OpenImageControler.StandardValueMember);
-            _printerCombo = AddCombo(1, _controller.Printers, OpenImageControler.PrinterDisplayMember, OpenImageControler.PrinterValueMember);
-            _paperCombo = AddCombo(2, _controller.PaperAndStandardVersions, OpenImageControler.PaperAndStandardVersionDisplayMember, OpenImageControler.PaperAndStandardVersionValueMember);
-            _caliContainerCombo = AddCombo(3, _controller.CaliContainers, OpenImageControler.CaliContainerDisplayMember, OpenImageControler.CaliContainerValueMember);
+            _standardCombo = AddCombo(0, QUARORIO.Localized.Resources.Properties.Resources.Standard, _controller.Standards, OpenImageControler.StandardDisplayMember, OpenImageControler.StandardValueMember);
+            _printerCombo = AddCombo(1, QUARORIO.Localized.Resources.Properties.Resources.Printer, _controller.Printers, OpenImageControler.PrinterDisplayMember, OpenImageControler.PrinterValueMember);
+            _paperCombo = AddCombo(2, QUARORIO.Localized.Resources.Properties.Resources.Paper, _controller.PaperAndStandardVersions, OpenImageControler.PaperAndStandardVersionDisplayMember, OpenImageControler.PaperAndStandardVersionValueMember);
+            _caliContainerCombo = AddCombo(3, QUARORIO.Localized.Resources.Properties.Resources.Calibration, _controller.CaliContainers, OpenImageControler.CaliContainerDisplayMember, OpenImageControler.CaliContainerValueMember);
 
             _standardCombo.SelectedValueChanged += (s, e) => { if (_standardCombo.SelectedValue is Guid) _controller.SelectedStandard = (Guid)_standardCombo.SelectedValue; };
             _printerCombo.SelectedValueChanged += (s, e) => { if (_printerCombo.SelectedValue is Guid) _controller.SelectedPrinter = (Guid)_printerCombo.SelectedValue; };
             _paperCombo.SelectedValueChanged += (s, e) => { _controller.SelectedPaperAndStandardVersion = _paperCombo.SelectedValue as string; };
             _caliContainerCombo.SelectedValueChanged += (s, e) => { if (_caliContainerCombo.SelectedValue is Guid) _controller.SelectedCaliContainerBinding = (Guid)_caliContainerCombo.SelectedValue; };
 
-            Size = new Size(360, 4 * 30 + 8);
+            Size = new Size(480, 4 * 30 + 8);
             ResumeLayout(false);
         }
 
-        private ComboBox AddCombo(int row, BindingSource source, string displayMember, string valueMember)
+        private ComboBox AddCombo(int row, string label, BindingSource source, string displayMember, string valueMember)
         {
+            Controls.Add(new Label() { Text = label, Location = new Point(8, 11 + row * 30), Width = 112 });
             ComboBox combo = new ComboBox();
             combo.DropDownStyle = ComboBoxStyle.DropDownList;
-            combo.Location = new Point(8, 8 + row * 30);
+            combo.Location = new Point(128, 8 + row * 30);
             combo.Width = 340;
             combo.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right;
             combo.DisplayMember = displayMember;

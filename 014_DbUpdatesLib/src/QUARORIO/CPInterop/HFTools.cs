@@ -52,7 +52,7 @@ namespace QUARORIO.CPInterop
 
         private static IQuarorioResult NotSupported()
         {
-            return QuarorioResultFactory.GetError(QuarorioResultType.NotSupported);
+            return QuarorioResultFactory.GetCustomError("Not supported without the hotfolder engine");
         }
 
         public void MakeNewPattern(Guid iPatternID, string iPatternName, string iDescription, out string iPatternXml, out int iIsValid)
@@ -107,9 +107,12 @@ namespace QUARORIO.CPInterop
                     new XElement("colors", info.Element("page").Elements("colorInfo").Select(c => new XElement("color", (c.Element("color").Value == "Red" || c.Element("color").Value == "Green" || c.Element("color").Value == "Blue" ? "RGB:" : "CMYK:") + c.Element("color").Value)))));
             }
             if (!images.HasElements)
-                return NotSupported();
+                return QuarorioResultFactory.GetCustomError(errorResponseXml);
             imagesXml = images.ToString(SaveOptions.DisableFormatting);
-            return QuarorioResultFactory.GetSuccess();
+            IQuarorioResult result = QuarorioResultFactory.GetSuccess();
+            if (errorResponseXml.Length > 0)
+                result.NestedResults.Add(QuarorioResultFactory.GetCustomWarning(errorResponseXml));
+            return result;
         }
 
         /// <summary>
