@@ -97,10 +97,10 @@ namespace QUARORIO.Tests
 
         // A paper of the user (a type with one size) for the 4900, as Database > Papers stores it; a stored printer
         // names its paper.
-        private void AddPaper(Guid type, Guid size)
+        private void AddPaper(Guid type, Guid size, PrinterPoolEnvironment environment = null)
         {
-            PrinterPoolEnvironment environment;
-            TypePool(out environment);
+            if (environment == null)
+                TypePool(out environment);
             IPaperPool papers = environment.PaperPool;
             Assert.True(papers.AddPaper("Proof paper T", type, Guid.Empty));
             Guid mm = new Guid("316a57fc-eb02-4396-b56a-c7ece96b9617");
@@ -324,6 +324,74 @@ namespace QUARORIO.Tests
             Assert.NotEqual(type, copy);
             Assert.Contains(copy, environment.PrinterPaperPool.GetAllPaperTypeIDsForPrinterType(Epson4900));
             Assert.Contains(Epson4900, environment.PrinterTypePool.GetActivatedFilteredPrinterTypeIds(PrinterTypeFilter.TypesWithPapaers).Values);
+        }
+
+        // Add printer (SystemActivationController.PrepareMedia) offers the papers a printer type names itself: on the
+        // first start each type's configuration media (the shipped Canon iPF one here) are stored with the assembly
+        // creator and assigned to the type (PrinterTypePaperUpdateOnFirstStart, PrinterBase.AddAndAssignMedias).
+        [Fact]
+        public void PrinterTypeStoresItsOwnPaperForTheAddPrinterDialog()
+        {
+            PrinterPoolEnvironment environment;
+            PrinterTypePool types = TypePool(out environment);
+            types.ForcedInitDynamicPaperPrintModes("CanoniPF6300");
+            PaperTypeClass paper = environment.PaperPool.GetAllPaperTypesArrayFilteredByPrinterType(new Guid("5dd09988-3a4d-447b-a8c2-19c9cceaf644")).Single();
+            Assert.Equal("Proof paper", paper.Name);
+            Assert.Equal(PaperTypeClass.AssemblyCreatorID, paper.Creator);
+            Assert.NotEmpty(environment.PaperPool.GetPaperSizesArrayFilteredByPrinterTypeAndPaperType(new Guid("5dd09988-3a4d-447b-a8c2-19c9cceaf644"), paper.ID));
+            // Activated by adding a printer, it stays so when a later start reads the type's papers again.
+            paper.ActivationStatus = ActivationStatus.Activated;
+            Assert.True(environment.PaperPool.UpdatePapers(new[] { paper }));
+            types.ForcedInitDynamicPaperPrintModes("CanoniPF6300");
+            Assert.Equal(ActivationStatus.Activated, environment.PaperPool.GetPaperType(paper.ID).ActivationStatus);
+        }
+
+        // Add printer in a running program: a paper assigned through the printer paper pool is seen by the paper pool
+        // the new printer reads, so the stored printer keeps its paper (Printer.Paper) and a new pool lists it.
+        [Fact]
+        public void PrinterStoredInTheRunningProgramKeepsItsPaper()
+        {
+            PrinterPoolEnvironment environment;
+            TypePool(out environment);
+            Guid type = Guid.NewGuid(), size = Guid.NewGuid();
+            AddPaper(type, size, environment);
+            var pool = new PrinterPool(environment, false, null, false);
+            PrinterBase printer = pool.CreateNewPrinter(Epson4900, false);
+            printer.Media.PaperType = type;
+            printer.Media.PaperSize = size;
+            Assert.True(pool.UpdatePrinterPool(printer).Succeeded);
+            Assert.Equal(type, NewPrinterPool().GetPrinter(printer.PrinterID).Media.PaperType);
+        }
+
+        // Add printer, type CanonW6400: the new printer gets the Canon W parts, whose environment CreateNewPrinter sets.
+        [Fact]
+        public void CanonWPrinterIsCreatedWithItsOwnParts()
+        {
+            PrinterBase printer = NewPrinterPool().CreateNewPrinter(new Guid("78f188e4-7ede-4ff8-871e-f55506630c25"), false);
+            Assert.IsType<QUARORIO.Printers.Canon.CanonWBase.PrintmodeConfigurationForCaliset>(printer.CurrentPrintmodeConfigurationForCaliset);
+        }
+
+        // Add printer > Edit (SystemActivationController.EditPrinterSettings) edits a clone of the new printer, which
+        // stays the dialog's instance and so offers the chosen paper before it is activated.
+        [Fact]
+        public void CloneOfTheAddPrinterInstanceStaysTheDialogsInstance()
+        {
+            PrinterPool pool = NewPrinterPool();
+            PrinterBase printer = pool.CreateNewPrinter(Epson4900, false);
+            printer.Media.IsInstanceForActivationDlg = true;
+            Assert.True(pool.ClonePrinter(printer).Media.IsInstanceForActivationDlg);
+        }
+
+        // Printer properties > Address: a typed address becomes the connection's address value when the grid commits
+        // it (under Mono the grid parses through the cell, without its CellParsing event).
+        [Fact]
+        public void TypedAddressIsTakenAsThePrintersAddress()
+        {
+            var row = new QUARORIO.Controls.PropertyControls.Grid.PropertyGridIPAddressRow();
+            var cell = new QUARORIO.Controls.PropertyControls.Grid.PropertyEditorGridCell();
+            row.Cells.Add(cell);
+            object value = cell.ParseFormattedValue("127.0.0.2", new DataGridViewCellStyle(), null, null);
+            Assert.Equal("127.0.0.2", Assert.IsType<QUARORIO.CPTypes.PropertyEditor.PrinterIPAddress>(value).Value);
         }
     }
 }

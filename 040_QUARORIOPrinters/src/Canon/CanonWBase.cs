@@ -12,8 +12,8 @@ namespace QUARORIO.Printers.Canon
     /// The factory builds these nested variants wherever the base configuration and job settings
     /// types are requested for this printer family.
     /// </summary>
-    [FactoryProductVariant(typeof(InstanceConfigurationForCaliset), typeof(CanonWBase.InstanceConfigurationForCaliset))]
-    [FactoryProductVariant(typeof(PrintmodeConfigurationForCaliset), typeof(CanonWBase.PrintmodeConfigurationForCaliset))]
+    [FactoryProductVariant(typeof(PrinterBase.InstanceConfigurationForCaliset), typeof(CanonWBase.InstanceConfigurationForCaliset))]
+    [FactoryProductVariant(typeof(PrinterBase.PrintmodeConfigurationForCaliset), typeof(CanonWBase.PrintmodeConfigurationForCaliset))]
     [FactoryProductVariant(typeof(QUARORIO.CP.Printer.PrinterBase.JobSettings), typeof(JobSettings))]
     public abstract class CanonWBase : PrinterBase
     {

@@ -54,18 +54,28 @@ namespace QUARORIO.CP.SystemImpl
             try
             {
                 List<PrinterTypeSettings> printerTypes = _printerTypePool.GetTypeSettings();
+                bool complete = true;
                 foreach (PrinterTypeSettings printerType in printerTypes)
                 {
                     if (_stop)
                     {
                         return;
                     }
-                    _printerTypePool.ForcedInitDynamicPaperPrintModes(printerType.Name);
+                    // A type whose papers can't be read is logged; the other types still get theirs.
+                    try
+                    {
+                        _printerTypePool.ForcedInitDynamicPaperPrintModes(printerType.Name);
+                    }
+                    catch (Exception ex)
+                    {
+                        complete = false;
+                        global::BasicTools.Logging.Logging.LogException(ex);
+                    }
                 }
 
                 // Only a complete pass is marked as done.
                 IDbInfo dbInfoWrite = _dbInfo as IDbInfo;
-                if (dbInfoWrite != null)
+                if (complete && dbInfoWrite != null)
                 {
                     dbInfoWrite.WriteDbInfo(DbInfoId, DbInfoKey, _version);
                 }

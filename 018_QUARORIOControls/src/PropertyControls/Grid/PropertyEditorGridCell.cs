@@ -688,6 +688,20 @@ namespace QUARORIO.Controls.PropertyControls.Grid
         }
 
         /// <summary>
+        /// A typed address becomes a PrinterIPAddress, as the grid's CellParsing makes it; a grid that
+        /// commits without raising CellParsing (Mono's) parses it here.
+        /// </summary>
+        public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+            TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+        {
+            if (ValueType == typeof(QUARORIO.CPTypes.PropertyEditor.PrinterIPAddress) && formattedValue is string)
+            {
+                return new QUARORIO.CPTypes.PropertyEditor.PrinterIPAddress((string)formattedValue);
+            }
+            return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+        }
+
+        /// <summary>
         /// Only the value column gets special text. The other columns format normally.
         /// </summary>
         protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle,

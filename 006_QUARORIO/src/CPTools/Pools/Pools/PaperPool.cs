@@ -179,7 +179,10 @@ namespace CPTools.Pools.Pools
 
         public bool CheckPaperNameAndAliases(Guid paperTypeID, string name)
         {
-            return GetPaperTypeNameAliases(paperTypeID).Any(a => string.Equals(a, name, StringComparison.InvariantCultureIgnoreCase));
+            // The paper's original name counts as well as its aliases (a printer names its papers by that name).
+            PaperTypeClass type = GetPaperType(paperTypeID);
+            return type != null && (string.Equals(type.OrgPaperName, name, StringComparison.InvariantCultureIgnoreCase)
+                || GetPaperTypeNameAliases(paperTypeID).Any(a => string.Equals(a, name, StringComparison.InvariantCultureIgnoreCase)));
         }
 
         public bool IsCustom(Guid id)
@@ -323,6 +326,17 @@ namespace CPTools.Pools.Pools
         {
             string errorXml;
             if (!_db.DBGUI.UpdatePaperTypes(papersToAdd, out errorXml))
+                return false;
+
+            // The sizes a paper comes with that are not stored yet are stored with it.
+            List<Paper> sizes;
+            lock (_lock)
+            {
+                sizes = papersToAdd.Where(t => t.Sizes != null).SelectMany(t => t.Sizes.Keys
+                    .Where(size => !_papers.Any(p => p.TypeID == t.ID && p.SizeID == size))
+                    .Select(size => new Paper(Guid.NewGuid(), t.ID, size))).ToList();
+            }
+            if (sizes.Count > 0 && !_db.DBGUI.UpdatePapers(sizes, out errorXml))
                 return false;
 
             return UpdatePaperPool(papersToAdd.Select(p => p.ID).ToArray());

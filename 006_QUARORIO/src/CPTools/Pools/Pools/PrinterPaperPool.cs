@@ -115,6 +115,7 @@ namespace CPTools.Pools.Pools
             }
 
             Load();
+            _paperPool.UpdatePrinterAssignmentsInPaperPool();
 
             foreach (PrinterTypePaperAssignment changed in add.Concat(remove))
             {

@@ -263,6 +263,7 @@ namespace CPTools.Pools.Pools
             if (clone != null)
             {
                 clone.SetXML(prnSource.GetXML());
+                clone.CopyData(prnSource);
             }
 
             return clone;

@@ -389,6 +389,8 @@ namespace CPTools.Pools.Pools
             if (config != null)
             {
                 config.Parts.Media.GetNativePapers();
+                // The type's own papers (its configuration's media) are stored and assigned to it.
+                config.Parts.Media.SaveModelMediaToDb(false);
             }
         }
 
