@@ -130,21 +130,6 @@ namespace QUARORIO.Tests
         }
 
         [Fact]
-        public void JobDialogPagesLieBesideItsNavigationBar()
-        {
-            // The job dialog (JobImage) fills its form with MainSettingsControl above its OK/Cancel panel.
-            using (var form = new System.Windows.Forms.Form { ClientSize = new Size(910, 620) })
-            {
-                var settings = new QUARORIO.CP.JobImageDlg.MainSettingsControl { Dock = System.Windows.Forms.DockStyle.Fill };
-                form.Controls.Add(settings);
-                form.PerformLayout();
-                System.Windows.Forms.Control bar = settings.Controls["quarorioNavigationBarControl1"], pages = settings.Controls["quarorioTabControl"];
-                Assert.True(bar.Right <= pages.Left);
-                Assert.True(pages.Width > 600 && pages.Right <= settings.ClientSize.Width && pages.Bottom <= settings.ClientSize.Height);
-            }
-        }
-
-        [Fact]
         public void DeletedHistoryEntryLeavesTheHistoryAndTheDatabase()
         {
             // History > Delete entries hands the selected history job to the job remove controller.

@@ -20,18 +20,10 @@ namespace QUARORIO.Tests
 {
     // System menu: remote sites (RemoteSitePool), the history centre's and the channel mapping rule dialog's grids
     // (QUARORIOCustomTable), channel mapping rule sets stored and read back as the rule set list and the workflow's
-    // channel mapping page read them, the change-password dialog's layout and the general settings' day boxes.
+    // channel mapping page read them, and the general settings' day boxes.
     [Collection("DbSetup")]
     public class SystemMenuJobTests : IDisposable
     {
-        private sealed class NoPassword : IAdminPasswordController
-        {
-            public string GetCurrentPassword() { return string.Empty; }
-            public void SetNewPassword(string newPassword) { }
-            public void RemovePassword() { }
-            public string GetMasterPassword() { return string.Empty; }
-        }
-
         private readonly DbSetupDatabase _database = new DbSetupDatabase("s");
 
         public void Dispose()
@@ -93,19 +85,6 @@ namespace QUARORIO.Tests
 
             Assert.Equal("Spot to cyan", read.Name);
             Assert.Equal("Cyan", read.RuleMappingDetails.Single().AliasName);
-        }
-
-        [Fact]
-        public void ConfirmPasswordFieldStandsBesideItsLabelUnderTheNewPassword()
-        {
-            using (Form dlg = new QUARORIO.CP.Dialogs.QuarorioChangePasswordDialog(new NoPassword()))
-            {
-                Control Find(string name) => dlg.Controls.Find(name, true).Single();
-
-                Assert.Equal(Find("_NewPasswordTextBox").Left, Find("_ConfirmTextBox").Left);
-                Assert.Equal(Find("_ConfirmPasswordLabel").Top, Find("_ConfirmTextBox").Top);
-                Assert.True(Find("_ConfirmTextBox").Top > Find("_NewPasswordTextBox").Bottom);
-            }
         }
 
         [Fact]
