@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
@@ -8,9 +9,11 @@ using CPTools.Pools.Pools;
 using QUARORIO.Controls;
 using QUARORIO.Controls.PropertyControls.Grid;
 using QUARORIO.CP.Dialogs;
+using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.AppEvent;
 using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.Interfaces.AdminPassword;
+using QUARORIO.CPTypes.Interfaces.RemoteProofing;
 using QUARORIO.CPTypes.RemoteProofing;
 using QUARORIO.CPTypes.Scheduler;
 using QUARORIO.Db;
@@ -18,7 +21,7 @@ using Xunit;
 
 namespace QUARORIO.Tests
 {
-    // System menu: remote sites (RemoteSitePool), the history centre's and the channel mapping rule dialog's grids
+    // System menu: remote sites (RemoteSitePool; a folder site chosen in the add dialog's grid), the history centre's and the channel mapping rule dialog's grids
     // (QUARORIOCustomTable), channel mapping rule sets stored and read back as the rule set list and the workflow's
     // channel mapping page read them, and the general settings' day boxes.
     [Collection("DbSetup")]
@@ -43,6 +46,49 @@ namespace QUARORIO.Tests
             Assert.True(pool.RemoveRemoteSite(site.ID).Succeeded);
 
             Assert.Empty(new RemoteSitePool(db).GetAllRemoteSites());
+        }
+
+        [Fact]
+        public void FolderTransferTypeChosenInTheSiteDialogIsSaved()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            var productInfo = new QUARORIO.CPTools.ProductInfo.ProductInfo();
+            productInfo.BeginInit(false);
+            try
+            {
+                productInfo.EndInit();
+                RemoteSitePool pool = new RemoteSitePool(new DbLocalGUI(_database.ConnectionString));
+                using (var dlg = new DefineRemoteSiteDlg(productInfo, pool, new QUARORIORemoteSite { NetworkLocation = folder }, false))
+                {
+                    dlg.Show();
+                    dlg.Controls.Find("textBox1", true).Single().Text = "Folder A";
+                    Application.DoEvents();
+                    var grid = (PropertyEditorGridView)dlg.Controls.Find("mPropertyEditorGridView", true).Single();
+                    int row = 0;
+                    while ("" + grid[1, row].FormattedValue != "AutomaticTransfer")
+                    {
+                        row++;
+                    }
+
+                    // The list editor's first data source made the form's binding context, on which Mono's grid
+                    // ended the edit and the rebuilt page dropped the cell being edited.
+                    grid.Focus();
+                    grid.CurrentCell = grid[2, row];
+                    grid.BeginEdit(true);
+                    Assert.IsType<ComboBoxEditingControl>(grid.EditingControl).SelectedValue = AutomaticTransferType.NetworkLocation;
+                    grid.EndEditOutside();
+                    ((ToolStrip)dlg.Controls.Find("toolStrip", true).Single()).Items["saveToolStripButton"].PerformClick();
+                }
+
+                IGMGRemoteSite stored = new RemoteSitePool(new DbLocalGUI(_database.ConnectionString)).GetRemoteSiteByName("Folder A");
+                Assert.Equal(AutomaticTransferType.NetworkLocation, stored.AutomaticTransferType);
+                Assert.Equal(folder, stored.NetworkLocation);
+            }
+            finally
+            {
+                productInfo.CleanUp();
+                Directory.Delete(folder);
+            }
         }
 
         [Fact]

@@ -1184,6 +1184,16 @@ namespace QUARORIO.Controls.PropertyControls.Grid
         }
 
         /// <summary>
+        /// Mono's grid ends the edit under way when its form first makes its binding context,
+        /// which a list editor's data source asks for; so the context is made before any edit.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            GC.KeepAlive(BindingContext);
+        }
+
+        /// <summary>
         /// Mono's grid leaves the focus on itself; the editing control takes it as under .NET.
         /// </summary>
         public override bool BeginEdit(bool selectAll)
