@@ -438,7 +438,8 @@ namespace QUARORIO.Printers
 
 		private void UpdateStatusData(object obj)
 		{
-			Thread.CurrentThread.Name = @"StatusDataThread";
+			if (Thread.CurrentThread.Name == null)
+				Thread.CurrentThread.Name = @"StatusDataThread";
 
 			lock (_statusLock)
 			{
@@ -517,7 +518,8 @@ namespace QUARORIO.Printers
         
 		private void UpdateInkData(object obj)
 		{
-			Thread.CurrentThread.Name = @"InkDataThread";
+			if (Thread.CurrentThread.Name == null)
+				Thread.CurrentThread.Name = @"InkDataThread";
 
 			lock (_inkLock)
 			{

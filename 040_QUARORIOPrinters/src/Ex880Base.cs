@@ -311,7 +311,8 @@ namespace QUARORIO.Printers
 
 		private void UpdateStatusData(object obj)
 		{
-			Thread.CurrentThread.Name = "PingStatusThread";
+			if (Thread.CurrentThread.Name == null)
+				Thread.CurrentThread.Name = "PingStatusThread";
 
 			// Stop the timer while this poll runs so a slow printer reply cannot start overlapping
 			// polls; on success it stays stopped here and only the error path below re-arms it.
@@ -372,7 +373,8 @@ namespace QUARORIO.Printers
 
 		private void UpdateInkData(object obj)
 		{
-			Thread.CurrentThread.Name = "InkDataThread";
+			if (Thread.CurrentThread.Name == null)
+				Thread.CurrentThread.Name = "InkDataThread";
 			lock( _inkLock )
 				_inkTimer.Change(-1, -1);
 

@@ -547,7 +547,8 @@ namespace QUARORIO.Printers
         private void UpdateStatusData(object obj)
         {
             // The thread is named for tracing; the callback runs on a thread-pool thread.
-            Thread.CurrentThread.Name = "StatusDataThread";
+            if (Thread.CurrentThread.Name == null)
+                Thread.CurrentThread.Name = "StatusDataThread";
 
             lock (this._statusLock)
             {
@@ -627,7 +628,8 @@ namespace QUARORIO.Printers
 
         private void UpdateInkData(object obj)
         {
-            Thread.CurrentThread.Name = "InkDataThread";
+            if (Thread.CurrentThread.Name == null)
+                Thread.CurrentThread.Name = "InkDataThread";
 
             lock (this._inkLock)
             {

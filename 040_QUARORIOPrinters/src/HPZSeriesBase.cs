@@ -732,7 +732,8 @@ namespace QUARORIO.Printers
         {
             // Runs on a timer thread. The name makes this callback identifiable in debuggers and
             // traces.
-            Thread.CurrentThread.Name = "InkDataThread";
+            if (Thread.CurrentThread.Name == null)
+                Thread.CurrentThread.Name = "InkDataThread";
 
             lock (mMediaInkLock)
             {
@@ -824,7 +825,8 @@ namespace QUARORIO.Printers
         /// </summary>
         private void UpdateStatusData(Object obj)
         {
-            Thread.CurrentThread.Name = "StatusDataThread";
+            if (Thread.CurrentThread.Name == null)
+                Thread.CurrentThread.Name = "StatusDataThread";
             // Disarms the timer for the duration of the poll, which can take several seconds with
             // retries. Callbacks therefore never overlap.
             lock (mStatusLock)

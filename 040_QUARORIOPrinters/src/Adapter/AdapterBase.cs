@@ -415,7 +415,8 @@ namespace QUARORIO.Printers.Adapter
         {
             try
             {
-                Thread.CurrentThread.Name = "PingStatusThread";
+                if (Thread.CurrentThread.Name == null)
+                    Thread.CurrentThread.Name = "PingStatusThread";
 
                 // The lock and null test pair with DisposeStatusAndInkUpdateTimer. Once disposal
                 // has nulled the field, this callback neither parks nor re-arms the timer. A check
