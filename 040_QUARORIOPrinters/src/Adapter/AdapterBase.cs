@@ -1145,6 +1145,10 @@ namespace QUARORIO.Printers.Adapter
                         return CaliType.Mono;
                     case ProfileExtensionType.LightnessLinearizationProfile:
                         return CaliType.Densitometer;
+                    case ProfileExtensionType.ICC:
+                        return CaliType.DeviceICC;
+                    case ProfileExtensionType.mptXCG:
+                        return CaliType.AppleWideGamutDevice;
                     default:
                         throw new ArgumentOutOfRangeException("Unsupported calibration type requested");
                 }
