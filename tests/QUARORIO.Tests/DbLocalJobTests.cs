@@ -1,11 +1,8 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
-using System.Windows.Forms;
 using CPTools.Pools;
-using DbSetup.Cmd;
 using QUARORIO.CPTypes.Classes;
-using QUARORIO.CPTypes.DB;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Db;
 using QUARORIO.Workflow;

@@ -1,5 +1,4 @@
 using System;
-using System.Data.SQLite;
 using System.IO;
 using System.Windows.Forms;
 using DbSetup.Cmd;

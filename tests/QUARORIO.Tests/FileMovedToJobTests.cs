@@ -1,9 +1,6 @@
 using System;
 using System.IO;
-using System.Windows.Forms;
-using DbSetup.Cmd;
 using Microsoft.Win32;
-using QUARORIO.CPTypes.DB;
 using QUARORIO.Db;
 using QUARORIO.Tools.XML;
 using QUARORIO.Types;

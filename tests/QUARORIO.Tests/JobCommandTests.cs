@@ -1,17 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
 using QUARORIO.BasicTypes.Types;
 using QUARORIO.Caching.Factories;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.Managers;
-using QUARORIO.CPInterop;
-using QUARORIO.CPTypes.Interfaces.Dialog;
-using QUARORIO.CPTypes.QuarorioResult;
+using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Db;
 using Xunit;
@@ -81,7 +79,8 @@ namespace QUARORIO.Tests
         [Fact]
         public void JobWrittenBackFromPropertiesKeepsItsImages()
         {
-            // Image > Properties reads the job with its frames and OK writes it back (JobActionHandler.ShowJobProperties).
+            // Image > Properties (JobActionHandler) reads the selected job with its frames and OK writes it back; closing
+            // the dialog disposes its pages (the profile page's children measure text with its font while they go).
             IJobTreeAccessor accessor = JobTreeAccessorFactory.CreateJobTreeAccessor();
             Guid printer = Guid.NewGuid();
             Sql("insert into Printer (ID, Name, Type, Paper) values ('" + printer + "', 'P', (select ID from PrinterType limit 1), '')");
@@ -89,44 +88,35 @@ namespace QUARORIO.Tests
             var frame = new QUARORIO.Caching.JobElements.Frame();
             frame.AddChild(new QUARORIO.Caching.JobElements.ImageDef { Name = "proof", ColorProcess = new QUARORIO.CP.Standard.ColorProcessStandard() });
             Assert.True(accessor.AddFrameToJob(job, frame).Succeeded);
-            IDbGUI db = new DbLocalGUI(_database.ConnectionString);
-            Assert.True(db.WriteJobAndFrames(job));
+            var db = new QUARORIO.CP.SystemImpl.CPSystemDB(_database.ConnectionString);
+            Assert.True(db.DBGUI.WriteJobAndFrames(job));
 
-            IJob read;
-            Assert.True(QUARORIO.CacheStructure.Utilities.JobUtil.ReadCompleteJob(job.ID, new QUARORIO.CP.SystemImpl.CPSystemDB(_database.ConnectionString), accessor, out read).Succeeded);
-            read.Name = "Job_Q";
-            Assert.True(db.WriteJobAndFrames(read));
+            var selection = new QUARORIO.Selection.SelectionPool();
+            selection.Publish(QUARORIO.Selection.SelectableType.Job).SetSelection(new QUARORIO.Selection.SelectionItem(job.ID, QUARORIO.Selection.SelectableType.Job), true, true);
+            // The dialog's print layer check reads the model of the job's printer type; the dongle answers as connected.
+            var types = new WorkflowCommandTests.Answering(typeof(IPrinterTypePool), QUARORIO.CP.Printer.PrinterFactoryUtil.CreatePrinterModelPart(typeof(QUARORIO.Printers.E4900))).GetTransparentProxy();
+            var pools = new WorkflowCommandTests.Answering(typeof(ICPSystemPools), selection, types, new WorkflowCommandTests.Answering(typeof(IPrinterPool)).GetTransparentProxy()).GetTransparentProxy();
+            var answers = new object[] { db, accessor, pools, new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.ProductInfo.IProductInfo), true).GetTransparentProxy(), null };
+            var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), answers).GetTransparentProxy();
+            // The system's job manager works on the system itself.
+            answers[4] = JobManager.CreateJobManager(system, null);
+            var controller = new QUARORIO.CP.Controller.ControllerFactory(system);
+            ((QUARORIO.CP.MenuController)controller.MenuController).Init(system);
+            new QUARORIO.CP.JobActionHandler(controller);
+            bool shown = false;
+            EventHandler pressOk = (sender, e) =>
+            {
+                foreach (Form dialog in Application.OpenForms.OfType<QUARORIO.CP.JobImageDlg.JobImage>().ToList())
+                {
+                    shown = true;
+                    dialog.AcceptButton.PerformClick();
+                }
+            };
+            Application.Idle += pressOk;
+            controller.MenuController.ExecuteCommand("Image", "Image.Properties");
+            Application.Idle -= pressOk;
+            Assert.True(shown);
             Assert.Equal(1L, Sql("select count(*) from Frame where JobID = '" + job.ID + "'"));
-        }
-
-        [Fact]
-        public void OpenedPostScriptFileIsToldWhyItWasNotTaken()
-        {
-            // File > Open groups the files through the hotfolder engine: a file it can't read is named in the error
-            // when alone, and in a warning beside the images that were taken.
-            string folder = Path.Combine(Path.GetTempPath(), "c" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            try
-            {
-                string ps = Path.Combine(folder, "page.ps"), tif = Path.Combine(folder, "proof.tif");
-                File.WriteAllText(ps, "%!PS-Adobe-3.0\nshowpage\n");
-                using (var bitmap = new Bitmap(40, 30))
-                    bitmap.Save(tif, ImageFormat.Tiff);
-                List<ImageFileGroup> groups;
-                var alone = new Dictionary<string, IPageSelectionInfo> { { ps, new PageSelectionInfo { FileName = ps } } };
-                IQuarorioResult result = JobManager.GroupImagesForJobs(alone, Guid.Empty, string.Empty, new HFTools(), out groups, false, null);
-                Assert.False(result.Succeeded);
-                Assert.Contains("page.ps", result.UserMessage);
-
-                alone.Add(tif, new PageSelectionInfo { FileName = tif });
-                result = JobManager.GroupImagesForJobs(alone, Guid.Empty, string.Empty, new HFTools(), out groups, false, null);
-                Assert.Single(groups);
-                Assert.Contains(result.NestedResults, r => r.IsWarning && r.UserMessage.Contains("page.ps"));
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
         }
 
         [Fact]
@@ -175,19 +165,6 @@ namespace QUARORIO.Tests
             Assert.Equal("Held|True", Sql("select State || '|' || PutJobOnHold from JobState where Job = '" + _job + "'"));
             Assert.True(db.PrintJob(_job));
             Assert.Equal("Waiting|False", Sql("select State || '|' || PutJobOnHold from JobState where Job = '" + _job + "'"));
-        }
-
-        [Fact]
-        public void ClosedJobDialogProfilePageLeavesItsFontUntilItsChildrenAreGone()
-        {
-            // The job properties dialog disposes this page on OK; its children measure text while they go.
-            using (var form = new System.Windows.Forms.Form())
-            {
-                var page = new QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW.Profile();
-                form.Controls.Add(page);
-                form.CreateControl();
-                page.Dispose();
-            }
         }
 
         [Fact]

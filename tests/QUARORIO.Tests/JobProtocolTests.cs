@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Windows.Forms;
-using DbSetup.Cmd;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.DB;
 using QUARORIO.Db;
 using QUARORIO.JobProtocol;
 using Xunit;

@@ -1,9 +1,5 @@
 using System;
-using System.IO;
-using System.Windows.Forms;
-using DbSetup.Cmd;
 using QUARORIO.CPTypes;
-using QUARORIO.CPTypes.DB;
 using QUARORIO.Db;
 using Xunit;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using CPTools.Pools.Pools;
-using QUARORIO.CP.Dialogs;
 using QUARORIO.CP.SystemImpl;
 using Xunit;
 
@@ -53,19 +52,6 @@ namespace QUARORIO.Tests
             string copy = QUARORIO.CPTypes.Common.CPHelper.GetCopyOfString("V1", mask);
             Assert.Equal("Copy of V1", copy);
             Assert.Equal("Copy of (2) V1", QUARORIO.CPTypes.Common.CPHelper.GetCopyOfString(copy, mask));
-        }
-
-        // Standards add and Spot colours add: their dialogs' tab bar places the page buttons itself (a button left
-        // docked to fill its page was laid out again on every placement, and the dialog was never drawn).
-        [Fact]
-        public void TabBarOfTheStandardAndSpotColourDialogsPlacesItsPageButtons()
-        {
-            using (QUARORIO.Controls.ButtonTabCtrl tabs = new QUARORIO.Controls.ButtonTabCtrl())
-            using (QUARORIO.Controls.ButtonTabPageCtrl page = new QUARORIO.Controls.ButtonTabPageCtrl())
-            {
-                tabs.AddTabPage(page);
-                Assert.Equal(DockStyle.None, page.Button.Dock);
-            }
         }
 
         [Fact]

@@ -298,7 +298,9 @@ namespace QUARORIO.Tests
             using (var dialog = new QUARORIO.CP.SystemSettings.PaperPropertiesDialog(controller, type, "Proof paper T", 0, duplicate, "T", Epson4900))
             {
                 dialog.Controls.Find("_textBoxMediaName", true)[0].Text = name;
-                Assert.Null(typeof(QUARORIO.CP.SystemSettings.PaperPropertiesDialog).GetMethod("Save", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dialog, null));
+                dialog.Show();
+                dialog.AcceptButton.PerformClick();
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
             }
             return environment;
         }
@@ -371,27 +373,44 @@ namespace QUARORIO.Tests
             Assert.IsType<QUARORIO.Printers.Canon.CanonWBase.PrintmodeConfigurationForCaliset>(printer.CurrentPrintmodeConfigurationForCaliset);
         }
 
-        // Add printer > Edit (SystemActivationController.EditPrinterSettings) edits a clone of the new printer, which
-        // stays the dialog's instance and so offers the chosen paper before it is activated.
+        // Add printer > Edit (SystemActivationController.EditPrinterSettings): the printer dialog edits a clone of the new
+        // printer, which offers the chosen paper before it is activated; an address typed into the dialog's grid becomes
+        // the printer's address when the grid commits it (under Mono the cell parses it, without the CellParsing event).
         [Fact]
-        public void CloneOfTheAddPrinterInstanceStaysTheDialogsInstance()
+        public void AddressTypedWhenEditingANewPrinterIsItsAddress()
         {
-            PrinterPool pool = NewPrinterPool();
+            PrinterPoolEnvironment environment;
+            TypePool(out environment);
+            Guid type = Guid.NewGuid(), size = Guid.NewGuid();
+            AddPaper(type, size, environment);
+            environment.PaperPool.GetPaperType(type).ActivationStatus = ActivationStatus.Deactivated;
+            var pool = new PrinterPool(environment, false, null, false);
             PrinterBase printer = pool.CreateNewPrinter(Epson4900, false);
             printer.Media.IsInstanceForActivationDlg = true;
-            Assert.True(pool.ClonePrinter(printer).Media.IsInstanceForActivationDlg);
-        }
-
-        // Printer properties > Address: a typed address becomes the connection's address value when the grid commits
-        // it (under Mono the grid parses through the cell, without its CellParsing event).
-        [Fact]
-        public void TypedAddressIsTakenAsThePrintersAddress()
-        {
-            var row = new QUARORIO.Controls.PropertyControls.Grid.PropertyGridIPAddressRow();
-            var cell = new QUARORIO.Controls.PropertyControls.Grid.PropertyEditorGridCell();
-            row.Cells.Add(cell);
-            object value = cell.ParseFormattedValue("127.0.0.2", new DataGridViewCellStyle(), null, null);
-            Assert.Equal("127.0.0.2", Assert.IsType<QUARORIO.CPTypes.PropertyEditor.PrinterIPAddress>(value).Value);
+            printer.Media.PaperType = type;
+            printer.Media.PaperSize = size;
+            var pools = new WorkflowCommandTests.Answering(typeof(ICPSystemPools), pool, environment.PrinterPaperPool, environment.PaperPool).GetTransparentProxy();
+            var productInfo = new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.ProductInfo.IProductInfo)).GetTransparentProxy();
+            var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), pools, productInfo).GetTransparentProxy();
+            PrinterBase clone = pool.ClonePrinter(printer);
+            var controller = new QUARORIO.CP.Controller.ControllerFactory(system).GetPrinterController(clone, QUARORIO.CPTypes.Enums.DialogAccessLevel.DBTAB, true);
+            controller.SetPrinterWithPrinterType(clone);
+            controller.PrepareDialogToShowFromDBTab();
+            using (var dialog = new QUARORIO.CP.Printer.PrinterDialog())
+            {
+                dialog.Init(controller);
+                dialog.Show();
+                Application.DoEvents();
+                var grid = (QUARORIO.Controls.PropertyControls.Grid.PropertyEditorGridView)dialog.Controls.Find("mPropertyEditorGridView", true).Single();
+                DataGridViewRow address = grid.Rows.Cast<DataGridViewRow>().Single(r => "Address".Equals(r.Cells[1].FormattedValue));
+                grid.Focus();
+                grid.CurrentCell = address.Cells[2];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "127.0.0.2";
+                grid.EndEditOutside();
+            }
+            Assert.Equal(type, clone.Media.PaperType);
+            Assert.Equal("127.0.0.2", ((QUARORIO.CP.Printer.PrinterTcpipConnection)clone.CurrentConnection).TcpIpAddress);
         }
     }
 }

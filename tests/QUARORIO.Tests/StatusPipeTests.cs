@@ -1,5 +1,4 @@
 using System;
-using QUARORIO.ServiceTools.Remoting;
 using QUARORIO.ServiceTools.Remoting.Connection;
 using Xunit;
 

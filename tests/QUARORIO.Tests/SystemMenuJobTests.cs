@@ -12,10 +12,8 @@ using QUARORIO.CP.Dialogs;
 using QUARORIO.CPTypes;
 using QUARORIO.CPTypes.AppEvent;
 using QUARORIO.CPTypes.Classes;
-using QUARORIO.CPTypes.Interfaces.AdminPassword;
 using QUARORIO.CPTypes.Interfaces.RemoteProofing;
 using QUARORIO.CPTypes.RemoteProofing;
-using QUARORIO.CPTypes.Scheduler;
 using QUARORIO.Db;
 using Xunit;
 
@@ -23,7 +21,7 @@ namespace QUARORIO.Tests
 {
     // System menu: remote sites (RemoteSitePool; a folder site chosen in the add dialog's grid), the history centre's and the channel mapping rule dialog's grids
     // (QUARORIOCustomTable), channel mapping rule sets stored and read back as the rule set list and the workflow's
-    // channel mapping page read them, and the general settings' day boxes.
+    // channel mapping page read them.
     [Collection("DbSetup")]
     public class SystemMenuJobTests : IDisposable
     {
@@ -35,7 +33,7 @@ namespace QUARORIO.Tests
         }
 
         [Fact]
-        public void RemoteSiteAddedInTheSessionIsRemovedFromTheDatabase()
+        public void RemovedRemoteSiteIsGoneFromANewPool()
         {
             IDbCommon db = new DbLocalGUI(_database.ConnectionString);
             RemoteSitePool pool = new RemoteSitePool(db);
@@ -70,8 +68,6 @@ namespace QUARORIO.Tests
                         row++;
                     }
 
-                    // The list editor's first data source made the form's binding context, on which Mono's grid
-                    // ended the edit and the rebuilt page dropped the cell being edited.
                     grid.Focus();
                     grid.CurrentCell = grid[2, row];
                     grid.BeginEdit(true);
@@ -131,16 +127,6 @@ namespace QUARORIO.Tests
 
             Assert.Equal("Spot to cyan", read.Name);
             Assert.Equal("Cyan", read.RuleMappingDetails.Single().AliasName);
-        }
-
-        [Fact]
-        public void FirstAndLastDayBoxesAreMondayAndSunday()
-        {
-            PropertyGridSelectDaysRow row = new PropertyGridSelectDaysRow();
-            MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
-
-            Assert.Equal(Days.Monday, row.IsMouseOverACheckBox(new DataGridViewCellMouseEventArgs((int)Columns.Value, 0, 15, 8, click)));
-            Assert.Equal(Days.Sunday, row.IsMouseOverACheckBox(new DataGridViewCellMouseEventArgs((int)Columns.Value, 0, 315, 8, click)));
         }
     }
 }

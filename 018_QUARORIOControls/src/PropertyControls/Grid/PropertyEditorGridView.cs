@@ -1190,7 +1190,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
-            GC.KeepAlive(BindingContext);
+            _ = BindingContext;
         }
 
         /// <summary>

@@ -37,7 +37,6 @@ namespace QUARORIO.CP.Wizard.PatternRecognition
             // 
             // _previousButton
             // 
-            // The buttons are placed for the wizard's own width: kept there when the button bar takes it.
             _previousButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             _previousButton.Font = new System.Drawing.Font("Verdana", 9.75F);
             _previousButton.ImeMode = System.Windows.Forms.ImeMode.NoControl;
