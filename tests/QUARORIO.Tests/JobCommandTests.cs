@@ -184,5 +184,60 @@ namespace QUARORIO.Tests
             Assert.Equal(elements.DefaultImageLabel.LabelList.Count, label.LabelList.Count);
             Assert.NotEmpty(label.LabelList);
         }
+
+        [Fact]
+        public void DuplicatedJobCopiesCarryItsFrame()
+        {
+            // Image > Duplicate with two copies (JobDetailsBaseInfo.Multiply): the job manager clones the job with its frame.
+            IJobTreeAccessor accessor = JobTreeAccessorFactory.CreateJobTreeAccessor();
+            Guid printer = Guid.NewGuid();
+            Sql("insert into Printer (ID, Name, Type, Paper) values ('" + printer + "', 'P', (select ID from PrinterType limit 1), '')");
+            var job = new QUARORIO.Caching.JobElements.Job { Name = "Job_D", Printer = printer, Layout = new QUARORIO.Caching.JobElements.Layout() };
+            var frame = new QUARORIO.Caching.JobElements.Frame();
+            frame.AddChild(new QUARORIO.Caching.JobElements.ImageDef { Name = "proof", ColorProcess = new QUARORIO.CP.Standard.ColorProcessStandard() });
+            Assert.True(accessor.AddFrameToJob(job, frame).Succeeded);
+            Assert.True(((IDbGUI)new DbLocalGUI(_database.ConnectionString)).WriteJobAndFrames(job));
+
+            var parts = new object[4];
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), parts).GetTransparentProxy();
+            parts[0] = new QUARORIO.CP.SystemImpl.CPSystemDB(_database.ConnectionString);
+            parts[1] = accessor;
+            parts[2] = new QUARORIO.CP.JobFactory(system);
+            parts[3] = new JobManagerObject(system);
+            QUARORIO.CP.GUIElements.JobDetailsBaseInfo.Multiply(system, null, job.ID, 2);
+
+            Assert.Equal(3L, Sql("select count(*) from Job"));
+            Assert.Equal(3L, Sql("select count(distinct JobID) from Frame"));
+        }
+
+        // A cached job whose load takes a while, as a job read from the database does.
+        private sealed class SlowJob : QUARORIO.Cache.Interface.ICacheItemControl, QUARORIO.Cache.Interface.ICacheItemFactory<SlowJob>, QUARORIO.Cache.Interface.ICacheCycleSession<SlowJob>
+        {
+            public readonly System.Threading.ManualResetEvent Loading = new System.Threading.ManualResetEvent(false);
+            public bool Loaded;
+            public Guid ID { get; set; }
+            public QUARORIO.Cache.Interface.CacheUpdateType IsChanged() { return QUARORIO.Cache.Interface.CacheUpdateType.None; }
+            public bool Load(out bool isUnchanged) { Loading.Set(); System.Threading.Thread.Sleep(500); isUnchanged = false; return Loaded = true; }
+            public bool LoadLight() { return true; }
+            public SlowJob CreateCacheItem(Guid itemID) { ID = itemID; return this; }
+            public QUARORIO.Cache.Interface.ICacheCycleSession<SlowJob> CreateSession() { return this; }
+            public void ProvideContextTo(SlowJob cached) { }
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void NewJobAskedForByTwoViewsAtOnceReachesBothLoaded()
+        {
+            // A new job (a copy made by Image > Duplicate) is asked for by the printer queue and the job list at once: the
+            // list row that comes while the queue's read runs gets the job read, else its row stays empty.
+            var job = new SlowJob();
+            var cache = new QUARORIO.Cache.CacheManager<SlowJob, SlowJob>(job);
+            Guid id = Guid.NewGuid();
+            var queue = new System.Threading.Thread(() => cache.GetCacheItem(id, null));
+            queue.Start();
+            Assert.True(job.Loading.WaitOne(5000));
+            Assert.True(cache.GetCacheItem(id, null).Loaded);
+            queue.Join();
+        }
     }
 }

@@ -27,8 +27,8 @@ namespace QUARORIO.CP.JobImageDlg
         {
             InitializeComponent();
             Text = QUARORIO.Localized.Resources.Properties.Resources.JobImageDlg_JobImage_Title;
-            buttonOK.Text = QUARORIO.Localized.Resources.Properties.Resources.JobImageDlg_JobImage_OK;
-            buttonCancel.Text = QUARORIO.Localized.Resources.Properties.Resources.JobImageDlg_JobImage_Cancel;
+            buttonOK.Text = "OK";
+            buttonCancel.Text = QUARORIO.Localized.Resources.Properties.Resources.Cancel;
             BackColor = ProductPalette.Current.GetColor(QUARORIO.CPTypes.ProductInfo.ProductColors.MidleColor_Header);
         }
 

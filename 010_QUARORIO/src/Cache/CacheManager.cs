@@ -27,6 +27,7 @@ namespace QUARORIO.Cache
         private class Entry
         {
             public TControl Item;
+            public bool Loaded;
             public readonly List<Subscription> Subscriptions = new List<Subscription>();
         }
         #endregion
@@ -166,7 +167,6 @@ namespace QUARORIO.Cache
         private TControl Subscribe(Guid itemID, ICacheClient<T> cacheClient, CacheUpdateType updateType)
         {
             Entry entry;
-            bool created = false;
             lock (_lock)
             {
                 if (!_entries.TryGetValue(itemID, out entry))
@@ -174,7 +174,6 @@ namespace QUARORIO.Cache
                     entry = new Entry();
                     entry.Item = _factory.CreateCacheItem(itemID);
                     _entries.Add(itemID, entry);
-                    created = true;
                 }
                 if (cacheClient != null)
                 {
@@ -185,13 +184,19 @@ namespace QUARORIO.Cache
                 }
             }
 
-            if (created && entry.Item != null)
+            // The first client loads the item; a client that comes during that load waits for it,
+            // so that no client is handed the item before it is loaded.
+            lock (entry)
             {
-                bool isUnchanged;
-                using (ICacheCycleSession<TControl> session = _factory.CreateSession())
+                if (!entry.Loaded && entry.Item != null)
                 {
-                    session.ProvideContextTo(entry.Item);
-                    entry.Item.Load(out isUnchanged);
+                    bool isUnchanged;
+                    using (ICacheCycleSession<TControl> session = _factory.CreateSession())
+                    {
+                        session.ProvideContextTo(entry.Item);
+                        entry.Item.Load(out isUnchanged);
+                    }
+                    entry.Loaded = true;
                 }
             }
             return entry.Item;

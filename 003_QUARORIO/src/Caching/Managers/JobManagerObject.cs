@@ -252,17 +252,12 @@ namespace QUARORIO.Caching.Managers
                 return QuarorioResultFactory.GetErrorFromException(new ArgumentException("origin"));
             }
 
-            IList<IJob> clones;
-            IQuarorioResult result = _cpSystem.JobAccessor.CloneJobs(new List<IJob> { job }, out clones);
-            if (!result.Succeeded || clones == null || clones.Count != 1)
-            {
-                return result.Succeeded ? QuarorioResultFactory.GetCustomError("Job could not be cloned") : result;
-            }
-
-            result = _cpSystem.JobAccessor.ChangeJobIDs(clones[0]);
+            // The job's own deep copy carries its frames (the XML copy of CloneJobs leaves them out).
+            IJob copy = (IJob)job.Clone();
+            IQuarorioResult result = _cpSystem.JobAccessor.ChangeJobIDs(copy);
             if (result.Succeeded)
             {
-                clone = clones[0];
+                clone = copy;
             }
             return result;
         }
