@@ -33,5 +33,17 @@ namespace QUARORIO.Tests
 
             Assert.Empty(events.Get());
         }
+
+        // The start removes the events older than the system defaults' cleanup period: on a new database the period
+        // is one the general settings offer under the history centre, not zero weeks (every event gone).
+        [Fact]
+        public void NewDatabaseOffersACleanupPeriodOfWeeks()
+        {
+            var defaults = new QUARORIO.CP.SystemImpl.CPSystemDefaults((IDbCommon)new DbLocalGUI(_database.ConnectionString), null);
+            var page = new QUARORIO.Tools.Attributes.QUARORIOPropertyPage(new object[] { defaults }, null, null, false, new[] { "HistoryCenter" });
+
+            Assert.NotNull(page.GetProperties().Find("HistoryCenterCleanupPeriodWeeks", false));
+            Assert.True(defaults.HistoryCenterCleanupPeriodWeeks > 0);
+        }
     }
 }

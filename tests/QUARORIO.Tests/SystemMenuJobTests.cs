@@ -128,5 +128,71 @@ namespace QUARORIO.Tests
             Assert.Equal("Spot to cyan", read.Name);
             Assert.Equal("Cyan", read.RuleMappingDetails.Single().AliasName);
         }
+
+        // Channel mapping rule sets > Add: an action chosen in a rule's Action cell is shown and stored as chosen, a
+        // rule whose cell is only passed through keeps its own, and the dialog closes after Save with a cell in edit.
+        [Fact]
+        public void ActionChosenForARuleIsShownAndStored()
+        {
+            DbLocalGUI db = new DbLocalGUI(_database.ConnectionString);
+            var database = (QUARORIO.CPTypes.System.ICPDatabase)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPDatabase), db).GetTransparentProxy();
+            var product = (QUARORIO.CPTypes.ProductInfo.IProductInfo)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.ProductInfo.IProductInfo)).GetTransparentProxy();
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), database, product).GetTransparentProxy();
+            using (var dlg = new ChannelMappingRuleEditDlg(system, new ChannelMappingRuleEntity(), ChannelMappingRuleDialogMode.New, new List<string>()))
+            {
+                dlg.Show();
+                ToolStrip tools = (ToolStrip)dlg.Controls.Find("toolStrip", true).Single();
+                tools.Items["addToolStripButton"].PerformClick();
+                tools.Items["addToolStripButton"].PerformClick();
+                var grid = (DataGridView)dlg.Controls.Find("dataGridChannelList", true).Single();
+                grid.Rows[0].Cells["InputChannelName"].Value = "Spot1";
+                grid.Rows[1].Cells["InputChannelName"].Value = "Spot2";
+                grid.Rows[1].Cells["AliasName"].Value = "Cyan";
+                dlg.Controls.Find("tbRuleSetName", true).Single().Text = "Set 1";
+
+                DataGridViewCell action = grid.Rows[0].Cells["Action"];
+                Assert.Equal("ColorRemap", action.FormattedValue);
+                grid.CurrentCell = action;
+                grid.BeginEdit(true);
+                ((ComboBox)grid.EditingControl).SelectedItem = ChannelMappingRuleActionType.Exclude;
+                grid.EndEdit();
+                Assert.Equal("Exclude", action.FormattedValue);
+                grid.CurrentCell = grid.Rows[1].Cells["Action"];
+                grid.BeginEdit(true);
+                grid.EndEdit();
+                Assert.Equal("ColorRemap", grid.CurrentCell.FormattedValue);
+                grid.BeginEdit(true);
+                tools.Items["saveToolStripButton"].PerformClick();
+            }
+
+            string xml = string.Empty;
+            Assert.True(db.GetChannelMapingRuleSets(ref xml));
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(xml);
+            ChannelMappingRuleEntity read = new ChannelMappingRuleEntity();
+            Assert.True(read.SetXml(doc.SelectSingleNode("ChannelMappingRules/ChannelMappingRule").OuterXml));
+            Assert.Equal(ChannelMappingRuleActionType.Exclude, read.RuleMappingDetails.Single(d => d.InputChannelName == "Spot1").ActionType);
+            Assert.Equal(ChannelMappingRuleActionType.ColorRemap, read.RuleMappingDetails.Single(d => d.InputChannelName == "Spot2").ActionType);
+        }
+
+        // System > Admin password: the new password typed twice in the dialog is stored, and the next change asks for it.
+        [Fact]
+        public void PasswordTypedTwiceIsStored()
+        {
+            var controller = new global::CPTools.Controller.AdminPassword.AdminPasswordController(new DbLocalGUI(_database.ConnectionString));
+            using (var dlg = new QuarorioChangePasswordDialog(controller))
+            {
+                dlg.Show();
+                dlg.Controls.Find("_NewPasswordTextBox", true).Single().Text = "secret";
+                dlg.Controls.Find("_ConfirmTextBox", true).Single().Text = "secret";
+                ((Button)dlg.Controls.Find("btnOk", true).Single()).PerformClick();
+            }
+
+            Assert.Equal("secret", controller.GetCurrentPassword());
+            using (var dlg = new QuarorioChangePasswordDialog(controller))
+            {
+                Assert.True(dlg.Controls.Find("_OldPasswordTextBox", true).Single().Enabled);
+            }
+        }
     }
 }

@@ -129,6 +129,14 @@ namespace QUARORIO.Controls
         {
             e.Control.KeyPress -= new KeyPressEventHandler(Control_KeyPress);
             e.Control.KeyPress += new KeyPressEventHandler(Control_KeyPress);
+
+            // A combo box filled from its column's data source starts on the cell's own value;
+            // Mono leaves it on the first item, which ending the edit then stores.
+            ComboBox comboBox = e.Control as ComboBox;
+            if (comboBox != null)
+            {
+                comboBox.SelectedItem = this._dataGridChannelList.CurrentCell.Value;
+            }
         }
 
         private void Control_KeyPress(object sender, KeyPressEventArgs e)
@@ -811,6 +819,9 @@ namespace QUARORIO.Controls
 
         private void CleanUp()
         {
+            // A cell still in edit is left while its row is there; emptying the source first
+            // left the grid to end the edit on a list position that no longer exists.
+            this._dataGridChannelList.CancelEdit();
             this._bindingSource.DataSource = null;
             this._dataGridChannelList.DataSource = null;
             this._defaultFont.Dispose();

@@ -13,6 +13,7 @@ using QUARORIO.CPTypes.Scheduler;
 using QUARORIO.CPTypes.System;
 using QUARORIO.CPTypes.Types;
 using QUARORIO.Db;
+using QUARORIO.Tools.Attributes;
 using QUARORIO.Util.Interfaces;
 
 namespace QUARORIO.CP.SystemImpl
@@ -29,6 +30,7 @@ namespace QUARORIO.CP.SystemImpl
         private const string CleanupKey = "DefaultCleanupSettings";
         private const string UpdateCenterKey = "ColorProofUpdateCenter";
         private const int DefaultMaxImagesInJob = 60;
+        private const int DefaultHistoryCenterCleanupPeriodWeeks = 4;
 
         private readonly Func<string, string, string> _read;
         private readonly Func<string, string, string, bool> _write;
@@ -486,7 +488,17 @@ namespace QUARORIO.CP.SystemImpl
 
         public bool ActivateProofReport { get; set; }
 
-        public int HistoryCenterCleanupPeriodWeeks { get; set; }
+        /// <summary>
+        /// Events older than this many weeks are removed at the start; 4 until the general
+        /// settings store another value.
+        /// </summary>
+        [QUARORIODisplay("Cleanup period (weeks)", "HistoryCenter", "Application events older than this are removed at the start",
+            ResourceType = typeof(QUARORIO.Localized.Resources.Properties.Resources),
+            DisplayNameSearchValue = "SystemSettings_HistoryCenter_CleanupPeriod_PropertyEditorName",
+            CategoryNameSearchValue = "SystemSettings_HistoryCenter_PropertyEditorGroupName",
+            DisplayDescriptionSearchValue = "SystemSettings_HistoryCenter_CleanupPeriod_PropertyEditorDescrption")]
+        [QUARORIOEnumGroup("HistoryCenter")]
+        public int HistoryCenterCleanupPeriodWeeks { get; set; } = DefaultHistoryCenterCleanupPeriodWeeks;
 
         public string OutputFormat { get; set; }
 

@@ -50,8 +50,9 @@ namespace QUARORIO.SDK.Controls
             _pictureLabel.Size = new Size(64, 64);
             _pictureLabel.TabIndex = 2;
 
-            _headerPanel.Controls.Add(_titleLabel);
+            // The description lies over the title, whose pages make it taller than its text.
             _headerPanel.Controls.Add(_descriptionLabel);
+            _headerPanel.Controls.Add(_titleLabel);
             _headerPanel.Controls.Add(_pictureLabel);
             _headerPanel.BackColor = Color.White;
             _headerPanel.Dock = DockStyle.Top;

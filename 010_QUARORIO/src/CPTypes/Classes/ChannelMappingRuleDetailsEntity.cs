@@ -89,8 +89,9 @@ namespace QUARORIO.CPTypes.Classes
 
         /// <summary>
         /// Accepts either the invariant text or the localized resource text, matched exactly and
-        /// case-sensitively. Anything unrecognized yields null rather than an exception, so callers
-        /// must check for null before unboxing.
+        /// case-sensitively; an action without a resource text is read by its name. Anything
+        /// unrecognized yields null rather than an exception, so callers must check for null
+        /// before unboxing.
         /// </summary>
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
         {
@@ -114,12 +115,16 @@ namespace QUARORIO.CPTypes.Classes
             if (parseString.Equals("Invert") || parseString.Equals(Resources.ChannelMappingRule_Invert))
                 return ChannelMappingRuleActionType.Invert;
 
+            if (Enum.IsDefined(typeof(ChannelMappingRuleActionType), parseString))
+                return Enum.Parse(typeof(ChannelMappingRuleActionType), parseString);
+
             return null;
         }
 
         /// <summary>
         /// Always returns a string whatever destinationType is. A recognized enum name or localized
-        /// text gives the localized text; null or anything unrecognized gives "".
+        /// text gives the localized text, an action without a resource text its name; null or
+        /// anything unrecognized gives "".
         /// </summary>
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
         {
@@ -142,6 +147,9 @@ namespace QUARORIO.CPTypes.Classes
 
             if (parseString.Equals("DefineRuleDetail") || parseString.Equals(Resources.ChannelMappingRule_DefineSpotColor))
                 return Resources.ChannelMappingRule_DefineSpotColor;
+
+            if (Enum.IsDefined(typeof(ChannelMappingRuleActionType), parseString))
+                return parseString;
 
             return "";
         }
