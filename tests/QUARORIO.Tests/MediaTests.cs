@@ -124,5 +124,78 @@ namespace QUARORIO.Tests
             var printing = (QUARORIO.PrnShared.Mutoh.Capabilities.MutohPrinting)model.PrinterModel.GetPrintingCapabilities(null, null);
             Assert.NotEmpty(printing.GetPrintmodes(printing.Papers.Single()));
         }
+
+        // Database > Strips > Add (StripsDialog.UpdateStrip): the engine makes the strip and stores it with its Params,
+        // the dialog then stores the name typed in; the list (and the next start) reads each strip by its element's
+        // description, and Edit gets the stored strip file to write back.
+        [Fact]
+        public void StripAddedFromATiffIsListedAndOpensForEditUnderItsName()
+        {
+            string tiff = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".tif");
+            using (var bitmap = new System.Drawing.Bitmap(60, 6))
+                bitmap.Save(tiff, System.Drawing.Imaging.ImageFormat.Tiff);
+            QUARORIO.CPInterop.HFTools.InitializeDatabaseInHFTools(new StripDatabase(_db.DBCommon));
+            var strip = new QUARORIO.CPTypes.Strip.ParamsStrip { UserDefined = true };
+            strip.ImportParams.FilePathName = tiff;
+            try
+            {
+                Assert.Equal(QUARORIO.CPTypes.Strip.ParamsStrip.ImportStrip.ImportResult.srOK, QUARORIO.CPTypes.Strip.StripImporter.Import(strip, new QUARORIO.CPInterop.HFTools()));
+                string file = strip.ImportParams.OutputFilePathName + ".quarorio";
+                Assert.True(_db.DBCommon.SetStrips(QUARORIO.CPTypes.Strip.StripDefinitions.GetStripXML(strip.StripID.ToString(), "My strip", string.Empty, file,
+                    strip.TheStripType.ToString(), strip.MeasurementDeviceID.ToString(), "True", string.Empty, "Cont", null)));
+
+                QUARORIO.CPTypes.Strip.ParamsStrip edit = new StripPool(_db).GetEditParamsStrip(new StripPool(_db).GetStrips().Single().description);
+                Assert.Equal("My strip", edit.ImportParams.StripName);
+                Assert.Equal(file, edit.ImportParams.OutputFilePathName);
+                Assert.False(edit.ImportParams.Imported);
+            }
+            finally
+            {
+                System.IO.File.Delete(tiff);
+                System.IO.File.Delete(strip.ImportParams.OutputFilePathName + ".quarorio");
+            }
+        }
+
+        [Fact]
+        public void LastStripRemovedLeavesTheStripList()
+        {
+            Guid id = Guid.NewGuid();
+            Assert.True(_db.DBCommon.SetStrips("<Strips><Strip><ID>" + id + "</ID><Name>Proof strip</Name><FilePathName>strip.quarorio</FilePathName>" +
+                "<Params><StripType>proofStandard</StripType><MeasurementDeviceID>" + Guid.Empty + "</MeasurementDeviceID></Params></Strip></Strips>"));
+            StripPool pool = new StripPool(_db);
+            string message;
+            Assert.True(pool.DeleteStrip(id, out message));
+            Assert.Empty(pool.GetStrips());
+        }
+
+        // Standard > Duplicate of a maker's standard: the custom copy of its detail is stored in the maker's standard.
+        [Fact]
+        public void DuplicateOfAMakersStandardDetailIsStoredInIt()
+        {
+            StandardPool pool = new StandardPool(new StandardPoolEnvironment(_db, _caliSets, null));
+            QUARORIO.CP.Standard.Standard standard = pool.CreateStandard();
+            standard.Name = "Maker standard";
+            standard.Creator = QUARORIO.CP.Standard.Standard.QUARORIOCreatorID;
+            standard.AddNewDetail(_caliSets);
+            Assert.True(pool.UpdateStandardPool(standard));
+            Assert.Equal(2, new StandardPool(new StandardPoolEnvironment(_db, _caliSets, null)).GetStandard(standard.ID).GetDetails().Length);
+        }
+
+        // What the hotfolder engine stores its strips through (the program's own database here).
+        private sealed class StripDatabase : QUARORIO.Db.IDbForHfTools
+        {
+            private readonly QUARORIO.Db.IDbCommon _db;
+
+            public StripDatabase(QUARORIO.Db.IDbCommon db)
+            {
+                _db = db;
+            }
+
+            public bool GetPatterns(ref string patternsXML) { return false; }
+            public bool GetPreviewConfiguration(ref string previewConfigurationXml) { return false; }
+            public bool SetPreview(Guid imageID, byte[] data, int size) { return false; }
+            public bool SetStripPreview(Guid stripID, byte[] data, int size) { return false; }
+            public bool SetStrips(string stripsXML) { return _db.SetStrips(stripsXML); }
+        }
     }
 }

@@ -338,7 +338,7 @@ namespace QUARORIO.Db
 
         public bool GetStrips(ref string stripsXML)
         {
-            return RunRead(ref stripsXML, selector => { string xml = null; return StripTools.GetStrips(selector, _pathTranslator, ref xml) ? xml : null; });
+            return RunRead(ref stripsXML, selector => { string xml = string.Empty; return StripTools.GetStrips(selector, _pathTranslator, ref xml) ? xml : null; });
         }
 
         public bool UseScreeningParametersFromFrame(Guid jobId)

@@ -486,19 +486,22 @@ namespace QUARORIO.Shared.Tools.ExportImportTool
       return true;
     }
 
-    /// <summary>Saves the deserialized entities in the system and activates them.</summary>
+    /// <summary>
+    /// Activates the items of the system that the deserialized entities name, then saves the
+    /// entities (the save leaves out the maker's items that the activation reads).
+    /// </summary>
     public void DeserializeSaveInColorProof(bool showProgress = false)
     {
       QuarorioExportImportConstantsEnums.QuarorioExportImportError error = QuarorioExportImportConstantsEnums.QuarorioExportImportError.NoError;
       try
       {
-        SaveEntityToColorProof();
+        ActivateEntity();
         if (showProgress)
         {
           OnProgressChanged(50);
         }
 
-        ActivateEntity();
+        SaveEntityToColorProof();
         if (showProgress)
         {
           OnProgressChanged(100);
@@ -858,11 +861,15 @@ namespace QUARORIO.Shared.Tools.ExportImportTool
       return Path.Combine(GetImportedFilesFolder(), GetFileName(node.InnerText));
     }
 
+    /// <summary>
+    /// The files of one import keep a folder of their own, laid out as in the export (an importer
+    /// that moves a file out removes the folder it leaves empty together with its parent).
+    /// </summary>
     private string GetImportedFilesFolder()
     {
       IPathTranslate pathTranslator = ((IWorkflowSystem)ExportImportSystem).PathTranslator;
       string root = pathTranslator != null && !string.IsNullOrEmpty(pathTranslator.SystemPath) ? pathTranslator.SystemPath : Path.GetTempPath();
-      return Path.Combine(root, QuarorioExportImportConstants.DefaultImportedFilesFolderName);
+      return Path.Combine(root, QuarorioExportImportConstants.DefaultImportedFilesFolderName, Path.GetFileName(_importDirectory), ArchivedFilesFolderName);
     }
 
     /// <summary>

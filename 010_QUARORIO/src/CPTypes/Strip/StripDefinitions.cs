@@ -459,11 +459,11 @@ namespace QUARORIO.CPTypes.Strip
 
     /// <summary>
     /// Keeps the text after the last backslash, up to its first dot: "C:\in\my.strip.tif" gives
-    /// "my". Forward slashes are not treated as separators.
+    /// "my". The system's own separator counts too ("/in/my.tif" gives "my" under Mono).
     /// </summary>
     private static string GetTifStripName(string origFilePathName)
     {
-      string importedName = origFilePathName;
+      string importedName = Path.GetFileName(origFilePathName);
       int pos = importedName.IndexOf("\\");
       while (pos != -1)
       {

@@ -1,10 +1,10 @@
 // Stand-in for the native hotfolder engine (HFTools: file pattern matching, image analysis,
 // previews, colour conversion of previews, strips, page counts). The native engine is not
 // present here: combining files to images reads TIFF, JPEG and PDF files itself (size,
-// resolution, channels); every other operation reports that it is not supported (an error
-// result, no output) instead of hanging; the profile access goes to the managed
-// PrinterProfileAccess. It lives here rather than in stubs/ because it implements the program's
-// own IInteropHFTools.
+// resolution, channels), making a strip a TIFF or JPEG (the strip keeps its file as it is);
+// every other operation reports that it is not supported (an error result, no output) instead
+// of hanging; the profile access goes to the managed PrinterProfileAccess. It lives here
+// rather than in stubs/ because it implements the program's own IInteropHFTools.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -200,9 +200,29 @@ namespace QUARORIO.CPInterop
             return ColorConvertPreview(colorXML, imgXML, inputLength, inArray, inLength, out rawConvertedImageData, out r, out g, out b);
         }
 
+        /// <summary>
+        /// Makes the strip file (the stand-in keeps the first input file as it is) and stores the
+        /// strip with its Params (type, measuring device, size of the image, strip file) in the
+        /// database, as the engine does; a file it can't read is not supported.
+        /// </summary>
         public void MakeStrip(string inXml, out string errorXml)
         {
-            errorXml = NotSupported().UserMessage;
+            errorXml = string.Empty;
+            XElement request = XElement.Parse(inXml);
+            XElement info = ReadImageInfo((string)request.Element("FilePathName"));
+            XElement size = info != null ? info.Descendants("dimParams").FirstOrDefault() : null;
+            if (size == null)
+            {
+                errorXml = NotSupported().UserMessage;
+                return;
+            }
+            string strip = (string)request.Element("StripPath") + (string)request.Element("Name") + ".quarorio";
+            File.Copy((string)request.Element("FilePathName"), strip, true);
+            var stripParams = new XElement("Params", request.Element("StripType"), request.Element("MeasurementDeviceID"),
+                new XElement("StripWidth", (string)size.Element("width")), new XElement("StripHeight", (string)size.Element("height")), new XElement("StripUnit", "mm"),
+                new XElement("Preview", new XElement("Images", new XElement("Files", new XElement("filepathname", strip)))));
+            _database.SetStrips(new XElement("Strips", new XElement("Strip", request.Element("ID"), request.Element("Name"), request.Element("ProofControlDefinition"),
+                request.Element("UserDefined"), new XElement("FilePathName", strip), request.Element("Screening"), stripParams)).ToString(SaveOptions.DisableFormatting));
         }
 
         public void StripPreview(Guid id, string inXml)

@@ -1,11 +1,13 @@
 // The program's access to its native engines (COM): the hotfolder engine, the label and strip
 // frame sizer, the spot colour databases, the screen sets, the ICC processing and the CPU
 // capabilities. Only the CPU capabilities are read for real; the other native engines are not
-// present here and are plain stand-ins that report nothing found (the spot colour transfer
-// copies the template only; see HFTools for the hotfolder engine). They live here rather than
-// in stubs/ because they implement the program's own interop interfaces.
+// present here and are plain stand-ins that report nothing found (the spot colour databases
+// list their sets, the spot colour transfer copies the template only; see HFTools for the
+// hotfolder engine). They live here rather than in stubs/ because they implement the
+// program's own interop interfaces.
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.IO;
 using System.Xml;
 using QUARORIO.BasicTypes.Definitions;
@@ -84,9 +86,23 @@ namespace QUARORIO.CPInterop
                 return string.Empty;
             }
 
+            /// <summary>
+            /// The sets of a spot colour database (the spot colour editor's SQLite file): one a
+            /// table, by name.
+            /// </summary>
             public void GetSpotSets(string pathDB, out List<string> spotColorSets)
             {
                 spotColorSets = new List<string>();
+                if (!File.Exists(pathDB))
+                    return;
+                using (var connection = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = pathDB }.ConnectionString))
+                using (var command = new SQLiteCommand("SELECT name FROM sqlite_master WHERE type = 'table' ORDER BY name", connection))
+                {
+                    connection.Open();
+                    using (SQLiteDataReader reader = command.ExecuteReader())
+                        while (reader.Read())
+                            spotColorSets.Add(reader.GetString(0));
+                }
             }
 
             public List<string> GetSpotSets(SpotAccessDescriptor context)

@@ -151,11 +151,12 @@ namespace CPTools.Pools.Pools
         }
 
         /// <summary>
-        /// Built-in standards (made by QUARORIO) are not written.
+        /// A standard made by QUARORIO is written too: it takes the custom details duplicated from
+        /// its own, and it comes back with an import or an update.
         /// </summary>
         public bool UpdateStandardPool(Standard newStandard)
         {
-            if (newStandard == null || newStandard.Creator == Standard.QUARORIOCreatorID)
+            if (newStandard == null)
                 return false;
 
             if (!_env.Db.DBGUI.SetStandard(newStandard))
@@ -172,7 +173,7 @@ namespace CPTools.Pools.Pools
 
         /// <summary>
         /// Writes a standard whose upload data (creator, account, installation version) was set
-        /// for the upload; unlike UpdateStandardPool this also takes built-in standards.
+        /// for the upload.
         /// </summary>
         public bool UpdateStandardPoolForGalvaFen(Standard standard)
         {

@@ -65,6 +65,7 @@ namespace CPTools.Pools.Pools
                     if (item == null)
                         continue;
 
+                    item.Xml = node.OuterXml;
                     strips.Add(item);
                     XmlNode paramsNode = node.SelectSingleNode("Params");
                     stripParams[item.ID] = paramsNode != null ? paramsNode.OuterXml : string.Empty;
@@ -140,7 +141,7 @@ namespace CPTools.Pools.Pools
 
         private static GUIControlingElement ToElement(StripCacheItem strip)
         {
-            return new GUIControlingElement { id = strip.ID, name = strip.Name, description = strip.FilePathName };
+            return new GUIControlingElement { id = strip.ID, name = strip.Name, description = strip.Xml };
         }
 
         #endregion
@@ -265,9 +266,15 @@ namespace CPTools.Pools.Pools
             return All.Where(s => s.ContextID == contextId).Select(s => s.ID).ToList();
         }
 
+        /// <summary>
+        /// The parameters of the strip that the description (a strip's XML, as the elements and
+        /// the export packages carry it) tells of.
+        /// </summary>
         public ParamsStrip GetParamsStrip(string stripDescription)
         {
-            StripCacheItem strip = All.FirstOrDefault(s => s.Name == stripDescription);
+            var doc = new XmlDocument();
+            doc.LoadXml(stripDescription);
+            StripCacheItem strip = ReadStrip(doc.DocumentElement);
             if (strip == null)
                 return null;
 
@@ -284,7 +291,7 @@ namespace CPTools.Pools.Pools
             paramsStrip.ImportParams.StripName = strip.Name;
             paramsStrip.ImportParams.FilePathName = strip.FilePathName;
             paramsStrip.ImportParams.ProofControlDefinition = strip.ProofControlDefinitionFilePathName;
-            paramsStrip.ImportParams.Imported = true;
+            paramsStrip.ImportParams.OutputFilePathName = strip.FilePathName;
             return paramsStrip;
         }
 
