@@ -16,7 +16,8 @@ namespace QUARORIO.Controls
 
         protected override void OnLayout(LayoutEventArgs levent)
         {
-            int width = ClientSize.Width - Padding.Horizontal;
+            // The display rectangle leaves out a shown scroll bar, which Mono counts in the client size.
+            int width = DisplayRectangle.Width - Padding.Horizontal;
             foreach (Control control in Controls)
             {
                 int controlWidth = width - control.Margin.Horizontal;

@@ -43,19 +43,28 @@ namespace QUARORIO.Tests
             }
         }
 
-        private void StoreHotfolderWithProofWorkflow(HotFolderState state)
+        private IHotfolder StoreHotfolder(string name, string path)
+        {
+            IHotfolder hotfolder = WorkflowStructureFactory.CreateHotfolder();
+            hotfolder.Name = name;
+            hotfolder.SetPath(path);
+            hotfolder.CurrentState = HotFolderState.Active;
+            Assert.True(((IDbGUI)new DbLocalGUI(_database.ConnectionString)).SetHotfolder(hotfolder.ID, hotfolder));
+            return hotfolder;
+        }
+
+        private void StoreHotfolderWithProofWorkflow(params WorkflowColorSpace[] colorSpaces)
         {
             var db = (IDbGUI)new DbLocalGUI(_database.ConnectionString);
-            IHotfolder hotfolder = WorkflowStructureFactory.CreateHotfolder();
-            hotfolder.Name = "Coated";
-            hotfolder.SetPath(_folder);
-            hotfolder.CurrentState = state;
-            Assert.True(db.SetHotfolder(hotfolder.ID, hotfolder));
+            IHotfolder hotfolder = StoreHotfolder("Coated", _folder);
             string defaults = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", "WorkflowDefaults.xml");
             var workflow = (IWorkflow)WorkflowStructureFactory.Create(File.ReadAllText(defaults));
             workflow.Name = "Proofs";
             workflow.Hotfolder = hotfolder.ID;
-            workflow.Filter.AddColorSpaceFilter(WorkflowColorSpace.RGB);
+            foreach (WorkflowColorSpace colorSpace in colorSpaces)
+            {
+                workflow.Filter.AddColorSpaceFilter(colorSpace);
+            }
             workflow.Filter.NameIncludeFilters.Add(new FileFilterElement("proof", FileFilterType.BeginsWith));
             Assert.True(db.SetWorkflow(workflow.ID, workflow));
             foreach (string name in new[] { "proof_a.tif", "other.tif" })
@@ -66,7 +75,7 @@ namespace QUARORIO.Tests
         [Fact]
         public void TiffInAnActiveHotfolderIsCombinedWhenItsWorkflowTakesItsNameAndLeavesWhenRemoved()
         {
-            StoreHotfolderWithProofWorkflow(HotFolderState.Active);
+            StoreHotfolderWithProofWorkflow(WorkflowColorSpace.RGB);
             var service = new HotfolderService(_database.ConnectionString);
             service.Round();
             service.Round();
@@ -79,12 +88,19 @@ namespace QUARORIO.Tests
             Assert.Equal(1L, Scalar("select count(*) from File"));
         }
 
+        // A file whose type and name the workflow takes, but whose colour space it does not, is not recognised
+        // (combining would make no frame of it); a hotfolder whose folder is gone ends neither the round nor
+        // the other hotfolders' scans.
         [Fact]
-        public void HeldHotfolderTakesNothing()
+        public void FileOfAColourSpaceTheWorkflowRefusesIsNotRecognisedAndAMissingFolderSkipsOnlyItsHotfolder()
         {
-            StoreHotfolderWithProofWorkflow(HotFolderState.Hold);
-            new HotfolderService(_database.ConnectionString).Round();
-            Assert.Equal(0L, Scalar("select count(*) from File"));
+            StoreHotfolder("Gone", Path.Combine(_folder, "gone") + Path.DirectorySeparatorChar);
+            StoreHotfolderWithProofWorkflow(WorkflowColorSpace.CMYKSpotcolor);
+            var service = new HotfolderService(_database.ConnectionString);
+            service.Round();
+            service.Round();
+            Assert.Equal((long)FileStatus.Error, Scalar("select Status from File where URL like '%proof_a.tif'"));
+            Assert.Equal(0L, Scalar("select count(*) from Frame"));
         }
     }
 }

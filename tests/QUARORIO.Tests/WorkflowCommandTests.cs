@@ -262,45 +262,46 @@ namespace QUARORIO.Tests
             }
         }
 
-        // Workflow/Hotfolder > Export and Import, Database > Import: the file dialogs offer the file type that the
-        // kind's import reads; other kinds keep a dialog without filter.
+        // Workflow dialog, filter page: its file format group offers the database's file types, among them the
+        // types a picked-up file is typed with (a fresh database had none to tick).
         [Fact]
-        public void FileDialogsOfferTheFileTypeOfTheKind()
+        public void FilterPageOffersTheFileTypesFilesAreTypedWith()
         {
-            Func<Type, string> filter = type => QUARORIO.CP.WorkflowActionHandler.GetFileFilter(
-                (QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportTask)new Answering(type).GetTransparentProxy());
-            Assert.EndsWith("|*.workflow", filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportWorkflow)));
-            Assert.EndsWith("|*.hotfolder", filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportHotfolder)));
-            Assert.EndsWith("|*.media", filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportMedia)));
-            Assert.EndsWith("|*.caliSet", filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportCaliSets)));
-            Assert.EndsWith("|*.standard", filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportStandard)));
-            Assert.EndsWith("|*.spot", filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportSpot)));
-            Assert.Null(filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportJob)));
-            using (var dialog = new System.Windows.Forms.SaveFileDialog())
-                dialog.Filter = filter(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportWorkflow));
+            using (var database = new DbSetupDatabase("wftypes"))
+            {
+                var db = new QUARORIO.CP.SystemImpl.CPSystemDB(database.ConnectionString);
+                var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), db).GetTransparentProxy();
+                Dictionary<Guid, IFileFormatFilter> formats = QUARORIO.WorkflowStructure.Controllers.WorkflowManager.Create(system).GetImageFileFormatFilters();
+                Assert.Equal("Tiff", formats[QUARORIO.CPTypes.ImageTypes.ImageTypes.Tiff].Name);
+                Assert.Contains(QUARORIO.CPTypes.ImageTypes.ImageTypes.Jpeg, formats.Keys);
+                Assert.Contains(QUARORIO.CPTypes.ImageTypes.ImageTypes.PDF, formats.Keys);
+            }
         }
 
-        // Workflow dialog, separation pattern page: its pattern buttons (blank placeholder images) show their text.
+        // Workflow > Add pattern: the wizard's typed expression makes a valid pattern, Finish stores it, and the
+        // pattern pool that the separation pattern page lists reads it back with its part.
         [Fact]
-        public void PatternButtonsShowTheirText()
+        public void PatternMadeInTheWizardIsStoredAndOffered()
         {
-            using (var page = new QUARORIO.CP.Workflow.SeparationPatterns())
+            using (var database = new DbSetupDatabase("pattern"))
             {
-                var button = (QUARORIO.Controls.ButtonXP)page.Controls.Find("_addPatternButtonXP", true)[0];
-                Func<string, byte[]> drawn = text =>
-                {
-                    button.Text = text;
-                    using (var bitmap = new System.Drawing.Bitmap(button.Width, button.Height))
-                    using (var stream = new MemoryStream())
-                    {
-                        button.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, button.Width, button.Height));
-                        bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
-                        return stream.ToArray();
-                    }
-                };
-                string shown = button.Text;
-                Assert.NotEmpty(shown);
-                Assert.NotEqual(drawn(string.Empty), drawn(shown));
+                var db = new QUARORIO.CP.SystemImpl.CPSystemDB(database.ConnectionString);
+                var interop = (QUARORIO.CPInterop.IInterop)new Answering(typeof(QUARORIO.CPInterop.IInterop), new QUARORIO.CPInterop.HFTools()).GetTransparentProxy();
+                object[] pools = new object[2];
+                var systemPools = (QUARORIO.CPTypes.System.ICPSystemPools)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystemPools), pools).GetTransparentProxy();
+                var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), db, systemPools).GetTransparentProxy();
+                pools[0] = new QUARORIO.CP.SystemImpl.PatternPool(system, interop);
+                pools[1] = new global::CPTools.Pools.Pools.WorkflowPool(system);
+
+                var controller = new QUARORIO.CP.Controller.ControllerFactory(system).GetPatternController(Guid.Empty);
+                controller.PatternName = "Separations C";
+                controller.SetSelectedExpression(new QUARORIO.CP.Definitions.ComboItem(Guid.Empty, "<title>_C.tif", "<title>_C.tif"));
+                Assert.Equal(0, controller.PatternErrorObserver.GetNumberOfErrors());
+                Assert.True(controller.SavePattern().Succeeded);
+
+                Pattern stored = new QUARORIO.CP.SystemImpl.PatternPool(system, interop).GetPattern(controller.PatternId);
+                Assert.Equal("Separations C", stored.Name);
+                Assert.Contains("<pattern>&lt;title&gt;_C.tif</pattern>", stored.PartsXml);
             }
         }
     }

@@ -29,7 +29,8 @@ namespace QUARORIO.CP.Workflow
         public AddProfileFilterDataHandler(ICPSystem cpSystem, IList<IICCProfileFilter> existingProfileFilters, IICCProfileFilter profileFilter)
         {
             _existingProfileFilters = existingProfileFilters ?? new List<IICCProfileFilter>();
-            _profileFilter = profileFilter;
+            // A profile filter that is added starts as a new one.
+            _profileFilter = profileFilter ?? new global::QUARORIO.Workflow.ICCProfileFilter();
 
             _noProfile = CreateError(Locals.ICCICMProfileNotSelected);
             _filterExists = CreateError(Locals.FilterAlreadyExists);

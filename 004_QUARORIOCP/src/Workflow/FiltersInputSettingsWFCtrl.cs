@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using QUARORIO.Controls;
 using QUARORIO.Controls.OptionGroupBox;
 using QUARORIO.CP.Boundaries;
 using QUARORIO.CP.Validation;
@@ -39,15 +40,15 @@ namespace QUARORIO.CP.Workflow
         {
             _groupIDList.Add(UpdateGroup.Workflow_Filter);
 
-            _content = new Panel { Dock = DockStyle.Fill, AutoScroll = true };
-            int top = 10;
-            _colourSpaceGroupBox = AddGroupBox(Resources.ColorSpaceFilter, ref top);
-            _colorDepthGroupBox = AddGroupBox(Resources.ColorDepthFilter, ref top);
-            _fileFormatGroupBox = AddGroupBox(Resources.FileFormatFilter, ref top);
-            _pdfPropertyGroupBox = AddGroupBox(Resources.PdfPropertyFilter, ref top);
-            _iccProfiles = AddListWithButtons(Resources.Profile_Filter_ICCProfile, ref top, AddIccProfileClick, EditIccProfileClick, RemoveIccProfileClick);
-            _includeFileNames = AddListWithButtons(Resources.IncludeFileNameFilter, ref top, (s, e) => AddFileNameFilter(true), (s, e) => EditFileNameFilter(true), (s, e) => RemoveFileNameFilter(true));
-            _ignoreFileNames = AddListWithButtons(Resources.IgnoreFileNameFilter, ref top, (s, e) => AddFileNameFilter(false), (s, e) => EditFileNameFilter(false), (s, e) => RemoveFileNameFilter(false));
+            _content = new TopDownFullWidthPanel { Dock = DockStyle.Fill, AutoScroll = true };
+            _colourSpaceGroupBox = AddGroupBox(Resources.ColorSpaceFilter);
+            _colorDepthGroupBox = AddGroupBox(Resources.ColorDepthFilter);
+            _fileFormatGroupBox = AddGroupBox(Resources.GUIElements_WorkflowDetails_FileFormatWorkflowFilterDetail);
+            _pdfPropertyGroupBox = AddGroupBox(Resources.PdfPropertyFilter);
+            // The profile filter resource is a file dialog filter: its description is the caption.
+            _iccProfiles = AddListWithButtons(Resources.Profile_Filter_ICCProfile.Split('|')[0], AddIccProfileClick, EditIccProfileClick, RemoveIccProfileClick);
+            _includeFileNames = AddListWithButtons(Resources.IncludeFileNameFilter, (s, e) => AddFileNameFilter(true), (s, e) => EditFileNameFilter(true), (s, e) => RemoveFileNameFilter(true));
+            _ignoreFileNames = AddListWithButtons(Resources.IgnoreFileNameFilter, (s, e) => AddFileNameFilter(false), (s, e) => EditFileNameFilter(false), (s, e) => RemoveFileNameFilter(false));
 
             AutoScaleMode = AutoScaleMode.None;
             BackColor = Color.White;
@@ -55,39 +56,45 @@ namespace QUARORIO.CP.Workflow
             Controls.Add(_content);
         }
 
-        private OptionGroupBoxCtrl AddGroupBox(string header, ref int top)
+        /// <summary>
+        /// A group of check boxes in two columns, stacked below the previous control; RefreshControls
+        /// gives it the rows its boxes fill.
+        /// </summary>
+        private OptionGroupBoxCtrl AddGroupBox(string header)
         {
             OptionGroupBoxCtrl groupBox = new OptionGroupBoxCtrl
             {
                 HeaderText = header,
-                Location = new Point(10, top),
-                Size = new Size(460, 120),
-                Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right
+                NumberOfColumns = 2,
+                Margin = new Padding(10, 4, 10, 4)
             };
             groupBox.OnCheckStateChanged += GroupBoxCheckStateChanged;
             _content.Controls.Add(groupBox);
-            top += groupBox.Height + 8;
             return groupBox;
         }
 
-        private ListBox AddListWithButtons(string header, ref int top, EventHandler add, EventHandler edit, EventHandler remove)
+        /// <summary>
+        /// A caption, a list and its +, ... and - buttons on a row of their own; list and buttons
+        /// follow the row's width.
+        /// </summary>
+        private ListBox AddListWithButtons(string header, EventHandler add, EventHandler edit, EventHandler remove)
         {
-            _content.Controls.Add(new Label { Text = header, AutoSize = true, Location = new Point(10, top) });
-            top += 20;
-            ListBox listBox = new ListBox { Location = new Point(10, top), Size = new Size(360, 80), Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
-            _content.Controls.Add(listBox);
+            Panel row = new Panel { Size = new Size(460, 108), Margin = new Padding(10, 4, 10, 4) };
+            row.Controls.Add(new Label { Text = header, AutoSize = true, Location = new Point(0, 0) });
+            ListBox listBox = new ListBox { Location = new Point(0, 20), Size = new Size(360, 80), Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
+            row.Controls.Add(listBox);
 
-            Button addButton = new Button { Text = "+", Size = new Size(80, 24), Location = new Point(380, top), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-            Button editButton = new Button { Text = "...", Size = new Size(80, 24), Location = new Point(380, top + 28), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-            Button removeButton = new Button { Text = "-", Size = new Size(80, 24), Location = new Point(380, top + 56), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+            Button addButton = new Button { Text = "+", Size = new Size(80, 24), Location = new Point(380, 20), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+            Button editButton = new Button { Text = "...", Size = new Size(80, 24), Location = new Point(380, 48), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+            Button removeButton = new Button { Text = "-", Size = new Size(80, 24), Location = new Point(380, 76), Anchor = AnchorStyles.Top | AnchorStyles.Right };
             addButton.Click += add;
             editButton.Click += edit;
             removeButton.Click += remove;
-            _content.Controls.Add(addButton);
-            _content.Controls.Add(editButton);
-            _content.Controls.Add(removeButton);
+            row.Controls.Add(addButton);
+            row.Controls.Add(editButton);
+            row.Controls.Add(removeButton);
 
-            top += 88;
+            _content.Controls.Add(row);
             return listBox;
         }
 
@@ -200,10 +207,16 @@ namespace QUARORIO.CP.Workflow
                     _pdfPropertyGroupBox.AddCheckBox(pdfProperty.ToString(), filter.PDFPropertyFilterCollection.Contains(pdfProperty), pdfProperty);
                 }
 
+                foreach (OptionGroupBoxCtrl groupBox in new[] { _colourSpaceGroupBox, _colorDepthGroupBox, _fileFormatGroupBox, _pdfPropertyGroupBox })
+                {
+                    groupBox.NumberOfRows = Math.Max(1, (groupBox.CheckBoxList.Count + 1) / 2);
+                }
+
                 _iccProfiles.Items.Clear();
                 foreach (IICCProfileFilter profile in filter.ICCProfileCollection)
                 {
-                    _iccProfiles.Items.Add(new ListItem<IICCProfileFilter>(profile, profile.ICCProfileName));
+                    // The name comes from the profile engine; until it has read the profile, the file names it.
+                    _iccProfiles.Items.Add(new ListItem<IICCProfileFilter>(profile, string.IsNullOrEmpty(profile.ICCProfileName) ? profile.ICCProfileFile : profile.ICCProfileName));
                 }
 
                 FillNameList(_includeFileNames, filter.NameIncludeFilters);

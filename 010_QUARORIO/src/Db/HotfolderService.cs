@@ -2,10 +2,11 @@
 // program's side of its protocol (IDbHotFolder2 on DbLocalHotFolder) in rounds: each active hotfolder's
 // folder is scanned (StartHFFile, RegisterHFFile, StopHFFile), its new files are typed with the image
 // analysis of the hotfolder engine stand-in (HFTools) and given to the first of the hotfolder's workflows
-// whose filter takes their type and name (else they are not recognised), and the typed files of each
-// workflow are combined to images once (StartHFCombine, CombineHFFiles, StopHFCombine, which writes the
-// workflow's protocol of that combination). The main window starts it. It lives here, beside the
-// interface, because it uses the program's own types.
+// whose whole filter takes them: type and name, and the colour spaces and depths that combining applies
+// to the file's image (else they are not recognised); the workflows that got files are combined
+// (StartHFCombine, CombineHFFiles, StopHFCombine, which writes the workflow's protocol of that
+// combination). A hotfolder whose folder can't be read is skipped for the round. The main window starts
+// it. It lives here, beside the interface, because it uses the program's own types.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,12 +14,18 @@ using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
 using QUARORIO.BasicTypes.States;
+using ChannelType = QUARORIO.BasicTypes.Types.ChannelType;
 using QUARORIO.CPInterop;
+using QUARORIO.CPTypes.ColorDefinition;
 using QUARORIO.CPTypes.DB;
 using HFCombineFile = QUARORIO.Db.Entities.HFCombineFile;
 using HFCombineFileCollection = QUARORIO.Db.Entities.HFCombineFileCollection;
+using QUARORIO.Caching.Factories;
+using QUARORIO.Caching.Interfaces;
+using QUARORIO.Caching.JobElements;
 using QUARORIO.Tools.XML;
 using QUARORIO.Types;
+using QUARORIO.Workflow;
 
 namespace QUARORIO.Db
 {
@@ -26,7 +33,6 @@ namespace QUARORIO.Db
     {
         private readonly DbLocalHotFolder _service;
         private readonly IDbGUI _db;
-        private readonly HashSet<Guid> _combined = new HashSet<Guid>();
         private volatile bool _stop;
 
         public HotfolderService(ConnectionStringBase connectionString)
@@ -64,75 +70,125 @@ namespace QUARORIO.Db
             foreach (IHotfolder hotfolder in hotfolders.OfType<IHotfolder>().Where(h => h.CurrentState == HotFolderState.Active))
             {
                 List<IWorkflowElement> workflows;
-                if (!_db.Entities.GetWorkflows(hotfolder.ID, out workflows).Succeeded)
+                if (!_db.Entities.GetWorkflows(hotfolder.ID, out workflows).Succeeded || !Scan(hotfolder))
                     continue;
-                Scan(hotfolder);
-                Type(hotfolder, workflows.OfType<IWorkflow>().ToList());
-                foreach (IWorkflow workflow in workflows.OfType<IWorkflow>())
+                HashSet<Guid> typedFor = Type(hotfolder, workflows.OfType<IWorkflow>().ToList());
+                foreach (IWorkflow workflow in workflows.OfType<IWorkflow>().Where(w => typedFor.Contains(w.ID)))
                     Combine(hotfolder, workflow);
             }
             ((IDbHotFolder2)_service).NextRoundHF();
         }
 
-        private void Scan(IHotfolder hotfolder)
+        /// <summary>
+        /// Registers the files of the hotfolder's folder; false when the folder can't be read (missing or
+        /// unreachable): its run is cancelled, which keeps the files known from it.
+        /// </summary>
+        private bool Scan(IHotfolder hotfolder)
         {
             IDbHotFolder2 service = _service;
             string hfParams = GenericXmlTypeClassSerializer.SaveXmlToString(hotfolder);
             service.StartHFFile(hotfolder.ID);
-            foreach (string file in Directory.GetFiles(hotfolder.Path, "*", hotfolder.SearchSubFolder ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly))
+            string[] files;
+            try
+            {
+                files = Directory.GetFiles(hotfolder.Path, "*", hotfolder.SearchSubFolder ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            {
+                global::BasicTools.Logging.Logging.Log(e.Message);
+                service.StopHFFile(hotfolder.ID, true);
+                return false;
+            }
+            foreach (string file in files)
+            {
                 service.RegisterHFFile(hotfolder.ID, file, File.GetCreationTime(file).Ticks, File.GetLastWriteTime(file).Ticks,
                     !hotfolder.IgnoreCreationTime, !hotfolder.IgnoreModificationTime, hfParams);
+            }
             service.StopHFFile(hotfolder.ID, false);
+            return true;
         }
 
-        private void Type(IHotfolder hotfolder, List<IWorkflow> workflows)
+        /// <summary>
+        /// Types the new files of the hotfolder; returns the workflows that files were typed for.
+        /// </summary>
+        private HashSet<Guid> Type(IHotfolder hotfolder, List<IWorkflow> workflows)
         {
             IDbHotFolder2 service = _service;
+            HashSet<Guid> typedFor = new HashSet<Guid>();
             string filesXml = string.Empty;
             if (!service.StartHFType(hotfolder.ID, ref filesXml))
-                return;
+                return typedFor;
             foreach (XElement file in XElement.Parse(filesXml).Elements("File"))
             {
                 XElement info = null;
                 try { info = HFTools.ReadImageInfo(file.Element("URL").Value); }
                 catch (Exception) { }
                 Guid type = info == null ? Guid.Empty : new Guid(info.Element("common").Element("FoundCLSID").Value);
-                IWorkflow workflow = info == null ? null : workflows.FirstOrDefault(w => Takes(w.Filter, file.Element("URL").Value, type));
+                List<string> colors = info == null ? new List<string>() : info.Element("page").Elements("colorInfo").Select(c => c.Element("color").Value).ToList();
+                IWorkflow workflow = info == null ? null : workflows.FirstOrDefault(w => Takes(w.Filter, file.Element("URL").Value, type, colors));
                 string fileParams = info == null ? string.Empty : new XElement("Properties", new XElement("fileTypeFlag", 0),
                     new XElement("page", new XElement("id", type),
-                        new XElement("colors", info.Element("page").Elements("colorInfo").Select(c => new XElement("color", c.Element("color").Value))))).ToString(SaveOptions.DisableFormatting);
+                        new XElement("colors", colors.Select(c => new XElement("color", c))))).ToString(SaveOptions.DisableFormatting);
+                if (workflow != null)
+                    typedFor.Add(workflow.ID);
                 service.TypeHFFile(new Guid(file.Element("ID").Value), workflow == null ? Guid.Empty : workflow.ID, fileParams,
                     (int)(workflow == null ? FileStatus.Error : FileStatus.HasType));
             }
             service.StopHFType();
+            return typedFor;
         }
 
         /// <summary>
         /// A workflow takes a file of one of its file formats (any, when it names none) whose name matches one of
-        /// its include filters (any, when it has none) and none of its ignore filters.
+        /// its include filters (any, when it has none) and none of its ignore filters, and whose image (the
+        /// file's channels) passes the filter that combining applies to the workflow's frames.
         /// </summary>
-        private static bool Takes(IFilterTemplate filter, string file, Guid type)
+        private bool Takes(IFilterTemplate filter, string file, Guid type, List<string> colors)
+        {
+            if ((filter.FileFormatFilterCollection.Count > 0 && !filter.FileFormatFilterCollection.Contains(type))
+                || (filter.NameIncludeFilters.Count > 0 && !filter.NameIncludeFilters.Any(f => Matches(f, file)))
+                || filter.NameIgnoreFilters.Any(f => Matches(f, file)))
+            {
+                return false;
+            }
+
+            JobElementFactory factory = new JobElementFactory();
+            IImage image = factory.GetImage();
+            image.SourceImageDescription = new SourceImageDescription();
+            image.Channels = colors.Select(c => (IChannel)new Channel { ColorDefinition = new ColorDefinition((ChannelType)Enum.Parse(typeof(ChannelType), c), 0) }).ToList();
+            IFrame frame = factory.GetFrame();
+            frame.AddChild(image);
+            // A copy: the factory adds the one-bit file format to the template it is given.
+            IFilterJobElementTree combineFilter;
+            bool accepted = FilterJobElementTreeFactory.Create(new FilterTemplate(filter), _service, out combineFilter).Succeeded;
+            if (accepted && combineFilter != null)
+                combineFilter.AcceptJobElementTree(frame, out accepted);
+            return accepted;
+        }
+
+        private static bool Matches(IFileFilterElement filter, string file)
         {
             string name = Path.GetFileName(file);
-            Func<IFileFilterElement, bool> matches = f =>
-                f.FilterType == FileFilterType.BeginsWith ? name.StartsWith(f.FilterText, StringComparison.OrdinalIgnoreCase)
-                : f.FilterType == FileFilterType.EndsWith ? name.EndsWith(f.FilterText, StringComparison.OrdinalIgnoreCase)
-                : (f.FilterType == FileFilterType.ContainsFilePath ? file : name).IndexOf(f.FilterText, StringComparison.OrdinalIgnoreCase) >= 0;
-            return (filter.FileFormatFilterCollection.Count == 0 || filter.FileFormatFilterCollection.Contains(type))
-                && (filter.NameIncludeFilters.Count == 0 || filter.NameIncludeFilters.Any(matches))
-                && !filter.NameIgnoreFilters.Any(matches);
+            switch (filter.FilterType)
+            {
+                case FileFilterType.BeginsWith:
+                    return name.StartsWith(filter.FilterText, StringComparison.OrdinalIgnoreCase);
+                case FileFilterType.EndsWith:
+                    return name.EndsWith(filter.FilterText, StringComparison.OrdinalIgnoreCase);
+                case FileFilterType.ContainsFilePath:
+                    return file.IndexOf(filter.FilterText, StringComparison.OrdinalIgnoreCase) >= 0;
+                default:
+                    return name.IndexOf(filter.FilterText, StringComparison.OrdinalIgnoreCase) >= 0;
+            }
         }
 
         private void Combine(IHotfolder hotfolder, IWorkflow workflow)
         {
             HFCombineFileCollection files, ignored;
             _service.StartHFCombine(workflow.ID, hotfolder.ID, out files, out ignored);
-            List<HFCombineFile> typed = files.Where(f => f.stat == FileStatus.HasType && _combined.Add(f.id)).ToList();
-            if (typed.Count == 0)
-                return;
             IDbHotFolder2 service = _service;
             Guid pattern = workflow.InputSeparation.SeparationPatternCollection.FirstOrDefault();
-            foreach (HFCombineFile file in typed)
+            foreach (HFCombineFile file in files.Where(f => f.stat == FileStatus.HasType))
             {
                 string filesXml = new XElement("Files", new XElement("File", new XElement("FileID", file.id), new XElement("FilePageNo", 0))).ToString();
                 Guid frameID;

@@ -152,10 +152,9 @@ namespace QUARORIO.Workflow
                         switch (currentWorkflowColorspace)
                         {
                             case T.WorkflowColorSpace.CMYKSpotcolor:
-                                // A CMYK selection also accepts ICC-based Lab images.
+                                // A CMYK selection also accepts Lab images.
                                 if (rootImageColorSpace == CGTypes.ColorSpace.csCMYK
-                                    || rootImageColorSpace == CGTypes.ColorSpace.ICCBasedCMYK
-                                    || rootImageColorSpace == CGTypes.ColorSpace.ICCBasedLab
+                                    || rootImageColorSpace == CGTypes.ColorSpace.csLAB
                                     )
                                 {
                                     accepted = true;

@@ -2,8 +2,9 @@
 // previews, colour conversion of previews, strips, page counts). The native engine is not
 // present here: combining files to images reads TIFF, JPEG and PDF files itself (size,
 // resolution, channels), making a strip a TIFF or JPEG (the strip keeps its file as it is);
-// every other operation reports that it is not supported (an error result, no output) instead
-// of hanging; the profile access goes to the managed PrinterProfileAccess. It lives here
+// a pattern expression is not parsed but kept whole as the pattern's one part; every other
+// operation reports that it is not supported (an error result, no output) instead of hanging;
+// the profile access goes to the managed PrinterProfileAccess. It lives here
 // rather than in stubs/ because it implements the program's own IInteropHFTools.
 using System;
 using System.Collections.Generic;
@@ -16,6 +17,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Linq;
+using QUARORIO.BasicTypes.Types;
 using QUARORIO.CPTypes.ImageTypes;
 using QUARORIO.CP.Patterns;
 using QUARORIO.CPTypes;
@@ -55,10 +57,20 @@ namespace QUARORIO.CPInterop
             return QuarorioResultFactory.GetCustomError("Not supported without the hotfolder engine");
         }
 
+        /// <summary>
+        /// The pattern of an expression (iDescription): its one part takes single files by the whole
+        /// expression; an empty expression gives no pattern.
+        /// </summary>
         public void MakeNewPattern(Guid iPatternID, string iPatternName, string iDescription, out string iPatternXml, out int iIsValid)
         {
             iPatternXml = string.Empty;
             iIsValid = 0;
+            if (string.IsNullOrEmpty(iDescription))
+                return;
+            iPatternXml = new XElement("Pattern", new XElement("name", iPatternName), new XElement("parts", new XElement("part",
+                new XElement("type", HFPatternPartType.part_1_1), new XElement("pattern", iDescription),
+                new XElement("channels", HFPatternPartChannel.part_ch_unk)))).ToString(SaveOptions.DisableFormatting);
+            iIsValid = 1;
         }
 
         /// <summary>

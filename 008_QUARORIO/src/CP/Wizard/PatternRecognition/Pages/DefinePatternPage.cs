@@ -36,7 +36,7 @@ namespace QUARORIO.CP.Wizard.PatternRecognition.Pages
 
             _testButton.Text = "Test";
             _testButton.Location = new Point(428, 83);
-            _testButton.Size = new Size(90, 24);
+            _testButton.Size = new Size(90, 26);
             _testButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             _testButton.Click += TestButton_Click;
 
