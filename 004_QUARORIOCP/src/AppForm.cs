@@ -125,7 +125,7 @@ namespace QUARORIO.CP
             _jobStateObserver4JobAccounting.Register();
             _jobStateObserver4JobFileWatcher.Register();
             _proofControlEvaluationObserver.Register();
-            _hotfolderService = new QUARORIO.Db.HotfolderService(new QUARORIO.CPTypes.DB.QUARORIOConnectString());
+            _hotfolderService = new QUARORIO.Db.HotfolderService(new QUARORIO.CPTypes.DB.QUARORIOConnectString(), _system.ProductInfo);
             _hotfolderService.Start();
             return true;
         }

@@ -63,7 +63,7 @@ namespace QUARORIO.CP
             _controller.MenuController.RegisterForExecuteCommand("Workflow.Duplicate", DuplicateWorkflow);
             _controller.MenuController.RegisterForExecuteCommand("Workflow.Remove", RemoveWorkflow);
             _controller.MenuController.RegisterForExecuteCommand("Workflow.Hold", (s, e) => SetWorkflowState(WorkflowState.Hold));
-            _controller.MenuController.RegisterForExecuteCommand("Workflow.Continue", (s, e) => SetWorkflowState(WorkflowState.Idle));
+            _controller.MenuController.RegisterForExecuteCommand("Workflow.Continue", (s, e) => SetWorkflowState(WorkflowState.Process));
             _controller.MenuController.RegisterForExecuteCommand("Workflow.Activate", (s, e) => SetWorkflowActive(true));
             _controller.MenuController.RegisterForExecuteCommand("Workflow.Deactivate", (s, e) => SetWorkflowActive(false));
             _controller.MenuController.RegisterForExecuteCommand("Workflow.MoveUp", (s, e) => MoveWorkflow(-1));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -101,6 +102,33 @@ namespace QUARORIO.Tests
             service.Round();
             Assert.Equal((long)FileStatus.Error, Scalar("select Status from File where URL like '%proof_a.tif'"));
             Assert.Equal(0L, Scalar("select count(*) from Frame"));
+        }
+
+        // Workflow > Add (the pool stores the new workflow with its state), then the hotfolder service's rounds: the
+        // image combined from a TIFF is closed and handed to the job creator, whose nesting query takes the frames of
+        // running workflows only.
+        [Fact]
+        public void CombinedImageOfARunningWorkflowIsHandedToTheJobCreator()
+        {
+            StoreHotfolderWithProofWorkflow(WorkflowColorSpace.RGB);
+            var db = (IDbGUI)new DbLocalGUI(_database.ConnectionString);
+            List<IWorkflowElement> hotfolders, workflows;
+            Assert.True(db.Entities.GetHotfolders(out hotfolders).Succeeded);
+            Assert.True(db.Entities.GetWorkflows(hotfolders[0].ID, out workflows).Succeeded);
+            var system = new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), new QUARORIO.CP.SystemImpl.CPSystemDB(_database.ConnectionString));
+            var pool = new global::CPTools.Pools.Pools.WorkflowPool((QUARORIO.CPTypes.System.ICPSystem)system.GetTransparentProxy());
+            Assert.True(pool.UpdateWorkflowPool((IWorkflow)workflows[0]).Succeeded);
+
+            var service = new HotfolderService(_database.ConnectionString);
+            service.Round();
+            service.Round();
+            IEnumerable<Guid> frames;
+            Assert.True(db.GetFramesForNesting(out frames));
+            Assert.Equal(Scalar("select ID from Frame where State = 'Closed'").ToString(), Assert.Single(frames).ToString());
+
+            Assert.True(pool.SetWorkflowState(workflows[0].ID, WorkflowState.Hold, string.Empty).Succeeded);
+            Assert.True(db.GetFramesForNesting(out frames));
+            Assert.Empty(frames);
         }
     }
 }

@@ -324,7 +324,6 @@ namespace QUARORIO.CPTypes
     PrintSuccess,
     PrintError,
     PRINTING,
-    HoldForNesting,
     ScreenProcessing,
     IncompleteOrInvalid,
     SoftProofing,

@@ -5,8 +5,10 @@
 // whose whole filter takes them: type and name, and the colour spaces and depths that combining applies
 // to the file's image (else they are not recognised); the workflows that got files are combined
 // (StartHFCombine, CombineHFFiles, StopHFCombine, which writes the workflow's protocol of that
-// combination). A hotfolder whose folder can't be read is skipped for the round. The main window starts
-// it. It lives here, beside the interface, because it uses the program's own types.
+// combination), and the frames it combined are closed. A hotfolder whose folder can't be read is skipped
+// for the round. After each round the job creator (part 036), started with the running program's product
+// info, runs its round, which makes jobs of the closed frames. The main window starts it. It lives here,
+// beside the interface, because it uses the program's own types.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,12 +35,21 @@ namespace QUARORIO.Db
     {
         private readonly DbLocalHotFolder _service;
         private readonly IDbGUI _db;
+        private readonly DbAccessFactory _factory;
         private volatile bool _stop;
+        private readonly JobCreator.IJobCreator _jobCreator;
 
         public HotfolderService(ConnectionStringBase connectionString)
         {
             _service = new DbLocalHotFolder(connectionString);
             _db = new DbLocalGUI(connectionString);
+            _factory = new DbAccessFactory(connectionString);
+        }
+
+        public HotfolderService(ConnectionStringBase connectionString, CPTypes.ProductInfo.IProductInfo productInfo)
+            : this(connectionString)
+        {
+            _jobCreator = new JobCreator.JobCreator(productInfo);
         }
 
         /// <summary>
@@ -54,6 +65,8 @@ namespace QUARORIO.Db
                     catch (Exception e) { global::BasicTools.Logging.Logging.Log(e); }
                     Thread.Sleep(3000);
                 }
+                if (_jobCreator != null)
+                    _jobCreator.Exit();
             }) { IsBackground = true, Name = "HotfolderService" }.Start();
         }
 
@@ -77,6 +90,8 @@ namespace QUARORIO.Db
                     Combine(hotfolder, workflow);
             }
             ((IDbHotFolder2)_service).NextRoundHF();
+            if (_jobCreator != null)
+                _jobCreator.Execute();
         }
 
         /// <summary>
@@ -194,7 +209,15 @@ namespace QUARORIO.Db
                 Guid frameID;
                 string imageTreeXml = string.Empty;
                 if (!service.CombineHFFiles(workflow.ID, pattern, filesXml, out frameID, ref imageTreeXml, 0))
+                {
                     service.CombineHFFilesError(filesXml);
+                    continue;
+                }
+                using (IDbCommitableModify accessor = _factory.BeginTransaction())
+                {
+                    if (JobTree.FrameDbUtil.SetFrameState(accessor, Caching.Interfaces.FrameState.Closed, frameID).Succeeded)
+                        accessor.Commit();
+                }
             }
             service.StopHFCombine(string.Empty, false);
         }

@@ -15,7 +15,6 @@ namespace QUARORIO.Types
         EditSourceSession,
         EditSourcePrinter,
         EditSourceAL,
-        AutoProcess,
         ReloadPrinter,
         Idle,
         Invalid,

@@ -39,9 +39,13 @@ namespace QUARORIO.Db
             return SetJobStateWithPutOnHold(jobID, (int)PrintStatus.Waiting, false, string.Empty);
         }
 
+        /// <summary>
+        /// Queues a finished nesting job for printing as PrintJob does (NestingPrinted is the state
+        /// of the child jobs of a printed nesting job).
+        /// </summary>
         bool IDbGUI.PrintNestingJob(Guid jobID)
         {
-            return SetJobStateWithPutOnHold(jobID, (int)PrintStatus.NestingPrinted, false, string.Empty);
+            return SetJobStateWithPutOnHold(jobID, (int)PrintStatus.Waiting, false, string.Empty);
         }
 
         /// <summary>

@@ -100,7 +100,7 @@ namespace QUARORIO.Workflow
         /// <summary>
         /// The CurrentWorkflowState of this workflow
         /// </summary>
-        private WorkflowState _CurrentWorkflowState = WorkflowState.AutoProcess;
+        private WorkflowState _CurrentWorkflowState = WorkflowState.Process;
         public WorkflowState CurrentWorkflowState
         {
             set

@@ -44,7 +44,8 @@ namespace QUARORIO.Db.StateMachines.Job {
             case PrintStatus.Finished: {
                   return JobStateAction.Finish;
                }
-            case PrintStatus.Preprocessing: {
+            case PrintStatus.Preprocessing:
+            case PrintStatus.RENDERING_COMPLETE: {
                   return JobStateAction.Preprocess;
                }
             case PrintStatus.WaitForUserAction: {

@@ -28,16 +28,17 @@ using QUARORIO.Util.Interfaces;
 namespace QUARORIO.JobCreator
 {
     /// <summary>
-    /// The system the job creator side (the GalvaFen publisher) works with: its own database
-    /// views, pools, caches and updates collector. Create builds it, Init brings it up (product
-    /// info and its licence checks first, then the pools), Release tears it down again.
+    /// The system the job creator side (the job creator and the GalvaFen publisher) works with: its
+    /// own database views, pools, caches and updates collector. Create builds it, Init brings it up
+    /// (product info and its licence checks first, then the pools), Release tears it down again.
+    /// Inside the running program it takes the program's product info, checked at its start.
     /// </summary>
     [Log("JobCreator")]
     [ComVisible(false)]
     internal class JCSystem : TraceBase<JCSystem>, IJCSystem
     {
         private JCSystemDB _db;
-        private ProductInfo _productInfo;
+        private IProductInfo _productInfo;
         private IPathTranslate _pathTranslator;
         private IInterop _interop;
         private ICPSystemDefaults _defaults;
@@ -65,6 +66,11 @@ namespace QUARORIO.JobCreator
             return new JCSystem();
         }
 
+        public static IJCSystem Create(IProductInfo productInfo)
+        {
+            return new JCSystem { _productInfo = productInfo };
+        }
+
         /// <summary>
         /// Cleans up a system made by Create; null is ignored.
         /// </summary>
@@ -86,19 +92,26 @@ namespace QUARORIO.JobCreator
                 _jobTreeAccessor = JobTreeAccessorFactory.CreateJobTreeAccessor();
                 _dbInfoCache = _db.Entities.DbInfo.CreateDbInfoCache;
 
-                // the licence checks of the product info stay in force: a failed check ends Init
-                _productInfo = new ProductInfo();
-                _productInfo.BeginInit(false);
+                // the licence checks of an own product info stay in force: a failed check ends Init
+                ProductInfo ownProductInfo = _productInfo == null ? new ProductInfo() : null;
+                if (ownProductInfo != null)
+                {
+                    ownProductInfo.BeginInit(false);
+                    _productInfo = ownProductInfo;
+                }
                 _defaults = new CPSystemDefaults(_db, _pathTranslator, _productInfo);
 
                 _updatesCollector = DbUpdateLibFactory.CreateJCUpdatesCollector();
                 _pools = new JCPools(_updatesCollector);
                 _pools.Init(_db, _productInfo, _defaults, _interop);
-                if (!_productInfo.EndFirstCheck())
+                if (ownProductInfo != null)
                 {
-                    return false;
+                    if (!ownProductInfo.EndFirstCheck())
+                    {
+                        return false;
+                    }
+                    ownProductInfo.EndInit();
                 }
-                _productInfo.EndInit();
 
                 _frameCache = EntityCacheFactory.CreateFrameCache(_db.DBGUI, _jobTreeAccessor);
                 _spotColors = EntityCacheFactory.CreateSpotColorCache(_db.DBCommon, _pools.CaliContainers);

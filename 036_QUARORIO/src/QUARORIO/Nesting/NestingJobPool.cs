@@ -174,7 +174,7 @@ namespace QUARORIO.Nesting
             job.Printer = printerID;
             job.Priority = workflowNesting.Priority;
             job.SpotSetItems = printerNestingInfo.SpotSetItems;
-            job.State = PrintStatus.HoldForNesting;
+            job.State = PrintStatus.Nesting;
             IWorkflow wf = _jcSystem.Workflows.Get(workflowNesting.WorkflowID);
             if (wf != null)
             {
@@ -378,7 +378,7 @@ namespace QUARORIO.Nesting
                 }
                 switch (nestingInfo.Job.State)
                 {
-                    case PrintStatus.HoldForNesting:
+                    case PrintStatus.Nesting:
                         jobsToNest.Add(nestingInfo);
                         break;
                     case PrintStatus.Printed:
