@@ -932,6 +932,7 @@ namespace QUARORIO.CP
             {
                 // change the printer status
                 mCpSystem.SystemPools.PrinterPool.SetPrinterStatus(selectedPrinterId, (int)QueueStatus.Lock, string.Empty);
+                UpdateUI();
             }
         }
 
@@ -952,6 +953,7 @@ namespace QUARORIO.CP
             {
                 // change the printer status
                 mCpSystem.SystemPools.PrinterPool.SetPrinterStatus(selectedPrinterId, (int)QueueStatus.Idle, string.Empty);
+                UpdateUI();
                 // PrinterContinued is raised only after the status has been set and only when a
                 // printer was selected.
                 if (PrinterContinued != null)

@@ -412,5 +412,65 @@ namespace QUARORIO.Tests
             Assert.Equal(type, clone.Media.PaperType);
             Assert.Equal("127.0.0.2", ((QUARORIO.CP.Printer.PrinterTcpipConnection)clone.CurrentConnection).TcpIpAddress);
         }
+
+        // Calibration sets > Edit (CaliContainerDialogController.IsBindingCaliTypeCorrect): a set bound to a Canon iPF
+        // type and its paper asks for the calibration type of the type's print mode, a device ICC profile.
+        [Fact]
+        public void CanonBindingAsksForADeviceIccCalibration()
+        {
+            PrinterPoolEnvironment environment;
+            PrinterTypePool types = TypePool(out environment);
+            types.ForcedInitDynamicPaperPrintModes("CanoniPF6300");
+            Guid canon = new Guid("5dd09988-3a4d-447b-a8c2-19c9cceaf644");
+            var binding = new QUARORIO.CP.CaliContainers.CaliContainer().Bindings[0];
+            binding.PrinterType = canon;
+            binding.PaperType = environment.PaperPool.GetAllPaperTypesArrayFilteredByPrinterType(canon).Single().ID;
+            Assert.Equal(CaliType.DeviceICC, binding.GetRequiredCalibrationType(types));
+        }
+
+        // Add printer, type Mutoh VJ-628MP, with its paper: Edit (SystemActivationController.EditPrinterSettings) clones
+        // the new printer, whose job settings meet it with a copy of the paper's print mode.
+        [Fact]
+        public void MutohPrinterOfTheAddPrinterDialogIsClonedForEdit()
+        {
+            PrinterPoolEnvironment environment;
+            PrinterTypePool types = TypePool(out environment);
+            types.ForcedInitDynamicPaperPrintModes("Mutoh VJ-628MP");
+            Guid mutoh = new Guid("a5a4745f-9813-46c3-b877-cc79c573fcea");
+            var pool = new PrinterPool(environment, false, null, false);
+            PrinterBase printer = pool.CreateNewPrinter(mutoh, false);
+            printer.Media.IsInstanceForActivationDlg = true;
+            printer.Media.PaperType = environment.PaperPool.GetAllPaperTypesArrayFilteredByPrinterType(mutoh).Single().ID;
+            // The clone connects again through the client action pool, which the program's start creates.
+            PrinterClientSubsystemComposer.CreateActionPool(_system.SystemDB.DBClientServer, (QUARORIO.Db.IDbJobAccessManaged)_system.SystemDB.DBCommon);
+            try
+            {
+                Assert.NotNull(pool.ClonePrinter(printer));
+            }
+            finally
+            {
+                PrinterClientSubsystemComposer.Shutdown();
+            }
+        }
+
+        // Add printer stores the new printer ready to print (Idle), the state from which Printer > Hold is offered
+        // (OutputActionHandler.UpdatePrinterHold).
+        [Fact]
+        public void AddedPrinterIsStoredReadyForHold()
+        {
+            Guid id = AddPrinter("Proof 4900 I").PrinterID;
+            Assert.Equal(QueueStatus.Idle, _system.SystemDB.DBGUI.GetPrinterStatus(id).status);
+        }
+
+        // The first start stores the HP DesignJet Z9 44 type's own paper (PrinterTypePaperUpdateOnFirstStart): its model
+        // is found and the paper's type settings are made before the type is assigned to it.
+        [Fact]
+        public void HpZ9TypeStoresItsOwnPaperAtTheFirstStart()
+        {
+            PrinterPoolEnvironment environment;
+            PrinterTypePool types = TypePool(out environment);
+            types.ForcedInitDynamicPaperPrintModes("HP DesignJet Z9 44");
+            Assert.Equal("Proof paper", environment.PaperPool.GetAllPaperTypesArrayFilteredByPrinterType(new Guid("418fecb1-a1f7-4b61-ab33-94dfd86bfa48")).Single().Name);
+        }
     }
 }

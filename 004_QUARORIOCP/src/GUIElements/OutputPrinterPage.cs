@@ -1145,6 +1145,7 @@ namespace QUARORIO.CP.GUIElements
 					listItem.DisplayStatusIcon = QuarorioListViewPrinterItem.StatusIcon.Ready;
 					break;
 				case QueueStatus.Inactive:
+				case QueueStatus.Lock:
 					listItem.DisplayStatusIcon = QuarorioListViewPrinterItem.StatusIcon.OnHold;
 					break;
                 case QueueStatus.InputRequired:

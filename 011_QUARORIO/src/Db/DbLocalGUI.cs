@@ -506,12 +506,12 @@ namespace QUARORIO.Db
 					    table = new QUARORIOTable("PrintStatus");
 					    table.AddStringColumn("ID", Guid.NewGuid());
 					    table.AddStringColumn("Printer", printerID);
-					    table.AddNumericColumn("Status", (int)QUARORIO.BasicTypes.States.QueueStatus.Ready);
+					    table.AddNumericColumn("Status", (int)QUARORIO.BasicTypes.States.QueueStatus.Idle);
 					    table.AddNumericColumn("Progress", 0);
 
 					    result = accessor.Insert(table);
 					    // Once the printer row has been inserted, this second insert adds its
-					    // PrintStatus row: status Ready, progress 0, with a fresh ID. A failed
+					    // PrintStatus row: status Idle (ready to print, as Continue stores it), progress 0, with a fresh ID. A failed
 					    // status insert is only traced and does not clear succeeded, so the
 					    // printer row can still commit without a status row.
 					    if (result <= 0)

@@ -106,7 +106,7 @@ namespace QUARORIO.PrnShared.Mutoh.VJ
             }
 
             // The mode is cloned so that job settings do not change the shared catalog mode.
-            RlPrintModeBase mode = ((ICloneable)originalMode).Clone() as RlPrintModeBase;
+            MutohPrintMode mode = ((ICloneable)originalMode).Clone() as MutohPrintMode;
 
             mode.Overprint = Overprint;
             mode.ScanSpeed = ScanSpeed;

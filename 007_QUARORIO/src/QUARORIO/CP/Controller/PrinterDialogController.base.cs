@@ -445,8 +445,8 @@ namespace QUARORIO.CP.Controller
             {
                 // Re-enables an existing printer that Init disabled. The status saved in
                 // _sourcePrinterStatus is not used here, so a successful save always leaves the
-                // printer Enabled.
-                Pools.PrinterPool.SetPrinterStatus(_printer.PrinterID, (int)QueueStatus.Enabled, string.Empty);   //Set printerstatus back to enabled
+                // printer ready to print (Idle, the state Continue stores and Hold starts from).
+                Pools.PrinterPool.SetPrinterStatus(_printer.PrinterID, (int)QueueStatus.Idle, string.Empty);   //Set printerstatus back to idle
             }
 
             return result;
