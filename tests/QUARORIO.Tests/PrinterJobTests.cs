@@ -238,13 +238,14 @@ namespace QUARORIO.Tests
             Assert.Equal(QUARORIO.CP.GUIElements.QuarorioListViewPrinterItem.StatusIcon.Ready, item.DisplayStatusIcon);
         }
 
-        // Calibrate (OutputPrinterPage.Calibrate -> CaliWizardSupportBase.GetStartParameter): the printer's default
-        // calibration of a set (made at change paper) names a detail of the set, so the calibration list and the
-        // wizard find it, and the wizard's step factory reads it as PrinterCalibrations XML.
+        // Calibrate (OutputPrinterPage.Calibrate -> CaliWizardSupportBase.GetStartParameter): a printer added on a
+        // set's paper gets its default calibration of the set (as change paper makes it), naming a detail of the set,
+        // so the calibration list and the wizard find it, and the wizard's step factory reads it as PrinterCalibrations XML.
         [Fact]
-        public void DefaultCalibrationOfASetIsFoundForTheCaliWizard()
+        public void AddedPrinterHasTheDefaultCalibrationTheCaliWizardStartsWith()
         {
-            PrinterBase printer = AddPrinter("Proof 4900 C");
+            Guid type = Guid.NewGuid(), size = Guid.NewGuid();
+            AddPaper(type, size);
             var set = new QUARORIO.CP.CaliContainers.CaliContainer { ID = Guid.NewGuid(), Name = "Cali T", ActivationStatus = ActivationStatus.Activated };
             string rules, custom;
             QUARORIO.DeviceCalibration.CalibrationRulesFactory.CreateEx().GetXml(out rules, out custom);
@@ -253,13 +254,16 @@ namespace QUARORIO.Tests
             detail.UpdateMeasurement(QUARORIO.CP.CaliContainers.MeasurementDeviceFactory.CreateDevice(QUARORIO.CP.CaliContainers.MeasurementDeviceType.XRiteEyeOneProV2, false));
             set.AddDetail(detail);
             set.Bindings[0].PrinterType = Epson4900;
-            set.Bindings[0].PaperType = printer.Media.PaperType;
+            set.Bindings[0].PaperType = type;
             Assert.True(new CaliContainerPool(_system.SystemDB).Set(set).Succeeded);
 
             PrinterPoolEnvironment environment;
             TypePool(out environment);
             PrinterPool pool = new PrinterPool(environment, false, null, false);
-            pool.CreateDefaultPrinterCali(printer.PrinterID);
+            PrinterBase printer = pool.CreateNewPrinter(Epson4900, false);
+            printer.Media.PaperType = type;
+            printer.Media.PaperSize = size;
+            Assert.True(pool.UpdatePrinterPool(printer).Succeeded);
             QUARORIO.CP.Printer.PrinterCali cali;
             Assert.True(pool.GetPrinterCalibration(printer.PrinterID, environment.CaliContainerPool.Get(set.ID).Bindings[0], out cali));
             Assert.Equal(detail.ID, cali.CaliContainerDetail);

@@ -158,7 +158,14 @@ namespace CPTools.Pools.Pools
                 return QuarorioResultFactory.GetError(QuarorioResultType.DbError);
             }
 
-            return UpdatePrinterPoolOnly(printer);
+            IQuarorioResult result = UpdatePrinterPoolOnly(printer);
+            if (isNew)
+            {
+                // A new printer gets its not yet calibrated printer calibrations, as a paper change does.
+                CreateDefaultPrinterCali(printer.PrinterID);
+            }
+
+            return result;
         }
 
         public IQuarorioResult UpdatePrinterPoolOnly(PrinterBase printer)
