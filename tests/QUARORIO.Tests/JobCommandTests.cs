@@ -35,7 +35,7 @@ namespace QUARORIO.Tests
             _database.Dispose();
         }
 
-        private object Sql(string sql)
+        private object Sql(string sql, params object[] values)
         {
             using (var connection = new SQLiteConnection("Data Source=" + _database.File))
             {
@@ -43,6 +43,8 @@ namespace QUARORIO.Tests
                 using (var command = connection.CreateCommand())
                 {
                     command.CommandText = sql;
+                    for (int i = 0; i < values.Length; i++)
+                        command.Parameters.AddWithValue("@p" + i, values[i]);
                     return command.ExecuteScalar();
                 }
             }
@@ -62,7 +64,7 @@ namespace QUARORIO.Tests
             // Save as job reads the job as JobActionHandler.SaveJobAs does; the export writes its frames.
             IJobTreeAccessor accessor = JobTreeAccessorFactory.CreateJobTreeAccessor();
             Guid printer = Guid.NewGuid();
-            Sql("insert into Printer (ID, Name, Type, Paper) values ('" + printer + "', 'P', (select ID from PrinterType limit 1), '')");
+            Sql("insert into Printer (ID, Name, Type, Paper) values (@p0, 'P', (select ID from PrinterType limit 1), '')", printer.ToString());
             var job = new QUARORIO.Caching.JobElements.Job { Name = "Job_S", Printer = printer, Layout = new QUARORIO.Caching.JobElements.Layout() };
             var frame = new QUARORIO.Caching.JobElements.Frame();
             frame.AddChild(new QUARORIO.Caching.JobElements.ImageDef { Name = "proof", ColorProcess = new QUARORIO.CP.Standard.ColorProcessStandard() });
@@ -229,7 +231,7 @@ namespace QUARORIO.Tests
         public void NewJobAskedForByTwoViewsAtOnceReachesBothLoaded()
         {
             // A new job (a copy made by Image > Duplicate) is asked for by the printer queue and the job list at once: the
-            // list row that comes while the queue's read runs gets the job read, else its row stays empty.
+            // list row that comes while the queue's read runs gets the job read.
             var job = new SlowJob();
             var cache = new QUARORIO.Cache.CacheManager<SlowJob, SlowJob>(job);
             Guid id = Guid.NewGuid();
