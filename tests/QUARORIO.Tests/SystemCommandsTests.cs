@@ -102,6 +102,17 @@ namespace QUARORIO.Tests
             }
         }
 
+        // The check's version step (DatabaseCheck.CheckDatabase) on a database that DbSetup set up.
+        [Fact]
+        public void DatabaseCheckTakesTheVersionOfANewDatabase()
+        {
+            using (var database = new DbSetupDatabase("v"))
+            {
+                var db = new QUARORIO.CP.SystemImpl.CPSystemDB(database.ConnectionString);
+                Assert.True(new global::BasicTools.Version.VersionReader().IsDatabaseValid(db.Entities.DbInfo.CpVersion));
+            }
+        }
+
         private sealed class WizardController : IUpdateCenterWizardController
         {
             public WizardController(UpdateSource source)

@@ -34,16 +34,26 @@ namespace QUARORIO.Tests
             Assert.Empty(events.Get());
         }
 
-        // The start removes the events older than the system defaults' cleanup period: on a new database the period
-        // is one the general settings offer under the history centre, not zero weeks (every event gone).
+        // The start removes the events older than the system defaults' cleanup period (CPSystem.Init →
+        // ClearOutDatedApplicationEvents): on a new database an event of today is kept.
         [Fact]
-        public void NewDatabaseOffersACleanupPeriodOfWeeks()
+        public void StartOnANewDatabaseKeepsTodaysEvents()
         {
-            var defaults = new QUARORIO.CP.SystemImpl.CPSystemDefaults((IDbCommon)new DbLocalGUI(_database.ConnectionString), null);
-            var page = new QUARORIO.Tools.Attributes.QUARORIOPropertyPage(new object[] { defaults }, null, null, false, new[] { "HistoryCenter" });
+            DbAccessFactory factory = new DbAccessFactory(_database.ConnectionString);
+            using (IDbCommitableModify transaction = factory.BeginTransaction())
+            {
+                Assert.True(DbAppEventHelper.WriteAppEvent(transaction, "Backup", "started"));
+                transaction.Commit();
+            }
+            var db = new QUARORIO.CP.SystemImpl.CPSystemDB(_database.ConnectionString);
+            var system = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(QUARORIO.CP.CPSystem));
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(QUARORIO.CP.CPSystem).GetField("_dbSystem", flags).SetValue(system, db);
+            typeof(QUARORIO.CP.CPSystem).GetField("_defaults", flags).SetValue(system, new QUARORIO.CP.SystemImpl.CPSystemDefaults(db, null, null));
 
-            Assert.NotNull(page.GetProperties().Find("HistoryCenterCleanupPeriodWeeks", false));
-            Assert.True(defaults.HistoryCenterCleanupPeriodWeeks > 0);
+            typeof(QUARORIO.CP.CPSystem).GetMethod("ClearOutDatedApplicationEvents", flags).Invoke(system, null);
+
+            Assert.Single(new DbAppEvent(factory).Get());
         }
     }
 }

@@ -118,10 +118,14 @@ namespace QUARORIO.Cache
             foreach (Entry entry in affected)
             {
                 bool isUnchanged;
-                using (ICacheCycleSession<TControl> session = _factory.CreateSession())
+                // Not during the item's first load (see Subscribe).
+                lock (entry)
                 {
-                    session.ProvideContextTo(entry.Item);
-                    entry.Item.Load(out isUnchanged);
+                    using (ICacheCycleSession<TControl> session = _factory.CreateSession())
+                    {
+                        session.ProvideContextTo(entry.Item);
+                        entry.Item.Load(out isUnchanged);
+                    }
                 }
                 if (!isUnchanged)
                 {

@@ -1,3 +1,5 @@
+using System;
+using System.Data;
 using DbSetup.ScriptEngine;
 namespace DbSetup.Scripts
 {
@@ -5,6 +7,15 @@ namespace DbSetup.Scripts
     {
         public bool Execute(Script theScript, SetupStatus status)
         {
+            // Beside DbVersion the database carries the version of the program that set it up,
+            // which the program's start and database check compare with their own (CpVersion).
+            var adaption = theScript.DbEngineAccessor.Adaption;
+            theScript.SetupSettings.ScriptEngineAccessor.ExecuteNonQuery(theScript,
+                "DELETE FROM InfoDetails WHERE Title=@title AND DetailsKey=@key" + Environment.NewLine + "GO" + Environment.NewLine
+                + "INSERT INTO InfoDetails (ID, Title, DetailsKey, Info) VALUES (@id, @title, @key, @version)",
+                new[] { adaption.CreateParameter("id", Guid.NewGuid()), adaption.CreateParameter("title", new Guid("fe8ab1e8-b9a7-477e-8e42-bee28a2c48e0")),
+                    adaption.CreateParameter<string>("key", SqlDbType.NVarChar, "ColorProofVersion"),
+                    adaption.CreateParameter<string>("version", SqlDbType.NVarChar, new BasicTools.Version.VersionReader().ProductVersionStr) });
             if (IsAssemblyVersionGreaterThanDatabase(theScript, status))
             {
                 // version is ok
