@@ -262,46 +262,129 @@ namespace QUARORIO.Tests
             }
         }
 
-        // Workflow dialog, filter page: its file format group offers the database's file types, among them the
-        // types a picked-up file is typed with (a fresh database had none to tick).
+        // Workflow > Properties, filter page: each group offers its choices (the file formats from the database) and
+        // shows the stored ones ticked, so ticking one more keeps the others.
         [Fact]
-        public void FilterPageOffersTheFileTypesFilesAreTypedWith()
+        public void FilterPageShowsTheStoredChoicesTicked()
         {
             using (var database = new DbSetupDatabase("wftypes"))
             {
                 var db = new QUARORIO.CP.SystemImpl.CPSystemDB(database.ConnectionString);
                 var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), db).GetTransparentProxy();
-                Dictionary<Guid, IFileFormatFilter> formats = QUARORIO.WorkflowStructure.Controllers.WorkflowManager.Create(system).GetImageFileFormatFilters();
-                Assert.Equal("Tiff", formats[QUARORIO.CPTypes.ImageTypes.ImageTypes.Tiff].Name);
-                Assert.Contains(QUARORIO.CPTypes.ImageTypes.ImageTypes.Jpeg, formats.Keys);
-                Assert.Contains(QUARORIO.CPTypes.ImageTypes.ImageTypes.PDF, formats.Keys);
+                var manager = QUARORIO.WorkflowStructure.Controllers.WorkflowManager.Create(system);
+                system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), manager).GetTransparentProxy();
+                IWorkflow workflow = DefaultWorkflow();
+                workflow.Filter.FileFormatFilterCollection = new List<Guid> { QUARORIO.CPTypes.ImageTypes.ImageTypes.Tiff };
+                var selection = new QUARORIO.CP.Boundaries.SelectionProvider<IWorkflowElement> { DataRoot = workflow };
+                var controller = (QUARORIO.CP.Boundaries.IDialogController<IWorkflowElement>)new Answering(typeof(QUARORIO.CP.Boundaries.IDialogController<IWorkflowElement>), system, selection).GetTransparentProxy();
+
+                using (var page = new QUARORIO.CP.Workflow.FiltersInputSettingsWFCtrl())
+                {
+                    page.Init(controller);
+                    var formats = (QUARORIO.Controls.OptionGroupBox.OptionGroupBoxCtrl)typeof(QUARORIO.CP.Workflow.FiltersInputSettingsWFCtrl)
+                        .GetField("_fileFormatGroupBox", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
+                    Assert.Contains(formats.CheckBoxList, b => b.TextCheckBox == "PDF" && !b.IsChecked);
+                    Assert.Contains(formats.CheckBoxList, b => b.TextCheckBox == "Tiff" && b.IsChecked);
+                }
             }
         }
 
-        // Workflow > Add pattern: the wizard's typed expression makes a valid pattern, Finish stores it, and the
-        // pattern pool that the separation pattern page lists reads it back with its part.
+        // Workflow > Add pattern: the wizard stops on the new pattern's empty name (its error blocks Next), as it stops
+        // on an empty expression before Finish.
         [Fact]
-        public void PatternMadeInTheWizardIsStoredAndOffered()
+        public void PatternWizardStopsOnAnEmptyName()
+        {
+            var interop = (QUARORIO.CPInterop.IInterop)new Answering(typeof(QUARORIO.CPInterop.IInterop), new QUARORIO.CPInterop.HFTools()).GetTransparentProxy();
+            var pools = (QUARORIO.CPTypes.System.ICPSystemPools)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystemPools), new QUARORIO.CP.SystemImpl.PatternPool(null, interop)).GetTransparentProxy();
+            var product = new Answering(typeof(QUARORIO.CPTypes.ProductInfo.IProductInfo)).GetTransparentProxy();
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), pools, product).GetTransparentProxy();
+            var controller = new QUARORIO.CP.Controller.ControllerFactory(system).GetPatternController(Guid.Empty);
+            var next = typeof(QUARORIO.CP.Wizard.PatternRecognition.PatternRecognitionWizard).GetField("_nextButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            using (var wizard = new QUARORIO.CP.Wizard.PatternRecognition.PatternRecognitionWizard(controller))
+            {
+                // The error pool reports to the wizard's observer from its timer.
+                for (int i = 0; i < 100 && controller.PatternErrorObserver.GetNumberOfErrors() == 0; i++)
+                    System.Threading.Thread.Sleep(50);
+                typeof(QUARORIO.CP.Wizard.PatternRecognition.PatternRecognitionWizard).GetMethod("UpdateErrorUI", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(wizard, null);
+                Assert.False(((System.Windows.Forms.Button)next.GetValue(wizard)).Enabled);
+            }
+        }
+
+        // Workflow dialog, pattern export and Workflow > Import pattern: a stored pattern comes back from its export with
+        // the expression it had, however often it goes round.
+        [Fact]
+        public void ExportedPatternIsImportedAsItWas()
         {
             using (var database = new DbSetupDatabase("pattern"))
             {
                 var db = new QUARORIO.CP.SystemImpl.CPSystemDB(database.ConnectionString);
                 var interop = (QUARORIO.CPInterop.IInterop)new Answering(typeof(QUARORIO.CPInterop.IInterop), new QUARORIO.CPInterop.HFTools()).GetTransparentProxy();
-                object[] pools = new object[2];
-                var systemPools = (QUARORIO.CPTypes.System.ICPSystemPools)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystemPools), pools).GetTransparentProxy();
-                var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), db, systemPools).GetTransparentProxy();
-                pools[0] = new QUARORIO.CP.SystemImpl.PatternPool(system, interop);
-                pools[1] = new global::CPTools.Pools.Pools.WorkflowPool(system);
+                var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), db).GetTransparentProxy();
+                Pattern pattern;
+                Assert.True(new QUARORIO.CP.SystemImpl.PatternPool(system, interop).CreatePattern("<Pattern><id>29292929-0000-4000-8000-000000000029</id><name>Pat C</name><userdefined>1</userdefined><expression>&lt;title&gt;_C.tif</expression></Pattern>", out pattern).Succeeded);
+                for (int round = 0; round < 2; round++)
+                {
+                    var pool = new QUARORIO.CP.SystemImpl.PatternPool(system, interop);
+                    Assert.True(pool.UpdatePatternPool(pattern).Succeeded);
+                    Assert.True(pool.CreatePattern(new QUARORIO.CP.SystemImpl.PatternPool(system, interop).GetPattern(pattern.ID).XML, out pattern).Succeeded);
+                }
+                Assert.Equal("<title>_C.tif", pattern.ReadablePattern);
+            }
+        }
 
-                var controller = new QUARORIO.CP.Controller.ControllerFactory(system).GetPatternController(Guid.Empty);
-                controller.PatternName = "Separations C";
-                controller.SetSelectedExpression(new QUARORIO.CP.Definitions.ComboItem(Guid.Empty, "<title>_C.tif", "<title>_C.tif"));
-                Assert.Equal(0, controller.PatternErrorObserver.GetNumberOfErrors());
-                Assert.True(controller.SavePattern().Succeeded);
+        // Workflows overview: the mouse over a hotfolder's printer cell (the last column) marks that cell; only the
+        // name and standard cells of a row are a pair.
+        [Fact]
+        public void HoveredPrinterCellOfAHotfolderIsMarked()
+        {
+            var hotfolder = (QUARORIO.Controls.WorkflowView.Interfaces.IHotfolderContainer)new Answering(typeof(QUARORIO.Controls.WorkflowView.Interfaces.IHotfolderContainer), new List<QUARORIO.Controls.WorkflowView.Interfaces.IWorkflowContainer>()).GetTransparentProxy();
+            var printer = (QUARORIO.Controls.WorkflowView.Interfaces.IPrinterContainer)new Answering(typeof(QUARORIO.Controls.WorkflowView.Interfaces.IPrinterContainer)).GetTransparentProxy();
+            var data = (QUARORIO.Controls.WorkflowView.Interfaces.IHfWfUpdateData)new Answering(typeof(QUARORIO.Controls.WorkflowView.Interfaces.IHfWfUpdateData),
+                new[] { hotfolder }.ToList().AsReadOnly(), new[] { printer }.ToList().AsReadOnly()).GetTransparentProxy();
+            using (var view = new QUARORIO.Controls.WorkflowView.Control.QuarorioWorkflowViewCtrl())
+            {
+                view.UpdateUI(data);
+                var grid = (System.Windows.Forms.DataGridView)view.GetType().GetField("_grid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                var cell = new System.Windows.Forms.DataGridViewCellEventArgs(grid.ColumnCount - 1, 1);
+                grid.GetType().GetMethod("OnCellMouseEnter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { cell });
+                Assert.True(((QUARORIO.Controls.WorkflowView.ControlParts.DataGridViewBaseCell)grid[grid.ColumnCount - 1, 1]).IsHovered);
+            }
+        }
 
-                Pattern stored = new QUARORIO.CP.SystemImpl.PatternPool(system, interop).GetPattern(controller.PatternId);
-                Assert.Equal("Separations C", stored.Name);
-                Assert.Contains("<pattern>&lt;title&gt;_C.tif</pattern>", stored.PartsXml);
+        // Hotfolder > Edit, workflow order page: the down arrow moves the picked workflow below the next one, and
+        // Continue after Hold gives it Process, the state Workflow > Continue gives and the overview shows running.
+        [Fact]
+        public void OrderPageMovesDownAndContinues()
+        {
+            IWorkflow first = DefaultWorkflow(), second = DefaultWorkflow();
+            var manager = new Answering(typeof(QUARORIO.Workflow.Interfaces.IWorkflowManager), new Dictionary<Guid, IFileFormatFilter>()).GetTransparentProxy();
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), manager, true).GetTransparentProxy();
+            var selection = new QUARORIO.CP.Boundaries.SelectionProvider<IWorkflowElement> { DataRoot = WorkflowStructureFactory.CreateHotfolder() };
+            var updater = new Answering(typeof(IGUIUpdater<IWorkflowElement>)).GetTransparentProxy();
+            var controller = (QUARORIO.CP.Boundaries.IDialogController<IWorkflowElement>)new Answering(typeof(QUARORIO.CP.Boundaries.IDialogController<IWorkflowElement>), system, selection, updater).GetTransparentProxy();
+            var factory = typeof(QUARORIO.CP.AppForm).GetField("_controller", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            factory.SetValue(null, new QUARORIO.CP.Controller.ControllerFactory(system));
+            const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            try
+            {
+                using (var page = new QUARORIO.CP.Workflow.WorkflowOrderControl { RelatedWorkflowCollection = new List<IWorkflow> { first, second } })
+                {
+                    page.Init(controller);
+                    page.CreateControl();
+                    page.GetType().GetMethod("RefreshControls", Private).Invoke(page, new object[] { page, EventArgs.Empty });
+                    object table = page.GetType().GetField("_workflowOrderTable", Private).GetValue(page);
+                    var grid = (System.Windows.Forms.DataGridView)table.GetType().GetField("_dataGridChannelList", Private).GetValue(table);
+                    grid.CurrentCell = grid.Rows[0].Cells[grid.ColumnCount - 1];
+                    table.GetType().GetMethod("buttonDown_Click", Private).Invoke(table, new object[] { null, EventArgs.Empty });
+                    page.GetType().GetMethod("_buttonHold_Click", Private).Invoke(page, new object[] { null, EventArgs.Empty });
+                    page.GetType().GetMethod("_buttonStart_Click", Private).Invoke(page, new object[] { null, EventArgs.Empty });
+                    Assert.Equal(2, first.SequenceOrderIndex);
+                    Assert.Equal(WorkflowState.Process, first.CurrentWorkflowState);
+                }
+            }
+            finally
+            {
+                factory.SetValue(null, null);
             }
         }
     }

@@ -554,9 +554,10 @@ namespace QUARORIO.CP.Workflow
 
             _patternDescriptionTextBox.AppendText(Environment.NewLine);
             _patternDescriptionTextBox.AppendText(FOUR_SPACE_PADDING + pattern.ReadablePattern);
-            // AppendText leaves the box scrolled to its end. Sending WM_VSCROLL with SB_TOP brings
-            // the pattern name back into view.
-            NativeOSCalls.SendMessage(_patternDescriptionTextBox.Handle, WM_VSCROLL, (IntPtr)SB_TOP, IntPtr.Zero);
+            // AppendText leaves the box scrolled to its end. The caret at the start brings the
+            // pattern name back into view.
+            _patternDescriptionTextBox.Select(0, 0);
+            _patternDescriptionTextBox.ScrollToCaret();
         }
 
         private void FiltersInputSettingsWFCtrlLoad(object sender, EventArgs e)

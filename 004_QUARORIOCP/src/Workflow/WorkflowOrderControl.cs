@@ -575,8 +575,9 @@ namespace QUARORIO.CP.Workflow
             {
                 _selectedItem = _workflowOrderTable.SelectedRows[0].DataBoundItem as WorkflowItem;
                 // The info label is not cleared when the selection is lost, so it keeps showing
-                // the last workflow.
-                ShowWorkflowInfo(_selectedItem.Workflow);
+                // the last workflow; a row whose item is out of the list while it moves shows none.
+                if (_selectedItem != null)
+                    ShowWorkflowInfo(_selectedItem.Workflow);
             }
             else
             {
@@ -618,7 +619,7 @@ namespace QUARORIO.CP.Workflow
                 return;
 
             // Hold only moves a workflow into OnHold; pressing it again does not toggle it back.
-            // Continue returns a held workflow to Idle.
+            // Continue returns a held workflow to Process.
             if (_selectedItem.Workflow.CurrentWorkflowState != WorkflowState.Hold)
             {
                 _selectedItem.Workflow.CurrentWorkflowState = WorkflowState.Hold;
@@ -635,7 +636,7 @@ namespace QUARORIO.CP.Workflow
 
             if (_selectedItem.Workflow.CurrentWorkflowState == WorkflowState.Hold)
             {
-                _selectedItem.Workflow.CurrentWorkflowState = WorkflowState.Idle;
+                _selectedItem.Workflow.CurrentWorkflowState = WorkflowState.Process;
 
                 UpdateButtonState();
             }

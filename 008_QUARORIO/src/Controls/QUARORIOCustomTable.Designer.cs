@@ -819,8 +819,7 @@ namespace QUARORIO.Controls
 
         private void CleanUp()
         {
-            // A cell still in edit is left while its row is there; emptying the source first
-            // left the grid to end the edit on a list position that no longer exists.
+            // A cell still in edit is left while its row is there, before the source is emptied.
             this._dataGridChannelList.CancelEdit();
             this._bindingSource.DataSource = null;
             this._dataGridChannelList.DataSource = null;

@@ -380,7 +380,9 @@ namespace QUARORIO.Types
             xWrite.WriteElementString("description", this._Description);
             // Written as 0 or 1, and read back the same way by SetPatternXml.
             xWrite.WriteElementString("userdefined", Convert.ToInt32(this._UserDefined).ToString());
-            xWrite.WriteElementString("expression", this._Expression);
+            // An expression read from the database still holds its stored element; it is written
+            // without it, so each store keeps the same text.
+            xWrite.WriteElementString("expression", this.ReadablePattern);
             // These fragments are written unescaped, so each must be well-formed XML or empty.
             // SetPatternXml stores them as outer XML, so they keep their own root element on the
             // next write.

@@ -4,8 +4,8 @@ using System.Windows.Forms;
 namespace QUARORIO.Controls.OptionGroupBox
 {
     /// <summary>
-    /// Check box option whose checked state is stored in a cell of the owning OptionGroupBoxTable,
-    /// addressed by row and column number.
+    /// Check box option drawn in the cell of the owning OptionGroupBoxTable that its row and column
+    /// number address. It keeps its checked state itself: a resize rebuilds the grid's cells.
     /// </summary>
     internal class OptionCheckBox : IOptionCheckBox
     {
@@ -17,29 +17,15 @@ namespace QUARORIO.Controls.OptionGroupBox
         private int _columnNumber;
         private int _rowNumber;
         private Color _backgroundColor;
+        private bool _isChecked;
         private readonly OptionGroupBoxTable _grid;
         #endregion
 
         #region Properties
         public bool IsChecked
         {
-            get
-            {
-                var checkBoxValue = _grid.Rows[_rowNumber].Cells[_columnNumber].Value;
-                // A null cell counts as unchecked. A non-bool value throws on the cast.
-                return (checkBoxValue != null && (bool) checkBoxValue) ;
-            }
-            set
-            {
-                DataGridViewCell cell = _grid.Rows[_rowNumber].Cells[_columnNumber];
-
-                // The cell is only written on a real change, to avoid needless value-changed
-                // events.
-                if (cell.Value == null || (bool) cell.Value != value)
-                {
-                    cell.Value = value;
-                }
-             }
+            get { return _isChecked; }
+            set { _isChecked = value; }
         }
 
         public string TextCheckBox
@@ -74,7 +60,7 @@ namespace QUARORIO.Controls.OptionGroupBox
         #endregion
 
         /// <summary>
-        /// The isChecked argument is not stored here; the state comes from the grid cell.
+        /// The option starts with the given checked state.
         /// </summary>
         public OptionCheckBox(OptionGroupBoxTable grid, int columnNumber, int rowNumber, string text, bool isChecked)
         {
@@ -83,7 +69,7 @@ namespace QUARORIO.Controls.OptionGroupBox
             _columnNumber = columnNumber;
             _rowNumber = rowNumber;
             _textCheckBox = text;
-            
+            _isChecked = isChecked;
         }
     }
 }

@@ -312,7 +312,7 @@ namespace QUARORIO.Controls.WorkflowView.Control
         {
             HotfolderRow hotfolderRow = new HotfolderRow(hotfolder.ID, hotfolder.Name, hotfolder.Total, hotfolder.OverallTotal,
                 hotfolder.Status, hotfolder.IsCollapsed, hotfolder.CellValues);
-            AddPrinterCells(hotfolderRow, hotfolder.ID, CellBackgroundStyle.Hotfolder, CellType.HotFolder, hotfolder.CellValues, null);
+            AddPrinterCells(hotfolderRow, hotfolder.ID, CellBackgroundStyle.Hotfolder, CellType.Cell, hotfolder.CellValues, null);
             hotfolderRow.CollapseExpandChanged += HotfolderRowCollapseExpandChanged;
             _grid.Rows.Add(hotfolderRow);
 

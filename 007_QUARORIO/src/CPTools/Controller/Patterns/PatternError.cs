@@ -21,7 +21,7 @@ namespace CPTools.Controller.Patterns
         {
             _id = Guid.NewGuid();
             _groupID = UpdateGroup.Pattern;
-            _msgRank = MsgRank.Critical;
+            _msgRank = MsgRank.Error;
             _description = String.Empty;
             _priority = 10;
             _item = item;
