@@ -62,6 +62,9 @@ namespace QUARORIO.Controls
         {
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw
                 | ControlStyles.UserPaint | ControlStyles.SupportsTransparentBackColor, true);
+            // A tool bar button leaves the focus where it is, as the command it runs may work on
+            // the selection of the focused list.
+            SetStyle(ControlStyles.Selectable, false);
             _image = image;
             _action = action;
             _id = id ?? string.Empty;

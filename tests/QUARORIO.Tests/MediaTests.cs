@@ -156,6 +156,28 @@ namespace QUARORIO.Tests
             }
         }
 
+        // Database > Strips > Add with a file that is no TIFF (a text file named .tif): the engine's answer comes back
+        // as no import, which the dialog shows (StripsDialog.UpdateStrip), and no strip is stored.
+        [Fact]
+        public void StripAddedFromAFileThatIsNoTiffIsNotImported()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".tif");
+            System.IO.File.WriteAllText(file, "no TIFF");
+            QUARORIO.CPInterop.HFTools.InitializeDatabaseInHFTools(new StripDatabase(_db.DBCommon));
+            var strip = new QUARORIO.CPTypes.Strip.ParamsStrip { UserDefined = true };
+            strip.ImportParams.FilePathName = file;
+            try
+            {
+                Assert.Equal(QUARORIO.CPTypes.Strip.ParamsStrip.ImportStrip.ImportResult.NoInput, QUARORIO.CPTypes.Strip.StripImporter.Import(strip, new QUARORIO.CPInterop.HFTools()));
+                Assert.Empty(new StripPool(_db).GetStrips());
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
+
+        // Database > Strips > Remove of the last strip (StripPool.DeleteStrip): the strip list is left empty.
         [Fact]
         public void LastStripRemovedLeavesTheStripList()
         {

@@ -289,20 +289,23 @@ namespace QUARORIO.Tests
             }
         }
     
-        // The paper dialog of the database page (PaperPropertiesDialog OK) on the 4900's paper; the pools as the
-        // dialog's controller reaches them.
-        private PrinterPoolEnvironment SavePaperDialog(Guid type, bool duplicate, string name)
+        // The paper dialog of the database page (PaperPropertiesDialog OK, after edit) on the 4900's paper; the pools as
+        // the dialog's controller reaches them, the dongle answers as connected.
+        private PrinterPoolEnvironment SavePaperDialog(Guid type, bool duplicate, string name, Action<Form> edit = null)
         {
             PrinterPoolEnvironment environment;
             PrinterTypePool types = TypePool(out environment);
-            var pools = new WorkflowCommandTests.Answering(typeof(ICPSystemPools), new PrinterPool(environment, false, null, false), environment.PrinterPaperPool, environment.PaperPool, types).GetTransparentProxy();
-            var productInfo = new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.ProductInfo.IProductInfo)).GetTransparentProxy();
+            var pools = new WorkflowCommandTests.Answering(typeof(ICPSystemPools), new PrinterPool(environment, false, null, false), environment.PrinterPaperPool, environment.PaperPool, types, new QUARORIO.Selection.SelectionPool()).GetTransparentProxy();
+            var productInfo = new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.ProductInfo.IProductInfo), true).GetTransparentProxy();
             var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), pools, productInfo).GetTransparentProxy();
-            var controller = new QUARORIO.CP.Controller.ControllerFactory(system).GetPaperProperties(QUARORIO.CPTypes.Enums.DialogAccessLevel.Manager, false);
+            var factory = new QUARORIO.CP.Controller.ControllerFactory(system);
+            ((MenuController)factory.MenuController).Init(system);
+            var controller = factory.GetPaperProperties(QUARORIO.CPTypes.Enums.DialogAccessLevel.Manager, false);
             using (var dialog = new QUARORIO.CP.SystemSettings.PaperPropertiesDialog(controller, type, "Proof paper T", 0, duplicate, "T", Epson4900))
             {
                 dialog.Controls.Find("_textBoxMediaName", true)[0].Text = name;
                 dialog.Show();
+                edit?.Invoke(dialog);
                 dialog.AcceptButton.PerformClick();
                 Assert.Equal(DialogResult.OK, dialog.DialogResult);
             }
@@ -330,6 +333,38 @@ namespace QUARORIO.Tests
             Assert.NotEqual(type, copy);
             Assert.Contains(copy, environment.PrinterPaperPool.GetAllPaperTypeIDsForPrinterType(Epson4900));
             Assert.Contains(Epson4900, environment.PrinterTypePool.GetActivatedFilteredPrinterTypeIds(PrinterTypeFilter.TypesWithPapaers).Values);
+        }
+
+        // Papers > Edit, Remove size on the user's size selected in the dialog (the page's command, its question answered
+        // OK): on OK the size leaves the paper and the size table.
+        [Fact]
+        public void SizeRemovedInThePaperDialogLeavesTheSizeTable()
+        {
+            Guid type = Guid.NewGuid(), size = Guid.NewGuid();
+            PrinterPoolEnvironment environment;
+            TypePool(out environment);
+            AddPaper(type, Guid.NewGuid(), environment);
+            var user = new PaperSizeSettings(size, "B2 T", false, 500, 707, new Guid("316a57fc-eb02-4396-b56a-c7ece96b9617")) { UserDefined = true };
+            Assert.Null(environment.PaperPool.UpdatePaperSizes(new List<Guid>(), new Dictionary<Guid, PaperSizeSettings> { { size, user } }));
+            Assert.Null(environment.PaperPool.UpdatePaperSizesAssignment(type, new List<Guid>(), new List<Guid> { size }));
+            EventHandler answerOk = (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.DialogResult = DialogResult.OK);
+            Application.Idle += answerOk;
+            environment = SavePaperDialog(type, false, "Proof paper T sizes", dialog =>
+            {
+                ((ListView)dialog.Controls.Find("_listMediaSizes", true)[0]).Items.Cast<ListViewItem>().Single(i => ((PaperSizeSettings)i.Tag).ID == size).Selected = true;
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dialog.Controls.Find("_buttonRemoveSize", true)[0], new object[] { EventArgs.Empty });
+            });
+            Application.Idle -= answerOk;
+            Assert.Null(environment.PaperPool.GetDbPaperSizeById(size));
+        }
+
+        // Papers > Add with a paper of the 4900 selected: the new paper is stored with the printer type its dialog shows
+        // ticked, so the page lists it under it.
+        [Fact]
+        public void PaperAddedBesideAPaperOfATypeIsStoredWithThatType()
+        {
+            Guid type = Guid.NewGuid();
+            Assert.Contains(type, SavePaperDialog(type, false, "Proof paper T new").PrinterPaperPool.GetAllPaperTypeIDsForPrinterType(Epson4900));
         }
 
         // Add printer (SystemActivationController.PrepareMedia) offers the papers a printer type names itself: on the

@@ -388,7 +388,12 @@ namespace QUARORIO.CP.Strip
             // strip.
             if (theResult == ParamsStrip.ImportStrip.ImportResult.srOK)
             {
-                UpdateStripInDb();
+                // A strip the database doesn't take is told as no import.
+                if (!UpdateStripInDb())
+                {
+                    _paramsStrip.ImportParams.StripResult(ParamsStrip.ImportStrip.ImportResult.NoInput);
+                    return;
+                }
 
                 _paramsStrip.ImportParams.Imported = true;
 
@@ -396,7 +401,7 @@ namespace QUARORIO.CP.Strip
             }
         }
 
-        private void UpdateStripInDb()
+        private bool UpdateStripInDb()
         {
             // first, set the output path (if applicable)
             string theOutputPath = _paramsStrip.ImportParams.OutputFilePathName;
@@ -431,7 +436,7 @@ namespace QUARORIO.CP.Strip
                 _paramsStrip.Screenings);
 
 
-            _cpSystem.SystemDB.DBCommon.SetStrips(theStripXML);
+            return _cpSystem.SystemDB.DBCommon.SetStrips(theStripXML);
         }
 
         private ParamsStrip.ImportStrip.ImportResult ImportCheck()

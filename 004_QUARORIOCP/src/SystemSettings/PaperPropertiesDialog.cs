@@ -11,9 +11,9 @@ namespace QUARORIO.CP.SystemSettings
 {
     /// <summary>
     /// Creates or edits a paper type: the paper page (PaperPropertiesCtrl) with OK and Cancel.
-    /// OK stores the paper: the paper type itself if it is new, media sizes defined on the page,
-    /// the sizes checked for the paper and the printer types it is assigned to, then refreshes the
-    /// paper pool. A paper without a usable name is not stored.
+    /// OK stores the paper: the paper type itself if it is new, media sizes defined (or removed) on
+    /// the page, the sizes checked for the paper and the printer types it is assigned to, then
+    /// refreshes the paper pool. A paper without a usable name is not stored.
     /// </summary>
     public class PaperPropertiesDialog : Form
     {
@@ -80,8 +80,10 @@ namespace QUARORIO.CP.SystemSettings
             }
 
             // Sizes: those defined on the page first go to the size table, then the checked sizes
-            // are assigned to the paper and the unchecked ones that were assigned are removed.
+            // are assigned to the paper and the unchecked ones that were assigned are removed;
+            // sizes removed on the page leave the paper, then the size table.
             Dictionary<Guid, PaperSizeSettings> newSizes = new Dictionary<Guid, PaperSizeSettings>();
+            List<Guid> removedSizes = new List<Guid>(_paperPropertiesCtrl.BeginStateSize.Keys);
             List<Guid> sizesToAdd = new List<Guid>();
             List<Guid> sizesToRemove = new List<Guid>();
             foreach (ListViewItem item in _paperPropertiesCtrl.ListSizes.Items)
@@ -91,6 +93,7 @@ namespace QUARORIO.CP.SystemSettings
                     continue;
                 if (paperPool.GetDbPaperSizeById(size.ID) == null)
                     newSizes[size.ID] = size;
+                removedSizes.Remove(size.ID);
 
                 bool wasAssigned;
                 _paperPropertiesCtrl.BeginStateSize.TryGetValue(size.ID, out wasAssigned);
@@ -100,9 +103,12 @@ namespace QUARORIO.CP.SystemSettings
                 else if (!item.Checked && wasAssigned)
                     sizesToRemove.Add(size.ID);
             }
+            sizesToRemove.AddRange(removedSizes);
             string dbError = newSizes.Count > 0 ? paperPool.UpdatePaperSizes(new List<Guid>(), newSizes) : null;
             if (string.IsNullOrEmpty(dbError))
                 dbError = paperPool.UpdatePaperSizesAssignment(paperID, sizesToRemove, sizesToAdd);
+            if (string.IsNullOrEmpty(dbError) && removedSizes.Count > 0)
+                dbError = paperPool.UpdatePaperSizes(removedSizes, new Dictionary<Guid, PaperSizeSettings>());
             if (!string.IsNullOrEmpty(dbError))
                 return dbError;
 

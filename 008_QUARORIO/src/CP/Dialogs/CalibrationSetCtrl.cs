@@ -279,8 +279,11 @@ namespace QUARORIO.CP.Dialogs
             {
                 components.Dispose();
             }
-            // The table lets go of its rows while it is disposed, after the details pane beside it.
-            quarorioCustomTable1.SelectionChanged -= quarorioCustomTable1_SelectionChanged;
+            if (disposing)
+            {
+                // The table lets go of its rows while it is disposed, after the details pane beside it.
+                quarorioCustomTable1.SelectionChanged -= quarorioCustomTable1_SelectionChanged;
+            }
             base.Dispose(disposing);
         }
 

@@ -472,8 +472,10 @@ namespace QUARORIO.CP.SystemSettings
             {
                 ListViewItem lwPreselectedItem = new ListViewItem(_cpSystem.SystemPools.PrinterTypePool.GetPrinterTypeName(_printerTypeID));
                 lwPreselectedItem.Tag = new TagInfo(_printerTypeID, false, false);
-                // On the first fill the preselected printer starts checked. On later fills its
-                // state is copied from the master list instead.
+                _listPrinters.Items.Add(lwPreselectedItem);
+                // On the first fill the preselected printer starts checked, in the list, so the
+                // check reaches the master list. On later fills its state is copied from the
+                // master list instead.
                 lwPreselectedItem.Checked = initCall;
                 
                 if (!initCall)
@@ -481,8 +483,6 @@ namespace QUARORIO.CP.SystemSettings
                     SetItemSelectedState(lwPreselectedItem, _printerTypeID);
                 }
 
-                _listPrinters.Items.Add(lwPreselectedItem);
-                
                 if (filter == PrinterTypeFilter.UserDefined)
                 {
                     return;
@@ -915,6 +915,9 @@ namespace QUARORIO.CP.SystemSettings
         private QuarorioPaperListView _listMediaSizes;
         private ColumnHeader _columnSizeName;
         private Label _labelMediaName;
+        private QUARORIO.Controls.QUARORIOTabButton _buttonAddSize;
+        private QUARORIO.Controls.QUARORIOTabButton _buttonRemoveSize;
+        private QUARORIO.Controls.QuarorioButtonGroup _buttonGroupSizes;
 
         protected override void Dispose(bool disposing)
         {
@@ -938,6 +941,9 @@ namespace QUARORIO.CP.SystemSettings
             this._columnPrinterName = new System.Windows.Forms.ColumnHeader();
             this._listMediaSizes = new QuarorioPaperListView();
             this._columnSizeName = new System.Windows.Forms.ColumnHeader();
+            this._buttonAddSize = new QUARORIO.Controls.QUARORIOTabButton(null, Resources.Dialogs_Papers_AddButtonDesc, new QUARORIO.Controls.TabActionHandler(this.OnButtonClick), PAPER_PROPERTIES_ADD_PAPER);
+            this._buttonRemoveSize = new QUARORIO.Controls.QUARORIOTabButton(null, Resources.Dialogs_Papers_RemoveButtonDesc, new QUARORIO.Controls.TabActionHandler(this.OnButtonClick), PAPER_PROPERTIES_DELETE_PAPER);
+            this._buttonGroupSizes = new QUARORIO.Controls.QuarorioButtonGroup();
             this._tableLayoutPanelMediaLists.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -1022,12 +1028,30 @@ namespace QUARORIO.CP.SystemSettings
             this._listMediaSizes.ItemChecked += new System.Windows.Forms.ItemCheckedEventHandler(this._listMediaSizes_ItemChecked);
             this._listMediaSizes.ItemSelectionChanged += new System.Windows.Forms.ListViewItemSelectionChangedEventHandler(this._listMediaSizes_ItemSelectionChanged);
             // 
+            // _buttonAddSize
+            // 
+            resources.ApplyResources(this._buttonAddSize, "_buttonAddSize");
+            this._buttonAddSize.Name = "_buttonAddSize";
+            // 
+            // _buttonRemoveSize
+            // 
+            resources.ApplyResources(this._buttonRemoveSize, "_buttonRemoveSize");
+            this._buttonRemoveSize.Name = "_buttonRemoveSize";
+            // 
+            // _buttonGroupSizes
+            // 
+            resources.ApplyResources(this._buttonGroupSizes, "_buttonGroupSizes");
+            this._buttonGroupSizes.AddButton(this._buttonAddSize);
+            this._buttonGroupSizes.AddButton(this._buttonRemoveSize);
+            this._buttonGroupSizes.Name = "_buttonGroupSizes";
+            // 
             // PaperPropertiesCtrl
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.Color.Transparent;
             this.Controls.Add(this._labelMediaName);
             this.Controls.Add(this._tableLayoutPanelMediaLists);
+            this.Controls.Add(this._buttonGroupSizes);
             this.Controls.Add(this._textBoxMediaName);
             this.Controls.Add(this._quarorioTabControlMain);
             this.Name = "PaperPropertiesCtrl";

@@ -60,15 +60,15 @@ namespace QUARORIO.CPTypes.Strip
       var checkXml = string.Empty;
       try
       {
-        // The returned checkXml is not inspected, and any exception maps to srUnexpected. Imported
-        // is not set here.
+        // An answer in checkXml (a file the engine can't make a strip of) is told as no import,
+        // and any exception maps to srUnexpected. Imported is not set here.
         hfTools.MakeStrip(s, out checkXml);
       }
       catch
       {
         return ImportStrip.ImportResult.srUnexpected;
       }
-      return ImportStrip.ImportResult.srOK;
+      return string.IsNullOrEmpty(checkXml) ? ImportStrip.ImportResult.srOK : ImportStrip.ImportResult.NoInput;
     }
   }
 }

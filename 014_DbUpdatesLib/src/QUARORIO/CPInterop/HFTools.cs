@@ -221,7 +221,15 @@ namespace QUARORIO.CPInterop
         {
             errorXml = string.Empty;
             XElement request = XElement.Parse(inXml);
-            XElement info = ReadImageInfo((string)request.Element("FilePathName"));
+            XElement info = null;
+            try
+            {
+                info = ReadImageInfo((string)request.Element("FilePathName"));
+            }
+            catch (OutOfMemoryException)
+            {
+                // GDI+'s answer to a file that is no image it can read.
+            }
             XElement size = info != null ? info.Descendants("dimParams").FirstOrDefault() : null;
             if (size == null)
             {

@@ -88,7 +88,7 @@ namespace QUARORIO.CPInterop
 
             /// <summary>
             /// The sets of a spot colour database (the spot colour editor's SQLite file): one a
-            /// table, by name.
+            /// table, by name; SQLite's own tables (sqlite_*) are none.
             /// </summary>
             public void GetSpotSets(string pathDB, out List<string> spotColorSets)
             {
@@ -96,7 +96,7 @@ namespace QUARORIO.CPInterop
                 if (!File.Exists(pathDB))
                     return;
                 using (var connection = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = pathDB }.ConnectionString))
-                using (var command = new SQLiteCommand("SELECT name FROM sqlite_master WHERE type = 'table' ORDER BY name", connection))
+                using (var command = new SQLiteCommand("SELECT name FROM sqlite_master WHERE type = 'table' AND name NOT GLOB 'sqlite_*' ORDER BY name", connection))
                 {
                     connection.Open();
                     using (SQLiteDataReader reader = command.ExecuteReader())

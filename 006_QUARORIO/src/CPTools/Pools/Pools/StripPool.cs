@@ -25,7 +25,6 @@ namespace CPTools.Pools.Pools
         private readonly object _lock = new object();
         private List<StripCacheItem> _strips = new List<StripCacheItem>();
         private Dictionary<Guid, string> _params = new Dictionary<Guid, string>();
-        private Dictionary<Guid, string> _stripXml = new Dictionary<Guid, string>();
         private string _lastStripXml = string.Empty;
 
         public StripPool(ICPDatabase db)
@@ -54,7 +53,6 @@ namespace CPTools.Pools.Pools
 
             var strips = new List<StripCacheItem>();
             var stripParams = new Dictionary<Guid, string>();
-            var stripXml = new Dictionary<Guid, string>();
             if (!string.IsNullOrEmpty(xml))
             {
                 var doc = new XmlDocument();
@@ -69,7 +67,6 @@ namespace CPTools.Pools.Pools
                     strips.Add(item);
                     XmlNode paramsNode = node.SelectSingleNode("Params");
                     stripParams[item.ID] = paramsNode != null ? paramsNode.OuterXml : string.Empty;
-                    stripXml[item.ID] = node.OuterXml;
                 }
             }
 
@@ -77,7 +74,6 @@ namespace CPTools.Pools.Pools
             {
                 _strips = strips;
                 _params = stripParams;
-                _stripXml = stripXml;
                 _lastStripXml = xml ?? string.Empty;
             }
 
@@ -334,14 +330,8 @@ namespace CPTools.Pools.Pools
             if (string.IsNullOrEmpty(_lastStripXml) || !SetStrips(_lastStripXml))
                 return;
 
-            Dictionary<Guid, string> strips;
-            lock (_lock)
-            {
-                strips = new Dictionary<Guid, string>(_stripXml);
-            }
-
-            foreach (KeyValuePair<Guid, string> strip in strips)
-                hfTools.StripPreview(strip.Key, strip.Value);
+            foreach (StripCacheItem strip in All)
+                hfTools.StripPreview(strip.ID, strip.Xml);
         }
 
         #endregion
