@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using QUARORIO.Db;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.CP.Workflow;
@@ -13,7 +14,7 @@ using Xunit;
 namespace QUARORIO.Tests
 {
     // The hotfolder service's rounds (HotfolderService through IDbHotFolder2 on DbLocalHotFolder, as the main window starts it):
-    // a TIFF in an active hotfolder is registered, typed for the workflow whose name filter takes it and combined to an image.
+    // a TIFF in an active hotfolder is registered, typed for the workflow whose name filter takes it and combined to images.
     [Collection("DbSetup")]
     public class HotfolderServiceTests : IDisposable
     {
@@ -54,7 +55,7 @@ namespace QUARORIO.Tests
             return hotfolder;
         }
 
-        private void StoreHotfolderWithProofWorkflow(params WorkflowColorSpace[] colorSpaces)
+        private IHotfolder StoreHotfolderWithProofWorkflow(params WorkflowColorSpace[] colorSpaces)
         {
             var db = (IDbGUI)new DbLocalGUI(_database.ConnectionString);
             IHotfolder hotfolder = StoreHotfolder("Coated", _folder);
@@ -71,6 +72,27 @@ namespace QUARORIO.Tests
             foreach (string name in new[] { "proof_a.tif", "other.tif" })
                 using (var image = new Bitmap(20, 10))
                     image.Save(_folder + name, ImageFormat.Tiff);
+            return hotfolder;
+        }
+
+        // A 1x1 TIFF of the given PhotometricInterpretation and samples per pixel, 8 bits each.
+        private void SaveTiff(string name, short photometric, short samples)
+        {
+            using (var writer = new BinaryWriter(File.Create(_folder + name)))
+            {
+                writer.Write(new byte[] { 73, 73, 42, 0, 8, 0, 0, 0 });
+                var tags = new short[,] { { 256, 1 }, { 257, 1 }, { 258, 8 }, { 259, 1 }, { 262, photometric }, { 273, 122 }, { 277, samples }, { 278, 1 }, { 279, samples } };
+                writer.Write((short)9);
+                for (int i = 0; i < 9; i++)
+                {
+                    writer.Write(tags[i, 0]);
+                    writer.Write((short)3);
+                    writer.Write(1);
+                    writer.Write((int)tags[i, 1]);
+                }
+                writer.Write(0);
+                writer.Write(new byte[samples]);
+            }
         }
 
         [Fact]
@@ -104,17 +126,19 @@ namespace QUARORIO.Tests
             Assert.Equal(0L, Scalar("select count(*) from Frame"));
         }
 
-        // Workflow > Add (the pool stores the new workflow with its state), then the hotfolder service's rounds: the
-        // image combined from a TIFF is closed and handed to the job creator, whose nesting query takes the frames of
-        // running workflows only.
+        // Workflow > Add (the pool stores the new workflow with its state, two copies each an image of its own), then the
+        // hotfolder service's rounds: both images combined from a TIFF are closed and handed to the job creator, whose
+        // nesting query takes the frames of running workflows only.
         [Fact]
-        public void CombinedImageOfARunningWorkflowIsHandedToTheJobCreator()
+        public void CombinedImagesOfARunningWorkflowAreHandedToTheJobCreator()
         {
             StoreHotfolderWithProofWorkflow(WorkflowColorSpace.RGB);
             var db = (IDbGUI)new DbLocalGUI(_database.ConnectionString);
             List<IWorkflowElement> hotfolders, workflows;
             Assert.True(db.Entities.GetHotfolders(out hotfolders).Succeeded);
             Assert.True(db.Entities.GetWorkflows(hotfolders[0].ID, out workflows).Succeeded);
+            ((IWorkflow)workflows[0]).Copies = 2;
+            ((IWorkflow)workflows[0]).JobCopiesForNesting = true;
             var system = new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), new QUARORIO.CP.SystemImpl.CPSystemDB(_database.ConnectionString));
             var pool = new global::CPTools.Pools.Pools.WorkflowPool((QUARORIO.CPTypes.System.ICPSystem)system.GetTransparentProxy());
             Assert.True(pool.UpdateWorkflowPool((IWorkflow)workflows[0]).Succeeded);
@@ -124,11 +148,44 @@ namespace QUARORIO.Tests
             service.Round();
             IEnumerable<Guid> frames;
             Assert.True(db.GetFramesForNesting(out frames));
-            Assert.Equal(Scalar("select ID from Frame where State = 'Closed'").ToString(), Assert.Single(frames).ToString());
+            Assert.Equal(2, frames.Count());
+            Assert.Equal(2L, Scalar("select count(*) from Frame where State = 'Closed'"));
 
             Assert.True(pool.SetWorkflowState(workflows[0].ID, WorkflowState.Hold, string.Empty).Succeeded);
             Assert.True(db.GetFramesForNesting(out frames));
             Assert.Empty(frames);
+        }
+
+        // The hotfolder service's rounds: a PDF (handed back by StartHFCombine beside the pattern's files) that names only
+        // RGB is taken by an RGB workflow and combined; a CMYK TIFF is not recognised there.
+        [Fact]
+        public void RgbPdfIsCombinedAndCmykTiffRefusedByAnRgbWorkflow()
+        {
+            StoreHotfolderWithProofWorkflow(WorkflowColorSpace.RGB);
+            File.WriteAllText(_folder + "proof_b.pdf", "%PDF-1.4\n1 0 obj << /Type /Page /MediaBox [0 0 200 100] /Resources << /ColorSpace << /C0 /DeviceRGB >> >> >> endobj\n%%EOF\n");
+            SaveTiff("proof_c.tif", 5, 4);
+            var service = new HotfolderService(_database.ConnectionString);
+            service.Round();
+            service.Round();
+            Assert.Equal((long)FileStatus.Combined, Scalar("select Status from File where URL like '%proof_b.pdf'"));
+            Assert.Equal((long)FileStatus.Error, Scalar("select Status from File where URL like '%proof_c.tif'"));
+        }
+
+        // A file typed by a round that ended before combining it is combined by the next start's first round.
+        [Fact]
+        public void FileTypedButNotCombinedIsCombinedAfterAStart()
+        {
+            StoreHotfolderWithProofWorkflow(WorkflowColorSpace.RGB);
+            var service = new HotfolderService(_database.ConnectionString);
+            service.Round();
+            service.Round();
+            File.Copy(_folder + "proof_a.tif", _folder + "proof_b.tif", true);
+            File.SetLastWriteTime(_folder + "proof_b.tif", File.GetLastWriteTime(_folder + "proof_a.tif"));
+            File.SetCreationTime(_folder + "proof_b.tif", File.GetCreationTime(_folder + "proof_a.tif"));
+            Scalar("insert into File (ID, URL, Created, LastModified, Status, Workflow, Params, HotfolderPath, HotfolderID) select '" + Guid.NewGuid() +
+                "', replace(URL, 'proof_a', 'proof_b'), Created, LastModified, " + (int)FileStatus.HasType + ", Workflow, Params, HotfolderPath, HotfolderID from File where URL like '%proof_a.tif'");
+            new HotfolderService(_database.ConnectionString).Round();
+            Assert.Equal((long)FileStatus.Combined, Scalar("select Status from File where URL like '%proof_b.tif'"));
         }
     }
 }

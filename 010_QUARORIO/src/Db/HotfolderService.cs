@@ -3,9 +3,11 @@
 // folder is scanned (StartHFFile, RegisterHFFile, StopHFFile), its new files are typed with the image
 // analysis of the hotfolder engine stand-in (HFTools) and given to the first of the hotfolder's workflows
 // whose whole filter takes them: type and name, and the colour spaces and depths that combining applies
-// to the file's image (else they are not recognised); the workflows that got files are combined
-// (StartHFCombine, CombineHFFiles, StopHFCombine, which writes the workflow's protocol of that
-// combination), and the frames it combined are closed. A hotfolder whose folder can't be read is skipped
+// to the file's image (else they are not recognised); the workflows that got files, and those that a
+// round or the start left uncombined, are combined (StartHFCombine; CombineHFFiles for the files of its
+// pattern, and page by page for the PDF, PostScript, EPS and DCS files it hands back; StopHFCombine,
+// which writes the workflow's protocol of that combination), and every frame combined is closed. A
+// hotfolder whose folder can't be read is skipped
 // for the round. After each round the job creator (part 036), started with the running program's product
 // info, runs its round, which makes jobs of the closed frames. The main window starts it. It lives here,
 // beside the interface, because it uses the program's own types.
@@ -36,8 +38,10 @@ namespace QUARORIO.Db
         private readonly DbLocalHotFolder _service;
         private readonly IDbGUI _db;
         private readonly DbAccessFactory _factory;
-        private volatile bool _stop;
         private readonly JobCreator.IJobCreator _jobCreator;
+        private readonly HashSet<Guid> _uncombined = new HashSet<Guid>();
+        private bool _started;
+        private volatile bool _stop;
 
         public HotfolderService(ConnectionStringBase connectionString)
         {
@@ -85,11 +89,16 @@ namespace QUARORIO.Db
                 List<IWorkflowElement> workflows;
                 if (!_db.Entities.GetWorkflows(hotfolder.ID, out workflows).Succeeded || !Scan(hotfolder))
                     continue;
-                HashSet<Guid> typedFor = Type(hotfolder, workflows.OfType<IWorkflow>().ToList());
-                foreach (IWorkflow workflow in workflows.OfType<IWorkflow>().Where(w => typedFor.Contains(w.ID)))
+                // The workflows typed for, and those whose combine a round (or the start) left undone, are combined.
+                _uncombined.UnionWith(Type(hotfolder, workflows.OfType<IWorkflow>().ToList()));
+                foreach (IWorkflow workflow in workflows.OfType<IWorkflow>().Where(w => !_started || _uncombined.Contains(w.ID)))
+                {
                     Combine(hotfolder, workflow);
+                    _uncombined.Remove(workflow.ID);
+                }
             }
             ((IDbHotFolder2)_service).NextRoundHF();
+            _started = true;
             if (_jobCreator != null)
                 _jobCreator.Execute();
         }
@@ -110,15 +119,13 @@ namespace QUARORIO.Db
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {
-                global::BasicTools.Logging.Logging.Log(e.Message);
+                global::BasicTools.Logging.Logging.Log(e);
                 service.StopHFFile(hotfolder.ID, true);
                 return false;
             }
             foreach (string file in files)
-            {
                 service.RegisterHFFile(hotfolder.ID, file, File.GetCreationTime(file).Ticks, File.GetLastWriteTime(file).Ticks,
                     !hotfolder.IgnoreCreationTime, !hotfolder.IgnoreModificationTime, hfParams);
-            }
             service.StopHFFile(hotfolder.ID, false);
             return true;
         }
@@ -160,12 +167,15 @@ namespace QUARORIO.Db
         /// </summary>
         private bool Takes(IFilterTemplate filter, string file, Guid type, List<string> colors)
         {
-            if ((filter.FileFormatFilterCollection.Count > 0 && !filter.FileFormatFilterCollection.Contains(type))
-                || (filter.NameIncludeFilters.Count > 0 && !filter.NameIncludeFilters.Any(f => Matches(f, file)))
-                || filter.NameIgnoreFilters.Any(f => Matches(f, file)))
-            {
+            string name = Path.GetFileName(file);
+            Func<IFileFilterElement, bool> matches = f =>
+                f.FilterType == FileFilterType.BeginsWith ? name.StartsWith(f.FilterText, StringComparison.OrdinalIgnoreCase)
+                : f.FilterType == FileFilterType.EndsWith ? name.EndsWith(f.FilterText, StringComparison.OrdinalIgnoreCase)
+                : (f.FilterType == FileFilterType.ContainsFilePath ? file : name).IndexOf(f.FilterText, StringComparison.OrdinalIgnoreCase) >= 0;
+            if (!((filter.FileFormatFilterCollection.Count == 0 || filter.FileFormatFilterCollection.Contains(type))
+                && (filter.NameIncludeFilters.Count == 0 || filter.NameIncludeFilters.Any(matches))
+                && !filter.NameIgnoreFilters.Any(matches)))
                 return false;
-            }
 
             JobElementFactory factory = new JobElementFactory();
             IImage image = factory.GetImage();
@@ -181,22 +191,6 @@ namespace QUARORIO.Db
             return accepted;
         }
 
-        private static bool Matches(IFileFilterElement filter, string file)
-        {
-            string name = Path.GetFileName(file);
-            switch (filter.FilterType)
-            {
-                case FileFilterType.BeginsWith:
-                    return name.StartsWith(filter.FilterText, StringComparison.OrdinalIgnoreCase);
-                case FileFilterType.EndsWith:
-                    return name.EndsWith(filter.FilterText, StringComparison.OrdinalIgnoreCase);
-                case FileFilterType.ContainsFilePath:
-                    return file.IndexOf(filter.FilterText, StringComparison.OrdinalIgnoreCase) >= 0;
-                default:
-                    return name.IndexOf(filter.FilterText, StringComparison.OrdinalIgnoreCase) >= 0;
-            }
-        }
-
         private void Combine(IHotfolder hotfolder, IWorkflow workflow)
         {
             HFCombineFileCollection files, ignored;
@@ -204,22 +198,42 @@ namespace QUARORIO.Db
             IDbHotFolder2 service = _service;
             Guid pattern = workflow.InputSeparation.SeparationPatternCollection.FirstOrDefault();
             foreach (HFCombineFile file in files.Where(f => f.stat == FileStatus.HasType))
+                Combine(workflow, pattern, file, 0);
+            // The files the pattern leaves out (PDF, PostScript, EPS, DCS) are combined without it, file by file, page by
+            // page as far as the engine counts them.
+            foreach (HFCombineFile file in ignored.Where(f => f.stat == FileStatus.HasType))
             {
-                string filesXml = new XElement("Files", new XElement("File", new XElement("FileID", file.id), new XElement("FilePageNo", 0))).ToString();
-                Guid frameID;
-                string imageTreeXml = string.Empty;
-                if (!service.CombineHFFiles(workflow.ID, pattern, filesXml, out frameID, ref imageTreeXml, 0))
-                {
-                    service.CombineHFFilesError(filesXml);
-                    continue;
-                }
-                using (IDbCommitableModify accessor = _factory.BeginTransaction())
-                {
-                    if (JobTree.FrameDbUtil.SetFrameState(accessor, Caching.Interfaces.FrameState.Closed, frameID).Succeeded)
-                        accessor.Commit();
-                }
+                int pageCount;
+                string[] pageNumbers;
+                string imagesXml;
+                service.GetPageCount(file.filePathName, Guid.Empty, out pageCount, out pageNumbers, out imagesXml);
+                for (int page = 0; page < Math.Max(pageCount, 1); page++)
+                    Combine(workflow, Guid.Empty, file, page);
             }
             service.StopHFCombine(string.Empty, false);
+        }
+
+        /// <summary>
+        /// Combines the page of the file and closes the frames made of it: CombineHFFiles returns the first, its image
+        /// tree names each (a copy has a frame of its own).
+        /// </summary>
+        private void Combine(IWorkflow workflow, Guid pattern, HFCombineFile file, int page)
+        {
+            IDbHotFolder2 service = _service;
+            string filesXml = new XElement("Files", new XElement("File", new XElement("FileID", file.id), new XElement("FilePageNo", page))).ToString();
+            Guid frameID;
+            string imageTreeXml = string.Empty;
+            if (!service.CombineHFFiles(workflow.ID, pattern, filesXml, out frameID, ref imageTreeXml, page))
+            {
+                service.CombineHFFilesError(filesXml);
+                return;
+            }
+            using (IDbCommitableModify accessor = _factory.BeginTransaction())
+            {
+                if (XElement.Parse(imageTreeXml).Descendants("idImage").Select(i => new Guid(i.Value)).Concat(new[] { frameID }).Distinct()
+                    .All(id => JobTree.FrameDbUtil.SetFrameState(accessor, Caching.Interfaces.FrameState.Closed, id).Succeeded))
+                    accessor.Commit();
+            }
         }
     }
 }

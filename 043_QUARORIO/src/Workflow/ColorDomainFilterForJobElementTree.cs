@@ -154,6 +154,7 @@ namespace QUARORIO.Workflow
                             case T.WorkflowColorSpace.CMYKSpotcolor:
                                 // A CMYK selection also accepts Lab images.
                                 if (rootImageColorSpace == CGTypes.ColorSpace.csCMYK
+                                    || rootImageColorSpace == CGTypes.ColorSpace.ICCBasedCMYK
                                     || rootImageColorSpace == CGTypes.ColorSpace.csLAB
                                     )
                                 {

@@ -116,7 +116,8 @@ namespace QUARORIO.CPInterop
                     new XElement("TypeID", info.Element("common").Element("FoundCLSID").Value),
                     new XElement("isNative", 1), new XElement("hasOneFile", 1), new XElement("multiCh", 0),
                     new XElement("pageParams", new XElement("pageNumber", 1)),
-                    new XElement("colors", info.Element("page").Elements("colorInfo").Select(c => new XElement("color", (c.Element("color").Value == "Red" || c.Element("color").Value == "Green" || c.Element("color").Value == "Blue" ? "RGB:" : "CMYK:") + c.Element("color").Value)))));
+                    new XElement("colors", info.Element("page").Elements("colorInfo").Select(c => c.Element("color").Value).Select(c => new XElement("color",
+                        (c == "Red" || c == "Green" || c == "Blue" ? "RGB:" : c == "Cyan" || c == "Magenta" || c == "Yellow" || c == "Black" ? "CMYK:" : string.Empty) + c)))));
             }
             if (!images.HasElements)
                 return QuarorioResultFactory.GetCustomError(errorResponseXml);
@@ -129,8 +130,8 @@ namespace QUARORIO.CPInterop
 
         /// <summary>
         /// The stand-in's image analysis: size, resolution and colour channels of a TIFF or JPEG
-        /// (read with System.Drawing) or of the first page of a PDF (its MediaBox, CMYK); null for
-        /// other files.
+        /// (read with System.Drawing) or of the first page of a PDF (its MediaBox, the colour spaces
+        /// it names); null for other files.
         /// </summary>
         internal static XElement ReadImageInfo(string file)
         {
@@ -141,7 +142,8 @@ namespace QUARORIO.CPInterop
             string[] colors;
             if (ext == ".pdf")
             {
-                Match box = Regex.Match(File.ReadAllText(file, Encoding.GetEncoding(28591)), @"/MediaBox\s*\[\s*([-\d.]+)\s+([-\d.]+)\s+([-\d.]+)\s+([-\d.]+)");
+                string text = File.ReadAllText(file, Encoding.GetEncoding(28591));
+                Match box = Regex.Match(text, @"/MediaBox\s*\[\s*([-\d.]+)\s+([-\d.]+)\s+([-\d.]+)\s+([-\d.]+)");
                 if (!box.Success)
                     return null;
                 Func<int, double> pt = i => double.Parse(box.Groups[i].Value, CultureInfo.InvariantCulture);
@@ -149,16 +151,25 @@ namespace QUARORIO.CPInterop
                 page.Add(new XElement("size", new XElement("width", XmlConvert.ToString((pt(3) - pt(1)) * 25.4 / 72)),
                     new XElement("height", XmlConvert.ToString((pt(4) - pt(2)) * 25.4 / 72)), new XElement("usedUnit", "mm")),
                     new XElement("info", new XElement("PDFoutParams", new XElement("typeDescription", "PDF"))));
-                colors = new[] { "Cyan", "Magenta", "Yellow", "Black" };
+                // The colour spaces the PDF names (device spaces, ICC profiles by their channel count /N): RGB or grey
+                // where it names only those, else CMYK.
+                bool rgb = Regex.IsMatch(text, @"/DeviceRGB|/CalRGB|/N\s+3\b"), cmyk = Regex.IsMatch(text, @"/DeviceCMYK|/N\s+4\b");
+                colors = rgb && !cmyk ? new[] { "Red", "Green", "Blue" }
+                    : !rgb && !cmyk && Regex.IsMatch(text, @"/DeviceGray|/CalGray") ? new[] { "Gray" } : new[] { "Cyan", "Magenta", "Yellow", "Black" };
             }
             else if (ext == ".tif" || ext == ".tiff" || ext == ".jpg" || ext == ".jpeg")
             {
                 bool tiff = ext.StartsWith(".tif");
                 using (Image image = Image.FromFile(file))
                 {
-                    colors = (image.Flags & (int)ImageFlags.ColorSpaceCmyk) != 0 || (image.Flags & (int)ImageFlags.ColorSpaceYcck) != 0
+                    // A TIFF tells its colour space in its PhotometricInterpretation (262: 0 and 1 grey, 5 separated, 8 to 10
+                    // Lab) and samples per pixel (277); libgdiplus's Flags say RGB for each of them.
+                    int photometric = tiff && image.PropertyIdList.Contains(262) ? BitConverter.ToUInt16(image.GetPropertyItem(262).Value, 0) : -1;
+                    int samples = tiff && image.PropertyIdList.Contains(277) ? BitConverter.ToUInt16(image.GetPropertyItem(277).Value, 0) : 0;
+                    colors = (photometric == 5 && samples >= 4) || (image.Flags & (int)ImageFlags.ColorSpaceCmyk) != 0 || (image.Flags & (int)ImageFlags.ColorSpaceYcck) != 0
                         ? new[] { "Cyan", "Magenta", "Yellow", "Black" }
-                        : (image.Flags & (int)ImageFlags.ColorSpaceGray) != 0 ? new[] { "Black" } : new[] { "Red", "Green", "Blue" };
+                        : photometric >= 8 && photometric <= 10 ? new[] { "Lightness", "A", "B" }
+                        : photometric == 0 || photometric == 1 || (image.Flags & (int)ImageFlags.ColorSpaceGray) != 0 ? new[] { "Gray" } : new[] { "Red", "Green", "Blue" };
                     double resX = image.HorizontalResolution > 0 ? image.HorizontalResolution : 72;
                     double resY = image.VerticalResolution > 0 ? image.VerticalResolution : 72;
                     common.Element("FoundCLSID").Value = (tiff ? ImageTypes.Tiff : ImageTypes.Jpeg).ToString();

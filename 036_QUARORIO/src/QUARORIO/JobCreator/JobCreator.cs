@@ -21,6 +21,9 @@ namespace QUARORIO.JobCreator
     [Log("JobCreator")]
     public class JobCreator : TraceBase<JobCreator>, IJobCreator, INestingExecutor
     {
+        // Used as delay in case of exception
+        private const int _retryTimeAfterException = 10000;
+
         /// <summary>
         /// The running program's product info, whose licence checks ran at the program's start.
         /// </summary>
@@ -65,6 +68,16 @@ namespace QUARORIO.JobCreator
                 Logging.LogException(e, ColorProofProductThread.JobCreator);
                 // Cleared so the next Execute tries to initialize again.
                 _initialized = false;
+
+                // wait some time before next cycle
+                try
+                {
+                    System.Threading.Thread.Sleep(_retryTimeAfterException);
+                }
+                catch (Exception)
+                {
+                    // do nothing
+                }
             }
 
             return 1;
@@ -75,6 +88,8 @@ namespace QUARORIO.JobCreator
             try
             {
                 Trace(TraceLevels.Verbose, "Execute()");
+
+                LanguageUtil.SetThreadLanguage();
 
                 // if failed thanks the last cycle
                 if (!_initialized)
