@@ -115,7 +115,7 @@ namespace QUARORIO.CPInterop
                     new XElement("files", new XElement("file", new XElement("FileName", file), new XElement("ImageInfo", info.ToString(SaveOptions.DisableFormatting)))),
                     new XElement("TypeID", info.Element("common").Element("FoundCLSID").Value),
                     new XElement("isNative", 1), new XElement("hasOneFile", 1), new XElement("multiCh", 0),
-                    new XElement("pageParams", new XElement("pageNumber", 1)),
+                    new XElement("pageParams", new XElement("pageNumber", fileNames[file] != null && fileNames[file].Pages != null && fileNames[file].Pages.Count > 0 ? int.Parse(fileNames[file].Pages[0]) + 1 : 1)),
                     new XElement("colors", info.Element("page").Elements("colorInfo").Select(c => c.Element("color").Value).Select(c => new XElement("color",
                         (c == "Red" || c == "Green" || c == "Blue" ? "RGB:" : c == "Cyan" || c == "Magenta" || c == "Yellow" || c == "Black" ? "CMYK:" : string.Empty) + c)))));
             }
@@ -271,12 +271,22 @@ namespace QUARORIO.CPInterop
         }
 
         /// <summary>
-        /// The page count of the files of a hotfolder, as the hotfolder service asks for it.
+        /// The page count of the files of a hotfolder, as the hotfolder service asks for it: the pages a PDF names, the
+        /// pages of a TIFF, one for another image.
         /// </summary>
         public void GetPageCount(Dictionary<string, IPageSelectionInfo> files, Guid patternID, string dbConfig, out int pageCount, out string[] pageNumbers, out string imagesXml)
         {
             pageCount = 0;
-            pageNumbers = new string[0];
+            foreach (string file in files.Keys.Where(File.Exists))
+            {
+                string ext = Path.GetExtension(file).ToLowerInvariant();
+                if (ext == ".pdf")
+                    pageCount += Regex.Matches(File.ReadAllText(file, Encoding.GetEncoding(28591)), @"/Type\s*/Page(?![a-zA-Z])").Count;
+                else if (ext == ".tif" || ext == ".tiff" || ext == ".jpg" || ext == ".jpeg")
+                    using (Image image = Image.FromFile(file))
+                        pageCount += image.GetFrameCount(FrameDimension.Page);
+            }
+            pageNumbers = Enumerable.Range(1, pageCount).Select(p => p.ToString()).ToArray();
             imagesXml = string.Empty;
         }
 
