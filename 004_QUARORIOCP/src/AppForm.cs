@@ -453,10 +453,11 @@ namespace QUARORIO.CP
 
         /// <summary>
         /// Fills the "sent to printer" entry of the queue's job context menu with the printers;
-        /// a printer moves the selected jobs to it.
+        /// a printer moves the selected jobs to it, and the jobs it refuses are named with the reason.
         /// </summary>
         private void AddPrinterListToJobContextMenuItemSendTo()
         {
+            _system.JobReassignPrinterManager.ReassignJobsToPrinterCompleted += JobReassignPrinterManager_ReassignJobsToPrinterCompleted;
             mQueueSentToPrinterJobContextMenuItem.DropDownItems.Clear();
             foreach (QUARORIO.CP.Printer.PrinterBase printer in _system.SystemPools.PrinterPool.GetAllPrinters())
             {
@@ -466,6 +467,21 @@ namespace QUARORIO.CP
                 printerItem.Click += (s, e) => _system.JobReassignPrinterManager.ReassignJobsToPrinterAsync(
                     _system.SystemPools.SelectionPool.Query(QUARORIO.Selection.SelectableType.Job).SelectedItems.Select(i => i.Guid).ToList(), printerId, true);
                 mQueueSentToPrinterJobContextMenuItem.DropDownItems.Add(printerItem);
+            }
+        }
+
+        private void JobReassignPrinterManager_ReassignJobsToPrinterCompleted(object sender, QUARORIO.CPTypes.Interfaces.ReassignJobsToPrinterResult e)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new EventHandler<QUARORIO.CPTypes.Interfaces.ReassignJobsToPrinterResult>(JobReassignPrinterManager_ReassignJobsToPrinterCompleted), sender, e);
+                return;
+            }
+
+            if (e.ManualJobReassign && e.UnsuccessfulyReassigned.Count > 0)
+            {
+                MessageBox.Show(this, string.Join(Environment.NewLine, e.UnsuccessfulyReassigned.Select(j => j.JobName + ": " + j.Message)),
+                    _system.ProductInfo.ProductCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 

@@ -16,8 +16,10 @@ namespace QUARORIO.Controls
 
         protected override void OnLayout(LayoutEventArgs levent)
         {
-            // The display rectangle leaves out a shown scroll bar, which Mono counts in the client size.
-            int width = DisplayRectangle.Width - Padding.Horizontal;
+            // Mono counts a shown vertical scroll bar in the client size, and shows it only after the
+            // layout: it is there when the controls are higher than the panel.
+            bool verticalScrollBar = AutoScroll && PreferredSize.Height > ClientSize.Height;
+            int width = ClientSize.Width - (verticalScrollBar ? SystemInformation.VerticalScrollBarWidth : 0) - Padding.Horizontal;
             foreach (Control control in Controls)
             {
                 int controlWidth = width - control.Margin.Horizontal;

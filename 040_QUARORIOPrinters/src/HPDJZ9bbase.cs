@@ -489,7 +489,10 @@ namespace QUARORIO.Printers
 					advancedPaperSettings.CopyData(paperCap);
 				}
 
-				IPrinterPaper printerPaper = Environment.PrinterPaperPool.GetPrinterInstancePaper(mediaKey, Model.PrinterTypeID, Guid.Empty);
+				// At the first start the type is assigned to its papers after they are stored: until
+				// then the type's paper has default values.
+				IPrinterPaper printerPaper = Environment.PrinterPaperPool.GetPrinterInstancePaper(mediaKey, Model.PrinterTypeID, Guid.Empty)
+					?? new PrinterInstancePaper(PrinterPaper.CreatePrinterPaper(Guid.NewGuid(), PrinterTypePaper.Create(Guid.NewGuid(), Model.PrinterTypeID, mediaKey, null), Guid.Empty, null), Environment.PrinterPaperPool);
 				printerPaper.AdvancedSettings = advancedPaperSettings;
 				return printerPaper;
 			}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CPTools.Pools.Pools;
 using QUARORIO.BasicTypes.States;
@@ -163,6 +164,8 @@ namespace QUARORIO.Tests
             PrinterPoolEnvironment environment;
             TypePool(out environment);
             Assert.NotNull(environment.PrinterPaperPool.GetPrinterInstancePaper(printer.Media.PaperType, printer.PrinterTypeID, printer.PrinterID));
+            // A paper the printer type does not use has none (the callers answer it, e.g. as a job ticket error).
+            Assert.Null(environment.PrinterPaperPool.GetPrinterInstancePaper(Guid.NewGuid(), printer.PrinterTypeID, printer.PrinterID));
         }
 
         // Change paper (PaperChangeDialogController.Init): the dialog starts from the stored orientation, so a size
@@ -467,24 +470,30 @@ namespace QUARORIO.Tests
             Assert.Equal(CaliType.DeviceICC, binding.GetRequiredCalibrationType(types));
         }
 
-        // Add printer, type Mutoh VJ-628MP, with its paper: Edit (SystemActivationController.EditPrinterSettings) clones
-        // the new printer, whose job settings meet it with a copy of the paper's print mode.
+        // Add printer > Edit (SystemActivationController.EditPrinterSettings) edits a clone of the new printer with its
+        // paper, made from its XML: the Mutoh VJ-628MP with a copy of its print mode, the Mimaki JV-33 and HP L25500 60"
+        // polling only the status requests their printers offer.
         [Fact]
-        public void MutohPrinterOfTheAddPrinterDialogIsClonedForEdit()
+        public void PrinterOfTheAddPrinterDialogIsClonedForEdit()
         {
             PrinterPoolEnvironment environment;
             PrinterTypePool types = TypePool(out environment);
-            types.ForcedInitDynamicPaperPrintModes("Mutoh VJ-628MP");
-            Guid mutoh = new Guid("a5a4745f-9813-46c3-b877-cc79c573fcea");
             var pool = new PrinterPool(environment, false, null, false);
-            PrinterBase printer = pool.CreateNewPrinter(mutoh, false);
-            printer.Media.IsInstanceForActivationDlg = true;
-            printer.Media.PaperType = environment.PaperPool.GetAllPaperTypesArrayFilteredByPrinterType(mutoh).Single().ID;
             // The clone connects again through the client action pool, which the program's start creates.
             PrinterClientSubsystemComposer.CreateActionPool(_system.SystemDB.DBClientServer, (QUARORIO.Db.IDbJobAccessManaged)_system.SystemDB.DBCommon);
             try
             {
-                Assert.NotNull(pool.ClonePrinter(printer));
+                foreach (string type in new[] { "a5a4745f-9813-46c3-b877-cc79c573fcea", "39e1acf2-aef0-41ef-881f-e41b3cc2efda", "25500fba-f047-4285-a083-7e003d5e4f84" })
+                {
+                    types.ForcedInitDynamicPaperPrintModes(types.GetPrinterTypeName(new Guid(type)));
+                    PrinterBase printer = pool.CreateNewPrinter(new Guid(type), false);
+                    printer.PrinterName = "Proof " + type;
+                    printer.Media.IsInstanceForActivationDlg = true;
+                    printer.Media.PaperType = environment.PaperPool.GetAllPaperTypesArrayFilteredByPrinterType(new Guid(type)).Single().ID;
+                    PrinterBase clone = pool.ClonePrinter(printer);
+                    Assert.Equal(new Guid(type), clone.PrinterTypeID);
+                    Assert.Equal(printer.PrinterName, clone.PrinterName);
+                }
             }
             finally
             {
@@ -492,13 +501,37 @@ namespace QUARORIO.Tests
             }
         }
 
-        // Add printer stores the new printer ready to print (Idle), the state from which Printer > Hold is offered
-        // (OutputActionHandler.UpdatePrinterHold).
+        // Add printer stores the new printer so that Printer > Hold is offered for it once it is selected on the Output
+        // page (OutputActionHandler.UpdateUI reads its state).
         [Fact]
-        public void AddedPrinterIsStoredReadyForHold()
+        public void HoldIsOfferedForAnAddedPrinter()
         {
             Guid id = AddPrinter("Proof 4900 I").PrinterID;
-            Assert.Equal(QueueStatus.Idle, _system.SystemDB.DBGUI.GetPrinterStatus(id).status);
+            var selection = new QUARORIO.Selection.SelectionPool();
+            selection.Publish(QUARORIO.Selection.SelectableType.OutputPrinter).SetSelection(new QUARORIO.Selection.SelectionItem(id, QUARORIO.Selection.SelectableType.OutputPrinter), true, true);
+            var pools = new WorkflowCommandTests.Answering(typeof(ICPSystemPools), selection).GetTransparentProxy();
+            var handler = (QUARORIO.CP.OutputActionHandler)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(QUARORIO.CP.OutputActionHandler));
+            typeof(QUARORIO.CP.OutputActionHandler).GetField("mCpSystem", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(handler, new WorkflowCommandTests.Answering(typeof(ICPSystem), pools, _system.SystemDB).GetTransparentProxy());
+            bool offered = false;
+            handler.UpdatePrinterHoldUI += ui => offered = ui.Enabled;
+            typeof(QUARORIO.CP.OutputActionHandler).GetMethod("GetCurrentPrinterState", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handler, new object[] { true });
+            typeof(QUARORIO.CP.OutputActionHandler).GetMethod("UpdatePrinterHold", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handler, new object[] { new QUARORIO.CP.UpdateUIStruct(false, false, string.Empty) });
+            Assert.True(offered);
+        }
+
+        // Printer > Duplicate, then Cancel (PrinterDialog closing -> PrinterDialogController.Reset): the source printer
+        // keeps its state, here held (Continue is offered for it).
+        [Fact]
+        public void CancelledDuplicateLeavesItsSourceHeld()
+        {
+            Guid id = AddPrinter("Proof 4900 D").PrinterID;
+            PrinterPool pool = NewPrinterPool();
+            Assert.True(pool.SetPrinterStatus(id, (int)QueueStatus.Lock, string.Empty));
+            var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), new WorkflowCommandTests.Answering(typeof(ICPSystemPools), pool).GetTransparentProxy()).GetTransparentProxy();
+            var controller = new QUARORIO.CP.Controller.ControllerFactory(system).GetPrinterController(id, QUARORIO.CPTypes.Enums.DialogAccessLevel.Add, true);
+            controller.IsDuplicate = true;
+            controller.Reset(new List<Guid>());
+            Assert.Equal(QueueStatus.Lock, _system.SystemDB.DBGUI.GetPrinterStatus(id).status);
         }
 
         // The first start stores the HP DesignJet Z9 44 type's own paper (PrinterTypePaperUpdateOnFirstStart): its model

@@ -225,8 +225,9 @@ namespace QUARORIO.Controls
             if (strip == null || strip.Control == null)
                 return;
 
-            // Anchoring to both sides lets the strip stretch with the panel's width.
-            strip.Control.Anchor = AnchorStyles.Left | AnchorStyles.Right;
+            // The panel stretches the strip to its width; anchored to both sides, the flow layout
+            // under Mono gives it no width (its minimum), so the strips' widths would differ.
+            strip.Control.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             _stripList.Add(printerID, strip);
             _flowLayoutPanel.Controls.Add(strip.Control);
         }

@@ -137,16 +137,19 @@ namespace CPTools.Pools.Pools
 
         /// <summary>
         /// The printer's own paper; where the printer has none yet, a new one made from the
-        /// printer type's paper (saved once its owner saves it). Where the printer type does not
-        /// use the paper type yet, the type's paper has default values (a model storing its papers
-        /// at the first start fills it before the type is assigned).
+        /// printer type's paper (saved once its owner saves it). Null where the printer type does
+        /// not use the paper type.
         /// </summary>
         public IPrinterPaper GetPrinterInstancePaper(Guid paperType, Guid printerType, Guid printer)
         {
             PrinterPaper paper = Papers.FirstOrDefault(p => p.PaperTypeID == paperType && p.PrinterTypeID == printerType && p.PrinterID == printer);
             if (paper == null)
             {
-                PrinterTypePaper typePaper = GetAdvancedPaperSettings(paperType, printerType) ?? PrinterTypePaper.Load(printerType, paperType, _printerTypePool);
+                PrinterTypePaper typePaper = GetAdvancedPaperSettings(paperType, printerType);
+                if (typePaper == null)
+                {
+                    return null;
+                }
 
                 if (typePaper.PrinterTypePool == null)
                 {
