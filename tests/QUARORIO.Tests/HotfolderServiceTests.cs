@@ -32,7 +32,7 @@ namespace QUARORIO.Tests
             Directory.Delete(_folder, true);
         }
 
-        private object Scalar(string sql)
+        private object Scalar(string sql, params object[] values)
         {
             using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _database.File))
             {
@@ -40,6 +40,8 @@ namespace QUARORIO.Tests
                 using (var command = connection.CreateCommand())
                 {
                     command.CommandText = sql;
+                    for (int i = 0; i < values.Length; i++)
+                        command.Parameters.AddWithValue("@p" + i, values[i]);
                     return command.ExecuteScalar();
                 }
             }
@@ -156,18 +158,19 @@ namespace QUARORIO.Tests
             Assert.Empty(frames);
         }
 
-        // The hotfolder service's rounds: a PDF (handed back by StartHFCombine beside the pattern's files) that names only
-        // RGB is taken by an RGB workflow and combined; a CMYK TIFF is not recognised there.
+        // The hotfolder service's rounds: a two-page PDF (handed back by StartHFCombine beside the pattern's files) that
+        // names only RGB is taken by an RGB workflow and combined, an image a page; a CMYK TIFF is not recognised there.
         [Fact]
         public void RgbPdfIsCombinedAndCmykTiffRefusedByAnRgbWorkflow()
         {
             StoreHotfolderWithProofWorkflow(WorkflowColorSpace.RGB);
-            File.WriteAllText(_folder + "proof_b.pdf", "%PDF-1.4\n1 0 obj << /Type /Page /MediaBox [0 0 200 100] /Resources << /ColorSpace << /C0 /DeviceRGB >> >> >> endobj\n%%EOF\n");
+            File.WriteAllText(_folder + "proof_b.pdf", "%PDF-1.4\n1 0 obj << /Type /Page /MediaBox [0 0 200 100] /Resources << /ColorSpace << /C0 /DeviceRGB >> >> >> endobj\n2 0 obj << /Type /Page /MediaBox [0 0 200 100] >> endobj\n%%EOF\n");
             SaveTiff("proof_c.tif", 5, 4);
             var service = new HotfolderService(_database.ConnectionString);
             service.Round();
             service.Round();
             Assert.Equal((long)FileStatus.Combined, Scalar("select Status from File where URL like '%proof_b.pdf'"));
+            Assert.Equal(2L, Scalar("select count(*) from FileImage i join File f on f.ID = i.FileID where f.URL like '%proof_b.pdf'"));
             Assert.Equal((long)FileStatus.Error, Scalar("select Status from File where URL like '%proof_c.tif'"));
         }
 
@@ -182,8 +185,8 @@ namespace QUARORIO.Tests
             File.Copy(_folder + "proof_a.tif", _folder + "proof_b.tif", true);
             File.SetLastWriteTime(_folder + "proof_b.tif", File.GetLastWriteTime(_folder + "proof_a.tif"));
             File.SetCreationTime(_folder + "proof_b.tif", File.GetCreationTime(_folder + "proof_a.tif"));
-            Scalar("insert into File (ID, URL, Created, LastModified, Status, Workflow, Params, HotfolderPath, HotfolderID) select '" + Guid.NewGuid() +
-                "', replace(URL, 'proof_a', 'proof_b'), Created, LastModified, " + (int)FileStatus.HasType + ", Workflow, Params, HotfolderPath, HotfolderID from File where URL like '%proof_a.tif'");
+            Scalar("insert into File (ID, URL, Created, LastModified, Status, Workflow, Params, HotfolderPath, HotfolderID) select @p0, replace(URL, 'proof_a', 'proof_b'),"
+                + " Created, LastModified, @p1, Workflow, Params, HotfolderPath, HotfolderID from File where URL like '%proof_a.tif'", Guid.NewGuid().ToString(), (int)FileStatus.HasType);
             new HotfolderService(_database.ConnectionString).Round();
             Assert.Equal((long)FileStatus.Combined, Scalar("select Status from File where URL like '%proof_b.tif'"));
         }
