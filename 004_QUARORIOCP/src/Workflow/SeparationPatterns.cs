@@ -64,16 +64,6 @@ namespace QUARORIO.CP.Workflow
         /// </summary>
         const string FOUR_SPACE_PADDING = "    ";
         const string VERTICAL_SLASH = "|";
-        /// <summary>
-        /// 277 is 0x0115, the WM_VSCROLL message id.
-        /// </summary>
-        const uint WM_VSCROLL = 277;
-
-        /// <summary>
-        /// Windows key constant for the Scroll message
-        /// </summary>
-        /// <remarks>This constant was copied or translated from the winuser.h file</remarks>
-        const int SB_TOP = 6;
 
 
         #region Public Properties for serialized XML

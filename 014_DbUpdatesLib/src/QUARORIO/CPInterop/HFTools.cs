@@ -106,6 +106,7 @@ namespace QUARORIO.CPInterop
             foreach (string file in fileNames.Keys)
             {
                 XElement info = ReadImageInfo(file);
+                IPageSelectionInfo pages = fileNames[file];
                 if (info == null)
                 {
                     errorResponseXml += file + ": " + NotSupported().UserMessage + Environment.NewLine;
@@ -115,7 +116,7 @@ namespace QUARORIO.CPInterop
                     new XElement("files", new XElement("file", new XElement("FileName", file), new XElement("ImageInfo", info.ToString(SaveOptions.DisableFormatting)))),
                     new XElement("TypeID", info.Element("common").Element("FoundCLSID").Value),
                     new XElement("isNative", 1), new XElement("hasOneFile", 1), new XElement("multiCh", 0),
-                    new XElement("pageParams", new XElement("pageNumber", fileNames[file] != null && fileNames[file].Pages != null && fileNames[file].Pages.Count > 0 ? int.Parse(fileNames[file].Pages[0]) + 1 : 1)),
+                    new XElement("pageParams", new XElement("pageNumber", pages != null && pages.Pages != null && pages.Pages.Count > 0 ? int.Parse(pages.Pages[0]) + 1 : 1)),
                     new XElement("colors", info.Element("page").Elements("colorInfo").Select(c => c.Element("color").Value).Select(c => new XElement("color",
                         (c == "Red" || c == "Green" || c == "Blue" ? "RGB:" : c == "Cyan" || c == "Magenta" || c == "Yellow" || c == "Black" ? "CMYK:" : string.Empty) + c)))));
             }
