@@ -4,6 +4,16 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using CPTools.Pools.Pools;
+using Microsoft.Win32;
+using QUARORIO.CP;
+using QUARORIO.CP.Printer;
+using QUARORIO.CPTypes;
+using QUARORIO.CPTypes.PaperSettings;
+using QUARORIO.CPTypes.ProductInfo;
+using QUARORIO.CPTypes.System;
+using QUARORIO.CacheStructure.Controllers.Helper;
+using QUARORIO.Caching.Interfaces;
 using QUARORIO.Db;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.CP.Workflow;
@@ -128,34 +138,78 @@ namespace QUARORIO.Tests
             Assert.Equal(0L, Scalar("select count(*) from Frame"));
         }
 
-        // Workflow > Add (the pool stores the new workflow with its state, two copies each an image of its own), then the
-        // hotfolder service's rounds: both images combined from a TIFF are closed and handed to the job creator, whose
-        // nesting query takes the frames of running workflows only.
-        [Fact]
-        public void CombinedImagesOfARunningWorkflowAreHandedToTheJobCreator()
+        // The system as the workflow dialog reaches it, its printer pool holding a printer added as Add printer stores it
+        // (an Epson 4900 on a paper of the user with one size, as PrinterJobTests stores it).
+        private ICPSystem SystemWithPrinter(IProductInfo productInfo, out PrinterBase printer)
         {
+            var db = new QUARORIO.CP.SystemImpl.CPSystemDB(_database.ConnectionString);
+            var defaults = new QUARORIO.CP.SystemImpl.CPSystemDefaults(db, DbLightExternalPortal.GetPathTranslator(_database.ConnectionString), productInfo);
+            var units = new UnitPool(db, defaults);
+            var papers = new PaperPool(db, units, defaults.DefaultUnit);
+            var printerPapers = new PrinterPaperPool(db);
+            printerPapers.PreInit(papers);
+            var types = new PrinterTypePool(new PrinterTypePoolEnvironment(db, productInfo, units) { PaperPool = papers, PrinterPaperPool = printerPapers }, new PrinterTypePoolInitializerFrontend(db, productInfo));
+            printerPapers.Init(papers, types);
+            Guid epson4900 = new Guid("f5cc1a73-25dc-4b47-a36a-36e0430a3037"), type = Guid.NewGuid(), size = Guid.NewGuid();
+            Assert.True(papers.AddPaper("Proof paper T", type, Guid.Empty));
+            Assert.Null(papers.UpdatePaperSizes(new List<Guid>(), new Dictionary<Guid, PaperSizeSettings> { { size, new PaperSizeSettings(size, "A3 T", false, 297, 420, new Guid("316a57fc-eb02-4396-b56a-c7ece96b9617")) } }));
+            Assert.Null(papers.UpdatePaperSizesAssignment(type, new List<Guid>(), new List<Guid> { size }));
+            Assert.True(printerPapers.AssignPrinterTypesToPaperWithAdvSettingsAndUpdatePrinterPaperPool(new[] { new PrinterTypePaperAssignment(Guid.NewGuid(), epson4900, type, string.Empty) }, null));
+            var printers = new PrinterPool(new PrinterPoolEnvironment(db, productInfo, defaults, units) { PaperPool = papers, CaliContainerPool = new CaliContainerPool(db),
+                PrinterTypePool = types, PrinterPaperPool = printerPapers, PrinterCalibrationPool = new PrinterCalibrationPool(db, null) }, false, null, false);
+            printer = printers.CreateNewPrinter(epson4900, false);
+            printer.PrinterName = "Proof 4900 T";
+            printer.Media.PaperType = type;
+            printer.Media.PaperSize = size;
+            Assert.True(printers.UpdatePrinterPool(printer).Succeeded);
+            object[] pools = { printers, papers, units, null };
+            var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), db, defaults, productInfo, new WorkflowCommandTests.Answering(typeof(ICPSystemPools), pools).GetTransparentProxy()).GetTransparentProxy();
+            pools[3] = new global::CPTools.Pools.Pools.WorkflowPool(system);
+            return system;
+        }
+
+        // Workflow > Add with the printer as its output (the pool stores the new workflow with its state, two copies each
+        // an image of its own), then the hotfolder service's rounds with the running program's product info: both images
+        // combined from a TIFF are closed and handed to the job creator, which nests them on a job of the printer.
+        [Fact]
+        public void CombinedImagesOfARunningWorkflowAreNestedOnAJobOfItsPrinter()
+        {
+            // The job creator's default job template lies below the program folder, which DbSetup's finalize stores as *FileSystem*.
+            Scalar("update InfoDetails set Info = @p0 where DetailsKey = '*FileSystem*'", AppDomain.CurrentDomain.BaseDirectory);
+            var productInfo = (IProductInfo)new WorkflowCommandTests.Answering(typeof(IProductInfo), true).GetTransparentProxy();
+            PrinterBase printer;
+            ICPSystem system = SystemWithPrinter(productInfo, out printer);
             StoreHotfolderWithProofWorkflow(WorkflowColorSpace.RGB);
-            var db = (IDbGUI)new DbLocalGUI(_database.ConnectionString);
             List<IWorkflowElement> hotfolders, workflows;
-            Assert.True(db.Entities.GetHotfolders(out hotfolders).Succeeded);
-            Assert.True(db.Entities.GetWorkflows(hotfolders[0].ID, out workflows).Succeeded);
-            ((IWorkflow)workflows[0]).Copies = 2;
-            ((IWorkflow)workflows[0]).JobCopiesForNesting = true;
-            var system = new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), new QUARORIO.CP.SystemImpl.CPSystemDB(_database.ConnectionString));
-            var pool = new global::CPTools.Pools.Pools.WorkflowPool((QUARORIO.CPTypes.System.ICPSystem)system.GetTransparentProxy());
-            Assert.True(pool.UpdateWorkflowPool((IWorkflow)workflows[0]).Succeeded);
+            Assert.True(system.SystemDB.DBGUI.Entities.GetHotfolders(out hotfolders).Succeeded);
+            Assert.True(system.SystemDB.DBGUI.Entities.GetWorkflows(hotfolders[0].ID, out workflows).Succeeded);
+            var workflow = (IWorkflow)workflows[0];
+            workflow.Copies = 2;
+            workflow.JobCopiesForNesting = true;
+            // The load balancing page's printer, ticked, with the paper settings of its paper (WorkflowManager.CreateWorkflowPrinterProperties).
+            IJobPaperSettings paperSettings = new QUARORIO.Caching.JobElements.JobPaperSettings();
+            Guid unit;
+            Assert.True(JobPaperSettingsCreator.GetJobPaperSettings(system.SystemPools.PaperPool, printer, printer.Media.PaperSize, system.SystemPools.Units.GetPoolDic(),
+                system.SystemDefaults.DefaultUnit, ref paperSettings, out unit).Succeeded);
+            workflow.AddWorkflowPrinterProperties(printer.PrinterID, new WFPrinterProperties { InUse = true, MediaID = printer.Media.PaperType, PaperSize = printer.Media.PaperSize, PaperSettings = paperSettings });
+            Assert.True(system.SystemPools.WorkflowPool.UpdateWorkflowPool(workflow).Succeeded);
 
-            var service = new HotfolderService(_database.ConnectionString);
-            service.Round();
-            service.Round();
-            IEnumerable<Guid> frames;
-            Assert.True(db.GetFramesForNesting(out frames));
-            Assert.Equal(2, frames.Count());
-            Assert.Equal(2L, Scalar("select count(*) from Frame where State = 'Closed'"));
-
-            Assert.True(pool.SetWorkflowState(workflows[0].ID, WorkflowState.Hold, string.Empty).Succeeded);
-            Assert.True(db.GetFramesForNesting(out frames));
-            Assert.Empty(frames);
+            // The job creator opens the database DbSetup names in DBInit (QUARORIOConnectString); the value is put back after.
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\QUARORIO\System"))
+            {
+                object old = key.GetValue("DBInit");
+                key.SetValue("DBInit", "Data Source=" + _database.File + ";");
+                try
+                {
+                    // A frame that fits no job is offered a new job on every pass: the rounds get two minutes.
+                    var service = new HotfolderService(_database.ConnectionString, productInfo);
+                    var rounds = new System.Threading.Thread(() => { service.Round(); service.Round(); }) { IsBackground = true };
+                    rounds.Start();
+                    Assert.True(rounds.Join(TimeSpan.FromMinutes(2)));
+                }
+                finally { if (old == null) key.DeleteValue("DBInit"); else key.SetValue("DBInit", old); }
+            }
+            Assert.Equal(2L, Scalar("select count(*) from Frame f join Job j on j.ID = f.JobID where j.Printer = @p0", printer.PrinterID.ToString()));
         }
 
         // The hotfolder service's rounds: a two-page PDF (handed back by StartHFCombine beside the pattern's files) that
