@@ -38,7 +38,7 @@ namespace QUARORIO.Tests
             }
         }
 
-        private static readonly Guid Epson4900 = new Guid("f5cc1a73-25dc-4b47-a36a-36e0430a3037");
+        internal static readonly Guid Epson4900 = new Guid("f5cc1a73-25dc-4b47-a36a-36e0430a3037");
         private readonly CPSystem _system;
         private readonly DbSetupDatabase _database;
 
@@ -73,15 +73,19 @@ namespace QUARORIO.Tests
 
         private PrinterTypePool TypePool(out PrinterPoolEnvironment environment)
         {
-            ICPDatabase db = _system.SystemDB;
-            var units = new UnitPool(db, _system.SystemDefaults);
-            var papers = new PaperPool(db, units, _system.SystemDefaults.DefaultUnit);
+            return TypePool(_system.SystemDB, _system.SystemDefaults, _system.UninitializedProductInfo, out environment);
+        }
+
+        internal static PrinterTypePool TypePool(ICPDatabase db, ICPSystemDefaults defaults, QUARORIO.CPTypes.ProductInfo.IProductInfo productInfo, out PrinterPoolEnvironment environment)
+        {
+            var units = new UnitPool(db, defaults);
+            var papers = new PaperPool(db, units, defaults.DefaultUnit);
             var printerPapers = new PrinterPaperPool(db);
             printerPapers.PreInit(papers);
-            var typeEnvironment = new PrinterTypePoolEnvironment(db, _system.UninitializedProductInfo, units) { PaperPool = papers, PrinterPaperPool = printerPapers };
-            var types = new PrinterTypePool(typeEnvironment, new PrinterTypePoolInitializerFrontend(db, _system.UninitializedProductInfo));
+            var typeEnvironment = new PrinterTypePoolEnvironment(db, productInfo, units) { PaperPool = papers, PrinterPaperPool = printerPapers };
+            var types = new PrinterTypePool(typeEnvironment, new PrinterTypePoolInitializerFrontend(db, productInfo));
             printerPapers.Init(papers, types);
-            environment = new PrinterPoolEnvironment(db, _system.UninitializedProductInfo, _system.SystemDefaults, units)
+            environment = new PrinterPoolEnvironment(db, productInfo, defaults, units)
             {
                 PaperPool = papers, CaliContainerPool = new CaliContainerPool(db), PrinterTypePool = types,
                 PrinterPaperPool = printerPapers, PrinterCalibrationPool = new PrinterCalibrationPool(db, null),
@@ -102,6 +106,11 @@ namespace QUARORIO.Tests
         {
             if (environment == null)
                 TypePool(out environment);
+            AddPaper(environment, type, size);
+        }
+
+        internal static void AddPaper(PrinterPoolEnvironment environment, Guid type, Guid size)
+        {
             IPaperPool papers = environment.PaperPool;
             Assert.True(papers.AddPaper("Proof paper T", type, Guid.Empty));
             Guid mm = new Guid("316a57fc-eb02-4396-b56a-c7ece96b9617");
