@@ -1,9 +1,9 @@
 namespace QUARORIO.ColorProof.JobGridView
 {
     /// <summary>
-    /// Status of a job as the job grid shows it (the header status of a job). Where a status is a
-    /// print status as well, it has the value of <c>QUARORIO.CPTypes.PrintStatus</c>; the job grid's
-    /// own statuses follow after them.
+    /// Status of a job as the job grid shows it (the header status of a job). Every status the
+    /// status icon map holds has the value of the <c>QUARORIO.CPTypes.PrintStatus</c> it stands for,
+    /// so each print status a job takes (0-21) has its icon; the job grid's own statuses follow after them.
     /// </summary>
     public enum JobStatus
     {
@@ -20,16 +20,16 @@ namespace QUARORIO.ColorProof.JobGridView
         WaitingForNesting = 12,
         ImagesDeleted = 20,
         HoldForConfig = 21,
-        PreprocessingHotfolders,
-        Shipping,
-        ShippingQuarantined,
-        RipQueued,
-        Imported,
-        MissingPlugin,
-        ReadyWithErrors,
-        ReadyWithWarnings,
-        ProcessingWarningsOrErrors,
-        JobPreflight_Failed,
+        PreprocessingHotfolders = 11, // Init
+        Shipping = 13, // Drying
+        ShippingQuarantined = 6, // WaitForFinish
+        RipQueued = 15, // PrepareMeasuring
+        Imported = 16, // InHistory, shown as Finished as its label is
+        MissingPlugin = 17, // NestingCanceled
+        ReadyWithErrors = 18, // NestingPrinted
+        ReadyWithWarnings = 19, // NestingDeleted
+        ProcessingWarningsOrErrors = 14, // Measuring
+        JobPreflight_Failed = 31,
         JobPreflight_ProcessingPages_with_errors,
         JobPreparation_Failed
     }

@@ -1,0 +1,26 @@
+using System.Linq;
+using QUARORIO.ColorProof;
+using QUARORIO.ColorProof.JobGridView;
+using QUARORIO.CPTypes;
+using Xunit;
+
+namespace QUARORIO.Tests
+{
+    // The job and history lists draw a job's row with the icon its grid keys by the job's print status (JobListWorking
+    // hands the grid its list source, which gives the icons); a status without a key leaves the row undrawn.
+    public class JobStatusIconTests
+    {
+        [Fact]
+        public void EveryPrintStatusOfAJobHasItsIconAndInHistoryShowsFinished()
+        {
+            using (var grid = new JobGridView())
+            {
+                grid.ListSource = new HistorySource(null, new StatusIconPool());
+
+                Assert.All(Enumerable.Range(0, (int)PrintStatus.HeldWaitngForConfig + 1),
+                    s => Assert.True(grid.StatusImages.ContainsKey(s), ((PrintStatus)s).ToString()));
+                Assert.Same(grid.StatusImages[(int)PrintStatus.Finished], grid.StatusImages[(int)PrintStatus.InHistory]);
+            }
+        }
+    }
+}
