@@ -303,7 +303,7 @@ namespace QUARORIO.Tests
     
         // The paper dialog of the database page (PaperPropertiesDialog OK, after edit) on the 4900's paper; the pools as
         // the dialog's controller reaches them, the dongle answers as connected.
-        private PrinterPoolEnvironment SavePaperDialog(Guid type, bool duplicate, string name, Action<Form> edit = null)
+        private PrinterPoolEnvironment SavePaperDialog(Guid type, bool duplicate, string name, Action<Form> edit = null, DialogResult result = DialogResult.OK)
         {
             PrinterPoolEnvironment environment;
             PrinterTypePool types = TypePool(out environment);
@@ -319,7 +319,7 @@ namespace QUARORIO.Tests
                 dialog.Show();
                 edit?.Invoke(dialog);
                 dialog.AcceptButton.PerformClick();
-                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                Assert.Equal(result, dialog.DialogResult);
             }
             return environment;
         }
@@ -368,6 +368,70 @@ namespace QUARORIO.Tests
             });
             Application.Idle -= answerOk;
             Assert.Null(environment.PaperPool.GetDbPaperSizeById(size));
+        }
+
+        private static void Click(Form dialog, string button)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog.Controls.Find(button, true)[0], new object[] { EventArgs.Empty });
+        }
+
+        // Papers > Edit on a paper of the 4900, Show all printers, another printer type ticked: OK stores the paper with it.
+        [Fact]
+        public void PaperEditedWithAllPrintersShownGetsAnotherPrinterType()
+        {
+            Guid type = Guid.NewGuid(), epson9900 = new Guid("43043103-a1de-4eb5-b1c6-b849e720fa35");
+            AddPaper(type, Guid.NewGuid());
+            PrinterPoolEnvironment environment = SavePaperDialog(type, false, "Proof paper T types", dialog =>
+            {
+                Click(dialog, "_buttonShowAllPrinters");
+                ((ListView)dialog.Controls.Find("_listPrinters", true)[0]).Items.Cast<ListViewItem>().Single(i => i.Text == "EpsonStylusPro9900").Checked = true;
+            });
+            Assert.Contains(type, environment.PrinterPaperPool.GetAllPaperTypeIDsForPrinterType(epson9900));
+        }
+
+        // Papers > Edit: with a built-in size selected the page's Remove size button is disabled.
+        [Fact]
+        public void RemoveSizeIsDisabledForABuiltInSize()
+        {
+            Guid type = Guid.NewGuid();
+            AddPaper(type, Guid.NewGuid());
+            SavePaperDialog(type, false, "Proof paper T built-in", dialog =>
+            {
+                ((ListView)dialog.Controls.Find("_listMediaSizes", true)[0]).Items.Cast<ListViewItem>().First(i => !((PaperSizeSettings)i.Tag).UserDefined).Selected = true;
+                Assert.False(dialog.Controls.Find("_buttonRemoveSize", true)[0].Enabled);
+            });
+        }
+
+        // Papers > Edit, Remove size on a size another paper also has, OK: the database refuses, the box tells it in the
+        // code's text (not the database's XML) and the paper keeps the size.
+        [Fact]
+        public void RefusedSizeRemovalKeepsTheSizeOnThePaper()
+        {
+            Guid type = Guid.NewGuid(), other = Guid.NewGuid(), size = Guid.NewGuid();
+            PrinterPoolEnvironment environment;
+            TypePool(out environment);
+            AddPaper(type, Guid.NewGuid(), environment);
+            var user = new PaperSizeSettings(size, "B1 T", false, 707, 1000, new Guid("316a57fc-eb02-4396-b56a-c7ece96b9617")) { UserDefined = true };
+            Assert.Null(environment.PaperPool.UpdatePaperSizes(new List<Guid>(), new Dictionary<Guid, PaperSizeSettings> { { size, user } }));
+            Assert.Null(environment.PaperPool.UpdatePaperSizesAssignment(type, new List<Guid>(), new List<Guid> { size }));
+            Assert.True(environment.PaperPool.AddPaper("Proof paper T other", other, Guid.Empty));
+            Assert.Null(environment.PaperPool.UpdatePaperSizesAssignment(other, new List<Guid>(), new List<Guid> { size }));
+            string texts = string.Empty;
+            EventHandler answerOk = (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f =>
+            {
+                texts += string.Join("|", f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(i => i.FieldType == typeof(string)).Select(i => i.GetValue(f)));
+                f.DialogResult = DialogResult.OK;
+            });
+            Application.Idle += answerOk;
+            environment = SavePaperDialog(type, false, "Proof paper T shared", dialog =>
+            {
+                ((ListView)dialog.Controls.Find("_listMediaSizes", true)[0]).Items.Cast<ListViewItem>().Single(i => ((PaperSizeSettings)i.Tag).ID == size).Selected = true;
+                Click(dialog, "_buttonRemoveSize");
+            }, DialogResult.None);
+            Application.Idle -= answerOk;
+            Assert.Contains(QUARORIO.Localized.Resources.Properties.Resources.ThisPropertyIsAlwaysInUse, texts);
+            Assert.DoesNotContain("<Message>", texts);
+            Assert.Contains(environment.PaperPool.GetPaperSizesArrayFilteredByPaperType(type), s => s.ID == size);
         }
 
         // Papers > Add with a paper of the 4900 selected: the new paper is stored with the printer type its dialog shows

@@ -108,9 +108,18 @@ namespace QUARORIO.CP.SystemSettings
             if (string.IsNullOrEmpty(dbError))
                 dbError = paperPool.UpdatePaperSizesAssignment(paperID, sizesToRemove, sizesToAdd);
             if (string.IsNullOrEmpty(dbError) && removedSizes.Count > 0)
+            {
                 dbError = paperPool.UpdatePaperSizes(removedSizes, new Dictionary<Guid, PaperSizeSettings>());
+                // A refused removal gives the paper back the sizes it had.
+                if (!string.IsNullOrEmpty(dbError))
+                    paperPool.UpdatePaperSizesAssignment(paperID, sizesToAdd, sizesToRemove.FindAll(size => !isNew && _paperPropertiesCtrl.BeginStateSize[size]));
+            }
             if (!string.IsNullOrEmpty(dbError))
-                return dbError;
+            {
+                QUARORIO.Db.Error error = new QUARORIO.Db.Error();
+                error.SetXml(dbError);
+                return error.ErrorMessage;
+            }
 
             // Printer types: assignments follow the checked printer types.
             List<Guid> selectedPrinterTypes = _paperPropertiesCtrl.GetAllSelectedPrinters().ConvertAll(p => p.id);

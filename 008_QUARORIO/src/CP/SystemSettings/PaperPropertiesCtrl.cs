@@ -207,6 +207,8 @@ namespace QUARORIO.CP.SystemSettings
             _controller.MenuController.RegisterForExecuteCommand(PAPER_PROPERTIES_ADD_PAPER, OnAddSizeBtnClick);
             _controller.MenuController.RegisterForExecuteCommand(PAPER_PROPERTIES_DELETE_PAPER, OnRemoveSizeBtnClick);
             _controller.MenuController.RegisterForExecuteCommand(PAPER_PROPERTIES_SHOW_ALL_PRINTERS, _checkBoxShowAllPrinters_CheckedChanged);
+            _controller.MenuController.RegisterForUpdateUI(PAPER_PROPERTIES_DELETE_PAPER, RemoveSizeUpdate);
+            _controller.MenuController.RegisterForUpdateUI(PAPER_PROPERTIES_SHOW_ALL_PRINTERS, ShowAllPrintersUpdate);
 
             //check if the list is in the edit mode
             //if the user clicks on the add/remove buttons the listSizes should be filled with the actual data
@@ -881,6 +883,16 @@ namespace QUARORIO.CP.SystemSettings
             _controller.MenuController.UpdateUI(PAPER_PROPERTIES_SHOW_ALL_PRINTERS, new UpdateUIStruct(false, _showAllPrinters, string.Empty));
         }
 
+        private void RemoveSizeUpdate(UpdateUIStruct uiStruct)
+        {
+            _buttonRemoveSize.Enabled = uiStruct.Enabled;
+        }
+
+        private void ShowAllPrintersUpdate(UpdateUIStruct uiStruct)
+        {
+            _buttonShowAllPrinters.Checked = uiStruct.Checked;
+        }
+
         private void _textBoxMediaName_TextChanged(object sender, EventArgs e)
         {
             OnParamsChanged(sender);
@@ -918,6 +930,8 @@ namespace QUARORIO.CP.SystemSettings
         private QUARORIO.Controls.QUARORIOTabButton _buttonAddSize;
         private QUARORIO.Controls.QUARORIOTabButton _buttonRemoveSize;
         private QUARORIO.Controls.QuarorioButtonGroup _buttonGroupSizes;
+        private QUARORIO.Controls.QUARORIOTabButton _buttonShowAllPrinters;
+        private QUARORIO.Controls.QuarorioButtonGroup _buttonGroupPrinters;
 
         protected override void Dispose(bool disposing)
         {
@@ -944,6 +958,8 @@ namespace QUARORIO.CP.SystemSettings
             this._buttonAddSize = new QUARORIO.Controls.QUARORIOTabButton(null, Resources.Dialogs_Papers_AddButtonDesc, new QUARORIO.Controls.TabActionHandler(this.OnButtonClick), PAPER_PROPERTIES_ADD_PAPER);
             this._buttonRemoveSize = new QUARORIO.Controls.QUARORIOTabButton(null, Resources.Dialogs_Papers_RemoveButtonDesc, new QUARORIO.Controls.TabActionHandler(this.OnButtonClick), PAPER_PROPERTIES_DELETE_PAPER);
             this._buttonGroupSizes = new QUARORIO.Controls.QuarorioButtonGroup();
+            this._buttonShowAllPrinters = new QUARORIO.Controls.QUARORIOTabButton(null, null, new QUARORIO.Controls.TabActionHandler(this.OnButtonClick), PAPER_PROPERTIES_SHOW_ALL_PRINTERS);
+            this._buttonGroupPrinters = new QUARORIO.Controls.QuarorioButtonGroup();
             this._tableLayoutPanelMediaLists.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -1045,6 +1061,17 @@ namespace QUARORIO.CP.SystemSettings
             this._buttonGroupSizes.AddButton(this._buttonRemoveSize);
             this._buttonGroupSizes.Name = "_buttonGroupSizes";
             // 
+            // _buttonShowAllPrinters
+            // 
+            resources.ApplyResources(this._buttonShowAllPrinters, "_buttonShowAllPrinters");
+            this._buttonShowAllPrinters.Name = "_buttonShowAllPrinters";
+            // 
+            // _buttonGroupPrinters
+            // 
+            resources.ApplyResources(this._buttonGroupPrinters, "_buttonGroupPrinters");
+            this._buttonGroupPrinters.AddButton(this._buttonShowAllPrinters);
+            this._buttonGroupPrinters.Name = "_buttonGroupPrinters";
+            // 
             // PaperPropertiesCtrl
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
@@ -1052,6 +1079,7 @@ namespace QUARORIO.CP.SystemSettings
             this.Controls.Add(this._labelMediaName);
             this.Controls.Add(this._tableLayoutPanelMediaLists);
             this.Controls.Add(this._buttonGroupSizes);
+            this.Controls.Add(this._buttonGroupPrinters);
             this.Controls.Add(this._textBoxMediaName);
             this.Controls.Add(this._quarorioTabControlMain);
             this.Name = "PaperPropertiesCtrl";
