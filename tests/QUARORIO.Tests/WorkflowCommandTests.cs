@@ -351,6 +351,34 @@ namespace QUARORIO.Tests
             }
         }
 
+        // Workflows overview: a right click on a hotfolder row opens the hotfolder menu, on a printer header its menu.
+        [Fact]
+        public void RightClickOpensTheMenuOfTheRow()
+        {
+            var hotfolder = (QUARORIO.Controls.WorkflowView.Interfaces.IHotfolderContainer)new Answering(typeof(QUARORIO.Controls.WorkflowView.Interfaces.IHotfolderContainer), new List<QUARORIO.Controls.WorkflowView.Interfaces.IWorkflowContainer>()).GetTransparentProxy();
+            var printer = (QUARORIO.Controls.WorkflowView.Interfaces.IPrinterContainer)new Answering(typeof(QUARORIO.Controls.WorkflowView.Interfaces.IPrinterContainer)).GetTransparentProxy();
+            var data = (QUARORIO.Controls.WorkflowView.Interfaces.IHfWfUpdateData)new Answering(typeof(QUARORIO.Controls.WorkflowView.Interfaces.IHfWfUpdateData),
+                new[] { hotfolder }.ToList().AsReadOnly(), new[] { printer }.ToList().AsReadOnly()).GetTransparentProxy();
+            using (var view = new QUARORIO.Controls.WorkflowView.Control.QuarorioWorkflowViewCtrl { Size = new System.Drawing.Size(800, 300) })
+            {
+                view.ContextMenuStrip = new System.Windows.Forms.ContextMenuStrip();
+                view.HotfolderContexMenu = new System.Windows.Forms.ContextMenuStrip();
+                view.PrinterHeaderContexMenu = new System.Windows.Forms.ContextMenuStrip();
+                view.CreateControl();
+                view.UpdateUI(data);
+                var grid = (System.Windows.Forms.DataGridView)view.GetType().GetField("_grid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                var mouseDown = grid.GetType().GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                Func<int, int, System.Windows.Forms.ContextMenuStrip> rightClick = (column, row) =>
+                {
+                    System.Drawing.Rectangle bounds = grid.GetCellDisplayRectangle(column, row, false);
+                    mouseDown.Invoke(grid, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Right, 1, bounds.X + 5, bounds.Y + 5, 0) });
+                    return grid.ContextMenuStrip;
+                };
+                Assert.Same(view.HotfolderContexMenu, rightClick(0, 1));
+                Assert.Same(view.PrinterHeaderContexMenu, rightClick(grid.ColumnCount - 1, 0));
+            }
+        }
+
         // Hotfolder > Edit, workflow order page: the down arrow moves the picked workflow below the next one, and
         // Continue after Hold gives it Process, the state Workflow > Continue gives and the overview shows running.
         [Fact]

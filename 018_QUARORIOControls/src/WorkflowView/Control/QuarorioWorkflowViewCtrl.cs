@@ -60,6 +60,7 @@ namespace QUARORIO.Controls.WorkflowView.Control
             _grid.CellDoubleClick += GridCellDoubleClick;
             _grid.CellContentClick += GridCellContentClick;
             _grid.CellContextMenuStripNeeded += GridCellContextMenuStripNeeded;
+            _grid.MouseDown += GridMouseDown;
             _grid.KeyDown += GridKeyDown;
             _grid.DragEnter += (s, e) => OnDragEnter(e);
             _grid.DragOver += GridDragOver;
@@ -277,6 +278,7 @@ namespace QUARORIO.Controls.WorkflowView.Control
                 {
                     HeaderPrinterCell cell = new HeaderPrinterCell();
                     cell.ID = printer.PrinterID;
+                    cell.Tag = printer;
                     if (printer.PrinterImage != null)
                     {
                         cell.Value = printer.PrinterImage;
@@ -470,6 +472,23 @@ namespace QUARORIO.Controls.WorkflowView.Control
                     e.ContextMenuStrip = e.ColumnIndex >= FIXED_COLUMNS ? ValueFieldContexMenu : WorkflowContexMenu;
                     break;
             }
+        }
+
+        /// <summary>
+        /// The rows are added by hand, so the grid raises no CellContextMenuStripNeeded: a right
+        /// click asks for the menu of the cell under the mouse and the grid shows that one, else
+        /// the general menu.
+        /// </summary>
+        private void GridMouseDown(object sender, MouseEventArgs e)
+        {
+            if (e.Button != MouseButtons.Right)
+            {
+                return;
+            }
+            DataGridView.HitTestInfo hit = _grid.HitTest(e.X, e.Y);
+            DataGridViewCellContextMenuStripNeededEventArgs args = new DataGridViewCellContextMenuStripNeededEventArgs(hit.ColumnIndex, hit.RowIndex);
+            GridCellContextMenuStripNeeded(_grid, args);
+            _grid.ContextMenuStrip = args.ContextMenuStrip ?? ContextMenuStrip;
         }
 
         private void GridKeyDown(object sender, KeyEventArgs e)
