@@ -566,6 +566,8 @@ namespace QUARORIO.Tests
                     PrinterBase clone = pool.ClonePrinter(printer);
                     Assert.Equal(new Guid(type), clone.PrinterTypeID);
                     Assert.Equal(printer.PrinterName, clone.PrinterName);
+                    Assert.NotEqual(Guid.Empty, clone.CurrentPrintmodeConfigurationForCaliset.PrintModeGuid);
+                    Assert.Equal(printer.CurrentPrintmodeConfigurationForCaliset.PrintModeGuid, clone.CurrentPrintmodeConfigurationForCaliset.PrintModeGuid);
                 }
             }
             finally

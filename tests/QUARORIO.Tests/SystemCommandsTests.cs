@@ -102,14 +102,36 @@ namespace QUARORIO.Tests
             }
         }
 
-        // The check's version step (DatabaseCheck.CheckDatabase) on a database that DbSetup set up.
+        // Database > Consistency check, its database check as the dialog starts it (ConsistencyCheckDlg: DatabaseCheck on
+        // the started system's environment) on a database that DbSetup set up: its version step, the first, gives no
+        // message (the repository step after it stops on this database's unset update folder).
         [Fact]
         public void DatabaseCheckTakesTheVersionOfANewDatabase()
         {
             using (var database = new DbSetupDatabase("v"))
             {
-                var db = new QUARORIO.CP.SystemImpl.CPSystemDB(database.ConnectionString);
-                Assert.True(new global::BasicTools.Version.VersionReader().IsDatabaseValid(db.Entities.DbInfo.CpVersion));
+                var productInfo = (IMainProductInfo)new WorkflowCommandTests.Answering(typeof(IMainProductInfo), true).GetTransparentProxy();
+                var system = new QUARORIO.CP.CPSystem(productInfo, Application.StartupPath,
+                    new QUARORIO.ExportImport.QuarorioExportImportEngine(new global::BasicTools.Version.VersionReader().ProductVersion),
+                    new QUARORIO.ExportImport.BackupRestoreEngine(), null, database.ConnectionString);
+                try
+                {
+                    Assert.True(system.Init(false));
+                    var check = new QUARORIO.CP.ConsistencyCheck.DatabaseCheck(new QUARORIO.CP.ConsistencyCheck.ConsistencyCheckEnvironment(system));
+                    var messages = new List<string>();
+                    var finished = new System.Threading.ManualResetEventSlim();
+                    check.InconsistentChanged += (s, e) => messages.AddRange(e.InfoItems.ConvertAll(item => item.ShortMessage));
+                    check.CheckFinished += (s, e) => finished.Set();
+                    check.StartCheck();
+                    Assert.True(finished.Wait(60000));
+                    string version = QUARORIO.Localized.Resources.Properties.Resources.DatabaseConcistencyCheckVersion_Message;
+                    Assert.DoesNotContain(messages, m => m.StartsWith(version.Substring(0, version.IndexOf('{'))));
+                }
+                finally
+                {
+                    system.CleanUp();
+                    system.DisposeForTest();
+                }
             }
         }
 

@@ -34,8 +34,8 @@ namespace QUARORIO.Tests
             Assert.Empty(events.Get());
         }
 
-        // The start removes the events older than the system defaults' cleanup period (CPSystem.Init →
-        // ClearOutDatedApplicationEvents): on a new database an event of today is kept.
+        // The start (CPSystem.Init → ClearOutDatedApplicationEvents) removes the events older than the system
+        // defaults' cleanup period: on a new database an event of today is kept, one of two years ago removed.
         [Fact]
         public void StartOnANewDatabaseKeepsTodaysEvents()
         {
@@ -43,17 +43,34 @@ namespace QUARORIO.Tests
             using (IDbCommitableModify transaction = factory.BeginTransaction())
             {
                 Assert.True(DbAppEventHelper.WriteAppEvent(transaction, "Backup", "started"));
+                Assert.True(DbAppEventHelper.WriteAppEvent(transaction, "Backup", "old"));
                 transaction.Commit();
             }
-            var db = new QUARORIO.CP.SystemImpl.CPSystemDB(_database.ConnectionString);
-            var system = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(QUARORIO.CP.CPSystem));
-            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-            typeof(QUARORIO.CP.CPSystem).GetField("_dbSystem", flags).SetValue(system, db);
-            typeof(QUARORIO.CP.CPSystem).GetField("_defaults", flags).SetValue(system, new QUARORIO.CP.SystemImpl.CPSystemDefaults(db, null, null));
+            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _database.File))
+            {
+                connection.Open();
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = "UPDATE AppEvent SET LogTime = @time WHERE Message = 'old'";
+                    command.Parameters.AddWithValue("@time", DateTime.Now.AddYears(-2).ToString("yyyy-MM-dd HH:mm:ss.fff"));
+                    command.ExecuteNonQuery();
+                }
+            }
+            var productInfo = (QUARORIO.CPTypes.ProductInfo.IMainProductInfo)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.ProductInfo.IMainProductInfo), true).GetTransparentProxy();
+            var system = new QUARORIO.CP.CPSystem(productInfo, System.Windows.Forms.Application.StartupPath,
+                new QUARORIO.ExportImport.QuarorioExportImportEngine(new global::BasicTools.Version.VersionReader().ProductVersion),
+                new QUARORIO.ExportImport.BackupRestoreEngine(), null, _database.ConnectionString);
+            try
+            {
+                Assert.True(system.Init(false));
+            }
+            finally
+            {
+                system.CleanUp();
+                system.DisposeForTest();
+            }
 
-            typeof(QUARORIO.CP.CPSystem).GetMethod("ClearOutDatedApplicationEvents", flags).Invoke(system, null);
-
-            Assert.Single(new DbAppEvent(factory).Get());
+            Assert.Equal("started", Assert.Single(new DbAppEvent(factory).Get()).Message);
         }
     }
 }

@@ -263,7 +263,7 @@ namespace QUARORIO.Tests
         }
 
         // Workflow > Properties, filter page: each group offers its choices (the file formats from the database) and
-        // shows the stored ones ticked, so ticking one more keeps the others.
+        // shows the stored ones ticked, the others unticked.
         [Fact]
         public void FilterPageShowsTheStoredChoicesTicked()
         {
@@ -321,14 +321,14 @@ namespace QUARORIO.Tests
                 var interop = (QUARORIO.CPInterop.IInterop)new Answering(typeof(QUARORIO.CPInterop.IInterop), new QUARORIO.CPInterop.HFTools()).GetTransparentProxy();
                 var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), db).GetTransparentProxy();
                 Pattern pattern;
-                Assert.True(new QUARORIO.CP.SystemImpl.PatternPool(system, interop).CreatePattern("<Pattern><id>29292929-0000-4000-8000-000000000029</id><name>Pat C</name><userdefined>1</userdefined><expression>&lt;title&gt;_C.tif</expression></Pattern>", out pattern).Succeeded);
+                Assert.True(new QUARORIO.CP.SystemImpl.PatternPool(system, interop).CreatePattern("<Pattern><id>29292929-0000-4000-8000-000000000029</id><name>Pat C</name><userdefined>1</userdefined><expression>&lt;title&gt;&amp;_C.tif</expression></Pattern>", out pattern).Succeeded);
                 for (int round = 0; round < 2; round++)
                 {
                     var pool = new QUARORIO.CP.SystemImpl.PatternPool(system, interop);
                     Assert.True(pool.UpdatePatternPool(pattern).Succeeded);
                     Assert.True(pool.CreatePattern(new QUARORIO.CP.SystemImpl.PatternPool(system, interop).GetPattern(pattern.ID).XML, out pattern).Succeeded);
                 }
-                Assert.Equal("<title>_C.tif", pattern.ReadablePattern);
+                Assert.Equal("<title>&_C.tif", pattern.ReadablePattern);
             }
         }
 

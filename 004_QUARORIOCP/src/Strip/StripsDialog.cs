@@ -388,12 +388,7 @@ namespace QUARORIO.CP.Strip
             // strip.
             if (theResult == ParamsStrip.ImportStrip.ImportResult.srOK)
             {
-                // A strip the database doesn't take is told as no import.
-                if (!UpdateStripInDb())
-                {
-                    _paramsStrip.ImportParams.StripResult(ParamsStrip.ImportStrip.ImportResult.NoInput);
-                    return;
-                }
+                UpdateStripInDb();
 
                 _paramsStrip.ImportParams.Imported = true;
 
@@ -401,7 +396,7 @@ namespace QUARORIO.CP.Strip
             }
         }
 
-        private bool UpdateStripInDb()
+        private void UpdateStripInDb()
         {
             // first, set the output path (if applicable)
             string theOutputPath = _paramsStrip.ImportParams.OutputFilePathName;
@@ -436,7 +431,7 @@ namespace QUARORIO.CP.Strip
                 _paramsStrip.Screenings);
 
 
-            return _cpSystem.SystemDB.DBCommon.SetStrips(theStripXML);
+            _cpSystem.SystemDB.DBCommon.SetStrips(theStripXML);
         }
 
         private ParamsStrip.ImportStrip.ImportResult ImportCheck()

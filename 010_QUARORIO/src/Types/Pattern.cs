@@ -174,10 +174,11 @@ namespace QUARORIO.Types
         {
             get
             {
-                // The expression may hold escaped angle brackets, so they are turned back into <
-                // and > before the wrapper is removed.
+                // The expression may hold escaped angle brackets and ampersands, so they are turned
+                // back into <, > and & (the ampersand last) before the wrapper is removed.
                 string pattern = this.Expression.Replace("&lt;", "<");
                 pattern = pattern.Replace("&gt;", ">");
+                pattern = pattern.Replace("&amp;", "&");
                 // The removal assumes the text starts with "<expression>" and ends with
                 // "</expression>". For example, "<expression>a/b/</expression>" becomes "a/b/".
                 if (pattern.Contains("<expression>"))
@@ -381,8 +382,8 @@ namespace QUARORIO.Types
             // Written as 0 or 1, and read back the same way by SetPatternXml.
             xWrite.WriteElementString("userdefined", Convert.ToInt32(this._UserDefined).ToString());
             // An expression read from the database still holds its stored element; it is written
-            // without it, so each store keeps the same text.
-            xWrite.WriteElementString("expression", this.ReadablePattern);
+            // without it, so each store keeps the same text; a null expression is an empty element.
+            xWrite.WriteElementString("expression", this._Expression == null ? null : this.ReadablePattern);
             // These fragments are written unescaped, so each must be well-formed XML or empty.
             // SetPatternXml stores them as outer XML, so they keep their own root element on the
             // next write.

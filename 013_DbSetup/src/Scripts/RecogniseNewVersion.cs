@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Data.Common;
+using System.Linq;
 using DbSetup.ScriptEngine;
 namespace DbSetup.Scripts
 {
@@ -9,13 +11,25 @@ namespace DbSetup.Scripts
         {
             // Beside DbVersion the database carries the version of the program that set it up,
             // which the program's start and database check compare with their own (CpVersion).
+            // It is written before the comparison below: a database set up anew carries DbVersion
+            // 5.6.0.2, which this program's own version (1.0.0) never passes. A database that a
+            // newer program set up keeps that program's version.
             var adaption = theScript.DbEngineAccessor.Adaption;
-            theScript.SetupSettings.ScriptEngineAccessor.ExecuteNonQuery(theScript,
-                "DELETE FROM InfoDetails WHERE Title=@title AND DetailsKey=@key" + Environment.NewLine + "GO" + Environment.NewLine
-                + "INSERT INTO InfoDetails (ID, Title, DetailsKey, Info) VALUES (@id, @title, @key, @version)",
-                new[] { adaption.CreateParameter("id", Guid.NewGuid()), adaption.CreateParameter("title", new Guid("fe8ab1e8-b9a7-477e-8e42-bee28a2c48e0")),
-                    adaption.CreateParameter<string>("key", SqlDbType.NVarChar, "ColorProofVersion"),
-                    adaption.CreateParameter<string>("version", SqlDbType.NVarChar, new BasicTools.Version.VersionReader().ProductVersionStr) });
+            var accessor = theScript.SetupSettings.ScriptEngineAccessor;
+            Func<DbParameter[]> key = () => new[] { adaption.CreateParameter("title", new Guid("fe8ab1e8-b9a7-477e-8e42-bee28a2c48e0")),
+                adaption.CreateParameter<string>("key", SqlDbType.NVarChar, "ColorProofVersion") };
+            Version programVersion = new Version(new BasicTools.Version.VersionReader().ProductVersionStr), storedVersion;
+            DataTable stored = accessor.ExecuteWithResults(theScript, "SELECT Info FROM InfoDetails WHERE Title=@title AND DetailsKey=@key", key()).Tables[0];
+            if (stored.Rows.Count != 1 || !Version.TryParse(stored.Rows[0][0] as string, out storedVersion) || storedVersion <= programVersion)
+            {
+                accessor.ExecuteNonQuery(theScript, "DELETE FROM InfoDetails WHERE Title=@title AND DetailsKey=@key", key());
+                int iWritten = accessor.ExecuteNonQuery(theScript,
+                    "INSERT INTO InfoDetails (ID, Title, DetailsKey, Info) VALUES (@id, @title, @key, @version)",
+                    key().Concat(new[] { adaption.CreateParameter("id", Guid.NewGuid()),
+                        adaption.CreateParameter<string>("version", SqlDbType.NVarChar, programVersion.ToString()) }));
+                if (iWritten != 1)
+                    return false;
+            }
             if (IsAssemblyVersionGreaterThanDatabase(theScript, status))
             {
                 // version is ok

@@ -93,8 +93,8 @@ namespace QUARORIO.CP.Controller
                 if (_isNewPrinter == false)
                 {
                     // The printer is disabled so it is not used while its settings are open for
-                    // editing. A read-only dialog does not change the printer status, and Reset also skips
-                    // restoring it for Denied access.
+                    // editing. A read-only dialog does not change the printer status, and Reset
+                    // also skips restoring it for Denied access.
                     if (DialogAccessLvl != DialogAccessLevel.Denied)
                     {
                         Pools.PrinterPool.SetPrinterStatus(selectedPrinter.PrinterID, (int)QueueStatus.Disabled, string.Empty); //deactivate because it might be edited
