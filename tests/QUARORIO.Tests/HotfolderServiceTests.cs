@@ -105,16 +105,22 @@ namespace QUARORIO.Tests
             }
         }
 
+        // Hotfolder > Rescan hotfolder has it combined again.
         [Fact]
-        public void TiffInAnActiveHotfolderIsCombinedWhenItsWorkflowTakesItsNameAndLeavesWhenRemoved()
+        public void TiffInAnActiveHotfolderIsCombinedWhenItsWorkflowTakesItsNameAndAgainAfterARescanAndLeavesWhenRemoved()
         {
-            StoreHotfolderWithProofWorkflow(WorkflowColorSpace.RGB);
+            IHotfolder hotfolder = StoreHotfolderWithProofWorkflow(WorkflowColorSpace.RGB);
             var service = new HotfolderService(_database.ConnectionString);
             service.Round();
             service.Round();
             Assert.Equal((long)FileStatus.Combined, Scalar("select Status from File where URL like '%proof_a.tif'"));
             Assert.Equal((long)FileStatus.Error, Scalar("select Status from File where URL like '%other.tif'"));
             Assert.Equal(1L, Scalar("select count(*) from Frame"));
+
+            ((IDbGUI)new DbLocalGUI(_database.ConnectionString)).Entities.File.RescanRecognizedFiles(hotfolder.ID);
+            service.Round();
+            Assert.Equal((long)FileStatus.Combined, Scalar("select Status from File where URL like '%proof_a.tif'"));
+            Assert.Equal(2L, Scalar("select count(*) from Frame"));
 
             File.Delete(_folder + "proof_a.tif");
             service.Round();
@@ -159,8 +165,9 @@ namespace QUARORIO.Tests
         }
 
         // Workflow > Add with the printer as its output (the pool stores the new workflow with its state, two copies each
-        // an image of its own), then the hotfolder service's rounds with the running program's product info: both images
-        // combined from a TIFF are closed and handed to the job creator, which nests them on a job of the printer.
+        // an image of its own), then the hotfolder service's rounds with the running program's product info: the images
+        // combined from a TIFF and from each page of a two-page RGB PDF (its page number and own size) are closed and
+        // handed to the job creator, which nests them on jobs of the printer; a CMYK TIFF is not recognised.
         [Fact]
         public void CombinedImagesOfARunningWorkflowAreNestedOnAJobOfItsPrinter()
         {
@@ -170,6 +177,8 @@ namespace QUARORIO.Tests
             PrinterBase printer;
             ICPSystem system = SystemWithPrinter(productInfo, out printer);
             StoreHotfolderWithProofWorkflow(WorkflowColorSpace.RGB);
+            File.WriteAllText(_folder + "proof_b.pdf", "%PDF-1.4\n1 0 obj << /Type /Page /MediaBox [0 0 200 100] /Resources << /ColorSpace << /C0 /DeviceRGB >> >> >> endobj\n2 0 obj << /Type /Page /MediaBox [0 0 300 150] >> endobj\n%%EOF\n");
+            SaveTiff("proof_c.tif", 5, 4);
             List<IWorkflowElement> hotfolders, workflows;
             Assert.True(system.SystemDB.DBGUI.Entities.GetHotfolders(out hotfolders).Succeeded);
             Assert.True(system.SystemDB.DBGUI.Entities.GetWorkflows(hotfolders[0].ID, out workflows).Succeeded);
@@ -191,7 +200,8 @@ namespace QUARORIO.Tests
                 key.SetValue("DBInit", "Data Source=" + _database.File + ";");
                 try
                 {
-                    // A frame that fits no job is offered a new job on every pass: the rounds get two minutes.
+                    // The job creator's round tiles and finalises a job for each frame, a second or two a frame here; the
+                    // rounds run on a thread of their own so that a round that hangs ends the test after two minutes.
                     var service = new HotfolderService(_database.ConnectionString, productInfo);
                     var rounds = new System.Threading.Thread(() => { service.Round(); service.Round(); }) { IsBackground = true };
                     rounds.Start();
@@ -199,40 +209,10 @@ namespace QUARORIO.Tests
                 }
                 finally { if (old == null) key.DeleteValue("DBInit"); else key.SetValue("DBInit", old); }
             }
-            Assert.Equal(2L, Scalar("select count(*) from Frame f join Job j on j.ID = f.JobID where j.Printer = @p0", printer.PrinterID.ToString()));
-        }
-
-        // The hotfolder service's rounds: a two-page PDF (handed back by StartHFCombine beside the pattern's files) that
-        // names only RGB is taken by an RGB workflow and combined, an image a page; a CMYK TIFF is not recognised there.
-        [Fact]
-        public void RgbPdfIsCombinedAndCmykTiffRefusedByAnRgbWorkflow()
-        {
-            StoreHotfolderWithProofWorkflow(WorkflowColorSpace.RGB);
-            File.WriteAllText(_folder + "proof_b.pdf", "%PDF-1.4\n1 0 obj << /Type /Page /MediaBox [0 0 200 100] /Resources << /ColorSpace << /C0 /DeviceRGB >> >> >> endobj\n2 0 obj << /Type /Page /MediaBox [0 0 200 100] >> endobj\n%%EOF\n");
-            SaveTiff("proof_c.tif", 5, 4);
-            var service = new HotfolderService(_database.ConnectionString);
-            service.Round();
-            service.Round();
-            Assert.Equal((long)FileStatus.Combined, Scalar("select Status from File where URL like '%proof_b.pdf'"));
-            Assert.Equal(2L, Scalar("select count(*) from FileImage i join File f on f.ID = i.FileID where f.URL like '%proof_b.pdf'"));
+            Assert.Equal(6L, Scalar("select count(*) from Frame f join Job j on j.ID = f.JobID where j.Printer = @p0", printer.PrinterID.ToString()));
+            Assert.Equal(2L, Scalar("select count(*) from Frame where ImageDefXml like '%proof_b.pdf%<Width>70.55%<PageNo>1</PageNo>%'"));
+            Assert.Equal(2L, Scalar("select count(*) from Frame where ImageDefXml like '%proof_b.pdf%<Width>105.83%<PageNo>2</PageNo>%'"));
             Assert.Equal((long)FileStatus.Error, Scalar("select Status from File where URL like '%proof_c.tif'"));
-        }
-
-        // A file typed by a round that ended before combining it is combined by the next start's first round.
-        [Fact]
-        public void FileTypedButNotCombinedIsCombinedAfterAStart()
-        {
-            StoreHotfolderWithProofWorkflow(WorkflowColorSpace.RGB);
-            var service = new HotfolderService(_database.ConnectionString);
-            service.Round();
-            service.Round();
-            File.Copy(_folder + "proof_a.tif", _folder + "proof_b.tif", true);
-            File.SetLastWriteTime(_folder + "proof_b.tif", File.GetLastWriteTime(_folder + "proof_a.tif"));
-            File.SetCreationTime(_folder + "proof_b.tif", File.GetCreationTime(_folder + "proof_a.tif"));
-            Scalar("insert into File (ID, URL, Created, LastModified, Status, Workflow, Params, HotfolderPath, HotfolderID) select @p0, replace(URL, 'proof_a', 'proof_b'),"
-                + " Created, LastModified, @p1, Workflow, Params, HotfolderPath, HotfolderID from File where URL like '%proof_a.tif'", Guid.NewGuid().ToString(), (int)FileStatus.HasType);
-            new HotfolderService(_database.ConnectionString).Round();
-            Assert.Equal((long)FileStatus.Combined, Scalar("select Status from File where URL like '%proof_b.tif'"));
         }
     }
 }

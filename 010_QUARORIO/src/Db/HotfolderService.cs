@@ -3,11 +3,12 @@
 // folder is scanned (StartHFFile, RegisterHFFile, StopHFFile), its new files are typed with the image
 // analysis of the hotfolder engine stand-in (HFTools) and given to the first of the hotfolder's workflows
 // whose whole filter takes them: type and name, and the colour spaces and depths that combining applies
-// to the file's image (else they are not recognised); the workflows that got files, and those that a
-// round or the start left uncombined, are combined (StartHFCombine; CombineHFFiles for the files of its
-// pattern, and page by page for the PDF, PostScript, EPS and DCS files it hands back; StopHFCombine,
-// which writes the workflow's protocol of that combination), and every frame combined is closed. A
-// hotfolder whose folder can't be read is skipped
+// to the file's image (else they are not recognised); a file that Rescan set New is taken up as a file
+// just registered. The workflows that got files, and those that a round or the start left uncombined,
+// are combined (StartHFCombine; CombineHFFiles for the files of its pattern, and page by page for the
+// PDF files it hands back: the engine stand-in types only PDF, TIFF and JPEG files, so PostScript, EPS
+// and DCS files are not recognised; StopHFCombine, which writes the workflow's protocol of that
+// combination), and every frame combined is closed. A hotfolder whose folder can't be read is skipped
 // for the round. After each round the job creator (part 036), started with the running program's product
 // info, runs its round, which makes jobs of the closed frames. The main window starts it. It lives here,
 // beside the interface, because it uses the program's own types.
@@ -40,7 +41,7 @@ namespace QUARORIO.Db
         private readonly DbAccessFactory _factory;
         private readonly JobCreator.IJobCreator _jobCreator;
         private readonly HashSet<Guid> _uncombined = new HashSet<Guid>();
-        private bool _started;
+        private readonly HashSet<Guid> _started = new HashSet<Guid>();
         private volatile bool _stop;
 
         public HotfolderService(ConnectionStringBase connectionString)
@@ -89,16 +90,17 @@ namespace QUARORIO.Db
                 List<IWorkflowElement> workflows;
                 if (!_db.Entities.GetWorkflows(hotfolder.ID, out workflows).Succeeded || !Scan(hotfolder))
                     continue;
-                // The workflows typed for, and those whose combine a round (or the start) left undone, are combined.
+                // The workflows typed for, and those whose combine a round (or the start, until the hotfolder's first
+                // round that reaches them) left undone, are combined.
                 _uncombined.UnionWith(Type(hotfolder, workflows.OfType<IWorkflow>().ToList()));
-                foreach (IWorkflow workflow in workflows.OfType<IWorkflow>().Where(w => !_started || _uncombined.Contains(w.ID)))
+                foreach (IWorkflow workflow in workflows.OfType<IWorkflow>().Where(w => !_started.Contains(hotfolder.ID) || _uncombined.Contains(w.ID)))
                 {
                     Combine(hotfolder, workflow);
                     _uncombined.Remove(workflow.ID);
                 }
+                _started.Add(hotfolder.ID);
             }
             ((IDbHotFolder2)_service).NextRoundHF();
-            _started = true;
             if (_jobCreator != null)
                 _jobCreator.Execute();
         }
@@ -111,6 +113,13 @@ namespace QUARORIO.Db
         {
             IDbHotFolder2 service = _service;
             string hfParams = GenericXmlTypeClassSerializer.SaveXmlToString(hotfolder);
+            // A file Rescan set New is taken up as a file just registered: the scan offers it for typing.
+            Guid[] renewed = new Entities.DbFile(_factory).Get(hotfolder.ID).Where(f => f.stat == FileStatus.New).Select(f => f.id).ToArray();
+            using (IDbCommitableModify accessor = _factory.BeginTransaction())
+            {
+                if (renewed.All(id => Entities.DbFileAccess.UpdateFileStatus(accessor, id, FileStatus.Registered, null)))
+                    accessor.Commit();
+            }
             service.StartHFFile(hotfolder.ID);
             string[] files;
             try

@@ -105,8 +105,9 @@ namespace QUARORIO.CPInterop
             var images = new XElement("Images");
             foreach (string file in fileNames.Keys)
             {
-                XElement info = ReadImageInfo(file);
                 IPageSelectionInfo pages = fileNames[file];
+                int pageNo = pages != null && pages.Pages != null && pages.Pages.Count > 0 ? int.Parse(pages.Pages[0]) : 0;
+                XElement info = ReadImageInfo(file, pageNo);
                 if (info == null)
                 {
                     errorResponseXml += file + ": " + NotSupported().UserMessage + Environment.NewLine;
@@ -116,7 +117,7 @@ namespace QUARORIO.CPInterop
                     new XElement("files", new XElement("file", new XElement("FileName", file), new XElement("ImageInfo", info.ToString(SaveOptions.DisableFormatting)))),
                     new XElement("TypeID", info.Element("common").Element("FoundCLSID").Value),
                     new XElement("isNative", 1), new XElement("hasOneFile", 1), new XElement("multiCh", 0),
-                    new XElement("pageParams", new XElement("pageNumber", pages != null && pages.Pages != null && pages.Pages.Count > 0 ? int.Parse(pages.Pages[0]) + 1 : 1)),
+                    new XElement("pageParams", new XElement("pageNumber", pageNo + 1)),
                     new XElement("colors", info.Element("page").Elements("colorInfo").Select(c => c.Element("color").Value).Select(c => new XElement("color",
                         (c == "Red" || c == "Green" || c == "Blue" ? "RGB:" : c == "Cyan" || c == "Magenta" || c == "Yellow" || c == "Black" ? "CMYK:" : string.Empty) + c)))));
             }
@@ -131,20 +132,26 @@ namespace QUARORIO.CPInterop
 
         /// <summary>
         /// The stand-in's image analysis: size, resolution and colour channels of a TIFF or JPEG
-        /// (read with System.Drawing) or of the first page of a PDF (its MediaBox, the colour spaces
-        /// it names); null for other files.
+        /// (read with System.Drawing) or of the page (counted from 0) of a PDF (its MediaBox, the
+        /// colour spaces it names); null for other files.
         /// </summary>
-        internal static XElement ReadImageInfo(string file)
+        internal static XElement ReadImageInfo(string file, int pageNo = 0)
         {
             string ext = Path.GetExtension(file).ToLowerInvariant();
             var common = new XElement("common", new XElement("FoundCLSID", string.Empty));
             var page = new XElement("page");
-            var root = new XElement("ImageInfo", common, new XElement("pageNumber", 0), page);
+            var root = new XElement("ImageInfo", common, new XElement("pageNumber", pageNo), page);
             string[] colors;
             if (ext == ".pdf")
             {
                 string text = File.ReadAllText(file, Encoding.GetEncoding(28591));
-                Match box = Regex.Match(text, @"/MediaBox\s*\[\s*([-\d.]+)\s+([-\d.]+)\s+([-\d.]+)\s+([-\d.]+)");
+                // The MediaBox of the page's object (the page objects in the order the file holds them, as GetPageCount
+                // counts them), else the first the file names (one its page tree hands on).
+                const string mediaBox = @"/MediaBox\s*\[\s*([-\d.]+)\s+([-\d.]+)\s+([-\d.]+)\s+([-\d.]+)";
+                string pageObject = text.Split(new[] { "endobj" }, StringSplitOptions.None).Where(o => Regex.IsMatch(o, @"/Type\s*/Page(?![a-zA-Z])")).ElementAtOrDefault(pageNo);
+                Match box = Regex.Match(pageObject ?? string.Empty, mediaBox);
+                if (!box.Success)
+                    box = Regex.Match(text, mediaBox);
                 if (!box.Success)
                     return null;
                 Func<int, double> pt = i => double.Parse(box.Groups[i].Value, CultureInfo.InvariantCulture);
@@ -284,8 +291,12 @@ namespace QUARORIO.CPInterop
                 if (ext == ".pdf")
                     pageCount += Regex.Matches(File.ReadAllText(file, Encoding.GetEncoding(28591)), @"/Type\s*/Page(?![a-zA-Z])").Count;
                 else if (ext == ".tif" || ext == ".tiff" || ext == ".jpg" || ext == ".jpeg")
+                {
                     using (Image image = Image.FromFile(file))
+                    {
                         pageCount += image.GetFrameCount(FrameDimension.Page);
+                    }
+                }
             }
             pageNumbers = Enumerable.Range(1, pageCount).Select(p => p.ToString()).ToArray();
             imagesXml = string.Empty;

@@ -33,6 +33,8 @@ namespace QUARORIO.JobCreator
         /// true - if instance is initialized, false - if thread cycle failed
         /// </summary>
         private Boolean _initialized = false;
+        // The time before which Execute does not try a failed start again
+        private DateTime _retryAt;
         private IJCSystem _jcSystem;
         private INestingFrameTiler _tiler;
         private JobFinalizer _finalizer;
@@ -69,15 +71,8 @@ namespace QUARORIO.JobCreator
                 // Cleared so the next Execute tries to initialize again.
                 _initialized = false;
 
-                // wait some time before next cycle
-                try
-                {
-                    System.Threading.Thread.Sleep(_retryTimeAfterException);
-                }
-                catch (Exception)
-                {
-                    // do nothing
-                }
+                // wait some time before next cycle: the rounds until then leave the start untried
+                _retryAt = DateTime.Now.AddMilliseconds(_retryTimeAfterException);
             }
 
             return 1;
@@ -94,6 +89,10 @@ namespace QUARORIO.JobCreator
                 // if failed thanks the last cycle
                 if (!_initialized)
                 {
+                    if (DateTime.Now < _retryAt)
+                    {
+                        return 2;
+                    }
                     Init();
 
                     // and return if failed again
