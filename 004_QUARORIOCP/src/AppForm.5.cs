@@ -534,6 +534,7 @@ namespace QUARORIO.CP
             // StartImportFromExternalProcess marshals them itself.
             s_jobImportNamedPipeServer.StartServer(StartImportFromExternalProcess);
             AddPrinterListToJobContextMenuItemSendTo();
+            mQueueContextMenuStrip.Opening += (s, e) => AddPrinterListToJobContextMenuItemSendTo();
 
             try
             {

@@ -452,11 +452,13 @@ namespace QUARORIO.CP
         }
 
         /// <summary>
-        /// Fills the "sent to printer" entry of the queue's job context menu with the printers;
-        /// a printer moves the selected jobs to it, and the jobs it refuses are named with the reason.
+        /// Fills the "sent to printer" entry of the queue's job context menu with the printers there
+        /// are (at the start and whenever the menu opens); a printer moves the selected jobs to it, and
+        /// the jobs it refuses are named with the reason.
         /// </summary>
         private void AddPrinterListToJobContextMenuItemSendTo()
         {
+            _system.JobReassignPrinterManager.ReassignJobsToPrinterCompleted -= JobReassignPrinterManager_ReassignJobsToPrinterCompleted;
             _system.JobReassignPrinterManager.ReassignJobsToPrinterCompleted += JobReassignPrinterManager_ReassignJobsToPrinterCompleted;
             mQueueSentToPrinterJobContextMenuItem.DropDownItems.Clear();
             foreach (QUARORIO.CP.Printer.PrinterBase printer in _system.SystemPools.PrinterPool.GetAllPrinters())

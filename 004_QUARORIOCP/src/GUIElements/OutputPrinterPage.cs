@@ -588,10 +588,10 @@ namespace QUARORIO.CP.GUIElements
 			}
 
             // The dialog may have renamed the printer, so the list item and the name label are
-            // updated.
+            // updated from the printer the pool holds now (the dialog stored its edited copy).
             if (mSelectedPrinterItem != null)
             {
-                this.RefreshPrinterSelectionIfNameChanged(printer);
+                this.RefreshPrinterSelectionIfNameChanged(_cpSystem.SystemPools.PrinterPool.GetPrinter(printerID) ?? printer);
             }
 		}
 

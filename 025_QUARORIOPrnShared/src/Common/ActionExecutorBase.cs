@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using System.Threading.Tasks;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common.CpAction;
@@ -63,7 +64,9 @@ namespace QUARORIO.PrnShared.Common
         }
 
         /// <summary>
-        /// true: Execute runs on a thread pool thread, false: on a thread of its own.
+        /// true: Execute runs as a long-running task of the thread pool's scheduler (it polls for as
+        /// long as its action lives, so it takes none of the pool's threads), false: on a thread of
+        /// its own.
         /// </summary>
         protected virtual bool UseThreadPool
         {
@@ -77,7 +80,7 @@ namespace QUARORIO.PrnShared.Common
             action.MeetExecutor(this);
             if (UseThreadPool)
             {
-                ThreadPool.QueueUserWorkItem(ExecuteWrapper);
+                Task.Factory.StartNew(ExecuteWrapper, null, TaskCreationOptions.LongRunning);
             }
             else
             {
