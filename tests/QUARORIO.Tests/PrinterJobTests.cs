@@ -545,7 +545,7 @@ namespace QUARORIO.Tests
 
         // Add printer > Edit (SystemActivationController.EditPrinterSettings) edits a clone of the new printer with its
         // paper, made from its XML: the Mutoh VJ-628MP with a copy of its print mode, the Mimaki JV-33 and HP L25500 60"
-        // polling only the status requests their printers offer.
+        // polling the status requests their adapters start.
         [Fact]
         public void PrinterOfTheAddPrinterDialogIsClonedForEdit()
         {
@@ -572,6 +572,72 @@ namespace QUARORIO.Tests
             }
             finally
             {
+                PrinterClientSubsystemComposer.Shutdown();
+            }
+        }
+
+        // The clone for Edit connects as a stored printer does (AdapterBase.SetXML -> ReConnectPrinter): the HP L25500 60"
+        // and the Mimaki JV-33 ask for their inks, paper and printer info as well as their status.
+        [Theory]
+        [InlineData("25500fba-f047-4285-a083-7e003d5e4f84")]
+        [InlineData("39e1acf2-aef0-41ef-881f-e41b3cc2efda")]
+        public void PrinterAsksForInksPaperAndInfo(string type)
+        {
+            PrinterPoolEnvironment environment;
+            PrinterTypePool types = TypePool(out environment);
+            var pool = new PrinterPool(environment, false, null, false);
+            types.ForcedInitDynamicPaperPrintModes(types.GetPrinterTypeName(new Guid(type)));
+            PrinterClientSubsystemComposer.CreateActionPool(_system.SystemDB.DBClientServer, (QUARORIO.Db.IDbJobAccessManaged)_system.SystemDB.DBCommon);
+            var asked = new List<Type>();
+            QUARORIO.PrnShared.Common.Db.CpActionPoolSingleton.Pool.Attached += (sender, e) => { lock (asked) asked.Add(e.Action.GetType()); };
+            try
+            {
+                PrinterBase printer = pool.CreateNewPrinter(new Guid(type), false);
+                printer.Media.IsInstanceForActivationDlg = true;
+                printer.Media.PaperType = environment.PaperPool.GetAllPaperTypesArrayFilteredByPrinterType(new Guid(type)).Single().ID;
+                pool.ClonePrinter(printer);
+            }
+            finally
+            {
+                PrinterClientSubsystemComposer.Shutdown();
+            }
+            lock (asked)
+            {
+                Assert.Contains(typeof(QUARORIO.PrnShared.Printer.PrinterRequestInkSet), asked);
+                Assert.Contains(typeof(QUARORIO.PrnShared.Printer.PrinterRequestPaper), asked);
+                Assert.Contains(typeof(QUARORIO.PrnShared.Printer.PrinterRequestInfo), asked);
+            }
+        }
+
+        // The status requests of a connected printer poll for as long as their actions live (ExecutorOverDbBase, started
+        // by ActionExecutorBase.Start); they leave the thread pool's threads to the database's change events.
+        [Fact]
+        public void StatusRequestsLeaveTheThreadPoolFree()
+        {
+            PrinterPoolEnvironment environment;
+            PrinterTypePool types = TypePool(out environment);
+            var pool = new PrinterPool(environment, false, null, false);
+            Guid hp = new Guid("25500fba-f047-4285-a083-7e003d5e4f84");
+            types.ForcedInitDynamicPaperPrintModes(types.GetPrinterTypeName(hp));
+            PrinterClientSubsystemComposer.CreateActionPool(_system.SystemDB.DBClientServer, (QUARORIO.Db.IDbJobAccessManaged)_system.SystemDB.DBCommon);
+            int workers, ports, minWorkers, minPorts;
+            System.Threading.ThreadPool.GetMaxThreads(out workers, out ports);
+            System.Threading.ThreadPool.GetMinThreads(out minWorkers, out minPorts);
+            try
+            {
+                PrinterBase printer = pool.CreateNewPrinter(hp, false);
+                printer.Media.IsInstanceForActivationDlg = true;
+                printer.Media.PaperType = environment.PaperPool.GetAllPaperTypesArrayFilteredByPrinterType(hp).Single().ID;
+                Assert.True(System.Threading.ThreadPool.SetMaxThreads(minWorkers, ports));
+                for (int i = 0; i < minWorkers; i++)
+                    pool.ClonePrinter(printer);
+                var ran = new System.Threading.ManualResetEvent(false);
+                System.Threading.ThreadPool.QueueUserWorkItem(state => ran.Set());
+                Assert.True(ran.WaitOne(5000));
+            }
+            finally
+            {
+                System.Threading.ThreadPool.SetMaxThreads(workers, ports);
                 PrinterClientSubsystemComposer.Shutdown();
             }
         }

@@ -112,14 +112,27 @@ namespace QUARORIO.Printers.HP
 			base.ReConnectPrinter();
 
 			// The Count == 0 check keeps repeated reconnects from adding a second set of requests.
-			// This method never clears the list, so the request is created only once per adapter.
+			// This method never clears the list, so the four requests are created only once per
+			// adapter.
 			if (InstalledPrinter != null && InfoRequestList.Count == 0)
 			{
 				ICapStatusRequest capabilities = ((IConfiguredPrinter)InstalledPrinter).GetStatusRequestCapabilities();
 
-				// The printer offers the printer status request only; it reports back through
-				// Status_Changed.
-				StatusRequestBase statusInfo = new StatusRequestBase(this, capabilities.PrinterStatus, Status_Changed);
+				// Each request reports back through Status_Changed, one each for ink, printer
+				// status, paper type and printer info.
+				StatusRequestBase statusInfo = new StatusRequestBase(this, capabilities.InkStatus, Status_Changed);
+				statusInfo.StartRequest();
+				InfoRequestList.Add(statusInfo);
+
+				statusInfo = new StatusRequestBase(this, capabilities.PrinterStatus, Status_Changed);
+				statusInfo.StartRequest();
+				InfoRequestList.Add(statusInfo);
+
+				statusInfo = new StatusRequestBase(this, capabilities.PaperType, Status_Changed);
+				statusInfo.StartRequest();
+				InfoRequestList.Add(statusInfo);
+				
+				statusInfo = new StatusRequestBase(this, capabilities.PrinterInfo, Status_Changed);
 				statusInfo.StartRequest();
 				InfoRequestList.Add(statusInfo);
 			}

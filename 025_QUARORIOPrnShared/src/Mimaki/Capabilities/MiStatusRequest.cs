@@ -7,18 +7,20 @@ using QUARORIO.PrnShared.Printer;
 namespace QUARORIO.PrnShared.Mimaki.Capabilities
 {
     /// <summary>
-    /// Status requests of the Mimaki printers: printer status and ink set. Printer info and paper
-    /// are not offered (null).
+    /// Status requests of the Mimaki printers: printer status, ink set, printer info and paper.
     /// </summary>
     public class MiStatusRequest : ICapStatusRequest
     {
         /// <summary>
-        /// Index 0 is the printer status, index 1 the ink set.
+        /// Index 0 is the printer status, index 1 the ink set, index 2 the printer info, index 3 the
+        /// paper.
         /// </summary>
         private static readonly ICapAvailableStatusRequest[] s_availableStatusRequest =
         {
             new AvailableStatusRequest(typeof(PrinterRequestStatus)),
-            new AvailableStatusRequest(typeof(PrinterRequestInkSet))
+            new AvailableStatusRequest(typeof(PrinterRequestInkSet)),
+            new AvailableStatusRequest(typeof(PrinterRequestInfo)),
+            new AvailableStatusRequest(typeof(PrinterRequestPaper))
         };
 
         public bool IsExecutable(IcpStatusRequest cpStatusRequest)
@@ -44,12 +46,12 @@ namespace QUARORIO.PrnShared.Mimaki.Capabilities
 
         public ICapAvailableStatusRequest PrinterInfo
         {
-            get { return null; }
+            get { return s_availableStatusRequest[2]; }
         }
 
         public ICapAvailableStatusRequest PaperType
         {
-            get { return null; }
+            get { return s_availableStatusRequest[3]; }
         }
     }
 }

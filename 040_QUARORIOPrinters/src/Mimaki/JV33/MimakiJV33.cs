@@ -123,13 +123,19 @@ namespace QUARORIO.Printers.Mimaki.JV33
             // second set. With no installed printer, nothing is polled.
             if (InstalledPrinter != null && InfoRequestList.Count == 0)
             {
-                // The two requests the printer offers (ink and printer status) share the one
-                // Status_Changed handler, which tells the responses apart by their runtime type.
+                // Four requests share the one Status_Changed handler, which tells the responses
+                // apart by their runtime type.
                 ICapStatusRequest statusRequest = InstalledPrinter.GetStatusRequestCapabilities();
                 var request = new StatusRequestBase(this, statusRequest.InkStatus, Status_Changed);
                 request.StartRequest();
                 InfoRequestList.Add(request);
                 request = new StatusRequestBase(this, statusRequest.PrinterStatus, Status_Changed);
+                request.StartRequest();
+                InfoRequestList.Add(request);
+                request = new StatusRequestBase(this, statusRequest.PaperType, Status_Changed);
+                request.StartRequest();
+                InfoRequestList.Add(request);
+                request = new StatusRequestBase(this, statusRequest.PrinterInfo, Status_Changed);
                 request.StartRequest();
                 InfoRequestList.Add(request);
             }

@@ -6,14 +6,16 @@ using QUARORIO.PrnShared.Common.Capabilities;
 namespace QUARORIO.PrnShared.HP.L25500.Capabilities
 {
 	/// <summary>
-	/// The L25500 answers the printer status request only; ink, info and paper requests are not
-	/// offered (null).
+	/// Status requests of the L25500: printer status, ink set, printer info and paper.
 	/// </summary>
 	public class HpStatusRequest : ICapStatusRequest
 	{
 		private static readonly ICapAvailableStatusRequest[] s_availableStatusRequest =
 		{
-			new AvailableStatusRequest(typeof(QUARORIO.PrnShared.Printer.PrinterRequestStatus))
+			new AvailableStatusRequest(typeof(QUARORIO.PrnShared.Printer.PrinterRequestStatus)),
+			new AvailableStatusRequest(typeof(QUARORIO.PrnShared.Printer.PrinterRequestInkSet)),
+			new AvailableStatusRequest(typeof(QUARORIO.PrnShared.Printer.PrinterRequestInfo)),
+			new AvailableStatusRequest(typeof(QUARORIO.PrnShared.Printer.PrinterRequestPaper))
 		};
 
 		public bool IsExecutable(IcpStatusRequest cpStatusRequest)
@@ -34,17 +36,17 @@ namespace QUARORIO.PrnShared.HP.L25500.Capabilities
 
 		public ICapAvailableStatusRequest InkStatus
 		{
-			get { return null; }
+			get { return s_availableStatusRequest[1]; }
 		}
 
 		public ICapAvailableStatusRequest PrinterInfo
 		{
-			get { return null; }
+			get { return s_availableStatusRequest[2]; }
 		}
 
 		public ICapAvailableStatusRequest PaperType
 		{
-			get { return null; }
+			get { return s_availableStatusRequest[3]; }
 		}
 	}
 }
