@@ -107,6 +107,8 @@ namespace QUARORIO.CP.SystemImpl
             //create paperPool
             _paperPool = new PaperPool(system.SystemDB, _unitPool,
                                        system.SystemDefaults.DefaultUnit);
+            // A paper type changed in the database, also from outside the program, is read again.
+            system.UpdatesCollector.UpdatesPaperTypeEvent += (updateIDs, fullRefresh) => _paperPool.UpdatePaperPool();
 
             //load calicontainer before all
             Trace.WriteLine($"OperationProgress{QUARORIO.Localized.Resources.Properties.Resources.OperationProgress_CreateCaliContainers}");
