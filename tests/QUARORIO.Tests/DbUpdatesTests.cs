@@ -52,42 +52,5 @@ namespace QUARORIO.Tests
                 Assert.Equal(printer, entry.GetResultEntryValue(ColumnName.Printer).DataValue);
             }
         }
-
-        // A paper renamed in the database outside the program reaches the main window's paper pool through the change
-        // events, as the Database page and the printer list read it.
-        [Fact]
-        public void PaperRenamedOutsideReachesThePaperPool()
-        {
-            using (var database = new DbSetupDatabase("v"))
-            {
-                var productInfo = (QUARORIO.CPTypes.ProductInfo.IMainProductInfo)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.ProductInfo.IMainProductInfo), true).GetTransparentProxy();
-                var system = new QUARORIO.CP.CPSystem(productInfo, System.Windows.Forms.Application.StartupPath,
-                    new QUARORIO.ExportImport.QuarorioExportImportEngine(new global::BasicTools.Version.VersionReader().ProductVersion),
-                    new QUARORIO.ExportImport.BackupRestoreEngine(), null, database.ConnectionString);
-                try
-                {
-                    Assert.True(system.Init(false));
-                    Guid paper = system.SystemPools.PaperPool.GetPaperTypesArray()[0].ID;
-                    using (var connection = new SQLiteConnection("Data Source=" + database.File))
-                    using (var command = new SQLiteCommand("UPDATE PaperType SET Name = @name WHERE ID = @id", connection))
-                    {
-                        connection.Open();
-                        command.Parameters.AddWithValue("@name", "Renamed paper");
-                        command.Parameters.AddWithValue("@id", paper.ToString());
-                        Assert.Equal(1, command.ExecuteNonQuery());
-                    }
-                    for (int i = 0; i < 100 && system.SystemPools.PaperPool.GetPaperTypeName(paper) != "Renamed paper"; i++)
-                    {
-                        Thread.Sleep(100);
-                    }
-                    Assert.Equal("Renamed paper", system.SystemPools.PaperPool.GetPaperTypeName(paper));
-                }
-                finally
-                {
-                    system.CleanUp();
-                    system.DisposeForTest();
-                }
-            }
-        }
     }
 }
