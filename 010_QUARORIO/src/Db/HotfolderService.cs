@@ -115,10 +115,13 @@ namespace QUARORIO.Db
             string hfParams = GenericXmlTypeClassSerializer.SaveXmlToString(hotfolder);
             // A file Rescan set New is taken up as a file just registered: the scan offers it for typing.
             Guid[] renewed = new Entities.DbFile(_factory).Get(hotfolder.ID).Where(f => f.stat == FileStatus.New).Select(f => f.id).ToArray();
-            using (IDbCommitableModify accessor = _factory.BeginTransaction())
+            if (renewed.Length > 0)
             {
-                if (renewed.All(id => Entities.DbFileAccess.UpdateFileStatus(accessor, id, FileStatus.Registered, null)))
-                    accessor.Commit();
+                using (IDbCommitableModify accessor = _factory.BeginTransaction())
+                {
+                    if (renewed.All(id => Entities.DbFileAccess.UpdateFileStatus(accessor, id, FileStatus.Registered, null)))
+                        accessor.Commit();
+                }
             }
             service.StartHFFile(hotfolder.ID);
             string[] files;
