@@ -166,8 +166,9 @@ namespace QUARORIO.Tests
 
         // Workflow > Add with the printer as its output (the pool stores the new workflow with its state, two copies each
         // an image of its own), then the hotfolder service's rounds with the running program's product info: the images
-        // combined from a TIFF and from each page of a two-page RGB PDF (its page number and own size) are closed and
-        // handed to the job creator, which nests them on jobs of the printer; a CMYK TIFF is not recognised.
+        // combined from a TIFF and from each page of a two-page RGB PDF (its page number in its page tree's order, its own
+        // size or the one the tree hands on) are closed and handed to the job creator, which nests them on jobs of the
+        // printer; a CMYK TIFF is not recognised.
         [Fact]
         public void CombinedImagesOfARunningWorkflowAreNestedOnAJobOfItsPrinter()
         {
@@ -177,7 +178,10 @@ namespace QUARORIO.Tests
             PrinterBase printer;
             ICPSystem system = SystemWithPrinter(productInfo, out printer);
             StoreHotfolderWithProofWorkflow(WorkflowColorSpace.RGB);
-            File.WriteAllText(_folder + "proof_b.pdf", "%PDF-1.4\n1 0 obj << /Type /Page /MediaBox [0 0 200 100] /Resources << /ColorSpace << /C0 /DeviceRGB >> >> >> endobj\n2 0 obj << /Type /Page /MediaBox [0 0 300 150] >> endobj\n%%EOF\n");
+            // Its page tree lists the second page object first; the other page takes the MediaBox of the tree; both fill in RGB.
+            File.WriteAllText(_folder + "proof_b.pdf", "%PDF-1.4\n1 0 obj << /Type /Catalog /Pages 4 0 R >> endobj\n2 0 obj << /Type /Page /Parent 4 0 R /Contents 5 0 R >> endobj\n"
+                + "3 0 obj << /Type /Page /Parent 4 0 R /MediaBox [0 0 300 150] /Contents 5 0 R >> endobj\n4 0 obj << /Type /Pages /Kids [3 0 R 2 0 R] /Count 2 /MediaBox [0 0 200 100] >> endobj\n"
+                + "5 0 obj << /Length 23 >> stream\n1 0 0 rg 0 0 10 10 re f\nendstream endobj\ntrailer << /Size 6 /Root 1 0 R >>\n%%EOF\n");
             SaveTiff("proof_c.tif", 5, 4);
             List<IWorkflowElement> hotfolders, workflows;
             Assert.True(system.SystemDB.DBGUI.Entities.GetHotfolders(out hotfolders).Succeeded);
@@ -210,8 +214,8 @@ namespace QUARORIO.Tests
                 finally { if (old == null) key.DeleteValue("DBInit"); else key.SetValue("DBInit", old); }
             }
             Assert.Equal(6L, Scalar("select count(*) from Frame f join Job j on j.ID = f.JobID where j.Printer = @p0", printer.PrinterID.ToString()));
-            Assert.Equal(2L, Scalar("select count(*) from Frame where ImageDefXml like '%proof_b.pdf%<Width>70.55%<PageNo>1</PageNo>%'"));
-            Assert.Equal(2L, Scalar("select count(*) from Frame where ImageDefXml like '%proof_b.pdf%<Width>105.83%<PageNo>2</PageNo>%'"));
+            Assert.Equal(2L, Scalar("select count(*) from Frame where ImageDefXml like '%proof_b.pdf%<Width>105.83%<PageNo>1</PageNo>%'"));
+            Assert.Equal(2L, Scalar("select count(*) from Frame where ImageDefXml like '%proof_b.pdf%<Width>70.55%<PageNo>2</PageNo>%'"));
             Assert.Equal((long)FileStatus.Error, Scalar("select Status from File where URL like '%proof_c.tif'"));
         }
     }

@@ -1,7 +1,9 @@
 // Stand-in for the native hotfolder engine (HFTools: file pattern matching, image analysis,
 // previews, colour conversion of previews, strips, page counts). The native engine is not
 // present here: combining files to images reads TIFF, JPEG and PDF files itself (size,
-// resolution, channels), making a strip a TIFF or JPEG (the strip keeps its file as it is);
+// resolution, channels; a PDF with the PdfPig package: its page count, each page's MediaBox
+// in the page tree's order and the colour spaces the page uses), making a strip a TIFF or
+// JPEG (the strip keeps its file as it is);
 // a pattern expression is not parsed but kept whole as the pattern's one part; every other
 // operation reports that it is not supported (an error result, no output) instead of hanging;
 // the profile access goes to the managed PrinterProfileAccess. It lives here
@@ -10,11 +12,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
-using System.Globalization;
 using System.Linq;
 using System.IO;
-using System.Text;
-using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Linq;
 using QUARORIO.BasicTypes.Types;
@@ -25,6 +24,8 @@ using QUARORIO.CPTypes.Classes;
 using QUARORIO.CPTypes.Interfaces.Dialog;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Db;
+using UglyToad.PdfPig;
+using PdfColorSpace = UglyToad.PdfPig.Graphics.Colors.ColorSpace;
 
 namespace QUARORIO.CPInterop
 {
@@ -133,7 +134,7 @@ namespace QUARORIO.CPInterop
         /// <summary>
         /// The stand-in's image analysis: size, resolution and colour channels of a TIFF or JPEG
         /// (read with System.Drawing) or of the page (counted from 0) of a PDF (its MediaBox, the
-        /// colour spaces it names); null for other files.
+        /// colour spaces it uses); null for other files.
         /// </summary>
         internal static XElement ReadImageInfo(string file, int pageNo = 0)
         {
@@ -144,26 +145,25 @@ namespace QUARORIO.CPInterop
             string[] colors;
             if (ext == ".pdf")
             {
-                string text = File.ReadAllText(file, Encoding.GetEncoding(28591));
-                // The MediaBox of the page's object (the page objects in the order the file holds them, as GetPageCount
-                // counts them), else the first the file names (one its page tree hands on).
-                const string mediaBox = @"/MediaBox\s*\[\s*([-\d.]+)\s+([-\d.]+)\s+([-\d.]+)\s+([-\d.]+)";
-                string pageObject = text.Split(new[] { "endobj" }, StringSplitOptions.None).Where(o => Regex.IsMatch(o, @"/Type\s*/Page(?![a-zA-Z])")).ElementAtOrDefault(pageNo);
-                Match box = Regex.Match(pageObject ?? string.Empty, mediaBox);
-                if (!box.Success)
-                    box = Regex.Match(text, mediaBox);
-                if (!box.Success)
-                    return null;
-                Func<int, double> pt = i => double.Parse(box.Groups[i].Value, CultureInfo.InvariantCulture);
-                common.Element("FoundCLSID").Value = ImageTypes.PDF.ToString();
-                page.Add(new XElement("size", new XElement("width", XmlConvert.ToString((pt(3) - pt(1)) * 25.4 / 72)),
-                    new XElement("height", XmlConvert.ToString((pt(4) - pt(2)) * 25.4 / 72)), new XElement("usedUnit", "mm")),
-                    new XElement("info", new XElement("PDFoutParams", new XElement("typeDescription", "PDF"))));
-                // The colour spaces the PDF names (device spaces, ICC profiles by their channel count /N): RGB or grey
-                // where it names only those, else CMYK.
-                bool rgb = Regex.IsMatch(text, @"/DeviceRGB|/CalRGB|/N\s+3\b"), cmyk = Regex.IsMatch(text, @"/DeviceCMYK|/N\s+4\b");
-                colors = rgb && !cmyk ? new[] { "Red", "Green", "Blue" }
-                    : !rgb && !cmyk && Regex.IsMatch(text, @"/DeviceGray|/CalGray") ? new[] { "Gray" } : new[] { "Cyan", "Magenta", "Yellow", "Black" };
+                // The page (counted from 0) in the order of the file's page tree, read with PdfPig: its MediaBox (its own or
+                // the one its page tree hands on) and the colour spaces its text, paths and images use (an ICC profile's,
+                // a separation's or an index's by the colours they give).
+                using (PdfDocument document = PdfDocument.Open(file))
+                {
+                    UglyToad.PdfPig.Content.Page pdfPage = document.GetPage(pageNo + 1);
+                    UglyToad.PdfPig.Core.PdfRectangle box = pdfPage.MediaBox.Bounds;
+                    common.Element("FoundCLSID").Value = ImageTypes.PDF.ToString();
+                    page.Add(new XElement("size", new XElement("width", XmlConvert.ToString(box.Width * 25.4 / 72)),
+                        new XElement("height", XmlConvert.ToString(box.Height * 25.4 / 72)), new XElement("usedUnit", "mm")),
+                        new XElement("info", new XElement("PDFoutParams", new XElement("typeDescription", "PDF"))));
+                    // RGB or grey where the page uses only those, else CMYK.
+                    List<PdfColorSpace> spaces = pdfPage.Letters.Select(l => l.Color).Concat(pdfPage.Paths.SelectMany(p => new[] { p.FillColor, p.StrokeColor }))
+                        .Concat(pdfPage.GetImages().Where(i => i.ColorSpaceDetails != null).Select(i => i.ColorSpaceDetails.GetInitializeColor()))
+                        .Where(c => c != null).Select(c => c.ColorSpace).ToList();
+                    bool rgb = spaces.Contains(PdfColorSpace.DeviceRGB), cmyk = spaces.Contains(PdfColorSpace.DeviceCMYK);
+                    colors = rgb && !cmyk ? new[] { "Red", "Green", "Blue" }
+                        : !rgb && !cmyk && spaces.Contains(PdfColorSpace.DeviceGray) ? new[] { "Gray" } : new[] { "Cyan", "Magenta", "Yellow", "Black" };
+                }
             }
             else if (ext == ".tif" || ext == ".tiff" || ext == ".jpg" || ext == ".jpeg")
             {
@@ -279,7 +279,7 @@ namespace QUARORIO.CPInterop
         }
 
         /// <summary>
-        /// The page count of the files of a hotfolder, as the hotfolder service asks for it: the pages a PDF names, the
+        /// The page count of the files of a hotfolder, as the hotfolder service asks for it: the pages of a PDF, the
         /// pages of a TIFF, one for another image.
         /// </summary>
         public void GetPageCount(Dictionary<string, IPageSelectionInfo> files, Guid patternID, string dbConfig, out int pageCount, out string[] pageNumbers, out string imagesXml)
@@ -289,7 +289,8 @@ namespace QUARORIO.CPInterop
             {
                 string ext = Path.GetExtension(file).ToLowerInvariant();
                 if (ext == ".pdf")
-                    pageCount += Regex.Matches(File.ReadAllText(file, Encoding.GetEncoding(28591)), @"/Type\s*/Page(?![a-zA-Z])").Count;
+                    using (PdfDocument document = PdfDocument.Open(file))
+                        pageCount += document.NumberOfPages;
                 else if (ext == ".tif" || ext == ".tiff" || ext == ".jpg" || ext == ".jpeg")
                 {
                     using (Image image = Image.FromFile(file))
