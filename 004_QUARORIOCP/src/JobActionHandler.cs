@@ -39,11 +39,16 @@ namespace QUARORIO.CP
                 _controller.MenuController.RegisterForExecuteCommand(area + ".Print", PrintJobs);
                 _controller.MenuController.RegisterForExecuteCommand(area + ".Hold", HoldJobs);
                 _controller.MenuController.RegisterForExecuteCommand(area + ".Cancel", CancelJobs);
-                _controller.MenuController.RegisterForExecuteCommand(area + ".Delete", (sender, e) => DeleteJobs(IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));
+                _controller.MenuController.RegisterForExecuteCommand(area + ".Delete", (sender, e) => DeleteJobs(GetSelectedIds(IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job)));
                 _controller.MenuController.RegisterForExecuteCommand(area + ".Properties", (sender, e) => ShowJobProperties(IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));
             }
             _controller.MenuController.RegisterForExecuteCommand("JobQueue.PrintFirst", (sender, e) => GetSelectedJobIds().ForEach(_cpSystem.JobReassignPrinterManager.PrintFirstAsync));
-            _controller.MenuController.RegisterForExecuteCommand("History.Delete", (sender, e) => DeleteJobs(SelectableType.HistoryJob));
+            _controller.MenuController.RegisterForExecuteCommand("History.Delete", (sender, e) => DeleteJobs(GetSelectedIds(SelectableType.HistoryJob)));
+            _controller.MenuController.RegisterForExecuteCommand("Job.ClearHistory", (sender, e) => DeleteJobs(_controller.MenuActionController.GetAllHistoryJobIDs()));
+            _controller.MenuController.RegisterForExecuteCommand("Job.PrioUp", (sender, e) => ChangeJobsPriority(1));
+            _controller.MenuController.RegisterForExecuteCommand("Job.PrioDown", (sender, e) => ChangeJobsPriority(-1));
+            _controller.MenuController.RegisterForUpdateUI("Job.PrioUp", uiStruct => uiStruct.Enabled = GetSelectedJobIds().Count > 0);
+            _controller.MenuController.RegisterForUpdateUI("Job.PrioDown", uiStruct => uiStruct.Enabled = GetSelectedJobIds().Count > 0);
             foreach (string area in new string[] { "Image", "JobQueue", "History" })
             {
                 _controller.MenuController.RegisterForExecuteCommand(area + ".SaveAs", (sender, e) => SaveJobAs(area == "History" || IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));
@@ -136,6 +141,20 @@ namespace QUARORIO.CP
                 _cpSystem.GamutViewerSettings.StartGamutViewerApp(job);
         }
 
+        /// <summary>
+        /// Raises (step 1) or lowers (step -1) the priority of each selected job by one, within the
+        /// job dialog's range of 1 to 10.
+        /// </summary>
+        private void ChangeJobsPriority(int step)
+        {
+            foreach (Guid jobId in GetSelectedJobIds())
+            {
+                IJob job;
+                if (_cpSystem.SystemDB.DBGUI.ReadJob(jobId, out job) && job != null)
+                    _cpSystem.SystemDB.DBCommon.SetJobPriority(jobId, Math.Max(1, Math.Min(10, job.Priority + step)));
+            }
+        }
+
         private void HoldJobs(object sender, EventArgs e)
         {
             foreach (Guid jobId in GetSelectedJobIds())
@@ -150,12 +169,11 @@ namespace QUARORIO.CP
 
         /// <summary>
         /// After the user confirms (and chooses whether the image files go too), deletes the
-        /// selected jobs (of the job list and queues, or of the history) and lists the files that
-        /// could not be deleted.
+        /// jobs (the selected ones of the job list and queues or of the history, or all of the
+        /// history) and lists the files that could not be deleted.
         /// </summary>
-        private void DeleteJobs(SelectableType type)
+        private void DeleteJobs(List<Guid> jobs)
         {
-            List<Guid> jobs = GetSelectedIds(type);
             if (jobs.Count == 0)
                 return;
 

@@ -169,6 +169,66 @@ namespace QUARORIO.Tests
             Assert.Equal("Waiting|False", Sql("select State || '|' || PutJobOnHold from JobState where Job = '" + _job + "'"));
         }
 
+        // A stored job in the given state, and the job commands (JobActionHandler) on a system whose selection holds it.
+        private Guid StoredJob(string state, int priority)
+        {
+            Guid printer = Guid.NewGuid();
+            Sql("insert into Printer (ID, Name, Type, Paper) values ('" + printer + "', 'P', (select ID from PrinterType limit 1), '')");
+            var job = new QUARORIO.Caching.JobElements.Job { Name = "Job_" + state, Printer = printer, Layout = new QUARORIO.Caching.JobElements.Layout(), Priority = priority };
+            Assert.True(((IDbGUI)new DbLocalGUI(_database.ConnectionString)).WriteJobAndFrames(job));
+            Sql("insert into JobState (ID, Job, State, WaitForUserActionState, PutJobOnHold) select '" + Guid.NewGuid() + "', '" + job.ID + "', '', '', 'False' where not exists (select 1 from JobState where Job = '" + job.ID + "')");
+            Sql("update JobState set State = @p0 where Job = '" + job.ID + "'", state);
+            return job.ID;
+        }
+
+        private QUARORIO.CP.Controller.ControllerFactory JobCommands(Guid selectedJob)
+        {
+            var selection = new QUARORIO.Selection.SelectionPool();
+            selection.Publish(QUARORIO.Selection.SelectableType.Job).SetSelection(new QUARORIO.Selection.SelectionItem(selectedJob, QUARORIO.Selection.SelectableType.Job), true, true);
+            var rip = new WorkflowCommandTests.Answering(typeof(IRipProperties), new WorkflowCommandTests.Answering(typeof(IAdvancedRipProperties), Path.GetTempPath()).GetTransparentProxy()).GetTransparentProxy();
+            var parts = new object[] { new QUARORIO.CP.SystemImpl.CPSystemDB(_database.ConnectionString), JobTreeAccessorFactory.CreateJobTreeAccessor(),
+                new WorkflowCommandTests.Answering(typeof(ICPSystemPools), selection).GetTransparentProxy(), new WorkflowCommandTests.Answering(typeof(ICPSystemDefaults), rip).GetTransparentProxy(),
+                new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.ProductInfo.IProductInfo), true).GetTransparentProxy(), null };
+            var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), parts).GetTransparentProxy();
+            parts[5] = new QUARORIO.CP.JobFactory(system);
+            var controller = new QUARORIO.CP.Controller.ControllerFactory(system);
+            ((QUARORIO.CP.MenuController)controller.MenuController).Init(system);
+            new QUARORIO.CP.JobActionHandler(controller);
+            return controller;
+        }
+
+        [Fact]
+        public void PriorityButtonsRaiseAndLowerTheSelectedJobWithinItsRange()
+        {
+            Guid job = StoredJob("Waiting", 10);
+            var controller = JobCommands(job);
+            controller.MenuController.ExecuteCommand("JobToolbar", "Job.PrioUp");
+            Assert.Equal(10L, Sql("select cast(Priority as integer) from Job where ID = '" + job + "'"));
+            controller.MenuController.ExecuteCommand("JobToolbar", "Job.PrioDown");
+            Assert.Equal(9L, Sql("select cast(Priority as integer) from Job where ID = '" + job + "'"));
+        }
+
+        [Fact]
+        public void DeleteAllJobsOfTheHistoryLeavesTheJobList()
+        {
+            Guid history = StoredJob("InHistory", 5), waiting = StoredJob("Waiting", 5);
+            EventHandler pressOk = (sender, e) => Application.OpenForms.OfType<QUARORIO.CP.Dialogs.QuarorioDeleteJobImageDialog>().ToList().ForEach(d => d.AcceptButton.PerformClick());
+            Application.Idle += pressOk;
+            JobCommands(waiting).MenuController.ExecuteCommand("HistoryToolbar", "Job.ClearHistory");
+            Application.Idle -= pressOk;
+            Assert.Equal(0L, Sql("select count(*) from Job where ID = '" + history + "'"));
+            Assert.Equal(1L, Sql("select count(*) from Job where ID = '" + waiting + "'"));
+        }
+
+        [Fact]
+        public void PrintedHistoryJobWaitsInTheQueueAgain()
+        {
+            // Print of the history toolbar runs MenuActionController.PrintJobs on a worker thread.
+            Guid job = StoredJob("InHistory", 5);
+            JobCommands(job).MenuActionController.PrintJobs(new List<Guid> { job });
+            Assert.Equal("Waiting", Sql("select State from JobState where Job = '" + job + "'"));
+        }
+
         [Fact]
         public void DefaultJobTemplateGivesTheImageLabelAndMarks()
         {

@@ -20,6 +20,9 @@ namespace QUARORIO.Tests
                 Assert.All(Enumerable.Range(0, (int)PrintStatus.HeldWaitngForConfig + 1),
                     s => Assert.True(grid.StatusImages.ContainsKey(s), ((PrintStatus)s).ToString()));
                 Assert.Same(grid.StatusImages[(int)PrintStatus.Finished], grid.StatusImages[(int)PrintStatus.InHistory]);
+                // Waiting jobs and nesting jobs (12) show the waiting icon the pool holds for Waiting.
+                Assert.NotNull(grid.StatusImages[(int)PrintStatus.Waiting]);
+                Assert.Same(grid.StatusImages[(int)PrintStatus.Waiting], grid.StatusImages[(int)PrintStatus.Nesting]);
             }
         }
     }

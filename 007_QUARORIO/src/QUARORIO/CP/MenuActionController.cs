@@ -61,6 +61,11 @@ namespace QUARORIO.CP
                    CPSystem.SystemDB.DBCommon.SetJobState(currJob.ID, (int) CPTypes.PrintStatus.AwaitingUserPermission, String.Empty);
                    continue;
                 }
+
+                // A history job goes back to Init (the state machine's Reset), from where Wait
+                // queues it again.
+                if (currJob.State == CPTypes.PrintStatus.InHistory)
+                    CPSystem.SystemDB.DBCommon.SetJobState(currJob.ID, (int)CPTypes.PrintStatus.Init, String.Empty);
                                          
                 // Reached by every job except a finishing workflow job.
                 CPSystem.SystemDB.DBGUI.PrintAndForceJob(currJob.ID);
