@@ -534,7 +534,7 @@ namespace QUARORIO.CP
             // StartImportFromExternalProcess marshals them itself.
             s_jobImportNamedPipeServer.StartServer(StartImportFromExternalProcess);
             AddPrinterListToJobContextMenuItemSendTo();
-            mQueueContextMenuStrip.Opening += (s, e) => AddPrinterListToJobContextMenuItemSendTo();
+            mQueueContextMenuStrip.Opening += new CancelEventHandler(mQueueContextMenuStrip_Opening);
 
             try
             {
@@ -555,6 +555,11 @@ namespace QUARORIO.CP
             TrackDbServiceInformation();
 
             return true;
+        }
+
+        private void mQueueContextMenuStrip_Opening(object sender, CancelEventArgs e)
+        {
+            AddPrinterListToJobContextMenuItemSendTo();
         }
 
         private void TrackDbServiceInformation()

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Data.SQLite;
 using System.Threading;
 using DbUpdatesLib;
+using Microsoft.Win32;
 using QUARORIO.BasicTypes.States;
 using QUARORIO.CP.SystemImpl;
 using Xunit;
@@ -50,6 +51,52 @@ namespace QUARORIO.Tests
                 IChangeResultEntry entry = Assert.Single(change.ChangedResultEntries);
                 Assert.Equal(RowChageType.Update, entry.ResultChangeType);
                 Assert.Equal(printer, entry.GetResultEntryValue(ColumnName.Printer).DataValue);
+            }
+        }
+
+        // A paper renamed in the database outside the program reaches the main window's paper pool through the change
+        // events, as the Database page and the printer list read it. The updates collector watches the database DbSetup
+        // names in DBInit (QUARORIOConnectString) and runs once the system is activated; the value is put back after.
+        [Fact]
+        public void PaperRenamedOutsideReachesThePaperPool()
+        {
+            using (var database = new DbSetupDatabase("v"))
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\QUARORIO\System"))
+            {
+                object old = key.GetValue("DBInit");
+                key.SetValue("DBInit", "Data Source=" + database.File + ";");
+                var productInfo = (QUARORIO.CPTypes.ProductInfo.IMainProductInfo)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.ProductInfo.IMainProductInfo), true).GetTransparentProxy();
+                var system = new QUARORIO.CP.CPSystem(productInfo, System.Windows.Forms.Application.StartupPath,
+                    new QUARORIO.ExportImport.QuarorioExportImportEngine(new global::BasicTools.Version.VersionReader().ProductVersion),
+                    new QUARORIO.ExportImport.BackupRestoreEngine(), null, database.ConnectionString);
+                try
+                {
+                    Assert.True(system.Init(false));
+                    system.ActivateColorProofSystem();
+                    // The collector's first cycle only sets where it starts.
+                    Thread.Sleep(1000);
+                    Guid paper = system.SystemPools.PaperPool.GetPaperTypesArray()[0].ID;
+                    using (var connection = new SQLiteConnection("Data Source=" + database.File))
+                    using (var command = new SQLiteCommand("UPDATE PaperType SET Name = @name WHERE ID = @id", connection))
+                    {
+                        connection.Open();
+                        command.Parameters.AddWithValue("@name", "Renamed paper");
+                        command.Parameters.AddWithValue("@id", paper.ToString());
+                        Assert.Equal(1, command.ExecuteNonQuery());
+                    }
+                    for (int i = 0; i < 100 && system.SystemPools.PaperPool.GetPaperTypeName(paper) != "Renamed paper"; i++)
+                    {
+                        Thread.Sleep(100);
+                    }
+                    Assert.Equal("Renamed paper", system.SystemPools.PaperPool.GetPaperTypeName(paper));
+                }
+                finally
+                {
+                    system.DeactivateColorProofSystem();
+                    system.CleanUp();
+                    system.DisposeForTest();
+                    if (old == null) key.DeleteValue("DBInit"); else key.SetValue("DBInit", old);
+                }
             }
         }
     }

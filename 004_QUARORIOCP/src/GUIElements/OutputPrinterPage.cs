@@ -591,7 +591,7 @@ namespace QUARORIO.CP.GUIElements
             // updated from the printer the pool holds now (the dialog stored its edited copy).
             if (mSelectedPrinterItem != null)
             {
-                this.RefreshPrinterSelectionIfNameChanged(_cpSystem.SystemPools.PrinterPool.GetPrinter(printerID) ?? printer);
+                this.RefreshPrinterSelectionIfNameChanged(_cpSystem.SystemPools.PrinterPool.GetPrinter(printerID));
             }
 		}
 

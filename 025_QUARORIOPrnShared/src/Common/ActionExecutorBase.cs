@@ -9,8 +9,8 @@ using QUARORIO.PrnShared.Uitls;
 namespace QUARORIO.PrnShared.Common
 {
     /// <summary>
-    /// Runs one action: Start hands the action's state to this executor and runs Execute on a pool or
-    /// own thread. The state moves Waiting, Processing, then Processed, Cancelled or Failed; the wait
+    /// Runs one action: Start hands the action's state to this executor and runs Execute on a thread of its own.
+    /// The state moves Waiting, Processing, then Processed, Cancelled or Failed; the wait
     /// handle is set when the run is over.
     /// </summary>
     public abstract class ActionExecutorBase : IActionExecutor
@@ -64,9 +64,7 @@ namespace QUARORIO.PrnShared.Common
         }
 
         /// <summary>
-        /// true: Execute runs as a long-running task of the thread pool's scheduler (it polls for as
-        /// long as its action lives, so it takes none of the pool's threads), false: on a thread of
-        /// its own.
+        /// true: Execute runs on a thread TaskScheduler.Default starts for its long-running task, false: on ExecutionThread.
         /// </summary>
         protected virtual bool UseThreadPool
         {
@@ -80,7 +78,7 @@ namespace QUARORIO.PrnShared.Common
             action.MeetExecutor(this);
             if (UseThreadPool)
             {
-                Task.Factory.StartNew(ExecuteWrapper, null, TaskCreationOptions.LongRunning);
+                Task.Factory.StartNew(ExecuteWrapper, null, CancellationToken.None, TaskCreationOptions.LongRunning, TaskScheduler.Default);
             }
             else
             {

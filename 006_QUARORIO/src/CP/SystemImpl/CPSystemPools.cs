@@ -108,7 +108,7 @@ namespace QUARORIO.CP.SystemImpl
             _paperPool = new PaperPool(system.SystemDB, _unitPool,
                                        system.SystemDefaults.DefaultUnit);
             // A paper type changed in the database, also from outside the program, is read again.
-            system.UpdatesCollector.UpdatesPaperTypeEvent += (updateIDs, fullRefresh) => _paperPool.UpdatePaperPool();
+            system.UpdatesCollector.UpdatesPaperTypeEvent += UpdatesCollector_UpdatesPaperTypeEvent;
 
             //load calicontainer before all
             Trace.WriteLine($"OperationProgress{QUARORIO.Localized.Resources.Properties.Resources.OperationProgress_CreateCaliContainers}");
@@ -261,6 +261,14 @@ namespace QUARORIO.CP.SystemImpl
 
             //ruleset templates
             _ruleSetTemplatePool = new RuleSetTemplatePool();
+        }
+
+        /// <summary>
+        /// Reads the paper pool again.
+        /// </summary>
+        void UpdatesCollector_UpdatesPaperTypeEvent(UpdateItem[] updateIDs, bool fullRefresh)
+        {
+            _paperPool.UpdatePaperPool();
         }
 
         public IPrinterTypePool PrinterTypePool
