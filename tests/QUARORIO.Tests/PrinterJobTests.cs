@@ -375,7 +375,8 @@ namespace QUARORIO.Tests
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog.Controls.Find(button, true)[0], new object[] { EventArgs.Empty });
         }
 
-        // Papers > Edit on a paper of the 4900, Show all printers, another printer type ticked: OK stores the paper with it.
+        // Papers > Edit on a paper of the 4900, Show all printers, another printer type ticked, Show all printers again
+        // (back to the paper's types): OK stores the paper with it.
         [Fact]
         public void PaperEditedWithAllPrintersShownGetsAnotherPrinterType()
         {
@@ -385,8 +386,33 @@ namespace QUARORIO.Tests
             {
                 Click(dialog, "_buttonShowAllPrinters");
                 ((ListView)dialog.Controls.Find("_listPrinters", true)[0]).Items.Cast<ListViewItem>().Single(i => i.Text == "EpsonStylusPro9900").Checked = true;
+                Click(dialog, "_buttonShowAllPrinters");
             });
             Assert.Contains(type, environment.PrinterPaperPool.GetAllPaperTypeIDsForPrinterType(epson9900));
+        }
+
+        // Papers > Edit on a paper of the 4900, its printer type unticked: OK removes the type's assignment of the paper.
+        [Fact]
+        public void PaperEditedWithItsPrinterTypeUntickedLeavesTheType()
+        {
+            Guid type = Guid.NewGuid();
+            AddPaper(type, Guid.NewGuid());
+            PrinterPoolEnvironment environment = SavePaperDialog(type, false, "Proof paper T untick", dialog =>
+                ((ListView)dialog.Controls.Find("_listPrinters", true)[0]).Items.Cast<ListViewItem>().Single(i => i.Text == "EpsonStylusPro4900").Checked = false);
+            Assert.DoesNotContain(type, environment.PrinterPaperPool.GetAllPaperTypeIDsForPrinterType(Epson4900));
+        }
+
+        // Papers > Edit on the paper of a stored printer: the size the printer uses is locked, its tick can't be taken off.
+        [Fact]
+        public void SizeAPrinterUsesStaysTickedInThePaperDialog()
+        {
+            PrinterBase printer = AddPrinter("Proof 4900 S");
+            SavePaperDialog(printer.Media.PaperType, false, "Proof paper T used", dialog =>
+            {
+                ListViewItem item = ((ListView)dialog.Controls.Find("_listMediaSizes", true)[0]).Items.Cast<ListViewItem>().Single(i => ((PaperSizeSettings)i.Tag).ID == printer.Media.PaperSize);
+                item.Checked = false;
+                Assert.True(item.Checked);
+            });
         }
 
         // Papers > Edit: with a built-in size selected the page's Remove size button is disabled.
@@ -402,8 +428,9 @@ namespace QUARORIO.Tests
             });
         }
 
-        // Papers > Edit, Remove size on a size another paper also has, OK: the database refuses, the box tells it in the
-        // code's text (not the database's XML) and the paper keeps the size.
+        // Papers > Edit, new name, Remove size on a size another paper also has, OK: the database refuses, the box tells it
+        // in the code's text (not the database's XML), nothing is stored and the page has the size again; OK again stores
+        // the name and the paper keeps the size.
         [Fact]
         public void RefusedSizeRemovalKeepsTheSizeOnThePaper()
         {
@@ -425,12 +452,20 @@ namespace QUARORIO.Tests
             Application.Idle += answerOk;
             environment = SavePaperDialog(type, false, "Proof paper T shared", dialog =>
             {
-                ((ListView)dialog.Controls.Find("_listMediaSizes", true)[0]).Items.Cast<ListViewItem>().Single(i => ((PaperSizeSettings)i.Tag).ID == size).Selected = true;
+                ListView sizes = (ListView)dialog.Controls.Find("_listMediaSizes", true)[0];
+                sizes.Items.Cast<ListViewItem>().Single(i => ((PaperSizeSettings)i.Tag).ID == size).Selected = true;
                 Click(dialog, "_buttonRemoveSize");
-            }, DialogResult.None);
+                dialog.AcceptButton.PerformClick();
+                Assert.Equal(DialogResult.None, dialog.DialogResult);
+                PrinterPoolEnvironment stored;
+                TypePool(out stored);
+                Assert.Equal("Proof paper T", stored.PaperPool.GetPaperType(type).Name);
+                Assert.Contains(sizes.Items.Cast<ListViewItem>(), i => ((PaperSizeSettings)i.Tag).ID == size);
+            });
             Application.Idle -= answerOk;
             Assert.Contains(QUARORIO.Localized.Resources.Properties.Resources.ThisPropertyIsAlwaysInUse, texts);
             Assert.DoesNotContain("<Message>", texts);
+            Assert.Equal("Proof paper T shared", environment.PaperPool.GetPaperType(type).Name);
             Assert.Contains(environment.PaperPool.GetPaperSizesArrayFilteredByPaperType(type), s => s.ID == size);
         }
 

@@ -68,20 +68,10 @@ namespace QUARORIO.CP.SystemSettings
             // keeps its rows and takes the new name.
             PaperTypeClass stored = paperPool.GetPaperType(paperID);
             bool isNew = stored == null;
-            if (isNew && !paperPool.AddPaper(name, paperID, _paperPropertiesCtrl.CreatorId))
-            {
-                return string.Format("{0}: \"{1}\"", QUARORIO.Localized.Resources.Properties.Resources.Name, name);
-            }
-            if (!isNew && stored.Name != name)
-            {
-                stored.OrgPaperName = name;
-                if (!paperPool.UpdatePapers(new List<PaperTypeClass> { stored }))
-                    return string.Format("{0}: \"{1}\"", QUARORIO.Localized.Resources.Properties.Resources.Name, name);
-            }
 
-            // Sizes: those defined on the page first go to the size table, then the checked sizes
-            // are assigned to the paper and the unchecked ones that were assigned are removed;
-            // sizes removed on the page leave the paper, then the size table.
+            // Sizes: those removed on the page first leave the paper, then the size table; then those
+            // defined on the page go to the size table, the checked sizes are assigned to the paper
+            // and the unchecked ones that were assigned are removed.
             Dictionary<Guid, PaperSizeSettings> newSizes = new Dictionary<Guid, PaperSizeSettings>();
             List<Guid> removedSizes = new List<Guid>(_paperPropertiesCtrl.BeginStateSize.Keys);
             List<Guid> sizesToAdd = new List<Guid>();
@@ -104,21 +94,44 @@ namespace QUARORIO.CP.SystemSettings
                     sizesToRemove.Add(size.ID);
             }
             sizesToRemove.AddRange(removedSizes);
-            string dbError = newSizes.Count > 0 ? paperPool.UpdatePaperSizes(new List<Guid>(), newSizes) : null;
-            if (string.IsNullOrEmpty(dbError))
-                dbError = paperPool.UpdatePaperSizesAssignment(paperID, sizesToRemove, sizesToAdd);
+            // The removal the database may refuse runs before anything else is stored.
+            string dbError = removedSizes.Count > 0 ? paperPool.UpdatePaperSizesAssignment(paperID, removedSizes, new List<Guid>()) : null;
             if (string.IsNullOrEmpty(dbError) && removedSizes.Count > 0)
             {
                 dbError = paperPool.UpdatePaperSizes(removedSizes, new Dictionary<Guid, PaperSizeSettings>());
-                // A refused removal gives the paper back the sizes it had.
+                // A refused removal gives the paper back the sizes it had and the page its rows.
                 if (!string.IsNullOrEmpty(dbError))
-                    paperPool.UpdatePaperSizesAssignment(paperID, sizesToAdd, sizesToRemove.FindAll(size => !isNew && _paperPropertiesCtrl.BeginStateSize[size]));
+                {
+                    paperPool.UpdatePaperSizesAssignment(paperID, null, removedSizes.FindAll(size => !isNew && _paperPropertiesCtrl.BeginStateSize[size]));
+                    foreach (Guid size in removedSizes)
+                    {
+                        PaperSizeSettings back = paperPool.GetDbPaperSizeById(size);
+                        _paperPropertiesCtrl.ListSizes.Items.Add(new ListViewItem(back.Name) { Tag = back, Checked = _paperPropertiesCtrl.BeginStateSize[size] });
+                    }
+                }
             }
+            if (string.IsNullOrEmpty(dbError) && newSizes.Count > 0)
+                dbError = paperPool.UpdatePaperSizes(new List<Guid>(), newSizes);
+            if (string.IsNullOrEmpty(dbError))
+                dbError = paperPool.UpdatePaperSizesAssignment(paperID, sizesToRemove, sizesToAdd);
             if (!string.IsNullOrEmpty(dbError))
             {
                 QUARORIO.Db.Error error = new QUARORIO.Db.Error();
                 error.SetXml(dbError);
                 return error.ErrorMessage;
+            }
+
+            if (isNew && !paperPool.AddPaper(name, paperID, _paperPropertiesCtrl.CreatorId))
+            {
+                return string.Format("{0}: \"{1}\"", QUARORIO.Localized.Resources.Properties.Resources.Name, name);
+            }
+            if (!isNew && stored.Name != name)
+            {
+                // As the pool reads it now, so the sizes just taken off are not stored again with it.
+                stored = paperPool.GetPaperType(paperID);
+                stored.OrgPaperName = name;
+                if (!paperPool.UpdatePapers(new List<PaperTypeClass> { stored }))
+                    return string.Format("{0}: \"{1}\"", QUARORIO.Localized.Resources.Properties.Resources.Name, name);
             }
 
             // Printer types: assignments follow the checked printer types.
@@ -135,7 +148,7 @@ namespace QUARORIO.CP.SystemSettings
             foreach (KeyValuePair<Guid, bool> begin in _paperPropertiesCtrl.BeginStatePrinter)
             {
                 if (begin.Value && !isNew && !selectedPrinterTypes.Contains(begin.Key))
-                    assignmentsToRemove.Add(new PrinterTypePaperAssignment(begin.Key, paperID, null));
+                    assignmentsToRemove.Add(_controller.Pools.PrinterPaperPool.GetAdvancedPaperSettings(paperID, begin.Key));
             }
             if (assignmentsToAdd.Count > 0 || assignmentsToRemove.Count > 0)
             {

@@ -13,6 +13,8 @@ namespace QUARORIO.CP.SystemSettings
         private bool _readOnly;
         private bool _creating;
         private bool _spaceDown;
+        private bool _restoring;
+        private CheckState _decided;
 
         /// <summary>
         /// Gets or sets whether the user is kept from changing the check boxes.
@@ -36,17 +38,29 @@ namespace QUARORIO.CP.SystemSettings
 
         protected override void OnItemCheck(ItemCheckEventArgs ice)
         {
+            if (_restoring)
+                return;
             // A check change made while a mouse button or the space key is down comes from the
             // user.
             if (_readOnly && (Control.MouseButtons != MouseButtons.None || _spaceDown))
                 ice.NewValue = ice.CurrentValue;
             if (!_creating)
                 base.OnItemCheck(ice);
+            _decided = ice.NewValue;
         }
 
         protected override void OnItemChecked(ItemCheckedEventArgs e)
         {
-            if (!_creating)
+            // Mono's ListViewItem.Checked takes the value it was set to, not the NewValue the
+            // ItemCheck handlers left (a locked item, a read-only list): the item is set back to
+            // that value, with no events.
+            if (e.Item.Checked != (_decided == CheckState.Checked))
+            {
+                _restoring = true;
+                e.Item.Checked = _decided == CheckState.Checked;
+                _restoring = false;
+            }
+            else if (!_creating && !_restoring)
                 base.OnItemChecked(e);
         }
 

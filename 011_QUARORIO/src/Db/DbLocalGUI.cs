@@ -464,9 +464,10 @@ namespace QUARORIO.Db
                     table.AddStringColumn("StripXml", sTmp);
                 }
                 // The "Paper|ID" path is passed to XmlTool as it stands, to read the ID under the
-                // Paper element.
+                // Paper element. The XML writes it upper case; it is stored as the ID columns are
+                // (lower case), so the joins on [PaperSizeType].[ID] = [Printer].[Paper] find it.
                 sTmp = XmlTool.ReadXmlNode(xmlNodePrinter, ElementPaper + "|" + "ID");
-                table.AddStringColumn("Paper", sTmp);
+                table.AddStringColumn("Paper", sTmp.ToLowerInvariant());
 
                 sTmp = XmlTool.GetXmlNodeString(xmlNodePrinter, ElementHardware);
                 table.AddStringColumn("Hardware", sTmp);

@@ -38,7 +38,7 @@ namespace CPTools.Pools.Pools
 
         private void Load()
         {
-            var sizes = (_db.DBGUI.GetPaperSizes(false) ?? new PaperSizeSettings[0]).ToDictionary(s => s.ID);
+            var sizes = (_db.DBGUI.GetPaperSizes(true) ?? new PaperSizeSettings[0]).ToDictionary(s => s.ID);
             var papers = (_db.DBGUI.GetPapers() ?? new Paper[0]).ToList();
             var types = new Dictionary<Guid, PaperTypeClass>();
             foreach (PaperTypeClass type in _db.DBGUI.GetPaperTypes() ?? new PaperTypeClass[0])
@@ -208,9 +208,10 @@ namespace CPTools.Pools.Pools
 
         public PaperSizeSettings[] GetPaperSizesArrayFilteredByPaperType(Guid paperType)
         {
-            // No paper type: every size (the paper dialog lists them all, checking the paper's).
+            // No paper type: every size, read anew (the paper dialog lists them all, checking the
+            // paper's, and sets their lock itself, which leaves the pool's sizes and their use alone).
             if (paperType == Guid.Empty)
-                return GetAllPaperSizeSettings();
+                return (_db.DBGUI.GetPaperSizes(false) ?? new PaperSizeSettings[0]).ToArray();
             PaperTypeClass type = GetPaperType(paperType);
             return type != null ? type.Sizes.Values.ToArray() : new PaperSizeSettings[0];
         }
