@@ -195,6 +195,43 @@ namespace QUARORIO.Tests
             Assert.Equal(PaperOrientation.Portrait, controller.PaperOrientation);
         }
 
+        // Change paper (PaperChangeDialog): the media list offers only the papers the printer takes (the controller's
+        // IsPaperTypeSupported; an adapter printer does not take a user's paper), so no pick is dropped unsaid.
+        [Fact]
+        public void ChangePaperOffersOnlyPapersThePrinterTakes()
+        {
+            var papers = new QUARORIO.Tools.Attributes.QUARORIOPropertyItemCollection();
+            Guid proof = Guid.NewGuid();
+            papers.Add("Proof paper", proof, 0);
+            papers.Add("User matte", Guid.NewGuid(), 0);
+            var controller = (QUARORIO.CP.Dialogs.Interfaces.IPaperChangeDialogController)new Taking(proof, papers).GetTransparentProxy();
+            using (var dialog = new QUARORIO.CP.Dialogs.PaperChangeDialog())
+            {
+                dialog.Init(controller);
+                var media = (ComboBox)dialog.Controls.Find("_mediaComboBox", true)[0];
+                Assert.Equal(new[] { "Proof paper" }, media.Items.Cast<object>().Select(item => item.ToString()));
+            }
+        }
+
+        // A paper change controller that takes one paper and lists the given papers.
+        private sealed class Taking : System.Runtime.Remoting.Proxies.RealProxy
+        {
+            private readonly Guid _taken;
+            private readonly QUARORIO.Tools.Attributes.QUARORIOPropertyItemCollection _papers;
+            public Taking(Guid taken, QUARORIO.Tools.Attributes.QUARORIOPropertyItemCollection papers)
+                : base(typeof(QUARORIO.CP.Dialogs.Interfaces.IPaperChangeDialogController)) { _taken = taken; _papers = papers; }
+
+            public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
+            {
+                var call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
+                Type type = ((MethodInfo)call.MethodBase).ReturnType;
+                object result = call.MethodName == "IsPaperTypeSupported" ? (Guid)call.Args[0] == _taken
+                    : call.MethodName == "get_PaperCollection" ? _papers
+                    : type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+                return new System.Runtime.Remoting.Messaging.ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
         // Deactivate printer type (PrinterTypeController.UpdateActivation): the type is stored as deactivated.
         [Fact]
         public void DeactivatedPrinterTypeIsReadBackDeactivated()
@@ -642,6 +679,28 @@ namespace QUARORIO.Tests
                 Assert.Contains(typeof(QUARORIO.PrnShared.Printer.PrinterRequestPaper), asked);
                 Assert.Contains(typeof(QUARORIO.PrnShared.Printer.PrinterRequestInfo), asked);
             }
+        }
+
+        // Printer Save cancels the status requests; their polling (ExecutorOverDbBase.Execute) asks the service once and
+        // then polls on: Sleep throws once for the cancel request and then waits as asked, so the polling does not spin.
+        [Fact]
+        public void CancelledStatusRequestWaitsAfterItsCancel()
+        {
+            var action = new QUARORIO.PrnShared.Printer.PrinterRequestInfo();
+            var executor = new Sleeper(action);
+            action.MeetExecutor(executor);
+            Assert.True(action.RequestCancel());
+            Assert.Throws<QUARORIO.PrnShared.Api.CancellationException>(() => executor.Nap(100));
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            executor.Nap(200);
+            Assert.True(watch.ElapsedMilliseconds >= 150, watch.ElapsedMilliseconds + " ms");
+        }
+
+        private sealed class Sleeper : QUARORIO.PrnShared.Common.ActionExecutorBase
+        {
+            public Sleeper(QUARORIO.PrnShared.Api.CpAction.IcpAction action) : base(action) { }
+            protected override void Execute() { }
+            public void Nap(int milliseconds) { Sleep(milliseconds); }
         }
 
         // The status requests of a connected printer poll for as long as their actions live (ExecutorOverDbBase, started

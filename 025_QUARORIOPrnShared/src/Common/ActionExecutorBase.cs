@@ -138,11 +138,13 @@ namespace QUARORIO.PrnShared.Common
 
         /// <summary>
         /// Waits the given time; throws CancellationException as soon as cancelling is requested.
+        /// The event is reset before throwing, so one cancel request aborts exactly one wait.
         /// </summary>
         protected void Sleep(int milliseconds)
         {
             if (CancelRequestEvent.WaitOne(milliseconds, false))
             {
+                action.CancelEvent.Reset();
                 throw new CancellationException();
             }
         }

@@ -56,8 +56,9 @@ namespace QUARORIO.CP.Dialogs
             _filling = true;
             try
             {
-                Fill(_mediaComboBox, _controller.PaperCollection, _controller.PaperTypeID);
-                Fill(_sizeComboBox, _controller.PaperSizeCollection, _controller.PaperSize);
+                // Only the media the printer can take are offered.
+                Fill(_mediaComboBox, _controller.PaperCollection, _controller.PaperTypeID, _controller.IsPaperTypeSupported);
+                Fill(_sizeComboBox, _controller.PaperSizeCollection, _controller.PaperSize, null);
 
                 // Roll paper has no orientation.
                 _portraitRadioButton.Visible = !_controller.IsRollPaper;
@@ -77,7 +78,7 @@ namespace QUARORIO.CP.Dialogs
             }
         }
 
-        private static void Fill(ComboBox comboBox, QUARORIOPropertyItemCollection items, Guid selected)
+        private static void Fill(ComboBox comboBox, QUARORIOPropertyItemCollection items, Guid selected, Predicate<Guid> offered)
         {
             comboBox.BeginUpdate();
             comboBox.Items.Clear();
@@ -85,6 +86,10 @@ namespace QUARORIO.CP.Dialogs
             {
                 for (int i = 0; i < items.Count; i++)
                 {
+                    if (offered != null && items[i].ItemValue is Guid && !offered((Guid)items[i].ItemValue))
+                    {
+                        continue;
+                    }
                     comboBox.Items.Add(items[i]);
                     if (items[i].ItemValue is Guid && (Guid)items[i].ItemValue == selected)
                     {
