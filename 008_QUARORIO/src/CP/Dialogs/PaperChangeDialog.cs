@@ -110,7 +110,7 @@ namespace QUARORIO.CP.Dialogs
         private void MediaComboBoxSelectedIndexChanged(object sender, EventArgs e)
         {
             Guid paperType = SelectedID(_mediaComboBox);
-            if (_filling || paperType == Guid.Empty || !_controller.IsPaperTypeSupported(paperType))
+            if (_filling || paperType == Guid.Empty)
             {
                 return;
             }
