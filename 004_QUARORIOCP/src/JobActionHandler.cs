@@ -47,8 +47,10 @@ namespace QUARORIO.CP
             _controller.MenuController.RegisterForExecuteCommand("Job.ClearHistory", (sender, e) => DeleteJobs(_controller.MenuActionController.GetAllHistoryJobIDs()));
             _controller.MenuController.RegisterForExecuteCommand("Job.PrioUp", (sender, e) => ChangeJobsPriority(1));
             _controller.MenuController.RegisterForExecuteCommand("Job.PrioDown", (sender, e) => ChangeJobsPriority(-1));
-            foreach (string priority in new string[] { "Job.PrioUp", "Job.PrioDown" })
-                _controller.MenuController.RegisterForUpdateUI(priority, uiStruct => uiStruct.Enabled = GetSelectedJobIds().Count > 0);
+            foreach (string commandId in new string[] { "Job.PrioUp", "Job.PrioDown" })
+            {
+                _controller.MenuController.RegisterForUpdateUI(commandId, uiStruct => uiStruct.Enabled = GetSelectedJobIds().Count > 0);
+            }
             foreach (string area in new string[] { "Image", "JobQueue", "History" })
             {
                 _controller.MenuController.RegisterForExecuteCommand(area + ".SaveAs", (sender, e) => SaveJobAs(area == "History" || IsHistory(e) ? SelectableType.HistoryJob : SelectableType.Job));

@@ -173,11 +173,11 @@ namespace QUARORIO.Tests
         private Guid StoredJob(string state, int priority)
         {
             Guid printer = Guid.NewGuid();
-            Sql("insert into Printer (ID, Name, Type, Paper) values ('" + printer + "', 'P', (select ID from PrinterType limit 1), '')");
+            Sql("insert into Printer (ID, Name, Type, Paper) values (@p0, 'P', (select ID from PrinterType limit 1), '')", printer.ToString());
             var job = new QUARORIO.Caching.JobElements.Job { Name = "Job_" + state, Printer = printer, Layout = new QUARORIO.Caching.JobElements.Layout(), Priority = priority };
             Assert.True(((IDbGUI)new DbLocalGUI(_database.ConnectionString)).WriteJobAndFrames(job));
-            Sql("insert into JobState (ID, Job, State, WaitForUserActionState, PutJobOnHold) select '" + Guid.NewGuid() + "', '" + job.ID + "', '', '', 'False' where not exists (select 1 from JobState where Job = '" + job.ID + "')");
-            Sql("update JobState set State = @p0 where Job = '" + job.ID + "'", state);
+            Sql("insert into JobState (ID, Job, State, WaitForUserActionState, PutJobOnHold) select @p0, @p1, '', '', 'False' where not exists (select 1 from JobState where Job = @p1)", Guid.NewGuid().ToString(), job.ID.ToString());
+            Sql("update JobState set State = @p0 where Job = @p1", state, job.ID.ToString());
             return job.ID;
         }
 
@@ -200,12 +200,14 @@ namespace QUARORIO.Tests
         [Fact]
         public void PriorityButtonsRaiseAndLowerTheSelectedJobWithinItsRange()
         {
-            Guid job = StoredJob("Waiting", 10);
+            Guid job = StoredJob("Waiting", 9);
             var controller = JobCommands(job);
             controller.MenuController.ExecuteCommand("JobToolbar", "Job.PrioUp");
-            Assert.Equal(10L, Sql("select cast(Priority as integer) from Job where ID = '" + job + "'"));
+            Assert.Equal(10L, Sql("select cast(Priority as integer) from Job where ID = @p0", job.ToString()));
+            controller.MenuController.ExecuteCommand("JobToolbar", "Job.PrioUp");
+            Assert.Equal(10L, Sql("select cast(Priority as integer) from Job where ID = @p0", job.ToString()));
             controller.MenuController.ExecuteCommand("JobToolbar", "Job.PrioDown");
-            Assert.Equal(9L, Sql("select cast(Priority as integer) from Job where ID = '" + job + "'"));
+            Assert.Equal(9L, Sql("select cast(Priority as integer) from Job where ID = @p0", job.ToString()));
         }
 
         [Fact]
@@ -216,8 +218,8 @@ namespace QUARORIO.Tests
             Application.Idle += pressOk;
             JobCommands(waiting).MenuController.ExecuteCommand("HistoryToolbar", "Job.ClearHistory");
             Application.Idle -= pressOk;
-            Assert.Equal(0L, Sql("select count(*) from Job where ID = '" + history + "'"));
-            Assert.Equal(1L, Sql("select count(*) from Job where ID = '" + waiting + "'"));
+            Assert.Equal(0L, Sql("select count(*) from Job where ID = @p0", history.ToString()));
+            Assert.Equal(1L, Sql("select count(*) from Job where ID = @p0", waiting.ToString()));
         }
 
         [Fact]
@@ -226,7 +228,7 @@ namespace QUARORIO.Tests
             // Print of the history toolbar runs MenuActionController.PrintJobs on a worker thread.
             Guid job = StoredJob("InHistory", 5);
             JobCommands(job).MenuActionController.PrintJobs(new List<Guid> { job });
-            Assert.Equal("Waiting", Sql("select State from JobState where Job = '" + job + "'"));
+            Assert.Equal("Waiting", Sql("select State from JobState where Job = @p0", job.ToString()));
         }
 
         [Fact]

@@ -93,7 +93,6 @@ namespace QUARORIO.CP.SystemSettings
                 else if (!item.Checked && wasAssigned)
                     sizesToRemove.Add(size.ID);
             }
-            sizesToRemove.AddRange(removedSizes);
             // The removal the database may refuse runs before anything else is stored.
             string dbError = removedSizes.Count > 0 ? paperPool.UpdatePaperSizesAssignment(paperID, removedSizes, new List<Guid>()) : null;
             if (string.IsNullOrEmpty(dbError) && removedSizes.Count > 0)
@@ -134,21 +133,20 @@ namespace QUARORIO.CP.SystemSettings
                     return string.Format("{0}: \"{1}\"", QUARORIO.Localized.Resources.Properties.Resources.Name, name);
             }
 
-            // Printer types: assignments follow the checked printer types.
+            // Printer types: assignments follow the checked printer types, against the ones stored for the paper.
             List<Guid> selectedPrinterTypes = _paperPropertiesCtrl.GetAllSelectedPrinters().ConvertAll(p => p.id);
             List<PrinterTypePaperAssignment> assignmentsToAdd = new List<PrinterTypePaperAssignment>();
             List<PrinterTypePaperAssignment> assignmentsToRemove = new List<PrinterTypePaperAssignment>();
             foreach (Guid printerType in selectedPrinterTypes)
             {
-                bool wasAssigned;
-                _paperPropertiesCtrl.BeginStatePrinter.TryGetValue(printerType, out wasAssigned);
-                if (isNew || !wasAssigned)
+                if (_controller.Pools.PrinterPaperPool.GetAdvancedPaperSettings(paperID, printerType) == null)
                     assignmentsToAdd.Add(new PrinterTypePaperAssignment(printerType, paperID, null));
             }
-            foreach (KeyValuePair<Guid, bool> begin in _paperPropertiesCtrl.BeginStatePrinter)
+            foreach (Guid printerType in _paperPropertiesCtrl.BeginStatePrinter.Keys)
             {
-                if (begin.Value && !isNew && !selectedPrinterTypes.Contains(begin.Key))
-                    assignmentsToRemove.Add(_controller.Pools.PrinterPaperPool.GetAdvancedPaperSettings(paperID, begin.Key));
+                PrinterTypePaper assignment = _controller.Pools.PrinterPaperPool.GetAdvancedPaperSettings(paperID, printerType);
+                if (assignment != null && !selectedPrinterTypes.Contains(printerType))
+                    assignmentsToRemove.Add(assignment);
             }
             if (assignmentsToAdd.Count > 0 || assignmentsToRemove.Count > 0)
             {

@@ -9,7 +9,8 @@ using QUARORIO.PrnShared.Uitls;
 namespace QUARORIO.PrnShared.Common
 {
     /// <summary>
-    /// Runs one action: Start hands the action's state to this executor and runs Execute on a thread of its own.
+    /// Runs one action: Start hands the action's state to this executor and runs Execute on a
+    /// thread of its own.
     /// The state moves Waiting, Processing, then Processed, Cancelled or Failed; the wait
     /// handle is set when the run is over.
     /// </summary>
@@ -64,7 +65,8 @@ namespace QUARORIO.PrnShared.Common
         }
 
         /// <summary>
-        /// true: Execute runs on a thread TaskScheduler.Default starts for its long-running task, false: on ExecutionThread.
+        /// true: Execute runs on a thread TaskScheduler.Default starts for its long-running task,
+        /// false: on ExecutionThread.
         /// </summary>
         protected virtual bool UseThreadPool
         {

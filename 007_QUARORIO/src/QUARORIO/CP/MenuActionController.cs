@@ -65,7 +65,9 @@ namespace QUARORIO.CP
                 // A history job goes back to Init (the state machine's Reset), from where Wait
                 // queues it again.
                 if (currJob.State == CPTypes.PrintStatus.InHistory)
+                {
                     CPSystem.SystemDB.DBCommon.SetJobState(currJob.ID, (int)CPTypes.PrintStatus.Init, String.Empty);
+                }
                                          
                 // Reached by every job except a finishing workflow job.
                 CPSystem.SystemDB.DBGUI.PrintAndForceJob(currJob.ID);

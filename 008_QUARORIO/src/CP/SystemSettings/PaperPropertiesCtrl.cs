@@ -433,15 +433,13 @@ namespace QUARORIO.CP.SystemSettings
         }
 
         /// <summary>
-        /// Refills the visible printer list. On the first fill the begin state is built from the
-        /// master list; a show-all toggle keeps it, so checks made before the toggle stay changes.
-        /// filter is consulted only when a preselected printer is set. With UserDefined alone, only
-        /// that printer is shown.
+        /// Refills the visible printer list. The begin state is rebuilt first from the master list,
+        /// so it captures the checks as they were before this reload. filter is consulted only when
+        /// a preselected printer is set. With UserDefined alone, only that printer is shown.
         /// </summary>
         private void ReloadPrinterList(PrinterTypeFilter filter, bool initCall)
         {
-            if (initCall)
-                SetBeginStatePrinter();
+            SetBeginStatePrinter();
             _listPrinters.Sorting = SortOrder.Ascending;
             _listPrinters.Items.Clear();
 
@@ -575,9 +573,9 @@ namespace QUARORIO.CP.SystemSettings
         }
 
         /// <summary>
-        /// The begin state comes from the current checks in _allPrinters, not from the pool; it is
-        /// built on the first fill only, when they are the stored ones. Every listed type gets a
-        /// key, false unless checked.
+        /// The begin state comes from the current checks in _allPrinters, not from the pool. After
+        /// a show-all toggle it therefore reflects checks the user has not yet saved. Every listed
+        /// type gets a key, false unless checked.
         /// </summary>
         private void SetBeginStatePrinter()
         {

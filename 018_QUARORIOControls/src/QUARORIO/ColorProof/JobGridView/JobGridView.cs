@@ -565,9 +565,8 @@ namespace QUARORIO.ColorProof.JobGridView
 
         /// <summary>
         /// Fills the status image map from the list source. Several statuses share another status's
-        /// icon: PreprocessingHotfolders, Shipping and RipQueued use Processing; WaitingForNesting
-        /// uses Queued's (the waiting icon the list source gives for Waiting); ShippingQuarantined
-        /// and Imported use Finished.
+        /// icon: PreprocessingHotfolders, Shipping and RipQueued use Processing; Queued uses
+        /// WaitingForNesting; ShippingQuarantined and Imported use Finished.
         /// </summary>
         void InitStatusImages()
         {
@@ -582,8 +581,8 @@ namespace QUARORIO.ColorProof.JobGridView
                 _statusImages[(int)JobStatus.PreprocessingHotfolders] = _listSource.GetStatusIcon((int)JobStatus.Processing);
                 _statusImages[(int)JobStatus.Shipping] = _listSource.GetStatusIcon((int)JobStatus.Processing);
                 _statusImages[(int)JobStatus.RipQueued] = _listSource.GetStatusIcon((int)JobStatus.Processing);
-                _statusImages[(int)JobStatus.Queued] = _listSource.GetStatusIcon((int)JobStatus.Queued);
-                _statusImages[(int)JobStatus.WaitingForNesting] = _listSource.GetStatusIcon((int)JobStatus.Queued);
+                _statusImages[(int)JobStatus.Queued] = _listSource.GetStatusIcon((int)JobStatus.WaitingForNesting);
+                _statusImages[(int)JobStatus.WaitingForNesting] = _listSource.GetStatusIcon((int)JobStatus.WaitingForNesting);
                 _statusImages[(int)JobStatus.Finished] = _listSource.GetStatusIcon((int)JobStatus.Finished);
                 _statusImages[(int)JobStatus.ShippingQuarantined] = _listSource.GetStatusIcon((int)JobStatus.Finished);
                 _statusImages[(int)JobStatus.Imported] = _listSource.GetStatusIcon((int)JobStatus.Finished);
@@ -602,7 +601,7 @@ namespace QUARORIO.ColorProof.JobGridView
                 _holdStatusImage = _listSource.GetStatusIcon((int)JobStatus.Hold);
                 _holdForConfigStatusImage = _listSource.GetStatusIcon((int)JobStatus.HoldForConfig);
                 _processingStatusImage = _listSource.GetStatusIcon((int)JobStatus.Processing);
-                _waitingForNestingStatusImage = _listSource.GetStatusIcon((int)JobStatus.Queued);
+                _waitingForNestingStatusImage = _listSource.GetStatusIcon((int)JobStatus.WaitingForNesting);
                 _finishedStatusImage = _listSource.GetStatusIcon((int)JobStatus.Finished);
                 _inHistoryImagesDeletedStatusImage = _listSource.GetStatusIcon((int)JobStatus.ImagesDeleted);
                 _waitingForUserStatusImage = _listSource.GetStatusIcon((int)JobStatus.WaitingForUser);

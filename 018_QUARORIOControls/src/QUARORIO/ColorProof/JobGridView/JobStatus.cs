@@ -7,7 +7,7 @@ namespace QUARORIO.ColorProof.JobGridView
     /// </summary>
     public enum JobStatus
     {
-        Queued = 0,
+        Queued = 12, // Nesting; swapped with WaitingForNesting, as the icon pool holds the waiting icon at 0 (Waiting)
         Ready = 1,
         Hold = 2,
         Processing = 3,
@@ -17,7 +17,7 @@ namespace QUARORIO.ColorProof.JobGridView
         Preprocessing = 8,
         WaitingForUser = 9,
         InRip = 10,
-        WaitingForNesting = 12,
+        WaitingForNesting = 0,
         ImagesDeleted = 20,
         HoldForConfig = 21,
         PreprocessingHotfolders = 11, // Init
