@@ -142,6 +142,22 @@ namespace QUARORIO.Tests
             Assert.Equal(0L, Scalar("select count(*) from Frame"));
         }
 
+        // A PDF whose first page is blank (it uses no colour space) and whose second fills in RGB is typed by the file's
+        // RGB, so the RGB workflow combines both pages.
+        [Fact]
+        public void BlankPageOfAnRgbPdfIsTypedByTheFilesOtherPages()
+        {
+            StoreHotfolderWithProofWorkflow(WorkflowColorSpace.RGB);
+            File.WriteAllText(_folder + "proof_b.pdf", "%PDF-1.4\n1 0 obj << /Type /Catalog /Pages 4 0 R >> endobj\n2 0 obj << /Type /Page /Parent 4 0 R >> endobj\n"
+                + "3 0 obj << /Type /Page /Parent 4 0 R /Contents 5 0 R >> endobj\n4 0 obj << /Type /Pages /Kids [2 0 R 3 0 R] /Count 2 /MediaBox [0 0 200 100] >> endobj\n"
+                + "5 0 obj << /Length 23 >> stream\n1 0 0 rg 0 0 10 10 re f\nendstream endobj\ntrailer << /Size 6 /Root 1 0 R >>\n%%EOF\n");
+            var service = new HotfolderService(_database.ConnectionString);
+            service.Round();
+            service.Round();
+            Assert.Equal((long)FileStatus.Combined, Scalar("select Status from File where URL like '%proof_b.pdf'"));
+            Assert.Equal(2L, Scalar("select count(*) from Frame where ImageDefXml like '%proof_b.pdf%'"));
+        }
+
         // The system as the workflow dialog reaches it, its printer pool holding a printer added as Add printer stores it
         // (an Epson 4900 on a paper of the user with one size, as PrinterJobTests stores it).
         private ICPSystem SystemWithPrinter(IProductInfo productInfo, out PrinterBase printer)

@@ -156,10 +156,14 @@ namespace QUARORIO.CPInterop
                     page.Add(new XElement("size", new XElement("width", XmlConvert.ToString(box.Width * 25.4 / 72)),
                         new XElement("height", XmlConvert.ToString(box.Height * 25.4 / 72)), new XElement("usedUnit", "mm")),
                         new XElement("info", new XElement("PDFoutParams", new XElement("typeDescription", "PDF"))));
-                    // RGB or grey where the page uses only those, else CMYK.
-                    List<PdfColorSpace> spaces = pdfPage.Letters.Select(l => l.Color).Concat(pdfPage.Paths.SelectMany(p => new[] { p.FillColor, p.StrokeColor }))
-                        .Concat(pdfPage.GetImages().Where(i => i.ColorSpaceDetails != null).Select(i => i.ColorSpaceDetails.GetInitializeColor()))
-                        .Where(c => c != null).Select(c => c.ColorSpace).ToList();
+                    // RGB or grey where the page uses only those, else CMYK; a page that uses none (a blank page) is typed
+                    // by the colour spaces the file's other pages use.
+                    Func<UglyToad.PdfPig.Content.Page, IEnumerable<PdfColorSpace>> used = pg => pg.Letters.Select(l => l.Color).Concat(pg.Paths.SelectMany(p => new[] { p.FillColor, p.StrokeColor }))
+                        .Concat(pg.GetImages().Where(i => i.ColorSpaceDetails != null).Select(i => i.ColorSpaceDetails.GetInitializeColor()))
+                        .Where(c => c != null).Select(c => c.ColorSpace);
+                    List<PdfColorSpace> spaces = used(pdfPage).ToList();
+                    if (spaces.Count == 0)
+                        spaces = document.GetPages().SelectMany(used).ToList();
                     bool rgb = spaces.Contains(PdfColorSpace.DeviceRGB), cmyk = spaces.Contains(PdfColorSpace.DeviceCMYK);
                     colors = rgb && !cmyk ? new[] { "Red", "Green", "Blue" }
                         : !rgb && !cmyk && spaces.Contains(PdfColorSpace.DeviceGray) ? new[] { "Gray" } : new[] { "Cyan", "Magenta", "Yellow", "Black" };
