@@ -566,9 +566,36 @@ namespace QUARORIO.Tests
         [Fact]
         public void AddressTypedWhenEditingANewPrinterIsItsAddress()
         {
+            PrinterBase clone;
+            Guid type;
+            var controller = EditNewPrinter(out clone, out type);
+            using (var dialog = new QUARORIO.CP.Printer.PrinterDialog())
+                TypeAddress(dialog, controller, "127.0.0.2");
+            Assert.Equal(type, clone.Media.PaperType);
+            Assert.Equal("127.0.0.2", ((QUARORIO.CP.Printer.PrinterTcpipConnection)clone.CurrentConnection).TcpIpAddress);
+        }
+
+        // An address that is no address, typed for a named printer, leaves Save disabled and the dialog's bar says why.
+        [Fact]
+        public void WrongAddressTypedForANamedPrinterShowsTheInvalidConnectionWarning()
+        {
+            PrinterBase clone;
+            Guid type;
+            var controller = EditNewPrinter(out clone, out type);
+            clone.PrinterName = "Proof T";
+            using (var dialog = new QUARORIO.CP.Printer.PrinterDialog())
+            {
+                TypeAddress(dialog, controller, "abc");
+                Assert.Equal(QUARORIO.Localized.Resources.Properties.Resources.Dialog_AddPrinter_InvalidConnectionTip, dialog.Controls.Find("lblMessage", true).Single().Text);
+            }
+        }
+
+        private QUARORIO.CP.Controller.IPrinterDialogController EditNewPrinter(out PrinterBase clone, out Guid type)
+        {
             PrinterPoolEnvironment environment;
             TypePool(out environment);
-            Guid type = Guid.NewGuid(), size = Guid.NewGuid();
+            type = Guid.NewGuid();
+            Guid size = Guid.NewGuid();
             AddPaper(type, size, environment);
             environment.PaperPool.GetPaperType(type).ActivationStatus = ActivationStatus.Deactivated;
             var pool = new PrinterPool(environment, false, null, false);
@@ -579,25 +606,25 @@ namespace QUARORIO.Tests
             var pools = new WorkflowCommandTests.Answering(typeof(ICPSystemPools), pool, environment.PrinterPaperPool, environment.PaperPool).GetTransparentProxy();
             var productInfo = new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.ProductInfo.IProductInfo)).GetTransparentProxy();
             var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), pools, productInfo).GetTransparentProxy();
-            PrinterBase clone = pool.ClonePrinter(printer);
+            clone = pool.ClonePrinter(printer);
             var controller = new QUARORIO.CP.Controller.ControllerFactory(system).GetPrinterController(clone, QUARORIO.CPTypes.Enums.DialogAccessLevel.DBTAB, true);
             controller.SetPrinterWithPrinterType(clone);
             controller.PrepareDialogToShowFromDBTab();
-            using (var dialog = new QUARORIO.CP.Printer.PrinterDialog())
-            {
-                dialog.Init(controller);
-                dialog.Show();
-                Application.DoEvents();
-                var grid = (QUARORIO.Controls.PropertyControls.Grid.PropertyEditorGridView)dialog.Controls.Find("mPropertyEditorGridView", true).Single();
-                DataGridViewRow address = grid.Rows.Cast<DataGridViewRow>().Single(r => "Address".Equals(r.Cells[1].FormattedValue));
-                grid.Focus();
-                grid.CurrentCell = address.Cells[2];
-                grid.BeginEdit(true);
-                grid.EditingControl.Text = "127.0.0.2";
-                grid.EndEditOutside();
-            }
-            Assert.Equal(type, clone.Media.PaperType);
-            Assert.Equal("127.0.0.2", ((QUARORIO.CP.Printer.PrinterTcpipConnection)clone.CurrentConnection).TcpIpAddress);
+            return controller;
+        }
+
+        private static void TypeAddress(QUARORIO.CP.Printer.PrinterDialog dialog, QUARORIO.CP.Controller.IPrinterDialogController controller, string address)
+        {
+            dialog.Init(controller);
+            dialog.Show();
+            Application.DoEvents();
+            var grid = (QUARORIO.Controls.PropertyControls.Grid.PropertyEditorGridView)dialog.Controls.Find("mPropertyEditorGridView", true).Single();
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => "Address".Equals(r.Cells[1].FormattedValue));
+            grid.Focus();
+            grid.CurrentCell = row.Cells[2];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = address;
+            grid.EndEditOutside();
         }
 
         // Calibration sets > Edit (CaliContainerDialogController.IsBindingCaliTypeCorrect): a set bound to a Canon iPF

@@ -162,10 +162,10 @@ namespace QUARORIO.CP.Printer
             // controller flags.
             _generalSettingsCtrl.Enabled = _controller.DialogAccessLvl != CPTypes.Enums.DialogAccessLevel.ReadOnly;
 
-            _generalSettingsCtrl.FillPrinterModelCombo(_controller.PrinterTypeName);
             // The warning descriptions are created here, before they are first displayed.
-            // UpdateUI(true) then builds the general grid for the model chosen in the combo.
             CreateWarnings();
+            _generalSettingsCtrl.FillPrinterModelCombo(_controller.PrinterTypeName);
+            // UpdateUI(true) then builds the general grid for the model chosen in the combo.
             UpdateWarningDisplay();
             UpdateUI(true);
 
@@ -248,7 +248,8 @@ namespace QUARORIO.CP.Printer
 
         /// <summary>
         /// Shows the warnings that follow from the controller's current printer: no printer type,
-        /// no name, a name with invalid characters, a name another printer already has.
+        /// no name, a name with invalid characters, a name another printer already has, a
+        /// connection that does not validate.
         /// </summary>
         private void UpdateWarningDisplay()
         {
@@ -259,6 +260,7 @@ namespace QUARORIO.CP.Printer
             SetWarning(_noNameWarning, !hasName);
             SetWarning(_invalidCharInNameError, hasName && name.IndexOfAny(_invalidPrinterNameChars) >= 0);
             SetWarning(_nameNotUniqueError, hasName && !_controller.IsPrinterNameUnique());
+            SetWarning(_invalidConnection, hasName && !_controller.Printer.CurrentConnection.Validate());
 
             this.OkButton.Enabled = _controller.IsValid;
             this.SaveToolStripMenuItem.Enabled = _controller.IsValid;
