@@ -126,23 +126,18 @@ namespace QUARORIO.Tests
         {
             // History > Delete entries hands the selected history job to the job remove controller.
             IJobTreeAccessor accessor = JobTreeAccessorFactory.CreateJobTreeAccessor();
-            Guid printer = Guid.NewGuid();
-            Sql("insert into Printer (ID, Name, Type, Paper) values ('" + printer + "', 'P', (select ID from PrinterType limit 1), '')");
-            var job = new QUARORIO.Caching.JobElements.Job { Name = "Job_H", Printer = printer, Layout = new QUARORIO.Caching.JobElements.Layout() };
+            Guid job = StoredJob("InHistory", 5);
             IDbGUI db = new DbLocalGUI(_database.ConnectionString);
-            Assert.True(db.WriteJobAndFrames(job));
-            Sql("insert into JobState (ID, Job, State, WaitForUserActionState, PutJobOnHold) select '" + Guid.NewGuid() + "', '" + job.ID + "', '', '', 'False' where not exists (select 1 from JobState where Job = '" + job.ID + "')");
-            Sql("update JobState set State = 'InHistory' where Job = '" + job.ID + "'");
             string history = string.Empty;
             Assert.True(db.GetHistoryList(null, true, ref history));
-            Assert.Contains(job.ID.ToString(), history);
+            Assert.Contains(job.ToString(), history);
 
             List<string> jobNames, fileNames, ripFolders;
             new global::CPTools.Controller.Job.JobRemoveController(accessor, db, Path.GetTempPath(), null, null, null, null, null)
-                .DoJobsDelete(new List<Guid> { job.ID }, false, out jobNames, out fileNames, out ripFolders, null);
+                .DoJobsDelete(new List<Guid> { job }, false, out jobNames, out fileNames, out ripFolders, null);
             Assert.True(db.GetHistoryList(null, true, ref history));
-            Assert.DoesNotContain(job.ID.ToString(), history);
-            Assert.Equal(0L, Sql("select count(*) from Job where ID = '" + job.ID + "'"));
+            Assert.DoesNotContain(job.ToString(), history);
+            Assert.Equal(0L, Sql("select count(*) from Job where ID = '" + job + "'"));
         }
 
         [Fact]
