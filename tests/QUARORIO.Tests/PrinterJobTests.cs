@@ -568,7 +568,7 @@ namespace QUARORIO.Tests
         {
             PrinterBase clone;
             Guid type;
-            var controller = EditNewPrinter(out clone, out type);
+            var controller = EditNewPrinter(out clone, out type, out _);
             using (var dialog = new QUARORIO.CP.Printer.PrinterDialog())
                 TypeAddress(dialog, controller, "127.0.0.2");
             Assert.Equal(type, clone.Media.PaperType);
@@ -581,7 +581,7 @@ namespace QUARORIO.Tests
         {
             PrinterBase clone;
             Guid type;
-            var controller = EditNewPrinter(out clone, out type);
+            var controller = EditNewPrinter(out clone, out type, out _);
             clone.PrinterName = "Proof T";
             using (var dialog = new QUARORIO.CP.Printer.PrinterDialog())
             {
@@ -590,7 +590,28 @@ namespace QUARORIO.Tests
             }
         }
 
-        private QUARORIO.CP.Controller.IPrinterDialogController EditNewPrinter(out PrinterBase clone, out Guid type)
+        // Add printer > Edit with the name of a stored printer: the name warning blocks Save, also after a good address is typed.
+        [Fact]
+        public void NameAnotherPrinterHasKeepsSaveDisabled()
+        {
+            PrinterBase clone;
+            PrinterPool pool;
+            var controller = EditNewPrinter(out clone, out _, out pool);
+            PrinterBase stored = pool.CreateNewPrinter(Epson4900, false);
+            stored.PrinterName = "Proof T";
+            pool.UpdatePrinterPoolOnly(stored);
+            clone.PrinterName = "Proof T";
+            using (var dialog = new QUARORIO.CP.Printer.PrinterDialog())
+            {
+                TypeAddress(dialog, controller, "127.0.0.9");
+                Assert.Equal(QUARORIO.Localized.Resources.Properties.Resources.PrinterNameUnique, dialog.Controls.Find("lblMessage", true).Single().Text);
+                Assert.False(((ToolStrip)dialog.Controls.Find("toolStrip", true).Single()).Items["saveToolStripButton"].Enabled);
+                // The dialog's base takes the warning as blocking: it leaves the bar's tab stop on.
+                Assert.True(dialog.Controls.Find("printerPropertiesErrorVisualizer", true).Single().TabStop);
+            }
+        }
+
+        private QUARORIO.CP.Controller.IPrinterDialogController EditNewPrinter(out PrinterBase clone, out Guid type, out PrinterPool pool)
         {
             PrinterPoolEnvironment environment;
             TypePool(out environment);
@@ -598,7 +619,7 @@ namespace QUARORIO.Tests
             Guid size = Guid.NewGuid();
             AddPaper(type, size, environment);
             environment.PaperPool.GetPaperType(type).ActivationStatus = ActivationStatus.Deactivated;
-            var pool = new PrinterPool(environment, false, null, false);
+            pool = new PrinterPool(environment, false, null, false);
             PrinterBase printer = pool.CreateNewPrinter(Epson4900, false);
             printer.Media.IsInstanceForActivationDlg = true;
             printer.Media.PaperType = type;

@@ -9,8 +9,9 @@ namespace QUARORIO.CPTypes
         Warning = 1,
         Information = 2,
         Unknown = 3,
-        Red = 6,
-        Orange = 7,
+        // The names ButtonTabControlDialog gives the blocking and the non-blocking warnings.
+        Red = Error,
+        Orange = Warning,
         Request = 8,
         None = 9,
     }

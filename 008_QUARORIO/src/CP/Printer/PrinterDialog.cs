@@ -249,29 +249,31 @@ namespace QUARORIO.CP.Printer
         /// <summary>
         /// Shows the warnings that follow from the controller's current printer: no printer type,
         /// no name, a name with invalid characters, a name another printer already has, a
-        /// connection that does not validate.
+        /// connection that does not validate. These are errors, so Save stays disabled while one
+        /// is shown, even where IsValid holds.
         /// </summary>
         private void UpdateWarningDisplay()
         {
-            SetWarning(_noPrinterTypeError, !_controller.IsPrinterTypeDefined);
+            bool blocked = SetWarning(_noPrinterTypeError, !_controller.IsPrinterTypeDefined);
 
             string name = _controller.PrinterName;
             bool hasName = !string.IsNullOrEmpty(name);
-            SetWarning(_noNameWarning, !hasName);
-            SetWarning(_invalidCharInNameError, hasName && name.IndexOfAny(_invalidPrinterNameChars) >= 0);
-            SetWarning(_nameNotUniqueError, hasName && !_controller.IsPrinterNameUnique());
-            SetWarning(_invalidConnection, hasName && !_controller.Printer.CurrentConnection.Validate());
+            blocked |= SetWarning(_noNameWarning, !hasName);
+            blocked |= SetWarning(_invalidCharInNameError, hasName && name.IndexOfAny(_invalidPrinterNameChars) >= 0);
+            blocked |= SetWarning(_nameNotUniqueError, hasName && !_controller.IsPrinterNameUnique());
+            blocked |= SetWarning(_invalidConnection, hasName && !_controller.Printer.CurrentConnection.Validate());
 
-            this.OkButton.Enabled = _controller.IsValid;
-            this.SaveToolStripMenuItem.Enabled = _controller.IsValid;
+            this.OkButton.Enabled = _controller.IsValid && !blocked;
+            this.SaveToolStripMenuItem.Enabled = _controller.IsValid && !blocked;
         }
 
-        private void SetWarning(QuarorioWarningDescription warning, bool show)
+        private bool SetWarning(QuarorioWarningDescription warning, bool show)
         {
             if (show)
                 AddWarning(warning);
             else
                 RemoveWarning(warning);
+            return show;
         }
 
         /// <summary>
