@@ -590,7 +590,8 @@ namespace QUARORIO.Tests
             }
         }
 
-        // Add printer > Edit with the name of a stored printer: the name warning blocks Save, also after a good address is typed.
+        // A printer dialog opened with the name of a stored printer and a good address (a second Duplicate printer): the name
+        // warning blocks Save from the start, and also after another good address is typed.
         [Fact]
         public void NameAnotherPrinterHasKeepsSaveDisabled()
         {
@@ -601,9 +602,12 @@ namespace QUARORIO.Tests
             stored.PrinterName = "Proof T";
             pool.UpdatePrinterPoolOnly(stored);
             clone.PrinterName = "Proof T";
+            ((QUARORIO.CP.Printer.PrinterTcpipConnection)clone.CurrentConnection).TcpIpAddress = "127.0.0.8";
             using (var dialog = new QUARORIO.CP.Printer.PrinterDialog())
             {
-                TypeAddress(dialog, controller, "127.0.0.9");
+                Open(dialog, controller);
+                Assert.False(((ToolStrip)dialog.Controls.Find("toolStrip", true).Single()).Items["saveToolStripButton"].Enabled);
+                TypeAddress(dialog, "127.0.0.9");
                 Assert.Equal(QUARORIO.Localized.Resources.Properties.Resources.PrinterNameUnique, dialog.Controls.Find("lblMessage", true).Single().Text);
                 Assert.False(((ToolStrip)dialog.Controls.Find("toolStrip", true).Single()).Items["saveToolStripButton"].Enabled);
                 // The dialog's base takes the warning as blocking: it leaves the bar's tab stop on.
@@ -636,9 +640,19 @@ namespace QUARORIO.Tests
 
         private static void TypeAddress(QUARORIO.CP.Printer.PrinterDialog dialog, QUARORIO.CP.Controller.IPrinterDialogController controller, string address)
         {
+            Open(dialog, controller);
+            TypeAddress(dialog, address);
+        }
+
+        private static void Open(QUARORIO.CP.Printer.PrinterDialog dialog, QUARORIO.CP.Controller.IPrinterDialogController controller)
+        {
             dialog.Init(controller);
             dialog.Show();
             Application.DoEvents();
+        }
+
+        private static void TypeAddress(QUARORIO.CP.Printer.PrinterDialog dialog, string address)
+        {
             var grid = (QUARORIO.Controls.PropertyControls.Grid.PropertyEditorGridView)dialog.Controls.Find("mPropertyEditorGridView", true).Single();
             DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => "Address".Equals(r.Cells[1].FormattedValue));
             grid.Focus();

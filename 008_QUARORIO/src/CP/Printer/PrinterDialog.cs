@@ -166,8 +166,8 @@ namespace QUARORIO.CP.Printer
             CreateWarnings();
             _generalSettingsCtrl.FillPrinterModelCombo(_controller.PrinterTypeName);
             // UpdateUI(true) then builds the general grid for the model chosen in the combo.
-            UpdateWarningDisplay();
             UpdateUI(true);
+            UpdateWarningDisplay();
 
             this.FormClosing += PrinterDialog_FormClosing;
 
