@@ -137,7 +137,7 @@ namespace QUARORIO.Tests
                 .DoJobsDelete(new List<Guid> { job }, false, out jobNames, out fileNames, out ripFolders, null);
             Assert.True(db.GetHistoryList(null, true, ref history));
             Assert.DoesNotContain(job.ToString(), history);
-            Assert.Equal(0L, Sql("select count(*) from Job where ID = '" + job + "'"));
+            Assert.Equal(0L, Sql("select count(*) from Job where ID = @p0", job.ToString()));
         }
 
         [Fact]

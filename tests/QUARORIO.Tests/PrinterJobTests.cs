@@ -570,7 +570,10 @@ namespace QUARORIO.Tests
             Guid type;
             var controller = EditNewPrinter(out clone, out type, out _);
             using (var dialog = new QUARORIO.CP.Printer.PrinterDialog())
-                TypeAddress(dialog, controller, "127.0.0.2");
+            {
+                Open(dialog, controller);
+                TypeAddress(dialog, "127.0.0.2");
+            }
             Assert.Equal(type, clone.Media.PaperType);
             Assert.Equal("127.0.0.2", ((QUARORIO.CP.Printer.PrinterTcpipConnection)clone.CurrentConnection).TcpIpAddress);
         }
@@ -585,7 +588,8 @@ namespace QUARORIO.Tests
             clone.PrinterName = "Proof T";
             using (var dialog = new QUARORIO.CP.Printer.PrinterDialog())
             {
-                TypeAddress(dialog, controller, "abc");
+                Open(dialog, controller);
+                TypeAddress(dialog, "abc");
                 Assert.Equal(QUARORIO.Localized.Resources.Properties.Resources.Dialog_AddPrinter_InvalidConnectionTip, dialog.Controls.Find("lblMessage", true).Single().Text);
             }
         }
@@ -606,10 +610,11 @@ namespace QUARORIO.Tests
             using (var dialog = new QUARORIO.CP.Printer.PrinterDialog())
             {
                 Open(dialog, controller);
-                Assert.False(((ToolStrip)dialog.Controls.Find("toolStrip", true).Single()).Items["saveToolStripButton"].Enabled);
+                ToolStripItem save = ((ToolStrip)dialog.Controls.Find("toolStrip", true).Single()).Items["saveToolStripButton"];
+                Assert.False(save.Enabled);
                 TypeAddress(dialog, "127.0.0.9");
                 Assert.Equal(QUARORIO.Localized.Resources.Properties.Resources.PrinterNameUnique, dialog.Controls.Find("lblMessage", true).Single().Text);
-                Assert.False(((ToolStrip)dialog.Controls.Find("toolStrip", true).Single()).Items["saveToolStripButton"].Enabled);
+                Assert.False(save.Enabled);
                 // The dialog's base takes the warning as blocking: it leaves the bar's tab stop on.
                 Assert.True(dialog.Controls.Find("printerPropertiesErrorVisualizer", true).Single().TabStop);
             }
@@ -636,12 +641,6 @@ namespace QUARORIO.Tests
             controller.SetPrinterWithPrinterType(clone);
             controller.PrepareDialogToShowFromDBTab();
             return controller;
-        }
-
-        private static void TypeAddress(QUARORIO.CP.Printer.PrinterDialog dialog, QUARORIO.CP.Controller.IPrinterDialogController controller, string address)
-        {
-            Open(dialog, controller);
-            TypeAddress(dialog, address);
         }
 
         private static void Open(QUARORIO.CP.Printer.PrinterDialog dialog, QUARORIO.CP.Controller.IPrinterDialogController controller)
