@@ -144,6 +144,7 @@ namespace BasicTools
 
             // Elements must appear in exactly the order WriteXml writes them; ReadElementString
             // fails on any other order.
+            reader.ReadStartElement();
             reader.ReadStartElement(s_nodeNameFormPlacement);
 
             // XmlConvert uses invariant format, so the file reads the same under any culture.
@@ -153,6 +154,7 @@ namespace BasicTools
             _placement.maxPosition = ReadPoint(reader, s_nodeNameMaxPosition);
             _placement.normalPosition = ReadRect(reader, s_nodeNameNormalPosition);
 
+            reader.ReadEndElement();
             reader.ReadEndElement();
         }
 
