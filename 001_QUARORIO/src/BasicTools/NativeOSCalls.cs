@@ -591,7 +591,7 @@ namespace BasicTools
 		/// Determine if an keyboard key is pressed.
 		/// </summary>
 		/// <param name="key">The key in question.</param>
-		/// <returns>True if the given key is up or toggled in the actual state, else false.</returns>
+		/// <returns>True if the given key is down in the actual state, else false.</returns>
 		public static bool IsPressed(Keys key)
 		{
 			switch (OSTool.Platform)
@@ -603,10 +603,9 @@ namespace BasicTools
 
 					int result = Win32APIUser32.GetKeyState(e.KeyValue);
 
-					// A signed short with the high bit set is negative, so a key that is held down
-					// yields false here; positive only when the low toggle bit is set and the high
-					// bit is not.
-					return result > 0;
+					// The high bit of the state is set while the key is held down; the low toggle
+					// bit is ignored.
+					return (result & 0x8000) != 0;
 
 				default: TraceIncompatibility(typeof(NativeOSCalls), MethodInfo.GetCurrentMethod()); return false;
 			}
