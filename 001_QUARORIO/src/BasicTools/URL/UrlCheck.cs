@@ -41,7 +41,16 @@ namespace BasicTools.URL
             sb.Append(path);
             if (addPort)
             {
-                sb.Append(":8080");
+                int hostStart = index < 0 ? 0 : index + 3;
+                int pathStart = path.IndexOf('/', hostStart);
+                if (pathStart < 0)
+                {
+                    sb.Append(":8080");
+                }
+                else
+                {
+                    sb.Insert(pathStart + (addHttp ? "http://".Length : 0), ":8080");
+                }
             }
             return sb.ToString();
         }
