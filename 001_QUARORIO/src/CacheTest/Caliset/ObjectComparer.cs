@@ -89,7 +89,7 @@ namespace CacheTest.Caliset
 
                     // Strings are caught here before the IEnumerable branch, so they are compared
                     // as values and never walked character by character.
-                    if (t1.IsPrimitive || o1 is string)
+                    if (t1.IsPrimitive || t1.IsEnum || o1 is string || o1 is decimal)
                     {
                         result = this.OnValueMismatch(new ValueMismatchEventArgs(parentProperty, o1, o2));
                     }
@@ -288,8 +288,8 @@ namespace CacheTest.Caliset
             public Seen CheckReference(object o, Context c)
             {
                 Context ownContext;
-                // The dictionary uses the keys' own Equals and GetHashCode, so distinct objects
-                // that compare equal are tracked as one reference.
+                // The dictionary compares keys by reference, so distinct objects that compare
+                // equal are tracked as separate references.
                 if (this._allReferences.TryGetValue(o, out ownContext))
                 {
                     if (c != ownContext)
@@ -311,7 +311,20 @@ namespace CacheTest.Caliset
             }
 
             private System.Collections.Generic.Dictionary<object, Context> _allReferences =
-                new System.Collections.Generic.Dictionary<object, Context>();
+                new System.Collections.Generic.Dictionary<object, Context>(new ReferenceComparer());
+
+            private class ReferenceComparer : IEqualityComparer<object>
+            {
+                public new bool Equals(object x, object y)
+                {
+                    return object.ReferenceEquals(x, y);
+                }
+
+                public int GetHashCode(object obj)
+                {
+                    return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(obj);
+                }
+            }
 
             public enum Context
             {
