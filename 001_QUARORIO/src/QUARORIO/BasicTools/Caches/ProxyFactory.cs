@@ -240,7 +240,11 @@ namespace QUARORIO.BasicTools.Caches
                 if (pi.CanWrite == false)
                     return false;
 
-                MethodAttributes ma = pi.GetSetMethod().Attributes;
+                MethodInfo setter = pi.GetSetMethod();
+                if (setter == null)
+                    return false;
+
+                MethodAttributes ma = setter.Attributes;
 
                 if ((ma & MethodAttributes.Static) != 0)
                     return false;
