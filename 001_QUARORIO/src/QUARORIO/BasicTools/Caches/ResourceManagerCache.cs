@@ -6,7 +6,7 @@ namespace QUARORIO.BasicTools.Caches
 {
     /// <summary>
     /// Keeps one ResourceManager per assembly and base name, so repeated lookups reuse the same
-    /// manager and its loaded resource sets. The dictionaries are not locked.
+    /// manager and its loaded resource sets. The dictionaries are accessed under a single lock.
     /// </summary>
     internal class ResourceManagerCache
     {
@@ -40,7 +40,10 @@ namespace QUARORIO.BasicTools.Caches
 
         public static ResourceManager GetResourceManager(string baseName, Assembly assembly)
         {
-            return GetOrCreateCacheItem(assembly).GetResourceManager(baseName);
+            lock (_cacheAssembly)
+            {
+                return GetOrCreateCacheItem(assembly).GetResourceManager(baseName);
+            }
         }
 
         private static AssemblyCacheItem GetOrCreateCacheItem(Assembly assembly)
