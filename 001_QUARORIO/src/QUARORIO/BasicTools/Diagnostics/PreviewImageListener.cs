@@ -220,16 +220,12 @@ namespace QUARORIO.BasicTools.Diagnostics
                 if (string.IsNullOrEmpty(tempPath) && methodName.Contains(this.ToString()) == false &&
                     methodName.Contains(typeof(Trace).ToString()) == false)
                 {
-                    // A frame text such as "at Ns.Cls.Method(Int32 x)" becomes "Cls_Method(Int32
-                    // x)", and cutting at '(' gives "Cls_Method".
-                    string[] splits = methodName.Split(new char[] { '.' });
-                    tempPath = splits[splits.Length - 2];
-                    tempPath += "_";
-                    tempPath += splits[splits.Length - 1];
-                    int index = tempPath.IndexOf('(');
+                    // The name is taken from the frame's class and method, for example a call
+                    // from Ns.Cls.Method(Int32 x) gives "Cls_Method".
+                    MethodBase callerMethod = method.GetMethod();
+                    tempPath = callerMethod.DeclaringType.Name + "_" + callerMethod.Name;
                     // If no frame qualifies the name stays empty and the file is just the
                     // extension, for example ".jpg".
-                    tempPath = tempPath.Remove(index);
                     break;
                 }
             }
