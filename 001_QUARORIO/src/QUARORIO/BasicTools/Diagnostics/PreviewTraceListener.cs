@@ -78,7 +78,7 @@ namespace QUARORIO.BasicTools.Diagnostics
                 string extension = Path.GetExtension(path);
                 // For "trace.log" with index 2 this gives "trace_2.log". Replace swaps every
                 // ".log" in the path, including any in folder names.
-                path = path.Replace(extension, "_" + _fileIndex.ToString() + extension);
+                path = extension.Length == 0 ? path + "_" + _fileIndex.ToString() : path.Replace(extension, "_" + _fileIndex.ToString() + extension);
             }
 
             // The file is opened in append mode for each entry, so the path can change between
