@@ -66,16 +66,19 @@ namespace QUARORIO.Caching
         /// </summary>
         public void Add(System.Guid id, T item) 
         {
-            // Add takes no lock and throws on a duplicate id, because Dictionary.Add rejects
-            // existing keys.
-            if (_thisRoundUpdatedEntities == null)
-                _thisRoundUpdatedEntities = new List<System.Guid>();
+            // Add runs under the dictionary lock and throws on a duplicate id, because
+            // Dictionary.Add rejects existing keys.
+            lock (_entityDic)
+            {
+                if (_thisRoundUpdatedEntities == null)
+                    _thisRoundUpdatedEntities = new List<System.Guid>();
 
-            _thisRoundUpdatedEntities.Add(id);
+                _thisRoundUpdatedEntities.Add(id);
 
-            // The empty checksum never equals a computed one, so the next GetCachedEntity outside
-            // the current round reloads this entry from XML.
-            _entityDic.Add(id, new KeyValuePair<string, T>(string.Empty, item));
+                // The empty checksum never equals a computed one, so the next GetCachedEntity outside
+                // the current round reloads this entry from XML.
+                _entityDic.Add(id, new KeyValuePair<string, T>(string.Empty, item));
+            }
         }
 
         /// <summary>
