@@ -959,11 +959,11 @@ namespace QUARORIO.DeviceCalibration
                 string conflicts = string.Empty;
 
                 rulesResult = HasQUARORIOQuality(ref conflicts);
-                CalibrationRulesChangedEventArgs eventArgs = CalibrationRulesChangedEventArgs.Empty;
+                CalibrationRulesChangedEventArgs eventArgs = new CalibrationRulesChangedEventArgs();
                 eventArgs.SatisfyQUARORIORule = rulesResult;
                 eventArgs.Conflicts = conflicts;
 
-                handler(this, CalibrationRulesChangedEventArgs.Empty);
+                handler(this, eventArgs);
             }
         }
         #endregion
@@ -982,6 +982,7 @@ namespace QUARORIO.DeviceCalibration
             {
                 if (caliRulesOne.AverageDeltaE != caliRulesTwo.AverageDeltaE ||
                     caliRulesOne.AverageDeltaESpecified != caliRulesTwo.AverageDeltaESpecified ||
+                    caliRulesOne.AverageDeltaL != caliRulesTwo.AverageDeltaL ||
                     caliRulesOne.AverageDeltaLSpecified != caliRulesTwo.AverageDeltaLSpecified ||
                     caliRulesOne.AverageDeltaLW != caliRulesTwo.AverageDeltaLW ||
                     caliRulesOne.AverageDeltaLWhiteSpecified != caliRulesTwo.AverageDeltaLWhiteSpecified ||
