@@ -171,11 +171,11 @@ namespace QUARORIO.Tools.Attributes
                     }
                     foreach (var inst in instances)
                     {
-                        // Stops at the first duplicate, so later instances of that same list are
-                        // skipped too.
+                        // Skips a duplicate and goes on with the later instances of that same
+                        // list.
                         if (output.Contains(inst))
                         {
-                            break;
+                            continue;
                         }
                         output.Add(inst);
                     }
