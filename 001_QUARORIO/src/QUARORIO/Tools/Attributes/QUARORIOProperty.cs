@@ -91,16 +91,17 @@ namespace QUARORIO.Tools.Attributes
 			IPropertyProvider provider;
 
 			// Reference-type values of a single object get child properties from a nested page; a
-			// null value aborts construction, so the display attribute and accessors stay unset.
+			// null value, or an object whose properties are already being collected, gets no child
+			// properties.
 			if (prop.HasReferenceType && _base.Length == 1)
 			{
 				object[] objArr = new object[1];
 				objArr[0] = quarorioPropInfo.GetValue();
-				if (objArr[0] == null)
-					return;
-
-				QUARORIOPropertyPage page = new QUARORIOPropertyPage(objArr, resourceSource, categories, forceSplit);
-				this._children = page.GetProperties();
+				if (objArr[0] != null && !QUARORIOPropertyPage.IsVisited(objArr[0]))
+				{
+					QUARORIOPropertyPage page = new QUARORIOPropertyPage(objArr, resourceSource, categories, forceSplit);
+					this._children = page.GetProperties();
+				}
 			}
 			this._displayAttr = prop.Display;
 			this._display = this._displayAttr.DisplayName;
