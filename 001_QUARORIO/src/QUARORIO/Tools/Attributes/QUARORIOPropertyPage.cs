@@ -15,6 +15,17 @@ namespace QUARORIO.Tools.Attributes
         private object[] _base;
         private PropertyDescriptorCollection _properties;
         private PropertyProviderCache _providerCache;
+        /// <summary>
+        /// Objects whose properties are being collected on this thread, by this page and by the
+        /// pages built for its rows, so a reference back to one of them is not walked again.
+        /// </summary>
+        [ThreadStatic]
+        private static List<object> _visitedObjects;
+
+        internal static bool IsVisited(object obj)
+        {
+            return _visitedObjects != null && _visitedObjects.Exists(o => ReferenceEquals(o, obj));
+        }
 
         private Type GetCategoryNameResourceType(string categoryNameInEnglish)
         {
@@ -124,7 +135,20 @@ namespace QUARORIO.Tools.Attributes
 
             _base = baseObject;
 
-            RefreshObject(resourceSource, categories, forceSplit, groupNames, readOnlyGroupNames);
+            if (_visitedObjects == null)
+            {
+                _visitedObjects = new List<object>();
+            }
+            int visitedCount = _visitedObjects.Count;
+            _visitedObjects.AddRange(baseObject);
+            try
+            {
+                RefreshObject(resourceSource, categories, forceSplit, groupNames, readOnlyGroupNames);
+            }
+            finally
+            {
+                _visitedObjects.RemoveRange(visitedCount, _visitedObjects.Count - visitedCount);
+            }
             Translate(resourceSource, categories, translateCategories);
         }
 
@@ -438,6 +462,7 @@ namespace QUARORIO.Tools.Attributes
                 }
 
                 props[i] = new Dictionary<string, IBasicPropertyInfo>();
+                _visitedObjects.Add(obj[i]);
                 foreach (IBasicPropertyInfo pi in prpInfo)
                 {
                     if (HasGroup(pi, groupNames))
@@ -448,7 +473,7 @@ namespace QUARORIO.Tools.Attributes
                     if (pi.HasReferenceType)
                     {
                         object tmp = pi.GetValue(obj[i]);
-                        if (tmp != null)
+                        if (tmp != null && !IsVisited(tmp))
                         {
                             QUARORIOPropertyInfo[] tmpInfos = GetAllProperties(new object[] { tmp }, forceSplit, groupNames);
                             if (tmpInfos != null)
@@ -458,6 +483,8 @@ namespace QUARORIO.Tools.Attributes
                         }
                     }
                 }
+
+                _visitedObjects.RemoveAt(_visitedObjects.Count - 1);
             }
 
             if (refProps.Count == 0)
@@ -666,7 +693,7 @@ namespace QUARORIO.Tools.Attributes
             if (isArray && arrProInfo != null && num == 1)
             {
                 object obj = arrProInfo.GetValue(baseObjects[0]);
-                object[] arr = (object[])obj;
+                Array arr = (Array)obj;
 
                 int num2 = arr.Length;
                 if (num2 <= 0)
@@ -678,8 +705,8 @@ namespace QUARORIO.Tools.Attributes
                 for (int j = 0; j < num2; j++)
                 {
                     ret[j] = new QUARORIOPropertyInfo();
-                    object subObject = arr[j];
-                    if (!QUARORIOAttribute.IsClass(subObject.GetType()))
+                    object subObject = arr.GetValue(j);
+                    if (subObject != null && !QUARORIOAttribute.IsClass(subObject.GetType()))
                     {
                         subObject = null;
                     }
