@@ -119,7 +119,16 @@ namespace QUARORIO.Tools
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            if (Parts == null)
+                return 0;
+
+            unchecked
+            {
+                int hash = 17;
+                foreach (var part in Parts)
+                    hash = hash * 31 + (part == null ? 0 : part.GetHashCode());
+                return hash;
+            }
         }
 
         public void GetObjectData(SerializationInfo info, StreamingContext context)
