@@ -47,9 +47,10 @@ namespace QUARORIO.Tools.Network
 
             lock (_lock)
             {
-                // _bufferSize is passed by ref and the API may change it, so the value after one
-                // call carries into the next. A result of 0 means success.
-                var res = Win32APINetworking.WNetGetUniversalName(path, InfoLevel.UNIVERSAL_NAME_INFO_LEVEL, _buffer, ref _bufferSize);
+                // The API may change the size it is given, so each call gets a fresh copy of
+                // _bufferSize. A result of 0 means success.
+                uint size = _bufferSize;
+                var res = Win32APINetworking.WNetGetUniversalName(path, InfoLevel.UNIVERSAL_NAME_INFO_LEVEL, _buffer, ref size);
                 if (0 == res)
                 {
                     // Copies the native UNIVERSAL_NAME_INFO into the reused _nameInfo instance, so
