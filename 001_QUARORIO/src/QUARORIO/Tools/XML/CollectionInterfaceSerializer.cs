@@ -48,7 +48,10 @@ namespace QUARORIO.Tools.XML
             // collection, so the read stops here and _node keeps its previous value.
             string listAssemblyNameString = reader.GetAttribute("listAssembly");
             if (string.IsNullOrEmpty(listAssemblyNameString))
+            {
+                reader.Skip();
                 return;
+            }
             Assembly listAssembly = Assembly.Load(listAssemblyNameString);
 
             // try to get listType and make it into a generic type by providing an argument type
