@@ -179,6 +179,10 @@ namespace QUARORIO.Tools.XML
                     {
                         this.WriteStartNode(helper, xmlReader);
                     }
+                    else if (helper.DoRecord && xmlReader.IsEmptyElement && this.IsSearchedNode(xmlReader, helper.XPathParts))
+                    {
+                        helper.DoRecord = false;
+                    }
                     break;
                 case XmlNodeType.Text:
                     if (helper.DoRecord)
