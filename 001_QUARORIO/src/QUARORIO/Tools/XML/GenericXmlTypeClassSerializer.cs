@@ -176,7 +176,7 @@ namespace QUARORIO.Tools.XML
         File.Delete(outputFileNamePath);
       }
 
-      using (StreamWriter SW = File.CreateText(outputFileNamePath))
+      using (StreamWriter SW = new StreamWriter(outputFileNamePath, false, System.Text.Encoding.Unicode))
       {
         SW.Write(XmlData);
       }
