@@ -96,6 +96,9 @@ namespace QUARORIO.Tools.XML
 				}
 
 			_node = (T)serializer.Deserialize( reader );
+
+			if( _node is ISerializeEventProvider )
+				((ISerializeEventProvider)_node).AfterDeserialization();
 		}
         
 		public void WriteXml(XmlWriter writer)
