@@ -540,6 +540,10 @@ namespace QUARORIO.Tools.XML
       }
 
       QUARORIONotSerializableAttribute.GuardNonserializeableType(t);
+      if (!IsTypeSerializable(t))
+      {
+        return null;
+      }
 
       // create args
       int paramsLength = 0;
@@ -740,6 +744,10 @@ namespace QUARORIO.Tools.XML
               if (prop.CanWrite)
               {
                 object propValue = GetClassObject(propNode);
+                if (propValue != null && !propType.IsInstanceOfType(propValue))
+                {
+                  propValue = null;
+                }
                 if (propValue == null)
                 {
                   if (!isOptional)
