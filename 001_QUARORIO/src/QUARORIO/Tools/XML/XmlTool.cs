@@ -90,7 +90,7 @@ namespace QUARORIO.Tools.XML
 			{  
 				if( xmlPath.Length > 0 )
 				{
-					string[] xmlPathNodes = xmlPath.Split( new char[] {'|'} );
+					string[] xmlPathNodes = xmlPath.Split( new char[] {'|', '/'} );
 					if( xmlPathNodes != null )
 					{
 						int pathNodeCount = xmlPathNodes.Length;
@@ -108,7 +108,7 @@ namespace QUARORIO.Tools.XML
 								{
 									if( xmlPathNodes[ i ].Length > 0 ) 
 									{
-										lpszSelect = "descendant::";
+										lpszSelect = "child::";
 										lpszSelect += xmlPathNodes[ i ];
 
 										selectedNode = currentNode.SelectSingleNode( lpszSelect );
@@ -638,7 +638,7 @@ namespace QUARORIO.Tools.XML
 							}
 							else
 							{
-								lpszSelect = "descendant::";
+								lpszSelect = "child::";
 								lpszSelect += xmlPathNodes[ pathNodeCount - 1 ];
 
 								selectedNode = currentNode.SelectSingleNode( lpszSelect );
