@@ -130,9 +130,8 @@ namespace QUARORIO.Tools.XML
 
             bool wasEmpty = reader.IsEmptyElement;
 
-            // For an empty element the reader is not advanced, so the caller's reader stays on
-            // that element.
-            if (wasEmpty) return;
+            // For an empty element the reader is moved past that element before returning.
+            if (wasEmpty) { reader.Read(); return; }
 
             reader.Read();
             while (reader.NodeType != XmlNodeType.EndElement)
@@ -147,6 +146,7 @@ namespace QUARORIO.Tools.XML
                 // to the next Item, or it stops at the parent end tag when none is left.
                 reader.ReadToNextSibling("Item");
             }
+            reader.ReadEndElement();
         }
 
         /// <summary>
