@@ -112,7 +112,7 @@ namespace RemoteTools.RemoteProperties
                     browsable = browsAttribute.Browsable;
                 }
 
-                if (browsable)
+                if (browsable && (aProps[i] == null || aProps[i].GetIndexParameters().Length == 0))
                 {
                     _properties.Add(new RemotePropertyStub(_target, aProps[i], readOnly));
                 }
