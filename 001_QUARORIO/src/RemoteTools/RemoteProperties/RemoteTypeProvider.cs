@@ -6,6 +6,7 @@ namespace RemoteTools.RemoteProperties
     public class RemoteTypeProvider : TypeDescriptionProvider
     {
         public RemoteTypeProvider()
+            : base(TypeDescriptor.GetProvider(typeof(object)))
         {}
 
         /// <summary>
