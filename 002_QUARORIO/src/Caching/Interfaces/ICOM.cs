@@ -18,7 +18,7 @@ namespace QUARORIO.Caching.Interfaces
         /// </summary>
         int ColorConvertPreview([In] [MarshalAs(UnmanagedType.LPWStr)] string colorXML,
                                 [In] [MarshalAs(UnmanagedType.LPWStr)] string imgXML, int inputLength,
-                                [In] [MarshalAs(UnmanagedType.LPArray)] byte[] inArray, int inLength,
+                                [In] [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)] byte[] inArray, int inLength,
                                 [Out] [MarshalAs(UnmanagedType.LPArray)] out byte[] outArray);
     }
 
@@ -37,7 +37,7 @@ namespace QUARORIO.Caching.Interfaces
         /// </summary>
         int ColorConvertPreviewA([In] [MarshalAs(UnmanagedType.LPWStr)] string colorXML,
                                  [In] [MarshalAs(UnmanagedType.LPWStr)] string imgXML, int inputLength,
-                                 [In] [MarshalAs(UnmanagedType.LPArray)] byte[] inArray, int inLength,
+                                 [In] [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)] byte[] inArray, int inLength,
                                  [Out] [MarshalAs(UnmanagedType.LPArray)] out byte[] outArray,
                                  [Out] [MarshalAs(UnmanagedType.LPArray)] out byte[] outArrayA);
     }
