@@ -119,8 +119,8 @@ namespace QUARORIO.CP.Validation
             res = ValidateIntern(jobElement, ref valResults);
 
             // Runs only after a successful internal pass and only when the first child of the
-            // frame is an image; an empty child list throws here instead of skipping.
-            if (res.Succeeded && jobElement is IFrame && ((jobElement as IFrame).ReadOnlyChildsList[0]) is IImage )
+            // frame is an image; an empty child list is skipped.
+            if (res.Succeeded && jobElement is IFrame && (jobElement as IFrame).ReadOnlyChildsList.Count > 0 && ((jobElement as IFrame).ReadOnlyChildsList[0]) is IImage )
             {
                 //if all channels are disabled, show a warning that the image will be rendered in RGB or CMYK according to the document color mode setting
                 //but only if there is no other error described
@@ -874,7 +874,7 @@ namespace QUARORIO.CP.Validation
                 if (isColorFound != !string.IsNullOrEmpty(profSpotColorCaliset) && !isColorFound)
                 {
                     ChannelError<IJobElement> chError = new ChannelError<IJobElement>(jobElement);
-                    chError.Description = string.Format(string.Format(Properties.Resources.ErrMsg_Channel_ColourNotFoundInProfile, jobElement.Name, channel.ChannelName));
+                    chError.Description = string.Format(Properties.Resources.ErrMsg_Channel_ColourNotFoundInProfile, jobElement.Name, channel.ChannelName);
                     valRes.errors.Add(chError);
                 }
                 else
@@ -903,7 +903,7 @@ namespace QUARORIO.CP.Validation
                     if (!foundInCali)
                     {
                         ChannelError<IJobElement> chError = new ChannelError<IJobElement>(jobElement);
-                        chError.Description = string.Format(string.Format(Properties.Resources.ErrMsg_Channel_ColourFoundInProfileButNotInCali, jobElement.Name, channel.ChannelName));
+                        chError.Description = string.Format(Properties.Resources.ErrMsg_Channel_ColourFoundInProfileButNotInCali, jobElement.Name, channel.ChannelName);
                         valRes.errors.Add(chError);
                     }
                     else
@@ -911,7 +911,7 @@ namespace QUARORIO.CP.Validation
                         //just verify if not the channel for the paper tint plugin
                         if (validatePaperTint && !_paperTintSimulation)
                         {
-                            string noteInfo = string.Format(string.Format(Properties.Resources.WarnMsg_Channel_RemovePapertintWillBeIgnoredForImage, jobElement.Name));
+                            string noteInfo = string.Format(Properties.Resources.WarnMsg_Channel_RemovePapertintWillBeIgnoredForImage, jobElement.Name);
                             bool bNoteInfoAlreadyExisted = false;
 
                             // Several channels of one image can reach this point, so the note is
