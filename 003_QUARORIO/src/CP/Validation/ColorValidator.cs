@@ -514,7 +514,7 @@ namespace QUARORIO.CP.Validation
 
                         // Only MxC calibrations are checked against the ink colours that the
                         // current print mode can use.
-                        if (!printerCalisetBinding.CurrentPrintmodeConfigurationForCaliset.CurrentChoosenInkColorDomain.FitProfileInkColorDomain(mxinfo.MxcOutColorSpace))
+                        if (printerCalisetBinding != null && !printerCalisetBinding.CurrentPrintmodeConfigurationForCaliset.CurrentChoosenInkColorDomain.FitProfileInkColorDomain(mxinfo.MxcOutColorSpace))
                         {
                             string tmp = Resources.ErrMsg_Printer_CalibrationFileWithInksNotSupportedByPrinter;
                             errors.Add(CreateError(job, tmp));
