@@ -146,6 +146,10 @@ namespace QUARORIO.CP.Validation
 			{
 				foreach (var item in (jobElement as IJob).ReadOnlyChildsList)
 				{
+					if (!(item is IFrame) && !(item is IJob))
+					{
+						continue;
+					}
 					// Children are validated recursively and the first failing child stops the
 					// walk.
 					retValue = Validate(item, ref valResults);
@@ -154,7 +158,7 @@ namespace QUARORIO.CP.Validation
 						return retValue;
 					}
 				}
-				return retValue;
+				return QuarorioResultFactory.GetSuccess();
 			}
 			return retValue;
 		}
