@@ -113,13 +113,12 @@ namespace QUARORIO.CP.Validation
         FindRootImages(localRootElement, ref rootImages);
 
         // Despite its name, this flag is passed to ValidateDotProof as allImagesSameProofType. It
-        // becomes false only when some image has proof type 0 while the first image has a non-zero
-        // type; any other mismatch leaves it true.
-        bool anyImageNotSameProofType = true;
-        // rootImages[0] is read with no emptiness check, so a job with no image under a frame
-        // throws here; the catch below then turns that into an exception result instead of a
-        // validation message.
-        int proofTypeFirstImage = rootImages[0].ColorProcess.ProofType;
+        // is false when there is no image; otherwise it becomes false only when some image has
+        // proof type 0 while the first image has a non-zero type; any other mismatch leaves it true.
+        bool anyImageNotSameProofType = rootImages.Count > 0;
+        // A job with no image under a frame gets proof type 0 here, and with the flag false the
+        // dot proof check adds no message for its strips.
+        int proofTypeFirstImage = rootImages.Count > 0 ? rootImages[0].ColorProcess.ProofType : 0;
         foreach(IImage image in rootImages)
         {
           // Example: first image proof type 2 and another image 0 clears the flag. First image 0
