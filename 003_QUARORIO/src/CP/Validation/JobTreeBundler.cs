@@ -567,13 +567,19 @@ namespace QUARORIO.CP.Validation
         return null;
       }
 
-      _visitorStarter.Launch(updateGroup, valRoot);
+      KeyValuePair<IJobElement, IList<UpdateGroup>> result;
+      try
+      {
+        _visitorStarter.Launch(updateGroup, valRoot);
 
-      var jobUpdateGroups = _visitorStarter.GetAndFlushAdditionalUpdateGroupsForJobElementOperation();
-      var result = new KeyValuePair<IJobElement, IList<UpdateGroup>>(valRoot, jobUpdateGroups);
-
-      // Only unlock if we really locked a proper element.
-      if (null != lockable && lockResult) lockable.Unlock(true);
+        var jobUpdateGroups = _visitorStarter.GetAndFlushAdditionalUpdateGroupsForJobElementOperation();
+        result = new KeyValuePair<IJobElement, IList<UpdateGroup>>(valRoot, jobUpdateGroups);
+      }
+      finally
+      {
+        // Only unlock if we really locked a proper element.
+        if (null != lockable && lockResult) lockable.Unlock(true);
+      }
 
       return result;
     }
