@@ -77,9 +77,9 @@ namespace QUARORIO.CP.Validation
                 result = _jobTreeAccess.GetLayerJobs(_rootJob, ref localLayerJobs);
                 if (result.Succeeded && localLayerJobs.Count > 0)
                 {
-                    // First throws unless a layer with order 0 exists; that exception is not
-                    // caught here.
-                    ILayerJob mainLayer = localLayerJobs.First(x => x.LayerOrder == 0);
+                    // Null when no layer with order 0 exists; every other layer then counts as
+                    // unrelated.
+                    ILayerJob mainLayer = localLayerJobs.FirstOrDefault(x => x.LayerOrder == 0);
                     // Inks the main job's print settings would use; an unrelated layer must not
                     // use any of them.
                     var str = CollectInksForPrintSettings(_rootJob.ColorProcess.PaperTypeID, _rootJob.ColorProcess.Hardware, 
@@ -207,6 +207,8 @@ namespace QUARORIO.CP.Validation
         }
         private bool AreLayersRelated(Guid curID, ILayerJob mainLayer)
         {
+            if (mainLayer == null)
+                return false;
             foreach (var relLayerID in mainLayer.RelatedLayers)
             {
                 if (relLayerID == curID)
