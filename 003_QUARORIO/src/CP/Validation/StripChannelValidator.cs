@@ -224,12 +224,12 @@ namespace QUARORIO.CP.Validation
 			{
 				case QUARORIO.CPTypes.ColorProcessing.ProfileType.NoProfile:
 					QUARORIO.CPTypes.ColorProcessing.IMX mx = jobProofStrip.ColorProcess.UsedProfile as QUARORIO.CPTypes.ColorProcessing.IMX;
-					// Even if the lookup fails, execution continues past the trace. OutParams is
-					// dereferenced right below, so a null OutParams throws, and InternalValidate
-					// turns that into an error result.
+					// If the lookup fails, the failure is traced and the strip gets no finding
+					// from this check.
 					if ((profileInfo.GetProfileInfo(mx.ContoneProfile) == false) || ((profileInfo.OutParams == null)) || (!profileInfo.OutParams.IsValid) || profileInfo.OutParams.MxInfo == null)
 					{
 						Trace.TraceError(string.Format("{0}: {1}: {2}", GetType().ToString(), "InternalValidate", string.Format("Internal Error: Cannot get profile info for {0}.", mx.ContoneProfile)));
+						break;
 					}
 					if (profileInfo.OutParams.MxInfo != null)
 					{
@@ -474,9 +474,9 @@ namespace QUARORIO.CP.Validation
 								}
 							}
 						}
-						// Returning here means that only the first enabled strip of the frame is
-						// checked under an Mxn profile.
-						return QuarorioResultFactory.GetSuccess();
+						// Under an Mxn profile, the next enabled strip of the frame is checked in
+						// turn.
+						continue;
 					}
 					else
 					{
@@ -757,11 +757,11 @@ namespace QUARORIO.CP.Validation
 					}
 				}
 			}
-			// Image channels are counted only when enabled and IsMultiICC, while
-			// strip.Channels.Count also includes disabled strip channels. Example: 6 such image
-			// channels, 7 strip channels and 1 of them not multi-ICC give 6 - (7 - 1) = 0. The
+			// Image channels are counted only when enabled and IsMultiICC, and only enabled
+			// strip channels count as mapped. Example: 6 such image channels, 7 strip channels,
+			// 1 of them disabled and 1 not multi-ICC give 6 - (7 - 1 - 1) = 1. The
 			// result can be negative.
-			notMappedImageChannels = imageChannelCount - (strip.Channels.Count - notMappedStripChannels);
+			notMappedImageChannels = imageChannelCount - (strip.Channels.Count - disabledStripChannels - notMappedStripChannels);
 			return true;
 		}
 
