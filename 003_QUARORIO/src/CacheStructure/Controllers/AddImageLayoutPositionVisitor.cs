@@ -82,7 +82,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
             if (!FrameUtil.IsImageFrame(frame))
             {
-                QuarorioResultFactory.GetSuccess();
+                return QuarorioResultFactory.GetSuccess();
             }
 
             if (frame == null)
@@ -149,6 +149,8 @@ namespace QUARORIO.CacheStructure.Controllers
             if (_NextFramePosition.X > _PrintArea.Right || _NextFramePosition.Y > _PrintArea.Bottom)
             {
                 // move big frame completely out of printing area = ignoring rule
+                if (_outOfAreaCount == 0)
+                    _outOfAreaCount = 1;
                 placement2 = new Rectangle(new Point(_outOfAreaCount * 100, _outOfAreaCount * 1000), new Size(RectUtil.GetRectInt(frameLayout.Width), RectUtil.GetRectInt(frameLayout.Height)));
                 _outOfAreaCount++;
                 if (_outOfAreaCount * 100 > _PrintArea.Right || _outOfAreaCount * 100 > _PrintArea.Bottom)
