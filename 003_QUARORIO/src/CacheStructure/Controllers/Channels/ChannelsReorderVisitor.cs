@@ -525,10 +525,11 @@ namespace QUARORIO.CacheStructure.Controllers.Channels {
 					return;
 				}
 
-				// Maps each print order to the list index of its first channel. Non-process
-				// channels take that index as their new order, and C, M, Y and K are never
-				// touched.
-				Dictionary<int, int> ir2poMapping = po2irMapping.OrderBy(pair => pair.Key).ToDictionary(pair => pair.Key, pair => pair.Value);
+				// Maps each print order to its sorted rank, with negative orders counting down
+				// from -1 and the others counting up from 0. Non-process channels take that rank
+				// as their new order, and C, M, Y and K are never touched.
+				int negativeCount = po2irMapping.Keys.Count(key => key < 0);
+				Dictionary<int, int> ir2poMapping = po2irMapping.Keys.OrderBy(key => key).Select((key, rank) => new { key, rank }).ToDictionary(pair => pair.key, pair => pair.rank - negativeCount);
 
 				foreach (IChannel ch in channels) {
 					if (ch.ColorDefinition.ChannelColor != ChannelType.Cyan &&
@@ -642,7 +643,8 @@ namespace QUARORIO.CacheStructure.Controllers.Channels {
 
 
 
-				Dictionary<int, int> ir2poMapping = po2irMapping.OrderBy(pair => pair.Key).ToDictionary(pair => pair.Key, pair => pair.Value);
+				int negativeCount = po2irMapping.Keys.Count(key => key < 0);
+				Dictionary<int, int> ir2poMapping = po2irMapping.Keys.OrderBy(key => key).Select((key, rank) => new { key, rank }).ToDictionary(pair => pair.key, pair => pair.rank - negativeCount);
 
 				foreach (IChannel ch in channels) {
 					if (ch.ColorDefinition.ChannelColor != ChannelType.Cyan &&
