@@ -373,7 +373,7 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
             {
                 channelNr++;
 
-                if (string.IsNullOrEmpty(jobElementsChannelsToICCChannelsLUT[channelNr]))
+                if (channelNr >= jobElementsChannelsToICCChannelsLUT.Count || string.IsNullOrEmpty(jobElementsChannelsToICCChannelsLUT[channelNr]))
                 {
                     continue;
                 }
