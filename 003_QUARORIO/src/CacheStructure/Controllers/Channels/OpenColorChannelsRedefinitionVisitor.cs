@@ -63,7 +63,7 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
                 if (dstChannel.IsMultiICC && !srcChannel.ColorDefinition.IsMultiICC) // batch channel switch from multiICC to Oc
                 {
                     MoveColorFromMXNBlockIfNeeded(dstChannel, image);
-                    if (!IsColorUsedBySomeOtherChannel(srcChannel, image, dstChannel.ID))
+                    if (!IsColorUsedBySomeOtherChannel(dstChannel, image, dstChannel.ID))
                     {
                         // Regenerate only when no other channel still uses the old colour, since
                         // it would otherwise stay in the profile.
