@@ -252,7 +252,10 @@ namespace QUARORIO.CacheStructure.Controllers
 
 			//evaluate Color Process
 			QUARORIO.CPTypes.ColorProcessing.IColorProcessStandard colorStandard = image.ColorProcess as QUARORIO.CPTypes.ColorProcessing.IColorProcessStandard;
-			EvaluateStandard(curEvalNode, colorStandard);
+			if(colorStandard != null)
+			{
+				EvaluateStandard(curEvalNode, colorStandard);
+			}
 
 			//evaluate spot colors
 			EvalSpotColors(curEvalNode, "SpotColor", image.Channels);
@@ -347,7 +350,7 @@ namespace QUARORIO.CacheStructure.Controllers
 		/// </summary>
 		private void EvalFile(JobElementEvaluationsTreeNode nodeEvaluationTree, string viewName, string fileName)
 		{
-			if(fileName.EndsWith("mxc"))
+			if(fileName != null && fileName.EndsWith("mxc"))
 			{
 				MxcData mxc = _profileAccess.GetMxcData(fileName);
 
