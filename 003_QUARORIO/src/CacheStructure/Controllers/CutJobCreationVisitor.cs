@@ -850,7 +850,14 @@ namespace QUARORIO.CacheStructure.Controllers
       IChannel result = null;
       if (_referenceChannels != null && _referenceChannels.Count > 0)
       {
-        result = _referenceChannels[0];
+        foreach (IChannel c in _referenceChannels)
+        {
+          if (cur.ID == c.ID)
+          {
+            result = c;
+            break;
+          }
+        }
       }
 
       return result;
