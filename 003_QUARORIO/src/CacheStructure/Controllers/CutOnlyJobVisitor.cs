@@ -20,8 +20,7 @@ namespace QUARORIO.CacheStructure.Controllers
 		#region Run Eval ---------------------------------------------------------------------
 
 		/// <summary>
-		/// These flags are never reset, so a second Start on the same instance starts from the
-		/// earlier results.
+		/// These flags are reset at the start of each job visit.
 		/// </summary>
 		private bool _cutChannel = false;
 		private bool _channelEnabled = false;
@@ -76,6 +75,8 @@ namespace QUARORIO.CacheStructure.Controllers
 		{	
 			// Children are visited first so the channel flags are filled before the job purpose is
 			// decided.
+			_cutChannel = false;
+			_channelEnabled = false;
 			IQuarorioResult iRet = VisitChildPattern.VisitChilds(this, job);
 			
 			// A failed child visit leaves the purpose unchanged, even if the flags were already
