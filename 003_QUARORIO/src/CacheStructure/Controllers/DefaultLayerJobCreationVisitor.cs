@@ -71,6 +71,8 @@ namespace QUARORIO.CacheStructure.Controllers
                 IQuarorioResult iRet = QuarorioResultFactory.GetCustomError("internal message: default layer job creation failed");
                 QuarorioResultFactory.GetError(QuarorioResultType.CustomError);
 
+                _someLayerJob = false;
+
                 // Any failing child stops the walk and its result is returned before defaults are
                 // tried.
                 foreach (IJobElement element in job.ReadOnlyChildsList)
