@@ -48,9 +48,9 @@ namespace QUARORIO.CacheStructure.Controllers
                 using (_writer = XmlWriter.Create(sb, settings))
                 {
 
-                    // Writes its own SideJob element with a ChildsList and visits the children, so
-                    // the loop below visits every child a second time.
-                    IQuarorioResult res = VisitSideJob(inParameters);
+                    // Opens the ChildsList element that holds the XML written by the children.
+                    _writer.WriteStartElement("ChildsList");
+                    IQuarorioResult res = QuarorioResultFactory.GetSuccess();
                     if (!res.Succeeded)
                     {
                         return res;
@@ -64,9 +64,9 @@ namespace QUARORIO.CacheStructure.Controllers
                             return res;
                         }
                     }
-                    // Closes the element left open after VisitSideJob; if nothing remains open
-                    // this call throws and the catch turns it into an error result.
+                    // Closes the ChildsList element opened above.
                     _writer.WriteEndElement();
+                    _writer.Flush();
                     // xml from childs
                     childs = sb.ToString();
 
