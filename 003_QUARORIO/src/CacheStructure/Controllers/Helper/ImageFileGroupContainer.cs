@@ -21,6 +21,7 @@ namespace QUARORIO.CacheStructure.Controllers.Helper
     {
         Guid _currentImageId;
         ImageInfoAdditional _currentImageInfo;
+        bool _currentProcessPrintOrder;
         List<ImageFileGroup> _imageFileGroupList;
 
         public ImageFileGroupContainer(List<ImageFileGroup> imageFileGroupList)
@@ -63,7 +64,7 @@ namespace QUARORIO.CacheStructure.Controllers.Helper
         public virtual ImageInfoAdditional BuildImageInfoAdditional(ImageDef image, bool processPrintOrder)
         {
             // Only one image is cached; switching between images rebuilds each time.
-            if (image.ID == _currentImageId)
+            if (image.ID == _currentImageId && processPrintOrder == _currentProcessPrintOrder)
                 return _currentImageInfo;
 
             ImageFileGroup imageFileGroup = FindImageFileGroup(image);
@@ -73,6 +74,7 @@ namespace QUARORIO.CacheStructure.Controllers.Helper
                 return null;
 
             _currentImageId = image.ID;
+            _currentProcessPrintOrder = processPrintOrder;
             _currentImageInfo = ImageInfoAdditional.BuildFromImageFileGroupList(imageFileGroup);
 
             if (_currentImageInfo != null)
@@ -118,7 +120,7 @@ namespace QUARORIO.CacheStructure.Controllers.Helper
                     }
                 }
 
-                return found;
+                return found && imageFileGroup.ImageFilesGroup.files.file.SubImages != null;
             });
         }
 
@@ -127,10 +129,10 @@ namespace QUARORIO.CacheStructure.Controllers.Helper
             if (rootNode is ImageDef)
             {
                 ImageDef image = rootNode as ImageDef;
-                // Only leaf images add file names. A path seen twice makes Add throw.
+                // Only leaf images add file names. A path seen twice is kept once.
                 if (image.ChildsList.Count == 0)
                 {
-                    fileNames.Add(image.FilePathName, null);
+                    fileNames[image.FilePathName] = null;
                     return;
                 }
                 else if (patternId == Guid.Empty)
