@@ -679,10 +679,10 @@ namespace QUARORIO.CacheStructure.Controllers.Helper
 
             return ParamsListEskoInkbookSubset.Find(delegate(Params imgParams)
             {
-                // GetFullPath throws on a null FilePath. FilePath is set only from FileParams
-                // entries, so an inkbook entry that came from colorInfo would throw here. The
-                // match is case-sensitive.
-                return Path.GetFullPath(imgParams.FilePath).Contains(channelName);
+                // FilePath is set only from FileParams entries, so an inkbook entry that came
+                // from colorInfo has none and is skipped here. The match is case-sensitive.
+                return !string.IsNullOrEmpty(imgParams.FilePath) &&
+                       Path.GetFullPath(imgParams.FilePath).Contains(channelName);
             });
         }
         #endregion
