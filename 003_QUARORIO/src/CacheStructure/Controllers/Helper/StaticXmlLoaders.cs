@@ -72,8 +72,12 @@ namespace QUARORIO.CacheStructure.Controllers.Helper
             StandardBase result = null;
             if (!standardFiles.TryGetValue(standardXmlFilePath, out result))
             {
-                // Unlike the wedge loader, there is no file-exists check here, so a missing file
-                // lets the XML load throw.
+                // As in the wedge loader, a missing file is not cached and returns null.
+                if (!File.Exists(standardXmlFilePath))
+                {
+                    Logging.LogMessage($"Internal Message: File {standardXmlFilePath} is not on disk.");
+                    return null;
+                }
                 result = new StandardBase(100);
 
                 XmlDocument loadStdDoc = new XmlDocument();
