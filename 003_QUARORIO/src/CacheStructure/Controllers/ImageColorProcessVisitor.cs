@@ -381,7 +381,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 image.ColorPreprocessForLW.OutputProfileICC = profile;
             }
             //set conversion types and populate/modify preprocesses for LW
-            if (image.ColorPreprocess != null && image.UseCTColorPreprocessForLW == true)
+            if (image.ColorPreprocess != null && image.ColorPreprocessForLW != null && image.UseCTColorPreprocessForLW == true)
             {
                 image.ColorPreprocessForLW.InputProfileICC = image.ColorPreprocess.InputProfileICC;
                 image.ColorPreprocessForLW.InputProfileMX = image.ColorPreprocess.InputProfileMX;
@@ -416,8 +416,8 @@ namespace QUARORIO.CacheStructure.Controllers
                     image.ConversionTypeForLw = SetPreprocessConversionType(image.ColorPreprocessForLW);
             }                        
 
-            if (image.ColorPreprocess.nextItem != null || image.ColorPreprocessForLW.nextItem != null)
-                return ChangeNextPreProcess(image.ColorPreprocess.nextItem, image.ColorPreprocessForLW.nextItem, image);
+            if ((image.ColorPreprocess != null && image.ColorPreprocess.nextItem != null) || (image.ColorPreprocessForLW != null && image.ColorPreprocessForLW.nextItem != null))
+                return ChangeNextPreProcess(image.ColorPreprocess != null ? image.ColorPreprocess.nextItem : null, image.ColorPreprocessForLW != null ? image.ColorPreprocessForLW.nextItem : null, image);
 
             return QuarorioResultFactory.GetSuccess();
             
@@ -471,8 +471,8 @@ namespace QUARORIO.CacheStructure.Controllers
         /// </summary>
         private IQuarorioResult ChangeNextPreProcess(IColorPreprocess nextPreprocess, IColorPreprocess nextPreprocessForLW, IImage image)
         {
-            string outputICC = image.ColorPreprocess.OutputProfileICC;
-            string outputICCForLW = image.ColorPreprocessForLW.OutputProfileICC;
+            string outputICC = image.ColorPreprocess != null ? image.ColorPreprocess.OutputProfileICC : string.Empty;
+            string outputICCForLW = image.ColorPreprocessForLW != null ? image.ColorPreprocessForLW.OutputProfileICC : string.Empty;
 
             if (image.UseCTColorPreprocessForLW == true)
             {
