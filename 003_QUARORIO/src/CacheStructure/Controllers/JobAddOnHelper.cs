@@ -192,6 +192,7 @@ namespace QUARORIO.CacheStructure.Controllers
     
             double      curWidth    = 0;
             double      curHight    = 0;
+            double      rowStart    = 0;
             var  linesHight = new List<double>();
 
             // linesHight[0] is a 0 sentinel, and entry i+1 belongs to strip i, holding the
@@ -217,7 +218,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 if ( curWidth + wrapper.LayoutWidth + _jobAddOnsGap > maxRightStripEdge )
                 {
                     curWidth = 0;
-                    height = linesHight[linesHight.Count - 1];
+                    rowStart = linesHight[linesHight.Count - 1];
                     curHight = 0;
                     curRow++;
                     numInRow = 0;
@@ -225,18 +226,18 @@ namespace QUARORIO.CacheStructure.Controllers
 
                 // Example: with a gap of 2, strips of height 10 and 15 in one row give 12, and
                 // then 17 after the row is raised.
-                height += Math.Max(curHight, wrapper.LayoutHeight + _jobAddOnsGap);
+                height = Math.Max(curHight, rowStart + wrapper.LayoutHeight + _jobAddOnsGap);
 
                 // A taller strip raises the row, so earlier entries holding the old row height are
                 // updated to match. The match is by value, so other entries with the same height
                 // change too.
-                if(curHight != 0 && curHight < wrapper.LayoutHeight + _jobAddOnsGap)
+                if(curHight != 0 && curHight < rowStart + wrapper.LayoutHeight + _jobAddOnsGap)
                 {
                     for (int i = 0; i < linesHight.Count; i++)
                     {
                         if(linesHight[i] == curHight)
                         {
-                            linesHight[i] = wrapper.LayoutHeight + _jobAddOnsGap;
+                            linesHight[i] = rowStart + wrapper.LayoutHeight + _jobAddOnsGap;
                         }
                     }
                 }
@@ -254,6 +255,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
             double linehight = 0;
             double xpos = 0;
+            double prevWidth = 0;
             for (int i = 0; i < _stripsWrapperStds.Count; i++)
             {
                 IFrameWrapperBase wrapper = _stripsWrapperStds[i];
@@ -267,12 +269,12 @@ namespace QUARORIO.CacheStructure.Controllers
                 }
                 else
                 {
-                    // Moves x by the current strip's own width rather than the width of the strip
-                    // before it.
-                    xpos += wrapper.LayoutWidth + _jobAddOnsGap;
+                    // Moves x by the width of the strip before it plus one gap.
+                    xpos += prevWidth + _jobAddOnsGap;
                 }
 
                 wrapper.UnsavedPosition =  new PositionItem( xpos, linehight );
+                prevWidth = wrapper.LayoutWidth;
 
                 Trace( TraceLevels.Verbose, "StandardStripsPos " + wrapper.UnsavedPosition );
             }
