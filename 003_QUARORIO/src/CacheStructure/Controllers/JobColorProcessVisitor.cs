@@ -180,9 +180,12 @@ namespace QUARORIO.CacheStructure.Controllers
             }
 
             // Reached only when the job's binding is not in the list. The result is stored as the
-            // container ID, and the binding ID is left unchanged, so the trace below logs the old
+            // binding ID, with its container as the container ID, so the trace below logs the new
             // binding ID.
-            job.ColorProcess.CaliContainerID = GetDefaultCaliID(printerTypeID, paperTypeID, availableFullCaliDefs, job.ColorProcess.CaliContainerBindingID);
+            job.ColorProcess.CaliContainerBindingID = GetDefaultCaliID(printerTypeID, paperTypeID, availableFullCaliDefs, job.ColorProcess.CaliContainerBindingID);
+            CaliContainer.Binding newBinding = Array.Find(availableFullCaliDefs, b => b.ID == job.ColorProcess.CaliContainerBindingID);
+            if (newBinding != null)
+                job.ColorProcess.CaliContainerID = newBinding.ParentCaliContainer.ID;
             this.Trace(TraceLevels.Info, "CheckCaliSet: current binding not found -> set new binding: " + job.ColorProcess.CaliContainerBindingID.ToString());
             return QuarorioResultFactory.GetSuccess();
         }
@@ -271,22 +274,22 @@ namespace QUARORIO.CacheStructure.Controllers
                     foreach (CaliContainer caliContainer in caliList2Analyse)
                     {
                         // Only the container that owns the current binding counts. The candidates
-                        // store container IDs, while the fallbacks store binding IDs.
+                        // and the fallbacks store binding IDs.
                         if (caliContainer.ID != binding.ParentCaliContainer.ID)
                             continue;
                         // Each candidate keeps the first match found; later matches never
                         // overwrite it.
                         if (!namedBindingNotOutDatedCali.HasValue && !printerCali.CalibrationOutdated && isNamedBinding)
                         {
-                            namedBindingNotOutDatedCali = caliContainer.ID;
+                            namedBindingNotOutDatedCali = binding.ID;
                         }
                         else if (!namedBindingPermanentCali.HasValue && !printerCali.CalibrationOutdated)
                         {
-                            namedBindingPermanentCali = caliContainer.ID;
+                            namedBindingPermanentCali = binding.ID;
                         }
                         else if (!notNamedBindingPermanentCali.HasValue && isNamedBinding)
                         {
-                            notNamedBindingPermanentCali = caliContainer.ID;
+                            notNamedBindingPermanentCali = binding.ID;
                         }
                     }
                 }
