@@ -160,8 +160,8 @@ namespace QUARORIO.CacheStructure.Controllers
         /// <summary>
         /// Removes all live proof strips, keeps the job proof strips whose colour setup still
         /// matches an image, and then adds one job proof strip for each image standard that is
-        /// still uncovered. The caller guarantees that m_proofStrips is not empty, but
-        /// m_rootImages[0] below also needs at least one image.
+        /// still uncovered. The caller guarantees that m_proofStrips is not empty; m_rootImages
+        /// may be empty.
         /// </summary>
         private IQuarorioResult VisitJobForProofStrip(QUARORIO.Caching.JobElements.Job job)
         {
@@ -180,10 +180,13 @@ namespace QUARORIO.CacheStructure.Controllers
             }
             List<Guid> colorProcessStdsInImageCollection = new List<Guid>();
             Dictionary<Guid, QUARORIO.CPTypes.ColorProcessing.IColorProcessStandard> colorProcessStdsDictionary = new Dictionary<Guid, QUARORIO.CPTypes.ColorProcessing.IColorProcessStandard>();
-            // The first image is added before the loop, so the Contains check in the loop skips
+            // The first image, if there is one, is added before the loop, so the Contains check in the loop skips
             // it. The dictionary keeps the first image's colour process for each StandardDetailID.
-            colorProcessStdsInImageCollection.Add(this.m_rootImages[0].ColorProcess.StandardDetailID);
-            colorProcessStdsDictionary.Add(this.m_rootImages[0].ColorProcess.StandardDetailID, this.m_rootImages[0].ColorProcess);
+            if (this.m_rootImages.Count > 0)
+            {
+                colorProcessStdsInImageCollection.Add(this.m_rootImages[0].ColorProcess.StandardDetailID);
+                colorProcessStdsDictionary.Add(this.m_rootImages[0].ColorProcess.StandardDetailID, this.m_rootImages[0].ColorProcess);
+            }
             foreach (IImage img in this.m_rootImages)
             {
                 if (!colorProcessStdsInImageCollection.Contains(img.ColorProcess.StandardDetailID))
