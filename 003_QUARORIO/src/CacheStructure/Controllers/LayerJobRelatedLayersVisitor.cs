@@ -134,9 +134,9 @@ namespace QUARORIO.CacheStructure.Controllers
 					// layers were removed above.
 					layerJob.RelatedLayers = new List<Guid>();
 					layerJob.LayerOrder += relatedLayerShiftOrder;
-					// The shift applies only to the layer right after the one that produced the
-					// extras; it is then reset and counted up again by this layer's extras.
-					relatedLayerShiftOrder = 0;
+					// The shift adds up the extras of all earlier layers; this layer's own extras
+					// are counted from zero.
+					int layerRelatedCount = 0;
 					//related layer creation.
 					var printMode = GetPrintMode(layerJob.Settings);
 					Guid[] additionalPrintModes = null;
@@ -159,10 +159,11 @@ namespace QUARORIO.CacheStructure.Controllers
 						printerCalibSetBinding.SetXml(job.ColorProcess.PaperTypeID, caliContainerBinding.Hardware, caliContainerBinding.Settings);
 						printerCalibSetBinding.CurrentPrintmodeConfigurationForCaliset.PrintModeGuid = printModeId;
 
+						relatedLayerShiftOrder++;
 						var relatedPrintLayer = new QUARORIO.Caching.JobElements.LayerJob(layerJob)
 						{
 							ID = Guid.NewGuid(),
-							LayerOrder = layerJob.LayerOrder + ++relatedLayerShiftOrder,
+							LayerOrder = layerJob.LayerOrder + ++layerRelatedCount,
 							RelatedTo = layerJob.ID,
 							PrinterAdvanced = printerCalibSetBinding.GetHardwareXml(),
 							Settings = printerCalibSetBinding.GetSettingsXml(),
@@ -292,7 +293,8 @@ namespace QUARORIO.CacheStructure.Controllers
 						LayerJobTools.UpdateLayerOrder(job);
 
 						// if we have removed all layers, except there is no parent left, then remove parent layer as well!
-						if (layerJobsAccess.LayerJobCollection.Count == 1)
+						if (layerJobsAccess.LayerJobCollection.Count == 1 && rootNode is Caching.JobElements.Job
+							&& layerJobsAccess.LayerJobCollection[0].ID == ((Caching.JobElements.Job)rootNode).ID)
 						{
 							layerJobsAccess.Remove(layerJobsAccess.LayerJobCollection[0]);
 						}
