@@ -98,9 +98,11 @@ namespace QUARORIO.CacheStructure.Controllers
                 // spacing plus the roll bottom gap. For example, Y 10, Height 200 and spacing 5
                 // give 215 before conversion and the gap.
                 double jobElementHeight = RectUtil.GetRectDouble(_CurrentUnionRect.Y + _CurrentUnionRect.Height + frameDistanceAsInt.Y) + _jobAddOnhelper.BottomGapForRoll;
-                // The result of this call is ignored here, while VisitFrame turns a false result
-                // into an error.
-                _jobAddOnhelper.SetJobAddOnsAndGetRestrictedAreas(jobElementWidth, jobElementHeight);
+                // As in VisitFrame, a false result of this call is turned into an error.
+                if (!_jobAddOnhelper.SetJobAddOnsAndGetRestrictedAreas(jobElementWidth, jobElementHeight))
+                {
+                    return QuarorioResultFactory.GetCustomError("Was not able to adjust JobAddOns");
+                }
             }
             #endregion
             return result;
