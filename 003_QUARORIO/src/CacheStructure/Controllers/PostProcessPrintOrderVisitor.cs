@@ -444,14 +444,14 @@ namespace QUARORIO.CacheStructure.Controllers
                     }
                     else if(channel.ColorDefinition.PrintOrder < 0)
                     {
-                        // New value = -(1 + channels in groups with a more negative original order
+                        // New value = -(1 + channels in groups with an original order closer to zero
                         // + earlier channels with the same order). Example: originals -1, -3, -3
-                        // become -3, -1, -2.
+                        // become -1, -2, -3.
                         int preSubtraction = 0;
                         int subtraction = 0;
                         foreach (var keyValue in lowerChannels)
                         {
-                            if (keyValue.Key < channel.ColorDefinition.PrintOrder)
+                            if (keyValue.Key > channel.ColorDefinition.PrintOrder)
                             {
                                 preSubtraction += keyValue.Value.Count;
                             }
@@ -471,7 +471,7 @@ namespace QUARORIO.CacheStructure.Controllers
                             sameLowerPrintOrderCount[channel.ColorDefinition.PrintOrder]++;
                         }
 
-                        // The results run down from -1 with no gaps. The most negative original
+                        // The results run down from -1 with no gaps. The original closest to zero
                         // ends up nearest to zero.
                         channel.ColorDefinition.PrintOrder =  - (1 + (preSubtraction + subtraction));
                     }
