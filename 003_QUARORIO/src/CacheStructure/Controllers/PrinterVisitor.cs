@@ -604,17 +604,17 @@ namespace QUARORIO.CacheStructure.Controllers
 				//The print will start with the lowest layer order up
 				IList<ILayerJob> temp = new List<ILayerJob>();
 				int i = 1; //the layer number which will be assigned to a print layer
-				// For every positive layer the largest order at or after it is picked; this yields
-				// a sorted list only when the positives are listed in descending order, and may
-				// repeat a layer otherwise.
+				// For every positive layer the smallest order not yet taken is picked, which
+				// yields the positives sorted ascending.
 				for (int run = 0; run < _layerJobsToBeware.Count; run++)
 				{
 					if (_layerJobsToBeware[run].LayerOrder > 0)
 					{
-						ILayerJob mini = _layerJobsToBeware[run];
-						for (int runtemp = run + 1; runtemp < _layerJobsToBeware.Count; runtemp++)
+						ILayerJob mini = null;
+						for (int runtemp = 0; runtemp < _layerJobsToBeware.Count; runtemp++)
 						{
-							if (mini.LayerOrder < _layerJobsToBeware[runtemp].LayerOrder)
+							if (_layerJobsToBeware[runtemp].LayerOrder > 0 && !temp.Contains(_layerJobsToBeware[runtemp])
+								&& (mini == null || mini.LayerOrder > _layerJobsToBeware[runtemp].LayerOrder))
 							{
 								mini = _layerJobsToBeware[runtemp];
 							}
@@ -638,10 +638,11 @@ namespace QUARORIO.CacheStructure.Controllers
 				{
 					if (_layerJobsToBeware[run].LayerOrder < 0)
 					{
-						ILayerJob mini = _layerJobsToBeware[run];
-						for (int runtemp = run + 1; runtemp < _layerJobsToBeware.Count; runtemp++)
+						ILayerJob mini = null;
+						for (int runtemp = 0; runtemp < _layerJobsToBeware.Count; runtemp++)
 						{
-							if (mini.LayerOrder > _layerJobsToBeware[runtemp].LayerOrder)
+							if (_layerJobsToBeware[runtemp].LayerOrder < 0 && !temp.Contains(_layerJobsToBeware[runtemp])
+								&& (mini == null || mini.LayerOrder > _layerJobsToBeware[runtemp].LayerOrder))
 							{
 								mini = _layerJobsToBeware[runtemp];
 							}
