@@ -464,8 +464,9 @@ namespace QUARORIO.CacheStructure.Controllers
 			// several strips. Warnings become nested warning results.
 			if (errors.Exists(e => e.Rank == QUARORIO.UIErrorUpdater.MsgRank.Error))
 			{
-				((Strip)errors[0].Item).Enable = false;
-				((Strip)errors[0].Item).UserEnabledStrip = false;
+				Strip failingStrip = (Strip)errors.Find(e => e.Rank == QUARORIO.UIErrorUpdater.MsgRank.Error).Item;
+				failingStrip.Enable = false;
+				failingStrip.UserEnabledStrip = false;
 			}
 
 			errors.FindAll(e => e.Rank == QUARORIO.UIErrorUpdater.MsgRank.Warning)
@@ -926,6 +927,7 @@ namespace QUARORIO.CacheStructure.Controllers
 			if (standard == null)
 			{
 				Logging.Logging.LogException(new InvalidOperationException("SetNewStandardProofProfile: Standard not found " + proofStandardId.ToString()));
+				return false;
 			}
 
 			// The first enabled standard detail for the printer's calibration container is used.
