@@ -197,11 +197,11 @@ namespace QUARORIO.Types
             label.LabelSetHeight = UnitConverter.Convert(label.LabelSetHeight,
                     orgUnit, _defaultUnit);
             label.CustomerLogoWidth = UnitConverter.Convert(label.CustomerLogoWidth,
-                    orgUnit, _defaultUnit);
+                    label.CustomerLogoUnit, _defaultUnit);
             label.CustomerLogoHeight = UnitConverter.Convert(label.CustomerLogoHeight,
-                    orgUnit, _defaultUnit);
+                    label.CustomerLogoUnit, _defaultUnit);
             // The logo unit is set to the default only after its width and height were converted
-            // from orgUnit.
+            // from the logo's own unit.
             label.CustomerLogoUnit = _defaultUnit;
 
             return QuarorioResultFactory.GetSuccess();

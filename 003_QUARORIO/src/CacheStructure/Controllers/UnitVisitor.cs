@@ -339,10 +339,10 @@ namespace QUARORIO.CacheStructure.Controllers
                 return QuarorioResultFactory.GetSuccess();
 
             label.LabelSetHeight = UnitConverter.Convert(label.LabelSetHeight, sourceUnit, _defaultUnit);
-            label.CustomerLogoWidth = UnitConverter.Convert(label.CustomerLogoWidth, sourceUnit, _defaultUnit);
-            label.CustomerLogoHeight = UnitConverter.Convert(label.CustomerLogoHeight, sourceUnit, _defaultUnit);
-            // The logo unit is set to the default unit even though the logo values were converted
-            // from the layout unit.
+            label.CustomerLogoWidth = UnitConverter.Convert(label.CustomerLogoWidth, label.CustomerLogoUnit, _defaultUnit);
+            label.CustomerLogoHeight = UnitConverter.Convert(label.CustomerLogoHeight, label.CustomerLogoUnit, _defaultUnit);
+            // The logo values are converted from the logo's own unit, which is then set to the
+            // default unit.
             label.CustomerLogoUnit = _defaultUnit;
             return QuarorioResultFactory.GetSuccess();
         }
