@@ -933,9 +933,9 @@ namespace QUARORIO.CacheStructure.Controllers
                     int topMostChannelPrintOrder = -1; // no highlight color.. empty start
                     foreach (IChannel channel in image.Channels)
                     {
-                        if (channel.ColorDefinition.PrintOrder < topMostChannelPrintOrder)
+                        if (channel.ColorDefinition.PrintOrder <= topMostChannelPrintOrder)
                         {
-                            topMostChannelPrintOrder--;
+                            topMostChannelPrintOrder = channel.ColorDefinition.PrintOrder - 1;
                         }
                     }
                     int count = 0;
