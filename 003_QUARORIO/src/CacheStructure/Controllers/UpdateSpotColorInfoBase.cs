@@ -1053,12 +1053,12 @@ namespace QUARORIO.CacheStructure.Controllers
             bool inActive = false;
             foreach (IChannel channel in jobElement.Channels)
             {
-                // Hitting an ignored colour name ends the whole loop with break, not continue, so
-                // no later channel of this element is updated either.
+                // A channel with an ignored colour name is skipped; later channels of the element
+                // are still processed.
                 if (_ignoreColorNames.Contains(channel.ColorDefinition.ColorName))
                 {
                     //because id proof preview -> color corrections done ...
-                    break;
+                    continue;
                 }
                 if (!IsChannelOfInterest2DirectSearch(channel) && channel.ColorDefinition.ColorType != ColorDefinition.colorType.Lab)
                 {

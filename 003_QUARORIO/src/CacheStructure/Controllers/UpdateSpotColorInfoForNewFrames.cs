@@ -95,11 +95,11 @@ namespace QUARORIO.CacheStructure.Controllers
             }
             foreach (IChannel channel in element.Channels)
             {
-                // This is a break, not a continue: the first ignored colour name stops processing
-                // of every later channel of the element.
+                // A channel with an ignored colour name is skipped; later channels of the element
+                // are still processed.
                 if (_ignoreColorNames.Contains(channel.ColorDefinition.ColorName))
                 {
-                    break;
+                    continue;
                 }
                 if (!UpdateSpotColorInfoBase.IsChannelOfInterest2DirectSearch(channel))
                 {
