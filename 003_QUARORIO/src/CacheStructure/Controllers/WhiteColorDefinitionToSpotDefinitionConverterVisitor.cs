@@ -230,9 +230,8 @@ namespace QUARORIO.CacheStructure.Controllers
                 ColorVal whiteColorVal = null;
                 foreach (ColorVal cur in colorDefinition.ColorVal)
                 {
-                    // Because the channel type was already changed to eSpot above, the eLet test
-                    // here never holds and the match depends on ChType being eWhite.
-                    if (colorDefinition.ChannelColor == ChannelType.eLet
+                    // As in HasOldWhiteColorDefinition, a letter or white typed value is taken.
+                    if (cur.ChType == ChannelType.eLet
                         || cur.ChType == ChannelType.eWhite)
                     {
                         // we found the whit colorVal, stop searching, keep value!
