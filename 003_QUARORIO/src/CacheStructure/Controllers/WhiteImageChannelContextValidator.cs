@@ -283,9 +283,8 @@ namespace QUARORIO.CacheStructure.Controllers
                     {
                         isPreprocessNotSupportedForUndercoat = true;
                     }
-                    // The loop stops before examining the last item of the chain when that item
-                    // has no successor, so only the head and the middle items are tested.
-                    while (tmpPre.nextItem != null)
+                    // The loop walks every item of the chain, including the last one.
+                    while (tmpPre != null)
                     {
                         if (tmpPre.InUse)
                         {
@@ -303,7 +302,7 @@ namespace QUARORIO.CacheStructure.Controllers
                     {
                         isPreprocessNotSupportedForUndercoat = true;
                     }
-                    while (tmpPre.nextItem != null)
+                    while (tmpPre != null)
                     {
                         if (tmpPre.InUse)
                         {
