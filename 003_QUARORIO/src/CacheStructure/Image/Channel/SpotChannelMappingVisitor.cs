@@ -30,15 +30,15 @@ namespace QUARORIO.CacheStructure.Image.Channel
 
 		/// <summary>
 		/// Rebuilds the channel list of every image that has a mapping rule attached and applies
-		/// the rule per channel. An image is only touched when the rule object is present and
-		/// either its ID or its name is set.
+		/// the rule per channel. An image is only touched when either the rule ID or the rule
+		/// name is set.
 		/// </summary>
 		internal static void VisitChannels(IDb3Connector db3Connector, IDbCommon db, ISpotColorPool spotColorPool, IJob job)
 		{
 			IEnumerable<IImage> images = JobTreeFilter<IImage>.FilterJobTree(job);
 			foreach (var image in images)
 			{
-				if (image.SourceImageDescription.ProcessDefinition != null && image.SourceImageDescription.ProcessDefinition.ChannelMappingRule != null)
+				if (image.SourceImageDescription.ProcessDefinition != null)
 				{
 					if (image.SourceImageDescription.ProcessDefinition.ChannelMappingRuleID != Guid.Empty
 						||
