@@ -108,7 +108,7 @@ namespace QUARORIO.CacheStructure.Packaging
 			// for equal frames it must be considered to turn them to fit on large rolls better.
             // the priority is how a frame stands in the direction of the roll, this means
             // it must be flipped somehow to feed it
-            if (image1.Layout.Width == image2.Layout.Height)
+            if (image1.Layout.Width == image2.Layout.Height && image1.Layout.Height == image2.Layout.Width)
             {
                 // which frame could be placed in the roll directly, could we
                 // see a difference? when no, the first one has to be turned
