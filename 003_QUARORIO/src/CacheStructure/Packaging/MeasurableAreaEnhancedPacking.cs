@@ -1018,7 +1018,7 @@ namespace QUARORIO.CacheStructure.Packaging
 			int wOld = _freeArea[foundIndex].X;
 			// hOld is how far the frame reaches below the pocket into the strip under it. Any area
 			// beside the pocket at that depth becomes new free areas on the left and right.
-			int hOld = rotationPositionItem.FrameSize.Height - _freeArea[foundIndex].Height;
+			int hOld = Math.Max(0, rotationPositionItem.FrameSize.Height - _freeArea[foundIndex].Height);
 			lowerSet = new Rectangle(0, _freeArea[lastArea].Y, wOld, hOld);
 
 			// right of the last inserted image
@@ -1030,11 +1030,11 @@ namespace QUARORIO.CacheStructure.Packaging
 			lastSet = _freeArea[lastArea];
 			// The bottom strip now starts under the sunk frame and loses the height that was
 			// taken.
-			lastSet.Y = _freeArea[foundIndex].Y + rotationPositionItem.FrameSize.Height;
+			lastSet.Y = _freeArea[lastArea].Y + hOld;
 			lastSet.Height = _freeArea[lastArea].Height - hOld;
 
 			newStd = _freeArea[foundIndex];
-			newStd.Height = rotationPositionItem.FrameSize.Height;
+			newStd.Height = _freeArea[foundIndex].Height + hOld;
 
 			_freeArea[lastArea] = lastSet;
 			EnhancedPackingLogger.WriteDebugMessage("Change free area at index " + lastArea.ToString() + "(" + lastSet.ToString() + ")");
