@@ -67,10 +67,13 @@ namespace QUARORIO.CacheStructure.Strip
             if (_stripTypeID == Guid.Empty || _stripTypeID != stripTypeID)
             {
                 this._stripTypeID = stripTypeID;
-                // The new type is stored before loading, so after a failed load the same type is
-                // treated as cached on the next call.
+                // The new type is stored before loading; after a failed load it is cleared so the
+                // next call for the same type loads again.
                 if (this.Load() == false)
+                {
+                    this._stripTypeID = Guid.Empty;
                     return null;
+                }
             }
             return this._imagePreview;
         }
