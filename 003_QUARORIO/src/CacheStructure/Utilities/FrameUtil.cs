@@ -341,7 +341,7 @@ namespace QUARORIO.CacheStructure.Utilities
         public static Orientation GetOrientationFromImage(IJobElement elem)
         {
             QUARORIO.Caching.Interfaces.IImage image = GetImageFromFrame(elem);
-            if (image == null)
+            if (image == null || image.Layout == null)
             {
                 return Orientation.Vertical;
             }
