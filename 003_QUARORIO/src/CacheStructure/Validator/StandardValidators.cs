@@ -59,9 +59,10 @@ namespace QUARORIO.CacheStructure.Validator
                 valRes.errors.Add(error);
             }
 
-            // Reads ColorProcess without the null check used above.
+            // Reads ColorProcess with the same null check used above.
             if (image.SourceImageDescription.BitsPerChannel != 1 &&
                 !QUARORIO.CPTypes.Helpers.ImageTool.IsRipCandidate(image) &&
+                image.ColorProcess != null &&
                 image.ColorProcess.ProofType == 0 &&
                 image.ColorProcess.TypeOfStandardDefinition != StandardType.MXN)
             {
