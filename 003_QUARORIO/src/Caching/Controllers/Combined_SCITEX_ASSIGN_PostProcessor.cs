@@ -209,14 +209,14 @@ namespace QUARORIO.Caching.Controllers
                         child.Layout.ScaleX = 100 *
                             refSourceImageDescription.ResolutionX
                             / UnitConverter.Convert(img.SourceImageDescription.ResolutionX
-                                                , refSourceImageDescription.ResolutionUnitX
-                                                , img.SourceImageDescription.ResolutionUnitX);
+                                                , img.SourceImageDescription.ResolutionUnitX
+                                                , refSourceImageDescription.ResolutionUnitX);
 
                         child.Layout.ScaleY = 100 *
                             refSourceImageDescription.ResolutionY
                             / UnitConverter.Convert(img.SourceImageDescription.ResolutionY
-                                                , refSourceImageDescription.ResolutionUnitY
-                                                , img.SourceImageDescription.ResolutionUnitY);
+                                                , img.SourceImageDescription.ResolutionUnitY
+                                                , refSourceImageDescription.ResolutionUnitY);
                     }
                 }
             }
