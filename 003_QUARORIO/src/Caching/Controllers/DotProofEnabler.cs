@@ -256,7 +256,7 @@ namespace QUARORIO.Caching.Controllers
 					isDotProofAvailable &= !String.IsNullOrEmpty(contone.DotProofProfile);
 				}
 
-				if (isDotProofAvailable)
+				if (isDotProofAvailable && _dotProofAllowedByJobsPrinterContext)
 				{
 					// Switching to output mode Color1 here also satisfies the bit-depth check
 					// further down.
