@@ -179,7 +179,7 @@ namespace QUARORIO.Caching.Controllers
             PrintOrderVisitorBase visitor = null;
             if (sortMethod == ChannelOrder.Method.FromXMPIgnoreMXN)
             {
-                visitor = new MXPrintOrderFromXMPVisitor();
+                visitor = new IgnoreMxnPrefixPrintOrderFromXmpVisitor();
             }
             else if (sortMethod == ChannelOrder.Method.SeparationToCmykDefinition)
             {
