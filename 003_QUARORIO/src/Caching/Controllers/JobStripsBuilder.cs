@@ -411,25 +411,28 @@ namespace QUARORIO.Caching.Controllers
             // move the label into the whole job frame
             ILabel labelObj = defaultAdditionalJobElements.DefaultJobLabel; 
 
-            if (labelObj.Layout == null)
+            if (labelObj != null)
             {
-                labelObj.Layout = new Layout(0, 0, _defalutScaleType);
-            }
+                if (labelObj.Layout == null)
+                {
+                    labelObj.Layout = new Layout(0, 0, _defalutScaleType);
+                }
 
-            labelObj.Layout.UnitID = rootImages[0].Layout.UnitID;
+                labelObj.Layout.UnitID = rootImages[0].Layout.UnitID;
 
-            CompleteLabelForJobStrip(labelObj, theJobStrip.Position);
+                CompleteLabelForJobStrip(labelObj, theJobStrip.Position);
 
-            if (jobRules.IsAllowed2AddAsChild(theFrame, theFrame.ReadOnlyChildsList, labelObj))
-            {
-                if (!theFrame.AddChild(labelObj))
+                if (jobRules.IsAllowed2AddAsChild(theFrame, theFrame.ReadOnlyChildsList, labelObj))
+                {
+                    if (!theFrame.AddChild(labelObj))
+                    {
+                        return theResult;
+                    }
+                }
+                else
                 {
                     return theResult;
                 }
-            }
-            else
-            {
-                return theResult;
             }
 
             // hack to show job element changed
@@ -723,7 +726,9 @@ namespace QUARORIO.Caching.Controllers
                 // template standard (or NotDefined) instead of the standard of its own image.
                 if (rootImages.Count != 0 && !containsWorkflowFrame)
                 {
-                    IColorProcessStandard colorProcessStandard = new ColorProcessStandard();
+                    // The strip of the custom standards takes a copy of the first custom standard.
+                    IColorProcessStandard colorProcessStandard = (stdDetailsThatNeedStrips == Guid.Empty && customColorProcessStandards.Count > 0)
+                        ? new ColorProcessStandard(customColorProcessStandards[0]) : new ColorProcessStandard();
                     theJobStrip.ColorProcess = colorProcessStandard;
 
                     result = theJobStrip.ColorProcess.SetFromStandardDetail(_colorProcessRequest, stdDetailsThatNeedStrips);
@@ -758,12 +763,12 @@ namespace QUARORIO.Caching.Controllers
                 {
                     if (!theFrame.AddChild(theJobStrip))
                     {
-                        return result;
+                        return FailureResult(result);
                     }
                 }
                 else
                 {
-                    return result;
+                    return FailureResult(result);
                 }
 
                 // move the label into the whole job frame
@@ -787,12 +792,12 @@ namespace QUARORIO.Caching.Controllers
                     {
                         if (!theFrame.AddChild(label))
                         {
-                            return result;
+                            return FailureResult(result);
                         }
                     }
                     else
                     {
-                        return result;
+                        return FailureResult(result);
                     }
                 }
 
@@ -810,7 +815,7 @@ namespace QUARORIO.Caching.Controllers
                 }
                 else
                 {
-                    return result;
+                    return FailureResult(result);
                 }
 
                 // hack to show job element changed
@@ -868,13 +873,9 @@ namespace QUARORIO.Caching.Controllers
 
                     if (rootImages.Count != 0 && !containsWorkflowFrame)
                     {
-                        IColorProcessStandard colorProcessStandard = new ColorProcessStandard();
+                        // Each extra strip takes a copy of the custom standard of its own image.
+                        IColorProcessStandard colorProcessStandard = new ColorProcessStandard(customColorProcessStandards[index]);
                         theJobStrip.ColorProcess = colorProcessStandard;
-
-                        // All custom strips are set from the empty detail ID, so they share the
-                        // same standard setup. Only the frame count follows the number of custom
-                        // images.
-                        result = theJobStrip.ColorProcess.SetFromStandardDetail(_colorProcessRequest, Guid.Empty);
 
                         if (!result.Succeeded)
                         {
@@ -902,12 +903,12 @@ namespace QUARORIO.Caching.Controllers
                     {
                         if (!theFrame.AddChild(theJobStrip))
                         {
-                            return result;
+                            return FailureResult(result);
                         }
                     }
                     else
                     {
-                        return result;
+                        return FailureResult(result);
                     }
 
                     // move the label into the whole job frame
@@ -929,12 +930,12 @@ namespace QUARORIO.Caching.Controllers
                         {
                             if (!theFrame.AddChild(label))
                             {
-                                return result;
+                                return FailureResult(result);
                             }
                         }
                         else
                         {
-                            return result;
+                            return FailureResult(result);
                         }
                     }
 
@@ -948,7 +949,7 @@ namespace QUARORIO.Caching.Controllers
                     }
                     else
                     {
-                        return result;
+                        return FailureResult(result);
                     }
 
                     // hack to show job element changed
@@ -967,20 +968,20 @@ namespace QUARORIO.Caching.Controllers
                 //first insert all but the last element at once
                 if (!((IComposite)rootNode).AddChilds(newFramesJobElements.GetRange(0, newFramesJobElements.Count - 1)))
                 {
-                    return result;
+                    return FailureResult(result);
                 }
 
                 //then the last one
                 if (!((IComposite)rootNode).AddChild(newFramesJobElements[newFramesJobElements.Count - 1]))
                 {
-                    return result;
+                    return FailureResult(result);
                 }
             }
             else if (newFramesJobElements.Count > 0)
             {
                 if (!((IComposite)rootNode).AddChild(newFramesJobElements[newFramesJobElements.Count - 1]))
                 {
-                    return result;
+                    return FailureResult(result);
                 }
             }
 
@@ -995,6 +996,11 @@ namespace QUARORIO.Caching.Controllers
             }
 
             return localQuarorioResult;
+        }
+
+        private static IQuarorioResult FailureResult(IQuarorioResult result)
+        {
+            return result.Succeeded ? QuarorioResultFactory.GetError(QuarorioResultType.UnknownError) : result;
         }
 
         /// <summary>
