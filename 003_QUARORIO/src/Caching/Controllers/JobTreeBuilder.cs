@@ -217,7 +217,7 @@ namespace QUARORIO.Caching.Controllers
             (layoutsizeVisitor as QUARORIO.CacheStructure.Controllers.LayoutSizeVisitor).CPSystemPools = _iPools;
             (layoutsizeVisitor as QUARORIO.CacheStructure.Controllers.LayoutSizeVisitor).Job = currentJob;
 
-            // This positioning visitor is created once, for the first job.
+            // This positioning visitor is created for the first job and renewed for each job opened by splitting.
             IVisitorLauncher<IFrame> visitorPosLauncher = VisitorFactory.GetAddImageLayoutPositionVisitor(currentJob, _systemDefaults.ImagePlacement, _systemDefaults.DefaultUnit, _unitList, _iPools.PrinterPool, _iPools.PaperPool);
 
             //get printable area of printer and paper settings for job
@@ -297,6 +297,7 @@ namespace QUARORIO.Caching.Controllers
                         // the new job's instances. Every following frame is therefore checked
                         // against and added to the new job.
                         result = AddFrameToNewJob(iJobTreeRules, currentFrame, ref jobRootList, ref layoutPositionVisitor, ref currentJob); //if there is a limit in images per file -> ne job per image
+                        visitorPosLauncher = VisitorFactory.GetAddImageLayoutPositionVisitor(currentJob, _systemDefaults.ImagePlacement, _systemDefaults.DefaultUnit, _unitList, _iPools.PrinterPool, _iPools.PaperPool);
                     }
                     else
                     {
@@ -344,7 +345,8 @@ namespace QUARORIO.Caching.Controllers
                     return result;
             }
 
-            SetScreeningInfoUnits(currentJob);
+            foreach (IJobRoot jr in jobRootList)
+                SetScreeningInfoUnits(GetJobFromJobRoot(jr));
 
             if (result.Succeeded)
             {
@@ -797,19 +799,42 @@ namespace QUARORIO.Caching.Controllers
             // The primer strip, derivate strip and image label are cloned again for every image
             // group, and each clone gets a fresh ID. The frame built next then owns objects that
             // no earlier frame holds, because a job element may have only one parent.
-            _constraintStripPrimer = (IStrip)((ICloneable)defaultAdditionalJobElements.DefaultPrimerImageStrip).Clone();
-            _constraintStripPrimer.ID = Guid.NewGuid();
+            if (defaultAdditionalJobElements.DefaultPrimerImageStrip != null)
+            {
+                _constraintStripPrimer = (IStrip)((ICloneable)defaultAdditionalJobElements.DefaultPrimerImageStrip).Clone();
+                _constraintStripPrimer.ID = Guid.NewGuid();
+            }
+            else
+            {
+                _constraintStripPrimer = _jobElementFactory.GetStrip();
+                _constraintStripPrimer.Enable = false;
+                _constraintStripPrimer.ID = Guid.NewGuid();
+            }
 
             if (defaultAdditionalJobElements.DefaultDerivateImageStrip != null)
             {
                 _constraintStripDerivate = (IStrip)((ICloneable)defaultAdditionalJobElements.DefaultDerivateImageStrip).Clone();
                 _constraintStripDerivate.ID = Guid.NewGuid();
             }
+            else
+            {
+                _constraintStripDerivate = _jobElementFactory.GetStrip();
+                _constraintStripDerivate.Enable = false;
+                _constraintStripDerivate.ID = Guid.NewGuid();
+            }
 
             IQuarorioResult result = QuarorioResultFactory.GetSuccess();
 
-            _constraintLabel = (ILabel)((ICloneable)defaultAdditionalJobElements.DefaultImageLabel).Clone();
-            _constraintLabel.ID = Guid.NewGuid();
+            if (defaultAdditionalJobElements.DefaultImageLabel != null)
+            {
+                _constraintLabel = (ILabel)((ICloneable)defaultAdditionalJobElements.DefaultImageLabel).Clone();
+                _constraintLabel.ID = Guid.NewGuid();
+            }
+            else
+            {
+                _constraintLabel = _jobElementFactory.GetLabel(false);
+                _constraintLabel.ID = Guid.NewGuid();
+            }
             _constraintLabel.Localization = Thread.CurrentThread.CurrentCulture.Name;
 
             if (_iPools == null || _iPools.Units == null)
@@ -860,14 +885,16 @@ namespace QUARORIO.Caching.Controllers
 
             // These clones keep the template IDs. Fresh IDs are only given in
             // RefreshConstraintsBasedJobElements before each frame.
-            _constraintStripPrimer = (IStrip)((ICloneable)defaultAdditionalJobElements.DefaultPrimerImageStrip).Clone();
+            if (defaultAdditionalJobElements.DefaultPrimerImageStrip != null)
+                _constraintStripPrimer = (IStrip)((ICloneable)defaultAdditionalJobElements.DefaultPrimerImageStrip).Clone();
 
             if (defaultAdditionalJobElements.DefaultDerivateImageStrip != null)
             {
                 _constraintStripDerivate = (IStrip)((ICloneable)defaultAdditionalJobElements.DefaultDerivateImageStrip).Clone();
             }
 
-            _constraintLabel = (ILabel)((ICloneable)defaultAdditionalJobElements.DefaultImageLabel).Clone();
+            if (defaultAdditionalJobElements.DefaultImageLabel != null)
+                _constraintLabel = (ILabel)((ICloneable)defaultAdditionalJobElements.DefaultImageLabel).Clone();
             _constraintLabel.Localization = Thread.CurrentThread.CurrentCulture.Name;
 
             if (_iPools == null || _iPools.Units == null)
