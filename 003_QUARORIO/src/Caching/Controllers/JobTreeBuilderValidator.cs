@@ -201,9 +201,23 @@ namespace QUARORIO.Caching.Controllers
                     CPTypes.WrapperFactoryInstance.CreateFactory((CPTypes.ProductInfo.IProductInfo)null, 
                     interop.HFTools)).CreateProfileCOMInfo();
 
-            // The return value is not checked here, unlike in the preprocess check; OutParams is
-            // used directly below.
-            profileCOMInfo.GetProfileInfo(workflowProfilePath);
+            // The return value is checked here as in the preprocess check; a profile that cannot be
+            // read is logged and treated as no mismatch.
+            if (false == profileCOMInfo.GetProfileInfo(workflowProfilePath) ||
+                profileCOMInfo.OutParams == null ||
+                (profileCOMInfo.OutParams.TypeOfProfile == CPTypes.ColorProcessing.ProfileType.MxProfile &&
+                    profileCOMInfo.OutParams.MxInfo == null) ||
+                ((profileCOMInfo.OutParams.TypeOfProfile == CPTypes.ColorProcessing.ProfileType.CMYKProfile ||
+                    profileCOMInfo.OutParams.TypeOfProfile == CPTypes.ColorProcessing.ProfileType.OpenColor) &&
+                    profileCOMInfo.OutParams.IccInfo == null))
+            {
+                Trace.TraceError(string.Format("{0}: {1}: {2}",
+                    this.GetType().ToString(),
+                    "HasColorSpaceMismatchWithWorkflow",
+                    string.Format("Internal Error: Cannot get profile info for {0}.",
+                        workflowProfilePath)));
+                return false;
+            }
             CPTypes.Types.ColorSpace profileColorspace = CPTypes.Types.ColorSpace.NO_COLOR;
 
             // Profile types outside these three leave the colour space at NO_COLOR, which then
@@ -253,10 +267,16 @@ namespace QUARORIO.Caching.Controllers
                 return false;
             }
 
-            // A strip with no channels mismatches an image that has channels; if both are null the
-            // loop below is still entered.
+            // A strip with no channels mismatches an image that has channels, and the other way
+            // round; if both are null there is nothing to compare.
             if (strip.Channels == null &&
-                image.Channels != null)
+                image.Channels == null)
+            {
+                return false;
+            }
+
+            if (strip.Channels == null ||
+                image.Channels == null)
             {
                 return true;
             }
@@ -324,7 +344,7 @@ namespace QUARORIO.Caching.Controllers
             }
 
             // Processcolors defined in the strip, but not in the image (for devices)
-            if (strip.TypeOfStrip == CPTypes.Types.StripType.DeviceLink && foundSep.Length == 4)
+            if (strip.TypeOfStrip == CPTypes.Types.StripType.DeviceLink && HasMissingProcessSeparation(sepDefined, foundSep))
             {
                 return true;
             }
@@ -368,7 +388,13 @@ namespace QUARORIO.Caching.Controllers
             }
 
             if (strip.Channels == null &&
-                image.Channels != null)
+                image.Channels == null)
+            {
+                return false;
+            }
+
+            if (strip.Channels == null ||
+                image.Channels == null)
             {
                 return true;
             }
@@ -446,7 +472,7 @@ namespace QUARORIO.Caching.Controllers
                 }
             }
             // Processcolors defined in the strip, but not in the image (for devices)
-            if (strip.TypeOfStrip == CPTypes.Types.StripType.DeviceLink && foundSep.Length == 4)
+            if (strip.TypeOfStrip == CPTypes.Types.StripType.DeviceLink && HasMissingProcessSeparation(sepDefined, foundSep))
             {
                 return true;
             }
@@ -506,6 +532,19 @@ namespace QUARORIO.Caching.Controllers
             if (expectedProofType == CPTypes.Types.OneBitProofType.OneBit && strip.IsOneBit == false)
             {
                 return true;
+            }
+
+            return false;
+        }
+
+        private static bool HasMissingProcessSeparation(bool[] sepDefined, bool[] foundSep)
+        {
+            for (int i = 0; i < sepDefined.Length; i++)
+            {
+                if (sepDefined[i] && !foundSep[i])
+                {
+                    return true;
+                }
             }
 
             return false;
