@@ -216,6 +216,9 @@ namespace QUARORIO.Caching.Controllers
             result = string.Empty;
             if (inParameters == null)
                 return QuarorioResultFactory.GetErrorFromException(new NullReferenceException("Input parameters"));
+            _layerOrder.Clear();
+            _someSideJob = false;
+            _someLayerJob = false;
             try
             {
                 result = GenericXmlTypeClassSerializer.SaveXmlToString(inParameters);
@@ -286,9 +289,7 @@ namespace QUARORIO.Caching.Controllers
             {
                 return QuarorioResultFactory.GetErrorFromException(e);
             }
-            // Cleared only on success; after a failed run _layerOrder keeps its entries, and
-            // _someSideJob and _someLayerJob are never reset, so later runs on the same instance
-            // can skip or add sections.
+            // Per-run state is reset at the start of each run; _layerOrder is also cleared here.
             _layerOrder.Clear();
             return QuarorioResultFactory.GetSuccess();
         }
@@ -310,7 +311,12 @@ namespace QUARORIO.Caching.Controllers
             // order.
             _sideJobsWriter.WriteStartElement("SideJob");
 
-            SaveToSideJobsWriter(SideJob);
+            IQuarorioResult saveResult = SaveToSideJobsWriter(SideJob);
+            if (!saveResult.Succeeded)
+            {
+                _sideJobsWriter.Close();
+                return saveResult;
+            }
             _sideJobsWriter.WriteStartElement("ChildsList");
 
             // Children are visited through the same visitor, so nested side or cut images write
