@@ -76,8 +76,12 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
 
                     return proofProfileChannelsPrintOrderCollection[channelNameX] - proofProfileChannelsPrintOrderCollection[channelNameY];
                 }
+                else if (proofProfileChannelsPrintOrderCollection.ContainsKey(channelNameX))
+                    return -1;
+                else if (proofProfileChannelsPrintOrderCollection.ContainsKey(channelNameY))
+                    return 1;
                 else
-                    return 0;
+                    return x.ColorDefinition.PrintOrder - y.ColorDefinition.PrintOrder;
             });
 
             // All Multi ICC channels are renumbered consecutively from startIndex, including those
