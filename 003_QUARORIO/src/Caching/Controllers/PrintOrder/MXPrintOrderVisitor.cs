@@ -82,7 +82,8 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
                 {
                     if (_allowNegativeIndex)
                     {
-                        if (ContainsProcessWhite(channel.ColorDefinition.ColorVal) || channel.ColorDefinition.PrintOrder < 0)
+                        if (ContainsProcessWhite(channel.ColorDefinition.ColorVal) || (channel.ColorDefinition.PrintOrder < 0
+                            && channel.ColorDefinition.PrintOrder > -2048))
                         {
                             countContainsProcessWhite++;
                             // startWhiteIndex is -1, so successive white channels get -1, -2, -3
