@@ -290,8 +290,8 @@ namespace QUARORIO.Caching
             // convert inch resolution to cm resolution - we need same units of measurement for the calculation
             if (rootImage.SourceImageDescription.ResolutionUnitX != ResolutionUnit.cm)
             {
-                ResX *= 25.4;
-                ResY *= 25.4;
+                ResX /= 2.54;
+                ResY /= 2.54;
             }
 
             foreach (IJobElement childOfRootImage in rootImage.ReadOnlyChildsList)
@@ -309,8 +309,8 @@ namespace QUARORIO.Caching
                     // convert inch resolution to cm resolution - we need same units of measurement for the calculation
                     if (childImage.SourceImageDescription.ResolutionUnitX != ResolutionUnit.cm)
                     {
-                        childResX *= 25.4;
-                        childResY *= 25.4;
+                        childResX /= 2.54;
+                        childResY /= 2.54;
                     }
 
                     // A child is only scaled when the rounded resolutions differ, so near-equal
