@@ -424,8 +424,8 @@ namespace QUARORIO.Caching.JobElements
         }
 
         /// <summary>
-        /// The count attribute decides how many Layout elements are read; if it is missing or zero,
-        /// nothing is read and the reader is not advanced.
+        /// The count attribute decides how many Layout elements are read; if it is missing,
+        /// nothing is read and the reader is not advanced; if it is zero, the element is skipped.
         /// </summary>
         public void ReadXml(XmlReader reader)
         {
@@ -439,6 +439,7 @@ namespace QUARORIO.Caching.JobElements
             Int32 numPoints = XmlConvert.ToInt32(strNumPoints);
             if (numPoints == 0)
             {
+                reader.Skip();
                 return;
             }
 
