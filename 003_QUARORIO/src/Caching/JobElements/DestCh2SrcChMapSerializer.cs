@@ -39,15 +39,15 @@ namespace QUARORIO.Caching.JobElements
         /// <summary>
         /// Expects the layout WriteXml produces, in the same order. An empty DestIndex,
         /// SourceEntriesCount or SourceIndex raises XmlException. A DestIndex seen twice raises
-        /// ArgumentException from Dictionary.Add. A missing or zero DestChCount returns without
-        /// reading.
+        /// ArgumentException from Dictionary.Add. A missing or zero DestChCount skips the element
+        /// and returns.
         /// </summary>
         public void ReadXml(XmlReader reader)
         {
             string destCntStr = reader.GetAttribute("DestChCount");
-            if (string.IsNullOrEmpty(destCntStr)) { return; }
+            if (string.IsNullOrEmpty(destCntStr)) { reader.Skip(); return; }
             int destCnt = XmlConvert.ToInt32(destCntStr);
-            if (destCnt == 0) { return; }
+            if (destCnt == 0) { reader.Skip(); return; }
 
             reader.ReadStartElement();
 
@@ -64,6 +64,7 @@ namespace QUARORIO.Caching.JobElements
                 
                 if (string.IsNullOrEmpty(srcCntStr)) { reader.Read(); throw new System.Xml.XmlException(); }
                 int srcCnt = XmlConvert.ToInt32(srcCntStr);
+                bool srcEmpty = reader.IsEmptyElement;
                 reader.ReadStartElement();
                 List<int> srcList = new List<int>();
                 for (int j = 0; j < srcCnt; j++)
@@ -76,7 +77,7 @@ namespace QUARORIO.Caching.JobElements
                 }
                 _multimap.Add(destIdx, srcList);
                 // Closes SourceEntries first, then DestCh2SrcChEntry.
-                reader.ReadEndElement();
+                if (!srcEmpty) { reader.ReadEndElement(); }
                 reader.ReadEndElement();
             }
             reader.ReadEndElement();
