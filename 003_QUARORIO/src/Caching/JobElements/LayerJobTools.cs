@@ -45,14 +45,16 @@ namespace QUARORIO.Caching.JobElements
 
             // Reset Layer order order. Updating related layer orders.
             int count = 0;
+            int shift = 0;
             // Only root layers, those with RelatedTo equal to Guid.Empty, are walked in order;
             // their related layers are placed relative to them.
             foreach (ILayerJob pjob in job.LayerJobCollection.Where(x => x.RelatedTo == Guid.Empty).OrderBy(x => x.LayerOrder))
             {
-                // Adds the number of related layers of the previous root. For example, roots at 10
+                // Adds the number of related layers of all previous roots. For example, roots at 10
                 // and 11, with the first having two related layers: those become 11 and 12, and
                 // the second root moves to 13.
-                pjob.LayerOrder += count;
+                shift += count;
+                pjob.LayerOrder += shift;
                 count = 0;
                 foreach (Guid related in pjob.RelatedLayers)
                 {
