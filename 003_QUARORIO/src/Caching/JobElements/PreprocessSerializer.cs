@@ -55,7 +55,7 @@ namespace QUARORIO.Caching.JobElements
         {
 
             // A missing or zero count means the element holds no preprocess data, and the default
-            // preprocess is kept. Nothing is consumed from the reader in that case.
+            // preprocess is kept. The wrapper element is skipped in that case.
             string colorPreprocessCountStr = reader.GetAttribute("ColorPreprocessCount");
             int cppCnt = 0;
             if (!string.IsNullOrEmpty(colorPreprocessCountStr))
@@ -64,6 +64,7 @@ namespace QUARORIO.Caching.JobElements
             }
             if (cppCnt == 0)
             {
+                reader.Skip();
                 return;
             }
 
