@@ -44,7 +44,7 @@ namespace QUARORIO.Caching.JobElements
 
         /// <summary>
         /// Left out of binary serialization. A deserialized instance does not run field
-        /// initializers, so this field is null until it is set again.
+        /// initializers, so SetOperation and DoOperation create it again when it is null.
         /// </summary>
         [NonSerialized()]
         protected JobElementOperation _jobOperation = new JobElementOperation();
@@ -537,12 +537,12 @@ namespace QUARORIO.Caching.JobElements
 
         public void SetOperation(JobElementOperationDelegate method, SetInfoDelegate info, System.Collections.Generic.List<UpdateGroup> additionalOperationGroups, params object[] args)
         {
-            this._jobOperation.SetOperation(method, info, additionalOperationGroups, args);
+            (this._jobOperation ?? (this._jobOperation = new JobElementOperation())).SetOperation(method, info, additionalOperationGroups, args);
         }
 
         public void DoOperation(SetInfoDelegate method, ref System.Collections.Generic.List<UpdateGroup> additionalOperationGroups)
         {
-            this._jobOperation.DoOperation(method, ref additionalOperationGroups);
+            (this._jobOperation ?? (this._jobOperation = new JobElementOperation())).DoOperation(method, ref additionalOperationGroups);
         }
 
         public bool AutoFinish
