@@ -266,9 +266,8 @@ namespace QUARORIO.Caching.JobElements
         #region Methods
         public bool IsEqual(IRipProperties ripProperties)
         {
-            // Equality is value-based for every scalar setting, but the page layout is compared by
-            // reference, so two property sets holding equal but separate layout objects compare
-            // unequal. A copy made by the copy constructor therefore never equals its source.
+            // Equality is value-based for every scalar setting, and the page layout is compared by
+            // its values, so equal but separate layout objects compare equal.
             if (!AdvancedRipProperties.IsEqual(ripProperties.AdvancedRipProperties) ||
                 Antialiasing != ripProperties.Antialiasing ||
                 AntialiasingFilter != ripProperties.AntialiasingFilter ||
@@ -279,7 +278,7 @@ namespace QUARORIO.Caching.JobElements
                 ResoulutionUnit != ripProperties.ResoulutionUnit ||
                 RipOutputMode != ripProperties.RipOutputMode ||
                 ScreenSet != ripProperties.ScreenSet ||
-                (object)RipPageLayout != (object)ripProperties.RipPageLayout)
+                !PageLayoutsEqual(RipPageLayout, ripProperties.RipPageLayout))
                 return false;
 
             // Channel lists are compared as multisets only in one direction: each channel of the
@@ -306,6 +305,16 @@ namespace QUARORIO.Caching.JobElements
             }
 
             return true;
+        }
+
+        private static bool PageLayoutsEqual(RipPageLayout first, RipPageLayout second)
+        {
+            if ((object)first == (object)second)
+                return true;
+            if ((object)first == null || (object)second == null)
+                return false;
+
+            return first.IsEqual(second);
         }
         #endregion
     }
