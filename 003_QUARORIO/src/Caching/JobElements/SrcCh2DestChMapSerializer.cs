@@ -40,15 +40,15 @@ namespace QUARORIO.Caching.JobElements
         /// <summary>
         /// Reads the three counted levels in the order WriteXml writes them. An empty index or
         /// count at any level raises XmlException. A repeated SrcIndex, or a repeated ChildsID
-        /// within one entry, raises ArgumentException. A missing or zero SrcChCount returns without
-        /// reading.
+        /// within one entry, raises ArgumentException. A missing SrcChCount returns without
+        /// reading; a zero SrcChCount skips the empty wrapper element.
         /// </summary>
         public void ReadXml(XmlReader reader)
         {
             string srcCntStr = reader.GetAttribute("SrcChCount");
             if (string.IsNullOrEmpty(srcCntStr)) { return; }
             int srcCnt = XmlConvert.ToInt32(srcCntStr);
-            if (srcCnt == 0) { return; }
+            if (srcCnt == 0) { reader.Skip(); return; }
 
             reader.ReadStartElement();
             for (int i = 0; i < srcCnt; i++)
@@ -63,6 +63,7 @@ namespace QUARORIO.Caching.JobElements
                 string destCntStr = reader.GetAttribute("DestEntriesCount");
                 if (string.IsNullOrEmpty(destCntStr)) { throw new System.Xml.XmlException(); }
                 int destCnt = XmlConvert.ToInt32(destCntStr);
+                bool destEmpty = reader.IsEmptyElement;
                 reader.ReadStartElement();
                 Dictionary<int, List<int>> destCh_SrcCh_Map = new Dictionary<int, List<int>>();
                 for (int j = 0; j < destCnt; j++)
@@ -75,6 +76,7 @@ namespace QUARORIO.Caching.JobElements
                     string destSubIdxCntStr = reader.GetAttribute("ChildIndexesCount");
                     if (string.IsNullOrEmpty(destSubIdxCntStr)) { throw new System.Xml.XmlException(); }
                     int destSubIdxCnt = XmlConvert.ToInt32(destSubIdxCntStr);
+                    bool childIdxEmpty = reader.IsEmptyElement;
                     reader.ReadStartElement();
                     List<int> ChildIndexes = new List<int>();
                     for (int k = 0; k < destSubIdxCnt; k++)
@@ -84,14 +86,14 @@ namespace QUARORIO.Caching.JobElements
                         int childIdx = XmlConvert.ToInt32(childIdxStr);
                         ChildIndexes.Add(childIdx);
                     }
-                    // Closes ChildIndexes first, then ChildDests.
-                    reader.ReadEndElement();
+                    // Closes ChildIndexes first (unless it was self-closing), then ChildDests.
+                    if (!childIdxEmpty) { reader.ReadEndElement(); }
                     reader.ReadEndElement();
                     destCh_SrcCh_Map.Add(childsID, ChildIndexes);
                 }
                 _multimap.Add(srcIdx, destCh_SrcCh_Map);
-                // Closes DestEntries first, then SrcCh2DestChEntry.
-                reader.ReadEndElement();
+                // Closes DestEntries first (unless it was self-closing), then SrcCh2DestChEntry.
+                if (!destEmpty) { reader.ReadEndElement(); }
                 reader.ReadEndElement();
             }
             reader.ReadEndElement();
