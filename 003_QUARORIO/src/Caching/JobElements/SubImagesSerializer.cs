@@ -48,7 +48,7 @@ namespace QUARORIO.Caching.JobElements
         }
 
         /// <summary>
-        /// Reads exactly SubImagesCount ImageDef elements. A missing, empty or zero count leaves
+        /// Reads up to SubImagesCount ImageDef elements, stopping early at the end of the element. A missing, empty or zero count leaves
         /// Childs unchanged. Any exception is traced and swallowed, so Childs keeps whatever was
         /// read before the failure.
         /// </summary>
@@ -56,15 +56,16 @@ namespace QUARORIO.Caching.JobElements
         {
             string subImgCntStr = reader.GetAttribute("SubImagesCount");
             if (string.IsNullOrEmpty(subImgCntStr))
-            { return; }
+            { reader.Skip(); return; }
             int cnt = XmlConvert.ToInt32(subImgCntStr);
-            if (cnt == 0) { return; }
+            if (cnt == 0) { reader.Skip(); return; }
             try
             {
                 reader.ReadStartElement();
                 for (int i = 0; i < cnt; i++)
                 {
                     
+                    if (reader.MoveToContent() != XmlNodeType.Element) { break; }
                     XmlSerializer idefSerializer = new XmlSerializer(typeof(ImageDef));
                     ImageDef par = (ImageDef)idefSerializer.Deserialize(reader);
                     if (par == null) { return; }
@@ -83,7 +84,9 @@ namespace QUARORIO.Caching.JobElements
         public void WriteXml(System.Xml.XmlWriter writer)
         {
             // XmlWriter needs attributes before child content, so the count is written first.
-            writer.WriteAttributeString("SubImagesCount", _childs.Count.ToString());
+            int imgCnt = 0;
+            foreach (IJobElement c in _childs) { if (c is ImageDef) imgCnt++; }
+            writer.WriteAttributeString("SubImagesCount", imgCnt.ToString());
             if (_childs.Count > 0)
             {
                 foreach (IJobElement child in _childs)
