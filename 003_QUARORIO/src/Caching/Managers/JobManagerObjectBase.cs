@@ -494,11 +494,19 @@ namespace QUARORIO.Caching.Managers
         private IQuarorioResult CallJobStripCompletionVisitor(IJob job)
         {
             string jobTempID = _iVisitorSystem.SystemPools.JobTemplatePool.GetJobElementDefaults(JobTemplateIDs.DefaultJobTID);
-            // The results of both strip visitors are discarded, so this method always reports
-            // success. Strips are created before completion runs over them.
-            VisitorFactory.GetNewJobStripsCreationVisitor(job, _iVisitorSystem.SystemPools, jobTempID, _iVisitorSystem.SystemDefaults.ScaleType).Start(job);
+            // The first failing strip visitor result is returned. Strips are created before
+            // completion runs over them.
+            IQuarorioResult quarorioResult = VisitorFactory.GetNewJobStripsCreationVisitor(job, _iVisitorSystem.SystemPools, jobTempID, _iVisitorSystem.SystemDefaults.ScaleType).Start(job);
+            if (quarorioResult.Succeeded == false)
+            {
+                return quarorioResult;
+            }
 
-            VisitorFactory.GetNewJobStripsCompletionVisitor(job, _iVisitorSystem.SystemPools).Start(job);
+            quarorioResult = VisitorFactory.GetNewJobStripsCompletionVisitor(job, _iVisitorSystem.SystemPools).Start(job);
+            if (quarorioResult.Succeeded == false)
+            {
+                return quarorioResult;
+            }
             return QuarorioResultFactory.GetSuccess();
         }
     }
