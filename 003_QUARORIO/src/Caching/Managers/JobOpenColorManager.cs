@@ -421,8 +421,10 @@ namespace QUARORIO.Caching.Managers
             {
                 // Details are matched on Version against the library name, so a name already
                 // recorded is skipped and never duplicated.
-                if (Array.Exists(sc.GetDetails(), sd => sd.Version == v.Name))
+                var existingDetail = Array.Find(sc.GetDetails(), sd => sd.Version == v.Name);
+                if (existingDetail != null)
                 {
+                    list.Insert(0, new SpotSetItem(0, true, sc.Name, existingDetail.InputPath, existingDetail.Version, false, String.Empty, SpotDbType.File, existingDetail.ID));
                     continue;
                 }
 
