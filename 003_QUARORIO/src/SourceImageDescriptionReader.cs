@@ -881,15 +881,16 @@ public class SourceImageDescriptionReader
                         } 
 
                         // planeIndex counts the entries actually added. Skipped channels do not
-                        // advance it, so later channels read the FileParams entry of the earlier
-                        // position.
+                        // advance it, so the per-channel branch reads FileParams by node position.
                         planeIndex++;
                     }
                 }
                 else
                 {
+                    int nodeIndex = -1;
                     foreach (XmlNode node in channelNodeList)
                     {
+                        nodeIndex++;
                         foundStr = XmlTool.ReadXmlNode(node, "color");
                         ChannelType chType = (ChannelType)Enum.Parse(typeof(ChannelType), foundStr, true);
 
@@ -905,7 +906,7 @@ public class SourceImageDescriptionReader
                         fi.Name = filePathName;
 
                         string xmlNodePath = "AdditionalParameters/fileParams";
-                        var additionalParamNode = XmlTool.GetXmlNode(channelNodeList3[planeIndex], xmlNodePath);
+                        var additionalParamNode = XmlTool.GetXmlNode(channelNodeList3[nodeIndex], xmlNodePath);
                         if (additionalParamNode != null)
                         {
                             fi.OrigFilePathName = XmlTool.ReadXmlNode(additionalParamNode, "filepathname");
@@ -947,12 +948,12 @@ public class SourceImageDescriptionReader
                                 UpdateEskoInkBookXMPData(foundStr, fi);
                                 UpdateRasterParams(additionalParamNode, fi);
                             }
-                            else if (planeIndex < additionalParamNodeList.Count)
+                            else if (nodeIndex < additionalParamNodeList.Count)
                             {
-                                foundStr = XmlTool.ReadXmlNode(additionalParamNodeList[planeIndex], "inkBook");
+                                foundStr = XmlTool.ReadXmlNode(additionalParamNodeList[nodeIndex], "inkBook");
 
                                 UpdateEskoInkBookXMPData(foundStr, fi);
-                                UpdateRasterParams(additionalParamNodeList[planeIndex], fi);
+                                UpdateRasterParams(additionalParamNodeList[nodeIndex], fi);
                             }
                         }
 
@@ -1082,7 +1083,7 @@ public class SourceImageDescriptionReader
                     }
                     break;
                 case 1: //Second channel should contain "magenta"
-                    if (chInfo.ChannelType != ChannelType.MAGENTA)
+                    if (FindChannelIndex(channelList, ChannelType.MAGENTA) != processColorsReorderedIfMissing[1])
                     {
                         int pos = FindChannelIndex(channelList, ChannelType.MAGENTA);
                         if (pos >= 0)
@@ -1094,7 +1095,7 @@ public class SourceImageDescriptionReader
                     }
                     break;
                 case 2: //Third channel should contain "yellow"
-                    if (chInfo.ChannelType != ChannelType.YELLOW)
+                    if (FindChannelIndex(channelList, ChannelType.YELLOW) != processColorsReorderedIfMissing[2])
                     {
                         int pos = FindChannelIndex(channelList, ChannelType.YELLOW);
                         if (pos >= 0)
@@ -1106,7 +1107,7 @@ public class SourceImageDescriptionReader
                     }
                     break;
                 case 3: //Fourth channel should contain "black"
-                    if (chInfo.ChannelType != ChannelType.BLACK)
+                    if (FindChannelIndex(channelList, ChannelType.BLACK) != processColorsReorderedIfMissing[3])
                     {
                         int pos = FindChannelIndex(channelList, ChannelType.BLACK);
                         if (pos >= 0)
