@@ -214,11 +214,11 @@ namespace QUARORIO.Types
 
                         foreach (IScreenSetChannel currScreenSetChannel in _currentWorkflow.OneBitSearchModes.ScreenSetOneBit.ScreenChannelList)
                         {
-                            // The screen-set name is lower-cased and prefixed with "ch_", then
-                            // compared with the enum name of the channel colour. For example, a
-                            // channel named "Black" becomes "ch_black". The comparison is ordinal
-                            // and case-sensitive, so only an exact text match counts.
-                            if (string.Format("ch_{0}", currScreenSetChannel.ChannelName.ToLower()) == e.Current.ColorDefinition.ChannelColor.ToString())
+                            // The screen-set name is suffixed with "Plate", then compared with
+                            // the enum name of the channel colour. For example, a channel named
+                            // "Black" becomes "BlackPlate". The comparison is ordinal and ignores
+                            // case.
+                            if (string.Equals(string.Format("{0}Plate", currScreenSetChannel.ChannelName), e.Current.ColorDefinition.ChannelColor.ToString(), StringComparison.OrdinalIgnoreCase))
                             {
                                 ssChannel = currScreenSetChannel;
                                 // The first matching entry wins, and any later entries with the
