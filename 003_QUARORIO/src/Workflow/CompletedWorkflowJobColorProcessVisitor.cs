@@ -709,7 +709,7 @@ namespace QUARORIO.Workflow
 					if (!_jobProofStripProcessedWorkflowsCollection.Contains(pair.Key))
 					{
 						currentWorkflow = pair.Value;
-						_jobProofStripProcessedWorkflowsCollection.Add(currentWorkflow.ID);
+						_jobProofStripProcessedWorkflowsCollection.Add(pair.Key);
 						break;
 					}
 				}
