@@ -222,10 +222,10 @@ namespace QUARORIO.CP.AutoCaliWizard
 
                     var jobParams = CreateParams(_printerCaliID, _stateData.CaliSWFilter);
 
-                    // No finished event is fired on this path, so subscribers only learn of the
-                    // outcome if a job is later created.
+                    // Without job parameters the step reports "not passed" through the event.
                     if (jobParams == null)
                     {
+                        EventsHelper.Fire(_precheckFinished, this, new PreCheckFinishedEventArgs(false, false));
                         return QuarorioResultFactory.GetSuccess();
                     }
 
@@ -233,14 +233,18 @@ namespace QUARORIO.CP.AutoCaliWizard
                     result = _system.JobManager.NewJobs(jobParams, out jobs);
                     // Any count other than one leaves _currentJob unset. The job and progress
                     // handlers then ignore every update, because they match on _currentJob.ID.
-                    if (jobs.Count == 1)
+                    if (jobs != null && jobs.Count == 1)
                     {
                         _currentJob = jobs[0];
                     }
                     else
                     {
                         LogLine("Error: Pre-check created more than one jobs.");
-                        return QuarorioResultFactory.GetSuccess();
+                        // A failed creation goes back to the caller as an error; otherwise the
+                        // step reports "not passed" through the event.
+                        if (result.Succeeded)
+                            EventsHelper.Fire(_precheckFinished, this, new PreCheckFinishedEventArgs(false, false));
+                        return result;
                     }
                     LogLine(result.Succeeded ? "new print job created" : "ERROR: failed to create pre-check chart job!");
                 }
@@ -251,9 +255,8 @@ namespace QUARORIO.CP.AutoCaliWizard
                 LogLine(string.Format("Exception in PrinterPreCheckChart(): {0}, full info: {1}", ex.Message, ex.ToString()));
                 result = QuarorioResultFactory.GetErrorFromException(ex);
             }
-            // Always returns success, even when job creation failed or an exception was caught;
-            // errors show up only in the log.
-            return QuarorioResultFactory.GetSuccess();
+            // Returns the job creation result, or the error when an exception was caught.
+            return result;
             
         }
 
