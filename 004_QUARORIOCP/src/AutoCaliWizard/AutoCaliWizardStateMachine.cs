@@ -64,6 +64,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 
         // pause
         private bool _pauseRequested = false;
+        private bool _cancelRequested = false;
         private System.Threading.AutoResetEvent _resume = new System.Threading.AutoResetEvent(false);
 
         // measurement settings
@@ -985,7 +986,10 @@ namespace QUARORIO.CP.AutoCaliWizard
             // wait for resume event
             _resume.WaitOne();
 
-            _stateMachine.PutMessage(AutoCalibrationMessages.NewIteration);
+            if (!_cancelRequested)
+            {
+                _stateMachine.PutMessage(AutoCalibrationMessages.NewIteration);
+            }
 
             LogLine(String.Format("leaving OnEnterPause on message: {0}", message.Id));
         }
@@ -1202,9 +1206,8 @@ namespace QUARORIO.CP.AutoCaliWizard
 
                 result = QuarorioResultFactory.GetErrorFromException(ex);
 
-                // The error result built above is never returned; the exception propagates to the
-                // caller.
-                throw;
+                // The error result built above is returned to the caller.
+                return result;
             }
 
             return result;
@@ -1274,7 +1277,9 @@ namespace QUARORIO.CP.AutoCaliWizard
             CancelCurrentPrintJob();
 
             // signal cancellation
+            _cancelRequested = true;
             _stateMachine.PutMessage(AutoCalibrationMessages.ProcessCanceledByUser);
+            _resume.Set();
         }
 
         // retry the failed printing step, otherwise cancel
@@ -1685,6 +1690,10 @@ namespace QUARORIO.CP.AutoCaliWizard
                 catch (Exception ex)
                 {
                     LogLine(String.Format("Exception in UpdatesCollector_UpdatesMeasureResultEvent(): {0}, full info: {1}", ex.Message, ex.ToString()));
+                    _stateData.CaliProcessError = string.Format(QUARORIO.Localized.Resources.Properties.Resources.AutoCaliWizardErrorPrefix, ex.Message);
+                    _stateData.CalibrationProcessStatus = CaliProcessStatus.GeneralError;
+                    _stateMachine.PutMessage(AutoCalibrationMessages.ActionFailed);
+                    return;
                 }
             }
         }
