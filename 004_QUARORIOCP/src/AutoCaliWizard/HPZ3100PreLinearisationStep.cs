@@ -43,7 +43,7 @@ namespace QUARORIO.CP.AutoCaliWizard
             IQuarorioResult result = step.Init();
             preLinStep = step;
 
-            return QuarorioResultFactory.GetSuccess();
+            return result;
         }
     }
 }
