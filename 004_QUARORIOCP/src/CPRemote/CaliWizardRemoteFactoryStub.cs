@@ -354,14 +354,13 @@ namespace CPRemote
             result = _cp.SystemResourceManager.LockResources(this._sessionID, referenceLocks,
                                                              QUARORIO.CPTypes.Interfaces.ResourceConsumerID.RemoteCWService,
                                                              consumerInfo, out resSuc);
-            if (!result.Succeeded)
+            if (!result.Succeeded || !resSuc)
             {
                 _cp.SystemResourceManager.UnLockResources(this._sessionID);
                 return false;
             }
 
-            // resSuc from the reference lock is returned as is, without unlocking the exclusive
-            // locks when it is false.
+            // Both lock stages succeeded at this point.
             return resSuc;
         }
     }
