@@ -215,8 +215,8 @@ namespace QUARORIO.CP.Cache
         private void CheckTypes()
         {
             if (_types != null) { return; }
-            // Checks _sysDB itself, not DBCommon, so a null DBCommon throws here.
-            if (_sysDB == null) { return; }
+            // Leaves _types null when the common database is unavailable, so a later call tries again.
+            if (_sysDB == null || _sysDB.DBCommon == null) { return; }
 
             string retStr = string.Empty;
             if (!_sysDB.DBCommon.GetAllTypes(ref retStr)) { return; }
