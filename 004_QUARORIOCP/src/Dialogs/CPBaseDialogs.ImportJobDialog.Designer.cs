@@ -46,10 +46,13 @@ namespace QUARORIO.CP.Dialogs
             this._workflowComboBox.DataSource = null;
             this._workflowComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this._workflowComboBox.ForeColor = System.Drawing.Color.Black;
+            this._workflowComboBox.Location = new System.Drawing.Point(148, 6);
+            this._workflowComboBox.Size = new System.Drawing.Size(196, 21);
             //
             // ImportJobControl
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
+            this.Controls.Add(this._workflowComboBox);
             this.Controls.Add(this.cbPrintDirectly);
             this.MinimumSize = new System.Drawing.Size(0, 29);
             this.Name = "ImportJobControl";
