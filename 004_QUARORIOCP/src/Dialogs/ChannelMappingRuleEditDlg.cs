@@ -55,6 +55,8 @@ namespace QUARORIO.CP.Dialogs
         private ICPSystem _cpSystem;
         private BindingSource _bindingSource = new BindingSource();
         List<ChannelMappingRuleDetailsEntity> _channelMappingDetails = new List<ChannelMappingRuleDetailsEntity>();
+        private List<ChannelMappingRuleDetailsEntity> _allChannelMappingDetails = new List<ChannelMappingRuleDetailsEntity>();
+        private bool _detailsLoaded;
         private List<string> _existingRuleSets;
         private ChannelMappingRuleEntity _ruleForEdit;
         private ChannelMappingRuleDialogMode _dialogMode;
@@ -250,7 +252,7 @@ namespace QUARORIO.CP.Dialogs
                 // The stored detail list is replaced wholesale by the dialog's current list, in
                 // its current order.
                 _ruleForEdit.RuleMappingDetails.Clear();
-                foreach (ChannelMappingRuleDetailsEntity mappingDetail in _channelMappingDetails)
+                foreach (ChannelMappingRuleDetailsEntity mappingDetail in _allChannelMappingDetails)
                 {
                     _ruleForEdit.RuleMappingDetails.Add(mappingDetail);
                 }
@@ -262,7 +264,15 @@ namespace QUARORIO.CP.Dialogs
             }
             else
             {
-                AddRuleSet();
+                try
+                {
+                    AddRuleSet();
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
             }
 
             Close();
@@ -281,6 +291,7 @@ namespace QUARORIO.CP.Dialogs
             ruleDetailItem.Priority = dgvRuleDetails.Rows.Count;
 
             _channelMappingDetails.Add(ruleDetailItem);
+            _allChannelMappingDetails.Add(ruleDetailItem);
             // Hooked so that changing this row's action type opens the colour dialog or clears the
             // alias.
             ruleDetailItem.ActionType_Updating += new ChannelMappingRuleDetailsEntity.ActionTypeUpdating(detail_ActionType_Updating);
@@ -421,6 +432,7 @@ namespace QUARORIO.CP.Dialogs
                     _channelMappingDetails[index].ActionType_Updating -= new ChannelMappingRuleDetailsEntity.ActionTypeUpdating(detail_ActionType_Updating);
                     _channelMappingDetails[index].ActionType_Updated -= new ChannelMappingRuleDetailsEntity.ActionTypeUpdated(detail_ActionType_Updated);
 
+                    _allChannelMappingDetails.Remove(_channelMappingDetails[index]);
                     _channelMappingDetails.RemoveAt(index);
                 }
 
@@ -586,7 +598,10 @@ namespace QUARORIO.CP.Dialogs
                         _existingRuleSets.Remove(_ruleForEdit.Name); // remove the edited rule from the existing rules
                     }
 
-                    tbRuleSetName.Text = _ruleForEdit.Name;
+                    if (!_detailsLoaded)
+                    {
+                        tbRuleSetName.Text = _ruleForEdit.Name;
+                    }
 
                     IList<string> rulesUsedByWorkflows = _cpSystem.SystemPools.WorkflowPool.InUseChannelMappingRule(_ruleForEdit.ID);
                     // Added as Information, so it does not block saving.
@@ -608,7 +623,16 @@ namespace QUARORIO.CP.Dialogs
                        sufix++;
                    }
 
-                   tbRuleSetName.Text = duplicatedRuleName;
+                   if (!_detailsLoaded)
+                   {
+                       tbRuleSetName.Text = duplicatedRuleName;
+                   }
+                }
+
+                if (!_detailsLoaded)
+                {
+                    _allChannelMappingDetails.AddRange(_ruleForEdit.RuleMappingDetails);
+                    _detailsLoaded = true;
                 }
 
                 _channelMappingDetails.Clear();
@@ -618,7 +642,7 @@ namespace QUARORIO.CP.Dialogs
                 string filter = mFilterCombo.Text;
                 bool isFiltered = !string.IsNullOrEmpty(filter) && (mFilterCombo.Text != LocalizedResources.JobFilter_AllRules);
 
-                foreach (ChannelMappingRuleDetailsEntity ruleDetailItem in _ruleForEdit.RuleMappingDetails)
+                foreach (ChannelMappingRuleDetailsEntity ruleDetailItem in _allChannelMappingDetails)
                 {
                     // Handlers are detached before being attached because this runs again on every
                     // filter tick. Without the removal each rebuild would add another
@@ -792,7 +816,7 @@ namespace QUARORIO.CP.Dialogs
                 rule.ID = ruleSetGuid;
                 rule.Created = DateTime.Now;
 
-                foreach (ChannelMappingRuleDetailsEntity mappingDetail in _channelMappingDetails)
+                foreach (ChannelMappingRuleDetailsEntity mappingDetail in _allChannelMappingDetails)
                 {
                     mappingDetail.RuleSetId = ruleSetGuid;
                     mappingDetail.ID = Guid.NewGuid();
@@ -806,8 +830,10 @@ namespace QUARORIO.CP.Dialogs
             }
             catch (Exception ex)
             {
-                // Failures are logged only; btnOK_Click still closes the dialog afterwards.
+                // Failures are logged and passed on to btnOK_Click, which reports them and keeps
+                // the dialog open.
                 Logging.LogException(ex);
+                throw;
             }
         }
 
