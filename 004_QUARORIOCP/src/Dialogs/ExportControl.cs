@@ -277,7 +277,7 @@ namespace QUARORIO.CP.Dialogs
                 string filename = dlgSave.FileName;
                 if (hasJobTask)
                 {
-                    filename = ((IExportImportJob)_exportImportTask[i]).ImportExportJob.Name + ".job";
+                    filename = Path.Combine(Path.GetDirectoryName(dlgSave.FileName), RetrieveValidFileName(((IExportImportJob)_exportImportTask[i]).ImportExportJob.Name + ".job"));
                 }
                 else
                 {
