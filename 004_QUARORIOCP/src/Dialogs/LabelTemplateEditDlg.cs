@@ -139,6 +139,7 @@ namespace QUARORIO.CP.Dialogs
                                 break;
                             case LabelCategoryType.Job:
                                 node.CheckValue = CheckState.Unchecked;
+                                _listOfCheckedItems.Remove(node.LabelContentType);
                                 node.Disabled = true;
                                 break;
                             default:
@@ -235,7 +236,7 @@ namespace QUARORIO.CP.Dialogs
             if (node.LabelContentType == LabelContentType.UserName)
             {
                 _definedUserName = node.TextValue.Trim();
-                ValidateDefinedUserName();
+                ValidateAll();
             }
         }
 
@@ -630,7 +631,7 @@ namespace QUARORIO.CP.Dialogs
         {
             if (_sourcelabelTemplateEntity != null && _sourcelabelTemplateEntity.UserDefined)
             {
-                _definedUserName = _sourcelabelTemplateEntity.DefinedUserName;
+                _definedUserName = _sourcelabelTemplateEntity.DefinedUserName ?? String.Empty;
             }
         }
 
@@ -805,7 +806,7 @@ namespace QUARORIO.CP.Dialogs
         }
 
         /// <summary>
-        /// Runs after a user-name edit. It repeats only the name and content checks, not the full
+        /// Repeats only the name and content checks, not the full
         /// ValidateAll.
         /// </summary>
         private bool ValidateDefinedUserName()
