@@ -389,7 +389,7 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
                     }
 
                     string pprType = prs[i].Media.GetPaperTypeName();
-                    string printerName = string.Empty;
+                    string printerName = prs[i].PrinterName;
                     
                     if (!string.IsNullOrEmpty(pprType))
                         printerName = QUARORIO.Localized.Resources.Properties.Resources.StandardsCombos_PrinterNameFormatFormat(prs[i].PrinterName, pprType);
@@ -507,7 +507,10 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
         {
             _paperAndStandardVersions.Clear();
             if (_selectedPrinter == Guid.Empty || _printers.Count == 0)
+            {
+                FillCaliContainersCombo();
                 return;
+            }
 
             PrinterBase prn = _cpSystem.SystemPools.PrinterPool.GetPrinter(_selectedPrinter);
             if (prn == null)
@@ -529,7 +532,7 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
                 if (_controllerMode == OpenImageDlg.OpenImageDlgMode.AddImage)
                     paperTypeID = _defaultPaperForAddImage;
                 StandardDetail[] details = standard.GetActivatedDetails(prn.PrinterTypeID, paperTypeID);
-                if (details == null && details.Length == 0)
+                if (details == null || details.Length == 0)
                 {
                     FillCaliContainersCombo();
                     return;
@@ -1020,6 +1023,13 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
             }
             else 
             {
+                // With several matches the items are sorted by name before they are added.
+                papersAndVersions.Sort(new CompareComboItemNames());
+                foreach (IComboItem item in papersAndVersions)
+                {
+                    this._paperAndStandardVersions.Add(item);
+                }
+
                 if (string.IsNullOrEmpty(this._selectedPaperAndStandardVersion))
                 {
                     if (this._paperAndStandardVersions.Count > 0)
@@ -1039,12 +1049,6 @@ namespace QUARORIO.CP.Dialogs.OpenImageDlg
                     }
                 }                               
                 
-                // With several matches the items are sorted by name before they are added.
-                papersAndVersions.Sort(new CompareComboItemNames());
-                foreach (IComboItem item in papersAndVersions)
-                {
-                    this._paperAndStandardVersions.Add(item);
-                }
             }
         }
         #endregion
