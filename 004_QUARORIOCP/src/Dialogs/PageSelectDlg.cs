@@ -55,11 +55,13 @@ namespace QUARORIO.CP.Dialogs
         /// <summary>
         /// this() runs Init first, while _pageInfo is still null. Init therefore creates a
         /// PageSelectionInfo and sets its AllPages and Subset, and that object is then replaced by
-        /// pageInfo here.
+        /// pageInfo here, so the AllPages and Subset defaults are copied to pageInfo again.
         /// </summary>
         public PageSelectDlg(ICPSystem iCpSystem,IPageSelectionInfo pageInfo) : this()
         {
             _pageInfo = pageInfo;
+            rbtnAllPages_CheckedChanged(this, EventArgs.Empty);
+            cboxSubset_SelectedIndexChanged(this, EventArgs.Empty);
             // The form's current icon is disposed before the product icon is assigned in its
             // place.
             if (Icon != null)
@@ -273,7 +275,7 @@ namespace QUARORIO.CP.Dialogs
             _pageInfo.Pages = new List<string>();
 
             // Note: Pages are indexed starting from 0 (not from 1)
-            string[] pages = tboxPages.Text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] pages = tboxPages.Text.Replace(" ", "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < pages.Length; i++)
             {
                 if (pages[i].Contains("-"))
