@@ -138,7 +138,7 @@ namespace QUARORIO.CP.Dialogs
 
             foreach (Control importedDataControl in _tableLayoutPanelMain.Controls)
             {
-                if (_tableLayoutPanelMain.GetColumn(importedDataControl) == 1)
+                if (_tableLayoutPanelMain.GetColumn(importedDataControl) == 2)
                 {
                     _tableLayoutPanelMain.SetColumn(importedDataControl, 0);
                 }
