@@ -200,11 +200,21 @@ namespace QUARORIO.CP.Dialogs
 
         private void _backupRestoreEngine_RestoreItemProgressChanged(object sender, QuarorioExportImportProgressChangedEventArgs e)
         {
+            if (InvokeRequired)
+            {
+                Invoke(new Action<object, QuarorioExportImportProgressChangedEventArgs>(_backupRestoreEngine_RestoreItemProgressChanged), new object[] { sender, e });
+                return;
+            }
             pgbrRestoreItemProgress.Value = e.Progress;
         }
 
         private void _backupRestoreEngine_RestoreProgressChanged(object sender, QuarorioExportImportProgressChangedEventArgs e)
         {
+            if (InvokeRequired)
+            {
+                Invoke(new Action<object, QuarorioExportImportProgressChangedEventArgs>(_backupRestoreEngine_RestoreProgressChanged), new object[] { sender, e });
+                return;
+            }
             pgbrRestoreProgress.Value = e.Progress;
         }
         private void _backupRestoreEngine_FolderPathsFixNedded(object sender, QuarorioFolderPathsFixNeddedEventArgs e)
