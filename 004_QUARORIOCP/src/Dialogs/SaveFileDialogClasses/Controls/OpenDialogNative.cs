@@ -306,6 +306,14 @@ namespace QUARORIO.CP.Dialogs.SaveFileDialogClasses.Controls
           // since UFLAGSZORDER keeps position and size.
           if (newWidth > 0 && newHeight > 0)
           {
+            // The stored values are a client size. The frame around the client area is added so
+            // the window gets that client size.
+            Rectangle wFrameWindowRect = new Rectangle();
+            Rectangle wFrameClientRect = new Rectangle();
+            NativeOSCalls.GetWindowRect(mOpenDialogHandle, ref wFrameWindowRect);
+            NativeOSCalls.GetClientRect(mOpenDialogHandle, ref wFrameClientRect);
+            newWidth += wFrameWindowRect.Width - wFrameClientRect.Width;
+            newHeight += wFrameWindowRect.Height - wFrameClientRect.Height;
             NativeOSCalls.SetWindowPos(mOpenDialogHandle, (IntPtr) 1, 0, 0, newWidth, newHeight, UFLAGSSIZEEX);
             NativeOSCalls.SetWindowPos(mOpenDialogHandle, (IntPtr) (-1), 0, 0, 0, 0, UFLAGSZORDER);
           }
@@ -416,8 +424,10 @@ namespace QUARORIO.CP.Dialogs.SaveFileDialogClasses.Controls
           {
             // Whichever of this and WM_PAINT comes first runs InitControls. The flag stops the
             // other one.
-            mInitializated = true;
-            InitControls();
+            if (!mInitializated)
+            {
+              InitControls();
+            }
 
             break;
           }
