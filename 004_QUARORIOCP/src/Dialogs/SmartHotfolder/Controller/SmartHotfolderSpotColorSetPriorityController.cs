@@ -73,7 +73,11 @@ namespace QUARORIO.CP.Dialogs.SmartHotfolder.Controller
       }
 
       int itemOldPosition = item.Priority;
-      int selectedIndex = e.RowIndex;
+      // Works on the list index in priority order, which is the row order once the view sorts by
+      // ascending priority again.
+      int selectedIndex = _view.SortOrder == System.Windows.Forms.SortOrder.Descending
+        ? _model.SpotColorSetItems.Count - 1 - e.RowIndex
+        : e.RowIndex;
 
       switch (tableButton)
       {
