@@ -268,12 +268,12 @@ namespace QUARORIO.CP.Dialogs.SmartHotfolder.View
 
         private void _dgvSpotColorSets_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            DataGridViewRow selectedRow = _dgvSpotColorSets.SelectedRows.Count > 0 ? _dgvSpotColorSets.SelectedRows[0] : null;
+            DataGridViewRow selectedRow = e.RowIndex >= 0 ? _dgvSpotColorSets.Rows[e.RowIndex] : null;
             if (selectedRow == null)
                 return;
             // Column 3 is the gradation path. Any other change, in practice the Active checkbox,
-            // goes through the general update with no position-button arguments. The first
-            // selected row is used, not e.RowIndex, and nothing happens when no row is selected.
+            // goes through the general update with no position-button arguments. The row of the
+            // changed cell is used, and nothing happens for a header cell.
             if (e.ColumnIndex == 3)
             {
                 _controller.UpdateModelFromViewWithGradation(selectedRow.DataBoundItem);
