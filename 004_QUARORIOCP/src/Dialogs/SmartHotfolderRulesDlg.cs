@@ -300,6 +300,7 @@ namespace QUARORIO.CP.Dialogs
         private void dgvRuleSets_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             _controller.Edit();
+            _bindingSource.ResetBindings(false);
         }
 
         private void btnExport_Click(object sender, EventArgs e)
