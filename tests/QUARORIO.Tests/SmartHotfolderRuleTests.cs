@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using CPTools.Pools;
 using QUARORIO.CPTypes.Classes;
@@ -38,6 +40,38 @@ namespace QUARORIO.Tests
             Assert.Equal("news.icc", Apply(rules, Path.Combine(hf, "news", "page1.pdf"), out used));
             Assert.Equal(string.Empty, Apply(rules, Path.Combine(hf, "page1.pdf"), out used));
             Assert.Null(used);
+        }
+
+        // Importing a rule set that already exists opens the side-by-side view, which compares the details of both
+        // sides; a detail that was exported without spot sets must not keep the view from opening.
+        [Fact]
+        public void ImportViewOpensForADetailWithoutSpotSets()
+        {
+            var productInfo = new QUARORIO.CPTools.ProductInfo.ProductInfo();
+            productInfo.BeginInit(false);
+            try
+            {
+                productInfo.EndInit();
+                var system = (QUARORIO.CPTypes.System.ICPSystem)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), productInfo).GetTransparentProxy();
+                Guid id = Guid.NewGuid();
+                var existing = new SmartHotfolderRuleEntity { Name = "Rules", SearchType = SmartHotfolderRuleSearchType.SearchCustomProfile };
+                SmartHotfolderRuleDetailsEntity existingDetail = Rule(1, SmartHotfolderRuleSearchMatchImage.Contains, "*cover*", "cover.icc");
+                existingDetail.ID = id;
+                existingDetail.SpotSets = new List<SmartHotfolderRuleDetailSpotSetEntity>();
+                existing.RuleMappingDetails.Add(existingDetail);
+                var imported = new SmartHotfolderRuleEntity { Name = "Rules 2", SearchType = SmartHotfolderRuleSearchType.SearchCustomProfile };
+                SmartHotfolderRuleDetailsEntity importedDetail = Rule(1, SmartHotfolderRuleSearchMatchImage.Contains, "*cover*", "cover.icc");
+                importedDetail.ID = id;
+                imported.RuleMappingDetails.Add(importedDetail);
+                var compare = new QUARORIO.ExportImport.ComparerClasses.QuarorioImportCompareResult();
+                compare.DataTypeDifferences.Add(new KeyValuePair<string, string>("Name", "Rules 2"));
+
+                new QUARORIO.CP.ExportImportGUI.ChannelMapping.SmartHotfolderImportViewDialog(system, existing, imported, compare).Dispose();
+            }
+            finally
+            {
+                productInfo.CleanUp();
+            }
         }
     }
 }

@@ -225,8 +225,8 @@ namespace QUARORIO.CP.ExportImportGUI.ChannelMapping
                     exists = false;
                 else if (reference.Priority != ruleDetail.Priority)
                     exists = false;
-                else if ((reference.SpotSets != null && ruleDetail.SpotSets != null && reference.SpotSets.Count != ruleDetail.SpotSets.Count)
-                         || !reference.SpotSets.All(x => ruleDetail.SpotSets.Any(y => y.Active == x.Active && y.Priority == x.Priority && y.Name == x.Name)))
+                else if (reference.SpotSets != null && ruleDetail.SpotSets != null && (reference.SpotSets.Count != ruleDetail.SpotSets.Count
+                         || !reference.SpotSets.All(x => ruleDetail.SpotSets.Any(y => y.Active == x.Active && y.Priority == x.Priority && y.Name == x.Name))))
                     exists = false;
                 else
                 {
