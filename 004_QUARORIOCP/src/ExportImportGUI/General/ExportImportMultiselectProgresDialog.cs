@@ -259,6 +259,11 @@ namespace QUARORIO.CP.ExportImportGUI.General
 
         private void _buttonOK_Click(object sender, EventArgs e)
         {
+            // OK has no effect until every task has been imported and compared.
+            if (_backgroundWorker.IsBusy)
+            {
+                return;
+            }
             _buttonCancel.Enabled = false;
             // On error, OK discards the temp data and closes with Abort instead of saving.
             if (_errorOccurred)
@@ -304,14 +309,26 @@ namespace QUARORIO.CP.ExportImportGUI.General
                     // reported through the same handlers.
                     exportImportTask.JobChanged += ExportImportEngine_JobChanged;
                     exportImportTask.ProgressChanged += ExportImportEngine_ProgressChanged;
-                    exportImportTask.DeserializeSaveInColorProof(true);
-                    exportImportTask.JobChanged -= ExportImportEngine_JobChanged;
-                    exportImportTask.ProgressChanged -= ExportImportEngine_ProgressChanged;
+                    try
+                    {
+                        exportImportTask.DeserializeSaveInColorProof(true);
+                    }
+                    catch (Exception ex)
+                    {
+                        Logging.LogException(ex);
+                        _errorOccurred = true;
+                    }
+                    finally
+                    {
+                        exportImportTask.JobChanged -= ExportImportEngine_JobChanged;
+                        exportImportTask.ProgressChanged -= ExportImportEngine_ProgressChanged;
+                    }
                 }
             }
             catch (Exception ex)
             {
                 Logging.LogException(ex);
+                _errorOccurred = true;
             }
             finally
             {
@@ -321,8 +338,8 @@ namespace QUARORIO.CP.ExportImportGUI.General
 
         private void _backgroundWorkerSaveInColorProof_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // DoWork catches and logs its own exceptions, so this always closes with OK.
-            DialogResult = DialogResult.OK;
+            // DoWork catches and logs its own exceptions and records them, so a failed save closes with Abort.
+            DialogResult = _errorOccurred ? DialogResult.Abort : DialogResult.OK;
             Close();
         }        
 
@@ -590,10 +607,10 @@ namespace QUARORIO.CP.ExportImportGUI.General
 
                     // If the password dialog is not confirmed, the task is still imported without
                     // a password.
-                    if (quarorioImportPwdDialog.ShowDialog(this) == DialogResult.OK)
+                    if ((bool)Invoke(new Func<bool>(() => quarorioImportPwdDialog.ShowDialog(this) == DialogResult.OK)))
                     {
                         exportImportTask.UsePasswordProtection = true;
-                        exportImportTask.Password = quarorioImportPwdDialog.Password;
+                        Invoke(new MethodInvoker(() => exportImportTask.Password = quarorioImportPwdDialog.Password));
                     }
                 }
 
