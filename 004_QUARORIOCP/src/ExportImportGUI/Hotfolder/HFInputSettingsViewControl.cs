@@ -127,9 +127,9 @@ namespace QUARORIO.CP.ExportImportGUI.Hotfolder
             }
 
             // NumericUpDown throws ArgumentOutOfRangeException for values outside
-            // Minimum..Maximum. The designer sets 1..99, so a Recursive value of 0 or 100 fails
-            // here, even when subfolder search is off.
-            _numericDepth.Value = hotfolder.Recursive;
+            // Minimum..Maximum. The designer sets 1..99, so Recursive is kept within that range
+            // for display, as a value of 0 is stored when subfolder search is off.
+            _numericDepth.Value = Math.Max(_numericDepth.Minimum, Math.Min(_numericDepth.Maximum, (decimal)hotfolder.Recursive));
         }
 
         private void InitPPD(IHotfolder hotfolder)
