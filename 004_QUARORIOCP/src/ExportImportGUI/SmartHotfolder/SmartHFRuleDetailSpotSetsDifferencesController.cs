@@ -63,9 +63,9 @@ namespace QUARORIO.CP.ExportImportGUI.SmartHotfolder
         {
             SmartHFRuleDetailSpotSetsDifferencesModel model = null;
 
-            // If any imported detail, not just the viewed one, has no spot sets, the imported side
-            // is rebuilt from the pool for this rule.
-            if (_importedDetails.Any(x => x.SpotSets.Count == 0))
+            // If the viewed imported detail has no spot sets, the imported side is rebuilt from
+            // the pool for this rule.
+            if (_importedDetails.Any(x => x.ID == _detailToView.ID && x.SpotSets.Count == 0))
             {
                 // Keeps only spot sets that have at least one detail not marked Removed. Distinct
                 // relies on the spot set type's own equality.
