@@ -134,7 +134,7 @@ namespace QUARORIO.CP.ExportImportGUI.SmartHotfolder
             _tableLayoutPanel.ColumnStyles.RemoveAt(removedColumnIndex);
             foreach (Control c in _tableLayoutPanel.Controls)
             {
-                if (_tableLayoutPanel.GetColumn(c) == removedColumnIndex)
+                if (_tableLayoutPanel.GetColumn(c) > removedColumnIndex)
                 {
                     _tableLayoutPanel.SetColumn(c, 0);
                 }
