@@ -96,9 +96,9 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
                 TableLayoutControl tlmSettingsLayout = new TableLayoutControl();
                 tlmSettingsLayout.Dock = DockStyle.Fill;
 
-                // This branch reads _workflowFromDb.ColorManagementSettings, so it requires the
-                // database workflow.
-                _leftWFChannelMappingRulesViewControl = WFChannelMappingRulesViewControl.Create(_existingRule, _cpSystem,_workflowFromDb.ColorManagementSettings);
+                // This branch reads _workflowFromDb.ColorManagementSettings when the database
+                // workflow exists, and passes null otherwise.
+                _leftWFChannelMappingRulesViewControl = WFChannelMappingRulesViewControl.Create(_existingRule, _cpSystem,_workflowFromDb?.ColorManagementSettings);
                 _rightWFChannelMappingRulesViewControl = WFChannelMappingRulesViewControl.Create(_importedRule, _cpSystem, _importedWorkflowColorManagement);
 
                 _leftWFChannelMappingRulesViewControl.Dock = DockStyle.Fill;
