@@ -67,7 +67,11 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
 
         public ICPSystem CPSystem
         {
-            set => _cpSystem = value;
+            set
+            {
+                _cpSystem = value;
+                InitUIChecker();
+            }
         }
 
         public bool InUse => _checkBoxColourDomain.Checked;
