@@ -353,7 +353,12 @@ namespace QUARORIO.CP.GUIElements
 
                DateTime lastWriteTime = File.GetLastWriteTime(file);
 
-                sortedFiles.Add(lastWriteTime.Ticks, file);
+                long ticks = lastWriteTime.Ticks;
+                while (sortedFiles.ContainsKey(ticks))
+                {
+                    ticks++;
+                }
+                sortedFiles.Add(ticks, file);
             }
 
             // Example: 15 remaining files gives 15 - 10 = 5 passes, deleting indexes 0..4, the
@@ -1184,7 +1189,7 @@ namespace QUARORIO.CP.GUIElements
         {
             bool printerWorkflowSettingsSelected = false;
 
-            if (_mainTabCtrl.GetSelectedTabPageControl() == _workflow.TabPage)
+            if (_workflow != null && _mainTabCtrl.GetSelectedTabPageControl() == _workflow.TabPage)
             {
                 if (!(_workflow is WorkflowPage))
                 {
@@ -1311,7 +1316,7 @@ namespace QUARORIO.CP.GUIElements
         }
         public bool IsWorkflowOverviewSelected()
         {
-            if (_mainTabCtrl.GetSelectedTabPageControl() != _workflow.TabPage)
+            if (_workflow == null || _mainTabCtrl.GetSelectedTabPageControl() != _workflow.TabPage)
             {
                 return false;
             }
