@@ -161,16 +161,20 @@ namespace QUARORIO.CP.GUIElements.Helper
                 _asyncFiltering = null;
                 if (qualification) // Positive qualification
                 {
-                    // A positive result triggers a refresh that covers the joined notifications
-                    // too, so they are dropped instead of qualified.
-                    _queue = null; // existing updates are outdated.
+                    // A current positive result triggers a refresh that covers the joined notifications
+                    // too, so they are dropped instead of qualified. After an outdated result they are qualified next.
                     if (_status == QualificationStatus.Running) // don't use later positive qualification
                     {
                         _status = QualificationStatus.Positive;
+                        _queue = null; // existing updates are outdated.
                         InitiateRefresh();
                     }
                     else
+                    {
                         AsyncUpdateFilterTrace.StaticTrace(TraceLevels.Verbose, $"Qualified (positive) ignored because outdated");
+                        if (_queue != null) // Notifications joined during qualification?
+                            StartQualification();
+                    }
                 }
                 else
                 {
@@ -182,8 +186,7 @@ namespace QUARORIO.CP.GUIElements.Helper
                     else
                         AsyncUpdateFilterTrace.StaticTrace(TraceLevels.Verbose, $"Qualified (negative) ignored because outdated");
 
-                    // A restart happens only after a negative result; a positive one has already
-                    // cleared the queue.
+                    // After a negative result, joined notifications are qualified next.
                     if (_queue != null) // Notifications joined during qualification?
                     {
                         //Restart loop
