@@ -85,7 +85,7 @@ namespace QUARORIO.CP.GUIElements
             set
             {
                 //If the same Worfklows, do not change anything
-                if (value.Count == _workflowNames.Count)
+                if (value != null && _workflowNames != null && value.Count == _workflowNames.Count)
                 {
                     bool same = true;
                     for (int i = 0; i < _workflowNames.Count; i++)
