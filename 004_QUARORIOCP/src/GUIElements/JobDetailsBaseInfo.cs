@@ -1601,13 +1601,20 @@ namespace QUARORIO.CP.GUIElements
         /// </summary>
         private void SendReport(ICPSystem cpSystem, IJob job)
         {
-            // Blocks until the service answers. A null or empty response leaves the error label
-            // untouched.
-            string response = cpSystem.OpenColorService.SendReportToOpenColorService(job);
-            if (!string.IsNullOrEmpty(response))
+            try
             {
-                string message = CheckForErrorMessage(response);
-                UpdateErrorMessage(message);
+                // Blocks until the service answers. A null or empty response leaves the error label
+                // untouched.
+                string response = cpSystem.OpenColorService.SendReportToOpenColorService(job);
+                if (!string.IsNullOrEmpty(response))
+                {
+                    string message = CheckForErrorMessage(response);
+                    UpdateErrorMessage(message);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logging.LogException(ex);
             }
         }
 
