@@ -333,6 +333,15 @@ namespace QUARORIO.CP.GUIElements
                     }
                     catch { }
                 }
+
+                if (e is LayoutPreviewEventArgsWithDispose && !InvokeRequired)
+                {
+                    try
+                    {
+                        ((IDisposable)e).Dispose();
+                    }
+                    catch { }
+                }
             }
         }
         #endregion
