@@ -152,9 +152,11 @@ namespace QUARORIO.CP.GUIElements
             _nestingGeneralPage.Media = GetMedia(nesting);
             _nestingGeneralPage.Workflows = GetWorkflows(nesting);
 
-            // Without a strategy the parameters text is not written.
+            // Without a strategy the parameters text is cleared.
             if (nesting.Strategy != null)
             { _nestingGeneralPage.NestingParameters = (string.IsNullOrEmpty(nesting.Strategy.Description)) ? string.Empty : nesting.Strategy.Description; }
+            else
+            { _nestingGeneralPage.NestingParameters = string.Empty; }
         }
 
         /// <summary>
@@ -274,6 +276,10 @@ namespace QUARORIO.CP.GUIElements
         #region Component Designer generated code
         protected override void Dispose(bool disposing)
         {
+            if (disposing && _SubscribeNesting != null)
+            {
+                _SubscribeNesting.SelectionEvent -= new EventHandler<Selection.SelectionEventArgs<Selection.SelectionItem>>(OnNestingSelection);
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
