@@ -1242,14 +1242,17 @@ namespace QUARORIO.CP.GUIElements
                     UpdatePrinter();
                 }
             
-                // Reregister our notify function
-                mSubscribePrinter.SelectionEvent += new EventHandler<SelectionEventArgs<QUARORIO.Selection.SelectionItem>>(SubscribePrinterSelectionEvent);
-
-                LogInPrinterItemSelection();
             }
             catch(Exception x)
             {
                 GenericTrace.StaticTrace(this, x, "OutputPrinter: Exception in SubscribePrinterSelectionEvent");
+            }
+            finally
+            {
+                // Reregister our notify function
+                mSubscribePrinter.SelectionEvent += new EventHandler<SelectionEventArgs<QUARORIO.Selection.SelectionItem>>(SubscribePrinterSelectionEvent);
+
+                LogInPrinterItemSelection();
             }
 		}
 
@@ -1274,6 +1277,11 @@ namespace QUARORIO.CP.GUIElements
 
 		private void UpdatesCollector_UpdatesPrinterCaliEvent(UpdateItem[] updateIDs, bool fullRefresh)
 		{
+		    if (InvokeCheck.InvokeRequiredShort(this) == true)
+		    {
+		        BeginInvoke(new UpdatesDelegate(UpdatesCollector_UpdatesPrinterCaliEvent), new object[] { updateIDs, fullRefresh });
+		        return;
+		    }
 		    // A full refresh with no ids just reloads the calibration list. When ids are given,
 		    // the status of each affected printer item is updated first.
 		    if (fullRefresh && (updateIDs == null || updateIDs.GetLength(0) == 0))
@@ -2195,9 +2203,10 @@ namespace QUARORIO.CP.GUIElements
 				return;
 			}
 
-			// Declining the removal returns while the lock is still held.
+			// Declining the removal releases the lock and returns.
 			if (MessageBox.Show(Resources.Properties.Resources.PrinterCalibrationRemove, _cpSystem.ProductInfo.ProductCaption, MessageBoxButtons.YesNo) == DialogResult.No)
 			{
+				_cpSystem.SystemResourceManager.UnLockResources(resourceConsumerGuid);
 				return;
 			}
 
@@ -2731,6 +2740,7 @@ namespace QUARORIO.CP.GUIElements
 				// MessageBox.Show blocks until the box closes.
 				_timeoutTimer = new System.Threading.Timer(OnTimerElapsed, null, timeout, System.Threading.Timeout.Infinite);
 				MessageBox.Show(text, caption);
+				_timeoutTimer.Dispose();
 			}
 
 			public static void Show(string text, string caption, int timeout, MessageBoxButtons buttons, MessageBoxIcon mbIcon)
