@@ -76,7 +76,7 @@ namespace QUARORIO.CP.GUIElements
                     {
 
                         // User scrolling with the mouse       
-                        NativeOSCalls.SendMessage(panel.Handle, m.Msg, (int)m.WParam, (int)m.LParam);
+                        NativeOSCalls.SendMessage(panel.Handle, m.Msg, unchecked((int)m.WParam.ToInt64()), unchecked((int)m.LParam.ToInt64()));
                         // Returning true consumes the original message so it is not also delivered
                         // to the focused window.
                         return true;
