@@ -233,7 +233,7 @@ namespace QUARORIO.CP.GUIElements
             bool result = true;
             
             // if the last window has focus go to the 1st
-            if (ActiveControl == _colorConversionControl6)
+            if (forward && ActiveControl == _colorConversionControl6)
             {
                 ActiveControl = _colorConversionControl1;
                 _colorConversionControl1.FocusFirstChildControl();
