@@ -156,7 +156,7 @@ namespace QUARORIO.CP.GUIElements
             {
                 // An ID without a known standard is shown as a custom standard with the generic
                 // image. The remaining fields keep their previous values.
-                this._standardsGeneralPage.Name = QUARORIO.Localized.Resources.Properties.Resources.Main_Workflows_CustomStandardName;
+                this._standardsGeneralPage.StandardName = QUARORIO.Localized.Resources.Properties.Resources.Main_Workflows_CustomStandardName;
                 this._standardsGeneralPage.StandardImage = QUARORIO.CP.Properties.Resources.Standard_128;
                 return;
             }
