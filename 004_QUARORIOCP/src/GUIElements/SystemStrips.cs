@@ -313,6 +313,7 @@ namespace QUARORIO.CP.GUIElements
             // the rest runs.
             if (strips == null)
             {
+                lstViewStrips.EndUpdate();
                 return;
             }
 
@@ -975,8 +976,7 @@ namespace QUARORIO.CP.GUIElements
 
         private void OnRemoveStrips(object sender, EventArgs e)
         {
-            Task t = new Task(() => DeleteStrips(null));
-            t.Start();
+            this.DeleteStrips(null);
         }
 
         # region "UpdateUISelectedStripAdd"
