@@ -157,8 +157,8 @@ namespace QUARORIO.CP.GUIElements
                     break;
 
                 case ConnectionState.Disconnected:
-                    SetButtonSizeAndText(QUARORIO.CP.Properties.Resources.WebClient_Disconnect);
-                    _actionId = _webClientDisconnectingConstStr;
+                    SetButtonSizeAndText(QUARORIO.CP.Properties.Resources.WebClient_Connect);
+                    _actionId = _webClientConnectingConstStr;
                     break;
 
                 // Any other state disables the button and keeps the text and action id from the
