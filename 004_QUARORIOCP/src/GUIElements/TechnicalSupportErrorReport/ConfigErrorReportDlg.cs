@@ -208,10 +208,16 @@ namespace QUARORIO.CP.GUIElements.TechnicalSupportErrorReport
             else
             {
                 string path = Path.Combine(Path.GetTempPath(), "QUARORIO_Temp", "Accel", "debug_accel_file");
-                // File.Delete does not throw when the file is missing.
-                File.Delete(path);
+                // File.Delete throws when the folder is missing, so each file is checked first.
+                if (File.Exists(path))
+                {
+                    File.Delete(path);
+                }
                 path = Path.Combine(Path.GetTempPath(), "QUARORIO_Temp", "Accel", "debug_accel_param");
-                File.Delete(path);
+                if (File.Exists(path))
+                {
+                    File.Delete(path);
+                }
             }
         }
 
