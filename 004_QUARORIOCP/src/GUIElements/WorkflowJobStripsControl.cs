@@ -96,13 +96,13 @@ namespace QUARORIO.CP.GUIElements
             m_checkBoxProofStrip.Enabled = m_comboBoxProofStripMeasurementDevice.Enabled = m_labelProofStripMeasurementDevice.Enabled = m_labelProofStripType.Enabled = m_comboBoxProofStripType.Enabled = m_labelProofStripPosition.Enabled = m_comboBoxProofStripPosition.Enabled = proofStripAllowed;
 
             //depending on the checkbox disable WS, MD, ST for the proofStrips
-            EnableProofStrip(m_checkBoxProofStrip.Checked); //on the toolstrip and context menu its a local option
+            EnableProofStrip(proofStripAllowed && m_checkBoxProofStrip.Checked); //on the toolstrip and context menu its a local option
             //enable the whole printerCaliStripIs part
             m_comboBoxPrinterCaliMeasurementDevice.Enabled = m_labelPrinterCaliMeasurementDevice.Enabled = m_checkBoxPrinterCaliStrip.Enabled = caliStripAllowed;
             m_labelPrinterCaliStripType.Enabled = m_comboBoxPrinterCaliStripType.Enabled = m_labelPrinterCaliStripPosition.Enabled = m_comboBoxPrinterCaliStripPosition.Enabled = caliStripAllowed;
 
             //depending on the checkbox disable WS, MD, ST for the printerCaliStrips
-            EnablePrinterCaliStrip(m_checkBoxPrinterCaliStrip.Checked);//on the toolstrip and context menu its a local option
+            EnablePrinterCaliStrip(caliStripAllowed && m_checkBoxPrinterCaliStrip.Checked);//on the toolstrip and context menu its a local option
 
             m_inRefresh = false;
         }
@@ -515,7 +515,7 @@ namespace QUARORIO.CP.GUIElements
                 m_caliStripCombosController.SelectedMeasurementDevice = m_caliStrips[0].MeasurementDevice;
                 // The strip item is built from the first cali strip's values. The combo then
                 // selects it through the controller's change event.
-                m_caliStripCombosController.SelectedStripItem = new ComboItem<Guid>(m_caliStrips[0].ID, m_caliStrips[0].Name);
+                m_caliStripCombosController.SelectedStripItem = new ComboItem<Guid>(m_caliStrips[0].StripTypeID, m_caliStrips[0].Name);
                 m_caliStripCombosController.SelectedStripPosition = m_caliStrips[0].Position;
             }
             else
