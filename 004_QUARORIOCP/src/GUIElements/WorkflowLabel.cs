@@ -55,9 +55,8 @@ namespace QUARORIO.CP.GUIElements
         private bool _active = true;
 
         /// <summary>
-        /// Keyed by printer id and filled by CreatePrinterListItem; RefreshControls and the
-        /// state-change handler index it directly, so a printer missing here throws
-        /// KeyNotFoundException.
+        /// Keyed by printer id and filled by CreatePrinterListItem; the state-change handler
+        /// indexes it directly, so a printer missing here throws KeyNotFoundException.
         /// </summary>
         private readonly Dictionary<Guid, PrinterListControl.PrinterItemHelper<ILabel>> _printerItems =
             new Dictionary<Guid, PrinterListControl.PrinterItemHelper<ILabel>>();
@@ -229,9 +228,8 @@ namespace QUARORIO.CP.GUIElements
 
             try
             {
-                // This branch runs only when the key is absent, so the indexer assignment below
-                // throws and the exception is logged instead.
-                if (!_printerItems.ContainsKey(printer.PrinterID))
+                // This branch runs only when the key is present; any exception is logged.
+                if (_printerItems.ContainsKey(printer.PrinterID))
                 {
                     ILabel label = _cpSystem.LabelsTool.GetLabel(printer.LabelXml);
                     _printerItems[printer.PrinterID].HelperItem = label;
@@ -242,9 +240,11 @@ namespace QUARORIO.CP.GUIElements
                 Logging.LogException(ex);
             }
 
-            // Throws if the printer was never added through CreatePrinterListItem; a null label is
+            // A printer never added through CreatePrinterListItem passes a null label; a null label is
             // passed through unchanged.
-            _quarorioWfJobLabelController.UpdateView(_printerItems[printer.PrinterID].HelperItem);
+            PrinterListControl.PrinterItemHelper<ILabel> printerItem;
+            _quarorioWfJobLabelController.UpdateView(
+                _printerItems.TryGetValue(printer.PrinterID, out printerItem) ? printerItem.HelperItem : null);
         }
 
 
