@@ -37,6 +37,7 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
         private QuarorioTabPage _filesCellTabPage;
         private FilesCellFastAreaGeneral _filesCellGeneralPage;
         private FilesCellFastAreaDbUpdate _update;
+        private bool _updatePending;
 
         private const string FILE_STR = "File";
         private const string URL_STR = "URL";
@@ -256,21 +257,27 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
                 return;
 
             // Only one rebuild runs while _update is set; a call that arrives during a running
-            // rebuild returns here and is not queued.
+            // rebuild is remembered and run once that rebuild has finished.
             if (_update != null)   // already another Update running
+            {
+                _updatePending = true;
                 return;
+            }
 
             // The list is built on a thread-pool thread so database reads and XML parsing run off
-            // the UI thread. Each run creates its own FilesCellFastAreaDbUpdate from the selection
-            // fields as they are at that moment, and SetFiles is called back through BeginInvoke
-            // because it touches controls.
+            // the UI thread. Each run creates its own FilesCellFastAreaDbUpdate on the UI thread
+            // from the selection fields as they are at that moment, and FinishUpdate is called
+            // back through BeginInvoke because it touches controls.
+            FilesCellFastAreaDbUpdate update = new FilesCellFastAreaDbUpdate(_cpSystem, _selectedHF, _selectedWF, _selectedPrinter);
+            bool isUnrecFileCell = _isUnrecFileCell;
+            _update = update;
             System.Threading.ThreadPool.QueueUserWorkItem((data) =>
             {
+                List<string> fileNames = null;
                 try
                 {
-                    _update = new FilesCellFastAreaDbUpdate(_cpSystem, _selectedHF, _selectedWF, _selectedPrinter);
-                    _update.Create(_isUnrecFileCell);
-                    BeginInvoke(new CallSetFiles(_filesCellGeneralPage.SetFiles), _update.FileNames);
+                    update.Create(isUnrecFileCell);
+                    fileNames = update.FileNames;
                 }
                 catch (Exception ex)
                 {
@@ -278,11 +285,31 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
                 }
                 finally
                 {
-                    // Cleared in finally so that the next UpdateList can start even when Create or
-                    // the XML parsing threw.
-                    _update = null;
+                    // Cleared by FinishUpdate so that the next UpdateList can start even when
+                    // Create or the XML parsing threw.
+                    try
+                    {
+                        BeginInvoke(new CallSetFiles(FinishUpdate), fileNames);
+                    }
+                    catch (InvalidOperationException ex)
+                    {
+                        Logging.Log(ex);
+                    }
                 }
             });
+        }
+
+        private void FinishUpdate(List<string> fileNames)
+        {
+            if (fileNames != null)
+                _filesCellGeneralPage.SetFiles(fileNames);
+
+            _update = null;
+            if (_updatePending)
+            {
+                _updatePending = false;
+                UpdateList();
+            }
         }
 
         #endregion
