@@ -59,6 +59,7 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
         private void CleanUp()
         {
             LogOutForHFSelection();
+            this._cpSystem.UpdatesCollector.UpdatesHotfolderEvent -= HotFoldersUpdated;
         }
 
         private void FastAreaMouseEnter(object sender, EventArgs e)
