@@ -46,6 +46,8 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
   
         private XMLFilesReport.FileProcessingStatusReport _theFileProcessingStatusReport; // The Report (only one group allowed per hotfolder)
 
+        private int _reportBuildRequests; // Requests since the running background build was queued; 0 while none is queued or running
+
         private IContainer components = null;
 
         private QuarorioTabControl tcRecognizedFileFastArea;
@@ -230,13 +232,15 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
                 return;
             }
 
-            // The field is non-null only while a background build is running. A request that
-            // arrives then returns at once instead of starting a second build.
-            if (_theFileProcessingStatusReport != null)
+            // A request that arrives while a background build is queued or running is counted and
+            // returns at once; that build runs the list once more when it has finished.
+            if (Interlocked.Increment(ref _reportBuildRequests) > 1)
             {
                 // Allready running
                 return;
             }
+            IElement selectedElement = (IElement)_selectedHF;
+            bool withUnrecognizedAndFoundFiles = _withUnrecognizedAndFoundFiles;
 
             // The report is built on a thread-pool thread so the database query does not block the
             // UI. Only the hand-over to the page goes back through BeginInvoke, because the page
@@ -246,7 +250,7 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
                     try
                     {
                         _theFileProcessingStatusReport = new XMLFilesReport.FileProcessingStatusReport(_cpSystem.SystemDB.DBGUI);
-                        _theFileProcessingStatusReport.Create(((IElement)_selectedHF).ID, _withUnrecognizedAndFoundFiles, false);
+                        _theFileProcessingStatusReport.Create(selectedElement.ID, withUnrecognizedAndFoundFiles, false);
                         // BeginInvoke posts without waiting. The report is passed as an argument,
                         // so clearing the field in the finally block does not take it away from
                         // SetFiles.
@@ -262,9 +266,11 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
                     }
                     finally
                     {
-                        // Clearing the field here is what lets the next UpdateList start a new
+                        // Clearing the count here is what lets the next UpdateList start a new
                         // build. This happens whether Create succeeded or threw.
                         _theFileProcessingStatusReport = null;
+                        if (Interlocked.Exchange(ref _reportBuildRequests, 0) > 1)
+                            UpdateList();
                     }
                 });
         }
@@ -278,6 +284,17 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                if (_cellSelectionMgr != null)
+                {
+                    _cellSelectionMgr.OverviewSelectionChanged -= OnCellSelected;
+                }
+                if (_cpSystem != null)
+                {
+                    _cpSystem.UpdatesCollector.UpdatesFileEvent -= OnUpdateFiles;
+                }
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
