@@ -45,6 +45,7 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
         private IWorkflowOverViewSelection _cellSelectionMgr; // Used to connect from the OV Selection Mgr
 
         private XMLFilesReport.FileProcessingStatusReport _theFileProcessingStatusReport; // The Report (only one group allowed per hotfolder)
+        private int _reportBuildRequests; // Requests since the running background build was queued; 0 while none is queued or running
 
         private IContainer components = null;
 
@@ -174,7 +175,7 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
             if (invokeRequired == true)
             {
                 // This re-posts the same call to the UI thread. The second pass sees no invoke
-                // needed and reaches UpdateList, so the list build is only started from the UI
+                // needed and reaches UpdateList, so this list build is started from the UI
                 // thread.
                 BeginInvoke(new UpdatesDelegate(OnUpdateFiles), updateIDs, fullRefresh);
                 return;
@@ -222,13 +223,17 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
                 return;
             }
 
-           // The field is non-null only while a background build is running. A request that
-           // arrives then returns instead of starting a second build.
-           if (_theFileProcessingStatusReport != null)
+           // A request that arrives while a background build is queued or running is counted and
+           // returns; that build runs the list once more when it has finished.
+           if (Interlocked.Increment(ref _reportBuildRequests) > 1)
             {
                 // Allready running
                 return;
             }
+
+            IHotfolder selectedHF = _selectedHF;
+            XMLFilesReport.FileProcessingStatusReport report = new XMLFilesReport.FileProcessingStatusReport(_cpSystem.SystemDB.DBGUI);
+            _theFileProcessingStatusReport = report;
 
             // The list is built on a thread-pool thread so the database query stays off the UI
             // thread. Only SetFiles is posted back with BeginInvoke.
@@ -236,21 +241,20 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
                 {
                     try
                     {
-                        _theFileProcessingStatusReport = new XMLFilesReport.FileProcessingStatusReport(_cpSystem.SystemDB.DBGUI);
-
                         // Only files of the selected hotfolder in the Failed state are listed. The
                         // report's ResultList is filled here directly rather than through Create.
                         var items =
-                            _cpSystem.SystemDB.DBGUI.GetHotfolderFileByStatus(((IElement)_selectedHF).ID, FileProcessState.Failed);
+                            _cpSystem.SystemDB.DBGUI.GetHotfolderFileByStatus(((IElement)selectedHF).ID, FileProcessState.Failed);
 
-                        // With no failed files the method returns before posting anything, so
-                        // SetFiles is not called.
+                        // With no failed files the empty report is posted, so SetFiles clears the
+                        // list before the method returns.
                         if (items == null || items.Count == 0)
                         {
+                            BeginInvoke(new CallSetFiles(_unrecognisedFilesGeneralPage.SetFiles), report);
                             return;
                         }
                             
-                        IDictionary<Workflow.FileReportEntry, Workflow.FileReportEntry> theFileAndPages = _theFileProcessingStatusReport.ResultList;
+                        IDictionary<Workflow.FileReportEntry, Workflow.FileReportEntry> theFileAndPages = report.ResultList;
 
                         foreach (var item in items)
                         {
@@ -268,7 +272,7 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
                         // The report goes to SetFiles as an argument, so clearing the field in the
                         // finally block does not take it away.
                         BeginInvoke(new CallSetFiles(_unrecognisedFilesGeneralPage.SetFiles),
-                                                                _theFileProcessingStatusReport);
+                                                                report);
                     }
                     catch (Exception ex)
                     {
@@ -278,10 +282,12 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
                     }
                     finally
                     {
-                        // The field is cleared on every exit, including the early return for no
-                        // failed files and a logged exception, so the next UpdateList can start
-                        // again.
+                        // The field and count are cleared on every exit, including the early return
+                        // for no failed files and a logged exception, so the next UpdateList can
+                        // start again.
                         _theFileProcessingStatusReport = null;
+                        if (Interlocked.Exchange(ref _reportBuildRequests, 0) > 1)
+                            UpdateList();
                     }
                 });
         }
