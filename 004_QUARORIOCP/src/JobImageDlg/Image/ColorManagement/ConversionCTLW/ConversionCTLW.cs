@@ -667,7 +667,16 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
         /// <param name="e">Event arg</param>
         private void _controlExtenderProviderPreColorProcess_UpdateControls(object sender, EventArgs e)
         {
-            EnableForSelection();
+            bool wasInRefresh = _inRefresh;
+            _inRefresh = true;
+            try
+            {
+                EnableForSelection();
+            }
+            finally
+            {
+                _inRefresh = wasInRefresh;
+            }
         }
 
         /// <summary>
@@ -1891,12 +1900,15 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
         }
 
         /// <summary>
-        /// Walks the source chain item by item. The destination chain must be at least as long as
-        /// the source, because each recursive call takes the next destination item. The
+        /// Walks the source chain item by item. Each recursive call takes the next destination
+        /// item, and copying stops where the destination chain ends. The
         /// destination's own extra items are left as they are.
         /// </summary>
         void CopyImageColorPreprocessFromCtToLw(IColorPreprocess colorPreprocessSource, IColorPreprocess colorPreprocessDestination)
         {
+            if (colorPreprocessDestination == null)
+                return;
+
             colorPreprocessDestination.InputProfileICC = colorPreprocessSource.InputProfileICC;
             colorPreprocessDestination.InputProfileMX = colorPreprocessSource.InputProfileMX;
             colorPreprocessDestination.InUse = colorPreprocessSource.InUse;
