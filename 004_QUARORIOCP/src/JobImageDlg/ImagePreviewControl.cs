@@ -194,7 +194,7 @@ namespace QUARORIO.CP.JobImageDlg
                 // Get the current job
                 IJob job = _jobDlgController.SelectionProvider.DataRoot as IJob;
 
-                IList<IJobElement> jobChilds = job.ReadOnlyChildsList;
+                IList<IJobElement> jobChilds = job != null ? job.ReadOnlyChildsList : new List<IJobElement>();
                 foreach (IJobElement elem in jobChilds)
                 {
                     IFrame frame = elem as IFrame;
