@@ -299,6 +299,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
             resources.ApplyResources(this._checkBoxUserDefLines, "_checkBoxUserDefLines");
             this._TableLayoutPanel.SetColumnSpan(this._checkBoxUserDefLines, 2);
             this._checkBoxUserDefLines.Name = "_checkBoxUserDefLines";
+            this._checkBoxUserDefLines.CheckedChanged += new System.EventHandler(this._SettingsChanged);
             // 
             // _checkBoxImages
             // 
