@@ -226,7 +226,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 			var abort = true;
 
 			if (updateList != null)
-				abort = updateList.ContainsKey(UpdateGroup.ImagesPartX);
+				abort = !updateList.ContainsKey(UpdateGroup.ImagesPartX);
 
 			if (abort || _progressDialog.Aborted)
 			{
