@@ -729,6 +729,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 		{
 			if (m_selectedImages.Count > 0)
 			{
+				_linkedSizeIntern.Clear();
 				foreach (var elem in m_selectedImages)
 				{
 					switch (unit)
@@ -810,6 +811,8 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 		double? _scaleYIntern;
 		double? _widthIntern;
 		double? _heightIntern;
+		// Linked metric sizes per image, so each keeps its own aspect ratio.
+		readonly Dictionary<IJobElement, double[]> _linkedSizeIntern = new Dictionary<IJobElement, double[]>();
 
 		/// <summary>
 		/// Debounce: every call restarts the 300 ms timer, so a burst of edits results in one apply
@@ -867,7 +870,10 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 					{
                         foreach (var elem in selectedImages)
 					    {
-						    elem.Layout.SetSize(_widthIntern.Value, _heightIntern.Value);
+						    if (_linkedSizeIntern.Count == 0)
+						        elem.Layout.SetSize(_widthIntern.Value, _heightIntern.Value);
+						    else if (_linkedSizeIntern.ContainsKey(elem))
+						        elem.Layout.SetSize(_linkedSizeIntern[elem][0], _linkedSizeIntern[elem][1]);
 					    }
 					}
 					else if (_scaleXIntern.HasValue)
@@ -913,6 +919,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 				// Pending values are cleared only after a successful apply. If an exception
 				// escapes the transaction, they stay and the timer is already stopped.
 				_scaleXIntern = _scaleYIntern = _widthIntern = _heightIntern = null;
+				_linkedSizeIntern.Clear();
 
 				timerScale.Stop();
 			}
@@ -981,6 +988,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 								break;
 						
 								SetScaleTimer(null, null, val, elem.Layout.OrgHeight / elem.Layout.OrgWidth * val);
+								_linkedSizeIntern[elem] = new[] { val, elem.Layout.OrgHeight / elem.Layout.OrgWidth * val };
 								setSizeArg1 = val;
 								setSizeArg2 = elem.Layout.OrgHeight / elem.Layout.OrgWidth * val;
 							
@@ -991,6 +999,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 								break;
 
 							SetScaleTimer(null, null, val, elem.Layout.OrgWidth / elem.Layout.OrgHeight * val);
+							_linkedSizeIntern[elem] = new[] { val, elem.Layout.OrgWidth / elem.Layout.OrgHeight * val };
 							setSizeArg1 = val;
 							setSizeArg2 = elem.Layout.OrgWidth / elem.Layout.OrgHeight * val;
 						}
@@ -1004,6 +1013,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 							if (elem.Layout.Height != val && elem.Layout.Width != elem.Layout.OrgWidth / elem.Layout.OrgHeight * val)
 							{
 								SetScaleTimer(null, null, elem.Layout.OrgWidth / elem.Layout.OrgHeight * val, val);
+								_linkedSizeIntern[elem] = new[] { elem.Layout.OrgWidth / elem.Layout.OrgHeight * val, val };
 								setSizeArg1 = elem.Layout.OrgWidth / elem.Layout.OrgHeight * val;
 								setSizeArg2 = val;
 							}
@@ -1013,6 +1023,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 							if (elem.Layout.Height != val && elem.Layout.Width != elem.Layout.OrgHeight / elem.Layout.OrgWidth * val)
 							{
 								SetScaleTimer(null, null, elem.Layout.OrgHeight / elem.Layout.OrgWidth * val, val);
+								_linkedSizeIntern[elem] = new[] { elem.Layout.OrgHeight / elem.Layout.OrgWidth * val, val };
 								setSizeArg1 = elem.Layout.OrgHeight / elem.Layout.OrgWidth * val;
 								setSizeArg2 = val;
 							}
