@@ -82,7 +82,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
 				}
 				else
 				{
-					bool dictionariesAreEqual = true;
+					bool dictionariesAreEqual = m_measurementDeviceCollection.Count == value.Count;
 					// Only the key sets are compared. A new dictionary with the same device types
 					// but other names does not refill the combos, because TryGetValue succeeds
 					// whenever ContainsKey did.

@@ -48,11 +48,10 @@ namespace QUARORIO.CP.ImageAddOns.Strip
                 }
                 else
                 {
-                    Boolean areDevicesEqual = true;
+                    Boolean areDevicesEqual = m_measurementDeviceCollection.Count == value.Count;
 
-                    // Collections of different size keep areDevicesEqual true and are not
-                    // replaced, so only an equal-sized collection with a missing key triggers
-                    // replacement.
+                    // Collections of different size are replaced, and so is an equal-sized
+                    // collection with a missing key.
                     if (m_measurementDeviceCollection != null &&
                         m_measurementDeviceCollection.Count == (value.Count))
                     {
