@@ -71,8 +71,8 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
                 }
                 else
                 {
-                    bool same = true;
-                    // Collections of different sizes are counted as the same, and only keys are
+                    bool same = m_measurementDeviceCollection.Count == value.Count;
+                    // Collections of different sizes are counted as different, and only keys are
                     // compared; a changed description alone does not trigger a refill.
                     if (m_measurementDeviceCollection != null && m_measurementDeviceCollection.Count == value.Count)
                     {
@@ -293,10 +293,11 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
 
         private void RefreshControls(List<StripType> stripTypes)
         {
-            // The allowed types must be set before filling, because FillStripTypeCombo, reached
-            // through the device selection, filters by them.
+            // The allowed types must be set before filling, because FillStripTypeCombo filters
+            // by them.
             _allowedStripTypes = stripTypes;
             FillMeasurementDevicesCombo();
+            FillStripTypeCombo();
             FillStripPositionCombo();
         }
 
@@ -508,7 +509,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
             }
 
             // Any position no longer offered falls back to bottom, which is always added.
-            if (!m_stripPosition.Contains(SelectedStripPosition))
+            if (!m_stripPosition.Cast<ComboItem<LabelStripPosition>>().Any(p => p.ID.Equals(SelectedStripPosition)))
             {
                 SelectedStripPosition = LabelStripPosition.cspBottom;
             }
