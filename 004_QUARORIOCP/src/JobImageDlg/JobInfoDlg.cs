@@ -178,7 +178,8 @@ namespace QUARORIO.CP.JobImageDlg
         /// <param name="e"></param>
         private void JobInfoDlg_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Every close request becomes a hide, so closing this way never disposes the form.
+            // A close requested by the user becomes a hide, so closing this way never disposes the form.
+            if (e.CloseReason != CloseReason.UserClosing) return;
             Hide();
             e.Cancel = true;
         }
