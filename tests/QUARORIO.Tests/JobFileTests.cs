@@ -34,6 +34,36 @@ namespace QUARORIO.Tests
         }
 
         [Fact]
+        public void AJobFileThatFailsToImportDoesNotStopLaterOnes()
+        {
+            string received = null;
+            int calls = 0;
+            var got = new ManualResetEvent(false);
+            string job = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "proof.job");
+            var server = new NamedPipeServer();
+            server.StartServer(path =>
+            {
+                if (Interlocked.Increment(ref calls) == 1)
+                    throw new System.IO.IOException("import failed");
+                if (received == null) { received = path; got.Set(); }
+            });
+            try
+            {
+                for (int i = 0; i < 10 && !got.WaitOne(0); i++)
+                {
+                    NamedPipeClient.SendMessage(job);
+                    got.WaitOne(500);
+                }
+                Assert.True(got.WaitOne(0));
+                Assert.Equal(job, received);
+            }
+            finally
+            {
+                server.StopServer();
+            }
+        }
+
+        [Fact]
         public void ClosingTheWindowDisposesAPageAndItsViewOnce()
         {
             var view = new GUIWorking();

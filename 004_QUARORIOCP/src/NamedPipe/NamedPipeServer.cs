@@ -39,6 +39,10 @@ namespace QUARORIO.CP.NamedPipe
 							}
 						}
 					}
+					catch (Exception e)
+					{
+						global::BasicTools.Logging.Logging.LogException(e);
+					}
 					finally
 					{
 						if (pipeStream != null)
