@@ -68,8 +68,8 @@ namespace QUARORIO.CP
                 // Same mutex name as the main path, so a launch with open requests can tell
                 // whether another instance owns it.
                 System.Threading.Mutex mutex = new System.Threading.Mutex(false, APP_MUTEX_STR);
-                // When the mutex is acquired, no instance is running and the requests are dropped:
-                // the method returns without starting the UI.
+                // When the mutex is acquired, no instance is running: it is released again and
+                // start-up continues on the main path, whose window imports the requests once shown.
                 if (!mutex.WaitOne(500, false))
                 {
                     Process[] procs = Process.GetProcessesByName(PROCESS_NAME_STR);
@@ -99,7 +99,7 @@ namespace QUARORIO.CP
                     return;
                 }
 
-                return;
+                mutex.ReleaseMutex();
             }
 
             // Handlers are hooked before the mutex check, so even a second instance that only
@@ -170,6 +170,10 @@ namespace QUARORIO.CP
             // A failed Init returns with the splash listener still attached and the mutex still
             // held until the process ends.
             if (!appForm.Init(args, pInfo)) return;
+
+            // The requests of this start reach the window the same way as those of a later start.
+            if (hasToSendNamedPipes)
+                appForm.Shown += delegate { foreach (String request in requestedNamedPipes) NamedPipeClient.SendMessage(request); };
 
             // Progress now goes to the main form's status strip, so the splash listener is removed
             // first to avoid double reporting.
