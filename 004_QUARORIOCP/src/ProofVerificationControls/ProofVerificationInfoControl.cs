@@ -387,6 +387,7 @@ namespace QUARORIO.CP.ProofVerificationControls
             if (!resultXmlReadSuccess && !displayStripSetupErrorMessage)
             {
                 _buttonShowReport.Enabled = false;
+                _btnViewResultsGamutViewer.Enabled = false;
 
                 tableLayoutPanelRules.Visible = false;
                 _labelRulesErrorMessage.Visible = true;
