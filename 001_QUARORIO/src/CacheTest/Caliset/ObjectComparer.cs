@@ -311,20 +311,7 @@ namespace CacheTest.Caliset
             }
 
             private System.Collections.Generic.Dictionary<object, Context> _allReferences =
-                new System.Collections.Generic.Dictionary<object, Context>(new ReferenceComparer());
-
-            private class ReferenceComparer : IEqualityComparer<object>
-            {
-                public new bool Equals(object x, object y)
-                {
-                    return object.ReferenceEquals(x, y);
-                }
-
-                public int GetHashCode(object obj)
-                {
-                    return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(obj);
-                }
-            }
+                new System.Collections.Generic.Dictionary<object, Context>(QUARORIO.Caching.Controllers.SyncReflector.ReferenceComparer.Instance);
 
             public enum Context
             {
