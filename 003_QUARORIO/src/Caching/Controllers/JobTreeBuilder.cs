@@ -792,6 +792,19 @@ namespace QUARORIO.Caching.Controllers
             return jobTreeAccessor.GetPrintableArea(currentJob, paperSizeSettings, printer.PrinterTypeSettings, _unitList, out printableArea);
         }
 
+        /// <summary>
+        /// A clone of the template strip, or a disabled strip where there is no template, with a
+        /// fresh ID.
+        /// </summary>
+        IStrip NewConstraintStrip(IStrip template)
+        {
+            IStrip strip = template != null ? (IStrip)((ICloneable)template).Clone() : _jobElementFactory.GetStrip();
+            if (template == null)
+                strip.Enable = false;
+            strip.ID = Guid.NewGuid();
+            return strip;
+        }
+
         IQuarorioResult RefreshConstraintsBasedJobElements(ImageFileGroup imageFileGroup, DefaultAdditionalJobElements defaultAdditionalJobElements, ProccessingParamsIDs jobProccessingParameters)
         {
             Trace(TraceLevels.Verbose, ".RefreshConstraintsBasedJobElements()");
@@ -799,42 +812,15 @@ namespace QUARORIO.Caching.Controllers
             // The primer strip, derivate strip and image label are cloned again for every image
             // group, and each clone gets a fresh ID. The frame built next then owns objects that
             // no earlier frame holds, because a job element may have only one parent.
-            if (defaultAdditionalJobElements.DefaultPrimerImageStrip != null)
-            {
-                _constraintStripPrimer = (IStrip)((ICloneable)defaultAdditionalJobElements.DefaultPrimerImageStrip).Clone();
-                _constraintStripPrimer.ID = Guid.NewGuid();
-            }
-            else
-            {
-                _constraintStripPrimer = _jobElementFactory.GetStrip();
-                _constraintStripPrimer.Enable = false;
-                _constraintStripPrimer.ID = Guid.NewGuid();
-            }
-
-            if (defaultAdditionalJobElements.DefaultDerivateImageStrip != null)
-            {
-                _constraintStripDerivate = (IStrip)((ICloneable)defaultAdditionalJobElements.DefaultDerivateImageStrip).Clone();
-                _constraintStripDerivate.ID = Guid.NewGuid();
-            }
-            else
-            {
-                _constraintStripDerivate = _jobElementFactory.GetStrip();
-                _constraintStripDerivate.Enable = false;
-                _constraintStripDerivate.ID = Guid.NewGuid();
-            }
+            _constraintStripPrimer = NewConstraintStrip(defaultAdditionalJobElements.DefaultPrimerImageStrip);
+            _constraintStripDerivate = NewConstraintStrip(defaultAdditionalJobElements.DefaultDerivateImageStrip);
 
             IQuarorioResult result = QuarorioResultFactory.GetSuccess();
 
-            if (defaultAdditionalJobElements.DefaultImageLabel != null)
-            {
-                _constraintLabel = (ILabel)((ICloneable)defaultAdditionalJobElements.DefaultImageLabel).Clone();
-                _constraintLabel.ID = Guid.NewGuid();
-            }
-            else
-            {
-                _constraintLabel = _jobElementFactory.GetLabel(false);
-                _constraintLabel.ID = Guid.NewGuid();
-            }
+            _constraintLabel = defaultAdditionalJobElements.DefaultImageLabel != null
+                ? (ILabel)((ICloneable)defaultAdditionalJobElements.DefaultImageLabel).Clone()
+                : _jobElementFactory.GetLabel(false);
+            _constraintLabel.ID = Guid.NewGuid();
             _constraintLabel.Localization = Thread.CurrentThread.CurrentCulture.Name;
 
             if (_iPools == null || _iPools.Units == null)
