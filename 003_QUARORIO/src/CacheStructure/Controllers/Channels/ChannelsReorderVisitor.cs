@@ -525,11 +525,9 @@ namespace QUARORIO.CacheStructure.Controllers.Channels {
 					return;
 				}
 
-				// Maps each print order to its sorted rank, with negative orders counting down
-				// from -1 and the others counting up from 0. Non-process channels take that rank
-				// as their new order, and C, M, Y and K are never touched.
-				int negativeCount = po2irMapping.Keys.Count(key => key < 0);
-				Dictionary<int, int> ir2poMapping = po2irMapping.Keys.OrderBy(key => key).Select((key, rank) => new { key, rank }).ToDictionary(pair => pair.key, pair => pair.rank - negativeCount);
+				// Non-process channels take the rank of their print order as their new order, and
+				// C, M, Y and K are never touched.
+				Dictionary<int, int> ir2poMapping = RanksOfPrintOrders(po2irMapping.Keys);
 
 				foreach (IChannel ch in channels) {
 					if (ch.ColorDefinition.ChannelColor != ChannelType.Cyan &&
@@ -643,8 +641,7 @@ namespace QUARORIO.CacheStructure.Controllers.Channels {
 
 
 
-				int negativeCount = po2irMapping.Keys.Count(key => key < 0);
-				Dictionary<int, int> ir2poMapping = po2irMapping.Keys.OrderBy(key => key).Select((key, rank) => new { key, rank }).ToDictionary(pair => pair.key, pair => pair.rank - negativeCount);
+				Dictionary<int, int> ir2poMapping = RanksOfPrintOrders(po2irMapping.Keys);
 
 				foreach (IChannel ch in channels) {
 					if (ch.ColorDefinition.ChannelColor != ChannelType.Cyan &&
@@ -663,6 +660,15 @@ namespace QUARORIO.CacheStructure.Controllers.Channels {
 			} catch (Exception ex) {
 				Logging.LogException(ex);
 			}
+		}
+
+		/// <summary>
+		/// Maps each print order to its sorted rank, with negative orders counting down from -1
+		/// and the others counting up from 0.
+		/// </summary>
+		private static Dictionary<int, int> RanksOfPrintOrders(IEnumerable<int> printOrders) {
+			int negativeCount = printOrders.Count(key => key < 0);
+			return printOrders.OrderBy(key => key).Select((key, rank) => new { key, rank }).ToDictionary(pair => pair.key, pair => pair.rank - negativeCount);
 		}
 
 		private bool ContainsSomeTintedWhite(IEnumerable<IChannel> channels) {
