@@ -806,40 +806,6 @@ namespace QUARORIO.CP.Dialogs
         }
 
         /// <summary>
-        /// Repeats only the name and content checks, not the full
-        /// ValidateAll.
-        /// </summary>
-        private bool ValidateDefinedUserName()
-        {
-            bool result = true;
-
-            if (_existingLabelTemplatesWithUserNames != null && _templateName != null && _existingLabelTemplatesWithUserNames.ContainsKey(_templateName))
-            {
-                _errorObserver.AddError(_existingLabelTemplateNameWarningDescription);
-                result = false;
-            }
-
-            switch (_mode)
-            {
-                case LabelTemplateDialogMode.New:
-                    result &= ValidateNewMode();
-                    break;
-                case LabelTemplateDialogMode.Duplicate:
-                    result &= ValidateDuplicateMode();
-                    break;
-                case LabelTemplateDialogMode.Edit:
-                case LabelTemplateDialogMode.Repair:
-                    result &= ValidateSelectedLabelElements();
-                    break;
-            }
-
-            UpdateErrorVisualiser();
-            _errorObserver.ErrorListChangedFireUp();
-
-            return result;
-        }
-
-        /// <summary>
         /// Returns null for an id that is not in the map.
         /// </summary>
         private List<LabelContentType> GetLabelTemplateContents(Guid id)

@@ -50,15 +50,10 @@ namespace QUARORIO.CacheStructure.Controllers
 
                     // Opens the ChildsList element that holds the XML written by the children.
                     _writer.WriteStartElement("ChildsList");
-                    IQuarorioResult res = QuarorioResultFactory.GetSuccess();
-                    if (!res.Succeeded)
-                    {
-                        return res;
-                    }
 
                     foreach (IJobElement job in inParameters.ChildsList)
                     {
-                        res = VisitChildPattern.VisitChild(this, job);
+                        IQuarorioResult res = VisitChildPattern.VisitChild(this, job);
                         if (!res.Succeeded)
                         {
                             return res;
