@@ -36,6 +36,8 @@ namespace QUARORIO.CP.ProofVerificationControls
 
         private JobDetailsProofElement _proofElement;
 
+        private int? _tableBaseY;
+
         #region Class Constructors and Destructors
         public VerificationInfoControl()
         {
@@ -91,7 +93,12 @@ namespace QUARORIO.CP.ProofVerificationControls
                 lblControlStripValue.Visible = true;
                 int tolak = lblProofStandardValue.Height + lblControlStripValue.Height + 50;
 
-                _tableLayoutPanelVerificationItems.Location = new Point(_tableLayoutPanelVerificationItems.Location.X, _tableLayoutPanelVerificationItems.Location.Y + tolak);
+                if (!_tableBaseY.HasValue)
+                {
+                    _tableBaseY = _tableLayoutPanelVerificationItems.Location.Y;
+                }
+
+                _tableLayoutPanelVerificationItems.Location = new Point(_tableLayoutPanelVerificationItems.Location.X, _tableBaseY.Value + tolak);
             }
 
             // Printing stays disabled unless the update succeeds and InitPrintButtons re-enables
