@@ -267,7 +267,7 @@ namespace QUARORIO.ColorProof
         /// <summary>
         /// Counts visible columns from the front until the first hidden column or the excluded one,
         /// and returns that count as the insert position. If the loop never stops early, it returns
-        /// count - 1, e.g. 9 for 10 visible columns.
+        /// the count, e.g. 10 for 10 visible columns.
         /// </summary>
         private int IndexOfLastVisibleColumn(JobListViewColumn columnJustMadeVisible)
         {
@@ -283,7 +283,7 @@ namespace QUARORIO.ColorProof
                     return count;
                 }
             }
-            return count-1;
+            return count;
         }
 
 
