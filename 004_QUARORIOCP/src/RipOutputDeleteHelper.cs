@@ -168,7 +168,7 @@ namespace QUARORIO.CP
 
         /// <summary>
         /// Deletes top-level files not in the retain list and whole subfolders that hold no
-        /// retained file directly.
+        /// retained file.
         /// </summary>
         private void DeleteInFolder(string folder, List<FileInfo> filesToSkip)
         {
@@ -209,10 +209,10 @@ namespace QUARORIO.CP
                         var deleteDirs = true;
                         for (int j = 0; j < this._filesToRetainOnFSystem.Count; j++)
                         {
-                            // Only the immediate parent folder of a retained file protects a
-                            // subfolder; a retained file deeper down does not stop Delete(true) on
-                            // its top-level folder.
-                            if (dirs[i].FullName.Equals(this._filesToRetainOnFSystem[j].Directory.FullName, StringComparison.InvariantCultureIgnoreCase))
+                            // A subfolder is protected when a retained file lies in it or in any
+                            // folder below it.
+                            if (dirs[i].FullName.Equals(this._filesToRetainOnFSystem[j].Directory.FullName, StringComparison.InvariantCultureIgnoreCase)
+                                || this._filesToRetainOnFSystem[j].Directory.FullName.StartsWith(dirs[i].FullName + Path.DirectorySeparatorChar, StringComparison.InvariantCultureIgnoreCase))
                             {
                                 deleteDirs = false;
                             }
