@@ -143,6 +143,8 @@ namespace QUARORIO.CP.SchedulerTasks
             {
                 return QuarorioResultFactory.GetErrorFromException(new NullReferenceException(_errorCheckAndCleanTimeMissing));
             }
+            acct.AutoCheckAndCleanLastExecutionTime = _acct.AutoCheckAndCleanLastExecutionTime;
+            _acct = acct;
 
             // Without job-count settings, no clean is requested, yet success is still returned.
             var countable = GetCheckAndCleanJobCountSettings(prn);
