@@ -129,7 +129,7 @@ namespace QUARORIO.CP.SpotColors
 				{
 					for (int i = 0; i < gbSetSpotColor.Controls.Count; i++)
 					{
-						if (gbSetSpotColor.Controls[i] is RadioButton element && string.Equals(element.Text.Trim(), _selectedSpotcColor.Trim()))
+						if (gbSetSpotColor.Controls[i] is RadioButton element && string.Equals(element.Text.Replace("&&", "&").Trim(), _selectedSpotcColor.Trim()))
 						{
 							element.Checked = true;
 						}
@@ -263,7 +263,7 @@ namespace QUARORIO.CP.SpotColors
 			var element = sender as RadioButton;
 			if (sender != null)
 			{
-				_selectedSpotcColor = element == null ? sender.ToString() : element.Text;
+				_selectedSpotcColor = element == null ? sender.ToString() : element.Text.Replace("&&", "&");
 			}
 			else
 			{
