@@ -56,8 +56,8 @@ namespace QUARORIO.CP.Strip
         private const double FREQUENCY_TOLERANCE_FACTOR = 0.15;
 
         /// <summary>
-        /// Frequencies in lines per centimetre are divided by this value to get lines per inch
-        /// before comparing. For example, 60 lines/cm becomes about 23.6.
+        /// Frequencies in lines per centimetre are multiplied by this value to get lines per inch
+        /// before comparing. For example, 60 lines/cm becomes about 152.4.
         /// </summary>
         private const double CM_TO_INCH_RATIO = 2.54;
 
@@ -253,7 +253,7 @@ namespace QUARORIO.CP.Strip
                     // Only centimetre units are converted. Every other unit is used as it is.
                     if (screenChannel.Unit == ScreenSizeUnit.CentimeterPerProcessInch)
                     {
-                        frequency /= CM_TO_INCH_RATIO;
+                        frequency *= CM_TO_INCH_RATIO;
                     }
 
                     freqMins.Add(frequency - frequency * FREQUENCY_TOLERANCE_FACTOR);
@@ -272,7 +272,7 @@ namespace QUARORIO.CP.Strip
                     double frequency = properties.RasterSize;
                     if (properties.RasterSizeUnit == ScreenSizeUnit.CentimeterPerProcessInch)
                     {
-                        frequency /= CM_TO_INCH_RATIO;
+                        frequency *= CM_TO_INCH_RATIO;
                     }
 
                     freqMins.Add(frequency - frequency * FREQUENCY_TOLERANCE_FACTOR);
@@ -304,7 +304,7 @@ namespace QUARORIO.CP.Strip
                             double frequency = screenChannel.ScreenFrequency;
                             if (screenChannel.Unit == ScreenSizeUnit.CentimeterPerProcessInch)
                             {
-                                frequency /= CM_TO_INCH_RATIO;
+                                frequency *= CM_TO_INCH_RATIO;
                             }
 
                             // The band is relative to the other channel's frequency. So 150
@@ -339,7 +339,7 @@ namespace QUARORIO.CP.Strip
                             double frequency = properties.RasterSize;
                             if (properties.RasterSizeUnit == ScreenSizeUnit.CentimeterPerProcessInch)
                             {
-                                frequency /= CM_TO_INCH_RATIO;
+                                frequency *= CM_TO_INCH_RATIO;
                             }
 
                             if (frequency < freqMins[i] || frequency > freqMaxs[i])
