@@ -73,6 +73,7 @@ namespace QUARORIO.CP.Strip.StripTD
             // then read combos that have no data yet.
             comboBoxDevice.SelectedIndexChanged += comboBoxDevice_SelectedIndexChanged;
             comboBoxType.SelectedIndexChanged += comboBoxType_SelectedIndexChanged;
+            comboBoxManufacturers.SelectedIndexChanged += comboBoxManufacturers_SelectedIndexChanged;
 
             textBoxChardDataEntryName.TextChanged += textBoxChardDataEntryName_TextChanged;
             textBoxManufacturer.TextChanged += textBoxManufacturer_TextChanged;
@@ -239,6 +240,11 @@ namespace QUARORIO.CP.Strip.StripTD
         }
 
         private void comboBoxDevice_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            UpdateController();
+        }
+
+        private void comboBoxManufacturers_SelectedIndexChanged(object sender, EventArgs e)
         {
             UpdateController();
         }
