@@ -144,7 +144,7 @@ namespace QUARORIO.CP.Strip
                         theMessages.Add(_noImportStripImegeWrongPathWarning);
                     }
                     else if (_stripsCtrl.ImportStripFiles.Length == 1 &&
-                             (Path.GetExtension(_stripsCtrl.ImportStripFiles[0].Trim()) != TIF_FILE_EXTENSION && Path.GetExtension(_stripsCtrl.ImportStripFiles[0].Trim()) != QUARORIO_FILE_EXTENSION))
+                             (!String.Equals(Path.GetExtension(_stripsCtrl.ImportStripFiles[0].Trim()), TIF_FILE_EXTENSION, StringComparison.OrdinalIgnoreCase) && !String.Equals(Path.GetExtension(_stripsCtrl.ImportStripFiles[0].Trim()), QUARORIO_FILE_EXTENSION, StringComparison.OrdinalIgnoreCase)))
                     {
                         theMessages.Add(_noImportStripImageWrongTypeWarning);
                     }
