@@ -138,6 +138,14 @@ namespace QUARORIO.CP
         public void Exit()
         {
             AppForm.MenuActionHandler.OnUserModeChanged -= MenuActionHandler_OnUserModeChanged;
+            if (_cpSystem != null)
+            {
+                _cpSystem.EnvironmentBackupSchedulerIntervals.BackupFolderErrorOccurred
+                    -= EnvironmentBackupSchedulerIntervals_BackupFolderErrorOccurred;
+                _cpSystem.SystemDefaults.OnAutomaticallyInstallUpdates -= SystemDefaults_OnAutomaticallyInstallUpdates;
+                _cpSystem.SystemDefaults.OCBatchIpUpdateEditInvoked -=
+                    mPropertyEditor_OnOCBatchIpUpdateEditInvoked;
+            }
         }
 
         #endregion
@@ -187,6 +195,8 @@ namespace QUARORIO.CP
 
                 _generalSettings.ICCDefaults = _cpSystem.SystemDefaults.ICCDefaults;
                 _cpSystem.EnvironmentBackupSchedulerIntervals.BackupFolderErrorOccurred
+                    -= EnvironmentBackupSchedulerIntervals_BackupFolderErrorOccurred;
+                _cpSystem.EnvironmentBackupSchedulerIntervals.BackupFolderErrorOccurred
                     += EnvironmentBackupSchedulerIntervals_BackupFolderErrorOccurred;
 
                 mPropertyEditor.PropertyObjectArray = _generalSettings.Pages;
@@ -198,7 +208,10 @@ namespace QUARORIO.CP
                 mPropertyEditor.OnPropertyValueChangedDescriptive +=
                     mPropertyEditor_OnPropertyValueChangedDescriptive;
 
+                _cpSystem.SystemDefaults.OnAutomaticallyInstallUpdates -= SystemDefaults_OnAutomaticallyInstallUpdates;
                 _cpSystem.SystemDefaults.OnAutomaticallyInstallUpdates += SystemDefaults_OnAutomaticallyInstallUpdates;
+                _cpSystem.SystemDefaults.OCBatchIpUpdateEditInvoked -=
+                    mPropertyEditor_OnOCBatchIpUpdateEditInvoked;
                 _cpSystem.SystemDefaults.OCBatchIpUpdateEditInvoked +=
                     mPropertyEditor_OnOCBatchIpUpdateEditInvoked;
 
