@@ -322,6 +322,8 @@ namespace QUARORIO.CP.Workflow.AddNestingTemplateDialog
             if (_nestingStrategyAuto == null)
                 return;
 
+            _rotationComboBox.Enabled = _rotationCheckBox.Checked;
+
             // Unchecking stores Undefined, which UpdateData reads back as "rotation off".
             if (!_rotationCheckBox.Checked)
                 _nestingStrategyAuto.ImageOrientation = QUARORIO.BasicTypes.Types.ImageOrientation.Undefined;
@@ -330,6 +332,8 @@ namespace QUARORIO.CP.Workflow.AddNestingTemplateDialog
             // SelectedIndexChanged, whose handler writes the orientation to the strategy.
             if (_rotationCheckBox.Checked && _rotationComboBox.SelectedIndex == -1)
                 _rotationComboBox.SelectedIndex = 0;
+            else if (_rotationCheckBox.Checked)
+                _nestingStrategyAuto.ImageOrientation = ((AutoRotationComboItem)_rotationComboBox.SelectedItem).Orientation;
         }
 
         private void _rotationComboBox_SelectedIndexChanged(object sender, EventArgs e)
