@@ -157,6 +157,8 @@ namespace QUARORIO.CP.Workflow.AddNestingTemplateDialog
 
         private void _rotationCheckBox_CheckedChanged(object sender, EventArgs e)
         {
+            _rotationMethodComboBox.Enabled = _rotationCheckBox.Checked;
+
             if (_inRefresh || _nestingStrategyOneImage == null) return;
 
             if (_nestingStrategyOneImage != null)
