@@ -149,6 +149,7 @@ namespace QUARORIO.CP.Workflow.AddNestingTemplateDialog
         private void _rotationCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             if (_inRefresh || _nestingStrategyOneInputFilePerJob == null) return;
+            _rotationComboBox.Enabled = _rotationCheckBox.Checked;
             if (!_rotationCheckBox.Checked)
             {
                 _nestingStrategyOneInputFilePerJob.ImageOrientation = ImageOrientation.AlreadyLandscape;
