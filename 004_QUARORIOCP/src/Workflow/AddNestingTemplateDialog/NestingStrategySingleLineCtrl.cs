@@ -205,6 +205,7 @@ namespace QUARORIO.CP.Workflow.AddNestingTemplateDialog
         {
             if( _inRefresh || _nestingStrategySingleLine == null)
                 return;
+            _rotationComboBox.Enabled = _rotationCheckBox.Checked;
             if( !_rotationCheckBox.Checked )
             {
                 _nestingStrategySingleLine.ImageOrientation = ImageOrientation.ioNoRotate;
@@ -214,6 +215,10 @@ namespace QUARORIO.CP.Workflow.AddNestingTemplateDialog
             if( _rotationCheckBox.Checked && _rotationComboBox.SelectedIndex == -1 )
             {
                 _rotationComboBox.SelectedIndex = 0;
+            }
+            else if( _rotationCheckBox.Checked )
+            {
+                _nestingStrategySingleLine.ImageOrientation = ( _rotationComboBox.SelectedItem as AutoRotationComboItem ).Orientation;
             }
         }
         private void _rotationComboBox_SelectedIndexChanged( object sender, EventArgs e )
