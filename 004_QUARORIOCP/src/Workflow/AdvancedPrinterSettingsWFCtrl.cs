@@ -326,13 +326,13 @@ namespace QUARORIO.CP.Workflow
                 // When SetXml returns false, or when auto-cut and return-to-origin are both on,
                 // UpdateData runs after the grid is built so the calibration set is rewritten from
                 // the printer settings.
-                if (!m_printer.SetXml(wfProperties.MediaID, wfCsProperties.Hardware, wfCsProperties.Settings,
+                if (wfCsProperties != null && !m_printer.SetXml(wfProperties.MediaID, wfCsProperties.Hardware, wfCsProperties.Settings,
                     wfCsProperties.PrinterAdvanced))
                 {
                     bIsCalibsetPrinterCount2 = true;
                 }
 
-                if (!bIsCalibsetPrinterCount2)
+                if (!bIsCalibsetPrinterCount2 && wfCsProperties != null)
                 {
                     bIsCalibsetPrinterCount2 = CheckAutomaticCutAndReturnToOrigin(wfCsProperties);
                 }
