@@ -321,6 +321,9 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                     // _sendChange and writes the conversion type back.
                     checkBoxPDF.Checked = pdfType == ConversionType.Tone;
 
+                    if (_isLW)
+                        _checkBoxSyncWithCT.Checked = currentWorkflow.ColorManagementSettings.UseLWasCT == true;
+
                     if (_isLW && !_syncWithCT)
                     {
                             _profileCMYK.FillControlFromEntity();
