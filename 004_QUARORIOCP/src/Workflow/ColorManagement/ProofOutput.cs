@@ -491,8 +491,7 @@ namespace QUARORIO.CP.Workflow.ColorManagement
             catch (Exception)
             {
             }
-            // Runs outside the try block; it casts the combo's SelectedValue to Guid and so
-            // expects a standard to be selected.
+            // Runs outside the try block; when no standard is selected the info button is hidden.
             CheckOpenColorStandardUsage();
             _sendChange = true;
         }
@@ -718,19 +717,18 @@ namespace QUARORIO.CP.Workflow.ColorManagement
 
         /// <summary>
         /// Shows the info button only when the selected standard's first detail carries MXN data.
-        /// It expects SelectedValue to be a Guid and a non-null first detail for a standard that is
-        /// not Custom.
+        /// A selection that is not a Guid, an unknown standard or a missing first detail hides it.
         /// </summary>
         private void CheckOpenColorStandardUsage()
         {
             bool hasMxn = false;
             var stdPool = _dialogControler.CPSystem.SystemPools.StdPool;
-            var standardId = (Guid) comboStandard.SelectedValue;
+            var standardId = comboStandard.SelectedValue is Guid ? (Guid) comboStandard.SelectedValue : Guid.Empty;
             if (standardId != Guid.Empty)
             {
                 var st = stdPool.GetStandard(standardId);
-                var du = st.GetFirstDetail(); 
-                if (!string.IsNullOrEmpty(du.MXN))
+                var du = st == null ? null : st.GetFirstDetail(); 
+                if (du != null && !string.IsNullOrEmpty(du.MXN))
                 {
                     hasMxn = true; 
                 }
