@@ -143,6 +143,7 @@ namespace QUARORIO.CP.Workflow
                 // not written to the workflow's MediaBox. The value 5 is a combo position, not a
                 // BoundingBoxType value looked up by name.
                 _cropBoundingBox._comboBoxMode.SelectedIndex = 5;
+                UpdateScalingUI();
                 RefreshControls();
 
             }
@@ -190,8 +191,8 @@ namespace QUARORIO.CP.Workflow
 
         /// <summary>
         /// Writes the chosen bounding box into the workflow. A null selection is ignored. Unlike
-        /// the other handlers, it does not check the suppress flag or whether the data root is a
-        /// workflow.
+        /// the other handlers, it does not check the suppress flag. A data root that is not a
+        /// workflow is ignored.
         /// </summary>
         private void _comboBoxMode_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -201,6 +202,10 @@ namespace QUARORIO.CP.Workflow
             }
 
             var element = mDialogController.SelectionProvider.DataRoot as IWorkflow;
+            if (element == null)
+            {
+                return;
+            }
             var comboItem = _cropBoundingBox._comboBoxMode.SelectedItem as QUARORIO.CP.Definitions.ComboItem<BoundingBoxType>;
             element.ImageProcessSettings.MediaBox = comboItem.ID;
 
