@@ -62,8 +62,8 @@ namespace QUARORIO.CP.Workflow
             settingsToolStripMenuItem.ForeColor = ProductPalette.Current.GetColor(ProductColors.BoxFontSelected);
             helpToolStripMenuItem.ForeColor     = ProductPalette.Current.GetColor(ProductColors.BoxFontSelected);
 
-            // Save starts disabled. InitializationEnd enables it, and after that the error state
-            // decides.
+            // Save starts disabled. InitializationEnd enables it unless errors block saving, and
+            // after that the error state decides.
             saveToolStripButton.Enabled = saveToolStripMenuItem.Enabled = false;
 
             QATools.Namer.ApplyTo(this);
@@ -240,6 +240,8 @@ namespace QUARORIO.CP.Workflow
         private void InitializationEndInvoked()
         {
             saveToolStripButton.Enabled = saveToolStripMenuItem.Enabled = true;
+            if (_errorObserver != null)
+                UpdateErrorVisualiser();
         }
 
         public void StartProcessing()
