@@ -136,7 +136,7 @@ namespace QUARORIO.CP.Workflow.NestingTemplManagement
                 // edit handler passes item.ToString(), so it matches that same text.
                 if (excludedName != wrapper.ToString())
                 {
-                    list.Add(wrapper.ToString());
+                    list.Add(wrapper.Value.Name);
                 }
             }
             return list;
@@ -164,8 +164,8 @@ namespace QUARORIO.CP.Workflow.NestingTemplManagement
             // - templ could be changed from outside, therefore check it again
             if (NestingTemplateHelper.IsTemplateInUse(_additionalElement, templ.ID, _cpSystem.SystemPools.WorkflowPool))
             {
-                // The appendix becomes part of the display text, which is also what
-                // GetListOfTemplateNames returns.
+                // The appendix becomes part of the display text only; GetListOfTemplateNames
+                // returns the plain template names.
                 s = String.Format(Localized.Resources.Properties.Resources.ValueExtaInfoFormat, s,
                                   Localized.Resources.Properties.Resources.NestingTemplInUseAppendix);
 
