@@ -290,12 +290,15 @@ namespace QUARORIO.CP.Workflow
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && components != null)
+            if (disposing)
             {
                 // Deactivating during disposal logs the control out of the updater, so it is not
                 // asked to refresh after it is gone.
                 DeActivate();
-                components.Dispose();
+                if (components != null)
+                {
+                    components.Dispose();
+                }
             }
             base.Dispose(disposing);
         }
