@@ -179,7 +179,7 @@ namespace QUARORIO.CP.Workflow
 
         /// <summary>
         /// Without the override only the checkbox is active. In MX mode the intent is fixed and
-        /// disabled; otherwise the file box is disabled only when EmbeddedOnly is chosen.
+        /// disabled; otherwise the file box is disabled only when Embedded is chosen.
         /// </summary>
         void EnableForContext()
         {
@@ -260,6 +260,7 @@ namespace QUARORIO.CP.Workflow
             List<ShowItem> ds = new List<ShowItem>();
             ds.Add(new ShowItem(EmbeddedICCProfile.DefinedProfile, Localized.Resources.Properties.Resources.EmbeddedICC_DefinedProfile));
             ds.Add(new ShowItem(EmbeddedICCProfile.EmbeddedIfDefined, Localized.Resources.Properties.Resources.EmbeddedICC_EmbeddedIfDefined));
+            ds.Add(new ShowItem(EmbeddedICCProfile.Embedded, Localized.Resources.Properties.Resources.EmbeddedICC_Embedded));
 
             cbEmbedded.DataSource = ds;
             cbEmbedded.DisplayMember = "Name";
