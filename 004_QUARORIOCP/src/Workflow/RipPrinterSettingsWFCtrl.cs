@@ -140,8 +140,8 @@ namespace QUARORIO.CP.Workflow
             mGeneralRipPrinterSettingsCtrl.AutoScaleMode = AutoScaleMode.None;
 
             // Without the soft-proofing licence the tab control is hidden and the general panel is
-            // added straight to this control, so no tab page ever exists; Activate, DeActivate and
-            // TabControlSelected then have no pages to reach and never activate the general panel.
+            // added straight to this control, so no tab page ever exists; Activate and DeActivate
+            // then reach the general panel directly.
             if (!mDialogController.CPSystem.ProductInfo.IsLicenseAvailable(Licenses.PdfxSoftProofing))
             {
                 mRipTabControl.Visible = false;
@@ -205,6 +205,10 @@ namespace QUARORIO.CP.Workflow
                 {
                     ((IDialogControlInit<IWorkflowElement>)mRipTabControl.TabPages[0].ContentControl).Activate();
                 }
+                else if (mGeneralRipPrinterSettingsCtrl != null)
+                {
+                    ((IDialogControlInit<IWorkflowElement>)mGeneralRipPrinterSettingsCtrl).Activate();
+                }
             }
         }
 
@@ -221,6 +225,11 @@ namespace QUARORIO.CP.Workflow
                         IDialogControlInit<IWorkflowElement> PanelControl = (IDialogControlInit<IWorkflowElement>)page.ContentControl;
                         PanelControl.DeActivate();
                     }
+                }
+
+                if (mRipTabControl.TabPages.Count == 0 && mGeneralRipPrinterSettingsCtrl != null)
+                {
+                    ((IDialogControlInit<IWorkflowElement>)mGeneralRipPrinterSettingsCtrl).DeActivate();
                 }
             }
         }
