@@ -489,6 +489,8 @@ namespace QUARORIO.CP.Workflow
                 // set to false.
                 workflow.OneBitSearchModes.UseAutoSearchModeSpotcolor = mAutoSearchSpotColoursRadioButton.Checked;
             }
+
+            UpdateUI();
         }
 
         /// <summary>
