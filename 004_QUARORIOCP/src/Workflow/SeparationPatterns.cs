@@ -172,6 +172,7 @@ namespace QUARORIO.CP.Workflow
                 // The list is rebuilt from the pool. The description box is cleared because it may
                 // still show the removed pattern.
                 SetupAvailableSeparationPatternsOptionGroupBox();
+                SetAvailableSeparationPatternsOptionGroupBox();
                 _patternDescriptionTextBox.Clear();
             }
             else
@@ -596,6 +597,7 @@ namespace QUARORIO.CP.Workflow
 
             //Refresh the UI
             SetupAvailableSeparationPatternsOptionGroupBox();
+            SetAvailableSeparationPatternsOptionGroupBox();
         }
 
         private void RemovePatternButtonXPClick(object sender, EventArgs e)
@@ -761,6 +763,7 @@ namespace QUARORIO.CP.Workflow
                     if (pattern != null)
                     {
                         SetupAvailableSeparationPatternsOptionGroupBox();
+                        SetAvailableSeparationPatternsOptionGroupBox();
                     }
                     else
                     {
