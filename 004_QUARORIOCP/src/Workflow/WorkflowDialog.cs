@@ -80,6 +80,8 @@ namespace QUARORIO.CP.Workflow
         /// </summary>
         private void CleanUp()
         {
+            if (_dialogController == null) return;
+
             _dialogController.ErrorPool.LogOut(this);
             _dialogController.CleanUp();
 
