@@ -536,7 +536,14 @@ namespace QUARORIO.CP.Workflow
             // get current hotfolder
             IHotfolder hotfolder = _dialogController.SelectionProvider.DataRoot as IHotfolder;
             if (hotfolder == null)
+            {
+                _selectedItem = null;
+                _workflowOrderTable.DataSource = null;
+                _workflowOrderTable.DataSource = this._wfItemList;
+                _workflowOrderTable.RefreshData();
+                UpdateButtonState();
                 return;
+            }
 
             // Assumes RelatedWorkflowCollection has been set before the first refresh; a null
             // collection throws here.
