@@ -118,7 +118,7 @@ namespace QUARORIO.CP.Amazon
 		{
 			var workflow = _cpAppSyncService.System.SystemPools.WorkflowPool.GetWorkflow(id);
 			
-			return Convert(workflow);
+			return workflow == null ? null : Convert(workflow);
 		}
 
 		public List<IAmazonEntity> GetLocalEntities()
@@ -135,14 +135,14 @@ namespace QUARORIO.CP.Amazon
 			// in-use profile; for example "C:\p\a.icc" gives "a.icc".
 			if (w.ColorManagementSettings.ProofStandardID == Guid.Empty)
 			{
-				// First throws when no profile is in use, so such a workflow cannot be converted.
-				var firstUsedProfile = w.ColorManagementSettings.ColorProcess.Profiles.First(x => x.InUse);
+				// When no profile is in use, the standard name is left empty.
+				var firstUsedProfile = w.ColorManagementSettings.ColorProcess.Profiles.FirstOrDefault(x => x.InUse);
 				var isDotProof = w.ColorManagementSettings.ColorProcess.ProofType == (int)QUARORIO.CPTypes.Types.OneBitProofType.DotProof;
 				var firstUsedProfileName = String.Empty;
 
 				// For MX and MXN the dot-proof or contone profile is picked by proof type; other
 				// profile types leave the name empty.
-				switch (firstUsedProfile.ProfileType)
+				switch (firstUsedProfile?.ProfileType)
 				{
 					case ProfileType.MxProfile:
 						firstUsedProfileName = isDotProof ? (firstUsedProfile as IMX).DotProofProfile : (firstUsedProfile as IMX).ContoneProfile;
