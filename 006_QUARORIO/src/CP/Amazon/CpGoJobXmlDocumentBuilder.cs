@@ -89,6 +89,10 @@ namespace QUARORIO.CP.Amazon
 
             var channelsForFrame = GetListForFrameId(frameId, framesWithProfileChannels);
             var colorProcessNode = frameTreeRootXDoc.SelectSingleNode("//ImageDef/ColorProcessStandard");
+            if (colorProcessNode == null)
+            {
+                return;
+            }
             var profileInfoNode = CreateNodeWithXml(frameTreeRootXDoc, XmlTags.ProfileInfo, "");
 
             // The same ProfileInfo node is appended again below; appending an existing child moves
