@@ -61,10 +61,10 @@ namespace QUARORIO.CP.Amazon
         }
         public override string CreateQuery()
         {
-            // InputParameter is wrapped in parentheses even when it is empty, unlike the other
-            // list queries, which leave the parentheses out.
+            // InputParameter is wrapped in parentheses only when it is not empty, like the other
+            // list queries.
             return "query listCpJobDetails { listCpJobDetails " +
-                "(" + InputParameter + ")" +
+                (string.IsNullOrEmpty(InputParameter) ? "" : "(" + InputParameter + ")") +
                 " { nextToken, items" +
                 " { cpId, id, order, jobId, Workflow, Dimension, Name, ProofStandard, FileFormat, PageNo, height, width, measurementResults" +
                 " {Timestamp, Application, MeasurementDevice, DeviceType, Angle, Filter, Light, Colors {c,m,y,k,L,a,b,Spectrum {IncrementNm, StartNm, Values}} }" +
