@@ -214,9 +214,8 @@ namespace QUARORIO.CP.Amazon.Interfaces
 
         public override int GetHashCode()
         {
-            // Uses the hash of a newly built dictionary, which is based on that dictionary
-            // instance, not its contents. It also throws if any Replace field is null.
-            return GetKeyValues().GetHashCode();
+            // Based on Id only, which Equals also compares, so equal jobs share a hash.
+            return Id.GetHashCode();
         }
     }
 }
