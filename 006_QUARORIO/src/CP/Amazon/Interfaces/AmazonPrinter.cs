@@ -285,10 +285,9 @@ namespace QUARORIO.CP.Amazon.Interfaces
 
         public override int GetHashCode()
         {
-            // Uses the hash of a newly built dictionary, which is based on that dictionary
-            // instance and not on its contents. Equal printers therefore do not get matching hash
-            // codes.
-            return GetKeyValues().GetHashCode();
+            // Combines the hashes of the key map entries in an order-independent way, so equal
+            // printers get matching hash codes.
+            return unchecked(GetKeyValues().Aggregate(0, (h, p) => h ^ (p.Key.GetHashCode() * 31 + p.Value.GetHashCode())));
         }
 
 
@@ -459,9 +458,8 @@ namespace QUARORIO.CP.Amazon.Interfaces
                 caliSets = new List<CaliSet>(p.caliSets);
                 inks = new List<Ink>(p.inks);
                 inkSet = p.inkSet;
-                // Unlike the other lists, medias is not copied, so the copy shares the source's
-                // list.
-                medias = p.medias;
+                // Like the other lists, medias gets a new container holding the same items.
+                medias = new List<Media>(p.medias);
             }
             public String errorMessage
             {
