@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Web;
 using Newtonsoft.Json;
 
 namespace QUARORIO.CP.Amazon.Interfaces
@@ -76,9 +77,9 @@ namespace QUARORIO.CP.Amazon.Interfaces
                 { "cpId", cpId },
                 { "hotfolderId", HotfolderId.ToString() },
                 { "workflowId", WorkflowId.ToString() },
-                { "HotfolderName", HotfolderName },
-                { "WorkflowName", WorkflowName },
-                { "StandardName", StandardName }
+                { "HotfolderName", HttpUtility.JavaScriptStringEncode(HotfolderName) },
+                { "WorkflowName", HttpUtility.JavaScriptStringEncode(WorkflowName) },
+                { "StandardName", HttpUtility.JavaScriptStringEncode(StandardName) }
             };
         }
 

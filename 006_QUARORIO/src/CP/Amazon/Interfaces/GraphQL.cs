@@ -39,11 +39,16 @@ namespace QUARORIO.CP.Amazon.Interfaces
             string query = string.Empty;
             var json = JsonConvert.SerializeObject(obj);
 
-            // Splits on every comma, so any string value containing a comma or colon is broken up
-            // wrongly.
+            // Splits on every comma; a piece without a colon is rejoined to the previous value, but
+            // a string value containing a comma followed by a colon is still broken up wrongly.
             Array.ForEach(json.Split(','), s =>
             {
                 var pair = s.Split(new char[] { ':' }, 2);
+                if (pair.Length < 2)
+                {
+                    query = (query.Length >= 2 ? query.Substring(0, query.Length - 2) + "," : string.Empty) + s + ", ";
+                    return;
+                }
 
                 query += pair[0].Replace("\"", "");
                 query += ": ";
@@ -91,7 +96,7 @@ namespace QUARORIO.CP.Amazon.Interfaces
                 }
 
                 // These keys are sent unquoted and lowercased, so booleans and numbers stay
-                // literal; all other values are quoted without escaping.
+                // literal; all other values are quoted as given, so callers escape them.
                 if (pair.Key == "isCalibrated" || pair.Key == "copies")
                 {
                     commandParameters += pair.Key + ": " + pair.Value.ToLower();
