@@ -468,6 +468,8 @@ namespace QUARORIO.CP.Amazon.Services
             }
 
             Dictionary<string, string> mapping = GetTargetFileMapping(localHf.Path, downloadedFiles);
+            // Resources must exist before any .mxn file is moved into it.
+            Directory.CreateDirectory(Path.Combine(localHf.Path, "Resources"));
             // Copies defaults to 1 when the order does not give a value.
             downloadedFiles
                 .ConvertAll(f => new QUARORIO.Db.OrderFile { OrderId = order.id, OrderToken = order.orderToken, FilePath = Path.Combine(localHf.Path, mapping[f]), WorkflowId = order.workflowId.Value, HotfolderId = order.hotfolderId.Value, Copies = order.copies.HasValue ? order.copies.Value : 1 })
