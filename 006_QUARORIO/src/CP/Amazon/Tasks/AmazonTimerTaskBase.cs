@@ -27,7 +27,7 @@ namespace QUARORIO.CP.Amazon.Tasks
                 return;
             }
             base.Process();
-            if (Result == TaskResult.OK)
+            if (Result != TaskResult.OK)
                 Result = TaskResult.TaskError;
         }
 
