@@ -35,10 +35,10 @@ namespace QUARORIO.CP.Amazon.Tasks
         {
             try
             {
-                // This overload never returns null; a failed first page yields an empty list.
+                // A failed first page yields null; the sync is retried and no entity is queued.
                 var awsEntities = GetAwsEntities();
                 if (awsEntities == null)
-                    return base.ProcessInternal();
+                    return Cloud.Publisher.Dispatcher.TaskResult.Retry;
 
                 var localEntities = _enitityEnv.GetLocalEntities();
                 var newEntities = localEntities.FindAll(cj => !awsEntities.Exists(aj => aj.Id == cj.Id));
@@ -73,13 +73,13 @@ namespace QUARORIO.CP.Amazon.Tasks
 
         /// <summary>
         /// Collects all pages, 30 items per request, following nextToken until it is empty. A
-        /// failed later page returns what was gathered so far.
+        /// failed first page returns null; a failed later page returns what was gathered so far.
         /// </summary>
         public List<IAmazonEntity> GetAwsEntities()
         {
             var entityList = GetAwsEntities(30);
             if (entityList == null)
-                return new List<IAmazonEntity>();
+                return null;
 
             var entities = new List<IAmazonEntity>(entityList.KnownItems);
             while (!string.IsNullOrEmpty(entityList.nextToken))

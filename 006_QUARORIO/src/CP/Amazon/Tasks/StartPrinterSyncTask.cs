@@ -62,11 +62,10 @@ namespace QUARORIO.CP.Amazon.Tasks
 
         public List<AmazonPrinter> GetPrinters()
         {
-            // Reads pages of 30 until nextToken is empty. A missing first page yields an empty
-            // list.
+            // Reads pages of 30 until nextToken is empty. A missing first page yields null.
             var result = GetPrinters(30, null);
             if (result == null || result.Items == null)
-                return new List<AmazonPrinter>();
+                return null;
 
             var list = new List<AmazonPrinter>(result.Items);
 
@@ -74,7 +73,7 @@ namespace QUARORIO.CP.Amazon.Tasks
             {
                 result = GetPrinters(30, result.nextToken);
                 // When a later page fails, the printers gathered so far are returned.
-                if (result == null)
+                if (result == null || result.Items == null)
                     return list;
                 list.AddRange(result.Items);
             }
