@@ -20,9 +20,8 @@ namespace QUARORIO.CP.Amazon
             _ => string.Empty
         };
         /// <summary>
-        /// The closing tag uses the enum name, not TagToString, so it only matches where the two
-        /// spell the same; CpId would close as "CpId" against an opening "cpID".
+        /// The opening and closing tags both use TagToString, so they always match.
         /// </summary>
-        public static string ToXml(XmlTags tag, string value) => $"<{TagToString(tag)}>{System.Security.SecurityElement.Escape(value)}</{tag}>";
+        public static string ToXml(XmlTags tag, string value) => $"<{TagToString(tag)}>{System.Security.SecurityElement.Escape(value)}</{TagToString(tag)}>";
     }
 }
