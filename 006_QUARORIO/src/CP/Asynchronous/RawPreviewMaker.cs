@@ -68,9 +68,9 @@ namespace QUARORIO.CP.Asynchronous
         public SubXmlString _imageTreeXmlSubXml
         {
             get { return new SubXmlString(_imageTreeXml); }
-            // Deserialization sets only the working tree, not the rip input, so a restored item
-            // has an empty input tree until ImageTreeXml is set.
-            set { _imageTreeXml = value.SubXml; }
+            // Deserialization sets both the working tree and the rip input, so a restored item
+            // rips from the stored tree.
+            set { _imageTreeXml = value.SubXml; _inputImageTreeXml = _imageTreeXml; }
         }
 
         public int ItemID
