@@ -102,6 +102,11 @@ namespace QUARORIO.CP.Emailing
             // This must run first. SendEmail uses the _emailClient field that SetCredentials
             // creates and subscribes.
             SetCredentials();
+            if (_emailClient == null)
+            {
+                _cpSystem.SystemDB.DBCommon.WriteApplicationEvent(Resources.ApplicationEventSource_Email, Resources.ApplicationEvent_AccelLogEmail_SendingFailed);
+                throw new InvalidOperationException("Smtp and port information not correct");
+            }
             SendEmail(configErrorReport_CRMTFSNumber);
             Debug.WriteLine("End \"StartProcessing\" <<----");
         }
