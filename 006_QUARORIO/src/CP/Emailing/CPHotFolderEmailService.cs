@@ -62,6 +62,12 @@ namespace QUARORIO.CP.Emailing
 
         protected virtual void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                _cpSystem.UpdatesCollector.UpdatesFileEvent -= UpdatesCollector_UpdatesFileEvent;
+                _checkForSendingEMailsTimer.Dispose();
+            }
+
             if (_unrecognizedEmailSenders.Count > 0)
             {
                 foreach (CPHotFolderEmailSender sender in _unrecognizedEmailSenders)
