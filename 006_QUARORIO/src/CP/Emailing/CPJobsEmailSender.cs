@@ -393,8 +393,7 @@ namespace QUARORIO.CP.Emailing
             {
                 emailSer.Eventname = string.Format(Resources.CPEmailService_PrepareEmailTemplateXml_JobImportFirstLineEmailText, PrepareJobName(job.Name), Resources.SendEmailNotification_JobWentToTheFollowingState + Resources.UserAction_CalibratePrinter);
             }
-
-            if (job.State == PrintStatus.Waiting && job.WaitForUserActionState == WaitForUserActionUseCase.MediaMismatch)
+            else if (job.State == PrintStatus.Waiting && job.WaitForUserActionState == WaitForUserActionUseCase.MediaMismatch)
             {
                 emailSer.Eventname = string.Format(Resources.CPEmailService_PrepareEmailTemplateXml_JobImportFirstLineEmailText, PrepareJobName(job.Name), Resources.SendEmailNotification_JobWentToTheFollowingState + Resources.UserAction_JobAndPrinterMediaMismatch);
             }
