@@ -95,6 +95,13 @@ namespace QUARORIO.CP.Emailing
             // This must run before the send. It creates and subscribes the _emailClient that the
             // send uses.
             SetCredentials();          
+            if (_emailClient == null)
+            {
+                _cpSystem.SystemDB.DBCommon.WriteApplicationEvent(Resources.ApplicationEventSource_Email, Resources.ApplicationEvent_CalibrationStatisticsEmail_SendingFailed);
+                OnProcessingFinished();
+                Debug.WriteLine("End \"StartProcessing\" <<----");
+                return;
+            }
             SendCalibrationStatisticsEmail(date, printerName, printerType, media, caliSet, caliSource, measurementDevice, dEavg, dEmax, dLavg, dLmax, successful, isCanceled, warningText);
             Debug.WriteLine("End \"StartProcessing\" <<----");
         }
