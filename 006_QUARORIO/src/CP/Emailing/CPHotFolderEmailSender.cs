@@ -64,6 +64,11 @@ namespace QUARORIO.CP.Emailing
         public void StartProcessing(string fileName, string hotFolderName)
         {
             SetCredentials();
+            if (_emailClient == null)
+            {
+                OnProcessingFinished();
+                return;
+            }
             SendHotFolderUnrecognizedFileEmail(fileName, hotFolderName);
         }
 

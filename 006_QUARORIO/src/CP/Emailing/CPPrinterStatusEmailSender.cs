@@ -80,8 +80,8 @@ namespace QUARORIO.CP.Emailing
         #region Events
 
         /// <summary>
-        /// Raised only from the EmailSent handler, after the asynchronous send reports back, on
-        /// success or failure.
+        /// Raised from the EmailSent handler, after the asynchronous send reports back, on
+        /// success or failure, or from StartProcessing when the settings give no client.
         /// </summary>
         public event EventHandler ProcessingFinished;
 
@@ -105,6 +105,11 @@ namespace QUARORIO.CP.Emailing
         public void StartProcessing(string printerType,string printerName, PrinterStatusErrorType  printerStatusErrorType)
         {
             SetCredentials();
+            if (_emailClient == null)
+            {
+                OnProcessingFinished();
+                return;
+            }
             SendPrinterStatusEmail(printerType, printerName, printerStatusErrorType);
         }       
         
