@@ -12,7 +12,7 @@ using QUARORIO.CPTypes.System;
 namespace QUARORIO.CP.Emailing
 {
     /// <summary>
-    /// Sends one alert mail per printer and error status when a printer reports media-out or
+    /// Sends one alert mail per printer, error status and alert type when a printer reports media-out or
     /// ink-empty. A sent status is forgotten only after the printer reports no errors on two reads
     /// five seconds apart, so the same error can alert again after a recovery.
     /// </summary>
@@ -22,7 +22,7 @@ namespace QUARORIO.CP.Emailing
         private object _syncObject = new object();
         private ICPSystem _cpSystem;
         /// <summary>
-        /// Alerts already sent, each keyed by printer name and the error status at send time. Read
+        /// Alerts already sent, each keyed by printer name, alert type and the error status at send time. Read
         /// and changed only under _syncObject.
         /// </summary>
         private List<PrinterState> _sentPrinterStates = new List<PrinterState>();
@@ -54,6 +54,10 @@ namespace QUARORIO.CP.Emailing
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                _cpSystem.SystemPools.PrinterPool.PrinterErrorStateChanged -= new EventHandler<PrinterErrorMessageEventArgs>(PrinterPool_PrinterErrorStateChanged);
+            }
             if (_statusEmailSenders.Count > 0)
             {
                 foreach (CPPrinterStatusEmailSender sender in _statusEmailSenders)
@@ -124,7 +128,7 @@ namespace QUARORIO.CP.Emailing
                     {
                         lock (_syncObject)
                         {
-                            // Stays true unless a record with the same name and error status shows
+                            // Stays true unless a record with the same name, alert type and error status shows
                             // the mail was already sent.
                             bool foundPrinter = true;
 
@@ -135,7 +139,7 @@ namespace QUARORIO.CP.Emailing
                                 {
                                     // A different error status on the same printer does not match,
                                     // so it sends a new mail.
-                                    if ((_printerState.ErrorStatus.Equals(printer.PrinterError)) && (_printerState.EmailSent))
+                                    if ((_printerState.ErrorStatus.Equals(printer.PrinterError)) && (_printerState.EmailSent) && _printerState.AlertType == PrinterStatusErrorType.PrinterInStatusMediaOut)
                                     {
                                         foundPrinter = false;
                                         break;
@@ -151,6 +155,7 @@ namespace QUARORIO.CP.Emailing
 
                                 printerState.PrinterName = printer.PrinterName;
                                 printerState.ErrorStatus = printer.PrinterError;
+                                printerState.AlertType = PrinterStatusErrorType.PrinterInStatusMediaOut;
 
                                 // Sent while holding the lock, so two events for the same printer
                                 // cannot both pass the check above. Other handlers wait until the
@@ -179,7 +184,7 @@ namespace QUARORIO.CP.Emailing
                             {
                                 if (_printerState.PrinterName.Equals(printer.PrinterName))
                                 {
-                                    if ((_printerState.ErrorStatus.Equals(printer.PrinterError)) && (_printerState.EmailSent))
+                                    if ((_printerState.ErrorStatus.Equals(printer.PrinterError)) && (_printerState.EmailSent) && _printerState.AlertType == PrinterStatusErrorType.PrinterInStatusInkCartridgeEmpty)
                                     {
                                         foundPrinter = false;
                                         break;
@@ -193,6 +198,7 @@ namespace QUARORIO.CP.Emailing
 
                                 printerState.PrinterName = printer.PrinterName;
                                 printerState.ErrorStatus = printer.PrinterError;
+                                printerState.AlertType = PrinterStatusErrorType.PrinterInStatusInkCartridgeEmpty;
 
                                 SendEmail(printer.PrinterTypeName, printer.PrinterName, PrinterStatusErrorType.PrinterInStatusInkCartridgeEmpty);
 
@@ -222,14 +228,14 @@ namespace QUARORIO.CP.Emailing
                             {
                                 PrinterState removedPrinterState = null;
 
-                                // Removes at most one record: the first one that matches the name
-                                // and error status of the printer object read when the event was
-                                // handled.
+                                // Removes every record that matches the name of the printer object
+                                // read when the event was handled, since the printer now reports
+                                // no errors.
                                 foreach (PrinterState _printerState in _sentPrinterStates)
                                 {
                                     if (_printerState.PrinterName.Equals(printer.PrinterName))
                                     {
-                                        if ((_printerState.ErrorStatus.Equals(printer.PrinterError)) && (_printerState.EmailSent))
+                                        if (_printerState.EmailSent)
                                         {
                                             removedPrinterState = _printerState;
                                             break;
@@ -239,7 +245,7 @@ namespace QUARORIO.CP.Emailing
 
                                 if (removedPrinterState != null)
                                 {
-                                    _sentPrinterStates.Remove(removedPrinterState);
+                                    _sentPrinterStates.RemoveAll(s => s.PrinterName.Equals(printer.PrinterName) && s.EmailSent);
                                 }
                             }
                         }
@@ -329,13 +335,14 @@ namespace QUARORIO.CP.Emailing
     }
 
     /// <summary>
-    /// One sent alert for a printer name and error status. Every record that is added has EmailSent
+    /// One sent alert for a printer name, alert type and error status. Every record that is added has EmailSent
     /// set to true.
     /// </summary>
     class PrinterState
     {
         private string _printerName;
         private PrinterErrorStatus _errorStatus;
+        private PrinterStatusErrorType _alertType;
         private bool _emailSent;
 
         public PrinterState()
@@ -358,6 +365,12 @@ namespace QUARORIO.CP.Emailing
         {
             get { return _emailSent; }
             set { _emailSent = value; }
+        }
+
+        public PrinterStatusErrorType AlertType
+        {
+            get { return _alertType; }
+            set { _alertType = value; }
         }
 
     }
