@@ -81,8 +81,8 @@ namespace QUARORIO.CP.Emailing
         #region Events
 
         /// <summary>
-        /// Raised only from the EmailSent handler, after the asynchronous send reports back, on
-        /// success or failure.
+        /// Raised from the EmailSent handler, after the asynchronous send reports back, on
+        /// success or failure, or from StartProcessing when the settings give no client.
         /// </summary>
         public event EventHandler ProcessingFinished;
 
@@ -106,6 +106,12 @@ namespace QUARORIO.CP.Emailing
         public void StartProcessing(List<string> propertiesChanged)
         {
             SetCredentials();
+            if (_emailClient == null)
+            {
+                _cpSystem.SystemDB.DBCommon.WriteApplicationEvent(Localized.Resources.Properties.Resources.ApplicationEventSource_Email, Localized.Resources.Properties.Resources.ApplicationEvent_SystemAlertEmail_SendingFailed);
+                OnProcessingFinished();
+                return;
+            }
             SendPrinterStatusEmail(propertiesChanged);
         }       
         
