@@ -84,8 +84,8 @@ namespace QUARORIO.CP.Emailing
         #region Events
 
         /// <summary>
-        /// Raised only from the EmailSent handler, after the asynchronous send reports back,
-        /// whether it succeeded or failed.
+        /// Raised from the EmailSent handler, after the asynchronous send reports back,
+        /// whether it succeeded or failed, or from StartProcessing when the settings give no client.
         /// </summary>
         public event EventHandler ProcessingFinished;
 
@@ -110,6 +110,11 @@ namespace QUARORIO.CP.Emailing
         public void StartProcessing(string message)
         {
             SetCredentials();
+            if (_emailClient == null)
+            {
+                OnProcessingFinished();
+                return;
+            }
             SendEnvironmentBackupFailedEmail(message);
         }       
         
