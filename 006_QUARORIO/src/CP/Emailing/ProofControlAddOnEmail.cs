@@ -39,9 +39,8 @@ namespace QUARORIO.CP.Emailing
                 resultSend = _cpSystem.SystemPools.InfoTablePool.WriteInfo("ProofControl", "EmailNotificationSend", sendEmailNotification.ToString()).Succeeded;
                 resultTo = _cpSystem.SystemPools.InfoTablePool.WriteInfo("ProofControl", "EmailNotificationTo", to).Succeeded;
                 resultCc = _cpSystem.SystemPools.InfoTablePool.WriteInfo("ProofControl", "EmailNotificationCc", cc).Succeeded;
-                // A null bcc throws NullReferenceException here, after the first three values were
-                // already written.
-                resultBcc = _cpSystem.SystemPools.InfoTablePool.WriteInfo("ProofControl", "EmailNotificationBcc", bcc.ToString()).Succeeded;
+                // Bcc is passed as given, the same way as To and Cc.
+                resultBcc = _cpSystem.SystemPools.InfoTablePool.WriteInfo("ProofControl", "EmailNotificationBcc", bcc).Succeeded;
             }
             else
             {
