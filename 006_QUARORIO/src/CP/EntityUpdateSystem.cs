@@ -269,7 +269,9 @@ namespace QUARORIO.CP
                 return new List<Guid>();
             }
             
-            System.Version entityVersion = new System.Version(prevVersion.Major, prevVersion.Minor, prevVersion.Build, prevVersion.Revision - 1);
+            System.Version entityVersion = prevVersion.Revision > 0
+                ? new System.Version(prevVersion.Major, prevVersion.Minor, prevVersion.Build, prevVersion.Revision - 1)
+                : (prevVersion.Revision == 0 ? new System.Version(prevVersion.Major, prevVersion.Minor, prevVersion.Build) : prevVersion);
             List<CaliContainer> activatedCalis = _system.SystemPools.CaliContainers.GetActivatedCalisets();
 
             // Spot color details are activated right away; only the IDs of standard details are
