@@ -126,9 +126,12 @@ namespace QUARORIO.CP.JobAccounting
                 {
                     // The out fields are written on every call, so after a failed try they may
                     // hold partial values; only a succeeded result marks them as meaningful.
-                    _iQuarorioResult = _iPrinterJobAccounting.GetJobAccount(_jobID, out _mediaUsage_SqrM, out _totalInkUsage_ml);
-                    if (_iQuarorioResult.Succeeded)
+                    IQuarorioResult result = _iPrinterJobAccounting.GetJobAccount(_jobID, out _mediaUsage_SqrM, out _totalInkUsage_ml);
+                    if (result.Succeeded)
+                    {
+                        _iQuarorioResult = result;
                         break;
+                    }
                 }
                 catch (Exception e)
                 {
