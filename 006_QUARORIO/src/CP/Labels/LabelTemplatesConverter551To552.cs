@@ -55,11 +55,11 @@ namespace QUARORIO.CP.Labels
                 labelTemplates = GenericXmlClassSerializer<LabelTemplates>.LoadXmlFromString(customTemplates);
 
                 // in addition take custom label templates into account
-                if (!string.IsNullOrEmpty(customTemplatesPath))
+                if (System.IO.File.Exists(customTemplatesPath))
                 {
-                    // The returned custom path is handed to LoadXmlFromString, the same call used
-                    // above on XML content.
-                    var customLabelTemplates = GenericXmlClassSerializer<LabelTemplates>.LoadXmlFromString(customTemplatesPath);
+                    // The content of the file at the returned custom path is handed to LoadXmlFromString,
+                    // the same call used above on XML content.
+                    var customLabelTemplates = GenericXmlClassSerializer<LabelTemplates>.LoadXmlFromString(System.IO.File.ReadAllText(customTemplatesPath));
                     foreach (LabelTemplate entry in customLabelTemplates.Templates)
                     {
                         // mark label template as 'custom' converted
