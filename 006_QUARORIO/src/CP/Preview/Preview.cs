@@ -31,8 +31,12 @@ namespace QUARORIO.CP.Preview
 
 			foreach (var job in jobs)
 			{
-				// TraceIf only logs; a null job still reaches the next line and throws.
+				// TraceIf only logs; a null job is skipped explicitly.
 				TraceIf(job == null, TraceLevels.Error, "job has no childs");
+				if (job == null)
+				{
+					continue;
+				}
 				if (job.ReadOnlyChildsList == null)
 				{
 					// A job without a child list ends the whole run here, so later jobs get no
