@@ -46,6 +46,7 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
         private IPreviewRequestor _previewRequestor;
         private string _previewFile;
         private AutoResetEvent _previewSync;
+        private readonly object _previewLock = new object();
 
         readonly List<Guid> SupportedMeasurmentDevices = new List<Guid>
         {
@@ -469,8 +470,15 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
                                         {
                                             StandardProofControl control2 = pair.Value;
                                             XmlDocument document = new XmlDocument();
-                                            document.Load(control2.FilePathName);
-                                            strip.StandardDefinitions.Add(document.DocumentElement);
+                                            try
+                                            {
+                                                document.Load(control2.FilePathName);
+                                                strip.StandardDefinitions.Add(document.DocumentElement);
+                                            }
+                                            catch (Exception exception)
+                                            {
+                                                Logging.LogException(exception);
+                                            }
                                         }
                                     }
                                 }
@@ -635,12 +643,13 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
         }
 
         /// <summary>
-        /// Only one preview runs at a time in practice, because _previewFile and _previewSync are
-        /// shared. Overlapping calls would overwrite each other's file name.
+        /// Only one preview runs at a time, because _previewFile and _previewSync are
+        /// shared. Calls are serialized by _previewLock.
         /// </summary>
         private void CreateJobPreview(object jobObject)
         {
             CPTypes.LanguageUtil.SetThreadLanguage();
+            lock (_previewLock)
             try
             {
                 IJob job = jobObject as IJob;
@@ -708,12 +717,10 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
             {
                 if (!string.IsNullOrEmpty(_previewFile))
                 {
-                    // _previewFile is updated in place on each callback. A second callback
-                    // combines the output path with a path that is already rooted, so it gives the
-                    // same file. ChangeExtension then keeps it as .jpg.
-                    _previewFile = Path.Combine(_cpSystem.ProofControlOutputSettings.ProofControlOutputPath, _previewFile);
-                    _previewFile = System.IO.Path.ChangeExtension(_previewFile, "jpg");
-                    e.PreviewImage.Save(_previewFile, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    // _previewFile holds only the name. The output folder and the extension .jpg
+                    // are added here, so every callback gives the same file.
+                    string previewPath = Path.Combine(_cpSystem.ProofControlOutputSettings.ProofControlOutputPath, _previewFile + ".jpg");
+                    e.PreviewImage.Save(previewPath, System.Drawing.Imaging.ImageFormat.Jpeg);
                 }
             }
             catch (ArgumentException ex)
