@@ -125,6 +125,8 @@ namespace QUARORIO.CP.SpotColorIteration
         private IQuarorioResult GetInputFilesFromChart(ISpotColorIterationRipParams param, Guid fileID, IMeasureableChart chart, out Dictionary<string, IPageSelectionInfo> fileList)
         {
             fileList = null;
+            if (chart.Pages[0].ChannelNumber <= 4)
+                return QuarorioResultFactory.GetCustomError("Chart has no channels beyond the four process channels for spot colours.");
             System.Collections.Generic.List<string> outputFileNames;
             IQuarorioResult quarorioResult = RipInputFiles(param, fileID, chart, out outputFileNames);
             // When the RIP yields no files, or the step fails, fileList stays null instead of
@@ -141,8 +143,8 @@ namespace QUARORIO.CP.SpotColorIteration
                 pageSelectionInfo.NumberOfPages = 1;
                 // Each output file is printed once per group of spot colours that fits into the
                 // chart's extra channels beyond the first four. Example: 10 spot colours on a
-                // 7-channel chart give ceil(10 / 3) = 4 copies. A chart with exactly four channels
-                // divides by zero here.
+                // 7-channel chart give ceil(10 / 3) = 4 copies. A chart with four channels or fewer
+                // is rejected above.
                 pageSelectionInfo.Copies = (int)Math.Ceiling((double)param.SpotColorItems.Count / (double)(chart.Pages[0].ChannelNumber - 4));
                 fileList.Add(file, pageSelectionInfo);
             }
@@ -269,9 +271,9 @@ namespace QUARORIO.CP.SpotColorIteration
             List<Color> colors = new List<Color> { Color.Cyan, Color.Magenta, Color.Yellow, Color.Black };
             int colorsIndex = 0;
             IScreenSetChannel repeatChannel = null;
-            // Each screen set channel takes the next process colour in CMYK order. A screen set
-            // with more than four channels runs past the colour list and throws.
-            for (int ch = 0; ch < screenSet.ScreenChannelList.Count; ch++)
+            // Each screen set channel takes the next process colour in CMYK order. Screen set
+            // channels beyond the four process colours are not taken.
+            for (int ch = 0; ch < screenSet.ScreenChannelList.Count && ch < colors.Count; ch++)
             {
                 IScreenSetChannel channel = screenSet.ScreenChannelList[ch];
                 channel.ShowColor = colors[colorsIndex];

@@ -824,12 +824,12 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 					return 0;
 				int patches = Chart.ChartTemplate.Fields.Length;
 				int channels = Chart.ChannelNumber;
-				if (channels == 0)
+				if (channels <= 4)
 					return 0;
 				// Divides by the number of spot channels in the chart (channel count minus the
 				// four process channels), so the multiply must come first. Example: a 12-patch
 				// chart with 5 channels and 3 selected spot colors gives 12*3/1 = 36 patches. A
-				// 4-channel chart would divide by zero here, since only zero channels is checked.
+				// chart without spot channels gives 0.
 				return (patches * spotColors) / (channels - 4); //brackets important because of integer division!
 			}
 		}
