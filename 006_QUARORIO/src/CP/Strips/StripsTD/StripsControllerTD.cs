@@ -184,6 +184,11 @@ namespace QUARORIO.CP.Strips.StripsTD
             {
                 // If several files share an extension, the last one GetFiles returns wins. The
                 // extension match is case-sensitive, so ".TIF" is not taken.
+                this._stripParams.PdfFile = string.Empty;
+                this._stripParams.TiffFile = string.Empty;
+                this._stripParams.TplFile = string.Empty;
+                this._stripParams.PCIWedgeFile = string.Empty;
+
                 foreach (string file in Directory.GetFiles(this._stripParams.ImportFolder))
                 {
                     if (Path.GetExtension(file) == ".tif")
