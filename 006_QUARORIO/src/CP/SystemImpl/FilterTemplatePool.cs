@@ -79,10 +79,9 @@ namespace QUARORIO.CP.SystemImpl
                                     IFilterTemplate fil = null;
                                     if (CreateFilterTemplate(doc.InnerXml, out fil).Succeeded)
                                     {
-                                        // Add throws if two files hold templates with the same
-                                        // name. The outer catch then logs the exception and stops
-                                        // the loop, so later files stay unloaded.
-                                        _list.Add(fil.Name, fil);
+                                        // If two files hold templates with the same name, the
+                                        // later file replaces the earlier entry and loading goes on.
+                                        _list[fil.Name] = fil;
                                     }
                                 }
                             }
