@@ -94,10 +94,11 @@ namespace QUARORIO.CP.SystemImpl
                 return QuarorioResultFactory.GetErrorFromException(e);
             }
 
-            // Subscribes on every successful Init, so calling Init twice runs the handler twice
-            // per notice.
+            // Subscribes on every successful Init; an earlier subscription is removed first, so
+            // the handler runs once per notice.
             if (_updatesCollector != null)
             {
+                _updatesCollector.UpdatesInfoDetailsEvent -= UpdatesCollector_UpdatesInfoDetailsEvent;
                 _updatesCollector.UpdatesInfoDetailsEvent += UpdatesCollector_UpdatesInfoDetailsEvent;
             }
             return QuarorioResultFactory.GetSuccess(); 
