@@ -23,7 +23,14 @@ namespace QUARORIO.CPTools.EventsCalculateScheduler
             }
             else
             {
-                if (HasEventMissed(currentDateTime, lastTaskExecuteTime, blankDays, selectedDaysInAWeek, taskSchedulerStartTime, weekRepeatInterval))
+                // The start date is not a missed day when the scheduler started after the daily time.
+                Int32 missedCheckDays = blankDays;
+                if (lastTaskExecuteTime <= taskSchedulerStartTime && StartShouldBeSkippedToday(taskSchedulerStartTime, taskSchedulerStartTime, startTimeHoursAndMinutes))
+                {
+                    missedCheckDays--;
+                }
+
+                if (HasEventMissed(currentDateTime, lastTaskExecuteTime, missedCheckDays, selectedDaysInAWeek, taskSchedulerStartTime, weekRepeatInterval))
                 {
                     return true;
                 }
