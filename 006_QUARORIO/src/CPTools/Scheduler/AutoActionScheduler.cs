@@ -148,7 +148,7 @@ namespace QUARORIO.CPTools.Scheduler
         _clientCollection.Add(entity, ui);
       }
 
-      foreach (ISchedulerRule rule in _rules)
+      foreach (ISchedulerRule rule in _rules.ToArray())
       {
         rule.AddClient(entity, ui);
       }
@@ -164,7 +164,7 @@ namespace QUARORIO.CPTools.Scheduler
         _clientCollection.Remove(entity);
       }
 
-      foreach (ISchedulerRule rule in _rules)
+      foreach (ISchedulerRule rule in _rules.ToArray())
       {
         rule.RemoveClient(entity, ui);
       }
