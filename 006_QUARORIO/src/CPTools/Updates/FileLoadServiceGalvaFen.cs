@@ -118,15 +118,13 @@ namespace CPTools.Updates
         {
             CancelInProgress = true;
 
-            // Taken under the same lock that ProcessMainTicketAndReferences holds while it creates
-            // and clears _importInstaller, so the instance cannot be cleared between the null
-            // check and Cancel.
-            lock (_importInstallerLock)
+            // Read once into a local, so the instance cannot be cleared between the null check
+            // and Cancel. The lock is not taken here, because ProcessMainTicketAndReferences
+            // holds it for the whole install.
+            var importInstaller = _importInstaller;
+            if (importInstaller != null)
             {
-                if (_importInstaller != null)
-                {
-                    _importInstaller.Cancel(true);
-                }
+                importInstaller.Cancel(true);
             }
 
             base.Cancel();
@@ -392,9 +390,9 @@ namespace CPTools.Updates
             List<Guid> itemWithInvalidData = MarkContainerForInstallation(installId, distinctStandards);
 
             // When every ticket is invalid, no ticket update will ever signal completion, so the
-            // wait is released here to avoid blocking forever. The comparison is against the item
-            // count, not against distinctStandards.Count.
-            if (itemWithInvalidData.Count > 0 && itemWithInvalidData.Count == standardDialogItems.Count)
+            // wait is released here to avoid blocking forever. The comparison is against the
+            // distinct ticket count, not against the item count.
+            if (itemWithInvalidData.Count > 0 && itemWithInvalidData.Count == distinctStandards.Count)
             {
                 Trace(TraceLevels.Error, "No ticket for processing found");
                 errorMessageInComnunication = "No ticket for processing found";
@@ -477,14 +475,16 @@ namespace CPTools.Updates
                 var czContainerServerFinished = new AutoResetEvent(false);
                 UpdatesDelegate updateDelegate = (itemList, refresh) => GalvaFenTicketUpdated(itemList, czContainerServerFinished);
                 _collector.UpdatesGalvaFenTicketEvent += updateDelegate;
+                EventHandler<UploadErrorOccuredEventArgs> downloadErrorOccured = (s, args) => czContainerServerFinished.Set();
+                _iCzContainerServerSystem.DownloadErrorOccured += downloadErrorOccured;
                 foreach (DTOGalvaFenContainerTicket galvaFenTicket in allCreatedTickets)
                 {
                     _iCzContainerServerSystem.StartContainerDownload(galvaFenTicket);
                 }
 
-                // Blocks until GalvaFenTicketUpdated returns true. No error handler is attached
-                // here, so it relies on a later ticket update to signal.
+                // Blocks until GalvaFenTicketUpdated returns true or a download error is reported.
                 czContainerServerFinished.WaitOne();
+                _iCzContainerServerSystem.DownloadErrorOccured -= downloadErrorOccured;
                 _collector.UpdatesGalvaFenTicketEvent -= updateDelegate;
             }
             else if (allPendingTickets.Count > 0)
@@ -894,8 +894,7 @@ namespace CPTools.Updates
             var selection = new List<SelectUpdatesDialogItem>();
             var references = new List<SelectUpdatesDialogItem>();
             var referencesNeededByOtherMainTickets = new List<SelectUpdatesDialogItem>();
-            // The lock keeps Cancel from touching an installer that is being created or cleared.
-            // It also serializes installs from the ticket events and from recovery.
+            // The lock serializes installs from the ticket events and from recovery.
             lock (_importInstallerLock)
             {
                 SelectUpdatesDialogItem selectUpdatesDialogItem = _env.EntityUpdateItemPool.GetEntityUpdateItem(containerTicket.SelectUpdateDialogItem);
