@@ -92,6 +92,7 @@ namespace CPTools.Updates
                 // then Temp is wiped and rebuilt to hold only this backup.
                 if (Directory.Exists(_galvaFenDownloadTempFolder))
                 {
+                    var restoredJobFolders = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
                     foreach (var item in _backupItems)
                     {
                         if (item.ReferencedFiles != null && item.ReferencedFiles.Count > 0)
@@ -103,9 +104,10 @@ namespace CPTools.Updates
 
                                 // A job folder that already exists in the download folder is left
                                 // untouched, so its files are never overwritten from Temp.
-                                if (!Directory.Exists(Path.Combine(_galvaFenDownloadFolder, jobFolder)))
+                                if (restoredJobFolders.Contains(jobFolder) || !Directory.Exists(Path.Combine(_galvaFenDownloadFolder, jobFolder)))
                                 {
                                     Directory.CreateDirectory(Path.Combine(_galvaFenDownloadFolder, jobFolder));
+                                    restoredJobFolders.Add(jobFolder);
                                     // Only the copy is made for the referenced file; Temp is
                                     // deleted afterwards, so any other files in that job folder
                                     // are lost.
