@@ -103,12 +103,19 @@ namespace CPTools.Updates
                     {
                         patches = currentPatches;
                     }
-                    else
+                    else if (currentPatches != null)
                     {
                         patches.Add(currentPatches);
                     }
                                        
                     OnProgressChanged(progressHandler, new ProgressChangedEventArgs(ProgressPhase.Resolution, filesCount, index1++, 100));
+                }
+
+                if (patches == null)
+                {
+                    OnProgressChanged(progressHandler, CreateCompleted(0));
+
+                    return null;
                 }
 
                 _repository.ResolvePatchCollection(patches);
