@@ -95,7 +95,7 @@ namespace CPTools.Updates
 
         static Regex BuildRegex(string pattern)
         {
-            return new Regex(Regex.Escape(pattern).Replace(@"\*", @"[\w\\]*").Replace(@"\?", @"[\w\\]"));
+            return new Regex("^" + Regex.Escape(pattern).Replace(@"\*", ".*").Replace(@"\?", ".") + "$");
         }
 
         private Regex _pathPattern;
