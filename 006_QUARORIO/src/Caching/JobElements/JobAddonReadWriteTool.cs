@@ -183,8 +183,7 @@ namespace QUARORIO.Caching.JobElements
                     stripsxml = wtr.GetXml();
                 }
 
-                // Exceptions from serializing or updating are swallowed and the method still
-                // returns true.
+                // Exceptions from serializing or updating make the method return false.
                 if (printer.StripXml != stripsxml)
                 {
                     printer.StripXml = stripsxml;
@@ -196,7 +195,7 @@ namespace QUARORIO.Caching.JobElements
             }
             catch (Exception)
             {
-
+                return false;
             }
 
             return true;
