@@ -203,12 +203,9 @@ namespace QUARORIO.Selection
             [MethodImpl(MethodImplOptions.Synchronized)]
             get
             {
-                // The lock covers only each step of the iterator, not the whole enumeration, so a
-                // caller looping over this can see the list change.
-                foreach (T item in m_SelectedItemsList)
-                {
-                    yield return item;
-                }
+                // Returns a copy taken under the lock, so a caller looping over this does not see
+                // the list change.
+                return new List<T>(m_SelectedItemsList);
             }
         }
 
@@ -281,13 +278,13 @@ namespace QUARORIO.Selection
             // one interval ends up selected.
             if (m_MergedDeselectionList.Count > 0)
             {
-                MergedNotifySubscribers(m_MergedDeselectionList.Keys, false);
+                MergedNotifySubscribers(new List<T>(m_MergedDeselectionList.Keys), false);
                 m_MergedDeselectionList.Clear();
             }
 
             if (m_MergedSelectionList.Count > 0)
             {
-                MergedNotifySubscribers(m_MergedSelectionList.Keys, true);
+                MergedNotifySubscribers(new List<T>(m_MergedSelectionList.Keys), true);
                 m_MergedSelectionList.Clear();
             }
         }
@@ -419,9 +416,9 @@ namespace QUARORIO.Selection
 
             if (notifySubscribers)
             {
-                // Passes the live list, which is cleared right after this call returns, so
-                // handlers reading ItemList later may find it empty.
-                SelectionEventArgs<T> args = new SelectionEventArgs<T>(false, true, (IList<T>)m_SelectedItemsList);
+                // Passes a copy of the list, which is cleared right after this call returns, so
+                // handlers reading ItemList later still see the deselected items.
+                SelectionEventArgs<T> args = new SelectionEventArgs<T>(false, true, (IList<T>)new List<T>(m_SelectedItemsList));
                 NotifySubscribers(args);
             }
 
