@@ -99,7 +99,7 @@ namespace CPTools.Controller
         if (item.IsActionDelete)
         {
           SendJobFinish(item.ID, true, "Job was deleted");
-          return;
+          continue;
         }
 
         if (item.IsActionUpdateStatus)
@@ -144,7 +144,7 @@ namespace CPTools.Controller
           }
         case PrintStatus.Completed:
           {
-            SendJobFinish(jobID, true, jobMessage);
+            SendJobFinish(jobID, false, jobMessage);
             return;
           }
 
