@@ -340,8 +340,8 @@ namespace CPTools.Controller.Labels.Controllers
                             // The flag name reads inverted: false here means a difference was
                             // found.
                             bool foundDifference = true;
-                            // The loop starts at 1, so element 0 is never compared.
-                            for (int j = 1; j < labelReference.LabelList.Count; j++)
+                            // The loop starts at 0, so every element is compared.
+                            for (int j = 0; j < labelReference.LabelList.Count; j++)
                             {
                                 if(labelReference.LabelList[j].ContentType != label.LabelList[j].ContentType
                                        || labelReference.LabelList[j].Enabled != label.LabelList[j].Enabled
