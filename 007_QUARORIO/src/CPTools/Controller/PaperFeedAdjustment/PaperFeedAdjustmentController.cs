@@ -283,6 +283,11 @@ namespace CPTools.Controller.PaperFeedAdjustment
             // Results are logged before the feed is restored.
             LogResults();
 
+            if (_printerPaper == null)
+            {
+                return;
+            }
+
             if (!_isSuccessful)
             {
                 SavePaperFeed(_previousPaperFeed);
@@ -658,7 +663,7 @@ namespace CPTools.Controller.PaperFeedAdjustment
 
         /// <summary>
         /// Chooses the next feed or the final one. The checks use CurrentIteration, which
-        /// CreateIteration raises once for every job it creates. Within the first few steps the
+        /// CreateIteration raises once for every job it creates after the first. Within the first few steps the
         /// result depends only on the newest three evaluated jobs.
         /// </summary>
         private bool NeedsAnotherIteration(out double paperFeed, out bool isLastIteration)
@@ -975,7 +980,8 @@ namespace CPTools.Controller.PaperFeedAdjustment
         {
             // The counter is raised before the job is built. A failed NewJobs still counts as an
             // iteration.
-            _parameters.CurrentIteration++;
+            if (_evaluatedJobs.Count > 0)
+                _parameters.CurrentIteration++;
             job = null;
 
             Trace(TraceLevels.Info, "Create Job Iteration " + _parameters.CurrentIteration);
