@@ -25,7 +25,7 @@ namespace CPTools.Controller.Upload
  /// </summary>
   [ComVisible(false)]
   [Log("Upload")]
-  public class UploadControllerUI : CP.DialogController, IUploadControllerUI
+  public class UploadControllerUI : CP.DialogController, IUploadControllerUI, IDisposable
   {
     #region Properties
 
@@ -58,6 +58,10 @@ namespace CPTools.Controller.Upload
     public void Init(UploadContainerWizardModel model)
     {
       this.Model = model;
+      CPSystem.EntityUpdate.UploadController.UploadFinished -= UploadController_UploadFinished;
+      CPSystem.EntityUpdate.UploadController.UploadErrorOccured -= UploadController_UploadErrorOccured;
+      CPSystem.EntityUpdate.UploadController.UploadProgressChanged -= UploadController_UploadProgressChanged;
+      CPSystem.EntityUpdate.UploadController.CredentialValidated -= UploadController_CredentialValidated;
       CPSystem.EntityUpdate.UploadController.UploadFinished += UploadController_UploadFinished;
       CPSystem.EntityUpdate.UploadController.UploadErrorOccured += UploadController_UploadErrorOccured;
       CPSystem.EntityUpdate.UploadController.UploadProgressChanged += UploadController_UploadProgressChanged;
@@ -112,6 +116,17 @@ namespace CPTools.Controller.Upload
       {
         Logging.LogException(ex);
       }
+    }
+
+    /// <summary>
+    /// Detaches from the shared upload controller when the wizard closes.
+    /// </summary>
+    public void Dispose()
+    {
+      CPSystem.EntityUpdate.UploadController.UploadFinished -= UploadController_UploadFinished;
+      CPSystem.EntityUpdate.UploadController.UploadErrorOccured -= UploadController_UploadErrorOccured;
+      CPSystem.EntityUpdate.UploadController.UploadProgressChanged -= UploadController_UploadProgressChanged;
+      CPSystem.EntityUpdate.UploadController.CredentialValidated -= UploadController_CredentialValidated;
     }
     #endregion
 

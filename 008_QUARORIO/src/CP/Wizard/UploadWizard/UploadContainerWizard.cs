@@ -277,6 +277,7 @@ namespace QUARORIO.CP.Wizard.UploadWizard
             _controller.UploadErrorOccured -= _controller_UploadErrorOccured;
             _controller.CredentialValidated -= _controller_CredentialValidated;
             _controller.UploadFinished -= _controller_UploadFinished;
+            (_controller as IDisposable)?.Dispose();
 
             if (_quarorioWarningControl != null)
             {
