@@ -154,13 +154,8 @@ namespace QUARORIO.CP.Controller
                 }
 
                 //2. Check if the printer is connected to a spooler.
-                if (pInstance.CurrentConnection is PrinterSpoolerConnection)
-                {
-                    // Once set, this stays true for every later printer in the loop, and it is set
-                    // before the type and media interface checks, so a skipped printer can still
-                    // set it.
-                    usingSpooler = true;
-                }
+                // This is set afresh for each printer, before the type and media interface checks.
+                usingSpooler = pInstance.CurrentConnection is PrinterSpoolerConnection;
 
                 IPrinterMediaMgt mediaMgt = pInstance as IPrinterMediaMgt;
 
