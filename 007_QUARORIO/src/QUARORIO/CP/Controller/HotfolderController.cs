@@ -229,11 +229,11 @@ namespace QUARORIO.CP.Controller
                 // nor any error list.
                 if (wfs != null && wfs.Count>0)
                 {
-                    // Requires every configured printer to be in use and in the reference set,
-                    // with equal counts. Reference {A,B} matches {A in use, B in use} but not {A
-                    // in use, B unused}.
+                    // Requires every in-use printer to be in the reference set, with equal
+                    // counts; unused printers are ignored. Reference {A,B} matches {A in use, B
+                    // in use} but not {A in use, B unused}.
                     if ((wfs[0].WFPrinterSettings.Keys.Where(printerId => wfs[0].WFPrinterSettings[printerId].InUse).Count() == printers.Count) &&
-                        wfs[0].WFPrinterSettings.Keys.All(printerID => wfs[0].WFPrinterSettings[printerID].InUse && printers.Contains(printerID))
+                        wfs[0].WFPrinterSettings.Keys.Where(printerID => wfs[0].WFPrinterSettings[printerID].InUse).All(printerID => printers.Contains(printerID))
                         )
                     {
                         hotfolderForMigration.Add(actHotfolder);
