@@ -73,11 +73,11 @@ namespace QUARORIO.CP.Controller
         /// <param name="iPrinterID">The IPrinterID of the desired printer.</param>
         public void Init(Guid iPrinterID, bool iIsNewPrinter)
         {
-            _printerId = iPrinterID;
+            _printerId = iIsNewPrinter ? Guid.Empty : iPrinterID;
             _isNewPrinter = iIsNewPrinter;
             // The pool may return null for an unknown ID. In that case no original printer is kept
             // and UpdatePrinterSettings creates a new printer from its type.
-            PrinterBase selectedPrinter = Pools.PrinterPool.GetPrinter(_printerId);
+            PrinterBase selectedPrinter = Pools.PrinterPool.GetPrinter(iPrinterID);
             _printer = null;
 
             if (selectedPrinter != null)
@@ -86,7 +86,7 @@ namespace QUARORIO.CP.Controller
                 _origPrinterName = selectedPrinter.PrinterName;
 
                 _origPrinter = selectedPrinter;
-                // Keep the current status so a cancel can restore it (a duplicate's source too).
+                // Keep the current status so a cancel can restore it after editing.
                 _sourcePrinterStatus = selectedPrinter.PrinterStatus;
                 
 				//perserve the state of the selected printer
@@ -136,7 +136,7 @@ namespace QUARORIO.CP.Controller
         {
             // Same setup as the ID overload, but it starts from an already loaded printer instance
             // instead of looking it up in the pool.
-            _printerId = sourcePrinter.PrinterID;
+            _printerId = isNewPrinter ? Guid.Empty : sourcePrinter.PrinterID;
             _isNewPrinter = isNewPrinter;
             _printer = null;
 
