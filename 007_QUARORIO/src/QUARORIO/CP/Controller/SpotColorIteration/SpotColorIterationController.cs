@@ -278,7 +278,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 				_parameters.IsDotProofMode = value;
 				// Dot proof mode is limited to full-tone charts and reselects the first one.
 				// Without such a chart the flag stays set but nothing else changes. Turning it off
-				// doesn't reload anything.
+				// reloads the paper tint and the spot colors.
 				if (value)
 				{
 					List<IComboItem> chartItems = GetChartItems(true);
@@ -287,6 +287,11 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 					_parameters.ChartID = (chartItems[0].Tag as ChartDataXMLEntry).ID.Value;
 					_standardItems = GetStandardItems();
 					_parameters.StandardDetail = GetStandardDetailID();
+					_paperTint = GetPaperTint();
+					_spotColorLoader.StartAsyncLoading();
+				}
+				else
+				{
 					_paperTint = GetPaperTint();
 					_spotColorLoader.StartAsyncLoading();
 				}
@@ -1394,6 +1399,11 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 				Trace(result);
 				return result;
 			}
+			if (!succeed)
+			{
+				CPSystem.SystemResourceManager.UnLockResources(_sessionID);
+				return QuarorioResultFactory.GetCustomError(QUARORIO.Localized.Resources.Properties.Resources.CaliWizardFailedToLockResourcesErrorFormat(_spotColorDetail.ParentSpotColor.Name, SelectedPrinter.PrinterName));
+			}
 			return QuarorioResultFactory.GetSuccess();
 		}
 
@@ -1658,11 +1668,13 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 			{
 				// If several details fit the printer's measuring device, the last one with an
 				// existing gamut file wins. A relative path is resolved against the system path.
-				if (ccDetail.Measurement.DeviceType == _printer.PrinterInstanceMeasDev && File.Exists(ccDetail.GamutFile))
+				if (ccDetail.Measurement.DeviceType == _printer.PrinterInstanceMeasDev && !string.IsNullOrEmpty(ccDetail.GamutFile))
 				{
-					filePath = ccDetail.GamutFile;
-					if (!Path.IsPathRooted(filePath))
-						filePath = Path.Combine(CPSystem.PathTranslator.SystemPath, filePath);
+					string gamutFile = ccDetail.GamutFile;
+					if (!Path.IsPathRooted(gamutFile))
+						gamutFile = Path.Combine(CPSystem.PathTranslator.SystemPath, gamutFile);
+					if (File.Exists(gamutFile))
+						filePath = gamutFile;
 				}
 			}
 			return filePath;
