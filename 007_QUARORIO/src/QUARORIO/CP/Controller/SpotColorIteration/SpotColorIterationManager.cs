@@ -214,13 +214,16 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
         }
 
         /// <summary>
-        /// Starts only once per round; each tick adds a step, and every tenth tick finishes one
-        /// simulated job.
+        /// Creates the timer once per round and restarts it when stopped; each tick adds a step, and
+        /// every tenth tick finishes one simulated job.
         /// </summary>
         public void StartDummyTimer()
         {
             if (_timer != null)
+            {
+                _timer.Start();
                 return;
+            }
             _time = 0;
             _timer = new System.Timers.Timer();
             _timer.Interval = 1000;
@@ -230,8 +233,7 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 
         /// <summary>
         /// Stopping and restarting the timer keeps ticks from overlapping. After a job finishes the
-        /// timer stays stopped until the next job start calls StartDummyTimer, but _timer is not
-        /// null then, so the restart depends on Stop clearing it.
+        /// timer stays stopped until the next job start calls StartDummyTimer, which restarts it.
         /// </summary>
         void _timer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
