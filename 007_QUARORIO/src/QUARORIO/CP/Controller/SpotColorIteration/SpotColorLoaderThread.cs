@@ -426,7 +426,8 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
         private void _backgroundWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             IQuarorioResult result = null;
-            if (e.Cancelled)
+            DoCancel();
+            if (e.Cancelled || _restart)
             {
                 if (_restart)
                 {
