@@ -169,6 +169,45 @@ namespace QUARORIO.Tests
             }
         }
 
+        // A file update search whose source cannot be read.
+        private sealed class FailingSearch : IFileLoadServiceFileStrategy
+        {
+            public bool SkipAmazonS3CloudSource { get; set; }
+            public bool UpdateInProgress { get; set; }
+            public bool CancelInProgress { get; set; }
+            public event EventHandler<StatusBarDownloadProgressChangedEventArgs> StatusBarChanged { add { } remove { } }
+            public string GetDefaultSource() { return "updates"; }
+            public void AutoSearchAndInstall(string sourcePath) { }
+            public SearchForUpdateResult SearchForUpdates(string sourcePath, EventHandler<DownloadProgressChangedEventArgs> progressHandler) { throw new System.IO.IOException("Source not readable"); }
+            public string InstallUpdates(List<SelectUpdatesDialogItem> data, EventHandler<DownloadProgressChangedEventArgs> progressHandler) { return string.Empty; }
+            public void Cancel() { }
+        }
+
+        private sealed class WizardView : IUpdateCenterWizardView
+        {
+            public UpdateCenterWizardModel Shown;
+            public void Init(IUpdateCenterWizardController ctrl) { }
+            public void UpdateViewFromModel(UpdateCenterWizardModel model) { Shown = model; }
+        }
+
+        // System > Update center, Next on the search page (UpdateCenterWizardController): a search that fails ends
+        // with its message for the last page, and later searches take the cloud source again.
+        [Fact]
+        public void FailedUpdateSearchShowsItsMessage()
+        {
+            var search = new FailingSearch();
+            var fileLoad = new WorkflowCommandTests.Answering(typeof(IFileLoadService), search).GetTransparentProxy();
+            var update = new WorkflowCommandTests.Answering(typeof(QUARORIO.CP.IEntityUpdate), fileLoad).GetTransparentProxy();
+            var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), update).GetTransparentProxy();
+            var controller = new UpdateCenterWizardController(new QUARORIO.CP.Controller.ControllerFactory(system), UpdateSource.Directory);
+            var view = new WizardView();
+            controller.Init(view);
+            // The wizard runs the search on a pool thread; here it runs on the test's own thread.
+            typeof(UpdateCenterWizardController).GetMethod("StartCheckForSearchFolderContent", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(controller, new object[] { null });
+            Assert.Equal("Source not readable", view.Shown.Result.ErrorMessage);
+            Assert.False(search.SkipAmazonS3CloudSource);
+        }
+
         // Remove unused asks the database what nothing uses: on a new database every printer type (none installed).
         [Fact]
         public void UnusedItemsOfANewDatabaseAreItsNotDeactivatedPrinterTypes()

@@ -114,10 +114,21 @@ namespace QUARORIO.CP.Wizard.UpdateCenter
         private void StartCheckForSearchFolderContent(object context)
         {
             // For file updates the cloud source is skipped during the search only, and reset
-            // afterwards; an exception in the search leaves it skipped.
+            // afterwards, also when the search fails.
             SetSources();
-            _model.Result = _strategy.SearchForUpdates(_model.Source, SearchForUpdatesProgressChanged);
-            ResetSources();
+            try
+            {
+                _model.Result = _strategy.SearchForUpdates(_model.Source, SearchForUpdatesProgressChanged);
+            }
+            catch (Exception exception)
+            {
+                // A failed search ends with its message, which the view shows on the last page.
+                _model.Result = new SearchForUpdateResult(exception.Message);
+            }
+            finally
+            {
+                ResetSources();
+            }
             if (!_model.Cancel)
             {
                 _view.UpdateViewFromModel(_model);
