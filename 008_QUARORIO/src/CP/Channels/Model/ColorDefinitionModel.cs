@@ -682,9 +682,8 @@ namespace QUARORIO.CP.Channels.Model
                     return 0;
                 }
 
-                // Unequal definitions always return -1 in both directions, so this ordering is not
-                // antisymmetric and should not be used for sorting.
-                return -1;
+                // Unequal definitions are ordered by the same rules as the < and > operators.
+                return this < cDef ? -1 : 1;
             }
             else
             {
