@@ -282,7 +282,7 @@ namespace QUARORIO.CP.Channels.View
                     }
 
                     // A database colour is checked first and shows its name in item 0. Then a
-                    // device-unspecific colour shows as custom spot, and white ink shows as item
+                    // device-unspecific colour without white ink shows as custom spot, and white ink shows as item
                     // 2.
                     if (channel.ColorDefinition.FoundInDB) // is from Database
                     {
@@ -291,7 +291,7 @@ namespace QUARORIO.CP.Channels.View
                     }
                     else
                     {
-                        if (channel.ColorDefinition.ChannelColor == ChannelType.DEVICEUNSPECIFIC)
+                        if (channel.ColorDefinition.ChannelColor == ChannelType.DEVICEUNSPECIFIC && !ColorContextTool.HasWhiteInk(channel.ColorDefinition))
                         {
                             _colorComboBox.SelectedIndex = 1;
                             SetDefineColourComboItemStrings(string.Empty, _customSpot);
@@ -735,8 +735,12 @@ namespace QUARORIO.CP.Channels.View
             }
             foreach (var image in _backgroundChannelsForImages)
             {
+                if (image.Channels == null)
+                {
+                    continue;
+                }
                 var enumerator = image.Channels.GetEnumerator();
-                if (!enumerator.MoveNext())
+                if (!enumerator.MoveNext() || enumerator.Current == null || enumerator.Current.ColorDefinition == null)
                 {
                     continue;
                 }
@@ -788,6 +792,7 @@ namespace QUARORIO.CP.Channels.View
 
 
         string _selectionText = string.Empty;
+        int _selectionIndex = -1;
         /// <summary>
         /// While the list is open, the generic option labels are shown instead of the chosen colour
         /// name. The label that was shown for the selected item is remembered first. The flag keeps
@@ -796,7 +801,8 @@ namespace QUARORIO.CP.Channels.View
         private void _colorComboBox_DropDown(object sender, System.EventArgs e)
         {
             _inRefresh = true;
-            _selectionText = _colorComboBox.Items[_colorComboBox.SelectedIndex] as string;
+            _selectionIndex = _colorComboBox.SelectedIndex;
+            _selectionText = _selectionIndex >= 0 ? _colorComboBox.Items[_selectionIndex] as string : string.Empty;
             _colorComboBox.Items[0] = Resources.ColorBox_FreeSpotColor;
             _colorComboBox.Items[1] = Resources.ColorBox_SpotColorDialog;
             _colorComboBox.Items[2] = Resources.White;
@@ -806,8 +812,11 @@ namespace QUARORIO.CP.Channels.View
         private void _colorComboBox_DropDownClosed(object sender, System.EventArgs e)
         {
             _inRefresh = true;
-            // Puts the remembered label back on whichever item is selected when the list closes.
-            _colorComboBox.Items[_colorComboBox.SelectedIndex] = _selectionText;
+            // Puts the remembered label back when the same item is still selected as the list closes.
+            if (_selectionIndex >= 0 && _colorComboBox.SelectedIndex == _selectionIndex)
+            {
+                _colorComboBox.Items[_selectionIndex] = _selectionText;
+            }
             _inRefresh = false;
         }
 
