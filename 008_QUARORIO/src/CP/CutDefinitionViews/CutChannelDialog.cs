@@ -122,13 +122,19 @@ namespace QUARORIO.CP.CutDefinitionViews
                     // Setting the selection raises _cbKnifeType_SelectedIndexChanged. That handler
                     // can replace _cutDescription with the file defaults for the blade and refill
                     // the grid before the call below.
+                    string storedCutDescription = _cutDescription;
                     _cbKnifeType.SelectedItem = currentBlade;
+                    _cutDescription = storedCutDescription;
+                }
+                else if (_cbKnifeType.Items.Count > 0)
+                {
+                    // Falls back to the first supported blade. If no blade is supported, nothing
+                    // is selected and OK stays disabled.
+                    _cbKnifeType.SelectedItem = _cbKnifeType.Items[0];
                 }
                 else
                 {
-                    // Falls back to the first supported blade. If no blade is supported, the list
-                    // is empty and indexing it throws.
-                    _cbKnifeType.SelectedItem = _cbKnifeType.Items[0];
+                    _buttonOK.Enabled = false;
                 }
 
                 FillPropertyGrid(false);
