@@ -32,6 +32,8 @@ namespace QUARORIO.CP.DataGridViewElements.Cells
         protected SolidBrush _buttonBackgroundBrush;
         protected bool _isMousePressed;
 
+        private DataGridView _subscribedGrid;
+
         public Action<object, DataGridViewCellEventArgs> ButtonClicked;
         #endregion
 
@@ -273,13 +275,23 @@ namespace QUARORIO.CP.DataGridViewElements.Cells
         {
             base.OnDataGridViewChanged();
 
-            // The handlers are attached only when the cell joins a grid.
+            // The handlers are detached from the previous grid and attached only when the cell joins a grid.
+            if (_subscribedGrid != null)
+            {
+                _subscribedGrid.ColumnWidthChanged -= DataGridView_ColumnWidthChanged;
+                _subscribedGrid.RowHeightChanged -= DataGridView_RowHeightChanged;
+                _subscribedGrid.MouseClick -= OnDgvMouseClick;
+                _subscribedGrid.MouseMove -= OnDgvMouseMove;
+                _subscribedGrid = null;
+            }
+
             if (DataGridView != null)
             {
                 DataGridView.ColumnWidthChanged += DataGridView_ColumnWidthChanged;
                 DataGridView.RowHeightChanged += DataGridView_RowHeightChanged;
                 DataGridView.MouseClick += OnDgvMouseClick;
                 DataGridView.MouseMove += OnDgvMouseMove;
+                _subscribedGrid = DataGridView;
             }
         }
 
