@@ -109,7 +109,8 @@ namespace QUARORIO.CP.DatabaseTab
                     _isFilterShowing = value;
                     // Repaint so the button switches between the pressed fill and the hover
                     // outline.
-                    this.DataGridView.InvalidateCell(this);
+                    if (this.DataGridView != null)
+                        this.DataGridView.InvalidateCell(this);
                 }
             }
         }
@@ -334,7 +335,7 @@ namespace QUARORIO.CP.DatabaseTab
                 {
                     Rectangle dropdownChildRect =
                         new Rectangle(child.Left, child.Bottom, child.Width, (child as ComboBox).DropDownHeight);
-                    res |= dropdownChildRect.Contains(child.PointToClient(point));
+                    res |= dropdownChildRect.Contains(ctrl.PointToClient(point));
                 }
             }
             return res;
@@ -408,6 +409,10 @@ namespace QUARORIO.CP.DatabaseTab
         {
             // Set the flag before hooking so a click caught by the hook can close the menu through
             // HideDropDown.
+            if (this.DataGridView == null || this.IsFilterShowing)
+            {
+                return;
+            }
             this.IsFilterShowing = true;
             this._uah.Start(true, false);
             this._uah.OnMouseActivity += OnMouseActivity;
@@ -415,6 +420,10 @@ namespace QUARORIO.CP.DatabaseTab
 
         private void _dropDown_Closed(object sender, ToolStripDropDownClosedEventArgs e)
         {
+            if (!this.IsFilterShowing)
+            {
+                return;
+            }
             this.IsFilterShowing = false;
             this._uah.OnMouseActivity -= OnMouseActivity;
             this._uah.Stop(true, false, false);
