@@ -203,6 +203,35 @@ namespace QUARORIO.Tests
             Assert.Equal(2, new StandardPool(new StandardPoolEnvironment(_db, _caliSets, null)).GetStandard(standard.ID).GetDetails().Length);
         }
 
+        // Database page grid (DatabaseTabGridView): expanding and collapsing a node in the last printer's block, whose
+        // rows end the grid, lay the block out as a rebuild of the grid does.
+        [Fact]
+        public void NodeExpandedAndCollapsedInTheLastBlockGivesTheRowsOfARebuild()
+        {
+            var printer = new QUARORIO.CP.DatabaseTab.HierarchicalDataNode("Printer") { IsVisible = true, IsExpanded = true };
+            var paper = new QUARORIO.CP.DatabaseTab.HierarchicalDataNode("Paper") { IsVisible = true };
+            for (int i = 0; i < 3; i++)
+                paper.Items.Add(new QUARORIO.CP.DatabaseTab.HierarchicalDataNode("Set " + i) { IsVisible = true });
+            printer.Items.Add(paper);
+            printer.Items.Add(new QUARORIO.CP.DatabaseTab.HierarchicalDataNode("Other paper") { IsVisible = true });
+            using (var grid = new QUARORIO.CP.DatabaseTab.DatabaseTabGridView { ColumnCount = 3 })
+            {
+                grid.HierarchicalData.Add(printer);
+                grid.CreateFlatTable();
+                paper.IsExpanded = true;
+                grid.ExpandFlatTable(0, 1);
+                int expandedRows = grid.RowCount;
+                grid.CreateFlatTable();
+                Assert.Equal(grid.RowCount, expandedRows);
+
+                paper.IsExpanded = false;
+                grid.CollapseFlatTable(0, 1, 3);
+                int collapsedRows = grid.RowCount;
+                grid.CreateFlatTable();
+                Assert.Equal(grid.RowCount, collapsedRows);
+            }
+        }
+
         // What the hotfolder engine stores its strips through (the program's own database here).
         private sealed class StripDatabase : QUARORIO.Db.IDbForHfTools
         {

@@ -140,7 +140,7 @@ namespace QUARORIO.CP.DatabaseTab
             {
 				for (int i = origHeight; i < _minRowsForPrinter; i++)
 				{
-					if (_flat[realRow + i][0] != null)
+					if (realRow + i >= _flat.Count || _flat[realRow + i][0] != null)
 					{
 						_flat.Insert(realRow + i, new HierarchicalDataNode[ColumnCount]);
 					}
@@ -148,7 +148,7 @@ namespace QUARORIO.CP.DatabaseTab
 			}
             else
             {
-				while (_flat[realRow + origHeight][0] == null)
+				while (realRow + origHeight < _flat.Count && _flat[realRow + origHeight][0] == null)
 				{
 					_flat.RemoveAt(realRow + origHeight);
 				}
@@ -181,7 +181,8 @@ namespace QUARORIO.CP.DatabaseTab
 			{
                 // Drops blank rows after the old span only while the row _minRowsForPrinter below
                 // the owner is blank as well.
-                while (_flat[realRow + oldSpan][0] == null &&
+                while (realRow + oldSpan < _flat.Count && realRow + _minRowsForPrinter < _flat.Count &&
+					_flat[realRow + oldSpan][0] == null &&
 					_flat[realRow + _minRowsForPrinter][0] == null)
 				{
 					_flat.RemoveAt(realRow + oldSpan);
