@@ -68,6 +68,10 @@ namespace QUARORIO.CP.Details.CaliSet
             {
                 Controls.Remove(_panelMain);
             }
+            for (int i = _panelMain.Controls.Count - 1; i >= 0; i--)
+            {
+                _panelMain.Controls[i].Dispose();
+            }
             _panelMain.Controls.Clear();
             _panelMain.Height = PrintSettingsGroupBox.PANEL_HEIGHT;
 
