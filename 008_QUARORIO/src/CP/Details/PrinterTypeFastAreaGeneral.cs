@@ -68,9 +68,9 @@ namespace QUARORIO.CP.Details
                     this.lvPrinters.Items.Add(item);
                 }
 
-                // The open height is fixed at 30 * 6 = 180 whatever the number of names, and
-                // because Scrollable is false, rows past that height are not reachable.
-                gbPrinters.FullHeight = 30 * 6;
+                // The open height is 30 per name, at least 30 * 6 = 180, so that every row is
+                // reachable even though Scrollable is false.
+                gbPrinters.FullHeight = 30 * Math.Max(6, _printers.Count);
                 gbPrinters.Open = gbPrinters.Open;
             }
         }
