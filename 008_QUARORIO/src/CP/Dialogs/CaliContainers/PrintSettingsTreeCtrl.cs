@@ -1417,8 +1417,9 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
 
 			switch (currentLevel)
 			{
-				// A paper node without siblings takes its printer node with it, and so does a
-				// binding node without siblings, so no printer is left empty. The sibling flags
+				// A paper node without siblings takes its printer node with it. A binding node
+				// without siblings takes its paper node with it, and the printer node too if that
+				// paper has no siblings, so no printer is left empty. The sibling flags
 				// above are read before anything is removed.
 				case 1:
 					if (!hasNodeBefore && !hasNodeAfter)
@@ -1431,8 +1432,9 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
 				case 2:
 					if (!hasNodeBefore && !hasNodeAfter)
 					{
-						RemoveBindingsFromCaliset(GetAllBindingsFromNode(parentNode.Parent));
-						this.tvPrintSettings.Nodes.Remove(parentNode.Parent);
+						TreeNode nodeToRemove = HasNodeSiblings(parentNode) ? parentNode : parentNode.Parent;
+						RemoveBindingsFromCaliset(GetAllBindingsFromNode(nodeToRemove));
+						this.tvPrintSettings.Nodes.Remove(nodeToRemove);
 						nodeIsDeleted = true;
 					}
 					break;
@@ -1446,7 +1448,8 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
 				this.tvPrintSettings.Nodes.Remove(selectedNode);
 			}
 
-			RefreshRightSide(selectedNode);
+			if (tvPrintSettings.SelectedNode != null)
+				RefreshRightSide(tvPrintSettings.SelectedNode);
 
 			// When the last binding is removed, the name maps and combo lists are emptied and all
 			// right-hand controls are hidden.
