@@ -242,6 +242,7 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
                 if (!this._isReadOnly && this.printSettingsTreeCtrl1.IsPossibleToDeleteSelectedNode())
                 {
                     this.printSettingsTreeCtrl1.DeleteNodeSecure();
+                    OnParamsChanged(this, EventArgs.Empty);
                 }
             }
 
