@@ -359,7 +359,7 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
 
             foreach (Control control in this._tableLayoutPanelMain.Controls)
             {
-                if (this._tableLayoutPanelMain.GetColumn(control) == 1)
+                if (this._tableLayoutPanelMain.GetColumn(control) == 2)
                 {
                     this._tableLayoutPanelMain.SetColumn(control, 0);
                 }
