@@ -97,9 +97,10 @@ namespace QUARORIO.CP.Dialogs.Media
 
 			_dgv.ClearSelection();
 			foreach (int i in selectedIndexes)
-				_dgv.Rows[i].Selected = true;
+				if (i < _dgv.Rows.Count)
+					_dgv.Rows[i].Selected = true;
 
-			if (col != -1 && row != -1)
+			if (col != -1 && row != -1 && row < _dgv.Rows.Count)
 				_dgv.CurrentCell = _dgv[col, row];
 		}
 
@@ -165,9 +166,22 @@ namespace QUARORIO.CP.Dialogs.Media
 
 		private void OnDgvKeyUp(object sender, KeyEventArgs e)
 		{
-			// Any released key toggles a current check box cell, the same as a click, and every
-			// key is marked handled.
+			// Any released key other than a navigation key toggles a current check box cell, the
+			// same as a click, and every key is marked handled.
 			e.Handled = true;
+			switch (e.KeyCode)
+			{
+				case Keys.Up:
+				case Keys.Down:
+				case Keys.Left:
+				case Keys.Right:
+				case Keys.Tab:
+				case Keys.Home:
+				case Keys.End:
+				case Keys.PageUp:
+				case Keys.PageDown:
+					return;
+			}
 			DataGridViewCell cell = _dgv.CurrentCell;
 
 			if(cell is DataGridViewCheckBoxCell)
