@@ -333,6 +333,8 @@ namespace QUARORIO.CP.Dialogs.PatternDialog
         {
             List<string> files = new List<string>();
             TreeNode selectedNode = mTestResultsTreeView.SelectedNode;
+            if (selectedNode == null)
+                return;
 
             // A root node is a result group, so removing it removes all of its files.
             if (selectedNode.Parent == null)
