@@ -40,6 +40,8 @@ namespace QUARORIO.CP.Dialogs.Printer
                 if (inBuffer == IntPtr.Zero)
                 {
                     inBuffer = Marshal.AllocHGlobal(sizeNeeded);
+                    // Fill the buffer with the printer's default DEVMODE (DM_OUT_BUFFER = 2).
+                    DocumentProperties(hwnd, IntPtr.Zero, printerName, inBuffer, IntPtr.Zero, 2);
                 }
 
                 outBuffer = Marshal.AllocHGlobal(sizeNeeded);
