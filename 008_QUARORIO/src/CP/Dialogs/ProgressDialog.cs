@@ -200,6 +200,10 @@ namespace QUARORIO.CP.Dialogs
 			if (cancel) 
 				_pleaseAbort = true;
 			
+			// Without a caller there is no thread to show the dialog on, so nothing is shown.
+			if (_caller == null)
+				return;
+
 			ProgressEventArgs ea = new ProgressEventArgs();
 			ea.Progress = percent;
 			ea.Message = displayValue;
