@@ -1058,7 +1058,7 @@ namespace QUARORIO.CP.Dialogs
                                     // A new instance is created per file, keyed by its message.
                                     // Missing files with different names give separate entries.
                                     var warning = new QuarorioWarningDescription(message, WarningType.Error, tooltipText);
-                                    updatedDescriptionsList.Add(warning.Description, warning);
+                                    AddWarning(warning, ref updatedDescriptionsList);
                                 }
                             }
                         }
@@ -1077,7 +1077,7 @@ namespace QUARORIO.CP.Dialogs
                                         standardProofControl.FilePathName,
                                         "ProofControl");
                                     var warning = new QuarorioWarningDescription(message, WarningType.Error, message);
-                                    updatedDescriptionsList.Add(warning.Description, warning);
+                                    AddWarning(warning, ref updatedDescriptionsList);
                                 }
                             }
                         }
@@ -1098,7 +1098,7 @@ namespace QUARORIO.CP.Dialogs
                                     "ProofControl", standardProofControl.FilePathName);
 
                                     var warning = new QuarorioWarningDescription(message, WarningType.Error, warningToolTip);
-                                    updatedDescriptionsList.Add(warning.Description, warning);
+                                    AddWarning(warning, ref updatedDescriptionsList);
                                 }                                
                             }
                         }
@@ -1124,7 +1124,7 @@ namespace QUARORIO.CP.Dialogs
                                             standardProofControl.FilePathName);
 
                                         var warning = new QuarorioWarningDescription(message, WarningType.Error, warningTooltip);
-                                        updatedDescriptionsList.Add(warning.Description, warning);
+                                        AddWarning(warning, ref updatedDescriptionsList);
                                         break;
                                     }
                                 }
