@@ -82,8 +82,8 @@ namespace QUARORIO.CP.Dialogs
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             // Enter moves focus old → new → confirm, and tries the change from confirm or OK. When
-            // Cancel has focus, Enter does nothing here. Every key still reaches
-            // base.ProcessCmdKey.
+            // Cancel has focus, Enter does nothing here. Every key except an Enter that tries the
+            // change still reaches base.ProcessCmdKey.
             if (keyData == Keys.Return)
             {
                 if (!btnCancel.Focused)
@@ -99,6 +99,7 @@ namespace QUARORIO.CP.Dialogs
                     else if (_ConfirmTextBox.Focused || btnOk.Focused)
                     {
                         TryChangePasswordAndClose();
+                        return true;
                     }
                 }
             }
