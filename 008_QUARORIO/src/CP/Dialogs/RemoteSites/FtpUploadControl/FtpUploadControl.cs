@@ -140,7 +140,7 @@ namespace QUARORIO.CP.Dialogs.RemoteSites.FtpUploadControl
                         // becomes "abcde...".
                         wmessage = message + "...";
 
-                        while (size.Width >= messageRectangle.Width)
+                        while (size.Width >= messageRectangle.Width && wmessage.Length > 3)
                         {
                             wmessage = wmessage.Remove(wmessage.Length - 4, 1);
                             size = e.Graphics.MeasureString(wmessage, _dataGridView.Font);
