@@ -745,9 +745,12 @@ namespace QUARORIO.CP.Dialogs
             }
             finally
             {
-                // Runs on every path, including the early return above and a rethrown exception.
-                // The ParamsChanged handler is therefore always detached.
-                this.CloseDialog();
+                // Runs on every path except the early return above, which leaves the dialog open
+                // for correction. The ParamsChanged handler is detached whenever the dialog closes.
+                if (this.DialogResult != DialogResult.None)
+                {
+                    this.CloseDialog();
+                }
             }
         }
 
