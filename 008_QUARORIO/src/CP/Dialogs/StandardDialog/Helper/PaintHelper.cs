@@ -208,6 +208,10 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.Helper
                 // The image sits 4 pixels from the top; the text starts at 38, below a 32 pixel
                 // image.
                 e.Graphics.DrawImage(image, new Point(imagex, 4));
+                if (image != item.Image)
+                {
+                    image.Dispose();
+                }
 
 
                 // Calculate the X position of the button
