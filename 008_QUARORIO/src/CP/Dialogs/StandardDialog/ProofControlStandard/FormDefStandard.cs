@@ -339,9 +339,10 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             if (string.IsNullOrEmpty(errorMessage) == false)
             {
                 MessageBox.Show(_LocalResources.ProofControlStandardDlg_SaveStandardFailed_ErrMsg, _LocalResources.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
 
-            // The dialog closes with DialogResult.OK whether or not an error message was shown.
+            // The dialog closes with DialogResult.OK only when the save succeeded.
             DialogResult = DialogResult.OK;
             Close();
         }
@@ -416,6 +417,15 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
                 }
             }
             return retVal;
+        }
+
+        /// <summary>
+        /// True when the wedge has a patch matching colorVals and pcInkValues equals its InkValues.
+        /// </summary>
+        private bool MatchesPatchForRule(PCIMultiColorIndex pcInkValues, List<ColorVal> colorVals)
+        {
+            PCIMultiColorIndex patch = FindPatchForRule(colorVals);
+            return patch != null && pcInkValues.Equals(patch.InkValues);
         }
 
         /// <summary>
@@ -1768,7 +1778,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             {
                 // The && short-circuits, so FindPatchForRule and Fields[0] are reached only while
                 // the rule still qualifies, which includes having exactly one field.
-                isIsoNormSubstrateRuleCompliant = isIsoNormSubstrateRuleCompliant && pcInkValues.Equals(FindPatchForRule(GetColorValListForPatch(0, 0, 0, 0, rule.Fields[0].InkValues.Count)).InkValues);
+                isIsoNormSubstrateRuleCompliant = isIsoNormSubstrateRuleCompliant && MatchesPatchForRule(pcInkValues, GetColorValListForPatch(0, 0, 0, 0, rule.Fields[0].InkValues.Count));
             }
 
             return isIsoNormSubstrateRuleCompliant;
@@ -1793,7 +1803,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
             {
                 // The channel count for the pattern comes from the rule's first field, so for 5 to
                 // 8 channels the extra channels must be 0 as well.
-                if (pcInkValues.Equals(FindPatchForRule(GetColorValListForPatch(100, 0, 0, 0, rule.Fields[0].InkValues.Count)).InkValues))
+                if (MatchesPatchForRule(pcInkValues, GetColorValListForPatch(100, 0, 0, 0, rule.Fields[0].InkValues.Count)))
                 {
                     has100CMpatch = true;
                     break;
@@ -1805,7 +1815,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
 
             foreach (PCIMultiColorIndex pcInkValues in rule.Fields)
             {
-                if (pcInkValues.Equals(FindPatchForRule(GetColorValListForPatch(0, 100, 0, 0, rule.Fields[0].InkValues.Count)).InkValues))
+                if (MatchesPatchForRule(pcInkValues, GetColorValListForPatch(0, 100, 0, 0, rule.Fields[0].InkValues.Count)))
                 {
                     has100CMpatch = true;
                     break;
@@ -1817,7 +1827,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
 
             foreach (PCIMultiColorIndex pcInkValues in rule.Fields)
             {
-                if (pcInkValues.Equals(FindPatchForRule(GetColorValListForPatch(0, 0, 100, 0, rule.Fields[0].InkValues.Count)).InkValues))
+                if (MatchesPatchForRule(pcInkValues, GetColorValListForPatch(0, 0, 100, 0, rule.Fields[0].InkValues.Count)))
                 {
                     has100CMpatch = true;
                     break;
@@ -1829,7 +1839,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
 
             foreach (PCIMultiColorIndex pcInkValues in rule.Fields)
             {
-                if (pcInkValues.Equals(FindPatchForRule(GetColorValListForPatch(0, 0, 0, 100, rule.Fields[0].InkValues.Count)).InkValues))
+                if (MatchesPatchForRule(pcInkValues, GetColorValListForPatch(0, 0, 0, 100, rule.Fields[0].InkValues.Count)))
                 {
                     has100CMpatch = true;
                     break;
@@ -1854,7 +1864,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
 
             foreach (PCIMultiColorIndex pcInkValues in rule.Fields)
             {
-                if (pcInkValues.Equals(FindPatchForRule(GetColorValListForPatch(100, 0, 0, 0, rule.Fields[0].InkValues.Count)).InkValues))
+                if (MatchesPatchForRule(pcInkValues, GetColorValListForPatch(100, 0, 0, 0, rule.Fields[0].InkValues.Count)))
                 {
                     has100CMpatch = true;
                     break;
@@ -1866,7 +1876,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
 
             foreach (PCIMultiColorIndex pcInkValues in rule.Fields)
             {
-                if (pcInkValues.Equals(FindPatchForRule(GetColorValListForPatch(0, 100, 0, 0, rule.Fields[0].InkValues.Count)).InkValues))
+                if (MatchesPatchForRule(pcInkValues, GetColorValListForPatch(0, 100, 0, 0, rule.Fields[0].InkValues.Count)))
                 {
                     has100CMpatch = true;
                     break;
@@ -1878,7 +1888,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
 
             foreach (PCIMultiColorIndex pcInkValues in rule.Fields)
             {
-                if (pcInkValues.Equals(FindPatchForRule(GetColorValListForPatch(0, 0, 100, 0, rule.Fields[0].InkValues.Count)).InkValues))
+                if (MatchesPatchForRule(pcInkValues, GetColorValListForPatch(0, 0, 100, 0, rule.Fields[0].InkValues.Count)))
                 {
                     has100CMpatch = true;
                     break;
