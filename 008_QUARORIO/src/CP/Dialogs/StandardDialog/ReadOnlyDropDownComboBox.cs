@@ -102,10 +102,10 @@ namespace QUARORIO.CP.Dialogs.StandardDialog
                 }
 
                 var index = -1;
-                // Items are compared to Text as strings, so a non-string item makes this throw
-                // instead of being skipped; the first exact match wins.
+                // Items are compared to Text as strings, so a non-string item is skipped; the
+                // first exact match wins.
                 for (var i = 0; i < Items.Count; i++) {
-                    if ((Items[i] as string).Equals(Text)) {
+                    if (string.Equals(Items[i] as string, Text)) {
                         index = i;
                         break;
                     }
