@@ -194,7 +194,7 @@ namespace QUARORIO.CP.Dialogs
             if (_filter == proofControlStandardHelper.Filter &&
                 _backing == proofControlStandardHelper.Backing &&
                 _priority == proofControlStandardHelper.Priority &&
-                QuarorioFileHashTool.AreEqual(_filePathName, proofControlStandardHelper.ProofStandardFileName))
+                QuarorioFileHashTool.AreEqual(_filePathName, proofControlStandardHelper.ProofStandardFilePath))
                 return true;
 
             return false;
