@@ -590,8 +590,10 @@ namespace QUARORIO.CP.Dialogs
                 }
             }
 
-            saveToolStripButton.Enabled = isStateOK;
-            saveToolStripMenuItem.Enabled = isStateOK;
+            // Cancel is disabled only when a disabled model has locked the dialog.
+            bool isUnlocked = cancelToolStripButton.Enabled;
+            saveToolStripButton.Enabled = isStateOK && isUnlocked;
+            saveToolStripMenuItem.Enabled = isStateOK && isUnlocked;
 
             // The visualizer can take focus only while errors are present.
             this.systemActivationErrorVisualizer.TabStop = !isStateOK;
