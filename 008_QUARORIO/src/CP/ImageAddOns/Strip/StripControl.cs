@@ -69,7 +69,7 @@ namespace QUARORIO.CP.ImageAddOns.Strip
         public StripControl()
         {
             InitializeComponent();
-            _defaultFont = Font;
+            _defaultFont = (Font)Font.Clone();
         }
 
         private readonly Font _defaultFont;
