@@ -158,6 +158,7 @@ namespace QUARORIO.CP.ImageFiles.Postprocessing
                     }
                     else
                     {
+                        Enabled = true;
                         EnableControlsForData(_cleanupBackupParams[0]);
                     }
                 }
