@@ -782,6 +782,11 @@ namespace QUARORIO.CP.ImageProperties
             // gradation is written.
             foreach (IBackgroundChannels curBgc in _backgroundChannelsForImages)
             {
+                if (curBgc.Channels == null)
+                {
+                    continue;
+                }
+
                 IEnumerator<IChannel> channels = curBgc.Channels.GetEnumerator();
                 if (channels.MoveNext())
                 {
