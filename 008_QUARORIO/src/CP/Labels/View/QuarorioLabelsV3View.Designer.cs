@@ -508,7 +508,9 @@ namespace QUARORIO.CP.Labels.View
             if (_comboBoxLabelType.SelectedIndex == -1 && !_comboBoxLabelType.Items.Contains(_customItem))
             {
                 _comboBoxLabelType.Items.Insert(0, _customItem);
+                _comboBoxLabelType.SelectedIndexChanged -= new EventHandler(_comboBoxLabelType_SelectedIndexChanged);
                 _comboBoxLabelType.SelectedItem = _customItem;
+                _comboBoxLabelType.SelectedIndexChanged += new EventHandler(_comboBoxLabelType_SelectedIndexChanged);
             }
         }
 
@@ -575,7 +577,7 @@ namespace QUARORIO.CP.Labels.View
                 }
                 else
                 {
-                    _model.CustomerLogoHeight = stringEditCustomerLogoWidth.Value / _customerLogoImageAspectRatio;
+                    _model.CustomerLogoHeight = _model.CustomerLogoWidth / _customerLogoImageAspectRatio;
                 }
             }
             else
