@@ -248,6 +248,7 @@ namespace QUARORIO.CP.Labels.View
             _model = model;
 
             _panelMain.Enabled = true;
+            _richTextBoxComment.ReadOnly = false;
             // The panel is pinned to the top-left corner and stretched to this control's current
             // height on every refresh.
             _panelMain.Location = new System.Drawing.Point(0, 0);
@@ -581,7 +582,9 @@ namespace QUARORIO.CP.Labels.View
             if (_comboBoxLabelType.SelectedIndex == -1 && !_comboBoxLabelType.Items.Contains(_customItem))
             {
                 _comboBoxLabelType.Items.Insert(0, _customItem);
+                _comboBoxLabelType.SelectedIndexChanged -= _comboBoxLabelType_SelectedIndexChanged;
                 _comboBoxLabelType.SelectedItem = _customItem;
+                _comboBoxLabelType.SelectedIndexChanged += _comboBoxLabelType_SelectedIndexChanged;
             }
         }
 
