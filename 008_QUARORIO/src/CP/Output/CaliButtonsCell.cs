@@ -450,11 +450,11 @@ namespace QUARORIO.CP.Output
             // The drawing order, from left to right, is import, white linearization, check, auto
             // wizard, start. It does not match the order used to count widths, but that pass only
             // adds widths, so the total width is the same.
+            _startCaliBtnRect = _startAutoCaliWizardBtnRect = _checkCaliBtnRect = _startWhiteLinBtnRect = _caliImportBtnRect = Rectangle.Empty;
             if (_showCaliImportBtn)
             {
-                // Hit rectangles are stored only for buttons that are shown. A hidden button keeps
-                // its last rectangle, or Rectangle.Empty, and the mouse handlers still test
-                // against it.
+                // Hit rectangles are stored only for buttons that are shown. A hidden button has
+                // Rectangle.Empty, which contains no point.
                 _caliImportBtnRect = new Rectangle(btnImageLocation, new Size(btnImageWidth, 23));
 
                 DrawCellContent(graphics, btnImageLocation, CPTools.Controls.Properties.Resources.ImportCaliFromFileIcon, _isEnabledCaliImportBtn, _caliImportBtnMouseOver, _startImportCaliBtnPress);
@@ -545,8 +545,7 @@ namespace QUARORIO.CP.Output
             this.DataGridView.Tag = lr;
 
             // The tests run in a fixed order, and the first rectangle that contains the point
-            // wins. Stale rectangles of hidden buttons can therefore take a hit before a visible
-            // button.
+            // wins. Hidden buttons have empty rectangles and never take a hit.
             if (_startCaliBtnRect.Contains(mouseLocation))
             {
                 if (_isEnabledStartCaliBtn)
