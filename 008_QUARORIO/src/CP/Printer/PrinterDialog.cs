@@ -422,6 +422,7 @@ namespace QUARORIO.CP.Printer
                 MessageBox.Show(this,
                     string.Format(Resources.SentenceFormat, Resources.CannotAddPrinter, result.UserMessage),
                     this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
             // DialogResult is set before Close, so FormClosing sees OK and does not undo the added
             // papers.
