@@ -32,6 +32,8 @@ namespace QUARORIO.CP.Queue
         public DelayedComparer(Dictionary<int,int> dynamicInterval)
         {
             _dynamicInterval = dynamicInterval;
+            Enabled = false;
+            this.Tick += Sort;
         }
         #endregion
 
