@@ -245,10 +245,10 @@ namespace QUARORIO.CP.SystemSettings
             _paperNamesHlp.Clear();
             for (int i = 0; i < paperTypes.Length; i++)
             {
-                if(!_paperNamesHlp.ContainsKey(paperTypes[i].Name))
+                if(!_paperNamesHlp.ContainsKey(paperTypes[i].OrgPaperName))
                 {
                     _paperNamesHlp.Add(paperTypes[i].OrgPaperName, paperTypes[i].ID);
-                    if (!String.IsNullOrEmpty(paperTypes[i].NewPaperName))
+                    if (!String.IsNullOrEmpty(paperTypes[i].NewPaperName) && !_paperNamesHlp.ContainsKey(paperTypes[i].NewPaperName))
                     {
                         _paperNamesHlp.Add(paperTypes[i].NewPaperName, paperTypes[i].ID);
                     }
@@ -876,10 +876,11 @@ namespace QUARORIO.CP.SystemSettings
                 _listPrinters.Creating = _showAllPrinters;
             }
 
+            bool printersChanged = _printersChanged;
             ReloadPrinterList(filter, false);
             _listPrinters.Creating = false;
-            // Reset after the reload, so switching the view alone never leaves it set.
-            _printersChanged = false;
+            // Restored after the reload, so switching the view alone neither sets nor clears it.
+            _printersChanged = printersChanged;
             _controller.MenuController.UpdateUI(PAPER_PROPERTIES_SHOW_ALL_PRINTERS, new UpdateUIStruct(false, _showAllPrinters, string.Empty));
         }
 
