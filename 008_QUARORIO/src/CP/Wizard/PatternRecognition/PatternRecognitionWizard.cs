@@ -105,10 +105,13 @@ namespace QUARORIO.CP.Wizard.PatternRecognition
             {
                 var result = _controller.SavePattern();
                 if (!result.Succeeded)
+                {
                     MessageBox.Show(result.UserMessage, _controller.ProductInfo.ProductCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
 
-                // The dialog closes whether or not the save succeeded. A failure only shows its
-                // message first.
+                // The dialog closes only after a successful save. A failure shows its message and
+                // keeps the dialog open.
                 base.Close();
 
             }
