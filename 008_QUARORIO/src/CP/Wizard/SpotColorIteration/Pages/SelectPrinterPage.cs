@@ -163,10 +163,10 @@ namespace QUARORIO.CP.Wizard.SpotColorIteration.Pages
                     if (!string.IsNullOrEmpty(dict["PrintSettings"]))
                     {
                         var printSettingsId = new Guid(dict["PrintSettings"]);
-                        // This searches the settings items as they are now. FillCaliComboBox
-                        // rebuilds them afterwards and reselects the controller's
+                        // This searches the controller's bindings for the selected printer. FillCaliComboBox
+                        // rebuilds the list afterwards and reselects the controller's
                         // SelectedCaliContainerBindingItem set below.
-                        foreach (ComboItem item in _printSettingsComboBox.Items)
+                        foreach (ComboItem item in _controller.CaliContainerBindings)
                         {
                             if (printSettingsId == item.ID)
                             {
