@@ -236,6 +236,7 @@ namespace QUARORIO.CP.Wizard.SpotColorIteration.Pages
                 _searchTextBox.TextChanged += _searchTextBox_TextChanged;
             }
 
+            _controller.SpotColorsStatus -= _controller_LoadSpotColorsStatus;
             _controller.SpotColorsStatus += _controller_LoadSpotColorsStatus;
         }
 
@@ -392,17 +393,17 @@ namespace QUARORIO.CP.Wizard.SpotColorIteration.Pages
 
             foreach (ISpotColorItem item in _controller.SpotColorItems)
             {
-                // Disabled items are cleared before their row is built, so the checkbox cell shows
-                // unchecked.
-                if (item.IsDisabled)
-                    item.IsSelected = false;
-                AddRowToGrid(item);
                 // Saved selections are applied only during the first fill. Later refills, such as
                 // after a load, keep the items' own IsSelected.
                 if (_isInit)
                 {
                     SetSelectionFromSwatchBook(item);
                 }
+                // Disabled items are cleared before their row is built, so the checkbox cell shows
+                // unchecked.
+                if (item.IsDisabled)
+                    item.IsSelected = false;
+                AddRowToGrid(item);
             }
 
             ShowHideEmptyGridMessage(_dgwSpotColors.RowCount == 0);
@@ -684,8 +685,9 @@ namespace QUARORIO.CP.Wizard.SpotColorIteration.Pages
                     foreach (DataGridViewRow rw in _selectedRowsInGrid)
                     {
                         rw.Selected = true;
-                        (rw.Cells[0] as DataGridViewCheckBoxCell).Value = isSelected;
-                        ((ISpotColorItem)rw.Tag).IsSelected = isSelected;
+                        bool rowSelected = isSelected && !((ISpotColorItem)rw.Tag).IsDisabled;
+                        (rw.Cells[0] as DataGridViewCheckBoxCell).Value = rowSelected;
+                        ((ISpotColorItem)rw.Tag).IsSelected = rowSelected;
                     }
                 }
                 else
