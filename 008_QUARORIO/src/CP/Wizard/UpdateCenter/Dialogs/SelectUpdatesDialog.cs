@@ -841,6 +841,8 @@ namespace QUARORIO.CP.Wizard.UpdateCenter.Dialogs
             quarorioGroupBoxErrorUpdateType.Height = 100;
             panelLabels.Height = 30;
             panelErrorMessage.Height = 48;
+            _dependencies = String.Empty;
+            _errorMessage = String.Empty;
             if (this._lvUpdateItems.SelectedItems.Count > 0)
             {
                 ShowHideInfoPanelControls(true);
