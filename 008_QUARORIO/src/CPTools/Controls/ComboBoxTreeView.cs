@@ -287,6 +287,9 @@ namespace CPTools.Controls
 		[DllImport("gdi32.dll")]
 		internal static extern int SetBkColor(IntPtr hdc, int color);
 
+		[DllImport("gdi32.dll")]
+		internal static extern bool DeleteObject(IntPtr hObject);
+
 		[DllImport("user32", CharSet = System.Runtime.InteropServices.CharSet.Ansi, SetLastError = true, ExactSpelling = true)]
 		private static extern int ShowWindow(IntPtr hWnd, int nCmdShow);
 		private const int SW_HIDE = 0;
@@ -307,7 +310,7 @@ namespace CPTools.Controls
 					ShowWindow(m.LParam, SW_HIDE);
 				}
 				if (this.DropDownStyle == ComboBoxStyle.DropDown &&
-					(m.Msg & WM_SIZE) == WM_SIZE)
+					m.Msg == WM_SIZE)
 				{
 					//select nothing
 					this.Select(0, 0);
@@ -321,8 +324,15 @@ namespace CPTools.Controls
 				if (_useBackColorForDisabledState && m.Msg == 0x0138 /* WM_CTLCOLORSTATIC */)
 				{
 					SetBkColor(m.WParam, ColorTranslator.ToWin32(this.BackColor));
-					IntPtr hbr = CreateSolidBrush(ColorTranslator.ToWin32(this.BackColor));
-					m.Result = hbr;
+					int brushColor = ColorTranslator.ToWin32(this.BackColor);
+					if (_disabledBrush == IntPtr.Zero || _disabledBrushColor != brushColor)
+					{
+						if (_disabledBrush != IntPtr.Zero)
+							DeleteObject(_disabledBrush);
+						_disabledBrush = CreateSolidBrush(brushColor);
+						_disabledBrushColor = brushColor;
+					}
+					m.Result = _disabledBrush;
 				}
 			}
 			catch (Exception exception)
@@ -338,6 +348,11 @@ namespace CPTools.Controls
 			if (disposing && (this.components != null))
 			{
 				this.components.Dispose();
+			}
+			if (_disabledBrush != IntPtr.Zero)
+			{
+				DeleteObject(_disabledBrush);
+				_disabledBrush = IntPtr.Zero;
 			}
 			base.Dispose(disposing);
 		}
@@ -370,6 +385,7 @@ namespace CPTools.Controls
 			{
 				_offsetX = this.Parent.Location.X;
 				_offsetY = this.Parent.Location.Y;
+				_treeView.Parent = this.Parent.Parent;
 
 				// Removing before adding keeps one subscription when the parent is assigned more
 				// than once.
@@ -557,6 +573,8 @@ namespace CPTools.Controls
 
 		private bool _useBackColorForDisabledState;
 		private bool _isDroppingDown;
+		private IntPtr _disabledBrush = IntPtr.Zero;
+		private int _disabledBrushColor;
 
 		private void InitializeTreeView()
 		{
