@@ -87,7 +87,6 @@ namespace QUARORIO.ColorProof.JobListView
                     //we are resetting it, so remove previous instance
                     foreach (Control c in Controls)
                     {
-                        GotFocus -= OnGotFocus;
                         c.Dispose();
                     }
                     Controls.Clear();
