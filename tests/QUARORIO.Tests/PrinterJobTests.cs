@@ -840,5 +840,41 @@ namespace QUARORIO.Tests
             types.ForcedInitDynamicPaperPrintModes("HP DesignJet Z9 44");
             Assert.Equal("Proof paper", environment.PaperPool.GetAllPaperTypesArrayFilteredByPrinterType(new Guid("418fecb1-a1f7-4b61-ab33-94dfd86bfa48")).Single().Name);
         }
+
+        // The printer's queue strip after a full refresh of the job list (JobQueueStripListObserver.OnJobListUpdate):
+        // the reload replaces the job's tile, so the job is shown, and its deltas counted, once.
+        [Fact]
+        public void PrinterQueueShowsAJobOnceAfterAFullRefresh()
+        {
+            string xml = "<Jobs><Job><ID>" + Guid.NewGuid() + "</ID></Job></Jobs>";
+            var printers = new WorkflowCommandTests.Answering(typeof(IPrinterPool), new Guid[0]).GetTransparentProxy();
+            var previews = new WorkflowCommandTests.Answering(typeof(IPreviewRequestor)).GetTransparentProxy();
+            var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), new WorkflowCommandTests.Answering(typeof(ICPSystemPools), printers).GetTransparentProxy(), previews).GetTransparentProxy();
+            var factory = (QUARORIO.CPTypes.Interfaces.IQueueStripItemFactory)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.Interfaces.IQueueStripItemFactory)).GetTransparentProxy();
+            var observer = new QUARORIO.ColorProof.JobListView.Queue.JobQueueStripListObserver();
+            int made = 0, tiles = 0;
+            observer.NewQueueJobItemGenerated += (s, e) => { System.Threading.Interlocked.Increment(ref tiles); System.Threading.Interlocked.Increment(ref made); };
+            observer.JobQueueItemRemovedEvent += (s, e) => System.Threading.Interlocked.Decrement(ref tiles);
+
+            observer.Init(system, new JobListSource(xml), xml, factory, false, Guid.NewGuid());
+            for (int i = 0; i < 50 && made < 1; i++)
+                System.Threading.Thread.Sleep(100);
+            observer.OnJobListUpdate(null, true);
+            for (int i = 0; i < 50 && made < 2; i++)
+                System.Threading.Thread.Sleep(100);
+
+            Assert.Equal(2, made);
+            Assert.Equal(1, tiles);
+        }
+
+        private sealed class JobListSource : QUARORIO.CPTypes.Interfaces.IListSource
+        {
+            private readonly string _xml;
+            public JobListSource(string xml) { _xml = xml; }
+            public string Column4Sort { get; set; }
+            public bool AscendingSort { get; set; }
+            public bool GetJobListViewMainItems(string sortedCol, bool sortAscending, ref string items) { items = _xml; return true; }
+            public System.Drawing.Image GetStatusIcon(int status) { return null; }
+        }
     }
 }

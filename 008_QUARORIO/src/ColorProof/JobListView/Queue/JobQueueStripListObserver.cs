@@ -28,6 +28,7 @@ namespace QUARORIO.ColorProof.JobListView.Queue
 
         private List<Guid> _lockedJobsId = new List<Guid>();
         private List<Guid> _excludeJobs = new List<Guid>();
+        private List<Guid> _createdJobIds = new List<Guid>();
         private bool _fastAreaPreview;
 
         private int _jobsNumberAll;
@@ -171,7 +172,12 @@ namespace QUARORIO.ColorProof.JobListView.Queue
             if (fullRefresh)
             {
                 // A full refresh ignores updateIDs and reloads through the list source, because
-                // the state object is null there. Existing tiles are not removed first.
+                // the state object is null there. Existing tiles are removed first.
+                List<Guid> existingJobIds;
+                lock (_createdJobIds)
+                    existingJobIds = new List<Guid>(_createdJobIds);
+                foreach (Guid id in existingJobIds)
+                    OnJobQueueItemRemovedEvent(id);
                 System.Threading.ThreadPool.QueueUserWorkItem(this.LoadNotFinishedJobsDuringStartup);
                 return;
             }
@@ -218,6 +224,8 @@ namespace QUARORIO.ColorProof.JobListView.Queue
 
         private void OnJobQueueItemRemovedEvent(Guid jobId)
         {
+            lock (_createdJobIds)
+                _createdJobIds.Remove(jobId);
             if (JobQueueItemRemovedEvent != null)
                 JobQueueItemRemovedEvent(this, new JobQueueItemRemovedEventArgs(jobId));
         }
@@ -226,6 +234,8 @@ namespace QUARORIO.ColorProof.JobListView.Queue
         {
             QuarorioJobQueueItemObserver stripeItem = new QuarorioJobQueueItemObserver(_cpSystem, _listFactory, _fastAreaPreview, job2AddID);
             stripeItem.PrinterInfoChanged +=cachedJob_PrinterInfoChanged;
+            lock (_createdJobIds)
+                _createdJobIds.Add(job2AddID);
 
             OnNewQueueJobItemGenerated(stripeItem);
         }
