@@ -117,12 +117,12 @@ namespace QUARORIO.ColorProof.JobListView.Queue
             _owner = owner;
             InitializeData();
 
-            // The timer starts for every item. Ticks are ignored until IsDrawThrobber is set, and
-            // setting it false stops the timer.
+            // The timer starts once IsDrawThrobber is set, and setting it false stops the timer.
             frameTimer = new Timer();
             frameTimer.Interval = 100;
             frameTimer.Tick += frameTimer_Tick;
-            frameTimer.Start();
+            if (_isDrawThrobber)
+                frameTimer.Start();
         }
 
         /// <summary>
