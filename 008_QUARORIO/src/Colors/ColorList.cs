@@ -197,7 +197,13 @@ namespace QUARORIO.Colors
             // controls are created, and scrolling reassigns items to them.
             int itemHeight = Height/_dummy.Height;
             int rectangleCount = _colorItems.Count<itemHeight ? _colorItems.Count:itemHeight;
+            Control[] oldItems = new Control[Controls.Count];
+            Controls.CopyTo(oldItems, 0);
             Controls.Clear();
+            foreach (Control oldItem in oldItems)
+            {
+                oldItem.Dispose();
+            }
             int width = Width;
 
             for (int i = 0; i < rectangleCount; i++)
@@ -231,7 +237,7 @@ namespace QUARORIO.Colors
 
                     _view.Y -= _colorItems[0].Rectangle.Height;
 
-                    if (_view.Y >= 0)
+                    if (_view.Y <= 0)
                     {
                         _view.Y = 0;
                         return;
