@@ -65,7 +65,7 @@ namespace QUARORIO.Colors.SpotColors.Dialogs
 
             _statusLabel.Text = string.Empty;
             _productInfo = productInfo;
-            Icon = productInfo.ProductIcon;
+            Icon = productInfo != null ? productInfo.ProductIcon : Icon;
             Location = QUARORIO.CP.Properties.Settings.Default.SpotDBLocation;
             Size = QUARORIO.CP.Properties.Settings.Default.SpotDBSize;
             return true;
@@ -115,7 +115,7 @@ namespace QUARORIO.Colors.SpotColors.Dialogs
         
                 if (!((ILoaded)_spotColorBrowserCtrl.SelectedColorItem).IsLoaded)
                 {
-                    MessageBox.Show(SPOTNOTLOADED, _productInfo.ProductCaption);
+                    MessageBox.Show(SPOTNOTLOADED, _productInfo != null ? _productInfo.ProductCaption : Text);
                     return;
                 }
                 
