@@ -286,9 +286,10 @@ namespace QUARORIO.Colors.SpotColors.Dialogs
                 {
                     if (!_selectedColorItem.IsLoaded)
                     {
-                        // This lookup uses the preselected set and the plain name. The background
+                        // This lookup uses the set selected in the combo box and the plain name. The background
                         // load uses the set being loaded and the WITHOUT_SUB: prefix.
-                        ColorDefinition colorDefinition = _spotDb3Connector.GetColor(_selectedColorItem.ColorName, _preSelectedItem, _spotColorGamutFile);
+                        ISpotSetItem currentSetItem = _cbSpotSet.SelectedItem != null ? GetSetFromList(_cbSpotSet.SelectedItem.ToString(), GetSpotSetItems()) : null;
+                        ColorDefinition colorDefinition = _spotDb3Connector.GetColor(_selectedColorItem.ColorName, currentSetItem ?? _preSelectedItem, _spotColorGamutFile);
                         if (colorDefinition != null)
                         {
                             ColorListItem colorListItem = _selectedColorItem as ColorListItem;
@@ -786,8 +787,11 @@ namespace QUARORIO.Colors.SpotColors.Dialogs
                     RefreshControls();    
                 }                
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                Logging.LogException(exception);
+                _loading = false;
+                RefreshControls();
             }
         }
         #endregion
