@@ -181,7 +181,7 @@ namespace QUARORIO.Controls.CMYKColorPicker
                 location.X = Math.Min((rectangle.X + rectangle.Width) - size.Width, Math.Max(rectangle.X, location.X + bounds.X));
             }
 
-            location.Y += bounds.Y;
+            location.Y += bounds.Y + bounds.Height;
             _dropDownHolder.SetBounds(location.X, location.Y, size.Width, size.Height);
             _dropDownHolder.Visible = true;
             _dropDownHolder.FocusComponent();
