@@ -29,6 +29,7 @@ namespace QUARORIO.Controls.CMYKColorPicker
         public ColorPanel()
         {
             InitializeComponent();
+            _panelColor.BackColor = ((BraraNex)_color).Color;
        }
         #endregion
 
@@ -79,6 +80,7 @@ namespace QUARORIO.Controls.CMYKColorPicker
             set
             {
                 ((BraraNexCMYK)_color).C = value;
+                _panelColor.BackColor = ((BraraNex)_color).Color;
             }
         }
 
@@ -93,6 +95,7 @@ namespace QUARORIO.Controls.CMYKColorPicker
             set
             {
                 ((BraraNexCMYK)_color).M = value;
+                _panelColor.BackColor = ((BraraNex)_color).Color;
             }
         }
 
@@ -106,6 +109,7 @@ namespace QUARORIO.Controls.CMYKColorPicker
             set
             {
                 ((BraraNexCMYK)_color).Y = value;
+                _panelColor.BackColor = ((BraraNex)_color).Color;
             }
         }
 
@@ -119,6 +123,7 @@ namespace QUARORIO.Controls.CMYKColorPicker
             set
             {
                 ((BraraNexCMYK)_color).K = value;
+                _panelColor.BackColor = ((BraraNex)_color).Color;
             }
         }        
 
