@@ -542,9 +542,8 @@ namespace QUARORIO.Controls
         }
 
         /// <summary>
-        /// Unlike NavigationCtrlsViewHandler, this also sets the start and end button widths. The
-        /// later handler changes only the left and right widths, so start and end keep the width
-        /// set here.
+        /// This sets all four button widths. The later handler also widens start and end when the
+        /// strip overflows, but narrows only left and right when it fits.
         /// </summary>
         private void InitNavigationCtrlsViewHandler()
         {
@@ -602,6 +601,8 @@ namespace QUARORIO.Controls
 
             _buttonLeft.Width = _navButtonsWidth;
             _buttonRight.Width = _navButtonsWidth;
+            _buttonEnd.Width = _navButtonsWidth;
+            _buttonStart.Width = _navButtonsWidth;
         }
 
         #endregion
