@@ -141,15 +141,18 @@ namespace QUARORIO.Controls
 					foreBrush = System.Drawing.SystemBrushes.ActiveCaptionText;
 				}
 			}
-			// The cell value is cast straight to string, so this column only works when the bound
-			// field holds text.
-			string value = (string)this.GetColumnValueAtRow(source, rowNum);
+			// The cell value is converted to text; values shorter than seven characters are drawn
+			// without separators.
+			string value = Convert.ToString(this.GetColumnValueAtRow(source, rowNum));
 			Rectangle cellBounds = bounds;            
 			g.FillRectangle(backBrush, cellBounds);            
 			cellBounds.Y += 2;
-			value = value.Insert(1, ".");
-			value = value.Insert(5, ".");
-			value = value.Insert(9, ".");
+			if (value.Length >= 7)
+			{
+				value = value.Insert(1, ".");
+				value = value.Insert(5, ".");
+				value = value.Insert(9, ".");
+			}
 			g.DrawString(value, 
 				this.DataGridTableStyle.DataGrid.Font, 
 				foreBrush, 
