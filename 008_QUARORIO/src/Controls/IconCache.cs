@@ -51,7 +51,9 @@ namespace QUARORIO.Controls
 
 				if(hStream != null)
 				{
-					Image img = new Bitmap(hStream);
+					Image img;
+					using (Bitmap hSrc = new Bitmap(hStream))
+						img = new Bitmap(hSrc);
 					
 					m_IconCache.Add(eKey, img);
 					bRet = true;
