@@ -1285,8 +1285,10 @@ namespace QUARORIO.Controls
                 if (middleMarker.Appear != MarkerType.markNo)
                 {
                     comboMiddleLine.SelectedIndex = _comboController.GetMiddleMarkerIndex(middleMarker.Appear, middleMarker.LineType, middleMarker.IsLine, middleMarker.MarkPos, ref chkLongEdged, ref chkShortEdged);
-                    // At this point the checkboxes still show the old edges, so the preview and
-                    // any event use the old position. They are updated only afterwards.
+                    // The checkboxes are updated to the stored edges first, so the preview and
+                    // any event use the stored position.
+                    this.chkLongEdge.Checked = chkLongEdged;
+                    this.chkShortEdge.Checked = chkShortEdged;
                     OnComboMiddleLineSelectedIndexChanged();
                 }
 
