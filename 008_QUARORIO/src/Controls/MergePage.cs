@@ -678,8 +678,17 @@ namespace QUARORIO.Controls
 
             IImage image = ((FileBaseInfo)_fileList[e.RowIndex]).Image;
 
-            image.Layout.OffsetX = ((FileBaseInfo)_fileList[e.RowIndex]).OffsetX;
-            image.Layout.OffsetY = ((FileBaseInfo)_fileList[e.RowIndex]).OffsetY;
+            // Row values are in millimetres when the source unit is inches (see FillTableRec).
+            if (image.SourceImageDescription.WidthUnit == LengthUnit.inch)
+            {
+                image.Layout.OffsetX = this._dialogController.CPSystem.SystemPools.Units.ConvertLength(LengthUnit.mm, LengthUnit.inch, ((FileBaseInfo)_fileList[e.RowIndex]).OffsetX);
+                image.Layout.OffsetY = this._dialogController.CPSystem.SystemPools.Units.ConvertLength(LengthUnit.mm, LengthUnit.inch, ((FileBaseInfo)_fileList[e.RowIndex]).OffsetY);
+            }
+            else
+            {
+                image.Layout.OffsetX = ((FileBaseInfo)_fileList[e.RowIndex]).OffsetX;
+                image.Layout.OffsetY = ((FileBaseInfo)_fileList[e.RowIndex]).OffsetY;
+            }
 
             IBundler<IJobElement> bundle = this._dialogController.Bundler;
             IList<IJobElement> sel = GetSelection();
