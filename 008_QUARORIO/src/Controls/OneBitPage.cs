@@ -835,6 +835,11 @@ namespace QUARORIO.Controls
             {
                 foreach (IChannel lChannel in _channelList)
                 {
+                    if (lChannel.ColorDefinition == null || lChannel.ScreenInfo == null)
+                    {
+                        continue;
+                    }
+
                     switch (lChannel.ColorDefinition.ChannelColor)
                     {
                         case ChannelType.Cyan:
