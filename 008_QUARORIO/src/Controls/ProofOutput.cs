@@ -815,8 +815,8 @@ namespace QUARORIO.Controls
         }
 
         /// <summary>
-        /// Only disables and never re-enables, so once a read-only job has been shown, the controls
-        /// stay disabled for any later job shown in this control.
+        /// Disables the controls for a locked read-only job. For any other job, it re-enables the
+        /// controls whose state no other update sets.
         /// </summary>
         private void EnableControlsByReadOnlyFlag()
         {
@@ -850,6 +850,25 @@ namespace QUARORIO.Controls
                 labelCali.Enabled = false;
                 _MediaLabel.Enabled = false;
                 labelPrinter.Enabled = false;
+            }
+            else
+            {
+                _StandardPrompt.Enabled = true;
+                panelProfileInfo.Enabled = true;
+                textboxProfileInfo.Enabled = true;
+                labelProfile.Enabled = true;
+                comboStandard.Enabled = true;
+                labelVersion.Enabled = true;
+                comboProofType.Enabled = true;
+                labelProofType.Enabled = true;
+                labelSettings.Enabled = true;
+                panelSettings.Enabled = true;
+                labelActCali.Enabled = true;
+                labelActPap.Enabled = true;
+                labelActPrinter.Enabled = true;
+                labelCali.Enabled = true;
+                _MediaLabel.Enabled = true;
+                labelPrinter.Enabled = true;
             }
         }
 
@@ -1290,8 +1309,11 @@ namespace QUARORIO.Controls
                 comboVersion.Enabled = Guid.Empty != (Guid)printerType;
             }
 
-            // When the job is null, stdDetail is still null and this cast throws.
-            ShowHideOpenColorInfoButton((Guid)stdDetail);
+            // When the job is null, stdDetail is still null and the info button is hidden.
+            if (stdDetail.HasValue)
+                ShowHideOpenColorInfoButton(stdDetail.Value);
+            else
+                HideOpenColorInfoButton();
         }
 
         /// <summary>
@@ -1450,8 +1472,8 @@ namespace QUARORIO.Controls
 
         /// <summary>
         /// _sendChange is false while the controls are refilled, so their change events do not
-        /// write back to the job. The read-only lock runs after it is set true, and only disables
-        /// controls.
+        /// write back to the job. The read-only lock runs after it is set true, and disables or
+        /// re-enables controls.
         /// </summary>
         public void UpdateData(List<Guid> filter)
         {
