@@ -433,7 +433,7 @@ namespace QUARORIO.Controls
                                     else
                                     {
                                         int proofType = ((det.ProofStyle == (int)OneBitProofType.DotProof) && _dotProofLicened) ? (int)OneBitProofType.DotProof : (int)OneBitProofType.Descreening;
-                                        dotProofDevicelinkProfile = proofType == (int)OneBitProofType.DotProof ? true : false;
+                                        dotProofDevicelinkProfile = dotProofDevicelinkProfile || proofType == (int)OneBitProofType.DotProof;
                                         _detList.Add(new StandardDetailInfo(det.ID, proofType, det.Version));
                                     }
                                 }
@@ -459,7 +459,7 @@ namespace QUARORIO.Controls
                                     else
                                     {
                                         int proofType = det.ProofStyle == (int)OneBitProofType.DotProof && _dotProofOpenColorLicened ? (int)OneBitProofType.DotProof : (int)OneBitProofType.Descreening;
-                                        openColorDotProofDevicelinkProfile = proofType == (int)OneBitProofType.DotProof ? true : false;
+                                        openColorDotProofDevicelinkProfile = openColorDotProofDevicelinkProfile || proofType == (int)OneBitProofType.DotProof;
                                         _detList.Add(new StandardDetailInfo(det.ID, proofType, det.Version));
                                     }
                                 }
