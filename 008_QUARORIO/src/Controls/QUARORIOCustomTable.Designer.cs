@@ -483,6 +483,10 @@ namespace QUARORIO.Controls
 
         public void RefreshButtonsState()
         {
+            if (this._dataGridChannelList.SelectedRows.Count == 0)
+            {
+                return;
+            }
             this.dataGridChannelList_RowStateChanged(
                    this._dataGridChannelList,
                    new DataGridViewRowStateChangedEventArgs(this._dataGridChannelList.SelectedRows[0], DataGridViewElementStates.Selected));
@@ -929,10 +933,12 @@ namespace QUARORIO.Controls
                 }
                 this._inSelect = true;
 
-                int oldColIndex = this._dataGridChannelList.CurrentCell.ColumnIndex;
+                int oldColIndex = this._dataGridChannelList.CurrentCell != null ? this._dataGridChannelList.CurrentCell.ColumnIndex : 0;
                 this._dataGridChannelList.ClearSelection();
 
-                if (_lastCurrentX == -1 && _lastCurrentY == -1)
+                if ((_lastCurrentX == -1 && _lastCurrentY == -1) ||
+                    _lastCurrentX >= this._dataGridChannelList.RowCount ||
+                    _lastCurrentY >= this._dataGridChannelList.ColumnCount)
                 {
                     this._dataGridChannelList.CurrentCell = this._dataGridChannelList.Rows[index].Cells[oldColIndex];
                 }
@@ -940,6 +946,8 @@ namespace QUARORIO.Controls
                 {
                     this._dataGridChannelList.CurrentCell = this._dataGridChannelList.Rows[_lastCurrentX].Cells[_lastCurrentY];
                 }
+                _lastCurrentX = -1;
+                _lastCurrentY = -1;
 
                 this._dataGridChannelList.CurrentCell.Selected = true;
 
