@@ -829,15 +829,10 @@ namespace QUARORIO.Controls
                     //*********************************************************
                     int WheelCounter = 0;
 
-                    // This compares the full WParam against the int range. A value at or past
-                    // either bound maps to the opposite extreme, which keeps the sign flip used in
-                    // the normal case below.
-                    if (m.WParam.ToInt64() >= int.MaxValue)
-                        WheelCounter = int.MinValue;
-                    else if (m.WParam.ToInt64() <= int.MinValue)
-                        WheelCounter = int.MaxValue;
-                    else
-                        WheelCounter = -((int)m.WParam / SystemInformation.MouseWheelScrollDelta) * SystemInformation.MouseWheelScrollLines;
+                    // The wheel delta is the signed high word of WParam. Its sign is flipped
+                    // so that scrolling down gives a positive count.
+                    int wheelDelta = (short)((m.WParam.ToInt64() >> 16) & 0xFFFF);
+                    WheelCounter = -(wheelDelta / SystemInformation.MouseWheelScrollDelta) * SystemInformation.MouseWheelScrollLines;
 
                     if (DroppedDown)
                     {
