@@ -24,6 +24,7 @@ namespace QUARORIO.Controls
             {
                 _progress = value;
                 label.Invalidate();
+                CheckStart();
             }
         }
 
@@ -35,6 +36,7 @@ namespace QUARORIO.Controls
             {
                 label.Text = value;
                 label.Invalidate();
+                CheckStart();
             }
         }
 
@@ -135,6 +137,7 @@ namespace QUARORIO.Controls
                 _opa += 5;
                 if (_opa >= 255)
                 {
+                    _opa = 255;
                     timerOpa.Enabled = false;
                     timerChange.Enabled = true;
                 }
