@@ -128,7 +128,10 @@ namespace QUARORIO.Controls
                         {
                             // If one strip fails to initialize, every strip is dropped from the
                             // dictionary and the pass ends before deletion, sorting, header and
-                            // size updates. Strips already added stay in the panel's controls.
+                            // size updates. Their controls are removed from the panel and disposed.
+                            foreach (IQueueStrip existing in _stripList.Values)
+                                DeletePrinterStrip(existing);
+                            DeletePrinterStrip(item);
                             this._stripList.Clear();
                             return;
                         }
