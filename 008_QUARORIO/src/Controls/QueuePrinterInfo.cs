@@ -236,6 +236,15 @@ namespace QUARORIO.Controls
 
         private void DisposeInternal()
         {
+            if (_cpSystem != null)
+            {
+                PrinterBase printer = _cpSystem.SystemPools.PrinterPool.GetPrinter(_printerID);
+                if (printer != null)
+                {
+                    printer.NetworkQualityChanged -= new EventHandler<EventArgs>(OnNetworkQualityChanged);
+                }
+            }
+
             // The timer is stopped before the source icon is disposed so no tick can draw from a
             // disposed bitmap.
             if (_shakeIcon != null)
