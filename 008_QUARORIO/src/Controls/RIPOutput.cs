@@ -383,7 +383,7 @@ namespace QUARORIO.Controls
 
             // Screen controls stay disabled unless all images agree and the common output mode is
             // EDGE; a mixed selection has already set the mode to null here.
-            if (breakInitLoop || currentOutputMode == null || currentOutputMode != RipOutputMode.EDGE)
+            if (breakInitLoop || currentOutputMode == null)
             {
                 _comboItemList.Clear();
                 _channelList.Clear();
@@ -392,8 +392,8 @@ namespace QUARORIO.Controls
                 return;
             }
 
-            // After the check above the mode is always EDGE, so the else branch below is never
-            // reached.
+            // After the check above all images share one mode; a common mode other than EDGE
+            // takes the else branch below.
             if (currentOutputMode == RipOutputMode.EDGE)
             {
                 // Setting Checked raises checkboxScreenSet_CheckedChanged, which has no
@@ -418,7 +418,10 @@ namespace QUARORIO.Controls
             }
             else
             {
+                // Unchecking here only shows the images' mode; the handler would reset it to 0.
+                checkboxScreenSet.CheckedChanged -= checkboxScreenSet_CheckedChanged;
                 checkboxScreenSet.Checked = false;
+                checkboxScreenSet.CheckedChanged += checkboxScreenSet_CheckedChanged;
 
                 _comboItemList.Clear();
                 _channelList.Clear();
@@ -732,10 +735,14 @@ namespace QUARORIO.Controls
 
                         IScreenSetChannel sc = (IScreenSetChannel)_channelList.Current;
                         // The map is rebuilt only by CreateNominalToScreenAngleMap from the
-                        // selected screen set, so this lookup assumes the row's nominal angle was
-                        // one of that set's nominal angles; an angle outside the set throws
-                        // KeyNotFoundException.
-                        double screenAngle = _nominalToScreenAngleMap[sc.NominalScreenAngle];
+                        // selected screen set, so this lookup expects the row's nominal angle to be
+                        // one of that set's nominal angles; an angle outside the set is not
+                        // written.
+                        double screenAngle;
+                        if (_nominalToScreenAngleMap == null || !_nominalToScreenAngleMap.TryGetValue(sc.NominalScreenAngle, out screenAngle))
+                        {
+                            continue;
+                        }
                         double nominalAngle = sc.NominalScreenAngle;
 
                         // The same table row is applied to every selected image, which relies on
