@@ -353,6 +353,7 @@ namespace QUARORIO.Controls
 		private void CreateColumns(object ds)
 		{
 			quarorioCustomTable.Columns.Clear();
+			_tmpSrc = null;
 			// The bound item type selects the layout: IScreenSetChannel gives six columns bound
 			// straight to the channels, and IChannel gives seven columns bound to DPGridHelper
 			// copies. Any other type leaves the grid with no columns.
