@@ -86,11 +86,10 @@ namespace QUARORIO.Controls
                     _sharpnessMethodTypeComboBox.SelectedIndex = (record.CurrentSharpness == QUARORIO.Types.SharpnessMethodType.Sharpness) ? 0 : 1;
                 }
 
-                // TrackBar.Value throws if the value is outside Minimum..Maximum (0..20 here). The
-                // exception is swallowed below, so the fields after the failing one keep their old
-                // values and the list is not replaced.
-                trackBarCMYK.Value = record.SharpnessCMYK;
-                trackBarRGB.Value = record.SharpnessRGB;
+                // TrackBar.Value throws if the value is outside Minimum..Maximum (0..20 here), so
+                // the values are clamped to that range before they are set.
+                trackBarCMYK.Value = Math.Max(trackBarCMYK.Minimum, Math.Min(trackBarCMYK.Maximum, record.SharpnessCMYK));
+                trackBarRGB.Value = Math.Max(trackBarRGB.Minimum, Math.Min(trackBarRGB.Maximum, record.SharpnessRGB));
                 // Setting the text raises TextChanged, which writes nothing because _sendChange is
                 // false.
                 textBoxCMYK3D.Text = trackBarCMYK.Value.ToString();
