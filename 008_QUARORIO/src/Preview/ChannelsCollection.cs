@@ -301,18 +301,19 @@ namespace QUARORIO.Preview
                     maxID = Math.Max(maxID, aIndex.actIndex);
                 }
             }
+            int shift = (minID > 0 && minID <= maxID) ? minID : 0;
             // set all position for all channels and sum channel
             for (int i = 0; i < _printOrder.Count; i++)
             {
                 IndexPO aIndex = (IndexPO)_printOrder[i];
                 if (aIndex.sum)
                 {
-                    aIndex.actIndex = maxID + 2;
+                    aIndex.actIndex = maxID - shift + 2;
                     ((ChannelControl)_list[i]).ChannelPrintOrder = aIndex.actIndex + negCount;
                 }
-                else if (minID > 0)
+                else
                 {
-                    aIndex.actIndex -= minID;
+                    aIndex.actIndex -= shift;
                     ((ChannelControl)_list[i]).ChannelPrintOrder = aIndex.actIndex + negCount;
                 }
             }
