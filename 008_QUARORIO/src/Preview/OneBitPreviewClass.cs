@@ -160,6 +160,7 @@ namespace QUARORIO.Preview
 
         private void SetImagePath()
         {
+            _imagePath = string.Empty;
             try
             {
                 if ((_imageData != null) && (_channelId != Guid.Empty))
