@@ -601,22 +601,8 @@ namespace QUARORIO.CP.ExportImportGUI.General
             {
                 if (ZipHelper.IsZipFileCrypted(exportImportTask.FileName))
                 {
-                    // The password dialog is shown on the UI thread. Invoke waits until it has
-                    // closed, so the password is set before the import starts.
-                    Invoke((Action)(() =>
-                    {
-                        //Enter password
-                        QuarorioImportPwdDialog quarorioImportPwdDialog = new QuarorioImportPwdDialog();
-                        quarorioImportPwdDialog.Icon = _cpSystem.ProductInfo.ProductIcon;
-
-                        // If the password dialog is not confirmed, the task is still imported without
-                        // a password.
-                        if (quarorioImportPwdDialog.ShowDialog(this) == DialogResult.OK)
-                        {
-                            exportImportTask.UsePasswordProtection = true;
-                            exportImportTask.Password = quarorioImportPwdDialog.Password;
-                        }
-                    }));
+                    //Enter password
+                    QuarorioImportPwdDialog.AskForPassword(this, _cpSystem.ProductInfo.ProductIcon, exportImportTask);
                 }
 
                 // The offset is computed before the increment. For example, with 3 tasks it takes

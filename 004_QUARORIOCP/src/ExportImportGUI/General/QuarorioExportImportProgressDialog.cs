@@ -321,21 +321,7 @@ namespace QUARORIO.CP.ExportImportGUI.General
         {
             if (ZipHelper.IsZipFileCrypted(_exportImportTask.FileName))
             {
-                // The password dialog is shown on the UI thread. Invoke waits until it has closed,
-                // so the password is set before the import starts.
-                Invoke((Action)(() =>
-                {
-                    QuarorioImportPwdDialog passwordDialog = new QuarorioImportPwdDialog();
-                    passwordDialog.Icon = _cpSystem.ProductInfo.ProductIcon;
-
-                    // If the user dismisses the password dialog, no password is set and the import
-                    // still starts. The engine is left to report the failure.
-                    if (passwordDialog.ShowDialog(this) == DialogResult.OK)
-                    {
-                        _exportImportTask.UsePasswordProtection = true;
-                        _exportImportTask.Password = passwordDialog.Password;
-                    }
-                }));
+                QuarorioImportPwdDialog.AskForPassword(this, _cpSystem.ProductInfo.ProductIcon, _exportImportTask);
             }
 
             // The callback must be set before Import, because the engine can ask for repairs

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using QUARORIO.CPTypes.Interfaces.ExportImport;
 using QUARORIO.Tools.ControlUtilties;
 
 namespace QUARORIO.CP.ExportImportGUI.General
@@ -64,6 +65,27 @@ namespace QUARORIO.CP.ExportImportGUI.General
         public string Password
         {
             get { return _passwordTextBox.Text; }
+        }
+
+        /// <summary>
+        /// Asks for the password of the task's encrypted file on the owner's UI thread. Invoke waits
+        /// until the dialog has closed, so the password is set before the import starts. If the
+        /// dialog is not confirmed, the task is still imported without a password and the engine
+        /// is left to report the failure.
+        /// </summary>
+        public static void AskForPassword(Form owner, Icon icon, IExportImportTask task)
+        {
+            owner.Invoke((Action)(() =>
+            {
+                QuarorioImportPwdDialog passwordDialog = new QuarorioImportPwdDialog();
+                passwordDialog.Icon = icon;
+
+                if (passwordDialog.ShowDialog(owner) == DialogResult.OK)
+                {
+                    task.UsePasswordProtection = true;
+                    task.Password = passwordDialog.Password;
+                }
+            }));
         }
 
         private void PasswordTextBoxTextChanged(object sender, EventArgs e)
