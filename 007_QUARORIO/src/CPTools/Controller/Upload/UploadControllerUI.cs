@@ -58,10 +58,6 @@ namespace CPTools.Controller.Upload
     public void Init(UploadContainerWizardModel model)
     {
       this.Model = model;
-      CPSystem.EntityUpdate.UploadController.UploadFinished -= UploadController_UploadFinished;
-      CPSystem.EntityUpdate.UploadController.UploadErrorOccured -= UploadController_UploadErrorOccured;
-      CPSystem.EntityUpdate.UploadController.UploadProgressChanged -= UploadController_UploadProgressChanged;
-      CPSystem.EntityUpdate.UploadController.CredentialValidated -= UploadController_CredentialValidated;
       CPSystem.EntityUpdate.UploadController.UploadFinished += UploadController_UploadFinished;
       CPSystem.EntityUpdate.UploadController.UploadErrorOccured += UploadController_UploadErrorOccured;
       CPSystem.EntityUpdate.UploadController.UploadProgressChanged += UploadController_UploadProgressChanged;
