@@ -61,6 +61,10 @@ namespace QUARORIO.CP.Amazon
         public void Refresh(AmazonSerivceSettingsDataBase settings)
         {
             _settings = settings;
+            var dynamicSettings = this as AmazonServiceDynamicSettings;
+            var settingsData = settings as AmazonSerivceSettingsData;
+            if (dynamicSettings != null && settingsData != null)
+                dynamicSettings._settings = settingsData;
             Refresh();
         }
 
@@ -104,8 +108,8 @@ namespace QUARORIO.CP.Amazon
     public class AmazonServiceDynamicSettings : AmazonServiceDynamicSettingsBase
     {
         /// <summary>
-        /// This holds the object passed to the constructor. Refresh with new settings replaces only
-        /// the base class field, so this reference keeps the old object.
+        /// This holds the object passed to the constructor. Refresh with a new settings object of this
+        /// type replaces it together with the base class field.
         /// </summary>
         public AmazonSerivceSettingsData _settings;
 
