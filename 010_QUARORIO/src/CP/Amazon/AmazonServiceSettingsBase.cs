@@ -167,10 +167,10 @@ namespace QUARORIO.CP.Amazon
             foreach (var line in strconfig.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 var parts = line.Split(new[] { '=' });
-                if (!parts[0].Trim().StartsWith("#") && Enum.TryParse(parts[0].Trim(), out AmazonServiceSetting property))
+                if (parts.Length > 1 && !parts[0].Trim().StartsWith("#") && Enum.TryParse(parts[0].Trim(), out AmazonServiceSetting property))
                 {
-                    // A recognised name with no '=' throws here. Because this runs from the static
-                    // constructor, the whole type then fails to initialise.
+                    // Lines with no '=' are skipped above, since this runs from the static
+                    // constructor and a throw would stop the whole type initialising.
                     rslt[property] = parts[1].Trim();
                 }
             }
