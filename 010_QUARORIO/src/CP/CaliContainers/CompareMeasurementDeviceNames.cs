@@ -43,7 +43,7 @@ namespace QUARORIO.CP.CaliContainers
 
             if (x.UVFilter != y.UVFilter)
             {
-                return -1;
+                return System.Collections.Comparer.Default.Compare(x.UVFilter, y.UVFilter);
             }
 
             return 0;
