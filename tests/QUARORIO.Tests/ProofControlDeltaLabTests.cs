@@ -25,6 +25,22 @@ namespace QUARORIO.Tests
         }
 
         [Fact]
+        public void SameHueWithOtherChromaGivesOnlyAChromaDifference()
+        {
+            var target = new Lab(50, 1, 1);
+            var sample = new Lab(50, 2, 2);
+            Assert.Equal(1.2545, DeltaE(target, sample, AnalysisType.dE94), 4);
+            Assert.Equal(1.9464, DeltaE(target, sample, AnalysisType.dE1CMC), 3);
+            Assert.Equal(0, DeltaE(target, sample, AnalysisType.dH), 3);
+        }
+
+        [Fact]
+        public void DeltaE2000OfAGreyTargetAndAColouredSample()
+        {
+            Assert.Equal(27.1492, DeltaE(new Lab(50, 2.5, 0), new Lab(73, 25, -18), AnalysisType.dE2000), 3);
+        }
+
+        [Fact]
         public void MissingValueGivesNoDifference()
         {
             Assert.True(double.IsNaN(DeltaE(new Lab(50, 0, 0), new Lab { L = 50, A = 0 }, AnalysisType.dE2000)));

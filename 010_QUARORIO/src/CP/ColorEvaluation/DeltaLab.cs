@@ -49,7 +49,7 @@ namespace QUARORIO.CP.ColorEvaluation
             double sampleChroma = Math.Sqrt(_sample.a * _sample.a + _sample.b * _sample.b);
             double targetChroma = Math.Sqrt(_target.a * _target.a + _target.b * _target.b);
             double deltaChroma = sampleChroma - targetChroma;
-            double deltaHue = Math.Sqrt(_deltaA * _deltaA + _deltaB * _deltaB - deltaChroma * deltaChroma);
+            double deltaHue = Math.Sqrt(Math.Max(0.0, _deltaA * _deltaA + _deltaB * _deltaB - deltaChroma * deltaChroma));
             double weightedChroma = deltaChroma / (1.0 + 0.045 * sampleChroma);
             double weightedHue = deltaHue / (1.0 + 0.015 * sampleChroma);
             _deltaE = Math.Sqrt(_deltaL * _deltaL + weightedChroma * weightedChroma + weightedHue * weightedHue);
@@ -83,7 +83,7 @@ namespace QUARORIO.CP.ColorEvaluation
             // The sign is the reverse of DeltaE94's, which has no effect because only its square
             // is used.
             double deltaChroma = targetChroma - sampleChroma;
-            double deltaHue = Math.Sqrt(_deltaA * _deltaA + _deltaB * _deltaB - deltaChroma * deltaChroma);
+            double deltaHue = Math.Sqrt(Math.Max(0.0, _deltaA * _deltaA + _deltaB * _deltaB - deltaChroma * deltaChroma));
 
             // Below L 16 the lightness weight is held at the constant 0.511.
             double lightnessWeight = _target.L >= 16.0
@@ -119,9 +119,9 @@ namespace QUARORIO.CP.ColorEvaluation
             double meanL = (targetL + sampleL) / 2.0;
             double targetChroma = Math.Sqrt(targetA * targetA + targetB * targetB);
             double sampleChroma = Math.Sqrt(sampleA * sampleA + sampleB * sampleB);
-            // Geometric mean of both chromas; it sets how much a is stretched. At chromaMean 0 the
+            // Arithmetic mean of both chromas; it sets how much a is stretched. At chromaMean 0 the
             // correction is 0.5, so a is scaled by 1.5.
-            double chromaMean = Math.Sqrt(targetChroma * sampleChroma);
+            double chromaMean = (targetChroma + sampleChroma) / 2.0;
             double aCorrection = 0.5 * (1.0 - Math.Sqrt(Math.Pow(chromaMean, 7.0) / (Math.Pow(chromaMean, 7.0) + Math.Pow(25.0, 7.0))));
 
             double targetAPrime = targetA * (1.0 + aCorrection);
@@ -187,8 +187,8 @@ namespace QUARORIO.CP.ColorEvaluation
             double sampleChroma = Math.Sqrt(_sample.a * _sample.a + _sample.b * _sample.b);
             double targetChroma = Math.Sqrt(_target.a * _target.a + _target.b * _target.b);
             double deltaChroma = sampleChroma - targetChroma;
-            _deltaE = Math.Sqrt(_deltaL * _deltaL + _deltaA * _deltaA + _deltaB * _deltaB
-                                - _deltaL * _deltaL - deltaChroma * deltaChroma);
+            _deltaE = Math.Sqrt(Math.Max(0.0, _deltaL * _deltaL + _deltaA * _deltaA + _deltaB * _deltaB
+                                - _deltaL * _deltaL - deltaChroma * deltaChroma));
             return _deltaE;
         }
 
