@@ -8,11 +8,13 @@ namespace QUARORIO.CP.DatabaseTab
 
 	    public int Compare(HierarchicalDataNode x, HierarchicalDataNode y)
         {
-	        // Only x is checked for MediaNode. Both tags must then be non-null, and System true
+	        // Nodes that are not MediaNode, or have no tag, count as non-System, and System true
 	        // sorts before false.
-	        if (x is MediaNode)
+	        var xSystem = x is MediaNode && x.Tag != null && x.Tag.System;
+	        var ySystem = y is MediaNode && y.Tag != null && y.Tag.System;
+	        if (xSystem || ySystem)
 	        {
-	            var systemCmp = y.Tag.System.CompareTo(x.Tag.System);
+	            var systemCmp = ySystem.CompareTo(xSystem);
 	            if (systemCmp != 0)
 	                return systemCmp;
 
