@@ -105,7 +105,7 @@ namespace QUARORIO.CP.Definitions
             // Tag take no part.
             return (this.ID.Equals(other.ID) 
                 && this.Name.Equals(other.Name)
-                && this.Description.Equals(other.Description));
+                && string.Equals(this.Description, other.Description));
         }
         /*******************************************************************************************
         IComboItem
