@@ -230,8 +230,9 @@ namespace QUARORIO.CP.Measurement
         /// <summary>
         /// Reads a measurement document and returns false with a resource message when parameters
         /// or patches are missing or parsing throws. Elements are matched by name at any depth.
-        /// Each field element must hold exactly one text node, because the code reads once to the
-        /// value and once to the end tag. Fields set before a failure are not reset.
+        /// The date and the measurement parameters must hold exactly one text node, because the
+        /// code reads once to the value and once to the end tag. Fields set before a failure are
+        /// not reset.
         /// </summary>
         public Boolean LoadFromXml(String measurementXml, out string errorMessage)
         {
@@ -269,50 +270,43 @@ namespace QUARORIO.CP.Measurement
                         }
                         else if (nReader.Name == "JobID" && nReader.NodeType == XmlNodeType.Element)
                         {
-                            nReader.Read(); // to value
-                            JobID = nReader.Value;
-                            nReader.Read(); // to EndElement
+                            JobID = nReader.ReadElementContentAsString();
+                            exitRead = true;
                         }
                         else if (nReader.Name == "JobName" && nReader.NodeType == XmlNodeType.Element)
                         {
-                            nReader.Read(); // to value
-                            JobName = nReader.Value;
-                            nReader.Read(); // to EndElement
+                            JobName = nReader.ReadElementContentAsString();
+                            exitRead = true;
                         }
                         else if (nReader.Name == "ImageID" && nReader.NodeType == XmlNodeType.Element)
                         {
-                            nReader.Read(); // to value
-                            ImageID = nReader.Value;
-                            nReader.Read(); // to EndElement
+                            ImageID = nReader.ReadElementContentAsString();
+                            exitRead = true;
                         }
                         else if (nReader.Name == "ImageName" && nReader.NodeType == XmlNodeType.Element)
                         {
-                            nReader.Read(); // to value
-                            ImageName = nReader.Value;
-                            nReader.Read(); // to EndElement
+                            ImageName = nReader.ReadElementContentAsString();
+                            exitRead = true;
                         }
 
                         else if (nReader.Name == "Calibration" && nReader.NodeType == XmlNodeType.Element)
                         {
-                            nReader.Read(); // to value
-                            this.Calibration = nReader.Value;
-                            nReader.Read(); // to EndElement
+                            this.Calibration = nReader.ReadElementContentAsString();
+                            exitRead = true;
                         }
                         else if (nReader.Name == "Profile" && nReader.NodeType == XmlNodeType.Element)
                         {
-                            nReader.Read(); // to value
-                            this.Profile = nReader.Value;
-                            nReader.Read(); // to EndElement
+                            this.Profile = nReader.ReadElementContentAsString();
+                            exitRead = true;
                         }
                         else if (nReader.Name == "ProfileTypeBase" && nReader.NodeType == XmlNodeType.Element)
                         {
-                            nReader.Read(); // to value
                             // Matching is case-sensitive. A failed parse ends as Unknown.
-                            if (!Enum.TryParse<ProfileBaseType>(nReader.Value, out _profileBase))
+                            if (!Enum.TryParse<ProfileBaseType>(nReader.ReadElementContentAsString(), out _profileBase))
                             {
                                 this.ProfileTypeBase = ProfileBaseType.Unknown;
                             }
-                            nReader.Read(); // to EndElement
+                            exitRead = true;
                         }
 
                         else if (nReader.Name == Measurement_MeasurementParams && nReader.NodeType == XmlNodeType.Element)
