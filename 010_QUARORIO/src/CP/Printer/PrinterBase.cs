@@ -868,7 +868,7 @@ namespace QUARORIO.CP.Printer
             }
             else
             {
-                isValid = CurrentConnection.Validate();
+                isValid = CurrentConnection != null && CurrentConnection.Validate();
             }
 
             return isValid;
@@ -2255,12 +2255,12 @@ namespace QUARORIO.CP.Printer
                 // Fetching the list can change the selection. If the current type was removed by
                 // filtering or customizing, the first sorted entry is selected, which raises
                 // PaperTypeChanged.
-                if (ret.Find(PaperType) < 0)
+                if (ret.Count > 0 && ret.Find(PaperType) < 0)
                 {
                     PaperType = (Guid)ret[0].ItemValue;
                 }
 
-                if (PaperType == Guid.Empty)
+                if (ret.Count > 0 && PaperType == Guid.Empty)
                 {
                     PaperType = (Guid)ret[0].ItemValue;
                 }
@@ -2435,6 +2435,10 @@ namespace QUARORIO.CP.Printer
             public string GetPaperTypeName()
             {
                 PaperTypeClass paper = Environment.PaperPool.GetPaperType(_paperType);
+                if (paper == null)
+                {
+                    return string.Empty;
+                }
 
                 // Uses this configuration's flag for the new name, whereas the type list uses each
                 // paper type's own flag.
