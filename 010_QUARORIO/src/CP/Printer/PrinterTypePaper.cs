@@ -134,6 +134,7 @@ namespace QUARORIO.CP.Printer
                     // or read of it must hold this lock.
                     lock(s_sharedContainer)
                     {
+                        s_sharedContainer.AdvancedSettings = null;
                         if(QUARORIOXmlSerializableAttribute.FillObject(xml, s_sharedContainer))
                         {
                             ptp = new PrinterTypePaper(s_sharedContainer.ID, s_sharedContainer.PrinterType, s_sharedContainer.PaperType, s_sharedContainer.AdvancedSettings);
