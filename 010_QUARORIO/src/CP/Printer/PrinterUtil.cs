@@ -254,18 +254,20 @@ namespace QUARORIO.CP.Printer
             IColorProcessCalibration colorProcessCalibration, IEnumerable<QUARORIO.Caching.Interfaces.IChannel> 
             channelsOfInterestCollection)
         {
-            // Precondition: SetXml must accept the calibration, because the returned binding is
-            // dereferenced without a null check.
+            // A calibration that SetXml rejects yields a null binding and is reported as not
+            // supported.
             var binding = BuildPrinterCalisetBinding(printerTypePool, printerTypeID, colorProcessCalibration);
+            if (binding == null) return false;
             return binding.CurrentPrintmodeConfigurationForCaliset.AreChannelsSupported(channelsOfInterestCollection);
         }
 
         public static bool DotProofIsSupportedByCaliset(
             IPrinterTypePool printerTypePool, Guid printerTypeID, IColorProcessCalibration colorProcessCalibration)
         {
-            // Same precondition as AreChannelsSupported: a rejected calibration yields a null
-            // binding here.
+            // As in AreChannelsSupported: a rejected calibration yields a null
+            // binding here and is reported as not supported.
             var binding = BuildPrinterCalisetBinding(printerTypePool, printerTypeID, colorProcessCalibration);
+            if (binding == null) return false;
             return binding.CurrentPrintmodeConfigurationForCaliset.IsDotProofAvailable();
         }
 
