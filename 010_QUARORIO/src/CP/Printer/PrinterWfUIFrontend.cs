@@ -46,14 +46,14 @@ namespace QUARORIO.CP.Printer
             // Roll margins win when the printer type has both roll and sheet. Here the choice
             // follows printer capability, while ResetToDefaultMargins follows the current paper
             // size. With neither, margins start at 0 before the offsets are added.
-            if (printerTypeSettings.HasRoll)
+            if (printerTypeSettings != null && printerTypeSettings.HasRoll && printerTypeSettings.RollMargins != null)
             {
                 _wfLeftMargin = printerTypeSettings.RollMargins.RollMarginLeft;
                 _wfRightMargin = printerTypeSettings.RollMargins.RollMarginRight;
                 _wfTopMargin = printerTypeSettings.RollMargins.RollMarginTop;
                 _wfBottomMargin = printerTypeSettings.RollMargins.RollMarginBottom;
             }
-            else if (printerTypeSettings.HasSheet)
+            else if (printerTypeSettings != null && printerTypeSettings.HasSheet && printerTypeSettings.SheetMargins != null)
             {
                 _wfLeftMargin = printerTypeSettings.SheetMargins.SheetMarginLeft;
                 _wfRightMargin = printerTypeSettings.SheetMargins.SheetMarginRight;
