@@ -124,7 +124,7 @@ namespace QUARORIO.CP.Proxy
 				_record = ((SyncItemBase)_target).Record;
 				_type = _record.OwnerType;
 			}
-			TargetInfo info = GetTargetInfoForType(_type);
+			TargetInfo info = (_type != null) ? GetTargetInfoForType(_type) : null;
 			_targetInfo = info;
 		}
 
@@ -185,10 +185,17 @@ namespace QUARORIO.CP.Proxy
 					isLocked = rootRecord.Lock(isWriteOperation);
 				}
 			}
-			M retVal = ProcessMessage(msg);
-			if (isLocked)
+			M retVal;
+			try
 			{
-				rootRecord.Unlock(isWriteOperation);
+				retVal = ProcessMessage(msg);
+			}
+			finally
+			{
+				if (isLocked)
+				{
+					rootRecord.Unlock(isWriteOperation);
+				}
 			}
 
 			if (isWriteOperation)
@@ -275,7 +282,8 @@ namespace QUARORIO.CP.Proxy
 				}
 				else
 				{
-					mi = _type.GetMethod(called.Name);
+					mi = _type.GetMethod(called.Name, Array.ConvertAll<ParameterInfo, Type>(called.GetParameters(),
+						delegate(ParameterInfo p) { return p.ParameterType; }));
 				}
 			}
 
