@@ -61,13 +61,12 @@ namespace QUARORIO.CP.Proxy
 				}
 				catch (ApplicationException e)
 				{
-					// Only for this HRESULT, and only while this thread holds neither lock, is the
-					// lock object replaced and acquisition retried once.
+					// Only for this HRESULT, and only while this thread holds neither lock, is
+					// acquisition retried once.
 					if (!_rwl.IsReaderLockHeld && !_rwl.IsWriterLockHeld
 						&& Marshal.GetHRForException(e) == -2147023436)
 					{
 						Trace.TraceError(String.Format("{0}: {1}: {2}", GetType().ToString(), "Lock", e.ToString()));
-						_rwl = new ReaderWriterLock();
 						try
 						{
 							_rwl.AcquireWriterLock(_timeOut);
@@ -77,6 +76,11 @@ namespace QUARORIO.CP.Proxy
 							Trace.TraceError(String.Format("{0}: {1}: {2}", GetType().ToString(), "Lock", ex.ToString()));
 							return false;
 						}
+					}
+					else
+					{
+						Trace.TraceError(String.Format("{0}: {1}: {2}", GetType().ToString(), "Lock", e.ToString()));
+						return false;
 					}
 				}
 			}
