@@ -527,6 +527,7 @@ namespace QUARORIO.CP.Standard
                 {
                     mxnProfile.InUse = iccClone.InUse;
                     mxnProfile.ContoneProfile = iccClone.InputProfile;
+                    mxnProfile.OutputProfile = iccClone.OutputProfile;
                 }
                 else
                 {
@@ -907,7 +908,7 @@ namespace QUARORIO.CP.Standard
         private static bool DoesProfilePathContainsDirectoryOfOpenColorProfiles(string profilePath)
         {
             // This is a plain case-sensitive substring match anywhere in the path.
-            return profilePath.Contains(OpenColorProfilesReservedFolderName);
+            return profilePath != null && profilePath.Contains(OpenColorProfilesReservedFolderName);
         }
 
         #endregion
