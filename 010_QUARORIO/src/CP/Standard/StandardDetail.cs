@@ -116,7 +116,11 @@ namespace QUARORIO.CP.Standard
         /*returns name of the standard.*/
         public String ParentName
         {
-            get { return ParentStandard.Name; }
+            get
+            {
+                var parent = ParentStandard;
+                return parent != null ? parent.Name : String.Empty;
+            }
         }
 
         /// <summary>
