@@ -444,6 +444,12 @@ namespace QUARORIO.CP.Standard
                 }
                 else if (nodeReader.Name == Standard_Description && nodeReader.NodeType == XmlNodeType.Element)
                 {
+                    if (nodeReader.IsEmptyElement)
+                    {
+                        _standardDesc = string.Empty;
+                        flagdesc = true;
+                        continue;
+                    }
                     nodeReader.Read();
                     _standardDesc = nodeReader.Value;
                     flagdesc = true;
