@@ -29,8 +29,13 @@ public class ChartDataBase
     {
         // A missing file is only logged. Removal and saving still run on whatever entries are
         // already held.
+        var heldEntries = new List<ChartDataXMLEntry>(_entries);
+        _entries.Clear();
         if (!Load(pathTranslate, chartDataFileName))
+        {
             Logging.LogMessage($"internal message chart file '{chartDataFileName}' not exist");
+            _entries.AddRange(heldEntries);
+        }
 
         // Walks backwards so that RemoveAt(i) shifts only entries that have already been checked.
         for (var i = _entries.Count - 1; i >= 0; i--)
