@@ -824,6 +824,10 @@ namespace QUARORIO.CPTypes.ColorDefinition
                     return true;
                 }
             }
+            else if (ColorValsDiffer(colDef.ColorVal, this.ColorVal))
+            {
+                return true;
+            }
             else if (colDef.ColorVal is CMYK)
             {
                 CMYK val1 = (CMYK)colDef.ColorVal;
@@ -1007,8 +1011,8 @@ namespace QUARORIO.CPTypes.ColorDefinition
         }
 
         /// <summary>
-        /// Returns 0 when neither definition orders before the other, and -1 for every other pair.
-        /// Anything that is not a ColorDefinition, null included, throws.
+        /// Returns 0 when neither definition orders before the other, -1 when this one orders first
+        /// and 1 otherwise. Anything that is not a ColorDefinition, null included, throws.
         /// </summary>
         public int CompareTo(object obj)
         {
@@ -1019,7 +1023,7 @@ namespace QUARORIO.CPTypes.ColorDefinition
                 {
                     return 0;
                 }
-                return -1;
+                return (this < item2) ? -1 : 1;
             }
             throw new ArgumentException("object is not a ColorDefinition");
         }
@@ -1075,6 +1079,21 @@ namespace QUARORIO.CPTypes.ColorDefinition
         #endregion
 
         #region Private Functions
+        private static bool ColorValsDiffer(IList<ColorVal> list1, IList<ColorVal> list2)
+        {
+            if (list2 == null || list1.Count != list2.Count)
+            {
+                return true;
+            }
+            for (int i = 0; i < list1.Count; i++)
+            {
+                if (list1[i].ChType != list2[i].ChType || list1[i].ChannelValue != list2[i].ChannelValue)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
         /// <summary>
         /// Takes the first value of each CMYK channel and ignores later ones, and returns null
         /// unless all four are present. [Cyan 100, Magenta 0, Yellow 0, Black 0] gives CMYK(100, 0,
