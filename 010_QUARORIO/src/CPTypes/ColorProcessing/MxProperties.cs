@@ -330,7 +330,7 @@ namespace QUARORIO.CPTypes.ColorProcessing
 
         public bool ContoneEmpty()
         {
-            return string.IsNullOrEmpty(ContoneProfile) ? false : true;
+            return string.IsNullOrEmpty(ContoneProfile) ? true : false;
         }
 
         /// <summary>

@@ -433,9 +433,9 @@ namespace QUARORIO.CPTypes.ColorProcessing
         public bool ContoneEmpty()
         {
             if (string.IsNullOrEmpty(ContoneProfile))
-                return false;
+                return true;
 
-            return true;
+            return false;
         }
 
         public bool ContoneExist()
