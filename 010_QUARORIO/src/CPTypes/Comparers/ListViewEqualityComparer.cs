@@ -27,7 +27,7 @@ namespace QUARORIO.CPTypes.Comparers
             {
                 if (x.Checked.Equals(y.Checked))
                 {
-                    return x.Tag.Equals(y.Tag);
+                    return object.Equals(x.Tag, y.Tag);
                 }
             }
 
