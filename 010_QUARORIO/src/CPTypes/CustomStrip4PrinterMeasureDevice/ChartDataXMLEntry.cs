@@ -394,15 +394,23 @@ namespace QUARORIO.CPTypes.CustomStrip4PrinterMeasureDevice
 
                     int id;
                     // A missing id element gives 0, so ID is then 0 rather than null and
-                    // HasValidId is true.
-                    ReadFromXML(theXmlElement, "id", out id);
-                    retVal.ID = id;
+                    // HasValidId is true. An empty id element leaves ID null.
+                    string idText;
+                    if (!ReadFromXML(theXmlElement, "id", out idText) || idText.Length > 0)
+                    {
+                        ReadFromXML(theXmlElement, "id", out id);
+                        retVal.ID = id;
+                    }
 
                     ReadFromXML(theXmlElement, "manufacturer", out retVal._manufacturer);
                     ReadFromXML(theXmlElement, "name", out retVal._name);
                     int page = 1;
-                    ReadFromXML(theXmlElement, "pagenumber", out page);
-                    retVal.PageNumber = page;
+                    string pageText;
+                    if (!ReadFromXML(theXmlElement, "pageNumber", out pageText) || pageText.Length > 0)
+                    {
+                        ReadFromXML(theXmlElement, "pageNumber", out page);
+                        retVal.PageNumber = page;
+                    }
 
                     ReadFromXML(theXmlElement, "filepath", out retVal._filePath);
                     ReadFromXML(theXmlElement, "paperWidth", out retVal._paperWidth);
