@@ -132,7 +132,7 @@ namespace QUARORIO.CPTypes.ExportImport
                         ResetBackupFolder();
                     }
 
-                    _dbCommon.WriteDbInfo("EnvBackup", "AutomaticCreationOfEnvironmentBackup", value.ToString());
+                    _dbCommon.WriteDbInfo("EnvBackup", "AutomaticCreationOfEnvironmentBackup", _automaticCreationOfEnvironmentBackup.Value.ToString());
 
                     // Reads the property rather than value, so a failed folder probe above skips
                     // the schedule reset.
@@ -277,7 +277,10 @@ namespace QUARORIO.CPTypes.ExportImport
                                                            CultureInfo.CurrentCulture,
                                                            DateTimeStyles.AllowWhiteSpaces,
                                                            out newStartAt))
+                    {
                         Logging.LogMessage("Environment Backup Scheduler - StartAt cannot be parsed");
+                        return;
+                    }
                     // A parsed time carries the date of the day it was parsed. The same time
                     // entered on another day still counts as a change and is rewritten.
                     if (_startAt != newStartAt)
@@ -341,7 +344,10 @@ namespace QUARORIO.CPTypes.ExportImport
                                                            CultureInfo.InvariantCulture,
                                                            DateTimeStyles.AllowWhiteSpaces,
                                                            out newStartAt))
+                        {
                             Logging.LogMessage("Environment Backup Scheduler - NonLocalizedStartAt cannot be parsed");
+                            return;
+                        }
 
                     if (_startAt != newStartAt)
                     {
@@ -504,7 +510,7 @@ namespace QUARORIO.CPTypes.ExportImport
         {
             try
             {
-                if (!string.IsNullOrEmpty(_backupFolder))
+                if (!string.IsNullOrEmpty(BackupFolder))
                 {
                     global::System.IO.StreamWriter writer = new global::System.IO.StreamWriter(_backupFolder + @"\test.txt");
                     writer.Write(true);
