@@ -109,7 +109,7 @@ namespace QUARORIO.CPTypes.FileLoadService
             if (this.Account != other.Account)
                 return false;
             // error message relies on localization so let to ignore it for tests
-            if (this.ErrorMessage?.Remove(13) != other.ErrorMessage?.Remove(13))
+            if (this.ErrorMessage?.Substring(0, Math.Min(13, this.ErrorMessage.Length)) != other.ErrorMessage?.Substring(0, Math.Min(13, other.ErrorMessage.Length)))
                 return false;
             if (this.ExtractedFilesFolder != other.ExtractedFilesFolder)
                 return false;
