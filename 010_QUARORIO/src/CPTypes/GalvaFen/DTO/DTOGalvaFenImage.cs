@@ -55,6 +55,7 @@ namespace QUARORIO.CPTypes.GalvaFen.DTO
             this._shadowState = copy._shadowState;
             this._shadowTimestamp = copy._shadowTimestamp;
             this._transmittedState = copy._transmittedState;
+            this._transmittedTimestamp = copy._transmittedTimestamp;
             this._message = copy._message;
             this._proofVerificationResultXml = copy._proofVerificationResultXml;
             this._files = copy._files;
