@@ -294,7 +294,7 @@ namespace QUARORIO.CPTypes.Image
             if (channelsList == null)
                 return outputColorSpaceType;
 
-            bool hasSpotcolors = true;
+            bool hasSpotcolors = channelsList.Count >= 3;
 
             for (int i = 0; i < channelsList.Count; i++)
             {
