@@ -250,6 +250,7 @@ namespace QUARORIO.CPTypes.ImagePlacement
             ImagePlacement imp = new
                 ImagePlacement
             {
+                _unit = this._unit,
                 DistanceX = DistanceX,
                 DistanceY = DistanceY,
                 ImageMovementStep = ImageMovementStep
