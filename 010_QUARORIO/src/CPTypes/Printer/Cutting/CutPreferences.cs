@@ -87,6 +87,7 @@ namespace QUARORIO.CPTypes.Printer.Cutting
                     }
 
                     GetMap(node, ref imageChannelNamesToCutMap);
+                    hasBeenRead = true;
                     // Only the first matching setting is read.
                     break;
                 }
