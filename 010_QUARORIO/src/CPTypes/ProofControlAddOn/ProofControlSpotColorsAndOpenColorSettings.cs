@@ -119,7 +119,7 @@ namespace QUARORIO.CPTypes.ProofControlAddOn
                 result1 = _dbCommon.WriteDbInfo("ProofControl", "ProofControlMaximumColorDifference", maximumColorDiffrence.ToString());
                 result2 = _dbCommon.WriteDbInfo("ProofControl", "ProofControlAverageColorDifference", averageColorDifference.ToString());
                 // The metric is only written to the database and is not kept in this object.
-                result2 = _dbCommon.WriteDbInfo("ProofControl", "DefaultMetric", differenceMetric.ToString());
+                result2 &= _dbCommon.WriteDbInfo("ProofControl", "DefaultMetric", differenceMetric.ToString());
                 result3 = _dbCommon.WriteDbInfo("ProofControl", "ProofControlValidationResult", validationResult.ToString());
             }
             else
