@@ -101,6 +101,10 @@ namespace QUARORIO.CPTypes.Proxy
                             return retval.result;
                         }
                         ISyncItemAdmin sync_obj = DispatchProxyFactory.GetProxy(iEnumDic.Value as ISyncItemAdmin);
+                        if (!retval.result.GetType().GetGenericArguments()[1].IsInstanceOfType(sync_obj))
+                        {
+                            return retval.result;
+                        }
                         dictionary.Add(iEnumDic.Key, sync_obj);
                     }
                     return Activator.CreateInstance(typeof(ReadOnlyDictionary<,>).MakeGenericType(retval.result.GetType().GetGenericArguments()[0], retval.result.GetType().GetGenericArguments()[1]), dictionary) as IDictionary;
@@ -122,6 +126,10 @@ namespace QUARORIO.CPTypes.Proxy
                             return retval.result;
                         }
                         ISyncItemAdmin sync_obj = DispatchProxyFactory.GetProxy(iEnumList.Current as ISyncItemAdmin);
+                        if (!elementType.IsInstanceOfType(sync_obj))
+                        {
+                            return retval.result;
+                        }
                         iEnumerableObj.Add(sync_obj);
                     }
 
