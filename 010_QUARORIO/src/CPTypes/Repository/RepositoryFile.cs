@@ -21,7 +21,12 @@ namespace QUARORIO.CPTypes.Repository
         {
             if (string.IsNullOrEmpty(_zipRepositoryFileName))
             {
-                _zipRepositoryFileName = GetRepositoryFileNameWithoutExtension(database) + ".zip";
+                string nameWithoutExtension = GetRepositoryFileNameWithoutExtension(database);
+                if (string.IsNullOrEmpty(nameWithoutExtension))
+                {
+                    return nameWithoutExtension + ".zip";
+                }
+                _zipRepositoryFileName = nameWithoutExtension + ".zip";
             }
 
             return _zipRepositoryFileName;
@@ -31,7 +36,12 @@ namespace QUARORIO.CPTypes.Repository
         {
             if (string.IsNullOrEmpty(_pkgRepositoryFileName))
             {
-                _pkgRepositoryFileName = GetRepositoryFileNameWithoutExtension(database) + ".pkg";
+                string nameWithoutExtension = GetRepositoryFileNameWithoutExtension(database);
+                if (string.IsNullOrEmpty(nameWithoutExtension))
+                {
+                    return nameWithoutExtension + ".pkg";
+                }
+                _pkgRepositoryFileName = nameWithoutExtension + ".pkg";
             }
 
             return _pkgRepositoryFileName;
