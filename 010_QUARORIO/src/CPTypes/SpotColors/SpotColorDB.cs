@@ -403,7 +403,7 @@ namespace QUARORIO.CPTypes.SpotColors
 
         public string GetGamutOrigFile(string tempSpotDb)
         {
-            return _db3TempFiles.GetOrigFile(tempSpotDb);
+            return _gamutTempFiles.GetOrigFile(tempSpotDb);
         }
 
         #endregion
