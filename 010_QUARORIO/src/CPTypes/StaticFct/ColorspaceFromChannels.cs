@@ -119,7 +119,7 @@ namespace QUARORIO.CPTypes.StaticFct
                 string suffix = colorName.Substring(pos + 1, colorName.Length - pos - 1);
 
                 // A C-Raster name matches nothing here, not even its bare base.
-                if (suffix == "C-Raster")
+                if (suffix.Equals("C-Raster", StringComparison.InvariantCultureIgnoreCase))
                 {
                     return false; //bail out immediately
                 }
