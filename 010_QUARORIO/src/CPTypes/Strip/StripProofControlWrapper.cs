@@ -536,6 +536,10 @@ namespace QUARORIO.CPTypes.Strip
                         xmlNodeReader.Read();
                         while (((xmlNodeReader.Name != Wedge_Patch) || (xmlNodeReader.NodeType != XmlNodeType.EndElement)))
                         {
+                            if (xmlNodeReader.NodeType == XmlNodeType.None)
+                            {
+                                break;
+                            }
                             if (((xmlNodeReader.Name == Wedge_Ink) && (xmlNodeReader.NodeType == XmlNodeType.Element)))
                             {
                                 xmlNodeReader.Read();
@@ -545,6 +549,10 @@ namespace QUARORIO.CPTypes.Strip
                                 // checksummed.
                                 while (((xmlNodeReader.Name != Wedge_Ink) || (xmlNodeReader.NodeType != XmlNodeType.EndElement)))
                                 {
+                                    if (xmlNodeReader.NodeType == XmlNodeType.None)
+                                    {
+                                        break;
+                                    }
                                     if (((xmlNodeReader.Name == Wedge_Cyan) && (xmlNodeReader.NodeType == XmlNodeType.Element)))
                                     {
                                         xmlNodeReader.Read();
