@@ -735,6 +735,7 @@ namespace QUARORIO.CPTypes.Strip
                                 reader.Read();
                                 while ((reader.Name != WedgeConstants.Wedge_Ink) || (reader.NodeType != XmlNodeType.EndElement))
                                 {
+                                    if (reader.NodeType == XmlNodeType.None) break;
 
                                     if ((reader.Name == WedgeConstants.Wedge_Cyan) && (reader.NodeType == XmlNodeType.Element)) // cyan
                                     {
