@@ -65,7 +65,7 @@ namespace QUARORIO.CPTypes.Transactions
         {
             QuarorioResult.IQuarorioResult iResult = StartTransaction(name);
             ITransaction iNewTransaction = null;
-            if (iResult.ResultType == QuarorioResult.QuarorioResultType.Success)
+            if (iResult != null && iResult.ResultType == QuarorioResult.QuarorioResultType.Success)
             {
                 iNewTransaction = new Transaction(name, this);
             }
