@@ -546,45 +546,61 @@ namespace QUARORIO.CPTypes.Workflow
                         {
                             // Only an Indeterminate tri state writes a TriState attribute. Checked
                             // and Unchecked write nothing.
+                            xmlTextWriterString.WriteStartElement("AutoDel");
                             if (_triDelete == CheckState.Indeterminate)
                                 xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
 
-                            xmlTextWriterString.WriteElementString("AutoDel", _deleteImages.ToString());
+                            xmlTextWriterString.Backend.WriteString(_deleteImages.ToString());
+                            xmlTextWriterString.WriteEndElement();
 
+                            xmlTextWriterString.WriteStartElement("Backup");
                             if (_triBackup == CheckState.Indeterminate)
                                 xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
 
-                            xmlTextWriterString.WriteElementString("Backup", _backupImages.ToString());
+                            xmlTextWriterString.Backend.WriteString(_backupImages.ToString());
+                            xmlTextWriterString.WriteEndElement();
 
+                            xmlTextWriterString.WriteStartElement("BackupPath");
                             if (_triDestFolder == CheckState.Indeterminate)
                                 xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
 
-                            xmlTextWriterString.WriteElementString("BackupPath", _imageBackupDest.ToString());
+                            xmlTextWriterString.Backend.WriteString(_imageBackupDest.ToString());
+                            xmlTextWriterString.WriteEndElement();
 
+                            xmlTextWriterString.WriteStartElement("Prefix");
                             if (_triPrefix == CheckState.Indeterminate)
                                 xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
 
-                            xmlTextWriterString.WriteElementString("Prefix", _imagePrefix.ToString());
+                            xmlTextWriterString.Backend.WriteString(_imagePrefix.ToString());
+                            xmlTextWriterString.WriteEndElement();
 
+                            xmlTextWriterString.WriteStartElement("Sufix");
                             if (_triSuffix == CheckState.Indeterminate)
                                 xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
 
-                            xmlTextWriterString.WriteElementString("Sufix", _imageSufix.ToString());
+                            xmlTextWriterString.Backend.WriteString(_imageSufix.ToString());
+                            xmlTextWriterString.WriteEndElement();
 
+                            xmlTextWriterString.WriteStartElement("Overwrite");
                             if (_triOverwrite == CheckState.Indeterminate)
                                 xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
 
-                            xmlTextWriterString.WriteElementString("Overwrite", _imageOverwrite.ToString());
+                            xmlTextWriterString.Backend.WriteString(_imageOverwrite.ToString());
+                            xmlTextWriterString.WriteEndElement();
 
+                            xmlTextWriterString.WriteStartElement("DelBackupFiles");
                             if (_triDeleteBackup == CheckState.Indeterminate)
                                 xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
 
-                            xmlTextWriterString.WriteElementString("DelBackupFiles", _deleteImagesBackup.ToString());
+                            xmlTextWriterString.Backend.WriteString(_deleteImagesBackup.ToString());
+                            xmlTextWriterString.WriteEndElement();
 
+                            xmlTextWriterString.WriteStartElement("BackupDelTimeInHours");
                             if (_triDeleteBackupTime == CheckState.Indeterminate)
                                 xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
 
-                            xmlTextWriterString.WriteElementString("BackupDelTimeInHours", _deleteImagesBackupTime.ToString());
+                            xmlTextWriterString.Backend.WriteString(_deleteImagesBackupTime.ToString());
+                            xmlTextWriterString.WriteEndElement();
 
                         }
                         xmlTextWriterString.WriteEndElement();
