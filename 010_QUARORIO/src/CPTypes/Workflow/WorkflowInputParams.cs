@@ -596,8 +596,8 @@ namespace QUARORIO.CPTypes.Workflow
 						writer.WriteElementString("color", input.Channel.ToString());
 
 						writer.WriteStartElement("Descreening");
-						writer.WriteElementString("angle", input.Angle.ToString());
-						writer.WriteElementString("lpcm", input.Lpcm.ToString());
+						writer.WriteElementString("angle", XmlConvert.ToString(input.Angle));
+						writer.WriteElementString("lpcm", XmlConvert.ToString(input.Lpcm));
 						writer.WriteElementString("sharp", input.Sharp.ToString());
 						writer.WriteElementString("rasterState", input.RasterState.ToString());
 						writer.WriteStartElement("DescSearchMode");
