@@ -1260,10 +1260,10 @@ namespace QUARORIO.CPTypes.Workflow
                     xmlStringWriter.WriteElementString("black", _cutFormatBlack.ToString());
                     xmlStringWriter.WriteElementString("isLine", _cutFormatIsLine.ToString());
                     xmlStringWriter.WriteElementString("markPos", _cutFormatMarkPos.ToString());
-                    xmlStringWriter.WriteElementString("marginLeft", _cutFormatMarginLeft.ToString());
-                    xmlStringWriter.WriteElementString("marginRight", _cutFormatMarginRight.ToString());
-                    xmlStringWriter.WriteElementString("marginTop", _cutFormatMarginTop.ToString());
-                    xmlStringWriter.WriteElementString("marginBottom", _cutFormatMarginBottom.ToString());
+                    xmlStringWriter.WriteElementString("marginLeft", XmlConvert.ToString(_cutFormatMarginLeft));
+                    xmlStringWriter.WriteElementString("marginRight", XmlConvert.ToString(_cutFormatMarginRight));
+                    xmlStringWriter.WriteElementString("marginTop", XmlConvert.ToString(_cutFormatMarginTop));
+                    xmlStringWriter.WriteElementString("marginBottom", XmlConvert.ToString(_cutFormatMarginBottom));
                     xmlStringWriter.WriteEndElement();
 
                     xmlStringWriter.WriteStartElement("middleMarks");
