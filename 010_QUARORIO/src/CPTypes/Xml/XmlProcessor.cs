@@ -36,7 +36,7 @@ namespace QUARORIO.CPTypes.Xml
                     transformer.Transform(contentReader, outWriter);
                 }
             }
-            catch (Exception) {  }
+            catch (Exception) { throw; }
         }
 
         /// <summary>
