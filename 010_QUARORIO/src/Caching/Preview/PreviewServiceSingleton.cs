@@ -91,14 +91,25 @@ namespace QUARORIO.Caching.Preview
 				}
 
 				RGBPreviewParams mergedRequest = null;
+				bool retry = false;
 				lock (oldRequest.ParamsLock)
 				{
+					bool stillQueued;
+					lock (_lockObject)
+					{
+						RGBPreviewParams current;
+						stillQueued = _requests.TryGetValue(previewParams.ImageID, out current) && current == oldRequest;
+					}
 					TraceIf(oldRequest.Cancelled, BasicTools.Logging.TraceLevels.Error,
 						 "Request Cancelled");
 
 					// If the queued request already covers this one's phase 1, only the new phase
 					// 2 client is added. Otherwise a merged request replaces it under the same ID.
-					if (oldRequest.SuperseedsPhase1Of(previewParams))
+					if (!stillQueued)
+					{
+						retry = true;
+					}
+					else if (oldRequest.SuperseedsPhase1Of(previewParams))
 					{
 						Trace(BasicTools.Logging.TraceLevels.Verbose, "Adding new client to existing request. " +
 							 previewParams.ImageID.ToString());
@@ -115,6 +126,12 @@ namespace QUARORIO.Caching.Preview
 					}
 				}
 
+
+				if (retry)
+				{
+					((IPreviewService)this).GetPreview(previewParams);
+					return;
+				}
 
 				if (mergedRequest != null)
 				{
@@ -233,7 +250,14 @@ namespace QUARORIO.Caching.Preview
 
 									lock (nextRequest.ParamsLock)
 									{
-										ProcPreviewRequest (nextRequest);
+										try
+										{
+											ProcPreviewRequest (nextRequest);
+										}
+										catch (Exception ex)
+										{
+											Trace(ex, "Preview Worker thread problem");
+										}
 									}
 								}
 							}
