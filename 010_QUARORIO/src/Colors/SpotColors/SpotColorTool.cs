@@ -291,12 +291,12 @@ namespace QUARORIO.Colors.SpotColors
             double CIEA = 0.0;
             double CIEB = 0.0;
 
-            // The preview starts as the default Color. Lab drives it only when L, a and b are all
-            // non-zero, so L=50, a=0, b=20 leaves the default.
+            // The preview starts as the default Color. Lab drives it whenever a target Lab exists
+            // and L is non-zero, so neutral greys with a=0 and b=0 are shown too.
             Color rgb = new Color();
 
             //get lab if available
-            if (GetLAB(colorDef, out CIEL, out CIEA, out CIEB) && CIEL != 0.0 && CIEA != 0.0 && CIEB != 0.0)
+            if (GetLAB(colorDef, out CIEL, out CIEA, out CIEB) && CIEL != 0.0)
             {
                 //lab values defined
                 rgb = ColorTool.Lab2Color(CIEL, CIEA, CIEB);
