@@ -132,6 +132,8 @@ namespace QUARORIO.Controls
             mTbAdress.Enabled = false;
             mCbProofer.Enabled = true;
             mPbRefresh.Enabled = true;
+            if (mRbProofer.Checked)
+                mPbOK.Enabled = true;
         }
 
         private void mPbRefresh_Click(object sender, EventArgs e)
