@@ -175,7 +175,17 @@ namespace QUARORIO.Db
             //To start a thread only in async mode
             if (_loadAsync)
             {
-                var threadMain = new Thread(TestDbConnectionThread)
+                var threadMain = new Thread(() =>
+                {
+                    try
+                    {
+                        TestDbConnectionThread();
+                    }
+                    catch (Exception ex)
+                    {
+                        _lastThreadMainException = ex;
+                    }
+                })
                 {
                     Name = "DB Connect Loader Thread",
                     IsBackground = true
