@@ -72,7 +72,7 @@ namespace QUARORIO.ExportImport.FTP
             _fileSize = ftpUploadTask.FileSize;
             _targetAddress = ftpUploadTask.TargetAddress;
             _message = ftpUploadTask.Message;
-            _logMessages = new List<string>(ftpUploadTask.LogMessages);
+            _logMessages = ftpUploadTask.LogMessages == null ? null : new List<string>(ftpUploadTask.LogMessages);
             _ftpUploadStatus = ftpUploadTask.UploadStatus;
             _progressPercent = ftpUploadTask.ProgressPercent;
             _uploadSpeed = ftpUploadTask.UploadSpeed;
