@@ -179,6 +179,16 @@ namespace QUARORIO.Tests
             Assert.False(pool.UpdatePatternPool(pattern).Succeeded);
         }
 
+        // Workflow > Import pattern: a name with a character the file holds escaped is read as the name itself, so
+        // storing and exporting the pattern again does not escape it once more.
+        [Fact]
+        public void ImportedPatternNameIsReadUnescaped()
+        {
+            Pattern pattern;
+            Assert.True(new QUARORIO.CP.SystemImpl.PatternPool(null, null).CreatePattern("<Pattern><id>29292929-0000-4000-8000-000000000029</id><name>Pat &amp; C</name><userdefined>1</userdefined><expression>*_C.tif</expression></Pattern>", out pattern).Succeeded);
+            Assert.Equal("Pat & C", pattern.Name);
+        }
+
         private sealed class OpenedDialog : System.Windows.Forms.Form, QUARORIO.CP.Boundaries.IDialogAccess<IWorkflowElement>
         {
             public bool ExecuteErrorAction(IError<IWorkflowElement> anError) { return false; }

@@ -428,16 +428,16 @@ namespace QUARORIO.Types
                 xNode = XmlTool.GetXmlNode(xRootElem, "name");
                 if (xNode != null)
                 {
-                    // Name and description are taken as InnerXml, which keeps characters in
-                    // escaped form. The expression below uses InnerText, which unescapes them.
-                    _Name = xNode.InnerXml;
+                    // Name and description are taken as InnerText, which unescapes characters,
+                    // as the expression below does.
+                    _Name = xNode.InnerText;
                 }
 
                 // read pattern description
                 xNode = XmlTool.GetXmlNode(xRootElem, "description");
                 if (xNode != null)
                 {
-                    _Description = xNode.InnerXml;
+                    _Description = xNode.InnerText;
                 }
 
                 // read pattern userdefined
