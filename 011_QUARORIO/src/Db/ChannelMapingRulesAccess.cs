@@ -303,17 +303,21 @@ namespace QUARORIO.Db {
           // skipped by the empty catch, and no colour element is written.
           string[] oColorA1 = iDbCaster.Cast<String>(dataRow["AliasName"]).Split(';');
           if (oColorA1[0].StartsWith("C:", StringComparison.InvariantCultureIgnoreCase)) {
+            string[] cmyk = { ConvertToXml(oColorA1[0].Split(':')[1]), ConvertToXml(oColorA1[1].Split(':')[1]),
+                              ConvertToXml(oColorA1[2].Split(':')[1]), ConvertToXml(oColorA1[3].Split(':')[1]) };
             writer.WriteStartElement("CMYK");
-            writer.WriteElementString("c", ConvertToXml(oColorA1[0].Split(':')[1]));
-            writer.WriteElementString("m", ConvertToXml(oColorA1[1].Split(':')[1]));
-            writer.WriteElementString("y", ConvertToXml(oColorA1[2].Split(':')[1]));
-            writer.WriteElementString("k", ConvertToXml(oColorA1[3].Split(':')[1]));
+            writer.WriteElementString("c", cmyk[0]);
+            writer.WriteElementString("m", cmyk[1]);
+            writer.WriteElementString("y", cmyk[2]);
+            writer.WriteElementString("k", cmyk[3]);
             writer.WriteEndElement();
           } else if (oColorA1[0].StartsWith("L:", StringComparison.InvariantCultureIgnoreCase)) {
+            string[] lab = { ConvertToXml(oColorA1[0].Split(':')[1]), ConvertToXml(oColorA1[1].Split(':')[1]),
+                             ConvertToXml(oColorA1[2].Split(':')[1]) };
             writer.WriteStartElement("Lab");
-            writer.WriteElementString("L", ConvertToXml(oColorA1[0].Split(':')[1]));
-            writer.WriteElementString("a", ConvertToXml(oColorA1[1].Split(':')[1]));
-            writer.WriteElementString("b", ConvertToXml(oColorA1[2].Split(':')[1]));
+            writer.WriteElementString("L", lab[0]);
+            writer.WriteElementString("a", lab[1]);
+            writer.WriteElementString("b", lab[2]);
             writer.WriteEndElement();
           }
         } catch { }
