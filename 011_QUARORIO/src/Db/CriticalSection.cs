@@ -37,8 +37,8 @@ namespace QUARORIO.Db
         }
 
         /// <summary>
-        /// Waits up to 60 seconds. Returns false on timeout, on a disposed handle, or on an
-        /// abandoned mutex.
+        /// Waits up to 60 seconds. Returns false on timeout or on a disposed handle; an
+        /// abandoned mutex is acquired and returns true.
         /// </summary>
         public bool Lock()
         {
@@ -51,6 +51,7 @@ namespace QUARORIO.Db
             }
             catch (AbandonedMutexException e) {
                 Trace.TraceError("{0}: {1}: {2}", GetType(), "Lock", e.Message);
+                success = true;
             }
             
             return success;
