@@ -501,7 +501,7 @@ namespace QUARORIO.Db
 
             if (oldParametersNode != null)
                 channelNode.ReplaceChild(newChannelNode, oldParametersNode);
-            else
+            else if (channelNode != null)
                 channelNode.AppendChild(newChannelNode);
         }
     }
