@@ -494,6 +494,11 @@ namespace QUARORIO.Db
 			    // The update runs first; only when it touched no rows (or reported an error) and
 			    // doInsert is set is an insert tried. With doInsert false, a missing printer row
 			    // is not an error, and the method still returns true.
+			    if (!doInsert && result < 0)
+			    {
+				    succeeded = false;
+			    }
+
 			    if (doInsert && result <= 0)
 			    {
 				    result = accessor.Insert(table);
@@ -522,9 +527,9 @@ namespace QUARORIO.Db
 				    }
 				    else
 				    {
-					    // Only a result of -1 from Insert counts as failure; a zero result is
-					    // traced above but still returns true, so the caller commits.
-					    if (result == -1)
+					    // A failed insert or one that affected no rows is traced above and
+					    // returns false, so the caller does not commit.
+					    if (result <= 0)
 					    {
 						    succeeded = false;
 					    }
