@@ -113,18 +113,20 @@ namespace QUARORIO.Db
 
                 if (ds.Tables[0].Rows.Count > 0)
                 {
+                    IDbField2Model cast = selector.Adaption.FieldCast.Item1;
+
                     foreach (DataRow drDefinition in ds.Tables[0].Rows)
                     {
                         XmlNode entityConversionRelationRuleNode = rootNodeElement.CreateXmlNodeAlways("EntityConversionRelationRule");
-                        // These are direct casts. The field cast is not used, so a column of
-                        // another storage type or a DBNull value throws here and becomes the error
-                        // result.
-                        entityConversionRelationRuleNode.WriteXmlNode("ID", ((System.Guid) drDefinition["ID"]).ToString());
-                        entityConversionRelationRuleNode.WriteXmlNode("Type", (string) drDefinition["Type"]);
-                        entityConversionRelationRuleNode.WriteXmlNode("RelatedConversionID", ((System.Guid)drDefinition["RelatedConversionID"]).ToString());
-                        entityConversionRelationRuleNode.WriteXmlNode("SourceID", ((System.Guid)drDefinition["SourceID"]).ToString());
-                        entityConversionRelationRuleNode.WriteXmlNode("TargetID", ((System.Guid)drDefinition["TargetID"]).ToString());
-                        entityConversionRelationRuleNode.WriteXmlNode("Description", (string)drDefinition["Description"]);
+                        // Values are converted through the field cast of the adaption, as in
+                        // GetEntityConversionRules, so the storage types of the database provider
+                        // are mapped to Guid and string.
+                        entityConversionRelationRuleNode.WriteXmlNode("ID", cast.Cast<System.Guid>(drDefinition["ID"]).ToString());
+                        entityConversionRelationRuleNode.WriteXmlNode("Type", cast.Cast<string>(drDefinition["Type"]));
+                        entityConversionRelationRuleNode.WriteXmlNode("RelatedConversionID", cast.Cast<System.Guid>(drDefinition["RelatedConversionID"]).ToString());
+                        entityConversionRelationRuleNode.WriteXmlNode("SourceID", cast.Cast<System.Guid>(drDefinition["SourceID"]).ToString());
+                        entityConversionRelationRuleNode.WriteXmlNode("TargetID", cast.Cast<System.Guid>(drDefinition["TargetID"]).ToString());
+                        entityConversionRelationRuleNode.WriteXmlNode("Description", cast.Cast<string>(drDefinition["Description"]));
                     }
                 }
 
