@@ -196,7 +196,7 @@ namespace QUARORIO.Db
                         LogException(new DbLocalHotFolder.CombineHFFilesException(createJobResult.NestedResults[0].UserMessage), "inner exception info");
                     }
 
-                    return true;
+                    return false;
                 }
 
                 //log the success message
@@ -349,6 +349,8 @@ namespace QUARORIO.Db
                 sourceImageXMLDoc = new XmlDocument();
                 sourceImageXMLDoc.LoadXml(previewXml);
                 imageTreeXmls.Add(sourceImageXMLDoc.DocumentElement.OuterXml);
+            } else {
+                imageTreeXmls.Add(String.Empty);
             }
 
             XmlDocument xmlDoc = new XmlDocument();
@@ -394,7 +396,8 @@ namespace QUARORIO.Db
 
             // Copies requested by the source image's printing function override workflow.Copies,
             // but only when there are more than one.
-            if (images[0].SourceImageDescription.ProcessDefinition != null && 
+            if (images.Count > 0 &&
+                images[0].SourceImageDescription.ProcessDefinition != null && 
                 images[0].SourceImageDescription.ProcessDefinition.PrintingFunction != null &&
                 images[0].SourceImageDescription.ProcessDefinition.PrintingFunction.Copies > 1) {
                 copies = images[0].SourceImageDescription.ProcessDefinition.PrintingFunction.Copies;
@@ -438,7 +441,7 @@ namespace QUARORIO.Db
                 // IDs are replaced.
                 ReplaceFrameID(newFrameID, xmlDoc, sourceImageXMLDoc);
                 frameList.Add(new FrameEntry(newFrameID, xmlDoc.InnerXml));
-                imageTreeXmls.Add(sourceImageXMLDoc.DocumentElement.OuterXml);
+                imageTreeXmls.Add(sourceImageXMLDoc != null ? sourceImageXMLDoc.DocumentElement.OuterXml : String.Empty);
             }
 
             return true;
