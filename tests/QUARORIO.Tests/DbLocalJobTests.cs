@@ -100,5 +100,51 @@ namespace QUARORIO.Tests
             Assert.Equal("Coated", proofValue);
             Assert.Equal(string.Empty, proof);
         }
+
+        [Fact]
+        public void FtpHotfolderJobFromTheListIsUpdatedBack()
+        {
+            var job = new QUARORIO.CPTypes.RemoteProofing.JobInFTPHotfolder(Guid.NewGuid(), "proof.pdf", new DateTime(2024, 5, 1, 8, 0, 0), 1024);
+            Assert.True(_db.UpdateJobInFTPHotfolder(job.GetXml(), false));
+            string xml = null;
+            Assert.True(_db.GetJobsInFTPHotfolder(ref xml));
+            var list = new System.Xml.XmlDocument();
+            list.LoadXml(xml);
+            Assert.True(_db.UpdateJobInFTPHotfolder(list.DocumentElement.FirstChild.OuterXml, true));
+        }
+
+        [Fact]
+        public void ChannelMappingRuleWithAShortColourAliasKeepsItsActionTypeInTheDetail()
+        {
+            Guid id = Guid.NewGuid();
+            var rule = new System.Xml.XmlDocument();
+            rule.LoadXml("<ChannelMappingRule><id>" + id + "</id><name>Rules</name><created>05/01/2024</created><ChannelMappingRuleDetails>"
+                + "<ChannelMappingRuleDetail><id>" + Guid.NewGuid() + "</id><InputChannelName>Orange</InputChannelName><AliasName>C:0;M:60</AliasName>"
+                + "<ActionType>Alias</ActionType></ChannelMappingRuleDetail></ChannelMappingRuleDetails></ChannelMappingRule>");
+            Assert.True(_db.AddChannelMappingRuleSet(rule));
+            string xml = null;
+            Assert.True(_db.GetSingleChannelMapingRuleSet(id, ref xml));
+            var read = new System.Xml.XmlDocument();
+            read.LoadXml(xml);
+            Assert.Equal("Alias", read.SelectSingleNode("//ChannelMappingRuleDetail/ActionType").InnerText);
+        }
+
+        [Fact]
+        public void StoredEntityConversionRelationRuleIsRead()
+        {
+            Guid id = Guid.NewGuid();
+            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _database.File))
+            using (var command = new System.Data.SQLite.SQLiteCommand("INSERT INTO EntityConversionRelation (ID, Type, RelatedConversionID, SourceID, TargetID, Description) VALUES (@id, 'Standard', @related, @source, @target, 'Coated')", connection))
+            {
+                connection.Open();
+                command.Parameters.AddWithValue("@id", id.ToString());
+                command.Parameters.AddWithValue("@related", Guid.NewGuid().ToString());
+                command.Parameters.AddWithValue("@source", Guid.NewGuid().ToString());
+                command.Parameters.AddWithValue("@target", Guid.NewGuid().ToString());
+                command.ExecuteNonQuery();
+            }
+            Assert.True(_db.GetEntityConversionRelationRules(out string xml));
+            Assert.Contains("<ID>" + id + "</ID>", xml);
+        }
     }
 }

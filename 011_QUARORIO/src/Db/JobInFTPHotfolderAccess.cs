@@ -139,7 +139,7 @@ namespace QUARORIO.Db
                     dr = ds.Tables[0].Rows[i];
                     Guid ID = c.Cast<Guid>(dr["ID"]);
 
-                    w.WriteStartElement("JobInFtpHotfolder");
+                    w.WriteStartElement("JobInFTPHotfolder");
                     w.WriteElementString("ID", ID.ToString());
                     w.WriteElementString("FileName", c.Cast<string>(dr["FileName"]));
                     // The date is written with the current culture's default format, so reading it

@@ -419,7 +419,7 @@ namespace QUARORIO.ExportImport.FTP
             {
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 doc.LoadXml(xml);
-                foreach (System.Xml.XmlNode xmlNode in doc.SelectNodes("//JobInFtpHotfolder"))
+                foreach (System.Xml.XmlNode xmlNode in doc.SelectNodes("//JobInFTPHotfolder"))
                 {
                     var jobInFTPHostFolderEntitie = new QUARORIO.CPTypes.RemoteProofing.JobInFTPHotfolder();
                    
