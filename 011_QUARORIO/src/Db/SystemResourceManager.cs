@@ -148,6 +148,13 @@ namespace QUARORIO.Db
             return TransactionRepeater.Run(null, out locked, delegate(out bool localLocked)
                                             {
                                                 IQuarorioResult result;
+                                                localLocked = false;
+                                                if (!AccessMutex())
+                                                {
+                                                    return QuarorioResultFactory.GetCustomError(FAILED_TO_ACQUIRE_MUTEX_ERROR_MESSAGE);
+                                                }
+                                                try
+                                                {
                                                 using (IDbCommitableModify accessor = _factory.BeginTransaction())
                                                 {
                                                     result = this.ExclusivelyLockResourceInternal(accessor, sessionID, resourceIDs, consumerID, 
@@ -159,6 +166,11 @@ namespace QUARORIO.Db
                                                     {
                                                         accessor.Commit();
                                                     }
+                                                }
+                                                }
+                                                finally
+                                                {
+                                                    ReleaseMutex();
                                                 }
 
                                                 return result;
@@ -301,6 +313,7 @@ namespace QUARORIO.Db
             }
             catch (Exception ex)
             {
+                lockResult = false;
                 IQuarorioResult dbErrorRes = QuarorioResultFactory.GetErrorFromException(ex);
                 result = QuarorioResultFactory.GetCustomError(FAILED_TO_LOCK_RESOURCES_ERROR_MESSAGE, dbErrorRes);
             }
@@ -621,6 +634,12 @@ namespace QUARORIO.Db
                 // A Mutex belongs to the thread that acquired it, so ReleaseMutex must run on that
                 // same thread. The try/finally in each caller keeps acquire and release together.
                 result = _resLockingMutex.WaitOne(ResLockingMutexTimeout, true);
+            }
+            catch (System.Threading.AbandonedMutexException ex)
+            {
+                // The wait still acquired the mutex, so this thread owns it and must release it.
+                Trace.TraceError("{0}: {1}: {2}", GetType().ToString(), "AccessMutex", ex.Message);
+                result = true;
             }
             catch (Exception ex)
             {
