@@ -22,6 +22,7 @@ namespace QUARORIO.Tests
             File.Delete(DbFile(".db"));
             File.Delete(DbFile(".dbl"));
             File.Delete(DbFile("-saved.dbl"));
+            File.Delete(DbFile(".xml"));
         }
 
         [Fact]
@@ -44,6 +45,28 @@ namespace QUARORIO.Tests
             Assert.Equal(0, Run("restore", "-name", _name, "-file=" + DbFile("-saved.dbl")));
             Assert.True(File.Exists(DbFile(".db")));
             Assert.Equal(0, Run("check", "-name", _name));
+        }
+
+        // -config FILE: the settings script that the user names runs instead of the default silent update.
+        [Fact]
+        public void SilentRunsTheNamedConfigFileInsteadOfTheUpdate()
+        {
+            File.WriteAllText(DbFile(".xml"), "<DBSetupSettings Name=\"Nothing\"><SqlCompactsAccounts><DBAccount Username=\"sa\" /></SqlCompactsAccounts><DBScripts /></DBSetupSettings>");
+            Assert.Equal(0, Run("silent", "-p", "SQLite", "-name", _name, "-reg", "False", "-config=" + DbFile(".xml")));
+            Assert.False(File.Exists(DbFile(".db")));
+        }
+
+        // A script's variable built from a setup variable follows that variable when the setup changes it.
+        [Fact]
+        public void ScriptVariableFollowsTheChangedSetupVariable()
+        {
+            var setup = new DbSetup.ScriptEngine.VariableManager();
+            setup.StoreVariableValue("GMGVAR(DIR)", "a");
+            var script = new DbSetup.ScriptEngine.VariableManager(setup, new[] { new DbSetup.XMLDBSetup.DBScriptVariable { Name = "GMGVAR(FILE)", Value = "GMGVAR(DIR)/x.db" } });
+            Assert.Equal("a/x.db", script.GetVariableValue("GMGVAR(FILE)"));
+            setup.StoreVariableValue("GMGVAR(DIR)", "b");
+            Assert.Equal("b", setup.GetVariableValue("GMGVAR(DIR)"));
+            Assert.Equal("b/x.db", script.GetVariableValue("GMGVAR(FILE)"));
         }
     }
 }

@@ -131,8 +131,8 @@ namespace DbSetup.Cmd
 
             // config
             CommandLineParameter csConfig = this.CreateOptionalWithValue("config", "Filename", "Extern config file");
-            // An external config file is only accepted without a named command, and Run handles it
-            // only when the current command is "config".
+            // An external config file is only accepted without a named command, and Run loads it
+            // whenever this option is given.
             csConfig.AddEnemy("remove");
             csConfig.AddEnemy("restore");
             csConfig.AddEnemy("backup");
@@ -408,7 +408,7 @@ namespace DbSetup.Cmd
 
             // A config load failure returns -1 with the reason printed. On success, settings is
             // non-null, so the default silent update script is skipped.
-            if (this.Args.CurrentCommand == "config")
+            if (this.Args.ContainsKey("config"))
             {
                 // try get config file
                 try
