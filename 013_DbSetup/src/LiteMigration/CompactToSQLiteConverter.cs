@@ -160,6 +160,7 @@ namespace DbSetup.LiteMigration
 
             HashSet<string> primaryKeys = new HashSet<string>();
             HashSet<string> uniqueKeys = new HashSet<string>();
+            var uniqueConstraints = new Dictionary<string, List<string>>();
             foreach (DataRow fk in keyConstraintsSchema.Rows)
             {
                 string columnName = fk["COLUMN_NAME"].ToString();
@@ -173,8 +174,17 @@ namespace DbSetup.LiteMigration
                 }
                 else if (constraintType == "UNIQUE")
                 {
-                    uniqueKeys.Add(columnName);
+                    string constraintName = fk["CONSTRAINT_NAME"].ToString();
+                    if (!uniqueConstraints.ContainsKey(constraintName))
+                    {
+                        uniqueConstraints[constraintName] = new List<string>();
+                    }
+                    uniqueConstraints[constraintName].Add(columnName);
                 }
+            }
+            foreach (var uniqueColumns in uniqueConstraints.Values.Where(u => u.Count == 1))
+            {
+                uniqueKeys.Add(uniqueColumns[0]);
             }
 
             foreach (DataRow col in columnsSchema.Rows)
@@ -200,8 +210,8 @@ namespace DbSetup.LiteMigration
                 // Append the column definition
                 sql.Append($"    [{columnName}] {liteType}");
 
-                // Per-column UNIQUE only. A multi-column UNIQUE constraint in the source ends up
-                // as separate single-column UNIQUE flags here.
+                // Per-column UNIQUE for single-column constraints. A multi-column UNIQUE constraint
+                // in the source is added as one table-level UNIQUE clause below.
                 if (uniqueKeys.Contains(columnName))
                 {
                     sql.Append(" UNIQUE");
@@ -232,6 +242,11 @@ namespace DbSetup.LiteMigration
             if (primaryKeys.Count > 0 && tableName != "FrameJobSequencer")
             {
                 sql.AppendLine($"    PRIMARY KEY ({string.Join(", ", primaryKeys)}),");
+            }
+
+            foreach (var uniqueColumns in uniqueConstraints.Values.Where(u => u.Count > 1))
+            {
+                sql.AppendLine($"    UNIQUE ({string.Join(", ", uniqueColumns.Select(c => $"[{c}]"))}),");
             }
 
             foreach (DataRow fk in foreignKeysSchema.Rows)
@@ -630,7 +645,8 @@ namespace DbSetup.LiteMigration
                 return @"
         SELECT 
             KCU.COLUMN_NAME, 
-            TC.CONSTRAINT_TYPE
+            TC.CONSTRAINT_TYPE,
+            TC.CONSTRAINT_NAME
         FROM INFORMATION_SCHEMA.TABLE_CONSTRAINTS AS TC
         JOIN INFORMATION_SCHEMA.KEY_COLUMN_USAGE AS KCU
             ON TC.CONSTRAINT_NAME = KCU.CONSTRAINT_NAME
