@@ -32,6 +32,7 @@ namespace DbSetup.LiteMigration
         /// <returns>true if TABLDE data successfully copied, false otherwise</returns>
         public override bool CopyTables(Action progress)
         {
+            bool allCopied = true;
             // Both connections stay open for the whole copy, so every table is read and written
             // over one source and one target connection.
             using (DbConnection sourceConn = sourceProvider.CreateConnection())
@@ -49,8 +50,8 @@ namespace DbSetup.LiteMigration
 
                 foreach (string table in QUARORIOTables)
                 {
-                    // A failure in one table is swallowed and the loop moves on to the next table.
-                    // The method still returns true, so the result does not show whether every
+                    // A failure in one table is recorded and the loop moves on to the next table.
+                    // The method then returns false, so the result shows whether every
                     // table copied.
                     try
                     {
@@ -76,10 +77,10 @@ namespace DbSetup.LiteMigration
                                     // Column names are taken from the source reader, so the target
                                     // table must have columns with the same names. The insert
                                     // fails otherwise.
-                                    string targetTableColumns = string.Join(", ", schemaTable.Rows.Cast<DataRow>().Select(row => row["ColumnName"]));
+                                    string targetTableColumns = string.Join(", ", schemaTable.Rows.Cast<DataRow>().Where(row => !row["ColumnName"].ToString().StartsWith("__")).Select(row => row["ColumnName"]));
                                     // Each parameter is named after its column. For columns A and
                                     // B this gives "@A, @B".
-                                    string targetTableParams = string.Join(", ", schemaTable.Rows.Cast<DataRow>().Select(row => $"@{row["ColumnName"]}"));
+                                    string targetTableParams = string.Join(", ", schemaTable.Rows.Cast<DataRow>().Where(row => !row["ColumnName"].ToString().StartsWith("__")).Select(row => $"@{row["ColumnName"]}"));
 
                                     // Only the table name is bracketed here. Column names are used
                                     // bare, so a name that needs quoting breaks this statement.
@@ -101,6 +102,8 @@ namespace DbSetup.LiteMigration
                                             foreach (DataRow row in schemaTable.Rows)
                                             {
                                                 var colName = row["ColumnName"].ToString();
+                                                if (colName.StartsWith("__"))
+                                                    continue;
                                                 // The value is read by column name. A null becomes
                                                 // DBNull through CreateParameter.
                                                 targetCommand.Parameters.Add(CreateParameter(targetCommand, $"@{colName}", reader[colName]));
@@ -117,13 +120,14 @@ namespace DbSetup.LiteMigration
                     }
                     catch (Exception)
                     {
+                        allCopied = false;
                     }
                     // This runs after success or failure, so progress advances once for each table
                     // that had rows.
                     progress?.Invoke();
                 }
             }
-            return true;
+            return allCopied;
         }
 
         /// <summary>
