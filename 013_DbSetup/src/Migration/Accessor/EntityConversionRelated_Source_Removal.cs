@@ -47,7 +47,7 @@ namespace DbSetup.Migration.Accessor {
 
         public override bool Check() {
             String query = "SELECT T.ID FROM " + _type.ToString() + " AS T, " + TableName +  " ECR " + 
-                            "WHERE ECR.Type = '" + _type.ToString() + "' AND ECR.RelatedConversionID = T.ID";
+                            "WHERE ECR.Type = '" + _type.ToString() + "' AND ECR.SourceID = T.ID";
 
             // The check passes only when the query returns no IDs.
             return ExecuteGuids(query).Count == 0;
