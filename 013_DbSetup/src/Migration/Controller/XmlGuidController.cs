@@ -13,7 +13,7 @@ namespace DbSetup.Migration.Controller
 	{
 		#region Constants
 		/// <summary>
-		/// Accepts any letters, not only hex, so new Guid throws on a non-hex match.
+		/// Accepts any letters, not only hex; a non-hex match is skipped by TryParse.
 		/// </summary>
 		private const string _guidPattern = "[A-Za-z0-9]{8}-[A-Za-z0-9]{4}-[A-Za-z0-9]{4}-[A-Za-z0-9]{4}-[A-Za-z0-9]{12}";
 		#endregion
@@ -48,8 +48,8 @@ namespace DbSetup.Migration.Controller
 					_guidsInXml.Add(idRef, new List<Guid>());
 					foreach (Match match in guidPattern.Matches(xml))
 					{
-						Guid guid = new Guid(match.Value);
-						if (guid != Guid.Empty && !_guidsInXml[idRef].Contains(guid))
+						Guid guid;
+						if (Guid.TryParse(match.Value, out guid) && guid != Guid.Empty && !_guidsInXml[idRef].Contains(guid))
 						{
 							_guidsInXml[idRef].Add(guid);
 						}
@@ -128,10 +128,15 @@ namespace DbSetup.Migration.Controller
 				Trace("Unable to set new xml to db (" + entry + ")");
 				return false;
 			}
-			// Keeps the cache in step so a later lookup does not return this row again.
+			// Keeps the cache in step so a later lookup finds this row by its new ID, not the old one.
 			if (!_guidsInXml[entry].Remove(Data.SourceID))
 			{
 				TraceWarning("Id " + Data.SourceID.ToString() + " was not linked to " + EntityType + " " + entry);
+			}
+			Guid targetId;
+			if (Guid.TryParse(Data.Target, out targetId) && targetId != Guid.Empty && !_guidsInXml[entry].Contains(targetId))
+			{
+				_guidsInXml[entry].Add(targetId);
 			}
 			
 			Trace(entry +": " + this.Data.Type + " " + Data.Source + " replaced.");
