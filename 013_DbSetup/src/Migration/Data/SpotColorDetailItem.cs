@@ -175,7 +175,7 @@ namespace DbSetup.Migration.Data
                 MigrationBase.StaticErrorTrace("SpotColorDetailItem.GetProfileInfo" + ex.Message);
             }
             type = "unknown";
-            num = new Random().Next(1000000).ToString();
+            num = Guid.NewGuid().ToString();
             profileName = "unknown";
         }
         protected override string CreateKey()
