@@ -135,29 +135,36 @@ namespace DbSetup.Migration.Data
 		{
 			if (!string.IsNullOrEmpty(_mxXml))
 			{
-				XmlDocument doc = new XmlDocument();
-				doc.LoadXml(_mxXml);
-
-				double dNum = XmlTool.ReadXmlNodeDouble(doc, "MX|ContoneCheckSum", 0);
-				string cProfileName = XmlTool.ReadXmlNode(doc, "MX|Contone");
-
-				if (dNum != 0)
+				try
 				{
-					type = "Contone";
-					num = dNum.ToString();
-					profileName = cProfileName.Replace("*FileSystem*", "");
-					return;
+					XmlDocument doc = new XmlDocument();
+					doc.LoadXml(_mxXml);
+
+					double dNum = XmlTool.ReadXmlNodeDouble(doc, "MX|ContoneCheckSum", 0);
+					string cProfileName = XmlTool.ReadXmlNode(doc, "MX|Contone");
+
+					if (dNum != 0)
+					{
+						type = "Contone";
+						num = dNum.ToString();
+						profileName = cProfileName.Replace("*FileSystem*", "");
+						return;
+					}
+
+					dNum = XmlTool.ReadXmlNodeDouble(doc, "MX|DotProofCheckSum", 0);
+					cProfileName = XmlTool.ReadXmlNode(doc, "MX|DotProof");
+
+					if (dNum != 0)
+					{
+						type = "DotProof";
+						num = dNum.ToString();
+						profileName = cProfileName.Replace("*FileSystem*", "");
+						return;
+					}
 				}
-
-				dNum = XmlTool.ReadXmlNodeDouble(doc, "MX|DotProofCheckSum", 0);
-				cProfileName = XmlTool.ReadXmlNode(doc, "MX|DotProof");
-
-				if (dNum != 0)
+				catch (XmlException e)
 				{
-					type = "DotProof";
-					num = dNum.ToString();
-					profileName = cProfileName.Replace("*FileSystem*", "");
-					return;
+					MigrationBase.StaticErrorTrace("StandardDetailItem.GetProfileInfo" + e.Message);
 				}
 			}
 			if (!string.IsNullOrEmpty(_iccXml))
@@ -183,9 +190,9 @@ namespace DbSetup.Migration.Data
 				}
 			}
 			type = "unknown";
-			// A random number keeps unidentified items from sharing a key with each other, so they
+			// A new GUID keeps unidentified items from sharing a key with each other, so they
 			// are never grouped.
-			num = new Random().Next(1000000).ToString();
+			num = Guid.NewGuid().ToString();
 			profileName = "unknown";
 		}
 
