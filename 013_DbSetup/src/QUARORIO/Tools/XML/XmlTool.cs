@@ -828,12 +828,12 @@ namespace QUARORIO.Tools.XML
       {
 				strTmp = xmlValue;
       }
-      // Overwrites the existing node if found; otherwise creates the path. Lookup uses child steps
-      // but creation uses descendant steps, so they may resolve differently in nested trees.
+      // Overwrites the existing node if found; otherwise creates the path. Lookup and creation
+      // both use child steps, so they resolve to the same node.
       XmlNode xmlNode = XmlTool.GetXmlNode( xmlRoot, xmlPath );
       if( xmlNode == null )
       {
-        xmlNode = XmlTool.CreateXmlNode( xmlDoc, xmlRoot, xmlPath );
+        xmlNode = XmlTool.CreateXmlChildPath( xmlDoc, xmlRoot, xmlPath );
         if( xmlNode == null )
         {
           return false;
@@ -845,6 +845,29 @@ namespace QUARORIO.Tools.XML
 			}
       xmlNode.InnerText = strTmp;
       return true;
+    }
+
+    private static XmlNode CreateXmlChildPath( XmlDocument xmlDoc, XmlNode xmlRoot, string xmlPath )
+    {
+      if( xmlDoc == null )
+      {
+        return null;
+      }
+      XmlNode xmlNode = xmlRoot;
+      foreach( string name in xmlPath.Split( '|' ) )
+      {
+        if( name.Length <= 0 )
+        {
+          return null;
+        }
+        XmlNode xmlNodeTmp = XmlTool.GetXmlNode( xmlNode, name );
+        if( xmlNodeTmp == null )
+        {
+          xmlNodeTmp = xmlNode.AppendChild( xmlDoc.CreateElement( name ) );
+        }
+        xmlNode = xmlNodeTmp;
+      }
+      return xmlNode;
     }
 
 		/// <summary>
@@ -959,8 +982,8 @@ namespace QUARORIO.Tools.XML
 
 			//取得要删除的节点;
 			strTmp = "descendant::";
-			// Only the first matching descendant is removed, and RemoveChild throws
-			// ArgumentException if that match is not a direct child of xmlNode, i.e. found deeper.
+			// Only the first matching descendant is removed, from its own parent, which may lie
+			// deeper than xmlNode.
 			strTmp += xmlNDName[xmlLength - 1];	//取得最后一个节点
 			xmlNodeTmp = xmlNode.SelectSingleNode( strTmp );
 			if( xmlNodeTmp == null )
@@ -969,7 +992,7 @@ namespace QUARORIO.Tools.XML
 				// segment returns false.
 				return true;
 			}
-			xmlNode.RemoveChild( xmlNodeTmp );
+			xmlNodeTmp.ParentNode.RemoveChild( xmlNodeTmp );
 			return true;
     }
 
@@ -1051,7 +1074,8 @@ namespace QUARORIO.Tools.XML
 
 				// Collects the found node and its immediately following siblings of the same name;
 				// any other node in between ends the run.
-				for(;root != null && root.Name == nodeName;root = root.NextSibling)
+				string rootName = root.Name;
+				for(;root != null && root.Name == rootName;root = root.NextSibling)
 				{
 					// OuterXml is written raw, unescaped, inside the subHeader element.
 					transWriter.WriteRaw(root.OuterXml);
