@@ -92,18 +92,19 @@ namespace DbSetup.ScriptEngine
                 connection = GetConnectionFromAccount(script);
                 connection.Open();
 
-                // Any command containing the letters GO anywhere takes the batch path, but only a
-                // line that is exactly GO, after trimming and ignoring case, ends a batch.
-                if (sqlCommand.Contains("GO"))
+                // Any command containing the letters GO anywhere, in any case, takes the batch path,
+                // but only a line that is exactly GO, after trimming and ignoring case, or the end
+                // of the text ends a batch.
+                if (sqlCommand.IndexOf("GO", StringComparison.OrdinalIgnoreCase) >= 0)
                 {
                     StringBuilder command = new StringBuilder(10000);
 
                     using (StringReader reader = new StringReader(sqlCommand))
                     {
                         string line;
-                        while ((line = reader.ReadLine()) != null)
+                        while ((line = reader.ReadLine()) != null || command.ToString().Trim().Length > 0)
                         {
-                            line = line.Trim();
+                            line = line?.Trim() ?? "GO";
                             if (line.Equals("GO", StringComparison.OrdinalIgnoreCase))
                             {
                                 string normalCommand = command.ToString();
