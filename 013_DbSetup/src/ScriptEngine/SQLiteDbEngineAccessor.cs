@@ -93,10 +93,10 @@ namespace DbSetup.ScriptEngine
                     connection.Open();
 
                     //here could be multiple commands seperated by lines contains GO and starting lines with --
-                    if (sqlCommand.Contains("GO"))
+                    if (sqlCommand.IndexOf("GO", StringComparison.OrdinalIgnoreCase) >= 0)
                     {
-                        // Only an existing "GO" substring sends the script down the batch path; a
-                        // script without it runs as one command. Identifiers like "GOAL" also
+                        // Only an existing "GO" substring, in any case, sends the script down the
+                        // batch path; a script without it runs as one command. Identifiers like "GOAL" also
                         // trigger batching, which is harmless when no line is exactly GO.
                         StringBuilder current = new StringBuilder(10000);
                         using (var reader = new StringReader(sqlCommand))
