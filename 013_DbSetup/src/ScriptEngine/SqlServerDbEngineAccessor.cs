@@ -589,7 +589,7 @@ namespace DbSetup.ScriptEngine
                         if (Directory.Exists(resultPath))
                             Directory.Delete(resultPath, true);
                     }
-                    finally
+                    catch
                     {
                         try
                         {
