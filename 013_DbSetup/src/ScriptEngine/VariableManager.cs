@@ -52,6 +52,8 @@ namespace DbSetup.ScriptEngine {
 
     private Dictionary<string, string> _variable2ValueResolved;
 
+    private Dictionary<string, string> _parentResolvedSnapshot;
+
     #endregion
 
     #region Properties
@@ -98,9 +100,11 @@ namespace DbSetup.ScriptEngine {
     /// </summary>
     public Dictionary<string, string> Variable2Value {
       get {
-        // The cache is rebuilt when this scope or the parent scope has no resolved snapshot, so a
-        // change in the parent is picked up on the next read.
-        if (!AreVariablesResolved || (_parentVariableManager != null && !_parentVariableManager.AreVariablesResolved)) {
+        // The cache is rebuilt when this scope has no resolved snapshot or the parent's snapshot
+        // differs from the one last used, so a change in the parent is picked up on the next read.
+        Dictionary<string, string> parentResolved = _parentVariableManager == null ? null : _parentVariableManager.Variable2Value;
+        if (!AreVariablesResolved || parentResolved != _parentResolvedSnapshot) {
+          _parentResolvedSnapshot = parentResolved;
           _variable2ValueResolved = new Dictionary<string, string>(_variable2Value);
 
           if (VariableCanContainVariables) {
@@ -194,10 +198,11 @@ namespace DbSetup.ScriptEngine {
     /// <param name="variables2CopyFrom">Source variablemanager</param>
     public void CopyVariables(VariableManager variables2CopyFrom) {
       // The source's resolved values are copied, not its raw ones, and the resolved snapshot here
-      // is not cleared.
+      // is cleared afterwards.
       foreach (KeyValuePair<string, string> pair in variables2CopyFrom.Variable2Value) {
         this.StoreVariableValueDirect(pair.Key, pair.Value);
       }
+      _variable2ValueResolved = null;
     }
 
     /// <summary>
