@@ -16,6 +16,7 @@ namespace DbSetup.Scripts
         public bool Execute(Script theScript, SetupStatus status)
         {
             IProgressConsumer progressDialog;
+            string partialTargetPath = null;
 
             string statusMessage = "Database Migration: " + ConversionDirection;
 
@@ -66,6 +67,7 @@ namespace DbSetup.Scripts
                 if (System.IO.File.Exists(dbConverter.TargetDatabasePath) == false)
                 {
                     int progressStep = 0;
+                    partialTargetPath = dbConverter.TargetDatabasePath;
 
                     statusMessage = "Copying database schema...";
                     // The {0}/{1} placeholders are filled in by the progress consumer from the
@@ -87,7 +89,11 @@ namespace DbSetup.Scripts
                     progressDialog.SetStatus(statusMessage + " Check {0}/{1}");
                     status.AddInfo(statusMessage);
 
-                    dbConverter.CopyTables(() => progressDialog.SetProgress(progressStep++));
+                    if (!dbConverter.CopyTables(() => progressDialog.SetProgress(progressStep++)))
+                    {
+                        throw new Exception("Copying data failed");
+                    }
+                    partialTargetPath = null;
 
                     status.ExtendLastInfo(" succeeded");
 
@@ -105,6 +111,10 @@ namespace DbSetup.Scripts
             }
             catch (Exception)
             {
+                if (partialTargetPath != null && System.IO.File.Exists(partialTargetPath))
+                {
+                    try { System.IO.File.Delete(partialTargetPath); } catch (Exception) { }
+                }
                 return false;
             }
             finally
