@@ -94,7 +94,7 @@ namespace DbSetup.Scripts
             stdDetainsCaliContainers.Select(x => x.Select(y => y.StandardDetails).Select(y => y.Standard1)).ToList();
 
             var spotColorDetailsCaliContainer = printerCaliContainers.Select(x => x.SpotColorDetailsCaliContainer).ToList();
-            var spotColorDetails = spotColorDetailsCaliContainer.Select(x => x.Select(y => y.SpotColorDetails)).ToList();
+            var spotColorDetails = spotColorDetailsCaliContainer.Select(x => x.Select(y => y.SpotColorDetails).ToList()).ToList();
 
             spotColorDetailsCaliContainer.ForEach(x => {
                 // ToList copies the collection, since Remove changes the navigation collection
