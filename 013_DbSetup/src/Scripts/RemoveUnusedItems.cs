@@ -564,7 +564,7 @@ namespace DbSetup.Scripts
             {
                 foreach (DataRow resultRow in result.Tables[0].Rows)
                 {
-                    var creatorGuid = new Guid(resultRow["creator"].ToString());
+                    var creatorGuid = resultRow.IsNull("creator") ? Guid.Empty : new Guid(resultRow["creator"].ToString());
                     if (creatorGuid.Equals(s_quarorioCreator) || creatorGuid.Equals(s_assemblyCreator))
                     {
                         customItem = false;
