@@ -225,7 +225,7 @@ using System.Data;
             // name, and details whose Creator equals the fixed GUID are skipped. The query returns
             // one row per matching detail, so a spot colour can appear more than once.
             cali2 = theScript.DbEngineAccessor.ExecuteWithResults(theScript,
-               "SELECT SCD.SpotColor, SpotColor.Name FROM SpotColorDetails as SCD INNER JOIN SpotColor ON SCD.SpotColor = SpotColor.ID WHERE SCD.Creator != 'BD1A98C5-4DF2-4A41-A79B-553FB8938B34' AND SCD.SpotColor IN ( SELECT TOP 1000 A.ID FROM [SpotColor] AS A, [SpotColor] AS B WHERE A.Name = B.Name and (A.ContextID = NULL or A.ContextID = '00000000-0000-0000-0000-000000000000' ) and (B.ContextID = NULL or B.ContextID = '00000000-0000-0000-0000-000000000000' ) GROUP BY A.Name, A.ID HAVING COUNT(A.Name) > 1)",
+               "SELECT SCD.SpotColor, SpotColor.Name FROM SpotColorDetails as SCD INNER JOIN SpotColor ON SCD.SpotColor = SpotColor.ID WHERE SCD.Creator != 'BD1A98C5-4DF2-4A41-A79B-553FB8938B34' AND SCD.SpotColor IN ( SELECT TOP 1000 A.ID FROM [SpotColor] AS A, [SpotColor] AS B WHERE A.Name = B.Name and (A.ContextID IS NULL or A.ContextID = '00000000-0000-0000-0000-000000000000' ) and (B.ContextID IS NULL or B.ContextID = '00000000-0000-0000-0000-000000000000' ) GROUP BY A.Name, A.ID HAVING COUNT(A.Name) > 1)",
                 null);
 
             if (cali2.Tables[0].Rows.Count > 0)
@@ -248,7 +248,7 @@ using System.Data;
                         // The name is quoted by doubling apostrophes, so a name like O'Neil turns
                         // into O''Neil in the SQL text. The WHERE clause again limits the change
                         // to global-context rows.
-                        string sql = string.Format("UPDATE [SpotColor] SET [Name] = '{0} {1}-{2}' WHERE (ID = '{3}' and (ContextID = NULL or ContextID = '00000000-0000-0000-0000-000000000000'))",
+                        string sql = string.Format("UPDATE [SpotColor] SET [Name] = '{0} {1}-{2}' WHERE (ID = '{3}' and (ContextID IS NULL or ContextID = '00000000-0000-0000-0000-000000000000'))",
                             spotName.Replace("'", "''"), i++, random, spotID);
                         theScript.DbEngineAccessor.ExecuteNonQuery(theScript, sql, null);
                     }
@@ -264,7 +264,7 @@ using System.Data;
             _status.ExtendLastInfo(Environment.NewLine + "Check duplicate Standards...");
             // Same duplicate-name rules as for spot colours, applied to standards.
             cali2 = theScript.DbEngineAccessor.ExecuteWithResults(theScript,
-               "SELECT SCD.Standard, Standard.Name FROM StandardDetails as SCD INNER JOIN Standard ON SCD.Standard = Standard.ID WHERE SCD.Creator != 'BD1A98C5-4DF2-4A41-A79B-553FB8938B34' AND SCD.Standard IN ( SELECT TOP 1000 A.ID FROM [Standard] AS A, [Standard] AS B WHERE A.Name = B.Name and (A.ContextID = NULL or A.ContextID = '00000000-0000-0000-0000-000000000000' ) and (B.ContextID = NULL or B.ContextID = '00000000-0000-0000-0000-000000000000' ) GROUP BY A.Name, A.ID HAVING COUNT(A.Name) > 1)",
+               "SELECT SCD.Standard, Standard.Name FROM StandardDetails as SCD INNER JOIN Standard ON SCD.Standard = Standard.ID WHERE SCD.Creator != 'BD1A98C5-4DF2-4A41-A79B-553FB8938B34' AND SCD.Standard IN ( SELECT TOP 1000 A.ID FROM [Standard] AS A, [Standard] AS B WHERE A.Name = B.Name and (A.ContextID IS NULL or A.ContextID = '00000000-0000-0000-0000-000000000000' ) and (B.ContextID IS NULL or B.ContextID = '00000000-0000-0000-0000-000000000000' ) GROUP BY A.Name, A.ID HAVING COUNT(A.Name) > 1)",
                 null);
 
             if (cali2.Tables[0].Rows.Count > 0)
@@ -281,7 +281,7 @@ using System.Data;
                         Guid stdID = new Guid(row[0].ToString());
                         string stdName = row[1].ToString();
 
-                        string sql = string.Format("UPDATE [Standard] SET [Name] = '{0} {1}-{2}' WHERE (ID = '{3}' and (ContextID = NULL or ContextID = '00000000-0000-0000-0000-000000000000'))",
+                        string sql = string.Format("UPDATE [Standard] SET [Name] = '{0} {1}-{2}' WHERE (ID = '{3}' and (ContextID IS NULL or ContextID = '00000000-0000-0000-0000-000000000000'))",
                             stdName.Replace("'", "''"), i++, random, stdID);
                         theScript.DbEngineAccessor.ExecuteNonQuery(theScript, sql, null);
                     }
