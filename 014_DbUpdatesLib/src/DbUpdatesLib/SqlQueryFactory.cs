@@ -10,18 +10,20 @@ namespace DbUpdatesLib
     {
         /// <summary>
         /// Each of inserts (OP 0) and updates (OP 1) is matched two ways: directly on the row's
-        /// BSN, and through __sysTxCommitSequence on the commit sequence number. UNION ALL keeps
-        /// duplicates, so a row matched both ways is returned twice.
+        /// BSN when no commit-sequence row exists, and through __sysTxCommitSequence on the commit
+        /// sequence number. The two ways are exclusive, so each row is returned once per OP.
         /// </summary>
         private const string CmdEnumerateInsertsUpdates = "SELECT 0 as OP, ut.__sysInsertTxBsn as TxBsn, {1} "
-                                                        + "FROM [{0}] as ut WHERE ut.__sysInsertTxBsn > @LCSN AND ut.__sysInsertTxBsn <= @ECSN "
+                                                        + "FROM [{0}] as ut LEFT OUTER JOIN __sysTxCommitSequence as txcs ON ut.__sysInsertTxBsn = txcs.__sysTxBsn "
+                                                        + "WHERE txcs.__sysTxBsn IS NULL AND ut.__sysInsertTxBsn > @LCSN AND ut.__sysInsertTxBsn <= @ECSN "
                                                         + "UNION ALL "
                                                         + "SELECT 0 as OP, ut.__sysInsertTxBsn as TxBsn, {1} "
                                                         + "FROM [{0}] as ut INNER JOIN __sysTxCommitSequence as txcs ON ut.__sysInsertTxBsn = txcs.__sysTxBsn "
                                                         + "WHERE txcs.__sysTxCsn > @LCSN AND txcs.__sysTxCsn <= @ECSN "
                                                         + "UNION ALL "
                                                         + "SELECT 1 as OP, ut.__sysChangeTxBsn as TxBsn, {1} "
-                                                        + "FROM [{0}] as ut WHERE ut.__sysChangeTxBsn > @LCSN AND ut.__sysChangeTxBsn <= @ECSN "
+                                                        + "FROM [{0}] as ut LEFT OUTER JOIN __sysTxCommitSequence as txcs ON ut.__sysChangeTxBsn = txcs.__sysTxBsn "
+                                                        + "WHERE txcs.__sysTxBsn IS NULL AND ut.__sysChangeTxBsn > @LCSN AND ut.__sysChangeTxBsn <= @ECSN "
                                                         + "UNION ALL "
                                                         + "SELECT 1 as OP, ut.__sysChangeTxBsn as TxBsn, {1} "
                                                         + "FROM [{0}] as ut INNER JOIN __sysTxCommitSequence as txcs ON ut.__sysChangeTxBsn = txcs.__sysTxBsn "
