@@ -557,6 +557,7 @@ namespace QUARORIO.CPInterop
                     paperTypeUpdates[i] = new UpdateItem(id, action);
                 }
             }
+            paperTypeUpdates = paperTypeUpdates.Where(u => u != null).ToArray();
             
             if (paperTypeUpdates.Length != 0)
             {
