@@ -586,7 +586,7 @@ namespace QUARORIO.CPInterop
 
         private void HandlePrinterTypePaperTableChanges(List<IChangeResultEntry> changeResults)
         {
-            UpdateItem[] allUpdates = new UpdateItem[changeResults.Count];
+            List<UpdateItem> allUpdates = new List<UpdateItem>();
             
             for (int i = 0; i < changeResults.Count; i++)
             {
@@ -599,13 +599,13 @@ namespace QUARORIO.CPInterop
 
                     uint action = (uint)eUpdateAction.Update;
 
-                    allUpdates[i] = new UpdateItem(id, action);
+                    allUpdates.Add(new UpdateItem(id, action));
                 }
             }
 
-            if (allUpdates.Length != 0)
+            if (allUpdates.Count != 0)
             {
-                Update(allUpdates, this.UpdatesPaperTypeEvent, false);
+                Update(allUpdates.ToArray(), this.UpdatesPaperTypeEvent, false);
             }
         }
 
