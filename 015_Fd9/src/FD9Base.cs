@@ -724,6 +724,7 @@ namespace Fd9
         /// <summary>
         /// data is expected to hold USERILL_LEN (97) floats to match its SizeConst.
         /// </summary>
+        [StructLayout(LayoutKind.Sequential)]
         public class FD9_UserIlluminantClass
         {
             public const int USERILL_LEN = 0x61;
