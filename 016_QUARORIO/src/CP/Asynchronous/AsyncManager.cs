@@ -129,6 +129,9 @@ namespace QUARORIO.CP.Asynchronous {
                 return QuarorioResultFactory.GetErrorFromException(new NullReferenceException("Cancel async"));
             }
             WorkerItem itemProcessing = _workerItems[itemID];
+            if (!itemProcessing.BackgroundWorker.WorkerSupportsCancellation) {
+                return QuarorioResultFactory.GetErrorFromException(new InvalidOperationException("Cancel async"));
+            }
             itemProcessing.BackgroundWorker.CancelAsync();          
             return QuarorioResultFactory.GetSuccess();
         }
