@@ -70,6 +70,9 @@ namespace QUARORIO.CP.Asynchronous
         {
             _interop = interop;
             _worker = new BackgroundWorker();
+            // Without this handler the running slot is never cleared after a job ends, and every
+            // later StartNextItem call returns the invalid-state error.
+            _worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(RunItemWorkerCompleted);
             // Fires at once and then every 200 ms. It starts a queued item whenever the worker is
             // idle and nothing is marked as running.
             _executionCheckupTimer = new Timer(new TimerCallback(CheckupTimerCallback), null, 0, 200);
@@ -91,10 +94,6 @@ namespace QUARORIO.CP.Asynchronous
             {
                 _backupHelper.RemoveBackup();
             }
-
-            // Without this handler the running slot is never cleared after a job ends, and every
-            // later StartNextItem call returns the invalid-state error.
-            _worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(RunItemWorkerCompleted);
 
             return result;
         }
@@ -122,7 +121,7 @@ namespace QUARORIO.CP.Asynchronous
 
             lock (_worker)
             {
-                if (_itemInExecution != null && _worker.IsBusy && !_worker.CancellationPending)
+                if (_itemInExecution != null && _worker.IsBusy && _worker.WorkerSupportsCancellation && !_worker.CancellationPending)
                 {
                     _worker.CancelAsync();
                 }
@@ -299,7 +298,7 @@ namespace QUARORIO.CP.Asynchronous
                 {
                     if (_itemInExecution.AsynchItem.ItemID == itemID)
                     {
-                        if (_worker.IsBusy && !_worker.CancellationPending)
+                        if (_worker.IsBusy && _worker.WorkerSupportsCancellation && !_worker.CancellationPending)
                         {
                             _worker.CancelAsync();
                         }
