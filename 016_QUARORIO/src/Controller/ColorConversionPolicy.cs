@@ -70,7 +70,7 @@ namespace QUARORIO.Controller
                     // Falls back to the embedded profile when the configured file is missing.
                     // Example: no file plus an embedded profile gives doPreprocessing true; no
                     // file and no embedded profile gives false.
-                    useEmbedded = true;
+                    useEmbedded = string.IsNullOrEmpty(colorProfile) || !File.Exists(colorProfile);
                     if (string.IsNullOrEmpty(colorProfile) || !File.Exists(colorProfile))
                     {                        
                         doPreprocessing = hasEmbeddedInputProfile;
