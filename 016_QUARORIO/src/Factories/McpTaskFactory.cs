@@ -72,9 +72,8 @@ namespace QUARORIO.Factories
             if (!quarorioRes.Succeeded) return quarorioRes;
 
             List<string> profileColors;
-            // This result is not checked here; a failure still builds a task with a null colour
-            // list and is returned alongside it.
             quarorioRes = GetProfileColors(supportedColors, image, channelMappingProvider, isOnlyPreviewRequired, out profileColors);
+            if (!quarorioRes.Succeeded) return quarorioRes;
 
             var preserveColorOrder = ChannelOrder.GetPreserveColorOrder4Val(image.LastChannelOrderCreationMethod);
 
@@ -306,7 +305,7 @@ namespace QUARORIO.Factories
                     string channelColor = curChannel.ColorDefinition.ColorName;
                     if (hasChannelMapping)
                     {
-                        if (channelColor.IndexOf("Multi ICC: ") == 0)
+                        if (!string.IsNullOrEmpty(channelColor) && channelColor.IndexOf("Multi ICC: ") == 0)
                         {
                             channelColor = channelColor.Substring("Multi ICC: ".Length);
                         }
