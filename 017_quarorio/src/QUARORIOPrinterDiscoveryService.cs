@@ -15,7 +15,11 @@ namespace quarorio
 
         public bool Started
         {
-            get { return serviceController.Status == ServiceControllerStatus.Running; }
+            get
+            {
+                serviceController.Refresh();
+                return serviceController.Status == ServiceControllerStatus.Running;
+            }
         }
 
         /// <summary>
