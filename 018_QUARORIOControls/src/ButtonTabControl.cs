@@ -135,6 +135,8 @@ namespace QUARORIO.Controls
                 page.Button.MouseClick -= TabButtonMouseClick;
                 mNavigationToolbarControl.Height -= 55;
                 mNavigationToolbarControl.Controls.Remove(page.Button);
+                if (page.Contents != null && mPanel.Controls.Contains(page.Contents))
+                    mPanel.Controls.Remove(page.Contents);
                 mTabPages.Remove(page);
             }
         }
