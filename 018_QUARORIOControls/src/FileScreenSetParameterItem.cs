@@ -245,7 +245,7 @@ namespace QUARORIO.Controls
 			{
 				this.SeparationColorValueChaneged(this, 
 					new FileScreenSetParameterEventArgs(_id, mSeparationFileNimeSubItem.Text, 
-					mSeparatinColorSubItem.SelectedValue.ToString(), mAngleSubItem.AngleValue,
+					Convert.ToString(mSeparatinColorSubItem.SelectedValue), mAngleSubItem.AngleValue,
 					mFormatSubItem.FormatValue));
 			}
 		}
