@@ -204,7 +204,7 @@ namespace QUARORIO.Controls.ImageLayout
                         layoutRect.X + layoutRect.Width / 2f - this._position <= num && 
                         layoutRect.X + layoutRect.Width / 2f - this._position >= -(num))
                 {
-                    distance = layoutRect.X + layoutRect.Width / 2f - this._position;
+                    distance = this._position - (layoutRect.X + layoutRect.Width / 2f);
                     result = true;
                 }
             }
@@ -226,7 +226,7 @@ namespace QUARORIO.Controls.ImageLayout
                     layoutRect.Y + layoutRect.Height / 2f - this._position <= num && 
                     layoutRect.Y + layoutRect.Height / 2f - this._position >= -(num))
             {
-                distance = layoutRect.Y + layoutRect.Height / 2f - this._position;
+                distance = this._position - (layoutRect.Y + layoutRect.Height / 2f);
                 result = true;
             }
             return result;
