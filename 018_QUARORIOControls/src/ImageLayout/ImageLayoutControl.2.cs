@@ -757,7 +757,7 @@ namespace QUARORIO.Controls.ImageLayout
             }
             else if (_imageView == ImageLayoutConstants.LayoutImageView.MarginsCut)
             {
-                mblord = RectangleF.FromLTRB(_paperView.Paper.TopMargin, _paperView.Paper.LeftMargin, _paperView.Paper.RightMargin, _paperView.Paper.BottomMargin);
+                mblord = RectangleF.FromLTRB(_paperView.Paper.LeftMargin, _paperView.Paper.TopMargin, _paperView.Paper.RightMargin, _paperView.Paper.BottomMargin);
             }
             else
             {
