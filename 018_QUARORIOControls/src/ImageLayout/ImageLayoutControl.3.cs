@@ -379,6 +379,7 @@ namespace QUARORIO.Controls.ImageLayout
                         }
                         break;
                 }
+                _vBar.Value = e.NewValue;
             }
 
             // The Y scroll follows the bar's Value, and the rulers are shifted to match before the
