@@ -223,9 +223,9 @@ namespace QUARORIO.Controls.ImageLayout
             item.Frame = rectangle;
             item.ScaleYHeight(height);
 
-            // Unlike the other edges, this returns the raw vertical delta without converting it to
-            // the other axis.
-            return difY;
+            // Turns the vertical change into the matching horizontal change at the uncropped
+            // aspect ratio, like the other edges.
+            return difY / item.UncroppedCoordinates.Height * item.UncroppedCoordinates.Width;
         }
 
 
@@ -602,8 +602,8 @@ namespace QUARORIO.Controls.ImageLayout
 
                     if (isAspectRatioKept && _isScaleMode)
                     {
-                        // ScaleBottom returns an unconverted vertical delta, and that value is
-                        // passed on here as the width delta.
+                        // The value ScaleBottom returns is already converted to the horizontal
+                        // axis and is passed on as the width delta.
                         ScaleRight(mousePosition, calcDifY);
                     }
                     break;
@@ -907,7 +907,8 @@ namespace QUARORIO.Controls.ImageLayout
         private decimal CropLayoutPreview(List<decimal> selectedList, ImageLayoutConstants.ProcessingAction action, decimal calcCoordinates, decimal zoomUnit, decimal calcCoordinatesSize, decimal calccoordinatesmouse, RectangleF cachedFrame, RectangleF selectedFrame)
         {
             // The horizontal branch writes its snapped result into top through ref, and that value
-            // is returned. The vertical branch writes into calcCoordinates.
+            // is returned. The vertical branch writes into calcCoordinates, which is then copied
+            // into top.
             decimal top = calcCoordinates;
 
             if (action == ImageLayoutConstants.ProcessingAction.CropLeft || action == ImageLayoutConstants.ProcessingAction.CropRight)
@@ -967,6 +968,7 @@ namespace QUARORIO.Controls.ImageLayout
 
                     }
                 }
+                top = calcCoordinates;
             }
             return top;
         }
