@@ -22,6 +22,7 @@ namespace QUARORIO.Controls.ImageLayout {
                 _paper = value;
                 // The new paper's changes are re-raised as "Paper" changes of this view.
                 _paper.OnPropertyChanged += new EventHandler<PropertyChangedEventArgs>(_paper_OnPropertyChanged);
+                SetMargins();
                 PropertyChanged("Paper", old, value);
             }
         }
@@ -83,7 +84,7 @@ namespace QUARORIO.Controls.ImageLayout {
                     }
                 }
             }
-            else if (_paper.Color == Color.White) {
+            else {
                 using (SolidBrush paperBrush = new SolidBrush(_paper.Color)) {
                     g.FillRectangle(paperBrush, paper);
                 }
