@@ -83,8 +83,12 @@ namespace QUARORIO.Controls.ImageLayout
             }
             set
             {
-                // Resubscribes to the new item's state events. The old item's handler is not
-                // removed here.
+                // Resubscribes to the new item's state events. The old item's handler is removed
+                // first.
+                if (_dbValue != null)
+                {
+                    _dbValue.ChangeImageState -= _dbValue_ChangeImageState;
+                }
                 _dbValue = value;
                 InitializeDbValue();
             }
@@ -451,12 +455,12 @@ namespace QUARORIO.Controls.ImageLayout
                     if (drawX < x)
                     {
                         // Shifts the source by the hidden part of the frame. The screen offset is
-                        // divided by pixels per unit.
-                        imgDest.X += (x - drawX) / actualPixelsPerUnit;
+                        // scaled to image pixels.
+                        imgDest.X += (x - drawX) * _previewImage.Width / drawWidth;
                     }
                     if (drawY < y)
                     {
-                        imgDest.Y += (y - drawY) / actualPixelsPerUnit;
+                        imgDest.Y += (y - drawY) * _previewImage.Height / drawHeight;
                     }
 
 
