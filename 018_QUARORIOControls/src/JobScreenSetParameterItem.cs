@@ -57,8 +57,13 @@ namespace QUARORIO.Controls
 		public JobScreenSetParameterItem(JobScreenSetListViewItem iItem) : base(iItem)
 		{
 			// Runs after the base constructor has copied iItem, so the check cell starts Unchecked
-			// here and SetData must be used to carry the item's check state across.
+			// here and the item's check state is carried across below.
 			InitializeComponent();
+
+			if (iItem != null)
+			{
+				ItemCheckState = iItem.ItemCheckState;
+			}
 		}
 
 		#endregion
