@@ -841,14 +841,14 @@ namespace QUARORIO.Controls.OptionGroupBox
                     int i;
                     if (dgvCheckBoxes.CheckBoxList.Count == 0)
                     {
-                        // Both branches trim back to NumberOfRows, never below it. When the items
-                        // need fewer rows than the grid has, the surplus rows above NumberOfRows
+                        // An empty list trims back to NumberOfRows, never below it. Otherwise only
+                        // the surplus rows above both the rows the items need and NumberOfRows
                         // are removed from the end.
                         i = dgvCheckBoxes.Rows.Count - _numberOfRows;
                     }
                     else
                     {
-                        i = dgvCheckBoxes.Rows.Count - _numberOfRows;
+                        i = dgvCheckBoxes.Rows.Count - Math.Max(x, _numberOfRows);
                     }
                     for (int j = 0; j < i; j++)
                     {
