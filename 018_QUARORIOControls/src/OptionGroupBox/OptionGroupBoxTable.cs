@@ -280,7 +280,7 @@ namespace QUARORIO.Controls.OptionGroupBox
                 // The check box toggles only when the click X falls in the band up to twice the
                 // box size plus its offset. Clicks on the text select the option without toggling
                 // it.
-                if (e.X > Location.X && e.X < 2 * _sizeOfCheckBox + _locationOfCheckBox)
+                if (e.X >= 0 && e.X < 2 * _sizeOfCheckBox + _locationOfCheckBox)
                 {
                     foreach (var cb in _checkBoxList)
                     {
@@ -384,7 +384,7 @@ namespace QUARORIO.Controls.OptionGroupBox
                 int prevSelectedIndex = _selectedCheckBoxListIndex + 1;
                 // With an empty list, 0 equals the count, so Tab only clears the selection and
                 // returns false.
-                if (prevSelectedIndex == _checkBoxList.Count )
+                if (prevSelectedIndex >= _checkBoxList.Count )
                 {
                     prevSelectedIndex = -1;
                     returnValue = false;
