@@ -183,7 +183,7 @@ namespace QUARORIO.Controls.OverviewTable
         public void AddSubRow(InputRow inputRow)
         {
             if (InputRows.Count > 0)
-                InputRows.Insert(InputRows.Count - 2, inputRow); //sort asc bug fix
+                InputRows.Insert(Math.Max(0, InputRows.Count - 2), inputRow); //sort asc bug fix
             OnRowChanged(new EventArgs());
         }
 
@@ -194,7 +194,7 @@ namespace QUARORIO.Controls.OverviewTable
         public void AddSubRowNoChangedEventFollows(InputRow inputRow)
         {
             if (InputRows.Count > 0)
-                InputRows.Insert(InputRows.Count - 2, inputRow); //sort asc bug fix
+                InputRows.Insert(Math.Max(0, InputRows.Count - 2), inputRow); //sort asc bug fix
             EventArgs e = new NoRefreshEventArgs();
             OnRowChanged(e);
         }
@@ -245,7 +245,7 @@ namespace QUARORIO.Controls.OverviewTable
                         InputRows.Remove(row);
                         // Indices are checked against the list after removal, so it is one shorter
                         // than when iNewPos was checked.
-                        if (iNewPos < InputRows.Count - 1)
+                        if (iNewPos < InputRows.Count)
                         {
                             InputRows.Insert(iNewPos, row);
                         }
