@@ -62,7 +62,7 @@ namespace QUARORIO.Controls.OverviewTable
                     var oldValue = _image;
                     // The stored image may be a resized copy, while the event reports the image
                     // that was passed in. Comparisons on later sets use the stored copy.
-                    _image = ResizeImage(value);
+                    _image = value == null ? null : ResizeImage(value);
                     OnChanged(new PropertyChangedEventArgs("Image", oldValue, value));
                 }
             }
