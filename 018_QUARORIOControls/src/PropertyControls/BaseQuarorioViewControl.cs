@@ -210,7 +210,7 @@ namespace QUARORIO.Controls.PropertyControls
         /// </summary>
         private void SetToolTipText()
         {
-            if (ResourceType != null)
+            if (ResourceType != null && _toolTipTextSearchValue != null)
             {
                 // Reads the resource set named after the full name of ResourceType in its own
                 // assembly; a new manager is built for each call and released right after.
@@ -235,7 +235,7 @@ namespace QUARORIO.Controls.PropertyControls
 
         private void SetTextValue()
         {
-            if (ResourceType != null)
+            if (ResourceType != null && _displayTextSearchValue != null)
             {
                 System.Resources.ResourceManager rm = new System.Resources.ResourceManager(ResourceType.FullName, ResourceType.Assembly);
 
@@ -336,6 +336,8 @@ namespace QUARORIO.Controls.PropertyControls
                                     catch (TargetException)
                                     { }
                                     catch (AmbiguousMatchException)
+                                    { }
+                                    catch (TargetInvocationException)
                                     { }
                                 }
                             }
