@@ -1,8 +1,12 @@
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using QUARORIO.Controls.PropertyControls;
 using QUARORIO.Controls.PropertyControls.Grid;
 using QUARORIO.CPTypes.RemoteProofing;
+using QUARORIO.Tools.Attributes;
 using Xunit;
 
 namespace QUARORIO.Tests
@@ -38,6 +42,47 @@ namespace QUARORIO.Tests
                 grid.EndEditOutside();
 
                 Assert.Equal("ftp.example.org", site.FtpServerUrl);
+            }
+        }
+
+        public class LogoSettings
+        {
+            [Editor("System.Windows.Forms.Design.FileNameEditor, System.Design, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a", typeof(UITypeEditor))]
+            [QUARORIODisplay("Logo", "Logo", "Logo image")]
+            public string Logo { get; set; }
+        }
+
+        // A logo file inside a hidden folder is shown by its name only; opening and leaving its
+        // cell must still write the whole path back.
+        [Fact]
+        public void LogoPathInHiddenFolderIsKeptWhenItsCellIsEdited()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), ".logos");
+            Directory.CreateDirectory(folder);
+            string logo = Path.Combine(folder, "logo.png");
+            var settings = new LogoSettings { Logo = logo };
+            using (var form = new Form { Width = 600, Height = 900 })
+            {
+                var editor = new PropertyEditor { Dock = DockStyle.Fill };
+                form.Controls.Add(editor);
+                form.Show();
+                editor.PropertyObject = settings;
+                Application.DoEvents();
+                var grid = (PropertyEditorGridView)typeof(PropertyEditor)
+                    .GetField("mPropertyEditorGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
+                int row = 0;
+                while (!(grid.Rows[row] is PropertyGridFileFolderRow))
+                {
+                    row++;
+                }
+
+                grid.Focus();
+                grid.CurrentCell = grid[2, row];
+                grid.BeginEdit(true);
+                Assert.IsType<FileFolderEditingControl>(grid.EditingControl);
+                grid.EndEditOutside();
+
+                Assert.Equal(logo, settings.Logo);
             }
         }
     }

@@ -21,6 +21,7 @@ namespace QUARORIO.Controls.PropertyControls
         private string _value;
         private bool _isFile;
         private bool _fileFolderEditable;
+        private bool _updatingText;
 
         #endregion
 
@@ -102,7 +103,7 @@ namespace QUARORIO.Controls.PropertyControls
             fbdFolder.ShowNewFolderButton = false;
             fbdFolder.Description = PropertyEditorResource.FolderBrowseDialog_Description;
 
-            // Every text change, including ones made in code, copies the box text into _value.
+            // Every text change typed by the user copies the box text into _value.
             txtPath.TextChanged += OnSelectedPathChanged;
         }
 
@@ -111,7 +112,20 @@ namespace QUARORIO.Controls.PropertyControls
             // Null and empty both become string.Empty, so later code can read _value without a
             // null check.
             _value = string.IsNullOrEmpty(value) ? string.Empty : value;
-            txtPath.Text = IsFile ? _value.CutFilePathIfHiddenDir() : _value;
+            SetDisplayText(IsFile ? _value.CutFilePathIfHiddenDir() : _value);
+        }
+
+        private void SetDisplayText(string text)
+        {
+            _updatingText = true;
+            try
+            {
+                txtPath.Text = text;
+            }
+            finally
+            {
+                _updatingText = false;
+            }
         }
 
         private void SetSelectedPath()
@@ -142,10 +156,8 @@ namespace QUARORIO.Controls.PropertyControls
 
                     if (ofdFile.ShowDialog() == DialogResult.OK)
                     {
-                        // The text is set first because TextChanged copies the shortened text into
-                        // _value. The next line then puts back the full file name.
-                        txtPath.Text = ofdFile.FileName.CutFilePathIfHiddenDir();
-                        _value = ofdFile.FileName;
+                        // _value keeps the full file name while the box shows the shortened text.
+                        SetTextValue(ofdFile.FileName);
                     }
                 }
                 else
@@ -157,10 +169,10 @@ namespace QUARORIO.Controls.PropertyControls
                         string newPath = fbdFolder.SelectedPath;
                         string newPathToSet = ResolvePossibleNetworkUNCPath(newPath);
 
-                        // Same order as the file case: the box shows the share path, then _value
-                        // is set back to the path the dialog returned.
-                        txtPath.Text = newPathToSet;
+                        // The box shows the share path, while _value keeps the path the dialog
+                        // returned.
                         _value = newPath;
+                        SetDisplayText(newPathToSet);
                     }
                 }
             }
@@ -235,7 +247,8 @@ namespace QUARORIO.Controls.PropertyControls
         protected virtual void OnSelectedPathChanged(object sender, EventArgs e)
         {
             // Typed text is taken as the value as it stands, with no check that the path exists.
-            _value = this.txtPath.Text;
+            if (!_updatingText)
+                _value = this.txtPath.Text;
             if (SelectedPathChanged != null)
             {
                 SelectedPathChanged(this, e);
