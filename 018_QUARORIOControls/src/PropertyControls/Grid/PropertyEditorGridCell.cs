@@ -295,7 +295,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
                 BooleanCheckBoxEditingControl checkBoxEditor =
                     (BooleanCheckBoxEditingControl)this.DataGridView.EditingControl;
 
-                checkBoxEditor.Checked = !Convert.ToBoolean(((PropertyGridBooleanRow)this.OwningRow).Value,
+                checkBoxEditor.Checked = Convert.ToBoolean(((PropertyGridBooleanRow)this.OwningRow).Value,
                     CultureInfo.InvariantCulture.NumberFormat);
             }
         }
@@ -571,7 +571,8 @@ namespace QUARORIO.Controls.PropertyControls.Grid
         /// <summary>
         /// Accepts only rooted paths that are already in full form, that is, GetFullPath returns
         /// the same text. Example: "C:\a\b" passes, but "C:\a\..\b" or "a\b" shows the validation
-        /// warning. The method returns the row value as it was on entry.
+        /// warning. On success the method returns the checked new path; otherwise it returns the
+        /// row value as it was on entry.
         /// </summary>
         private static object CheckPath(PropertyGridSaveFileFolderRow row, object newValue)
         {
@@ -584,7 +585,8 @@ namespace QUARORIO.Controls.PropertyControls.Grid
                 if (newValue != null && Path.IsPathRooted(newValue.ToString())
                     && Path.GetFullPath(newValue.ToString()) == newValue.ToString())
                 {
-                    row.Value = row.CheckFileFolderExistence(newValue);
+                    finalValue = row.CheckFileFolderExistence(newValue);
+                    row.Value = finalValue;
                 }
                 else
                 {
