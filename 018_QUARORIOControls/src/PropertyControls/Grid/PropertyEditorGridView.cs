@@ -518,9 +518,9 @@ namespace QUARORIO.Controls.PropertyControls.Grid
                     SetSelectedRow(sameRow);
                 }
 
-                // Restoring the old index after a rebind that yields fewer rows may throw; such
-                // errors end in the catch below.
-                if (curScroll != -1 && RowCount > 0)
+                // The old index is restored only when it still names a visible row after the
+                // rebind.
+                if (curScroll != -1 && RowCount > 0 && curScroll < RowCount && Rows[curScroll].Visible)
                 {
                     FirstDisplayedScrollingRowIndex = curScroll;
                 }
@@ -998,35 +998,42 @@ namespace QUARORIO.Controls.PropertyControls.Grid
                 if (e.DesiredType == typeof(float))
                 {
                     float result = 0;
-                    // The result of TryParse is ignored; text that does not parse is stored as 0
-                    // rather than rejected.
-                    float.TryParse(strValue, NumberStyles.Number, culture.NumberFormat, out result);
-                    e.Value = result;
-                    e.ParsingApplied = true;
+                    // Text that does not parse is left to the default parsing, which rejects it.
+                    if (float.TryParse(strValue, NumberStyles.Number, culture.NumberFormat, out result))
+                    {
+                        e.Value = result;
+                        e.ParsingApplied = true;
+                    }
                 }
                 else if (e.DesiredType == typeof(decimal))
                 {
                     decimal result = 0;
-                    decimal.TryParse(strValue, NumberStyles.Number, culture.NumberFormat, out result);
-                    e.Value = result;
-                    e.ParsingApplied = true;
+                    if (decimal.TryParse(strValue, NumberStyles.Number, culture.NumberFormat, out result))
+                    {
+                        e.Value = result;
+                        e.ParsingApplied = true;
+                    }
                 }
 
                 else if (e.DesiredType == typeof(double))
                 {
                     double result = 0;
-                    double.TryParse(strValue, NumberStyles.Number, culture.NumberFormat, out result);
-                    e.Value = result;
-                    e.ParsingApplied = true;
+                    if (double.TryParse(strValue, NumberStyles.Number, culture.NumberFormat, out result))
+                    {
+                        e.Value = result;
+                        e.ParsingApplied = true;
+                    }
                 }
                 else if (e.DesiredType == typeof (int))
                 {
                     int result = 0;
                     // NumberStyles.Number accepts a decimal point, but int.TryParse fails on a
-                    // nonzero fraction, so "2.5" becomes 0.
-                    int.TryParse(strValue, NumberStyles.Number, culture.NumberFormat, out result);
-                    e.Value = result;
-                    e.ParsingApplied = true;
+                    // nonzero fraction, so "2.5" is rejected.
+                    if (int.TryParse(strValue, NumberStyles.Number, culture.NumberFormat, out result))
+                    {
+                        e.Value = result;
+                        e.ParsingApplied = true;
+                    }
                 }
                 else if (e.DesiredType == typeof (PrinterIPAddress))
                 {
@@ -1659,7 +1666,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
                     {
                         // Arrow keys outside the value column are consumed here; OnKeyUp does the
                         // moving.
-                        if (CurrentCell.ColumnIndex < 2)
+                        if (CurrentCell != null && CurrentCell.ColumnIndex < 2)
                         {
                             EndEditOutside();
                             return true;
@@ -1877,7 +1884,6 @@ namespace QUARORIO.Controls.PropertyControls.Grid
                 if ((editingControl != null) && (editingControl.IsValueChange))
                 {
                     CurrentRow.Cells[2].Value = editingControl.TxtPath;
-                    editingControl.Dispose();
                 }
                 EndEdit();
                 // Restored because the rest of the grid relies on editing starting on enter.
