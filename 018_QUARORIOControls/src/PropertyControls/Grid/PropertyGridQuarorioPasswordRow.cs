@@ -37,8 +37,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
 
         public override void SetPropertyValue(object value)
         {
-            // DBNull is swapped for a blank char or an empty string before masking, because the
-            // cast in MaskPassword only accepts strings.
+            // DBNull is swapped for a blank char or an empty string before masking.
             if (Descriptor.PropertyType == typeof(char) && value == DBNull.Value)
             {
                 value = ' ';
@@ -66,8 +65,8 @@ namespace QUARORIO.Controls.PropertyControls.Grid
         private string MaskPassword(object inputObject)
         {
             string passwordMask = string.Empty;
-            // A non-string value throws InvalidCastException here.
-            string passWord = (string)inputObject;
+            // Non-string values are masked by the length of their text form.
+            string passWord = Convert.ToString(inputObject);
 
             if (!String.IsNullOrEmpty(passWord))
             {
