@@ -89,9 +89,11 @@ namespace QUARORIO.Controls.PropertyControls.Grid
             set
             {
                 base.Visible = value;
-                // Throws NullReferenceException when the row was built without a view attribute,
-                // because no control exists then.
-                _viewAttributeControl.Visible = value;
+                // No control exists when the row was built without a view attribute.
+                if (_viewAttributeControl != null)
+                {
+                    _viewAttributeControl.Visible = value;
+                }
             }
         }
 
