@@ -1327,11 +1327,11 @@ namespace QUARORIO.Controls.PropertyControls.Grid
                     int propertyNameColWidth = Cells[0].Size.Width + Cells[1].Size.Width + CheckBoxInactivePropertyAreaWidth;
                     if (IsReadOnly)
                     {
-                        g.DrawString(Value.ToString(), font, Brushes.Gray, propertyNameColWidth + 2, rowBounds.Bottom - 18);
+                        g.DrawString(s_value, font, Brushes.Gray, propertyNameColWidth + 2, rowBounds.Bottom - 18);
                     }
                     else
                     {
-                        g.DrawString(Value.ToString(), font, Brushes.Black, propertyNameColWidth + 2, rowBounds.Bottom - 18);
+                        g.DrawString(s_value, font, Brushes.Black, propertyNameColWidth + 2, rowBounds.Bottom - 18);
                     }
                 }
                 font.Dispose();
@@ -1700,18 +1700,18 @@ namespace QUARORIO.Controls.PropertyControls.Grid
 
                 // The edited object may sit inside a chain of parent objects. The last entry gets
                 // the edited object written back into its own object. Each entry i from Count-2
-                // down to 1 is then written into the object of entry i-1, so the new state moves
-                // outward along the chain.
+                // down to 0 then gets the object of entry i+1 written into its own object, so the
+                // new state moves outward along the chain.
                 if (ParentDescriptorsPropertyObjects != null)
                 {
                     ParentDescriptorsPropertyObjects[ParentDescriptorsPropertyObjects.Count - 1].Descriptor.SetValue(
                         ParentDescriptorsPropertyObjects[ParentDescriptorsPropertyObjects.Count - 1].PropertyObject, _propertyObject);
                     for (int i = ParentDescriptorsPropertyObjects.Count - 2; i >= 0; i--)
                     {
-                        if (i > 0)
+                        if (i >= 0)
                         {
-                            ParentDescriptorsPropertyObjects[i].Descriptor.SetValue(ParentDescriptorsPropertyObjects[i - 1].PropertyObject,
-                                ParentDescriptorsPropertyObjects[i].PropertyObject);
+                            ParentDescriptorsPropertyObjects[i].Descriptor.SetValue(ParentDescriptorsPropertyObjects[i].PropertyObject,
+                                ParentDescriptorsPropertyObjects[i + 1].PropertyObject);
                         }
                     }
                 }
@@ -2257,7 +2257,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
             int editorSignY = rect.Height - editorSignSize.Height - 2;
             int editorSignW = editorSignSize.Width;
             int editorSignH = editorSignSize.Height;
-            if (_defaultValue != null && _defaultButton != null)
+            if (_showDefaultButtons && ContainsDefaultValue && _defaultValue != null && _defaultButton != null)
             {
                 editorSignX = rect.Width - editorSignSize.Width - _defaultButton.Width - 3;
             }
