@@ -296,7 +296,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
 		{
 			// Backspace (8) always passes, because the shortened text is filtered in
 			// OnTextChanged.
-			if (e.KeyChar == 8 || _filter == FilterType.NoFilter)
+			if (e.KeyChar == 8 || char.IsControl(e.KeyChar) || _filter == FilterType.NoFilter)
 			{
 				base.OnKeyPress(e);
 				return;
