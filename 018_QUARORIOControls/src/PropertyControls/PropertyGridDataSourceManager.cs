@@ -207,7 +207,7 @@ namespace QUARORIO.Controls.PropertyControls
                             object value = propertyDescriptor.GetValue(propertyObject);
                             row.CreateCells(gridView, string.Empty, rowName, value);
 
-                            PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(propertyDescriptor.PropertyType);
+                            PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(propertyDescriptor.PropertyType, s_standardQueryattributes);
                             SetComplexPropertyRows(row, properties, value, gridView);
                         }
                         else
@@ -372,7 +372,7 @@ namespace QUARORIO.Controls.PropertyControls
                 // A null value here would throw. Yes/no rows assume the property returns a bool,
                 // and the cast below relies on that too.
                 row.Value = value.ToString();
-                if (_questionType == PropertyEditorConstants.BoolDisplayType.CheckBox)
+                if (boolRow.QuestionType == PropertyEditorConstants.BoolDisplayType.CheckBox)
                 {
                     row.CreateCells(gridView, string.Empty, rowName, row.Value);
                 }
