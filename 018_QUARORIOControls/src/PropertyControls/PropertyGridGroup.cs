@@ -59,7 +59,7 @@ namespace QUARORIO.Controls.PropertyControls
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _text == null ? 0 : _text.GetHashCode();
         }
 
         public static bool operator ==(PropertyAttributeGroup group1, PropertyAttributeGroup group2)
@@ -178,7 +178,7 @@ namespace QUARORIO.Controls.PropertyControls
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _text == null ? 0 : _text.GetHashCode();
         }
 
         public static bool operator ==(PropertyCompTypeGroup group1, PropertyCompTypeGroup group2)
