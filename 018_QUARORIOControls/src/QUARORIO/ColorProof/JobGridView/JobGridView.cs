@@ -444,9 +444,9 @@ namespace QUARORIO.ColorProof.JobGridView
                     this.SetCurrentCell(newCurrentIndex);
                     this.SynchronizeSelectedRows();
                     this.Invalidate();
-                    // Raised directly, so a subscriber must be attached before any right-click on
-                    // an unselected job.
-                    JobSelectionChanged(this, new EventArgs());
+                    // Raised only when a subscriber is attached.
+                    if (JobSelectionChanged != null)
+                        JobSelectionChanged(this, new EventArgs());
                 }
 
                 // set the context menu type
@@ -893,7 +893,8 @@ namespace QUARORIO.ColorProof.JobGridView
                 }                
             }
             this.Invalidate();
-            JobSelectionChanged(this, new EventArgs());
+            if (JobSelectionChanged != null)
+                JobSelectionChanged(this, new EventArgs());
         }
 
         /// <summary>
@@ -996,7 +997,8 @@ namespace QUARORIO.ColorProof.JobGridView
 
             this.Invalidate();
             // run the SelectionChanged event, after all operations are done.
-            JobSelectionChanged(this, new EventArgs());
+            if (JobSelectionChanged != null)
+                JobSelectionChanged(this, new EventArgs());
         }
 
         /// <summary>
@@ -1572,7 +1574,8 @@ namespace QUARORIO.ColorProof.JobGridView
 
                 _jobDeletionInProgress = false;
                 // Selection listeners are notified once, after the flag is cleared.
-                JobSelectionChanged(this, new EventArgs());
+                if (JobSelectionChanged != null)
+                    JobSelectionChanged(this, new EventArgs());
             }
         }
 
@@ -1679,7 +1682,7 @@ namespace QUARORIO.ColorProof.JobGridView
                 if (item != null)
                 {
                     int rowIndex = _jobList.GetIndexForItem(item.ItemID);
-                    if (rowIndex < RowCount)
+                    if (rowIndex >= 0 && rowIndex < RowCount)
                     {
                         InvalidateRow(rowIndex);
                     }
@@ -1764,7 +1767,8 @@ namespace QUARORIO.ColorProof.JobGridView
             this.Invalidate();
             this.SelectionChanged += new EventHandler(this.JobGridView_SelectionChanged);
             // run the SelectionChanged event, after all operations are done.
-            JobSelectionChanged(this, new EventArgs());
+            if (JobSelectionChanged != null)
+                JobSelectionChanged(this, new EventArgs());
         }
 
         /// <summary>
