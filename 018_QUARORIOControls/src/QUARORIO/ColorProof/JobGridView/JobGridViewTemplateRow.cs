@@ -175,8 +175,12 @@ namespace QUARORIO.ColorProof.JobGridView
 
             if (graphics.MeasureString(drawingString, fnt).Width > rowWidth)
             {
-                // LastIndexOf returns -1 for text with no space, and Remove(-1) throws; the Paint
-                // catch then traces it and the row text is lost.
+                // Text with no space left cannot be shortened by words; it is returned as is and
+                // the drawing rectangle clips it.
+                if (drawingString.LastIndexOf(" ") < 0)
+                {
+                    return drawingString;
+                }
                 drawingString = drawingString.Remove(drawingString.LastIndexOf(" "));
 
                 if (graphics.MeasureString(drawingString, fnt).Width > rowWidth)
