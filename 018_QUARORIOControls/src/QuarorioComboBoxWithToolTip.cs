@@ -110,7 +110,7 @@ public class QuarorioComboBoxWithToolTip: ComboBox
             itemText = Items[itemIndex].ToString().Replace(Environment.NewLine, "X");
 
 
-        // This Graphics is used for both measurements; it is not disposed here.
+        // This Graphics is used for both measurements and is disposed once they are done.
         Graphics g = CreateGraphics();
         Size s = ClientSize;
         // Only text wider than the client width gets a tooltip, and the check runs in this
@@ -145,6 +145,7 @@ public class QuarorioComboBoxWithToolTip: ComboBox
         }
         else	//make it invisible
             _toolTip.Hide();
+        g.Dispose();
     }
     #endregion
 
