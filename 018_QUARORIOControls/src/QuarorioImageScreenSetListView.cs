@@ -170,6 +170,7 @@ namespace QUARORIO.Controls
                 if (oldImage != value)
                 {
                     _warningImage = value;
+                    UpdateUI();
 
                     if (oldImage != null)
                         oldImage.Dispose();
@@ -190,6 +191,7 @@ namespace QUARORIO.Controls
                 if (oldImage != value)
                 {
                     _okImage = value;
+                    UpdateUI();
 
                     if (oldImage != null)
                         oldImage.Dispose();
