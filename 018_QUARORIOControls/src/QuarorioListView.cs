@@ -263,6 +263,12 @@ namespace QUARORIO.Controls
             // outside that range is ignored without an exception.
             if (null != quarorioListViewItem && index >= 0 && index < _itemsTableLayoutPanel.RowCount)
             {
+                for (var i = _itemsTableLayoutPanel.RowCount - 2; i >= index; i--)
+                {
+                    var tmp = _itemsTableLayoutPanel.GetControlFromPosition(0, i);
+                    if (tmp != null)
+                        _itemsTableLayoutPanel.SetRow(tmp, i + 1);
+                }
                 var rs = new RowStyle(SizeType.Absolute, 27);
                 _itemsTableLayoutPanel.RowStyles.Insert(index, rs);
 
@@ -312,15 +318,15 @@ namespace QUARORIO.Controls
         {
             if (null != items)
             {
-                // Unlike AddItem, this path does not insert a RowStyle per item or apply the QA
-                // namer, and it does not marshal to the UI thread, so it must be called on the
-                // owning thread.
+                // Unlike AddItem, this path does not apply the QA namer, and it does not marshal
+                // to the UI thread, so it must be called on the owning thread.
                 var i = _itemsTableLayoutPanel.RowCount - 1;
                 // Layout is suspended for the whole batch so the table is laid out once in
                 // ResumeLayout rather than after each added item.
                 _itemsTableLayoutPanel.SuspendLayout();
                 foreach (var quarorioListViewItem in items)
                 {
+                    _itemsTableLayoutPanel.RowStyles.Insert(i, new RowStyle(SizeType.Absolute, 27));
                     _itemsTableLayoutPanel.Controls.Add(quarorioListViewItem, 0, i);
                     if (null != ContextMenu && null == quarorioListViewItem.ContextMenu)
                         quarorioListViewItem.ContextMenu = ContextMenu;
