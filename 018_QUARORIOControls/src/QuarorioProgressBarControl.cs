@@ -39,9 +39,11 @@ namespace QUARORIO.Controls
             set
             {
                 // Minimum is clamped to at most Maximum, and Maximum to at least Minimum, so
-                // Minimum <= Maximum always holds. Value is not re-clamped and block sizes are not
+                // Minimum <= Maximum always holds. Value is re-clamped and block sizes are
                 // recomputed here.
                 _minimum = Math.Min(value, _maximum);
+                _value = GetValueInRange(_value);
+                SetBlockSize();
                 Invalidate();
             }
         }
@@ -56,6 +58,8 @@ namespace QUARORIO.Controls
             set
             {
                 _maximum = Math.Max(value, _minimum);
+                _value = GetValueInRange(_value);
+                SetBlockSize();
                 Invalidate();
             }
         }
@@ -69,7 +73,7 @@ namespace QUARORIO.Controls
 
             set
             {
-                // The block size is cached and computed only on Value changes and on Resize.
+                // The block size is cached and computed only on Value, Minimum or Maximum changes and on Resize.
                 _value = GetValueInRange(value);
                 SetBlockSize();
                 Invalidate();
