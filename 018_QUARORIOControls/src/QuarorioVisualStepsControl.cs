@@ -624,9 +624,9 @@ namespace QUARORIO.Controls
             get { return _enabledStyle; }
             set
             {
-                // Invalidating alone reuses the cached bitmap, so toggling this takes effect only
-                // after the image is rebuilt.
+                // The cached bitmap is marked dirty so it is rebuilt on the next paint.
                 this._enabledStyle = value;
+                this._propertyChanged = true;
                 this.Invalidate();
             }
         }
@@ -957,6 +957,19 @@ namespace QUARORIO.Controls
                 // paints over.
                 pevent.Graphics.FillRectangle(back, pevent.ClipRectangle);
             }
+        }
+
+        /// <summary>
+        /// Description of QuarorioVisualStepsControl.Dispose(Boolean).
+        /// </summary>
+        /// <param name="disposing"></param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                VisualStep.OnPropertyChanged -= new EventHandler<PropertyChangedEventArgs>(VisualStep_OnPropertyChanged);
+            }
+            base.Dispose(disposing);
         }
         #endregion Override Methods
     }
