@@ -132,9 +132,9 @@ namespace QUARORIO.Controls
         {
           if (!this.mReadOnly)
           {
-            // Leaving or re-entering edit view while editable pushes the numeric field's value
-            // through the change handler so the label and listeners catch up.
-            if (this.mEditView)
+            // In Spin mode, leaving or re-entering edit view while editable pushes the numeric field's
+            // value through the change handler so the label and listeners catch up.
+            if (this.mEditView && this.mEditModeStyle == ScreenSetParameterAngleSubItem.AngleEditMode.Spin)
             {
               this.mAngleDoubleEdit.ToString();
               this.AngleDoubleEditDoubleChanged((object) this, new EventArgsDoubleValue(this.mAngleDoubleEdit.Value, true));
