@@ -155,7 +155,7 @@ namespace QUARORIO.Controls.WorkflowView.Control
 				if (e.Control && e.KeyCode == Keys.A)
 				{
 					SelectionClear();
-					DataGridViewBaseCell cFirst = cT.First(x => x.Visible);
+					DataGridViewBaseCell cFirst = cT.FirstOrDefault(x => x.Visible);
 					if (cFirst != null)
 					{
 						CurrentCell = cFirst;
@@ -207,7 +207,7 @@ namespace QUARORIO.Controls.WorkflowView.Control
 						int index = 1;
 						DataGridViewCell c = base[_anchor.ColumnIndex, _anchor.RowIndex - index];
 
-						while (!c.Visible && (_anchor.RowIndex - index) >= 0)
+						while (!c.Visible && (_anchor.RowIndex - index) > 1)
 						{
 							c = base[_anchor.ColumnIndex, _anchor.RowIndex - ++index];							
 						}
@@ -262,7 +262,8 @@ namespace QUARORIO.Controls.WorkflowView.Control
 			{
 				if (e.ColumnIndex >= 0)
 				{
-					e.Graphics.FillRectangle(new SolidBrush(WorkflowViewConstants.HeaderDefaultBackColor), e.CellBounds);
+					using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.HeaderDefaultBackColor))
+						e.Graphics.FillRectangle(brush, e.CellBounds);
 					SizeF textSize;
 					int HorizAlignment = 0;
 
@@ -280,14 +281,16 @@ namespace QUARORIO.Controls.WorkflowView.Control
 							WorkflowViewConstants.HeaderFont);
 
 						HorizAlignment = (int)(((e.CellBounds.Width - textSize.Width) / 2f) + e.CellBounds.Left);
-						e.Graphics.DrawString(shortStringFIle, WorkflowViewConstants.HeaderFont, new SolidBrush(WorkflowViewConstants.HeaderDefaultForeColor),
+						using (SolidBrush textBrush = new SolidBrush(WorkflowViewConstants.HeaderDefaultForeColor))
+							e.Graphics.DrawString(shortStringFIle, WorkflowViewConstants.HeaderFont, textBrush,
 							HorizAlignment, 3);
 					}
 					else
 					{
 						if (c.Selected)
 						{
-							e.Graphics.FillRectangle(new SolidBrush(WorkflowViewConstants.SelectedCellBackgroundColor), e.CellBounds);
+							using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.SelectedCellBackgroundColor))
+								e.Graphics.FillRectangle(brush, e.CellBounds);
 						}
 
 						if (c.Tag is IPrinterContainer)
@@ -296,7 +299,8 @@ namespace QUARORIO.Controls.WorkflowView.Control
 
 							if (c.IsHovered)
 							{
-								e.Graphics.FillRectangle(new SolidBrush(WorkflowViewConstants.HoverBackgroundColor), e.CellBounds);
+								using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.HoverBackgroundColor))
+									e.Graphics.FillRectangle(brush, e.CellBounds);
 								using (Pen pen = new Pen(WorkflowViewConstants.SelectedCellBorderColor, 2))
 								{
 									e.Graphics.DrawRectangle(pen, e.CellBounds.X + 2, e.CellBounds.Y + 2, e.CellBounds.Width - 4, e.CellBounds.Height - 4);
@@ -309,7 +313,8 @@ namespace QUARORIO.Controls.WorkflowView.Control
 								shortString,
 								WorkflowViewConstants.HeaderFont);
 							HorizAlignment = (int)(((e.CellBounds.Width - textSize.Width) / 2f) + e.CellBounds.Left);
-							e.Graphics.DrawString(shortString, WorkflowViewConstants.HeaderFont, new SolidBrush(WorkflowViewConstants.HeaderDefaultForeColor), HorizAlignment, 3);
+							using (SolidBrush textBrush = new SolidBrush(WorkflowViewConstants.HeaderDefaultForeColor))
+								e.Graphics.DrawString(shortString, WorkflowViewConstants.HeaderFont, textBrush, HorizAlignment, 3);
 
 							if (p.PrinterImage != null)
 							{
