@@ -159,7 +159,8 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
 
                         // X is 40 in grid coordinates, not cellBounds.X + 40, so this only lines
                         // up while the first column sits at the left edge.
-                        graphics.DrawString(shortString, DataGridView.Font, new SolidBrush(textColor),
+                        using (SolidBrush textBrush = new SolidBrush(textColor))
+                            graphics.DrawString(shortString, DataGridView.Font, textBrush,
                             40,
                             cellBounds.Y + 4);
                         break;
@@ -168,7 +169,8 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
                         string firstColumnShortString = StringSizeHelper.GetShortString(strValue,
                            DataGridView.Font, cellBounds.Width, graphics);
 
-                        graphics.DrawString(firstColumnShortString, DataGridView.Font, new SolidBrush(textColor),
+                        using (SolidBrush textBrush = new SolidBrush(textColor))
+                            graphics.DrawString(firstColumnShortString, DataGridView.Font, textBrush,
                             4 + cellBounds.X, cellBounds.Y + 4);
                         break;
 
@@ -181,7 +183,9 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
                         string proofStandardFirstColumnShortString = StringSizeHelper.GetShortString(strValue,
                                                                                         DataGridView.Font, cellBounds.Width, graphics);
 
-                        graphics.DrawString(proofStandardFirstColumnShortString, font, new SolidBrush(textColor),
+                        using (font)
+                        using (SolidBrush textBrush = new SolidBrush(textColor))
+                            graphics.DrawString(proofStandardFirstColumnShortString, font, textBrush,
                             4 + cellBounds.X, cellBounds.Y + 4);
                         break;
 
@@ -198,7 +202,8 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
                         // Centring: cell at x 100, width 80, text 30 wide gives 100 + 25 = 125.
                         int topMargine = (int)((cellBounds.Width - strSize.Width) / 2 + cellBounds.Left);
                         
-                        graphics.DrawString(shortStr, DataGridView.Font, new SolidBrush(textColor),
+                        using (SolidBrush textBrush = new SolidBrush(textColor))
+                            graphics.DrawString(shortStr, DataGridView.Font, textBrush,
                             topMargine, cellBounds.Y + 4);
                         break;
                 }
@@ -334,32 +339,39 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
             // Priority: selection, then drag-over, then hover, then the style colour.
             if (Selected)
             {
-                graphics.FillRectangle(new SolidBrush(WorkflowViewConstants.SelectedCellBackgroundColor), cellBounds);
+                using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.SelectedCellBackgroundColor))
+                    graphics.FillRectangle(brush, cellBounds);
             }
             else if (IsDragOver && _cellDragBorderPart != CellDragBorderPart.NotDropArea)
             {
-                graphics.FillRectangle(new SolidBrush(WorkflowViewConstants.HoverBackgroundColor), cellBounds);
+                using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.HoverBackgroundColor))
+                    graphics.FillRectangle(brush, cellBounds);
             }
             else if (IsHovered && (ColumnIndex < 3 || (value != null && !string.IsNullOrEmpty(value.ToString()))))
             {
-                graphics.FillRectangle(new SolidBrush(WorkflowViewConstants.HoverBackgroundColor), cellBounds);
+                using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.HoverBackgroundColor))
+                    graphics.FillRectangle(brush, cellBounds);
             }
             else
             {
                 switch (_cellBackgroundStyle)
                 {
                     case CellBackgroundStyle.Hotfolder:
-                        graphics.FillRectangle(new SolidBrush(WorkflowViewConstants.HotfolderRowColor), cellBounds);
+                        using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.HotfolderRowColor))
+                            graphics.FillRectangle(brush, cellBounds);
                         break;
                     case CellBackgroundStyle.InactivePrinter:
-                        graphics.FillRectangle(new SolidBrush(WorkflowViewConstants.InactivePrinterCell), cellBounds);
+                        using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.InactivePrinterCell))
+                            graphics.FillRectangle(brush, cellBounds);
                         break;
                     default:
                         // Default rows alternate colour by odd and even row index.
                         if (RowIndex % 2 != 0)
-                            graphics.FillRectangle(new SolidBrush(WorkflowViewConstants.AlternatingRowColor), cellBounds);
+                            using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.AlternatingRowColor))
+                                graphics.FillRectangle(brush, cellBounds);
                         else
-                            graphics.FillRectangle(new SolidBrush(WorkflowViewConstants.RegularRowColor), cellBounds);
+                            using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.RegularRowColor))
+                                graphics.FillRectangle(brush, cellBounds);
 
                         break;
                 }
