@@ -129,11 +129,14 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
                 case QuarorioControlConstants.OverviewWorkFlowState.Warning:
                     image = WorkflowViewHelper.ResizeImage(Resources.PrinterWaitingForPaperChange, 14);
                     break;
-                // Any other status leaves image null, and DrawImage is then called with null.
+                // Any other status leaves image null, and no icon is drawn.
                 default:
                     break;
             }
-            graphics.DrawImage(image, new Point(cellBounds.X + 20, cellBounds.Y + 4));
+            if (image != null)
+            {
+                graphics.DrawImage(image, new Point(cellBounds.X + 20, cellBounds.Y + 4));
+            }
         }
 
 
