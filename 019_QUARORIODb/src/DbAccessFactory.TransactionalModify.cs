@@ -265,6 +265,12 @@ namespace QUARORIO.Db
 				{
 					_log.LogEx(dbEx, _connectionPool.DataSource);
 					command?.Dispose();
+					if (sqlConn != null && sqlConn != _sqlConn)
+					{
+						sqlTrans?.Dispose();
+						LogoutForErrors(sqlConn);
+						_connectionPool.DisposeConnection(sqlConn);
+					}
 					ErrorCleanUp();
 					throw;
 				}
