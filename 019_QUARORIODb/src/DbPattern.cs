@@ -231,13 +231,15 @@ namespace QUARORIO.Db
                         Guid id = adaption.Cast<Guid>(row["ID"]);
                         // The conditions are added with the last flag false, apparently combining
                         // the IDs into one delete across all parts. If the pattern has no parts,
-                        // the delete runs with no condition on this table; what that removes
-                        // depends on QUARORIOTable.
+                        // the delete is skipped.
                         table.AddGuidCondition("PatternPart", id, Comparasion.equal, false);
                     }
 
-                    int numRows = accessor.Delete(table);
-                    TraceBase<GenericTrace>.StaticTraceIf(numRows <= 0, TraceLevels.Warning, "PatternProperty for PatternPart already deleted");
+                    if (ds.Tables[0].Rows.Count > 0)
+                    {
+                        int numRows = accessor.Delete(table);
+                        TraceBase<GenericTrace>.StaticTraceIf(numRows <= 0, TraceLevels.Warning, "PatternProperty for PatternPart already deleted");
+                    }
                 }
             }
             catch (System.Exception)
@@ -676,7 +678,7 @@ namespace QUARORIO.Db
 
     /// <summary>
     /// This is a lazily built process-wide singleton using double-checked locking. The selector
-    /// passed on the first call is the only one ever used to load it.
+    /// passed on the first successful load is the only one kept for it.
     /// </summary>
     internal static class PatternProperties
     {
@@ -690,7 +692,12 @@ namespace QUARORIO.Db
                     // building two containers.
                     if (s_instance == null)
                     {
-                        s_instance = new PatternPropertiesContainer(selector);
+                        var container = new PatternPropertiesContainer(selector);
+                        if (!container.IsLoaded)
+                        {
+                            return container;
+                        }
+                        s_instance = container;
                     }
                 }
             }
@@ -709,9 +716,15 @@ namespace QUARORIO.Db
                 _propTbl = GetPatternLUT(selector);
             }
 
+            internal bool IsLoaded
+            {
+                get { return _propTbl != null; }
+            }
+
             bool IPatternProperties.GetIdByTitle(string propertyTitle, out Guid propID)
             {
-                return _propTbl.TryGetValue(propertyTitle, out propID);
+                propID = Guid.Empty;
+                return _propTbl != null && _propTbl.TryGetValue(propertyTitle, out propID);
             }
 
             private static Dictionary<string, Guid> GetPatternLUT(IDbReadonly selector)
@@ -730,7 +743,7 @@ namespace QUARORIO.Db
                         foreach (DataRow row in ds.Tables[0].Rows)
                         {
                             // Add throws on a duplicate name. The catch then clears the map and
-                            // returns it empty, after which every title lookup fails.
+                            // returns null, so the load is tried again on the next call.
                             pairs.Add(adaption.Cast<string>(row["Name"]), adaption.Cast<Guid>(row["ID"]));
                         }
                     }
@@ -739,9 +752,9 @@ namespace QUARORIO.Db
                 catch (Exception ex)
                 {
                     Trace.TraceError(String.Format("{0}: {1}: {2}", typeof (DbPattern).ToString(), "Create", ex.Message));
-                    // After an error the empty map is kept in the singleton for the lifetime of
-                    // the process.
+                    // After an error nothing is kept in the singleton.
                     pairs.Clear();
+                    pairs = null;
                 }
                 return pairs;
             }
