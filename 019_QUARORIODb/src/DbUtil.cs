@@ -178,10 +178,9 @@ namespace QUARORIO.Db
             foreach (System.Data.DataRow row in ds.Tables[0].Rows)
             {
                 var otherValue = model.Cast<string>(row["Info"]);
-                // Only the first otherValue.Length characters of valueToFind are compared, so a
-                // stored value that is a prefix of valueToFind also matches. For example, a stored
-                // "abc" matches "ABCdef".
-                if (otherValue == null || string.Compare(valueToFind, 0, otherValue, 0, otherValue.Length, true) != 0)
+                // The whole of valueToFind is compared with the stored value, ignoring case. For
+                // example, a stored "abc" matches "ABC" but not "ABCdef".
+                if (otherValue == null || string.Compare(valueToFind, otherValue, true) != 0)
                 {
                     continue;
                 }
