@@ -128,7 +128,11 @@ WHERE Frame.ImageDefXml IS NOT NULL
                     {
                         // ConvertJob runs further queries on the same read-only access for each
                         // job row.
-                        jobs.Add(ConvertJob(selector, dr));
+                        AmazonDbJob? job = ConvertJob(selector, dr);
+                        if (job != null)
+                        {
+                            jobs.Add(job);
+                        }
                     }
 
                     return jobs;
