@@ -211,10 +211,10 @@ namespace QUARORIO.Db.Entities
             // remove job and job protocol
             foreach (Guid jobID in existingJobs)
             {
-                // A count of one or less means the frame removed above was the job's last image
+                // A count of zero means the frame removed above was the job's last image
                 // frame, so the job and its job log go too. A job with frames from other files is
                 // left in place.
-                if (FrameDbUtil.GetImageFramesForJob(accessor, jobID).Count <= 1)
+                if (FrameDbUtil.GetImageFramesForJob(accessor, jobID).Count == 0)
                 {
                     IQuarorioResult r3 = JobDbUtil.DeleteJob(accessor, jobID);
                     LogIf(r3, string.Format("{0}: Failed to remove [{1}] for: {2}", "DbLocalHotFolder->RemoveAndUpdateRelatedDBEntities(..)", "Job", fileName));
