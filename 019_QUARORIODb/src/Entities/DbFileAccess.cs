@@ -191,9 +191,9 @@ namespace QUARORIO.Db.Entities
             {
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.LoadXml(paramsStr);
-                // A missing Properties/page/id node throws NullReferenceException, which none of
-                // the catches below handle.
-                return new Guid(xmlDoc.SelectSingleNode("Properties/page/id").InnerText);
+                // A missing Properties/page/id node yields a null string, which the
+                // ArgumentNullException catch below handles.
+                return new Guid(xmlDoc.SelectSingleNode("Properties/page/id")?.InnerText);
             }
             catch(FormatException)
             {
