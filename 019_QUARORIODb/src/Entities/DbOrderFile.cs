@@ -134,11 +134,13 @@ namespace QUARORIO.Db.Entities
             if (count == 0)
             {
                 // The new row always gets a freshly generated ID, even when orderFile.Id was set,
-                // and that ID is not written back to orderFile.
-                table.AddStringColumn("ID", Guid.NewGuid());
+                // and that ID is written back to orderFile.
+                Guid newId = Guid.NewGuid();
+                table.AddStringColumn("ID", newId);
                 int id = accessor.Insert(table);
                 // Insert must return a positive value; zero or less throws.
                 if (id <= 0) throw new InvalidOperationException("Database insert failed: " + id);
+                orderFile.Id = newId;
             }
         }
     }
