@@ -168,6 +168,8 @@ namespace QUARORIO.Db.Entities
         /// </summary>
         private bool DeleteRemoteJobs(IDbCommitableModify transaction, List<Guid> ids)
         {
+            if (ids.Count == 0)
+                return false;
             QUARORIOTable quarorioTable = new QUARORIOTable("RemoteJob");
             foreach (Guid id in ids)
             {
