@@ -438,7 +438,8 @@ namespace QUARORIO.Db
             private const string Order = "ORDER BY [PaperSize].[Width]";
 
             private const string AllNoUsage = Body + From + Order;
-            private const string AllWithUsage = Body + UsageSelect + From + UsageBegin + UsageEnd + Order;
+            private const string UsagePrinterCondition = "WHERE [PaperSizeType].[ID] IN (SELECT [Printer].[Paper] FROM [Printer]) ";
+            private const string AllWithUsage = Body + UsageSelect + From + UsageBegin + UsagePrinterCondition + UsageEnd + Order;
 
             private const string ForPaperTypeNoUsage = Body + From + WherePart + PaperTypeCondition + Order;
             private const string ForPaperTypeWithUsage = Body + UsageSelect + From +
