@@ -39,9 +39,9 @@ namespace QUARORIO.Db.JobTree
 				{
 					var xDoc = new XmlDocument();
 					xDoc.LoadXml(properties);
-					// A missing flag reads as true here, so properties lacking the
-					// CalibrationOutdated node count as outdated.
-					if (XmlTool.ReadXmlNodeBool(xDoc.DocumentElement, "CalibrationOutdated", true))
+					// A missing flag reads as false here, so properties lacking the
+					// CalibrationOutdated node count as up to date.
+					if (XmlTool.ReadXmlNodeBool(xDoc.DocumentElement, "CalibrationOutdated", false))
 					{
 						isUpToDate = false;
 					}
