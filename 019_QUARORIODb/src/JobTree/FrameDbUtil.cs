@@ -538,6 +538,9 @@ namespace QUARORIO.Db.JobTree
 
             DataSet ds = accessor.Select(frameTable);
 
+            if (null == ds)
+                return QuarorioResultFactory.GetErrorFromException(new InvalidOperationException("Can´t read frame"));
+
             if (0 == ds.Tables[0].Rows.Count)
                 return QuarorioResultFactory.GetSuccess();
 
