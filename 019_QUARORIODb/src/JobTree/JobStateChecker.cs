@@ -459,7 +459,7 @@ namespace QUARORIO.Db.JobTree
             }
 
             // things were changed in the wait for user action method, user needs to confirm again (unless it is a calibrated/paper feed adjustment job)
-            if ((newWaitForUserAction == WaitForUserActionUseCase.None && internalNewWaitForUserAction == WaitForUserActionUseCase.None) || oldWaitForUserAction == internalNewWaitForUserAction)
+            if ((newWaitForUserAction == WaitForUserActionUseCase.None && internalNewWaitForUserAction == WaitForUserActionUseCase.None) || oldWaitForUserAction != internalNewWaitForUserAction)
             {
                 if (IsCalibratedOrPaperFeedAdjustmentJob(iJob) == false)
                 {
@@ -962,6 +962,7 @@ namespace QUARORIO.Db.JobTree
 
             foreach (IFrame frame in frames)
             {
+                channels.Clear();
                 IQuarorioResult r = AddChildChannelsToList(frame, channels, recursive: false);
 
                 if (r.Succeeded == false)
