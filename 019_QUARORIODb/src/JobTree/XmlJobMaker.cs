@@ -1246,7 +1246,7 @@ endUp:
                 }
 
                 // check measure constraints for this job strip (Rule: Child within Parent)
-                if (measureConstraints != null && iJobStrip.Active && iJobStrip.MeasureInternal)
+                if (measureConstraints != null && iJobStrip != null && iJobStrip.Active && iJobStrip.MeasureInternal)
                 {
                     bool rightWedgePosInvalid = false;
                     double proofStripRightPos = UnitConverter.Convert(jobStripOffsetX + iFrame.Layout.Right, lengthUnitDomain, measureConstraints.ProofJobLimits.Unit);
@@ -1267,7 +1267,11 @@ endUp:
                 }
 
                 string resultJobStrip;
-                GetStripForXMLJob(selector, pathTranslator, jobStripXml, jobStripOffsetX, jobStripOffsetY, false, iJobStrip, out resultJobStrip, lengthUnitDomain);
+                IQuarorioResult stripResult = GetStripForXMLJob(selector, pathTranslator, jobStripXml, jobStripOffsetX, jobStripOffsetY, false, iJobStrip, out resultJobStrip, lengthUnitDomain);
+                if (!stripResult.Succeeded)
+                {
+                    return stripResult;
+                }
 
                 writer.WriteRaw(resultJobStrip);
 
@@ -2612,6 +2616,10 @@ endUp:
                 {
                     stripOffsetX = iFrame.Layout.OffsetX + iStrip.Layout.OffsetX;
                     stripOffsetY = iFrame.Layout.OffsetY + iStrip.Layout.OffsetY;
+                }
+                else
+                {
+                    return QuarorioResultFactory.GetErrorFromException(new NullReferenceException("Strip not found"));
                 }
 
                 // check measure constraints for this strip (Rule: Child within Parent)
