@@ -528,8 +528,9 @@ namespace QUARORIO.Db
 			result.Append(columnsAssignments);
 
 			string conditions = GetWhereString(context);
-			// An empty conditions string, including the case where GetWhereString gave up on a bad
-			// part, leaves the statement with no WHERE clause.
+			// Conditions that were set but could not be rendered give the default tuple. Only when
+			// there are no conditions is the statement left with no WHERE clause.
+			if (_where.Count > 0 && string.IsNullOrEmpty(conditions)) { return default; }
 			if (!string.IsNullOrEmpty(conditions))
 			{
 				result.Append(" WHERE (");
@@ -589,8 +590,9 @@ namespace QUARORIO.Db
 			result.Append(GetTableString());
 
 			string conditions = GetWhereString(context);
-			// No WHERE clause is written when there are no conditions or when they could not be
-			// rendered.
+			// No WHERE clause is written when there are no conditions. Conditions that could not be
+			// rendered give the default tuple.
+			if (_where.Count > 0 && string.IsNullOrEmpty(conditions)) { return default; }
 			if (!string.IsNullOrEmpty(conditions))
 			{
 				result.Append(" WHERE (");
@@ -756,7 +758,7 @@ namespace QUARORIO.Db
 			{
 				QUARORIOBaseColumn c = w.Condition;
 				// A null condition or one that renders empty abandons the whole WHERE text, not
-				// just that part. Callers then emit their statement without a WHERE clause.
+				// just that part. SELECT then has no WHERE clause; UPDATE and DELETE return the default tuple.
 				if (c == null) { return string.Empty; }
 				string nextBitResult = c.GetConditionString(context);
 				if (string.IsNullOrEmpty(nextBitResult)) { return string.Empty; }
