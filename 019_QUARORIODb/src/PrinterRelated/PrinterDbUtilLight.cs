@@ -105,7 +105,7 @@ namespace QUARORIO.Db.PrinterRelated
           WriteRawIfNotNull(fun.Cast<string>(printer["Common"]));
           WriteRawIfNotNull(fun.Cast<string>(printer["LabelXml"]));
           WriteRawIfNotNull(fun.Cast<string>(printer["StripXml"]));
-          clearExtraNode = true;
+          clearExtraNode = string.IsNullOrEmpty(overrideSettingsNode);
           string defSettings = fun.Cast<string>(printer["DefaultSettings"]);
           if (defSettings == null)
           {
