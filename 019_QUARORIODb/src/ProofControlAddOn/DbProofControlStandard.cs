@@ -293,11 +293,11 @@ namespace QUARORIO.Db.ProofControlAddOn
 					}
 				}
 
-				// With no enabled matching strip, the last reader created in the loop is queried
-				// for a JobStrip type; if the loop never ran it still holds the whole frame XML.
+				// With no enabled matching strip, the whole frame XML is queried for a JobStrip
+				// type.
 				if (stripTypeID == Guid.Empty)
 				{
-					string value = frameXML.GetFirstNodeValue("JobStrip|StripTypeID");
+					string value = new FastXMLReader(jobStrip).GetFirstNodeValue("JobStrip|StripTypeID");
 					stripTypeID = (string.IsNullOrEmpty(value)) ? Guid.Empty : XmlConvert.ToGuid(value);
 					if (stripTypeID == Guid.Empty)
 					{
