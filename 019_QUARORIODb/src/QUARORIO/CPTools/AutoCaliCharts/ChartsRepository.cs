@@ -408,6 +408,7 @@ namespace QUARORIO.CPTools.AutoCaliCharts
 
             if (!IsChartValid(chart as QUARORIODetailedChart, isCustom))
             {
+                chart = null;
                 return QuarorioResultFactory.GetCustomError("invalid chart ");
             }
 
