@@ -144,7 +144,14 @@ namespace QUARORIO.Tools.Network
             lock (m_lock)
             {
                 // use WNetGetUniversalName to get the UNC-path
+                UInt32 allocatedSize = m_bufferSize;
                 ErrorCodes ret = Win32APINetworking.WNetGetUniversalName(path, InfoLevel.UNIVERSAL_NAME_INFO_LEVEL, m_buffer, ref m_bufferSize);
+                while (m_bufferSize > allocatedSize)
+                {
+                    m_buffer = Marshal.ReAllocHGlobal(m_buffer, (IntPtr)m_bufferSize);
+                    allocatedSize = m_bufferSize;
+                    ret = Win32APINetworking.WNetGetUniversalName(path, InfoLevel.UNIVERSAL_NAME_INFO_LEVEL, m_buffer, ref m_bufferSize);
+                }
                 if (ret == ErrorCodes.NO_ERROR)
                 {
                     Marshal.PtrToStructure(m_buffer, m_nameInfo);
