@@ -164,7 +164,7 @@ namespace QUARORIO.Util
             }
 
             // Clean "\\"
-            sb.Replace(@"\\", @"\");
+            sb.Replace(@"\\", @"\", 1, sb.Length - 1);
 
             outAbsolutePath = sb.ToString();
 
