@@ -59,13 +59,19 @@ namespace QUARORIO.Db
                                 using (var transaction = targetConn.BeginTransaction())
                                 {
                                     var schemaTable = reader.GetSchemaTable();
-                                    // Column names are taken from the source reader and used
-                                    // unquoted, so every source column must exist under the same
-                                    // name in the target table.
-                                    var columnNames = string.Join(", ", schemaTable.Rows.Cast<DataRow>().Select(row => row["ColumnName"]));
-                                    var columnValues = string.Join(", ", schemaTable.Rows.Cast<DataRow>().Select(row => "@" + row["ColumnName"]?.ToString()));
+                                    // Column names are taken from the source reader, except those
+                                    // starting with "__", and used unquoted, so every copied column
+                                    // must exist under the same name in the target table.
+                                    var copiedRows = schemaTable.Rows.Cast<DataRow>().Where(row => !row["ColumnName"].ToString().StartsWith("__")).ToList();
+                                    var columnNames = string.Join(", ", copiedRows.Select(row => row["ColumnName"]));
+                                    var columnValues = string.Join(", ", copiedRows.Select(row => "@" + row["ColumnName"]?.ToString()));
 
                                     var insertSql = $"INSERT INTO [{tableName}] ({columnNames}) VALUES ({columnValues})";
+                                    var hasIdentity = HasIdentityColumn(targetConn, transaction, tableName);
+                                    if (hasIdentity)
+                                    {
+                                        SetIdentityInsert(targetConn, transaction, tableName, true);
+                                    }
 
                                     using (var insertCmd = targetConn.CreateCommand())
                                     {
@@ -77,7 +83,7 @@ namespace QUARORIO.Db
                                             // Parameters are rebuilt for every row, with one
                                             // parameter per column named after the column.
                                             insertCmd.Parameters.Clear();
-                                            foreach (DataRow row in schemaTable.Rows)
+                                            foreach (DataRow row in copiedRows)
                                             {
                                                 var columnName = row["ColumnName"].ToString();
                                                 insertCmd.Parameters.Add(CreateParameter(insertCmd, $"@{columnName}", reader[columnName]));
@@ -86,6 +92,10 @@ namespace QUARORIO.Db
                                         }
                                     }
 
+                                    if (hasIdentity)
+                                    {
+                                        SetIdentityInsert(targetConn, transaction, tableName, false);
+                                    }
                                     transaction.Commit();
                                 }
                             }
@@ -245,10 +255,10 @@ namespace QUARORIO.Db
                             var tableName = tableReader["TABLE_NAME"].ToString();
                             var tableSchema = new TableSchema { TableName = tableName };
 
-                            // For FrameJobSequencer, the last value stored in sqlite_sequence
-                            // replaces the identity seed of every column in that table, so that
-                            // newly generated values continue from the copied rows instead of
-                            // restarting.
+                            // For FrameJobSequencer, the last value stored in sqlite_sequence plus
+                            // the increment replaces the identity seed of every column in that table,
+                            // so that newly generated values continue after the copied rows instead
+                            // of restarting.
                             var lastSeed = -1;
                             if(tableName == "FrameJobSequencer")
                             {
@@ -278,8 +288,8 @@ namespace QUARORIO.Db
                                         // A seed or increment that does not parse becomes 0, which
                                         // suppresses IDENTITY in the column definition.
                                         int.TryParse(columnReader["AUTOINC_SEED"].ToString(), out int autoSeed);
-                                        autoSeed = lastSeed != -1 ? lastSeed : autoSeed;
                                         int.TryParse(columnReader["AUTOINC_INCREMENT"].ToString(), out int autoIncr);
+                                        autoSeed = lastSeed != -1 ? lastSeed + autoIncr : autoSeed;
                                         // Columns and index entries whose names start with "__"
                                         // are left out of the target schema.
                                         if (!columnName.StartsWith("__"))
@@ -382,6 +392,27 @@ namespace QUARORIO.Db
             param.ParameterName = name;
             param.Value = value ?? DBNull.Value;
             return param;
+        }
+
+        private static bool HasIdentityColumn(DbConnection conn, DbTransaction transaction, string tableName)
+        {
+            using (var cmd = conn.CreateCommand())
+            {
+                cmd.Transaction = transaction;
+                cmd.CommandText = "SELECT COUNT(*) FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @tableName AND AUTOINC_SEED IS NOT NULL";
+                cmd.Parameters.Add(CreateParameter(cmd, "@tableName", tableName));
+                return Convert.ToInt32(cmd.ExecuteScalar()) > 0;
+            }
+        }
+
+        private static void SetIdentityInsert(DbConnection conn, DbTransaction transaction, string tableName, bool enabled)
+        {
+            using (var cmd = conn.CreateCommand())
+            {
+                cmd.Transaction = transaction;
+                cmd.CommandText = $"SET IDENTITY_INSERT [{tableName}] " + (enabled ? "ON" : "OFF");
+                cmd.ExecuteNonQuery();
+            }
         }
 
         public class ColumnSchema
