@@ -253,7 +253,14 @@ namespace QUARORIO.Db.StandardRelated
                     var xmlDoc = new XmlDocument();
                     // A missing CalibrationOutdated node reads as true, so Properties without it
                     // count as outdated.
-                    xmlDoc.LoadXml(properties);
+                    try
+                    {
+                        xmlDoc.LoadXml(properties);
+                    }
+                    catch (XmlException)
+                    {
+                        return false;
+                    }
 
                     // If CalibrationOutdated is true then calibration is missing.
                     if (XmlTool.ReadXmlNodeBool(xmlDoc.DocumentElement, "CalibrationOutdated", true) == true)
