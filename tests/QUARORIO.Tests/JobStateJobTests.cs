@@ -45,5 +45,24 @@ namespace QUARORIO.Tests
             Assert.True(db.SetJobState(_job, (int)PrintStatus.Ready, string.Empty));
             Assert.Equal(new[] { _job }, ((IDbJobAccessManaged)db).GetAllReadyJobIds());
         }
+
+        [Fact]
+        public void HoldFlagOfAnEarlierJobDoesNotDivertTheNextJob()
+        {
+            var db = new DbLocalGUI(_database.ConnectionString);
+            Sql("update JobState set PutJobOnHold = 'True' where Job = '" + _job + "'");
+            Assert.True(db.SetJobState(_job, (int)PrintStatus.Ready, string.Empty));
+            var next = Guid.NewGuid();
+            Sql("insert into JobState (ID, Job, State, Progress, LastUpdate, PutJobOnHold) values ('" + Guid.NewGuid() + "', '" + next + "', 'Processing', 0, 0, 'False')");
+            db.SetJobState(next, (int)PrintStatus.Drying, string.Empty);
+            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _database.File))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "select State from JobState where Job = @job";
+                command.Parameters.AddWithValue("@job", next.ToString());
+                Assert.Equal("Drying", command.ExecuteScalar());
+            }
+        }
     }
 }

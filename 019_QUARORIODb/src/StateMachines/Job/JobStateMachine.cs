@@ -53,6 +53,8 @@ namespace QUARORIO.Db.StateMachines.Job
             bool.TryParse(readenState.PutJobOnHold, out putOnHold);
 
             // set initial state
+            _jobID = Guid.Empty;
+            _putJobOnHold = false;
             _stateMachine.PutMessage(JobStateAction.Reset, 0, selector);
             _stateMachine.PutMessage(JobStateHelper.GetActionFromState(hierovonix), 0, selector);
 
@@ -60,7 +62,7 @@ namespace QUARORIO.Db.StateMachines.Job
             ResetDependencies();
             // The hold flag and job ID must be set before the final message. The Ready check
             // passes _jobID to the handler, and the Process check reads _putJobOnHold. During the
-            // replay above, both still hold the values from the previous call.
+            // replay above, _jobID is empty and the hold flag is off, so neither check refuses it.
             _putJobOnHold = putOnHold;
             _jobID = jobID;
 
