@@ -415,8 +415,8 @@ namespace QUARORIO.Dialogs.CaliWizard
             newRow.DividerHeight = 0;
           }
 
-          SetScrollBar();
         }
+        SetScrollBar();
       }
       catch (Exception ex)
       {
@@ -486,7 +486,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             //Changed for SO02875 - Accuracy
             if (_caliWizard.MeasureStep.Profile.Type == ProfileType.Display || _caliWizard.MeasureStep.Profile.Type == ProfileType.DisplayMultiple)
             {
-              if (action.MeasureState.ErrorValues.Count > 0)
+              if (action.MeasureState != null && action.MeasureState.ErrorValues.Count > 0)
               {
                 if (action.MeasureState.ErrorIDs.Contains("CaliWizardAverageLuminanceDeltaErrorKey"))
                 {
@@ -582,13 +582,24 @@ namespace QUARORIO.Dialogs.CaliWizard
           }
           else
           {
-            // When all rows fit, the custom bar is removed. The field still points at the old bar,
-            // so ResetScrollBar and SetScrollBarMaxValue may go on writing to a detached control.
+            // When all rows fit, the custom bar is removed and the fields are cleared, so
+            // ResetScrollBar and SetScrollBarMaxValue no longer write to it.
             if (this.Controls.Count > 2)
             {
               this.Controls.RemoveAt(2);
             }
+            _verticalScrollBar = null;
+            _actionGridScrollBar = null;
           }
+        }
+        else
+        {
+          if (this.Controls.Count > 2)
+          {
+            this.Controls.RemoveAt(2);
+          }
+          _verticalScrollBar = null;
+          _actionGridScrollBar = null;
         }
       }
     }
