@@ -328,8 +328,8 @@ namespace QUARORIO.Dialogs.CaliWizard
         }
 
         /// <summary>
-        /// Returns false once the index passes the last step. The closing flag is set before Close,
-        /// so the FormClosing handler shows no prompt and ProcessClosing returns at once.
+        /// Returns false once the index passes the last step. ProcessClosing sets the closing flag
+        /// before it closes the form, so the FormClosing handler shows no prompt.
         /// </summary>
         protected virtual bool SetCurrentStep()
         {
@@ -337,8 +337,7 @@ namespace QUARORIO.Dialogs.CaliWizard
 
             if (_currentStep >= _wizardSteps.Count)
             {
-                SupppressClosingWarning();
-                Close();
+                ProcessClosing(false);
                 return false;
             }
 
