@@ -108,8 +108,8 @@ namespace QUARORIO.Dialogs.CaliWizard
                         position[0] = i;
                         Cell cell = source.GetTableData(position, e.ID);
 
-                        // A row with no cell in the sorted column keeps a null key and a null row,
-                        // so it sorts as empty.
+                        // A row with no cell in the sorted column keeps a null key, so it sorts as
+                        // empty, while its other cells are still copied.
                         if (cell != null)
                         {
                             columnValues.Add(i, cell.Value);
@@ -137,7 +137,13 @@ namespace QUARORIO.Dialogs.CaliWizard
                         else
                         {
                             columnValues.Add(i, null);
-                            rowValues.Add(i, null);
+                            Object[] keylessRow = new Object[nrColumns];
+                            for (int j = 0; j < nrColumns; j++)
+                            {
+                                Cell c = source.GetTableData(position, j);
+                                keylessRow[j] = c != null ? c.Value : null;
+                            }
+                            rowValues.Add(i, keylessRow);
                         }
                     }
 
