@@ -33,25 +33,20 @@ namespace BasicTools.URL
                 addPort = !path.Substring(index + 2).Contains(":");
             }
 
+            if (addPort)
+            {
+                // The port goes right after the host, before any path.
+                int hostStart = index < 0 ? 0 : index + 3;
+                int pathStart = path.IndexOf('/', hostStart);
+                path = pathStart < 0 ? path + ":8080" : path.Insert(pathStart, ":8080");
+            }
+
             var sb = new StringBuilder();
             if (addHttp)
             {
                 sb.Append("http://");
             }
             sb.Append(path);
-            if (addPort)
-            {
-                int hostStart = index < 0 ? 0 : index + 3;
-                int pathStart = path.IndexOf('/', hostStart);
-                if (pathStart < 0)
-                {
-                    sb.Append(":8080");
-                }
-                else
-                {
-                    sb.Insert(pathStart + (addHttp ? "http://".Length : 0), ":8080");
-                }
-            }
             return sb.ToString();
         }
     }
