@@ -168,7 +168,8 @@ namespace QUARORIO.Tools.XML
                         }
                     }
 
-                    if (this.IsSearchedNode(xmlReader, helper.XPathParts))
+                    bool searched = this.IsSearchedNode(xmlReader, helper.XPathParts);
+                    if (searched)
                     {
                         helper.DoRecord = true;
                     }
@@ -179,7 +180,9 @@ namespace QUARORIO.Tools.XML
                     {
                         this.WriteStartNode(helper, xmlReader);
                     }
-                    else if (helper.DoRecord && xmlReader.IsEmptyElement && this.IsSearchedNode(xmlReader, helper.XPathParts))
+
+                    // A self-closing element raises no EndElement, so recording has to end here.
+                    if (searched && xmlReader.IsEmptyElement)
                     {
                         helper.DoRecord = false;
                     }
@@ -226,14 +229,9 @@ namespace QUARORIO.Tools.XML
             helper.RecordString += xmlReader.Name;
             WriteArrtibutes(helper, xmlReader);
 
-            // A self-closing element raises no EndElement, so recording has to end here.
             if (xmlReader.IsEmptyElement)
             {
                 helper.RecordString += "/>";
-                if (this.IsSearchedNode(xmlReader, helper.XPathParts))
-                {
-                    helper.DoRecord = false;
-                }
             }
             else
             {
