@@ -231,16 +231,13 @@ namespace QUARORIO.CP.Validation
 						Trace.TraceError(string.Format("{0}: {1}: {2}", GetType().ToString(), "InternalValidate", string.Format("Internal Error: Cannot get profile info for {0}.", mx.ContoneProfile)));
 						break;
 					}
-					if (profileInfo.OutParams.MxInfo != null)
+					if (profileInfo.OutParams.MxInfo.InputCS == QUARORIO.CPTypes.Types.ColorSpace.csRGB)
 					{
-						if (profileInfo.OutParams.MxInfo.InputCS == QUARORIO.CPTypes.Types.ColorSpace.csRGB)
-						{
-							StripChannelError<IJobElement> de = new StripChannelError<IJobElement>(jobProofStrip);
-							de.Rank = QUARORIO.UIErrorUpdater.MsgRank.HighError;
-							de.Description = QUARORIO.Localized.Resources.Properties.Resources.ErrorMsg_JobStrip_WrongColorSpace;
-							validationResult.errors.Add(de);
-							result = QuarorioResultFactory.GetSuccess();
-						}
+						StripChannelError<IJobElement> de = new StripChannelError<IJobElement>(jobProofStrip);
+						de.Rank = QUARORIO.UIErrorUpdater.MsgRank.HighError;
+						de.Description = QUARORIO.Localized.Resources.Properties.Resources.ErrorMsg_JobStrip_WrongColorSpace;
+						validationResult.errors.Add(de);
+						result = QuarorioResultFactory.GetSuccess();
 					}
 					break;
 				// A job strip with an ICC profile is always reported, whatever its colour space.
@@ -474,9 +471,6 @@ namespace QUARORIO.CP.Validation
 								}
 							}
 						}
-						// Under an Mxn profile, the next enabled strip of the frame is checked in
-						// turn.
-						continue;
 					}
 					else
 					{
