@@ -320,34 +320,29 @@ namespace QUARORIO.CacheStructure.Controllers
         {
           foreach (IChannel channel in image.Channels)
           {
-            //Retrieve cuttingdescription from reference.
-            if ((this.IsCutChannel(channel)) || IsInReference(channel))
+            //Retrieve cuttingdescription from reference (matched by ID).
+            IChannel cutRef = GetFromReference(channel);
+            if ((this.IsCutChannel(channel)) || cutRef != null)
 
             {
-              IChannel cutRef = GetFromReference(channel);
               if (cutRef != null)
               {
-                //Only ID is missing to a complete clone.
-                if (channel.ID.Equals(cutRef.ID))
-                {
-                  ICutColorDefinition tmp = cutRef.ColorDefinition as ICutColorDefinition;
+                ICutColorDefinition tmp = cutRef.ColorDefinition as ICutColorDefinition;
 
-                  channel.ColorDefinition.ChannelColor = cutRef.ColorDefinition.ChannelColor;
-                  channel.ColorDefinition.ColorName = cutRef.ColorDefinition.ColorName;
-                  channel.ColorDefinition.ColorType = cutRef.ColorDefinition.ColorType;
-                  if (channel.ColorDefinition is ICutColorDefinition)
-                  {
-                    (channel.ColorDefinition as ICutColorDefinition).CutDescription = tmp.CutDescription;
-                    if (IsInReference(channel))
-                      (channel.ColorDefinition as ICutColorDefinition).CutEnabled = tmp.CutEnabled;
-                  }
-                  else
-                  {
-                    CutColorDefinition curCutCol = new CutColorDefinition(channel.ColorDefinition);
-                    curCutCol.CutDescription = tmp.CutDescription;
-                    curCutCol.CutEnabled = channel.Enabled;
-                    channel.ColorDefinition = curCutCol;
-                  }
+                channel.ColorDefinition.ChannelColor = cutRef.ColorDefinition.ChannelColor;
+                channel.ColorDefinition.ColorName = cutRef.ColorDefinition.ColorName;
+                channel.ColorDefinition.ColorType = cutRef.ColorDefinition.ColorType;
+                if (channel.ColorDefinition is ICutColorDefinition)
+                {
+                  (channel.ColorDefinition as ICutColorDefinition).CutDescription = tmp.CutDescription;
+                  (channel.ColorDefinition as ICutColorDefinition).CutEnabled = tmp.CutEnabled;
+                }
+                else
+                {
+                  CutColorDefinition curCutCol = new CutColorDefinition(channel.ColorDefinition);
+                  curCutCol.CutDescription = tmp.CutDescription;
+                  curCutCol.CutEnabled = channel.Enabled;
+                  channel.ColorDefinition = curCutCol;
                 }
               }
               //update settings...
@@ -858,26 +853,6 @@ namespace QUARORIO.CacheStructure.Controllers
             break;
           }
         }
-      }
-
-      return result;
-    }
-    private bool IsInReference(IChannel cur)
-
-    {
-      bool result = false;
-      if (_referenceChannels != null)
-      {
-        Guid id = cur.ID;
-        foreach (IChannel c in _referenceChannels)
-        {
-          if (id == c.ID)
-          {
-            result = true;
-            break;
-          }
-        }
-
       }
 
       return result;
