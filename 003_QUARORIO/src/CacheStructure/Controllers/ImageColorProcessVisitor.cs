@@ -416,8 +416,10 @@ namespace QUARORIO.CacheStructure.Controllers
                     image.ConversionTypeForLw = SetPreprocessConversionType(image.ColorPreprocessForLW);
             }                        
 
-            if ((image.ColorPreprocess != null && image.ColorPreprocess.nextItem != null) || (image.ColorPreprocessForLW != null && image.ColorPreprocessForLW.nextItem != null))
-                return ChangeNextPreProcess(image.ColorPreprocess != null ? image.ColorPreprocess.nextItem : null, image.ColorPreprocessForLW != null ? image.ColorPreprocessForLW.nextItem : null, image);
+            IColorPreprocess nextCt = image.ColorPreprocess?.nextItem;
+            IColorPreprocess nextLw = image.ColorPreprocessForLW?.nextItem;
+            if (nextCt != null || nextLw != null)
+                return ChangeNextPreProcess(nextCt, nextLw, image);
 
             return QuarorioResultFactory.GetSuccess();
             
