@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 
 using QUARORIO.Caching.Globals;
 using QUARORIO.Caching.Interfaces;
@@ -602,28 +603,9 @@ namespace QUARORIO.CacheStructure.Controllers
 			{
 				//re-order print layer jobs starting from 1
 				//The print will start with the lowest layer order up
-				IList<ILayerJob> temp = new List<ILayerJob>();
 				int i = 1; //the layer number which will be assigned to a print layer
-				// For every positive layer the smallest order not yet taken is picked, which
-				// yields the positives sorted ascending.
-				for (int run = 0; run < _layerJobsToBeware.Count; run++)
-				{
-					if (_layerJobsToBeware[run].LayerOrder > 0)
-					{
-						ILayerJob mini = null;
-						for (int runtemp = 0; runtemp < _layerJobsToBeware.Count; runtemp++)
-						{
-							if (_layerJobsToBeware[runtemp].LayerOrder > 0 && !temp.Contains(_layerJobsToBeware[runtemp])
-								&& (mini == null || mini.LayerOrder > _layerJobsToBeware[runtemp].LayerOrder))
-							{
-								mini = _layerJobsToBeware[runtemp];
-							}
-						}
-						temp.Add(mini); //sorted ascending now
-					}
-				}
-
-				foreach (ILayerJob lj in temp)
+				// OrderBy is stable, so positive layers with equal orders keep their list order.
+				foreach (ILayerJob lj in _layerJobsToBeware.Where(l => l.LayerOrder > 0).OrderBy(l => l.LayerOrder).ToList())
 				{
 					// Positive layers are renumbered consecutively from 1, e.g. orders 2, 5 become
 					// 1, 2.
@@ -633,23 +615,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
 				//order print layer order from -1
 				//The Last half-tone is a finishing layer => 'Raster printed on the very top'
-				temp.Clear();
-				for (int run = 0; run < _layerJobsToBeware.Count; run++)
-				{
-					if (_layerJobsToBeware[run].LayerOrder < 0)
-					{
-						ILayerJob mini = null;
-						for (int runtemp = 0; runtemp < _layerJobsToBeware.Count; runtemp++)
-						{
-							if (_layerJobsToBeware[runtemp].LayerOrder < 0 && !temp.Contains(_layerJobsToBeware[runtemp])
-								&& (mini == null || mini.LayerOrder > _layerJobsToBeware[runtemp].LayerOrder))
-							{
-								mini = _layerJobsToBeware[runtemp];
-							}
-						}
-						temp.Add(mini); // sorted ascending		
-					}
-				}
+				List<ILayerJob> temp = _layerJobsToBeware.Where(l => l.LayerOrder < 0).OrderBy(l => l.LayerOrder).ToList(); // sorted ascending
 
 				// Negative layers are numbered from -count up to -1, so the last in the list ends
 				// at -1, next to the main layer.
