@@ -462,9 +462,10 @@ namespace QUARORIO.CacheStructure.Controllers
 
 			// Only the strip of the first error is disabled, even if the error ranks belong to
 			// several strips. Warnings become nested warning results.
-			if (errors.Exists(e => e.Rank == QUARORIO.UIErrorUpdater.MsgRank.Error))
+			var firstError = errors.Find(e => e.Rank == QUARORIO.UIErrorUpdater.MsgRank.Error);
+			if (firstError != null)
 			{
-				Strip failingStrip = (Strip)errors.Find(e => e.Rank == QUARORIO.UIErrorUpdater.MsgRank.Error).Item;
+				Strip failingStrip = (Strip)firstError.Item;
 				failingStrip.Enable = false;
 				failingStrip.UserEnabledStrip = false;
 			}
