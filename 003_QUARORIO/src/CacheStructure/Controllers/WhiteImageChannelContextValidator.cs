@@ -275,42 +275,27 @@ namespace QUARORIO.CacheStructure.Controllers
             if (img.BackgroundChannels.BackgroundMode == BackgroundModeType.HideChannels
                 || img.BackgroundChannels.BackgroundMode == BackgroundModeType.UsePublicWhiteChannels)
             {
-                CPTypes.ColorProcessing.IColorPreprocess tmpPre = null;
-                if (img.ColorPreprocess != null)
+                CPTypes.ColorProcessing.IColorPreprocess tmpPre = img.ColorPreprocess;
+                // The loop walks every item of the chain, including the head and the last one.
+                while (tmpPre != null)
                 {
-                    tmpPre = img.ColorPreprocess;
                     if (tmpPre.InUse)
                     {
                         isPreprocessNotSupportedForUndercoat = true;
+                        break;
                     }
-                    // The loop walks every item of the chain, including the last one.
-                    while (tmpPre != null)
-                    {
-                        if (tmpPre.InUse)
-                        {
-                            isPreprocessNotSupportedForUndercoat = true;
-                            break;
-                        }
-                        tmpPre = tmpPre.nextItem;
-                    }
+                    tmpPre = tmpPre.nextItem;
                 }
                 //Check for Linework Color Preprocess
-                if (img.ColorPreprocessForLW != null)
+                tmpPre = img.ColorPreprocessForLW;
+                while (tmpPre != null)
                 {
-                    tmpPre = img.ColorPreprocessForLW;
                     if (tmpPre.InUse)
                     {
                         isPreprocessNotSupportedForUndercoat = true;
+                        break;
                     }
-                    while (tmpPre != null)
-                    {
-                        if (tmpPre.InUse)
-                        {
-                            isPreprocessNotSupportedForUndercoat = true;
-                            break;
-                        }
-                        tmpPre = tmpPre.nextItem;
-                    }
+                    tmpPre = tmpPre.nextItem;
                 }
             }
 
