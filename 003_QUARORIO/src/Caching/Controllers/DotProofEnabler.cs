@@ -234,6 +234,8 @@ namespace QUARORIO.Caching.Controllers
 
 		private IQuarorioResult IsDotProofAvailable(IImage image, IProductInfo productInfo,ref bool isDotProofAvailable)
 		{
+			isDotProofAvailable &= _dotProofAllowedByJobsPrinterContext;//Check that Dot Proof is not disabled by some printer settings (Printer Context Management Mode)
+
 			// First() throws if the image has no IMX, IMX_N or ICC profile, so every image must
 			// carry all three.
 			IMX imBase = image.ColorProcess.Profiles.First(item => (ProfileType)item.ProfileType == ProfileType.MxProfile) as IMX;
@@ -256,7 +258,7 @@ namespace QUARORIO.Caching.Controllers
 					isDotProofAvailable &= !String.IsNullOrEmpty(contone.DotProofProfile);
 				}
 
-				if (isDotProofAvailable && _dotProofAllowedByJobsPrinterContext)
+				if (isDotProofAvailable)
 				{
 					// Switching to output mode Color1 here also satisfies the bit-depth check
 					// further down.
@@ -270,11 +272,9 @@ namespace QUARORIO.Caching.Controllers
 				isDotProofAvailable = false;
 			}
 
-			// Dot proof needs 1-bit source data or Color1 RIP output; the printer context flag can
-			// still veto it.
+			// Dot proof needs 1-bit source data or Color1 RIP output.
 			bool bIsImageMatch = image.SourceImageDescription.BitsPerChannel == 1 || image.RipProperties.RipOutputMode == RipOutputMode.Color1;
 			isDotProofAvailable &= bIsImageMatch;
-			isDotProofAvailable &= _dotProofAllowedByJobsPrinterContext;//Check that Dot Proof is not disabled by some printer settings (Printer Context Management Mode)
 
 			return QuarorioResultFactory.GetSuccess();
 		}
