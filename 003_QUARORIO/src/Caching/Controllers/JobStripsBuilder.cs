@@ -876,10 +876,6 @@ namespace QUARORIO.Caching.Controllers
                         // Each extra strip takes a copy of the custom standard of its own image.
                         IColorProcessStandard colorProcessStandard = new ColorProcessStandard(customColorProcessStandards[index]);
                         theJobStrip.ColorProcess = colorProcessStandard;
-
-                        if (!result.Succeeded)
-                        {
-                        }
                     }
                     else
                     {
