@@ -289,8 +289,6 @@ namespace QUARORIO.Caching.Controllers
             {
                 return QuarorioResultFactory.GetErrorFromException(e);
             }
-            // Per-run state is reset at the start of each run; _layerOrder is also cleared here.
-            _layerOrder.Clear();
             return QuarorioResultFactory.GetSuccess();
         }
 
