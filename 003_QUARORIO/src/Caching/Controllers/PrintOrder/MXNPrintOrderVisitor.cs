@@ -67,7 +67,9 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
                 channelNameX = channelNameX.ToUpper();
                 string channelNameY = y.ColorDefinition.ColorName.Replace("Multi ICC: ", string.Empty);
                 channelNameY = channelNameY.ToUpper();
-                if (proofProfileChannelsPrintOrderCollection.ContainsKey(channelNameX) && proofProfileChannelsPrintOrderCollection.ContainsKey(channelNameY))
+                bool hasX = proofProfileChannelsPrintOrderCollection.ContainsKey(channelNameX);
+                bool hasY = proofProfileChannelsPrintOrderCollection.ContainsKey(channelNameY);
+                if (hasX && hasY)
                 {
                     // Equal profile positions fall back to the previous print order, keeping their
                     // earlier relative order.
@@ -76,9 +78,9 @@ namespace QUARORIO.Caching.Controllers.PrintOrder
 
                     return proofProfileChannelsPrintOrderCollection[channelNameX] - proofProfileChannelsPrintOrderCollection[channelNameY];
                 }
-                else if (proofProfileChannelsPrintOrderCollection.ContainsKey(channelNameX))
+                else if (hasX)
                     return -1;
-                else if (proofProfileChannelsPrintOrderCollection.ContainsKey(channelNameY))
+                else if (hasY)
                     return 1;
                 else
                     return x.ColorDefinition.PrintOrder - y.ColorDefinition.PrintOrder;
