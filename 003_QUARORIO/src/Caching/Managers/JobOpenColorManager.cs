@@ -420,25 +420,22 @@ namespace QUARORIO.Caching.Managers
             foreach (SpotColorDbCalculateData v in profileResult.SpotData)
             {
                 // Details are matched on Version against the library name, so a name already
-                // recorded is skipped and never duplicated.
-                var existingDetail = Array.Find(sc.GetDetails(), sd => sd.Version == v.Name);
-                if (existingDetail != null)
+                // recorded reuses its detail (listed again, unchanged) instead of adding a duplicate.
+                SpotColorDetail scd = Array.Find(sc.GetDetails(), sd => sd.Version == v.Name);
+                if (scd == null)
                 {
-                    list.Insert(0, new SpotSetItem(0, true, sc.Name, existingDetail.InputPath, existingDetail.Version, false, String.Empty, SpotDbType.File, existingDetail.ID));
-                    continue;
+                    spotColorAdded = true;
+
+                    scd = sc.AddNewDetail(_wfSystem.WorkflowPools.CaliContainers);
+
+                    scd.Version = v.Name;
+                    scd.InputPath = System.IO.Path.Combine(profileResult.Path, v.SpotColorDb3File);
+                    scd.SelectedSpotColor = v.Name;
+                    scd.SpotSetType = SpotDbType.File;
+                    scd.CaliContainerIDs.Clear();
+                    // Each new detail is tied only to the job's current calibration container.
+                    scd.CaliContainerIDs.Add(job.ColorProcess.CaliContainerID);
                 }
-
-                spotColorAdded = true;
-
-                SpotColorDetail scd = sc.AddNewDetail(_wfSystem.WorkflowPools.CaliContainers);
-                
-                scd.Version = v.Name;
-                scd.InputPath = System.IO.Path.Combine(profileResult.Path, v.SpotColorDb3File);
-                scd.SelectedSpotColor = v.Name;
-                scd.SpotSetType = SpotDbType.File;
-                scd.CaliContainerIDs.Clear();
-                // Each new detail is tied only to the job's current calibration container.
-                scd.CaliContainerIDs.Add(job.ColorProcess.CaliContainerID);
 
                 SpotSetItem cxfItem = new SpotSetItem(0, true, sc.Name, scd.InputPath, scd.Version, false, String.Empty, SpotDbType.File, scd.ID);
 
