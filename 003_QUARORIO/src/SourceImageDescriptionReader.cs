@@ -1083,10 +1083,9 @@ public class SourceImageDescriptionReader
                     }
                     break;
                 case 1: //Second channel should contain "magenta"
-                    if (FindChannelIndex(channelList, ChannelType.MAGENTA) != processColorsReorderedIfMissing[1])
                     {
                         int pos = FindChannelIndex(channelList, ChannelType.MAGENTA);
-                        if (pos >= 0)
+                        if (pos != processColorsReorderedIfMissing[1] && pos >= 0)
                         {
                             IFileInfo swapWith = channelList[processColorsReorderedIfMissing[1]];
                             channelList[processColorsReorderedIfMissing[1]] = channelList[pos];
@@ -1095,10 +1094,9 @@ public class SourceImageDescriptionReader
                     }
                     break;
                 case 2: //Third channel should contain "yellow"
-                    if (FindChannelIndex(channelList, ChannelType.YELLOW) != processColorsReorderedIfMissing[2])
                     {
                         int pos = FindChannelIndex(channelList, ChannelType.YELLOW);
-                        if (pos >= 0)
+                        if (pos != processColorsReorderedIfMissing[2] && pos >= 0)
                         {
                             IFileInfo swapWith = channelList[processColorsReorderedIfMissing[2]];
                             channelList[processColorsReorderedIfMissing[2]] = channelList[pos];
@@ -1107,10 +1105,9 @@ public class SourceImageDescriptionReader
                     }
                     break;
                 case 3: //Fourth channel should contain "black"
-                    if (FindChannelIndex(channelList, ChannelType.BLACK) != processColorsReorderedIfMissing[3])
                     {
                         int pos = FindChannelIndex(channelList, ChannelType.BLACK);
-                        if (pos >= 0)
+                        if (pos != processColorsReorderedIfMissing[3] && pos >= 0)
                         {
                             IFileInfo swapWith = channelList[processColorsReorderedIfMissing[3]];
                             channelList[processColorsReorderedIfMissing[3]] = channelList[pos];
