@@ -610,7 +610,7 @@ namespace QUARORIO.CP.Dialogs
                         _errorObserver.AddError(_editedRuleIsUsedByWorkflow);
                     }
                 }
-                else if (_dialogMode == ChannelMappingRuleDialogMode.Duplicate)
+                else if (_dialogMode == ChannelMappingRuleDialogMode.Duplicate && !_detailsLoaded)
                 {
                    int sufix = 1;
                    // Builds "<prefix> Name", then "<prefix> Name 1", "<prefix> Name 2" and so on
@@ -623,10 +623,7 @@ namespace QUARORIO.CP.Dialogs
                        sufix++;
                    }
 
-                   if (!_detailsLoaded)
-                   {
-                       tbRuleSetName.Text = duplicatedRuleName;
-                   }
+                   tbRuleSetName.Text = duplicatedRuleName;
                 }
 
                 if (!_detailsLoaded)
