@@ -299,8 +299,7 @@ namespace QUARORIO.CP.Dialogs
 
         private void dgvRuleSets_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
-            _controller.Edit();
-            _bindingSource.ResetBindings(false);
+            btnEdit_Click(sender, e);
         }
 
         private void btnExport_Click(object sender, EventArgs e)
