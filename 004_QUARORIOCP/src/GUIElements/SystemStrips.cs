@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Threading.Tasks;
 
 using QUARORIO.GUITools.ListView;
 using QUARORIO.Dialogs.CaliWizard;
