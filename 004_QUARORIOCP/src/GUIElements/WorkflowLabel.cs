@@ -226,13 +226,15 @@ namespace QUARORIO.CP.GUIElements
                 _quarorioLabelsView.Enabled = false;
             }
 
+            PrinterListControl.PrinterItemHelper<ILabel> printerItem;
+            bool isListed = _printerItems.TryGetValue(printer.PrinterID, out printerItem);
             try
             {
                 // This branch runs only when the key is present; any exception is logged.
-                if (_printerItems.ContainsKey(printer.PrinterID))
+                if (isListed)
                 {
                     ILabel label = _cpSystem.LabelsTool.GetLabel(printer.LabelXml);
-                    _printerItems[printer.PrinterID].HelperItem = label;
+                    printerItem.HelperItem = label;
                 }
             }
             catch (Exception ex)
@@ -242,9 +244,7 @@ namespace QUARORIO.CP.GUIElements
 
             // A printer never added through CreatePrinterListItem passes a null label; a null label is
             // passed through unchanged.
-            PrinterListControl.PrinterItemHelper<ILabel> printerItem;
-            _quarorioWfJobLabelController.UpdateView(
-                _printerItems.TryGetValue(printer.PrinterID, out printerItem) ? printerItem.HelperItem : null);
+            _quarorioWfJobLabelController.UpdateView(isListed ? printerItem.HelperItem : null);
         }
 
 
