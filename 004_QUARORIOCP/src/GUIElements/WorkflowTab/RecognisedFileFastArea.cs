@@ -44,8 +44,6 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
 
         private bool _withUnrecognizedAndFoundFiles;
   
-        private XMLFilesReport.FileProcessingStatusReport _theFileProcessingStatusReport; // The Report (only one group allowed per hotfolder)
-
         private int _reportBuildRequests; // Requests since the running background build was queued; 0 while none is queued or running
 
         private IContainer components = null;
@@ -249,13 +247,12 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
                 {
                     try
                     {
-                        _theFileProcessingStatusReport = new XMLFilesReport.FileProcessingStatusReport(_cpSystem.SystemDB.DBGUI);
-                        _theFileProcessingStatusReport.Create(selectedElement.ID, withUnrecognizedAndFoundFiles, false);
-                        // BeginInvoke posts without waiting. The report is passed as an argument,
-                        // so clearing the field in the finally block does not take it away from
-                        // SetFiles.
+                        XMLFilesReport.FileProcessingStatusReport report = new XMLFilesReport.FileProcessingStatusReport(_cpSystem.SystemDB.DBGUI);
+                        report.Create(selectedElement.ID, withUnrecognizedAndFoundFiles, false);
+                        // BeginInvoke posts without waiting. The report is passed to SetFiles as
+                        // an argument.
                         BeginInvoke(new CallSetFiles(_recognisedFilesGeneralPage.SetFiles),
-                                    _theFileProcessingStatusReport);
+                                    report);
 
                     }
                     catch (Exception ex)
@@ -268,7 +265,6 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
                     {
                         // Clearing the count here is what lets the next UpdateList start a new
                         // build. This happens whether Create succeeded or threw.
-                        _theFileProcessingStatusReport = null;
                         if (Interlocked.Exchange(ref _reportBuildRequests, 0) > 1)
                             UpdateList();
                     }

@@ -44,7 +44,6 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
 
         private IWorkflowOverViewSelection _cellSelectionMgr; // Used to connect from the OV Selection Mgr
 
-        private XMLFilesReport.FileProcessingStatusReport _theFileProcessingStatusReport; // The Report (only one group allowed per hotfolder)
         private int _reportBuildRequests; // Requests since the running background build was queued; 0 while none is queued or running
 
         private IContainer components = null;
@@ -233,7 +232,6 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
 
             IHotfolder selectedHF = _selectedHF;
             XMLFilesReport.FileProcessingStatusReport report = new XMLFilesReport.FileProcessingStatusReport(_cpSystem.SystemDB.DBGUI);
-            _theFileProcessingStatusReport = report;
 
             // The list is built on a thread-pool thread so the database query stays off the UI
             // thread. Only SetFiles is posted back with BeginInvoke.
@@ -246,17 +244,11 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
                         var items =
                             _cpSystem.SystemDB.DBGUI.GetHotfolderFileByStatus(((IElement)selectedHF).ID, FileProcessState.Failed);
 
-                        // With no failed files the empty report is posted, so SetFiles clears the
-                        // list before the method returns.
-                        if (items == null || items.Count == 0)
-                        {
-                            BeginInvoke(new CallSetFiles(_unrecognisedFilesGeneralPage.SetFiles), report);
-                            return;
-                        }
-                            
                         IDictionary<Workflow.FileReportEntry, Workflow.FileReportEntry> theFileAndPages = report.ResultList;
 
-                        foreach (var item in items)
+                        // With no failed files the report stays empty and is still posted, so
+                        // SetFiles clears the list.
+                        if (items != null) foreach (var item in items)
                         {
                             // The same entry object is used as both key and value.
                             Workflow.FileReportEntry file = new Workflow.FileReportEntry(item.FilePathName, item.Status, item.CreatedDate);
@@ -269,8 +261,7 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
                             }
                         }
 
-                        // The report goes to SetFiles as an argument, so clearing the field in the
-                        // finally block does not take it away.
+                        // The report goes to SetFiles as an argument.
                         BeginInvoke(new CallSetFiles(_unrecognisedFilesGeneralPage.SetFiles),
                                                                 report);
                     }
@@ -282,10 +273,8 @@ namespace QUARORIO.CP.GUIElements.WorkflowTab
                     }
                     finally
                     {
-                        // The field and count are cleared on every exit, including the early return
-                        // for no failed files and a logged exception, so the next UpdateList can
-                        // start again.
-                        _theFileProcessingStatusReport = null;
+                        // The count is cleared on every exit, including a logged exception, so the
+                        // next UpdateList can start again.
                         if (Interlocked.Exchange(ref _reportBuildRequests, 0) > 1)
                             UpdateList();
                     }
