@@ -988,9 +988,9 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 								break;
 						
 								SetScaleTimer(null, null, val, elem.Layout.OrgHeight / elem.Layout.OrgWidth * val);
-								_linkedSizeIntern[elem] = new[] { val, elem.Layout.OrgHeight / elem.Layout.OrgWidth * val };
 								setSizeArg1 = val;
 								setSizeArg2 = elem.Layout.OrgHeight / elem.Layout.OrgWidth * val;
+								_linkedSizeIntern[elem] = new[] { setSizeArg1, setSizeArg2 };
 							
 						}
 						else
@@ -999,9 +999,9 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 								break;
 
 							SetScaleTimer(null, null, val, elem.Layout.OrgWidth / elem.Layout.OrgHeight * val);
-							_linkedSizeIntern[elem] = new[] { val, elem.Layout.OrgWidth / elem.Layout.OrgHeight * val };
 							setSizeArg1 = val;
 							setSizeArg2 = elem.Layout.OrgWidth / elem.Layout.OrgHeight * val;
+							_linkedSizeIntern[elem] = new[] { setSizeArg1, setSizeArg2 };
 						}
 						break;
 					case ScaleDirection.Height:
@@ -1013,9 +1013,9 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 							if (elem.Layout.Height != val && elem.Layout.Width != elem.Layout.OrgWidth / elem.Layout.OrgHeight * val)
 							{
 								SetScaleTimer(null, null, elem.Layout.OrgWidth / elem.Layout.OrgHeight * val, val);
-								_linkedSizeIntern[elem] = new[] { elem.Layout.OrgWidth / elem.Layout.OrgHeight * val, val };
 								setSizeArg1 = elem.Layout.OrgWidth / elem.Layout.OrgHeight * val;
 								setSizeArg2 = val;
+								_linkedSizeIntern[elem] = new[] { setSizeArg1, setSizeArg2 };
 							}
 						}
 						else
@@ -1023,9 +1023,9 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 							if (elem.Layout.Height != val && elem.Layout.Width != elem.Layout.OrgHeight / elem.Layout.OrgWidth * val)
 							{
 								SetScaleTimer(null, null, elem.Layout.OrgHeight / elem.Layout.OrgWidth * val, val);
-								_linkedSizeIntern[elem] = new[] { elem.Layout.OrgHeight / elem.Layout.OrgWidth * val, val };
 								setSizeArg1 = elem.Layout.OrgHeight / elem.Layout.OrgWidth * val;
 								setSizeArg2 = val;
+								_linkedSizeIntern[elem] = new[] { setSizeArg1, setSizeArg2 };
 							}
 						}
 						break;
