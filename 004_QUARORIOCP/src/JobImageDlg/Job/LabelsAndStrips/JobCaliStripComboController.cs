@@ -86,7 +86,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
 					// Only the key sets are compared. A new dictionary with the same device types
 					// but other names does not refill the combos, because TryGetValue succeeds
 					// whenever ContainsKey did.
-					if (m_measurementDeviceCollection != null && m_measurementDeviceCollection.Count == value.Count)
+					if (dictionariesAreEqual)
 					{
 						foreach (KeyValuePair<MeasurementDeviceType, string> pair in m_measurementDeviceCollection)
 						{

@@ -74,7 +74,7 @@ namespace QUARORIO.CP.JobImageDlg.Job.LabelsAndStrips
                     bool same = m_measurementDeviceCollection.Count == value.Count;
                     // Collections of different sizes are counted as different, and only keys are
                     // compared; a changed description alone does not trigger a refill.
-                    if (m_measurementDeviceCollection != null && m_measurementDeviceCollection.Count == value.Count)
+                    if (same)
                     {
                         foreach (KeyValuePair<MeasurementDeviceType, string> pair in m_measurementDeviceCollection)
                         {
