@@ -321,6 +321,9 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                     // _sendChange and writes the conversion type back.
                     checkBoxPDF.Checked = pdfType == ConversionType.Tone;
 
+                    // Setting the sync checkbox raises OnCheckBoxSyncWithCTCheckedChanged. That
+                    // sets _syncWithCT, which the branches below read, and writes UseLWasCT back
+                    // before the inputs are disabled and refilled below.
                     if (_isLW)
                         _checkBoxSyncWithCT.Checked = currentWorkflow.ColorManagementSettings.UseLWasCT == true;
 
@@ -335,13 +338,8 @@ namespace QUARORIO.CP.Workflow.ColorManagement
                             SetICCSimulationProfile(currentWorkflow);
                     }
 
-                    // Setting the sync checkbox raises OnCheckBoxSyncWithCTCheckedChanged. That
-                    // sets _syncWithCT and writes UseLWasCT back before the inputs are disabled
-                    // and refilled here.
                     if (_isLW && currentWorkflow.ColorManagementSettings.UseLWasCT == true)
                     {
-                        _checkBoxSyncWithCT.Checked = true;
-
                         checkBoxPDF.Enabled = false;
                         _profileCMYK.Enabled = false;
                         _profileRGB.Enabled = false;
