@@ -537,28 +537,27 @@ namespace QUARORIO.CP.Workflow
             IHotfolder hotfolder = _dialogController.SelectionProvider.DataRoot as IHotfolder;
             if (hotfolder == null)
             {
+                // Without a hotfolder the empty list is bound afresh and the selection cleared.
                 _selectedItem = null;
                 _workflowOrderTable.DataSource = null;
-                _workflowOrderTable.DataSource = this._wfItemList;
-                _workflowOrderTable.RefreshData();
-                UpdateButtonState();
-                return;
             }
-
-            // Assumes RelatedWorkflowCollection has been set before the first refresh; a null
-            // collection throws here.
-            _workflowOrderTable.EnableOrderPositionButtons(_relatedWorkflowCollection.Count > 0);
-
-            foreach (var item in _relatedWorkflowCollection)
+            else
             {
-                WorkflowItem workflowItem = new WorkflowItem(item);
-                this._wfItemList.Add(workflowItem);
-            }
+                // Assumes RelatedWorkflowCollection has been set before the first refresh; a null
+                // collection throws here.
+                _workflowOrderTable.EnableOrderPositionButtons(_relatedWorkflowCollection.Count > 0);
 
-            // Sort before binding so row position equals SequenceOrderIndex. The reorder handler
-            // renumbers from list position, so an unsorted list would write a scrambled order back
-            // to the workflows.
-            _wfItemList.Sort(new SequenceOrderIndexComparer());
+                foreach (var item in _relatedWorkflowCollection)
+                {
+                    WorkflowItem workflowItem = new WorkflowItem(item);
+                    this._wfItemList.Add(workflowItem);
+                }
+
+                // Sort before binding so row position equals SequenceOrderIndex. The reorder handler
+                // renumbers from list position, so an unsorted list would write a scrambled order back
+                // to the workflows.
+                _wfItemList.Sort(new SequenceOrderIndexComparer());
+            }
 
             _workflowOrderTable.DataSource = this._wfItemList;
             _workflowOrderTable.RefreshData();
