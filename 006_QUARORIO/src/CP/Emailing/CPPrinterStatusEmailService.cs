@@ -226,27 +226,10 @@ namespace QUARORIO.CP.Emailing
                             bool secondPrinterStatusOK = printerAfterWait.PrinterErrorCount == 0;
                             if (firstPrinterStatusOK == secondPrinterStatusOK && secondPrinterStatusOK)
                             {
-                                PrinterState removedPrinterState = null;
-
                                 // Removes every record that matches the name of the printer object
                                 // read when the event was handled, since the printer now reports
                                 // no errors.
-                                foreach (PrinterState _printerState in _sentPrinterStates)
-                                {
-                                    if (_printerState.PrinterName.Equals(printer.PrinterName))
-                                    {
-                                        if (_printerState.EmailSent)
-                                        {
-                                            removedPrinterState = _printerState;
-                                            break;
-                                        }
-                                    }
-                                }
-
-                                if (removedPrinterState != null)
-                                {
-                                    _sentPrinterStates.RemoveAll(s => s.PrinterName.Equals(printer.PrinterName) && s.EmailSent);
-                                }
+                                _sentPrinterStates.RemoveAll(s => s.PrinterName.Equals(printer.PrinterName) && s.EmailSent);
                             }
                         }
                     }
