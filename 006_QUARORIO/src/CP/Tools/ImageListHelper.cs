@@ -10,22 +10,10 @@ namespace QUARORIO.CP.Tools
         /// The resource is looked up in the assembly of the caller, so path must be a manifest
         /// resource name in that assembly.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static bool AddImage(string path, ImageList list)
         {
-            Stream st = System.Reflection.Assembly.GetCallingAssembly().
-                GetManifestResourceStream(path);
-
-            if (st == null)
-                return false;
-
-            Bitmap bm = new Bitmap(st);
-
-            if (bm == null)
-                return false;
-
-            list.Images.Add(bm);
-
-            return true;
+            return AddImage(path, list, System.Reflection.Assembly.GetCallingAssembly());
         }
 
         /// <summary>
