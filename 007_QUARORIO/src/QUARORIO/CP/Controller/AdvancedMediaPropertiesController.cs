@@ -128,7 +128,6 @@ namespace QUARORIO.CP.Controller
         /// <returns>The status code if an error has occurred</returns>
         public MediaMgtResult SaveAdvancedMediaSettings()
         {
-            bool usingSpooler = false;
             MediaMgtResult status = MediaMgtResult.Success;
 
             //1. Save the paper settings
@@ -155,7 +154,7 @@ namespace QUARORIO.CP.Controller
 
                 //2. Check if the printer is connected to a spooler.
                 // This is set afresh for each printer, before the type and media interface checks.
-                usingSpooler = pInstance.CurrentConnection is PrinterSpoolerConnection;
+                bool usingSpooler = pInstance.CurrentConnection is PrinterSpoolerConnection;
 
                 IPrinterMediaMgt mediaMgt = pInstance as IPrinterMediaMgt;
 
