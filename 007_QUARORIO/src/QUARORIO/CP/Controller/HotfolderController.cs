@@ -232,9 +232,8 @@ namespace QUARORIO.CP.Controller
                     // Requires every in-use printer to be in the reference set, with equal
                     // counts; unused printers are ignored. Reference {A,B} matches {A in use, B
                     // in use} but not {A in use, B unused}.
-                    if ((wfs[0].WFPrinterSettings.Keys.Where(printerId => wfs[0].WFPrinterSettings[printerId].InUse).Count() == printers.Count) &&
-                        wfs[0].WFPrinterSettings.Keys.Where(printerID => wfs[0].WFPrinterSettings[printerID].InUse).All(printerID => printers.Contains(printerID))
-                        )
+                    List<Guid> inUsePrinters = wfs[0].WFPrinterSettings.Keys.Where(printerId => wfs[0].WFPrinterSettings[printerId].InUse).ToList();
+                    if (inUsePrinters.Count == printers.Count && inUsePrinters.All(printerID => printers.Contains(printerID)))
                     {
                         hotfolderForMigration.Add(actHotfolder);
                     }
