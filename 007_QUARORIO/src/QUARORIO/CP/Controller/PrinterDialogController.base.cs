@@ -86,12 +86,12 @@ namespace QUARORIO.CP.Controller
                 _origPrinterName = selectedPrinter.PrinterName;
 
                 _origPrinter = selectedPrinter;
-                // Keep the current status so a cancel can restore it after editing.
-                _sourcePrinterStatus = selectedPrinter.PrinterStatus;
                 
 				//perserve the state of the selected printer
                 if (_isNewPrinter == false)
                 {
+                    // Keep the current status so a cancel can restore it after editing.
+                    _sourcePrinterStatus = selectedPrinter.PrinterStatus;
                     // The printer is disabled so it is not used while its settings are open for
                     // editing. A read-only dialog does not change the printer status, and Reset
                     // also skips restoring it for Denied access.
