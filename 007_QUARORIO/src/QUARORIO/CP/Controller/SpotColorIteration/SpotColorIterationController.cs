@@ -287,14 +287,9 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
 					_parameters.ChartID = (chartItems[0].Tag as ChartDataXMLEntry).ID.Value;
 					_standardItems = GetStandardItems();
 					_parameters.StandardDetail = GetStandardDetailID();
-					_paperTint = GetPaperTint();
-					_spotColorLoader.StartAsyncLoading();
 				}
-				else
-				{
-					_paperTint = GetPaperTint();
-					_spotColorLoader.StartAsyncLoading();
-				}
+				_paperTint = GetPaperTint();
+				_spotColorLoader.StartAsyncLoading();
 
 			}
 		}
