@@ -677,13 +677,17 @@ namespace QUARORIO.CP.Channels.Model
             ColorDefinitionModel cDef = obj as ColorDefinitionModel;
             if(cDef != null)
             {
-                if (this.IsEqual(cDef))
+                // Ordered by the < and > operators; when neither holds the definitions are equal,
+                // as IsEqual defines it.
+                if (this < cDef)
                 {
-                    return 0;
+                    return -1;
                 }
-
-                // Unequal definitions are ordered by the same rules as the < and > operators.
-                return this < cDef ? -1 : 1;
+                if (this > cDef)
+                {
+                    return 1;
+                }
+                return 0;
             }
             else
             {
