@@ -281,9 +281,9 @@ namespace QUARORIO.CP.Channels.View
                         _gradationComboBox.SelectedText = channel.ColorDefinition.Gradation;
                     }
 
-                    // A database colour is checked first and shows its name in item 0. Then a
-                    // device-unspecific colour without white ink shows as custom spot, and white ink shows as item
-                    // 2.
+                    // A database colour is checked first and shows its name in item 0. Then white
+                    // ink shows as item 2, and a device-unspecific colour without white ink shows as
+                    // custom spot.
                     if (channel.ColorDefinition.FoundInDB) // is from Database
                     {
                         _colorComboBox.SelectedIndex = 0;
@@ -291,15 +291,15 @@ namespace QUARORIO.CP.Channels.View
                     }
                     else
                     {
-                        if (channel.ColorDefinition.ChannelColor == ChannelType.DEVICEUNSPECIFIC && !ColorContextTool.HasWhiteInk(channel.ColorDefinition))
-                        {
-                            _colorComboBox.SelectedIndex = 1;
-                            SetDefineColourComboItemStrings(string.Empty, _customSpot);
-                        }
-                        else if (ColorContextTool.HasWhiteInk(channel.ColorDefinition))
+                        if (ColorContextTool.HasWhiteInk(channel.ColorDefinition))
                         {
                             _colorComboBox.SelectedIndex = 2;
                             SetDefineColourComboItemStrings(string.Empty, string.Empty);
+                        }
+                        else if (channel.ColorDefinition.ChannelColor == ChannelType.DEVICEUNSPECIFIC)
+                        {
+                            _colorComboBox.SelectedIndex = 1;
+                            SetDefineColourComboItemStrings(string.Empty, _customSpot);
                         }
                     }
                 }
