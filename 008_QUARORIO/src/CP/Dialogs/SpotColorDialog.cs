@@ -745,8 +745,10 @@ namespace QUARORIO.CP.Dialogs
             }
             finally
             {
-                // Runs on every path except the early return above, which leaves the dialog open
-                // for correction. The ParamsChanged handler is detached whenever the dialog closes.
+                // Closes only when DialogResult is not None. The early return above sets None, so
+                // the dialog stays open for correction. An exception thrown before OK is set keeps
+                // the value DialogResult had on entry, so when that was None the dialog stays open
+                // too. The ParamsChanged handler is detached whenever the dialog closes.
                 if (this.DialogResult != DialogResult.None)
                 {
                     this.CloseDialog();
