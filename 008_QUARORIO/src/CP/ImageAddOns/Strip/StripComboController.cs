@@ -52,8 +52,7 @@ namespace QUARORIO.CP.ImageAddOns.Strip
 
                     // Collections of different size are replaced, and so is an equal-sized
                     // collection with a missing key.
-                    if (m_measurementDeviceCollection != null &&
-                        m_measurementDeviceCollection.Count == (value.Count))
+                    if (areDevicesEqual)
                     {
                         foreach (var kvp in m_measurementDeviceCollection)
                         {
