@@ -263,8 +263,9 @@ namespace QUARORIO.CP.Printer
             blocked |= SetWarning(_nameNotUniqueError, hasName && !_controller.IsPrinterNameUnique());
             blocked |= SetWarning(_invalidConnection, hasName && !_controller.Printer.CurrentConnection.Validate());
 
-            this.OkButton.Enabled = _controller.IsValid && !blocked;
-            this.SaveToolStripMenuItem.Enabled = _controller.IsValid && !blocked;
+            bool canSave = _controller.IsValid && !blocked;
+            this.OkButton.Enabled = canSave;
+            this.SaveToolStripMenuItem.Enabled = canSave;
         }
 
         private bool SetWarning(QuarorioWarningDescription warning, bool show)
