@@ -21,12 +21,8 @@ namespace QUARORIO.CP.Queue
 
         #region ctor
         public DelayedComparer(int interval)
+            : this(new Dictionary<int, int> { { 0, interval } })
         {
-
-            _dynamicInterval = new Dictionary<int, int>();
-            _dynamicInterval.Add(0, interval);
-            Enabled = false;
-            this.Tick += Sort;
         }
 
         public DelayedComparer(Dictionary<int,int> dynamicInterval)
