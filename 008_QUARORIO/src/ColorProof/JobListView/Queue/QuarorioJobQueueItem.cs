@@ -121,8 +121,6 @@ namespace QUARORIO.ColorProof.JobListView.Queue
             frameTimer = new Timer();
             frameTimer.Interval = 100;
             frameTimer.Tick += frameTimer_Tick;
-            if (_isDrawThrobber)
-                frameTimer.Start();
         }
 
         /// <summary>
