@@ -820,55 +820,37 @@ namespace QUARORIO.Controls
         /// </summary>
         private void EnableControlsByReadOnlyFlag()
         {
-            if (_readOnlyFlag && !_allowReadOnly)
+            bool enabled = !(_readOnlyFlag && !_allowReadOnly);
+            //left site
+            _StandardPrompt.Enabled = enabled;
+            panelProfileInfo.Enabled = enabled;
+            textboxProfileInfo.Enabled = enabled;
+            labelProfile.Enabled = enabled;
+            comboStandard.Enabled = enabled;
+            labelVersion.Enabled = enabled;
+            comboProofType.Enabled = enabled;
+            labelProofType.Enabled = enabled;
+            //right site
+            labelSettings.Enabled = enabled;
+            panelSettings.Enabled = enabled;
+            labelActCali.Enabled = enabled;
+            labelActPap.Enabled = enabled;
+            labelActPrinter.Enabled = enabled;
+            labelCali.Enabled = enabled;
+            _MediaLabel.Enabled = enabled;
+            labelPrinter.Enabled = enabled;
+            if (!enabled)
             {
                 //left site
-                _StandardPrompt.Enabled = false;
-                panelProfileInfo.Enabled = false;
-                textboxProfileInfo.Enabled = false;
-
                 panelStdCustom.Enabled = false;
                 comboEmbedded.Enabled = false;
                 fileBoxStandard.Enabled = false;
                 comboIntent.Enabled = false;
                 labelIntent.Enabled = false;
-                labelProfile.Enabled = false;
-                comboStandard.Enabled = false;
-
-                labelVersion.Enabled = false;
-                comboProofType.Enabled = false;
                 comboVersion.Enabled = false;
-                labelProofType.Enabled = false;
                 //right site
                 _sharpeningParameterControl.Enabled = false;
                 _sharpeningCheckBox.Enabled = false;
-                labelSettings.Enabled = false;
-                panelSettings.Enabled = false;
-                labelActCali.Enabled = false;
-                labelActPap.Enabled = false;
-                labelActPrinter.Enabled = false;
-                labelCali.Enabled = false;
-                _MediaLabel.Enabled = false;
-                labelPrinter.Enabled = false;
-            }
-            else
-            {
-                _StandardPrompt.Enabled = true;
-                panelProfileInfo.Enabled = true;
-                textboxProfileInfo.Enabled = true;
-                labelProfile.Enabled = true;
-                comboStandard.Enabled = true;
-                labelVersion.Enabled = true;
-                comboProofType.Enabled = true;
-                labelProofType.Enabled = true;
-                labelSettings.Enabled = true;
-                panelSettings.Enabled = true;
-                labelActCali.Enabled = true;
-                labelActPap.Enabled = true;
-                labelActPrinter.Enabled = true;
-                labelCali.Enabled = true;
-                _MediaLabel.Enabled = true;
-                labelPrinter.Enabled = true;
             }
         }
 
