@@ -307,15 +307,10 @@ namespace QUARORIO.Preview
             {
                 IndexPO aIndex = (IndexPO)_printOrder[i];
                 if (aIndex.sum)
-                {
                     aIndex.actIndex = maxID - shift + 2;
-                    ((ChannelControl)_list[i]).ChannelPrintOrder = aIndex.actIndex + negCount;
-                }
                 else
-                {
                     aIndex.actIndex -= shift;
-                    ((ChannelControl)_list[i]).ChannelPrintOrder = aIndex.actIndex + negCount;
-                }
+                ((ChannelControl)_list[i]).ChannelPrintOrder = aIndex.actIndex + negCount;
             }
         }
         #endregion Make cons line
