@@ -58,13 +58,9 @@ namespace QUARORIO.CP.Amazon
             _settings = settings;
         }
 
-        public void Refresh(AmazonSerivceSettingsDataBase settings)
+        public virtual void Refresh(AmazonSerivceSettingsDataBase settings)
         {
             _settings = settings;
-            var dynamicSettings = this as AmazonServiceDynamicSettings;
-            var settingsData = settings as AmazonSerivceSettingsData;
-            if (dynamicSettings != null && settingsData != null)
-                dynamicSettings._settings = settingsData;
             Refresh();
         }
 
@@ -122,6 +118,14 @@ namespace QUARORIO.CP.Amazon
         {
             _settings = settings;
             _currentMode = mode;
+        }
+
+        public override void Refresh(AmazonSerivceSettingsDataBase settings)
+        {
+            var settingsData = settings as AmazonSerivceSettingsData;
+            if (settingsData != null)
+                _settings = settingsData;
+            base.Refresh(settings);
         }
 
         /// <summary>
