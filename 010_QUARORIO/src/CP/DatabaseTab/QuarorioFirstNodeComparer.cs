@@ -9,19 +9,11 @@ namespace QUARORIO.CP.DatabaseTab
 	    public int Compare(HierarchicalDataNode x, HierarchicalDataNode y)
         {
 	        // Nodes that are not MediaNode, or have no tag, count as non-System, and System true
-	        // sorts before false.
+	        // sorts before false; ties fall back to the text order.
 	        var xSystem = x is MediaNode && x.Tag != null && x.Tag.System;
 	        var ySystem = y is MediaNode && y.Tag != null && y.Tag.System;
-	        if (xSystem || ySystem)
-	        {
-	            var systemCmp = ySystem.CompareTo(xSystem);
-	            if (systemCmp != 0)
-	                return systemCmp;
-
-	            return x.Text.CompareTo(y.Text);
-	        }
-
-	        return x.Text.CompareTo(y.Text);
+	        int c = ySystem.CompareTo(xSystem);
+	        return c != 0 ? c : x.Text.CompareTo(y.Text);
 	    }
 	}
 }
