@@ -61,12 +61,12 @@ namespace QUARORIO.CP.Proxy
 				}
 				catch (ApplicationException e)
 				{
+					Trace.TraceError(String.Format("{0}: {1}: {2}", GetType().ToString(), "Lock", e.ToString()));
 					// Only for this HRESULT, and only while this thread holds neither lock, is
 					// acquisition retried once.
 					if (!_rwl.IsReaderLockHeld && !_rwl.IsWriterLockHeld
 						&& Marshal.GetHRForException(e) == -2147023436)
 					{
-						Trace.TraceError(String.Format("{0}: {1}: {2}", GetType().ToString(), "Lock", e.ToString()));
 						try
 						{
 							_rwl.AcquireWriterLock(_timeOut);
@@ -79,7 +79,6 @@ namespace QUARORIO.CP.Proxy
 					}
 					else
 					{
-						Trace.TraceError(String.Format("{0}: {1}: {2}", GetType().ToString(), "Lock", e.ToString()));
 						return false;
 					}
 				}
