@@ -330,7 +330,7 @@ namespace QUARORIO.CPTypes.ColorProcessing
 
         public bool ContoneEmpty()
         {
-            return string.IsNullOrEmpty(ContoneProfile) ? true : false;
+            return string.IsNullOrEmpty(ContoneProfile);
         }
 
         /// <summary>
