@@ -432,10 +432,7 @@ namespace QUARORIO.CPTypes.ColorProcessing
 
         public bool ContoneEmpty()
         {
-            if (string.IsNullOrEmpty(ContoneProfile))
-                return true;
-
-            return false;
+            return string.IsNullOrEmpty(ContoneProfile);
         }
 
         public bool ContoneExist()
