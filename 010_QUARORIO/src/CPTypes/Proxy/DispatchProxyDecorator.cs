@@ -92,7 +92,9 @@ namespace QUARORIO.CPTypes.Proxy
                     {
                         return retval.result;
                     }
-                    var dictionary = Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(retval.result.GetType().GetGenericArguments()[0], retval.result.GetType().GetGenericArguments()[1])) as IDictionary;
+                    Type keyType = retval.result.GetType().GetGenericArguments()[0];
+                    Type valueType = retval.result.GetType().GetGenericArguments()[1];
+                    var dictionary = Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(keyType, valueType)) as IDictionary;
                     IDictionaryEnumerator iEnumDic = (retval.result as IDictionary).GetEnumerator();
                     while (iEnumDic.MoveNext())
                     {
@@ -101,13 +103,13 @@ namespace QUARORIO.CPTypes.Proxy
                             return retval.result;
                         }
                         ISyncItemAdmin sync_obj = DispatchProxyFactory.GetProxy(iEnumDic.Value as ISyncItemAdmin);
-                        if (!retval.result.GetType().GetGenericArguments()[1].IsInstanceOfType(sync_obj))
+                        if (!valueType.IsInstanceOfType(sync_obj))
                         {
                             return retval.result;
                         }
                         dictionary.Add(iEnumDic.Key, sync_obj);
                     }
-                    return Activator.CreateInstance(typeof(ReadOnlyDictionary<,>).MakeGenericType(retval.result.GetType().GetGenericArguments()[0], retval.result.GetType().GetGenericArguments()[1]), dictionary) as IDictionary;
+                    return Activator.CreateInstance(typeof(ReadOnlyDictionary<,>).MakeGenericType(keyType, valueType), dictionary) as IDictionary;
                 }
                 if (retval.result != null && retval.result is IList)
                 {
