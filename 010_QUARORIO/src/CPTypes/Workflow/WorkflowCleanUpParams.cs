@@ -546,62 +546,14 @@ namespace QUARORIO.CPTypes.Workflow
                         {
                             // Only an Indeterminate tri state writes a TriState attribute. Checked
                             // and Unchecked write nothing.
-                            xmlTextWriterString.WriteStartElement("AutoDel");
-                            if (_triDelete == CheckState.Indeterminate)
-                                xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
-
-                            xmlTextWriterString.Backend.WriteString(_deleteImages.ToString());
-                            xmlTextWriterString.WriteEndElement();
-
-                            xmlTextWriterString.WriteStartElement("Backup");
-                            if (_triBackup == CheckState.Indeterminate)
-                                xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
-
-                            xmlTextWriterString.Backend.WriteString(_backupImages.ToString());
-                            xmlTextWriterString.WriteEndElement();
-
-                            xmlTextWriterString.WriteStartElement("BackupPath");
-                            if (_triDestFolder == CheckState.Indeterminate)
-                                xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
-
-                            xmlTextWriterString.Backend.WriteString(_imageBackupDest.ToString());
-                            xmlTextWriterString.WriteEndElement();
-
-                            xmlTextWriterString.WriteStartElement("Prefix");
-                            if (_triPrefix == CheckState.Indeterminate)
-                                xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
-
-                            xmlTextWriterString.Backend.WriteString(_imagePrefix.ToString());
-                            xmlTextWriterString.WriteEndElement();
-
-                            xmlTextWriterString.WriteStartElement("Sufix");
-                            if (_triSuffix == CheckState.Indeterminate)
-                                xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
-
-                            xmlTextWriterString.Backend.WriteString(_imageSufix.ToString());
-                            xmlTextWriterString.WriteEndElement();
-
-                            xmlTextWriterString.WriteStartElement("Overwrite");
-                            if (_triOverwrite == CheckState.Indeterminate)
-                                xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
-
-                            xmlTextWriterString.Backend.WriteString(_imageOverwrite.ToString());
-                            xmlTextWriterString.WriteEndElement();
-
-                            xmlTextWriterString.WriteStartElement("DelBackupFiles");
-                            if (_triDeleteBackup == CheckState.Indeterminate)
-                                xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
-
-                            xmlTextWriterString.Backend.WriteString(_deleteImagesBackup.ToString());
-                            xmlTextWriterString.WriteEndElement();
-
-                            xmlTextWriterString.WriteStartElement("BackupDelTimeInHours");
-                            if (_triDeleteBackupTime == CheckState.Indeterminate)
-                                xmlTextWriterString.WriteAttributeString("TriState", true.ToString());
-
-                            xmlTextWriterString.Backend.WriteString(_deleteImagesBackupTime.ToString());
-                            xmlTextWriterString.WriteEndElement();
-
+                            WriteTriStateElement(xmlTextWriterString, "AutoDel", _deleteImages.ToString(), _triDelete);
+                            WriteTriStateElement(xmlTextWriterString, "Backup", _backupImages.ToString(), _triBackup);
+                            WriteTriStateElement(xmlTextWriterString, "BackupPath", _imageBackupDest.ToString(), _triDestFolder);
+                            WriteTriStateElement(xmlTextWriterString, "Prefix", _imagePrefix.ToString(), _triPrefix);
+                            WriteTriStateElement(xmlTextWriterString, "Sufix", _imageSufix.ToString(), _triSuffix);
+                            WriteTriStateElement(xmlTextWriterString, "Overwrite", _imageOverwrite.ToString(), _triOverwrite);
+                            WriteTriStateElement(xmlTextWriterString, "DelBackupFiles", _deleteImagesBackup.ToString(), _triDeleteBackup);
+                            WriteTriStateElement(xmlTextWriterString, "BackupDelTimeInHours", _deleteImagesBackupTime.ToString(), _triDeleteBackupTime);
                         }
                         xmlTextWriterString.WriteEndElement();
                         //------------------------------------
@@ -639,6 +591,17 @@ namespace QUARORIO.CPTypes.Workflow
                 return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// Write an element with its value, adding TriState="True" only when the state is Indeterminate
+        /// </summary>
+        private static void WriteTriStateElement(XmlTextWriterString writer, string name, string value, CheckState state)
+        {
+            if (state == CheckState.Indeterminate)
+                writer.WriteElementAttributeString(name, value, "TriState", true.ToString());
+            else
+                writer.WriteElementString(name, value);
         }
 
         /// <summary>
