@@ -28,15 +28,11 @@ namespace QUARORIO.CPTypes.Xml
 
         protected static void Transform(StringReader reader, StringWriter writer, XslCompiledTransform transformer)
         {
-            try
+            using (var contentReader = XmlReader.Create(reader))
             {
-                using (var contentReader = XmlReader.Create(reader))
-                {
-                    var outWriter = XmlWriter.Create(writer);
-                    transformer.Transform(contentReader, outWriter);
-                }
+                var outWriter = XmlWriter.Create(writer);
+                transformer.Transform(contentReader, outWriter);
             }
-            catch (Exception) { throw; }
         }
 
         /// <summary>
