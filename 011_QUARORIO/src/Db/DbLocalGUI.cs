@@ -529,10 +529,7 @@ namespace QUARORIO.Db
 				    {
 					    // A failed insert or one that affected no rows is traced above and
 					    // returns false, so the caller does not commit.
-					    if (result <= 0)
-					    {
-						    succeeded = false;
-					    }
+					    succeeded = false;
 				    }
 			    }
 			}
