@@ -74,13 +74,15 @@ namespace DbSetup.LiteMigration
                                 {
                                     // get column names from source table
                                     DataTable schemaTable = reader.GetSchemaTable();
+                                    // Columns whose names start with "__" are not copied.
+                                    List<string> copiedColumns = schemaTable.Rows.Cast<DataRow>().Select(row => row["ColumnName"].ToString()).Where(colName => !colName.StartsWith("__")).ToList();
                                     // Column names are taken from the source reader, so the target
                                     // table must have columns with the same names. The insert
                                     // fails otherwise.
-                                    string targetTableColumns = string.Join(", ", schemaTable.Rows.Cast<DataRow>().Where(row => !row["ColumnName"].ToString().StartsWith("__")).Select(row => row["ColumnName"]));
+                                    string targetTableColumns = string.Join(", ", copiedColumns);
                                     // Each parameter is named after its column. For columns A and
                                     // B this gives "@A, @B".
-                                    string targetTableParams = string.Join(", ", schemaTable.Rows.Cast<DataRow>().Where(row => !row["ColumnName"].ToString().StartsWith("__")).Select(row => $"@{row["ColumnName"]}"));
+                                    string targetTableParams = string.Join(", ", copiedColumns.Select(colName => $"@{colName}"));
 
                                     // Only the table name is bracketed here. Column names are used
                                     // bare, so a name that needs quoting breaks this statement.
@@ -99,11 +101,8 @@ namespace DbSetup.LiteMigration
                                             // reused, so every row carries its own values.
                                             targetCommand.Parameters.Clear();
 
-                                            foreach (DataRow row in schemaTable.Rows)
+                                            foreach (string colName in copiedColumns)
                                             {
-                                                var colName = row["ColumnName"].ToString();
-                                                if (colName.StartsWith("__"))
-                                                    continue;
                                                 // The value is read by column name. A null becomes
                                                 // DBNull through CreateParameter.
                                                 targetCommand.Parameters.Add(CreateParameter(targetCommand, $"@{colName}", reader[colName]));
