@@ -112,7 +112,7 @@ namespace DbSetup.ScriptEngine {
             if (_parentVariableManager == null) {
               newParentVariablesResolved = new Dictionary<string, string>(_variable2Value);
             } else {
-              newParentVariablesResolved = new Dictionary<string, string>(_parentVariableManager.Variable2Value);
+              newParentVariablesResolved = new Dictionary<string, string>(parentResolved);
             }
 
             // Names defined in this scope shadow the parent's, so they are dropped from the parent
