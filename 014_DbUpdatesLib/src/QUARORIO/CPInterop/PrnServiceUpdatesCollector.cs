@@ -544,7 +544,7 @@ namespace QUARORIO.CPInterop
         /// </summary>
         void HandlePrinterTypePaperTableChanges(List<IChangeResultEntry> changeResults)
         {
-            UpdateItem[] paperTypeUpdates = new UpdateItem[changeResults.Count];
+            List<UpdateItem> paperTypeUpdates = new List<UpdateItem>();
 
             for (int i = 0; i < changeResults.Count; i++)
             {
@@ -554,14 +554,13 @@ namespace QUARORIO.CPInterop
                     Guid id = (Guid)(changeResults[i].GetResultEntryValue(ColumnName.PaperType).DataValue);
                     uint action = ACTION_UPDATED;
 
-                    paperTypeUpdates[i] = new UpdateItem(id, action);
+                    paperTypeUpdates.Add(new UpdateItem(id, action));
                 }
             }
-            paperTypeUpdates = paperTypeUpdates.Where(u => u != null).ToArray();
             
-            if (paperTypeUpdates.Length != 0)
+            if (paperTypeUpdates.Count != 0)
             {
-                Update(paperTypeUpdates, UpdatesPaperTypeEvent, false);
+                Update(paperTypeUpdates.ToArray(), UpdatesPaperTypeEvent, false);
             }
         }
 
