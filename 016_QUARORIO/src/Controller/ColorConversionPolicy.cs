@@ -71,7 +71,7 @@ namespace QUARORIO.Controller
                     // Example: no file plus an embedded profile gives doPreprocessing true; no
                     // file and no embedded profile gives false.
                     useEmbedded = string.IsNullOrEmpty(colorProfile) || !File.Exists(colorProfile);
-                    if (string.IsNullOrEmpty(colorProfile) || !File.Exists(colorProfile))
+                    if (useEmbedded)
                     {                        
                         doPreprocessing = hasEmbeddedInputProfile;
                     }
