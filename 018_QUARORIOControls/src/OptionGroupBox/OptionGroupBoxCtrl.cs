@@ -838,18 +838,10 @@ namespace QUARORIO.Controls.OptionGroupBox
             {
                 if (x <= dgvCheckBoxes.Rows.Count)
                 {
-                    int i;
-                    if (dgvCheckBoxes.CheckBoxList.Count == 0)
-                    {
-                        // An empty list trims back to NumberOfRows, never below it. Otherwise only
-                        // the surplus rows above both the rows the items need and NumberOfRows
-                        // are removed from the end.
-                        i = dgvCheckBoxes.Rows.Count - _numberOfRows;
-                    }
-                    else
-                    {
-                        i = dgvCheckBoxes.Rows.Count - Math.Max(x, _numberOfRows);
-                    }
+                    // Only the surplus rows above both the rows the items need and NumberOfRows
+                    // are removed from the end, never going below NumberOfRows. An empty list
+                    // needs no rows (x is 0), so it trims back to NumberOfRows.
+                    int i = dgvCheckBoxes.Rows.Count - Math.Max(x, _numberOfRows);
                     for (int j = 0; j < i; j++)
                     {
                         int Index = dgvCheckBoxes.Rows.Count - 1;
