@@ -520,7 +520,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
 
                 // The old index is restored only when it still names a visible row after the
                 // rebind.
-                if (curScroll != -1 && RowCount > 0 && curScroll < RowCount && Rows[curScroll].Visible)
+                if (curScroll != -1 && curScroll < RowCount && Rows[curScroll].Visible)
                 {
                     FirstDisplayedScrollingRowIndex = curScroll;
                 }
