@@ -1708,11 +1708,8 @@ namespace QUARORIO.Controls.PropertyControls.Grid
                         ParentDescriptorsPropertyObjects[ParentDescriptorsPropertyObjects.Count - 1].PropertyObject, _propertyObject);
                     for (int i = ParentDescriptorsPropertyObjects.Count - 2; i >= 0; i--)
                     {
-                        if (i >= 0)
-                        {
-                            ParentDescriptorsPropertyObjects[i].Descriptor.SetValue(ParentDescriptorsPropertyObjects[i].PropertyObject,
-                                ParentDescriptorsPropertyObjects[i + 1].PropertyObject);
-                        }
+                        ParentDescriptorsPropertyObjects[i].Descriptor.SetValue(ParentDescriptorsPropertyObjects[i].PropertyObject,
+                            ParentDescriptorsPropertyObjects[i + 1].PropertyObject);
                     }
                 }
 
