@@ -294,9 +294,9 @@ namespace QUARORIO.Controls.PropertyControls.Grid
 
 		protected override void OnKeyPress(KeyPressEventArgs e)
 		{
-			// Backspace (8) always passes, because the shortened text is filtered in
-			// OnTextChanged.
-			if (e.KeyChar == 8 || char.IsControl(e.KeyChar) || _filter == FilterType.NoFilter)
+			// Control characters, such as Backspace (8), always pass, because any text they change
+			// is filtered in OnTextChanged.
+			if (char.IsControl(e.KeyChar) || _filter == FilterType.NoFilter)
 			{
 				base.OnKeyPress(e);
 				return;
