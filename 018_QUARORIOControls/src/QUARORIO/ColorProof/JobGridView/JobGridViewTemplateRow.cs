@@ -177,11 +177,12 @@ namespace QUARORIO.ColorProof.JobGridView
             {
                 // Text with no space left cannot be shortened by words; it is returned as is and
                 // the drawing rectangle clips it.
-                if (drawingString.LastIndexOf(" ") < 0)
+                int lastSpace = drawingString.LastIndexOf(" ");
+                if (lastSpace < 0)
                 {
                     return drawingString;
                 }
-                drawingString = drawingString.Remove(drawingString.LastIndexOf(" "));
+                drawingString = drawingString.Remove(lastSpace);
 
                 if (graphics.MeasureString(drawingString, fnt).Width > rowWidth)
                 {
