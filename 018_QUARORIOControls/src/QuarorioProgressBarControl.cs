@@ -42,9 +42,7 @@ namespace QUARORIO.Controls
                 // Minimum <= Maximum always holds. Value is re-clamped and block sizes are
                 // recomputed here.
                 _minimum = Math.Min(value, _maximum);
-                _value = GetValueInRange(_value);
-                SetBlockSize();
-                Invalidate();
+                Value = _value;
             }
         }
         [DefaultValue(100d)]
@@ -58,9 +56,7 @@ namespace QUARORIO.Controls
             set
             {
                 _maximum = Math.Max(value, _minimum);
-                _value = GetValueInRange(_value);
-                SetBlockSize();
-                Invalidate();
+                Value = _value;
             }
         }
         [DefaultValue(0d)]
