@@ -33,5 +33,17 @@ namespace QUARORIO.Controls.WorkflowView.Classes
             return (Image)b;
         }
 
+        /// <summary>
+        /// ResizeImage for a freshly loaded resource image, which is disposed here; the caller
+        /// owns and disposes the returned bitmap.
+        /// </summary>
+        public static Image ResizeResource(Image source, int imageHeight)
+        {
+            using (source)
+            {
+                return ResizeImage(source, imageHeight);
+            }
+        }
+
     }
 }

@@ -110,13 +110,13 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
             switch (_status)
             {
                 case QuarorioControlConstants.OverviewWorkFlowState.Error:
-                    image = WorkflowViewHelper.ResizeImage(Resources.PrinterError, 14);
+                    image = WorkflowViewHelper.ResizeResource(Resources.PrinterError, 14);
                     break;
                 case QuarorioControlConstants.OverviewWorkFlowState.Held:
-                    image = WorkflowViewHelper.ResizeImage(Resources.PrinterHold, 14);
+                    image = WorkflowViewHelper.ResizeResource(Resources.PrinterHold, 14);
                     break;
                 case QuarorioControlConstants.OverviewWorkFlowState.InProces:
-                    image = WorkflowViewHelper.ResizeImage(Resources.PrinterReady, 14);
+                    image = WorkflowViewHelper.ResizeResource(Resources.PrinterReady, 14);
                     break;
                 case QuarorioControlConstants.OverviewWorkFlowState.Deactivated:
                     // A deactivated hotfolder gets a 1x1 bitmap so no icon shows but DrawImage
@@ -124,10 +124,10 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
                     image = new Bitmap(1, 1);
                     break;
                 case QuarorioControlConstants.OverviewWorkFlowState.NotCalibrated:
-                    image = WorkflowViewHelper.ResizeImage(Resources.PrinterNeedsCalibration, 14);
+                    image = WorkflowViewHelper.ResizeResource(Resources.PrinterNeedsCalibration, 14);
                     break;
                 case QuarorioControlConstants.OverviewWorkFlowState.Warning:
-                    image = WorkflowViewHelper.ResizeImage(Resources.PrinterWaitingForPaperChange, 14);
+                    image = WorkflowViewHelper.ResizeResource(Resources.PrinterWaitingForPaperChange, 14);
                     break;
                 // Any other status leaves image null, and no icon is drawn.
                 default:
@@ -136,6 +136,7 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
             if (image != null)
             {
                 graphics.DrawImage(image, new Point(cellBounds.X + 20, cellBounds.Y + 4));
+                image.Dispose();
             }
         }
 
@@ -146,14 +147,15 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
             // A collapsed group shows the expand arrow, an expanded one the collapse arrow.
             if (IsHotfolderCollapsed)
             {
-                collapseExpandImage = WorkflowViewHelper.ResizeImage(Resources.expand, 12);
+                collapseExpandImage = WorkflowViewHelper.ResizeResource(Resources.expand, 12);
             }
             else
             {
-                collapseExpandImage = WorkflowViewHelper.ResizeImage(Resources.collapse, 12);
+                collapseExpandImage = WorkflowViewHelper.ResizeResource(Resources.collapse, 12);
             }
 
             graphics.DrawImage(collapseExpandImage, new Point(cellBounds.X + 5, cellBounds.Y + 5));
+            collapseExpandImage.Dispose();
         }
 
         #endregion

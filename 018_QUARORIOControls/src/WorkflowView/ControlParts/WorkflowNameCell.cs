@@ -52,13 +52,13 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
             switch (_status)
             {
                 case QuarorioControlConstants.OverviewWorkFlowState.Error:
-                    img = ResizeResource(Properties.Resources.PrinterError);
+                    img = Classes.WorkflowViewHelper.ResizeResource(Properties.Resources.PrinterError, 14);
                     break;
                 case QuarorioControlConstants.OverviewWorkFlowState.Held:
-                    img = ResizeResource(Properties.Resources.PrinterHold);
+                    img = Classes.WorkflowViewHelper.ResizeResource(Properties.Resources.PrinterHold, 14);
                     break;
                 case QuarorioControlConstants.OverviewWorkFlowState.InProces:
-                    img = ResizeResource(Properties.Resources.PrinterReady);
+                    img = Classes.WorkflowViewHelper.ResizeResource(Properties.Resources.PrinterReady, 14);
                     break;
                 case QuarorioControlConstants.OverviewWorkFlowState.Deactivated:
                     // Deactivated draws a 1x1 bitmap, which leaves the icon area practically
@@ -66,26 +66,16 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
                     img = new Bitmap(1, 1);
                     break;
                 case QuarorioControlConstants.OverviewWorkFlowState.NotCalibrated:
-                    img = ResizeResource(Properties.Resources.PrinterNeedsCalibration);
+                    img = Classes.WorkflowViewHelper.ResizeResource(Properties.Resources.PrinterNeedsCalibration, 14);
                     break;
                 case QuarorioControlConstants.OverviewWorkFlowState.Warning:
-                    img = ResizeResource(Properties.Resources.PrinterWaitingForPaperChange);
+                    img = Classes.WorkflowViewHelper.ResizeResource(Properties.Resources.PrinterWaitingForPaperChange, 14);
                     break;
     }
             // The icon is placed 20 px right of and 4 px below the cell's top-left corner. Each
-            // icon is first passed through ResizeImage with 14.
+            // icon is first passed through ResizeResource with 14.
             graphics.DrawImage(img, new Point(cellBounds.X+20, cellBounds.Y+4));
             img.Dispose();
-        }
-
-        private static Image ResizeResource(Image source)
-        {
-            Image resized = Classes.WorkflowViewHelper.ResizeImage(source, 14);
-            if (!ReferenceEquals(resized, source))
-            {
-                source.Dispose();
-            }
-            return resized;
         }
     }
 }
