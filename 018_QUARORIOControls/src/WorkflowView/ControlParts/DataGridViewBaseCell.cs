@@ -337,45 +337,41 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
         private void PaintBackground(Graphics graphics, Rectangle cellBounds, object value)
         {
             // Priority: selection, then drag-over, then hover, then the style colour.
+            Color color;
             if (Selected)
             {
-                using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.SelectedCellBackgroundColor))
-                    graphics.FillRectangle(brush, cellBounds);
+                color = WorkflowViewConstants.SelectedCellBackgroundColor;
             }
             else if (IsDragOver && _cellDragBorderPart != CellDragBorderPart.NotDropArea)
             {
-                using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.HoverBackgroundColor))
-                    graphics.FillRectangle(brush, cellBounds);
+                color = WorkflowViewConstants.HoverBackgroundColor;
             }
             else if (IsHovered && (ColumnIndex < 3 || (value != null && !string.IsNullOrEmpty(value.ToString()))))
             {
-                using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.HoverBackgroundColor))
-                    graphics.FillRectangle(brush, cellBounds);
+                color = WorkflowViewConstants.HoverBackgroundColor;
             }
             else
             {
                 switch (_cellBackgroundStyle)
                 {
                     case CellBackgroundStyle.Hotfolder:
-                        using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.HotfolderRowColor))
-                            graphics.FillRectangle(brush, cellBounds);
+                        color = WorkflowViewConstants.HotfolderRowColor;
                         break;
                     case CellBackgroundStyle.InactivePrinter:
-                        using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.InactivePrinterCell))
-                            graphics.FillRectangle(brush, cellBounds);
+                        color = WorkflowViewConstants.InactivePrinterCell;
                         break;
                     default:
                         // Default rows alternate colour by odd and even row index.
                         if (RowIndex % 2 != 0)
-                            using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.AlternatingRowColor))
-                                graphics.FillRectangle(brush, cellBounds);
+                            color = WorkflowViewConstants.AlternatingRowColor;
                         else
-                            using (SolidBrush brush = new SolidBrush(WorkflowViewConstants.RegularRowColor))
-                                graphics.FillRectangle(brush, cellBounds);
+                            color = WorkflowViewConstants.RegularRowColor;
 
                         break;
                 }
             }
+            using (SolidBrush brush = new SolidBrush(color))
+                graphics.FillRectangle(brush, cellBounds);
         }
 
         #endregion
