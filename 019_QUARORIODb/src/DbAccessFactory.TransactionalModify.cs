@@ -265,12 +265,10 @@ namespace QUARORIO.Db
 				{
 					_log.LogEx(dbEx, _connectionPool.DataSource);
 					command?.Dispose();
-					if (sqlConn != null && sqlConn != _sqlConn)
-					{
-						sqlTrans?.Dispose();
-						LogoutForErrors(sqlConn);
-						_connectionPool.DisposeConnection(sqlConn);
-					}
+					// A connection and transaction opened above are handed to ErrorCleanUp, which
+					// disposes them; when they were reused these assignments change nothing.
+					_sqlConn = sqlConn;
+					_sqlTrans = sqlTrans;
 					ErrorCleanUp();
 					throw;
 				}
