@@ -742,8 +742,8 @@ namespace QUARORIO.Db
                         var adaption = selector.Adaption.FieldCast.Item1;
                         foreach (DataRow row in ds.Tables[0].Rows)
                         {
-                            // Add throws on a duplicate name. The catch then clears the map and
-                            // returns null, so the load is tried again on the next call.
+                            // Add throws on a duplicate name. The catch then returns null, so the
+                            // load is tried again on the next call.
                             pairs.Add(adaption.Cast<string>(row["Name"]), adaption.Cast<Guid>(row["ID"]));
                         }
                     }
@@ -753,10 +753,8 @@ namespace QUARORIO.Db
                 {
                     Trace.TraceError(String.Format("{0}: {1}: {2}", typeof (DbPattern).ToString(), "Create", ex.Message));
                     // After an error nothing is kept in the singleton.
-                    pairs.Clear();
-                    pairs = null;
+                    return null;
                 }
-                return pairs;
             }
         }
     }
