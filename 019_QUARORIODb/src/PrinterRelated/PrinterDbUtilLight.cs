@@ -105,7 +105,6 @@ namespace QUARORIO.Db.PrinterRelated
           WriteRawIfNotNull(fun.Cast<string>(printer["Common"]));
           WriteRawIfNotNull(fun.Cast<string>(printer["LabelXml"]));
           WriteRawIfNotNull(fun.Cast<string>(printer["StripXml"]));
-          clearExtraNode = string.IsNullOrEmpty(overrideSettingsNode);
           string defSettings = fun.Cast<string>(printer["DefaultSettings"]);
           if (defSettings == null)
           {
@@ -122,6 +121,7 @@ namespace QUARORIO.Db.PrinterRelated
           }
           if (string.IsNullOrEmpty(overrideSettingsNode))
           {
+            clearExtraNode = true;
             overrideSettingsNode = tmpSettingsNode;
           }
           if (outPaperNode == null)
