@@ -276,17 +276,17 @@ namespace QUARORIO.Db.ProofControlAddOn
 				FastXMLReader frameXML = new FastXMLReader(jobStrip);
 				foreach (string strip in frameXML.GetAllNodes("Strips|Strip"))
 				{
-					frameXML = new FastXMLReader(strip);
-					string value = frameXML.GetFirstNodeValue("Strip|ID");
+					FastXMLReader stripXML = new FastXMLReader(strip);
+					string value = stripXML.GetFirstNodeValue("Strip|ID");
 					// XmlConvert.ToGuid throws on a missing or malformed ID, which ends the whole
 					// lookup with an error result.
 					if (stripID == XmlConvert.ToGuid(value))
 					{
-						value = frameXML.GetFirstNodeValue("Strip|Enable");
+						value = stripXML.GetFirstNodeValue("Strip|Enable");
 						// A matching but disabled strip is skipped and the search continues.
 						if (XmlConvert.ToBoolean(value))
 						{
-							value = frameXML.GetFirstNodeValue("Strip|StripTypeID");
+							value = stripXML.GetFirstNodeValue("Strip|StripTypeID");
 							stripTypeID = (string.IsNullOrEmpty(value)) ? Guid.Empty : XmlConvert.ToGuid(value);
 							break;
 						}
@@ -297,7 +297,7 @@ namespace QUARORIO.Db.ProofControlAddOn
 				// type.
 				if (stripTypeID == Guid.Empty)
 				{
-					string value = new FastXMLReader(jobStrip).GetFirstNodeValue("JobStrip|StripTypeID");
+					string value = frameXML.GetFirstNodeValue("JobStrip|StripTypeID");
 					stripTypeID = (string.IsNullOrEmpty(value)) ? Guid.Empty : XmlConvert.ToGuid(value);
 					if (stripTypeID == Guid.Empty)
 					{
