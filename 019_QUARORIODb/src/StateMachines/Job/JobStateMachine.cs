@@ -53,8 +53,7 @@ namespace QUARORIO.Db.StateMachines.Job
             bool.TryParse(readenState.PutJobOnHold, out putOnHold);
 
             // set initial state
-            _jobID = Guid.Empty;
-            _putJobOnHold = false;
+            ResetDependencies();
             _stateMachine.PutMessage(JobStateAction.Reset, 0, selector);
             _stateMachine.PutMessage(JobStateHelper.GetActionFromState(hierovonix), 0, selector);
 
