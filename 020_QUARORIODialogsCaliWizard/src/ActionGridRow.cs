@@ -15,8 +15,6 @@ namespace QUARORIO.Dialogs.CaliWizard
         private IMeasureAction _measureAction;
         private bool _calibrationOk; 
         private bool _mouseOver;
-        private Font _regularValueRowFont;
-        private Font _boldValueRowFont;
 
         #endregion
 
@@ -130,7 +128,7 @@ namespace QUARORIO.Dialogs.CaliWizard
                         }
 
                         //change the font of the cell which contains the action name 
-                        Cells[0].Style.Font = GetValueRowFont(FontStyle.Regular);
+                        Cells[0].Style.Font = QuarorioCaliWizardConstants.ActionGridViewValueRowFont;
 
                         //Release the resources used to draw the rows           
                         mouseOverColor.Dispose();
@@ -161,7 +159,7 @@ namespace QUARORIO.Dialogs.CaliWizard
                         graphics.FillRectangle(rowColor, rowBounds.X, rowBounds.Y, DataGridView.Width, rowBounds.Height);
 
                         //change the font of the cell which contains the action name 
-                        Cells[0].Style.Font = GetValueRowFont(FontStyle.Regular);
+                        Cells[0].Style.Font = QuarorioCaliWizardConstants.ActionGridViewValueRowFont;
 
                         //Release the resources used to draw the rows                    
                         rowColor.Dispose();
@@ -192,7 +190,7 @@ namespace QUARORIO.Dialogs.CaliWizard
                     }
 
                     //change the font of the cell which contains the action name 
-                    Cells[0].Style.Font = GetValueRowFont(FontStyle.Bold);
+                    Cells[0].Style.Font = QuarorioCaliWizardConstants.ActionGridViewValueRowBoldFont;
 
                     //Release the resources used to draw the rows                    
                     selectedColor.Dispose();
@@ -221,18 +219,6 @@ namespace QUARORIO.Dialogs.CaliWizard
 
             }//if (graphics != null)		
         }//public void PaintRow
-
-        /// <summary>
-        /// Returns the cached value row font for the given style, creating it once.
-        /// </summary>
-        private Font GetValueRowFont(FontStyle style)
-        {
-            if (style == FontStyle.Bold)
-            {
-                return _boldValueRowFont ?? (_boldValueRowFont = new Font(QuarorioCaliWizardConstants.ActionGridViewValueRowFont, FontStyle.Bold));
-            }
-            return _regularValueRowFont ?? (_regularValueRowFont = new Font(QuarorioCaliWizardConstants.ActionGridViewValueRowFont, FontStyle.Regular));
-        }
 
         /// <summary>
         /// Overrided the method to enable the Show through option for the grid

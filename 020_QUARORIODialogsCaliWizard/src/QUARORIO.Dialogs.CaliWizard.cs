@@ -32,6 +32,7 @@ namespace QUARORIO.Dialogs.CaliWizard
         /// </summary>
         public static readonly System.Drawing.Font ActionGridViewHeaderRowFont = new System.Drawing.Font("Verdana", 12F, FontStyle.Regular, GraphicsUnit.Pixel);
         public static readonly System.Drawing.Font ActionGridViewValueRowFont = new System.Drawing.Font("Verdana", 12F, FontStyle.Regular, GraphicsUnit.Pixel);
+        public static readonly System.Drawing.Font ActionGridViewValueRowBoldFont = new System.Drawing.Font(ActionGridViewValueRowFont, FontStyle.Bold);
         public static readonly System.Drawing.Font GroupFont = new System.Drawing.Font("Verdana", 12F, FontStyle.Bold, GraphicsUnit.Pixel);
         public static readonly System.Drawing.Font TitleFont = new System.Drawing.Font("Verdana", 12F, FontStyle.Regular, GraphicsUnit.Pixel);
         public static readonly System.Drawing.Font InfoFont = new System.Drawing.Font("Verdana", 12F, FontStyle.Regular, GraphicsUnit.Pixel);
