@@ -558,42 +558,30 @@ namespace QUARORIO.Dialogs.CaliWizard
       }
       else
       {
-        if (Rows.Count > 0)
+        // Every row is painted 20 px high, with the column header above. Example: 5 rows with a
+        // 22 px header need 122 px.
+        double totalRowHeight = Rows.Count * 20 + ColumnHeadersHeight;
+        if (Rows.Count > 0 && this.Height < totalRowHeight)
         {
-          // Every row is painted 20 px high, with the column header above. Example: 5 rows with a
-          // 22 px header need 122 px.
-          double totalRowHeight = Rows.Count * 20 + ColumnHeadersHeight;
-          if (this.Height < totalRowHeight)
+          if (_useActionGridScrollBar)
           {
-            if (_useActionGridScrollBar)
-            {
-              _actionGridScrollBar = new ActionGridViewScrollBar();
-              InitActionGridScrollBar();
-              _actionGridScrollBar.Invalidate();
-              _verticalScrollBar = null;
-            }
-            else
-            {
-              _verticalScrollBar = new VScrollBar();
-              InitVerticalScrollBar();
-              _verticalScrollBar.Invalidate();
-              _actionGridScrollBar = null;
-            }
+            _actionGridScrollBar = new ActionGridViewScrollBar();
+            InitActionGridScrollBar();
+            _actionGridScrollBar.Invalidate();
+            _verticalScrollBar = null;
           }
           else
           {
-            // When all rows fit, the custom bar is removed and the fields are cleared, so
-            // ResetScrollBar and SetScrollBarMaxValue no longer write to it.
-            if (this.Controls.Count > 2)
-            {
-              this.Controls.RemoveAt(2);
-            }
-            _verticalScrollBar = null;
+            _verticalScrollBar = new VScrollBar();
+            InitVerticalScrollBar();
+            _verticalScrollBar.Invalidate();
             _actionGridScrollBar = null;
           }
         }
         else
         {
+          // When there are no rows or all rows fit, the custom bar is removed and the fields are
+          // cleared, so ResetScrollBar and SetScrollBarMaxValue no longer write to it.
           if (this.Controls.Count > 2)
           {
             this.Controls.RemoveAt(2);
