@@ -110,41 +110,27 @@ namespace QUARORIO.Dialogs.CaliWizard
 
                         // A row with no cell in the sorted column keeps a null key, so it sorts as
                         // empty, while its other cells are still copied.
-                        if (cell != null)
+                        columnValues.Add(i, cell != null ? cell.Value : null);
+
+                        // Copies the whole row so every cell moves with its value in the
+                        // sorted column.
+                        Object[] singleRow = new Object[nrColumns];
+
+                        for (int j = 0; j < nrColumns; j++)
                         {
-                            columnValues.Add(i, cell.Value);
+                            Cell c = source.GetTableData(position, j);
 
-                            // Copies the whole row so every cell moves with its value in the
-                            // sorted column.
-                            Object[] singleRow = new Object[nrColumns];
-
-                            for (int j = 0; j < nrColumns; j++)
+                            if (c != null)
                             {
-                                Cell c = source.GetTableData(position, j);
-
-                                if (c != null)
-                                {
-                                    singleRow[j] = c.Value;
-                                }
-                                else
-                                {
-                                    singleRow[j] = null;
-                                }
+                                singleRow[j] = c.Value;
                             }
-
-                            rowValues.Add(i, singleRow);
-                        }
-                        else
-                        {
-                            columnValues.Add(i, null);
-                            Object[] keylessRow = new Object[nrColumns];
-                            for (int j = 0; j < nrColumns; j++)
+                            else
                             {
-                                Cell c = source.GetTableData(position, j);
-                                keylessRow[j] = c != null ? c.Value : null;
+                                singleRow[j] = null;
                             }
-                            rowValues.Add(i, keylessRow);
                         }
+
+                        rowValues.Add(i, singleRow);
                     }
 
                     //excecute the actual sorting
