@@ -24,7 +24,7 @@ namespace QUARORIO.Tests
             _database.Dispose();
         }
 
-        private void Sql(string sql)
+        private object Sql(string sql, params object[] values)
         {
             using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _database.File))
             {
@@ -32,7 +32,9 @@ namespace QUARORIO.Tests
                 using (var command = connection.CreateCommand())
                 {
                     command.CommandText = sql;
-                    command.ExecuteNonQuery();
+                    for (int i = 0; i < values.Length; i++)
+                        command.Parameters.AddWithValue("@p" + i, values[i]);
+                    return command.ExecuteScalar();
                 }
             }
         }
@@ -55,14 +57,7 @@ namespace QUARORIO.Tests
             var next = Guid.NewGuid();
             Sql("insert into JobState (ID, Job, State, Progress, LastUpdate, PutJobOnHold) values ('" + Guid.NewGuid() + "', '" + next + "', 'Processing', 0, 0, 'False')");
             db.SetJobState(next, (int)PrintStatus.Drying, string.Empty);
-            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _database.File))
-            {
-                connection.Open();
-                var command = connection.CreateCommand();
-                command.CommandText = "select State from JobState where Job = @job";
-                command.Parameters.AddWithValue("@job", next.ToString());
-                Assert.Equal("Drying", command.ExecuteScalar());
-            }
+            Assert.Equal("Drying", Sql("select State from JobState where Job = @p0", next.ToString()));
         }
     }
 }
