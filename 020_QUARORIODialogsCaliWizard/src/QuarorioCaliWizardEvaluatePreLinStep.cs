@@ -196,7 +196,7 @@ namespace QUARORIO.Dialogs.CaliWizard
           // IsCalibrationOk and the recalibrate event both read this selection.
           actionGridView.SelectedMeasureAction = CaliWizard.ActionHistoryStack[CaliWizard.ActionHistoryStack.Count - 1];
 
-          // With exactly one entry, Details is disabled. With zero entries or with two or more, it
+          // With exactly one entry, Details is disabled. With two or more, it
           // stays enabled.
           if (actionGridView.MeasureActions.Count == 1)
           {
@@ -206,7 +206,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             btnDetails.Enabled = true;
         }
         else
-          btnDetails.Enabled = true;
+          btnDetails.Enabled = false;
 
         // This runs last, so the recalibrate event carries the selection just set above.
         if (doSecondIteration)
@@ -466,7 +466,7 @@ namespace QUARORIO.Dialogs.CaliWizard
         // TRUE, if all error values are below or equal the thresholds
         foreach (string key in measureAction.MeasureState.ErrorIDs)
         {
-          if (measureAction.MeasureState.ErrorValues.ContainsKey(key) && CaliWizard.Condition.CurrentThresholds.ContainsKey(key))
+          if (measureAction.MeasureState.ErrorValues.ContainsKey(key) && CaliWizard.PrelinCondition.CurrentThresholds.ContainsKey(key))
           {
             // A single value above its threshold ends the check with false. A value equal to the
             // threshold still counts as passed.
