@@ -159,6 +159,8 @@ namespace QUARORIO.Dialogs.CaliWizard
                     pbWarning.Image = QuarorioCaliWizardResources.Warning_Enabled;
                     lblWarning.Text = QuarorioCaliWizardResources.QuarorioCaliWizardEvaluateStep_MaxIterationsReached_Warning;
                     lblExclamation.Text = QuarorioCaliWizardResources.QuarorioCaliWizardEvaluateStep_MaxIterationsReached_Exclamation;
+                    lblExclamation.Visible = true;
+                    pbExclamation.Visible = true;
                     // In the failure case at the limit, the exclamation line stays visible while
                     // the information line is emptied and hidden.
                     lblInformation.Text = string.Empty;
@@ -170,6 +172,8 @@ namespace QUARORIO.Dialogs.CaliWizard
                 btnRecalibrate.Visible = true;
                 lblInformation.Visible = true;
                 pbInfo.Visible = true;
+                lblExclamation.Visible = true;
+                pbExclamation.Visible = true;
 
                 if (calibrationOk)
                 {
