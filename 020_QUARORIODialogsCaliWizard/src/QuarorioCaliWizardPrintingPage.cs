@@ -144,6 +144,7 @@ namespace QUARORIO.Dialogs.CaliWizard
                             QuarorioCaliWizardResources.SelectAnotherPrintMode));
                         _hasPrintmodeCalibrationMismatch = true;
                         btnStartPrinting.Enabled = false;
+                        btnPrintAll.Enabled = false;
                     }
                 }
                 
@@ -214,6 +215,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             {
                 btnStartPrinting.Enabled = false;
             }
+            btnPrintAll.Enabled = _hasPrintmodeCalibrationMismatch == false;
         }
 
         private void InitChartPage()
