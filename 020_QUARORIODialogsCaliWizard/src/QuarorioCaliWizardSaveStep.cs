@@ -186,6 +186,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             // The invariant culture always gives a dot as the decimal separator, so 1.234 is shown
             // as "1.23" whatever the user's locale. Each key read here must exist in both
             // ErrorValues and CurrentThresholds.
+            pnlColorPatches.Visible = true;
             lblAverageEPrevValue.Text = action.MeasureState.ErrorValues["CaliWizardAverageDeltaErrorKey"].ToString("0.00", System.Globalization.NumberFormatInfo.InvariantInfo);
             // A value is the measured error minus its threshold, so zero or below passes and
             // anything above fails. For example, an average of 2.40 against a threshold of 2.00
@@ -224,7 +225,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             // Only display profiles are judged on the black (or white) values. For other profiles
             // those values count as passed, so they never block success, and their panel is
             // hidden.
-            if (CaliWizard.MeasureStep.Profile.Type != ProfileType.Display)
+            if (CaliWizard.MeasureStep == null || CaliWizard.MeasureStep.Profile.Type != ProfileType.Display)
             {
                 isLuminanceAveErrorOK = true;
                 isLuminanceMaxErrorOK = true;
@@ -233,6 +234,7 @@ namespace QUARORIO.Dialogs.CaliWizard
             else
             {
                 //Black Color Patches
+                pnlBlackPatches.Visible = true;
                 lblAverageLPrevValue.Text = action.MeasureState.ErrorValues["CaliWizardAverageLuminanceDeltaErrorKey"].ToString("0.00", System.Globalization.NumberFormatInfo.InvariantInfo);
                 value = action.MeasureState.ErrorValues["CaliWizardAverageLuminanceDeltaErrorKey"] - aktCondition.CurrentThresholds["CaliWizardAverageLuminanceDeltaErrorKey"];
                 if (value > 0)
