@@ -1014,7 +1014,7 @@ namespace QUARORIO.Dialogs.CaliWizard
 
                     // Restores the selection by position, not by value, so a different filter list
                     // can land on a different filter.
-                    _generalSettingsControl.CmbSoftwareFilter.SelectedIndex = selectedFilter;
+                    _generalSettingsControl.CmbSoftwareFilter.SelectedIndex = Math.Min(selectedFilter, _generalSettingsControl.CmbSoftwareFilter.Items.Count - 1);
                     _generalSettingsControl.CmbSoftwareFilter.Visible = true;
                     _generalSettingsControl.CmbSoftwareFilter.SelectedIndexChanged += CmbSoftwareFilter_SelectedIndexChanged;
                 }
