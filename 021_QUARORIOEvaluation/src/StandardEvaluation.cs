@@ -797,12 +797,11 @@ namespace QUARORIO.Evaluation
                     // Linear-interpolated quantile over the sorted dE values. Example: 11 patches
                     // and Quantile 95 give sampleIndex 10*0.95 = 9.5, so the result lies halfway
                     // between the 10th and 11th smallest dE. At Quantile 100, floorInt is the last
-                    // index and floorInt + 1 is out of range, which the outer catch turns into a
-                    // failed evaluation.
+                    // index and that last dE is used as both neighbours.
                     double sampleIndex = (combinedPatchPool.Count - 1) * ((double)standard.Quantile / 100);
                     int floorInt = (int)sampleIndex;
                     double smaller = patchesDE[floorInt];
-                    double bigger = patchesDE[floorInt + 1];
+                    double bigger = floorInt + 1 < patchesDE.Count ? patchesDE[floorInt + 1] : smaller;
                     quantile = smaller + (bigger - smaller) * (sampleIndex - floorInt);
                     // With the quantile enabled, the quantile replaces the maximum in the Max_dE
                     // check; the average and the rules still have to pass.
