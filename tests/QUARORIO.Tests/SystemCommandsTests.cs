@@ -61,6 +61,20 @@ namespace QUARORIO.Tests
             Assert.DoesNotContain("failed", log.LogMessages.Single().Text);
         }
 
+        // Environment backup of the channel mapping rule sets on a system whose database cannot be read: the task
+        // ends as failed, so the backup is not reported as complete without them.
+        [Fact]
+        public void BackupOfUnreadableChannelMappingRuleSetsEndsAsFailed()
+        {
+            var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem)).GetTransparentProxy();
+            var task = new QuarorioBackupRestoreChannelMappingsRuleSet(system, null);
+            CPTypes.ExportImport.BackupRestoreLogItem log = null;
+            task.BackupFinished += (sender, e) => log = e.LogItem;
+
+            Assert.Null(task.Backup());
+            Assert.True(log.TaskResult.IsError);
+        }
+
         [Fact]
         public void BackupOfUnsetRemoteProofingFoldersRestoresThemUnset()
         {

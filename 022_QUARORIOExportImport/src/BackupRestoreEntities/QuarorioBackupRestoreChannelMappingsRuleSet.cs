@@ -68,10 +68,12 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 			}
 			catch
 			{
-				// The failure text goes through LogSuccess, so the log item is not marked as an
+				// The failure text goes through LogError, so the log item is marked as an
 				// error by this path.
-				LogSuccess(QUARORIO.Localized.Resources.Properties.Resources.SysBcpRst_ChannelMappingRuleSets_Bcp_failed_msg);
+				LogError(QUARORIO.Localized.Resources.Properties.Resources.SysBcpRst_ChannelMappingRuleSets_Bcp_failed_msg);
 				_xmlDocument = null;
+				_logItem.TaskResult = CheckLogItemFinalResult();
+				OnBackupFinished(new BackupRestoreJobFinishedEventArgs(_logItem, new List<string>()));
 			}
 			return _xmlDocument;
 		}

@@ -47,8 +47,9 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
             }
             catch
             {
-                LogSuccess(Resources.SysBcpRst_ChannelMappingRuleSets_Bcp_failed_msg);
+                LogError(Resources.SysBcpRst_ChannelMappingRuleSets_Bcp_failed_msg);
                 _xmlDocument = null;
+                _logItem.TaskResult = CheckLogItemFinalResult();
             }
             BackupRestoreJobFinishedEventArgs backupJobFinishedEventArgs = new BackupRestoreJobFinishedEventArgs(_logItem, exceptionsList);
             OnBackupFinished(backupJobFinishedEventArgs);
