@@ -315,8 +315,8 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 			String parentName = "SystemDefaults";
 			Object infoObj = null;
 
-			// Each entry is written only when the config lookup succeeds. Restore, however,
-			// expects all six to be there.
+			// Each entry is written only when the config lookup succeeds. Restore skips any
+			// entry that is missing.
 			if (_cpSystem.SystemDefaults.GetAppConfigObject("PostProcess", out infoObj))
 			{
 				if (infoObj.ToString().StartsWith("*FileSystem*\\"))
@@ -1229,38 +1229,57 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 			XmlNode parentNode = _xmlDocument.DocumentElement[parentNodeName];
 			XmlNode innerNode = null;
 
-			// Every SystemDefaults entry is required here, but at backup time each one is only
-			// written when GetAppConfigObject succeeds. A missing entry throws at this line.
+			// At backup time each SystemDefaults entry is only written when GetAppConfigObject
+			// succeeds. A missing entry is skipped and keeps its current value.
 			innerNode = parentNode["PostProcess"];
-			// Each path is turned back into its acronym form before it is stored, so the database
-			// entry follows this machine's base directory and not the one it was backed up from.
-			String portString = ReplaceBaseDirWithAcronym(innerNode.InnerText);
-			// PostProcess and DefaultJobTemplates go to DBCommon, while the other entries go
-			// through the info table pool.
-			_cpSystem.SystemDB.DBCommon.WriteDbInfo(parentNodeName, "PostProcess", portString);
+			String portString;
+			if (innerNode != null)
+			{
+				// Each path is turned back into its acronym form before it is stored, so the database
+				// entry follows this machine's base directory and not the one it was backed up from.
+				portString = ReplaceBaseDirWithAcronym(innerNode.InnerText);
+				// PostProcess and DefaultJobTemplates go to DBCommon, while the other entries go
+				// through the info table pool.
+				_cpSystem.SystemDB.DBCommon.WriteDbInfo(parentNodeName, "PostProcess", portString);
+			}
 
 			innerNode = parentNode["DefaultJobTemplates"];
-			// This runs on the path as stored in the backup, before the acronym is put back,
-			// because the file has to be opened through a real path.
-			CheckForDefaultJobTemplateInvalidFilePaths(innerNode.InnerText);
-			portString = ReplaceBaseDirWithAcronym(innerNode.InnerText);
-			_cpSystem.SystemDB.DBCommon.WriteDbInfo(parentNodeName, "DefaultJobTemplates", portString);
+			if (innerNode != null)
+			{
+				// This runs on the path as stored in the backup, before the acronym is put back,
+				// because the file has to be opened through a real path.
+				CheckForDefaultJobTemplateInvalidFilePaths(innerNode.InnerText);
+				portString = ReplaceBaseDirWithAcronym(innerNode.InnerText);
+				_cpSystem.SystemDB.DBCommon.WriteDbInfo(parentNodeName, "DefaultJobTemplates", portString);
+			}
 
 			innerNode = parentNode["CalibrationJobTemplates"];
-			String calibrationJobTemplatePath = ReplaceBaseDirWithAcronym(innerNode.InnerText);
-			_cpSystem.SystemPools.InfoTablePool.WriteInfo(parentNodeName, "CalibrationJobTemplates", calibrationJobTemplatePath);
+			if (innerNode != null)
+			{
+				String calibrationJobTemplatePath = ReplaceBaseDirWithAcronym(innerNode.InnerText);
+				_cpSystem.SystemPools.InfoTablePool.WriteInfo(parentNodeName, "CalibrationJobTemplates", calibrationJobTemplatePath);
+			}
 
 			innerNode = parentNode["WorkflowDefaults"];
-			String workflowDefaultsPath = ReplaceBaseDirWithAcronym(innerNode.InnerText);
-			_cpSystem.SystemPools.InfoTablePool.WriteInfo(parentNodeName, "WorkflowDefaults", workflowDefaultsPath);
+			if (innerNode != null)
+			{
+				String workflowDefaultsPath = ReplaceBaseDirWithAcronym(innerNode.InnerText);
+				_cpSystem.SystemPools.InfoTablePool.WriteInfo(parentNodeName, "WorkflowDefaults", workflowDefaultsPath);
+			}
 
 			innerNode = parentNode["SpotColors"];
-			String spotColors = ReplaceBaseDirWithAcronym(innerNode.InnerText);
-			_cpSystem.SystemPools.InfoTablePool.WriteInfo(parentNodeName, "SpotColors", spotColors);
+			if (innerNode != null)
+			{
+				String spotColors = ReplaceBaseDirWithAcronym(innerNode.InnerText);
+				_cpSystem.SystemPools.InfoTablePool.WriteInfo(parentNodeName, "SpotColors", spotColors);
+			}
 
 			innerNode = parentNode["ColorManagement"];
-			String colorManagement = ReplaceBaseDirWithAcronym(innerNode.InnerText);
-			_cpSystem.SystemPools.InfoTablePool.WriteInfo(parentNodeName, "ColorManagement", colorManagement);
+			if (innerNode != null)
+			{
+				String colorManagement = ReplaceBaseDirWithAcronym(innerNode.InnerText);
+				_cpSystem.SystemPools.InfoTablePool.WriteInfo(parentNodeName, "ColorManagement", colorManagement);
+			}
 
 			// The instance id is only brought back when the backup was taken on a machine with the
 			// same name as this one. Restoring onto another machine keeps that machine's own id,
