@@ -92,7 +92,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                         GUIControlingElement[] printerTypes = _cpSystem.SystemPools.PrinterTypePool.GetPrinterTypesFilteredByPaper(paperType.ID);
 
                         bool isSure = false;
-                        foreach (GUIControlingElement printerType in printerTypes)
+                        foreach (GUIControlingElement printerType in printerTypes ?? new GUIControlingElement[0])
                         {
                             if (IsSureColor(printerType.id))
                             {
@@ -245,10 +245,11 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 
                     // save restored entities
                     string errorMsg;
-                    // A failed database update is only logged; restore still returns true.
+                    // A failed database update is logged and makes restore return false.
                     if (!_cpSystem.SystemDB.DBGUI.UpdatePaperTypes(paperTypes, out errorMsg))
                     {
                         Logging.LogMessage("Update Paper Types error: " + errorMsg);
+                        restoreResult = false;
                     }
 
                     // Must run before UpdatePapers so the 12 roll size exists before papers that
@@ -258,6 +259,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                     if (!_cpSystem.SystemDB.DBGUI.UpdatePapers(paperBundles, out errorMsg))
                     {
                         Logging.LogMessage("Update Papers error: " + errorMsg);
+                        restoreResult = false;
                     }
                     _cpSystem.SystemDB.Entities.PrinterTypePaper.Set(paperAssignments);
                     CalculateProgress(75, 100, 33);
