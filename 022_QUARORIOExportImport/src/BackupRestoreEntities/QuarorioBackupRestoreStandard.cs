@@ -205,6 +205,11 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                                 {
                                     LogSuccess(QUARORIO_Language.SysBcpRst_Standard_Rst_success_msg + newStandard.Name);
                                 }
+                                else
+                                {
+                                    LogError(QUARORIO_Language.SysBcpRst_Standard_Rst_poolUpdateFailed_msg);
+                                    restoreSuccess = false;
+                                }
                             }
                         }
 
