@@ -194,10 +194,16 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                                     {
                                         #region 1Bit Strip
 
-                                        // GetRestoreParams returns null, or a partly filled
-                                        // object, when the XML lacks an expected node. It logs the
-                                        // exception and does not rethrow.
+                                        // GetRestoreParams returns null when the XML lacks an
+                                        // expected node. It logs the exception and does not
+                                        // rethrow.
                                         ParamsStrip stripRestoreParams = GetRestoreParams(xmlNodesList[i]);
+                                        if (stripRestoreParams == null)
+                                        {
+                                            returnedResult = false;
+                                            CalculateProgress(50.0, 100.0, xmlNodesList.Count, i);
+                                            continue;
+                                        }
 
                                         CommonStripHelpers.Write1BitStripToDb(stripRestoreParams, ref _outputStripImportFolder, _cpSystem.Interop.HFTools, _cpSystem.PathTranslator, _cpSystem.SystemDB.DBCommon, stripRestoreParams.ImportParams.StripName);
 
@@ -579,6 +585,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
             {
                 global::BasicTools.Logging.Logging.LogMessage("GetRestoreParams error. Description follows...");
                 global::BasicTools.Logging.Logging.LogException(ex);
+                stripRestoreParams = null;
             }
 
             return stripRestoreParams;
