@@ -365,7 +365,7 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 
                         CalculateProgress(33, 66, restoredWorkflow.Count, i);
 
-                        success &= isUpdateSucceded;
+                        success &= isUpdateSucceded && restoreSucceded;
                     }
 
                     //restore the order indexes
