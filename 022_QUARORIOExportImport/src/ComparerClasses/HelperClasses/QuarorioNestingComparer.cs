@@ -40,8 +40,7 @@ namespace QUARORIO.ExportImport.ComparerClasses.HelperClasses
         /// </summary>
         public int CompareTo(INestingTemplate a, INestingTemplate b)
         {
-            // Starts pessimistic: any context without a case below reports NotEqual, including
-            // Version523, which this overload does not handle.
+            // Starts pessimistic: any context without a case below reports NotEqual.
             int result = (int)QuarorioComparerConstantsEnums.QuarorioCompareResult.NotEqual;
             // Two null templates count as equal; exactly one null counts as different.
             if (a == null && b == null)
@@ -72,6 +71,14 @@ namespace QUARORIO.ExportImport.ComparerClasses.HelperClasses
                         {
                             result = (int)QuarorioComparerConstantsEnums.QuarorioCompareResult.Equal;
                         }
+                    }
+                    break;
+
+                // Version523 uses the same checks as the overload that lists differences.
+                case ImportContext.Version523:
+                    {
+                        List<KeyValuePair<string, string>> differences;
+                        result = CompareTo(a, b, out differences);
                     }
                     break;
 
