@@ -172,6 +172,7 @@ namespace QUARORIO.ExportImport.ComparerClasses
                     {
                         if (a[i].ID == b[j].ID)
                         {
+                            found = true;
                             List<KeyValuePair<string, string>> comparerDifferences = null;
                             // The nested comparer always gets its own list through the out
                             // overload, and that list is merged into ours only when we are
