@@ -157,9 +157,8 @@ namespace QUARORIO.ExportImport.ComparerClasses
             }
             else
             {
-                // returnValue is never reset inside this loop. Once one pair of profiles differs,
-                // the flag stays false for all later pairs, and each profile in a after that is
-                // reported as missing.
+                // returnValue is never reset inside this loop, so a difference found for one pair
+                // of profiles stays in the result.
                 foreach (IICCProfileFilter profFilterA in a.ICCProfileCollection)
                 {
                     flag = false;
@@ -167,20 +166,17 @@ namespace QUARORIO.ExportImport.ComparerClasses
                     {
                         if (profFilterB.CheckSum != profFilterA.CheckSum)
                         {
-                            returnValue = 1;
-                            QuarorioComparerHelper.AddDifference(differences, QuarorioExportImportResourceInternal.FilterTemplateICCProfileCollectionCheckSum, profFilterB.CheckSum.ToString());
-                            // When a list is supplied, a checksum mismatch stops the scan of b's
-                            // profiles. The profile is then recorded as unmatched below.
-                            if (differences != null)
-                                break;
-                            else
-                                return returnValue;
+                            // A different checksum means a different profile, so the scan moves
+                            // on to the next profile in b.
+                            continue;
                         }
+                        bool pairDiffers = false;
                         // The file comparison uses content hashes, so identical files at different
                         // paths count as equal.
                         if (!QuarorioFileHashTool.AreEqual(profFilterB.ICCProfileFile, profFilterA.ICCProfileFile))
                         {
                             returnValue = 1;
+                            pairDiffers = true;
                             QuarorioComparerHelper.AddDifference(differences, QuarorioExportImportResourceInternal.FilterTemplateICCProfileCollectionICCProfileFile, profFilterB.ICCProfileFile);
                             if (differences == null)
                                 return returnValue;
@@ -188,6 +184,7 @@ namespace QUARORIO.ExportImport.ComparerClasses
                         if (profFilterB.RenderingIntent != profFilterA.RenderingIntent)
                         {
                             returnValue = 1;
+                            pairDiffers = true;
                             // The rendering intent value is not recorded, so only the fact that it
                             // differs reaches the list.
                             QuarorioComparerHelper.AddDifference(differences, QuarorioExportImportResourceInternal.FilterTemplateICCProfileCollectionRenderingIntent, string.Empty);
@@ -195,20 +192,16 @@ namespace QUARORIO.ExportImport.ComparerClasses
                                 return returnValue;
                         }
 
-                        // A match is accepted only while nothing has differed so far. If a earlier
-                        // in the scan set returnValue to 1, no later profile in b can count as a
-                        // match.
-                        if (returnValue == 0)
+                        // A profile in b counts as a match when none of its own checks differed.
+                        if (!pairDiffers)
                         {
                             flag = true;
                             break;
                         }
                     }
-                    // This exits the outer loop on the first matched profile in a, so any profiles
-                    // in a after it are never checked. Example: a = [P1, P2] with P1 matched means
-                    // P2 is skipped.
+                    // A matched profile in a moves the scan on to the next profile in a.
                     if (flag)
-                        break;
+                        continue;
 
                     returnValue = 1;
                     // The ID entry is recorded after the inner loop only when no profile in b
