@@ -261,12 +261,11 @@ namespace QUARORIO.ExportImport.ComparerClasses
                 }
             }
 
-            // A channel difference returns at once without an entry being added. Any entries
-            // already collected stay in the list, but the fields after this point are not
-            // compared.
-            if (QuarorioComparerHelper.CompareChannelCollection(a.Channels, b.Channels, QuarorioExportImportResourceInternal.Job, null) == 1)
+            // A channel difference is recorded through the list and the remaining fields are
+            // still compared.
+            if (QuarorioComparerHelper.CompareChannelCollection(a.Channels, b.Channels, QuarorioExportImportResourceInternal.Job, differences) == 1)
             {
-                return 1;
+                compareResult = 1;
             }
 
             // This check never fires because the helper always returns 0.
@@ -366,8 +365,13 @@ namespace QUARORIO.ExportImport.ComparerClasses
                 }
             }
 
-            // WorkflowPagesSubset is compared in the other overload but not in this one, so a
-            // difference in it is not reported here.
+            // WorkflowPagesSubset is compared in both overloads.
+            if (a.WorkflowPagesSubset != b.WorkflowPagesSubset)
+            {
+                compareResult = 1;
+                QuarorioComparerHelper.AddDifference(differences, string.Format("{0}: {1}", QuarorioExportImportResourceInternal.Job, "WorkflowPagesSubset"), string.Format("{0}", b.WorkflowPagesSubset));
+            }
+
             if (a.OriginalChangeSource != b.OriginalChangeSource)
             {
                 compareResult = 1;
