@@ -71,7 +71,7 @@ namespace QUARORIO.ExportImport.ComparerClasses
 
                     if (a.Name != b.Name)
                     {
-                        QuarorioComparerHelper.AddDifference(differences, QuarorioExportImportResourceInternal.QuarorioComparers_Name, b.Name.ToString());
+                        QuarorioComparerHelper.AddDifference(differences, QuarorioExportImportResourceInternal.QuarorioComparers_Name, System.Convert.ToString((object)b.Name));
                         retval = 1;
                     }
 
@@ -180,7 +180,7 @@ namespace QUARORIO.ExportImport.ComparerClasses
                 case ImportContext.Version523:
                     if (a.Name != b.Name)
                     {
-                        QuarorioComparerHelper.AddDifference(differences, QuarorioExportImportResourceInternal.QuarorioComparers_Name, b.Name.ToString());
+                        QuarorioComparerHelper.AddDifference(differences, QuarorioExportImportResourceInternal.QuarorioComparers_Name, System.Convert.ToString((object)b.Name));
                         retval = 1;
                     }
 
@@ -286,7 +286,7 @@ namespace QUARORIO.ExportImport.ComparerClasses
                 case ImportContext.Version522:
                     if (a.Name != b.Name)
                     {
-                        QuarorioComparerHelper.AddDifference(differences, QuarorioExportImportResourceInternal.QuarorioComparers_Name, b.Name.ToString());
+                        QuarorioComparerHelper.AddDifference(differences, QuarorioExportImportResourceInternal.QuarorioComparers_Name, System.Convert.ToString((object)b.Name));
                         retval = 1;
                     }
                     if (a.UserDefined != b.UserDefined)
