@@ -34,9 +34,8 @@ namespace QUARORIO.ExportImport.ComparerClasses
         /// <returns>Return the difference count between a and b.</returns>
         public int CompareTo(Pattern a, Pattern b)
         {
-            // Only Full and Version522 are handled in this overload. Under Version523 every
-            // non-null pair returns 1, even though the overload with differences does compare
-            // those fields.
+            // Full, Version523 and Version522 are handled in this overload, with the same
+            // fields as the overload with differences.
             int retval = 1;
             if (a == null && b == null)
             {
@@ -62,6 +61,16 @@ namespace QUARORIO.ExportImport.ComparerClasses
                         && a.UserDefined == b.UserDefined
                         && a.WizardXml == b.WizardXml
                         && a.XML == b.XML)
+                    {
+                        retval = 0;
+                    }
+                    break;
+                case ImportContext.Version523:
+                    if (a.Description == b.Description
+                        && QuarorioComparerHelper.CheckPatternExpression(a.Expression) == QuarorioComparerHelper.CheckPatternExpression(b.Expression)
+                        && a.ID == b.ID
+                        && a.Name == b.Name
+                        && a.UserDefined == b.UserDefined)
                     {
                         retval = 0;
                     }
