@@ -76,8 +76,8 @@ namespace QUARORIO.ExportImport.ComparerClasses
                         return result;
                     }
 
-                    // Xml is checked here but not in the overload that lists differences, so the
-                    // two overloads can disagree about the same pair.
+                    // Xml is checked here and in the overload that lists differences, so the two
+                    // overloads agree about the same pair.
                     if (a.FilePathName == b.FilePathName && a.Height == b.Height
                                                          && a.MeasDevID == b.MeasDevID && a.Name == b.Name
                                                          && a.Type == b.Type && a.Unit == b.Unit
@@ -184,6 +184,12 @@ namespace QUARORIO.ExportImport.ComparerClasses
                     {
                         result = 1;
                         QuarorioComparerHelper.AddDifference(differences, QuarorioExportImportResourceInternal.StripUnit, b.Unit.ToString());
+                        if (differences == null) return result;
+                    }
+                    if (a.Xml != b.Xml)
+                    {
+                        result = 1;
+                        QuarorioComparerHelper.AddDifference(differences, nameof(StripCacheItem.Xml), Convert.ToString(b.Xml));
                         if (differences == null) return result;
                     }
                     if (a.UserDefined != b.UserDefined)
