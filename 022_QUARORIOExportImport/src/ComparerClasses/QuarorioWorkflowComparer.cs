@@ -1255,18 +1255,21 @@ namespace QUARORIO.ExportImport.ComparerClasses
 
             if (a.CheckSum != b.CheckSum)
             {
+                i = 1;
                 QuarorioComparerHelper.AddDifference(differences, "ICCProfileFilter: CheckSum", b.CheckSum.ToString());
                 if (differences == null)
                     return i;
             }
             if (QuarorioFileHashTool.AreEqual(a.ICCProfileFile, b.ICCProfileFile) == false)
             {
+                i = 1;
                 QuarorioComparerHelper.AddDifference(differences, "ICCProfileFilter: ICCProfileFile", b.ICCProfileFile.ToString());
                 if (differences == null)
                     return i;
             }
             if (a.RenderingIntent != b.RenderingIntent)
             {
+                i = 1;
                 QuarorioComparerHelper.AddDifference(differences, "ICCProfileFilter: RenderingIntent", b.RenderingIntent.ToString());
                 return i;
             }
