@@ -243,7 +243,7 @@ namespace QUARORIO.ExportImport.FTP
                 this._id = new Guid(xmlNode.SelectSingleNode("/ID").InnerText);
                 this._remoteSiteId = new Guid(xmlNode.SelectSingleNode("/RemoteSiteID").InnerText);
                 this._filePath = xmlNode.SelectSingleNode("/FilePath").InnerText;
-                this._fileSize = double.Parse(xmlNode.SelectSingleNode("/FileSize").InnerText);
+                this._fileSize = XmlConvert.ToDouble(xmlNode.SelectSingleNode("/FileSize").InnerText);
                 // The element name must match the one written in WriteXml exactly, or a saved task
                 // cannot be read back.
                 this._targetAddress = xmlNode.SelectSingleNode("/TargetAdress").InnerText;
