@@ -257,10 +257,13 @@ namespace QUARORIO.ExportImport.FTP
         {
             try
             {
-                PerformTaskCleanup();
+                lock (_syncObject)
+                {
+                    PerformTaskCleanup();
+                }
 
                 // The reload runs on a background thread, while the cleanup above runs on the
-                // calling thread without the lock.
+                // calling thread under the lock.
                 var thrd = new Thread(SentTasksToClients)
                 {
                     CurrentCulture = Thread.CurrentThread.CurrentCulture,
@@ -537,14 +540,31 @@ namespace QUARORIO.ExportImport.FTP
             }
             catch (Exception ex)
             {
-                // An error in the loop ends the export thread. Anything still in the queue then
-                // waits until the queue next reaches one entry.
+                // An error in the loop ends the export thread. The head task is removed from the
+                // queue, and a new thread is started for anything still queued.
                 Logging.LogException(ex);
                 lock (_syncObject)
                 {
                     if (_currentExportTask != null)
                     {
                         DeleteTemporaryFile(_currentExportTask);
+                    }
+
+                    if (_currentExportTask != null && _exportQueue.Count > 0 && _exportQueue.Peek() == _currentExportTask.ID)
+                    {
+                        _exportQueue.Dequeue();
+                    }
+
+                    if (_workingAllowed && _exportQueue.Count > 0)
+                    {
+                        _exportThread = new Thread(FtpUploadEngineExportProcedure)
+                        {
+                            CurrentCulture = Thread.CurrentThread.CurrentCulture,
+                            CurrentUICulture = Thread.CurrentThread.CurrentUICulture,
+                            Name = ExportThreadNameConstStr
+                        };
+
+                        _exportThread.Start();
                     }
                 }
             }
@@ -796,8 +816,8 @@ namespace QUARORIO.ExportImport.FTP
         {
             List<string> imageLst = GetImageNamesFromJob(job);
 
-            // This assumes the job has at least one image; an empty list throws here.
-            string images = imageLst[0];
+            // An empty list gives an empty image text.
+            string images = imageLst.Count > 0 ? imageLst[0] : string.Empty;
 
             // At most three image names are listed, and " and others" style text is added when
             // there are more than three. For example, 5 images give "a, b, c" plus that suffix.
@@ -832,7 +852,7 @@ namespace QUARORIO.ExportImport.FTP
             res = string.Format(QuarorioExportImportResource.QuarorioExportImportJob_GetExportEmailSubject_JobEmailExportSubject, _cpSystem.ProductInfo.ProductCaption, jobName);
 
             List<string> imageLst = GetImageNamesFromJob(job);
-            string images = imageLst[0];
+            string images = imageLst.Count > 0 ? imageLst[0] : string.Empty;
 
             int min = imageLst.Count < 3 ? imageLst.Count : 3;
             for (int i = 1; i < min; i++)
