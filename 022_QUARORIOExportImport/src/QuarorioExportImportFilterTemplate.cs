@@ -75,8 +75,8 @@ namespace QUARORIO.ExportImport
             try
             {
                 // This relies on DeserializeCompareDataTypeInstance having added exactly this
-                // template's result first. If the list is empty, the exception is caught below and
-                // only logged.
+                // template's result first. If the list is empty, the exception is logged below and
+                // reported as an import error.
                 if (QuarorioImportCompareResults[0].DoImport || ImportAsReference)
                 {
                     // Saving happens only when the user chose to import or the import is by
@@ -86,9 +86,10 @@ namespace QUARORIO.ExportImport
             }
             catch (System.Exception ex)
             {
-                // A failed save is logged and not rethrown, so the caller does not see the
+                // A failed save is logged and reported as an import error, so the caller sees the
                 // failure.
                 Logging.LogException(ex);
+                throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.GeneralException, ex.Message);
             }
         }
 
