@@ -308,26 +308,31 @@ namespace QUARORIO.ExportImport
                     }
                 }
 
-                // remove created but not imported workflows
-                // get current workflows
-                List<Guid> currentWorkflows = SystemPools.WorkflowPool.GetAllWorkflowsIDsForHotfolder(_hotfolder.ID);
-                // This must run after the dependencies are saved. Workflows attached to the
-                // hotfolder whose IDs were not recorded on import are deleted, and if none were
-                // recorded, every current workflow of the hotfolder is deleted.
-                List<Guid> workflowsToRemove = new List<Guid>();
-                // fill list with workflows to remove
-                foreach (var wfID in currentWorkflows)
+                foreach (IQuarorioImportCompareResult compareResult in this.QuarorioImportCompareResults)
                 {
-                    if (!_hotfolderWorkflowsIDsDictionary.ContainsKey(_hotfolder.ID) ||
-                        !_hotfolderWorkflowsIDsDictionary[_hotfolder.ID].Contains(wfID))
+                    if (!compareResult.DoImport) continue;
+                    Guid hotfolderID = compareResult.DataTypeID;
+                    // remove created but not imported workflows
+                    // get current workflows
+                    List<Guid> currentWorkflows = SystemPools.WorkflowPool.GetAllWorkflowsIDsForHotfolder(hotfolderID);
+                    // This must run after the dependencies are saved. Workflows attached to the
+                    // hotfolder whose IDs were not recorded on import are deleted, and if none were
+                    // recorded, every current workflow of the hotfolder is deleted.
+                    List<Guid> workflowsToRemove = new List<Guid>();
+                    // fill list with workflows to remove
+                    foreach (var wfID in currentWorkflows)
                     {
-                        workflowsToRemove.Add(wfID);
+                        if (!_hotfolderWorkflowsIDsDictionary.ContainsKey(hotfolderID) ||
+                            !_hotfolderWorkflowsIDsDictionary[hotfolderID].Contains(wfID))
+                        {
+                            workflowsToRemove.Add(wfID);
+                        }
                     }
-                }
-                // remove from DB
-                foreach (var wfID in workflowsToRemove)
-                {
-                    SystemPools.WorkflowPool.RemoveWorkflow(wfID);
+                    // remove from DB
+                    foreach (var wfID in workflowsToRemove)
+                    {
+                        SystemPools.WorkflowPool.RemoveWorkflow(wfID);
+                    }
                 }
             }
             catch (Exception error)
