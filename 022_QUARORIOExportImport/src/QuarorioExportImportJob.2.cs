@@ -62,6 +62,11 @@ namespace QUARORIO.ExportImport
                                     ? ExportImportSystem.WorkflowPools.CaliContainers.Get(spotSetdetail.CaliContainerIDs.FirstOrDefault())
                                     : ExportImportSystem.WorkflowPools.CaliContainers.Get(spotSetdetail.DefaultCaliContainerID);
 
+                                if (foundCaliContainer == null)
+                                {
+                                    continue;
+                                }
+
                                 // Only bindings for the job's printer type count. Other bindings
                                 // on the same container are ignored.
                                 for (int i = 0; i < foundCaliContainer.Bindings.Length; i++)
