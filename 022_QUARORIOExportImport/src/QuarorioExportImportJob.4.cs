@@ -352,6 +352,7 @@ namespace QUARORIO.ExportImport
                     }
 
                     ExportImportSystem.WorkflowPools.SpotColorPool.UpdateSpotColorPool(spotColorToCompare);
+                    changePaths = true;
                 }
             }
 
