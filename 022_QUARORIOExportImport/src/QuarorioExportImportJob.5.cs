@@ -250,8 +250,9 @@ namespace QUARORIO.ExportImport
                     }
 
                     Standard restrictedStd = null;
-                    // If neither pool finds the standard, usedStandard is null here and this call
-                    // throws.
+                    // If neither pool finds the standard, usedStandard is null here and the image's
+                    // standard is skipped.
+                    if (usedStandard != null)
                     foreach (StandardDetail standardDetail in usedStandard.GetActivatedDetails(_importExportJob.ColorProcess.PrinterTypeID, Guid.Empty))
                     {
                         // Only a non-QUARORIO activated detail whose ID equals the image's detail
