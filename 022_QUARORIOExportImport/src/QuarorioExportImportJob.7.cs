@@ -36,16 +36,28 @@ namespace QUARORIO.ExportImport
         {
             spotColorsLUT = new Dictionary<string, IDictionary<string, IList<string>>>();
 
-            // Only top-level frames are searched, and only the image returned for each frame;
-            // strips and nested images are not collected here.
+            // Only top-level frames are searched: the image returned for each frame and the
+            // enabled strips directly in it; nested images are not collected here.
             foreach (IJobElement imageItem in _importExportJob.ReadOnlyChildsList)
             {
                 if (imageItem is IFrame)
                 {
                     IImage image = FrameTool.TryToGetImage(imageItem as IFrame);
+                    List<IChannel> frameChannels = new List<IChannel>();
                     if (image != null)
                     {
-                        IEnumerator<IChannel> enumerator = image.Channels.GetEnumerator();
+                        frameChannels.AddRange(image.Channels);
+                    }
+                    foreach (IJobElement frameItem in (imageItem as IFrame).ReadOnlyChildsList)
+                    {
+                        if (frameItem is IStrip && (frameItem as IStrip).Enable)
+                        {
+                            frameChannels.AddRange((frameItem as IStrip).Channels);
+                        }
+                    }
+                    if (frameChannels.Count > 0)
+                    {
+                        IEnumerator<IChannel> enumerator = frameChannels.GetEnumerator();
                         enumerator.Reset();
                         while (enumerator.MoveNext())
                         {
@@ -65,7 +77,7 @@ namespace QUARORIO.ExportImport
                                 // get repointed later, so both places must change together.
                                 if (chType == ChannelType.SpotColor && colorType == ColorDefinition.colorType.Original && dbType == QUARORIO.CPTypes.SpotColors.SpotDbType.NotDefined)
                                 {
-                                    string dbPath = channel.ColorDefinition.SpotColorDbPath;
+                                    string dbPath = channel.ColorDefinition.SpotColorDbPath != null ? DeleteUnwantedBackslashes(channel.ColorDefinition.SpotColorDbPath) : null;
                                     string dbSetName = channel.ColorDefinition.SpotColorDbSetName;
                                     string spotName = channel.ColorDefinition.ColorName;
                                     // Names starting with "Multi ICC: " are excluded, compared
