@@ -597,12 +597,12 @@ namespace QUARORIO.ExportImport
                             if (!relatedTasksDifferences)
                             {
                                 // compare device profile advanced settings
-                                if (ComparePrinterTypesUsed(existingMedia))
+                                if (!ComparePrinterTypesUsed(existingMedia))
                                 { 
                                     mediaAdvDifferences = true;
                                 }
 
-                                if (mediaAdvDifferences)
+                                if (!mediaAdvDifferences)
                                 {
                                     foreach (KeyValuePair<Guid, IAdvancedPaper> item in _listOfAdvancedPaperBase)
                                     {
