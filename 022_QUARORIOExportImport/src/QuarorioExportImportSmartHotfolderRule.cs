@@ -180,9 +180,10 @@ namespace QUARORIO.ExportImport
             }
             catch (Exception ex)
             {
-                // Errors are only logged; a failure part-way leaves earlier rules saved and later
-                // ones unsaved.
+                // Errors are logged and reported as an import error; a failure part-way leaves earlier
+                // rules saved and later ones unsaved.
                 Logging.LogException(ex);
+                throw new QuarorioExportImportException(QuarorioExportImportConstantsEnums.QuarorioExportImportError.GeneralException, ex.Message);
             }
         }
 
