@@ -303,7 +303,7 @@ namespace QUARORIO.ExportImport
               }
               else
               {
-                return;
+                continue;
               }
             }
           }
