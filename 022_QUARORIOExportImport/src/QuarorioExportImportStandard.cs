@@ -571,9 +571,9 @@ namespace QUARORIO.ExportImport
                             {
                                 if (existingStd.Creator == Standard.QUARORIOCreatorID)
                                 {
-                                    // This return leaves the whole method, so any compare results
-                                    // still after this one are not saved.
-                                    return;
+                                    // This skips only the current compare result; any compare
+                                    // results after this one are still saved.
+                                    continue;
                                 }
                                 else
                                 {
