@@ -160,7 +160,7 @@ namespace QUARORIO.ExportImport
 						_stripType = parsedStripType;
 					}
 				}
-                imgProofControlDefFilePathName = _resourceXml.SelectSingleNode("/Strip/ProofControlDefinition").InnerText;
+                imgProofControlDefFilePathName = _resourceXml.SelectSingleNode("/Strip/ProofControlDefinition")?.InnerText ?? string.Empty;
 
                 stripChannels = StripCacheItem.ReadStripChannels(_resourceXml.SelectSingleNode("Strip"));
 			}
