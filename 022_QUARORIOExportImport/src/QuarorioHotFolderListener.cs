@@ -420,6 +420,8 @@ namespace QUARORIO.ExportImport
             lock (_syncObject)
             {
                 SetState(ServiceState.ShutDown);
+                _isStarted = false;
+                _timer.Change(Timeout.Infinite, Timeout.Infinite);
                 HoldService();
                 SetState(ServiceState.Terminated);
             }

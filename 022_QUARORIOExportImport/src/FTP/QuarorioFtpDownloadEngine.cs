@@ -175,6 +175,9 @@ namespace QUARORIO.ExportImport.FTP
             lock (_syncObject)
             {
                 SetState(ServiceState.ShutDown);
+                _isStarted = false;
+                _timer.Change(-1, -1);
+                _ftpClient.CancelDownload();
 
                 HoldService();
 
