@@ -110,8 +110,8 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf
             short fanTargetTime = (short)drying.ActiveTime;
             int fanMaxTime = drying.UseLimit ? drying.ActiveTimeLimit : 0;
             int fanPos = (int)drying.FanPosition;
-            // The byte cast wraps for AirTime above 4 minutes (above 255 s).
-            byte fanDryTime = (byte)(drying.ActiveFan ? 0 : drying.AirTime * 60);
+            // The one-byte field holds at most 255 s, so longer air times are capped at that value.
+            byte fanDryTime = (byte)(drying.ActiveFan ? 0 : Math.Min(drying.AirTime * 60, byte.MaxValue));
             int hasLabel = this._needsLabel ? 1 : 0;
 
             // A 44-byte header plus a fixed 56-byte record per chart. Skipped areas stay zero
