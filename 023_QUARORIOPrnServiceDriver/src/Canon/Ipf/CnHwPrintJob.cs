@@ -100,6 +100,8 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf
             _cpca.WriteData(bufinpB, ref bufoutB);
             _stream.Write(bufoutB, 0, bufoutB.Length);
 
+            if (_r2pl != null)
+                _r2pl.Dispose();
             _r2pl = new CanonIPFR2PlRasterManaged(
                 ExecutionContext, _stream, _cpca.Cpca, cnRasterFactory, imageInfo, printMode, channelCount);
         }
@@ -163,6 +165,8 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf
         }
 
         protected virtual void CreateCpca(IcpPrintJob job, IcpPage page) {
+            if (_cpca != null)
+                _cpca.Dispose();
             _cpca = DoCreateCpca(job, page);
             _cpca.InitWrapper(SupressCut);
         }
