@@ -17,6 +17,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf.x400
     public class CnHwDevice : Ipf.CnHwDevice
     {
         private CnJobQueue _jobQueue = new CnJobQueue();
+        private readonly object _enqueueLock = new object();
 
         /// <summary>
         /// Only Add and Remove take the lock; the wait loops read Count and the items without it.
@@ -148,9 +149,12 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf.x400
         /// </summary>
         protected void EnquePrintJob(IcpPrintJob printJob)
         {
-            if (printJob.HasMeasureJob) _jobQueue.WaitForEmptyList();
-            _jobQueue.WaitForMeasureJobs();
-            _jobQueue.Add(printJob);
+            lock (_enqueueLock)
+            {
+                if (printJob.HasMeasureJob) _jobQueue.WaitForEmptyList();
+                _jobQueue.WaitForMeasureJobs();
+                _jobQueue.Add(printJob);
+            }
         }
 
         protected void DequeuePrintJob(IcpPrintJob printJob)
