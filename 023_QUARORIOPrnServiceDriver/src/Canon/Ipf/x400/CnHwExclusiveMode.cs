@@ -86,9 +86,9 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf.x400
                     // ends the loop.
                     while (true)
                     {
-                        // The mode is reread each round, so a printer already in the target mode
-                        // causes endless polling unless CanSwitch is overridden.
-                        if (CanSwitch && TryChangeSpectroMode(Mode))
+                        // The mode is reread each round; a printer already in the target mode
+                        // needs no change and ends the loop.
+                        if (!CanSwitch || TryChangeSpectroMode(Mode))
                             break;
                         Sleep(10 * 1000); // 10 sec
                         UpdateSpectroMode();
