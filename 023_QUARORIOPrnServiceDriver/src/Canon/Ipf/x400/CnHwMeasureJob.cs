@@ -201,8 +201,8 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf.x400
 
     private void AcquireMeasurement(IcpPrintJob job)
     {
-      // Chart data in the library is indexed from 1 and advances only after a chart is filled, so
-      // a skipped chart makes the next valid chart read the same index.
+      // Chart data in the library is indexed from 1 and advances once per valid chart, so a
+      // skipped chart does not shift the data read for the following charts.
       int nIndex = 1;
       IntPtr dataBuffer = IntPtr.Zero;
       // The buffer is freed on every path that reaches the end or the empty-list return; a nonzero
@@ -222,7 +222,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf.x400
         // order.
         foreach (IcpMeasureChart chart in job.MeasurementJob.ValidCharts)
         {
-          SpectroData spectroData = charts.GetSpectroData(nIndex);
+          SpectroData spectroData = charts.GetSpectroData(nIndex++);
           if (spectroData.Length == 0)
           {
             Logger.LogError("HwMeasureJob: cannot acquire measurement data. ID = {0}.", _job.MeasurementJob.MeasureJobID);
@@ -249,7 +249,6 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf.x400
           FillSpectroData(job, chart, spectroData, labList);
           Logger.LogMessage("HwMeasureJob: Total patches read = {0}. ID = {1}.", 
             chart.Patches.Length, _job.MeasurementJob.MeasureJobID);
-          nIndex++;
         }
       }
       else
