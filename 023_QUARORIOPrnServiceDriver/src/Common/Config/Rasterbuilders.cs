@@ -25,8 +25,8 @@ namespace QUARORIO.PrnService.Driver.Common.Config
 	{
         protected void CreateRaster(IcpPrintJobPageCalisetHwSettings caliSettings,IGradations gradations, IDistortions distortions)
 		{
-            // Despite the class name, the default raster type here is AM.
-            CreateRaster(RasterType.AM, caliSettings, gradations, distortions);
+            // The default raster type here is Contone.
+            CreateRaster(RasterType.Contone, caliSettings, gradations, distortions);
 		}
 
         protected void CreateRaster(RasterType rasterType, IcpPrintJobPageCalisetHwSettings caliSettings, IGradations gradations, IDistortions distortions)
