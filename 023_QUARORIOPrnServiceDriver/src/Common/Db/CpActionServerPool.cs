@@ -161,7 +161,7 @@ namespace QUARORIO.PrnService.Driver.Common.Db
         public IcpAction GetActionByTicket(IcpTicket ticket)
         {
             IcpAction action = null;
-            // The lock covers only the lookup; two callers can both miss and load the same ticket.
+            // The lookup is repeated under the lock before attaching, so one ticket gets one action.
             lock (this._list)
             {
                 if (this._list.TryGetValue(ticket.ID, out action))
@@ -199,7 +199,16 @@ namespace QUARORIO.PrnService.Driver.Common.Db
                 }
             }
 
-            this.Attach(action);
+            lock (this._list)
+            {
+                IcpAction existing;
+                if (this._list.TryGetValue(ticket.ID, out existing))
+                {
+                    return existing;
+                }
+
+                this.Attach(action);
+            }
             return action;
         }
 
