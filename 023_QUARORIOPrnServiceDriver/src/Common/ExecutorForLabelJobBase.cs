@@ -170,8 +170,8 @@ namespace QUARORIO.PrnService.Driver.Common
 
 		protected virtual void WaitForPrinterReady()
 		{
-			// One IsReady check per unit of the wait time; there is no delay between attempts
-			// here.
+			// One IsReady check per second of the wait time, with a one second delay between
+			// attempts.
 			int attemptsCount = _labelJobPrintMaxWaitTimeSeconds;
 			do {
 				if ( _hwControlJob.IsReady() ) {
@@ -179,6 +179,7 @@ namespace QUARORIO.PrnService.Driver.Common
 				} else if ( --attemptsCount <= 0 ) {
 					break;
 				}
+				Sleep( 1000 );
 			} while ( true );
 		}
 
