@@ -17,7 +17,7 @@ namespace QUARORIO.PrnService.Driver.Common
         private readonly Queue<Item> _queue = new Queue<Item>();
         private int _isDisposed;
         /// <summary>
-        /// Number of session closes the front context needs before it gives up its turn; 1 means a
+        /// Default number of session closes a context needs before it gives up its turn; 1 means a
         /// single close.
         /// </summary>
         private int _jobCopies = 1;
@@ -36,6 +36,8 @@ namespace QUARORIO.PrnService.Driver.Common
             }
 
             public ExecutionContextDual Ctx { get; private set; }
+
+            public int Copies { get; set; }
 
             public WaitHandle OnDuty
             {
@@ -82,12 +84,13 @@ namespace QUARORIO.PrnService.Driver.Common
 
         public void EnqueueExecution(ExecutionContextDual ctx, IcpAction action)
         {
+            int copies = _jobCopies;
             try
             {
                 if (action.Printer.GetPrintingCapabilities().CopyCreator.HostBasedCopy)
                 {
                     IcpPrintJob job = (IcpPrintJob)action;
-                    _jobCopies = job.JobCopies;
+                    copies = job.JobCopies;
                 }
             }
             catch (Exception) { }
@@ -102,7 +105,7 @@ namespace QUARORIO.PrnService.Driver.Common
                 // A new item joins at the back. Signalling the head lets the first item of an
                 // empty queue open its session at once, and setting an event that is already set
                 // changes nothing.
-                _queue.Enqueue(new Item(ctx));
+                _queue.Enqueue(new Item(ctx) { Copies = copies });
 
                 if (_queue.Count() > 0)
                 {
@@ -156,11 +159,15 @@ namespace QUARORIO.PrnService.Driver.Common
             // While copies remain, a close only counts one down and the context keeps the front
             // place. With JobCopies 3, the first two closes return here and the third removes the
             // context.
-            if (_jobCopies > 1)
+            lock (_lock)
             {
-                _jobCopies--;
+                var item = _queue.FirstOrDefault(x => x.Ctx == ctx);
+                if (item != null && item.Copies > 1)
+                {
+                    item.Copies--;
 
-                return;
+                    return;
+                }
             }
 
             Remove(ctx);
