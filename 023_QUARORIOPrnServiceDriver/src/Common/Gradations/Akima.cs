@@ -197,7 +197,7 @@ namespace QUARORIO.PrnService.Driver.Common.Gradations
         // is used instead.
         if (m[i - 2] == m[i - 1] && m[i] == m[i + 1])
         {
-          m_b[i - 2] = 0.5 * (m[i + 1] + m[i]);
+          m_b[i - 2] = 0.5 * (m[i - 1] + m[i]);
         }
         else
         {

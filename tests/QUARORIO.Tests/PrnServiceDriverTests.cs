@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using System.Text;
+using QUARORIO.PrnService.Driver.Common.Gradations;
+using QUARORIO.PrnService.Driver.Epson.Measurement;
+using Xunit;
+
+namespace QUARORIO.Tests
+{
+    // Printer service driver: gradation curves for the rasterizer (Channel, GradationTools) and the measurement
+    // results the Epson printers send back (EpMeasurementData).
+    public class PrnServiceDriverTests
+    {
+        [Fact]
+        public void SymmetricGradationGivesSymmetricCurve()
+        {
+            var channel = new Channel(new double[] { 0, 25, 50, 75, 100 },
+                new[] { new double[] { 0, 25, 50, 25, 0 } });
+
+            ushort[,] lut = GradationTools.Interpolate(11, new[] { channel[0] });
+
+            Assert.Equal(lut[0, 4], lut[0, 6]);
+        }
+
+        [Fact]
+        public void LoadedGradationCanBeInterpolated()
+        {
+            const string text = "data_columns 3\ndata_rows 1\nx_data_start\n0 50 100\ngradation_data_start\n0 50 100\n";
+            var channel = new Channel(new MemoryStream(Encoding.ASCII.GetBytes(text)));
+
+            ushort[,] lut = GradationTools.Interpolate(3, new[] { channel[0] });
+
+            Assert.Equal(new ushort[] { 0, 32768, 65535 }, GradationTools.Matrix2Vertor(lut));
+        }
+
+        [Fact]
+        public void MeasurementWithOtherSetCountIsRejected()
+        {
+            const string result = "CGATS.17\nINSTRUMENTATION \"SpectroProofer\"\nMEASUREMENT_SOURCE \"Illumination=D50\"\n"
+                + "NUMBER_OF_FIELDS 5\nBEGIN_DATA_FORMAT\nSAMPLE_ID SPECTRAL_400 LAB_L LAB_A LAB_B\nEND_DATA_FORMAT\n"
+                + "NUMBER_OF_SETS 2\nBEGIN_DATA\n1 0.5 50.0 1.0 -1.0\n2 0.6 60.0 2.0 -2.0\nEND_DATA\n";
+
+            Assert.Throws<ApplicationException>(() => new EpMeasurementData(result, 1, 1));
+        }
+    }
+}
