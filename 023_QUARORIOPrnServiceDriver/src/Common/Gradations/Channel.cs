@@ -77,10 +77,15 @@ namespace QUARORIO.PrnService.Driver.Common.Gradations
         /// <param name="source">Source channel</param>
         public Channel(Channel source)
         {
-            // Inks, dot sizes, weights, yield, ink amounts and emitter index are not copied, so
-            // the copy keeps the field defaults for those.
+            // All arrays are cloned so the copy does not share data with its source.
             _columns = source._columns;
             _yRows = source._yRows;
+            _inks = source._inks;
+            _dotSizes = source._dotSizes;
+            _weights = (double[])source._weights.Clone();
+            _yield = (double[])source._yield.Clone();
+            _yInkAmounts = source._yInkAmounts == null ? null : (double[])source._yInkAmounts.Clone();
+            _emitterChannelIndex = source._emitterChannelIndex;
             _x = (double[])source._x.Clone();
             _y = Array.ConvertAll(source._y,
                 delegate(double[] a)
@@ -287,6 +292,8 @@ namespace QUARORIO.PrnService.Driver.Common.Gradations
                         }
                     }
                 }
+            _columns = columns;
+            _yRows = rows;
             // The StreamReader already disposed the stream; closing it again has no further
             // effect.
             stream.Close();
