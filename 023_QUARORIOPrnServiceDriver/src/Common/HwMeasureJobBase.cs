@@ -597,7 +597,7 @@ namespace QUARORIO.PrnService.Driver.Common
 
                 // A matched strip with no spot colours gets one default "Free spotcolor" entry
                 // with all four inks at 0, so the channel block is still written.
-                if (((chart.ChartType == ChartType.Strip || chart.ChartType == ChartType.IndexEx) && SpotColorInfo.Length == 0) && bSpotColorFound)
+                if (bSpotColorFound && ((chart.ChartType == ChartType.Strip || chart.ChartType == ChartType.IndexEx) && SpotColorInfo.Length == 0))
                 {
                     using (System.IO.StringWriter stringWriter = new System.IO.StringWriter())
                     {
