@@ -111,11 +111,13 @@ namespace QUARORIO.PrnService.Driver.Epson.Measurement
                                 int.TryParse(strl.Groups[1].ToString(), out numberOfSets);
                                 if (numberOfSets != patchCount)
                                 {
-                                    // This ERROR state is overwritten on the next line, so a set
-                                    // count that differs from patchCount does not stop parsing.
+                                    // A set count that differs from patchCount stops parsing.
                                     dataParserState = EpMeasurementDataParserState.ERROR;
                                 }
-                                dataParserState = EpMeasurementDataParserState.BEGIN_DATA;
+                                else
+                                {
+                                    dataParserState = EpMeasurementDataParserState.BEGIN_DATA;
+                                }
                             }
                             break;
                         }
