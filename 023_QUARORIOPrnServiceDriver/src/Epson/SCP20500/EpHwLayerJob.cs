@@ -95,12 +95,13 @@ namespace QUARORIO.PrnService.Driver.Epson.SCP20500
 		}
 
 		/// <summary>
-		/// Cancelling ends the page with normal set to false, then ends the job; there is no null
-		/// check, so a cancel before StartPage throws.
+		/// Cancelling ends the page with normal set to false, then ends the job; a cancel before
+		/// StartPage has nothing to end.
 		/// </summary>
 		public override void CancelJob()
 		{
 			base.CancelJob ();
+			if (_epPrint == null) return;
 
 			// EndPage
 			if (!_epPrint.EndPage(false)) {
