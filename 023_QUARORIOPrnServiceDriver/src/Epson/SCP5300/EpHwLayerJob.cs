@@ -96,11 +96,13 @@ namespace QUARORIO.PrnService.Driver.Epson.SCP5300
 
 		/// <summary>
 		/// Cancelling ends the page with normal set to false, then ends the job, mirroring EndPage;
-		/// unlike EndPage there is no null check, so a cancel before StartPage throws.
+		/// like EndPage it skips this when StartPage never created the print interface.
 		/// </summary>
 		public override void CancelJob()
 		{
 			base.CancelJob ();
+			if (_epPrint == null)
+				return;
 
 			// EndPage
 			if (!_epPrint.EndPage(false)) {
