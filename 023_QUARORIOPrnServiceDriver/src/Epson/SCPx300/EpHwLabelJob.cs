@@ -166,13 +166,12 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
 
         public void ExecuteDummyLabel()
         {
-            // Label offset is the page height in hundredths of a mm, less 15; the same value is
-            // passed as the Write offset argument.
+            // Label offset is the page height in hundredths of a mm, less 15.
             MeasureStream.SetLabelOffset((int)((_job.Pages[0].JobSize.height) * 100) - 15);
             // Auto cut is suppressed when a nozzle check follows, so the nozzle pattern lands on
             // the same sheet.
             byte[] dummyJobCmds = EpScpCommands.GetDummyJobSequence(true, _autoCutSetting && !_nozzleCheckInJob);
-            MeasureStream.Write(dummyJobCmds, (int)((_job.Pages[0].JobSize.height) * 100) - 15, dummyJobCmds.Length);
+            MeasureStream.Write(dummyJobCmds, 0, dummyJobCmds.Length);
             MeasureStream.Flush();
             // The return values of EndLabel and the writes here are not checked, unlike EndJob.
             MeasureStream.EndLabel();
