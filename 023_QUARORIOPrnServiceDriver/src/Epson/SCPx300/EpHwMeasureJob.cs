@@ -31,10 +31,10 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
         #region fields
 
         /// <summary>
-        /// Static, so one timer is shared by all instances; EndJob creates it and disposes it in
+        /// One timer per instance; EndJob creates it and disposes it in
         /// finally.
         /// </summary>
-        private static Timer _stausTimer;
+        private Timer _stausTimer;
         private string _deviceName = "unknown";
         private bool _isMeasurementAvailable;
 
@@ -274,7 +274,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
                 {
                     // Default filter follows the measurement device: DdpWhite for SCTM880i,
                     // DdpBlack otherwise.
-                    selectedFilter = (job.Pages[0].HwPageSettings as EpCpPrintJobPageHwSettings).MeasurementDevice == InternalMeasurementDevices.SCTM880i
+                    selectedFilter = (job.Pages[0].HwPageSettings as EpCpPrintJobPageHwSettings)?.MeasurementDevice == InternalMeasurementDevices.SCTM880i
                         ? StandardProofControlFilter.DdpWhite
                         : StandardProofControlFilter.DdpBlack;
                 }
@@ -286,7 +286,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
 
         public override String GetBacking()
         {
-            return (_job.Pages[0].HwPageSettings as EpCpPrintJobPageHwSettings).MeasurementDeviceBacking ==
+            return (_job.Pages[0].HwPageSettings as EpCpPrintJobPageHwSettings)?.MeasurementDeviceBacking ==
                 InternalMeasurementDeviceBackings.WhiteBacking ? "White" : "Black";
         }
 

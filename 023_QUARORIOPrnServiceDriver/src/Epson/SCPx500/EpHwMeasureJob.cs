@@ -36,10 +36,9 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
     {
         private string _deviceName = "unknown";
         /// <summary>
-        /// Static, so it is shared by every instance. Concurrent measure jobs would overwrite each
-        /// other's timer.
+        /// One timer per instance, so concurrent measure jobs keep their own timer.
         /// </summary>
-        private static Timer _stausTimer;
+        private Timer _stausTimer;
         private bool _isMeasurementAvailable;
         protected bool _autoCutSetting;
         protected bool _nozzleCheckInJob;
@@ -295,7 +294,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
 				{
 					filter = chart.PreferedSoftwareFilter;
 				}
-				else if ((job.Pages[0].HwPageSettings as EpCpPrintJobPageHwSettings).MeasurementDevice == InternalMeasurementDevices.SpectroEye)
+				else if ((job.Pages[0].HwPageSettings as EpCpPrintJobPageHwSettings)?.MeasurementDevice == InternalMeasurementDevices.SpectroEye)
 				{
 					filter = StandardProofControlFilter.Status_M;
 				}
@@ -312,7 +311,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
 
 		public override string GetBacking()
 		{
-			if ((_job.Pages[0].HwPageSettings as EpCpPrintJobPageHwSettings).MeasurementDeviceBacking == InternalMeasurementDeviceBackings.WhiteBacking)
+			if ((_job.Pages[0].HwPageSettings as EpCpPrintJobPageHwSettings)?.MeasurementDeviceBacking == InternalMeasurementDeviceBackings.WhiteBacking)
 			{
 				return (InternalMeasurementDeviceBackings.WhiteBacking.ToString());
 			}
