@@ -277,9 +277,9 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx300
 					data.Write(new byte[] { 0x1b, 0x55, (byte)(printMode.BiDir == BiDirection.ON ? 0x00 : 0x01) });
 
 					// Page length in dots: (JobSize.height - label offset) mm / 25.4 *
-					// HtResolutionH; e.g. 297 mm with no offset at 720 dpi gives (int)(297 / 25.4
+					// HtResolutionV; e.g. 297 mm with no offset at 720 dpi gives (int)(297 / 25.4
 					// * 720) = 8418. The int is truncated toward zero, not rounded.
-					var pageData = BitConverter.GetBytes((int)((_page.JobSize.height - _labeOffsetY) / 25.4 * printMode.HtResolutionH));
+					var pageData = BitConverter.GetBytes((int)((_page.JobSize.height - _labeOffsetY) / 25.4 * printMode.HtResolutionV));
 					// The printer expects little-endian integers; BitConverter follows the host
 					// byte order, so the bytes are reversed on big-endian hosts. The same applies
 					// to every BitConverter value below.
