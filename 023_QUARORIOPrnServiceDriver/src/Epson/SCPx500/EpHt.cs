@@ -415,7 +415,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
                 bw.Write(new byte[] {0x1b, 0x55, (byte) (printmode.BiDir == BiDirection.ON? 0x00 : 0x01)});
 
                 // set print data height
-                var printDataHeight = BitConverter.GetBytes((int) ((_page.JobSize.height - _labeOffsetY) / 25.4 * printmode.HtResolutionH));
+                var printDataHeight = BitConverter.GetBytes((int) ((_page.JobSize.height - _labeOffsetY) / 25.4 * printmode.HtResolutionV));
                 // Numeric arguments are sent little-endian, so they are reversed only on
                 // big-endian hosts.
                 if (!BitConverter.IsLittleEndian)
