@@ -192,7 +192,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
 
             // Make Sequences For Dummy Job.
             byte[] DummyPrintSeq = EpScpCommands.GetDummyJobSequence(true, _autoCutSetting && !_nozzleCheckInJob);
-            ((Stream)MeasureStream).Write(DummyPrintSeq, (int)(_job.Pages[0].JobSize.height * 100.0) - 15, DummyPrintSeq.Length);
+            ((Stream)MeasureStream).Write(DummyPrintSeq, 0, DummyPrintSeq.Length);
 
             ((Stream)MeasureStream).Flush();
 
