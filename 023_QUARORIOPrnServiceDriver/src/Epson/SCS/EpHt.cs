@@ -250,7 +250,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCS
 
                     // Millimetres to dots: a 500 mm height at 720 dpi gives (500 / 25.4) * 720 =
                     // 14173. The cast truncates the result.
-                    data = BitConverter.GetBytes((int)((_page.JobSize.height / 25.4) * (pm.HtResolutionH)));
+                    data = BitConverter.GetBytes((int)((_page.JobSize.height / 25.4) * (pm.HtResolutionV)));
                     if (!BitConverter.IsLittleEndian)
                         Array.Reverse(data);
                     wrData.Write(EpCommands.MakeEpCmd(new byte[] { 0x1b, 0x28, 0x43 }, data, 2));
