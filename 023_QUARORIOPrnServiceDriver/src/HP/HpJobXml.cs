@@ -25,7 +25,7 @@ namespace QUARORIO.PrnService.Driver.HP
             // the PJL end-of-job line.
             str.Append("\u001B*rC");
             str.Append("\u001BE");
-            str.Append("\x1B%0A");
+            str.Append("\u001B%-12345X");
             str.Append("@PJL EOJ\n");
 
             return str;
