@@ -107,9 +107,9 @@ namespace QUARORIO.PrnService.Driver.HP.L25500
             // into it.
             _stream = ExecutingOn.AllocJobStream(ExecutionContext);
             _r2pl = new HpR2PlRasterManaged(ExecutionContext, _stream, rasterConfig, imageInfo, hwSettings.Printmode, hwSettings.ChannelCount);
-            // This caches the container created by _r2pl. It runs after _r2pl exists, so the call
-            // falls through to _r2pl.
-            _rasterDataSinkContainer = GetRasterDataSinkContainer();
+            // This caches the container of the _r2pl just built, replacing one cached for an
+            // earlier raster manager.
+            _rasterDataSinkContainer = _r2pl.GetRasterDataSinkContainer();
 
             //Create Xml JopInfo file
             XmlDocument jobDoc = new XmlDocument();
