@@ -141,7 +141,7 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
 
         protected override IcpResponse CreateStatus(ExecutionContextDual ctx)
         {
-            return new PrnShared.Printer.PrinterStatusInfo();
+            return new PrnShared.Printer.PrinterStatusPaper();
         }
 
         protected override void OnStatusChanged(object sender, EventArgs e)
