@@ -157,7 +157,7 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
         public override string GetBacking()
         {
             var pageSettings = _job.Pages[0].HwPageSettings as HPCpPrintJobPageHwSettings;
-            var backing = pageSettings.MeasurementDeviceBacking;
+            var backing = pageSettings != null ? pageSettings.MeasurementDeviceBacking : default(InternalMeasurementDeviceBackings);
             return (backing == InternalMeasurementDeviceBackings.WhiteBacking) ? "White" : "Black";
         }
 
