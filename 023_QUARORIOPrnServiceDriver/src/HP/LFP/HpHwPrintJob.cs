@@ -48,7 +48,7 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
         private readonly double _smoothingFactorSlow = 0.02;
 
         // Execution timer set up to 2 seconds will be executed once per 2 seconds to prevent printer overload.
-        private static Timer _stausTimer = null;
+        private Timer _stausTimer = null;
         /// <summary>
         /// Set once a cancel has gone to the measurement stream, so later timer ticks do not send
         /// it again.
@@ -471,10 +471,10 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
             // With no status server the address is "spooler".
             string statusServer = ExecutingOn.GetStatusServer(ExecutionContext)?.Address ?? "spooler";
 
-            // This second call is not guarded against null, unlike the address lookup above.
+            // Like the address lookup above, a missing status server falls back to a default.
             int customPaperNo =
-                ExecutingOn.GetStatusServer(ExecutionContext)
-                    .CustomPaperNo;
+                ExecutingOn.GetStatusServer(ExecutionContext)?
+                    .CustomPaperNo ?? 0;
 
             // check printmode color or bw
             var printMode = _page.HwPageSettings.HwCalisetSettings.Printmode;
