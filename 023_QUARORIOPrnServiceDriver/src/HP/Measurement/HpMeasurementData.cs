@@ -106,10 +106,11 @@ namespace QUARORIO.PrnService.Driver.Hp.Measurement
                             {
                                 state = HpMeasurementDataParserState.ERROR;
                             }
-
-                            // This unconditional assignment replaces the ERROR set just above, so
-                            // a count mismatch never stops parsing.
-                            state = HpMeasurementDataParserState.NUMBER_OF_FIELDS;
+                            else
+                            {
+                                // Only a matching count moves on to NUMBER_OF_FIELDS.
+                                state = HpMeasurementDataParserState.NUMBER_OF_FIELDS;
+                            }
                         }
                         break;
                     case HpMeasurementDataParserState.NUMBER_OF_FIELDS:
