@@ -92,7 +92,7 @@ namespace QUARORIO.PrnService.Driver.Mimaki
 
         /*Command header | Command length | Payload | |  direction | |  level | |
          --------------- |----------------|---------|-|------------|-|--------|-|
-         51 41           | 03             | QA      | | 1 byte     | | 4 bytes| |
+         51 41           | 05             | QA      | | 1 byte     | | 4 bytes| |
          */
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class MediaFeedAmountAdjust
@@ -100,10 +100,10 @@ namespace QUARORIO.PrnService.Driver.Mimaki
             [MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 2)]
             byte[] _command = Encoding.ASCII.GetBytes("QA");
             /// <summary>
-            /// Payload is 1-byte direction plus 4-byte level, giving 5 bytes, while the length byte
-            /// says 0x03; changing either side changes what the printer reads.
+            /// Payload is 1-byte direction plus 4-byte level, giving 5 bytes, matching the length byte
+            /// 0x05; changing either side changes what the printer reads.
             /// </summary>
-            byte _length = 0x03;
+            byte _length = 0x05;
             public sbyte direction;
             public int level;
             public MediaFeedAmountAdjust() { }
