@@ -187,10 +187,13 @@ namespace QUARORIO.PrnService.Driver.Mutoh.Status
             {
                 lock (_statusLock)
                 {
-                    // A new parse on every read, done under the lock. It throws
-                    // KeyNotFoundException until a successful read has filled all four ink items.
+                    // A new parse on every read, done under the lock. Until a successful read has
+                    // filled all four ink items, an unparsed ink status is returned.
                     MutohStatusInkStatus inkStatus = new MutohStatusInkStatus(_nozzleCartrigeMap);
-                    inkStatus.Parse(_statusItems[MutohStatusItemIdEnum.InkType], _statusItems[MutohStatusItemIdEnum.InkEmptyState], _statusItems[MutohStatusItemIdEnum.InkCapacity], _statusItems[MutohStatusItemIdEnum.InkRemaining]);
+                    if (_statusItems.ContainsKey(MutohStatusItemIdEnum.InkType) && _statusItems.ContainsKey(MutohStatusItemIdEnum.InkEmptyState) && _statusItems.ContainsKey(MutohStatusItemIdEnum.InkCapacity) && _statusItems.ContainsKey(MutohStatusItemIdEnum.InkRemaining))
+                    {
+                        inkStatus.Parse(_statusItems[MutohStatusItemIdEnum.InkType], _statusItems[MutohStatusItemIdEnum.InkEmptyState], _statusItems[MutohStatusItemIdEnum.InkCapacity], _statusItems[MutohStatusItemIdEnum.InkRemaining]);
+                    }
                     return inkStatus;
                 }
             }
