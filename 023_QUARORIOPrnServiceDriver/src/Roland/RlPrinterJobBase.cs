@@ -75,7 +75,7 @@ namespace QUARORIO.PrnService.Driver.Roland
         public const string PjlEnterRDGL3 = "@PJL ENTER LANGUAGE=RDGL3\n";
         public const string PjlLanguageReset = "@PJL ENTER LANGUAGE=RESET\n";
         
-        public const string RtlReset = "\x1BE";
+        public const string RtlReset = "\u001BE";
         public const string RtlEnter = "\x1B%0A";
         public const string RtlTransparencyOff = "\x1B*v1N";
         public const string RtlNonNegativeMotion = "\x1B&a1N";
