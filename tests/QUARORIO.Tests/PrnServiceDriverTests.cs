@@ -1,14 +1,18 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
+using QUARORIO.PrnService.Driver.CanoniPF;
 using QUARORIO.PrnService.Driver.Common.Gradations;
 using QUARORIO.PrnService.Driver.Epson.Measurement;
+using QUARORIO.PrnService.Driver.Hp.Measurement;
+using QUARORIO.PrnService.Driver.Roland;
 using Xunit;
 
 namespace QUARORIO.Tests
 {
-    // Printer service driver: gradation curves for the rasterizer (Channel, GradationTools) and the measurement
-    // results the Epson printers send back (EpMeasurementData).
+    // Printer service driver: gradation curves for the rasterizer (Channel, GradationTools), the measurement
+    // results the printers send back, ink alerts and printer commands.
     public class PrnServiceDriverTests
     {
         [Fact]
@@ -41,6 +45,39 @@ namespace QUARORIO.Tests
                 + "NUMBER_OF_SETS 2\nBEGIN_DATA\n1 0.5 50.0 1.0 -1.0\n2 0.6 60.0 2.0 -2.0\nEND_DATA\n";
 
             Assert.Throws<ApplicationException>(() => new EpMeasurementData(result, 1, 1));
+        }
+
+        [Fact]
+        public void CanonInkAlertForUnknownColorLeavesInkSetUnchanged()
+        {
+            var inks = new CanonInkSet();
+            inks.UpdateInk(0x81010A);
+            Assert.Empty(inks.InkSet);
+        }
+
+        [Fact]
+        public void HpMeasurementWithOtherSetCountIsRejected()
+        {
+            string raw = string.Join("\n",
+                "CGATS.17",
+                "INSTRUMENTATION \"iSis\"",
+                "NUMBER_OF_SETS 1",
+                "NUMBER_OF_FIELDS 12",
+                "BEGIN_DATA_FORMAT",
+                "SAMPLE_ID RASTER_COL RASTER_ROW X Y LAB_L LAB_A LAB_B A B C SPECTRAL_400",
+                "END_DATA_FORMAT",
+                "BEGIN_DATA",
+                "1 1 1 0 0 95.5 -0.5 2.1 0 0 0 0.81",
+                "END_DATA");
+            Assert.Throws<ApplicationException>(() => new HpMeasurementData(raw, 2, 2));
+        }
+
+        [Fact]
+        public void RolandResetStartsWithPrinterReset()
+        {
+            byte[] data = null;
+            RlPrinterJobLanguageBase.ResetJob(ref data);
+            Assert.Equal(new byte[] { 0x1B, (byte)'E', 0x1B, (byte)'%' }, data.Take(4));
         }
     }
 }

@@ -58,9 +58,13 @@ namespace QUARORIO.PrnService.Driver.CanoniPF
 
             if (usageCode == 0x81)
             {
-                // A color code absent from the map (for example 0x0A) throws KeyNotFoundException
-                // here.
-                alertClass = (int)_colorCodeIdMap[colorCode];
+                // A color code absent from the map (for example 0x0A) is ignored.
+                ColorIdEnum colorId;
+                if (!_colorCodeIdMap.TryGetValue(colorCode, out colorId))
+                {
+                    return;
+                }
+                alertClass = (int)colorId;
                 // Process messages other than 0x01 and 0x03 leave the level unchanged.
                 switch (processMessage)
                 {
