@@ -151,25 +151,25 @@ namespace QUARORIO.PrnService.Driver.Mimaki
 		}
 
 		/// <summary>
-		/// Combines two 16-bit reads into one big-endian int. A negative low short sign-extends and
-		/// fills the upper 16 bits through the OR.
+		/// Combines two 16-bit reads into one big-endian int. The low short is taken as unsigned so
+		/// it does not fill the upper 16 bits through the OR.
 		/// </summary>
 		protected int StatusToInt(int offset)
 		{
-			var sect2 = StatusToShort(offset + 2);
+			var sect2 = (ushort)StatusToShort(offset + 2);
 			return StatusToShort(offset) << 16 | sect2;
 		}
 
 		/// <summary>
-		/// The status size is stored in the first four bytes, high word first; the same
-		/// sign-extension caveat applies to the low word at offset 2.
+		/// The status size is stored in the first four bytes, high word first; the low word at
+		/// offset 2 is taken as unsigned, as in StatusToInt.
 		/// </summary>
 		protected int StatusSize
 		{
 			get
 			{
 				var high = StatusToShort(0) << 16;
-				return StatusToShort(2) | high;
+				return (ushort)StatusToShort(2) | high;
 			}
 		}
 
