@@ -43,9 +43,9 @@ namespace QUARORIO.PrnShared.Api.CpAction
         /// <returns>Resolution structure with the converted values</returns>
         public Resolution Convert(Units to)
         {
-            // The unit field of the result is never set, so it stays at its default, ppm, even
-            // after a conversion to dpi.
+            // The unit field of the result is set to the target unit.
             Resolution convertedRes = new Resolution();
+            convertedRes.unit = to;
             if (unit == to)
             {
                 convertedRes.Horizontal = Horizontal;
