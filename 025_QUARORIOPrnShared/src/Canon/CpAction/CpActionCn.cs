@@ -97,7 +97,7 @@ namespace QUARORIO.PrnShared.Canon.CpAction
         
         /// <summary>
         /// Only copies drying values when the source is a Canon paper. ChartUseDryingTimeLimit and
-        /// WedgeUseDryingTimeLimit are not copied.
+        /// WedgeUseDryingTimeLimit are copied as well.
         /// </summary>
         protected override void CopyFrom(IAdvancedPaperWithParent paper)
         {
@@ -109,12 +109,14 @@ namespace QUARORIO.PrnShared.Canon.CpAction
                 ChartDryingLevel = paperCn.ChartDryingLevel;
                 ChartDryingTime = paperCn.ChartDryingTime;
                 ChartDryingPosition = paperCn.ChartDryingPosition;
+                ChartUseDryingTimeLimit = paperCn.ChartUseDryingTimeLimit;
                 ChartDryingTimeLimit = paperCn.ChartDryingTimeLimit;
                 ChartAirDryingTime = paperCn.ChartAirDryingTime;
                 WedgeUseDryingFan = paperCn.WedgeUseDryingFan;
                 WedgeDryingLevel = paperCn.WedgeDryingLevel;
                 WedgeDryingTime = paperCn.WedgeDryingTime;
                 WedgeDryingPosition = paperCn.WedgeDryingPosition;
+                WedgeUseDryingTimeLimit = paperCn.WedgeUseDryingTimeLimit;
                 WedgeDryingTimeLimit = paperCn.WedgeDryingTimeLimit;
                 WedgeAirDryingTime = paperCn.WedgeAirDryingTime;
             }
