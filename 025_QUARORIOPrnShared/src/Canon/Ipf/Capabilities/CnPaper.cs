@@ -59,9 +59,9 @@ namespace QUARORIO.PrnShared.Canon.Ipf.Capabilities
             }
             set
             {
-                // The value is parsed as a signed short and then cast, so a negative text like
+                // The value is parsed as a signed integer and then cast, so a negative text like
                 // "-1" is stored as its wrapped ushort value, 65535.
-                _paperType = (ushort)short.Parse(value);
+                _paperType = (ushort)int.Parse(value);
             }
         }
 
