@@ -31,13 +31,16 @@ namespace QUARORIO.PrnShared.Canon.Ipf
         private static InkColorEnum ToInkType(int inkId)
         {
             // An id with no named enum member makes ToString return the number, so GetField
-            // returns null and the chained call throws NullReferenceException.
+            // returns null and the result is Invalid.
             CnInkSetEnum inkType = (CnInkSetEnum)inkId;
 
-            object[] maps = inkType
+            FieldInfo field = inkType
                 .GetType()
-                .GetField(inkType.ToString(), BindingFlags.Static | BindingFlags.Public)
-                .GetCustomAttributes(true);
+                .GetField(inkType.ToString(), BindingFlags.Static | BindingFlags.Public);
+            if (field == null)
+                return InkColorEnum.Invalid;
+
+            object[] maps = field.GetCustomAttributes(true);
 
             foreach (Attribute attrMap in maps)
             {
