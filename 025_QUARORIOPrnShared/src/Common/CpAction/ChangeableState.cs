@@ -64,7 +64,7 @@ namespace QUARORIO.PrnShared.Common.CpAction {
 				// callers cannot both pass the check from the same old state.
 				lock (this) {
 					t = this.currState;
-					if (condition == null || condition(t)) {
+					if (!newState.Equals(t) && (condition == null || condition(t))) {
 						this.allowedTransitions.Guard(new ChangeableState<T>.StateTransition(t, newState));
 						this.currState = newState;
 						flag = true;
