@@ -492,27 +492,27 @@ namespace QUARORIO.PrnShared.Common.CpAction
 
                 XmlNode settings = document.SelectSingleNode("/JobXML/Printers/Printer/Settings");
 
-                // The mirror and distortion elements are appended without checking for existing
-                // ones, so each rebuild of the same XML adds another set.
+                // The mirror and distortion elements replace any existing ones of the same name,
+                // so each rebuild of the same XML keeps a single set.
                 XmlNode horizontalMirrorNode = document.CreateElement("HorizontalMirror");
                 {
                     horizontalMirrorNode.InnerText = HorizontalMirror.ToString();  
-                    settings.AppendChild(horizontalMirrorNode);
+                    ReplaceChildElement(settings, horizontalMirrorNode);
                     XmlNode verticalMirrorNode = document.CreateElement("VerticalMirror");
                     verticalMirrorNode.InnerText = VerticalMirror.ToString();
-                    settings.AppendChild(verticalMirrorNode);
+                    ReplaceChildElement(settings, verticalMirrorNode);
                     XmlNode reverseLayerOrderNode = document.CreateElement("ReverseLayerOrder");
                     reverseLayerOrderNode.InnerText = _multiLayer.ReverseOrder.ToString();
-                    settings.AppendChild(reverseLayerOrderNode);
+                    ReplaceChildElement(settings, reverseLayerOrderNode);
                     XmlNode nonSquareX = document.CreateElement("JobDistortX");
                     nonSquareX.InnerText = XmlConvert.ToString(NonSquareX);
-                    settings.AppendChild(nonSquareX);
+                    ReplaceChildElement(settings, nonSquareX);
                     XmlNode nonSquareY = document.CreateElement("JobDistortY");
                     nonSquareY.InnerText = XmlConvert.ToString(NonSquareY);
-                    settings.AppendChild(nonSquareY);
+                    ReplaceChildElement(settings, nonSquareY);
                     XmlNode rollandNode = document.CreateElement("ReverseFlatbedPrinting");
                     rollandNode.InnerText = ReversePrintRoland.ToString();
-                    settings.AppendChild(rollandNode);
+                    ReplaceChildElement(settings, rollandNode);
                     XmlNodeList layerJobs = document.DocumentElement.SelectNodes("/JobXML/Printers/Printer/LayerJobs/LayerJob");
 
                     //--- check if xml Jobs are in the same order as the layers. Should be the case
@@ -535,15 +535,15 @@ namespace QUARORIO.PrnShared.Common.CpAction
                             if (layerSettings != null) {
                                 XmlNode nonSquareXLayer = document.CreateElement("LayerDistortX");
                                 nonSquareXLayer.InnerText = XmlConvert.ToString(layerJob.NonSquareX);
-                                layerSettings.AppendChild(nonSquareXLayer);
+                                ReplaceChildElement(layerSettings, nonSquareXLayer);
 
                                 XmlNode nonSquareYLayer = document.CreateElement("LayerDistortY");
                                 nonSquareYLayer.InnerText = XmlConvert.ToString(layerJob.NonSquareY);
-                                layerSettings.AppendChild(nonSquareYLayer);
+                                ReplaceChildElement(layerSettings, nonSquareYLayer);
 
                                 XmlNode rollandNodeLayer = document.CreateElement("LayerReverseFlatbedPrinting");
                                 rollandNodeLayer.InnerText = XmlConvert.ToString(layerJob.ReversePrintRoland);
-                                layerSettings.AppendChild(rollandNodeLayer);
+                                ReplaceChildElement(layerSettings, rollandNodeLayer);
                             }
                         }
                     }
@@ -595,6 +595,16 @@ namespace QUARORIO.PrnShared.Common.CpAction
                 }
                 _jobXml4Printimage = sb.ToString();
             }
+        }
+
+        private static void ReplaceChildElement(XmlNode parent, XmlNode child)
+        {
+            XmlNode old;
+            while ((old = parent.SelectSingleNode(child.Name)) != null)
+            {
+                parent.RemoveChild(old);
+            }
+            parent.AppendChild(child);
         }
 
         /// <summary>
