@@ -158,6 +158,10 @@ namespace QUARORIO.PrnShared.Common.Db
                     catch (Exception ex)
                     {
                         Logging.LogException(ex, ColorProofProductThread.DbSyncThread);
+                        if (!stopRequested)
+                        {
+                            stopRequested = terminationRequest.WaitOne(100);
+                        }
                     }
 
                     // After a stop, one more cycle runs in Stopping before Inactive, so queued
@@ -178,7 +182,11 @@ namespace QUARORIO.PrnShared.Common.Db
                         // which ends this wait.
                         while (state.CurrentState == States.Paused)
                         {
-                            Thread.Sleep(100);
+                            if (terminationRequest.WaitOne(100))
+                            {
+                                stopRequested = true;
+                                state.PromoteIf(x => x == States.Paused, States.Running);
+                            }
                         }
                     }
                 }
