@@ -67,7 +67,7 @@ namespace QUARORIO.PrnShared.Epson.SCP20500.CpAction
             if (paper is IEpCpAdvancedPaper)
             {
                 var epAdvanced = paper as IEpCpAdvancedPaper;
-                // FanDuringPrintingEnabled is not copied here, so it keeps its current value.
+                FanDuringPrintingEnabled = epAdvanced.FanDuringPrintingEnabled;
                 ActiveDryingEnabled = epAdvanced.ActiveDryingEnabled;
                 ActiveDryingPower = epAdvanced.ActiveDryingPower;
                 ActiveDryingTime= epAdvanced.ActiveDryingTime;
