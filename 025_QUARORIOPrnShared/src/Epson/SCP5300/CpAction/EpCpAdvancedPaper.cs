@@ -190,6 +190,7 @@ namespace QUARORIO.PrnShared.Epson.SCP5300.CpAction
             if (epDriverSettings != null)
             {
                 ActiveDryingEnabled = epDriverSettings.ActiveDryingEnabled;
+                FanDuringPrintingEnabled = epDriverSettings.FanDuringPrintingEnabled;
                 ActiveDryingPower = epDriverSettings.ActiveDryingPower;
                 ActiveDryingTime = epDriverSettings.ActiveDryingTime;
                 AirDryingTime = epDriverSettings.AirDryingTime;
