@@ -177,8 +177,9 @@ namespace QUARORIO.PrnShared.Epson.SCPx300.CpAction
 			var adv = paper as IEpCpAdvancedPaper;
 			if (adv != null)
 			{
-				// FanDuringPrintingEnabled is not copied, so the target keeps its own fan setting.
+				// FanDuringPrintingEnabled is copied along with the active drying flag.
 				this.ActiveDryingEnabled = adv.ActiveDryingEnabled;
+				this.FanDuringPrintingEnabled = adv.FanDuringPrintingEnabled;
 
 				this.ActiveDryingPower = adv.ActiveDryingPower;
 				this.ActiveDryingTime = adv.ActiveDryingTime;
