@@ -153,6 +153,7 @@ namespace QUARORIO.PrnShared.Epson.SCPx500.CpAction
             if (copyFrom != null)
             {
                 ActiveDryingEnabled = copyFrom.ActiveDryingEnabled;
+                FanDuringPrintingEnabled = copyFrom.FanDuringPrintingEnabled;
                 ActiveDryingPower = copyFrom.ActiveDryingPower;
                 ActiveDryingTime = copyFrom.ActiveDryingTime;
                 AirDryingTime = copyFrom.AirDryingTime;
