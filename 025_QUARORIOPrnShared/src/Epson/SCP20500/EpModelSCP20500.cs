@@ -9,14 +9,13 @@ using ConnectionFactory = QUARORIO.PrnShared.Common.Capabilities.ConnectionFacto
 namespace QUARORIO.PrnShared.Epson.SCP20500
 {
     /// <summary>
-    /// Model definition for SCP20500. All of its capability objects are static and shared by every
-    /// printer of this model.
+    /// Model definition for SCP20500. Its capability objects other than the configured printing
+    /// object are static and shared by every printer of this model.
     /// </summary>
     class EpModelSCP20500 : IPrinterModel
     {
         private static string ModelNameConstStr = "SCP20500";
 
-        private static readonly ICapPrinting s_printingCapabilities = new Capabilities.EpPrinting(ModelNameConstStr);
         /// <summary>
         /// Spooler and TCP are the only connections this model offers.
         /// </summary>
@@ -40,12 +39,12 @@ namespace QUARORIO.PrnShared.Epson.SCP20500
         }
 
         /// <summary>
-        /// Sets the installed options on the one shared EpPrinting instance, so the last call wins
-        /// for every printer of this model.
+        /// Sets the installed options on a new EpPrinting instance, so each caller gets its own
+        /// options.
         /// </summary>
         public ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            Capabilities.EpPrinting printingCap = s_printingCapabilities as Capabilities.EpPrinting;
+            Capabilities.EpPrinting printingCap = new Capabilities.EpPrinting(ModelNameConstStr);
             printingCap.SetOption(installed);
             return printingCap;
         }

@@ -13,11 +13,6 @@ namespace QUARORIO.PrnShared.Epson.SCP5300
 
         #region member fields
 
-        /// <summary>
-        /// A single static printing instance is shared by every instance of this model.
-        /// </summary>
-        private static readonly ICapPrinting s_printingCapabilities = new EpPrinting(ModelNameConstStr);
-
         private static readonly ICapConnection[] s_supportedConnections = new ICapConnection[]
         {
             ConnectionFactory.SpoolerConnection,
@@ -51,9 +46,9 @@ namespace QUARORIO.PrnShared.Epson.SCP5300
 
         public ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            // The installed options are applied to the shared instance, so the most recent
-            // caller's options hold for all callers.
-            var printingcap = s_printingCapabilities as EpPrinting;
+            // The installed options are applied to a new instance, so each caller keeps its own
+            // options.
+            var printingcap = new EpPrinting(ModelNameConstStr);
             printingcap.SetOption(installed);
             return printingcap;
         }

@@ -8,18 +8,12 @@ namespace QUARORIO.PrnShared.Epson.SCPx300
 {
 	/// <summary>
 	/// One instance serves both SC-P7300 and SC-P9300 installed printers; its capability objects
-	/// are static and therefore shared by every printer of this model.
+	/// other than the configured printing object are static and shared by every printer of this model.
 	/// </summary>
 	class EpModelSCPx300 : IPrinterModel
     {
 		private static string ModelNameConstStr = "SCPx300";
         #region static member 
-
-        /// <summary>
-        /// A single shared printing-capabilities object; the option set from the last
-        /// GetPrintingCapabilities call is what every caller sees.
-        /// </summary>
-        private static readonly ICapPrinting s_printingCapabilities = new Capabilities.EpPrinting(ModelNameConstStr);
 
         /// <summary>
         /// By now all supported connections are known. Contains list of capabilities.
@@ -60,8 +54,9 @@ namespace QUARORIO.PrnShared.Epson.SCPx300
 
         public ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            (s_printingCapabilities as Capabilities.EpPrinting).SetOption(installed);
-            return s_printingCapabilities;
+            var p = new Capabilities.EpPrinting(ModelNameConstStr);
+            p.SetOption(installed);
+            return p;
         }
 
 

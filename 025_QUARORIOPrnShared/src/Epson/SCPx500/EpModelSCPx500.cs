@@ -8,14 +8,12 @@ using QUARORIO.PrnShared.Epson.SCPx500.Capabilities;
 namespace QUARORIO.PrnShared.Epson.SCPx500
 {
     /// <summary>
-    /// Model shared by SC-P7500 and SC-P9500 installed printers; all capability objects are static
-    /// and shared between them.
+    /// Model shared by SC-P7500 and SC-P9500 installed printers; capability objects other than the
+    /// configured printing object are static and shared between them.
     /// </summary>
     class EpModelSCPx500 : IPrinterModel
     {
         private static string ModelNameConstStr = "SCPx500";
-
-        private static readonly ICapPrinting s_printingCapabilities = new EpPrinting(ModelNameConstStr);
 
         // supported connections by this type of device
         private static readonly ICapConnection[] s_supportedConnections = 
@@ -54,12 +52,11 @@ namespace QUARORIO.PrnShared.Epson.SCPx500
         }
 
         /// <summary>
-        /// Reconfigures the shared printing object with the given options each time, so the last
-        /// caller's options apply to every user.
+        /// Returns a printing object configured with the given options, separate for each caller.
         /// </summary>
         public ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            var p = s_printingCapabilities as EpPrinting;
+            var p = new EpPrinting(ModelNameConstStr);
             p.SetOption(installed);
 
             return p;

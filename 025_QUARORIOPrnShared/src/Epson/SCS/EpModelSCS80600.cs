@@ -11,19 +11,14 @@ namespace QUARORIO.PrnShared.Epson.SCS
     internal class EpModelSCS80600 : EpModelSCS
     {
         private static string ModelNameConstStr = "SCS 80600";
-        /// <summary>
-        /// One printing-capability object is shared by every instance of this model, since the
-        /// field is static.
-        /// </summary>
-        private static readonly ICapPrinting s_printingCapabilities = new EpPrinting(ModelNameConstStr);
 
         /// <summary>
-        /// The installed options are pushed into the shared object on every call, so the latest
-        /// caller's options win for all users of this model.
+        /// The installed options are set on a new object on every call, so each caller keeps its
+        /// own options.
         /// </summary>
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            var p = s_printingCapabilities as EpPrinting;
+            var p = new EpPrinting(ModelNameConstStr);
             p.SetOption(installed);
 
             return p;

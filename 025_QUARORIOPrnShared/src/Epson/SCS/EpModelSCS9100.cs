@@ -11,18 +11,14 @@ namespace QUARORIO.PrnShared.Epson.SCS
     internal class EpModelSCS9100 : EpModelSCS
     {
         private static string ModelNameConstStr = "SCS 9100";
-        /// <summary>
-        /// Shared across all instances; the name given here selects this model's printing data.
-        /// </summary>
-        private static readonly ICapPrinting s_printingCapabilities = new EpPrinting(ModelNameConstStr);
 
         /// <summary>
-        /// Reconfigures the shared instance with the caller's options before returning it, so
-        /// callers always see the most recent option set.
+        /// Configures a new instance with the caller's options before returning it, so callers
+        /// do not see each other's option sets.
         /// </summary>
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            var p = s_printingCapabilities as EpPrinting;
+            var p = new EpPrinting(ModelNameConstStr);
             p.SetOption(installed);
 
             return p;
