@@ -18,14 +18,14 @@ namespace QUARORIO.PrnShared.HP.L25500.Capabilities
 
 		/// <summary>
 		/// Reading this before the id has been set, either by deserialization or by assignment,
-		/// throws because _id is still null.
+		/// returns null because _id is still null.
 		/// </summary>
 		[XmlText(Type = typeof(String))]
 		public String SerializationContent
 		{
 			get
 			{
-				return _id.ToString();
+				return _id != null ? _id.ToString() : null;
 			}
 			set
 			{
