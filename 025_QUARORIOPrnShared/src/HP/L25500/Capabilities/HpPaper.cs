@@ -126,9 +126,9 @@ namespace QUARORIO.PrnShared.HP.L25500.Capabilities
 				CureCoolDownOffsetTempElement.InnerText = _cureCoolDownOffsetTemp.ToString();
 
 				System.Xml.XmlElement DryPowerMinElement = doc.CreateElement("DryPowerMin");
-				// double.ToString uses the current culture, so 0.5 may be written as "0,5" on
-				// machines whose decimal separator is a comma.
-				DryPowerMinElement.InnerText = _dryPowerMin.ToString();
+				// Written with the invariant culture, so 0.5 is always written as "0.5" whatever
+				// the machine's decimal separator.
+				DryPowerMinElement.InnerText = _dryPowerMin.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
 				System.Xml.XmlElement HeatAirFlowElement = doc.CreateElement("HeatAirFlow");
 				HeatAirFlowElement.InnerText = _heatAirFlow.ToString();
