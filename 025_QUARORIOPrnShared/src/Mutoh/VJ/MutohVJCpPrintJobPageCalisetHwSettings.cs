@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Xml.Serialization;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Common.CpAction;
@@ -97,12 +98,17 @@ namespace QUARORIO.PrnShared.Mutoh.VJ
                 if (originalMode == null)
                 {
                     //any mode will fit 
-                    originalMode = pr.GetPrintmodes(_paper)[0] as MutohPrintMode;
+                    originalMode = pr.GetPrintmodes(_paper).FirstOrDefault() as MutohPrintMode;
                 }
             }
             else
             {
                 originalMode = _printmode as MutohPrintMode;
+            }
+
+            if (originalMode == null)
+            {
+                return;
             }
 
             // The mode is cloned so that job settings do not change the shared catalog mode.

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Xml.Serialization;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
@@ -58,15 +59,15 @@ namespace QUARORIO.PrnShared.Roland.VersaCamm
                 var printingCap = printer.GetPrintingCapabilities();
                 if (printingCap is RlPrinting)
                 {
-                    origpm = (printingCap as RlPrinting).GetPrintmodes(_paper)[0] as RlPrintMode;
+                    origpm = (printingCap as RlPrinting).GetPrintmodes(_paper).FirstOrDefault() as RlPrintMode;
                 }
                 else if (printingCap is RlPrintingVersaCammXi)
                 {
-                    origpm = (printingCap as RlPrintingVersaCammXi).GetPrintmodes(_paper)[0] as RlPrintMode;
+                    origpm = (printingCap as RlPrintingVersaCammXi).GetPrintmodes(_paper).FirstOrDefault() as RlPrintMode;
                 }
                 else if (printingCap is RlPrintingProofJetF780)
                 {
-                    origpm = (printingCap as RlPrintingProofJetF780).GetPrintmodes(_paper)[0] as RlPrintMode;
+                    origpm = (printingCap as RlPrintingProofJetF780).GetPrintmodes(_paper).FirstOrDefault() as RlPrintMode;
                 }
 
             }
@@ -74,6 +75,11 @@ namespace QUARORIO.PrnShared.Roland.VersaCamm
             {
 
                 origpm = _printmode as RlPrintMode;
+            }
+
+            if (origpm == null)
+            {
+                return;
             }
 
             // The print mode is also cloned before the request's overprint, scan speed and

@@ -2,6 +2,7 @@ using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Epson.SCP20500.Capabilities;
 using QUARORIO.PrnShared.Printer;
+using System.Linq;
 
 namespace QUARORIO.PrnShared.Epson.SCP20500.CpAction
 {
@@ -33,13 +34,15 @@ namespace QUARORIO.PrnShared.Epson.SCP20500.CpAction
             {
                 EpPrinting epPrintingCapabilities = printer.GetPrintingCapabilities() as EpPrinting;
                 // Falls back to the paper's first print mode when no EpPrintMode default is found;
-                // this throws if the paper has no print modes.
+                // without any, the print mode is left unset.
                 pm = epPrintingCapabilities.GetDefaultSettings(_paper);
                 if (pm == null)
-                    pm = epPrintingCapabilities.GetPrintmodes(_paper)[0] as EpPrintMode;
+                    pm = epPrintingCapabilities.GetPrintmodes(_paper).FirstOrDefault() as EpPrintMode;
             }
             else
                 pm = _printmode as EpPrintMode;
+            if (pm == null)
+                return;
 
             // Works on a clone so that changing BiDir does not alter the shared capability print
             // mode.

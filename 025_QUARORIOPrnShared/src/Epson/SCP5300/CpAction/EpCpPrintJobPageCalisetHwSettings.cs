@@ -2,6 +2,7 @@ using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Epson.SCP5300.Capabilities;
 using QUARORIO.PrnShared.Printer;
+using System.Linq;
 
 namespace QUARORIO.PrnShared.Epson.SCP5300.CpAction
 {
@@ -38,12 +39,17 @@ namespace QUARORIO.PrnShared.Epson.SCP5300.CpAction
                 newprintmode = printconfig.GetDefaultSettings(_paper);
                 if (newprintmode == null)
                 {
-                    newprintmode = printconfig.GetPrintmodes(_paper)[0] as EpPrintMode;
+                    newprintmode = printconfig.GetPrintmodes(_paper).FirstOrDefault() as EpPrintMode;
                 }
             }
             else
             {
                 newprintmode = _printmode as EpPrintMode;
+            }
+
+            if (newprintmode == null)
+            {
+                return;
             }
 
             // Works on a clone so that setting BiDir does not change the print mode cached by

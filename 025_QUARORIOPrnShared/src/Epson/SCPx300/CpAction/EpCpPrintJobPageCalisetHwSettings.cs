@@ -3,6 +3,7 @@ using QUARORIO.PrnShared.Api.CpAction;
 using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.PrnShared.Epson.SCPx300.Capabilities;
 using QUARORIO.PrnShared.Printer;
+using System.Linq;
 using QUARORIO.Tools.XML;
 
 namespace QUARORIO.PrnShared.Epson.SCPx300.CpAction
@@ -39,14 +40,16 @@ namespace QUARORIO.PrnShared.Epson.SCPx300.CpAction
                 EpPrinting __epPrintingCapabilities = printer.GetPrintingCapabilities() as EpPrinting;
 
                 // With no print mode chosen, the paper's default is used, falling back to its
-                // first print mode; an empty list throws.
+                // first print mode; an empty list leaves the print mode unset.
                 __epPrintMode = __epPrintingCapabilities.GetDefaultSettings(this._paper);
 
                 if (__epPrintMode == null)
-                    __epPrintMode = (__epPrintingCapabilities.GetPrintmodes(this._paper))[0] as EpPrintMode;
+                    __epPrintMode = (__epPrintingCapabilities.GetPrintmodes(this._paper)).FirstOrDefault() as EpPrintMode;
             }
             else
                 __epPrintMode = this._printmode as EpPrintMode;
+            if (__epPrintMode == null)
+                return;
             EpPrintMode epPrintMode = (EpPrintMode)__epPrintMode.Clone();
             epPrintMode.BiDir = this.BiDirection;
 

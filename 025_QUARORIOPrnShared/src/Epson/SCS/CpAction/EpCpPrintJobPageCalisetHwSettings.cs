@@ -1,5 +1,6 @@
 namespace QUARORIO.PrnShared.Epson.SCS.CpAction
 {
+    using System.Linq;
     using System.Xml.Serialization;
     using QUARORIO.PrnShared.Api;
     using QUARORIO.PrnShared.Common.CpAction;
@@ -108,13 +109,16 @@ namespace QUARORIO.PrnShared.Epson.SCS.CpAction
                 pm = p.GetDefaultSettings(_paper);
                 if (pm == null)
                 {
-                    pm = p.GetPrintmodes(_paper)[0] as EpPrintMode;
+                    pm = p.GetPrintmodes(_paper).FirstOrDefault() as EpPrintMode;
                 }
             }
             else
             {
                 pm = _printmode as EpPrintMode;
             }
+
+            if (pm == null)
+                return;
 
             // clone printmode to prevent caching in printmodes from printer
             var newPrintmode = (EpPrintMode)pm.Clone();

@@ -64,7 +64,7 @@ namespace QUARORIO.PrnShared.HP.LFP.CpAction
 		#region Public
 
 		/// <summary>
-		/// Ensures a concrete HP print mode is set whenever the paper is an HpPaper, carrying this
+		/// Ensures a concrete HP print mode is set whenever the paper is an HpPaper and one is found, carrying this
 		/// page's BiDirection into it; any other paper, or no paper, leaves the print mode
 		/// untouched.
 		/// </summary>
@@ -89,7 +89,11 @@ namespace QUARORIO.PrnShared.HP.LFP.CpAction
 
 				if (defaultSettings == null)
 				{
-					defaultSettings = printingCap.GetPrintmodes(_paper)[0] as HpPrintMode;
+					foreach (object mode in printingCap.GetPrintmodes(_paper))
+					{
+						defaultSettings = mode as HpPrintMode;
+						break;
+					}
 				}
 			}
 			else
@@ -99,6 +103,9 @@ namespace QUARORIO.PrnShared.HP.LFP.CpAction
 
 			// A clone is changed rather than the shared capability object, so setting BiDir here
 			// never alters the print mode other jobs get from the capabilities.
+			if (defaultSettings == null)
+				return;
+
 			HpPrintMode hpPrintMode = (HpPrintMode)defaultSettings.Clone();
 			hpPrintMode.BiDir = BiDirection;
 

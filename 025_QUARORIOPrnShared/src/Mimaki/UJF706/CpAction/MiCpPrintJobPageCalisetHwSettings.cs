@@ -1,6 +1,7 @@
 using QUARORIO.PrnShared.Api;
 using QUARORIO.PrnShared.Api.Capabilities;
 using System;
+using System.Linq;
 using System.Xml.Serialization;
 using QUARORIO.PrnShared.Mimaki.Api;
 
@@ -44,11 +45,14 @@ namespace QUARORIO.PrnShared.Mimaki.UJF706.CpAction
                 printmode = printing.GetPrintMode(_paper, this);
 
                 if (printmode == null)
-                    printmode = printing.GetPrintmodes(_paper)[0] as MiUjfPrintMode;
+                    printmode = printing.GetPrintmodes(_paper).FirstOrDefault() as MiUjfPrintMode;
             }
             else
                 printmode = _printmode as MiUjfPrintMode;
             
+            if (printmode == null)
+                return;
+
             // clone printmode and assign overprint, pass and highspeed from common caliset settings
             MiUjfPrintMode printmodeClone = (MiUjfPrintMode)((ICloneable)printmode).Clone();
             printmodeClone.Overprint = this.Overprint;
