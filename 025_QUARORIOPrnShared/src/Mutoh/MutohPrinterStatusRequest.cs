@@ -26,7 +26,6 @@ namespace QUARORIO.PrnShared.Mutoh
                                                            MutohStatusEnum.Cancelling,
                                                            MutohStatusEnum.StopByPrintNotReady,
                                                            MutohStatusEnum.StopByHeadHeight,
-                                                           MutohStatusEnum.HeaterReady,
                                                            MutohStatusEnum.Pause,
                                                            MutohStatusEnum.Drying,
                                                            MutohStatusEnum.Printing,
