@@ -11,23 +11,19 @@ namespace QUARORIO.PrnShared.Mutoh
 
         static private string ModelNameConstStr = "VJ-628MP";
 
-        /// <summary>
-        /// One instance shared by every caller of this model.
-        /// </summary>
-        static readonly ICapPrinting s_printingCapabilities = new MutohPrinting(ModelNameConstStr);
-
         #endregion
 
         #region Methods
 
         /// <summary>
-        /// Writes the installed options into the shared instance each call, so concurrent callers
-        /// with different options can overwrite each other.
+        /// Writes the installed options into a new instance each call, so each caller
+        /// receives capabilities for its own options.
         /// </summary>
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, System.Collections.Generic.IEnumerable<ICapOption> installed)
         {
-            ((MutohPrinting)s_printingCapabilities).SetOption(installed);
-            return s_printingCapabilities;
+            MutohPrinting printing = new MutohPrinting(ModelNameConstStr);
+            printing.SetOption(installed);
+            return printing;
         }
         #endregion
 
