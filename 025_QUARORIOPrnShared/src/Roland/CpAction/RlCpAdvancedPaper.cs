@@ -41,7 +41,7 @@ namespace QUARORIO.PrnShared.Roland.CpAction
 			// The properties are copied here and not only in the base constructor, so a source
 			// that also implements IRlCpAdvancedPaperProperties overwrites the default head height
 			// set above.
-			CopyFrom(paper);
+			if (paper is IRlCpAdvancedPaperProperties) CopyFrom((IRlCpAdvancedPaperProperties)paper); else CopyFrom(paper);
 		}
 
 		public RlCpAdvancedPaper(IRlCpAdvancedPaperProperties paper)
