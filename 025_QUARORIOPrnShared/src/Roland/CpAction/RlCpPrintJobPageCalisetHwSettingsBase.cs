@@ -53,7 +53,7 @@ namespace QUARORIO.PrnShared.Roland.CpAction
 				clonedPaper.FeedSpeed = advPaper.PaperFeedSpeed.ToString();
 				clonedPaper.PrintingVacuumPower = advPaper.VacuumActive ? advPaper.Vacuum.ToString() : string.Empty;
 				// The head height enum name is sent in upper case, e.g. Low becomes "LOW".
-				clonedPaper.HeadHeight = advPaper.PrintHeadHeight.ToString().ToUpper();
+				clonedPaper.HeadHeight = advPaper.PrintHeadHeight.ToString().ToUpperInvariant();
 
 				_paper = this.ModifyPaperProperties(clonedPaper);
 			}
