@@ -65,8 +65,6 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
 	{
     #region Static Members
     private static string ModelNameConstStr = "LEC2-300";
-    static readonly PNSC.ICapPrinting
-      s_printingCapabilities = new Rl2Printing(ModelNameConstStr);
     #endregion 
 					
     #region ModelAbstractIf Overrides      
@@ -74,9 +72,9 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
     GetPrintingCapabilities(PNSC.ICapConnection c, IEnumerable<PNSC.ICapOption> installed)
     {
       Rl2Printing
-        be = s_printingCapabilities as Rl2Printing;
-      // The capabilities object is static and shared, so SetOption changes it for every caller of
-      // this model, and concurrent calls with different options can interfere.
+        be = new Rl2Printing(ModelNameConstStr);
+      // A new capabilities object is built on each call, so SetOption changes it for this caller
+      // only, and concurrent calls with different options do not interfere.
       be.SetOption(installed);
       return be;
     } 
@@ -94,16 +92,15 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
 	{
         #region Static Members                                                      
         private static string ModelNameConstStr = "LEC2-330";
-        static readonly PNSC.ICapPrinting s_printingCapabilities = new Rl2Printing(ModelNameConstStr);
 		#endregion 
 					
         #region ModelAbstractIf Overrides      
 		public override PNSC.ICapPrinting
 		GetPrintingCapabilities(PNSC.ICapConnection c, IEnumerable<PNSC.ICapOption> installed)
 		{
-			Rl2Printing be = s_printingCapabilities as Rl2Printing;
-			// Shared static instance as in the 300 model, so installed options set here are seen
-			// by every user of the 330 model.
+			Rl2Printing be = new Rl2Printing(ModelNameConstStr);
+			// A new instance as in the 300 model, so installed options set here are seen only by
+			// this caller.
 			be.SetOption(installed);
 			return be;
 		} 

@@ -96,13 +96,11 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
     {
         private const string ModelNameConstStr = "LEC-330";
 
-        private static readonly ICapPrinting s_printingCapabilities = new RlPrinting(ModelNameConstStr);
-
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            // The shared static RlPrinting is updated in place, so all holders see the latest
-            // installed options.
-            RlPrinting pr = (RlPrinting)s_printingCapabilities;
+            // A new RlPrinting is built on each call, so earlier holders keep their installed
+            // options.
+            RlPrinting pr = new RlPrinting(ModelNameConstStr);
             pr.SetOption( installed);
             
             return pr;
@@ -124,11 +122,9 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
     {
         private const string ModelNameConstStr = "LEC-540";
 
-        private static readonly ICapPrinting s_printingCapabilities = new RlPrinting(ModelNameConstStr);
-
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            RlPrinting pr = (RlPrinting)s_printingCapabilities;
+            RlPrinting pr = new RlPrinting(ModelNameConstStr);
             pr.SetOption( installed);
 
             return pr;
@@ -154,13 +150,10 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
     {
         private const string ModelNameConstStr = "LEC-640";
 
-        private static readonly ICapPrinting s_printingCapabilities = new RlPrinting(ModelNameConstStr);
-
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            // Like the other LEC models, options are written onto a single static instance shared
-            // across calls.
-            RlPrinting pr = (RlPrinting)s_printingCapabilities;
+            // Like the other LEC models, options are written onto a new instance on each call.
+            RlPrinting pr = new RlPrinting(ModelNameConstStr);
             pr.SetOption( installed);
 
             return pr;

@@ -29,15 +29,13 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
     {
         private static string ModelNameConstStr = "CO-300";
 
-        private static readonly ICapPrinting s_printingCapabilities = new RlCOPrinting(ModelNameConstStr);
-
         public RCOModel_300() { }
 
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            // One static RlCOPrinting instance is shared, so options from the latest call replace
-            // those set by any earlier call.
-            RlCOPrinting pr = (RlCOPrinting)s_printingCapabilities;
+            // A new RlCOPrinting instance is built on each call, so options from the latest call
+            // do not replace those set by any earlier call.
+            RlCOPrinting pr = new RlCOPrinting(ModelNameConstStr);
             pr.SetOption( installed);
 
             return pr;
@@ -59,15 +57,13 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
     {
         private static string ModelNameConstStr = "CO-640";
 
-        private static readonly ICapPrinting s_printingCapabilities = new RlCOPrinting(ModelNameConstStr);
-
         public RCOModel_640() { }
 
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            // Both CO models use separate static instances, so options set on the CO-640 do not
-            // affect the CO-300.
-            RlCOPrinting pr = (RlCOPrinting)s_printingCapabilities;
+            // Each call builds its own instance, so options set for one CO printer do not
+            // affect another.
+            RlCOPrinting pr = new RlCOPrinting(ModelNameConstStr);
             pr.SetOption(installed);
 
             return pr;

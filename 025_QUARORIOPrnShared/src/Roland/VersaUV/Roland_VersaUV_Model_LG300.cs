@@ -30,15 +30,13 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
     {
         private static string ModelNameConstStr = "LG-300";
 
-        private static readonly ICapPrinting s_printingCapabilities = new RlLGPrinting(ModelNameConstStr);
-
         public RLGModel_300() { }
 
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            // The capabilities instance is static and shared, so each call overwrites the
-            // installed options for every holder of the returned object.
-            RlLGPrinting pr = (RlLGPrinting)s_printingCapabilities;
+            // A new capabilities instance is built on each call, so holders of earlier results
+            // keep their installed options.
+            RlLGPrinting pr = new RlLGPrinting(ModelNameConstStr);
             pr.SetOption(installed);
 
             return pr;
@@ -63,15 +61,12 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
     {
         private static string ModelNameConstStr = "LG-540";
 
-        private static readonly ICapPrinting s_printingCapabilities = new RlLGPrinting(ModelNameConstStr);
-
         public RLGModel_540() { }
 
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            // The LG-540 keeps its own static RlLGPrinting, built from its model name, separate
-            // from the other LG sizes.
-            RlLGPrinting pr = (RlLGPrinting)s_printingCapabilities;
+            // The LG-540 builds a new RlLGPrinting from its model name on each call.
+            RlLGPrinting pr = new RlLGPrinting(ModelNameConstStr);
             pr.SetOption(installed);
 
             return pr;
@@ -93,15 +88,13 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
     {
         private static string ModelNameConstStr = "LG-640";
 
-        private static readonly ICapPrinting s_printingCapabilities = new RlLGPrinting(ModelNameConstStr);
-
         public RLGModel_640() { }
 
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            // SetOption mutates shared static state; concurrent callers with different installed
-            // options can see each other's settings.
-            RlLGPrinting pr = (RlLGPrinting)s_printingCapabilities;
+            // SetOption changes only the new instance, so callers with different installed
+            // options keep their own settings.
+            RlLGPrinting pr = new RlLGPrinting(ModelNameConstStr);
             pr.SetOption(installed);
 
             return pr;

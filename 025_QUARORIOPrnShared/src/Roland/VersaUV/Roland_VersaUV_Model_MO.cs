@@ -25,15 +25,13 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
     {
         private static string ModelNameConstStr = "MO-180";
 
-        private static readonly ICapPrinting s_printingCapabilities = new RlMOPrinting(ModelNameConstStr);
-
         public RMOModel_180() { }
 
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            // The static RlMOPrinting is reused; SetOption replaces options for every caller
-            // holding this instance.
-            RlMOPrinting pr = (RlMOPrinting)s_printingCapabilities;
+            // A new RlMOPrinting is built on each call, so SetOption sets the options of this
+            // caller only.
+            RlMOPrinting pr = new RlMOPrinting(ModelNameConstStr);
             pr.SetOption(installed);
 
             return pr;
@@ -55,14 +53,12 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
     {
         private static string ModelNameConstStr = "MO-240";
 
-        private static readonly ICapPrinting s_printingCapabilities = new RlMOPrinting(ModelNameConstStr);
-
         public RMOModel_240() { }
 
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            // Each MO model keeps a separate capabilities instance built from its own model name.
-            RlMOPrinting pr = (RlMOPrinting)s_printingCapabilities;
+            // Each call builds a separate capabilities instance from this model's name.
+            RlMOPrinting pr = new RlMOPrinting(ModelNameConstStr);
             pr.SetOption(installed);
 
             return pr;

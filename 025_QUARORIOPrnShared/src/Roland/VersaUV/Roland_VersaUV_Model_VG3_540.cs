@@ -27,15 +27,12 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
     {
         private static string ModelNameConstStr = "VG3-540";
 
-        private static readonly ICapPrinting s_printingCapabilities = new RlVG3Printing(ModelNameConstStr);
-
         public RVG3Model_540() { }
 
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            // The returned object is the shared static instance, not a copy, after its options are
-            // replaced with the installed set.
-            RlVG3Printing pr = (RlVG3Printing)s_printingCapabilities;
+            // The returned object is a new instance whose options are the installed set.
+            RlVG3Printing pr = new RlVG3Printing(ModelNameConstStr);
             pr.SetOption(installed);
 
             return pr;
@@ -57,15 +54,12 @@ namespace QUARORIO.PrnShared.Roland.VersaUV
     {
         private static string ModelNameConstStr = "VG3-640";
 
-        private static readonly ICapPrinting s_printingCapabilities = new RlVG3Printing(ModelNameConstStr);
-
         public RVG3Model_640() { }
 
         public override ICapPrinting GetPrintingCapabilities(ICapConnection c, IEnumerable<ICapOption> installed)
         {
-            // The VG3-640 uses its own static instance, so its options never mix with the
-            // VG3-540's.
-            RlVG3Printing pr = (RlVG3Printing)s_printingCapabilities;
+            // Each call uses its own instance, so the options of different printers never mix.
+            RlVG3Printing pr = new RlVG3Printing(ModelNameConstStr);
             pr.SetOption(installed);
 
             return pr;
