@@ -33,7 +33,7 @@ namespace QUARORIO.PrnShared.Uitls
             {
                 // The unmanaged buffer is freed in the finally block even if marshalling or
                 // copying throws.
-                Marshal.StructureToPtr(command, buffer, true);
+                Marshal.StructureToPtr(command, buffer, false);
                 Marshal.Copy(buffer, rawDatas, 0, rawSize);
             }
             finally
