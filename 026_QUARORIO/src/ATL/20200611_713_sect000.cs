@@ -214,7 +214,14 @@ namespace QUARORIO.PrnShared.Epson.SCS
         {
             // The path is passed to native code as an ANSI string.
             IntPtr path = Marshal.StringToHGlobalAnsi(iccProfilePath);
-            return NativeMethods.WriteIccProfile(mDashboard, bankNo, pmi, (sbyte*)path.ToPointer());
+            try
+            {
+                return NativeMethods.WriteIccProfile(mDashboard, bankNo, pmi, (sbyte*)path.ToPointer());
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(path);
+            }
         }
 
         public event EventHandler LocalDataChanged
@@ -1328,7 +1335,7 @@ namespace QUARORIO.PrnShared.Canon
                 if (value)
                     _optimizeModeOption |= 32768u;
                 else
-                    _optimizeModeOption = 0u;
+                    _optimizeModeOption &= ~32768u;
             }
         }
 
