@@ -397,6 +397,7 @@ namespace QUARORIO.Shared.Measurement
             }
 
             // Wait for the work to complete
+            _creationProgress = 0;
             while (_creationProgress != 100)
             {
                 if (!occ.GetOutputConditionProgress(outputConditionID, out _creationProgress, out error))
@@ -510,8 +511,12 @@ namespace QUARORIO.Shared.Measurement
                 return false;
 
             string error = _cpSystem.EntityUpdate.FileLoadService.OpenColor.InstallUpdates(items, InstallProgressChanged);
-            // An error text returned by the install is passed on as the status message. A
-            // non-empty text does not by itself set Error here.
+            // A non-empty error text returned by the install sets Error and stops the run.
+            if (!string.IsNullOrEmpty(error))
+            {
+                UpdateErrorStatus(CaliCreationWizardFinalizeStatus.InstallCalibrationSet, error);
+                return false;
+            }
             if (!UpdateAndValidateSuccessStatus(CaliCreationWizardFinalizeStatus.InstallCalibrationSet, error))
                 return false;
             
