@@ -144,9 +144,9 @@ namespace QUARORIO.Shared.Measurement
                 throw new InvalidOperationException("Chart Page not measured!");
             }
 
-            // The spectral layout is taken from the first patch of the page, not from the patch
-            // passed in, and that patch's spectrum fills row 0.
-            BraraNexSpectrum spec = page.Patches[0].MeasuredSpectrumColor;
+            // The spectral layout is taken from the patch passed in, and that patch's spectrum
+            // fills row 0.
+            BraraNexSpectrum spec = patch.MeasuredSpectrumColor;
 
             // Without a spectrum only one row is reserved for CMYK and Lab; no spectral channels
             // are set up.
