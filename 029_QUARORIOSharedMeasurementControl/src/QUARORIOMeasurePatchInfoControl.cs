@@ -149,7 +149,7 @@ namespace QUARORIO.Shared.Measurement.Controls
 
                 // Any single measured patch enables the button; if none is measured, it stays
                 // disabled.
-                foreach (IChartPatch selpatch in this._selectedPatches)
+                foreach (IChartPatch selpatch in this._selectedPatches ?? new List<IChartPatch>())
                 {
                     if (selpatch.Measured == true)
                     {
