@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using QUARORIO.Shared.Colors;
 using System.Xml;
@@ -50,9 +51,8 @@ namespace QUARORIO.Shared.Measurement.Controls
                     case SimMeasurementDataParserState.DATA_FORMAT:
 
                         // Only the single line after BEGIN_DATA_FORMAT is read as the format,
-                        // split on single spaces; two spaces in a row give an empty field that
-                        // still shifts the later indexes by one.
-                        var strFormats = line.Split(' ');
+                        // split on runs of spaces or tabs.
+                        var strFormats = line.Split(new[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
 
                         for (int i = 0; i < strFormats.Length; i++)
                         {
@@ -123,12 +123,13 @@ namespace QUARORIO.Shared.Measurement.Controls
                         else if (_indexC >= 0 && _indexM >= 0 && _indexY >= 0 && _indexK >= 0 && _indexL >= 0 && _indexA >= 0 && _indexB >= 0)
                         {
 
-                            string str = @"([\d.-]+)";
+                            string str = @"""[^""]*""|\S+";
 
-                            // Numbers are taken by position among the numeric tokens on the row,
-                            // so each column index assumes every column in the format line holds
-                            // exactly one numeric token.
+                            // Values are taken by position among the whitespace-separated tokens on the row,
+                            // a quoted text counting as one token, so each column index matches its column.
                             MatchCollection matches = Regex.Matches(line, str);
+                            if (matches.Count <= new[] { _indexC, _indexM, _indexY, _indexK, _indexL, _indexA, _indexB }.Max())
+                                break;
 
                             double cmykCRead = 0, cmykMRead = 0, cmykYRead = 0, cmykKRead = 0, labLRead = 0, labARead = 0, labBRead = 0;
 
