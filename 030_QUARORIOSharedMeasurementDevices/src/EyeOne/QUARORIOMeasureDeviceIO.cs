@@ -1156,7 +1156,7 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
             _minScanSpeed = Math.Max(_minScanSpeed, 1);
             // Scanning starts at the fastest speed. AdjustScanSpeedAndDelayTime steps it down
             // after bad scans.
-            _actualScanSpeed = _maxScanSpeed;
+            AdjustScanSpeedAndDelayTime(true);
 
 
             // *** compute delay time
@@ -1714,6 +1714,10 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
                                 LastActionSuccessful = true;
 
                                 SetNextMeasurementStep(currentPatchIndex, currentStripIndex);
+                                if (_isScanMode && !manualPatchMeasurement)
+                                {
+                                    AdjustScanSpeedAndDelayTime(true);
+                                }
                             }
                             else
                             {
@@ -1726,6 +1730,10 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
                                     break;
                                 }
                                 UserInterface.ResetErrorPatch();
+                                if (_isScanMode && !manualPatchMeasurement)
+                                {
+                                    AdjustScanSpeedAndDelayTime(false);
+                                }
 
                                 // The first _badScanRetries failures repeat the same strip. The
                                 // next failure in scan mode switches to single patches. After that
@@ -1751,16 +1759,7 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
                                 LogMeasurementSettings(currentStripIndex);
                             }
 
-                            // When the pass ends with patches still unmeasured, scanning starts
-                            // again from the first strip to pick them up.
-                            if (_isScanMode && currentPatchIndex == patchCount && !QUARORIOBaseEyeOne.IsPageMeasured(ChartPage))
-                            {
-                                //patches that were not measured with scan
-                                currentPatchIndex = 0;
-                                currentStripIndex = 0;
-                                manualPatchMeasurement = _isPatchMode;
-                            }
-                            else if (enableMeasurement)
+                            if (enableMeasurement)
                             {
                                 if (_isScanMode && !manualPatchMeasurement)
                                 {
@@ -1791,6 +1790,16 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
                             else
                             {
                                 badScansForCurrentChart++;
+                            }
+
+                            // When the pass ends with patches still unmeasured, scanning starts
+                            // again from the first strip to pick them up.
+                            if (_isScanMode && currentPatchIndex == patchCount && !QUARORIOBaseEyeOne.IsPageMeasured(ChartPage))
+                            {
+                                //patches that were not measured with scan
+                                currentPatchIndex = 0;
+                                currentStripIndex = 0;
+                                manualPatchMeasurement = _isPatchMode;
                             }
                         }
 
