@@ -220,8 +220,8 @@ namespace QUARORIO.Shared.Measurement.Devices
 
                     retVal = s_isis.GetTriStimulus(row, column, ref triStimulus);
 
-                    // break leaves only the column loop, and the outer loop goes on with the next
-                    // row pair. The method returns the retVal from the last call made.
+                    // break leaves the column loop, and a failed call also ends the row loop.
+                    // The method returns the retVal from the last call made.
                     if (retVal != ISIS.iSisErrorType.NoError || null == triStimulus)
                         break;
 
@@ -255,6 +255,10 @@ namespace QUARORIO.Shared.Measurement.Devices
                     }
                 }
 
+                if (retVal != ISIS.iSisErrorType.NoError)
+                {
+                    break;
+                }
             }
 
             return retVal;
