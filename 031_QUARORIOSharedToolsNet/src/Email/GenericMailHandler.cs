@@ -147,9 +147,20 @@ namespace QUARORIO.Shared.Tools.Net.Email
 
         private void SendMailMessage(MailMessage mailMessage, string smtpServerAddress, bool sendAsync, Guid messageToken)
         {
-            SmtpClient smtp = new SmtpClient(smtpServerAddress);
+            SmtpClient smtp = (_smtpPort != 0) ? new SmtpClient(smtpServerAddress, _smtpPort) : new SmtpClient(smtpServerAddress);
             smtp.EnableSsl = _useSSL;
             _messageToken = messageToken;
+
+            // These fields are copied so the async completion path rebuilds this mail, not a previous one.
+            _from = (mailMessage.From != null) ? mailMessage.From.Address : null;
+            _to = (mailMessage.To.Count > 0) ? mailMessage.To[0].Address : null;
+            _serverAddress = smtpServerAddress;
+            _userName = null;
+            _password = null;
+            _message = mailMessage.Body;
+            _mailFormat = (mailMessage.IsBodyHtml) ? MI_MailFormat.Html : MI_MailFormat.Text;
+            _subject = mailMessage.Subject;
+            _attachments = mailMessage.Attachments;
 
             if (sendAsync)
             {
@@ -168,15 +179,16 @@ namespace QUARORIO.Shared.Tools.Net.Email
         private async void SendMailAsync(SmtpClient smtp, MailMessage mailMessage)
         {
             AsyncCompletedEventArgs e;
+            Guid messageToken = _messageToken;
 
             try
             {
                 await smtp.SendMailAsync(mailMessage);
-                e = new AsyncCompletedEventArgs(null, false, _messageToken);
+                e = new AsyncCompletedEventArgs(null, false, messageToken);
             }
             catch (Exception ex)
             {
-                e = new AsyncCompletedEventArgs(ex, true, _messageToken);
+                e = new AsyncCompletedEventArgs(ex, true, messageToken);
             }
 
             Smtp_SendCompleted(smtp, e);
@@ -225,6 +237,11 @@ namespace QUARORIO.Shared.Tools.Net.Email
                 // With SSL on port 465 the System.Web.Mail path is tried first. SmtpClient is used
                 // only when that attempt reports it did not send.
                 SendWithSystemWebMail(out isSentWithSystemWebMail);
+
+                if (isSentWithSystemWebMail && sendAsync)
+                {
+                    Smtp_SendCompleted(smtp, new AsyncCompletedEventArgs(null, false, messageToken));
+                }
             }
 
             if (!isSentWithSystemWebMail)
@@ -313,7 +330,7 @@ namespace QUARORIO.Shared.Tools.Net.Email
                     exceptionMessage = string.Format(QuarorioNetResources.QuarorioExportImportProgressBar_SendingEmailFailed, QuarorioNetResources.SmtpExceptionMsg);
                 }
             }
-            else
+            else if (e.Error != null)
             {
                 exceptionMessage = string.Format(QuarorioNetResources.GeneralExceptionMsg);
             }
