@@ -1,6 +1,9 @@
 using QUARORIO.CPTypes.Interfaces.RemoteProofing;
 using Newtonsoft.Json;
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
@@ -53,16 +56,22 @@ namespace QUARORIO.Shared.Tools.Net.Email.OAuth2
                 subject = subject,
                 body = new
                 {
-                    contentType = "Text",
+                    contentType = isHtml ? "HTML" : "Text",
                     content = body
                 },
-                toRecipients = new[]
-                    {
+                toRecipients = to.Select(a =>
                         new
                         {
-                            emailAddress = new { address = to }
-                        }
-                    }
+                            emailAddress = new { address = a }
+                        }).ToArray(),
+                ccRecipients = (cc ?? new string[0]).Select(a => new { emailAddress = new { address = a } }).ToArray(),
+                bccRecipients = (bcc ?? new string[0]).Select(a => new { emailAddress = new { address = a } }).ToArray(),
+                attachments = (attachmentPaths ?? new string[0]).Select(p => new Dictionary<string, object>
+                    {
+                        { "@odata.type", "#microsoft.graph.fileAttachment" },
+                        { "name", Path.GetFileName(p) },
+                        { "contentBytes", Convert.ToBase64String(File.ReadAllBytes(p)) }
+                    }).ToArray()
             };
 
             var jsonContent = new
