@@ -212,16 +212,20 @@ namespace QUARORIO.Shared.Tools.Net.Email.OAuth2
         {
             if (emailProviders != EmailProviders.None)
             {
+                // Without a captured code there is nothing to exchange.
+                if (string.IsNullOrEmpty(_authorizationCode))
+                {
+                    return;
+                }
                 using (var client = new HttpClient())
                 {
-                    // If no code was captured, the stored refresh token is sent in the code field
-                    // instead.
+                    // The captured code is sent in the code field.
                     var content = new FormUrlEncodedContent(
                         new System.Collections.Generic.Dictionary<string, string>
                         {
                             { "client_id", EmailProvider.ClientId },
                             { "scope", EmailProvider.Scope },
-                            { "code", _authorizationCode ?? tokenResponse.RefreshToken },
+                            { "code", _authorizationCode },
                             { "redirect_uri", EmailProvider.RedirectUri },
                             { "grant_type", "authorization_code" },
                         });
@@ -303,7 +307,7 @@ namespace QUARORIO.Shared.Tools.Net.Email.OAuth2
             var handler = new JwtSecurityTokenHandler();
 
             // A token that cannot be read as a JWT yields an empty EmailData.
-            if (!handler.CanReadToken(tokenResponse.AccessToken))
+            if (!handler.CanReadToken(tokenResponse?.AccessToken))
             {
                 return new EmailData();
             }
