@@ -66,7 +66,7 @@ namespace QUARORIO.Shared.Tools.Net.Email.OAuth2
                     // When both a code and an error arrive, only the code is kept.
                     if (queryString.ContainsKey("code"))
                     {
-                        AuthorizationCode = queryString["code"];
+                        AuthorizationCode = WebUtility.UrlDecode(queryString["code"]);
                     }
                     else if (queryString.ContainsKey("error_description"))
                     {
