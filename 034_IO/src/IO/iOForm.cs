@@ -323,6 +323,7 @@ namespace IO {
                 this.BeginInvoke(new ProcessEventHandler(OnProcessMeasurement), sender, e);
 				return;
 			}
+			if (device==null) return;
 			if (e.Status==ProcessEventArgs.ProcessStatusEnum.locate) {
                 // Prompt text depends on the patch position: top-left, bottom-left and
                 // bottom-right corners get their own text, and every other patch shares one.
@@ -364,6 +365,7 @@ namespace IO {
 				this.BeginInvoke(new ChangedStatusEventHandler(OnChangedIOStatus), sender, e);
 				return;
 			}
+			if (device==null) return;
 			switch (e.Status) {
 				case Status.NoSerialPortAccess:
 					statusInfo.Text=resMgr.GetString("ioStatus.NoTable");
