@@ -9,7 +9,12 @@ namespace ValleTro.Tools
 		/// </summary>
 		[DllImport("kernel32.DLL", EntryPoint="Beep", 
 			 	CharSet=CharSet.Ansi)]
-		public static extern	int DoBeep(int ms,int f);	
+		private static extern	int NativeBeep(int f,int ms);
+
+		public static int DoBeep(int ms,int f)
+		{
+			return NativeBeep(f,ms);
+		}
 	
 		public AlertClass()		{}
 	}
