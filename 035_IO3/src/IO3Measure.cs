@@ -604,7 +604,7 @@ namespace IO3
                 // adjusts the speed. Smaller charts use the device's own chart scan.
                 if (noCols > 60)
                 {
-                    result = ScanIntern(_deviceHandle, _chartTopLeft, _chartBottomLeft,
+                    result = ScanIntern(ref abort, _deviceHandle, _chartTopLeft, _chartBottomLeft,
                             _chartBottomRight, noRows, noCols, scanRowBeginCallBackPtr, scanRowEndCallBackPtr, (IntPtr)gch);
                 }
                 else
@@ -621,6 +621,7 @@ namespace IO3
             }
             catch (Exception)
             {
+                result = I1PRO3_ResultType.e3ScanAbort;
             }
 
             return result;
@@ -629,6 +630,7 @@ namespace IO3
 		/// <summary>
 		/// The scan process, complete with checks of result
 		/// </summary>
+		/// <param name="abort">cancel variable; once set, no further row is scanned</param>
 		/// <param name="deviceHandle">Interface handle</param>
 		/// <param name="chartTopLeft">Position of top left corner</param>
 		/// <param name="chartBottomLeft">Position of bottom left corner</param>
@@ -639,7 +641,7 @@ namespace IO3
 		/// <param name="endScanHandlerPtr">End handler pointer</param>
 		/// <param name="gch">Interface handle</param>
 		/// <returns>Result of scan process</returns>
-		private I1PRO3_ResultType ScanIntern(IntPtr deviceHandle, I1PRO3_Point chartTopLeft, I1PRO3_Point chartBottomLeft,
+		private I1PRO3_ResultType ScanIntern(ref bool abort, IntPtr deviceHandle, I1PRO3_Point chartTopLeft, I1PRO3_Point chartBottomLeft,
                 I1PRO3_Point chartBottomRight, uint noRows, uint noCols, IntPtr beginScanHandlerPtr, IntPtr endScanHandlerPtr, IntPtr gch)
         {
             I1PRO3_ResultType result = I1PRO3_ResultType.e3NoError;
@@ -668,12 +670,16 @@ namespace IO3
             {
                 // Called directly before each row, with the same context pointer that DoScan
                 // received.
-                ScanRowBeginCallback(deviceHandle, row, gch);
+                if (abort || ScanRowBeginCallback(deviceHandle, row, gch) == I1PRO3_ResultType.e3ScanAbort)
+                {
+                    result = I1PRO3_ResultType.e3ScanAbort;
+                    break;
+                }
 
-                float temp = ((_chartTopLeft.x - _chartBottomLeft.x) / rows * (row + 1)) + _chartTopLeft.x;
+                float temp = ((_chartBottomLeft.x - _chartTopLeft.x) / rows * row) + _chartTopLeft.x;
                 startPoint.x = temp;
 
-                temp = ((_chartTopRight.x - _chartBottomRight.x) / rows * (row + 1)) + _chartTopRight.x;
+                temp = ((_chartBottomRight.x - _chartTopRight.x) / rows * row) + _chartTopRight.x;
                 endPoint.x = temp;
 
                 temp = ((_chartBottomLeft.y - _chartTopLeft.y) / rows * row) + _chartTopLeft.y;
