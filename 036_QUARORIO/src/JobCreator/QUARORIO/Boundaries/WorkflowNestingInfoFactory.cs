@@ -175,10 +175,11 @@ namespace JobCreator.QUARORIO.Boundaries
                 {
                     if (p.Value.InUse)
                     {
-                        // frameImage is dereferenced before this null check, so the check only
-                        // guards the process definition in practice.
+                        // frameImage is dereferenced before this null check, so the checks only
+                        // guard the source description and process definition in practice.
                         if (useFrameData == false
-                            || frameImage == null || frameImage.SourceImageDescription.ProcessDefinition == null
+                            || frameImage == null || frameImage.SourceImageDescription == null
+                            || frameImage.SourceImageDescription.ProcessDefinition == null
                             || ActivateStandardApiStandard(jcSystem, frameImage.SourceImageDescription.ProcessDefinition, p.Value.CalibrationSet.CaliContainerID))
                         {
                             IWFPrinterProperties printerProperties = p.Value;
