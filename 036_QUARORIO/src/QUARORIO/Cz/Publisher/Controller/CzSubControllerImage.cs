@@ -130,8 +130,8 @@ namespace QUARORIO.Cz.Publisher.Controller
 
         /// <summary>
         /// True when this image's state, or its shadow state, equals the leading state among all
-        /// images of the ticket that share its UserFriendlyName. The leading state is always
-        /// computed from State, even when useShadowState is set.
+        /// images of the ticket that share its UserFriendlyName. The leading state is computed
+        /// from ShadowState when useShadowState is set, otherwise from State.
         /// </summary>
         internal static bool IsMostAliveGalvaFenImageForSomePage(DTOGalvaFenImage galvaFenImage, DTOGalvaFenImage[] allGalvaFenImagesForJobticket, bool useShadowState = false)
         {
@@ -145,13 +145,19 @@ namespace QUARORIO.Cz.Publisher.Controller
             }
 
             string imageStateOfTheImage = galvaFenImage.State;
+            CzImageState leadingState;
             if (useShadowState)
             {
                 imageStateOfTheImage = galvaFenImage.ShadowState;
+                leadingState = CalculateMostAliveShaddowState(relatedImageFrames);
+            }
+            else
+            {
+                leadingState = CalculateMostAliveState(relatedImageFrames);
             }
 
 
-            if (CalculateMostAliveState(relatedImageFrames).ToString() == imageStateOfTheImage)
+            if (leadingState.ToString() == imageStateOfTheImage)
             {
                 return true;
             }
