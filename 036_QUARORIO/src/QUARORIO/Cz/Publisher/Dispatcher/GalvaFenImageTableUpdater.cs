@@ -174,9 +174,12 @@ namespace QUARORIO.Cz.Publisher.Dispatcher
                     // avoid reading czFiles: only check whether the GalvaFen image already exists.
                     if (frameUsedByGalvaFen)
                     {
-                        // On a cache hit czFiles stays null, so AddGalvaFenImage receives null
-                        // whenever this flag comes back false.
+                        // On a cache hit czFiles is read only when this flag comes back false.
                         _jcSystem.Db.Entities.GalvaFen.HasGalvaFenImageForFrame(item.ID, out egnoreSearchForCzUrl);
+                        if (!egnoreSearchForCzUrl)
+                        {
+                            _jcSystem.Db.Entities.GalvaFen.GetGalvaFenFilesForFrame(item.ID, out czFiles, out egnoreSearchForCzUrl);
+                        }
                     }
                 }
 
@@ -240,8 +243,7 @@ namespace QUARORIO.Cz.Publisher.Dispatcher
                 Files = new DTOGalvaFenFiles()
             };
 
-            // Throws if galvaFenFiles is null, which happens when the sharing state came from the
-            // cache.
+            // Throws if galvaFenFiles is null.
             galvaFenImage.Files.Files.AddRange(galvaFenFiles);
 
             foreach (var galvaFenFile in galvaFenFiles)
