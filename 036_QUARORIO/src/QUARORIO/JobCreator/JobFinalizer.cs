@@ -498,6 +498,11 @@ namespace QUARORIO.JobCreator
             if (jobState == PrintStatus.REQUIRE_PREVIEW)
             {
                 result = completedJobPostprocessor.ProcessMulticolorInfoForPreview(jobInfo);
+
+                if (!result.Succeeded)
+                {
+                    return result;
+                }
             }
             else
             { 
