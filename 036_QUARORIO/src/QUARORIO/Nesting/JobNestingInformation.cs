@@ -270,7 +270,7 @@ namespace QUARORIO.Nesting
 	    {
             get
             {
-                if (Printer.Model.MeasureDeviceConstraints != null)
+                if (Printer != null && Printer.Model.MeasureDeviceConstraints != null)
                     return true;
 
                 return false;
@@ -320,9 +320,9 @@ namespace QUARORIO.Nesting
             if(_nestingTemplate == null)
                 return;
 
-            // Template settings overwrite the job data on every refresh, including a
-            // HoldFinishedJob set by a paper mismatch.
-            info.HoldFinishedJob = _nestingTemplate.HoldFinishedJob;
+            // Template settings overwrite the job data on every refresh; a hold caused by a
+            // paper mismatch is kept.
+            info.HoldFinishedJob = _nestingTemplate.HoldFinishedJob || IsPrinterMismatchOnHold();
             info.IsJobControlStripDefinitionUsed = _nestingTemplate.IsJobControlStripDefinitionUsed;
             info.IsJobLabelDefinitionUsed = _nestingTemplate.IsJobLabelDefinitionUsed;
             info.IsMeasurableAreaUsedForNestingInternalStrips = _nestingTemplate.IsMeasurableAreaUsedForNestingInternalStrips;
@@ -621,6 +621,9 @@ namespace QUARORIO.Nesting
 			
 			// Reloads the template so that changes made to it since Init take effect.
 			RefreshNestingProperties();
+
+			if (Template == null)
+				return QuarorioResultFactory.GetCustomError(Resources.NestingAnalyzerJobsTemplateIdNotFound);
 
 			complete = Template.IsComplete(this);
 			

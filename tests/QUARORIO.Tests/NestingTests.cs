@@ -1,0 +1,36 @@
+using System;
+using BasicTools.Interfaces;
+using QUARORIO.Caching.Factories;
+using QUARORIO.Caching.Interfaces;
+using QUARORIO.CPTypes.System;
+using QUARORIO.JobCreator;
+using QUARORIO.JobCreator.Boundaries;
+using QUARORIO.Nesting;
+using Xunit;
+
+namespace QUARORIO.Tests
+{
+    // Nesting (NestingFrameTiler and JobFinalizer ask JobNestingInformation.IsNestingComplete): a nesting job whose
+    // template has been deleted since the job was made is answered with an error result, which the callers add to
+    // the job's protocol, and the job is not complete.
+    public class NestingTests
+    {
+        [Fact]
+        public void JobOfADeletedNestingTemplateGivesAnError()
+        {
+            IJob job = new JobElementFactory().GetJob();
+            job.NestingTemplateID = Guid.NewGuid();
+            var printers = new WorkflowCommandTests.Answering(typeof(IPrinterPool)).GetTransparentProxy();
+            var system = (IJCSystem)new WorkflowCommandTests.Answering(typeof(IJCSystem),
+                new WorkflowCommandTests.Answering(typeof(IJCPools), printers).GetTransparentProxy(),
+                new WorkflowCommandTests.Answering(typeof(IEntityCache<INestingTemplate>)).GetTransparentProxy(),
+                new WorkflowCommandTests.Answering(typeof(ICPSystemDefaults), 5).GetTransparentProxy()).GetTransparentProxy();
+            var info = new JobNestingInformation(system);
+            info.Init(new JobNestingInformationData { Job = job, NestingTemplateID = job.NestingTemplateID });
+
+            bool complete;
+            Assert.True(info.IsNestingComplete(out complete).IsError);
+            Assert.False(complete);
+        }
+    }
+}
