@@ -979,12 +979,11 @@ namespace QUARORIO.Nesting
                     }
 
                     bool needToRecalcJobSize = false;
-                    // Each pass removes the newly added frame, not currentFrame. The loop runs
-                    // once for each collected ID, and a single candidate is added when no IDs were
-                    // found.
+                    // Each pass removes one candidate frame. The loop runs once for each collected
+                    // ID, and a single candidate is added when no IDs were found.
                     foreach (IFrame currentFrame in removeCandidates)
                     {
-                        rRes = RemoveFrameWithAddons(frame, ref info);
+                        rRes = RemoveFrameWithAddons(currentFrame, ref info);
                         if (!rRes.Succeeded)
                         {
                             return rRes;
