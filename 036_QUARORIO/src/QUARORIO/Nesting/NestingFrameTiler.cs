@@ -166,7 +166,7 @@ namespace QUARORIO.Nesting
                         }
                         JobNestingInformation newInfo = null;
                         var res = _jcSystem.NestingJobPool.CreateJobForNesting(frame, out newInfo);
-                        if (res.IsError)
+                        if (res.IsError || newInfo == null)
                         {
                             Trace(res);
                             res = QuarorioResultFactory.GetErrorFromException(new Exception(Resources.JobErrMsg_FrameCannotAdded));

@@ -470,7 +470,7 @@ namespace QUARORIO.Nesting
             // On a successful result jobInfo2 is set, so adding its ID is fine. A degraded result
             // that is not IsError, such as no printer found, leaves jobInfo2 null.
             IQuarorioResult executionResult = CreateJobForNesting(frame, info, false, out jobInfo2);
-            if (executionResult.IsError)
+            if (executionResult.IsError || jobInfo2 == null)
             {
                 return executionResult;
             }
