@@ -93,10 +93,13 @@ namespace QUARORIO.Rip
                     }
                     else
                     {
-                        // The value is set to null but the key is kept. This holds the frames back
-                        // and stops the job from being queued again until the callback removes the
-                        // key.
-                        _jobsForOpenColor[job.ID] = null;
+                        // If creators were queued, the value is set to null but the key is kept. This
+                        // holds the frames back and stops the job from being queued again until the
+                        // callback removes the key.
+                        if (_jobsForOpenColor.ContainsKey(job.ID))
+                        {
+                            _jobsForOpenColor[job.ID] = null;
+                        }
                     }
                 }
             }
@@ -235,6 +238,11 @@ namespace QUARORIO.Rip
                 _requiredAsyncItemsPerJob.Clear(job.ID);
                 _requiredAsyncItemsPerJob.AddMulticolorProfileCreator(previewTasks);
                 _requiredAsyncItemsPerJob.AddMulticolorProfileCreator(selectedProofTypeTasks, mcpCreator_ProcessingFinished);
+            }
+            else
+            {
+                // No creator was queued, so no callback will release the job.
+                _jobsForOpenColor.Remove(job.ID);
             }
 
             return QuarorioResultFactory.GetSuccess();
