@@ -85,7 +85,7 @@ namespace QUARORIO.XmlClasses
                     this.Rule[i].Name = result.Rules[i].RuleName;
                     this.Rule[i].Metric = result.Rules[i].RuleAnalysis;
                     this.Rule[i].MaxValue = result.Rules[i].RuleCriteria;
-                    this.Rule[i].Value = System.Math.Round(double.Parse(result.Rules[i].RuleResult), 2).ToString();
+                    this.Rule[i].Value = System.Math.Round(double.Parse(result.Rules[i].RuleResult, System.Globalization.CultureInfo.InvariantCulture), 2).ToString();
                     this.Rule[i].Type = result.Rules[i].RuleType;
 
                     if (result.Rules[i].Passed == false)
