@@ -231,13 +231,14 @@ namespace MeasureBase
 			myGraphics.DrawRectangle(SystemPens.ControlLight,x,y,patchSize,patchSize);
 			// Measured patches cover their frame, while unmeasured ones are inset by one pixel so
 			// the light frame stays visible.
+			using(SolidBrush patchBrush = new SolidBrush(PatchColor))
 			if(bMeasured)
 			{
-				myGraphics.FillRectangle(new SolidBrush(PatchColor),x,y,patchSize+1,patchSize+1);
+				myGraphics.FillRectangle(patchBrush,x,y,patchSize+1,patchSize+1);
 			}
 			else
 			{
-				myGraphics.FillRectangle(new SolidBrush(PatchColor),x+1,y+1,patchSize-1,patchSize-1);
+				myGraphics.FillRectangle(patchBrush,x+1,y+1,patchSize-1,patchSize-1);
 			}			
 		}
 		protected void DrawMarker(Graphics myGraphics,int row,int col)
@@ -269,6 +270,8 @@ namespace MeasureBase
 			myGraphics.DrawLine(penMarker1,new Point(x-2,y0),new Point(x+patchSize+4,y0));
 
 			myGraphics.DrawEllipse(penMarker2,x0-ellipseSize2,y0-ellipseSize2,2*ellipseSize2,2*ellipseSize2);
+			penMarker1.Dispose();
+			penMarker2.Dispose();
 		}
 		protected override void OnPaint(PaintEventArgs pe)
 		{
@@ -298,12 +301,15 @@ namespace MeasureBase
 				{
 					DrawMarker(pe.Graphics,markRow,markCol);
 				}
+				font.Dispose();
+				RowBrush.Dispose();
 			}
 			// Clears the bottom margin so that the partly drawn last row does not run into the
 			// frame.
 			Rectangle bottom = new Rectangle(1,Rect.Height-marginBottom,Rect.Width-2, Rect.Height-2);
 			pe.Graphics.FillRectangle( SystemBrushes.Window, bottom);
-			pe.Graphics.DrawRectangle(new Pen(ForeColor),Rect);
+			using(Pen framePen = new Pen(ForeColor))
+			pe.Graphics.DrawRectangle(framePen,Rect);
 		}
 		private void OnResize(object sender, System.EventArgs e)
 		{
