@@ -155,7 +155,7 @@ namespace MeasureBase
 		void MoveHome();
 		/// <summary> Spectrolino Referenzpoint Check  </summary>
 		void CheckReferencePoint(
-			double in_x, double in_y, double pdOut_x, double pdOut_y, 
+			double in_x, double in_y, out double pdOut_x, out double pdOut_y, 
 			int withSight, string bstrPrompt);
 		/// <summary> Spectrolino  Spot Check   </summary>
 		void CheckFieldWithSight(
@@ -163,7 +163,7 @@ namespace MeasureBase
 			);
 		/// <summary> Spektralphotometer-Seriennummer  </summary>
 		void get_serial_no(
-			string pbstrSerialNo);
+			[MarshalAs(UnmanagedType.BStr)] out string pbstrSerialNo);
 	}
 
 	/// <summary>
@@ -199,7 +199,7 @@ namespace MeasureBase
 		void MoveHome();
 		/// <summary> Spectrolino Referenzpoint Check  </summary>
 		void CheckReferencePoint(
-			double in_x, double in_y, double pdOut_x, double pdOut_y, 
+			double in_x, double in_y, out double pdOut_x, out double pdOut_y, 
 			int withSight, string bstrPrompt);
 		/// <summary> Spectrolino  Spot Check   </summary>
 		void CheckFieldWithSight(
@@ -207,7 +207,7 @@ namespace MeasureBase
 			);
 		/// <summary> Spektralphotometer-Seriennummer  </summary>
 		void get_serial_no(
-			string pbstrSerialNo);
+			[MarshalAs(UnmanagedType.BStr)] out string pbstrSerialNo);
 	}
 	#endregion isis
 

@@ -538,7 +538,7 @@ namespace MeasureBase
 
         #endregion
         #region ISpektralphotometer4 members
-        public virtual void get_serial_no(string pbstrSerialNo)                                           
+        public virtual void get_serial_no(out string pbstrSerialNo)                                           
         {                                                         
             throw new NotSupportedException();                                
         }
@@ -558,7 +558,7 @@ namespace MeasureBase
             throw new NotSupportedException();                        
         }
 
-        public void CheckReferencePoint(double in_x, double in_y, double pdOut_x, double pdOut_y, int withSight, string bstrPrompt)
+        public void CheckReferencePoint(double in_x, double in_y, out double pdOut_x, out double pdOut_y, int withSight, string bstrPrompt)
         {                                                         
             throw new NotSupportedException();                                
         }
