@@ -143,9 +143,9 @@ namespace ValleTro.Tools
 
 			try 
 			{
-				// Reading also goes through CreateSubKey, so reading a missing key creates it
-				// empty and needs write access. On failure the default is returned.
-				key = strRoot.CreateSubKey(sKey);
+				// Reading opens the key read-only with OpenSubKey, so a missing key is not
+				// created and no write access is needed. On failure the default is returned.
+				key = strRoot.OpenSubKey(sKey);
 				if (key == null)
 				{
 					return sRet;
@@ -223,7 +223,7 @@ namespace ValleTro.Tools
 			
 			try 
 			{
-				key = strRoot.CreateSubKey(strPath);
+				key = strRoot.OpenSubKey(strPath);
 				if (key == null)
 				{
 					return sRet;
