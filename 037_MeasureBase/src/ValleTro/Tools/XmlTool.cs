@@ -707,8 +707,8 @@ namespace ValleTro.Tools
 			sValue = "descendant::";
 			sValue += arr[arr_len-1];
 
-			// The node found must be a direct child of nodeVorher, because RemoveChild removes
-			// only its own children. A missing node counts as already deleted.
+			// The node found may lie at any depth, so it is removed from its own parent. A
+			// missing node counts as already deleted.
 			nodeAktuell = nodeVorher.SelectSingleNode(sValue);
 			if (nodeAktuell == null)
 			{
@@ -717,7 +717,7 @@ namespace ValleTro.Tools
 			}
 			
 			// remove the child node
-			nodeVorher.RemoveChild(nodeAktuell);
+			nodeAktuell.ParentNode.RemoveChild(nodeAktuell);
 
 			return true;
 		}
