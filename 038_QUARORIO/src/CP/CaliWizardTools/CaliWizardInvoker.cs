@@ -186,6 +186,13 @@ namespace QUARORIO.CP.CaliWizardTools
                 return result;
             }
 
+            if (!locked)
+            {
+                // Releases by session ID, so this drops the exclusive locks taken above as well.
+                this._cpSystem.SystemResourceManager.UnLockResources(sessionID);
+                return QUARORIO.CPTypes.QuarorioResult.QuarorioResultFactory.GetCustomError(QUARORIO.Localized.Resources.Properties.Resources.CaliWizardFailedToLockResourcesErrorFormat(caliContainerName, wizardStartParams.PrinterName));
+            }
+
             return QuarorioResultFactory.GetSuccess();
         }
 
@@ -261,9 +268,10 @@ namespace QUARORIO.CP.CaliWizardTools
                             writer.WriteElementString("MaxL", maxLValue.ToString("F"));
                             writer.WriteElementString("Success", success.ToString());
                             writer.WriteEndElement();
+                            writer.Flush();
                             // The event is sent inside the using block, before the writer is
-                            // disposed. Any content still buffered in the writer may not yet be in
-                            // the builder at this point.
+                            // disposed. The writer is flushed first, so all content is in the
+                            // builder at this point.
                             _cpSystem.Revulytics.TrackEvent(EventGroup.Warning, EventName.CCWDetails, wizardDetails.ToString());
                         }
                     }
