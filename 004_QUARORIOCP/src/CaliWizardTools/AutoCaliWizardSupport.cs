@@ -178,8 +178,8 @@ namespace QUARORIO.CP.CaliWizardTools
 
         /// <summary>
         /// Returns as soon as the wizard thread is started, without waiting for it. Any exception
-        /// after locking releases the session's locks, is logged and still yields success. Only
-        /// lock and process-creation failures are returned as errors.
+        /// after locking releases the session's locks, is logged and returned as an error, like
+        /// lock and process-creation failures.
         /// </summary>
         private IQuarorioResult StartAutomaticCalibration(PrinterBase printer, CaliContainer caliContainer, Guid caliID)
         {
@@ -287,6 +287,7 @@ namespace QUARORIO.CP.CaliWizardTools
             {
                 _cpSystem.SystemResourceManager.UnLockResources(sessionID);
                 Logging.LogException(ex);
+                return QuarorioResultFactory.GetCustomError(ex.Message);
             }
 
 
@@ -379,8 +380,7 @@ namespace QUARORIO.CP.CaliWizardTools
                 }
             }
 
-            // The successful flag from this shared lock call is not checked. Only a failed call
-            // result releases the session.
+            // A failed call or a refused shared lock releases the session, the exclusive lock too.
             quarorioResult = _cpSystem.SystemResourceManager.LockResources(sessionID,
                                                                       lSharedIDs,
                                                                       ResourceConsumerID.AutoCaliWizard,
@@ -390,6 +390,12 @@ namespace QUARORIO.CP.CaliWizardTools
             {
                 _cpSystem.SystemResourceManager.UnLockResources(sessionID);
                 return quarorioResult;
+            }
+
+            if (successful == false)
+            {
+                _cpSystem.SystemResourceManager.UnLockResources(sessionID);
+                return QuarorioResultFactory.GetCustomError(Resources.CaliWizardFailedToLockResourcesErrorFormat(caliSet.Name, printer.PrinterName));
             }
 
             return QuarorioResultFactory.GetSuccess();

@@ -192,9 +192,12 @@ namespace QUARORIO.CP.CaliWizardTools
             out CaliWizardStartParams wizardStartParams,
             out QUARORIOPropertyItemCollection measureDevs)
         {
-            // The first result is overwritten by the next call, so a failed start parameter lookup
-            // is not returned from here.
+            // A failed start parameter lookup is returned before the printer cali is read.
             IQuarorioResult result = GetStartParameter(selPrinter, selCaliContainer, selPrinterCali, usedDevices, prelinType, out wizardStartParams, out measureDevs);
+            if (!result.Succeeded)
+            {
+                return result;
+            }
             QUARORIO.CP.Printer.PrinterCali printerCali = null;
 
             // Try to create a printer cali
@@ -400,10 +403,10 @@ namespace QUARORIO.CP.CaliWizardTools
                 // Undoes the locks if setting up the controller or starting the thread fails.
                 _cpSystem.SystemResourceManager.UnLockResources(sessionID);
                 Logging.LogException(e);
+                return QuarorioResultFactory.GetCustomError(e.Message);
             }
 
-            // Returned after a normal start and also after an exception caught above, which is
-            // only logged.
+            // Returned after a normal start; an exception caught above returns an error instead.
             return QuarorioResultFactory.GetSuccess();
         }
 
