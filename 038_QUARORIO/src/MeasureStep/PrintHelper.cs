@@ -144,7 +144,7 @@ namespace QUARORIO.MeasureStep
         {
             bool ret = this.m_CPSystem.SystemDB.DBGUI.CancelImage(curFrameID);
             this.TraceIf(!ret, TraceLevels.Error, "Failed to abort test chart print: " + curFrameID.ToString());
-            return true;
+            return ret;
         }
 
         #endregion
@@ -171,7 +171,7 @@ namespace QUARORIO.MeasureStep
                             this.Trace(TraceLevels.Verbose, "MeasureStep ProcUpdateXml(): image DELETED");
                             this.SignalPrintResult(false, false, string.Empty, curSession);
                             this.RemoveSession(curSession.JobID);
-                            break;
+                            continue;
                         }
                         else if (update.IsActionUpdateStatus)
                         {
@@ -224,7 +224,7 @@ namespace QUARORIO.MeasureStep
                         }
                         else
                         {
-                            return;
+                            continue;
                         }
                     }
                 }
