@@ -142,9 +142,8 @@ namespace cp_mxc
                 int l = 0;
                 for (i = 0; i < nCount; i++)
                 {
-                    // Black patches are taken as those with Magenta and Yellow at 0. Cyan is not
-                    // checked.
-                    if (pResults[i].Magenta == 0 && pResults[i].Yellow == 0)
+                    // Black patches are taken as those with Cyan, Magenta and Yellow at 0.
+                    if (pResults[i].Cyan == 0 && pResults[i].Magenta == 0 && pResults[i].Yellow == 0)
                     {
                         l++;
                     }
@@ -157,12 +156,12 @@ namespace cp_mxc
                 index = 0;
                 for (i = 0; i < nCount; i++)
                 {
-                    if (pResults[i].Magenta == 0 && pResults[i].Yellow == 0)
+                    if (pResults[i].Cyan == 0 && pResults[i].Magenta == 0 && pResults[i].Yellow == 0)
                     {
                         results[index] = pResults[i];
-                        // Stores coverage inverted. For example, Black 80 gives x = 20. Array.Sort
+                        // Stores coverage as is. For example, Black 80 gives x = 80. Array.Sort
                         // then orders the results by x ascending, which the Akima curve needs.
-                        x[index++] = 100.0 - pResults[i].Black;
+                        x[index++] = pResults[i].Black;
                     }
                 }
                 Array.Sort(x, results);
