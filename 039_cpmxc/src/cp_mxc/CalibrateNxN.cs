@@ -33,9 +33,9 @@ namespace cp_mxc
 			{
 				int fulcrumCount;
 				fulcrumCount = cali.Length;
-				// Fulcrum 0 is processed too, so the paper entry itself ends at zero. It is read
-				// into 'paper' first, so the remaining subtractions still use the original value.
-				for (int fulcrumIndex = 0; fulcrumIndex < fulcrumCount; fulcrumIndex++)
+				// Fulcrum 0 is processed too, so the paper entry itself ends at zero. It is
+				// processed last, so the remaining subtractions still use the original value.
+				for (int fulcrumIndex = fulcrumCount - 1; fulcrumIndex >= 0; fulcrumIndex--)
 				{
 					side = cali[fulcrumIndex];
 					CalInks = this.calibration.OutCS.AllInks;
