@@ -12,12 +12,12 @@ namespace cp_mxc
 		/// <summary>
 		/// inkType picks one channel to linearise instead of all of them.
 		/// </summary>
-		void CalcLinForInk(int inkType, int nCount, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] [In] _labResult[] pResults);
+		void CalcLinForInk(int inkType, int nCount, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] [In] _labResult[] pResults);
 
 		/// <summary>
 		/// Channel-specific counterpart of getDeltaE that reports the lightness deviation only.
 		/// </summary>
-		void getDeltaL(int inkType, int nCount, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] [In] _labResult[] pResults, ref double avgdL, ref double maxdL);
+		void getDeltaL(int inkType, int nCount, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] [In] _labResult[] pResults, ref double avgdL, ref double maxdL);
 
 		void setWhiteLinear();
 	}

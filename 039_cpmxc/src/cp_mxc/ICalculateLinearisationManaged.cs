@@ -17,9 +17,9 @@ namespace cp_mxc
 
 		void getDeltaE(int nCount, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] [In] labResult[] pResults, ref double avgdE, ref double maxdE);
 
-		void CalcLinForInk(int inkType, int nCount, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] [In] labResult[] pResults);
+		void CalcLinForInk(int inkType, int nCount, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] [In] labResult[] pResults);
 
-		void getDeltaL(int inkType, int nCount, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] [In] labResult[] pResults, ref double avgdL, ref double maxdL);
+		void getDeltaL(int inkType, int nCount, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] [In] labResult[] pResults, ref double avgdL, ref double maxdL);
 
 		void setWhiteLinear();
 
