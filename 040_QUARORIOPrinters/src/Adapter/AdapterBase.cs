@@ -1050,7 +1050,7 @@ namespace QUARORIO.Printers.Adapter
 
             public override bool HorizontalMirror
             {
-                get { return _hwCalisetSettings.HorizontalMirror; }
+                get { return HwCalisetSettings.HorizontalMirror; }
             }
 
             /// <summary>
