@@ -102,28 +102,31 @@ namespace QUARORIO.Printers.Adapter
         {
             try
             {
-                if (_executer == null)
+                // The sender is the action that changed. _executer can still hold the previous,
+                // already ended action while a new one starts, so it is not inspected here.
+                IcpAction action = sender as IcpAction;
+                if (action == null)
                 {
                     return;
                 }
 
-                if (_executer.Action != null && _executer.Action.Ticket != null && _executer.Action.Ticket.Current != null)
+                if (action.Ticket != null && action.Ticket.Current != null)
                 {
-                    Logger.LogMessage("[Action changed] ID={0}  STATE={1,-15}", _executer.Action.Ticket.Current.ID, _executer.Action.State);
+                    Logger.LogMessage("[Action changed] ID={0}  STATE={1,-15}", action.Ticket.Current.ID, action.State);
                 }
 
                 // Waits up to 5000 ms, or less if Signal is called, before restarting. This spaces
                 // the status requests apart.
-                if (_executer.Action.IsInEndState() && !_stopped)
+                if (action.IsInEndState() && !_stopped)
                 {
                     _statusServerEvent.WaitOne(5000);
 
                     // Rechecked because Stop may have run during the wait.
                     if (!_stopped)
                     {
-                        if (_executer.Action.Ticket.Current != null)
+                        if (action.Ticket.Current != null)
                         {
-                            Logger.LogMessage("[Action End] ID={0}  STATE={1,-15}", _executer.Action.Ticket.Current.ID, _executer.Action.State);
+                            Logger.LogMessage("[Action End] ID={0}  STATE={1,-15}", action.Ticket.Current.ID, action.State);
                         }
                         Restart();
                     }
