@@ -89,7 +89,7 @@ namespace QUARORIO.Printers.Canon
             public override void SetResolution(ref Resolution resObj)
             {
                 if (resObj == null) return;
-                resObj.Unit = ResUnit.Lpi;
+                resObj.Unit = ResUnit.dpi;
                 resObj.Res = 1200;
             }
 
