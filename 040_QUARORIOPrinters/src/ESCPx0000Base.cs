@@ -206,6 +206,7 @@ namespace QUARORIO.Printers
 			}
 
 			//we have to update the communication object in the maintenance if we reectablished the connection
+			if (_maintenanceList != null)
 			for (int i = 0; i < _maintenanceList.Count; i++)
 			{
 				if (_maintenanceList[i] is ESCPx0000Maintenance)

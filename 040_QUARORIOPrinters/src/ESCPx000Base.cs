@@ -237,6 +237,7 @@ namespace QUARORIO.Printers
 
             // Each Ex900Maintenance is given the access object that matches the connection type:
             // the remote object for a spooler, the bidi object otherwise.
+            if (_maintenanceList != null)
             for (int i = 0; i < _maintenanceList.Count; i++)
             {
                 if (_maintenanceList[i] is Ex900Maintenance)
