@@ -518,9 +518,10 @@ namespace QUARORIO.Printers
 
             lock (_inkLock)
             {
-                // Unlike the status callback, this has no null check. A tick that runs after
-                // DisposeStatusAndInkUpdateTimer has set _inkTimer to null throws here.
-                _inkTimer.Change(Timeout.Infinite, Timeout.Infinite);
+                // As in the status callback, a tick that runs after DisposeStatusAndInkUpdateTimer
+                // has set _inkTimer to null skips the stop.
+                if (_inkTimer != null)
+                    _inkTimer.Change(Timeout.Infinite, Timeout.Infinite);
             }
 
             if (!UpdateInkAmount())
