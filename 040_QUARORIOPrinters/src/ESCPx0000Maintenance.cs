@@ -292,15 +292,14 @@ namespace QUARORIO.Printers
             get { return _autoCheckAndCleanStartDateTime.ToString(TimeFormatsFactory.GetHourMinutesTimeFormat()); }
             set
             {
-                // The schedule is restarted before parsing, so even input that fails to parse
-                // clears the last run.
-                AutoCheckAndCleanSchedulerStartTime = DateTime.Now;
-                AutoCheckAndCleanLastExecutionTime = DateTime.MinValue;
-
-                // When parsing fails, TryParseExact still writes default(DateTime) into the field,
-                // so the old start time is lost and no event is raised.
-                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.AllowWhiteSpaces, out _autoCheckAndCleanStartDateTime))
+                // Only text that parses sets the start time, restarts the countdown and raises
+                // PropertyChanged; other text leaves all of them unchanged.
+                DateTime parsedTime;
+                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.AllowWhiteSpaces, out parsedTime))
                 {
+                    _autoCheckAndCleanStartDateTime = parsedTime;
+                    AutoCheckAndCleanSchedulerStartTime = DateTime.Now;
+                    AutoCheckAndCleanLastExecutionTime = DateTime.MinValue;
                     if (PropertyChanged != null)
                     {
                         PropertyChanged(this, EventArgs.Empty);

@@ -388,13 +388,14 @@ namespace QUARORIO.Printers
             get { return _autoCheckAndCleanStartDateTime.ToString(TimeFormatsFactory.GetHourMinutesTimeFormat()); }
             set
             {
-                // The schedule is restarted before parsing, so even input that fails to parse
-                // resets the start and last-execution times. A failed parse also sets the start
-                // time to DateTime.MinValue. PropertyChanged is raised only when parsing succeeds.
-                AutoCheckAndCleanSchedulerStartTime = DateTime.Now;
-                AutoCheckAndCleanLastExecutionTime = DateTime.MinValue;
-                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out _autoCheckAndCleanStartDateTime))
+                // Only text that parses sets the start time, restarts the countdown and raises
+                // PropertyChanged; other text leaves all of them unchanged.
+                DateTime parsedTime;
+                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out parsedTime))
                 {
+                    _autoCheckAndCleanStartDateTime = parsedTime;
+                    AutoCheckAndCleanSchedulerStartTime = DateTime.Now;
+                    AutoCheckAndCleanLastExecutionTime = DateTime.MinValue;
                     if (PropertyChanged != null)
                     {
                         PropertyChanged(this, EventArgs.Empty);
@@ -740,12 +741,14 @@ namespace QUARORIO.Printers
             get { return _startTimeForCaliVerification.ToString(TimeFormatsFactory.GetHourMinutesTimeFormat()); }
             set
             {
-                // The schedule restarts before parsing. Invalid input still resets it and sets the
-                // verification start time to MinValue, and no PropertyChanged is raised.
-                CaliVerificationSchedulerStartTime = DateTime.Now;
-                CaliVerificationLastExecutionTime = DateTime.MinValue;
-                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out _startTimeForCaliVerification))
+                // Only text that parses sets the start time, restarts the countdown and raises
+                // PropertyChanged; other text leaves all of them unchanged.
+                DateTime parsedTime;
+                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out parsedTime))
                 {
+                    _startTimeForCaliVerification = parsedTime;
+                    CaliVerificationSchedulerStartTime = DateTime.Now;
+                    CaliVerificationLastExecutionTime = DateTime.MinValue;
                     if (PropertyChanged != null)
                     {
                         PropertyChanged(this, EventArgs.Empty);
@@ -761,12 +764,14 @@ namespace QUARORIO.Printers
             get { return _startTime.ToString(TimeFormatsFactory.GetHourMinutesTimeFormat()); }
             set
             {
-                // The schedule restarts before parsing. Invalid input still resets it and sets the
-                // calibration start time to MinValue, and no PropertyChanged is raised.
-                AutoCaliSchedulerStartTime = DateTime.Now;
-                AutoCaliLastExecutionTime = DateTime.MinValue;
-                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out _startTime))
+                // Only text that parses sets the start time, restarts the countdown and raises
+                // PropertyChanged; other text leaves all of them unchanged.
+                DateTime parsedTime;
+                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out parsedTime))
                 {
+                    _startTime = parsedTime;
+                    AutoCaliSchedulerStartTime = DateTime.Now;
+                    AutoCaliLastExecutionTime = DateTime.MinValue;
                     if (PropertyChanged != null)
                     {
                         PropertyChanged(this, EventArgs.Empty);

@@ -392,14 +392,16 @@ namespace QUARORIO.Printers
             }
             set
             {
-                // The countdown restart and the clearing of the last run happen before parsing, so
-                // they take effect even when the text is rejected. PropertyChanged is raised only
-                // if parsing succeeds, although a failed parse has already reset the start time to
-                // DateTime.MinValue.
+                // Text that does not parse is ignored, so the previous start time and the running
+                // countdown remain. After a successful parse the countdown restarts, the last run
+                // is cleared and PropertyChanged is raised.
+                DateTime parsedTime;
+                if (!DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces,
+                                       out parsedTime)) return;
+                _autoCheckAndCleanStartDateTime = parsedTime;
                 this.AutoCheckAndCleanSchedulerStartTime = System.DateTime.Now;
                 this.AutoCheckAndCleanLastExecutionTime = DateTime.MinValue;
-                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces,
-                                       out _autoCheckAndCleanStartDateTime) && this.PropertyChanged != null)
+                if (this.PropertyChanged != null)
                 {
                     this.PropertyChanged(this, EventArgs.Empty);
                 }
@@ -807,12 +809,15 @@ namespace QUARORIO.Printers
             get { return _startTimeForCaliVerification.ToString(TimeFormatsFactory.GetHourMinutesTimeFormat()); }
             set
             {
-                // Same order as the other start-time setters. The countdown restarts whatever the
-                // input, and the event is raised only after a successful parse.
+                // Same order as the other start-time setters. Unparseable input is ignored;
+                // otherwise the countdown restarts and the event is raised.
+                DateTime parsedTime;
+                if (!DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces,
+                                       out parsedTime)) return;
+                _startTimeForCaliVerification = parsedTime;
                 this.CaliVerificationSchedulerStartTime = System.DateTime.Now;
                 this.CaliVerificationLastExecutionTime = DateTime.MinValue;
-                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces,
-                                       out _startTimeForCaliVerification) && this.PropertyChanged != null)
+                if (this.PropertyChanged != null)
                 {
                     this.PropertyChanged(this, EventArgs.Empty);
                 }
@@ -831,12 +836,15 @@ namespace QUARORIO.Printers
             }
             set
             {
-                // Same order as the other start-time setters. The countdown restarts whatever the
-                // input, and the event is raised only after a successful parse.
+                // Same order as the other start-time setters. Unparseable input is ignored;
+                // otherwise the countdown restarts and the event is raised.
+                DateTime parsedTime;
+                if (!DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces,
+                                       out parsedTime)) return;
+                _startTime = parsedTime;
                 this.AutoCaliSchedulerStartTime = System.DateTime.Now;
                 this.AutoCaliLastExecutionTime = DateTime.MinValue;
-                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces,
-                                       out _startTime) && this.PropertyChanged != null)
+                if (this.PropertyChanged != null)
                 {
                     this.PropertyChanged(this, EventArgs.Empty);
                 }

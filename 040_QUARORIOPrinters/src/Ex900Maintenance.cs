@@ -337,13 +337,14 @@ namespace QUARORIO.Printers
             }
             set
             {
-                // The schedule is reset before parsing. Invalid input therefore still restarts the
-                // schedule and sets the start time to DateTime.MinValue, but raises no
-                // PropertyChanged.
-                this.AutoCheckAndCleanSchedulerStartTime = DateTime.Now;
-                this.AutoCheckAndCleanLastExecutionTime = DateTime.MinValue;
-				if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out _autoCheckAndCleanStartDateTime))
+                // Only text that parses sets the start time, restarts the countdown and raises
+                // PropertyChanged; other text leaves all of them unchanged.
+                DateTime parsedTime;
+				if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out parsedTime))
                 {
+                    _autoCheckAndCleanStartDateTime = parsedTime;
+                    this.AutoCheckAndCleanSchedulerStartTime = DateTime.Now;
+                    this.AutoCheckAndCleanLastExecutionTime = DateTime.MinValue;
                     if (PropertyChanged != null)
                         PropertyChanged(this, EventArgs.Empty);
                 }
@@ -809,12 +810,14 @@ namespace QUARORIO.Printers
             }
             set
             {
-                // The verification schedule is reset even when parsing fails. In that case the
-                // stored time becomes DateTime.MinValue and no change event is raised.
-                this.CaliVerificationSchedulerStartTime = DateTime.Now;
-                this.CaliVerificationLastExecutionTime = DateTime.MinValue;
-                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out _startTimeForCaliVerification))
+                // Only text that parses sets the start time, restarts the countdown and raises
+                // PropertyChanged; other text leaves all of them unchanged.
+                DateTime parsedTime;
+                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out parsedTime))
                 {
+                    _startTimeForCaliVerification = parsedTime;
+                    this.CaliVerificationSchedulerStartTime = DateTime.Now;
+                    this.CaliVerificationLastExecutionTime = DateTime.MinValue;
                     if (PropertyChanged != null)
                         PropertyChanged(this, EventArgs.Empty);
                 }
@@ -841,12 +844,14 @@ namespace QUARORIO.Printers
             }
             set
             {
-                // The auto calibration schedule is reset even when parsing fails. In that case the
-                // stored time becomes DateTime.MinValue and no change event is raised.
-                this.AutoCaliSchedulerStartTime = DateTime.Now;
-                this.AutoCaliLastExecutionTime = DateTime.MinValue;
-                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out _startTime))
+                // Only text that parses sets the start time, restarts the countdown and raises
+                // PropertyChanged; other text leaves all of them unchanged.
+                DateTime parsedTime;
+                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out parsedTime))
                 {
+                    _startTime = parsedTime;
+                    this.AutoCaliSchedulerStartTime = DateTime.Now;
+                    this.AutoCaliLastExecutionTime = DateTime.MinValue;
                     if (PropertyChanged != null)
                         PropertyChanged(this, EventArgs.Empty);
                 }

@@ -371,13 +371,15 @@ namespace QUARORIO.Printers
 			}
 			set
 			{
-				// The scheduler is reset before parsing. A string that fails to parse still resets
-				// the scheduler and writes DateTime.MinValue as the start time, but raises no
-				// PropertyChanged.
+				// Only text that parses sets the start time, restarts the countdown and raises
+				// PropertyChanged; other text leaves all of them unchanged.
+				DateTime parsedTime;
+				if (!DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out parsedTime))
+					return;
+				_autoCheckAndCleanStartDateTime = parsedTime;
 				AutoCheckAndCleanSchedulerStartTime = DateTime.Now;
 				AutoCheckAndCleanLastExecutionTime = DateTime.MinValue;
-				if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out _autoCheckAndCleanStartDateTime)
-					&& PropertyChanged != null)
+				if (PropertyChanged != null)
 				{
 					PropertyChanged(this, EventArgs.Empty);
 				}
@@ -770,12 +772,15 @@ namespace QUARORIO.Printers
 			}
 			set
 			{
-				// The reset comes before the parse. On a parse failure the verification start time
-				// becomes DateTime.MinValue and no PropertyChanged is raised.
+				// Only text that parses sets the start time, restarts the countdown and raises
+				// PropertyChanged; other text leaves all of them unchanged.
+				DateTime parsedTime;
+				if (!DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out parsedTime))
+					return;
+				_startTimeForCaliVerification = parsedTime;
 				CaliVerificationSchedulerStartTime = DateTime.Now;
 				CaliVerificationLastExecutionTime = DateTime.MinValue;
-				if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out _startTimeForCaliVerification)
-					&& PropertyChanged != null)
+				if (PropertyChanged != null)
 				{
 					PropertyChanged(this, EventArgs.Empty);
 				}
@@ -792,12 +797,15 @@ namespace QUARORIO.Printers
 			}
 			set
 			{
-				// The reset comes before the parse. On a parse failure the calibration start time
-				// becomes DateTime.MinValue and no PropertyChanged is raised.
+				// Only text that parses sets the start time, restarts the countdown and raises
+				// PropertyChanged; other text leaves all of them unchanged.
+				DateTime parsedTime;
+				if (!DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out parsedTime))
+					return;
+				_startTime = parsedTime;
 				AutoCaliSchedulerStartTime = DateTime.Now;
 				AutoCaliLastExecutionTime = DateTime.MinValue;
-				if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out _startTime)
-					&& PropertyChanged != null)
+				if (PropertyChanged != null)
 				{
 					PropertyChanged(this, EventArgs.Empty);
 				}

@@ -428,17 +428,17 @@ namespace QUARORIO.Printers
 		public string AutoCaliStartTimeDisplay
 		{
 			get { return _startTime.ToString(TimeFormatsFactory.GetHourMinutesTimeFormat()); }
-			// The countdown is reset before the time is parsed. An invalid value therefore still
-			// restarts the schedule and clears the start time to DateTime.MinValue, but
-			// PropertyChanged is raised only on a successful parse.
+			// Only text that parses sets the start time, restarts the countdown and raises
+			// PropertyChanged; other text leaves all of them unchanged.
 			set
 			{
-				//changing settings have to reset countdown
-				AutoCaliSchedulerStartTime = DateTime.Now;
-				AutoCaliLastExecutionTime = DateTime.MinValue;
-
-				if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out _startTime))                
+				DateTime parsedTime;
+				if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out parsedTime))                
 				{
+					_startTime = parsedTime;
+					//changing settings have to reset countdown
+					AutoCaliSchedulerStartTime = DateTime.Now;
+					AutoCaliLastExecutionTime = DateTime.MinValue;
 					if (PropertyChanged != null)
 						PropertyChanged(this, EventArgs.Empty);
 				}

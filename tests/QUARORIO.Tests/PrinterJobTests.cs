@@ -841,6 +841,19 @@ namespace QUARORIO.Tests
             Assert.Equal("Proof paper", environment.PaperPool.GetAllPaperTypesArrayFilteredByPrinterType(new Guid("418fecb1-a1f7-4b61-ab33-94dfd86bfa48")).Single().Name);
         }
 
+        // Printer settings > Automatic Maintenance Scheduler of an SC-P7500 (ESCPx500Maintenance): a start time that does
+        // not read as a time is not taken; the time set before stays (it was set to 00:00).
+        [Fact]
+        public void MistypedCheckAndCleanStartTimeKeepsTheTimeSetBefore()
+        {
+            PrinterBase printer = NewPrinterPool().CreateNewPrinter(new Guid("71A7D908-5F77-4C04-849F-B543D59E72A0"), false);
+            var maintenance = (QUARORIO.Printers.ESCPx500Maintenance)printer.MaintenanceList[0];
+            string eight = new DateTime(2026, 1, 5, 8, 30, 0).ToString(QUARORIO.CPTypes.StaticFct.TimeFormatsFactory.GetHourMinutesTimeFormat());
+            maintenance.AutoCheckAndCleanStartTimeDisplay = eight;
+            maintenance.AutoCheckAndCleanStartTimeDisplay = "half past eight";
+            Assert.Equal(eight, maintenance.AutoCheckAndCleanStartTimeDisplay);
+        }
+
         // The printer's queue strip after a full refresh of the job list (JobQueueStripListObserver.OnJobListUpdate):
         // the reload replaces the job's tile, so the job is shown, and its deltas counted, once.
         [Fact]

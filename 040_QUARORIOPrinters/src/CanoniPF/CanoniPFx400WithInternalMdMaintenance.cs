@@ -253,11 +253,15 @@ namespace QUARORIO.Printers.CanoniPF
             }
             set
             {
-                // The schedule is reset even when the text fails to parse, but PropertyChanged is
-                // raised only when it parses.
+                // Only text that parses sets the start time, restarts the countdown and raises
+                // PropertyChanged; other text leaves all of them unchanged.
+                DateTime parsedTime;
+                if (!DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.AllowWhiteSpaces, out parsedTime))
+                    return;
+                _startTime = parsedTime;
                 AutoCaliSchedulerStartTime = DateTime.Now;
                 AutoCaliLastExecutionTime = DateTime.MinValue;
-                if (DateTime.TryParseExact(value, TimeFormatsFactory.GetHourMinutesTimeFormats(), System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.AllowWhiteSpaces, out _startTime) && PropertyChanged != null)
+                if (PropertyChanged != null)
                 {
                     PropertyChanged(this, EventArgs.Empty);
                 }
