@@ -4,47 +4,25 @@ using QUARORIO.CPTypes.System;
 namespace QUARORIO.CPTypes.Repository
 {
     /// <summary>
-    /// Builds the repository package names from the database version and caches them in static
-    /// fields for the life of the process. After the first success, the database argument is no
-    /// longer read. Example: version 5.2.1 gives CP5_Data_5.2.1.zip and CP5_Data_5.2.1.pkg, and
-    /// Revision is not used.
+    /// Builds the repository package names from the database version and caches their base name
+    /// in a static field for the life of the process. After the first success, the database
+    /// argument is no longer read. Example: version 5.2.1 gives CP5_Data_5.2.1.zip and
+    /// CP5_Data_5.2.1.pkg, and Revision is not used.
     /// </summary>
     public class RepositoryFile
     {
         private static string _repositoryFileNameWithoutExtension = string.Empty;
-        private static string _zipRepositoryFileName = string.Empty;
-        private static string _pkgRepositoryFileName = string.Empty;
 
         public const string PackageFilePassword = "<package-password>";
 
         public static string GetZipRepositoryFileName(ICPDatabase database)
         {
-            if (string.IsNullOrEmpty(_zipRepositoryFileName))
-            {
-                string nameWithoutExtension = GetRepositoryFileNameWithoutExtension(database);
-                if (string.IsNullOrEmpty(nameWithoutExtension))
-                {
-                    return nameWithoutExtension + ".zip";
-                }
-                _zipRepositoryFileName = nameWithoutExtension + ".zip";
-            }
-
-            return _zipRepositoryFileName;
+            return GetRepositoryFileNameWithoutExtension(database) + ".zip";
         }
 
         public static string GetPkgRepositoryFileName(ICPDatabase database)
         {
-            if (string.IsNullOrEmpty(_pkgRepositoryFileName))
-            {
-                string nameWithoutExtension = GetRepositoryFileNameWithoutExtension(database);
-                if (string.IsNullOrEmpty(nameWithoutExtension))
-                {
-                    return nameWithoutExtension + ".pkg";
-                }
-                _pkgRepositoryFileName = nameWithoutExtension + ".pkg";
-            }
-
-            return _pkgRepositoryFileName;
+            return GetRepositoryFileNameWithoutExtension(database) + ".pkg";
         }
 
         public static string GetRepositoryFileNameWithoutExtension(ICPDatabase database)
