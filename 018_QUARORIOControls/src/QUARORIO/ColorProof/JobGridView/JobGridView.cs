@@ -444,9 +444,7 @@ namespace QUARORIO.ColorProof.JobGridView
                     this.SetCurrentCell(newCurrentIndex);
                     this.SynchronizeSelectedRows();
                     this.Invalidate();
-                    // Raised only when a subscriber is attached.
-                    if (JobSelectionChanged != null)
-                        JobSelectionChanged(this, new EventArgs());
+                    RaiseJobSelectionChanged();
                 }
 
                 // set the context menu type
@@ -893,8 +891,7 @@ namespace QUARORIO.ColorProof.JobGridView
                 }                
             }
             this.Invalidate();
-            if (JobSelectionChanged != null)
-                JobSelectionChanged(this, new EventArgs());
+            RaiseJobSelectionChanged();
         }
 
         /// <summary>
@@ -997,6 +994,14 @@ namespace QUARORIO.ColorProof.JobGridView
 
             this.Invalidate();
             // run the SelectionChanged event, after all operations are done.
+            RaiseJobSelectionChanged();
+        }
+
+        /// <summary>
+        /// Raises JobSelectionChanged only when a subscriber is attached.
+        /// </summary>
+        void RaiseJobSelectionChanged()
+        {
             if (JobSelectionChanged != null)
                 JobSelectionChanged(this, new EventArgs());
         }
@@ -1574,8 +1579,7 @@ namespace QUARORIO.ColorProof.JobGridView
 
                 _jobDeletionInProgress = false;
                 // Selection listeners are notified once, after the flag is cleared.
-                if (JobSelectionChanged != null)
-                    JobSelectionChanged(this, new EventArgs());
+                RaiseJobSelectionChanged();
             }
         }
 
@@ -1767,8 +1771,7 @@ namespace QUARORIO.ColorProof.JobGridView
             this.Invalidate();
             this.SelectionChanged += new EventHandler(this.JobGridView_SelectionChanged);
             // run the SelectionChanged event, after all operations are done.
-            if (JobSelectionChanged != null)
-                JobSelectionChanged(this, new EventArgs());
+            RaiseJobSelectionChanged();
         }
 
         /// <summary>
