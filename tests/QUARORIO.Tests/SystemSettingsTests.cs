@@ -15,28 +15,35 @@ namespace QUARORIO.Tests
     // control and committed with Enter (EndEditOutside) reaches the object, as in the remote site dialog.
     public class SystemSettingsTests
     {
+        // Shows the object in a property editor on the form and opens the value cell of the first row that fits.
+        private static PropertyEditorGridView BeginEditingValue(Form form, object shown, System.Predicate<DataGridViewRow> fits)
+        {
+            var editor = new PropertyEditor { Dock = DockStyle.Fill };
+            form.Controls.Add(editor);
+            form.Show();
+            editor.PropertyObject = shown;
+            Application.DoEvents();
+            var grid = (PropertyEditorGridView)typeof(PropertyEditor)
+                .GetField("mPropertyEditorGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
+            int row = 0;
+            while (!fits(grid.Rows[row]))
+            {
+                row++;
+            }
+
+            grid.Focus();
+            grid.CurrentCell = grid[2, row];
+            grid.BeginEdit(true);
+            return grid;
+        }
+
         [Fact]
         public void ValueTypedIntoTheGridIsWrittenToTheObject()
         {
             var site = new QUARORIORemoteSite();
             using (var form = new Form { Width = 600, Height = 900 })
             {
-                var editor = new PropertyEditor { Dock = DockStyle.Fill };
-                form.Controls.Add(editor);
-                form.Show();
-                editor.PropertyObject = site;
-                Application.DoEvents();
-                var grid = (PropertyEditorGridView)typeof(PropertyEditor)
-                    .GetField("mPropertyEditorGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
-                int row = 0;
-                while ("" + grid[1, row].FormattedValue != "FtpServerUrl")
-                {
-                    row++;
-                }
-
-                grid.Focus();
-                grid.CurrentCell = grid[2, row];
-                grid.BeginEdit(true);
+                PropertyEditorGridView grid = BeginEditingValue(form, site, row => "" + row.Cells[1].FormattedValue == "FtpServerUrl");
                 var box = Assert.IsType<TextBoxEditingControl>(grid.EditingControl);
                 box.Text = "ftp.example.org";
                 grid.EndEditOutside();
@@ -63,22 +70,7 @@ namespace QUARORIO.Tests
             var settings = new LogoSettings { Logo = logo };
             using (var form = new Form { Width = 600, Height = 900 })
             {
-                var editor = new PropertyEditor { Dock = DockStyle.Fill };
-                form.Controls.Add(editor);
-                form.Show();
-                editor.PropertyObject = settings;
-                Application.DoEvents();
-                var grid = (PropertyEditorGridView)typeof(PropertyEditor)
-                    .GetField("mPropertyEditorGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
-                int row = 0;
-                while (!(grid.Rows[row] is PropertyGridFileFolderRow))
-                {
-                    row++;
-                }
-
-                grid.Focus();
-                grid.CurrentCell = grid[2, row];
-                grid.BeginEdit(true);
+                PropertyEditorGridView grid = BeginEditingValue(form, settings, row => row is PropertyGridFileFolderRow);
                 Assert.IsType<FileFolderEditingControl>(grid.EditingControl);
                 grid.EndEditOutside();
 
