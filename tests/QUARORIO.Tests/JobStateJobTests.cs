@@ -15,8 +15,13 @@ namespace QUARORIO.Tests
 
         public JobStateJobTests()
         {
-            // A stored job's state row as JobDbUtil.WriteJob leaves it (a whole job needs a job tree built from printer pools).
-            Sql("insert into JobState (ID, Job, State, Progress, LastUpdate, PutJobOnHold) values ('" + Guid.NewGuid() + "', '" + _job + "', 'Waiting', 0, 0, 'False')");
+            AddJobState(_job, "Waiting");
+        }
+
+        // A stored job's state row as JobDbUtil.WriteJob leaves it (a whole job needs a job tree built from printer pools).
+        private void AddJobState(Guid job, string state)
+        {
+            Sql("insert into JobState (ID, Job, State, Progress, LastUpdate, PutJobOnHold) values (@p0, @p1, @p2, 0, 0, 'False')", Guid.NewGuid().ToString(), job.ToString(), state);
         }
 
         public void Dispose()
@@ -55,7 +60,7 @@ namespace QUARORIO.Tests
             Sql("update JobState set PutJobOnHold = 'True' where Job = '" + _job + "'");
             Assert.True(db.SetJobState(_job, (int)PrintStatus.Ready, string.Empty));
             var next = Guid.NewGuid();
-            Sql("insert into JobState (ID, Job, State, Progress, LastUpdate, PutJobOnHold) values ('" + Guid.NewGuid() + "', '" + next + "', 'Processing', 0, 0, 'False')");
+            AddJobState(next, "Processing");
             db.SetJobState(next, (int)PrintStatus.Drying, string.Empty);
             Assert.Equal("Drying", Sql("select State from JobState where Job = @p0", next.ToString()));
         }
