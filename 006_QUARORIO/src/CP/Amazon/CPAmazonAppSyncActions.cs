@@ -411,10 +411,7 @@ namespace QUARORIO.CP.Amazon
             var downloaded = DownloadFiles(order.bucket, order.files, localStorage);
             var mapping = GetTargetFileMapping(localHf.Path, downloaded);
             // The Resources folder must exist before .mxn files are moved into Resources.
-            if (!Directory.Exists(Path.Combine(localHf.Path, "Resources")))
-            {
-                Directory.CreateDirectory(Path.Combine(localHf.Path, "Resources"));
-            }
+            Directory.CreateDirectory(Path.Combine(localHf.Path, "Resources"));
             // Order files are recorded before the move, so each record points to the final
             // hotfolder path.
             var orderFiles = downloaded.ConvertAll(f => new QUARORIO.Db.OrderFile()
