@@ -323,8 +323,8 @@ namespace CPTools.Controls
 				// flag.
 				if (_useBackColorForDisabledState && m.Msg == 0x0138 /* WM_CTLCOLORSTATIC */)
 				{
-					SetBkColor(m.WParam, ColorTranslator.ToWin32(this.BackColor));
 					int brushColor = ColorTranslator.ToWin32(this.BackColor);
+					SetBkColor(m.WParam, brushColor);
 					if (_disabledBrush == IntPtr.Zero || _disabledBrushColor != brushColor)
 					{
 						if (_disabledBrush != IntPtr.Zero)
