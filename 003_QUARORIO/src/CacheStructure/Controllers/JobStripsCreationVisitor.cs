@@ -180,13 +180,7 @@ namespace QUARORIO.CacheStructure.Controllers
             }
             List<Guid> colorProcessStdsInImageCollection = new List<Guid>();
             Dictionary<Guid, QUARORIO.CPTypes.ColorProcessing.IColorProcessStandard> colorProcessStdsDictionary = new Dictionary<Guid, QUARORIO.CPTypes.ColorProcessing.IColorProcessStandard>();
-            // The first image, if there is one, is added before the loop, so the Contains check in the loop skips
-            // it. The dictionary keeps the first image's colour process for each StandardDetailID.
-            if (this.m_rootImages.Count > 0)
-            {
-                colorProcessStdsInImageCollection.Add(this.m_rootImages[0].ColorProcess.StandardDetailID);
-                colorProcessStdsDictionary.Add(this.m_rootImages[0].ColorProcess.StandardDetailID, this.m_rootImages[0].ColorProcess);
-            }
+            // The dictionary keeps the first image's colour process for each StandardDetailID.
             foreach (IImage img in this.m_rootImages)
             {
                 if (!colorProcessStdsInImageCollection.Contains(img.ColorProcess.StandardDetailID))
