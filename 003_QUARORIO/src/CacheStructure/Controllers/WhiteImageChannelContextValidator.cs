@@ -275,28 +275,8 @@ namespace QUARORIO.CacheStructure.Controllers
             if (img.BackgroundChannels.BackgroundMode == BackgroundModeType.HideChannels
                 || img.BackgroundChannels.BackgroundMode == BackgroundModeType.UsePublicWhiteChannels)
             {
-                CPTypes.ColorProcessing.IColorPreprocess tmpPre = img.ColorPreprocess;
-                // The loop walks every item of the chain, including the head and the last one.
-                while (tmpPre != null)
-                {
-                    if (tmpPre.InUse)
-                    {
-                        isPreprocessNotSupportedForUndercoat = true;
-                        break;
-                    }
-                    tmpPre = tmpPre.nextItem;
-                }
-                //Check for Linework Color Preprocess
-                tmpPre = img.ColorPreprocessForLW;
-                while (tmpPre != null)
-                {
-                    if (tmpPre.InUse)
-                    {
-                        isPreprocessNotSupportedForUndercoat = true;
-                        break;
-                    }
-                    tmpPre = tmpPre.nextItem;
-                }
+                isPreprocessNotSupportedForUndercoat = IsAnyPreprocessInUse(img.ColorPreprocess)
+                    || IsAnyPreprocessInUse(img.ColorPreprocessForLW);
             }
 
             if (isPreprocessNotSupportedForUndercoat)
@@ -315,6 +295,22 @@ namespace QUARORIO.CacheStructure.Controllers
                 valRes.errors.Add(p);
             }
             return QuarorioResult.QuarorioResultFactory.GetSuccess();
+        }
+
+        /// <summary>
+        /// Walks every item of the chain, including the head and the last one; a null chain has
+        /// none in use.
+        /// </summary>
+        private static bool IsAnyPreprocessInUse(CPTypes.ColorProcessing.IColorPreprocess preprocess)
+        {
+            for (; preprocess != null; preprocess = preprocess.nextItem)
+            {
+                if (preprocess.InUse)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
