@@ -427,20 +427,20 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
         {
             IQuarorioResult result = null;
             DoCancel();
-            if (e.Cancelled || _restart)
+            if (_restart)
             {
-                if (_restart)
+                _restart = false;                    
+                if (this._restartLoader != null)
                 {
-                    _restart = false;                    
-                    if (this._restartLoader != null)
-                    {
-                        Trace(TraceLevels.Verbose, "Restart");
-                        _restartLoader.StartAsyncLoading(); 
-                        _restartLoader = null;                        
-                    }
-                    return;
+                    Trace(TraceLevels.Verbose, "Restart");
+                    _restartLoader.StartAsyncLoading(); 
+                    _restartLoader = null;                        
                 }
+                return;
+            }
 
+            if (e.Cancelled)
+            {
                 Trace(TraceLevels.Verbose, "Canceled");
 
                 result = QuarorioResultFactory.GetCustomWarning("Loading spotcolor canceld");
