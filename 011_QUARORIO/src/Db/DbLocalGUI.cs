@@ -502,11 +502,6 @@ namespace QUARORIO.Db
 			    if (doInsert && result <= 0)
 			    {
 				    result = accessor.Insert(table);
-				    if (result <= 0)
-				    {
-					    Trace.TraceError(GetType() + ": " + "SetPrinter" + ": " + "Insert to DB failed.");
-				    }
-
 				    if (result > 0)
 				    {
 					    table = new QUARORIOTable("PrintStatus");
@@ -527,8 +522,9 @@ namespace QUARORIO.Db
 				    }
 				    else
 				    {
-					    // A failed insert or one that affected no rows is traced above and
+					    // A failed insert or one that affected no rows is traced and
 					    // returns false, so the caller does not commit.
+					    Trace.TraceError(GetType() + ": " + "SetPrinter" + ": " + "Insert to DB failed.");
 					    succeeded = false;
 				    }
 			    }
