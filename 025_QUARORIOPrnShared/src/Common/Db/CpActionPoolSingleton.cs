@@ -148,20 +148,17 @@ namespace QUARORIO.PrnShared.Common.Db
                         {
                             DoRegularWork(this, EventArgs.Empty);
                         }
-                        if (!stopRequested)
-                        {
-                            // After a stop request the wait is skipped, so the last cycles run
-                            // back to back until the state reaches Inactive.
-                            stopRequested = terminationRequest.WaitOne(100);
-                        }
                     }
                     catch (Exception ex)
                     {
                         Logging.LogException(ex, ColorProofProductThread.DbSyncThread);
-                        if (!stopRequested)
-                        {
-                            stopRequested = terminationRequest.WaitOne(100);
-                        }
+                    }
+
+                    if (!stopRequested)
+                    {
+                        // A failed cycle waits as well. After a stop request the wait is skipped,
+                        // so the last cycles run back to back until the state reaches Inactive.
+                        stopRequested = terminationRequest.WaitOne(100);
                     }
 
                     // After a stop, one more cycle runs in Stopping before Inactive, so queued
