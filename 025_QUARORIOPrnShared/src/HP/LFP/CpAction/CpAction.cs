@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 using QUARORIO.Tools.XML;
 using QUARORIO.BasicTools.ExternalFiles;
@@ -89,11 +90,7 @@ namespace QUARORIO.PrnShared.HP.LFP.CpAction
 
 				if (defaultSettings == null)
 				{
-					foreach (object mode in printingCap.GetPrintmodes(_paper))
-					{
-						defaultSettings = mode as HpPrintMode;
-						break;
-					}
+					defaultSettings = printingCap.GetPrintmodes(_paper).FirstOrDefault() as HpPrintMode;
 				}
 			}
 			else
@@ -101,11 +98,11 @@ namespace QUARORIO.PrnShared.HP.LFP.CpAction
 				defaultSettings = _printmode as HpPrintMode;
 			}
 
-			// A clone is changed rather than the shared capability object, so setting BiDir here
-			// never alters the print mode other jobs get from the capabilities.
 			if (defaultSettings == null)
 				return;
 
+			// A clone is changed rather than the shared capability object, so setting BiDir here
+			// never alters the print mode other jobs get from the capabilities.
 			HpPrintMode hpPrintMode = (HpPrintMode)defaultSettings.Clone();
 			hpPrintMode.BiDir = BiDirection;
 
