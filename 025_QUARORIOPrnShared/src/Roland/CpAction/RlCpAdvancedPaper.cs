@@ -41,7 +41,7 @@ namespace QUARORIO.PrnShared.Roland.CpAction
 			// The properties are copied here and not only in the base constructor, so a source
 			// that also implements IRlCpAdvancedPaperProperties overwrites the default head height
 			// set above.
-			if (paper is IRlCpAdvancedPaperProperties) CopyFrom((IRlCpAdvancedPaperProperties)paper); else CopyFrom(paper);
+			CopyFrom(paper as IRlCpAdvancedPaperProperties);
 		}
 
 		public RlCpAdvancedPaper(IRlCpAdvancedPaperProperties paper)
