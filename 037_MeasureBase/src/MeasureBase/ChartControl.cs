@@ -264,14 +264,14 @@ namespace MeasureBase
 			// For example, patchSize 18 gives radius (18-9)/2 = 4, a circle of diameter 8 around
 			// the patch centre.
 			int ellipseSize2=(patchSize-9)/2;
-			Pen penMarker1 = new Pen(Color.LightSalmon,penSize1);
-			Pen penMarker2 = new Pen(Color.OrangeRed,penSize2);
-			myGraphics.DrawLine(penMarker1,new Point(x0,y-2),new Point(x0,y+patchSize+4));
-			myGraphics.DrawLine(penMarker1,new Point(x-2,y0),new Point(x+patchSize+4,y0));
+			using(Pen penMarker1 = new Pen(Color.LightSalmon,penSize1))
+			using(Pen penMarker2 = new Pen(Color.OrangeRed,penSize2))
+			{
+				myGraphics.DrawLine(penMarker1,new Point(x0,y-2),new Point(x0,y+patchSize+4));
+				myGraphics.DrawLine(penMarker1,new Point(x-2,y0),new Point(x+patchSize+4,y0));
 
-			myGraphics.DrawEllipse(penMarker2,x0-ellipseSize2,y0-ellipseSize2,2*ellipseSize2,2*ellipseSize2);
-			penMarker1.Dispose();
-			penMarker2.Dispose();
+				myGraphics.DrawEllipse(penMarker2,x0-ellipseSize2,y0-ellipseSize2,2*ellipseSize2,2*ellipseSize2);
+			}
 		}
 		protected override void OnPaint(PaintEventArgs pe)
 		{
@@ -280,9 +280,9 @@ namespace MeasureBase
 			Rect.Height -=1;			
 			pe.Graphics.FillRectangle(SystemBrushes.Window, Rect);
 			if(chart != null)
+			using(Font font = new Font(System.Drawing.FontFamily.GenericSansSerif,8))
+			using(Brush RowBrush = new SolidBrush(ForeColor))
 			{
-				Font font = new Font(System.Drawing.FontFamily.GenericSansSerif,8);
-				Brush RowBrush = new SolidBrush(ForeColor);
 				StringFormat Format = StringFormat.GenericDefault;
 				Format.Alignment = StringAlignment.Far;
 				Size rowSize= new Size((int)(font.Size*2),(int)(font.GetHeight(pe.Graphics)));
@@ -301,8 +301,6 @@ namespace MeasureBase
 				{
 					DrawMarker(pe.Graphics,markRow,markCol);
 				}
-				font.Dispose();
-				RowBrush.Dispose();
 			}
 			// Clears the bottom margin so that the partly drawn last row does not run into the
 			// frame.
