@@ -47,8 +47,8 @@ namespace QUARORIO.Nesting
 
             RefreshNestingProperties();
             
-            // Must run after RefreshNestingProperties, which overwrites HoldFinishedJob from the
-            // template; in the other order the mismatch hold would be lost.
+            // RefreshNestingProperties adds the mismatch hold only when a template is loaded, so
+            // this check still holds a mismatched job that has no template.
             if(IsPrinterMismatchOnHold())
                 info.HoldFinishedJob = true;
              
