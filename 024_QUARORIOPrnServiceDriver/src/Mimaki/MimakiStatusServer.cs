@@ -161,15 +161,14 @@ namespace QUARORIO.PrnService.Driver.Mimaki
 		}
 
 		/// <summary>
-		/// The status size is stored in the first four bytes, high word first; the low word at
-		/// offset 2 is taken as unsigned, as in StatusToInt.
+		/// The status size is stored in the first four bytes, high word first, and is read by
+		/// StatusToInt.
 		/// </summary>
 		protected int StatusSize
 		{
 			get
 			{
-				var high = StatusToShort(0) << 16;
-				return (ushort)StatusToShort(2) | high;
+				return StatusToInt(0);
 			}
 		}
 
