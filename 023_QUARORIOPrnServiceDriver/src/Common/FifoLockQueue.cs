@@ -16,11 +16,6 @@ namespace QUARORIO.PrnService.Driver.Common
         private readonly object _lock = new object();
         private readonly Queue<Item> _queue = new Queue<Item>();
         private int _isDisposed;
-        /// <summary>
-        /// Default number of session closes a context needs before it gives up its turn; 1 means a
-        /// single close.
-        /// </summary>
-        private int _jobCopies = 1;
 
         /// <summary>
         /// One queued context. Its event is set when it reaches the front and stays set.
@@ -37,6 +32,10 @@ namespace QUARORIO.PrnService.Driver.Common
 
             public ExecutionContextDual Ctx { get; private set; }
 
+            /// <summary>
+            /// Number of session closes this context needs before it gives up its turn; 1 means a
+            /// single close.
+            /// </summary>
             public int Copies { get; set; }
 
             public WaitHandle OnDuty
@@ -84,7 +83,7 @@ namespace QUARORIO.PrnService.Driver.Common
 
         public void EnqueueExecution(ExecutionContextDual ctx, IcpAction action)
         {
-            int copies = _jobCopies;
+            int copies = 1;
             try
             {
                 if (action.Printer.GetPrintingCapabilities().CopyCreator.HostBasedCopy)
