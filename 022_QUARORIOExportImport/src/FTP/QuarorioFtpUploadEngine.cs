@@ -161,14 +161,7 @@ namespace QUARORIO.ExportImport.FTP
                     return;
                 }
 
-                _exportThread = new Thread(FtpUploadEngineExportProcedure)
-                {
-                    CurrentCulture = Thread.CurrentThread.CurrentCulture,
-                    CurrentUICulture = Thread.CurrentThread.CurrentUICulture,
-                    Name = ExportThreadNameConstStr
-                };
-
-                _exportThread.Start();
+                StartExportThread();
             }
         }
 
@@ -432,6 +425,18 @@ namespace QUARORIO.ExportImport.FTP
 
         #region Export/Upload
 
+        private void StartExportThread()
+        {
+            _exportThread = new Thread(FtpUploadEngineExportProcedure)
+            {
+                CurrentCulture = Thread.CurrentThread.CurrentCulture,
+                CurrentUICulture = Thread.CurrentThread.CurrentUICulture,
+                Name = ExportThreadNameConstStr
+            };
+
+            _exportThread.Start();
+        }
+
         private void FtpUploadEngineExportProcedure()
         {
             var doRunLoop = true;
@@ -557,14 +562,7 @@ namespace QUARORIO.ExportImport.FTP
 
                     if (_workingAllowed && _exportQueue.Count > 0)
                     {
-                        _exportThread = new Thread(FtpUploadEngineExportProcedure)
-                        {
-                            CurrentCulture = Thread.CurrentThread.CurrentCulture,
-                            CurrentUICulture = Thread.CurrentThread.CurrentUICulture,
-                            Name = ExportThreadNameConstStr
-                        };
-
-                        _exportThread.Start();
+                        StartExportThread();
                     }
                 }
             }
