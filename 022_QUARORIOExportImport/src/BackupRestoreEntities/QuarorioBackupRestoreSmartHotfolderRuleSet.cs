@@ -43,14 +43,13 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
                 CreateSmartHotfolderRule();
 
                 LogSuccess(Resources.SysBcpRst_SmartHotfolderRuleSets_Bcp_success_msg);
-                _logItem.TaskResult = CheckLogItemFinalResult();
             }
             catch
             {
                 LogError(Resources.SysBcpRst_ChannelMappingRuleSets_Bcp_failed_msg);
                 _xmlDocument = null;
-                _logItem.TaskResult = CheckLogItemFinalResult();
             }
+            _logItem.TaskResult = CheckLogItemFinalResult();
             BackupRestoreJobFinishedEventArgs backupJobFinishedEventArgs = new BackupRestoreJobFinishedEventArgs(_logItem, exceptionsList);
             OnBackupFinished(backupJobFinishedEventArgs);
             return _xmlDocument;
