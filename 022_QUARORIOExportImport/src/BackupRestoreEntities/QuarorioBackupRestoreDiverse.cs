@@ -1253,32 +1253,14 @@ namespace QUARORIO.ExportImport.BackupRestoreEntities
 				_cpSystem.SystemDB.DBCommon.WriteDbInfo(parentNodeName, "DefaultJobTemplates", portString);
 			}
 
-			innerNode = parentNode["CalibrationJobTemplates"];
-			if (innerNode != null)
+			foreach (String entryName in new String[] { "CalibrationJobTemplates", "WorkflowDefaults", "SpotColors", "ColorManagement" })
 			{
-				String calibrationJobTemplatePath = ReplaceBaseDirWithAcronym(innerNode.InnerText);
-				_cpSystem.SystemPools.InfoTablePool.WriteInfo(parentNodeName, "CalibrationJobTemplates", calibrationJobTemplatePath);
-			}
-
-			innerNode = parentNode["WorkflowDefaults"];
-			if (innerNode != null)
-			{
-				String workflowDefaultsPath = ReplaceBaseDirWithAcronym(innerNode.InnerText);
-				_cpSystem.SystemPools.InfoTablePool.WriteInfo(parentNodeName, "WorkflowDefaults", workflowDefaultsPath);
-			}
-
-			innerNode = parentNode["SpotColors"];
-			if (innerNode != null)
-			{
-				String spotColors = ReplaceBaseDirWithAcronym(innerNode.InnerText);
-				_cpSystem.SystemPools.InfoTablePool.WriteInfo(parentNodeName, "SpotColors", spotColors);
-			}
-
-			innerNode = parentNode["ColorManagement"];
-			if (innerNode != null)
-			{
-				String colorManagement = ReplaceBaseDirWithAcronym(innerNode.InnerText);
-				_cpSystem.SystemPools.InfoTablePool.WriteInfo(parentNodeName, "ColorManagement", colorManagement);
+				innerNode = parentNode[entryName];
+				if (innerNode != null)
+				{
+					String entryValue = ReplaceBaseDirWithAcronym(innerNode.InnerText);
+					_cpSystem.SystemPools.InfoTablePool.WriteInfo(parentNodeName, entryName, entryValue);
+				}
 			}
 
 			// The instance id is only brought back when the backup was taken on a machine with the
