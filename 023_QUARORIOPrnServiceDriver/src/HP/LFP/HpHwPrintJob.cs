@@ -468,13 +468,10 @@ namespace QUARORIO.PrnService.Driver.HP.LFP
                 ExecutingOn.GetInstalledHpName(
                     ExecutingOn.GetInstalledPrinterType(), ref paperWidth);
 
-            // With no status server the address is "spooler".
-            string statusServer = ExecutingOn.GetStatusServer(ExecutionContext)?.Address ?? "spooler";
-
-            // Like the address lookup above, a missing status server falls back to a default.
-            int customPaperNo =
-                ExecutingOn.GetStatusServer(ExecutionContext)?
-                    .CustomPaperNo ?? 0;
+            // With no status server the address is "spooler" and the custom paper number is 0.
+            var hpStatusServer = ExecutingOn.GetStatusServer(ExecutionContext);
+            string statusServer = hpStatusServer?.Address ?? "spooler";
+            int customPaperNo = hpStatusServer?.CustomPaperNo ?? 0;
 
             // check printmode color or bw
             var printMode = _page.HwPageSettings.HwCalisetSettings.Printmode;
