@@ -275,12 +275,12 @@ namespace QUARORIO.Printers
         #region IMeasurementInterface Members
         public bool IsAutoCalibrationEnabled()
         {
-            // Auto calibration needs a chosen internal device and is turned off while the inbuilt
-            // ILS is in use, so in practice it runs only over the spooler.
+            // Auto calibration needs a chosen internal device and the inbuilt ILS, so in practice
+            // it runs only over a network connection.
             if(CurrentJobSettings.MeasurementDevice == InternalMeasurementDevices.NoDevice)
                 return false;
 
-            if (PrinterInstanceMeasDev == MeasurementDeviceType.EPInbuiltILS)
+            if (PrinterInstanceMeasDev != MeasurementDeviceType.EPInbuiltILS)
                 return false;
 
             return true;
