@@ -522,7 +522,7 @@ namespace QUARORIO.Printers.Epson.P20500
 				}
 				// The cast truncates toward zero, so 1000.05 stores 101, and 999.95 also stores
 				// 101 because -0.5 truncates to 0.
-				this._paperFeedAdjust = (int)((value - 1000.0) * 10.0) + 101;
+				this._paperFeedAdjust = (int)Math.Round((value - 1000.0) * 10.0, 6) + 101;
 			}
 		}
 

@@ -478,7 +478,7 @@ namespace QUARORIO.Printers.Epson.P5300
                     return;
                 }
 
-                this._paperFeedAdjust = ((int)((value - 1000) * 10)) + 101;
+                this._paperFeedAdjust = ((int)Math.Round((value - 1000) * 10, 6)) + 101;
             }
         }
 

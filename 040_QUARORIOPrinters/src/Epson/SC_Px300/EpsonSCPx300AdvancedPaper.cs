@@ -574,7 +574,7 @@ namespace QUARORIO.Printers.Epson.SC_Px300
 
                 // The cast truncates toward zero, so 1002.57 is stored as 126, just like 1002.5. A
                 // value of 999.95 gives (int)(-0.5) = 0 and is stored as 101.
-                _paperFeedAdjust = (int) ((value - 1000)*10) + 101;
+                _paperFeedAdjust = (int) Math.Round((value - 1000)*10, 6) + 101;
             }
         }
 

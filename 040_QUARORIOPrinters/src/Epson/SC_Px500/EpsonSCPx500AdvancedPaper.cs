@@ -462,7 +462,7 @@ namespace QUARORIO.Printers.Epson.SC_Px500
 			{
 				if (value < 990) _paperFeedAdjust = 0;
 				else if (value > 1015.3) _paperFeedAdjust = 254;
-				else _paperFeedAdjust = (int)((value - 1000) * 10d) + 101;
+				else _paperFeedAdjust = (int)Math.Round((value - 1000) * 10d, 6) + 101;
 			}
 		}
 

@@ -1,0 +1,28 @@
+using System;
+using QUARORIO.Printers.Epson.P20500;
+using QUARORIO.Printers.Epson.P5300;
+using QUARORIO.Printers.Epson.SC_Px300;
+using QUARORIO.Printers.Epson.SC_Px500;
+using Xunit;
+
+namespace QUARORIO.Tests
+{
+    // The Epson advanced papers as the advanced media dialog sets, copies and clones them.
+    public class AdvancedPaperTests
+    {
+        // The paper feed adjustment [mm] of the SC-P papers.
+        [Fact]
+        public void PaperFeedAdjustReadsBackTheEnteredTenth()
+        {
+            // 1000.3 - 1000 is a little below 0.3 in binary, so a plain cast stored 1000.2.
+            var p20500 = new EpsonSCP20500AdvancedPaper(Guid.Empty) { PaperFeedAdjust = 1000.3 };
+            var p5300 = new EpsonSCP5300AdvancedPaper(Guid.Empty) { PaperFeedAdjust = 1000.3 };
+            var px300 = new EpsonSCPx300AdvancedPaper(Guid.Empty) { PaperFeedAdjust = 1000.3 };
+            var px500 = new EpsonSCPx500AdvancedPaper(Guid.Empty) { PaperFeedAdjust = 1000.3 };
+            Assert.Equal(104, p20500.FeedingAdjustment);
+            Assert.Equal(104, p5300.FeedingAdjustment);
+            Assert.Equal(104, px300.FeedingAdjustment);
+            Assert.Equal(104, px500.FeedingAdjustment);
+        }
+    }
+}
