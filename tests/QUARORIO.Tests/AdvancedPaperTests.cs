@@ -1,4 +1,5 @@
 using System;
+using QUARORIO.Printers;
 using QUARORIO.Printers.Epson.P20500;
 using QUARORIO.Printers.Epson.P5300;
 using QUARORIO.Printers.Epson.SC_Px300;
@@ -23,6 +24,31 @@ namespace QUARORIO.Tests
             Assert.Equal(104, p5300.FeedingAdjustment);
             Assert.Equal(104, px300.FeedingAdjustment);
             Assert.Equal(104, px500.FeedingAdjustment);
+        }
+
+        // CopyData of the SC-P papers, which their copy constructors and Clone run.
+        [Fact]
+        public void CopyDataTakesRollTensionAndFanDuringPrinting()
+        {
+            var p5300 = new EpsonSCP5300AdvancedPaper(Guid.Empty);
+            p5300.CopyData(new EpsonSCP5300AdvancedPaper(Guid.Empty) { RollTension = RollTension.High, FanDuringPrintingEnabled = true });
+            Assert.Equal(RollTension.High, p5300.RollTension);
+            Assert.True(p5300.FanDuringPrintingEnabled);
+
+            var px300 = new EpsonSCPx300AdvancedPaper(Guid.Empty);
+            px300.CopyData(new EpsonSCPx300AdvancedPaper(Guid.Empty) { RollTension = RollTension.High, FanDuringPrintingEnabled = true });
+            Assert.Equal(RollTension.High, px300.RollTension);
+            Assert.True(px300.FanDuringPrintingEnabled);
+
+            var px500 = new EpsonSCPx500AdvancedPaper(Guid.Empty);
+            px500.CopyData(new EpsonSCPx500AdvancedPaper(Guid.Empty) { RollTension = RollTension.High, FanDuringPrintingEnabled = true });
+            Assert.Equal(RollTension.High, px500.RollTension);
+            Assert.True(px500.FanDuringPrintingEnabled);
+
+            var p20500 = new EpsonSCP20500AdvancedPaper(Guid.Empty);
+            p20500.CopyData(new EpsonSCP20500AdvancedPaper(Guid.Empty) { RollTension = RollTension.High, FanDuringPrintingEnabled = true });
+            Assert.Equal(RollTension.High, p20500.RollTension);
+            Assert.True(p20500.FanDuringPrintingEnabled);
         }
     }
 }

@@ -91,8 +91,7 @@ namespace QUARORIO.Printers.Epson.P20500
 		{
 			base.CopyData(from);
 			// A direct cast throws when the source is another paper type, so the null check only
-			// returns for a null source. _fanEnabled, _rollTension, _mediaTypeId and _timeStamp
-			// are not copied here.
+			// returns for a null source. _mediaTypeId and _timeStamp are not copied here.
 			EpsonSCP20500AdvancedPaper epsonSCP20500AdvancedPaper = (EpsonSCP20500AdvancedPaper)from;
 			if (epsonSCP20500AdvancedPaper == null)
 			{
@@ -109,6 +108,8 @@ namespace QUARORIO.Printers.Epson.P20500
 			this._activeDryingTime = epsonSCP20500AdvancedPaper._activeDryingTime;
 			this._airDryingTime = epsonSCP20500AdvancedPaper._airDryingTime;
 			this._platenGap = epsonSCP20500AdvancedPaper._platenGap;
+			this._rollTension = epsonSCP20500AdvancedPaper._rollTension;
+			this._fanEnabled = epsonSCP20500AdvancedPaper._fanEnabled;
 		}
 
 		public bool IsActiveDryingPowerEnabled()

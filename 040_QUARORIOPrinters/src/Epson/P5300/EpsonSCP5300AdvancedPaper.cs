@@ -103,6 +103,8 @@ namespace QUARORIO.Printers.Epson.P5300
             this._activeDryingTime           = fromTyped._activeDryingTime;
             this._airDryingTime              = fromTyped._airDryingTime;
             this._platenGap                  = fromTyped._platenGap;
+            this._rollTension                = fromTyped._rollTension;
+            this._fanEnabled                 = fromTyped._fanEnabled;
             this._mediaTypeId                = fromTyped._mediaTypeId;
             this._timeStamp                  = fromTyped._timeStamp;
         }
