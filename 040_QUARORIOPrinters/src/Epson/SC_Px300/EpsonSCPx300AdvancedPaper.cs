@@ -83,6 +83,9 @@ namespace QUARORIO.Printers.Epson.SC_Px300
             _airDryingTime = cast._airDryingTime;
 
             _platenGap = cast._platenGap;
+
+            _rollTension = cast._rollTension;
+            _fanEnabled = cast._fanEnabled;
         }
 
         /// <summary>
