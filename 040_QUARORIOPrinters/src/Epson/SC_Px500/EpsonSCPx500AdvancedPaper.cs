@@ -107,6 +107,8 @@ namespace QUARORIO.Printers.Epson.SC_Px500
 			_activeDryingTime      = src._activeDryingTime;
 			_airDryingTime         = src._airDryingTime;
 			_platenGap             = src._platenGap;
+			_rollTension           = src._rollTension;
+			_fanEnabled            = src._fanEnabled;
 		}
 
 		public bool IsActiveDryingPowerEnabled() {
