@@ -24,8 +24,8 @@ namespace QUARORIO.Printers.Epson.x900
         public Ex900AdvancedPaperNGE4900(Guid paperType, Ex900AdvancedPaperNGE4900 iOriginal)
             : base(paperType, iOriginal)
         {
-            // Also set on copy, so a clone starts at 10 whatever the original holds.
-            _airDryingTime = 10;
+            // A clone keeps the original's air drying time; without an original the default is 10.
+            _airDryingTime = iOriginal != null ? iOriginal._airDryingTime : 10;
         }
 
         /// <summary>
