@@ -238,14 +238,14 @@ namespace QUARORIO.Printers
       set
       {
         // Values outside ±0.7 are clamped to ±70 in the stored offset (0.01% units). Inside the
-        // range the cast truncates toward zero, so 0.257 becomes 25 and -0.257 becomes -25, and
-        // the getter then returns 0.25 or -0.25.
+        // range the value is rounded to the nearest unit, so 0.257 becomes 26 and -0.257 becomes -26,
+        // and the getter then returns 0.26 or -0.26.
         if (value < -0.7)
           _paperFeedOffset = -70;
         else if (value > 0.7)
           _paperFeedOffset = 70;
         else
-          _paperFeedOffset = (int)(value * 100);
+          _paperFeedOffset = (int)Math.Round(value * 100);
       }
     }
 

@@ -50,5 +50,15 @@ namespace QUARORIO.Tests
             Assert.Equal(RollTension.High, p20500.RollTension);
             Assert.True(p20500.FanDuringPrintingEnabled);
         }
+
+        // The paper feed [%] of the Epson advanced paper.
+        [Fact]
+        public void PaperFeedReadsBackTheEnteredHundredth()
+        {
+            // 0.29 * 100 is a little below 29 in binary, so a plain cast stored 28.
+            var paper = new EpsonAdvancedPaper(Guid.Empty) { PaperFeed = 0.29 };
+            Assert.Equal(29, paper.PaperFeedOffset);
+            Assert.Equal(0.29, paper.PaperFeed);
+        }
     }
 }
