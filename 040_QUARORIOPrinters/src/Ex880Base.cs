@@ -317,7 +317,7 @@ namespace QUARORIO.Printers
 			// Stop the timer while this poll runs so a slow printer reply cannot start overlapping
 			// polls; on success it stays stopped here and only the error path below re-arms it.
 			lock( _statusLock )
-				_statusTimer.Change(-1, -1);
+				if( _statusTimer != null ) _statusTimer.Change(-1, -1);
 
 			if( !UpdateStatus() )
 			{
@@ -376,7 +376,7 @@ namespace QUARORIO.Printers
 			if (Thread.CurrentThread.Name == null)
 				Thread.CurrentThread.Name = "InkDataThread";
 			lock( _inkLock )
-				_inkTimer.Change(-1, -1);
+				if( _inkTimer != null ) _inkTimer.Change(-1, -1);
 
 			if( !UpdateInkAmount() )
 			{
