@@ -38,9 +38,9 @@ namespace QUARORIO.Printers
         public Ex900AdvancedPaper(Guid paperType, Ex900AdvancedPaper iOriginal)
             : base(paperType, iOriginal)
         {
-            // Same rule as the other constructor: an offset of 0 coming from the original is
-            // turned into 71.
-            if (_paperFeedOffset == 0)
+            // Same rule as the other constructor, except that an offset of 0 taken from the
+            // original is kept.
+            if (_paperFeedOffset == 0 && (iOriginal == null || iOriginal._paperFeedOffset != 0))
             {
                 _paperFeedOffset = 71;
             }
@@ -320,9 +320,9 @@ namespace QUARORIO.Printers
                 }
                 else
                 {
-                    // The cast truncates toward zero, so both 1000.05 and 999.95 store 101. For
-                    // example, 990.0 gives -100 + 101 = 1.
-                    _paperFeedAdjust = (int)((value - 1000) * 10) + 101;
+                    // The value is rounded to the nearest step. For example, 990.0 gives
+                    // -100 + 101 = 1.
+                    _paperFeedAdjust = (int)Math.Round((value - 1000) * 10) + 101;
                 }
             }
         }
@@ -742,6 +742,7 @@ namespace QUARORIO.Printers
             var _iFrom = (Ex900AdvancedPaper)from;
             _platenGap = _iFrom.PlatenGap;
             _rollTension = _iFrom.RollTension;
+            _paperFeedAdjustmentMode = _iFrom.PaperFeedAdjustmentMode;
             _paperFeedAdjust = _iFrom.PaperFeedAdjustForXml;
             _paperFeedOffset = _iFrom.PaperFeedOffset;
             // The vacuum is copied through the converting getter and setter, so it passes through
@@ -766,7 +767,7 @@ namespace QUARORIO.Printers
 
         public override object Clone()
         {
-            // Goes through the copy constructor, so an offset of 0 becomes 71 in the clone.
+            // Goes through the copy constructor, which keeps an offset of 0 in the clone.
             return new Ex900AdvancedPaper(PaperType, this);
         }
 

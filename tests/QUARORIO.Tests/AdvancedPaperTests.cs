@@ -1,4 +1,5 @@
 using System;
+using QUARORIO.CPTypes;
 using QUARORIO.Printers;
 using QUARORIO.Printers.Epson.P20500;
 using QUARORIO.Printers.Epson.P5300;
@@ -11,7 +12,7 @@ namespace QUARORIO.Tests
     // The Epson advanced papers as the advanced media dialog sets, copies and clones them.
     public class AdvancedPaperTests
     {
-        // The paper feed adjustment [mm] of the SC-P papers.
+        // The paper feed adjustment [mm] of the SC-P and Ex900 papers.
         [Fact]
         public void PaperFeedAdjustReadsBackTheEnteredTenth()
         {
@@ -24,6 +25,7 @@ namespace QUARORIO.Tests
             Assert.Equal(104, p5300.FeedingAdjustment);
             Assert.Equal(104, px300.FeedingAdjustment);
             Assert.Equal(104, px500.FeedingAdjustment);
+            Assert.Equal(1000.3, new Ex900AdvancedPaper(Guid.Empty) { PaperFeedAdjust = 1000.3 }.PaperFeedAdjust);
         }
 
         // CopyData of the SC-P papers, which their copy constructors and Clone run.
@@ -59,6 +61,26 @@ namespace QUARORIO.Tests
             var paper = new EpsonAdvancedPaper(Guid.Empty) { PaperFeed = 0.29 };
             Assert.Equal(29, paper.PaperFeedOffset);
             Assert.Equal(0.29, paper.PaperFeed);
+        }
+
+        // The Ex900 paper.
+        [Fact]
+        public void Ex900CloneKeepsPaperFeedAtTheLowerLimit()
+        {
+            // Below -0.7 the feed is clamped to the limit, which is stored as offset 0.
+            var paper = new Ex900AdvancedPaper(Guid.Empty) { PaperFeed = -0.8 };
+            var clone = (Ex900AdvancedPaper)paper.Clone();
+            Assert.Equal(-0.7, clone.PaperFeed);
+        }
+
+        [Fact]
+        public void Ex900CopyDataTakesThePaperFeedAdjustmentMode()
+        {
+            var from = new Ex900AdvancedPaper(Guid.Empty) { PaperFeedAdjustmentMode = PaperFeedAdjustmentMode.MeasureWithRuler };
+            var to = new Ex900AdvancedPaper(Guid.Empty);
+            to.CopyData(from);
+            Assert.Equal(PaperFeedAdjustmentMode.MeasureWithRuler, to.PaperFeedAdjustmentMode);
+            Assert.True(to.IsEqualTo(from));
         }
     }
 }
