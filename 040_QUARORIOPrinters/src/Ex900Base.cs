@@ -633,9 +633,12 @@ namespace QUARORIO.Printers
 
             lock (this._inkLock)
             {
-                // This access has no null check; if the timer was disposed before the callback
-                // ran, this throws NullReferenceException.
-                this._inkTimer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
+                // The timer may have been disposed before the callback ran, so it is only paused
+                // while it still exists.
+                if (this._inkTimer != null)
+                {
+                    this._inkTimer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
+                }
             }
 
             // As with status, only a failed ink poll rearms the timer; on success it stays paused.
