@@ -560,6 +560,18 @@ namespace QUARORIO.Tests
             Assert.IsType<QUARORIO.Printers.Canon.CanonWBase.PrintmodeConfigurationForCaliset>(printer.CurrentPrintmodeConfigurationForCaliset);
         }
 
+        // A stored HP DesignJet Z9 paper whose parent paper is not among the printer's papers is edited: setting the
+        // parent keeps the stored media type id.
+        [Fact]
+        public void HpZ9PaperWithAnUnknownParentKeepsItsMediaType()
+        {
+            PrinterBase printer = NewPrinterPool().CreateNewPrinter(new Guid("E4B2DFF3-ADC4-4901-828A-31AC133F042B"), false);
+            var paper = new QUARORIO.Printers.HP.HPDJZ9AdvancedPaper(Guid.NewGuid()) { MediaTypeId = 7 };
+            ((INeedsMediaConfigDuringEditing)paper).Begin(printer.Media);
+            paper.ParentPaper = Guid.NewGuid();
+            Assert.Equal(7, paper.MediaTypeId);
+        }
+
         // Add printer > Edit (SystemActivationController.EditPrinterSettings): the printer dialog edits a clone of the new
         // printer, which offers the chosen paper before it is activated; an address typed into the dialog's grid becomes
         // the printer's address when the grid commits it (under Mono the cell parses it, without the CellParsing event).

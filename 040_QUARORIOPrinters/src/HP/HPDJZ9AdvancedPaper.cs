@@ -132,7 +132,8 @@ namespace QUARORIO.Printers.HP
 					// Looks the parent up in the same fallback-inclusive list that GetParentPapers
 					// offers.
 					HpPaper paper = AdapterBaseMediaConfig.GetPapersWithFallback().OfType<HpPaper>().FirstOrDefault(p => p.Id == ParentPaper);
-					MediaTypeId = paper.MediaTypeId;
+					if (null != paper)
+						MediaTypeId = paper.MediaTypeId;
 				}
 				else
 				{
