@@ -114,7 +114,7 @@ namespace QUARORIO.Printers.HP
 
 		[
 			QUARORIODisplay("CureWarmUpOffsetTemp", "Custom Paper Settings", "CureWarmUpOffsetTemp", Priority = 9, ContainsDefaultValue = true, ResourceType = typeof(Resources),
-					   MinimumValueMethod = "CureWarmUpOffsetTempMin", MaximumValueMethod = "CureWarmUpOffsetTempMax", UpdatePropertyName = "CureWarmUpOffsetTemp",
+					   MinimumValueMethod = "CureWarmUpOffsetMin", MaximumValueMethod = "CureWarmUpOffsetMax", UpdatePropertyName = "CureWarmUpOffsetTemp",
 					   DisplayNameSearchValue = "CureWarmUpOffsetTemp", CategoryNameSearchValue = "AdvancedPaper", DisplayDescriptionSearchValue = "CureWarmUpOffsetTempDescription"),
 			QUARORIOEnumGroup("AdvancedPaper"),
 			QUARORIOXmlSerializeProperty(NodeName = "CureWarmUpOffsetTemp"),
@@ -141,7 +141,7 @@ namespace QUARORIO.Printers.HP
 
 		[
 			QUARORIODisplay("CureCoolDownOffsetTemp", "Custom Paper Settings", "CureCoolDownOffsetTemp", Priority = 7, ContainsDefaultValue = true, ResourceType = typeof(Resources),
-					   MinimumValueMethod = "CureCoolDownOffsetTempMin", MaximumValueMethod = "CureCoolDownOffsetTempMax", UpdatePropertyName = "CureCoolDownOffsetTemp",
+					   MinimumValueMethod = "CureCoolDownOffsetMin", MaximumValueMethod = "CureCoolDownOffsetMax", UpdatePropertyName = "CureCoolDownOffsetTemp",
 					   DisplayNameSearchValue = "CureCoolDownOffsetTemp", CategoryNameSearchValue = "AdvancedPaper", DisplayDescriptionSearchValue = "CureCoolDownOffsetTempDescription"),
 			QUARORIOEnumGroup("AdvancedPaper"),
 			QUARORIOXmlSerializeProperty(NodeName = "CureCoolDownOffsetTemp")
@@ -154,7 +154,7 @@ namespace QUARORIO.Printers.HP
 
 		[
 			QUARORIODisplay("DryWarmUpOffsetTemp", "Custom Paper Settings", "DryWarmUpOffsetTemp", Priority = 6, ContainsDefaultValue = true, ResourceType = typeof(Resources),
-					   MinimumValueMethod = "DryWarmUpOffsetTempMin", MaximumValueMethod = "DryWarmUpOffsetTempMax", UpdatePropertyName = "DryWarmUpOffsetTemp",
+					   MinimumValueMethod = "DryWarmUpOffsetMin", MaximumValueMethod = "DryWarmUpOffsetMax", UpdatePropertyName = "DryWarmUpOffsetTemp",
 					   DisplayNameSearchValue = "DryWarmUpOffsetTemp", CategoryNameSearchValue = "AdvancedPaper", DisplayDescriptionSearchValue = "DryWarmUpOffsetTempDescription"),
 			QUARORIOEnumGroup("AdvancedPaper"),
 			QUARORIOXmlSerializeProperty(NodeName = "DryWarmUpOffsetTemp")
@@ -180,7 +180,7 @@ namespace QUARORIO.Printers.HP
 
 		[
 			QUARORIODisplay("DryCoolDownOffsetTemp", "Custom Paper Settings", "DryCoolDownOffsetTemp", Priority = 4, ContainsDefaultValue = true, ResourceType = typeof(Resources),
-					   MinimumValueMethod = "DryCoolDownOffsetTempMin", MaximumValueMethod = "DryCoolDownOffsetTempMax", UpdatePropertyName = "DryCoolDownOffsetTemp",
+					   MinimumValueMethod = "DryCoolDownOffsetMin", MaximumValueMethod = "DryCoolDownOffsetMax", UpdatePropertyName = "DryCoolDownOffsetTemp",
 					   DisplayNameSearchValue = "DryCoolDownOffsetTemp", CategoryNameSearchValue = "AdvancedPaper", DisplayDescriptionSearchValue = "DryCoolDownOffsetTempDescription"),
 			QUARORIOEnumGroup("AdvancedPaper"),
 			QUARORIOXmlSerializeProperty(NodeName = "DryCoolDownOffsetTemp")
@@ -282,14 +282,14 @@ namespace QUARORIO.Printers.HP
 		/// <summary>
 		/// Cure warm-up offset range is -25 to 10, so it is not symmetric.
 		/// </summary>
-		public int CureWarmUpOffsetMin()
+		public string CureWarmUpOffsetMin()
 		{
-			return -25;
+			return "-25";
 		}
 
-		public int CureWarmUpOffsetMax()
+		public string CureWarmUpOffsetMax()
 		{
-			return 10;
+			return "10";
 		}
 
 		/// <summary>
@@ -308,27 +308,27 @@ namespace QUARORIO.Printers.HP
 		/// <summary>
 		/// Cure cool-down offset range is -25 to 25.
 		/// </summary>
-		public int CureCoolDownOffsetMin()
+		public string CureCoolDownOffsetMin()
 		{
-			return -25;
+			return "-25";
 		}
 
-		public int CureCoolDownOffsetMax()
+		public string CureCoolDownOffsetMax()
 		{
-			return 25;
+			return "25";
 		}
 
 		/// <summary>
 		/// Dry warm-up offset cannot be negative. Its range is 0 to 10.
 		/// </summary>
-		public int DryWarmUpOffsetMin()
+		public string DryWarmUpOffsetMin()
 		{
-			return 0;
+			return "0";
 		}
 
-		public int DryWarmUpOffsetMax()
+		public string DryWarmUpOffsetMax()
 		{
-			return 10;
+			return "10";
 		}
 
 		/// <summary>
@@ -347,14 +347,14 @@ namespace QUARORIO.Printers.HP
 		/// <summary>
 		/// Dry cool-down offset range is -25 to 25.
 		/// </summary>
-		public int DryCoolDownOffsetMin()
+		public string DryCoolDownOffsetMin()
 		{
-			return -25;
+			return "-25";
 		}
 
-		public int DryCoolDownOffsetMax()
+		public string DryCoolDownOffsetMax()
 		{
-			return 25;
+			return "25";
 		}
 
 		public Double DryPowerMinMin()
