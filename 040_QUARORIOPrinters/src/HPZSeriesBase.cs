@@ -2366,7 +2366,7 @@ namespace QUARORIO.Printers
                         // USB bridge reported.
                         lock (_jobACLock)
                         {
-                            if (this._usbToTcpData.ip_EmbeddedWebServer.Length > 0)
+                            if (!String.IsNullOrEmpty(this._usbToTcpData.ip_EmbeddedWebServer))
                             {
                                 return true;
                             }

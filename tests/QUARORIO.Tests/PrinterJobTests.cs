@@ -853,6 +853,16 @@ namespace QUARORIO.Tests
             Assert.Equal("Proof paper", environment.PaperPool.GetAllPaperTypesArrayFilteredByPrinterType(new Guid("418fecb1-a1f7-4b61-ab33-94dfd86bfa48")).Single().Name);
         }
 
+        // Job accounting of an HP Z2100 on USB before the USB bridge was ever opened (JobStateObjserver4JobAccounting
+        // asks IsJobAccountingSupported): no web server address is known, so it is not supported.
+        [Fact]
+        public void HpZOnUsbWithoutBridgeHasNoJobAccounting()
+        {
+            PrinterBase printer = NewPrinterPool().CreateNewPrinter(new Guid("A8B3F0B3-74CC-4542-8D13-DF99D7BA2ED9"), false);
+            printer.CurrentConnection = printer.GetConnectionList().Single(c => c.ConnectType == ConnectionType.USB);
+            Assert.False(printer.IsJobAccountingSupported());
+        }
+
         // Printer settings > Automatic Maintenance Scheduler of an SC-P7500 (ESCPx500Maintenance): a start time that does
         // not read as a time is not taken; the time set before stays (it was set to 00:00).
         [Fact]
