@@ -876,6 +876,25 @@ namespace QUARORIO.Tests
             Assert.Equal(eight, maintenance.AutoCheckAndCleanStartTimeDisplay);
         }
 
+        // A Roland Versa paper takes the feed calibration of its printer paper ("0.5", as the job header sends it)
+        // under a German locale.
+        [Fact]
+        public void RolandPaperReadsTheCalibrationUnderACommaLocale()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var paper = new QUARORIO.Printers.Roland.Versa.RolandAdvancedPaper();
+                paper.CopyData(new QUARORIO.PrnShared.Roland.RlPaperBase { Calibration = "0.5" });
+                Assert.Equal(0.5, paper.PaperFeedAdjustment);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         // The printer's queue strip after a full refresh of the job list (JobQueueStripListObserver.OnJobListUpdate):
         // the reload replaces the job's tile, so the job is shown, and its deltas counted, once.
         [Fact]

@@ -108,7 +108,7 @@ namespace QUARORIO.Printers.Roland.Versa
                             int vac = 0;
                             // TryParse writes 0 into its out argument on failure, so the defaults
                             // set just above are lost; unparsable strings become 0.
-                            double.TryParse(rlPaper.Calibration, out caliB);
+                            double.TryParse(rlPaper.Calibration, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out caliB);
                             int.TryParse(rlPaper.FeedSpeed, out feedSpeed);
                             int.TryParse(rlPaper.PrintingVacuumPower, out vac);
                             // A feed speed of 0 is below the minimum of 5 and is replaced by the
@@ -398,7 +398,7 @@ namespace QUARORIO.Printers.Roland.Versa
             {
                 RlPaperBase dummyPaper = from as RlPaperBase;
                 double calOffs = 0;
-                if (Double.TryParse(dummyPaper.Calibration, out calOffs))
+                if (Double.TryParse(dummyPaper.Calibration, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out calOffs))
                 {
                     PaperFeedAdjustment = calOffs;
                 }
