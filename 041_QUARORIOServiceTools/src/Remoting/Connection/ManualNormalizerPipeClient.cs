@@ -42,6 +42,10 @@ namespace QUARORIO.ServiceTools.Remoting.Connection
             PipeResponse<string> response = _pipeClient.Send(message, serverName: _serverName, TimeOut: timeout);
             // The reply text is parsed as QuarorioManualNormalizerResult XML; a failed send
             // provides no ResponseResult to parse.
+            if (response.ResponseResult == null)
+            {
+                return QuarorioManualNormalizerResult.CreateFailed(inputFileName, response.ResponseMessage);
+            }
             return QUARORIO.Tools.XML.GenericXmlClassSerializer<QuarorioManualNormalizerResult>.LoadXmlFromString(response.ResponseResult);
            
         }
