@@ -42,20 +42,21 @@ namespace QUARORIO.ServiceTools.Remoting.Connection
             try
             {
                 // Pipe will be clown after using.
-                using (_pipeStream = new NamedPipeClientStream(".", pipeName, PipeDirection.InOut, PipeOptions.Asynchronous))
+                using (NamedPipeClientStream pipeStream = new NamedPipeClientStream(".", pipeName, PipeDirection.InOut, PipeOptions.Asynchronous))
                 {
-                    await _pipeStream.ConnectAsync(timeOut);
+                    _pipeStream = pipeStream;
+                    await pipeStream.ConnectAsync(timeOut);
 
                     // leaveOpen is true so that disposing the writer keeps the pipe open for the
                     // reply.
-                    using (StreamWriter writer = new StreamWriter(_pipeStream, Encoding.UTF8, 1024, true) { AutoFlush = true })
+                    using (StreamWriter writer = new StreamWriter(pipeStream, Encoding.UTF8, 1024, true) { AutoFlush = true })
                     {
                         // WriteLineAsync adds a newline after the XML.
                         await writer.WriteLineAsync(sendStr);
                     }
 
-                    _pipeStream.ReadMode = PipeTransmissionMode.Message;
-                    using (StreamReader reader = new StreamReader(_pipeStream))
+                    pipeStream.ReadMode = PipeTransmissionMode.Message;
+                    using (StreamReader reader = new StreamReader(pipeStream))
                     {
                         // Reads until the server closes its end of the pipe.
                         return GenericXmlClassSerializer<PipeResponse<V>>.LoadXmlFromString(await reader.ReadToEndAsync());
