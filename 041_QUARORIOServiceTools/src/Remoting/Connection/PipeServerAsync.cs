@@ -120,6 +120,7 @@ namespace QUARORIO.ServiceTools.Remoting.Connection
                     await writer.WriteLineAsync(GenericXmlClassSerializer<PipeResponse<V>>.SaveXmlToString(responseClass));
                 }
                 pipeStream.Flush();
+                pipeStream.WaitForPipeDrain();
                 pipeStream.Disconnect();
             }
             catch (Exception)
