@@ -674,7 +674,7 @@ namespace quarorio
                                     // A process its service reports as in standby is left running.
                                     // If the query throws, inStandby1 stays false and the process
                                     // is killed.
-                                    inStandby1 = QUARORIO.ServiceTools.Remoting.ServerMonitor.IsProcessInStandby(serviceName, processPair.Key.Id, 2);
+                                    inStandby1 = QUARORIO.ServiceTools.Remoting.ServerMonitor.IsProcessInStandby(serviceName, processPair.Key.Id, 2000);
                                 }
                             }
                             catch (Exception)

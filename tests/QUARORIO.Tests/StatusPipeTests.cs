@@ -1,4 +1,8 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using QUARORIO.ServiceTools.Remoting;
 using QUARORIO.ServiceTools.Remoting.Connection;
 using Xunit;
 
@@ -22,6 +26,34 @@ namespace QUARORIO.Tests
 
                 Assert.Equal(PipeResponseStatus.Success, response.ResponseStatus);
                 Assert.Equal(status + "!", response.ResponseMessage);
+            }
+        }
+
+        // A multi-instance monitor with the default start-up timeout of 3 s waits up to 2 s for a standby server that
+        // opens its status pipe a moment after it is found.
+        [Fact]
+        public void MultiInstanceMonitorFindsStandbyServerStillOpeningItsPipe()
+        {
+            string serverName = "QUARORIO.Tests_" + Guid.NewGuid().ToString("N");
+            string serverSpec = Path.Combine(Path.GetTempPath(), "qsm" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            File.Copy("/bin/sleep", serverSpec);
+            Process process = Process.Start(new ProcessStartInfo(serverSpec, "30") { UseShellExecute = false });
+            var server = new PipeServer<StatusProviderMessage, string>(serverName + "_" + process.Id);
+            server.PipeMessage += request => new PipeResponse<string> { ResponseStatus = PipeResponseStatus.Success, ResponseMessage = "StandBy" };
+            var opening = new Timer(_ => server.Listen(), null, 300, Timeout.Infinite);
+            try
+            {
+                var monitor = new ServerMonitor(serverSpec, serverName, "", true);
+
+                Assert.True(monitor.Check());
+                Assert.Equal(process.Id, monitor.ProcessID);
+            }
+            finally
+            {
+                opening.Dispose();
+                server.Dispose();
+                process.Kill();
+                File.Delete(serverSpec);
             }
         }
     }

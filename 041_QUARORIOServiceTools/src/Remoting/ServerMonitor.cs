@@ -139,9 +139,9 @@ namespace QUARORIO.ServiceTools.Remoting
                     _processId = GetRunningProcess(_potentialParentId);
                     if (_isMultiInstance)
                     {
-                        // StartUpTimeOut minus one is passed as the pipe timeout. For example, the
-                        // default of 3 gives 2.
-                        if (!IsProcessInStandby(_serverName, _processId, _startUpTimeOut - 1))
+                        // StartUpTimeOut minus one, converted to milliseconds, is passed as the pipe
+                        // timeout. For example, the default of 3 gives 2000.
+                        if (!IsProcessInStandby(_serverName, _processId, (_startUpTimeOut - 1) * 1000))
                         {
                             _processId = 0;
                         }
