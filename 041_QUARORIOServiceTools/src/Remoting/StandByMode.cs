@@ -32,7 +32,7 @@ namespace QUARORIO.ServiceTools.Remoting
 
             /// <summary>
             /// This is true until any handler in this AppDomain has accepted a takeover, and it
-            /// never becomes true again after that.
+            /// becomes true again once a new handler is attached.
             /// </summary>
             public bool IsInStandby
             {
@@ -65,6 +65,7 @@ namespace QUARORIO.ServiceTools.Remoting
 
             public static void Attach(TakeOverDelegate d)
             {
+                _used = false;
                 _takeOverHandler += d;
             }
 
@@ -77,9 +78,9 @@ namespace QUARORIO.ServiceTools.Remoting
             {
                 bool accepted = false;
 
-                // Once a request has been accepted, every later request is refused, so only one
-                // client takes over. Calling this with no handler attached throws, because the
-                // event is null.
+                // Once a request has been accepted, every later request is refused until a handler
+                // is attached again, so only one client takes over. Calling this with no handler
+                // attached throws, because the event is null.
                 if (!_used)
                 {
                     foreach (TakeOverDelegate d in _takeOverHandler.GetInvocationList())
@@ -88,8 +89,8 @@ namespace QUARORIO.ServiceTools.Remoting
 
                         if (accepted)
                         {
-                            // This flag is static and never reset, so the shared standby state
-                            // cannot be made available again in the same AppDomain.
+                            // This flag is static and is reset when a handler is attached again,
+                            // so the shared standby state can be made available again.
                             _used = accepted;
                             break;
                         }

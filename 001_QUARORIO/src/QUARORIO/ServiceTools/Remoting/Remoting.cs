@@ -186,6 +186,7 @@ namespace QUARORIO.ServiceTools.Remoting
 
 			public static void Attach(TakeOverDelegate d)
 			{
+				_used = false;
 				_takeOverHandler += d;
 			}
 
