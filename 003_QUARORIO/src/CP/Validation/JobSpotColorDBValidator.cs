@@ -170,7 +170,7 @@ namespace QUARORIO.CP.Validation
 					try
 					{ 
 						const string elementgToFind = "Akima";
-						string content = File.OpenText(item.Gradation).ReadToEnd();
+						string content = File.ReadAllText(item.Gradation);
 
 						if (!content.Contains(elementgToFind))
 						{

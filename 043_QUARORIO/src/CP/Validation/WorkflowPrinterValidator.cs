@@ -1003,7 +1003,7 @@ namespace QUARORIO.CP.Validation
                                         // treated the same as one without the marker.
                                         string actEURCustomSpotID = "Akima";   // SFG file should be altered by addition ID to mark it as Act->EURO->Custom
 
-                                        if (!System.IO.File.OpenText(lSpotSetItem.Gradation).ReadToEnd().Contains(actEURCustomSpotID))
+                                        if (!System.IO.File.ReadAllText(lSpotSetItem.Gradation).Contains(actEURCustomSpotID))
                                         {
                                             isOk = false;
                                         }
@@ -1082,7 +1082,7 @@ namespace QUARORIO.CP.Validation
                                         {		// SFG file should be altered by addition ID to mark it as Act->EURO->Custom
                                             string actEURCustomSpotID = "Akima";
 
-                                            if (!System.IO.File.OpenText(lSpotSetItem.Gradation).ReadToEnd().Contains(actEURCustomSpotID))
+                                            if (!System.IO.File.ReadAllText(lSpotSetItem.Gradation).Contains(actEURCustomSpotID))
                                             {
                                                 isOk = false;
                                             }
