@@ -481,7 +481,8 @@ namespace QUARORIO.Nesting
                     RollMinPaperUsage = src.RollMinPaperUsage,
                     RollSettingsEnabled = src.RollSettingsEnabled,
                     SheetMinPaperUsage = src.SheetMinPaperUsage,
-                    SheetSettingsEnable = src.SheetSettingsEnable
+                    SheetSettingsEnable = src.SheetSettingsEnable,
+                    UseSingleLineMode = (source is NestingStrategyAuto) && ((NestingStrategyAuto)source).UseSingleLineMode
                 };
 
             }
