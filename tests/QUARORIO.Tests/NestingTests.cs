@@ -32,5 +32,17 @@ namespace QUARORIO.Tests
             Assert.True(info.IsNestingComplete(out complete).IsError);
             Assert.False(complete);
         }
+
+        // Nesting templates (the management dialog works on copies of them): a one-file-per-job strategy with its frame
+        // gap in inch gives the layout the same gap, in inch, from its copy.
+        [Fact]
+        public void CopiedStrategyLaysOutTheSameFrameGap()
+        {
+            var strategy = new NestingStrategyOneInputFilePerJob(QUARORIO.BasicTypes.Types.LengthUnit.inch, 4);
+            string original, copied;
+            strategy.GetLayoutRequirements(out original);
+            strategy.GetCopy(strategy).GetLayoutRequirements(out copied);
+            Assert.Equal(original, copied);
+        }
     }
 }

@@ -101,10 +101,9 @@ namespace QUARORIO.Nesting
 			if (source is INestingStrategyOneInputFilePerJob)
 			{
 				INestingStrategyOneInputFilePerJob s = source as INestingStrategyOneInputFilePerJob;
-				// Unit is not copied, so the copy keeps mm while holding the source FrameDistance
-				// value.
 				INestingStrategy ns = new NestingStrategyOneInputFilePerJob
 				{
+					Unit = s.Unit,
 					FrameDistance = s.FrameDistance,
 					ImageOrientation = s.ImageOrientation,
 					MaximumPagesInJob = s.MaximumPagesInJob
