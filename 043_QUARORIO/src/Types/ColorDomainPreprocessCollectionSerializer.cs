@@ -74,6 +74,7 @@ namespace QUARORIO.Types
             int count = XmlConvert.ToInt32(countStr);
             if (count == 0)
             {
+                reader.Skip();
                 return;
             }
 
