@@ -262,6 +262,12 @@ namespace QUARORIO.Types
                 workflow.ColorManagementSettings.ProofStandardID = selectedStandard.ID;
             }
 
+            if (null == selectedStandard && 0 < installedPrinters.Count)
+            {
+                Trace(TraceLevels.Error, "SetColorProcessProperties: No standard available.");
+                return QuarorioResultFactory.GetErrorFromException(new NullReferenceException());
+            }
+
             // check if paper, printer or standard has changed
             bool possibleStandardChange = true;
             // Old calibration container binding per printer. GetDefaultBindingForDetail uses it to
