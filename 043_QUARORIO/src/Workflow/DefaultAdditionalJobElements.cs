@@ -164,16 +164,22 @@ namespace QUARORIO.Workflow
 
         public void ReadXml(XmlReader reader)
         {
-            // A missing or zero count leaves the list empty and the reader is not advanced past
+            // A missing or zero count leaves the list empty and the reader is moved past
             // the element.
             string AND_Items_Count = reader.GetAttribute("DefaultStripListCount");
 
             if (String.IsNullOrEmpty(AND_Items_Count))
+            {
+                reader.Skip();
                 return;
+            }
 
             Int32 count = XmlConvert.ToInt32(AND_Items_Count);
             if (count == 0)
+            {
+                reader.Skip();
                 return;
+            }
 
             try
             {
