@@ -95,6 +95,19 @@ namespace QUARORIO.Tests
             Assert.NotNull(read.PrerequisiteJobElements.DefaultImageFrame);
         }
 
+        // Hotfolder > Edit and Duplicate work on a copy (HotfolderPool.CloneHotfolder): it keeps the ignore entries
+        // of the file filter, in a filter of its own.
+        [Fact]
+        public void CopiedHotfolderKeepsItsFileFilter()
+        {
+            IHotfolder hotfolder = WorkflowStructureFactory.CreateHotfolder();
+            hotfolder.Filter.PrefixIgnoreFilters.Add("tmp_");
+
+            IHotfolder copy = (IHotfolder)WorkflowStructureFactory.Create(hotfolder);
+            Assert.Equal(new[] { "tmp_" }, copy.Filter.PrefixIgnoreFilters);
+            Assert.NotSame(hotfolder.Filter, copy.Filter);
+        }
+
         // Workflow/Hotfolder > Import: the export's archive marks are taken off, the type attributes the
         // elements are read back by stay.
         [Fact]

@@ -69,7 +69,8 @@ namespace QUARORIO.Workflow
         /// </summary>
         public Hotfolder(IHotfolder source): this()
         {
-            // Filter is not copied, so the new object keeps its own default empty FileFilter.
+            // Filter is copied, so the copy keeps the source's ignore entries without sharing them.
+            Filter = new FileFilter(source.Filter);
             ID = source.ID;
             HotfolderType = source.HotfolderType;
             RulesetForSmartHotfolder = source.RulesetForSmartHotfolder;
