@@ -203,13 +203,13 @@ namespace QUARORIO.Workflow
         public void ReadXml(XmlReader reader)
         {
 
-            // A missing attribute or a count of zero returns before the element is entered, so the
-            // caller has to deal with the unread wrapper.
+            // A missing attribute or a count of zero skips the whole wrapper element and returns
+            // without reading any channel.
             string countStr = reader.GetAttribute("ScreenSetChannelListCount");
-            if (string.IsNullOrEmpty(countStr)) return;
+            if (string.IsNullOrEmpty(countStr)) { reader.Skip(); return; }
 
             int count = XmlConvert.ToInt32(countStr);
-            if (count == 0) return;
+            if (count == 0) { reader.Skip(); return; }
 
             try
             {
