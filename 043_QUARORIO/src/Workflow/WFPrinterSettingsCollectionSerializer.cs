@@ -43,13 +43,13 @@ namespace QUARORIO.Workflow
         public void ReadXml(XmlReader reader)
         {
             // The entry count is read from an attribute on the wrapper element before any child is
-            // consumed. A missing or empty attribute, or a count of zero, returns without reading,
-            // so the reader stays on the wrapper start tag.
+            // consumed. A missing or empty attribute, or a count of zero, skips the whole wrapper
+            // element and returns, so the reader is left after the wrapper.
             string countStr = reader.GetAttribute("WFPrinterSettingsDicCount");
-            if (string.IsNullOrEmpty(countStr)) return;
+            if (string.IsNullOrEmpty(countStr)) { reader.Skip(); return; }
 
             int count = XmlConvert.ToInt32(countStr);
-            if (count == 0) return;
+            if (count == 0) { reader.Skip(); return; }
 
             try
             {
