@@ -489,14 +489,14 @@ namespace QUARORIO.Workflow
         public void AddWorkflowPrinterProperties(Guid printerInstanceID, IWFPrinterProperties relatedPrinterProperties)
         {
 
-            // The two branches store differently: an existing key gets the caller's object itself,
-            // while a new key gets a copy built by the WFPrinterProperties constructor.
+            // Both branches store a copy built by the WFPrinterProperties constructor, not the
+            // caller's object itself.
             if (_WFPrinterSettingsDic.ContainsKey(printerInstanceID))
             {
                 // Removing first avoids the ArgumentException that Dictionary.Add throws on a key
                 // that is already present.
                 _WFPrinterSettingsDic.Remove(printerInstanceID);
-                _WFPrinterSettingsDic.Add(printerInstanceID, relatedPrinterProperties);
+                _WFPrinterSettingsDic.Add(printerInstanceID, new WFPrinterProperties(relatedPrinterProperties));
             }
             else
             {
