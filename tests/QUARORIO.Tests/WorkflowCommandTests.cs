@@ -148,6 +148,28 @@ namespace QUARORIO.Tests
             Assert.Equal(1, page.Updates);
         }
 
+        // Workflow dialogs: a change report whose element is in no workflow is passed over, and the report queued
+        // after it is still checked and reported, not left until some later change.
+        [Fact]
+        public void ChangeAfterAReportWithoutWorkflowIsReported()
+        {
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem)).GetTransparentProxy();
+            IHotfolder hotfolder = WorkflowStructureFactory.CreateHotfolder();
+            var reported = new List<IWorkflowElement>();
+            using (var bundler = new WorkflowTreeBundler(system))
+            {
+                ((IBundler<IWorkflowElement>)bundler).OnEndUpdate += (updates, more) => { lock (reported) reported.AddRange(updates.SelectMany(u => u.Value)); };
+                bundler.ParameterChange(this, new ProxyArgs(new object(), UpdateGroup.Naming, 100));
+                bundler.ParameterChange(this, new ProxyArgs(hotfolder, UpdateGroup.Naming, 100));
+                for (int i = 0; i < 60; i++)
+                {
+                    lock (reported) if (reported.Contains(hotfolder)) break;
+                    System.Threading.Thread.Sleep(50);
+                }
+                lock (reported) Assert.Contains(hotfolder, reported);
+            }
+        }
+
         // Workflow dialog, colour management: the standard reaches the workflow when the user picks it in the list
         // (the combo's commit); setting the list's index from code commits nothing.
         [Fact]

@@ -127,7 +127,14 @@ namespace QUARORIO.Workflow
 
                 while (proxyArgs != null) // Bundling for all queued parameters
                 {
-                    ProcessChangeNotification(proxyArgs);
+                    try
+                    {
+                        ProcessChangeNotification(proxyArgs);
+                    }
+                    catch (Exception ex)
+                    {
+                        Logging.LogException(ex);
+                    }
                     proxyArgs = _workingList.Dequeue();
                 }
 
@@ -222,7 +229,10 @@ namespace QUARORIO.Workflow
                 {
                     try
                     {
-                        DoBundling(valRoot, proxyArgs.Group);
+                        if (valRoot != null)
+                        {
+                            DoBundling(valRoot, proxyArgs.Group);
+                        }
                     }
                     finally
                     {
@@ -240,14 +250,20 @@ namespace QUARORIO.Workflow
 
                         // Validation errors force a Layout update for the root, so subscribers
                         // redraw it even when no other group changed.
-                        tmpLogList.Add(UpdateGroup.Layout, valRoot);
+                        if (valRoot != null)
+                        {
+                            tmpLogList.Add(UpdateGroup.Layout, valRoot);
+                        }
                     }
                 }
             }
             catch (Exception ex)
             {
                 Logging.LogException(ex);
-                tmpLogList.Add(UpdateGroup.Layout, valRoot);
+                if (valRoot != null)
+                {
+                    tmpLogList.Add(UpdateGroup.Layout, valRoot);
+                }
                 throw;
             }
             finally
