@@ -181,7 +181,7 @@ namespace QUARORIO.WorkflowStructure.Controllers
                 }
 
                 IWFPrinterProperties printerProps = null;
-                workflow.WFPrinterSettings.TryGetValue(printerID, out printerProps);
+                if (!workflow.WFPrinterSettings.TryGetValue(printerID, out printerProps)) return result;
                 TraceIf(!printerProps.InUse, TraceLevels.Error, "UpdateWorkflowForChangedPrinter: Wrong printer props in workflow.");
                 
                 // update workflow regarding color proof standard for printer
