@@ -269,6 +269,23 @@ namespace QUARORIO.Tests
             }
         }
 
+        // Workflow > Import and every load in the system's unit: the image label's logo, sized in inch in a workflow
+        // measured in mm, comes in mm when the system measures in mm, as the label page reads it.
+        [Fact]
+        public void InchLogoOfAnMmWorkflowComesInMm()
+        {
+            IWorkflow workflow = DefaultWorkflow();
+            workflow.Unit = QUARORIO.BasicTypes.Types.LengthUnit.mm;
+            QUARORIO.Caching.Interfaces.ILabel label = workflow.PrerequisiteJobElements.DefaultImageLabel;
+            label.CustomerLogoUnit = QUARORIO.BasicTypes.Types.LengthUnit.inch;
+            label.CustomerLogoWidth = 1;
+
+            Assert.True(new WorkflowUnitVisitor(QUARORIO.BasicTypes.Types.ScreenSizeUnit.lpi, QUARORIO.BasicTypes.Types.LengthUnit.mm,
+                new Dictionary<QUARORIO.BasicTypes.Types.LengthUnit, Guid>()).Start(workflow).Succeeded);
+            Assert.Equal(25.4, label.CustomerLogoWidth, 6);
+            Assert.Equal(QUARORIO.BasicTypes.Types.LengthUnit.mm, label.CustomerLogoUnit);
+        }
+
         // Workflow > Import: the import gives the workflow's image label the default image label template of the
         // database; DbSetup writes it (the import stopped on a null template).
         [Fact]

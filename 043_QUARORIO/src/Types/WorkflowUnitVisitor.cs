@@ -188,9 +188,9 @@ namespace QUARORIO.Types
         /// <returns>The result of the conversion</returns>
         private IQuarorioResult ChangeLabel(LengthUnit orgUnit, ILabel label)
         {
-            // Early return keeps the label untouched, including CustomerLogoUnit, when the units
-            // already match.
-            if (orgUnit == _defaultUnit)
+            // Early return keeps the label untouched when both the workflow unit and the logo's
+            // own unit already match.
+            if (orgUnit == _defaultUnit && label.CustomerLogoUnit == _defaultUnit)
             {
                 return QuarorioResultFactory.GetSuccess();
             }
