@@ -57,7 +57,7 @@ namespace QUARORIO.Tests
         public void HoldFlagOfAnEarlierJobDoesNotDivertTheNextJob()
         {
             var db = new DbLocalGUI(_database.ConnectionString);
-            Sql("update JobState set PutJobOnHold = 'True' where Job = '" + _job + "'");
+            Sql("update JobState set PutJobOnHold = 'True' where Job = @p0", _job.ToString());
             Assert.True(db.SetJobState(_job, (int)PrintStatus.Ready, string.Empty));
             var next = Guid.NewGuid();
             AddJobState(next, "Processing");
