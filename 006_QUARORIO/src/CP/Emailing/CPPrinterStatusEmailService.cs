@@ -126,49 +126,7 @@ namespace QUARORIO.CP.Emailing
                 {
                     if (_cpSystem.SystemAlertEmail.PrinterInStatusMediaOut)
                     {
-                        lock (_syncObject)
-                        {
-                            // Stays true unless a record with the same name, alert type and error status shows
-                            // the mail was already sent.
-                            bool foundPrinter = true;
-
-                            ///Check if the email has been sent
-                            foreach (PrinterState _printerState in _sentPrinterStates)
-                            {
-                                if (_printerState.PrinterName.Equals(printer.PrinterName))
-                                {
-                                    // A different error status on the same printer does not match,
-                                    // so it sends a new mail.
-                                    if ((_printerState.ErrorStatus.Equals(printer.PrinterError)) && (_printerState.EmailSent) && _printerState.AlertType == PrinterStatusErrorType.PrinterInStatusMediaOut)
-                                    {
-                                        foundPrinter = false;
-                                        break;
-                                    }
-                                }
-                            }
-
-                            ///Email has not been sent. Send the email
-                            if (foundPrinter)
-                            {
-
-                                PrinterState printerState = new PrinterState();
-
-                                printerState.PrinterName = printer.PrinterName;
-                                printerState.ErrorStatus = printer.PrinterError;
-                                printerState.AlertType = PrinterStatusErrorType.PrinterInStatusMediaOut;
-
-                                // Sent while holding the lock, so two events for the same printer
-                                // cannot both pass the check above. Other handlers wait until the
-                                // sender has started.
-                                SendEmail(printer.PrinterTypeName, printer.PrinterName, PrinterStatusErrorType.PrinterInStatusMediaOut);
-
-                                // SendEmail logs its own failures and does not throw, so the
-                                // record is added whether or not the mail could be started.
-                                printerState.EmailSent = true;
-
-                                _sentPrinterStates.Add(printerState);
-                            }
-                        }
+                        SendAlertOnce(printer, PrinterStatusErrorType.PrinterInStatusMediaOut);
                     }
                 }
 
@@ -176,37 +134,7 @@ namespace QUARORIO.CP.Emailing
                 {
                     if (_cpSystem.SystemAlertEmail.PrinterInStatusInkCartridgeEmpty)
                     {
-                        lock (_syncObject)
-                        {
-                            bool foundPrinter = true;
-
-                            foreach (PrinterState _printerState in _sentPrinterStates)
-                            {
-                                if (_printerState.PrinterName.Equals(printer.PrinterName))
-                                {
-                                    if ((_printerState.ErrorStatus.Equals(printer.PrinterError)) && (_printerState.EmailSent) && _printerState.AlertType == PrinterStatusErrorType.PrinterInStatusInkCartridgeEmpty)
-                                    {
-                                        foundPrinter = false;
-                                        break;
-                                    }
-                                }
-                            }
-
-                            if (foundPrinter)
-                            {
-                                PrinterState printerState = new PrinterState();
-
-                                printerState.PrinterName = printer.PrinterName;
-                                printerState.ErrorStatus = printer.PrinterError;
-                                printerState.AlertType = PrinterStatusErrorType.PrinterInStatusInkCartridgeEmpty;
-
-                                SendEmail(printer.PrinterTypeName, printer.PrinterName, PrinterStatusErrorType.PrinterInStatusInkCartridgeEmpty);
-
-                                printerState.EmailSent = true;
-
-                                _sentPrinterStates.Add(printerState);
-                            }
-                        }
+                        SendAlertOnce(printer, PrinterStatusErrorType.PrinterInStatusInkCartridgeEmpty);
                     }
                 }
 
@@ -238,6 +166,39 @@ namespace QUARORIO.CP.Emailing
             catch (Exception ex)
             {
                 Logging.Log(ex, ColorProofProductThread.ConsoleApp1, "This is probably due to not thread safe printer object from the pool.");
+            }
+        }
+
+        /// <summary>
+        /// Sends the alert mail unless a record with the same name, alert type and error status
+        /// shows it was already sent. A different error status on the same printer does not
+        /// match, so it sends a new mail.
+        /// </summary>
+        private void SendAlertOnce(PrinterBase printer, PrinterStatusErrorType alertType)
+        {
+            lock (_syncObject)
+            {
+                if (_sentPrinterStates.Exists(s => s.PrinterName.Equals(printer.PrinterName)
+                    && s.ErrorStatus.Equals(printer.PrinterError) && s.EmailSent && s.AlertType == alertType))
+                {
+                    return;
+                }
+
+                PrinterState printerState = new PrinterState();
+
+                printerState.PrinterName = printer.PrinterName;
+                printerState.ErrorStatus = printer.PrinterError;
+                printerState.AlertType = alertType;
+
+                // Sent while holding the lock, so two events for the same printer cannot both
+                // pass the check above. Other handlers wait until the sender has started.
+                SendEmail(printer.PrinterTypeName, printer.PrinterName, alertType);
+
+                // SendEmail logs its own failures and does not throw, so the record is added
+                // whether or not the mail could be started.
+                printerState.EmailSent = true;
+
+                _sentPrinterStates.Add(printerState);
             }
         }
 
