@@ -987,10 +987,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 							if (elem.Layout.Width == val || elem.Layout.Height == elem.Layout.OrgHeight / elem.Layout.OrgWidth * val)
 								break;
 						
-								SetScaleTimer(null, null, val, elem.Layout.OrgHeight / elem.Layout.OrgWidth * val);
-								setSizeArg1 = val;
-								setSizeArg2 = elem.Layout.OrgHeight / elem.Layout.OrgWidth * val;
-								_linkedSizeIntern[elem] = new[] { setSizeArg1, setSizeArg2 };
+								SetLinkedSize(elem, val, elem.Layout.OrgHeight / elem.Layout.OrgWidth * val, ref setSizeArg1, ref setSizeArg2);
 							
 						}
 						else
@@ -998,10 +995,7 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 							if (elem.Layout.Width == val || elem.Layout.Height == elem.Layout.OrgWidth / elem.Layout.OrgHeight * val)
 								break;
 
-							SetScaleTimer(null, null, val, elem.Layout.OrgWidth / elem.Layout.OrgHeight * val);
-							setSizeArg1 = val;
-							setSizeArg2 = elem.Layout.OrgWidth / elem.Layout.OrgHeight * val;
-							_linkedSizeIntern[elem] = new[] { setSizeArg1, setSizeArg2 };
+							SetLinkedSize(elem, val, elem.Layout.OrgWidth / elem.Layout.OrgHeight * val, ref setSizeArg1, ref setSizeArg2);
 						}
 						break;
 					case ScaleDirection.Height:
@@ -1012,25 +1006,31 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 							// skip.
 							if (elem.Layout.Height != val && elem.Layout.Width != elem.Layout.OrgWidth / elem.Layout.OrgHeight * val)
 							{
-								SetScaleTimer(null, null, elem.Layout.OrgWidth / elem.Layout.OrgHeight * val, val);
-								setSizeArg1 = elem.Layout.OrgWidth / elem.Layout.OrgHeight * val;
-								setSizeArg2 = val;
-								_linkedSizeIntern[elem] = new[] { setSizeArg1, setSizeArg2 };
+								SetLinkedSize(elem, elem.Layout.OrgWidth / elem.Layout.OrgHeight * val, val, ref setSizeArg1, ref setSizeArg2);
 							}
 						}
 						else
 						{
 							if (elem.Layout.Height != val && elem.Layout.Width != elem.Layout.OrgHeight / elem.Layout.OrgWidth * val)
 							{
-								SetScaleTimer(null, null, elem.Layout.OrgHeight / elem.Layout.OrgWidth * val, val);
-								setSizeArg1 = elem.Layout.OrgHeight / elem.Layout.OrgWidth * val;
-								setSizeArg2 = val;
-								_linkedSizeIntern[elem] = new[] { setSizeArg1, setSizeArg2 };
+								SetLinkedSize(elem, elem.Layout.OrgHeight / elem.Layout.OrgWidth * val, val, ref setSizeArg1, ref setSizeArg2);
 							}
 						}
 						break;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Queues a linked width and height: the timer and the caller's arguments get the pair, and
+		/// the image keeps its own pair so each image keeps its aspect ratio on the tick.
+		/// </summary>
+		void SetLinkedSize(IJobElement elem, double width, double height, ref double setSizeArg1, ref double setSizeArg2)
+		{
+			SetScaleTimer(null, null, width, height);
+			setSizeArg1 = width;
+			setSizeArg2 = height;
+			_linkedSizeIntern[elem] = new[] { width, height };
 		}
 
 		string GetScaleMetricTag(ScaleDirection direction)
