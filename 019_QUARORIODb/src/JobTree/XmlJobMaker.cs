@@ -2609,18 +2609,13 @@ endUp:
             if (strip)
             {
                 Guid baseDBIDOfStrip = XmlConvert.ToGuid(QUARORIO.Tools.XML.XmlTool.ReadXmlNode(stripNode, "ID"));
-                double stripOffsetX = -1.0;
-                double stripOffsetY = -1.0;
                 IStrip iStrip = GetIStripFromFrame(iFrame, baseDBIDOfStrip);
-                if (iStrip != null)
-                {
-                    stripOffsetX = iFrame.Layout.OffsetX + iStrip.Layout.OffsetX;
-                    stripOffsetY = iFrame.Layout.OffsetY + iStrip.Layout.OffsetY;
-                }
-                else
+                if (iStrip == null)
                 {
                     return QuarorioResultFactory.GetErrorFromException(new NullReferenceException("Strip not found"));
                 }
+                double stripOffsetX = iFrame.Layout.OffsetX + iStrip.Layout.OffsetX;
+                double stripOffsetY = iFrame.Layout.OffsetY + iStrip.Layout.OffsetY;
 
                 // check measure constraints for this strip (Rule: Child within Parent)
                 if (measureConstraints != null && iStrip.Active && iStrip.MeasureInternal)
