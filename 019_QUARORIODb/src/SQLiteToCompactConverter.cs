@@ -62,9 +62,9 @@ namespace QUARORIO.Db
                                     // Column names are taken from the source reader, except those
                                     // starting with "__", and used unquoted, so every copied column
                                     // must exist under the same name in the target table.
-                                    var copiedRows = schemaTable.Rows.Cast<DataRow>().Where(row => !row["ColumnName"].ToString().StartsWith("__")).ToList();
-                                    var columnNames = string.Join(", ", copiedRows.Select(row => row["ColumnName"]));
-                                    var columnValues = string.Join(", ", copiedRows.Select(row => "@" + row["ColumnName"]?.ToString()));
+                                    var copiedColumns = schemaTable.Rows.Cast<DataRow>().Select(row => row["ColumnName"].ToString()).Where(columnName => !columnName.StartsWith("__")).ToList();
+                                    var columnNames = string.Join(", ", copiedColumns);
+                                    var columnValues = string.Join(", ", copiedColumns.Select(columnName => "@" + columnName));
 
                                     var insertSql = $"INSERT INTO [{tableName}] ({columnNames}) VALUES ({columnValues})";
                                     var hasIdentity = HasIdentityColumn(targetConn, transaction, tableName);
@@ -83,9 +83,8 @@ namespace QUARORIO.Db
                                             // Parameters are rebuilt for every row, with one
                                             // parameter per column named after the column.
                                             insertCmd.Parameters.Clear();
-                                            foreach (DataRow row in copiedRows)
+                                            foreach (string columnName in copiedColumns)
                                             {
-                                                var columnName = row["ColumnName"].ToString();
                                                 insertCmd.Parameters.Add(CreateParameter(insertCmd, $"@{columnName}", reader[columnName]));
                                             }
                                             insertCmd.ExecuteNonQuery();
