@@ -45,5 +45,31 @@ namespace QUARORIO.Controls.WorkflowView.Classes
             }
         }
 
+        /// <summary>
+        /// The 14 px status icon of a workflow or hotfolder name cell. Deactivated gets a 1x1
+        /// bitmap, so no icon shows but DrawImage still receives an image; any other status
+        /// without an icon gives null. The caller owns and disposes the returned image.
+        /// </summary>
+        public static Image GetStatusImage(QuarorioControlConstants.OverviewWorkFlowState status)
+        {
+            switch (status)
+            {
+                case QuarorioControlConstants.OverviewWorkFlowState.Error:
+                    return ResizeResource(Properties.Resources.PrinterError, 14);
+                case QuarorioControlConstants.OverviewWorkFlowState.Held:
+                    return ResizeResource(Properties.Resources.PrinterHold, 14);
+                case QuarorioControlConstants.OverviewWorkFlowState.InProces:
+                    return ResizeResource(Properties.Resources.PrinterReady, 14);
+                case QuarorioControlConstants.OverviewWorkFlowState.Deactivated:
+                    return new Bitmap(1, 1);
+                case QuarorioControlConstants.OverviewWorkFlowState.NotCalibrated:
+                    return ResizeResource(Properties.Resources.PrinterNeedsCalibration, 14);
+                case QuarorioControlConstants.OverviewWorkFlowState.Warning:
+                    return ResizeResource(Properties.Resources.PrinterWaitingForPaperChange, 14);
+                default:
+                    return null;
+            }
+        }
+
     }
 }

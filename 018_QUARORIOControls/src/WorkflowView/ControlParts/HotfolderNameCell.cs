@@ -105,34 +105,8 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
 
         private void PaintStatusImage(Graphics graphics, Rectangle cellBounds)
         {
-            Image image = null;
-
-            switch (_status)
-            {
-                case QuarorioControlConstants.OverviewWorkFlowState.Error:
-                    image = WorkflowViewHelper.ResizeResource(Resources.PrinterError, 14);
-                    break;
-                case QuarorioControlConstants.OverviewWorkFlowState.Held:
-                    image = WorkflowViewHelper.ResizeResource(Resources.PrinterHold, 14);
-                    break;
-                case QuarorioControlConstants.OverviewWorkFlowState.InProces:
-                    image = WorkflowViewHelper.ResizeResource(Resources.PrinterReady, 14);
-                    break;
-                case QuarorioControlConstants.OverviewWorkFlowState.Deactivated:
-                    // A deactivated hotfolder gets a 1x1 bitmap so no icon shows but DrawImage
-                    // still receives an image.
-                    image = new Bitmap(1, 1);
-                    break;
-                case QuarorioControlConstants.OverviewWorkFlowState.NotCalibrated:
-                    image = WorkflowViewHelper.ResizeResource(Resources.PrinterNeedsCalibration, 14);
-                    break;
-                case QuarorioControlConstants.OverviewWorkFlowState.Warning:
-                    image = WorkflowViewHelper.ResizeResource(Resources.PrinterWaitingForPaperChange, 14);
-                    break;
-                // Any other status leaves image null, and no icon is drawn.
-                default:
-                    break;
-            }
+            // Any status without an icon gives null, and no icon is drawn.
+            Image image = WorkflowViewHelper.GetStatusImage(_status);
             if (image != null)
             {
                 graphics.DrawImage(image, new Point(cellBounds.X + 20, cellBounds.Y + 4));

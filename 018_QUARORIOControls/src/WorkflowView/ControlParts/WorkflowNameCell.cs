@@ -48,30 +48,7 @@ namespace QUARORIO.Controls.WorkflowView.ControlParts
 
         private void PaintStatusImage(Graphics graphics, Rectangle cellBounds)
         {
-            Image img = null;
-            switch (_status)
-            {
-                case QuarorioControlConstants.OverviewWorkFlowState.Error:
-                    img = Classes.WorkflowViewHelper.ResizeResource(Properties.Resources.PrinterError, 14);
-                    break;
-                case QuarorioControlConstants.OverviewWorkFlowState.Held:
-                    img = Classes.WorkflowViewHelper.ResizeResource(Properties.Resources.PrinterHold, 14);
-                    break;
-                case QuarorioControlConstants.OverviewWorkFlowState.InProces:
-                    img = Classes.WorkflowViewHelper.ResizeResource(Properties.Resources.PrinterReady, 14);
-                    break;
-                case QuarorioControlConstants.OverviewWorkFlowState.Deactivated:
-                    // Deactivated draws a 1x1 bitmap, which leaves the icon area practically
-                    // blank.
-                    img = new Bitmap(1, 1);
-                    break;
-                case QuarorioControlConstants.OverviewWorkFlowState.NotCalibrated:
-                    img = Classes.WorkflowViewHelper.ResizeResource(Properties.Resources.PrinterNeedsCalibration, 14);
-                    break;
-                case QuarorioControlConstants.OverviewWorkFlowState.Warning:
-                    img = Classes.WorkflowViewHelper.ResizeResource(Properties.Resources.PrinterWaitingForPaperChange, 14);
-                    break;
-    }
+            Image img = Classes.WorkflowViewHelper.GetStatusImage(_status);
             // The icon is placed 20 px right of and 4 px below the cell's top-left corner. Each
             // icon is first passed through ResizeResource with 14.
             graphics.DrawImage(img, new Point(cellBounds.X+20, cellBounds.Y+4));
