@@ -171,7 +171,6 @@ namespace QUARORIO.MeasureStep
                             this.Trace(TraceLevels.Verbose, "MeasureStep ProcUpdateXml(): image DELETED");
                             this.SignalPrintResult(false, false, string.Empty, curSession);
                             this.RemoveSession(curSession.JobID);
-                            continue;
                         }
                         else if (update.IsActionUpdateStatus)
                         {
@@ -221,10 +220,6 @@ namespace QUARORIO.MeasureStep
                                     break;
 #pragma warning restore 0162
                             }
-                        }
-                        else
-                        {
-                            continue;
                         }
                     }
                 }
