@@ -24,8 +24,12 @@ namespace QUARORIO.Printers.Epson.x900
         public Ex900AdvancedPaperNGE4900(Guid paperType, Ex900AdvancedPaperNGE4900 iOriginal)
             : base(paperType, iOriginal)
         {
-            // A clone keeps the original's air drying time; without an original the default is 10.
-            _airDryingTime = iOriginal != null ? iOriginal._airDryingTime : 10;
+            // A clone keeps the original's air drying time, which CopyData has already taken;
+            // without an original the default is 10.
+            if (iOriginal == null)
+            {
+                _airDryingTime = 10;
+            }
         }
 
         /// <summary>
