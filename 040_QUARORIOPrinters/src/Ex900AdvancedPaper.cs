@@ -39,8 +39,8 @@ namespace QUARORIO.Printers
             : base(paperType, iOriginal)
         {
             // Same rule as the other constructor, except that an offset of 0 taken from the
-            // original is kept.
-            if (_paperFeedOffset == 0 && (iOriginal == null || iOriginal._paperFeedOffset != 0))
+            // original is kept: with an original, CopyData has already copied its offset.
+            if (_paperFeedOffset == 0 && iOriginal == null)
             {
                 _paperFeedOffset = 71;
             }
