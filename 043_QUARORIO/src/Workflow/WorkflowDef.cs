@@ -489,20 +489,11 @@ namespace QUARORIO.Workflow
         public void AddWorkflowPrinterProperties(Guid printerInstanceID, IWFPrinterProperties relatedPrinterProperties)
         {
 
-            // Both branches store a copy built by the WFPrinterProperties constructor, not the
-            // caller's object itself.
-            if (_WFPrinterSettingsDic.ContainsKey(printerInstanceID))
-            {
-                // Removing first avoids the ArgumentException that Dictionary.Add throws on a key
-                // that is already present.
-                _WFPrinterSettingsDic.Remove(printerInstanceID);
-                _WFPrinterSettingsDic.Add(printerInstanceID, new WFPrinterProperties(relatedPrinterProperties));
-            }
-            else
-            {
-                IWFPrinterProperties clonedPrinterProperties = new WFPrinterProperties(relatedPrinterProperties);
-                _WFPrinterSettingsDic.Add(printerInstanceID, clonedPrinterProperties);
-            }
+            // A copy built by the WFPrinterProperties constructor is stored, not the caller's
+            // object itself. Removing first avoids the ArgumentException that Dictionary.Add
+            // throws on a key that is already present; for a new key Remove does nothing.
+            _WFPrinterSettingsDic.Remove(printerInstanceID);
+            _WFPrinterSettingsDic.Add(printerInstanceID, new WFPrinterProperties(relatedPrinterProperties));
 
         }
 
