@@ -154,13 +154,7 @@ namespace QUARORIO.Shared.Tools.Net.Email
             // These fields are copied so the async completion path rebuilds this mail, not a previous one.
             _from = (mailMessage.From != null) ? mailMessage.From.Address : null;
             _to = (mailMessage.To.Count > 0) ? mailMessage.To[0].Address : null;
-            _serverAddress = smtpServerAddress;
-            _userName = null;
-            _password = null;
-            _message = mailMessage.Body;
-            _mailFormat = (mailMessage.IsBodyHtml) ? MI_MailFormat.Html : MI_MailFormat.Text;
-            _subject = mailMessage.Subject;
-            _attachments = mailMessage.Attachments;
+            KeepMailData(mailMessage, smtpServerAddress, null, null);
 
             if (sendAsync)
             {
@@ -221,13 +215,7 @@ namespace QUARORIO.Shared.Tools.Net.Email
             // send overwrites the values of the previous one.
             _from = mailMessage.From.Address;
             _to = mailMessage.To[0].Address;
-            _serverAddress = smtpServerAddress;
-            _userName = username;
-            _password = password;
-            _message = mailMessage.Body;
-            _mailFormat = (mailMessage.IsBodyHtml) ? MI_MailFormat.Html : MI_MailFormat.Text;
-            _subject = mailMessage.Subject;
-            _attachments = mailMessage.Attachments;
+            KeepMailData(mailMessage, smtpServerAddress, username, password);
 
             bool isSentWithSystemWebMail = false;
 
@@ -276,6 +264,21 @@ namespace QUARORIO.Shared.Tools.Net.Email
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Copies the rest of the mail, after the sender and first recipient, into the fields
+        /// that SendWithSystemWebMail reads.
+        /// </summary>
+        private void KeepMailData(MailMessage mailMessage, string smtpServerAddress, string username, string password)
+        {
+            _serverAddress = smtpServerAddress;
+            _userName = username;
+            _password = password;
+            _message = mailMessage.Body;
+            _mailFormat = (mailMessage.IsBodyHtml) ? MI_MailFormat.Html : MI_MailFormat.Text;
+            _subject = mailMessage.Subject;
+            _attachments = mailMessage.Attachments;
         }
 
         /// <summary>
