@@ -828,52 +828,6 @@ namespace QUARORIO.CPTypes.ColorDefinition
             {
                 return true;
             }
-            else if (colDef.ColorVal is CMYK)
-            {
-                CMYK val1 = (CMYK)colDef.ColorVal;
-                if (this.ColorVal == null || this.ColorVal is RGB)
-                {
-                    return true;
-                }
-                CMYK val2 = (CMYK)this.ColorVal;
-                if (val1.c != val2.c)
-                {
-                    return true;
-                }
-                if (val1.m != val2.m)
-                {
-                    return true;
-                }
-                if (val1.y != val2.y)
-                {
-                    return true;
-                }
-                if (val1.k != val2.k)
-                {
-                    return true;
-                }
-            }
-            else if (colDef.ColorVal is RGB)
-            {
-                RGB val1 = (RGB)colDef.ColorVal;
-                if (this.ColorVal == null || this.ColorVal is CMYK)
-                {
-                    return true;
-                }
-                RGB val2 = (RGB)this.ColorVal;
-                if (val1.R != val2.R)
-                {
-                    return true;
-                }
-                if (val1.G != val2.G)
-                {
-                    return true;
-                }
-                if (val1.B != val2.B)
-                {
-                    return true;
-                }
-            }
             if (colDef.ChannelColor != this.ChannelColor)
             {
                 return true;
