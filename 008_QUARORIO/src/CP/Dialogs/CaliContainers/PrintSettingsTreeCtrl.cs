@@ -1403,50 +1403,23 @@ namespace QUARORIO.CP.Dialogs.CaliContainers
 
 		public void DeleteNode()
 		{
-			bool nodeIsDeleted = false;
 			TreeNode selectedNode = tvPrintSettings.SelectedNode;
 
 			if (selectedNode == null)
 				return;
 
-			int currentLevel = selectedNode.Level;
-			bool hasNodeBefore = (selectedNode.PrevNode != null);
-			bool hasNodeAfter = (selectedNode.NextNode != null);
-			TreeNode parentNode = selectedNode.Parent;
 			//delete overlapping nodes
+			// A node without siblings takes its parent with it, up to the printer node. So a paper
+			// node without siblings takes its printer node with it, and a binding node without
+			// siblings takes its paper node with it, and the printer node too if that paper has no
+			// siblings, so no printer is left empty. The siblings are checked before anything is
+			// removed.
+			TreeNode nodeToRemove = selectedNode;
+			while (nodeToRemove.Level > 0 && !HasNodeSiblings(nodeToRemove))
+				nodeToRemove = nodeToRemove.Parent;
 
-			switch (currentLevel)
-			{
-				// A paper node without siblings takes its printer node with it. A binding node
-				// without siblings takes its paper node with it, and the printer node too if that
-				// paper has no siblings, so no printer is left empty. The sibling flags
-				// above are read before anything is removed.
-				case 1:
-					if (!hasNodeBefore && !hasNodeAfter)
-					{
-						RemoveBindingsFromCaliset(GetAllBindingsFromNode(parentNode));
-						this.tvPrintSettings.Nodes.Remove(parentNode);
-						nodeIsDeleted = true;
-					}
-					break;
-				case 2:
-					if (!hasNodeBefore && !hasNodeAfter)
-					{
-						TreeNode nodeToRemove = HasNodeSiblings(parentNode) ? parentNode : parentNode.Parent;
-						RemoveBindingsFromCaliset(GetAllBindingsFromNode(nodeToRemove));
-						this.tvPrintSettings.Nodes.Remove(nodeToRemove);
-						nodeIsDeleted = true;
-					}
-					break;
-				default:
-					break;
-			}
-
-			if (!nodeIsDeleted)
-			{
-				RemoveBindingsFromCaliset(GetAllBindingsFromNode(selectedNode));
-				this.tvPrintSettings.Nodes.Remove(selectedNode);
-			}
+			RemoveBindingsFromCaliset(GetAllBindingsFromNode(nodeToRemove));
+			this.tvPrintSettings.Nodes.Remove(nodeToRemove);
 
 			if (tvPrintSettings.SelectedNode != null)
 				RefreshRightSide(tvPrintSettings.SelectedNode);
