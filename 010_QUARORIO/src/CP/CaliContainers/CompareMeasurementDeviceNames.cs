@@ -41,12 +41,7 @@ namespace QUARORIO.CP.CaliContainers
                 return result;
             }
 
-            if (x.UVFilter != y.UVFilter)
-            {
-                return System.Collections.Comparer.Default.Compare(x.UVFilter, y.UVFilter);
-            }
-
-            return 0;
+            return x.UVFilter.CompareTo(y.UVFilter);
         }
 
         #endregion
