@@ -130,10 +130,10 @@ namespace QUARORIO.Tools.XML
 
             bool wasEmpty = reader.IsEmptyElement;
 
-            // For an empty element the reader is moved past that element before returning.
-            if (wasEmpty) { reader.Read(); return; }
-
+            // The reader moves past the start tag; for an empty element that is the whole element,
+            // so there is nothing more to read.
             reader.Read();
+            if (wasEmpty) return;
             while (reader.NodeType != XmlNodeType.EndElement)
             {
                 // Each entry is an Item element holding the key and then the value, matching the
