@@ -732,10 +732,6 @@ namespace QUARORIO.Caching.Controllers
                     theJobStrip.ColorProcess = colorProcessStandard;
 
                     result = theJobStrip.ColorProcess.SetFromStandardDetail(_colorProcessRequest, stdDetailsThatNeedStrips);
-
-                    if (!result.Succeeded)
-                    {
-                    }
                 }
                 else
                 {
