@@ -405,27 +405,35 @@ namespace QUARORIO.ExportImport
                 if (_state != ServiceState.ShutDown &&
                     _state != ServiceState.Terminated)
                 {
-                    _isStarted = false;
-                    _timer.Change(Timeout.Infinite, Timeout.Infinite);
+                    StopScanning();
                     SetState(ServiceState.Hold);
                 }
             }
             return true;
         }
 
+        /// <summary>
+        /// Stops scanning itself, because HoldService does nothing once the state is ShutDown.
+        /// </summary>
         public bool TerminateService()
         {
-            // The lock can be re-entered, so the nested HoldService call does not deadlock on this
-            // thread.
             lock (_syncObject)
             {
                 SetState(ServiceState.ShutDown);
-                _isStarted = false;
-                _timer.Change(Timeout.Infinite, Timeout.Infinite);
-                HoldService();
+                StopScanning();
                 SetState(ServiceState.Terminated);
             }
             return true;
+        }
+
+        /// <summary>
+        /// Stops the timer; a tick already waiting for the lock then finds _isStarted false and
+        /// does not scan.
+        /// </summary>
+        private void StopScanning()
+        {
+            _isStarted = false;
+            _timer.Change(Timeout.Infinite, Timeout.Infinite);
         }
 
         #endregion Service Interface
