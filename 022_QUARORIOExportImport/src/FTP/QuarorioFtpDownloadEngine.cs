@@ -155,11 +155,7 @@ namespace QUARORIO.ExportImport.FTP
             {
                 if ((_state != ServiceState.ShutDown) && (_state != ServiceState.Terminated))
                 {
-                    _isStarted = false;
-                    // A period of -1 stops the timer. A pass already running sees _isStarted as
-                    // false and stops before the next file.
-                    _timer.Change(-1, -1);
-                    _ftpClient.CancelDownload();
+                    StopDownloading();
                     SetState(ServiceState.Hold);
                 }
             }
@@ -167,23 +163,27 @@ namespace QUARORIO.ExportImport.FTP
         }
 
         /// <summary>
-        /// The lock is re-entrant for the same thread, so the nested HoldService call does not
-        /// block.
+        /// Stops downloading itself, because HoldService does nothing once the state is ShutDown.
         /// </summary>
         public bool TerminateService()
         {
             lock (_syncObject)
             {
                 SetState(ServiceState.ShutDown);
-                _isStarted = false;
-                _timer.Change(-1, -1);
-                _ftpClient.CancelDownload();
-
-                HoldService();
+                StopDownloading();
 
                 SetState(ServiceState.Terminated);
             }
             return true;
+        }
+
+        private void StopDownloading()
+        {
+            _isStarted = false;
+            // A period of -1 stops the timer. A pass already running sees _isStarted as
+            // false and stops before the next file.
+            _timer.Change(-1, -1);
+            _ftpClient.CancelDownload();
         }
         #endregion
 
