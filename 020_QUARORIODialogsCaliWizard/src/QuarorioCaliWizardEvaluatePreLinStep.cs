@@ -195,18 +195,10 @@ namespace QUARORIO.Dialogs.CaliWizard
           // The newest entry of the action history, which is the last element, is preselected.
           // IsCalibrationOk and the recalibrate event both read this selection.
           actionGridView.SelectedMeasureAction = CaliWizard.ActionHistoryStack[CaliWizard.ActionHistoryStack.Count - 1];
-
-          // With exactly one entry, Details is disabled. With two or more, it
-          // stays enabled.
-          if (actionGridView.MeasureActions.Count == 1)
-          {
-            btnDetails.Enabled = false;
-          }
-          else
-            btnDetails.Enabled = true;
         }
-        else
-          btnDetails.Enabled = false;
+
+        // With no entry or exactly one, Details is disabled. With two or more, it is enabled.
+        btnDetails.Enabled = actionGridView.MeasureActions.Count > 1;
 
         // This runs last, so the recalibrate event carries the selection just set above.
         if (doSecondIteration)
