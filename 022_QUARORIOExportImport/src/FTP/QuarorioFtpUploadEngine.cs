@@ -812,23 +812,7 @@ namespace QUARORIO.ExportImport.FTP
 
         private string GenerateAppEventMessage(IJob job, bool jobSuccess)
         {
-            List<string> imageLst = GetImageNamesFromJob(job);
-
-            // An empty list gives an empty image text.
-            string images = imageLst.Count > 0 ? imageLst[0] : string.Empty;
-
-            // At most three image names are listed, and " and others" style text is added when
-            // there are more than three. For example, 5 images give "a, b, c" plus that suffix.
-            int min = imageLst.Count < 3 ? imageLst.Count : 3;
-            for (var i = 1; i < min; i++)
-            {
-                images += Resources.SeparatedListValuesFormat(imageLst[i]);
-            }
-
-            if (imageLst.Count > 3)
-            {
-                images += Resources.And_Others;
-            }
+            string images = GetImageListText(job);
 
             // The job's own file name is preferred; the archive name is used when the job has no
             // path.
@@ -849,23 +833,34 @@ namespace QUARORIO.ExportImport.FTP
 
             res = string.Format(QuarorioExportImportResource.QuarorioExportImportJob_GetExportEmailSubject_JobEmailExportSubject, _cpSystem.ProductInfo.ProductCaption, jobName);
 
-            List<string> imageLst = GetImageNamesFromJob(job);
-            string images = imageLst.Count > 0 ? imageLst[0] : string.Empty;
-
-            int min = imageLst.Count < 3 ? imageLst.Count : 3;
-            for (int i = 1; i < min; i++)
-            {
-                images = images + Resources.SeparatedListValuesFormat(imageLst[i]);
-            }
-            if (imageLst.Count > 3)
-            {
-                images = images + Resources.And_Others;
-            }
             // The subject is the formatted job line, a period, the images label, and then the same
             // capped list of at most three names.
-            res = res + "." + Resources.Images + images;
+            res = res + "." + Resources.Images + GetImageListText(job);
 
             return res;
+        }
+
+        private string GetImageListText(IJob job)
+        {
+            List<string> imageLst = GetImageNamesFromJob(job);
+
+            // An empty list gives an empty image text.
+            string images = imageLst.Count > 0 ? imageLst[0] : string.Empty;
+
+            // At most three image names are listed, and " and others" style text is added when
+            // there are more than three. For example, 5 images give "a, b, c" plus that suffix.
+            int min = imageLst.Count < 3 ? imageLst.Count : 3;
+            for (var i = 1; i < min; i++)
+            {
+                images += Resources.SeparatedListValuesFormat(imageLst[i]);
+            }
+
+            if (imageLst.Count > 3)
+            {
+                images += Resources.And_Others;
+            }
+
+            return images;
         }
 
         private List<string> GetImageNamesFromJob(IJob job)
