@@ -30,8 +30,8 @@ namespace QUARORIO.Db.JobTree
 
 		public static PrintStatus GetState(IDbReadonly selector, Guid jobID)
 		{
-			string text = string.Empty;
-			return JobDbUtil.GetCurrentJobState(selector, jobID, ref text);
+			string stateMessage = string.Empty;
+			return JobDbUtil.GetCurrentJobState(selector, jobID, ref stateMessage);
 		}
 
 		public static IQuarorioResult WriteJob(IDbModify accessor, string jobXml, IJob job, out bool isJobInserted)
@@ -45,76 +45,76 @@ namespace QUARORIO.Db.JobTree
 			IQuarorioResult result = jobDbModel.Fill(jobXml, job);
 			if (!result.Succeeded)
 				return result;
-			QUARORIOTable gmgtable = new QUARORIOTable("Job");
-			gmgtable.AddGuidCondition("ID", jobDbModel.ID, Comparasion.equal, true);
-			gmgtable.AddStringColumn("LayoutXml", jobDbModel.LayoutXml);
-			gmgtable.AddDoubleColumn("UsedMediaSize", jobDbModel.UsedMediaSize);
+			QUARORIOTable jobTable = new QUARORIOTable("Job");
+			jobTable.AddGuidCondition("ID", jobDbModel.ID, Comparasion.equal, true);
+			jobTable.AddStringColumn("LayoutXml", jobDbModel.LayoutXml);
+			jobTable.AddDoubleColumn("UsedMediaSize", jobDbModel.UsedMediaSize);
 			if (!string.IsNullOrEmpty(jobDbModel.Name))
 			{
-				gmgtable.AddStringColumn("Name", jobDbModel.Name);
+				jobTable.AddStringColumn("Name", jobDbModel.Name);
 			}
-			gmgtable.AddStringColumn("Printer", jobDbModel.Printer);
-			gmgtable.AddStringColumn("PaperSize", jobDbModel.PaperSizeID);
-			gmgtable.AddStringColumn("Copies", jobDbModel.Copies);
-			gmgtable.AddStringColumn("Priority", jobDbModel.Priority);
-			gmgtable.AddStringColumn("PaperTintSimulation", jobDbModel.PaperTintSimulation);
-			gmgtable.AddStringColumn("AutoPlacement", jobDbModel.AutoPlacement);
-			gmgtable.AddStringColumn("AutoFinish", jobDbModel.AutoFinish);
-			gmgtable.AddStringColumn("Comment", jobDbModel.Comment);
-			gmgtable.AddStringColumn("ObjectInfo", jobDbModel.ObjectInfo);
-			gmgtable.AddDateTimeColumn("Created", jobDbModel.Created);
-			gmgtable.AddStringColumn("SpotDbXml", jobDbModel.SpotDbXml);
-			gmgtable.AddStringColumn("NestingTemplateID", jobDbModel.NestingTemplateID);
-			gmgtable.AddStringColumn("WorkflowPagesSubset", (int)jobDbModel.WorkflowPagesSubset);
-			gmgtable.AddStringColumn("IsExported", jobDbModel.IsExported);
-			gmgtable.AddStringColumn("ImportPath", jobDbModel.ImportPath);
-			gmgtable.AddStringColumn("ReadOnlyImport", jobDbModel.ReadOnlyImport);
-			gmgtable.AddStringColumn("IsImported", jobDbModel.IsImported);
-			gmgtable.AddStringColumn("IsEmbedded", jobDbModel.IsEmbedded);
-			gmgtable.AddStringColumn("ContextID", jobDbModel.ContextID);
-			gmgtable.AddStringColumn("Purpose", jobDbModel.Purpose.ToString());
-			gmgtable.AddStringColumn("JobStatusEmailSettingsXml", jobDbModel.JobStatusEmailSettingsXml);
-			gmgtable.AddStringColumn("JobType", jobDbModel.JobType);
+			jobTable.AddStringColumn("Printer", jobDbModel.Printer);
+			jobTable.AddStringColumn("PaperSize", jobDbModel.PaperSizeID);
+			jobTable.AddStringColumn("Copies", jobDbModel.Copies);
+			jobTable.AddStringColumn("Priority", jobDbModel.Priority);
+			jobTable.AddStringColumn("PaperTintSimulation", jobDbModel.PaperTintSimulation);
+			jobTable.AddStringColumn("AutoPlacement", jobDbModel.AutoPlacement);
+			jobTable.AddStringColumn("AutoFinish", jobDbModel.AutoFinish);
+			jobTable.AddStringColumn("Comment", jobDbModel.Comment);
+			jobTable.AddStringColumn("ObjectInfo", jobDbModel.ObjectInfo);
+			jobTable.AddDateTimeColumn("Created", jobDbModel.Created);
+			jobTable.AddStringColumn("SpotDbXml", jobDbModel.SpotDbXml);
+			jobTable.AddStringColumn("NestingTemplateID", jobDbModel.NestingTemplateID);
+			jobTable.AddStringColumn("WorkflowPagesSubset", (int)jobDbModel.WorkflowPagesSubset);
+			jobTable.AddStringColumn("IsExported", jobDbModel.IsExported);
+			jobTable.AddStringColumn("ImportPath", jobDbModel.ImportPath);
+			jobTable.AddStringColumn("ReadOnlyImport", jobDbModel.ReadOnlyImport);
+			jobTable.AddStringColumn("IsImported", jobDbModel.IsImported);
+			jobTable.AddStringColumn("IsEmbedded", jobDbModel.IsEmbedded);
+			jobTable.AddStringColumn("ContextID", jobDbModel.ContextID);
+			jobTable.AddStringColumn("Purpose", jobDbModel.Purpose.ToString());
+			jobTable.AddStringColumn("JobStatusEmailSettingsXml", jobDbModel.JobStatusEmailSettingsXml);
+			jobTable.AddStringColumn("JobType", jobDbModel.JobType);
 			if (jobDbModel.LastPrinted == DateTime.MinValue)
 			{
-				gmgtable.AddDateTimeColumn("LastPrinted", null);
+				jobTable.AddDateTimeColumn("LastPrinted", null);
 			}
 			else
 			{
-				gmgtable.AddDateTimeColumn("LastPrinted", jobDbModel.LastPrinted);
+				jobTable.AddDateTimeColumn("LastPrinted", jobDbModel.LastPrinted);
 			}
-			gmgtable.AddStringColumn("ColorProcessXml", jobDbModel.CpXml);
-			gmgtable.AddStringColumn("PaperSettingsXml", jobDbModel.PaperSettingsXml);
-			gmgtable.AddStringColumn("LayerJobsXml", jobDbModel.LayerJobsXml);
+			jobTable.AddStringColumn("ColorProcessXml", jobDbModel.CpXml);
+			jobTable.AddStringColumn("PaperSettingsXml", jobDbModel.PaperSettingsXml);
+			jobTable.AddStringColumn("LayerJobsXml", jobDbModel.LayerJobsXml);
 			// Update first and insert only on 0 rows, so one call both edits and creates. -1 means
 			// the update failed and aborts before any insert.
-			int num = accessor.Update(gmgtable);
-			if (num == -1)
+			int affectedRows = accessor.Update(jobTable);
+			if (affectedRows == -1)
 				return QuarorioResultFactory.GetErrorFromException(new InvalidOperationException("Color process"));
-			if (num == 0)
+			if (affectedRows == 0)
 			{
 				isJobInserted = true;
-				string text;
+				string serialNumber;
 				// Serial numbers are taken only for new jobs, 4 digits wide. The same number also
 				// forms the default name, for example "Job_0042".
-				if (!JobDbUtil.GetNextUniqueID(accessor, 4, out text))
+				if (!JobDbUtil.GetNextUniqueID(accessor, 4, out serialNumber))
 				{
 					return QuarorioResultFactory.GetErrorFromException(new InvalidOperationException("Could not evaluate next sequence value"));
 				}
 				if (string.IsNullOrEmpty(jobDbModel.Name))
 				{
-					jobDbModel.Name = "Job_" + text;
-					gmgtable.AddStringColumn("Name", jobDbModel.Name);
+					jobDbModel.Name = "Job_" + serialNumber;
+					jobTable.AddStringColumn("Name", jobDbModel.Name);
 				}
 				else if (jobDbModel.Purpose != PrintJobPurpose.VirtualProof && JobDbUtil.IsJobNameInUse(accessor, jobDbModel.Name))
 				{
-					string text2 = jobDbModel.Name;
-					if (!text2.StartsWith(Resources.Dialogs_Image_CopyOf))
+					string uniqueName = jobDbModel.Name;
+					if (!uniqueName.StartsWith(Resources.Dialogs_Image_CopyOf))
 					{
-						text2 = Resources.Dialogs_Image_CopyOf + " " + text2;
-						if (JobDbUtil.IsJobNameInUse(accessor, text2))
+						uniqueName = Resources.Dialogs_Image_CopyOf + " " + uniqueName;
+						if (JobDbUtil.IsJobNameInUse(accessor, uniqueName))
 						{
-							text2 = JobDbUtil.AddNumberSuffix(accessor, text2);
+							uniqueName = JobDbUtil.AddNumberSuffix(accessor, uniqueName);
 						}
 					}
 					else
@@ -124,43 +124,43 @@ namespace QUARORIO.Db.JobTree
 						// number rather than "Copy of X [3] [1]". A suffix of two or more digits
 						// is kept and a new one is appended. A name shorter than 4 characters here
 						// would throw.
-						if (text2[text2.Length - 1] == ']' && text2[text2.Length - 3] == '[' && text2[text2.Length - 4] == ' ')
+						if (uniqueName[uniqueName.Length - 1] == ']' && uniqueName[uniqueName.Length - 3] == '[' && uniqueName[uniqueName.Length - 4] == ' ')
 						{
-							text2 = text2.Remove(text2.Length - 4, 4);
+							uniqueName = uniqueName.Remove(uniqueName.Length - 4, 4);
 						}
-						text2 = JobDbUtil.AddNumberSuffix(accessor, text2);
+						uniqueName = JobDbUtil.AddNumberSuffix(accessor, uniqueName);
 					}
-					jobDbModel.Name = text2;
-					gmgtable.ChangeColumnValue("Name", jobDbModel.Name);
+					jobDbModel.Name = uniqueName;
+					jobTable.ChangeColumnValue("Name", jobDbModel.Name);
 				}
-				gmgtable.AddStringColumn("SerialNr", text);
-				gmgtable.AddStringColumn("ID", jobDbModel.ID);
-				num = accessor.Insert(gmgtable);
-				if (num <= 0)
+				jobTable.AddStringColumn("SerialNr", serialNumber);
+				jobTable.AddStringColumn("ID", jobDbModel.ID);
+				affectedRows = accessor.Insert(jobTable);
+				if (affectedRows <= 0)
 				{
 					return QuarorioResultFactory.GetErrorFromException(new InvalidOperationException());
 				}
 			}
-			QUARORIOTable gmgtable2 = new QUARORIOTable("JobState");
-			gmgtable2.AddGuidCondition("Job", jobDbModel.ID, Comparasion.equal, true);
-			gmgtable2.AddStringColumn("Message", DbUtil.TruncateLongMessage(jobDbModel.Message));
+			QUARORIOTable jobStateTable = new QUARORIOTable("JobState");
+			jobStateTable.AddGuidCondition("Job", jobDbModel.ID, Comparasion.equal, true);
+			jobStateTable.AddStringColumn("Message", DbUtil.TruncateLongMessage(jobDbModel.Message));
 			// A job row that was just inserted has no state row yet, so the update is skipped and
 			// 0 forces the insert branch.
-			num = (isJobInserted ? 0 : accessor.Update(gmgtable2));
-			if (num == -1)
+			affectedRows = (isJobInserted ? 0 : accessor.Update(jobStateTable));
+			if (affectedRows == -1)
 				return QuarorioResultFactory.GetErrorFromException(new InvalidOperationException("Color process"));
-			if (num == 0)
+			if (affectedRows == 0)
 			{
-				gmgtable2.AddStringColumn("ID", Guid.NewGuid());
-				gmgtable2.AddStringColumn("Job", jobDbModel.ID);
-				gmgtable2.AddStringColumn("State", jobDbModel.State);
-				gmgtable2.AddStringColumn("WaitForUserActionState", jobDbModel.WaitForUserActionState);
+				jobStateTable.AddStringColumn("ID", Guid.NewGuid());
+				jobStateTable.AddStringColumn("Job", jobDbModel.ID);
+				jobStateTable.AddStringColumn("State", jobDbModel.State);
+				jobStateTable.AddStringColumn("WaitForUserActionState", jobDbModel.WaitForUserActionState);
 				// New state rows always start with the job not on hold, and State and
 				// WaitForUserActionState are set only on insert. Later saves through this method
 				// update only Message.
-				gmgtable2.AddStringColumn("PutJobOnHold", false);
-				num = accessor.Insert(gmgtable2);
-				if (num <= 0)
+				jobStateTable.AddStringColumn("PutJobOnHold", false);
+				affectedRows = accessor.Insert(jobStateTable);
+				if (affectedRows <= 0)
 				{
 					return QuarorioResultFactory.GetErrorFromException(new InvalidOperationException());
 				}
@@ -193,9 +193,9 @@ namespace QUARORIO.Db.JobTree
 			}
 			else
 			{
-				QUARORIOTable gmgtable = new QUARORIOTable("SideJob");
-				gmgtable.AddGuidCondition("MainJobID", model.ID, Comparasion.equal, true);
-				accessor.Delete(gmgtable);
+				QUARORIOTable sideJobTable = new QUARORIOTable("SideJob");
+				sideJobTable.AddGuidCondition("MainJobID", model.ID, Comparasion.equal, true);
+				accessor.Delete(sideJobTable);
 			}
 			return QuarorioResultFactory.GetSuccess();
 		}
@@ -204,12 +204,12 @@ namespace QUARORIO.Db.JobTree
 		{
 			// Suffixes are tried from 1 upward until the name is free, so the lowest unused number
 			// wins. Each try costs a query.
-			int num = 1;
-			while (JobDbUtil.IsJobNameInUse(accessor, jobName + " [" + num.ToString() + "]"))
+			int suffix = 1;
+			while (JobDbUtil.IsJobNameInUse(accessor, jobName + " [" + suffix.ToString() + "]"))
 			{
-				num++;
+				suffix++;
 			}
-			jobName = jobName + " [" + num.ToString() + "]";
+			jobName = jobName + " [" + suffix.ToString() + "]";
 			return jobName;
 		}
 
@@ -222,14 +222,14 @@ namespace QUARORIO.Db.JobTree
 			// Created, then lowest SerialNr. Only the first row is used. When no row matches, the
 			// call succeeds and jobID stays Guid.Empty.
 			SelectTable selectTable = new SelectTable("JobState");
-			SelectTable selectTable2 = new SelectTable("Job");
-			selectTable2.AddStringColumn("ID");
-			selectTable.AddJoin(SelectTable.JoinSolutionType.Inner, selectTable.TableName, "Job", selectTable2);
-			selectTable.AddJoinGuidCondition("Printer", printerID, Comparasion.equal, true, selectTable2);
+			SelectTable jobSelectTable = new SelectTable("Job");
+			jobSelectTable.AddStringColumn("ID");
+			selectTable.AddJoin(SelectTable.JoinSolutionType.Inner, selectTable.TableName, "Job", jobSelectTable);
+			selectTable.AddJoinGuidCondition("Printer", printerID, Comparasion.equal, true, jobSelectTable);
 			selectTable.AddStringCondition("State", PrintStatus.Ready.ToString(), Comparasion.equal, true);
-			selectTable.AddJoinSortingColumn("Priority", true, selectTable2);
-			selectTable.AddJoinSortingColumn("Created", true, selectTable2);
-			selectTable.AddJoinSortingColumn("SerialNr", true, selectTable2);
+			selectTable.AddJoinSortingColumn("Priority", true, jobSelectTable);
+			selectTable.AddJoinSortingColumn("Created", true, jobSelectTable);
+			selectTable.AddJoinSortingColumn("SerialNr", true, jobSelectTable);
 			selectTable.AddStringColumn("Job");
 			selectTable.AddStringColumn("WaitForUserActionState");
 			selectTable.AddStringColumn("PutJobOnHold");
@@ -251,10 +251,10 @@ namespace QUARORIO.Db.JobTree
 
 		public static string GetImportPath(IDbReadonly selector, Guid jobID)
 		{
-			QUARORIOTable gmgtable = new QUARORIOTable("Job");
-			gmgtable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
-			gmgtable.AddStringColumn("ImportPath");
-			DataSet dataSet = selector.Select(gmgtable);
+			QUARORIOTable jobTable = new QUARORIOTable("Job");
+			jobTable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
+			jobTable.AddStringColumn("ImportPath");
+			DataSet dataSet = selector.Select(jobTable);
 			if (dataSet == null || dataSet.Tables.Count != 1)
 			{
 				return null;
@@ -279,13 +279,13 @@ namespace QUARORIO.Db.JobTree
 		public static IQuarorioResult ReadJob(IDbReadonly selector, DbUnit unitHlp, Guid jobID, out IJob job)
 		{
 			job = null;
-			string text;
-			IQuarorioResult result = JobDbUtil.ReadJob(selector, unitHlp, jobID, false, out text);
+			string jobXml;
+			IQuarorioResult result = JobDbUtil.ReadJob(selector, unitHlp, jobID, false, out jobXml);
 			if (result.IsError)
 			{
 				return result;
 			}
-			return JobTreeAccessorFactory.CreateJobTreeAccessor().CreateJob(text, out job);
+			return JobTreeAccessorFactory.CreateJobTreeAccessor().CreateJob(jobXml, out job);
 		}
 
 		public static IQuarorioResult ReadJob(IDbReadonly selector, DbUnit unitHlp, Guid jobID, bool readFrameIDs, out string jobXml)
@@ -300,9 +300,9 @@ namespace QUARORIO.Db.JobTree
 			}
 			jobXml = string.Empty;
 			SelectTable selectTable = new SelectTable("JobState");
-			SelectTable selectTable2 = new SelectTable("Job");
-			selectTable2.AddStringColumn("ID");
-			selectTable.AddJoin(SelectTable.JoinSolutionType.Inner, selectTable.TableName, "Job", selectTable2);
+			SelectTable jobSelectTable = new SelectTable("Job");
+			jobSelectTable.AddStringColumn("ID");
+			selectTable.AddJoin(SelectTable.JoinSolutionType.Inner, selectTable.TableName, "Job", jobSelectTable);
 			selectTable.AddNumericColumn("LastUpdate");
 			selectTable.AddStringColumn("WaitForUserActionState");
 			selectTable.AddStringColumn("Message");
@@ -336,7 +336,7 @@ namespace QUARORIO.Db.JobTree
 			selectTable.AddFunctionalColumn("Job.JobStatusEmailSettingsXml AS JobStatusEmailSettingsXml");
 			selectTable.AddFunctionalColumn("Job.JobType AS JobType");
 			selectTable.AddFunctionalColumn("Job.WorkflowPagesSubset AS WorkflowPagesSubset");
-			selectTable.AddJoinGuidCondition("ID", jobID, Comparasion.equal, false, selectTable2);
+			selectTable.AddJoinGuidCondition("ID", jobID, Comparasion.equal, false, jobSelectTable);
 			DataSet dataSet = selector.Select(selectTable);
 			if (dataSet == null)
 			{
@@ -348,14 +348,14 @@ namespace QUARORIO.Db.JobTree
 			}
 			IDbField2Model idbField2Model = selector.Adaption.FieldCast.Item1;
 			DataRow dataRow = dataSet.Tables[0].Rows[0];
-			string text;
-			string text2;
-			string text3;
-			bool flag;
+			string assemblyName;
+			string typeName;
+			string printerInfoXml;
+			bool gaplessPaperTint;
 			// ObjectInfo supplies the assembly and type attributes the job is created from, the
 			// GaplessPaperTint flag and the printer information block. A missing or broken
 			// ObjectInfo fails the whole read.
-			IQuarorioResult result = JobDbUtil.GetJobObjectInfoFromXml(idbField2Model.Cast<string>(dataRow["ObjectInfo"]), out text, out text2, out text3, out flag);
+			IQuarorioResult result = JobDbUtil.GetJobObjectInfoFromXml(idbField2Model.Cast<string>(dataRow["ObjectInfo"]), out assemblyName, out typeName, out printerInfoXml, out gaplessPaperTint);
 			if (!result.Succeeded)
 			{
 				return result;
@@ -370,8 +370,8 @@ namespace QUARORIO.Db.JobTree
 				}
 			}
 			writer.WriteStartElement("Job");
-			writer.WriteAttributeString("assembly", text);
-			writer.WriteAttributeString("type", text2);
+			writer.WriteAttributeString("assembly", assemblyName);
+			writer.WriteAttributeString("type", typeName);
 			writer.WriteElementString("ID", jobID.ToString());
 			// Layout, colour process, paper settings and spot XML are stored as finished fragments
 			// and pasted in raw. Their content must be well-formed, because the writer does not
@@ -384,7 +384,7 @@ namespace QUARORIO.Db.JobTree
 			writer.WriteElementString("Copies", idbField2Model.Cast<int>(dataRow["Copies"]).ToString());
 			writer.WriteElementString("Priority", idbField2Model.Cast<int>(dataRow["Priority"]).ToString());
 			writer.WriteElementString("PaperTintSimulation", idbField2Model.Cast<bool>(dataRow["PaperTintSimulation"]).ToString().ToLower());
-			writer.WriteElementString("GaplessPaperTint", flag.ToString().ToLower());
+			writer.WriteElementString("GaplessPaperTint", gaplessPaperTint.ToString().ToLower());
 			writer.WriteElementString("AutoPlacement", idbField2Model.Cast<bool>(dataRow["AutoPlacement"]).ToString().ToLower());
 			writer.WriteElementString("AutoFinish", idbField2Model.Cast<bool>(dataRow["AutoFinish"]).ToString().ToLower());
 			writer.WriteElementString("JobType", idbField2Model.Cast<JobType?>(dataRow["JobType"]).GetValueOrDefault().ToString());
@@ -394,73 +394,73 @@ namespace QUARORIO.Db.JobTree
 			writer.WriteElementString("State", idbField2Model.Cast<string>(dataRow["State"]));
 			DateTime dateTime = idbField2Model.Cast<DateTime>(dataRow["Created"]);
 			writer.WriteElementString("Created", XmlConvert.ToString(dateTime, XmlDateTimeSerializationMode.Utc));
-			DateTime? num = idbField2Model.Cast<DateTime?>(dataRow["LastPrinted"]);
-			if (num != null)
+			DateTime? lastPrinted = idbField2Model.Cast<DateTime?>(dataRow["LastPrinted"]);
+			if (lastPrinted != null)
 			{
-				writer.WriteElementString("LastPrinted", XmlConvert.ToString(num.Value, XmlDateTimeSerializationMode.Utc));
+				writer.WriteElementString("LastPrinted", XmlConvert.ToString(lastPrinted.Value, XmlDateTimeSerializationMode.Utc));
 			}
-			string text4 = idbField2Model.Cast<string>(dataRow["IsImported"]);
-			bool flag2 = false;
+			string isImported = idbField2Model.Cast<string>(dataRow["IsImported"]);
+			bool defaultFlag = false;
 			// Empty or null flags read as "false". Boolean strings are lower-cased to match the
 			// XML boolean form.
-			string text5 = WithFallback(text4, flag2.ToString());
-			writer.WriteElementString("IsImported", text5.ToLower());
-			string text6 = idbField2Model.Cast<string>(dataRow["IsEmbedded"]);
-			flag2 = false;
-			string text7 = WithFallback(text6, flag2.ToString());
-			writer.WriteElementString("IsEmbedded", text7.ToLower());
-			Guid? num2 = idbField2Model.Cast<Guid?>(dataRow["ContextID"]);
-			Guid guid = (num2 == null) ? Guid.Empty : num2.GetValueOrDefault();
-			writer.WriteElementString("ContextID", guid.ToString());
-			string text8 = idbField2Model.Cast<string>(dataRow["Purpose"]);
-			if (!string.IsNullOrEmpty(text8))
+			string isImportedText = WithFallback(isImported, defaultFlag.ToString());
+			writer.WriteElementString("IsImported", isImportedText.ToLower());
+			string isEmbedded = idbField2Model.Cast<string>(dataRow["IsEmbedded"]);
+			defaultFlag = false;
+			string isEmbeddedText = WithFallback(isEmbedded, defaultFlag.ToString());
+			writer.WriteElementString("IsEmbedded", isEmbeddedText.ToLower());
+			Guid? storedContextID = idbField2Model.Cast<Guid?>(dataRow["ContextID"]);
+			Guid contextID = (storedContextID == null) ? Guid.Empty : storedContextID.GetValueOrDefault();
+			writer.WriteElementString("ContextID", contextID.ToString());
+			string purpose = idbField2Model.Cast<string>(dataRow["Purpose"]);
+			if (!string.IsNullOrEmpty(purpose))
 			{
-				writer.WriteElementString("Purpose", text8);
+				writer.WriteElementString("Purpose", purpose);
 			}
 			writer.WriteElementString("LastUpdate", idbField2Model.Cast<long>(dataRow["LastUpdate"]).ToString());
 			writer.WriteRaw(idbField2Model.Cast<string>(dataRow["ColorProcessXml"]));
 			writer.WriteRaw(idbField2Model.Cast<string>(dataRow["PaperSettingsXml"]));
 			writer.WriteRaw(idbField2Model.Cast<string>(dataRow["SpotDbXml"]));
-			string text9 = idbField2Model.Cast<string>(dataRow["LayerJobsXml"]);
-			if (!string.IsNullOrEmpty(text9))
+			string layerJobsXml = idbField2Model.Cast<string>(dataRow["LayerJobsXml"]);
+			if (!string.IsNullOrEmpty(layerJobsXml))
 			{
-				writer.WriteRaw(text9);
+				writer.WriteRaw(layerJobsXml);
 			}
 			writer.WriteElementString("NestingTemplateID", idbField2Model.Cast<Guid>(dataRow["NestingTemplateID"]).ToString());
-			int? num3 = idbField2Model.Cast<int?>(dataRow["WorkflowPagesSubset"]);
+			int? pagesSubset = idbField2Model.Cast<int?>(dataRow["WorkflowPagesSubset"]);
 			// A null WorkflowPagesSubset is read as enum value 0.
-			Subset subset = (Subset)(num3 ?? 0);
+			Subset subset = (Subset)(pagesSubset ?? 0);
 			writer.WriteElementString("WorkflowPagesSubset", subset.ToString());
-			string text10 = idbField2Model.Cast<string>(dataRow["IsExported"]);
-			flag2 = false;
-			string text11 = WithFallback(text10, flag2.ToString());
-			writer.WriteElementString("IsExported", text11.ToLower());
+			string isExported = idbField2Model.Cast<string>(dataRow["IsExported"]);
+			defaultFlag = false;
+			string isExportedText = WithFallback(isExported, defaultFlag.ToString());
+			writer.WriteElementString("IsExported", isExportedText.ToLower());
 			writer.WriteElementString("ImportPath", idbField2Model.Cast<string>(dataRow["ImportPath"])?.TrimEnd(default(char[])) ?? string.Empty);
 			writer.WriteElementString("ReadOnlyImport", idbField2Model.Cast<bool>(dataRow["ReadOnlyImport"]).ToString().ToLower());
 			writer.WriteElementString("WaitForUserActionState", idbField2Model.Cast<string>(dataRow["WaitForUserActionState"]));
-			writer.WriteRaw(text3);
-			string text12 = null;
+			writer.WriteRaw(printerInfoXml);
+			string imageIDsXml = null;
 			if (readFrameIDs)
 			{
-				result = JobDbUtil.GetImageIds(selector, jobID, out text12);
+				result = JobDbUtil.GetImageIds(selector, jobID, out imageIDsXml);
 				if (!result.Succeeded)
 				{
 					return result;
 				}
-				if (!string.IsNullOrEmpty(text12))
+				if (!string.IsNullOrEmpty(imageIDsXml))
 				{
-					writer.WriteRaw(text12);
+					writer.WriteRaw(imageIDsXml);
 				}
 			}
 			writer.WriteEndElement();
 			jobXml = writer.GetXml();
-			string text13 = string.Empty;
+			string sideJobsXml = string.Empty;
 			// Side jobs are added before the closing Job tag after the main element is done.
 			// Errors from reading them are not checked here.
-			SideJobDbUtil.ReadSideJobs(selector, jobID, ref text13);
-			if (!string.IsNullOrEmpty(text13))
+			SideJobDbUtil.ReadSideJobs(selector, jobID, ref sideJobsXml);
+			if (!string.IsNullOrEmpty(sideJobsXml))
 			{
-				jobXml = jobXml.Insert(jobXml.LastIndexOf("</Job>"), text13);
+				jobXml = jobXml.Insert(jobXml.LastIndexOf("</Job>"), sideJobsXml);
 			}
 			// Stored layouts can be in a different length unit than the database's current one. In
 			// that case the job is rebuilt, converted and serialised again. The frame ID block is
@@ -478,13 +478,13 @@ namespace QUARORIO.Db.JobTree
 				return result;
 			}
 			LengthUnit lengthUnit;
-			Dictionary<LengthUnit, Guid> dictionary;
-			result = UnitUtils.GetUnit(selector, unitHlp, out lengthUnit, out dictionary);
+			Dictionary<LengthUnit, Guid> unitList;
+			result = UnitUtils.GetUnit(selector, unitHlp, out lengthUnit, out unitList);
 			if (!result.Succeeded)
 			{
 				return result;
 			}
-			result = jobTreeAccessor.ChangeUnit(UnitUtils.GetScreenSizeUnit(selector), lengthUnit, dictionary, job);
+			result = jobTreeAccessor.ChangeUnit(UnitUtils.GetScreenSizeUnit(selector), lengthUnit, unitList, job);
 			if (!result.Succeeded)
 			{
 				return result;
@@ -498,9 +498,9 @@ namespace QUARORIO.Db.JobTree
 			{
 				return QuarorioResultFactory.GetErrorFromException(new ArgumentNullException("No job xml"));
 			}
-			if (!string.IsNullOrEmpty(text12))
+			if (!string.IsNullOrEmpty(imageIDsXml))
 			{
-				jobXml = jobXml.Insert(jobXml.LastIndexOf("</Job>"), text12);
+				jobXml = jobXml.Insert(jobXml.LastIndexOf("</Job>"), imageIDsXml);
 			}
 			writer.Close();
 			return QuarorioResultFactory.GetSuccess();
@@ -520,25 +520,25 @@ namespace QUARORIO.Db.JobTree
 			{
 				return result;
 			}
-			QUARORIOTable gmgtable = new QUARORIOTable("JobState");
-			gmgtable.AddGuidCondition("Job", jobID, Comparasion.equal, true);
-			int num = accessor.Delete(gmgtable);
-			if (num == -1)
+			QUARORIOTable jobStateTable = new QUARORIOTable("JobState");
+			jobStateTable.AddGuidCondition("Job", jobID, Comparasion.equal, true);
+			int deletedStateRows = accessor.Delete(jobStateTable);
+			if (deletedStateRows == -1)
 				return QuarorioResultFactory.GetErrorFromException(new InvalidOperationException("Can´t delete job state"));
 			// Missing state or job rows give only a warning, so deleting a half-stored job still
 			// succeeds.
-			if (num == 0)
+			if (deletedStateRows == 0)
 				result = QuarorioResultFactory.GetWarningFromException(new ArgumentException());
-			QUARORIOTable gmgtable2 = new QUARORIOTable("SideJob");
-			gmgtable2.AddGuidCondition("MainJobID", jobID, Comparasion.equal, true);
-			if (accessor.Delete(gmgtable2) < 0)
+			QUARORIOTable sideJobTable = new QUARORIOTable("SideJob");
+			sideJobTable.AddGuidCondition("MainJobID", jobID, Comparasion.equal, true);
+			if (accessor.Delete(sideJobTable) < 0)
 				return QuarorioResultFactory.GetErrorFromException(new InvalidOperationException("Can´t delete side job"));
-			QUARORIOTable gmgtable3 = new QUARORIOTable("Job");
-			gmgtable3.AddGuidCondition("ID", jobID, Comparasion.equal, true);
-			int num2 = accessor.Delete(gmgtable3);
-			if (num2 == -1)
+			QUARORIOTable jobTable = new QUARORIOTable("Job");
+			jobTable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
+			int deletedJobRows = accessor.Delete(jobTable);
+			if (deletedJobRows == -1)
 				return QuarorioResultFactory.GetErrorFromException(new InvalidOperationException("Can´t delete job"));
-			if (num2 == 0)
+			if (deletedJobRows == 0)
 				result = QuarorioResultFactory.GetWarningFromException(new ArgumentException());
 			return result;
 		}
@@ -560,12 +560,12 @@ namespace QUARORIO.Db.JobTree
 			DataSet dataSet = accessor.Select(new ValueTuple<string, IEnumerable<DbParameter>>("SELECT [SeqID] FROM [FrameJobSequencer]", null));
 			if (dataSet != null && dataSet.Tables != null && dataSet.Tables[0].Rows != null && dataSet.Tables[0].Rows.Count != 0)
 			{
-				long num = accessor.Adaption.FieldCast.Item1.Cast<long>(dataSet.Tables[0].Rows[0][0]);
+				long seqID = accessor.Adaption.FieldCast.Item1.Cast<long>(dataSet.Tables[0].Rows[0][0]);
 				if (accessor.Delete(new ValueTuple<string, IEnumerable<DbParameter>>("DELETE FROM [FrameJobSequencer]", null)) < 0)
 				{
 					return false;
 				}
-				id = num.ToString();
+				id = seqID.ToString();
 				// The id is forced to exactly `length` characters. Short ids are zero-padded (42
 				// becomes "0042"). Long ids keep only their last digits (123456 becomes "3456"),
 				// so serial numbers can repeat after wrapping.
@@ -594,11 +594,11 @@ namespace QUARORIO.Db.JobTree
 		public static IQuarorioResult CountImagesOfJob(IDbReadonly selector, Guid jobID, out int imageCount)
 		{
 			imageCount = 0;
-			int num = 0;
-			QUARORIOTable gmgtable = new QUARORIOTable("Frame");
-			gmgtable.AddGuidCondition("JobID", jobID, Comparasion.equal, true);
-			gmgtable.AddStringColumn("ImageDefXml");
-			DataSet dataSet = selector.Select(gmgtable);
+			int count = 0;
+			QUARORIOTable frameTable = new QUARORIOTable("Frame");
+			frameTable.AddGuidCondition("JobID", jobID, Comparasion.equal, true);
+			frameTable.AddStringColumn("ImageDefXml");
+			DataSet dataSet = selector.Select(frameTable);
 			if (dataSet == null)
 			{
 				return QuarorioResultFactory.GetErrorFromException(new InvalidOperationException("Can´t select frame"));
@@ -609,19 +609,19 @@ namespace QUARORIO.Db.JobTree
 				DataRow dataRow = (DataRow)obj;
 				if (!string.IsNullOrEmpty(idbField2Model.Cast<string>(dataRow["ImageDefXml"])))
 				{
-					num++;
+					count++;
 				}
 			}
-			imageCount = num;
+			imageCount = count;
 			return QuarorioResultFactory.GetSuccess();
 		}
 
 		public static int GetJobPriority(IDbReadonly selector, Guid jobID)
 		{
-			QUARORIOTable gmgtable = new QUARORIOTable("Job");
-			gmgtable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
-			gmgtable.AddStringColumn("Priority");
-			DataSet dataSet = selector.Select(gmgtable);
+			QUARORIOTable jobTable = new QUARORIOTable("Job");
+			jobTable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
+			jobTable.AddStringColumn("Priority");
+			DataSet dataSet = selector.Select(jobTable);
 			if (dataSet != null && dataSet.Tables[0].Rows.Count > 0)
 			{
 				DataRow dataRow = dataSet.Tables[0].Rows[0];
@@ -636,10 +636,10 @@ namespace QUARORIO.Db.JobTree
 
 		public static bool IsJobNameInUse(IDbReadonly selector, string jobName)
 		{
-			QUARORIOTable gmgtable = new QUARORIOTable("Job");
-			gmgtable.AddStringCondition("Name", jobName, Comparasion.equal, true);
-			gmgtable.AddStringColumn("Priority");
-			DataSet dataSet = selector.Select(gmgtable);
+			QUARORIOTable jobTable = new QUARORIOTable("Job");
+			jobTable.AddStringCondition("Name", jobName, Comparasion.equal, true);
+			jobTable.AddStringColumn("Priority");
+			DataSet dataSet = selector.Select(jobTable);
 			if (dataSet != null && dataSet.Tables[0].Rows.Count > 0)
 			{
 				DataRow dataRow = dataSet.Tables[0].Rows[0];
@@ -654,35 +654,35 @@ namespace QUARORIO.Db.JobTree
 
 		public static IQuarorioResult WriteJobPriority(IDbModify accessor, Guid jobID, int priority)
 		{
-			QUARORIOTable gmgtable = new QUARORIOTable("Job");
-			gmgtable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
-			gmgtable.AddStringColumn("Priority", priority);
-			if (accessor.Update(gmgtable) <= 0)
+			QUARORIOTable jobTable = new QUARORIOTable("Job");
+			jobTable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
+			jobTable.AddStringColumn("Priority", priority);
+			if (accessor.Update(jobTable) <= 0)
 				return QuarorioResultFactory.GetCustomError(Resources.Error_DatabaseError);
 			return QuarorioResultFactory.GetSuccess();
 		}
 
 		public static IQuarorioResult WriteJobName(IDbModify accessor, Guid jobID, string jobName)
 		{
-			QUARORIOTable gmgtable = new QUARORIOTable("Job");
-			gmgtable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
-			gmgtable.AddStringColumn("Name", jobName);
-			if (accessor.Update(gmgtable) <= 0)
+			QUARORIOTable jobTable = new QUARORIOTable("Job");
+			jobTable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
+			jobTable.AddStringColumn("Name", jobName);
+			if (accessor.Update(jobTable) <= 0)
 				return QuarorioResultFactory.GetCustomError(Resources.Error_DatabaseError);
 			return QuarorioResultFactory.GetSuccess();
 		}
 
 		public static JobState ReadJobState(IDbReadonly selector, Guid jobID)
 		{
-			QUARORIOTable gmgtable = new QUARORIOTable("JobState");
-			gmgtable.AddGuidCondition("Job", jobID, Comparasion.equal, true);
-			gmgtable.AddStringColumn("Job");
-			gmgtable.AddStringColumn("State");
-			gmgtable.AddStringColumn("Message");
-			gmgtable.AddStringColumn("WaitForUserActionState");
-			gmgtable.AddStringColumn("PutJobOnHold");
-			gmgtable.AddNumericColumn("LastUpdate");
-			DataSet dataSet = selector.Select(gmgtable);
+			QUARORIOTable jobStateTable = new QUARORIOTable("JobState");
+			jobStateTable.AddGuidCondition("Job", jobID, Comparasion.equal, true);
+			jobStateTable.AddStringColumn("Job");
+			jobStateTable.AddStringColumn("State");
+			jobStateTable.AddStringColumn("Message");
+			jobStateTable.AddStringColumn("WaitForUserActionState");
+			jobStateTable.AddStringColumn("PutJobOnHold");
+			jobStateTable.AddNumericColumn("LastUpdate");
+			DataSet dataSet = selector.Select(jobStateTable);
 			if (dataSet == null || dataSet.Tables[0].Rows.Count == 0)
 			{
 				return null;
@@ -704,13 +704,13 @@ namespace QUARORIO.Db.JobTree
 
 		public static List<Guid> GetAllReadyJobIds(IDbReadonly selector)
 		{
-			QUARORIOTable gmgtable = new QUARORIOTable("JobState");
-			gmgtable.AddStringCondition("State", PrintStatus.Ready.ToString(), Comparasion.equal, true);
-			gmgtable.AddStringColumn("Job");
+			QUARORIOTable jobStateTable = new QUARORIOTable("JobState");
+			jobStateTable.AddStringCondition("State", PrintStatus.Ready.ToString(), Comparasion.equal, true);
+			jobStateTable.AddStringColumn("Job");
 			List<Guid> result = null;
 			// Returns null both when the select fails and when no job is ready. Callers cannot
 			// tell these apart.
-			if (!selector.Select(gmgtable, delegate(DbDataReader reader)
+			if (!selector.Select(jobStateTable, delegate(DbDataReader reader)
 			{
 				int ordinal = reader.GetOrdinal("Job");
 				while (reader.Read())
@@ -729,36 +729,36 @@ namespace QUARORIO.Db.JobTree
 
 		public static IQuarorioResult WriteJobState(IDbModify accessor, JobState readenState, PrintStatus state, int waitForUserActionUseCase, bool? putJobOnHold, string message, ref long lastID)
 		{
-			bool value;
+			bool storedPutJobOnHold;
 			if (putJobOnHold == null)
 			{
 				// A null putJobOnHold keeps the stored flag. Anything not parseable as true counts
 				// as false.
-				putJobOnHold = new bool?(bool.TryParse(readenState.PutJobOnHold, out value) && value);
+				putJobOnHold = new bool?(bool.TryParse(readenState.PutJobOnHold, out storedPutJobOnHold) && storedPutJobOnHold);
 			}
-			string text;
+			string waitForUserActionState;
 			// Undefined use-case numbers, such as a sentinel, keep the stored wait state. If that
 			// does not parse either, SYSTEM_IS_IDLE is used.
 			if (Enum.IsDefined(typeof(WaitForUserActionUseCase), waitForUserActionUseCase))
 			{
-				WaitForUserActionUseCase waitForUserActionUseCase2 = (WaitForUserActionUseCase)waitForUserActionUseCase;
-				text = waitForUserActionUseCase2.ToString();
+				WaitForUserActionUseCase useCase = (WaitForUserActionUseCase)waitForUserActionUseCase;
+				waitForUserActionState = useCase.ToString();
 			}
 			else
 			{
-				WaitForUserActionUseCase waitForUserActionUseCase3;
-				if (!Enum.TryParse<WaitForUserActionUseCase>(readenState.WaitForUserActionState, true, out waitForUserActionUseCase3))
+				WaitForUserActionUseCase storedUseCase;
+				if (!Enum.TryParse<WaitForUserActionUseCase>(readenState.WaitForUserActionState, true, out storedUseCase))
 				{
-					waitForUserActionUseCase3 = WaitForUserActionUseCase.SYSTEM_IS_IDLE;
+					storedUseCase = WaitForUserActionUseCase.SYSTEM_IS_IDLE;
 				}
-				text = waitForUserActionUseCase3.ToString();
+				waitForUserActionState = storedUseCase.ToString();
 			}
 			// The row is written only when state or message changed, or when the job waits for a
 			// user and the wait reason changed. Otherwise the stored LastUpdate is passed back
 			// through lastID with no write.
-			if (state != readenState.State || message != readenState.Message || (state == PrintStatus.NeedUserAction && !(readenState.WaitForUserActionState == text)))
+			if (state != readenState.State || message != readenState.Message || (state == PrintStatus.NeedUserAction && !(readenState.WaitForUserActionState == waitForUserActionState)))
 			{
-				bool flag = false;
+				bool writeLastUpdate = false;
 				// For end states (FinishedOk, FinishedWarning, None, CouldntProcess, Broken) a
 				// caller-supplied lastID works as an optimistic check. If it differs from the
 				// stored LastUpdate the write is refused. If it matches it is bumped and stored,
@@ -773,7 +773,7 @@ namespace QUARORIO.Db.JobTree
 							return QuarorioResultFactory.GetCustomError("Could not execute method");
 						}
 						lastID += 1L;
-						flag = true;
+						writeLastUpdate = true;
 					}
 					else
 					{
@@ -784,15 +784,15 @@ namespace QUARORIO.Db.JobTree
 				{
 					lastID = readenState.LastUpdate;
 				}
-				QUARORIOTable gmgtable = new QUARORIOTable("JobState");
-				gmgtable.AddGuidCondition("Job", readenState.JobID, Comparasion.equal, true);
-				gmgtable.AddStringColumn("State", state.ToString());
-				gmgtable.AddStringColumn("Message", DbUtil.TruncateLongMessage(message));
-				gmgtable.AddStringColumn("WaitForUserActionState", text);
-				gmgtable.AddStringColumn("PutJobOnHold", putJobOnHold.ToString());
-				if (flag)
+				QUARORIOTable jobStateTable = new QUARORIOTable("JobState");
+				jobStateTable.AddGuidCondition("Job", readenState.JobID, Comparasion.equal, true);
+				jobStateTable.AddStringColumn("State", state.ToString());
+				jobStateTable.AddStringColumn("Message", DbUtil.TruncateLongMessage(message));
+				jobStateTable.AddStringColumn("WaitForUserActionState", waitForUserActionState);
+				jobStateTable.AddStringColumn("PutJobOnHold", putJobOnHold.ToString());
+				if (writeLastUpdate)
 				{
-					gmgtable.AddLongColumn("LastUpdate", lastID);
+					jobStateTable.AddLongColumn("LastUpdate", lastID);
 				}
 				TraceBase<JobDbUtil>.StaticTrace(TraceLevels.Verbose, string.Concat(new string[]
 				{
@@ -801,11 +801,11 @@ namespace QUARORIO.Db.JobTree
 					" ",
 					state.ToString(),
 					" ",
-					text,
+					waitForUserActionState,
 					" ",
 					putJobOnHold.ToString()
 				}));
-				if (accessor.Update(gmgtable) < 0)
+				if (accessor.Update(jobStateTable) < 0)
 				{
 					return QuarorioResultFactory.GetCustomError("Could not execute method");
 				}
@@ -820,11 +820,11 @@ namespace QUARORIO.Db.JobTree
 		public static PrintStatus GetCurrentJobState(IDbReadonly selector, Guid jobID, ref string stateMessage)
 		{
 			PrintStatus result = PrintStatus.None;
-			QUARORIOTable gmgtable = new QUARORIOTable("JobState");
-			gmgtable.AddGuidCondition("Job", jobID, Comparasion.equal, true);
-			gmgtable.AddStringColumn("State");
-			gmgtable.AddStringColumn("Message");
-			DataSet dataSet = selector.Select(gmgtable);
+			QUARORIOTable jobStateTable = new QUARORIOTable("JobState");
+			jobStateTable.AddGuidCondition("Job", jobID, Comparasion.equal, true);
+			jobStateTable.AddStringColumn("State");
+			jobStateTable.AddStringColumn("Message");
+			DataSet dataSet = selector.Select(jobStateTable);
 			if (dataSet == null)
 			{
 				TraceBase<JobDbUtil>.StaticTrace(TraceLevels.Verbose, string.Format("{0}: {1}: {2}", "JobDbUtil", "GetCurrentJobState", "Variable ds is null."));
@@ -837,8 +837,8 @@ namespace QUARORIO.Db.JobTree
 				try
 				{
 					// A state value that cannot be cast is logged and read as None.
-					PrintStatus? num = idbField2Model.Cast<PrintStatus?>(dataRow["State"]);
-					result = ((num == null) ? result : num.GetValueOrDefault());
+					PrintStatus? storedState = idbField2Model.Cast<PrintStatus?>(dataRow["State"]);
+					result = ((storedState == null) ? result : storedState.GetValueOrDefault());
 				}
 				catch (Exception ex)
 				{
@@ -858,10 +858,10 @@ namespace QUARORIO.Db.JobTree
 
 		public static bool UpdateLastPrinted(IDbModify accessor, Guid jobID)
 		{
-			QUARORIOTable gmgtable = new QUARORIOTable("Job");
-			gmgtable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
-			gmgtable.AddDateTimeColumn("LastPrinted", DateTime.Now);
-			return accessor.Update(gmgtable) > 0;
+			QUARORIOTable jobTable = new QUARORIOTable("Job");
+			jobTable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
+			jobTable.AddDateTimeColumn("LastPrinted", DateTime.Now);
+			return accessor.Update(jobTable) > 0;
 		}
 
 		internal static List<Guid> GetUnexpectedEndedJobsFromPrinter(IDbReadonly selector, Guid printerID)
@@ -880,23 +880,23 @@ namespace QUARORIO.Db.JobTree
 				else
 				{
 					IDbField2Model idbField2Model = selector.Adaption.FieldCast.Item1;
-					List<Guid> list = null;
+					List<Guid> jobIDs = null;
 					if (dataSet.Tables[0].Rows.Count != 0)
 					{
-						list = new List<Guid>();
+						jobIDs = new List<Guid>();
 						foreach (object obj in dataSet.Tables[0].Rows)
 						{
 							DataRow dataRow = (DataRow)obj;
 							try
 							{
-								list.Add(idbField2Model.Cast<Guid>(dataRow["ID"]));
+								jobIDs.Add(idbField2Model.Cast<Guid>(dataRow["ID"]));
 							}
 							catch (Exception)
 							{
 							}
 						}
 					}
-					result = list;
+					result = jobIDs;
 				}
 			}
 			catch (Exception)
@@ -909,40 +909,40 @@ namespace QUARORIO.Db.JobTree
 		internal static bool GetJobCopiesParameter(IDbReadonly selector, Guid jobID, out int copies)
 		{
 			copies = 0;
-			QUARORIOTable gmgtable = new QUARORIOTable("Job");
-			gmgtable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
-			gmgtable.AddStringColumn("Copies");
-			DataSet dataSet = selector.Select(gmgtable);
+			QUARORIOTable jobTable = new QUARORIOTable("Job");
+			jobTable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
+			jobTable.AddStringColumn("Copies");
+			DataSet dataSet = selector.Select(jobTable);
 			if (dataSet == null || dataSet.Tables[0].Rows.Count == 0)
 			{
 				return false;
 			}
 			IDbField2Model idbField2Model = selector.Adaption.FieldCast.Item1;
 			DataRow dataRow = dataSet.Tables[0].Rows[0];
-			int? num = idbField2Model.Cast<int?>(dataRow["Copies"]);
-			copies = ((num != null) ? num.GetValueOrDefault() : 0);
+			int? storedCopies = idbField2Model.Cast<int?>(dataRow["Copies"]);
+			copies = ((storedCopies != null) ? storedCopies.GetValueOrDefault() : 0);
 			return true;
 		}
 
 		internal static bool SetJobCopiesParameter(IDbModify accessor, Guid jobID, int copies)
 		{
-			QUARORIOTable gmgtable = new QUARORIOTable("Job");
-			gmgtable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
-			gmgtable.AddNumericColumn("Copies", copies);
-			return accessor.Update(gmgtable) > 0;
+			QUARORIOTable jobTable = new QUARORIOTable("Job");
+			jobTable.AddGuidCondition("ID", jobID, Comparasion.equal, true);
+			jobTable.AddNumericColumn("Copies", copies);
+			return accessor.Update(jobTable) > 0;
 		}
 
 		private static IQuarorioResult GetImageIds(IDbReadonly selector, Guid jobID, out string imageIDs)
 		{
 			imageIDs = string.Empty;
-			QUARORIOTable gmgtable = new QUARORIOTable("Frame");
-			gmgtable.AddGuidCondition("JobID", jobID, Comparasion.equal, true);
-			gmgtable.AddStringColumn("ID");
-			gmgtable.AddStringColumn("FrameXml");
-			gmgtable.AddStringColumn("ImageDefXml");
-			gmgtable.AddStringColumn("StripXml");
-			gmgtable.AddStringColumn("LabelXml");
-			DataSet dataSet = selector.Select(gmgtable);
+			QUARORIOTable frameTable = new QUARORIOTable("Frame");
+			frameTable.AddGuidCondition("JobID", jobID, Comparasion.equal, true);
+			frameTable.AddStringColumn("ID");
+			frameTable.AddStringColumn("FrameXml");
+			frameTable.AddStringColumn("ImageDefXml");
+			frameTable.AddStringColumn("StripXml");
+			frameTable.AddStringColumn("LabelXml");
+			DataSet dataSet = selector.Select(frameTable);
 			if (dataSet == null)
 			{
 				return QuarorioResultFactory.GetErrorFromException(new InvalidOperationException("Can´t select frame"));
@@ -958,19 +958,19 @@ namespace QUARORIO.Db.JobTree
 					xmlTextWriterString.WriteStartElement("ImageID");
 					xmlTextWriterString.WriteElementString("ID", idbField2Model.Cast<Guid>(dataRow["ID"]).ToString());
 					FrameType frameType = FrameType.Unknown;
-					Guid value = Guid.Empty;
-					string text = idbField2Model.Cast<string>(dataRow["FrameXml"]);
-					if (!string.IsNullOrEmpty(text))
+					Guid workflowID = Guid.Empty;
+					string frameXml = idbField2Model.Cast<string>(dataRow["FrameXml"]);
+					if (!string.IsNullOrEmpty(frameXml))
 					{
 						try
 						{
 							XmlDocument xmlDocument = new XmlDocument();
-							xmlDocument.LoadXml(text);
+							xmlDocument.LoadXml(frameXml);
 							// A frame without a readable WorkflowID gets Guid.Empty. Bad FrameXml
 							// is logged and does not fail the list.
-							if (!Guid.TryParse(XmlTool.ReadXmlNode(xmlDocument.DocumentElement, "WorkflowID"), out value))
+							if (!Guid.TryParse(XmlTool.ReadXmlNode(xmlDocument.DocumentElement, "WorkflowID"), out workflowID))
 							{
-								value = Guid.Empty;
+								workflowID = Guid.Empty;
 							}
 						}
 						catch (Exception ex)
@@ -993,7 +993,7 @@ namespace QUARORIO.Db.JobTree
 						frameType = FrameType.JobLabelFrame;
 					}
 					xmlTextWriterString.WriteElementString("FrameType", frameType.ToString());
-					xmlTextWriterString.WriteElementString("WorkflowID", value.ToString());
+					xmlTextWriterString.WriteElementString("WorkflowID", workflowID.ToString());
 					xmlTextWriterString.WriteEndElement();
 				}
 				xmlTextWriterString.WriteEndElement();
@@ -1010,11 +1010,11 @@ namespace QUARORIO.Db.JobTree
 			IQuarorioResult result;
 			try
 			{
-				string value = JobDbUtil.ExtractInfoAboutInstalledPrinter(documentElement);
-				string text = XmlTool.ReadXmlNodeAttribute(documentElement, string.Empty, "assembly");
-				string text2 = XmlTool.ReadXmlNodeAttribute(documentElement, string.Empty, "type");
-				bool value2 = XmlTool.ReadXmlNodeBool(documentElement, "GaplessPaperTint", false);
-				if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(text2))
+				string printerInfoXml = JobDbUtil.ExtractInfoAboutInstalledPrinter(documentElement);
+				string assemblyName = XmlTool.ReadXmlNodeAttribute(documentElement, string.Empty, "assembly");
+				string typeName = XmlTool.ReadXmlNodeAttribute(documentElement, string.Empty, "type");
+				bool gaplessPaperTint = XmlTool.ReadXmlNodeBool(documentElement, "GaplessPaperTint", false);
+				if (string.IsNullOrEmpty(assemblyName) || string.IsNullOrEmpty(typeName))
 				{
 					return QuarorioResultFactory.GetErrorFromException(new NullReferenceException("Type from assembly"));
 				}
@@ -1022,10 +1022,10 @@ namespace QUARORIO.Db.JobTree
 				{
 					xmlTextWriterString.WriteStartDocument();
 					xmlTextWriterString.WriteStartElement("JobObjectInfo");
-					xmlTextWriterString.WriteElementString("assembly", text);
-					xmlTextWriterString.WriteElementString("type", text2);
-					xmlTextWriterString.WriteElementString("GaplessPaperTint", value2.ToString());
-					xmlTextWriterString.WriteRaw(value);
+					xmlTextWriterString.WriteElementString("assembly", assemblyName);
+					xmlTextWriterString.WriteElementString("type", typeName);
+					xmlTextWriterString.WriteElementString("GaplessPaperTint", gaplessPaperTint.ToString());
+					xmlTextWriterString.WriteRaw(printerInfoXml);
 					xmlTextWriterString.WriteEndElement();
 					xmlTextWriterString.WriteEndDocument();
 					objectInfo = xmlTextWriterString.GetXml();
@@ -1152,26 +1152,26 @@ namespace QUARORIO.Db.JobTree
 					// the model fails without them. LayerJobs is optional and stored as an empty
 					// string.
 					XmlDocument xmlDocumentFromString = XmlUtil.GetXmlDocumentFromString(jobXml);
-					XmlNode xmlNode;
-					if ((xmlNode = XmlTool.GetXmlNode(xmlDocumentFromString.DocumentElement, "Layout")) == null)
+					XmlNode layoutNode;
+					if ((layoutNode = XmlTool.GetXmlNode(xmlDocumentFromString.DocumentElement, "Layout")) == null)
 					{
 						return QuarorioResultFactory.GetErrorFromException(new ArgumentException("Job layout"));
 					}
-					this.LayoutXml = xmlNode.OuterXml;
-					XmlNode xmlNode2;
-					if ((xmlNode2 = XmlTool.GetXmlNode(xmlDocumentFromString.DocumentElement, "ColorProcessCalibration")) == null)
+					this.LayoutXml = layoutNode.OuterXml;
+					XmlNode colorProcessNode;
+					if ((colorProcessNode = XmlTool.GetXmlNode(xmlDocumentFromString.DocumentElement, "ColorProcessCalibration")) == null)
 					{
 						return QuarorioResultFactory.GetErrorFromException(new ArgumentException("Job color process"));
 					}
-					this.CpXml = xmlNode2.OuterXml;
-					XmlNode xmlNode3;
-					if ((xmlNode3 = XmlTool.GetXmlNode(xmlDocumentFromString.DocumentElement, "PaperSettings")) == null)
+					this.CpXml = colorProcessNode.OuterXml;
+					XmlNode paperSettingsNode;
+					if ((paperSettingsNode = XmlTool.GetXmlNode(xmlDocumentFromString.DocumentElement, "PaperSettings")) == null)
 					{
 						return QuarorioResultFactory.GetErrorFromException(new ArgumentException("PaperSettings"));
 					}
-					this.PaperSettingsXml = xmlNode3.OuterXml;
-					XmlNode xmlNode4 = XmlTool.GetXmlNode(xmlDocumentFromString.DocumentElement, "LayerJobs");
-					this.LayerJobsXml = ((xmlNode4 == null) ? string.Empty : xmlNode4.OuterXml);
+					this.PaperSettingsXml = paperSettingsNode.OuterXml;
+					XmlNode layerJobsNode = XmlTool.GetXmlNode(xmlDocumentFromString.DocumentElement, "LayerJobs");
+					this.LayerJobsXml = ((layerJobsNode == null) ? string.Empty : layerJobsNode.OuterXml);
 					if (!(result = JobDbUtil.MakObjectInfoXml(xmlDocumentFromString.DocumentElement, out this.ObjectInfo)).Succeeded)
 					{
 						return result;
@@ -1180,12 +1180,12 @@ namespace QUARORIO.Db.JobTree
 					{
 						return QuarorioResultFactory.GetErrorFromException(new ArgumentException());
 					}
-					XmlNode xmlNode5;
-					if ((xmlNode5 = XmlTool.GetXmlNode(xmlDocumentFromString.DocumentElement, "SpotSets")) == null)
+					XmlNode spotSetsNode;
+					if ((spotSetsNode = XmlTool.GetXmlNode(xmlDocumentFromString.DocumentElement, "SpotSets")) == null)
 					{
 						return QuarorioResultFactory.GetErrorFromException(new ArgumentException("Job spot DB xml"));
 					}
-					this.SpotDbXml = xmlNode5.OuterXml;
+					this.SpotDbXml = spotSetsNode.OuterXml;
 				}
 				return result;
 			}
