@@ -209,8 +209,7 @@ namespace QUARORIO.Db.JobTree
 			{
 				suffix++;
 			}
-			jobName = jobName + " [" + suffix.ToString() + "]";
-			return jobName;
+			return jobName + " [" + suffix.ToString() + "]";
 		}
 
 		public static IQuarorioResult GetJobPropertiesForTheCheck(IDbReadonly selector, Guid printerID, out Guid jobID, out string putOnHold, out string waitForUserActionState)
@@ -400,15 +399,11 @@ namespace QUARORIO.Db.JobTree
 				writer.WriteElementString("LastPrinted", XmlConvert.ToString(lastPrinted.Value, XmlDateTimeSerializationMode.Utc));
 			}
 			string isImported = idbField2Model.Cast<string>(dataRow["IsImported"]);
-			bool defaultFlag = false;
 			// Empty or null flags read as "false". Boolean strings are lower-cased to match the
 			// XML boolean form.
-			string isImportedText = WithFallback(isImported, defaultFlag.ToString());
-			writer.WriteElementString("IsImported", isImportedText.ToLower());
+			writer.WriteElementString("IsImported", WithFallback(isImported, false.ToString()).ToLower());
 			string isEmbedded = idbField2Model.Cast<string>(dataRow["IsEmbedded"]);
-			defaultFlag = false;
-			string isEmbeddedText = WithFallback(isEmbedded, defaultFlag.ToString());
-			writer.WriteElementString("IsEmbedded", isEmbeddedText.ToLower());
+			writer.WriteElementString("IsEmbedded", WithFallback(isEmbedded, false.ToString()).ToLower());
 			Guid? storedContextID = idbField2Model.Cast<Guid?>(dataRow["ContextID"]);
 			Guid contextID = (storedContextID == null) ? Guid.Empty : storedContextID.GetValueOrDefault();
 			writer.WriteElementString("ContextID", contextID.ToString());
@@ -432,9 +427,7 @@ namespace QUARORIO.Db.JobTree
 			Subset subset = (Subset)(pagesSubset ?? 0);
 			writer.WriteElementString("WorkflowPagesSubset", subset.ToString());
 			string isExported = idbField2Model.Cast<string>(dataRow["IsExported"]);
-			defaultFlag = false;
-			string isExportedText = WithFallback(isExported, defaultFlag.ToString());
-			writer.WriteElementString("IsExported", isExportedText.ToLower());
+			writer.WriteElementString("IsExported", WithFallback(isExported, false.ToString()).ToLower());
 			writer.WriteElementString("ImportPath", idbField2Model.Cast<string>(dataRow["ImportPath"])?.TrimEnd(default(char[])) ?? string.Empty);
 			writer.WriteElementString("ReadOnlyImport", idbField2Model.Cast<bool>(dataRow["ReadOnlyImport"]).ToString().ToLower());
 			writer.WriteElementString("WaitForUserActionState", idbField2Model.Cast<string>(dataRow["WaitForUserActionState"]));
@@ -604,9 +597,8 @@ namespace QUARORIO.Db.JobTree
 				return QuarorioResultFactory.GetErrorFromException(new InvalidOperationException("Can´t select frame"));
 			}
 			IDbField2Model idbField2Model = selector.Adaption.FieldCast.Item1;
-			foreach (object obj in dataSet.Tables[0].Rows)
+			foreach (DataRow dataRow in dataSet.Tables[0].Rows)
 			{
-				DataRow dataRow = (DataRow)obj;
 				if (!string.IsNullOrEmpty(idbField2Model.Cast<string>(dataRow["ImageDefXml"])))
 				{
 					count++;
@@ -741,8 +733,7 @@ namespace QUARORIO.Db.JobTree
 			// does not parse either, SYSTEM_IS_IDLE is used.
 			if (Enum.IsDefined(typeof(WaitForUserActionUseCase), waitForUserActionUseCase))
 			{
-				WaitForUserActionUseCase useCase = (WaitForUserActionUseCase)waitForUserActionUseCase;
-				waitForUserActionState = useCase.ToString();
+				waitForUserActionState = ((WaitForUserActionUseCase)waitForUserActionUseCase).ToString();
 			}
 			else
 			{
@@ -884,9 +875,8 @@ namespace QUARORIO.Db.JobTree
 					if (dataSet.Tables[0].Rows.Count != 0)
 					{
 						jobIDs = new List<Guid>();
-						foreach (object obj in dataSet.Tables[0].Rows)
+						foreach (DataRow dataRow in dataSet.Tables[0].Rows)
 						{
-							DataRow dataRow = (DataRow)obj;
 							try
 							{
 								jobIDs.Add(idbField2Model.Cast<Guid>(dataRow["ID"]));
@@ -952,9 +942,8 @@ namespace QUARORIO.Db.JobTree
 			using (XmlTextWriterString xmlTextWriterString = new XmlTextWriterString())
 			{
 				xmlTextWriterString.WriteStartElement("ImageIDs");
-				foreach (object obj in dataSet.Tables[0].Rows)
+				foreach (DataRow dataRow in dataSet.Tables[0].Rows)
 				{
-					DataRow dataRow = (DataRow)obj;
 					xmlTextWriterString.WriteStartElement("ImageID");
 					xmlTextWriterString.WriteElementString("ID", idbField2Model.Cast<Guid>(dataRow["ID"]).ToString());
 					FrameType frameType = FrameType.Unknown;
