@@ -206,49 +206,49 @@ namespace QUARORIO.CP.JobImageDlg
                 new ListViewGroup(Resources.JobInfoDialog_ProfileInfoGroupTitle, HorizontalAlignment.Left);
             listView.Groups.Add(groupProfileInfo);
 
-            var item = new ListViewItem(new[] { Resources.JobImageDlg_JobImage_Printer.Trim(), string.Empty }, groupInfos);
-            item.ImageIndex = 0;
-            listView.Items.Add(item);
+            var printerItem = new ListViewItem(new[] { Resources.JobImageDlg_JobImage_Printer.Trim(), string.Empty }, groupInfos);
+            printerItem.ImageIndex = 0;
+            listView.Items.Add(printerItem);
 
-            var item1 = new ListViewItem(new[] { Resources.JobImageDlg_JobImage_PrinterType.Trim(), string.Empty }, groupInfos);
-            item1.ImageIndex = 0;
-            listView.Items.Add(item1);
+            var printerTypeItem = new ListViewItem(new[] { Resources.JobImageDlg_JobImage_PrinterType.Trim(), string.Empty }, groupInfos);
+            printerTypeItem.ImageIndex = 0;
+            listView.Items.Add(printerTypeItem);
 
-            var item2 = new ListViewItem(new[] { Resources.JobInfoDialog_MediaType, string.Empty }, groupInfos);
-            listView.Items.Add(item2);
+            var mediaTypeItem = new ListViewItem(new[] { Resources.JobInfoDialog_MediaType, string.Empty }, groupInfos);
+            listView.Items.Add(mediaTypeItem);
 
-            var item3 = new ListViewItem(new[] { Resources.PrintSettings, string.Empty }, groupInfos);
-            listView.Items.Add(item3);
+            var printSettingsItem = new ListViewItem(new[] { Resources.PrintSettings, string.Empty }, groupInfos);
+            listView.Items.Add(printSettingsItem);
 
-            var item4 = new ListViewItem(new[] { Resources.JobImageDlg_JobImage_Filename.Trim(), string.Empty }, groupImage);
-            listView.Items.Add(item4);
+            var fileNameItem = new ListViewItem(new[] { Resources.JobImageDlg_JobImage_Filename.Trim(), string.Empty }, groupImage);
+            listView.Items.Add(fileNameItem);
 
-            var item5 = new ListViewItem(new[] { Resources.JobInfoDialog_DateCreated, string.Empty }, groupImage);
-            listView.Items.Add(item5);
+            var dateCreatedItem = new ListViewItem(new[] { Resources.JobInfoDialog_DateCreated, string.Empty }, groupImage);
+            listView.Items.Add(dateCreatedItem);
 
-            var item6 = new ListViewItem(new[] { Resources.JobInfoDialog_PageNumber, string.Empty}, groupImage);
-            listView.Items.Add(item6);
+            var pageNumberItem = new ListViewItem(new[] { Resources.JobInfoDialog_PageNumber, string.Empty}, groupImage);
+            listView.Items.Add(pageNumberItem);
 
-            var item7 = new ListViewItem(new[] { Resources.JobImageDlg_JobImage_ProofStandard.Trim(), string.Empty}, groupImage);
-            listView.Items.Add(item7);
+            var proofStandardItem = new ListViewItem(new[] { Resources.JobImageDlg_JobImage_ProofStandard.Trim(), string.Empty}, groupImage);
+            listView.Items.Add(proofStandardItem);
 
-            var item8 = new ListViewItem(new[] { Resources.JobImageDlg_JobImage_ColorSpace.Trim(), string.Empty }, groupImage);
-            listView.Items.Add(item8);
+            var colorSpaceItem = new ListViewItem(new[] { Resources.JobImageDlg_JobImage_ColorSpace.Trim(), string.Empty }, groupImage);
+            listView.Items.Add(colorSpaceItem);
 
-            var item9 = new ListViewItem(new[] { Resources.JobInfoDialog_Dimensions, string.Empty}, groupImage);
-            listView.Items.Add(item9);
+            var dimensionsItem = new ListViewItem(new[] { Resources.JobInfoDialog_Dimensions, string.Empty}, groupImage);
+            listView.Items.Add(dimensionsItem);
 
-            var item10 = new ListViewItem(new[] { Resources.JobInfoDialog_ImageType, string.Empty }, groupImage);
-            listView.Items.Add(item10);
+            var imageTypeItem = new ListViewItem(new[] { Resources.JobInfoDialog_ImageType, string.Empty }, groupImage);
+            listView.Items.Add(imageTypeItem);
 
-            var item11 = new ListViewItem(new[] { Resources.JobInfoDialog_PdfCompliant, string.Empty }, groupImage);
-            listView.Items.Add(item11);
+            var pdfCompliantItem = new ListViewItem(new[] { Resources.JobInfoDialog_PdfCompliant, string.Empty }, groupImage);
+            listView.Items.Add(pdfCompliantItem);
 
-            var item12 = new ListViewItem(new[] { Resources.JobInfoDialog_MeasurementDevice, string.Empty }, groupMeasurement);
-            listView.Items.Add(item12);
+            var measurementDeviceItem = new ListViewItem(new[] { Resources.JobInfoDialog_MeasurementDevice, string.Empty }, groupMeasurement);
+            listView.Items.Add(measurementDeviceItem);
 
-            var item13 = new ListViewItem(new[] { Resources.JobInfoDialog_MeasurementFilter, string.Empty }, groupMeasurement);
-            listView.Items.Add(item13);
+            var measurementFilterItem = new ListViewItem(new[] { Resources.JobInfoDialog_MeasurementFilter, string.Empty }, groupMeasurement);
+            listView.Items.Add(measurementFilterItem);
 
             listView.MouseDoubleClick += ListView_MouseDoubleClick;
         }

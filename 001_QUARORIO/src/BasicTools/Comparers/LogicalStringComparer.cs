@@ -68,11 +68,11 @@ namespace BasicTools.Comparers
             {
                 // For the index in this iteration of the "loop"
                 // - set whether that character is a number
-                bool num1 = char.IsDigit(s1, index1);
-                bool num2 = char.IsDigit(s2, index2);
+                bool char1Digit = char.IsDigit(s1, index1);
+                bool char2Digit = char.IsDigit(s2, index2);
 
                 // If neither are digits
-                if (!num1 && !num2)
+                if (!char1Digit && !char2Digit)
                 {
                     // Position on characters in strings
                     char1 = s1[index1];
@@ -121,7 +121,7 @@ namespace BasicTools.Comparers
                     }
                 }
                 // Both numbers
-                else if (num1 && num2)
+                else if (char1Digit && char2Digit)
                 {
                     // CompareNum moves both indexes to the last digit of each number, so the ++
                     // below steps past the whole number.
@@ -131,14 +131,14 @@ namespace BasicTools.Comparers
                         return result;
                 }
                 // s1 is a number and not s2
-                else if (num1)
+                else if (char1Digit)
                 {
                     // In an logical sense a number is
                     // less than a non-number.
                     return -1;
                 }
                 // s2 is a number and not s1
-                else if (num2)
+                else if (char2Digit)
                 {
                     // Reverse of above.
                     return 1;

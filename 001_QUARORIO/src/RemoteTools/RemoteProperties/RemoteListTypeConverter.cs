@@ -36,12 +36,12 @@ namespace RemoteTools.RemoteProperties
             }
             // Copies the remote list locally so the collection the grid keeps does not depend on
             // the remote IList.
-            IList list1 = new ArrayList();
-            foreach (RemoteListItem item1 in _property.Values)
+            IList values = new ArrayList();
+            foreach (RemoteListItem listItem in _property.Values)
             {
-                list1.Add(item1);
+                values.Add(listItem);
             }
-            return new StandardValuesCollection(list1);
+            return new StandardValuesCollection(values);
         }
 
         public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
@@ -76,16 +76,16 @@ namespace RemoteTools.RemoteProperties
             {
                 return base.ConvertFrom(context, culture, value);
             }
-            string text1 = value as string;
-            if (string.IsNullOrEmpty(text1))
+            string displayName = value as string;
+            if (string.IsNullOrEmpty(displayName))
             {
                 return base.ConvertFrom(context, culture, value);
             }
-            foreach (RemoteListItem item1 in _property.Values)
+            foreach (RemoteListItem listItem in _property.Values)
             {
-                if (item1.DisplayName == text1)
+                if (listItem.DisplayName == displayName)
                 {
-                    return item1.Key;
+                    return listItem.Key;
                 }
             }
             return base.ConvertFrom(context, culture, value);
@@ -112,11 +112,11 @@ namespace RemoteTools.RemoteProperties
             {
                 return base.ConvertTo(context, culture, value, destinationType);
             }
-            foreach (RemoteListItem item1 in _property.Values)
+            foreach (RemoteListItem listItem in _property.Values)
             {
-                if (item1.Key.Equals(value))
+                if (listItem.Key.Equals(value))
                 {
-                    return item1.DisplayName;
+                    return listItem.DisplayName;
                 }
             }
             // A value with no matching key shows as its own ToString rather than failing.

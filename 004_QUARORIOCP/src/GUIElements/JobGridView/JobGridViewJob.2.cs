@@ -580,29 +580,29 @@ namespace QUARORIO.CP.GUIElements.JobGridView
                         // removal loop above if they are in the list, but are never added here.
                         if (headerItem.FrameType == QUARORIO.CPTypes.Types.FrameType.eProcess)
                         {
-                            JobGridViewJobItem item1 = new JobGridViewJobItem();
-                            item1.ItemID = headerItem.ID;
-                            item1.ItemType = ColorProof.JobGridView.JobItemType.SubItem;
-                            item1.ParentJob = this;
+                            JobGridViewJobItem subItem = new JobGridViewJobItem();
+                            subItem.ItemID = headerItem.ID;
+                            subItem.ItemType = ColorProof.JobGridView.JobItemType.SubItem;
+                            subItem.ParentJob = this;
                             if (JobItems.Count > 0)
                             {
                                 bool foundMatch = false;
                                 for (int j = 0; j < JobItems.Count; j++)
                                 {
-                                    if (JobItems[j].ItemID == item1.ItemID)
+                                    if (JobItems[j].ItemID == subItem.ItemID)
                                     {
                                         foundMatch = true;
                                     }
                                 }
                                 if (!foundMatch)
                                 {
-                                    JobItems.Add(item1);
+                                    JobItems.Add(subItem);
                                     subItemsCountChanged = true;
                                 }
                             }
                             else
                             {
-                                JobItems.Add(item1);
+                                JobItems.Add(subItem);
                                 subItemsCountChanged = true;
                             }
                             Guid workflowId;

@@ -495,11 +495,11 @@ namespace QUARORIO.CP.GUIElements.JobGridView
 
                         // The copy stays sorted as items are removed from it, so BinarySearch on
                         // it remains valid.
-                        foreach (IJobItem item1 in JobItems)
+                        foreach (IJobItem jobItem in JobItems)
                         {
-                            if (item1.ItemType == JobItemType.SubItem)
+                            if (jobItem.ItemType == JobItemType.SubItem)
                             {
-                                int index = subTaskIDs.BinarySearch(item1.ItemID);
+                                int index = subTaskIDs.BinarySearch(jobItem.ItemID);
                                 if (index >= 0)
                                 {
                                     subTaskIDs.RemoveAt(index);

@@ -119,13 +119,13 @@ namespace QUARORIO.Tools.Attributes
                 return;
             }
 
-            int num = baseObject.Length;
-            if (num <= 0)
+            int objectCount = baseObject.Length;
+            if (objectCount <= 0)
             {
                 return;
             }
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < objectCount; i++)
             {
                 if (baseObject[i] == null)
                 {
@@ -166,7 +166,7 @@ namespace QUARORIO.Tools.Attributes
         {
             _properties = new PropertyDescriptorCollection(null);
 
-            int num = 0;
+            int propertyCount = 0;
 
             bool isArray = false;
             if (_base.Length > 1)
@@ -179,21 +179,21 @@ namespace QUARORIO.Tools.Attributes
             QUARORIOPropertyInfo[] itemArray = GetAllProperties(forceSplit, groupNames);
             if (itemArray != null)
             {
-                num = itemArray.Length;
+                propertyCount = itemArray.Length;
             }
 
             QUARORIOPropertyInfo[] items = null;
-            QUARORIOPropertyInfo item2 = null;
+            QUARORIOPropertyInfo element = null;
 
-            int num2 = 0;
+            int elementCount = 0;
 
             QUARORIOPropertyDescriptor desc = null;
 
-            ushort num3 = 0;
+            ushort priority = 0;
 
-            if (num > 0)
+            if (propertyCount > 0)
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < propertyCount; i++)
                 {
                     item = itemArray[i];
                     if (item != null)
@@ -206,17 +206,17 @@ namespace QUARORIO.Tools.Attributes
 
                             if (items != null)
                             {
-                                num2 = items.Length;
+                                elementCount = items.Length;
                             }
 
-                            if (num2 > 0)
+                            if (elementCount > 0)
                             {
-                                for (int j = 0; j < num2; j++)
+                                for (int j = 0; j < elementCount; j++)
                                 {
-                                    item2 = items[j];
-                                    if (item2 != null)
+                                    element = items[j];
+                                    if (element != null)
                                     {
-                                        desc = new QUARORIOPropertyDescriptor(new QUARORIOProperty(_providerCache, item2, isArray, false, resourceSource, categories, forceSplit));
+                                        desc = new QUARORIOPropertyDescriptor(new QUARORIOProperty(_providerCache, element, isArray, false, resourceSource, categories, forceSplit));
                                         // If any descriptor fails to be built or inserted, the
                                         // rest of the list and the change wiring below are
                                         // skipped.
@@ -230,19 +230,19 @@ namespace QUARORIO.Tools.Attributes
                                             return;
                                         }
 
-                                        num3 = desc.Property.Priority;
-                                        if (!this.AddToDescriptorCollection(desc, num3))
+                                        priority = desc.Property.Priority;
+                                        if (!this.AddToDescriptorCollection(desc, priority))
                                         {
                                             return;
                                         }
 
                                         desc = null;
-                                        num3 = 0;
-                                        item2 = null;
+                                        priority = 0;
+                                        element = null;
                                     }
                                 }
 
-                                num2 = 0;
+                                elementCount = 0;
                             }
 
                             items = null;
@@ -260,14 +260,14 @@ namespace QUARORIO.Tools.Attributes
                                 return;
                             }
 
-                            num3 = desc.Property.Priority;
-                            if (!AddToDescriptorCollection(desc, num3))
+                            priority = desc.Property.Priority;
+                            if (!AddToDescriptorCollection(desc, priority))
                             {
                                 return;
                             }
 
                             desc = null;
-                            num3 = 0;
+                            priority = 0;
                         }
 
                         item = null;
@@ -275,7 +275,7 @@ namespace QUARORIO.Tools.Attributes
                 }
             }
 
-            num = 0;
+            propertyCount = 0;
             itemArray = null;
 
             if (readOnlyGroupNames != null && readOnlyGroupNames.Length != 0)
@@ -285,12 +285,12 @@ namespace QUARORIO.Tools.Attributes
 
             if (itemArray != null)
             {
-                num = itemArray.Length;
+                propertyCount = itemArray.Length;
             }
 
-            if (num > 0)
+            if (propertyCount > 0)
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < propertyCount; i++)
                 {
                     item = itemArray[i];
                     if (item != null)
@@ -301,18 +301,18 @@ namespace QUARORIO.Tools.Attributes
 
                             if (items != null)
                             {
-                                num2 = items.Length;
+                                elementCount = items.Length;
                             }
 
-                            if (num2 > 0)
+                            if (elementCount > 0)
                             {
-                                for (int j = 0; j < num2; j++)
+                                for (int j = 0; j < elementCount; j++)
                                 {
-                                    item2 = items[j];
-                                    if (item2 != null)
+                                    element = items[j];
+                                    if (element != null)
                                     {
                                         // The fourth argument true marks the row as read-only.
-                                        desc = new QUARORIOPropertyDescriptor(new QUARORIOProperty(_providerCache, item2, isArray, true, resourceSource, categories, forceSplit));
+                                        desc = new QUARORIOPropertyDescriptor(new QUARORIOProperty(_providerCache, element, isArray, true, resourceSource, categories, forceSplit));
                                         if (desc == null)
                                         {
                                             return;
@@ -323,19 +323,19 @@ namespace QUARORIO.Tools.Attributes
                                             return;
                                         }
 
-                                        num3 = desc.Property.Priority;
-                                        if (!AddToDescriptorCollection(desc, num3))
+                                        priority = desc.Property.Priority;
+                                        if (!AddToDescriptorCollection(desc, priority))
                                         {
                                             return;
                                         }
 
                                         desc = null;
-                                        num3 = 0;
-                                        item2 = null;
+                                        priority = 0;
+                                        element = null;
                                     }
                                 }
 
-                                num2 = 0;
+                                elementCount = 0;
                             }
 
                             items = null;
@@ -353,14 +353,14 @@ namespace QUARORIO.Tools.Attributes
                                 return;
                             }
 
-                            num3 = desc.Property.Priority;
-                            if (!AddToDescriptorCollection(desc, num3))
+                            priority = desc.Property.Priority;
+                            if (!AddToDescriptorCollection(desc, priority))
                             {
                                 return;
                             }
 
                             desc = null;
-                            num3 = 0;
+                            priority = 0;
                         }
 
                         item = null;
@@ -371,59 +371,59 @@ namespace QUARORIO.Tools.Attributes
             // Wires dependencies: a descriptor with an UpdatePropertyName subscribes to the first
             // descriptor its property accepts through IsUpdateable, so editing that one refreshes
             // this one.
-            num = _properties.Count;
-            if (num <= 0)
+            propertyCount = _properties.Count;
+            if (propertyCount <= 0)
             {
                 return;
             }
 
-            QUARORIOPropertyDescriptor desc2 = null;
-            QUARORIOPropertyDescriptor desc3 = null;
-            QUARORIOProperty pro = null;
+            QUARORIOPropertyDescriptor sourceDesc = null;
+            QUARORIOPropertyDescriptor dependentDesc = null;
+            QUARORIOProperty dependentProperty = null;
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < propertyCount; i++)
             {
-                desc3 = (QUARORIOPropertyDescriptor)_properties[i];
-                if (desc3 != null)
+                dependentDesc = (QUARORIOPropertyDescriptor)_properties[i];
+                if (dependentDesc != null)
                 {
-                    pro = desc3.Property;
-                    if (pro == null)
+                    dependentProperty = dependentDesc.Property;
+                    if (dependentProperty == null)
                     {
-                        desc3 = null;
+                        dependentDesc = null;
                     }
                 }
 
-                if (desc3 != null && desc3.UpdatePropertyName != string.Empty)
+                if (dependentDesc != null && dependentDesc.UpdatePropertyName != string.Empty)
                 {
-                    for (int j = 0; j < num; j++)
+                    for (int j = 0; j < propertyCount; j++)
                     {
-                        desc2 = (QUARORIOPropertyDescriptor)_properties[j];
-                        if (desc2 != null)
+                        sourceDesc = (QUARORIOPropertyDescriptor)_properties[j];
+                        if (sourceDesc != null)
                         {
-                            if (!pro.IsUpdateable(desc2.Property))
+                            if (!dependentProperty.IsUpdateable(sourceDesc.Property))
                             {
-                                desc2 = null;
+                                sourceDesc = null;
                             }
                         }
 
-                        if (desc2 != null)
+                        if (sourceDesc != null)
                         {
                             break;
                         }
                     }
                 }
 
-                if (desc3 != null)
+                if (dependentDesc != null)
                 {
-                    if (desc2 != null)
+                    if (sourceDesc != null)
                     {
-                        desc2.PropertyChanged += new PropertyChangedEvent(desc3.OnChange);
+                        sourceDesc.PropertyChanged += new PropertyChangedEvent(dependentDesc.OnChange);
                     }
                 }
 
-                desc2 = null;
-                desc3 = null;
-                pro = null;
+                sourceDesc = null;
+                dependentDesc = null;
+                dependentProperty = null;
             }
         }
 
@@ -437,32 +437,32 @@ namespace QUARORIO.Tools.Attributes
         /// type are walked recursively into their current values, and those rows are added at the
         /// end. Any null object or null provider result makes the whole call return null.
         /// </summary>
-        private QUARORIOPropertyInfo[] GetAllProperties(object[] obj, bool forceSplit, string[] groupNames)
+        private QUARORIOPropertyInfo[] GetAllProperties(object[] objects, bool forceSplit, string[] groupNames)
         {
-            if (obj == null || obj.Length == 0)
+            if (objects == null || objects.Length == 0)
             {
                 return null;
             }
 
-            int num = obj.Length;
-            Dictionary<string, IBasicPropertyInfo>[] props = new Dictionary<string, IBasicPropertyInfo>[num];
+            int objectCount = objects.Length;
+            Dictionary<string, IBasicPropertyInfo>[] props = new Dictionary<string, IBasicPropertyInfo>[objectCount];
             List<QUARORIOPropertyInfo> refProps = new List<QUARORIOPropertyInfo>();
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < objectCount; i++)
             {
-                if (obj[i] == null)
+                if (objects[i] == null)
                 {
                     return null;
                 }
 
-                IList<IBasicPropertyInfo> prpInfo = _providerCache.GetPropertyProvider(obj[i]).GetPropertyInfoFor(obj[i]);
+                IList<IBasicPropertyInfo> prpInfo = _providerCache.GetPropertyProvider(objects[i]).GetPropertyInfoFor(objects[i]);
                 if (prpInfo == null)
                 {
                     return null;
                 }
 
                 props[i] = new Dictionary<string, IBasicPropertyInfo>();
-                _visitedObjects.Add(obj[i]);
+                _visitedObjects.Add(objects[i]);
                 foreach (IBasicPropertyInfo pi in prpInfo)
                 {
                     if (HasGroup(pi, groupNames))
@@ -472,7 +472,7 @@ namespace QUARORIO.Tools.Attributes
 
                     if (pi.HasReferenceType)
                     {
-                        object tmp = pi.GetValue(obj[i]);
+                        object tmp = pi.GetValue(objects[i]);
                         if (tmp != null && !IsVisited(tmp))
                         {
                             QUARORIOPropertyInfo[] tmpInfos = GetAllProperties(new object[] { tmp }, forceSplit, groupNames);
@@ -498,7 +498,7 @@ namespace QUARORIO.Tools.Attributes
             }
 
             List<QUARORIOPropertyInfo> items = new List<QUARORIOPropertyInfo>();
-            if (num == 1)
+            if (objectCount == 1)
             {
                 foreach (IBasicPropertyInfo pi in props[0].Values)
                 {
@@ -507,10 +507,10 @@ namespace QUARORIO.Tools.Attributes
 
                     if (pi.HasReferenceType)
                     {
-                        fieldValue = pi.GetValue(obj[0]);
+                        fieldValue = pi.GetValue(objects[0]);
                     }
 
-                    if (!item.Add(obj[0], fieldValue, pi))
+                    if (!item.Add(objects[0], fieldValue, pi))
                     {
                         return null;
                     }
@@ -534,7 +534,7 @@ namespace QUARORIO.Tools.Attributes
                     {
                         int j = 0;
                         j = 1;
-                        for (; j < num; j++)
+                        for (; j < objectCount; j++)
                         {
                             IBasicPropertyInfo tmp = null;
                             if (!props[j].TryGetValue(name, out tmp))
@@ -560,7 +560,7 @@ namespace QUARORIO.Tools.Attributes
                             }
                         }
 
-                        if (j >= num)
+                        if (j >= objectCount)
                         {
                             common.Add(name, baseProp);
                         }
@@ -571,17 +571,17 @@ namespace QUARORIO.Tools.Attributes
                 {
                     QUARORIOPropertyInfo item = new QUARORIOPropertyInfo();
 
-                    for (int j = 0; j < num; j++)
+                    for (int j = 0; j < objectCount; j++)
                     {
                         IBasicPropertyInfo pi = props[j][name];
                         object fieldValue = null;
 
                         if (pi.HasReferenceType)
                         {
-                            fieldValue = pi.GetValue(obj[j]);
+                            fieldValue = pi.GetValue(objects[j]);
                         }
 
-                        if (!item.Add(obj[j], fieldValue, pi))
+                        if (!item.Add(objects[j], fieldValue, pi))
                         {
                             return null;
                         }
@@ -595,7 +595,7 @@ namespace QUARORIO.Tools.Attributes
                 }
 
 
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < objectCount; i++)
                 {
                     foreach (IBasicPropertyInfo pi in props[i].Values)
                     {
@@ -604,10 +604,10 @@ namespace QUARORIO.Tools.Attributes
 
                         if (pi.HasReferenceType)
                         {
-                            fieldValue = pi.GetValue(obj[i]);
+                            fieldValue = pi.GetValue(objects[i]);
                         }
 
-                        if (!item.Add(obj[i], fieldValue, pi))
+                        if (!item.Add(objects[i], fieldValue, pi))
                         {
                             return null;
                         }
@@ -672,12 +672,12 @@ namespace QUARORIO.Tools.Attributes
                 return null;
             }
 
-            int num = baseObjects.Length;
+            int baseObjectCount = baseObjects.Length;
             bool isArray = false;
 
             IBasicPropertyInfo arrProInfo = null;
 
-            if (num == 1)
+            if (baseObjectCount == 1)
             {
                 arrProInfo = propInfo.GetPropertyInfo(baseObjects[0]);
                 if (arrProInfo != null)
@@ -690,19 +690,19 @@ namespace QUARORIO.Tools.Attributes
             }
 
             QUARORIOPropertyInfo[] ret = null;
-            if (isArray && arrProInfo != null && num == 1)
+            if (isArray && arrProInfo != null && baseObjectCount == 1)
             {
                 object obj = arrProInfo.GetValue(baseObjects[0]);
                 Array arr = (Array)obj;
 
-                int num2 = arr.Length;
-                if (num2 <= 0)
+                int elementCount = arr.Length;
+                if (elementCount <= 0)
                 {
                     return null;
                 }
 
-                ret = new QUARORIOPropertyInfo[num2];
-                for (int j = 0; j < num2; j++)
+                ret = new QUARORIOPropertyInfo[elementCount];
+                for (int j = 0; j < elementCount; j++)
                 {
                     ret[j] = new QUARORIOPropertyInfo();
                     object subObject = arr.GetValue(j);
@@ -739,8 +739,8 @@ namespace QUARORIO.Tools.Attributes
                 return false;
             }
 
-            int num = _properties.Count;
-            if (prio == 0 || num <= 0)
+            int propertyCount = _properties.Count;
+            if (prio == 0 || propertyCount <= 0)
             {
                 _properties.Add(prop);
                 return true;

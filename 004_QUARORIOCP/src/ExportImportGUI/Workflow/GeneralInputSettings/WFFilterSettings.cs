@@ -124,12 +124,12 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.GeneralInputSettings
             {
                 if (left.CheckBoxList.Count > right.CheckBoxList.Count)
                 {
-                    foreach (IOptionCheckBox item1 in left.CheckBoxList)
+                    foreach (IOptionCheckBox leftBox in left.CheckBoxList)
                     {
                         bool found = false;
-                        foreach (IOptionCheckBox item2 in right.CheckBoxList)
+                        foreach (IOptionCheckBox rightBox in right.CheckBoxList)
                         {
-                            if (QuarorioFileHashTool.AreEqual(item1.TextCheckBox, item2.TextCheckBox))
+                            if (QuarorioFileHashTool.AreEqual(leftBox.TextCheckBox, rightBox.TextCheckBox))
                             {
                                 found = true;
                                 break;
@@ -137,18 +137,18 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.GeneralInputSettings
                         }
                         if (!found)
                         {
-                            item1.BackgroundColor = color;
+                            leftBox.BackgroundColor = color;
                         }
                     }
                 }
                 else
                 {
-                    foreach (IOptionCheckBox item1 in right.CheckBoxList)
+                    foreach (IOptionCheckBox rightBox in right.CheckBoxList)
                     {
                         bool found = false;
-                        foreach (IOptionCheckBox item2 in left.CheckBoxList)
+                        foreach (IOptionCheckBox leftBox in left.CheckBoxList)
                         {
-                            if (QuarorioFileHashTool.AreEqual(item2.TextCheckBox, item1.TextCheckBox))
+                            if (QuarorioFileHashTool.AreEqual(leftBox.TextCheckBox, rightBox.TextCheckBox))
                             {
                                 found = true;
                                 break;
@@ -156,7 +156,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.GeneralInputSettings
                         }
                         if (!found)
                         {
-                            item1.BackgroundColor = color;
+                            rightBox.BackgroundColor = color;
                         }
                     }
                 }
@@ -164,16 +164,16 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.GeneralInputSettings
             }
             else if (left.CheckBoxList.Count > 0 && right.CheckBoxList.Count == 0)
             {
-                foreach (IOptionCheckBox item1 in left.CheckBoxList)
+                foreach (IOptionCheckBox checkBox in left.CheckBoxList)
                 {
-                    item1.BackgroundColor = color;
+                    checkBox.BackgroundColor = color;
                 }
             }
             else if (left.CheckBoxList.Count == 0 && right.CheckBoxList.Count > 0)
             {
-                foreach (IOptionCheckBox item1 in right.CheckBoxList)
+                foreach (IOptionCheckBox checkBox in right.CheckBoxList)
                 {
-                    item1.BackgroundColor = color;
+                    checkBox.BackgroundColor = color;
                 }
             }
 
