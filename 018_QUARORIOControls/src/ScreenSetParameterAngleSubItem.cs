@@ -52,16 +52,16 @@ namespace QUARORIO.Controls
     {
       get
       {
-        double num = 0.0;
+        double angle = 0.0;
         // In Combo mode with no selected item this returns 0, not the numeric field's value.
         if (this.mEditModeStyle == ScreenSetParameterAngleSubItem.AngleEditMode.Combo)
         {
           if (this.mAngleComboBox.SelectedItem != null)
-            num = (double) this.mAngleComboBox.SelectedItem;
+            angle = (double) this.mAngleComboBox.SelectedItem;
         }
         else
-          num = this.mAngleDoubleEdit.Value;
-        return num;
+          angle = this.mAngleDoubleEdit.Value;
+        return angle;
       }
       set
       {
@@ -232,8 +232,8 @@ namespace QUARORIO.Controls
       NumberFormatInfo numberFormatInfo = new NumberFormatInfo();
       // A fresh NumberFormatInfo is culture-invariant, so the format is "0.00" and 7.5 shows as
       // "7.50" whatever the UI culture.
-      string str2 = string.Format("0{0}00", (object) numberFormatInfo.NumberDecimalSeparator);
-      return iValue.ToString(str2);
+      string format = string.Format("0{0}00", (object) numberFormatInfo.NumberDecimalSeparator);
+      return iValue.ToString(format);
     }
 
     private void MouseClicked(object sender, MouseEventArgs e)
@@ -264,23 +264,23 @@ namespace QUARORIO.Controls
 
     private bool UpdateAngleLabelText()
     {
-      bool flag = false;
+      bool textChanged = false;
       NumberFormatInfo provider = new NumberFormatInfo();
       string s = Convert.ToString(this.mAngleDoubleEdit.Value, (IFormatProvider) provider);
-      int num = s.IndexOf(provider.NumberDecimalSeparator);
+      int separatorIndex = s.IndexOf(provider.NumberDecimalSeparator);
       // Pads to two decimals by hand, for example "15" becomes "15.00" and "15.5" becomes "15.50";
       // three or more decimals are kept as they are.
-      if (num < 0)
+      if (separatorIndex < 0)
         s = string.Format("{0}{1}{2}{3}", (object) s, (object) provider.NumberDecimalSeparator, (object) decimal.Zero.ToString(), (object) decimal.Zero.ToString());
-      else if (num == s.Length - 2)
+      else if (separatorIndex == s.Length - 2)
         s = s + (object) decimal.Zero.ToString();
-      string str = string.Format(QuarorioControlResources.ValueUnitsFormat, (object) s, (object) string.Empty);
-      if (!this.mAngleLabel.Text.Equals(str))
+      string labelText = string.Format(QuarorioControlResources.ValueUnitsFormat, (object) s, (object) string.Empty);
+      if (!this.mAngleLabel.Text.Equals(labelText))
       {
-        this.mAngleLabel.Text = str;
-        flag = true;
+        this.mAngleLabel.Text = labelText;
+        textChanged = true;
       }
-      return flag;
+      return textChanged;
     }
 
     private void SpinPictureBoxEnabledChanged(object sender, EventArgs e)

@@ -417,24 +417,24 @@ namespace QUARORIO.Controls
             int i = 0;
             bool startIndex = false, endIndex = false;
             int g = 0, threshold = 10;
-            foreach (Control item2 in _allItemsContainer.Controls)
+            foreach (Control tile in _allItemsContainer.Controls)
             {
                 IROIStateChanged changedItem = null;
                 // The tile itself takes precedence over its children. If several direct children
                 // implement the interface, the last one is used.
-                if (item2 is IROIStateChanged) changedItem = item2 as IROIStateChanged;
-                if (changedItem == null && item2.Controls != null)
+                if (tile is IROIStateChanged) changedItem = tile as IROIStateChanged;
+                if (changedItem == null && tile.Controls != null)
                 {
-                    foreach (Control item3 in item2.Controls)
+                    foreach (Control child in tile.Controls)
                     {
-                        if (item3 is IROIStateChanged) changedItem = item3 as IROIStateChanged;
+                        if (child is IROIStateChanged) changedItem = child as IROIStateChanged;
                     }
                 }
                 i++;
                 // While Left is positive, no tile is notified and both indices keep their incoming
                 // values.
                 if (_allItemsContainer.Left > 0) continue;
-                if (item2.Right > -_allItemsContainer.Left + _roiPanel.Width)
+                if (tile.Right > -_allItemsContainer.Left + _roiPanel.Width)
                 {
                     g++;
                     if (endIndex == false)
@@ -456,7 +456,7 @@ namespace QUARORIO.Controls
                 }
                 // A tile whose left edge sits exactly on the window start fails this test and is
                 // reported as left.
-                if (item2.Left > -_allItemsContainer.Left)
+                if (tile.Left > -_allItemsContainer.Left)
                 {
                     if (startIndex == false)
                     {

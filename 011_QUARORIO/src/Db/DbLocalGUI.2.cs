@@ -288,11 +288,11 @@ namespace QUARORIO.Db
                             {
                                 List<string> aliasses = new List<string>();
 
-                                foreach (var item1 in aliasHolder)
+                                foreach (var alias in aliasHolder)
                                 {
-                                    if (!aliasses.Contains(item1))
+                                    if (!aliasses.Contains(alias))
                                     {
-                                        aliasses.Add(item1);
+                                        aliasses.Add(alias);
                                     }
                                 }
 

@@ -182,11 +182,11 @@ namespace QUARORIO.Controls.ImageLayout
         {
             bool result = false;
             distance = 0f;
-            float num = 15f;
+            float tolerance = 15f;
             if (this._orientation == ImageLayoutConstants.Orientation.Vertical)
             {
-                if (useMagnetOnLeft && layoutRect.X - this._position <= num && 
-                                       layoutRect.X - this._position >= -(num))
+                if (useMagnetOnLeft && layoutRect.X - this._position <= tolerance && 
+                                       layoutRect.X - this._position >= -(tolerance))
                 {
                     // Adding distance to the edge puts it on the line. For example, X = 105 and
                     // Position = 100 give -5.
@@ -194,37 +194,37 @@ namespace QUARORIO.Controls.ImageLayout
                     result = true;
                 }
                 else if (useMagnetOnRight && 
-                        this._position - layoutRect.Right <= num &&
-                        this._position - layoutRect.Right >= -(num))
+                        this._position - layoutRect.Right <= tolerance &&
+                        this._position - layoutRect.Right >= -(tolerance))
                 {
                     distance = this._position - layoutRect.Right;
                     result = true;
                 }
                 else if (useMagnetOnMiddleCenter && 
-                        layoutRect.X + layoutRect.Width / 2f - this._position <= num && 
-                        layoutRect.X + layoutRect.Width / 2f - this._position >= -(num))
+                        layoutRect.X + layoutRect.Width / 2f - this._position <= tolerance && 
+                        layoutRect.X + layoutRect.Width / 2f - this._position >= -(tolerance))
                 {
                     distance = this._position - (layoutRect.X + layoutRect.Width / 2f);
                     result = true;
                 }
             }
             else if (useMagnetOnTop && 
-                    layoutRect.Y - this._position <= num && 
-                    layoutRect.Y - this._position >= -(num))
+                    layoutRect.Y - this._position <= tolerance && 
+                    layoutRect.Y - this._position >= -(tolerance))
             {
                 distance = this._position - layoutRect.Y;
                 result = true;
             }
             else if (useMagnetOnBottom && 
-                    this._position - layoutRect.Bottom <= num && 
-                    this._position - layoutRect.Bottom >= -(num))
+                    this._position - layoutRect.Bottom <= tolerance && 
+                    this._position - layoutRect.Bottom >= -(tolerance))
             {
                 distance = this._position - layoutRect.Bottom;
                 result = true;
             }
             else if (useMagnetOnMiddleCenter && 
-                    layoutRect.Y + layoutRect.Height / 2f - this._position <= num && 
-                    layoutRect.Y + layoutRect.Height / 2f - this._position >= -(num))
+                    layoutRect.Y + layoutRect.Height / 2f - this._position <= tolerance && 
+                    layoutRect.Y + layoutRect.Height / 2f - this._position >= -(tolerance))
             {
                 distance = this._position - (layoutRect.Y + layoutRect.Height / 2f);
                 result = true;
@@ -243,11 +243,11 @@ namespace QUARORIO.Controls.ImageLayout
                                                     decimal magnetisePixel, decimal mgPosition)
         {
             List<BaseMagnetLine> list = new List<BaseMagnetLine>();
-            decimal num = zoomIndex * pixelsPerUnit;
-            decimal num2 = num * calcCoordinatesPoint;
-            decimal min = num * mgPosition - magnetisePixel;
-            decimal max = num * mgPosition + magnetisePixel;
-            if (this.IsInRange(num2, min, max))
+            decimal scale = zoomIndex * pixelsPerUnit;
+            decimal scaledPoint = scale * calcCoordinatesPoint;
+            decimal min = scale * mgPosition - magnetisePixel;
+            decimal max = scale * mgPosition + magnetisePixel;
+            if (this.IsInRange(scaledPoint, min, max))
             {
                 if (calcCoordinatesPoint != mgPosition)
                     list = new List<BaseMagnetLine>();
@@ -263,11 +263,11 @@ namespace QUARORIO.Controls.ImageLayout
                                                         decimal magnetisePixel, decimal calcCoordinatesSize, decimal mgPosition)
         {
             List<BaseMagnetLine> list = new List<BaseMagnetLine>();
-            decimal num = zoomIndex * pixelsPerUnit;
-            decimal num2 = num * (calcCoordinatesPoint + calcCoordinatesSize);
-            decimal min = num * mgPosition - magnetisePixel;
-            decimal max = num * mgPosition + magnetisePixel;
-            if (this.IsInRange(num2, min, max))
+            decimal scale = zoomIndex * pixelsPerUnit;
+            decimal scaledPoint = scale * (calcCoordinatesPoint + calcCoordinatesSize);
+            decimal min = scale * mgPosition - magnetisePixel;
+            decimal max = scale * mgPosition + magnetisePixel;
+            if (this.IsInRange(scaledPoint, min, max))
             {
                 if (calcCoordinatesPoint != mgPosition)
                     list = new List<BaseMagnetLine>();
@@ -282,12 +282,12 @@ namespace QUARORIO.Controls.ImageLayout
                                                             decimal magnetisePixel, decimal calcCoordinatesSize, decimal mgPosition)
         {
             List<BaseMagnetLine> list = new List<BaseMagnetLine>();
-            decimal num = zoomIndex * pixelsPerUnit;
+            decimal scale = zoomIndex * pixelsPerUnit;
             // Tests the element's centre. A line at 20 with size 8 snaps the start to 16.
-            decimal num2 = num * (calcCoordinatesPoint + calcCoordinatesSize / 2m);
-            decimal min = num * mgPosition - magnetisePixel;
-            decimal max = num * mgPosition + magnetisePixel;
-            if (this.IsInRange(num2, min, max))
+            decimal scaledPoint = scale * (calcCoordinatesPoint + calcCoordinatesSize / 2m);
+            decimal min = scale * mgPosition - magnetisePixel;
+            decimal max = scale * mgPosition + magnetisePixel;
+            if (this.IsInRange(scaledPoint, min, max))
             {
                 if (calcCoordinatesPoint != mgPosition)
                     list = new List<BaseMagnetLine>();

@@ -416,10 +416,10 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
             List<ProofControlStripBase> voStrips = new List<ProofControlStripBase>();
             Guid iX_MAX = new Guid("36ac99ef-4256-46e5-998c-6509d8430776");
             // count numbers the iX_MAX strips within one frame and is reset to 1 for each frame.
-            // For example, frame serial "A7" gives the names "A7-1", "A7-2" and so on. num2 counts
+            // For example, frame serial "A7" gives the names "A7-1", "A7-2" and so on. jobStripNumber counts
             // job strips across the whole job.
             int count = 1;
-            int num2 = 1;
+            int jobStripNumber = 1;
             shouldCreatePreview = false;
             if (job.ColorProcess.CaliContainerID == Guid.Empty)
             {
@@ -436,26 +436,26 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
                 // These are reset for each frame. The spot colour rules below apply only when the
                 // same frame holds both a control strip and a spot control strip, and they apply
                 // to the latest of each seen so far.
-                ImageProofStandardStrip strip = null;
-                ImageSpotColorStrip strip2 = null;
+                ImageProofStandardStrip controlStrip = null;
+                ImageSpotColorStrip spotStrip = null;
                 foreach (QUARORIO.Caching.Interfaces.IJobElement element in ((QUARORIO.Caching.Interfaces.IChilds)frame).ReadOnlyChildsList)
                 {
                     if ((element is QUARORIO.Caching.Interfaces.IStrip) && (element as QUARORIO.Caching.Interfaces.IStrip).Enable)
                     {
-                        bool flag2 = (element as QUARORIO.Caching.Interfaces.IStrip).Enable && (this.SupportedMeasurmentDevices.Contains((element as QUARORIO.Caching.Interfaces.IStrip).MeasurementDevice));
-                        shouldCreatePreview |= flag2;
+                        bool isSupportedDevice = (element as QUARORIO.Caching.Interfaces.IStrip).Enable && (this.SupportedMeasurmentDevices.Contains((element as QUARORIO.Caching.Interfaces.IStrip).MeasurementDevice));
+                        shouldCreatePreview |= isSupportedDevice;
                         if ((element as QUARORIO.Caching.Interfaces.IStrip).MeasurementDevice == iX_MAX)
                         {
 
                             string fileName = frame.SerialNumber + "-" + count.ToString();
                             if ((element as QUARORIO.Caching.Interfaces.IStrip).TypeOfStrip == StripType.Control)
                             {
-                                strip = new ImageProofStandardStrip(job, this._cpSystem, imageJobElement, element as QUARORIO.Caching.Interfaces.IStrip, fileName, frame.SerialNumber);
+                                controlStrip = new ImageProofStandardStrip(job, this._cpSystem, imageJobElement, element as QUARORIO.Caching.Interfaces.IStrip, fileName, frame.SerialNumber);
 
                                 // Every record points to the same preview name. This must match
                                 // the name built in CreateJobPreview plus the extension "jpg"
                                 // added in OnPreview.
-                                strip.LinkForThumbImage = job.Name + "_" + job.ID.ToString() + ".jpg";
+                                controlStrip.LinkForThumbImage = job.Name + "_" + job.ID.ToString() + ".jpg";
 
 
                                 StandardDetail detail = _cpSystem.SystemPools.StdPool.GetStandardDetail(imageJobElement.ColorProcess.StandardDetailID);
@@ -465,15 +465,15 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
                                     QUARORIO.CP.Standard.Standard parentStandard = detail.ParentStandard;
                                     if (parentStandard != null && parentStandard.StdProofControl != null && parentStandard.StdProofControl.Count > 0)
                                     {
-                                        strip.StandardDefinitions = new List<XmlNode>();
+                                        controlStrip.StandardDefinitions = new List<XmlNode>();
                                         foreach (KeyValuePair<Guid, StandardProofControl> pair in parentStandard.StdProofControl)
                                         {
-                                            StandardProofControl control2 = pair.Value;
+                                            StandardProofControl proofControl = pair.Value;
                                             XmlDocument document = new XmlDocument();
                                             try
                                             {
-                                                document.Load(control2.FilePathName);
-                                                strip.StandardDefinitions.Add(document.DocumentElement);
+                                                document.Load(proofControl.FilePathName);
+                                                controlStrip.StandardDefinitions.Add(document.DocumentElement);
                                             }
                                             catch (Exception exception)
                                             {
@@ -485,22 +485,22 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
 
                                 // A control strip is exported only when it has both a wedge file
                                 // and a proof control standard name.
-                                if((string.IsNullOrEmpty(strip.WedgeFile) == false) &&
-                                    (string.IsNullOrEmpty(strip.ProofControlStandardName) == false))
+                                if((string.IsNullOrEmpty(controlStrip.WedgeFile) == false) &&
+                                    (string.IsNullOrEmpty(controlStrip.ProofControlStandardName) == false))
                                 {
-                                    voStrips.Add(strip);
+                                    voStrips.Add(controlStrip);
                                 }
                             }
                             if ((element as QUARORIO.Caching.Interfaces.IStrip).TypeOfStrip == StripType.SpotControl)
                             {
-                                strip2 = new ImageSpotColorStrip(job, this._cpSystem, imageJobElement, element as QUARORIO.Caching.Interfaces.IStrip, fileName, frame.SerialNumber);
-                                strip2.LinkForThumbImage = job.Name + "_" + job.ID.ToString() + ".jpg";
-                                voStrips.Add(strip2);
+                                spotStrip = new ImageSpotColorStrip(job, this._cpSystem, imageJobElement, element as QUARORIO.Caching.Interfaces.IStrip, fileName, frame.SerialNumber);
+                                spotStrip.LinkForThumbImage = job.Name + "_" + job.ID.ToString() + ".jpg";
+                                voStrips.Add(spotStrip);
                             }
                             count++;
-                            if ((strip != null) && (strip2 != null))
+                            if ((controlStrip != null) && (spotStrip != null))
                             {
-                                QUARORIO.CP.Standard.Standard standardByName = this._cpSystem.SystemPools.StdPool.GetStandardByName(strip.ProofStandardOrCustomProfileName);
+                                QUARORIO.CP.Standard.Standard standardByName = this._cpSystem.SystemPools.StdPool.GetStandardByName(controlStrip.ProofStandardOrCustomProfileName);
                                 if (standardByName != null)
                                 {
                                     // Picks a StandardProofControl that no other entry beats with
@@ -518,26 +518,26 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
                                             // logged. The spot strip keeps whatever values it had.
                                             try
                                             {
-                                                XmlNode node2;
+                                                XmlNode maxDeltaENode;
                                                 doc.Load(control.FilePathName);
-                                                XmlNode node = doc.DocumentElement.SelectSingleNode("SpotColorGeneralRule");
-                                                if (node != null)
+                                                XmlNode ruleNode = doc.DocumentElement.SelectSingleNode("SpotColorGeneralRule");
+                                                if (ruleNode != null)
                                                 {
-                                                    XmlNode node3 = node.SelectSingleNode("SpotColor_Analysis");
-                                                    if ((node3 != null) && Enum.TryParse<AnalysisType>(node3.InnerText, true, out AnalysisType type))
+                                                    XmlNode analysisNode = ruleNode.SelectSingleNode("SpotColor_Analysis");
+                                                    if ((analysisNode != null) && Enum.TryParse<AnalysisType>(analysisNode.InnerText, true, out AnalysisType type))
                                                     {
                                                         QUARORIO.BasicTypes.Definitions.ColorDifferenceMetric metric = this.ToColorDifferenceMetric(type);
-                                                        strip2.ColorDifferenceMetric = (int)metric;
+                                                        spotStrip.ColorDifferenceMetric = (int)metric;
                                                     }
-                                                    node2 = node.SelectSingleNode("SpotColor_Max_dE");
-                                                    if ((node2 != null) && !string.IsNullOrEmpty(node2.InnerText))
+                                                    maxDeltaENode = ruleNode.SelectSingleNode("SpotColor_Max_dE");
+                                                    if ((maxDeltaENode != null) && !string.IsNullOrEmpty(maxDeltaENode.InnerText))
                                                     {
                                                         // The same maximum dE value is used for both the
                                                         // maximum and the average difference. XmlConvert
                                                         // reads it with the invariant culture, so "2.5" is
                                                         // valid and "2,5" is not.
-                                                        strip2.MaximumColorDifference = XmlConvert.ToDouble(node2.InnerText);
-                                                        strip2.AverageColorDifference = XmlConvert.ToDouble(node2.InnerText);
+                                                        spotStrip.MaximumColorDifference = XmlConvert.ToDouble(maxDeltaENode.InnerText);
+                                                        spotStrip.AverageColorDifference = XmlConvert.ToDouble(maxDeltaENode.InnerText);
                                                     }
                                                 }
                                             }
@@ -554,41 +554,41 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
                 }
                 count = 1;
             }
-            foreach (QUARORIO.Caching.Interfaces.IJobElement element2 in job.ReadOnlyChildsList)
+            foreach (QUARORIO.Caching.Interfaces.IJobElement jobChild in job.ReadOnlyChildsList)
             {
-                if (element2 is QUARORIO.Caching.Interfaces.IChilds)
+                if (jobChild is QUARORIO.Caching.Interfaces.IChilds)
                 {
-                    foreach (QUARORIO.Caching.Interfaces.IJobElement element3 in (element2 as QUARORIO.Caching.Interfaces.IChilds).ReadOnlyChildsList)
+                    foreach (QUARORIO.Caching.Interfaces.IJobElement child in (jobChild as QUARORIO.Caching.Interfaces.IChilds).ReadOnlyChildsList)
                     {
-                        if (element3 is QUARORIO.Caching.Interfaces.IJobStrip)
+                        if (child is QUARORIO.Caching.Interfaces.IJobStrip)
                         {
-                            QUARORIO.Caching.Interfaces.IJobStrip strip3 = element3 as QUARORIO.Caching.Interfaces.IJobStrip;
+                            QUARORIO.Caching.Interfaces.IJobStrip jobStrip = child as QUARORIO.Caching.Interfaces.IJobStrip;
                             // Job strips without a standard detail do not count toward the preview
-                            // and do not advance num2.
-                            if (strip3.ColorProcess.StandardDetailID == Guid.Empty)
+                            // and do not advance jobStripNumber.
+                            if (jobStrip.ColorProcess.StandardDetailID == Guid.Empty)
                             {
                                 continue;
                             }
-                            bool flag5 = this.SupportedMeasurmentDevices.Contains((strip3 as QUARORIO.Caching.Interfaces.IStripBase).MeasurementDevice);
-                            shouldCreatePreview |= flag5;
-                            if ((strip3 as QUARORIO.Caching.Interfaces.IStripBase).MeasurementDevice != iX_MAX)
+                            bool isSupportedDevice = this.SupportedMeasurmentDevices.Contains((jobStrip as QUARORIO.Caching.Interfaces.IStripBase).MeasurementDevice);
+                            shouldCreatePreview |= isSupportedDevice;
+                            if ((jobStrip as QUARORIO.Caching.Interfaces.IStripBase).MeasurementDevice != iX_MAX)
                             {
                                 continue;
                             }
-                            if ((strip3 as QUARORIO.Caching.Interfaces.IStripBase).TypeOfStrip == StripType.Control)
+                            if ((jobStrip as QUARORIO.Caching.Interfaces.IStripBase).TypeOfStrip == StripType.Control)
                             {
                               
-                                JobProofStandardStrip strip4 = new JobProofStandardStrip(job, _cpSystem, strip3, num2);
-                                strip4.LinkForThumbImage = job.Name + "_" + job.ID.ToString() + ".jpg";
-                                if(string.IsNullOrEmpty(strip4.WedgeFile) == false)
+                                JobProofStandardStrip jobControlStrip = new JobProofStandardStrip(job, _cpSystem, jobStrip, jobStripNumber);
+                                jobControlStrip.LinkForThumbImage = job.Name + "_" + job.ID.ToString() + ".jpg";
+                                if(string.IsNullOrEmpty(jobControlStrip.WedgeFile) == false)
                                 {
-                                    voStrips.Add(strip4);
+                                    voStrips.Add(jobControlStrip);
                                 }
                             }
-                            // num2 advances for every iX_MAX job strip of any type. For example,
+                            // jobStripNumber advances for every iX_MAX job strip of any type. For example,
                             // with a control strip, then a spot strip, then a control strip, the
                             // control strips get 1 and 3.
-                            num2++;
+                            jobStripNumber++;
                         }
                     }
                 }

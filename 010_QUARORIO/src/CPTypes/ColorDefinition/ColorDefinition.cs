@@ -972,12 +972,12 @@ namespace QUARORIO.CPTypes.ColorDefinition
         {
             if (obj is ColorDefinition)
             {
-                ColorDefinition item2 = (ColorDefinition)obj;
-                if (this.IsEqual(item2))
+                ColorDefinition other = (ColorDefinition)obj;
+                if (this.IsEqual(other))
                 {
                     return 0;
                 }
-                return (this < item2) ? -1 : 1;
+                return (this < other) ? -1 : 1;
             }
             throw new ArgumentException("object is not a ColorDefinition");
         }

@@ -552,14 +552,14 @@ namespace QUARORIO.CP.Updates.Upload
                     ngItem.ParentId = detail.ID;
                     _graphItems.Add(ngItem);
                 }
-                GraphItem item = new GraphItem();
-                item.Id = detail.ID;
-                item.ParentId = Guid.Empty;
-                _graphItems.Add(item);
-                GraphItem item2 = new GraphItem();
-                item2.Id = detail.ParentID;
-                item2.ParentId = detail.ID;
-                _graphItems.Add(item2);
+                GraphItem detailItem = new GraphItem();
+                detailItem.Id = detail.ID;
+                detailItem.ParentId = Guid.Empty;
+                _graphItems.Add(detailItem);
+                GraphItem parentItem = new GraphItem();
+                parentItem.Id = detail.ParentID;
+                parentItem.ParentId = detail.ID;
+                _graphItems.Add(parentItem);
             }
         }
         #endregion

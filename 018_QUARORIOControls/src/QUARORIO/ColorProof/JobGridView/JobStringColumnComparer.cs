@@ -26,13 +26,13 @@ namespace QUARORIO.ColorProof.JobGridView
             // Pairs with an empty key, a null job or null item lists compare as equal.
             if (x.Key != Guid.Empty && x.Value != null && y.Key != Guid.Empty && y.Value != null && x.Value.JobItems != null && y.Value.JobItems != null)
             {
-                IJobItem item = x.Value.JobItems.Find(ji => ji.ItemType == JobItemType.Header);
-                IJobItem item2 = y.Value.JobItems.Find(ji => ji.ItemType == JobItemType.Header);
+                IJobItem headerX = x.Value.JobItems.Find(ji => ji.ItemType == JobItemType.Header);
+                IJobItem headerY = y.Value.JobItems.Find(ji => ji.ItemType == JobItemType.Header);
               
-                if (item != null && item2 != null)
+                if (headerX != null && headerY != null)
                 {
-                    var val1 = item.GetPropertyValueByName(_columnName);
-                    var val2 = item2.GetPropertyValueByName(_columnName);
+                    var val1 = headerX.GetPropertyValueByName(_columnName);
+                    var val2 = headerY.GetPropertyValueByName(_columnName);
 
                     if (val1 == null && val2 == null)
                     {
