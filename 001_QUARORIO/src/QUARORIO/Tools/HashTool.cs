@@ -124,19 +124,19 @@ namespace QUARORIO.Tools
             {
                 var sb = new StringBuilder();
                 bool lineRead = false;
-                var str = file.ReadLine();
-                if (str != null)
+                var line = file.ReadLine();
+                if (line != null)
                 {
-                    sb.AppendLine(str);
+                    sb.AppendLine(line);
                     lineRead = true;
                 }
 
-                while (str != null && !str.EndsWith(">"))
+                while (line != null && !line.EndsWith(">"))
                 {
-                    str = file.ReadLine();
-                    if (str != null)
+                    line = file.ReadLine();
+                    if (line != null)
                     {
-                        sb.AppendLine(str);
+                        sb.AppendLine(line);
                         lineRead = true;
                     }
                 }

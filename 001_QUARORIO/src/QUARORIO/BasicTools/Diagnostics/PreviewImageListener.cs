@@ -197,14 +197,14 @@ namespace QUARORIO.BasicTools.Diagnostics
         private PreviewImageTraceType? GetPreviewImageTraceType(string category)
         {
             Type type = typeof(PreviewImageTraceType);
-            object obj = QUARORIOEnumConverter.GetEnumValue(type, category);
+            object enumValue = QUARORIOEnumConverter.GetEnumValue(type, category);
 
-            if (obj == null || obj is PreviewImageTraceType == false)
+            if (enumValue == null || enumValue is PreviewImageTraceType == false)
             {
                 return null;
             }
 
-            return (PreviewImageTraceType)obj;
+            return (PreviewImageTraceType)enumValue;
         }
 
         private string GetCallerNameFromStackFrames(StackFrame[] frames, string extension)    

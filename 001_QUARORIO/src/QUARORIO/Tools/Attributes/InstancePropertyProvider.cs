@@ -82,14 +82,14 @@ namespace QUARORIO.Tools.Attributes
             {
                 return !instancePropertyInfo.CanWrite;
             }
-            var array = instancePropertyInfo.InstanceAttributes;
+            var instanceAttributes = instancePropertyInfo.InstanceAttributes;
             // A property with no instance attribute keeps its own writability and is always
             // supported.
-            if (array.Length == 0)
+            if (instanceAttributes.Length == 0)
             {
                 return !instancePropertyInfo.CanWrite;
             }
-            foreach (var instAtt in array)
+            foreach (var instAtt in instanceAttributes)
             {
                 if (this._readOnlyInstanceTypes.Contains(instAtt.InstanceName))
                 {
@@ -105,12 +105,12 @@ namespace QUARORIO.Tools.Attributes
             {
                 return true;
             }
-            var array = instancePropertyInfo.InstanceAttributes;
-            if (array.Length == 0)
+            var instanceAttributes = instancePropertyInfo.InstanceAttributes;
+            if (instanceAttributes.Length == 0)
             {
                 return true;
             }
-            foreach (var instAtt in array)
+            foreach (var instAtt in instanceAttributes)
             {
                 // Supported when any one of its instance names is in the list.
                 if (this._supportedInstanceTypes.Contains(instAtt.InstanceName))

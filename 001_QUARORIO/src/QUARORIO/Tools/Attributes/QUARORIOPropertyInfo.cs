@@ -80,13 +80,13 @@ namespace QUARORIO.Tools.Attributes
 
         public object[] GetBaseObjects()
         {
-            int num = _info.Count;
-            if (num <= 0)
+            int objectCount = _info.Count;
+            if (objectCount <= 0)
             {
                 return null;
             }
 
-            object[] ret = new object[num];
+            object[] ret = new object[objectCount];
             _info.Keys.CopyTo(ret, 0);
 
             return ret;
@@ -100,8 +100,8 @@ namespace QUARORIO.Tools.Attributes
         {
             string title = "All";
 
-            int num = _info.Count;
-            if (num != 1)
+            int objectCount = _info.Count;
+            if (objectCount != 1)
             {
                 return title;
             }

@@ -139,13 +139,13 @@ namespace QUARORIO.Tools.Attributes
 
             // Text that is not in the source list converts to null instead of falling back to the
             // base converter.
-            int num = items.FindText((string)value);
-            if (num < 0)
+            int index = items.FindText((string)value);
+            if (index < 0)
             {
                 return null;
             }
 
-            return items[num].ItemValue;
+            return items[index].ItemValue;
         }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
@@ -193,13 +193,13 @@ namespace QUARORIO.Tools.Attributes
             }
 
             // A value that is not in the list falls back to the base converter.
-            int num = items.Find(value);
-            if (num < 0)
+            int index = items.Find(value);
+            if (index < 0)
             {
                 return base.ConvertTo(context, culture, value, destinationType);
             }
 
-            return items[num].ToString();
+            return items[index].ToString();
         }
 
         /// <summary>

@@ -225,7 +225,7 @@ namespace QUARORIO.Tools.Registry
         {
             // The program's base directory serves as the default, so a result equal to it means
             // "not found" and triggers the second lookup below.
-            string str = ReadRegistryStringLocalMachine(QUARORIO.Tools.Registry.RegistryStructure.GetSystemSection(string.Empty),
+            string path = ReadRegistryStringLocalMachine(QUARORIO.Tools.Registry.RegistryStructure.GetSystemSection(string.Empty),
                                                     regStringLabel, System.AppDomain.CurrentDomain.BaseDirectory);
             
             //if the process is running in a 64 bit architecture then the default registry path is different
@@ -234,20 +234,20 @@ namespace QUARORIO.Tools.Registry
             {
                 // If the registered path happens to equal the base directory, the Wow section is
                 // also read, and its result or the base directory wins.
-                if (str == System.AppDomain.CurrentDomain.BaseDirectory)
+                if (path == System.AppDomain.CurrentDomain.BaseDirectory)
                 {
-                    str = ReadRegistryStringLocalMachine(QUARORIO.Tools.Registry.RegistryStructure.GetSystemWowSection(string.Empty),
+                    path = ReadRegistryStringLocalMachine(QUARORIO.Tools.Registry.RegistryStructure.GetSystemWowSection(string.Empty),
                                                     regStringLabel, System.AppDomain.CurrentDomain.BaseDirectory);
                 }
             }
             
             // Callers can append a file name directly because the result always ends in a
             // backslash.
-            if (!str.EndsWith("\\"))
+            if (!path.EndsWith("\\"))
             {
-                str += "\\";
+                path += "\\";
             }
-            return str;
+            return path;
         }
 
         /// <summary>
@@ -259,34 +259,34 @@ namespace QUARORIO.Tools.Registry
             // Here a 32-bit process reads only the plain setup section and a 64-bit process reads
             // only the Wow section; unlike ReadRegistryAppDataPath there is no fallback between
             // the two.
-            string str;
+            string path;
             //if the process is running in a 64 bit architecture then the default registry path is different
             //so will check the wow path
             if (System.IntPtr.Size == 4)
-                str = ReadRegistryStringLocalMachine(QUARORIO.Tools.Registry.RegistryStructure.GetSetupSection(string.Empty),
+                path = ReadRegistryStringLocalMachine(QUARORIO.Tools.Registry.RegistryStructure.GetSetupSection(string.Empty),
                                                     REG_STR_PE, "");
             else
-                str = ReadRegistryStringLocalMachine(QUARORIO.Tools.Registry.RegistryStructure.GetSetupWowSection(string.Empty),
+                path = ReadRegistryStringLocalMachine(QUARORIO.Tools.Registry.RegistryStructure.GetSetupWowSection(string.Empty),
                                                      REG_STR_PE, "");
 
             // With no registered path, the editor is assumed to sit next to the running
             // executable.
-            if (string.IsNullOrEmpty(str))
-                str = System.AppDomain.CurrentDomain.BaseDirectory;
+            if (string.IsNullOrEmpty(path))
+                path = System.AppDomain.CurrentDomain.BaseDirectory;
 
             // Always true after the fallback above, so the result is always a full path to the
             // executable.
-            if (!string.IsNullOrEmpty(str))
+            if (!string.IsNullOrEmpty(path))
             {
-                if (!str.EndsWith("\\"))
-                    str += "\\";
+                if (!path.EndsWith("\\"))
+                    path += "\\";
 
                 // For example "C:\Tools" becomes "C:\Tools\MXProfileEditor.exe". Whether the file
                 // exists is not checked.
-                str += STR_PE;
+                path += STR_PE;
             }
 
-            return str;
+            return path;
         }
 
         /// <summary>
@@ -296,29 +296,29 @@ namespace QUARORIO.Tools.Registry
         public static string ReadRegistrySpotColorEditorPath()
         {
             // Same lookup as ReadRegistryProfileEditorPath, but for the spot colour editor.
-            string str;
+            string path;
 
             //if the process is running in a 64 bit architecture then the default registry path is different
             //so will check the wow path
             if (System.IntPtr.Size == 4)
-                str = ReadRegistryStringLocalMachine(QUARORIO.Tools.Registry.RegistryStructure.GetSetupSection(string.Empty),
+                path = ReadRegistryStringLocalMachine(QUARORIO.Tools.Registry.RegistryStructure.GetSetupSection(string.Empty),
                                                     REG_STR_SE, "");
             else
-                str = ReadRegistryStringLocalMachine(QUARORIO.Tools.Registry.RegistryStructure.GetSetupWowSection(string.Empty),
+                path = ReadRegistryStringLocalMachine(QUARORIO.Tools.Registry.RegistryStructure.GetSetupWowSection(string.Empty),
                                                      REG_STR_SE, "");
 
-            if (string.IsNullOrEmpty(str))
-                str = System.AppDomain.CurrentDomain.BaseDirectory;
+            if (string.IsNullOrEmpty(path))
+                path = System.AppDomain.CurrentDomain.BaseDirectory;
 
-            if (!string.IsNullOrEmpty(str))
+            if (!string.IsNullOrEmpty(path))
             {
-                if (!str.EndsWith("\\"))
-                    str += "\\";
+                if (!path.EndsWith("\\"))
+                    path += "\\";
 
-                str += STR_SE;
+                path += STR_SE;
             }
 
-            return str;
+            return path;
         }
 
         /// <summary>

@@ -327,22 +327,22 @@ namespace QUARORIO.Tools.XML
 		///</summary>
 		public static bool ReadXmlNodeAttributeBool( XmlNode xmlRoot, string xmlPath, string attributeName, bool defValue )
 		{
-			bool b = defValue;
+			bool result = defValue;
 			string strValue = ReadXmlNodeAttribute( xmlRoot, xmlPath, attributeName );
 
 			if ( strValue != string.Empty )
 			{
 				if ( string.Compare( strValue, 0, "false", 0, 5, true ) == 0 || strValue == "0" )
 				{
-					b = false;
+					result = false;
 				}
 				else
 				{
-					b = true;
+					result = true;
 				}
 			}
 
-			return b;
+			return result;
 		}
 
 		public static ArrayList ReadNodeArray(XmlNode xmlRoot, string name)
@@ -561,8 +561,8 @@ namespace QUARORIO.Tools.XML
 		public static bool WriteXmlNodeBool( XmlDocument xmlDoc, XmlNode xmlRoot, string xmlPath, bool xmlValue )
 		{
 			// convert the boolean into a string
-			string str = Convert.ToInt32(xmlValue).ToString();
-			return WriteXmlNode( xmlDoc, xmlRoot, xmlPath, str );
+			string numericText = Convert.ToInt32(xmlValue).ToString();
+			return WriteXmlNode( xmlDoc, xmlRoot, xmlPath, numericText );
 		}
 
 
