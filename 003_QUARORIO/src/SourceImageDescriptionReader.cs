@@ -398,7 +398,7 @@ public class SourceImageDescriptionReader
 
     private void LoadXmp(ref SourceImageDescription imgPropsFromFile, string xmpStr)
     {
-        var str = string.Empty;
+        var xmpXml = string.Empty;
         try
         {
             IList<string> prefixList = new List<string>();
@@ -426,17 +426,17 @@ public class SourceImageDescriptionReader
                 doc.DocumentElement.SetAttribute("xmlns:" + p, ImageXMP.XMPDummyNamespaceValue);
             }
 
-            str = doc.OuterXml;
+            xmpXml = doc.OuterXml;
         }
         catch (Exception ex)
         {
             Logging.LogException(ex);
-            str = string.Empty;
+            xmpXml = string.Empty;
         }
 
-        if (!string.IsNullOrEmpty(str))
+        if (!string.IsNullOrEmpty(xmpXml))
         {
-            XMPSourceImageDescription xmp = new XMPSourceImageDescription(str, imgPropsFromFile);
+            XMPSourceImageDescription xmp = new XMPSourceImageDescription(xmpXml, imgPropsFromFile);
             // This replaces the caller's instance through ref with the XMP-based one built from
             // it. A failure leaves the original untouched.
             imgPropsFromFile = xmp;

@@ -391,19 +391,19 @@ namespace QUARORIO.CP.Dialogs
                 ExportJobDialogPersistenceData exportJobDialogPersistenceData = _exportJobDialogPersistence.RestorePropertyEditorSettingsFromAppConfig();
                 if (exportJobDialogPersistenceData != null)
                 {
-                    var dictionary = exportJobDialogPersistenceData.GetJobDialogPersistenceData;
-                    if (dictionary != null)
+                    var persistedValues = exportJobDialogPersistenceData.GetJobDialogPersistenceData;
+                    if (persistedValues != null)
                     {
                         bool resultBool = false;
 
                         // Setting Checked here raises CheckedChanged, which clears and disables
                         // the password boxes when the value is false.
-                        bool.TryParse(dictionary["SecurityOptionUsePasswordProtection"], out resultBool);
+                        bool.TryParse(persistedValues["SecurityOptionUsePasswordProtection"], out resultBool);
                         _checkBoxEnablePasswordProtection.Checked = resultBool;
 
                         resultBool = false;
 
-                        bool.TryParse(dictionary["DisableModificationAfterJobImport"], out resultBool);
+                        bool.TryParse(persistedValues["DisableModificationAfterJobImport"], out resultBool);
                         _checkBoxReadOnlyJobSettings.Checked = resultBool;
                     }
                 }
@@ -452,11 +452,11 @@ namespace QUARORIO.CP.Dialogs
                 ExportJobDialogPersistenceData exportJobDialogPersistenceData = _exportJobDialogPersistence.RestoreEmbeddingOptionFromAppConfig();
                 if (exportJobDialogPersistenceData != null)
                 {
-                    var dictionary = exportJobDialogPersistenceData.GetJobDialogPersistenceData;
-                    if (dictionary != null)
+                    var persistedValues = exportJobDialogPersistenceData.GetJobDialogPersistenceData;
+                    if (persistedValues != null)
                     {
                         bool resultBool = false;
-                        bool.TryParse(dictionary["EmbeddedUseCase"], out resultBool);
+                        bool.TryParse(persistedValues["EmbeddedUseCase"], out resultBool);
                         _radioButtonEmbed.Checked = resultBool;
                     }
                 }

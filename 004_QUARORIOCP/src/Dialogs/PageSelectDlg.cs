@@ -395,7 +395,7 @@ namespace QUARORIO.CP.Dialogs
 
         private bool IsWrongOrderOfPageRange()
         {
-            bool flag = false;
+            bool isWrongOrder = false;
             string allPages = tboxPages.Text.Replace(" ", "");
             string[] pages = allPages.Split(new[] { "," },
                 StringSplitOptions.RemoveEmptyEntries);
@@ -411,7 +411,7 @@ namespace QUARORIO.CP.Dialogs
                     // Splitting such an entry leaves a single part.
                     if (curr.StartsWith("-") || curr.EndsWith("-"))
                     {
-                        flag = true;
+                        isWrongOrder = true;
 
                         break;
                     }
@@ -424,18 +424,18 @@ namespace QUARORIO.CP.Dialogs
                         !int.TryParse(pageRange[1], out endRange) ||
                         startRange > endRange)
                     {
-                        flag = true;
+                        isWrongOrder = true;
 
                         break;
                     }
                 }
             }
-            return flag;
+            return isWrongOrder;
         } 
 
         private bool IsPageRangeValid()
         {
-            bool flag = true;
+            bool isValid = true;
             // Spaces are removed first, so "2 - 5, 7" is read as "2-5,7".
             string allPages = tboxPages.Text.Replace(" ", "");
             string[] pages = allPages.Split(new[] {","},
@@ -450,7 +450,7 @@ namespace QUARORIO.CP.Dialogs
 
                     if (curr.StartsWith("-") || curr.EndsWith("-"))
                     {
-                        flag = false;
+                        isValid = false;
 
                         break;
                     }
@@ -464,13 +464,13 @@ namespace QUARORIO.CP.Dialogs
                         startRange < 1 || startRange > _pageInfo.NumberOfPages ||
                         endRange < 1 || endRange > _pageInfo.NumberOfPages)
                     {
-                        flag = false;
+                        isValid = false;
 
                         break;
                     }
                 }
             }
-            return flag;
+            return isValid;
         }
 
         /// <summary>
@@ -480,7 +480,7 @@ namespace QUARORIO.CP.Dialogs
         /// </summary>
         private bool IsValidEntry()
         {
-            bool flag = true;
+            bool isValid = true;
             string allPages = tboxPages.Text.Replace(" ", "");
             string[] pages = allPages.Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries);
 
@@ -499,18 +499,18 @@ namespace QUARORIO.CP.Dialogs
                         pageRange.Length != 2 ||
                         !int.TryParse(pageRange[0], out startRange) || !int.TryParse(pageRange[1], out endRange))
                     {
-                        flag = false;
+                        isValid = false;
                         break;
                     }
                 }
 
                 else if (currentPage < 1 || currentPage > _pageInfo.NumberOfPages)
                 {
-                    flag = false;
+                    isValid = false;
                     break;
                 }
             }
-            return flag;
+            return isValid;
         }
 
         private void AddWarning(QuarorioWarningDescription iWarning)

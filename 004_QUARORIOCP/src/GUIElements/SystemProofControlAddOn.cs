@@ -130,11 +130,11 @@ namespace QUARORIO.CP.GUIElements
             IProofControlledJobEvaluationActionSettings actions = _settings.ProofControlledJobEvaluationActionSettings;
             if (actions != null)
             {
-                bool flag;
-                if (Read(db, ProofControlAddOnSettingsConstants.ProofControlAddOnSettingsDBDetailOnPCAOJobEvaluationSetCaliToOutdated, out value) && bool.TryParse(value, out flag))
-                    actions.SetCalibrationForProofControlledJobToOutdated = flag;
-                if (Read(db, ProofControlAddOnSettingsConstants.ProofControlAddOnSettingsDBDetailOnPCAOJobEvaluationSetPrinterToPaused, out value) && bool.TryParse(value, out flag))
-                    actions.SetPrinterToPaused = flag;
+                bool enabled;
+                if (Read(db, ProofControlAddOnSettingsConstants.ProofControlAddOnSettingsDBDetailOnPCAOJobEvaluationSetCaliToOutdated, out value) && bool.TryParse(value, out enabled))
+                    actions.SetCalibrationForProofControlledJobToOutdated = enabled;
+                if (Read(db, ProofControlAddOnSettingsConstants.ProofControlAddOnSettingsDBDetailOnPCAOJobEvaluationSetPrinterToPaused, out value) && bool.TryParse(value, out enabled))
+                    actions.SetPrinterToPaused = enabled;
             }
 
             IProofControlSpotColorsAndOpenColorSettings spotColors = _settings.ProofControlSpotColorsAndOpenColorSettings;

@@ -82,7 +82,7 @@ namespace QUARORIO.CP.Validation
                     ILayerJob mainLayer = localLayerJobs.FirstOrDefault(x => x.LayerOrder == 0);
                     // Inks the main job's print settings would use; an unrelated layer must not
                     // use any of them.
-                    var str = CollectInksForPrintSettings(_rootJob.ColorProcess.PaperTypeID, _rootJob.ColorProcess.Hardware, 
+                    var printInks = CollectInksForPrintSettings(_rootJob.ColorProcess.PaperTypeID, _rootJob.ColorProcess.Hardware, 
                         _rootJob.ColorProcess.Settings, _rootJob.ColorProcess.PrinterAdvanced);
                     foreach (var layerJob in localLayerJobs)
                     {
@@ -95,7 +95,7 @@ namespace QUARORIO.CP.Validation
                                 var hasCommonElement = false;
                                 foreach (var layerInk in inkLayerCollection)
                                 {
-                                    foreach (var printInk in str)
+                                    foreach (var printInk in printInks)
                                     {
                                         if (layerInk == printInk)
                                         {
@@ -113,7 +113,7 @@ namespace QUARORIO.CP.Validation
                                 if (hasCommonElement)
                                 {
                                     var stringBuilder = string.Empty;
-                                    foreach (var item in str)
+                                    foreach (var item in printInks)
                                     {
                                         if (!string.IsNullOrEmpty(stringBuilder))
                                         {

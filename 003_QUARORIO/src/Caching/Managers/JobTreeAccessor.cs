@@ -2357,33 +2357,33 @@ namespace QUARORIO.Caching.Managers
             IFrame frameVal = jobElementFactory.GetFrame();
 
             // get paper tint...
-            XmlNode xmlNode2 = XmlTool.GetXmlNode(xmlMarksNode, "PaperTint");
-            if (xmlNode2 != null)
+            XmlNode markNode = XmlTool.GetXmlNode(xmlMarksNode, "PaperTint");
+            if (markNode != null)
             {
-                PaperTint paperTint = GenericXmlClassSerializer<PaperTint>.LoadXmlFromString(xmlNode2.OuterXml);
+                PaperTint paperTint = GenericXmlClassSerializer<PaperTint>.LoadXmlFromString(markNode.OuterXml);
                 frameVal.PaperTintColor = paperTint.PaperTintColor;
                 frameVal.PaperTintArea = paperTint.PaperTintArea;
             }
 
             // get brutto mark...
-            xmlNode2 = XmlTool.GetXmlNode(xmlMarksNode, "BruttoMark");
-            if (xmlNode2 != null)
+            markNode = XmlTool.GetXmlNode(xmlMarksNode, "BruttoMark");
+            if (markNode != null)
             {
-                frameVal.BruttoMark = GenericXmlClassSerializer<BruttoMarker>.LoadXmlFromString(xmlNode2.OuterXml);
+                frameVal.BruttoMark = GenericXmlClassSerializer<BruttoMarker>.LoadXmlFromString(markNode.OuterXml);
             }
 
             // get netto mark...
-            xmlNode2 = XmlTool.GetXmlNode(xmlMarksNode, "NettoMark");
-            if (xmlNode2 != null)
+            markNode = XmlTool.GetXmlNode(xmlMarksNode, "NettoMark");
+            if (markNode != null)
             {
-                frameVal.NettoMark = GenericXmlClassSerializer<NettoMarker>.LoadXmlFromString(xmlNode2.OuterXml);
+                frameVal.NettoMark = GenericXmlClassSerializer<NettoMarker>.LoadXmlFromString(markNode.OuterXml);
             }
 
             // get middle mark...
-            xmlNode2 = XmlTool.GetXmlNode(xmlMarksNode, "MiddleMark");
-            if (xmlNode2 != null)
+            markNode = XmlTool.GetXmlNode(xmlMarksNode, "MiddleMark");
+            if (markNode != null)
             {
-                frameVal.MiddleMark = GenericXmlClassSerializer<MiddleMarker>.LoadXmlFromString(xmlNode2.OuterXml);
+                frameVal.MiddleMark = GenericXmlClassSerializer<MiddleMarker>.LoadXmlFromString(markNode.OuterXml);
             }
 
 

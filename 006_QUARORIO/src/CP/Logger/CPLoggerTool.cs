@@ -154,9 +154,9 @@ namespace QUARORIO.CP.Logger
                             var xl = new XmlTextWriter(logFilePath, Encoding.Default);
                             xl.WriteStartDocument();
 
-                            string str = string.Format("type='text/xsl' href='{0}'", XslFileName);
+                            string stylesheetData = string.Format("type='text/xsl' href='{0}'", XslFileName);
 
-                            xl.WriteProcessingInstruction("xml-stylesheet", str);
+                            xl.WriteProcessingInstruction("xml-stylesheet", stylesheetData);
 
                             xl.WriteStartElement("Log");
                             xl.WriteEndElement();
@@ -216,9 +216,9 @@ namespace QUARORIO.CP.Logger
                             var xl = new XmlTextWriter(logFilePath, Encoding.Default);
                             xl.WriteStartDocument();
 
-                            string str = string.Format("type='text/xsl' href='{0}'", XslFileName);
+                            string stylesheetData = string.Format("type='text/xsl' href='{0}'", XslFileName);
 
-                            xl.WriteProcessingInstruction("xml-stylesheet", str);
+                            xl.WriteProcessingInstruction("xml-stylesheet", stylesheetData);
 
                             xl.WriteStartElement("Log");
                             xl.WriteEndElement();

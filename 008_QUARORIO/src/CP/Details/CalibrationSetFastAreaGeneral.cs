@@ -194,10 +194,10 @@ namespace QUARORIO.CP.Details
 
             for(var i = 0; i < gb.Controls.Count; ++i)
             {
-                var str = gb.Controls[i].Tag as string;
-                if(!string.IsNullOrEmpty(str))
+                var tag = gb.Controls[i].Tag as string;
+                if(!string.IsNullOrEmpty(tag))
                 {
-                    var removable = (string)str;
+                    var removable = (string)tag;
                     if(removable == "removable")
                     {
                         toRemove.Add(gb.Controls[i]);

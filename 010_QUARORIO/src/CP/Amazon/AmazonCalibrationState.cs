@@ -9,10 +9,10 @@ namespace QUARORIO.CP.Amazon
         {
             if (value is AmazonCalibrationState.CaliStatus)
             {
-                var str = Enum.GetName(typeof(AmazonCalibrationState.CaliStatus), (AmazonCalibrationState.CaliStatus)value);
+                var name = Enum.GetName(typeof(AmazonCalibrationState.CaliStatus), (AmazonCalibrationState.CaliStatus)value);
                 // The enum name is written raw, without quotes, so Running appears as a bare
                 // GraphQL enum literal. Other values go through the base string enum converter.
-                writer.WriteRawValue(str);
+                writer.WriteRawValue(name);
                 return;
             }
             base.WriteJson(writer, value, serializer);

@@ -237,26 +237,26 @@ namespace QUARORIO.CP.Standard
         /// </summary>
         public string GetColorSpaceDisplayStr()
         {
-            string str = string.Empty;
+            string displayName = string.Empty;
 
             if (_key.Equals(CMYK_STR))
             {
-                str = Resources.Cmyk;
+                displayName = Resources.Cmyk;
             }
             else if (_key.Equals(RGB_STR))
             {
-                str = Resources.Rgb;
+                displayName = Resources.Rgb;
             }
             else if (_key.Equals(GRAY_STR))
             {
-                str = Resources.Gray;
+                displayName = Resources.Gray;
             }
             else if (_key.Equals(LAB_STR))
             {
-                str = Resources.Lab;
+                displayName = Resources.Lab;
             }
 
-            return str;
+            return displayName;
         }
     }
 }

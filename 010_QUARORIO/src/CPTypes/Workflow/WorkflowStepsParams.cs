@@ -801,12 +801,12 @@ namespace QUARORIO.CPTypes.Workflow
             //register for FileOutStepChangedEvent
             value.FileOutStepChangedEvent += new ParamsChangedDelegate(value_FileOutStepChangedEvent);
 
-            int num = this._baseList.Add(value);
+            int index = this._baseList.Add(value);
 
             if( FileOutChangedEvent != null )
 				FileOutChangedEvent(this);
 
-            return num;
+            return index;
         }
 
         /// <summary>
