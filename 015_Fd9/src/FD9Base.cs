@@ -112,9 +112,9 @@ namespace Fd9
         /// </summary>
         protected unsafe KmResult GetOption(FD9_eOptionType type, out uint value)
         {
-            uint num;
-            KmResult result = FD9_GetOption(&type, &num);
-            value = num;
+            uint optionValue;
+            KmResult result = FD9_GetOption(&type, &optionValue);
+            value = optionValue;
             return result;
         }
 
@@ -271,8 +271,8 @@ namespace Fd9
             barcodeData = new FD9_BarcodeData();
             pCaptureImage = new FD9_Image();
             pCaptureImage.pImage = new byte[imageSize];
-            uint num;
-            KmResult result = this.GetCaptureResult(out barcodeFound, ref barcodeData, out num, ref pCaptureImage);
+            uint capturedImageSize;
+            KmResult result = this.GetCaptureResult(out barcodeFound, ref barcodeData, out capturedImageSize, ref pCaptureImage);
             return result;
         }
 
@@ -284,16 +284,16 @@ namespace Fd9
         {
             imageSize = 0;
             barcodeFound = FD9_eBarcodeResult.BARCODE_DATA_ERROR;
-            FD9_eBarcodeResult result = 0;
-            uint num = 0;
-            KmResult result2 = FD9_GetCaptureResult(&result, ref barcodeData, &num, ref pCaptureImage);
-            if (result2 != KmResult.Success)
+            FD9_eBarcodeResult barcodeResult = 0;
+            uint capturedImageSize = 0;
+            KmResult callResult = FD9_GetCaptureResult(&barcodeResult, ref barcodeData, &capturedImageSize, ref pCaptureImage);
+            if (callResult != KmResult.Success)
             {
-                return result2;
+                return callResult;
             }
-            imageSize = num;
-            barcodeFound = result;
-            return result2;
+            imageSize = capturedImageSize;
+            barcodeFound = barcodeResult;
+            return callResult;
         }
 
         protected KmResult StopMeasurement()
@@ -359,7 +359,7 @@ namespace Fd9
         /// </summary>
         protected unsafe KmResult GetDevice(ref FD9_DeviceData data)
         {
-            uint num = 0;
+            uint deviceCount = 0;
             uint length = 5;
             FD9_DeviceData[] devices = new FD9_DeviceData[length];
             for (int i = 0; i < devices.Length; i++)
@@ -370,12 +370,12 @@ namespace Fd9
                 devices[i].serialNumber = "        ".ToCharArray();
                 devices[i].target = "                                ".ToCharArray();
             }
-            KmResult result = FD9_GetDeviceList(devices, &num, &length);
+            KmResult result = FD9_GetDeviceList(devices, &deviceCount, &length);
             if (result != KmResult.Success)
             {
                 return result;
             }
-            if (num != 0)
+            if (deviceCount != 0)
             {
                 data = devices[0];
             }

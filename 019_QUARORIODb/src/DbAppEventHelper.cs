@@ -100,11 +100,11 @@ namespace QUARORIO.Db
                                 catch (Exception)
                                 {
                                     // old format might be inserted?
-                                    string str = source.GetString(ordinalLogTime);
-                                    Logging.LogMessage(String.Format("DB Problem: DateTimeFormat: {0} Region: {1}", str, System.Globalization.CultureInfo.InstalledUICulture));
+                                    string logTimeText = source.GetString(ordinalLogTime);
+                                    Logging.LogMessage(String.Format("DB Problem: DateTimeFormat: {0} Region: {1}", logTimeText, System.Globalization.CultureInfo.InstalledUICulture));
                                     // Fallback parse with the machine's installed UI culture. If
                                     // this also fails, the exception leaves the callback uncaught.
-                                    ret.LogTime = DateTime.Parse(str, System.Globalization.CultureInfo.InstalledUICulture);
+                                    ret.LogTime = DateTime.Parse(logTimeText, System.Globalization.CultureInfo.InstalledUICulture);
                                 }
                             }
                         }
@@ -164,9 +164,9 @@ namespace QUARORIO.Db
                                 catch (Exception)
                                 {
                                     // old format might be inserted?
-                                    string str = source.GetString(ordinalLogTime);
-                                    Logging.LogMessage(String.Format("DB Problem: DateTimeFormat: {0} Region: {1}", str, System.Globalization.CultureInfo.InstalledUICulture));
-                                    ev.LogTime = DateTime.Parse(str, System.Globalization.CultureInfo.InstalledUICulture);
+                                    string logTimeText = source.GetString(ordinalLogTime);
+                                    Logging.LogMessage(String.Format("DB Problem: DateTimeFormat: {0} Region: {1}", logTimeText, System.Globalization.CultureInfo.InstalledUICulture));
+                                    ev.LogTime = DateTime.Parse(logTimeText, System.Globalization.CultureInfo.InstalledUICulture);
                                 }
                             }
                             ret.Add(ev);

@@ -485,11 +485,11 @@ namespace QUARORIO.Db
                 int deleteFileTime = Convert.ToInt32(filePathName.InnerText);
 
                 filePathName = XmlTool.GetXmlNode(cleanUpBackupParametersXml, "DeleteFileTimeUnit");
-                var obj = QUARORIOEnumConverter.GetEnumValueFromUnmanaged(typeof(TimeUnit), filePathName.InnerText);
+                var unitValue = QUARORIOEnumConverter.GetEnumValueFromUnmanaged(typeof(TimeUnit), filePathName.InnerText);
                 // Falls back to seconds when the unit text can't be mapped.
                 TimeUnit deleteFileUnit = TimeUnit.Second;
-                if (obj != null)
-                    deleteFileUnit = (TimeUnit)obj;
+                if (unitValue != null)
+                    deleteFileUnit = (TimeUnit)unitValue;
 
                 // get Settings of FilePathName
                 String xml = string.Empty;
@@ -614,10 +614,10 @@ namespace QUARORIO.Db
                 node.Attributes.RemoveAll();
 
                 node = XmlTool.GetXmlNode(cleanUpBackupParametersXml, "DeleteFileTimeUnit");
-                var obj = QUARORIOEnumConverter.GetEnumValueFromUnmanaged(typeof(TimeUnit), node.InnerText);
+                var unitValue = QUARORIOEnumConverter.GetEnumValueFromUnmanaged(typeof(TimeUnit), node.InnerText);
                 TimeUnit deleteFileUnit = TimeUnit.Second;
-                if (obj != null)
-                    deleteFileUnit = (TimeUnit) obj;
+                if (unitValue != null)
+                    deleteFileUnit = (TimeUnit) unitValue;
                 node.InnerText = deleteFileUnit.ToString();
 
                 node = XmlTool.GetXmlNode(cleanUpBackupParametersXml, "DoBackup");
@@ -634,10 +634,10 @@ namespace QUARORIO.Db
 
                 node = XmlTool.GetXmlNode(cleanUpBackupParametersXml, "BackupDeleteFileTimeUnit");
 
-                obj = QUARORIO.Tools.QUARORIOEnumConverter.GetEnumValueFromUnmanaged(typeof(TimeUnit), node.InnerText);
+                unitValue = QUARORIO.Tools.QUARORIOEnumConverter.GetEnumValueFromUnmanaged(typeof(TimeUnit), node.InnerText);
                 deleteFileUnit = TimeUnit.Second;
-                if (obj != null)
-                    deleteFileUnit = (TimeUnit)obj;
+                if (unitValue != null)
+                    deleteFileUnit = (TimeUnit)unitValue;
                 node.InnerText = deleteFileUnit.ToString();
 
                 // Only the CleanupBackupParams element is stored in PostAction, not the whole
@@ -781,9 +781,9 @@ namespace QUARORIO.Db
             {
                 if (!string.IsNullOrEmpty(tmp))
                 {
-                    var obj = QUARORIOEnumConverter.GetEnumValue(typeof(DayTimeUnit), tmp);
-                    if (obj != null)
-                        defaults.CleanupTimeUnit = (DayTimeUnit)obj;
+                    var unitValue = QUARORIOEnumConverter.GetEnumValue(typeof(DayTimeUnit), tmp);
+                    if (unitValue != null)
+                        defaults.CleanupTimeUnit = (DayTimeUnit)unitValue;
                 }
             }
 

@@ -54,9 +54,9 @@ namespace QUARORIO.Db {
             {
                 // The whole document is built and then parsed again only to cut out the first
                 // entity element. The ID condition leaves at most that one element.
-                string str = MakeSmartHotfolderRulesXML(selector, ds, "SmartHotfolderRules");
+                string rulesXml = MakeSmartHotfolderRulesXML(selector, ds, "SmartHotfolderRules");
                 XmlDocument doc = new XmlDocument();
-                doc.LoadXml(str);
+                doc.LoadXml(rulesXml);
                 XmlNode node = doc.SelectSingleNode(@"SmartHotfolderRules/SmartHotfolderRuleEntity");
                 smartHotfolderRuleXML = node.OuterXml;
                 return true;

@@ -162,7 +162,7 @@ namespace QUARORIO.Controls.ImageLayout
         /// </summary>
         private bool HasLayout(object processingObject, bool hasLayout)
         {
-            bool flag = hasLayout;
+            bool toolTipSet = hasLayout;
             var layoutPreview = processingObject as QuarorioLayoutPreviewWrapper;
             if (layoutPreview != null && layoutPreview.PreviewState != null
                 && layoutPreview.PreviewState.StateInfo != null && _toolTip.Active)
@@ -174,17 +174,17 @@ namespace QUARORIO.Controls.ImageLayout
                     && !layoutPreview.PreviewState.StateInfo.Equals(_toolTip.GetToolTip(this)))
                 {
                     _toolTip.SetToolTip(this, layoutPreview.PreviewState.StateInfo);
-                    flag = true;
+                    toolTipSet = true;
                 }
                 else if (string.IsNullOrEmpty(layoutPreview.PreviewState.StateInfo) && wrapper != null &&
                          !string.IsNullOrEmpty(wrapper.LayoutName)
                          && !wrapper.LayoutName.Equals(_toolTip.GetToolTip(this)))
                 {
                     _toolTip.SetToolTip(this, wrapper.LayoutName);
-                    flag = true;
+                    toolTipSet = true;
                 }
             }
-            return flag;
+            return toolTipSet;
         }
 
         #endregion

@@ -717,8 +717,8 @@ endUp:
 
         private static void UpgradeJobPrinterAdvanced(IJob iJob)
         {
-            string str = PrinterXmlProcessor.TransformXmlOnLoad(iJob.ColorProcess.PrinterAdvanced);
-            iJob.ColorProcess.PrinterAdvanced = str;
+            string printerAdvanced = PrinterXmlProcessor.TransformXmlOnLoad(iJob.ColorProcess.PrinterAdvanced);
+            iJob.ColorProcess.PrinterAdvanced = printerAdvanced;
         }
 
         /// <summary>

@@ -10,9 +10,9 @@ namespace QUARORIO.CP.Asynchronous
     {
         public static IAsyncItem CreateAsyncItemFromXml(string inXml)
         {
-            object obj = GenericXmlTypeClassSerializer.LoadXmlFromString(inXml);
+            object loaded = GenericXmlTypeClassSerializer.LoadXmlFromString(inXml);
             // Returns null when the XML deserializes to a type that is not an IAsyncItem.
-            IAsyncItem output = obj as IAsyncItem;
+            IAsyncItem output = loaded as IAsyncItem;
             return output;
         }
     }
