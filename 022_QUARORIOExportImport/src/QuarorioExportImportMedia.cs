@@ -121,10 +121,10 @@ namespace QUARORIO.ExportImport
 
                     foreach (Guid id in printerPaperIDs)
                     {
-                        XmlNode node1 = _resourceXml.CreateNode(XmlNodeType.Element, @"PrinterPaperID", "");
+                        XmlNode printerPaperIdNode = _resourceXml.CreateNode(XmlNodeType.Element, @"PrinterPaperID", "");
                         {
-                            node1.InnerText = id.ToString();
-                            node.AppendChild(node1);
+                            printerPaperIdNode.InnerText = id.ToString();
+                            node.AppendChild(printerPaperIdNode);
                         }
                     }
 

@@ -795,12 +795,12 @@ namespace QUARORIO.ExportImport
         {
             XmlDocument doc = new XmlDocument();
 
-            string str;
-            if (ExportImportSystem.SystemDB.DBGUI.GetOutputTypes(out str))
+            string outputTypesXml;
+            if (ExportImportSystem.SystemDB.DBGUI.GetOutputTypes(out outputTypesXml))
             {
                 try
                 {
-                    doc.LoadXml(str);
+                    doc.LoadXml(outputTypesXml);
                 }
                 catch (XmlException e)
                 {

@@ -149,7 +149,7 @@ namespace QUARORIO.ExportImport.ComparerClasses
         {
 
             int returnValue = 0;
-            bool flag = false;
+            bool matchFound = false;
             if (a.ICCProfileCollection.Count != b.ICCProfileCollection.Count)
             {
                 returnValue = 1;
@@ -161,7 +161,7 @@ namespace QUARORIO.ExportImport.ComparerClasses
                 // of profiles stays in the result.
                 foreach (IICCProfileFilter profFilterA in a.ICCProfileCollection)
                 {
-                    flag = false;
+                    matchFound = false;
                     foreach (IICCProfileFilter profFilterB in b.ICCProfileCollection)
                     {
                         if (profFilterB.CheckSum != profFilterA.CheckSum)
@@ -195,12 +195,12 @@ namespace QUARORIO.ExportImport.ComparerClasses
                         // A profile in b counts as a match when none of its own checks differed.
                         if (!pairDiffers)
                         {
-                            flag = true;
+                            matchFound = true;
                             break;
                         }
                     }
                     // A matched profile in a moves the scan on to the next profile in a.
-                    if (flag)
+                    if (matchFound)
                         continue;
 
                     returnValue = 1;

@@ -145,22 +145,22 @@ namespace QUARORIO.ExportImport.ComparerClasses
                 IccProperties iccPropsB = new IccProperties();
                 MxnProperties mxnPropsA= new MxnProperties();
                 MxnProperties mxnPropsB= new MxnProperties();
-                IccProperties a1 = new IccProperties();
-                IccProperties b1 = new IccProperties();
+                IccProperties parsedIccA = new IccProperties();
+                IccProperties parsedIccB = new IccProperties();
 
-                a1.SetXml(a.ICC);
-                b1.SetXml(b.ICC);
+                parsedIccA.SetXml(a.ICC);
+                parsedIccB.SetXml(b.ICC);
                 // An ICC entry whose input profile ends in "mxn", matched without regard to case
                 // (for example "Press.MXN"), holds an MXN setup. Its input, output and InUse
                 // values are copied into the MXN properties. The ICC properties for that side keep
                 // their defaults and MXNProfile is not read. Both ICC and MXN are still compared
                 // below, so an MXN-style side is set against a plain ICC side with default ICC
                 // values.
-                if (a1.InputProfile.ToLowerInvariant().EndsWith("mxn")) 
+                if (parsedIccA.InputProfile.ToLowerInvariant().EndsWith("mxn")) 
                 {
-                    mxnPropsA.ContoneProfile = a1.InputProfile;
-                    mxnPropsA.OutputProfile = a1.OutputProfile;
-                    mxnPropsA.InUse = a1.InUse;
+                    mxnPropsA.ContoneProfile = parsedIccA.InputProfile;
+                    mxnPropsA.OutputProfile = parsedIccA.OutputProfile;
+                    mxnPropsA.InUse = parsedIccA.InUse;
                 }
                 else 
                 {
@@ -168,11 +168,11 @@ namespace QUARORIO.ExportImport.ComparerClasses
                     iccPropsA.SetXml(a.ICC);
                     mxnPropsA.SetXml(a.MXNProfile);
                 }
-                if (b1.InputProfile.ToLowerInvariant().EndsWith("mxn"))
+                if (parsedIccB.InputProfile.ToLowerInvariant().EndsWith("mxn"))
                 {
-                    mxnPropsB.ContoneProfile = b1.InputProfile;
-                    mxnPropsB.OutputProfile = b1.OutputProfile;
-                    mxnPropsB.InUse = b1.InUse;
+                    mxnPropsB.ContoneProfile = parsedIccB.InputProfile;
+                    mxnPropsB.OutputProfile = parsedIccB.OutputProfile;
+                    mxnPropsB.InUse = parsedIccB.InUse;
                 }
                 else 
                 {

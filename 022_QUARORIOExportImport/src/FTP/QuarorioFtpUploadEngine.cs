@@ -597,12 +597,12 @@ namespace QUARORIO.ExportImport.FTP
                         }
                     }
 
-                    var flag = false;
+                    var uploadResult = false;
 
                     if (doUpload == true)
                     {
                         Trace(TraceLevels.RemoteService, "ftp: doUpload is " + doUpload);
-                        flag = Upload();
+                        uploadResult = Upload();
 
                         var cancelRequest = false;
 
@@ -614,7 +614,7 @@ namespace QUARORIO.ExportImport.FTP
                             cancelRequest = _currentUploadTask.FtpUploadStatus == FtpUploadStatus.UploadCompleted;
                         }
 
-                        if (flag && cancelRequest)
+                        if (uploadResult && cancelRequest)
                         {
                             SendUploadJobNotificationEmail();
                         }
@@ -627,7 +627,7 @@ namespace QUARORIO.ExportImport.FTP
                         if (job != null)
                         {
                             _cpSystem.SystemDB.DBCommon.WriteApplicationEvent(Resources.RemoteSite,
-                                GenerateAppEventMessage(job, flag));
+                                GenerateAppEventMessage(job, uploadResult));
                         }
                         else
                         {
