@@ -286,13 +286,13 @@ namespace QUARORIO.Evaluation.SpotColor
         {
             // Older XML lacks the type attribute that the generic serializer needs, so it is
             // injected into the root element.
-            string str = measurement.IndexChannelXml;
-            if (!str.Contains("type=\"QUARORIO.CPTypes.Classes.IndexChannelDefinition\""))
+            string indexChannelXml = measurement.IndexChannelXml;
+            if (!indexChannelXml.Contains("type=\"QUARORIO.CPTypes.Classes.IndexChannelDefinition\""))
             {
-                str = str.Replace("<IndexChannel", "<IndexChannel assembly=\"CPTypes\" type=\"QUARORIO.CPTypes.Classes.IndexChannelDefinition\"");
+                indexChannelXml = indexChannelXml.Replace("<IndexChannel", "<IndexChannel assembly=\"CPTypes\" type=\"QUARORIO.CPTypes.Classes.IndexChannelDefinition\"");
             }
 
-            CPTypes.Classes.IndexChannelDefinition indexChannelDefinitions = (CPTypes.Classes.IndexChannelDefinition)Tools.XML.GenericXmlTypeClassSerializer.LoadXmlFromString(str);
+            CPTypes.Classes.IndexChannelDefinition indexChannelDefinitions = (CPTypes.Classes.IndexChannelDefinition)Tools.XML.GenericXmlTypeClassSerializer.LoadXmlFromString(indexChannelXml);
             Dictionary<string, List<CPTypes.Classes.ChannelIndex>> res = new Dictionary<string, List<CPTypes.Classes.ChannelIndex>>();
             paperTintIndex = -1;
 
