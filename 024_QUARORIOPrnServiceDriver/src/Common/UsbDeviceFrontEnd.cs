@@ -22,8 +22,8 @@ namespace QUARORIO.PrnService.Driver.Common
         /// </summary>
         public unsafe UsbDeviceFrontEnd(string deviceName)
         {
-            string str = deviceName.Normalize();
-            IntPtr pStr = Marshal.StringToHGlobalUni(str);
+            string normalizedName = deviceName.Normalize();
+            IntPtr pStr = Marshal.StringToHGlobalUni(normalizedName);
             _deviceNamePtr = pStr;
             _deviceApi = (IDeviceApi*)(0L);
         }

@@ -56,7 +56,7 @@ namespace QUARORIO.PrnService.Driver.Canon.Ipf
         /// The timer is paused during a poll so slow printer requests never overlap; it is
         /// restarted afterwards unless cancellation released it.
         /// </summary>
-        private void UpdateStatus(object obj) {
+        private void UpdateStatus(object state) {
             lock (_statusLock) {
                 if (_statusTimer != null) _statusTimer.Change(Timeout.Infinite, Timeout.Infinite);
             }

@@ -129,20 +129,20 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
 
 			using (var writer = new StringWriter())
 			{
-				using (var writer2 = XmlWriter.Create(writer))
+				using (var xmlWriter = XmlWriter.Create(writer))
 				{
-					writer2.WriteStartDocument();
-					writer2.WriteStartElement("LabelJob");
-					writer2.WriteElementString("OutputResX", resDpi.ToString(CultureInfo.InvariantCulture));
-					writer2.WriteElementString("OutputResY", resDpi.ToString(CultureInfo.InvariantCulture));
+					xmlWriter.WriteStartDocument();
+					xmlWriter.WriteStartElement("LabelJob");
+					xmlWriter.WriteElementString("OutputResX", resDpi.ToString(CultureInfo.InvariantCulture));
+					xmlWriter.WriteElementString("OutputResY", resDpi.ToString(CultureInfo.InvariantCulture));
 
 					foreach (var chart in job.MeasurementJob.Charts)
 					{
 						if (HasValidLabel(chart) == true)
 						{
-							writer2.WriteStartElement("Image");
-							writer2.WriteElementString("FileName", chart.LabelPath);
-							writer2.WriteElementString("X", chart.OffsetX.ToString(CultureInfo.InvariantCulture));
+							xmlWriter.WriteStartElement("Image");
+							xmlWriter.WriteElementString("FileName", chart.LabelPath);
+							xmlWriter.WriteElementString("X", chart.OffsetX.ToString(CultureInfo.InvariantCulture));
 
 							// Y is relative to the topmost labelled chart, so the first label sits
 							// at 0 before the adjustment below.
@@ -159,12 +159,12 @@ namespace QUARORIO.PrnService.Driver.Epson.SCPx500
 							{
 								y += 2.0;
 							}
-							writer2.WriteElementString("Y", y.ToString(CultureInfo.InvariantCulture));
-							writer2.WriteEndElement();
+							xmlWriter.WriteElementString("Y", y.ToString(CultureInfo.InvariantCulture));
+							xmlWriter.WriteEndElement();
 						}
 					}
-					writer2.WriteEndElement();
-					writer2.WriteEndDocument();
+					xmlWriter.WriteEndElement();
+					xmlWriter.WriteEndDocument();
 				}
 				return writer.ToString();
 			}

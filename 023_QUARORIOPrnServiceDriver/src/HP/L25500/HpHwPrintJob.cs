@@ -157,13 +157,13 @@ namespace QUARORIO.PrnService.Driver.HP.L25500
                     printModeNode.AppendChild(mediaTypeElement);
 
                     //Add Media
-                    using (StringReader stringReader2 = new StringReader(paper.MediaManagementXml))
+                    using (StringReader mediaStringReader = new StringReader(paper.MediaManagementXml))
                     {
-                        using (XmlReader reader2 = XmlReader.Create(stringReader2))
+                        using (XmlReader mediaReader = XmlReader.Create(mediaStringReader))
                         {
                             // The media XML must contain a direct "Cutter" child. If it does not,
                             // cutterNode is null and the assignment below throws.
-                            XmlNode mediaManagentnode = jobDoc.ReadNode(reader2);
+                            XmlNode mediaManagentnode = jobDoc.ReadNode(mediaReader);
                             //Modify Cutter Value
                             XmlNode cutterNode = mediaManagentnode.SelectSingleNode("Cutter");
                             HpCpPrintJobPageHwSettings hpHwSettings = _job.Pages[0].HwPageSettings as HpCpPrintJobPageHwSettings;

@@ -55,28 +55,28 @@ namespace QUARORIO.PrnShared.Common.CpAction {
 		}
 
 		public bool PromoteIf(Predicate<T> condition, T newState) {
-			bool flag = false;
+			bool promoted = false;
 			// Promoting to the state already held is a silent no-op returning false, so it never
 			// needs its own entry in the allowed list.
 			if (!newState.Equals(this.currState)) {
-				T t;
+				T oldState;
 				// The condition check, the guard and the assignment run under one lock so two
 				// callers cannot both pass the check from the same old state.
 				lock (this) {
-					t = this.currState;
-					if (!newState.Equals(t) && (condition == null || condition(t))) {
-						this.allowedTransitions.Guard(new ChangeableState<T>.StateTransition(t, newState));
+					oldState = this.currState;
+					if (!newState.Equals(oldState) && (condition == null || condition(oldState))) {
+						this.allowedTransitions.Guard(new ChangeableState<T>.StateTransition(oldState, newState));
 						this.currState = newState;
-						flag = true;
+						promoted = true;
 					}
 				}
 				// StateChanged fires outside the lock, so handlers may call back into this object
 				// without deadlocking.
-				if (flag) {
-					this.OnStateChanged(t, newState);
+				if (promoted) {
+					this.OnStateChanged(oldState, newState);
 				}
 			}
-			return flag;
+			return promoted;
 		}
 	}
 }

@@ -127,8 +127,8 @@ namespace QUARORIO.PrnShared.Common.CpAction
                         // Jumps forward to the first settings element of this name anywhere after
                         // Settings and keeps it as the outer XML fragment.
                         reader.ReadToFollowing("InterfaceSerializerOfIcpPrintJobPageCalisetHwSettings");
-                        string str = reader.ReadOuterXml();
-                        this._hwCalisetSettings = Helper.XmlFragment2Object<InterfaceSerializerOfIcpPrintJobPageCalisetHwSettings>(str).Node;
+                        string calisetSettingsXml = reader.ReadOuterXml();
+                        this._hwCalisetSettings = Helper.XmlFragment2Object<InterfaceSerializerOfIcpPrintJobPageCalisetHwSettings>(calisetSettingsXml).Node;
                         continue;
                     }
                 }
