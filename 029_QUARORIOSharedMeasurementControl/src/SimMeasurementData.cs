@@ -123,11 +123,11 @@ namespace QUARORIO.Shared.Measurement.Controls
                         else if (_indexC >= 0 && _indexM >= 0 && _indexY >= 0 && _indexK >= 0 && _indexL >= 0 && _indexA >= 0 && _indexB >= 0)
                         {
 
-                            string str = @"""[^""]*""|\S+";
+                            string tokenPattern = @"""[^""]*""|\S+";
 
                             // Values are taken by position among the whitespace-separated tokens on the row,
                             // a quoted text counting as one token, so each column index matches its column.
-                            MatchCollection matches = Regex.Matches(line, str);
+                            MatchCollection matches = Regex.Matches(line, tokenPattern);
                             if (matches.Count <= new[] { _indexC, _indexM, _indexY, _indexK, _indexL, _indexA, _indexB }.Max())
                                 break;
 

@@ -210,27 +210,27 @@ namespace QUARORIO.MeasureStep
 
         public override string ToString()
         {
-            string str = string.Empty;
+            string tableText = string.Empty;
 
             foreach (KeyValuePair<int, object[]> row in _tableSource)
             {
-                str += row.Key + ": ";
-                foreach (object s in row.Value)
+                tableText += row.Key + ": ";
+                foreach (object cellValue in row.Value)
                 {
                     try
                     {
                         // Only double values are printed. Null and non-double entries are skipped.
-                        if (s != null && s is double)
-                            str += string.Format("{0:F} ", (double)s);
+                        if (cellValue != null && cellValue is double)
+                            tableText += string.Format("{0:F} ", (double)cellValue);
                     }
                     catch (Exception)
                     {
                     }
                 }
-                str += Environment.NewLine;
+                tableText += Environment.NewLine;
             }
 
-            return str;
+            return tableText;
         }
     }
 }

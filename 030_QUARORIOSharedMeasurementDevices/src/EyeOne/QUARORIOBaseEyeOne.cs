@@ -545,29 +545,29 @@ namespace QUARORIO.Shared.Measurement.Devices.EyeOne
             List<Pair> buttons = new List<Pair>();
             foreach (QUARORIODeviceConstants.MessageBoxAnswer answer in answers)
             {
-                string text;
+                string buttonText;
                 switch (answer)
                 {
                     case QUARORIODeviceConstants.MessageBoxAnswer.Cancel:
-                        text = QUARORIODeviceResource.EyeOne_MeasureControl_MessageBoxButtonTextCancel;
+                        buttonText = QUARORIODeviceResource.EyeOne_MeasureControl_MessageBoxButtonTextCancel;
                         break;
                     case QUARORIODeviceConstants.MessageBoxAnswer.Retry:
-                        text = QUARORIODeviceResource.EyeOne_MeasureControl_MessageBoxButtonTextRetry;
+                        buttonText = QUARORIODeviceResource.EyeOne_MeasureControl_MessageBoxButtonTextRetry;
                         break;
                     case QUARORIODeviceConstants.MessageBoxAnswer.ResetAndRetry:
-                        text = QUARORIODeviceResource.EyeOne_MeasureControl_MessageBoxButtonTextResetAndRetry;
+                        buttonText = QUARORIODeviceResource.EyeOne_MeasureControl_MessageBoxButtonTextResetAndRetry;
                         break;
                     case QUARORIODeviceConstants.MessageBoxAnswer.Yes:
-                        text = QUARORIODeviceResource.EyeOne_MeasureControl_MessageBoxButtonTextYes;
+                        buttonText = QUARORIODeviceResource.EyeOne_MeasureControl_MessageBoxButtonTextYes;
                         break;
                     case QUARORIODeviceConstants.MessageBoxAnswer.No:
-                        text = QUARORIODeviceResource.EyeOne_MeasureControl_MessageBoxButtonTextNo;
+                        buttonText = QUARORIODeviceResource.EyeOne_MeasureControl_MessageBoxButtonTextNo;
                         break;
                     default:
-                        text = QUARORIODeviceResource.EyeOne_MeasureControl_MessageBoxButtonTextOK;
+                        buttonText = QUARORIODeviceResource.EyeOne_MeasureControl_MessageBoxButtonTextOK;
                         break;
                 }
-                buttons.Add(new Pair((int)answer, text));
+                buttons.Add(new Pair((int)answer, buttonText));
             }
             return (QUARORIODeviceConstants.MessageBoxAnswer)UserInterface.ShowMessage(message, pictureLocation, buttons);
         }

@@ -155,8 +155,8 @@ namespace QUARORIO.Cz.Publisher.Communicator
             }
 
             CzResult code;
-            string text = (string)json["Result"];
-            result.Result = text != null && Enum.TryParse(text, true, out code) ? code : CzResult.Success;
+            string resultText = (string)json["Result"];
+            result.Result = resultText != null && Enum.TryParse(resultText, true, out code) ? code : CzResult.Success;
             result.Message = (string)json["Message"];
             return result;
         }

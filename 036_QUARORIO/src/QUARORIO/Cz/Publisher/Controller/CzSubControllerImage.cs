@@ -544,12 +544,12 @@ namespace QUARORIO.Cz.Publisher.Controller
             string analysis = node.InnerText;
 
             node = xmlDoc.SelectSingleNode("ProofControlData/Standard/Avg_dE");
-            string str = node.InnerText;
-            Double avgExpected = Convert.ToDouble(str, CultureInfo.InvariantCulture);
+            string valueText = node.InnerText;
+            Double avgExpected = Convert.ToDouble(valueText, CultureInfo.InvariantCulture);
 
             node = xmlDoc.SelectSingleNode("ProofControlData/Results/Avg_dE");
-            str = node.InnerText;
-            Double avgGot = Convert.ToDouble(str, CultureInfo.InvariantCulture);
+            valueText = node.InnerText;
+            Double avgGot = Convert.ToDouble(valueText, CultureInfo.InvariantCulture);
 
             // Passing requires a value strictly below the limit. Example: a limit of 2.0 and a
             // measured 2.0 fails.
@@ -568,12 +568,12 @@ namespace QUARORIO.Cz.Publisher.Controller
             string analysis = node.InnerText;
 
             node = xmlDoc.SelectSingleNode("ProofControlData/Standard/Max_dE");
-            string str = node.InnerText;
-            Double maxExpected = Convert.ToDouble(str, CultureInfo.InvariantCulture);
+            string valueText = node.InnerText;
+            Double maxExpected = Convert.ToDouble(valueText, CultureInfo.InvariantCulture);
 
             node = xmlDoc.SelectSingleNode("ProofControlData/Results/Max_dE");
-            str = node.InnerText;
-            Double maxGot = Convert.ToDouble(str, CultureInfo.InvariantCulture);
+            valueText = node.InnerText;
+            Double maxGot = Convert.ToDouble(valueText, CultureInfo.InvariantCulture);
 
             bool passed = maxExpected > maxGot;
 
@@ -601,12 +601,12 @@ namespace QUARORIO.Cz.Publisher.Controller
             string analysis = node.InnerText;
 
             node = standardRulesNode.SelectSingleNode("Criteria");
-            string str = node.InnerText;
-            Double expected = Convert.ToDouble(str, CultureInfo.InvariantCulture);
+            string valueText = node.InnerText;
+            Double expected = Convert.ToDouble(valueText, CultureInfo.InvariantCulture);
 
             node = resultRulesNode.SelectSingleNode("Rule_dE");
-            str = node.InnerText;
-            Double gotten = Convert.ToDouble(str, CultureInfo.InvariantCulture);
+            valueText = node.InnerText;
+            Double gotten = Convert.ToDouble(valueText, CultureInfo.InvariantCulture);
 
             node = resultRulesNode.SelectSingleNode("Result");
             string strResult = node.InnerText;
