@@ -437,7 +437,7 @@ namespace QUARORIO.Printers
 
         #region Status Handling
 
-		private void UpdateStatusData(object obj)
+		private void UpdateStatusData(object state)
 		{
 			if (Thread.CurrentThread.Name == null)
 				Thread.CurrentThread.Name = @"StatusDataThread";
@@ -517,7 +517,7 @@ namespace QUARORIO.Printers
 			return false;
 		}
         
-		private void UpdateInkData(object obj)
+		private void UpdateInkData(object state)
 		{
 			if (Thread.CurrentThread.Name == null)
 				Thread.CurrentThread.Name = @"InkDataThread";

@@ -309,7 +309,7 @@ namespace QUARORIO.Printers
 
 		#region Helper methods for printer status and ink data
 
-		private void UpdateStatusData(object obj)
+		private void UpdateStatusData(object state)
 		{
 			if (Thread.CurrentThread.Name == null)
 				Thread.CurrentThread.Name = "PingStatusThread";
@@ -371,7 +371,7 @@ namespace QUARORIO.Printers
 			return true;
 		}
 
-		private void UpdateInkData(object obj)
+		private void UpdateInkData(object state)
 		{
 			if (Thread.CurrentThread.Name == null)
 				Thread.CurrentThread.Name = "InkDataThread";

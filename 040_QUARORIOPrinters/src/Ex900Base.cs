@@ -544,7 +544,7 @@ namespace QUARORIO.Printers
             }
         }
 
-        private void UpdateStatusData(object obj)
+        private void UpdateStatusData(object state)
         {
             // The thread is named for tracing; the callback runs on a thread-pool thread.
             if (Thread.CurrentThread.Name == null)
@@ -626,7 +626,7 @@ namespace QUARORIO.Printers
             return false;
         }
 
-        private void UpdateInkData(object obj)
+        private void UpdateInkData(object state)
         {
             if (Thread.CurrentThread.Name == null)
                 Thread.CurrentThread.Name = "InkDataThread";

@@ -133,10 +133,10 @@ namespace QUARORIO.Printers
                 {
                     try
                     {
-                        string str = ((EpsonBase) Parent).GetCommandXML(AUTO_CLEAN_STR, null);
+                        string commandXml = ((EpsonBase) Parent).GetCommandXML(AUTO_CLEAN_STR, null);
                         // The command is sent with a 5000 ms timeout. Any exception is caught, so
                         // a failed send never reaches the caller.
-                        _biDiAccessObj.sendCmd(ref str, true, false, null, 5000);
+                        _biDiAccessObj.sendCmd(ref commandXml, true, false, null, 5000);
                     }
                     catch (Exception)
                     {
@@ -165,8 +165,8 @@ namespace QUARORIO.Printers
                 {
                     try
                     {
-                        string str = ((EpsonBase) Parent).GetCommandXML(AUTO_CLEAN_STR, null);
-                        _biDiAccessObj.sendCmd(ref str, true, false, null, 5000);
+                        string commandXml = ((EpsonBase) Parent).GetCommandXML(AUTO_CLEAN_STR, null);
+                        _biDiAccessObj.sendCmd(ref commandXml, true, false, null, 5000);
                     }
                     catch (Exception)
                     {

@@ -333,12 +333,12 @@ namespace QUARORIO.Printers
                                 parentHPID = "-1";
                             }
 
-                            int num = 0;
+                            int numericGmgId = 0;
                             // Numeric QUARORIO IDs below 1000 are cleared and treated as no
                             // QUARORIO parent.
-                            if(int.TryParse(mediaGMGID, out num))
+                            if(int.TryParse(mediaGMGID, out numericGmgId))
                             {
-                                if(num < 1000)
+                                if(numericGmgId < 1000)
                                     mediaGMGID = String.Empty;
                             }
                             HPZ_PaperPrintMode paperPrintMode = new HPZ_PaperPrintMode(mediaID, mediaHPID, mediaGMGID, isCloneable, mediaName);

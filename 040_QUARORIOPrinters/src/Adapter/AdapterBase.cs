@@ -411,7 +411,7 @@ namespace QUARORIO.Printers.Adapter
         /// slow check never overlaps the next tick. The 6000 ms gap counts from the end of one
         /// check, not from its start.
         /// </summary>
-        private void UpdatePingStatus(object obj)
+        private void UpdatePingStatus(object state)
         {
             try
             {

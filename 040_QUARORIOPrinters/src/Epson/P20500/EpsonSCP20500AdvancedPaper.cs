@@ -208,15 +208,15 @@ namespace QUARORIO.Printers.Epson.P20500
 				}
 				// Rounds to the nearest 10 with halves going up, e.g. 45 becomes 50 and 64 becomes
 				// 60, which matches the UI IncrementStep of 10.
-				int num = value % 10;
-				if (num >= 5)
+				int remainder = value % 10;
+				if (remainder >= 5)
 				{
-					this._activeDryingPower = value + (10 - num);
+					this._activeDryingPower = value + (10 - remainder);
 					return;
 				}
-				if (num < 5)
+				if (remainder < 5)
 				{
-					this._activeDryingPower = value - num;
+					this._activeDryingPower = value - remainder;
 				}
 			}
 		}
@@ -448,7 +448,7 @@ namespace QUARORIO.Printers.Epson.P20500
 			{
 				// Stored offset 101 means 0.00; each step is 0.01, so 71 reads as -0.30 and 251 as
 				// 1.50.
-				double num = Math.Round((double)(this._paperFeedOffset - 101) / 100.0, 2);
+				double paperFeed = Math.Round((double)(this._paperFeedOffset - 101) / 100.0, 2);
 				double result;
 				// The two clamp ends are mapped explicitly so they read back as exactly -1.0 and
 				// 1.5.
@@ -464,27 +464,27 @@ namespace QUARORIO.Printers.Epson.P20500
 					}
 					else
 					{
-						result = num;
+						result = paperFeed;
 					}
 				}
 				return result;
 			}
 			set
 			{
-				double num = Math.Round(value, 2);
-				if (num < -1.0)
+				double roundedValue = Math.Round(value, 2);
+				if (roundedValue < -1.0)
 				{
 					this._paperFeedOffset = 0;
 					return;
 				}
-				if (num > 1.5)
+				if (roundedValue > 1.5)
 				{
 					this._paperFeedOffset = 251;
 					return;
 				}
 				// Rounding to two places first keeps the stored step consistent, e.g. -0.3 becomes
 				// 71 rather than 70 from float error.
-				this._paperFeedOffset = (int)Math.Round(num * 100.0 + 101.0, 0);
+				this._paperFeedOffset = (int)Math.Round(roundedValue * 100.0 + 101.0, 0);
 			}
 		}
 
