@@ -117,17 +117,17 @@ namespace QUARORIO.PrnService.Driver.Roland
             targetSettings.ScanSpeed = sourceSettings.ScanSpeed;
             targetSettings.ResolutionId = sourceSettings.ResolutionId;
 
-            RlCpPrintJobPageHwSettingsBase targetSettings2 = job.HwSettings.HwPageSettings[0] as RlCpPrintJobPageHwSettingsBase;
-            RlCpPrintJobPageHwSettingsBase sourceSettings2 = _layerJob.HwSettings as RlCpPrintJobPageHwSettingsBase;
+            RlCpPrintJobPageHwSettingsBase targetPageSettings = job.HwSettings.HwPageSettings[0] as RlCpPrintJobPageHwSettingsBase;
+            RlCpPrintJobPageHwSettingsBase sourcePageSettings = _layerJob.HwSettings as RlCpPrintJobPageHwSettingsBase;
             if (_layerJob.LastLayer)
             {
-                targetSettings2.ReturnToOrigin = sourceSettings2.ReturnToOrigin;
-                targetSettings2.AutoCut = sourceSettings2.AutoCut;
+                targetPageSettings.ReturnToOrigin = sourcePageSettings.ReturnToOrigin;
+                targetPageSettings.AutoCut = sourcePageSettings.AutoCut;
             }
             else
             {
-                targetSettings2.ReturnToOrigin = true;
-                targetSettings2.AutoCut = false;
+                targetPageSettings.ReturnToOrigin = true;
+                targetPageSettings.AutoCut = false;
             }
         }
 

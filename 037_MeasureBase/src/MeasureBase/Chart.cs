@@ -140,12 +140,12 @@ namespace MeasureBase
 			}
 			else
 			{
-				IEnumerator enumerator2 = _patches.GetEnumerator();
-				while(enumerator2.MoveNext())
+				IEnumerator patchEnumerator = _patches.GetEnumerator();
+				while(patchEnumerator.MoveNext())
 				{
-					if(enumerator2.Current != null)
+					if(patchEnumerator.Current != null)
 					{
-						Patch patch = (Patch) enumerator2.Current;
+						Patch patch = (Patch) patchEnumerator.Current;
 						if(! patch.ToMeasure)
 						{
 							_patchesToMeasure++;
@@ -189,12 +189,12 @@ namespace MeasureBase
 		{
 			List<Patch> patchesResultList = new List<Patch>();
 
-			IEnumerator enumerator2 = _patches.GetEnumerator();
-			while(enumerator2.MoveNext())
+			IEnumerator patchEnumerator = _patches.GetEnumerator();
+			while(patchEnumerator.MoveNext())
 			{
-				if(enumerator2.Current != null)
+				if(patchEnumerator.Current != null)
 				{
-					Patch patch = (Patch) enumerator2.Current;
+					Patch patch = (Patch) patchEnumerator.Current;
 					if (patch.ToMeasure && patch.IsMeasured)
 					{
 						patchesResultList.Add(patch);

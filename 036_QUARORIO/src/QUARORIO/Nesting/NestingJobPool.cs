@@ -466,15 +466,15 @@ namespace QUARORIO.Nesting
             }
 
             // If no suitable job has been found, create a new one
-            JobNestingInformation jobInfo2 = null;
-            // On a successful result jobInfo2 is set, so adding its ID is fine. A degraded result
-            // that is not IsError, such as no printer found, leaves jobInfo2 null.
-            IQuarorioResult executionResult = CreateJobForNesting(frame, info, false, out jobInfo2);
-            if (executionResult.IsError || jobInfo2 == null)
+            JobNestingInformation newJobInfo = null;
+            // On a successful result newJobInfo is set, so adding its ID is fine. A degraded result
+            // that is not IsError, such as no printer found, leaves newJobInfo null.
+            IQuarorioResult executionResult = CreateJobForNesting(frame, info, false, out newJobInfo);
+            if (executionResult.IsError || newJobInfo == null)
             {
                 return executionResult;
             }
-            jobIds.Add(jobInfo2.ID);
+            jobIds.Add(newJobInfo.ID);
             newJobAdded = true;
             return QuarorioResultFactory.GetSuccess();
         }

@@ -394,26 +394,26 @@ namespace ValleTro.Tools
 			
 			// write the last node
 			// create the node itself
-			XmlElement xmlElement1 = xmlDoc.CreateElement(arr[arr_len-1]);
-			if (xmlElement1 == null)
+			XmlElement lastElement = xmlDoc.CreateElement(arr[arr_len-1]);
+			if (lastElement == null)
 			{
 				return null;
 			}
 
-			nodeAktuell = nodeVorher.AppendChild(xmlElement1);
-			if (xmlElement1 == null)
+			nodeAktuell = nodeVorher.AppendChild(lastElement);
+			if (lastElement == null)
 			{
 				return null;
 			}
 
 			// create the id of the node
-			XmlElement xmlElement2 = xmlDoc.CreateElement(xmlID);
-			if (xmlElement2 == null)
+			XmlElement idElement = xmlDoc.CreateElement(xmlID);
+			if (idElement == null)
 			{
 				return null;
 			}
 
-			if (xmlElement2.InnerText == null)
+			if (idElement.InnerText == null)
 			{
 				return null;
 			}
@@ -421,9 +421,9 @@ namespace ValleTro.Tools
 			// <MeasurementType><MeasurementTypeID>3</MeasurementTypeID></MeasurementType> under
 			// the last parent, which the lookup above finds on the next call. An empty xmlValue
 			// gives an empty ID element.
-			xmlElement2.InnerText = xmlValue;
+			idElement.InnerText = xmlValue;
 
-			if (nodeAktuell.AppendChild(xmlElement2) == null)
+			if (nodeAktuell.AppendChild(idElement) == null)
 			{
 				return null;
 			}

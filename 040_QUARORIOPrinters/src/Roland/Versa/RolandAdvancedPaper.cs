@@ -370,23 +370,23 @@ namespace QUARORIO.Printers.Roland.Versa
         public override void CopyData(IAdvancedPaperLegacy from)
         {
             base.CopyData(from);
-            IRlCpAdvancedPaperProperties from2 = from as IRlCpAdvancedPaperProperties;
-            if (from2 == null)
+            IRlCpAdvancedPaperProperties rolandFrom = from as IRlCpAdvancedPaperProperties;
+            if (rolandFrom == null)
             {
                 return;
             }
             // ParentPaper goes first, because its setter overwrites the other values from the
             // parent media; the copies below must win.
-            ParentPaper = from2.ParentPaper;
-            PaperFeedAdjustment = from2.PaperFeedAdjustment;
-            PaperFeedSpeed = from2.PaperFeedSpeed;
-            Vacuum = from2.Vacuum;
-            PrintHeadHeight = from2.PrintHeadHeight;
+            ParentPaper = rolandFrom.ParentPaper;
+            PaperFeedAdjustment = rolandFrom.PaperFeedAdjustment;
+            PaperFeedSpeed = rolandFrom.PaperFeedSpeed;
+            Vacuum = rolandFrom.Vacuum;
+            PrintHeadHeight = rolandFrom.PrintHeadHeight;
 
             // The Active flags are copied last; copying them earlier would be undone whenever an
             // out-of-range value clears them.
-            PaperFeedAdjustmentActive = from2.PaperFeedAdjustmentActive;
-            VacuumActive = from2.VacuumActive;
+            PaperFeedAdjustmentActive = rolandFrom.PaperFeedAdjustmentActive;
+            VacuumActive = rolandFrom.VacuumActive;
 
         }
 
