@@ -759,14 +759,14 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void ThrowWideProcessingException(QUARORIO.Diagnostics.ExceptionStack* stack, char* exception)
 	{
-		string text = dsq(stack);
-		throw new QUARORIO.PrnService.Driver.Common.ProcessingException(new string(exception) + text);
+		string stackText = dsq(stack);
+		throw new QUARORIO.PrnService.Driver.Common.ProcessingException(new string(exception) + stackText);
 	}
 
 	internal unsafe static void ThrowNarrowProcessingException(QUARORIO.Diagnostics.ExceptionStack* stack, sbyte* exception)
 	{
-		string text = dsq(stack);
-		throw new QUARORIO.PrnService.Driver.Common.ProcessingException(new string(exception) + text);
+		string stackText = dsq(stack);
+		throw new QUARORIO.PrnService.Driver.Common.ProcessingException(new string(exception) + stackText);
 	}
 
 	internal unsafe static ATL.AtlGuardNode* ResetGnPointer(ATL.AtlGuardNode* self)

@@ -114,27 +114,27 @@ internal unsafe partial class Module1
     /// </summary>
     internal static int cfv(ATL.CComCriticalSection* i)
     {
-        int num = 0;
+        int result = 0;
         if (dkz((_RTL_CRITICAL_SECTION*)i, 0u, 0u) == 0)
         {
-            uint num2 = GetLastError();
-            uint num3;
+            uint lastError = GetLastError();
+            uint hresult;
             // HRESULT_FROM_WIN32: values that are zero or negative as int are already HRESULTs and
             // pass through. Otherwise the low 16 bits are kept and the FACILITY_WIN32 failure bits
             // are added, e.g. error 5 becomes 0x80070005.
-            if ((int)num2 <= 0)
+            if ((int)lastError <= 0)
             {
-                num3 = num2;
+                hresult = lastError;
             }
             else
             {
-                num3 = ((num2 & 0xFFFFu) | 0x80070000u);
+                hresult = ((lastError & 0xFFFFu) | 0x80070000u);
             }
 
-            num = (int)num3;
+            result = (int)hresult;
         }
 
-        return num;
+        return result;
     }
 
     internal static ATL.ATLSTRINGRESOURCEIMAGE* cfx(HINSTANCE__* hInstance, uint id)
@@ -635,17 +635,17 @@ internal unsafe partial class Module1
 
     internal static bool cop(_GUID* guidOne, _GUID* guidOther)
     {
-        int num;
+        int equal;
         if (IsEqualGUID(guidOne, guidOther) == 0)
         {
-            num = 0;
+            equal = 0;
         }
         else
         {
-            num = 1;
+            equal = 1;
         }
 
-        return num != 0;
+        return equal != 0;
     }
 
     /// <summary>
@@ -653,17 +653,17 @@ internal unsafe partial class Module1
     /// </summary>
     internal static bool coq(_GUID* guidOne, _GUID* guidOther)
     {
-        int num;
+        int equal;
         if (IsEqualGUID(guidOne, guidOther) == 0)
         {
-            num = 0;
+            equal = 0;
         }
         else
         {
-            num = 1;
+            equal = 1;
         }
 
-        return (byte)num == 0;
+        return (byte)equal == 0;
     }
 
     internal static char* W2BSTR(char* lp)
@@ -824,18 +824,18 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void cqv()
     {
-        uint num = GetLastError();
-        uint num2;
-        if ((int)num <= 0)
+        uint lastError = GetLastError();
+        uint hresult;
+        if ((int)lastError <= 0)
         {
-            num2 = num;
+            hresult = lastError;
         }
         else
         {
-            num2 = ((num & 0xFFFFu) | 0x80070000u);
+            hresult = ((lastError & 0xFFFFu) | 0x80070000u);
         }
 
-        cfs((int)num2);
+        cfs((int)hresult);
     }
 
     internal static bool cra(ATL.iv* i)
@@ -876,18 +876,18 @@ internal unsafe partial class Module1
     /// </summary>
     internal static int crn(char* pszFormat, sbyte* args)
     {
-        int num = __stdio_common_vswprintf(*(ulong*)__local_stdio_printf_options() | 6ul, null, 0ul, pszFormat, null, args);
-        int num2;
-        if (num >= 0)
+        int charCount = __stdio_common_vswprintf(*(ulong*)__local_stdio_printf_options() | 6ul, null, 0ul, pszFormat, null, args);
+        int result;
+        if (charCount >= 0)
         {
-            num2 = num;
+            result = charCount;
         }
         else
         {
-            num2 = -1;
+            result = -1;
         }
 
-        return num2;
+        return result;
     }
 
     internal static sbyte* strstr(sbyte* _String, sbyte* _SubString)
@@ -926,30 +926,31 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Allocates 72 bytes and builds the settings in place. If csh throws, flag stays false and the
-    /// finally block frees the raw memory. A null allocation returns null without calling csh.
+    /// Allocates 72 bytes and builds the settings in place. If csh throws, constructed stays false
+    /// and the finally block frees the raw memory. A null allocation returns null without calling
+    /// csh.
     /// </summary>
     internal static QUARORIO.Diagnostics.TraceSettings* csi()
     {
         void* ptr = @new(72ul);
-        bool flag = false;
+        bool constructed = false;
         QUARORIO.Diagnostics.TraceSettings* result;
         try
         {
             if (ptr != null)
             {
                 result = csh((QUARORIO.Diagnostics.TraceSettings*)ptr);
-                flag = true;
+                constructed = true;
             }
             else
             {
                 result = null;
-                flag = true;
+                constructed = true;
             }
         }
         finally
         {
-            if (flag == false)
+            if (constructed == false)
             {
                 delete(ptr, 72ul);
             }
@@ -1167,8 +1168,8 @@ internal unsafe partial class Module1
 
     internal static void cwq(QUARORIO.Diagnostics.TraceSettings* i, char* name)
     {
-        int num = csg(i, name);
-        AddTraceBook(name, num);
+        int level = csg(i, name);
+        AddTraceBook(name, level);
     }
 
     internal static bool cwt(ATL.kn* i)

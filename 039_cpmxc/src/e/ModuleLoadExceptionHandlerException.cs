@@ -54,60 +54,60 @@ namespace e
 
 		public override string ToString()
 		{
-			string str;
-			string str2;
+			string innerText;
+			string nestedText;
 			if (InnerException != null)
 			{
-				str = InnerException.ToString();
+				innerText = InnerException.ToString();
 			}
 			else
 			{
-				str = string.Empty;
+				innerText = string.Empty;
 			}
 			if (NestedException != null)
 			{
-				str2 = NestedException.ToString();
+				nestedText = NestedException.ToString();
 			}
 			else
 			{
-				str2 = string.Empty;
+				nestedText = string.Empty;
 			}
 			// Slots are type name, message, primary and nested text. Nulls become empty strings so
 			// string.Format always gets four values.
-			object[] array = new object[4];
+			object[] formatArgs = new object[4];
 			Type type = GetType();
-			array[0] = type;
-			string value;
+			formatArgs[0] = type;
+			string messageText;
 			if (Message != null)
 			{
-				value = Message;
+				messageText = Message;
 			}
 			else
 			{
-				value = string.Empty;
+				messageText = string.Empty;
 			}
-			array[1] = value;
-			string value2;
-			if (str != null)
+			formatArgs[1] = messageText;
+			string innerArg;
+			if (innerText != null)
 			{
-				value2 = str;
+				innerArg = innerText;
 			}
 			else
 			{
-				value2 = string.Empty;
+				innerArg = string.Empty;
 			}
-			array[2] = value2;
-			string value3;
-			if (str2 != null)
+			formatArgs[2] = innerArg;
+			string nestedArg;
+			if (nestedText != null)
 			{
-				value3 = str2;
+				nestedArg = nestedText;
 			}
 			else
 			{
-				value3 = string.Empty;
+				nestedArg = string.Empty;
 			}
-			array[3] = value3;
-			string result = string.Format(formatString, array);
+			formatArgs[3] = nestedArg;
+			string result = string.Format(formatString, formatArgs);
 			GC.KeepAlive(this);
 			return result;
 		}

@@ -35,14 +35,14 @@ namespace e
 		[SecuritySafeCritical]
 		internal void AddHandler(EventHandler handler)
 		{
-			bool flag = false;
+			bool lockTaken = false;
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 				RuntimeHelpers.PrepareConstrainedRegions();
-				// The Enter overload with ref flag lets the finally release the lock only if it
-				// was really taken.
-				Monitor.Enter(@lock, ref flag);
+				// The Enter overload with ref lockTaken lets the finally release the lock only if
+				// it was really taken.
+				Monitor.Enter(@lock, ref lockTaken);
 				// Handlers are prepared ahead of time so they can run in a constrained region
 				// during shutdown.
 				RuntimeHelpers.PrepareDelegate(handler);
@@ -50,7 +50,7 @@ namespace e
 			}
 			finally
 			{
-				if (flag)
+				if (lockTaken)
 				{
 					Monitor.Exit(@lock);
 				}
@@ -61,12 +61,12 @@ namespace e
 		[SecurityCritical]
 		private void SingletonDomainUnload(object source, EventArgs arguments)
 		{
-			bool flag = false;
+			bool lockTaken = false;
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 				RuntimeHelpers.PrepareConstrainedRegions();
-				Monitor.Enter(@lock, ref flag);
+				Monitor.Enter(@lock, ref lockTaken);
 				// The whole enumeration runs under the lock, so AddHandler calls block until every
 				// handler has run.
 				IEnumerator enumerator = GetEnumerator();
@@ -74,8 +74,8 @@ namespace e
 				{
 					while (enumerator.MoveNext())
 					{
-						object obj = enumerator.Current;
-						((EventHandler)obj)(source, arguments);
+						object handler = enumerator.Current;
+						((EventHandler)handler)(source, arguments);
 					}
 				}
 				finally
@@ -89,7 +89,7 @@ namespace e
 			}
 			finally
 			{
-				if (flag)
+				if (lockTaken)
 				{
 					Monitor.Exit(@lock);
 				}
