@@ -193,7 +193,7 @@ namespace QUARORIO.ExportImport
                     }
                     // Integer division keeps the value whole. With count = 3 it reports 0, 33 and
                     // 66, and never 100 inside this loop.
-                    OnProgressChanged(60d, 80d, (double)(((i * (int)100)) / count));
+                    OnProgressChanged(60d, 80d, (double)(((i * 100)) / count));
                 }
             }
         }

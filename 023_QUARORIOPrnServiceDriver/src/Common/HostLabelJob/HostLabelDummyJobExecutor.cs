@@ -47,31 +47,31 @@ namespace QUARORIO.PrnService.Driver.Common.HostLabelJob
     {
       // Nothing is printed unless the job has a measure job. Nothing is printed either when file
       // output is enabled.
-      if (!((IcpPrintJob)this.ActionPrintJob).HasMeasureJob || ((IcpPrintJob)this.ActionPrintJob).FileOut != null && ((IcpPrintJob)this.ActionPrintJob).FileOut.Enabled)
+      if (!this.ActionPrintJob.HasMeasureJob || this.ActionPrintJob.FileOut != null && this.ActionPrintJob.FileOut.Enabled)
         return;
       this._state.Promote(HostProcessingExecutor.States.Planning);
       ChainInfo chainId = new ChainInfo();
       chainId.chainType = ChainInfo.ChainType.ctPrint;
-      Cp05PrintJobStatusSink statusSink = new Cp05PrintJobStatusSink(((IcpAction)this.ActionPrintJob).Response.Current as QUARORIO.PrnShared.Common.CpAction.Cp05PrintJobResponse, this.ExecutionContext);
-      this.SetupInitialStateForChain(chainId, (ChainList)null);
-      foreach (IcpPage page in ((IcpPrintJob)this.ActionPrintJob).Pages)
+      Cp05PrintJobStatusSink statusSink = new Cp05PrintJobStatusSink(this.ActionPrintJob.Response.Current as QUARORIO.PrnShared.Common.CpAction.Cp05PrintJobResponse, this.ExecutionContext);
+      this.SetupInitialStateForChain(chainId, null);
+      foreach (IcpPage page in this.ActionPrintJob.Pages)
       {
         using (LabelJobChainProcessor ripJobChain = new LabelJobChainProcessor(chainId, this.ExecutionContext, page, statusSink))
         {
           this.CheckForCancel();
-          this._progressingChain = (ChainProcessor)ripJobChain;
-          ripJobChain.HwPrintJob = (IHwPrintJob)this._hwLabelJob;
-          this.PromoteStateForChain(HostProcessingExecutor.States.RipReady, chainId, (ChainList)null);
+          this._progressingChain = ripJobChain;
+          ripJobChain.HwPrintJob = this._hwLabelJob;
+          this.PromoteStateForChain(HostProcessingExecutor.States.RipReady, chainId, null);
           // A timeout of -1 waits with no limit, until MeetOutput signals.
           this.WaitAny(new WaitHandle[1]
           {
-            (WaitHandle) this._proceedRipEvent
+            this._proceedRipEvent
           }, -1);
-          this.PromoteStateForChain(HostProcessingExecutor.States.RipWorking, chainId, (ChainList)null);
+          this.PromoteStateForChain(HostProcessingExecutor.States.RipWorking, chainId, null);
           this._hwLabelJob.StartJob(this.ActionPrintJob);
           Logger.LogDetail("HostLabelJob process. Action ID = {0}.", new object[1]
           {
-            (object) ((IcpAction) this.ActionPrintJob).Ticket.Current.ID
+            this.ActionPrintJob.Ticket.Current.ID
           });
           // Each page gets StartPageDummy, ExecuteDummyLabel and EndPage in this order, in place
           // of the chain processing that renders a label.
@@ -79,7 +79,7 @@ namespace QUARORIO.PrnService.Driver.Common.HostLabelJob
           this._hwLabelJob.ExecuteDummyLabel();
           this._hwLabelJob.EndPage();
           this.CheckForCancel();
-          this._progressingChain = (ChainProcessor)null;
+          this._progressingChain = null;
         }
       }
     }
@@ -88,7 +88,7 @@ namespace QUARORIO.PrnService.Driver.Common.HostLabelJob
     {
       Container4LabelJob container4LabelJob = new Container4LabelJob();
       container4LabelJob.Init(labelJobXml);
-      return (Container4IRead)container4LabelJob;
+      return container4LabelJob;
     }
 
   }

@@ -45,46 +45,46 @@ namespace QUARORIO.PrnService.Driver.Common.HostLabelJob
     {
       // Unlike the dummy executor, enabled file output does not skip the job. It is passed to
       // Prepare instead.
-      if (!((IcpPrintJob)this.ActionPrintJob).HasMeasureJob)
+      if (!this.ActionPrintJob.HasMeasureJob)
         return;
       this._state.Promote(HostProcessingExecutor.States.Planning);
       ChainInfo chainId = new ChainInfo();
       chainId.chainType = ChainInfo.ChainType.ctPrint;
-      Cp05PrintJobStatusSink statusSink = new Cp05PrintJobStatusSink(((IcpAction)this.ActionPrintJob).Response.Current as QUARORIO.PrnShared.Common.CpAction.Cp05PrintJobResponse, this.ExecutionContext);
-      this.SetupInitialStateForChain(chainId, (ChainList)null);
-      foreach (IcpPage page in ((IcpPrintJob)this.ActionPrintJob).Pages)
+      Cp05PrintJobStatusSink statusSink = new Cp05PrintJobStatusSink(this.ActionPrintJob.Response.Current as QUARORIO.PrnShared.Common.CpAction.Cp05PrintJobResponse, this.ExecutionContext);
+      this.SetupInitialStateForChain(chainId, null);
+      foreach (IcpPage page in this.ActionPrintJob.Pages)
       {
         using (LabelJobChainProcessor ripJobChain = new LabelJobChainProcessor(chainId, this.ExecutionContext, page, statusSink))
         {
           this.CheckForCancel();
-          this._progressingChain = (ChainProcessor)ripJobChain;
-          ripJobChain.HwPrintJob = (IHwPrintJob)this._hwLabelJob;
+          this._progressingChain = ripJobChain;
+          ripJobChain.HwPrintJob = this._hwLabelJob;
           // The label XML comes from the device for this action and is wrapped as the chain's read
           // source.
           Container4IRead labelJobSource = this.CreateLabelJobSource(this._hwLabelJob.GetLabelJobXml(this.ActionPrintJob));
-          ripJobChain.Prepare(labelJobSource, ((IcpPrintJob)this.ActionPrintJob).FileOut);
-          this.PromoteStateForChain(HostProcessingExecutor.States.RipReady, chainId, (ChainList)null);
+          ripJobChain.Prepare(labelJobSource, this.ActionPrintJob.FileOut);
+          this.PromoteStateForChain(HostProcessingExecutor.States.RipReady, chainId, null);
           // A timeout of -1 waits with no limit, until MeetOutput signals.
           this.WaitAny(new WaitHandle[1]
           {
-            (WaitHandle) this._proceedRipEvent
+            this._proceedRipEvent
           }, -1);
-          this.PromoteStateForChain(HostProcessingExecutor.States.RipWorking, chainId, (ChainList)null);
+          this.PromoteStateForChain(HostProcessingExecutor.States.RipWorking, chainId, null);
           this._hwLabelJob.StartJob(this.ActionPrintJob);
           Logger.LogDetail("HostLabelJob process. Action ID = {0}.", new object[1]
           {
-            (object) ((IcpAction) this.ActionPrintJob).Ticket.Current.ID
+            this.ActionPrintJob.Ticket.Current.ID
           });
           // Per page, the order is StartJob, then ProcessStart, ProcessChain and ProcessEnd. A
           // cancel check follows, then EndJob.
           ripJobChain.ProcessStart();
-          this.ProcessChain((ChainProcessor)ripJobChain);
+          this.ProcessChain(ripJobChain);
           ripJobChain.ProcessEnd();
           this.CheckForCancel();
           this._hwLabelJob.EndJob();
           // Clearing the chain here means a finished page's processor is no longer reported as in
           // progress.
-          this._progressingChain = (ChainProcessor)null;
+          this._progressingChain = null;
         }
       }
     }
@@ -93,7 +93,7 @@ namespace QUARORIO.PrnService.Driver.Common.HostLabelJob
     {
       Container4LabelJob container4LabelJob = new Container4LabelJob();
       container4LabelJob.Init(labelJobXml);
-      return (Container4IRead)container4LabelJob;
+      return container4LabelJob;
     }
 
   }

@@ -111,7 +111,7 @@ namespace QUARORIO.PrnShared.Common.CpAction
         /// </summary>
         private void SetLastFlag() {
             IcpLayerJob last = null;
-            IEnumerator<IcpLayerJob> enumerator = (IEnumerator<IcpLayerJob>)this._layerJobs.GetEnumerator();
+            IEnumerator<IcpLayerJob> enumerator = this._layerJobs.GetEnumerator();
             while (enumerator.MoveNext()) {
                 last = enumerator.Current;
             }

@@ -260,7 +260,7 @@ namespace QUARORIO.Dialogs.CaliWizard
                         // Cells are typed as Int32 with range -100 to 100, which matches the
                         // random integers from 0 to 99 stored in each row.
                         resultCell = new Cell(typeof(Int32),
-                                2, -100, 100, (int)5, row[colIdx], true);
+                                2, -100, 100, 5, row[colIdx], true);
                         resultCell.ForeColor = Color.Black;                                              
                     }
                 }
