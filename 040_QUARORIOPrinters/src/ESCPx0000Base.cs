@@ -140,16 +140,16 @@ namespace QUARORIO.Printers
 					lock (_statusLock)
 					{
 						if (_statusTimer == null)
-							_statusTimer = new Timer(UpdateStatusData, null, 0, (int)STATUS_UPDATE_TIME_MS);
+							_statusTimer = new Timer(UpdateStatusData, null, 0, STATUS_UPDATE_TIME_MS);
 						else
-							_statusTimer.Change(0, (int)STATUS_UPDATE_TIME_MS);
+							_statusTimer.Change(0, STATUS_UPDATE_TIME_MS);
 					}
 					lock (_inkLock)
 					{
 						if (_inkTimer == null)
-							_inkTimer = new Timer(UpdateInkData, null, 0, (int)INK_UPDATE_TIME_MS);
+							_inkTimer = new Timer(UpdateInkData, null, 0, INK_UPDATE_TIME_MS);
 						else
-							_inkTimer.Change(0, (int)INK_UPDATE_TIME_MS);
+							_inkTimer.Change(0, INK_UPDATE_TIME_MS);
 					}
 				}
 			}
@@ -463,7 +463,7 @@ namespace QUARORIO.Printers
 					_printerError = PrinterErrorStatus.GeneralIOError;
 					if (_statusTimer != null)
 					{
-						_statusTimer.Change((int)STATUS_UPDATE_TIME_MS, (int)STATUS_UPDATE_TIME_MS);
+						_statusTimer.Change(STATUS_UPDATE_TIME_MS, STATUS_UPDATE_TIME_MS);
 					}
 				}
 				CheckErrorState(PrinterErrorStatus.GeneralIOError);
@@ -536,7 +536,7 @@ namespace QUARORIO.Printers
 				{
 					if (_inkTimer != null)
 					{
-						_inkTimer.Change((int)INK_UPDATE_TIME_MS, (int)INK_UPDATE_TIME_MS);
+						_inkTimer.Change(INK_UPDATE_TIME_MS, INK_UPDATE_TIME_MS);
 					}
 				}
 		}
@@ -1256,7 +1256,7 @@ namespace QUARORIO.Printers
 				{
 					// The ink set is fixed at 0, matching the single entry in GetInks. Setting it
 					// has no effect.
-					return (int)0;
+					return 0;
 				}
 				set
 				{

@@ -447,7 +447,7 @@ namespace QUARORIO.ExportImport.FTP
                 {
                     Trace(TraceLevels.RemoteService, "ftp: into FtpUploadEngineExportProcedure - working");
 
-                    var task = (IExportImportTask)(null);
+                    IExportImportTask task = null;
                     Guid taskGuid;
                     var doExport = false;
 
@@ -1055,7 +1055,7 @@ namespace QUARORIO.ExportImport.FTP
             {
                 Trace(TraceLevels.RemoteService, "ftp: into Upload");
 
-                var remoteSite = (IGMGRemoteSite)(null);
+                IGMGRemoteSite remoteSite = null;
                 // An empty RemoteSiteID means the site is not in the pool. The site is then built
                 // from the first image's process definition instead.
                 if(_currentUploadTask.RemoteSiteID != Guid.Empty)

@@ -23,9 +23,8 @@ namespace QUARORIO.PrnService.Driver.Common
         public unsafe UsbDeviceFrontEnd(string deviceName)
         {
             string normalizedName = deviceName.Normalize();
-            IntPtr pStr = Marshal.StringToHGlobalUni(normalizedName);
-            _deviceNamePtr = pStr;
-            _deviceApi = (IDeviceApi*)(0L);
+            _deviceNamePtr = Marshal.StringToHGlobalUni(normalizedName);
+            _deviceApi = null;
         }
 
         /// <summary>

@@ -45,10 +45,9 @@ namespace e
 			// exception.
 			base.GetObjectData(info, context);
 			Exception nestedException = NestedException;
-			Type typeFromHandle = typeof(Exception);
 			// Stored with the declared type Exception, matching the type the deserializing
 			// constructor asks for.
-			info.AddValue("NestedException", nestedException, typeFromHandle);
+			info.AddValue("NestedException", nestedException, typeof(Exception));
 			GC.KeepAlive(this);
 		}
 

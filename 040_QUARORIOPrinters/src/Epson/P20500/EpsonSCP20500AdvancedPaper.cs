@@ -337,11 +337,11 @@ namespace QUARORIO.Printers.Epson.P20500
 				// The stored value is the display scale (0..168); this property scales by 1.168,
 				// so 50 stored reads as (int)(50/1.168+0.5) = 43, and writing 43 stores 50. No
 				// clamp is applied here, unlike VacuumDisplay.
-				return (int)((double)this._vacuum / 1.168 + 0.5);
+				return (int)(this._vacuum / 1.168 + 0.5);
 			}
 			set
 			{
-				this._vacuum = (int)((double)value * 1.168 + 0.5);
+				this._vacuum = (int)(value * 1.168 + 0.5);
 			}
 		}
 
@@ -448,7 +448,7 @@ namespace QUARORIO.Printers.Epson.P20500
 			{
 				// Stored offset 101 means 0.00; each step is 0.01, so 71 reads as -0.30 and 251 as
 				// 1.50.
-				double paperFeed = Math.Round((double)(this._paperFeedOffset - 101) / 100.0, 2);
+				double paperFeed = Math.Round((this._paperFeedOffset - 101) / 100.0, 2);
 				double result;
 				// The two clamp ends are mapped explicitly so they read back as exactly -1.0 and
 				// 1.5.
@@ -507,7 +507,7 @@ namespace QUARORIO.Printers.Epson.P20500
 			{
 				// Offset 101 is 1000.0 and each step is 0.1, so the default 101 reads 1000.0 and
 				// 254 reads 1015.3.
-				return (double)(this._paperFeedAdjust - 101) / 10.0 + 1000.0;
+				return (this._paperFeedAdjust - 101) / 10.0 + 1000.0;
 			}
 			set
 			{
@@ -563,7 +563,7 @@ namespace QUARORIO.Printers.Epson.P20500
 		{
 			get
 			{
-				return (double)this._paperThickness / 10.0;
+				return this._paperThickness / 10.0;
 			}
 			set
 			{
