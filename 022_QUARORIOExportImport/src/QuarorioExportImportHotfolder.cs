@@ -509,7 +509,7 @@ namespace QUARORIO.ExportImport
 
             }
 
-            // #8654: handle archive flag for "<Hotfolder><CleanupBackupParams><DestinationFolder>"
+            // handle archive flag for "<Hotfolder><CleanupBackupParams><DestinationFolder>"
             currentNode = xmlDoc.SelectSingleNode("Hotfolder/CleanupBackupParams/DestinationFolder");
             if (currentNode != null)
             {

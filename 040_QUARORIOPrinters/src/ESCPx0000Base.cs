@@ -1226,7 +1226,7 @@ namespace QUARORIO.Printers
 
 				}
 
-				//PRODPLG-527 - on demand remove of the ID related to printmode 1440 normal color 10 ink
+				//on demand remove of the ID related to printmode 1440 normal color 10 ink
 				private bool CheckValidPrintMode(Ex900Printmode newPrintMode)
 				{
 					// Drops only the one print mode ID that also has 1440 x 1440 resolution. The

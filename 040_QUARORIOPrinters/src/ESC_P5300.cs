@@ -58,7 +58,6 @@ namespace QUARORIO.Printers
             }
 
             /// <summary>
-            /// FS#25664
             /// Flag mentioning whether advanced paper is supported or not. Must be overriden explicitly by each printer driver 
             /// which supports advanced paper
             /// </summary>
@@ -74,7 +73,7 @@ namespace QUARORIO.Printers
             {
                 get
                 {
-                    // #28450 scp printer do not scale on borderless. Should work as other printers.
+                    // scp printer do not scale on borderless. Should work as other printers.
                     return true;
                 }
             }
@@ -96,7 +95,7 @@ namespace QUARORIO.Printers
             }
 
             /// <summary>
-            /// FS#26102 Linearization step is split into pre-lin (applied before calibration) and post-lin (applied after calibration).
+            /// Linearization step is split into pre-lin (applied before calibration) and post-lin (applied after calibration).
             /// </summary>
             public override PreLinType PrinterTypeNeedsPreLinForCalibration
             {
@@ -121,7 +120,6 @@ namespace QUARORIO.Printers
             }
 
             /// <summary>
-            /// FS#25918
             /// Create compatible bindings with the master binding
             /// </summary>
             /// <param name="masterBinding"> the master binding </param>
@@ -439,13 +437,13 @@ namespace QUARORIO.Printers
         protected static CP.Printer.IInkColorDomain s_inkColorDomainEpson;
 
         /// <summary>
-        /// FS#26102 now the linearisation step is split into a pre- and a post-linearisation step.
+        /// The linearisation step is split into a pre- and a post-linearisation step.
         /// This is the maximum deltaE for the pre-linearization.
         /// </summary>
         protected double mMaxPreLinDeltaE = 4.0;
 
         /// <summary>
-        /// FS#26102 now the linearisation step is split into a pre- and a post-linearisation step.
+        /// The linearisation step is split into a pre- and a post-linearisation step.
         /// This is the average deltaE for the pre-linearization.
         /// </summary>
         protected double mAveragePreLinDeltaE = 3.0;
@@ -472,7 +470,7 @@ namespace QUARORIO.Printers
         }
 
         /// <summary>
-        /// FS#26102 Method which return the maximum Delta E of the pre linearization.
+        /// Method which return the maximum Delta E of the pre linearization.
         /// </summary>
         /// <remarks>
         /// Must be only over overwritten if a printer needs a special precondition
@@ -491,7 +489,7 @@ namespace QUARORIO.Printers
         }
 
         /// <summary>
-        /// FS#26102 Method which return the average Delta E of the pre linearization.
+        /// Method which return the average Delta E of the pre linearization.
         /// </summary>
         /// <remarks>
         /// Must be only over overwritten if a printer needs a special precondition

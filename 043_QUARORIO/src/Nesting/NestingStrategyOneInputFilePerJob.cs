@@ -204,7 +204,7 @@ namespace QUARORIO.Nesting
 			if (imagesInFrame.Count <= 0)
 				return true;
 
-			// allow printing of image, which is not multipage (pdf like:PSPRODUCT-234)
+			// allow printing of image, which is not multipage
 			if (jobImages.Count == 0 && !(imagesInFrame[0].SourceImageDescription.IsMultiPage))
 				return true;
 

@@ -166,7 +166,7 @@ namespace QUARORIO.Types
                 return result;
             }
 
-            //standard name will be reseted to custom or Average press FOGRA39 by setting the standard detailID, TFS 726
+            //standard name will be reseted to custom or Average press FOGRA39 by setting the standard detailID
             string currentStdName = workflow.ColorManagementSettings.ColorProcess.StandardName;
             workflow.ColorManagementSettings.ColorProcess.StandardDetailID = Guid.Empty;
             workflow.ColorManagementSettings.ColorProcess.StandardName = currentStdName;
@@ -557,7 +557,7 @@ namespace QUARORIO.Types
                 return QuarorioResultFactory.GetErrorFromException(new NullReferenceException());
             }
             // Set Standard attributes for color process
-            //fix for TFS #824: send show report email with wrong standard name after change the printer in the advanced session.
+            //keep the standard name of the current standard, so the show report email names it also after a printer change in the advanced session.
             workflow.ColorManagementSettings.ColorProcess.StandardName = currentStd.Name;
 
             // Set the color process attributes for in use related printers

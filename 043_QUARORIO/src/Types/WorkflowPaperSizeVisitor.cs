@@ -113,19 +113,19 @@ namespace QUARORIO.Types
                 // converted into the workflow's unit before it is compared or stored.
                 LengthUnit printerLengthUnit = UnitConverter.GetUnitFromID( printer.PrinterTypeSettings.Unit, validUnitsDictionary );
 
-                //Fix for Card 8358, borderless negalted if HasHorizontalBorderless is false for a Printer. 
+                //borderless negalted if HasHorizontalBorderless is false for a Printer. 
                 if( !printer.PrinterTypeSettings.HasHorizontalBorderless )
                 {
                     // Borderless flags are forced off where the printer type cannot print
                     // borderless on that axis.
                     jobPaperSettings.HorizontalBorderless = false;
                 }
-                //Fix for Card 8358, borderless negalted if HasVerticalBorderless is false for a Printer. 
+                //borderless negalted if HasVerticalBorderless is false for a Printer. 
                 if( !printer.PrinterTypeSettings.HasVerticalBorderless )
                 {
                     jobPaperSettings.VerticalBorderless = false;
                 }
-                //CR5731970 : Fix for Card 8353, to check horizBorderlessWithoutVertical. 
+                //check horizBorderlessWithoutVertical.
                 if( printer.Model.HorizBorderlessWithoutVertical == false )
                 {
                     // When the model cannot print horizontally borderless without vertical,

@@ -291,7 +291,6 @@ namespace QUARORIO.PrnService.Driver.Epson.SCS
             {
                 using (BinaryWriter wrData = new BinaryWriter(dataStrm))
                 {
-                    // Bug#0038060: 3,560mm X 240mm guage of a print head does not change after performing a print job.
                     // Reset page size in case of abort
                     if (!normal)
                     {

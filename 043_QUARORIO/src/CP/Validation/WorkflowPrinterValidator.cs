@@ -552,7 +552,7 @@ namespace QUARORIO.CP.Validation
                             iValidationResult.errors.Add(lError);
                         }
 
-                        // PRINTER-8929 Stopped if the profile is not Ok
+                        // Stopped if the profile is not Ok
                         if (_profileInfo.OutParams.IsValid)
                         {
                             Guid printerTypeId = _printerPool.GetPrinterTypeID(lPrinterProperties.Key);

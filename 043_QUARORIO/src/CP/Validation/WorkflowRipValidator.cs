@@ -80,7 +80,7 @@ namespace QUARORIO.CP.Validation
     /// <returns></returns>
     public IQuarorioResult Validate(IWorkflowElement iWorkflowElement, ref IList<IValidatorResult<IWorkflowElement>> iValidationResults)
     {
-      // Bug 50925: Validation failed with "Invalid Workflow Id"
+      // Without this swap, validating a filter template fails with "Invalid Workflow Id".
       if ((_wfElement != null) && (iWorkflowElement is IFilterTemplate))
       {
         // When built with a workflow element, a filter template passed in is swapped for that
