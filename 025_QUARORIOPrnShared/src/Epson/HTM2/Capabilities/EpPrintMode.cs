@@ -74,9 +74,7 @@ namespace QUARORIO.PrnShared.Epson.HTM2.Capabilities
 
         public override ProfileExtensionType RequiredCaliType
         {
-            // The two calibration types are selected by casting the plain numbers 5 and 2 to
-            // ProfileExtensionType.
-            get { return (QuarorioPrintMode ? (ProfileExtensionType)5 : (ProfileExtensionType)2); }
+            get { return (QuarorioPrintMode ? ProfileExtensionType.Mxc : ProfileExtensionType.Mx4); }
         }
 
         public override int ProcessingChainVersion(ProofType forProofStyle)
