@@ -4,7 +4,7 @@ using Xunit;
 
 namespace QUARORIO.Tests
 {
-    // DbSetup with arguments runs its console (SetupKernel.cs.cs); the exit code tells the installer the result.
+    // DbSetup with arguments runs its console (Program.cs); the exit code tells the installer the result.
     [Collection("DbSetup")]
     public class DbSetupConsoleTests
     {
