@@ -17,8 +17,8 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Every path returns nError unchanged, so the return value is useful only if djg returns. 0
-	/// and 80 get no djg call. 12 gets one call. 22 and 34 get two calls. Any other code gets
+	/// Every path returns nError unchanged, so the return value is useful only if AtlThrow returns. 0
+	/// and 80 get no AtlThrow call. 12 gets one call. 22 and 34 get two calls. Any other code gets
 	/// three, in a fixed order.
 	/// </summary>
 	internal static int CheckErrorCode(int nError)
@@ -29,17 +29,17 @@ internal partial class Module1
 		case 80:
 			return nError;
 		case 12:
-			djg(-2147024882);
+			AtlThrow(-2147024882);
 			return nError;
 		case 22:
 		case 34:
-			djg(-2147024809);
-			djg(-2147024882);
+			AtlThrow(-2147024809);
+			AtlThrow(-2147024882);
 			return nError;
 		default:
-			djg(-2147467259);
-			djg(-2147024809);
-			djg(-2147024882);
+			AtlThrow(-2147467259);
+			AtlThrow(-2147024809);
+			AtlThrow(-2147024882);
 			return nError;
 		}
 	}
@@ -92,7 +92,7 @@ internal partial class Module1
 
 	internal unsafe static void RegisterExitHandler()
 	{
-		_atexit_m(&dju);
+		_atexit_m(&FreeDefaultStringManager);
 	}
 
 	internal unsafe static ATL.IAtlStringMgr* AsStringManagerInterface(ATL.CAtlStringMgr* self)
@@ -107,11 +107,11 @@ internal partial class Module1
 
 	internal unsafe static void InitStringManager()
 	{
-		dkd();
+		GetDefaultStringManager();
 	}
 
 	/// <summary>
-	/// Does nothing on null. Clears the slot only after dks, so the wrapper cannot keep pointing at
+	/// Does nothing on null. Clears the slot only after ReleaseBstrData, so the wrapper cannot keep pointing at
 	/// released data.
 	/// </summary>
 	internal unsafe static void ReleaseBstrWrapper(_bstr_t* self)
@@ -119,7 +119,7 @@ internal partial class Module1
 		ulong value = (ulong)(*(long*)self);
 		if (value != 0)
 		{
-			dks(value);
+			ReleaseBstrData(value);
 			*(long*)self = 0L;
 		}
 	}
@@ -230,7 +230,7 @@ internal partial class Module1
 
 	/// <summary>
 	/// String resources are stored in blocks of 16, and the block id is (id &gt;&gt; 4) + 1. For
-	/// example id 35 is looked up in block 3, and dlw then picks the entry inside that block.
+	/// example id 35 is looked up in block 3, and PickStringResourceImage then picks the entry inside that block.
 	/// Resource type 6 is the Win32 string-table type. A missing block gives null, so callers must
 	/// handle null.
 	/// </summary>
@@ -241,7 +241,7 @@ internal partial class Module1
 		{
 			return null;
 		}
-		return dlw(hInstance, hRsrc, id);
+		return PickStringResourceImage(hInstance, hRsrc, id);
 	}
 
 	/// <summary>
@@ -271,23 +271,23 @@ internal partial class Module1
 
 	internal unsafe static ATL.ay* AssignStringFromString(ATL.ay* self, ATL.ay* strSrc)
 	{
-		dmv((ATL.BufferBlock*)self, (ATL.BufferBlock*)strSrc);
+		AssignWideString((ATL.BufferBlock*)self, (ATL.BufferBlock*)strSrc);
 		return self;
 	}
 
 	/// <summary>
-	/// The stored pointer is 24 bytes past the block handed to dlz, so the offset must match the
-	/// layout dmx creates. The same rule applies to every dlz call in this file.
+	/// The stored pointer is 24 bytes past the block handed to ReleaseStringData, so the offset must match the
+	/// layout InitEmptyWideString creates. The same rule applies to every ReleaseStringData call in this file.
 	/// </summary>
 	internal unsafe static void ReleaseStringBuffer(ATL.ay* self)
 	{
-		dlz(*(long*)self - 24);
+		ReleaseStringData(*(long*)self - 24);
 	}
 
 	internal unsafe static ATL.ay* InitStringFromManager(ATL.ay* self)
 	{
-		ATL.IAtlStringMgr* string_mgr = dkd();
-		dmx((ATL.BufferBlock*)self, string_mgr);
+		ATL.IAtlStringMgr* string_mgr = GetDefaultStringManager();
+		InitEmptyWideString((ATL.BufferBlock*)self, string_mgr);
 		return self;
 	}
 
@@ -298,12 +298,12 @@ internal partial class Module1
 
 	internal unsafe static void ReleaseBbBuffer(ATL.BufferBlock* self)
 	{
-		dlz(*(long*)self - 24);
+		ReleaseStringData(*(long*)self - 24);
 	}
 
 	internal static void ThrowInvalidArgument()
 	{
-		djg(-2147024882);
+		AtlThrow(-2147024882);
 	}
 
 	/// <summary>
@@ -356,7 +356,7 @@ internal partial class Module1
 
 	internal unsafe static std.cx* AssignCx(std.cx* self, std.cx* _Right)
 	{
-		dom(self, _Right);
+		AssignWideStringCopy(self, _Right);
 		return self;
 	}
 
@@ -426,20 +426,20 @@ internal partial class Module1
 
 	/// <summary>
 	/// _Count is checked before doubling so the byte count cannot wrap. The largest allowed value,
-	/// times 2, still fits in a ulong. Requests of 4096 bytes or more go to dpu, smaller ones to
-	/// New, and zero gives null. For example 2048 characters are 4096 bytes and take the dpu path.
+	/// times 2, still fits in a ulong. Requests of 4096 bytes or more go to _Allocate_manually_vector_aligned, smaller ones to
+	/// New, and zero gives null. For example 2048 characters are 4096 bytes and take the _Allocate_manually_vector_aligned path.
 	/// </summary>
 	internal unsafe static char* AllocateCharBuffer(std.dd* self, ulong _Count)
 	{
 		if (_Count > 9223372036854775807L)
 		{
-			dno();
+			_Xlen_string();
 		}
 		ulong byteCount = _Count * 2;
 		void* result;
 		if (byteCount >= 4096)
 		{
-			result = dpu(byteCount);
+			result = _Allocate_manually_vector_aligned(byteCount);
 		}
 		else if (byteCount != 0)
 		{
@@ -466,7 +466,7 @@ internal partial class Module1
 		void* result;
 		if (_Count >= 4096)
 		{
-			result = dpu(_Count);
+			result = _Allocate_manually_vector_aligned(_Count);
 		}
 		else if (_Count != 0)
 		{
@@ -526,7 +526,7 @@ internal partial class Module1
 		ulong value = (ulong)(*(long*)self);
 		if (value != 0)
 		{
-			dol(value);
+			DeleteEeBlock(value);
 		}
 	}
 
@@ -537,17 +537,17 @@ internal partial class Module1
 
 	internal unsafe static std.eq* InitEqFromModules(std.eq* self, HINSTANCE__** modules, std._Container_base0* container)
 	{
-		eiy((std.eo*)self, modules, container);
+		InitEoFromModules((std.eo*)self, modules, container);
 		return self;
 	}
 
 	/// <summary>
-	/// eix always runs. The 48-byte object itself is freed only when bit 0 of flags is set, and the
+	/// DestroyStackWalkerRecord always runs. The 48-byte object itself is freed only when bit 0 of flags is set, and the
 	/// returned pointer must not be used after that.
 	/// </summary>
 	internal unsafe static void* DisposeStackWalker(QUARORIO.Diagnostics.StackWalker2Internal* self, uint flags)
 	{
-		eix(self);
+		DestroyStackWalkerRecord(self);
 		if ((flags & 1u) != 0)
 		{
 			delete(self, 48uL);
@@ -674,14 +674,14 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Turns the thread's last Win32 error into an HRESULT before passing it to djg. A value that
+	/// Turns the thread's last Win32 error into an HRESULT before passing it to AtlThrow. A value that
 	/// is zero or negative as an int passes through unchanged. A positive code keeps its low 16
 	/// bits under the 0x8007 prefix, for example 5 becomes 0x80070005.
 	/// </summary>
 	internal static void ThrowLastWin32Error()
 	{
 		uint dwErr;
-		djg((int)(((int)(dwErr = GetLastError()) <= 0) ? dwErr : ((dwErr & 0xFFFFu) | 0x80070000u)));
+		AtlThrow((int)(((int)(dwErr = GetLastError()) <= 0) ? dwErr : ((dwErr & 0xFFFFu) | 0x80070000u)));
 	}
 
 	internal unsafe static sbyte* GetFoBuffer(ATL.FormatOutput* self)
@@ -691,25 +691,25 @@ internal partial class Module1
 
 	internal unsafe static ATL.FormatPair* AssignStringWrapper(ATL.FormatPair* self, ATL.FormatPair* strSrc)
 	{
-		drk((ATL.FormatQueue*)self, (ATL.FormatQueue*)strSrc);
+		AssignNarrowString((ATL.FormatQueue*)self, (ATL.FormatQueue*)strSrc);
 		return self;
 	}
 
 	internal unsafe static void ReleaseStringWrapper(ATL.FormatPair* self)
 	{
-		dlz(*(long*)self - 24);
+		ReleaseStringData(*(long*)self - 24);
 	}
 
 	internal unsafe static ATL.FormatPair* InitStringWrapperFromManager(ATL.FormatPair* self)
 	{
-		ATL.IAtlStringMgr* string_mgr = dkd();
-		drm((ATL.FormatQueue*)self, string_mgr);
+		ATL.IAtlStringMgr* string_mgr = GetDefaultStringManager();
+		InitEmptyNarrowString((ATL.FormatQueue*)self, string_mgr);
 		return self;
 	}
 
 	internal unsafe static sbyte* GetStringBufferMin(ATL.FormatQueue* self, int nMinBufferLength)
 	{
-		return dri(self, nMinBufferLength);
+		return PrepareWrite(self, nMinBufferLength);
 	}
 
 	internal unsafe static sbyte* GetFqBuffer(ATL.FormatQueue* self)
@@ -719,12 +719,12 @@ internal partial class Module1
 
 	internal unsafe static void ReleaseFqBuffer(ATL.FormatQueue* self)
 	{
-		dlz(*(long*)self - 24);
+		ReleaseStringData(*(long*)self - 24);
 	}
 
 	internal static void ThrowInvalidStringOperation()
 	{
-		djg(-2147024882);
+		AtlThrow(-2147024882);
 	}
 
 	internal unsafe static void FreeNarrowIfNotFixed(sbyte* pBuff, sbyte* pszFixedBuffer, int nFixedBufferLength)
@@ -741,16 +741,16 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The stack text from dsq is passed alongside the unmanaged exception.
+	/// The stack text from GetStackText is passed alongside the unmanaged exception.
 	/// </summary>
 	internal unsafe static void ThrowProcessingException(QUARORIO.Diagnostics.ExceptionStack* stack, QUARORIO.Snippets.UnmanagedException* exception)
 	{
-		throw new QUARORIO.PrnService.Driver.Common.ProcessingException(exception, dsq(stack));
+		throw new QUARORIO.PrnService.Driver.Common.ProcessingException(exception, GetStackText(stack));
 	}
 
 	internal unsafe static void ThrowProcessingExceptionAlt(QUARORIO.Diagnostics.ExceptionStack* stack, QUARORIO.Snippets.UnmanagedException* exception)
 	{
-		throw new QUARORIO.PrnService.Driver.Common.ProcessingException(exception, dsq(stack));
+		throw new QUARORIO.PrnService.Driver.Common.ProcessingException(exception, GetStackText(stack));
 	}
 
 	/// <summary>
@@ -759,13 +759,13 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void ThrowWideProcessingException(QUARORIO.Diagnostics.ExceptionStack* stack, char* exception)
 	{
-		string stackText = dsq(stack);
+		string stackText = GetStackText(stack);
 		throw new QUARORIO.PrnService.Driver.Common.ProcessingException(new string(exception) + stackText);
 	}
 
 	internal unsafe static void ThrowNarrowProcessingException(QUARORIO.Diagnostics.ExceptionStack* stack, sbyte* exception)
 	{
-		string stackText = dsq(stack);
+		string stackText = GetStackText(stack);
 		throw new QUARORIO.PrnService.Driver.Common.ProcessingException(new string(exception) + stackText);
 	}
 
@@ -813,12 +813,12 @@ internal partial class Module1
 
 	internal unsafe static byte* CopyBytes(byte* _First, byte* _Last, byte* _Dest)
 	{
-		return dtj(_First, _Last, _Dest);
+		return _Copy_memmove(_First, _Last, _Dest);
 	}
 
 	internal unsafe static std.et* InitEtZeroArgs(std.et* self, std._Zero_then_variadic_args_t tag)
 	{
-		ekh((std.ev*)self);
+		InitEmptyVector((std.ev*)self);
 		return self;
 	}
 
@@ -836,7 +836,7 @@ internal partial class Module1
 		void* result;
 		if (_Count >= 4096)
 		{
-			result = dpu(_Count);
+			result = _Allocate_manually_vector_aligned(_Count);
 		}
 		else if (_Count != 0)
 		{
@@ -892,7 +892,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Does nothing when null. Otherwise eli runs on the holder before the 532-byte block is
+	/// Does nothing when null. Otherwise DestroyHeldRecords runs on the holder before the 532-byte block is
 	/// deleted, and the holder itself is not cleared, so a second call would delete the same block
 	/// again.
 	/// </summary>
@@ -900,7 +900,7 @@ internal partial class Module1
 	{
 		if (*(long*)self != 0)
 		{
-			eli((std.jp*)self);
+			DestroyHeldRecords((std.jp*)self);
 			delete((void*)(*(long*)self), 532uL);
 		}
 	}
@@ -1047,7 +1047,7 @@ internal partial class Module1
 	{
 		if (*(long*)self != 0)
 		{
-			eli((std.jp*)self);
+			DestroyHeldRecords((std.jp*)self);
 			delete((void*)(*(long*)self), 532uL);
 		}
 		if ((flags & 1u) != 0)
@@ -1156,7 +1156,7 @@ internal partial class Module1
 
 	internal unsafe static void ClearIndexedStorage(std.kh* self)
 	{
-		dwh(self);
+		FreeVectorStorage(self);
 	}
 
 	internal unsafe static std.jw* CastJvToJw(std.jv* self)
@@ -1297,7 +1297,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsCxEqualToChars(std.cx* _Left, char* _Right)
 	{
-		return dwx(_Left, _Right);
+		return WideStringEqualsChars(_Left, _Right);
 	}
 
 	internal unsafe static _ACCEL_ConvertMeasurementDataStruct* GetConvertMeasurementData(std.kf* self)
@@ -1353,19 +1353,19 @@ internal partial class Module1
 	/// <summary>
 	/// Elements are 8 bytes each. The bound 2305843009213693951 is the largest count whose byte
 	/// size, count * 8, still fits in a ulong. For example 600 elements are 4800 bytes and take the
-	/// dpu path.
+	/// _Allocate_manually_vector_aligned path.
 	/// </summary>
 	internal unsafe static ATL.ay* AllocateStringArray(std.ki* self, ulong _Count)
 	{
 		if (_Count > 2305843009213693951L)
 		{
-			dno();
+			_Xlen_string();
 		}
 		ulong byteCount = _Count * 8;
 		void* result;
 		if (byteCount >= 4096)
 		{
-			result = dpu(byteCount);
+			result = _Allocate_manually_vector_aligned(byteCount);
 		}
 		else if (byteCount != 0)
 		{
@@ -1514,7 +1514,7 @@ internal partial class Module1
 		ulong value = (ulong)(*(long*)self);
 		if (value != 0)
 		{
-			dyt(value);
+			DeleteLtBlock(value);
 		}
 	}
 
@@ -1617,9 +1617,9 @@ internal partial class Module1
 	internal static readonly _GUID GUID_NULL;
 
 	/// <summary>
-	/// Raises the HRESULT as an exception, as AtlThrow does.
+	/// Raises the HRESULT as an exception.
 	/// </summary>
-	internal static void djg(int hr)
+	internal static void AtlThrow(int hr)
 	{
 		throw new COMException(null, hr);
 	}
@@ -1627,7 +1627,7 @@ internal partial class Module1
 	/// <summary>
 	/// Runs at module exit (see RegisterExitHandler): frees the default string manager.
 	/// </summary>
-	internal unsafe static void dju()
+	internal unsafe static void FreeDefaultStringManager()
 	{
 		if (s_stringMgr != null)
 		{
@@ -1639,7 +1639,7 @@ internal partial class Module1
 	/// <summary>
 	/// The module's default string manager, made on first use. Each string records it in its header.
 	/// </summary>
-	internal unsafe static ATL.IAtlStringMgr* dkd()
+	internal unsafe static ATL.IAtlStringMgr* GetDefaultStringManager()
 	{
 		if (s_stringMgr == null)
 		{
@@ -1653,7 +1653,7 @@ internal partial class Module1
 	/// Releases the shared data of a _bstr_t (wide BSTR at 0, narrow copy at 8, reference count at
 	/// 16); the last reference frees both strings and the 24-byte block.
 	/// </summary>
-	internal unsafe static void dks(ulong data)
+	internal unsafe static void ReleaseBstrData(ulong data)
 	{
 		uint* refCount = (uint*)(data + 16);
 		if (--(*refCount) == 0)
@@ -1668,7 +1668,7 @@ internal partial class Module1
 	/// String resources of the module are not loaded here (FindResourceW finds no block), so no
 	/// string image is found.
 	/// </summary>
-	internal unsafe static ATL.ATLSTRINGRESOURCEIMAGE* dlw(HINSTANCE__* hInstance, HRSRC__* hRsrc, uint id)
+	internal unsafe static ATL.ATLSTRINGRESOURCEIMAGE* PickStringResourceImage(HINSTANCE__* hInstance, HRSRC__* hRsrc, uint id)
 	{
 		return cfw(hInstance, hRsrc, id);
 	}
@@ -1695,7 +1695,7 @@ internal partial class Module1
 	/// <summary>
 	/// Drops one reference to the string data; the last one frees it.
 	/// </summary>
-	internal unsafe static void dlz(long data)
+	internal unsafe static void ReleaseStringData(long data)
 	{
 		if (--((long*)data)[2] <= 0)
 		{
@@ -1714,16 +1714,16 @@ internal partial class Module1
 		{
 			((long*)newData)[2]++;
 			*self = *source;
-			dlz(oldData);
+			ReleaseStringData(oldData);
 		}
 	}
 
-	internal unsafe static void dmv(ATL.BufferBlock* self, ATL.BufferBlock* strSrc)
+	internal unsafe static void AssignWideString(ATL.BufferBlock* self, ATL.BufferBlock* strSrc)
 	{
 		ShareStringData((long*)self, (long*)strSrc);
 	}
 
-	internal unsafe static void drk(ATL.FormatQueue* self, ATL.FormatQueue* strSrc)
+	internal unsafe static void AssignNarrowString(ATL.FormatQueue* self, ATL.FormatQueue* strSrc)
 	{
 		ShareStringData((long*)self, (long*)strSrc);
 	}
@@ -1731,7 +1731,7 @@ internal partial class Module1
 	/// <summary>
 	/// An empty wide string of the given manager.
 	/// </summary>
-	internal unsafe static void dmx(ATL.BufferBlock* self, ATL.IAtlStringMgr* stringMgr)
+	internal unsafe static void InitEmptyWideString(ATL.BufferBlock* self, ATL.IAtlStringMgr* stringMgr)
 	{
 		*(long*)self = NewStringData(stringMgr, 0, 0, 2) + 24;
 	}
@@ -1739,7 +1739,7 @@ internal partial class Module1
 	/// <summary>
 	/// An empty narrow string of the given manager.
 	/// </summary>
-	internal unsafe static void drm(ATL.FormatQueue* self, ATL.IAtlStringMgr* stringMgr)
+	internal unsafe static void InitEmptyNarrowString(ATL.FormatQueue* self, ATL.IAtlStringMgr* stringMgr)
 	{
 		*(long*)self = NewStringData(stringMgr, 0, 0, 1) + 24;
 	}
@@ -1750,7 +1750,7 @@ internal partial class Module1
 	internal unsafe static ATL.FormatPair* FormatPairCtor(ATL.FormatPair* self, string text)
 	{
 		byte[] bytes = System.Text.Encoding.Default.GetBytes(text);
-		long data = NewStringData(dkd(), bytes.Length, bytes.Length, 1);
+		long data = NewStringData(GetDefaultStringManager(), bytes.Length, bytes.Length, 1);
 		Marshal.Copy(bytes, 0, (System.IntPtr)(data + 24), bytes.Length);
 		*(long*)self = data + 24;
 		return self;
@@ -1760,7 +1760,7 @@ internal partial class Module1
 	/// The writable buffer of a narrow string with room for at least nMinBufferLength characters.
 	/// Shared data or too small a buffer is first replaced by an own copy.
 	/// </summary>
-	internal unsafe static sbyte* dri(ATL.FormatQueue* self, int nMinBufferLength)
+	internal unsafe static sbyte* PrepareWrite(ATL.FormatQueue* self, int nMinBufferLength)
 	{
 		long data = *(long*)self - 24;
 		int length = ((int*)data)[2];
@@ -1768,7 +1768,7 @@ internal partial class Module1
 		{
 			long copy = NewStringData(*(ATL.IAtlStringMgr**)data, length, System.Math.Max(nMinBufferLength, length), 1);
 			memmove((void*)(copy + 24), (void*)(data + 24), (ulong)length);
-			dlz(data);
+			ReleaseStringData(data);
 			*(long*)self = copy + 24;
 		}
 		return (sbyte*)(*(long*)self);
@@ -1777,7 +1777,7 @@ internal partial class Module1
 	/// <summary>
 	/// A wide string held by its character pointer: assignment replaces it by a copy of the source.
 	/// </summary>
-	internal unsafe static void dom(std.cx* self, std.cx* _Right)
+	internal unsafe static void AssignWideStringCopy(std.cx* self, std.cx* _Right)
 	{
 		if (self == _Right)
 		{
@@ -1802,7 +1802,7 @@ internal partial class Module1
 	/// <summary>
 	/// Whether the wide string equals the null-terminated characters.
 	/// </summary>
-	internal unsafe static bool dwx(std.cx* _Left, char* _Right)
+	internal unsafe static bool WideStringEqualsChars(std.cx* _Left, char* _Right)
 	{
 		char* left = *(char**)_Left;
 		if (left == null)
@@ -1824,7 +1824,7 @@ internal partial class Module1
 	/// <summary>
 	/// A requested length beyond the container's maximum.
 	/// </summary>
-	internal static void dno()
+	internal static void _Xlen_string()
 	{
 		throw new System.ArgumentOutOfRangeException("_Count", "string too long");
 	}
@@ -1832,17 +1832,17 @@ internal partial class Module1
 	/// <summary>
 	/// Large blocks (4096 bytes and more) come from the same heap as small ones.
 	/// </summary>
-	internal unsafe static void* dpu(ulong _Bytes)
+	internal unsafe static void* _Allocate_manually_vector_aligned(ulong _Bytes)
 	{
 		return New(_Bytes);
 	}
 
-	internal static unsafe void dol(ulong block)
+	internal static unsafe void DeleteEeBlock(ulong block)
 	{
 		Delete((void*)block);
 	}
 
-	internal static unsafe void dyt(ulong block)
+	internal static unsafe void DeleteLtBlock(ulong block)
 	{
 		Delete((void*)block);
 	}
@@ -1850,7 +1850,7 @@ internal partial class Module1
 	/// <summary>
 	/// The iterator holds the position it is made from.
 	/// </summary>
-	internal unsafe static void eiy(std.eo* self, HINSTANCE__** modules, std._Container_base0* container)
+	internal unsafe static void InitEoFromModules(std.eo* self, HINSTANCE__** modules, std._Container_base0* container)
 	{
 		*(long*)self = (long)modules;
 	}
@@ -1859,21 +1859,21 @@ internal partial class Module1
 	/// The stack walker's record is plain data: destroying it releases nothing; the caller frees
 	/// the block.
 	/// </summary>
-	internal unsafe static void eix(QUARORIO.Diagnostics.StackWalker2Internal* self)
+	internal unsafe static void DestroyStackWalkerRecord(QUARORIO.Diagnostics.StackWalker2Internal* self)
 	{
 	}
 
 	/// <summary>
 	/// The held records are plain data: destroying them releases nothing; the caller frees the block.
 	/// </summary>
-	internal unsafe static void eli(std.jp* self)
+	internal unsafe static void DestroyHeldRecords(std.jp* self)
 	{
 	}
 
 	/// <summary>
 	/// An empty vector: no storage.
 	/// </summary>
-	internal unsafe static void ekh(std.ev* self)
+	internal unsafe static void InitEmptyVector(std.ev* self)
 	{
 		*(long*)self = 0L;
 	}
@@ -1881,7 +1881,7 @@ internal partial class Module1
 	/// <summary>
 	/// Frees the vector's storage and leaves it empty.
 	/// </summary>
-	internal unsafe static void dwh(std.kh* self)
+	internal unsafe static void FreeVectorStorage(std.kh* self)
 	{
 		Delete(*(void**)self);
 		*(long*)self = 0L;
@@ -1890,7 +1890,7 @@ internal partial class Module1
 	/// <summary>
 	/// Copies the bytes [_First, _Last) to _Dest and returns the end of the copy.
 	/// </summary>
-	internal unsafe static byte* dtj(byte* _First, byte* _Last, byte* _Dest)
+	internal unsafe static byte* _Copy_memmove(byte* _First, byte* _Last, byte* _Dest)
 	{
 		ulong count = (ulong)(_Last - _First);
 		memmove(_Dest, _First, count);
@@ -1901,7 +1901,7 @@ internal partial class Module1
 	/// The native stack record is not readable here; the text is the managed call stack of the
 	/// place that raises the exception.
 	/// </summary>
-	internal unsafe static string dsq(QUARORIO.Diagnostics.ExceptionStack* stack)
+	internal unsafe static string GetStackText(QUARORIO.Diagnostics.ExceptionStack* stack)
 	{
 		return System.Environment.NewLine + new System.Diagnostics.StackTrace(2, false).ToString();
 	}
