@@ -1670,7 +1670,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static ATL.ATLSTRINGRESOURCEIMAGE* PickStringResourceImage(HINSTANCE__* hInstance, HRSRC__* hRsrc, uint id)
 	{
-		return cfw(hInstance, hRsrc, id);
+		return _AtlGetStringResourceImage(hInstance, hRsrc, id);
 	}
 
 	/// <summary>

@@ -25,17 +25,17 @@ internal unsafe partial class Module1
     /// <summary>
     /// Raises the HRESULT as an exception, as ATL does on a failed call.
     /// </summary>
-    internal static void cfs(int hr)
+    internal static void AtlThrowImpl(int hr)
     {
         throw new COMException(null, hr);
     }
 
-    internal static ATL.ATLSTRINGRESOURCEIMAGE* cfw(HINSTANCE__* hInstance, HRSRC__* hResource, uint id)
+    internal static ATL.ATLSTRINGRESOURCEIMAGE* _AtlGetStringResourceImage(HINSTANCE__* hInstance, HRSRC__* hResource, uint id)
     {
         return null;
     }
 
-    internal static int dkz(_RTL_CRITICAL_SECTION* lpCriticalSection, uint dwSpinCount, uint Flags)
+    internal static int InitializeCriticalSectionEx(_RTL_CRITICAL_SECTION* lpCriticalSection, uint dwSpinCount, uint Flags)
     {
         *lpCriticalSection = new _RTL_CRITICAL_SECTION();
         return 1;
@@ -44,7 +44,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Replaces the held BSTR by a copy of src. E_OUTOFMEMORY (as an HRESULT) when the copy fails.
     /// </summary>
-    internal static int coy(ATL.CComBSTR* i, char* src)
+    internal static int CComBSTRAssignBSTR(ATL.CComBSTR* i, char* src)
     {
         if (*(char**)i != src)
         {

@@ -15,7 +15,7 @@ internal unsafe partial class Module1
     /// smaller than the source sets 34 (ERANGE); nothing is copied in either case. memmove is used,
     /// so overlapping buffers copy correctly.
     /// </summary>
-    internal static int cfp(void* _Destination, ulong _DestinationSize, void* _Source, ulong _SourceSize)
+    internal static int memcpy_s(void* _Destination, ulong _DestinationSize, void* _Source, ulong _SourceSize)
     {
         if (_SourceSize == 0ul)
         {
@@ -55,23 +55,23 @@ internal unsafe partial class Module1
         return (char*)memmove(_S1, _S2, _N * 2ul);
     }
 
-    internal static uint cfq()
+    internal static uint _AtlGetConversionACP()
     {
         return 3u;
     }
 
-    internal static ATL.CAtlException* cfr(ATL.CAtlException* i, int hr)
+    internal static ATL.CAtlException* CAtlExceptionCtor(ATL.CAtlException* i, int hr)
     {
         *(int*)i = hr;
         return i;
     }
 
     /// <summary>
-    /// Maps a CRT errno to an HRESULT and passes it to cfs. 0 and 80 (STRUNCATE) go back unchanged.
+    /// Maps a CRT errno to an HRESULT and passes it to AtlThrowImpl. 0 and 80 (STRUNCATE) go back unchanged.
     /// 12 (ENOMEM) gives E_OUTOFMEMORY, 22/34 (EINVAL/ERANGE) give E_INVALIDARG, and anything else
-    /// gives E_FAIL. The later cfs calls in each case run only if the earlier one returns.
+    /// gives E_FAIL. The later AtlThrowImpl calls in each case run only if the earlier one returns.
     /// </summary>
-    internal static int cft(int nError)
+    internal static int AtlCrtErrorCheck(int nError)
     {
         switch (nError)
         {
@@ -83,23 +83,23 @@ internal unsafe partial class Module1
 
             case 12:
             {
-                cfs(-2147024882);
+                AtlThrowImpl(-2147024882);
                 return nError;
             }
 
             case 22:
             case 34:
             {
-                cfs(-2147024809);
-                cfs(-2147024882);
+                AtlThrowImpl(-2147024809);
+                AtlThrowImpl(-2147024882);
                 return nError;
             }
 
             default:
             {
-                cfs(-2147467259);
-                cfs(-2147024809);
-                cfs(-2147024882);
+                AtlThrowImpl(-2147467259);
+                AtlThrowImpl(-2147024809);
+                AtlThrowImpl(-2147024882);
                 return nError;
             }
         }
@@ -110,12 +110,12 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Returns 0 when dkz succeeds. On a zero result it returns the last Win32 error as an HRESULT.
+    /// Returns 0 when InitializeCriticalSectionEx succeeds. On a zero result it returns the last Win32 error as an HRESULT.
     /// </summary>
-    internal static int cfv(ATL.CComCriticalSection* i)
+    internal static int CComCriticalSectionInit(ATL.CComCriticalSection* i)
     {
         int result = 0;
-        if (dkz((_RTL_CRITICAL_SECTION*)i, 0u, 0u) == 0)
+        if (InitializeCriticalSectionEx((_RTL_CRITICAL_SECTION*)i, 0u, 0u) == 0)
         {
             uint lastError = GetLastError();
             uint hresult;
@@ -137,7 +137,7 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static ATL.ATLSTRINGRESOURCEIMAGE* cfx(HINSTANCE__* hInstance, uint id)
+    internal static ATL.ATLSTRINGRESOURCEIMAGE* AtlGetStringResourceImage(HINSTANCE__* hInstance, uint id)
     {
         // String resources are stored in blocks of 16 under type 6 (RT_STRING). The block name is
         // id/16 + 1, given as an integer resource name, e.g. id 35 is in block 3. A missing block
@@ -148,10 +148,10 @@ internal unsafe partial class Module1
             return (ATL.ATLSTRINGRESOURCEIMAGE*)null;
         }
 
-        return cfw(hInstance, resource, id);
+        return _AtlGetStringResourceImage(hInstance, resource, id);
     }
 
-    internal static char* cga(ATL.CComBSTR* i)
+    internal static char* CComBSTRCopy(ATL.CComBSTR* i)
     {
         char* bstr = *(char**)i;
         if (bstr == null)
@@ -164,12 +164,12 @@ internal unsafe partial class Module1
         return SysAllocStringByteLen((sbyte*)*(char**)i, SysStringByteLen(bstr));
     }
 
-    internal static bool cgb(ATL.CComBSTR* i)
+    internal static bool CComBSTRNot(ATL.CComBSTR* i)
     {
         return *(ulong*)i == 0ul;
     }
 
-    internal static void cgc(ATL.CComBSTR* i)
+    internal static void CComBSTRDtor(ATL.CComBSTR* i)
     {
         SysFreeString(*(char**)i);
     }
@@ -190,7 +190,7 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static long chw(long* _Time)
+    internal static long time(long* _Time)
     {
         return _time64(_Time);
     }
@@ -281,11 +281,11 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Passes E_OUTOFMEMORY to cfs.
+    /// Passes E_OUTOFMEMORY to AtlThrowImpl.
     /// </summary>
-    internal static void cji()
+    internal static void ThrowMemoryException()
     {
-        cfs(-2147024882);
+        AtlThrowImpl(-2147024882);
     }
 
     internal static std.bq* cjt(std.bq* _Arg)
@@ -413,7 +413,7 @@ internal unsafe partial class Module1
         cjz(dlh(dle((std.cu*)i)), _Pnode);
     }
 
-    internal static char* clp(long* _Time)
+    internal static char* _wctime(long* _Time)
     {
         return _wctime64(_Time);
     }
@@ -623,17 +623,17 @@ internal unsafe partial class Module1
     /// The destination is always treated as 2048 wide characters. A source that does not fit is
     /// handled by the secure CRT rules rather than written past the end.
     /// </summary>
-    internal static int cod(a.hf* _Destination, char* _Source, ulong _Count)
+    internal static int wcsncpy_s(a.hf* _Destination, char* _Source, ulong _Count)
     {
         return wcsncpy_s((char*)_Destination, 2048ul, _Source, _Count);
     }
 
-    internal static int coe(a.hf* _Destination, char* _Source)
+    internal static int wcscpy_s(a.hf* _Destination, char* _Source)
     {
         return wcscpy_s((char*)_Destination, 2048ul, _Source);
     }
 
-    internal static bool cop(_GUID* guidOne, _GUID* guidOther)
+    internal static bool GuidEquals(_GUID* guidOne, _GUID* guidOther)
     {
         int equal;
         if (IsEqualGUID(guidOne, guidOther) == 0)
@@ -651,7 +651,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// True only when the GUIDs differ.
     /// </summary>
-    internal static bool coq(_GUID* guidOne, _GUID* guidOther)
+    internal static bool GuidNotEquals(_GUID* guidOne, _GUID* guidOther)
     {
         int equal;
         if (IsEqualGUID(guidOne, guidOther) == 0)
@@ -671,23 +671,23 @@ internal unsafe partial class Module1
         return SysAllocString(lp);
     }
 
-    internal static ATL.CComBSTR* cfz(ATL.CComBSTR* i)
+    internal static ATL.CComBSTR* CComBSTRCtor(ATL.CComBSTR* i)
     {
         *(ulong*)i = 0ul;
         return i;
     }
 
-    internal static uint cos(ATL.CComBSTR* i)
+    internal static uint CComBSTRLength(ATL.CComBSTR* i)
     {
         return SysStringLen(*(char**)i);
     }
 
-    internal static char* cot(ATL.CComBSTR* i)
+    internal static char* CComBSTRToBSTR(ATL.CComBSTR* i)
     {
         return *(char**)i;
     }
 
-    internal static char** cou(ATL.CComBSTR* i)
+    internal static char** CComBSTRAddressOf(ATL.CComBSTR* i)
     {
         return (char**)i;
     }
@@ -696,14 +696,14 @@ internal unsafe partial class Module1
     /// Null pbstr returns E_POINTER. A null copy from a non-null source means the allocation failed
     /// (E_OUTOFMEMORY). A null source yields S_OK with *pbstr set to null.
     /// </summary>
-    internal static int cov(ATL.CComBSTR* i, char** pbstr)
+    internal static int CComBSTRCopyTo(ATL.CComBSTR* i, char** pbstr)
     {
         if (pbstr == null)
         {
             return -2147467261;
         }
 
-        char* ptr = cga(i);
+        char* ptr = CComBSTRCopy(i);
         *(ulong*)pbstr = (ulong)ptr;
         if (ptr == null)
         {
@@ -720,7 +720,7 @@ internal unsafe partial class Module1
     /// Detaches the BSTR. The caller becomes responsible for freeing it, and this wrapper then
     /// holds null.
     /// </summary>
-    internal static char* cow(ATL.CComBSTR* i)
+    internal static char* CComBSTRDetach(ATL.CComBSTR* i)
     {
         ulong num = *(ulong*)i;
         *(ulong*)i = 0ul;
@@ -728,9 +728,9 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Nulling after the free keeps a later cgc or cox from freeing the same string twice.
+    /// Nulling after the free keeps a later CComBSTRDtor or CComBSTREmpty from freeing the same string twice.
     /// </summary>
-    internal static void cox(ATL.CComBSTR* i)
+    internal static void CComBSTREmpty(ATL.CComBSTR* i)
     {
         SysFreeString(*(char**)i);
         *(ulong*)i = 0ul;
@@ -768,7 +768,7 @@ internal unsafe partial class Module1
     /// IDispatch type information is not provided. The count is set to 0 when a pointer is given,
     /// and E_NOTIMPL is returned.
     /// </summary>
-    internal static int cpo(DbUpdatesCollector* i, uint* pctinfo)
+    internal static int GetTypeInfoCount(DbUpdatesCollector* i, uint* pctinfo)
     {
         if (pctinfo != null)
         {
@@ -781,7 +781,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Always returns E_NOTIMPL.
     /// </summary>
-    internal static int cpp(DbUpdatesCollector* i, uint iTInfo, uint lcid, ITypeInfo** ppTInfo)
+    internal static int GetTypeInfo(DbUpdatesCollector* i, uint iTInfo, uint lcid, ITypeInfo** ppTInfo)
     {
         return -2147467263;
     }
@@ -789,7 +789,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Always returns E_NOTIMPL, so names never resolve to DISPIDs here.
     /// </summary>
-    internal static int cpq(DbUpdatesCollector* i, _GUID* riid, char** rgszNames, uint cNames, uint lcid, int* rgDispId)
+    internal static int GetIDsOfNames(DbUpdatesCollector* i, _GUID* riid, char** rgszNames, uint cNames, uint lcid, int* rgDispId)
     {
         return -2147467263;
     }
@@ -820,9 +820,9 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Converts GetLastError to an HRESULT by the same rule as cfv and passes it to cfs.
+    /// Converts GetLastError to an HRESULT by the same rule as CComCriticalSectionInit and passes it to AtlThrowImpl.
     /// </summary>
-    internal static void cqv()
+    internal static void AtlThrowLastWin32()
     {
         uint lastError = GetLastError();
         uint hresult;
@@ -835,7 +835,7 @@ internal unsafe partial class Module1
             hresult = ((lastError & 0xFFFFu) | 0x80070000u);
         }
 
-        cfs((int)hresult);
+        AtlThrowImpl((int)hresult);
     }
 
     internal static bool cra(ATL.iv* i)
@@ -862,7 +862,7 @@ internal unsafe partial class Module1
     /// Frees only when the text outgrew the fixed buffer and moved to the heap. The fixed buffer
     /// itself must never reach free.
     /// </summary>
-    internal static void crk(char* pBuff, char* pszFixedBuffer, int nFixedBufferLength)
+    internal static void AtlConvFreeMemory(char* pBuff, char* pszFixedBuffer, int nFixedBufferLength)
     {
         if (pBuff != pszFixedBuffer)
         {
@@ -874,7 +874,7 @@ internal unsafe partial class Module1
     /// With a null buffer and size 0 this only counts the characters the format would produce. Any
     /// negative result is reported as -1.
     /// </summary>
-    internal static int crn(char* pszFormat, sbyte* args)
+    internal static int GetFormattedLength(char* pszFormat, sbyte* args)
     {
         int charCount = __stdio_common_vswprintf(*(ulong*)__local_stdio_printf_options() | 6ul, null, 0ul, pszFormat, null, args);
         int result;
@@ -900,14 +900,14 @@ internal unsafe partial class Module1
         return FormatMessageW(dwFlags, lpSource, dwMessageId, dwLanguageId, lpBuffer, nSize, Arguments);
     }
 
-    internal static int crw(sbyte* _FileName, stat* _Stat)
+    internal static int GetFileStatus(sbyte* _FileName, stat* _Stat)
     {
         return _stat64i32(_FileName, (_stat64i32*)_Stat);
     }
 
-    internal static int crx(ATL.CComBSTR* i, ATL.CComBSTR* bstrSrc)
+    internal static int CComBSTRAssignFrom(ATL.CComBSTR* i, ATL.CComBSTR* bstrSrc)
     {
-        return coy(i, *(char**)bstrSrc);
+        return CComBSTRAssignBSTR(i, *(char**)bstrSrc);
     }
 
     internal static InternalService** csd(InternalService** _Arg)
@@ -978,7 +978,7 @@ internal unsafe partial class Module1
     /// Move assignment. The pointer comparison keeps a self-assignment from freeing the string it
     /// would then keep. Clearing src leaves a single owner, so the string is freed only once.
     /// </summary>
-    internal static ATL.CComBSTR* egk(ATL.CComBSTR* i, ATL.CComBSTR* src)
+    internal static ATL.CComBSTR* CComBSTRMoveAssign(ATL.CComBSTR* i, ATL.CComBSTR* src)
     {
         char* bstr = *(char**)i;
         if (bstr != *(char**)src)
@@ -1145,7 +1145,7 @@ internal unsafe partial class Module1
     /// Compares using the user default locale (0x400) and no flags. Only VARCMP_EQ (1) counts as
     /// equal.
     /// </summary>
-    internal static bool cvz(ATL.CComBSTR* i, ATL.CComBSTR* bstrSrc)
+    internal static bool CComBSTREquals(ATL.CComBSTR* i, ATL.CComBSTR* bstrSrc)
     {
         return VarBstrCmp(*(char**)i, *(char**)bstrSrc, 1024u, 0u) == 1;
     }
@@ -1159,7 +1159,7 @@ internal unsafe partial class Module1
     /// Move construction. Any prior value in i is overwritten without being freed, so i must not
     /// already own a string.
     /// </summary>
-    internal static ATL.CComBSTR* egi(ATL.CComBSTR* i, ATL.CComBSTR* src)
+    internal static ATL.CComBSTR* CComBSTRMoveCtor(ATL.CComBSTR* i, ATL.CComBSTR* src)
     {
         *(ulong*)i = *(ulong*)src;
         *(ulong*)src = 0ul;
@@ -1309,7 +1309,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// nNull is ignored; this only checks the wrapper for a non-null BSTR.
     /// </summary>
-    internal static bool cyn(ATL.CComBSTR* i, int nNull)
+    internal static bool CComBSTRNotEqualsNull(ATL.CComBSTR* i, int nNull)
     {
         return *(ulong*)i != 0ul;
     }
@@ -1317,7 +1317,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// nNull is ignored; this is true only when the wrapper holds no BSTR.
     /// </summary>
-    internal static bool cvz(ATL.CComBSTR* i, int nNull)
+    internal static bool CComBSTREqualsNull(ATL.CComBSTR* i, int nNull)
     {
         return *(ulong*)i == 0ul;
     }
