@@ -60,26 +60,26 @@ internal unsafe partial class Module1
 
     // ---- stand-ins for the native module's own helpers ----
 
-    internal static void chm()
+    internal static void ModuleExitHandler()
     {
     }
 
-    internal static ATL.IAtlStringMgr* chr()
+    internal static ATL.IAtlStringMgr* GetDefaultManager()
     {
         return null;
     }
 
-    internal static void cix(ATL.cc* i, ATL.cc* strSrc)
+    internal static void CSimpleStringCopyCtor(ATL.cc* i, ATL.cc* strSrc)
     {
         *(ulong*)i = *(ulong*)strSrc;
     }
 
-    internal static void ciy(ATL.cc* i)
+    internal static void CSimpleStringDtor(ATL.cc* i)
     {
         *(ulong*)i = 0ul;
     }
 
-    internal static void ciz(ATL.cc* i, ATL.IAtlStringMgr* pStringMgr)
+    internal static void CSimpleStringCtor(ATL.cc* i, ATL.IAtlStringMgr* pStringMgr)
     {
         *(ulong*)i = 0ul;
     }
@@ -211,23 +211,23 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static void dmf(QUARORIO.Diagnostics.StackWalker2Internal* i)
+    internal static void StackWalker2InternalDtor(QUARORIO.Diagnostics.StackWalker2Internal* i)
     {
     }
 
-    internal static void dly(QUARORIO.Diagnostics.ILogSink* i)
+    internal static void LogSinkDtor(QUARORIO.Diagnostics.ILogSink* i)
     {
     }
 
-    internal static void dny(QUARORIO.Snippets.ApplicationSettingsBase* i)
+    internal static void ApplicationSettingsBaseDtor(QUARORIO.Snippets.ApplicationSettingsBase* i)
     {
     }
 
-    internal static void dpx(FileFilterElement* i)
+    internal static void FileFilterElementDtor(FileFilterElement* i)
     {
     }
 
-    internal static QUARORIO.Diagnostics.TraceSettings* csh(QUARORIO.Diagnostics.TraceSettings* i)
+    internal static QUARORIO.Diagnostics.TraceSettings* TraceSettingsCtor(QUARORIO.Diagnostics.TraceSettings* i)
     {
         return i;
     }
@@ -235,11 +235,11 @@ internal unsafe partial class Module1
     /// <summary>
     /// The trace settings of the module, built on first use.
     /// </summary>
-    internal static QUARORIO.Diagnostics.TraceSettings* dnt()
+    internal static QUARORIO.Diagnostics.TraceSettings* GetTraceSettingsInstance()
     {
         if (s_traceSettings == null)
         {
-            s_traceSettings = csi();
+            s_traceSettings = NewTraceSettings();
         }
         return s_traceSettings;
     }
@@ -247,7 +247,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// No trace book is configured here: every name traces at level 0.
     /// </summary>
-    internal static int csg(QUARORIO.Diagnostics.TraceSettings* i, char* name)
+    internal static int GetTraceLevel(QUARORIO.Diagnostics.TraceSettings* i, char* name)
     {
         return 0;
     }

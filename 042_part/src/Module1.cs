@@ -175,18 +175,18 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Registers chm to run when the module shuts down.
+    /// Registers ModuleExitHandler to run when the module shuts down.
     /// </summary>
-    internal static void chl()
+    internal static void RegisterModuleExitHandler()
     {
-        _atexit_m((delegate*<void>)(&chm));
+        _atexit_m((delegate*<void>)(&ModuleExitHandler));
     }
 
     internal static void chs()
     {
     }
 
-    internal static void chv(ATL.CAtlStringMgr* i)
+    internal static void CAtlStringMgrDtor(ATL.CAtlStringMgr* i)
     {
     }
 
@@ -218,18 +218,18 @@ internal unsafe partial class Module1
         return n;
     }
 
-    internal static ATL.bp* cii(ATL.bp* i, ATL.bp* strSrc)
+    internal static ATL.bp* CStringCopyCtor(ATL.bp* i, ATL.bp* strSrc)
     {
-        cix((ATL.cc*)i, (ATL.cc*)strSrc);
+        CSimpleStringCopyCtor((ATL.cc*)i, (ATL.cc*)strSrc);
         return i;
     }
 
-    internal static void cij(ATL.bp* i)
+    internal static void CStringDtor(ATL.bp* i)
     {
-        ciy((ATL.cc*)i);
+        CSimpleStringDtor((ATL.cc*)i);
     }
 
-    internal static char* cil(ATL.cc* i)
+    internal static char* CSimpleStringGetString(ATL.cc* i)
     {
         return *(char**)i;
     }
@@ -506,21 +506,21 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// The new pointer is stored before the old object is destroyed, so code running during that
-    /// destruction already sees the new value. The old object is destroyed with dmf and freed as 48
+    /// destruction already sees the new value. The old object is destroyed with StackWalker2InternalDtor and freed as 48
     /// bytes. Passing the current pointer would free the object still being held.
     /// </summary>
-    internal static void cmq(std.hd* i, QUARORIO.Diagnostics.StackWalker2Internal* _Ptr)
+    internal static void StackWalkerPtrReset(std.hd* i, QUARORIO.Diagnostics.StackWalker2Internal* _Ptr)
     {
         QUARORIO.Diagnostics.StackWalker2Internal* ptr = *(QUARORIO.Diagnostics.StackWalker2Internal**)i;
         *(QUARORIO.Diagnostics.StackWalker2Internal**)i = _Ptr;
         if (ptr != null)
         {
-            dmf(ptr);
+            StackWalker2InternalDtor(ptr);
             delete(ptr, 48ul);
         }
     }
 
-    internal static QUARORIO.Diagnostics.StackWalker2Internal* cmr(std.hd* i)
+    internal static QUARORIO.Diagnostics.StackWalker2Internal* StackWalkerPtrGet(std.hd* i)
     {
         return *(QUARORIO.Diagnostics.StackWalker2Internal**)i;
     }
@@ -534,13 +534,13 @@ internal unsafe partial class Module1
     /// Destroys the held object but leaves the field unchanged, so the holder must not be used
     /// after this.
     /// </summary>
-    internal static void cmt(std.hd* i)
+    internal static void StackWalkerPtrDtor(std.hd* i)
     {
         ulong num = *(ulong*)i;
         if (num != 0ul)
         {
             QUARORIO.Diagnostics.StackWalker2Internal* ptr2 = (QUARORIO.Diagnostics.StackWalker2Internal*)num;
-            dmf(ptr2);
+            StackWalker2InternalDtor(ptr2);
             delete(ptr2, 48ul);
         }
     }
@@ -613,7 +613,7 @@ internal unsafe partial class Module1
         return (char*)con(num);
     }
 
-    internal static std.hd* coc(std.hd* i)
+    internal static std.hd* StackWalkerPtrCtor(std.hd* i)
     {
         *(ulong*)i = 0ul;
         return i;
@@ -736,17 +736,17 @@ internal unsafe partial class Module1
         *(ulong*)i = 0ul;
     }
 
-    internal static bool cpc(ATL.ib* i)
+    internal static bool IsGMGImageToolPtrNull(ATL.ib* i)
     {
         return *(IGMGImageTool***)i == null;
     }
 
-    internal static ATL.ic* cpd(ATL.ib* i)
+    internal static ATL.ic* GMGImageToolPtrArrow(ATL.ib* i)
     {
         return *(ATL.ic**)i;
     }
 
-    internal static IGMGImageTool* cpe(ATL.ib* i)
+    internal static IGMGImageTool* GetGMGImageTool(ATL.ib* i)
     {
         return *(IGMGImageTool**)i;
     }
@@ -757,10 +757,10 @@ internal unsafe partial class Module1
         return i;
     }
 
-    internal static ATL.bp* cpi(ATL.bp* i)
+    internal static ATL.bp* CStringCtor(ATL.bp* i)
     {
-        ATL.IAtlStringMgr* ptr = chr();
-        ciz((ATL.cc*)i, ptr);
+        ATL.IAtlStringMgr* ptr = GetDefaultManager();
+        CSimpleStringCtor((ATL.cc*)i, ptr);
         return i;
     }
 
@@ -838,17 +838,17 @@ internal unsafe partial class Module1
         AtlThrowImpl((int)hresult);
     }
 
-    internal static bool cra(ATL.iv* i)
+    internal static bool IsJobCreatorPtrNull(ATL.iv* i)
     {
         return *(IJobCreator***)i == null;
     }
 
-    internal static ATL.iw* crb(ATL.iv* i)
+    internal static ATL.iw* JobCreatorPtrArrow(ATL.iv* i)
     {
         return *(ATL.iw**)i;
     }
 
-    internal static IJobCreator* crc(ATL.iv* i)
+    internal static IJobCreator* GetJobCreator(ATL.iv* i)
     {
         return *(IJobCreator**)i;
     }
@@ -920,17 +920,17 @@ internal unsafe partial class Module1
         return _Arg;
     }
 
-    internal static QUARORIO.Diagnostics.TraceSettings* csf()
+    internal static QUARORIO.Diagnostics.TraceSettings* GetTraceSettings()
     {
-        return dnt();
+        return GetTraceSettingsInstance();
     }
 
     /// <summary>
-    /// Allocates 72 bytes and builds the settings in place. If csh throws, constructed stays false
+    /// Allocates 72 bytes and builds the settings in place. If TraceSettingsCtor throws, constructed stays false
     /// and the finally block frees the raw memory. A null allocation returns null without calling
-    /// csh.
+    /// TraceSettingsCtor.
     /// </summary>
-    internal static QUARORIO.Diagnostics.TraceSettings* csi()
+    internal static QUARORIO.Diagnostics.TraceSettings* NewTraceSettings()
     {
         void* ptr = @new(72ul);
         bool constructed = false;
@@ -939,7 +939,7 @@ internal unsafe partial class Module1
         {
             if (ptr != null)
             {
-                result = csh((QUARORIO.Diagnostics.TraceSettings*)ptr);
+                result = TraceSettingsCtor((QUARORIO.Diagnostics.TraceSettings*)ptr);
                 constructed = true;
             }
             else
@@ -959,14 +959,14 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static void csk(QUARORIO.Diagnostics.TraceSettings* i)
+    internal static void TraceSettingsDtor(QUARORIO.Diagnostics.TraceSettings* i)
     {
-        dny((QUARORIO.Snippets.ApplicationSettingsBase*)i);
+        ApplicationSettingsBaseDtor((QUARORIO.Snippets.ApplicationSettingsBase*)i);
     }
 
-    internal static void csn(QUARORIO.Diagnostics.DebugLog* i)
+    internal static void DebugLogDtor(QUARORIO.Diagnostics.DebugLog* i)
     {
-        dly((QUARORIO.Diagnostics.ILogSink*)i);
+        LogSinkDtor((QUARORIO.Diagnostics.ILogSink*)i);
     }
 
     internal static std.co* ctc(std.co* _Arg)
@@ -1166,18 +1166,18 @@ internal unsafe partial class Module1
         return i;
     }
 
-    internal static void cwq(QUARORIO.Diagnostics.TraceSettings* i, char* name)
+    internal static void AddTraceBookFromSettings(QUARORIO.Diagnostics.TraceSettings* i, char* name)
     {
-        int level = csg(i, name);
+        int level = GetTraceLevel(i, name);
         AddTraceBook(name, level);
     }
 
-    internal static bool cwt(ATL.kn* i)
+    internal static bool IsDbForZReportPtrNull(ATL.kn* i)
     {
         return *(IDbForZReport***)i == null;
     }
 
-    internal static ATL.ko* cwu(ATL.kn* i)
+    internal static ATL.ko* DbForZReportPtrArrow(ATL.kn* i)
     {
         return *(ATL.ko**)i;
     }
@@ -1188,12 +1188,12 @@ internal unsafe partial class Module1
         return i;
     }
 
-    internal static bool cwy(ATL.kp* i)
+    internal static bool IsDbForHfToolsPtrNull(ATL.kp* i)
     {
         return *(IDbForHfTools***)i == null;
     }
 
-    internal static IDbForHfTools* cwz(ATL.kp* i)
+    internal static IDbForHfTools* GetDbForHfTools(ATL.kp* i)
     {
         return *(IDbForHfTools**)i;
     }
@@ -1204,12 +1204,12 @@ internal unsafe partial class Module1
         return i;
     }
 
-    internal static bool cxd(ATL.kq* i)
+    internal static bool IsDbPostActionPtrNull(ATL.kq* i)
     {
         return *(IDbPostAction***)i == null;
     }
 
-    internal static IDbPostAction* cxe(ATL.kq* i)
+    internal static IDbPostAction* GetDbPostAction(ATL.kq* i)
     {
         return *(IDbPostAction**)i;
     }
@@ -1220,47 +1220,47 @@ internal unsafe partial class Module1
         return i;
     }
 
-    internal static bool cxj(ATL.kr* i)
+    internal static bool IsDbTypesForComPtrNull(ATL.kr* i)
     {
         return *(IDbTypesForCom***)i == null;
     }
 
-    internal static ATL.ks* cxk(ATL.kr* i)
+    internal static ATL.ks* DbTypesForComPtrArrow(ATL.kr* i)
     {
         return *(ATL.ks**)i;
     }
 
-    internal static IDbTypesForCom* cxl(ATL.kr* i)
+    internal static IDbTypesForCom* GetDbTypesForCom(ATL.kr* i)
     {
         return *(IDbTypesForCom**)i;
     }
 
-    internal static bool cxq(ATL.jc* i)
+    internal static bool IsDbHotFolder2PtrNull(ATL.jc* i)
     {
         return *(IDbHotFolder2***)i == null;
     }
 
-    internal static ATL.kt* cxr(ATL.jc* i)
+    internal static ATL.kt* DbHotFolder2PtrArrow(ATL.jc* i)
     {
         return *(ATL.kt**)i;
     }
 
-    internal static IDbHotFolder2* cxs(ATL.jc* i)
+    internal static IDbHotFolder2* GetDbHotFolder2(ATL.jc* i)
     {
         return *(IDbHotFolder2**)i;
     }
 
-    internal static bool cxv(ATL.jd* i)
+    internal static bool IsDbForWorkflowPtrNull(ATL.jd* i)
     {
         return *(IDbForWorkflow***)i == null;
     }
 
-    internal static ATL.ku* cxw(ATL.jd* i)
+    internal static ATL.ku* DbForWorkflowPtrArrow(ATL.jd* i)
     {
         return *(ATL.ku**)i;
     }
 
-    internal static IDbForWorkflow* cxx(ATL.jd* i)
+    internal static IDbForWorkflow* GetDbForWorkflow(ATL.jd* i)
     {
         return *(IDbForWorkflow**)i;
     }
@@ -1381,11 +1381,11 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Same pattern as cuc: bit 0 of A_0 frees the 40 bytes after dpx.
+    /// Same pattern as cuc: bit 0 of A_0 frees the 40 bytes after FileFilterElementDtor.
     /// </summary>
-    internal static void* czf(FileFilterElement* i, uint A_0)
+    internal static void* DisposeFileFilterElement(FileFilterElement* i, uint A_0)
     {
-        dpx(i);
+        FileFilterElementDtor(i);
         if ((A_0 & 1u) != 0u)
         {
             delete(i, 40ul);
