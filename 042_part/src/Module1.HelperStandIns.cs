@@ -17,7 +17,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Large blocks take the same heap as small ones.
     /// </summary>
-    internal static void* con(ulong _Bytes)
+    internal static void* AllocateLargeBlock(ulong _Bytes)
     {
         return New(_Bytes);
     }
@@ -108,12 +108,12 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static std.cj* cka(std.bv* i, std.bq* _Keyval)
+    internal static std.cj* BvFindNode(std.bv* i, std.bq* _Keyval)
     {
         return null;
     }
 
-    internal static bool dll(std.bq* _Left, std.bq* _Right)
+    internal static bool BqLess(std.bq* _Left, std.bq* _Right)
     {
         return *(ulong*)_Left < *(ulong*)_Right;
     }
@@ -123,15 +123,15 @@ internal unsafe partial class Module1
         return (std.bu*)_Address;
     }
 
-    internal static void cne(std.gw* i)
+    internal static void GwTidy(std.gw* i)
     {
     }
 
-    internal static void cng(std.gy* i)
+    internal static void GyTidy(std.gy* i)
     {
     }
 
-    internal static void cni(std.hb* i)
+    internal static void HbTidy(std.hb* i)
     {
     }
 
@@ -164,12 +164,12 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static std.jn* czd(std.jm* i, std.bo* _Keyval)
+    internal static std.jn* JmFindNode(std.jm* i, std.bo* _Keyval)
     {
         return null;
     }
 
-    internal static bool dox(std.bo* _Left, std.bo* _Right)
+    internal static bool BoLess(std.bo* _Left, std.bo* _Right)
     {
         return *(ulong*)_Left < *(ulong*)_Right;
     }
@@ -179,7 +179,7 @@ internal unsafe partial class Module1
         return (std.jk*)_Address;
     }
 
-    internal static void doc(std.jk* i)
+    internal static void JkDtor(std.jk* i)
     {
     }
 

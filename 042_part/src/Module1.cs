@@ -200,21 +200,21 @@ internal unsafe partial class Module1
         return i;
     }
 
-    internal static bool chy(std.bn* i, std.bn* _Right)
+    internal static bool BnEquals(std.bn* i, std.bn* _Right)
     {
         return *(ulong*)i == *(ulong*)_Right;
     }
 
-    internal static std.bu* chz(std.bt* i)
+    internal static std.bu* BtDeref(std.bt* i)
     {
         return dld(*(ulong*)i + 32ul);
     }
 
-    internal static std.bt* cic(std.bv* i, std.bt* n)
+    internal static std.bt* BvEnd(std.bv* i, std.bt* n)
     {
         std.ck* ptr = dlg(dle((std.cu*)i));
         *(ulong*)n = *(ulong*)ptr;
-        clv((std._Iterator_base0*)n, ptr);
+        _Adopt((std._Iterator_base0*)n, ptr);
         return n;
     }
 
@@ -255,17 +255,17 @@ internal unsafe partial class Module1
         cjz(dlh(dle((std.cu*)i)), ptr);
     }
 
-    internal static std.bt* cit(std.bv* i, std.bt* n, std.bq* _Keyval)
+    internal static std.bt* BvFind(std.bv* i, std.bt* n, std.bq* _Keyval)
     {
         std.ck* ptr = dlg(dle((std.cu*)i));
-        *(std.cj**)n = cka(i, _Keyval);
-        clv((std._Iterator_base0*)n, ptr);
+        *(std.cj**)n = BvFindNode(i, _Keyval);
+        _Adopt((std._Iterator_base0*)n, ptr);
         return n;
     }
 
-    internal static bool ciu(std.cm* i, std.bq* _Left, std.bq* _Right)
+    internal static bool CmLess(std.cm* i, std.bq* _Left, std.bq* _Right)
     {
-        return dll(_Left, _Right);
+        return BqLess(_Left, _Right);
     }
 
     internal static std.cw* cja(std.cl* i)
@@ -273,10 +273,10 @@ internal unsafe partial class Module1
         return dlh(dle((std.cu*)i));
     }
 
-    internal static std.cx* cjg(std.cx* i, std.cj* _Pnode, std.ck* _Plist)
+    internal static std.cx* CxIteratorCtor(std.cx* i, std.cj* _Pnode, std.ck* _Plist)
     {
         *(std.cj**)i = _Pnode;
-        clv((std._Iterator_base0*)i, _Plist);
+        _Adopt((std._Iterator_base0*)i, _Plist);
         return i;
     }
 
@@ -438,29 +438,29 @@ internal unsafe partial class Module1
         return _Val;
     }
 
-    internal static void clv(std._Iterator_base0* i, void* A_0)
+    internal static void _Adopt(std._Iterator_base0* i, void* A_0)
     {
     }
 
     /// <summary>
     /// No bounds check. Each element is 2 bytes from the start of the buffer.
     /// </summary>
-    internal static char* clx(std.gw* i, ulong _Pos)
+    internal static char* WideCharAt(std.gw* i, ulong _Pos)
     {
         return (char*)(*(ulong*)i + _Pos * 2ul);
     }
 
-    internal static void clz(std.gw* i)
+    internal static void GwDtor(std.gw* i)
     {
-        cne(i);
+        GwTidy(i);
     }
 
-    internal static bool cmb(std.gx* i, std.gx* _Right)
+    internal static bool GxNotEquals(std.gx* i, std.gx* _Right)
     {
         return *(ulong*)i != *(ulong*)_Right;
     }
 
-    internal static HINSTANCE__** cmd(std.gx* i)
+    internal static HINSTANCE__** GxDeref(std.gx* i)
     {
         return *(HINSTANCE__***)i;
     }
@@ -468,20 +468,20 @@ internal unsafe partial class Module1
     /// <summary>
     /// No bounds check. Each handle slot is 8 bytes.
     /// </summary>
-    internal static HINSTANCE__** cme(std.gy* i, ulong _Pos)
+    internal static HINSTANCE__** ModuleHandleAt(std.gy* i, ulong _Pos)
     {
         return (HINSTANCE__**)(*(ulong*)i + _Pos * 8ul);
     }
 
-    internal static std.gz* cmg(std.gy* i, std.gz* n)
+    internal static std.gz* GyBegin(std.gy* i, std.gz* n)
     {
         *(std.gx**)n = *(std.gx**)i;
         return n;
     }
 
-    internal static void cmj(std.gy* i)
+    internal static void GyDtor(std.gy* i)
     {
-        cng(i);
+        GyTidy(i);
     }
 
     internal static std.ha* cml(std.ha* i)
@@ -489,14 +489,14 @@ internal unsafe partial class Module1
         return i;
     }
 
-    internal static byte* cmm(std.hb* i, ulong _Pos)
+    internal static byte* ByteAt(std.hb* i, ulong _Pos)
     {
         return *(byte**)i + (nint)_Pos;
     }
 
-    internal static void cmn(std.hb* i)
+    internal static void HbDtor(std.hb* i)
     {
-        cni(i);
+        HbTidy(i);
     }
 
     internal static std.hc* cmp(std.hc* i)
@@ -564,21 +564,21 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static ulong cnq(std.bo* i)
+    internal static ulong GetBoMaxSize(std.bo* i)
     {
         return 9223372036854775807ul;
     }
 
-    internal static std.ha* cnt(std.he* i)
+    internal static std.ha* CastHeToHa(std.he* i)
     {
         return (std.ha*)i;
     }
 
-    internal static void cnv(std.gy* i, HINSTANCE__** _First, HINSTANCE__** _Last)
+    internal static void GyDestroyRange(std.gy* i, HINSTANCE__** _First, HINSTANCE__** _Last)
     {
     }
 
-    internal static HINSTANCE__** cnw(std.ha* i, ulong _Count)
+    internal static HINSTANCE__** AllocateModuleHandles(std.ha* i, ulong _Count)
     {
         ulong num = _Count * 8ul;
         if (2305843009213693951ul < _Count)
@@ -590,15 +590,15 @@ internal unsafe partial class Module1
             return (HINSTANCE__**)(num != 0ul ? @new(num) : null);
         }
 
-        return (HINSTANCE__**)con(num);
+        return (HINSTANCE__**)AllocateLargeBlock(num);
     }
 
-    internal static ulong coa(std.bq* i)
+    internal static ulong GetBqMaxSize(std.bq* i)
     {
         return 9223372036854775806ul;
     }
 
-    internal static char* cob(std.cn* i, ulong _Count)
+    internal static char* AllocateWideCharBuffer(std.cn* i, ulong _Count)
     {
         ulong num = _Count * 2ul;
         if (9223372036854775807ul < _Count)
@@ -610,7 +610,7 @@ internal unsafe partial class Module1
             return (char*)(num != 0ul ? @new(num) : null);
         }
 
-        return (char*)con(num);
+        return (char*)AllocateLargeBlock(num);
     }
 
     internal static std.hd* StackWalkerPtrCtor(std.hd* i)
@@ -997,15 +997,15 @@ internal unsafe partial class Module1
         cua(doh(dof((std.js*)i)), ptr);
     }
 
-    internal static std.jr* ctn(std.jm* i, std.jr* n)
+    internal static std.jr* JmEnd(std.jm* i, std.jr* n)
     {
         std.jp* ptr = dog(dof((std.js*)i));
         *(std.jn**)n = *(std.jn**)ptr;
-        clv((std._Iterator_base0*)n, ptr);
+        _Adopt((std._Iterator_base0*)n, ptr);
         return n;
     }
 
-    internal static bool ctp(std.jj* i, std.jj* _Right)
+    internal static bool JjNotEquals(std.jj* i, std.jj* _Right)
     {
         return *(std.jm***)i != *(std.jm***)_Right;
     }
@@ -1015,10 +1015,10 @@ internal unsafe partial class Module1
         return doh(dof((std.js*)i));
     }
 
-    internal static std.jv* ctw(std.jv* i, std.jq* _Pnode, std.jp* _Plist)
+    internal static std.jv* JvIteratorCtor(std.jv* i, std.jq* _Pnode, std.jp* _Plist)
     {
         *(std.jq**)i = _Pnode;
-        clv((std._Iterator_base0*)i, _Plist);
+        _Adopt((std._Iterator_base0*)i, _Plist);
         return i;
     }
 
@@ -1028,12 +1028,12 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Bit 0 of A_0 decides whether the 40-byte storage is also freed after doc. The pointer is
+    /// Bit 0 of A_0 decides whether the 40-byte storage is also freed after JkDtor. The pointer is
     /// returned either way and must not be used when the bit was set.
     /// </summary>
-    internal static void* cuc(std.jk* i, uint A_0)
+    internal static void* DisposeJk(std.jk* i, uint A_0)
     {
-        doc(i);
+        JkDtor(i);
         if ((A_0 & 1u) != 0u)
         {
             delete(i, 40ul);
@@ -1087,9 +1087,9 @@ internal unsafe partial class Module1
         cua(doh(dof((std.js*)i)), _Pnode);
     }
 
-    internal static bool cur(std.jo* i, std.bo* _Left, std.bo* _Right)
+    internal static bool JoLess(std.jo* i, std.bo* _Left, std.bo* _Right)
     {
-        return dox(_Left, _Right);
+        return BoLess(_Left, _Right);
     }
 
     internal static std.jr* cuv(std.jr* _Arg)
@@ -1102,7 +1102,7 @@ internal unsafe partial class Module1
         return _Arg;
     }
 
-    internal static bool cvd(std.hj* i, std.hj* _Right)
+    internal static bool HjNotEquals(std.hj* i, std.hj* _Right)
     {
         return *(std.hm***)i != *(std.hm***)_Right;
     }
@@ -1119,10 +1119,10 @@ internal unsafe partial class Module1
         cvu(dpd(dpb((std.ht*)i)), ptr);
     }
 
-    internal static std.hm* cvk(std.hm* i, std.hn* _Pnode, std.ho* _Plist)
+    internal static std.hm* HmIteratorCtor(std.hm* i, std.hn* _Pnode, std.ho* _Plist)
     {
         *(std.hn**)i = _Pnode;
-        clv((std._Iterator_base0*)i, _Plist);
+        _Adopt((std._Iterator_base0*)i, _Plist);
         return i;
     }
 
@@ -1322,16 +1322,16 @@ internal unsafe partial class Module1
         return *(ulong*)i == 0ul;
     }
 
-    internal static std.jk* cyr(std.jr* i)
+    internal static std.jk* JrDeref(std.jr* i)
     {
         return dpy(*(ulong*)i + 32ul);
     }
 
-    internal static std.jr* cyt(std.jm* i, std.jr* n, std.bo* _Keyval)
+    internal static std.jr* JmFind(std.jm* i, std.jr* n, std.bo* _Keyval)
     {
         std.jp* ptr = dog(dof((std.js*)i));
-        *(std.jn**)n = czd(i, _Keyval);
-        clv((std._Iterator_base0*)n, ptr);
+        *(std.jn**)n = JmFindNode(i, _Keyval);
+        _Adopt((std._Iterator_base0*)n, ptr);
         return n;
     }
 
@@ -1381,7 +1381,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Same pattern as cuc: bit 0 of A_0 frees the 40 bytes after FileFilterElementDtor.
+    /// Same pattern as DisposeJk: bit 0 of A_0 frees the 40 bytes after FileFilterElementDtor.
     /// </summary>
     internal static void* DisposeFileFilterElement(FileFilterElement* i, uint A_0)
     {
