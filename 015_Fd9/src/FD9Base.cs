@@ -272,8 +272,7 @@ namespace Fd9
             pCaptureImage = new FD9_Image();
             pCaptureImage.pImage = new byte[imageSize];
             uint capturedImageSize;
-            KmResult result = this.GetCaptureResult(out barcodeFound, ref barcodeData, out capturedImageSize, ref pCaptureImage);
-            return result;
+            return this.GetCaptureResult(out barcodeFound, ref barcodeData, out capturedImageSize, ref pCaptureImage);
         }
 
         /// <summary>

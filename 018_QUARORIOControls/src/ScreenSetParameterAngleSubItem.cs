@@ -137,7 +137,7 @@ namespace QUARORIO.Controls
             if (this.mEditView && this.mEditModeStyle == ScreenSetParameterAngleSubItem.AngleEditMode.Spin)
             {
               this.mAngleDoubleEdit.ToString();
-              this.AngleDoubleEditDoubleChanged((object) this, new EventArgsDoubleValue(this.mAngleDoubleEdit.Value, true));
+              this.AngleDoubleEditDoubleChanged(this, new EventArgsDoubleValue(this.mAngleDoubleEdit.Value, true));
             }
             // When read-only, any requested value is ignored and the cell stays in display mode.
             this.mEditView = value;
@@ -182,11 +182,11 @@ namespace QUARORIO.Controls
         }
         catch (FormatException ex)
         {
-          Trace.TraceError(string.Format("{0}: {1}: {2}", (object) this.GetType().ToString(), (object) "EditView-Set", (object) ex.Message));
+          Trace.TraceError(string.Format("{0}: {1}: {2}", this.GetType().ToString(), "EditView-Set", ex.Message));
         }
         catch (Exception ex)
         {
-          Trace.TraceError(string.Format("{0}: {1}: {2}", (object) this.GetType().ToString(), (object) "EditView-Set", (object) ex.Message));
+          Trace.TraceError(string.Format("{0}: {1}: {2}", this.GetType().ToString(), "EditView-Set", ex.Message));
           throw;
         }
       }
@@ -232,8 +232,7 @@ namespace QUARORIO.Controls
       NumberFormatInfo numberFormatInfo = new NumberFormatInfo();
       // A fresh NumberFormatInfo is culture-invariant, so the format is "0.00" and 7.5 shows as
       // "7.50" whatever the UI culture.
-      string format = string.Format("0{0}00", (object) numberFormatInfo.NumberDecimalSeparator);
-      return iValue.ToString(format);
+      return iValue.ToString(string.Format("0{0}00", numberFormatInfo.NumberDecimalSeparator));
     }
 
     private void MouseClicked(object sender, MouseEventArgs e)
@@ -247,7 +246,7 @@ namespace QUARORIO.Controls
         this.mAngleLabel.Text = this.ConvertDoubleToDisplayString((double) this.mAngleComboBox.SelectedItem);
       if (this.AngleValueChanged == null)
         return;
-      this.AngleValueChanged((object) this, e);
+      this.AngleValueChanged(this, e);
     }
 
     private void AngleDoubleEditDoubleChanged(object sender, EventArgsDoubleValue e)
@@ -259,22 +258,22 @@ namespace QUARORIO.Controls
       this.mAngleLabel.Text = this.ConvertDoubleToDisplayString(this.mAngleDoubleEdit.Value);
       if (this.AngleValueChanged == null)
         return;
-      this.AngleValueChanged((object) this, (EventArgs) e);
+      this.AngleValueChanged(this, e);
     }
 
     private bool UpdateAngleLabelText()
     {
       bool textChanged = false;
       NumberFormatInfo provider = new NumberFormatInfo();
-      string s = Convert.ToString(this.mAngleDoubleEdit.Value, (IFormatProvider) provider);
+      string s = Convert.ToString(this.mAngleDoubleEdit.Value, provider);
       int separatorIndex = s.IndexOf(provider.NumberDecimalSeparator);
       // Pads to two decimals by hand, for example "15" becomes "15.00" and "15.5" becomes "15.50";
       // three or more decimals are kept as they are.
       if (separatorIndex < 0)
-        s = string.Format("{0}{1}{2}{3}", (object) s, (object) provider.NumberDecimalSeparator, (object) decimal.Zero.ToString(), (object) decimal.Zero.ToString());
+        s = string.Format("{0}{1}{2}{3}", s, provider.NumberDecimalSeparator, decimal.Zero.ToString(), decimal.Zero.ToString());
       else if (separatorIndex == s.Length - 2)
-        s = s + (object) decimal.Zero.ToString();
-      string labelText = string.Format(QuarorioControlResources.ValueUnitsFormat, (object) s, (object) string.Empty);
+        s = s + decimal.Zero.ToString();
+      string labelText = string.Format(QuarorioControlResources.ValueUnitsFormat, s, string.Empty);
       if (!this.mAngleLabel.Text.Equals(labelText))
       {
         this.mAngleLabel.Text = labelText;
@@ -287,9 +286,9 @@ namespace QUARORIO.Controls
     {
       // The glyph follows this cell's Enabled state, not the picture box's own state.
       if (this.Enabled)
-        this.mSpinPictureBox.BackgroundImage = (Image) Properties.Resources.QUARORIOSpin;
+        this.mSpinPictureBox.BackgroundImage = Properties.Resources.QUARORIOSpin;
       else
-        this.mSpinPictureBox.BackgroundImage = (Image) Properties.Resources.QUARORIOSpin_disabled;
+        this.mSpinPictureBox.BackgroundImage = Properties.Resources.QUARORIOSpin_disabled;
     }
 
     protected override void Dispose(bool disposing)
@@ -297,7 +296,7 @@ namespace QUARORIO.Controls
       if (disposing && this.components != null)
       {
         // The combo's data source is detached before the components are disposed.
-        this.mAngleComboBox.DataSource = (object) null;
+        this.mAngleComboBox.DataSource = null;
         this.components.Dispose();
       }
       base.Dispose(disposing);

@@ -197,8 +197,7 @@ namespace QUARORIO.CP.Details
                 var tag = gb.Controls[i].Tag as string;
                 if(!string.IsNullOrEmpty(tag))
                 {
-                    var removable = (string)tag;
-                    if(removable == "removable")
+                    if(tag == "removable")
                     {
                         toRemove.Add(gb.Controls[i]);
                     }

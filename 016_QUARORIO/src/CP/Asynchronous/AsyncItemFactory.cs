@@ -12,8 +12,7 @@ namespace QUARORIO.CP.Asynchronous
         {
             object loaded = GenericXmlTypeClassSerializer.LoadXmlFromString(inXml);
             // Returns null when the XML deserializes to a type that is not an IAsyncItem.
-            IAsyncItem output = loaded as IAsyncItem;
-            return output;
+            return loaded as IAsyncItem;
         }
     }
 }

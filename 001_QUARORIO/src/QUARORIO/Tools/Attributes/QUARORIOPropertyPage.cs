@@ -692,8 +692,7 @@ namespace QUARORIO.Tools.Attributes
             QUARORIOPropertyInfo[] ret = null;
             if (isArray && arrProInfo != null && baseObjectCount == 1)
             {
-                object obj = arrProInfo.GetValue(baseObjects[0]);
-                Array arr = (Array)obj;
+                Array arr = (Array)arrProInfo.GetValue(baseObjects[0]);
 
                 int elementCount = arr.Length;
                 if (elementCount <= 0)

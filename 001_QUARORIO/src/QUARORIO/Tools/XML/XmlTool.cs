@@ -561,8 +561,7 @@ namespace QUARORIO.Tools.XML
 		public static bool WriteXmlNodeBool( XmlDocument xmlDoc, XmlNode xmlRoot, string xmlPath, bool xmlValue )
 		{
 			// convert the boolean into a string
-			string numericText = Convert.ToInt32(xmlValue).ToString();
-			return WriteXmlNode( xmlDoc, xmlRoot, xmlPath, numericText );
+			return WriteXmlNode( xmlDoc, xmlRoot, xmlPath, Convert.ToInt32(xmlValue).ToString() );
 		}
 
 

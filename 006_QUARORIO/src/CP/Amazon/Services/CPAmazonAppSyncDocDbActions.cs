@@ -124,7 +124,7 @@ namespace QUARORIO.CP.Amazon.Services
             var result = cmr.ExecuteChannelMapping(jobTreeAccessor, actionEvent, _cpAppSyncService.System.SystemDB.Entities, jobManager);
             if (!result.Succeeded)
             {
-                this.Trace(global::BasicTools.Logging.TraceLevels.Error, string.Format("Unable to execute cloud channel mapping on job id: {0}.", (object) id));
+                this.Trace(global::BasicTools.Logging.TraceLevels.Error, string.Format("Unable to execute cloud channel mapping on job id: {0}.", id));
                 return false;
             }
             else
