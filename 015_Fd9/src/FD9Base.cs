@@ -139,15 +139,15 @@ namespace Fd9
         protected unsafe KmResult StartPatchRecognition(FD9_eRecogMode mode)
         {
             FD9_ChartCoordinateClass pChartCoordinate = new FD9_ChartCoordinateClass();
-            pChartCoordinate.areaCoordinate = new FD9_AreaCoordinateClass[0x32];
-            pChartCoordinate.areaLayout = new FD9_AreaLayoutClass[0x32];
+            pChartCoordinate.areaCoordinate = new FD9_AreaCoordinateClass[AREA_MAX];
+            pChartCoordinate.areaLayout = new FD9_AreaLayoutClass[AREA_MAX];
             pChartCoordinate.clipImage = new FD9_ImageClass();
             pChartCoordinate.clipImage.pImage = new byte[0];
             pChartCoordinate.clipRects = new FD9_ClipRectsClass();
             pChartCoordinate.clipRects.rect = new FD9_RectClass[0x32];
             FD9_PatchColorsClass pPatchColors = new FD9_PatchColorsClass();
             pPatchColors.patches = new PatchColorClass();
-            pPatchColors.patches.color = new float[4];
+            pPatchColors.patches.color = new float[PatchColorClass.PATCH_COLOR_LEN];
             uint row = 0;
             uint column = 0;
             KmResult result = FD9_StartPatchRecognition(&mode, null, null, &row, &column);
@@ -409,10 +409,10 @@ namespace Fd9
         /// </summary>
         protected KmResult GetNetworkSettings(ref FD9_NetworkData networkData)
         {
-            networkData.defaultGateway = new byte[4];
-            networkData.ipAddress = new byte[4];
+            networkData.defaultGateway = new byte[FD9_NetworkData.IPADDRESS_LEN];
+            networkData.ipAddress = new byte[FD9_NetworkData.IPADDRESS_LEN];
             networkData.ipAddressSetting = 0;
-            networkData.subnetMask = new byte[4];
+            networkData.subnetMask = new byte[FD9_NetworkData.IPADDRESS_LEN];
             networkData.networkName = "                ".ToCharArray();
             KmResult result = FD9_GetNetworkSetting(ref networkData);
             if (result != KmResult.Success)
@@ -526,21 +526,21 @@ namespace Fd9
             pBarcode.jobName = "                ".ToCharArray();
             pBarcode.uniqueData = new string(' ', 512).ToCharArray();
             pBarcode.vendorID = "    ".ToCharArray();
-            pBarcode.areaLayout = new FD9_AreaLayout[0x32];
+            pBarcode.areaLayout = new FD9_AreaLayout[AREA_MAX];
             FD9_ChartLayout pChartLayout = new FD9_ChartLayout();
-            pChartLayout.areaLayout = new FD9_AreaLayout[0x32];
-            for (int i = 0; i < 50; i++)
+            pChartLayout.areaLayout = new FD9_AreaLayout[AREA_MAX];
+            for (int i = 0; i < AREA_MAX; i++)
             {
                 pChartLayout.areaLayout[i] = new FD9_AreaLayout();
             }
             FD9_ChartCoordinate pChartCoordinate = new FD9_ChartCoordinate();
-            pChartCoordinate.areaCoordinate = new FD9_AreaCoordinate[0x32];
-            for (int j = 0; j < 50; j++)
+            pChartCoordinate.areaCoordinate = new FD9_AreaCoordinate[AREA_MAX];
+            for (int j = 0; j < AREA_MAX; j++)
             {
                 pChartCoordinate.areaCoordinate[j] = new FD9_AreaCoordinate();
             }
-            pChartCoordinate.areaLayout = new FD9_AreaLayout[0x32];
-            for (int k = 0; k < 50; k++)
+            pChartCoordinate.areaLayout = new FD9_AreaLayout[AREA_MAX];
+            for (int k = 0; k < AREA_MAX; k++)
             {
                 pChartCoordinate.areaLayout[k] = new FD9_AreaLayout();
             }
@@ -575,9 +575,9 @@ namespace Fd9
             /// </summary>
             public const int LCD_SIZE = 0x37000;
             public const int MESSAGE_LEN = 0x1a;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=0x1a)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=MESSAGE_LEN)]
             public char[] message1;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=0x1a)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=MESSAGE_LEN)]
             public char[] message2;
             public FD9_ImageClass data;
         }
@@ -597,7 +597,7 @@ namespace Fd9
             /// <summary>
             /// Defaults to CIS_DEPTH.
             /// </summary>
-            public uint depth = 8;
+            public uint depth = CIS_DEPTH;
             /// <summary>
             /// LPArray sends pImage as a pointer to the array data.
             /// </summary>
@@ -613,9 +613,9 @@ namespace Fd9
             /// Stays 1 when built with the parameterless constructor.
             /// </summary>
             public uint connectionState = 1;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=0x20)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=TARGET_LEN)]
             public char[] target;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=8)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=SERIAL_LEN)]
             public char[] serialNumber;
 
             public FD9_ConnectDeviceData()
@@ -676,9 +676,9 @@ namespace Fd9
             public uint sheetHeight;
             public uint allAreaCount;
             public uint allPatchCount;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=50)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=AREA_MAX)]
             public FD9_AreaLayoutClass[] areaLayout;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=50)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=AREA_MAX)]
             public FD9_AreaCoordinateClass[] areaCoordinate;
             public uint clipEnable;
             public FD9_ClipRectsClass clipRects;
@@ -696,7 +696,7 @@ namespace Fd9
             public uint area;
             public uint row;
             public uint column;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=4)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=PATCH_COLOR_LEN)]
             public float[] color;
         }
         [StructLayout(LayoutKind.Sequential)]
@@ -727,7 +727,7 @@ namespace Fd9
         public class FD9_UserIlluminantClass
         {
             public const int USERILL_LEN = 0x61;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=0x61)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=USERILL_LEN)]
             public float[] data;
         }
 
@@ -761,17 +761,17 @@ namespace Fd9
             public const int JOBNAME_LEN = 0x10;
             public const int KM_AREA_SIZE = 0x48;
             public const int VENDOR_AREA_SIZE = 0x200;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=4)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=DEVICENAME_LEN)]
             public char[] deviceName;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=4)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=VENDORID_LEN)]
             public char[] vendorID;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=0x10)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=JOBNAME_LEN)]
             public char[] jobName;
             public uint chartSheets;
             public uint chartCurrentSheet;
             public uint allPatchCount;
             public uint allAreaCount;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=50)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=AREA_MAX)]
             public FD9_AreaLayout[] areaLayout;
             public uint measCondition;
             public uint illuminant;
@@ -788,9 +788,9 @@ namespace Fd9
             public uint sheetHeight;
             public uint allAreaCount;
             public uint allPatchCount;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=50)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=AREA_MAX)]
             public FD9_AreaLayout[] areaLayout;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=50)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=AREA_MAX)]
             public FD9_AreaCoordinate[] areaCoordinate;
             public uint clipEnable;
             public FD9_ClipRects clipRects;
@@ -801,7 +801,7 @@ namespace Fd9
         {
             public uint allPatchCount;
             public uint allAreaCount;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=50)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=AREA_MAX)]
             public FD9_AreaLayout[] areaLayout;
         }
 
@@ -824,9 +824,9 @@ namespace Fd9
             public const int TARGET_LEN = 0x20;
             public const int SERIAL_LEN = 8;
             public uint connectionState;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=0x20)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=TARGET_LEN)]
             public char[] target;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=8)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=SERIAL_LEN)]
             public char[] serialNumber;
         }
 
@@ -837,9 +837,9 @@ namespace Fd9
             public const int LCD_DEPTH = 0x10;
             public const int LCD_SIZE = 0x37000;
             public const int MESSAGE_LEN = 0x1a;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=0x1a)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=MESSAGE_LEN)]
             public char[] message1;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=0x1a)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=MESSAGE_LEN)]
             public char[] message2;
             public FD9_Image data;
         }
@@ -867,10 +867,10 @@ namespace Fd9
             public const int JOB_APPID = 20;
             public const int JOB_CHARTMAX = 10;
             public uint kind;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=20)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=JOB_APPID)]
             public char[] applicationID;
             public uint jobID;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=0x10)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=JOB_NAME)]
             public char[] jobChartName;
             public uint jobSheets;
         }
@@ -882,7 +882,7 @@ namespace Fd9
         {
             public const int JOB_MAX = 100;
             public uint itemCount;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=100)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=JOB_MAX)]
             public FD9_JobData[] dataList;
 
             public enum FD9_JobDataKind
@@ -900,14 +900,14 @@ namespace Fd9
         {
             public const int NETWORKNAME_LEN = 0x10;
             public const int IPADDRESS_LEN = 4;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=0x10)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=NETWORKNAME_LEN)]
             public char[] networkName;
             public uint ipAddressSetting;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=4)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=IPADDRESS_LEN)]
             public byte[] ipAddress;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=4)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=IPADDRESS_LEN)]
             public byte[] subnetMask;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=4)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=IPADDRESS_LEN)]
             public byte[] defaultGateway;
         }
 
@@ -966,15 +966,15 @@ namespace Fd9
             public const int MACADDRESS_LEN = 6;
             public FD9_Version sdkVersion;
             public FD9_Version firmwareVersion;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=4)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=PRODUCTCODE_LEN)]
             public char[] productCode;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=8)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=SERIALNO_LEN)]
             public char[] serialNumber;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=6)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=MACADDRESS_LEN)]
             public byte[] macAddress;
             public FD9_Date factoryCalibrationDate;
             public FD9_Date firstMeasurementDate;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=0x20)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=PRODUCTNAME_LEN)]
             public char[] productName;
         }
 
@@ -1189,7 +1189,7 @@ namespace Fd9
             public uint area;
             public uint row;
             public uint column;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=4)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=PATCH_COLOR_LEN)]
             public float[] color;
         }
     }

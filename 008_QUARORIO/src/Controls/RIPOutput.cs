@@ -516,7 +516,7 @@ namespace QUARORIO.Controls
                 string text = QUARORIOPropertyItemCollection.GetLabelForEnum(typeof(RipOutputMode), names[0]);
                 // Only the first two RipOutputMode names are listed: value 0 and EDGE, which
                 // assumes EDGE is the second declared member.
-                _proofOutput.Add(new ComboItemTag<RipOutputMode, RipOutputMode>((RipOutputMode)0, text, (RipOutputMode)0));
+                _proofOutput.Add(new ComboItemTag<RipOutputMode, RipOutputMode>(RipOutputMode.Contone, text, RipOutputMode.Contone));
 
                 text = QUARORIOPropertyItemCollection.GetLabelForEnum(typeof(RipOutputMode), names[1]);
                 _proofOutput.Add(new ComboItemTag<RipOutputMode, RipOutputMode>(RipOutputMode.EDGE, text, RipOutputMode.EDGE));

@@ -34,10 +34,7 @@ namespace QUARORIO.CPTypes.JobFileWatcher
 
         #region Private Fields
       
-        /// <summary>
-        /// Starts equal to DEFAULTVALUE_PERIODICSCANTIME; keep the two in step.
-        /// </summary>
-        private int _periodicScanTimInMilliSec = 500; //in millisecond
+        private int _periodicScanTimInMilliSec = DEFAULTVALUE_PERIODICSCANTIME; //in millisecond
 
         #region constants
 
