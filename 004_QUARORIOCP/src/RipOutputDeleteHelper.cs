@@ -61,7 +61,7 @@ namespace QUARORIO.CP
             // never removed on a database error.
             if (this._cpSystem.SystemDB.DBGUI.GetJobList(String.Empty, false, ref jobList))
             {
-                // If job list query is success, delete useless image in temp folder. Please see issue 45255 if you want to know more detail.
+                // If job list query is success, delete useless image in temp folder.
                 System.Xml.XmlDocument jobListDoc = new System.Xml.XmlDocument();
                 jobListDoc.LoadXml(jobList);
                 using (System.Xml.XmlNodeList jobIDNodes = jobListDoc.SelectNodes("Jobs/Job/ID"))

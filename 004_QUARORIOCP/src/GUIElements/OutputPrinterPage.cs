@@ -1837,7 +1837,7 @@ namespace QUARORIO.CP.GUIElements
         /// </summary>
 		private void EnableDisableButtons()
 		{
-			// Issue #2839: Disabling Output Tab Actions in the absence of a printer.
+			// Disabling Output Tab Actions in the absence of a printer.
             UpdateUIStruct uiEvent = new UpdateUIStruct(false, false, string.Empty);
 			// The remove state is asked for through the menu UI update, which ends up in
 			// UpdateUISelectedCalibration.

@@ -67,7 +67,7 @@ namespace QUARORIO.Db.JobTree
                         return QuarorioResultFactory.GetErrorFromException(new NullReferenceException("JobID from frame"));
 
                     JobID = XmlConvert.ToGuid(sVal);
-                    // StrFrameState muss immer sofort nach JobID gelesen werden: (Bug 31521)
+                    // StrFrameState muss immer sofort nach JobID gelesen werden.
                     string strFrameStateLoc = XmlTool.ReadXmlNode(xmlFrame.DocumentElement, "State");
 
                     if (false == string.IsNullOrEmpty(strFrameStateLoc))

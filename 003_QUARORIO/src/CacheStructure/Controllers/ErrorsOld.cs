@@ -3,7 +3,7 @@ using QUARORIO.CP.Validation;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.UIErrorUpdater;
 
-//since this class is similar to ErrorBase class we disable the warning given by Sonar (Fix for TFS 22622)
+//since this class is similar to ErrorBase class we disable the warning given by Sonar
 #pragma warning disable 693
 
 namespace QUARORIO.CacheStructure.Controllers

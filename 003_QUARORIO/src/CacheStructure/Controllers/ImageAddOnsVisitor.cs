@@ -163,7 +163,6 @@ namespace QUARORIO.CacheStructure.Controllers
             // it is disabled.
             if(strip.StripDefaultType == StripDefaultType.ControlStrip)
             {
-                // fix Issue 9310
                 if(_standardId != Guid.Empty)
                 {
                     Standard standard = _stdPool.GetStandard(_standardId);

@@ -23,7 +23,6 @@ namespace QUARORIO.CacheStructure.Controllers
     /// <summary>
     /// This class is used to work with the ColordDefinition of the new Image's Channels.
     /// </summary>
-    /// <remarks>BUG 6574</remarks>
     internal class ImageChannelVisitor : IVisitorLauncher<IFrame>, IVisitor
     {
         #region Constants
@@ -200,7 +199,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 switch (_useCase)
                 {
                     case UseCase.AddFile:
-                        // BUG6567 - set the channelsName
+                        // set the channelsName
                         UpdateChannelName(ref image);
                         QUARORIO.Caching.Controllers.ImageTreeBuilder.UpdatePrintOrder(image, true);
                         break;
@@ -244,8 +243,6 @@ namespace QUARORIO.CacheStructure.Controllers
 
                 imageCounter++;
             }
-
-            // Bug 6567
 
             if (image != null)
                 MultiIccChannelsModifier.ModifyImageChannels(image, _interop);

@@ -414,7 +414,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 {
                     case ProfileType.MxProfile:
                         {
-                            //#61384: CAL-MX-*.ICM should not be set as customer profiles except when a custom standard detail is used, then
+                            //CAL-MX-*.ICM should not be set as customer profiles except when a custom standard detail is used, then
                             //OutputProfileICC returns the InputProfile as ICCCharacterizationProfile cause no standard detail is available to 
                             //get a dotproof profile- so it is the only one for contone and dotproof proof
                             IMX mxCurrentColorSetting = (image.ColorProcess.UsedProfile as IMX);
@@ -456,7 +456,7 @@ namespace QUARORIO.CacheStructure.Controllers
                         }
                     case ProfileType.MxnProfile:
                         {
-                            //#61384: CAL-MX-*.ICM should not be set as customer profiles except when a custom standard detail is used, then
+                            //CAL-MX-*.ICM should not be set as customer profiles except when a custom standard detail is used, then
                             //OutputProfileICC returns the InputProfile as ICCCharacterizationProfile cause no standard detail is available to 
                             //get a dotproof profile- so it is the only one for contone and dotproof proof
                             IMXN mxCurrentColorSetting = (image.ColorProcess.UsedProfile as IMXN);

@@ -41,7 +41,7 @@ namespace QUARORIO.CacheStructure.Controllers
         /// </summary>
         private ImageDef _rootImage;
 
-        //#8447 -> this assignment improves performance but it is also absolutly needed -> have a look at the TIFFLayer part in CacheSatrcutre.CS
+        //this assignment improves performance but it is also absolutly needed -> have a look at the TIFFLayer part in CacheSatrcutre.CS
         //Caching of the xml informations is important
         //Otherwise the caching aspired with the visitor design would blow up for multipage tiff
         protected ImageFileGroupContainer _imageFileGroupContainer;
@@ -251,7 +251,7 @@ namespace QUARORIO.CacheStructure.Controllers
                     }
                     else if (nameWithoutExtension == currentChannel.ChannelName.ToLower())
                     {
-	                    //#3747 -> check colortype -> if its a device link ignore the writing
+	                    //check colortype -> if its a device link ignore the writing
                         if (currentChannel.ColorDefinition.ColorType == ColorDefinition.colorType.DeviceLink)
                         {
 							// Counts as assigned, so the loose name match below cannot write an

@@ -24,7 +24,7 @@ namespace QUARORIO.CacheStructure.Controllers
         /// <param name="interop">This Interop will be used for every new JobElement. 
         /// The Interop must fullfill the requirement documented in the IHasInterop interface.
         /// </param>
-        /// <param name="useAlternateColorspace">F775427, TFS 40479, Default false, Used for distillers.</param>
+        /// <param name="useAlternateColorspace">Default false, Used for distillers.</param>
         public UpdateSpotColorInfoPublic(string installationPath,
                                          QUARORIO.CPTypes.System.IDb3Connector spotColorPool,
                                          QUARORIO.CP.SpotColors.ISpotSetTool spotSetTool,
@@ -149,7 +149,7 @@ namespace QUARORIO.CacheStructure.Controllers
         /// The Interop must fullfill the requirement documented in the IHasInterop interface.
         /// </param>
         /// <param name="channelMapping"></param>
-        /// <param name="useAlternateColorspace">F775427, TFS 40479, Default false, Used for distillers.</param>
+        /// <param name="useAlternateColorspace">Default false, Used for distillers.</param>
         public UpdateSpotColorInfo(string installationPath,
                                     QUARORIO.CPTypes.System.IDb3Connector spotColorPool,
                                     QUARORIO.CP.SpotColors.ISpotSetTool spotSetTool,

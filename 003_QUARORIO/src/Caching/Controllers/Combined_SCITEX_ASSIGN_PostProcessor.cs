@@ -303,7 +303,7 @@ namespace QUARORIO.Caching.Controllers
                         {
                             int destDescrIndex = -1;
                             bool flagPathNameFound = false;
-                            // Fix #18070 - modify Plane Index
+                            // modify Plane Index
                             for (int i = 0; i <= z; ++i)
                             {
                                 if (FileInfoList[i].FilePathName == child.FilePathName)
@@ -312,7 +312,6 @@ namespace QUARORIO.Caching.Controllers
                                     flagPathNameFound = true;
                                 }
                             }
-                            // end fix #18070
                             if (flagPathNameFound && info.PlaneIndex != -1)
                             {
                                 AddLUTEntry(combinedImage.SrcCh2DestChMap, info.PlaneIndex, childsIndex,destDescrIndex);

@@ -145,7 +145,7 @@ namespace QUARORIO.CP.Standard
 
         /// <summary>
         /// Identifier of the creator of this detail.
-        /// If the creator was QUARORIO (for 'CMYK_SWOP_Nov03', QUARORIO#215), creator ID will reference company with ID == Standard.QUARORIOCreatorID.
+        /// If the creator was QUARORIO (for 'CMYK_SWOP_Nov03'), creator ID will reference company with ID == Standard.QUARORIOCreatorID.
         /// If the creator is a customer, creator ID should reference a company with ID != Standard.QUARORIOCreatorID.
         /// </summary>
         [QUARORIOXmlSerializeProperty(NodePath = "Details|Detail", NodeName = "Creator")]

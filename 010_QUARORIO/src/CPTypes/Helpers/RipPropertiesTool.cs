@@ -21,7 +21,7 @@ namespace QUARORIO.CPTypes.Helpers
         /// Default: ALL + SEP
         /// Standard CMYK: ALL + SEP
         /// Standard RGB: All + RGB + Sep Files
-        /// Standard ICC: ALL Separation will be released if profile contains a DeviceLink Header Tag (RGB or CMYK) - Bug2254
+        /// Standard ICC: ALL Separation will be released if profile contains a DeviceLink Header Tag (RGB or CMYK)
         ///               and ALL + SEP (if no deviceLink profile is given out)
         /// </summary>
         /// <param name="workflow">The workflow for change</param>
@@ -67,7 +67,7 @@ namespace QUARORIO.CPTypes.Helpers
             // output is RGB.
             if(GetSeparationTypeFromRipProperties(image.RipProperties) == Separation.AllToRgbSepFiles)
             {
-                // For all RGB sep files, GATF and CT should be removed. Bug2254
+                // For all RGB sep files, GATF and CT should be removed.
                 // WorkFlow will set the Parameters
                 // CPI will Lock the Parameters
                 image.ProcessPDF = PDFProcessing.No;
@@ -81,7 +81,7 @@ namespace QUARORIO.CPTypes.Helpers
         /// Default: ALL + SEP
         /// Standard CMYK: ALL + SEP
         /// Standard RGB: All + RGB + Sep Files
-        /// Standard ICC: ALL Separation will be released if profile contains a DeviceLink Header Tag (RGB or CMYK) - Bug2254
+        /// Standard ICC: ALL Separation will be released if profile contains a DeviceLink Header Tag (RGB or CMYK)
         ///               and ALL + SEP (if no deviceLink profile is given out)
         /// </summary>
         public static Separation GetSeparationType(IWorkflow workflow, Standard currentStd)

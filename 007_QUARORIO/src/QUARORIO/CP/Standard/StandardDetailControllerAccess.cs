@@ -218,9 +218,8 @@ namespace QUARORIO.CP.Standard
             MxProperties mx = new MxProperties();
             mx.SetXml(_standardDetail.MX);
 
-            //#Bug 21885 note: QUARORIO Standard: only with characterization as measurement target supported
+            //QUARORIO Standard: only with characterization as measurement target supported
             mx.MustHaveIccChar = _standardDetail.IsQUARORIO;
-            //#end of fixing #21885
 
             return mx;
         }

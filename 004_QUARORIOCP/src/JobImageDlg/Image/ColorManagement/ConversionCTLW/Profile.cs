@@ -519,7 +519,6 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
                         {
                             // A selection that cannot be read as a ShowItem is stored as Defined.
                             iColorPreprocess.UseEmbedded = GetEmbeddedEnum(cbEmbedded.SelectedItem);
-                            ////fix of a bug - Bug 5004
                             if (iColorPreprocess.UseEmbeddedICC)
                                 iColorPreprocess.TypeOfProfile = QUARORIO.CPTypes.ColorProcessing.ProfileType.ICCProfile;
                         }
