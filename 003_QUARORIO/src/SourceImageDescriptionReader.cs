@@ -1173,7 +1173,7 @@ public class SourceImageDescriptionReader
         if (chType == ChannelType.PROCESS_ID || chType == ChannelType.OBJECT || chType == ChannelType.CMYK_AND_OBJECT)
         {
             // PROCESS_ID, OBJECT or CMYK_AND_OBJECT component need to be omitted 
-            // in the estimation of component count (GCS-346)
+            // in the estimation of component count
             if (colorSpaces.Contains(ColorSpace.csCMYK))
             {
                 return false;

@@ -60,7 +60,7 @@ namespace PCstandard
 
 			string xPathFulcrum = "//ProfileInfo/ICC/ICCInputColors/Color/Fulcrums/Fulcrum";
 
-			//PCI-3552 - use the ICCInputColors node which has a list of all CMYK colors
+			//use the ICCInputColors node which has a list of all CMYK colors
 			XmlNodeList fulcrumList = profileEl.SelectNodes(xPathFulcrum);
 
 			// Keys are arrays, so the dictionary compares them by reference and a lookup with a

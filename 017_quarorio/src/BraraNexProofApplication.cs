@@ -21,7 +21,7 @@ namespace quarorio
     /// </summary>
     internal class BraraNexProofApplication
     {
-        //TB-5205 Adding command line options
+        //Adding command line options
         public const string APP_NAME = "colorProof.exe";
         private const string COLORPROOF_APP_STARTUP_PARAM = "[42]";
         private const string COLORPROOF_APP_ProductID_PARAM = "[P]";
@@ -81,7 +81,7 @@ namespace quarorio
             _QUARORIOInflib.LoadAsync();
         }
 
-        //TB-5205 adding command line options
+        //adding command line options
 
         /// <summary>
         /// start the application

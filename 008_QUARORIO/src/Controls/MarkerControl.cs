@@ -229,7 +229,7 @@ namespace QUARORIO.Controls
                 _cutType.Add(new ComboItemTag<string, MarkerInfo>(outside, outside, new MarkerInfo(outside, MarkerType.markOutside, false, MarkerLineType.Solid, Resources.Beschnittenes_Format_Aussen)));
                 _cutType.Add(new ComboItemTag<string, MarkerInfo>(asFrame, asFrame, new MarkerInfo(asFrame, MarkerType.markInside, true, MarkerLineType.Solid, Resources.Beschnittenes_Format_Rahmen)));
 
-                // Paper tint area, TX-197 [added textual name of paper tint area]
+                // Paper tint area
                 _paperTintAreaType.Add(new ComboItem<PaperTintAreaType>(CPTypes.Types.PaperTintAreaType.NoPaperTintArea, CPTypes.Properties.Resources.NoPaperTintArea));
                 _paperTintAreaType.Add(new ComboItem<PaperTintAreaType>(CPTypes.Types.PaperTintAreaType.InnerPaperTintArea, CPTypes.Properties.Resources.InnerPaperTintArea));
                 _paperTintAreaType.Add(new ComboItem<PaperTintAreaType>(CPTypes.Types.PaperTintAreaType.OuterPaperTintArea, CPTypes.Properties.Resources.OuterPaperTintArea));
@@ -566,7 +566,7 @@ namespace QUARORIO.Controls
             comboMiddleLine.DisplayMember = _comboController.DisplayMember;
             comboMiddleLine.ValueMember = _comboController.ValueMember;
 
-            // Paper tint area, TX-197
+            // Paper tint area
             comboPaperTintArea.DataSource = _comboController.PaperTintAreaType;
             comboPaperTintArea.DisplayMember = _comboController.DisplayMember;
             comboPaperTintArea.ValueMember = _comboController.ValueMember;

@@ -76,7 +76,7 @@ namespace QUARORIO.Controls
 
 					return display;
 				}
-				set { } // Workaround: FS-4576
+				set { }
 			}
 
 			public string ChannelName

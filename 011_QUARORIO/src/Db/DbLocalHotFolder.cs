@@ -918,7 +918,7 @@ namespace QUARORIO.Db
 
         /// <summary>
         /// structural helper for StartHFCombine
-        /// Check RS-532, all Proof files need to have same attributes;
+        /// all Proof files need to have same attributes;
         /// For a proof we need to obtain al files which are part of this proof;
         /// </summary>
         private bool IsProofFileToIgnore(HFCombineFile proofFile, List<HFCombineFile> allFiles)
@@ -1121,7 +1121,7 @@ namespace QUARORIO.Db
             {
                 return TransactionRepeater.Run(false, () =>
                 {
-                    // sr-17.06.2009 #RS-373 workaround: set current language to base: no explicitely given culture settings in DateTime.Parse(...,IFormat), or double.Parse(..)
+                    // sr-17.06.2009 workaround: set current language to base: no explicitely given culture settings in DateTime.Parse(...,IFormat), or double.Parse(..)
                     QUARORIO.CPTypes.LanguageUtil.SetThreadLanguage();
 
                     using (IDbCommitableModify accessor = Factory.BeginTransaction())
@@ -1196,7 +1196,7 @@ namespace QUARORIO.Db
             {
                 return TransactionRepeater.Run(false, ref imageTreeXml, out newFrameID, (ref string localImageTreeXml, out Guid localNewFrameID) =>
                 {
-                    // sr-17.06.2009 #RS-373 workaround: set current language to base: no explicitely given culture settings in DateTime.Parse(...,IFormat), or double.Parse(..)
+                    // sr-17.06.2009 workaround: set current language to base: no explicitely given culture settings in DateTime.Parse(...,IFormat), or double.Parse(..)
                     LanguageUtil.SetThreadLanguage();
                     // A page number of -1 marks the files as InvalidPageNumber instead of
                     // combining them.

@@ -19,7 +19,6 @@ namespace QUARORIO.CacheStructure.Controllers
     using Job = QUARORIO.Caching.JobElements.Job;
     using Strip = QUARORIO.Caching.JobElements.Strip;
     ///<summary>
-    /// GRAPH-8807
     ///This class is part of the back migration mechanism. It detects the spot colors that couldn't be found in db
     ///and exchange these spot colors to an internal defined color with the following values (Cyan: 0; Magenta: 25; Yellow: 0; Black: 0).
     ///</summary>
@@ -87,7 +86,7 @@ namespace QUARORIO.CacheStructure.Controllers
         private IDictionary<ChannelType, double> ReadSpotColorValuesFromConfigFile()
         {
             IDictionary<BasicTypes.Types.ChannelType, double> result = new Dictionary<BasicTypes.Types.ChannelType, double>();
-            // get assembly name to open you assembly configuration which include spot color values   /GRAPH-8807
+            // get assembly name to open you assembly configuration which include spot color values
             double cyanValue = 0;
             double magentaValue = 25;
             double yellowValue = 0;
@@ -165,7 +164,7 @@ namespace QUARORIO.CacheStructure.Controllers
             }
         }
 
-        //Inspired by the WhiteColorDefinitionToSpotDefinitionConverterVisitor class ;-)  //GRAPH-8807
+        //Inspired by the WhiteColorDefinitionToSpotDefinitionConverterVisitor class ;-)
         private IQuarorioResult IterateChilds(IJobElement jobElement)
         {
             if (jobElement is IChilds)

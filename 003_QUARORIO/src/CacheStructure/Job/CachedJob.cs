@@ -283,7 +283,7 @@ namespace QUARORIO.CacheStructure.Job
                         stateTranslation = QUARORIOPropertyItemCollection.GetLabelForEnum(typeof(PrintStatus), jobState.ToString());
                     }
 
-                    // workaround for QUARORIO3-142 Diese Meldung wird bei eingehender Jobkonvertierung als Statusmeldung im Joblister angezeigt.
+                    // Diese Meldung wird bei eingehender Jobkonvertierung als Statusmeldung im Joblister angezeigt.
                     complexHeader = !string.IsNullOrEmpty(_statusMsgPrnService) && jobState != PrintStatus.Analyzing;
                 }
 

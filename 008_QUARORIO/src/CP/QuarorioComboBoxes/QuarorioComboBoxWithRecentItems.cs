@@ -530,7 +530,7 @@ namespace QUARORIO.CP.QuarorioComboBoxes
         {
             if (e.KeyCode == Keys.Left || e.KeyCode == Keys.Right)
             {
-                //QUARORIO-44111 - prevent left/right key actions
+                //prevent left/right key actions
                 e.Handled = true;
             }
             else if (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down)

@@ -26,19 +26,19 @@ namespace QUARORIO.CPTypes.SpotColors
 
         /// <summary>
         /// Esko's proprietary smart-color based MXF format, whose root is .MXN and consists of .MXF DB files
-        /// Support: Esko Smart Colour (added for IW-3119)
+        /// Support: Esko Smart Colour
         /// </summary>
         EskoSmartColour,
 
         /// <summary>
         /// RTP format.
-        /// Support: SunColor (added for IW-3161)
+        /// Support: SunColor
         /// </summary>
         SunColor,
 
         /// <summary>
         /// DAT format.
-        /// Support: MatchMyColor (added for IW-3447)
+        /// Support: MatchMyColor
         /// </summary>
         MatchMyColor,
 

@@ -163,7 +163,6 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
                         // message.
                         if (image.SourceImageDescription.HasRasterParams)
                         {
-                            // [GMGCOL-9553]
                             // On other file types (tif, pdf) than jdf, this parameters are from type double and will break cp.
                             if (image.SourceImageDescription.BitsPerChannel == 1)
                             {

@@ -611,7 +611,7 @@ namespace QUARORIO.CP.Controller
             }
 
             // See if is new then assign a new name
-            // CP-518: But not if this is a printer selection from activation dialog. In that case it's
+            // But not if this is a printer selection from activation dialog. In that case it's
             // already a new printer.
             if (_origPrinter != null && _isNewPrinter && !_isFromActivationDlg)
             {
