@@ -499,18 +499,18 @@ namespace QUARORIO.Workflow
 			List<int> orders = new List<int>();
 
 			int m = -1;
-			// temp counts distinct orders, temp3 the CMYK channels and temp2 their distinct
-			// orders, so temp3 - temp2 is the number of repeated CMYK orders. The sum matches the
+			// orderCount counts distinct orders, cmykCount the CMYK channels and cmykOrderCount their distinct
+			// orders, so cmykCount - cmykOrderCount is the number of repeated CMYK orders. The sum matches the
 			// channel count only when CMYK channels are the only ones allowed to share an order.
 			// Example: K0 C1 M2 Y3 and two spots at 4 give 5 + 4 - 4 = 5, not 6, so the check
 			// fails.
-			int temp = image.Channels.Select(x => x.ColorDefinition.PrintOrder).Distinct().Count();
-			int temp3 = image.Channels.Where(y => y.ColorDefinition.ChannelColor == ChannelType.Black || y.ColorDefinition.ChannelColor == ChannelType.Cyan ||
+			int orderCount = image.Channels.Select(x => x.ColorDefinition.PrintOrder).Distinct().Count();
+			int cmykCount = image.Channels.Where(y => y.ColorDefinition.ChannelColor == ChannelType.Black || y.ColorDefinition.ChannelColor == ChannelType.Cyan ||
 										y.ColorDefinition.ChannelColor == ChannelType.Magenta || y.ColorDefinition.ChannelColor == ChannelType.Yellow).Select(x => x.ColorDefinition.PrintOrder).Count();
-			int temp2 = image.Channels.Where(y => y.ColorDefinition.ChannelColor == ChannelType.Black || y.ColorDefinition.ChannelColor == ChannelType.Cyan ||
+			int cmykOrderCount = image.Channels.Where(y => y.ColorDefinition.ChannelColor == ChannelType.Black || y.ColorDefinition.ChannelColor == ChannelType.Cyan ||
 										 y.ColorDefinition.ChannelColor == ChannelType.Magenta || y.ColorDefinition.ChannelColor == ChannelType.Yellow).Select(x => x.ColorDefinition.PrintOrder).Distinct().Count();
 
-			if (temp + temp3 - temp2 != image.Channels.Count())
+			if (orderCount + cmykCount - cmykOrderCount != image.Channels.Count())
 				return false;
 
 			// Corporate colour and Color Factory or Mixed channel orders are accepted as they are

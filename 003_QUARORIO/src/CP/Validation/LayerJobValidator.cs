@@ -112,19 +112,19 @@ namespace QUARORIO.CP.Validation
                                 // separator.
                                 if (hasCommonElement)
                                 {
-                                    var stringBuilder = string.Empty;
+                                    var inkNames = string.Empty;
                                     foreach (var item in printInks)
                                     {
-                                        if (!string.IsNullOrEmpty(stringBuilder))
+                                        if (!string.IsNullOrEmpty(inkNames))
                                         {
-                                            stringBuilder += Localized.Resources.Properties.Resources.ColorMode_Separator;
+                                            inkNames += Localized.Resources.Properties.Resources.ColorMode_Separator;
                                         }
-                                        stringBuilder += InkColorDomainFactory.GetUIStringForDomainComponent(item);
+                                        inkNames += InkColorDomainFactory.GetUIStringForDomainComponent(item);
                                     }
                                     var errorItem = new LayerJobError<IJobElement>(_rootJob)
                                     {
                                         Rank = MsgRank.Error,
-                                        Description = String.Format(Localized.Resources.Properties.Resources.ErrMsg_PrintLayer_ColorModeIntesection, stringBuilder)
+                                        Description = String.Format(Localized.Resources.Properties.Resources.ErrMsg_PrintLayer_ColorModeIntesection, inkNames)
                                     };
                                     valResult.errors.Add(errorItem);
                                     break;

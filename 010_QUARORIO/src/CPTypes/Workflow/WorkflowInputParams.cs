@@ -843,8 +843,8 @@ namespace QUARORIO.CPTypes.Workflow
 					// comment between them ends the list early.
 					while (node != null && node.Name == "VirtualImage")
 					{
-						string temp1 = Tools.XML.XmlTool.ReadXmlNode(node, "TypeCLSID");
-						_imageFormats.Add(new ImageType(XmlConvert.ToGuid(temp1), true));
+						string typeClsid = Tools.XML.XmlTool.ReadXmlNode(node, "TypeCLSID");
+						_imageFormats.Add(new ImageType(XmlConvert.ToGuid(typeClsid), true));
 						node = node.NextSibling;
 					}
 
@@ -852,8 +852,8 @@ namespace QUARORIO.CPTypes.Workflow
 					node = Tools.XML.XmlTool.GetXmlNode(disk, "Images|Image");
 					while (node != null && node.Name == "Image")
 					{
-						string temp1 = Tools.XML.XmlTool.ReadXmlNode(node, "TypeCLSID");
-						_imageFormats.Add(new ImageType(XmlConvert.ToGuid(temp1), false));
+						string typeClsid = Tools.XML.XmlTool.ReadXmlNode(node, "TypeCLSID");
+						_imageFormats.Add(new ImageType(XmlConvert.ToGuid(typeClsid), false));
 						node = node.NextSibling;
 					}
 

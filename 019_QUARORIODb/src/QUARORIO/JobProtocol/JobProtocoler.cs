@@ -489,7 +489,7 @@ namespace QUARORIO.JobProtocol
             isEntryNeeded = true;
 
             IQuarorioResult globalResult;
-            globalResult = GetNumberOfEntries(selector, jobID, out int num);
+            globalResult = GetNumberOfEntries(selector, jobID, out int entryCount);
 
             // Only IsError stops here; a missing count gives a custom error result.
             if (globalResult.IsError)
@@ -497,7 +497,7 @@ namespace QUARORIO.JobProtocol
                 return globalResult;
             }
 
-            if (num >= MaxProtocolEntries)
+            if (entryCount >= MaxProtocolEntries)
             {
                 Trace(global::BasicTools.Logging.TraceLevels.Warning, "Too much protocoll entries " + MaxProtocolEntries.ToString());
                 isEntryNeeded = false;
@@ -646,26 +646,26 @@ namespace QUARORIO.JobProtocol
             return QuarorioResultFactory.GetSuccess();
         }
 
-        private DataSet GetLatestEntries(IDbReadonly selector, Guid jobID, int num)
+        private DataSet GetLatestEntries(IDbReadonly selector, Guid jobID, int entryCount)
         {
             DataSet ds = selector.Select
-                (ExtraDAL.GetLatestJobProtocolEntries(selector.Adaption, jobID, num));
+                (ExtraDAL.GetLatestJobProtocolEntries(selector.Adaption, jobID, entryCount));
             return ds;
         }
 
         /// <summary>
-        /// num stays -1 when nothing could be read, and an error is returned then.
+        /// entryCount stays -1 when nothing could be read, and an error is returned then.
         /// </summary>
-        private IQuarorioResult GetNumberOfEntries(IDbReadonly selector, Guid jobID, out int num)
+        private IQuarorioResult GetNumberOfEntries(IDbReadonly selector, Guid jobID, out int entryCount)
         {
-            num = -1;
+            entryCount = -1;
             DataSet ds = selector.Select
                 (ExtraDAL.GetNumerOfJobProtocolEntries(selector.Adaption, jobID));
             if (ds != null && ds.Tables != null && ds.Tables.Count > 0 && ds.Tables[0] != null 
                 && ds.Tables[0].Rows != null && ds.Tables[0].Rows.Count > 0)
             {
                 IDbField2Model converter = selector.Adaption.FieldCast.Item1;
-                num = converter.Cast<int>(ds.Tables[0].Rows[0]["NumberOfEntries"]);
+                entryCount = converter.Cast<int>(ds.Tables[0].Rows[0]["NumberOfEntries"]);
                 return QuarorioResultFactory.GetSuccess();
             }
             return QuarorioResultFactory.GetCustomError("Unable to read number of entries");

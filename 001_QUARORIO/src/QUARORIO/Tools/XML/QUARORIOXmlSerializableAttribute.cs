@@ -336,7 +336,7 @@ namespace QUARORIO.Tools.XML
           List<XmlNode> subNodes = new List<XmlNode>();
 
           // get the value
-          object value2 = i.GetValue(value, null);
+          object propertyValue = i.GetValue(value, null);
 
           // get the type
           Type vt = i.PropertyType;
@@ -354,11 +354,11 @@ namespace QUARORIO.Tools.XML
             return null;
           }
 
-          string nodeName2 = propAttr.GetNodeNameForType(vt);
+          string propertyNodeName = propAttr.GetNodeNameForType(vt);
 
-          if (nodeName2 == "")
+          if (propertyNodeName == "")
           {
-            nodeName2 = i.Name;
+            propertyNodeName = i.Name;
           }
 
           string nodePath = propAttr.NodePath;
@@ -368,9 +368,9 @@ namespace QUARORIO.Tools.XML
 
 
           // create new node
-          if (value2 == null)
+          if (propertyValue == null)
           {
-            XmlNode subNode = doc.CreateElement(nodeName2);
+            XmlNode subNode = doc.CreateElement(propertyNodeName);
             subNodes.Add(subNode);
 
           }
@@ -378,14 +378,14 @@ namespace QUARORIO.Tools.XML
           {
             // Each item becomes its own element named after its own type; unmarked items are
             // dropped without error.
-            if (value2 is System.Collections.IEnumerable)
+            if (propertyValue is System.Collections.IEnumerable)
             {
-              foreach (object node2 in (System.Collections.IEnumerable)value2)
+              foreach (object entry in (System.Collections.IEnumerable)propertyValue)
               {
-                vt = node2.GetType();
+                vt = entry.GetType();
                 if (IsTypeSerializable(vt))
                 {
-                  XmlNode subNode = GetXmlElement(node2, doc, string.Empty);
+                  XmlNode subNode = GetXmlElement(entry, doc, string.Empty);
                   if (subNode != null)
                   {
                     subNodes.Add(subNode);
@@ -395,7 +395,7 @@ namespace QUARORIO.Tools.XML
             }
             else if (IsTypeSerializable(vt))
             {
-              XmlNode subNode = GetXmlElement(value2, doc, nodeName2);
+              XmlNode subNode = GetXmlElement(propertyValue, doc, propertyNodeName);
               if (subNode != null)
               {
                 subNodes.Add(subNode);
@@ -406,11 +406,11 @@ namespace QUARORIO.Tools.XML
 
           else if (vt.IsInterface)
           {
-            vt = value2.GetType();
+            vt = propertyValue.GetType();
 
             if (IsTypeSerializable(vt))
             {
-              XmlNode subNode = GetXmlElement(value2, doc, string.Empty);
+              XmlNode subNode = GetXmlElement(propertyValue, doc, string.Empty);
               if (subNode != null)
               {
                 subNodes.Add(subNode);
@@ -423,14 +423,14 @@ namespace QUARORIO.Tools.XML
 
             if (!propAttr.IsSubXML)
             {
-              subNode = doc.CreateElement(nodeName2);
+              subNode = doc.CreateElement(propertyNodeName);
               if (subNode != null)
               {
                 if (propAttr.Convert)
                 {
                   XmlTool.WriteXmlNodeAttribute(subNode, string.Empty, "Convert", "true");
                 }
-                subNode.InnerText = QUARORIOXmlSerializePropertyAttribute.GetPropertyString(value2, vt);
+                subNode.InnerText = QUARORIOXmlSerializePropertyAttribute.GetPropertyString(propertyValue, vt);
               }
             }
             else
@@ -438,7 +438,7 @@ namespace QUARORIO.Tools.XML
               // A fragment lets the string's markup become real child nodes instead of escaped
               // text.
               subNode = doc.CreateDocumentFragment();
-              subNode.InnerXml = QUARORIOXmlSerializePropertyAttribute.GetPropertyString(value2, vt);
+              subNode.InnerXml = QUARORIOXmlSerializePropertyAttribute.GetPropertyString(propertyValue, vt);
             }
 
             subNodes.Add(subNode);
@@ -474,11 +474,11 @@ namespace QUARORIO.Tools.XML
               }
             }
           }
-          value2 = null;
+          propertyValue = null;
           vt = null;
           subNodes.Clear();
 
-          nodeName2 = "";
+          propertyNodeName = "";
 
         }
         i = null;

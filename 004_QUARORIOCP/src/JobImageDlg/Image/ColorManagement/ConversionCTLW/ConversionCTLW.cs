@@ -1824,11 +1824,11 @@ namespace QUARORIO.CP.JobImageDlg.Image.ColorManagement.ConversionCTLW
 
             IList<IJobElement> iElements = new List<IJobElement>();
 
-            IQuarorioResult result1 = _dialogControler.SelectionProvider.GetSelection(ref iElements);
+            IQuarorioResult selectionResult = _dialogControler.SelectionProvider.GetSelection(ref iElements);
 
             // Returns null both when the query fails and when nothing is selected. Callers
             // therefore treat null as "no selection", and this method never returns an empty list.
-            if (!result1.Succeeded || iElements.Count <= 0)
+            if (!selectionResult.Succeeded || iElements.Count <= 0)
             {
                 return null; ;
             }
