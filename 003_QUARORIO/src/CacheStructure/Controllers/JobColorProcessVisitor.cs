@@ -148,7 +148,7 @@ namespace QUARORIO.CacheStructure.Controllers
             Guid printerTypeID = _iSystem.SystemPools.PrinterPool.GetPrinterTypeID(job.Printer);
             Guid paperTypeID = _iSystem.SystemPools.PrinterPool.GetPrinter(job.Printer).Media.PaperType;
             CaliContainer.Binding[] availableFullCaliDefs = _iSystem.SystemPools.CaliContainers.GetCaliContainerBindings(
-    printerTypeID, job.ColorProcess.PaperTypeID, string.Empty, string.Empty); //62444
+    printerTypeID, job.ColorProcess.PaperTypeID, string.Empty, string.Empty);
             // With no bindings for this printer type and paper type, the job becomes custom: both
             // IDs are cleared, and the printer ICC and calibration are cleared too unless the
             // toner restriction license is present.
