@@ -1316,7 +1316,7 @@ namespace QUARORIO.CacheStructure.Controllers
             }
 
 
-            // Fix 12062981 Also: Metropress and Ave 8000
+            // Also: Metropress and Ave 8000
             if (colorSetName == "pms1000c" ||
                 colorSetName == "pms1000u" ||
                 colorSetName == "pms1000m" ||

@@ -28,7 +28,7 @@ namespace QUARORIO.CacheStructure.Controllers
     /// If background is in spot and cmyk mix mode, remove background spot ink definition, 
     /// if background is only spot, add spotcolorval D (devu::white) in backgroundproperties spotchannel.
     /// For DevU spot color devu::white Process colorVal shall be C0 M0 Y0 K0.
-    /// U1349010 : Following changes made to convert background spot channel definition
+    /// Following changes made to convert background spot channel definition
     /// - Spot background mixed in cmyk ->remove background channels
     /// - Spot background -> remove process cmyk of grp channels and remain with spot ink devu::white
     /// </remarks>
@@ -168,7 +168,6 @@ namespace QUARORIO.CacheStructure.Controllers
                 // just go through the normal white conversion.
                 if (_jobPurpose == PrintJobPurpose.Proof) // NOTE: applies only to proof job
                 {
-                    // T1366374-U1349010
                     IList<IValidatorResult<IElement>> listBgChannelErrors = new List<IValidatorResult<IElement>>();
                     // This requires the background object to implement IValidator<IElement>;
                     // otherwise the cast gives null and the call throws.
