@@ -94,7 +94,7 @@ namespace QUARORIO.CP.Asynchronous
                     if (_destinationRoot.State == PrintStatus.Printed)
                     {
                         // recalculate the size based on the paper attribute
-                        // FB706311: Images sent for job > 20MB
+                        // Images sent for job > 20MB
                         // When recalculate the layout size need not recalculate the image size
                         // This accellerate the performance : 30 sec VS 5sec
                         var lCtrVisitior = new LayoutSizeVisitor(_cpSystem.SystemDefaults.DefaultUnit,
@@ -247,7 +247,6 @@ namespace QUARORIO.CP.Asynchronous
         #endregion
 
         /// <summary>
-        /// GFELB 789518
         /// This method updates the FrameID, LayerID of the job after duplicate from another job.
         /// Sometime there are conflict because the pc has same PrinterSn as the main data base
         /// </summary>
@@ -272,7 +271,6 @@ namespace QUARORIO.CP.Asynchronous
 
         /// <summary>
         /// NOTE: MXN COPY CODE
-        /// GFELB 768680
         /// This is a preventation for the case that the old database version was
         /// not converting the old choice of MXN simulation to the new paremeters,
         /// so you have BlackPointCompenstation=1 or 2 but no corresponding MxN
