@@ -96,6 +96,7 @@ namespace QUARORIO.CP.Controller
                 IsCaliCheckV2 = (printer as QUARORIO.CPTypes.Printer.IInternalMeasDevPrinter).PrinterInstanceMeasDev == MeasurementDeviceType.I1iOSSeries
             };
 
+            //Task for live strip check
             //if it is a i1iOS calibration, we have to add a proof file as job data
             PageSelectionInfo psi = null;
             // Only i1iOS-series devices get the calibration test page. If no chart is found, the
@@ -163,6 +164,7 @@ namespace QUARORIO.CP.Controller
                 IsCaliCheckV2 = (printer as QUARORIO.CPTypes.Printer.IInternalMeasDevPrinter).PrinterInstanceMeasDev == MeasurementDeviceType.I1iOSSeries
             };
 
+            //Task for live strip check
             //if it is a i1iOS calibration, we have to add a proof file as job data
             PageSelectionInfo psi = null;
             if (param.IsCaliCheckV2 && this.TryGetFiles(printer, out psi))

@@ -426,7 +426,7 @@ namespace QUARORIO.CP.Controller
 
             // The saved media must no longer be flagged as the activation dialog instance.
             Printer.Media.IsInstanceForActivationDlg = false;
-            // cp-301 Where "File Output Simulation" should never be changed
+            // Where "File Output Simulation" should never be changed
             if (Printer.EnableFileOutSimulation == true)
             {
                 // A printer with file output simulation is stored as not needing calibration.

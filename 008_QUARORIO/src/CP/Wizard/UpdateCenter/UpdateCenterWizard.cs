@@ -279,7 +279,7 @@ namespace QUARORIO.CP.Wizard.UpdateCenter
 					// Successful deletions are left out of the success list.
 					_pageCompleted.InitTableUpdateResult(
 						model.Result.Items.FindAll(x => 
-							x.InstallationState== InstallationState.Installed && x.UpdateType != EntityUpdateType.Delete));	//BraraNexDev-2567, Uninstalled component should not be listed in the success message
+							x.InstallationState== InstallationState.Installed && x.UpdateType != EntityUpdateType.Delete));	//Uninstalled component should not be listed in the success message
 				}
 				// Without a target this follows the single next link from the install page, which
 				// goes to the completed page.
