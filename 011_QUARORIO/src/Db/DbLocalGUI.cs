@@ -653,7 +653,7 @@ namespace QUARORIO.Db
 
                 string fileName = caliContainer.PrinterICC;
 
-                // Calculate relative path to relative datapath see MTS 22761 - store path without datapath - undo MTS12753
+                // Calculate relative path to relative datapath - store path without datapath
                 string relPathName = null;
                 // An empty PrinterICC stores null. A path the translator cannot make relative is
                 // stored unchanged.
