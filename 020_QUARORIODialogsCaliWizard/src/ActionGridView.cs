@@ -480,10 +480,10 @@ namespace QUARORIO.Dialogs.CaliWizard
             }
           }
           bool cellsCreated = false;
-          //Changes For SO02875- Accuracy
+          //Changes For Accuracy
           if (!row.MeasureAction.MeasureStep.IsPreLinStep)
           {
-            //Changed for SO02875 - Accuracy
+            //Changed for Accuracy
             if (_caliWizard.MeasureStep.Profile.Type == ProfileType.Display || _caliWizard.MeasureStep.Profile.Type == ProfileType.DisplayMultiple)
             {
               if (action.MeasureState != null && action.MeasureState.ErrorValues.Count > 0)
@@ -729,7 +729,7 @@ namespace QUARORIO.Dialogs.CaliWizard
           {
             if (errorKey.Equals(keyValuePair.Key) && _caliWizard!=null && _caliWizard.MeasureStep!=null && _caliWizard.MeasureStep.Profile != null)
             {
-              //Changed for SO02875 - Acuuracy
+              //Changed for Acuuracy
               if ((_caliWizard.MeasureStep.Profile.Type != ProfileType.DisplayAccuracy)
                 || (errorKey != "CaliWizardAverageLuminanceDeltaErrorKey"
                   && errorKey != "CaliWizardMaxLuminanceDeltaErrorKey"))
@@ -819,7 +819,7 @@ namespace QUARORIO.Dialogs.CaliWizard
 
         if (_caliWizard != null && _caliWizard.MeasureStep != null && _caliWizard.MeasureStep.Profile != null)
         {
-          //Chnaged For SO02875 - Accuracy
+          //Chnaged For Accuracy
           if (!(_caliWizard.MeasureStep.IsPreLinStep) && (_caliWizard.MeasureStep.Profile.Type == ProfileType.Display || _caliWizard.MeasureStep.Profile.Type == ProfileType.DisplayMultiple))
           {
             index = Columns.Add(StringHelper.GetUnicodeString(QuarorioCaliWizardResources.ActionGridView_AverageDeLColumn), QuarorioCaliWizardResources.ActionGridView_AverageDeLColumn);

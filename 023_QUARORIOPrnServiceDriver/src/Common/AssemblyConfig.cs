@@ -33,7 +33,7 @@ namespace QUARORIO.PrnService.Driver.Common
             get { return GetValue("OldCanonDotProofX400", false); }
         }
         /// <summary>
-        /// Activates new characteristics for Epson.DotProof.SCPx500 (QUARORIO1399)
+        /// Activates new characteristics for Epson.DotProof.SCPx500
         /// </summary>
         public bool NewEpsonDotProofScpx500 {
             // Key spelling must match the configuration entry exactly; a mismatch silently gives

@@ -132,7 +132,7 @@ namespace QUARORIO.Types
                     // vertical simply mirrors horizontal.
                     jobPaperSettings.VerticalBorderless = jobPaperSettings.HorizontalBorderless;
                 }
-                //fix ticket: 0004827 it's call from VisitWorkflow continously while printer property is changing , getting data wrong because of data convert.   
+                //it's call from VisitWorkflow continously while printer property is changing , getting data wrong because of data convert.   
                 if( jobPaperSettings.HorizontalBorderless == false && jobPaperSettings.VerticalBorderless == true )
                 {
                     // Vertical borderless is only allowed together with horizontal, so
