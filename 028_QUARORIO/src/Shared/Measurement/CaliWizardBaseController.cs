@@ -150,14 +150,14 @@ namespace QUARORIO.Shared.Measurement
                 if (value.Index < 0 || this._actionHistoryStack.Count < value.Index)
                 {
                     throw new ArgumentException("given step index is out of range!");
-                }//if703
+                }
                 // A step with the same Index as the current one is ignored, even if it is a
                 // different object. Replacing the step through this setter does not move any event
                 // subscriptions, which Init and NextIteration attach by hand.
                 if (_measureStep != null && _measureStep.Index == value.Index)
                 {
                     return;
-                }//if713
+                }
 
                 _measureStep = value;
             }//set
@@ -300,7 +300,7 @@ namespace QUARORIO.Shared.Measurement
             {
                 // raise the event
                 OnPrinterSettingsSaved(this, new System.EventArgs());
-            }//if638
+            }
         }
         #endregion Data
 
@@ -318,7 +318,7 @@ namespace QUARORIO.Shared.Measurement
             if (OnLoadProgress != null)
             {
                 OnLoadProgress(this, new LoadProgressEventArgs(percent));
-            }//if341
+            }
         }//RaiseLoadProgress
 
         private void RaiseLoadFinished()
@@ -327,7 +327,7 @@ namespace QUARORIO.Shared.Measurement
             if (OnLoadFinished != null)
             {
                 OnLoadFinished(this, new LoadFinishedEventArgs());
-            }//if341
+            }
         }//RaiseLoadFinished
 
         private void RaiseLoadStarted()
@@ -336,7 +336,7 @@ namespace QUARORIO.Shared.Measurement
             if (OnLoadStarted != null)
             {
                 OnLoadStarted(this, new LoadStartedEventArgs());
-            }//if341
+            }
         }//RaiseLoadStarted
 
 
@@ -473,19 +473,19 @@ namespace QUARORIO.Shared.Measurement
                         }
 
                         _measureStep = CreateInitialMeasureStep(inputprofile);
-                    }//if1019
+                    }
                 }
                 catch (Exception ex)
                 {
                     this.HandleMeasureStepError(ex, false);
                     return false;
-                }//try1006
+                }
 
                 // Also covers the case above where a profile name was empty.
                 if (_measureStep == null)
                 {
                     return false;
-                }//if1302
+                }
 
                 // Replaces the history rather than clearing it. Code that still holds the old
                 // collection keeps the old entries, and a lock taken on the old object no longer
@@ -515,7 +515,7 @@ namespace QUARORIO.Shared.Measurement
                         // Each page reports single patches so the user interface can show how many
                         // patches are measured so far.
                         page.OnPatchMeasured += new EventHandler<ChartPagePatchChangedEventArgs>(page_OnPatchMeasured);
-                    }//foreach1281
+                    }
 
                     _measureStep.MeasureDevice.IsColorTransformationStandardReadOnly = true;
 
@@ -527,8 +527,8 @@ namespace QUARORIO.Shared.Measurement
                     // The action is added last, so the history stays empty if any subscription
                     // above throws.
                     _actionHistoryStack.Add(action);
-                }//lock1177                
-            }//if341            
+                }
+            }
             return true;
         }//Init
 
@@ -576,7 +576,7 @@ namespace QUARORIO.Shared.Measurement
                     {
                         HandleMeasureStepError(ex, true);
                     }
-                }//if830
+                }
                 else
                 {
                     foreach (IChartPage page in _measureStep.Chart.Pages)
@@ -588,9 +588,9 @@ namespace QUARORIO.Shared.Measurement
                         catch (Exception ex)
                         {
                             HandleMeasureStepError(ex, true);
-                        }//try820
-                    }//foreach829
-                }//if830
+                        }
+                    }
+                }
             }
             catch (Exception)
             {
@@ -629,8 +629,8 @@ namespace QUARORIO.Shared.Measurement
                 if (this.OnPrinterSettingsSaved != null)
                 {
                     this.OnPrinterSettingsSaved(this, new EventArgs());
-                }//if2371
-            }//if2354
+                }
+            }
         }
 
         public void CancelPrint(IChartPage chartPage)
@@ -653,8 +653,8 @@ namespace QUARORIO.Shared.Measurement
                 catch (Exception ex)
                 {
                     HandleMeasureStepError(ex, true);
-                }//try863
-            }//if854
+                }
+            }
             else
             {
                 foreach (IChartPage page in _measureStep.Chart.Pages)
@@ -666,9 +666,9 @@ namespace QUARORIO.Shared.Measurement
                     catch (Exception ex)
                     {
                         HandleMeasureStepError(ex, true);
-                    }//try861
-                }//foreach860
-            }//if854
+                    }
+                }
+            }
         }//CancelPrint
 
         private void _measureStep_OnPrinting(object sender, MeasureStepPrintingEventArgs e)
@@ -677,7 +677,7 @@ namespace QUARORIO.Shared.Measurement
             {
                 OnPrinting(this, new CaliWizardPrintingEventArgs(e.ChartPage,
                      e.Progress, e.Message));
-            }//if812
+            }
         }//_measureStep_OnPrinting
 
         private void _measureStep_OnPrinted(object sender, MeasureStepPrintedEventArgs e)
@@ -749,7 +749,7 @@ namespace QUARORIO.Shared.Measurement
                 _measureStep.Chart.Pages.Contains(chartPage) && this._userInterface != null)
             {
                 _userInterface.Device.Measure(chartPage, this._userInterface);
-            }//if880
+            }
             else
             {
                 HandleMeasureStepError(new ArgumentNullException(), true);
@@ -774,7 +774,7 @@ namespace QUARORIO.Shared.Measurement
                  this._userInterface != null)
             {
                 _userInterface.Device.Measure(chartPage, this._userInterface);
-            }//if880
+            }
             else
             {
                 HandleMeasureStepError(new ArgumentNullException(), true);
@@ -799,7 +799,7 @@ namespace QUARORIO.Shared.Measurement
                  this._userInterface != null)
             {
                 _userInterface.Device.Cancel();
-            }//if880
+            }
             else
             {
                 HandleMeasureStepError(new ArgumentNullException(), true);
@@ -826,8 +826,8 @@ namespace QUARORIO.Shared.Measurement
                 {
                     this.HandleMeasureStepError(ex, true);
                     return;
-                }//try1011
-            }//if1002
+                }
+            }
 
             lock (_actionHistoryStack)
             {
@@ -835,12 +835,12 @@ namespace QUARORIO.Shared.Measurement
                 // even before the whole chart is measured. It assumes the history holds at least
                 // one action; with an empty history, index Count - 1 is -1 and throws.
                 _actionHistoryStack[_actionHistoryStack.Count - 1].MeasureState = _measureStep.Profile.MeasureState;
-            }//lock1030
+            }
 
             if (_measureStep.Chart.Measured && OnMeasured != null)
             {
                 OnMeasured(this, new CaliWizardMeasuredEventArgs(e.ChangedChart));
-            }//if1066
+            }
         }//Chart_OnPageMeasured
 
         void page_OnPatchMeasured(object sender, ChartPagePatchChangedEventArgs e)
@@ -860,10 +860,10 @@ namespace QUARORIO.Shared.Measurement
                     if (patch.Measured)
                     {
                         count = count + 1;
-                    }//if1066
-                }//foreach1353
+                    }
+                }
                 OnMeasuring(this, new CaliWizardMeasuringEventArgs(page, count));
-            }//if1086
+            }
         }//RaiseMeasureProgress
 
         public void Close()
@@ -884,7 +884,7 @@ namespace QUARORIO.Shared.Measurement
                 {
                     this.HandleMeasureStepError(ex, true);
                 }
-            }//if5190
+            }
         }//Close
 
         public void Save(IMeasureAction action)
@@ -912,15 +912,15 @@ namespace QUARORIO.Shared.Measurement
 
                     success = true;
                     tryAgain = false;
-                }//try631
+                }
                 catch (Exception ex)
                 {
                     success = false;
 
                     DialogResult selection = MessageBox.Show(ex.Message, string.Format(Resources.MeasureStepErrorCaption, this._printerName), MessageBoxButtons.RetryCancel, MessageBoxIcon.Error);
                     tryAgain = (DialogResult.Retry == selection);
-                }//try677
-            }//while173
+                }
+            }
 
             if (OnFinished != null)
             {
@@ -946,7 +946,7 @@ namespace QUARORIO.Shared.Measurement
                 while (_actionHistoryStack.Count > (index + 1))
                 {
                     _actionHistoryStack.RemoveAt(_actionHistoryStack.Count - 1);
-                }//while1275
+                }
 
                 if (_measureStep != null && _measureStep.Chart != null)
                 {
@@ -954,7 +954,7 @@ namespace QUARORIO.Shared.Measurement
                     // old chart no longer reach Chart_OnPageMeasured. The old step's print and
                     // load handlers stay attached.
                     _measureStep.Chart.OnPageMeasured -= Chart_OnPageMeasured;
-                }//if1112
+                }
 
                 try
                 {
@@ -974,7 +974,7 @@ namespace QUARORIO.Shared.Measurement
                 if (_measureStep == null)
                 {
                     return;
-                }//if1302
+                }
 
                 _measureStep.OnPrinted += new EventHandler<MeasureStepPrintedEventArgs>(_measureStep_OnPrinted);
                 _measureStep.OnPrinting += new EventHandler<MeasureStepPrintingEventArgs>(_measureStep_OnPrinting);
@@ -991,7 +991,7 @@ namespace QUARORIO.Shared.Measurement
                 foreach (IChartPage page in _measureStep.Chart.Pages)
                 {
                     page.OnPatchMeasured += new EventHandler<ChartPagePatchChangedEventArgs>(page_OnPatchMeasured);
-                }//foreach1297
+                }
 
 
                 _measureStep.MeasureDevice.IsColorTransformationStandardReadOnly = true;
@@ -1004,7 +1004,7 @@ namespace QUARORIO.Shared.Measurement
                 // without a print.
                 _madePrinting = !_measureStep.HasPrint;
 
-            }//lock10100
+            }
         }//NextIteration
 
         protected virtual IMeasureStep CreateNextStep(IMeasureAction measureAction, IMeasureStep measureStep)
@@ -1156,7 +1156,7 @@ namespace QUARORIO.Shared.Measurement
             if (readColor != null && readColor.Count != chartPage.Patches.Count)
             {
                 success = false;
-            }//if6676
+            }
 
             foreach (IChartPatch patch in chartPage.Patches)
             {
@@ -1172,8 +1172,8 @@ namespace QUARORIO.Shared.Measurement
                     {
                         patch.AddColor(new BraraNexLab(50, 0, 0));
                         success = false;
-                    }//if6692
-                }//if6682  
+                    }
+                }
                 patch.Measured = true;
             }//foreach
             chartPage.Measured = true;
@@ -1204,9 +1204,9 @@ namespace QUARORIO.Shared.Measurement
 
                         patch.AddColor(color);
                         return true;
-                    }//if6695
-                } //foreach6690             
-            }//if6687
+                    }
+                }
+            }
             return isSet;
         }//UpdateLabColor
 
@@ -1240,5 +1240,5 @@ namespace QUARORIO.Shared.Measurement
             return bm;
         }//MakeTestChartImage 
         #endregion
-    }//CaliWizardBaseController510
+    }
 }//QUARORIO.Shared.Measurement500
