@@ -133,16 +133,8 @@ namespace QUARORIO.Tests
         public void StoredEntityConversionRelationRuleIsRead()
         {
             Guid id = Guid.NewGuid();
-            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _database.File))
-            using (var command = new System.Data.SQLite.SQLiteCommand("INSERT INTO EntityConversionRelation (ID, Type, RelatedConversionID, SourceID, TargetID, Description) VALUES (@id, 'Standard', @related, @source, @target, 'Coated')", connection))
-            {
-                connection.Open();
-                command.Parameters.AddWithValue("@id", id.ToString());
-                command.Parameters.AddWithValue("@related", Guid.NewGuid().ToString());
-                command.Parameters.AddWithValue("@source", Guid.NewGuid().ToString());
-                command.Parameters.AddWithValue("@target", Guid.NewGuid().ToString());
-                command.ExecuteNonQuery();
-            }
+            _database.Sql("INSERT INTO EntityConversionRelation (ID, Type, RelatedConversionID, SourceID, TargetID, Description) VALUES (@p0, 'Standard', @p1, @p2, @p3, 'Coated')",
+                id.ToString(), Guid.NewGuid().ToString(), Guid.NewGuid().ToString(), Guid.NewGuid().ToString());
             Assert.True(_db.GetEntityConversionRelationRules(out string xml));
             Assert.Contains("<ID>" + id + "</ID>", xml);
         }

@@ -27,6 +27,22 @@ namespace QUARORIO.Tests
 
         public ConnectionStringBase ConnectionString => new TestConnectionString(File);
 
+        // Runs the SQL on the database, with the values as @p0, @p1 ..., and returns the first column of its first row.
+        public object Sql(string sql, params object[] values)
+        {
+            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + File))
+            {
+                connection.Open();
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = sql;
+                    for (int i = 0; i < values.Length; i++)
+                        command.Parameters.AddWithValue("@p" + i, values[i]);
+                    return command.ExecuteScalar();
+                }
+            }
+        }
+
         public void Dispose()
         {
             DbConnectionPoolManager.GetPool(ConnectionString).Dispose();

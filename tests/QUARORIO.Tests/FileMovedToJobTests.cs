@@ -41,19 +41,6 @@ namespace QUARORIO.Tests
             }
         }
 
-        private object Scalar(string sql)
-        {
-            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _database.File))
-            {
-                connection.Open();
-                using (var command = connection.CreateCommand())
-                {
-                    command.CommandText = sql;
-                    return command.ExecuteScalar();
-                }
-            }
-        }
-
         private static Guid AsGuid(object value) => value is byte[] bytes ? new Guid(bytes) : Guid.Parse(value.ToString());
 
         private IHotfolder StoredHotfolder()
@@ -82,7 +69,7 @@ namespace QUARORIO.Tests
             string image = _share + "a.tif";
             File.WriteAllText(image, "x");
             ScanRound(new DbLocalHotFolder(_database.ConnectionString), StoredHotfolder(), image);
-            fileId = AsGuid(Scalar("select ID from File"));
+            fileId = AsGuid(_database.Sql("select ID from File"));
             return image;
         }
 
@@ -96,7 +83,7 @@ namespace QUARORIO.Tests
             Assert.True(((IDbPostAction)postAction).StopPAUpdate());
 
             IDbJobAccessManaged watcher = new DbLocalGUI(_database.ConnectionString);
-            Guid entry = AsGuid(Scalar("select ID from FileMovedTo"));
+            Guid entry = AsGuid(_database.Sql("select ID from FileMovedTo"));
             Assert.True(watcher.GetFileMovedTo(entry, out string from, out string to));
             Assert.Equal(image, from);
             Assert.Equal(moved, to);
@@ -115,8 +102,8 @@ namespace QUARORIO.Tests
             Assert.True(((IDbPostAction)postAction).StopPAUpdate());
             Assert.True(((IDbPostAction)postAction).StopPAUpdate());
 
-            Assert.Equal(1L, Scalar("select count(*) from FileMovedTo"));
-            Assert.Equal(_share + @"second\a.tif", Scalar("select NewFileName from FileMovedTo"));
+            Assert.Equal(1L, _database.Sql("select count(*) from FileMovedTo"));
+            Assert.Equal(_share + @"second\a.tif", _database.Sql("select NewFileName from FileMovedTo"));
         }
 
         [Fact]
@@ -128,11 +115,11 @@ namespace QUARORIO.Tests
             File.WriteAllText(image, "x");
             ScanRound(service, hotfolder, image);
             ScanRound(service, hotfolder, image);
-            Assert.Equal(1L, Scalar("select count(*) from File"));
+            Assert.Equal(1L, _database.Sql("select count(*) from File"));
 
             File.Delete(image);
             ScanRound(service, hotfolder);
-            Assert.Equal(0L, Scalar("select count(*) from File"));
+            Assert.Equal(0L, _database.Sql("select count(*) from File"));
         }
     }
 }

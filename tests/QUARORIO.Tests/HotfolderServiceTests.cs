@@ -40,21 +40,6 @@ namespace QUARORIO.Tests
             Directory.Delete(_folder, true);
         }
 
-        private object Scalar(string sql, params object[] values)
-        {
-            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _database.File))
-            {
-                connection.Open();
-                using (var command = connection.CreateCommand())
-                {
-                    command.CommandText = sql;
-                    for (int i = 0; i < values.Length; i++)
-                        command.Parameters.AddWithValue("@p" + i, values[i]);
-                    return command.ExecuteScalar();
-                }
-            }
-        }
-
         private IHotfolder StoreHotfolder(string name, string path)
         {
             IHotfolder hotfolder = WorkflowStructureFactory.CreateHotfolder();
@@ -113,18 +98,18 @@ namespace QUARORIO.Tests
             var service = new HotfolderService(_database.ConnectionString);
             service.Round();
             service.Round();
-            Assert.Equal((long)FileStatus.Combined, Scalar("select Status from File where URL like '%proof_a.tif'"));
-            Assert.Equal((long)FileStatus.Error, Scalar("select Status from File where URL like '%other.tif'"));
-            Assert.Equal(1L, Scalar("select count(*) from Frame"));
+            Assert.Equal((long)FileStatus.Combined, _database.Sql("select Status from File where URL like '%proof_a.tif'"));
+            Assert.Equal((long)FileStatus.Error, _database.Sql("select Status from File where URL like '%other.tif'"));
+            Assert.Equal(1L, _database.Sql("select count(*) from Frame"));
 
             ((IDbGUI)new DbLocalGUI(_database.ConnectionString)).Entities.File.RescanRecognizedFiles(hotfolder.ID);
             service.Round();
-            Assert.Equal((long)FileStatus.Combined, Scalar("select Status from File where URL like '%proof_a.tif'"));
-            Assert.Equal(2L, Scalar("select count(*) from Frame"));
+            Assert.Equal((long)FileStatus.Combined, _database.Sql("select Status from File where URL like '%proof_a.tif'"));
+            Assert.Equal(2L, _database.Sql("select count(*) from Frame"));
 
             File.Delete(_folder + "proof_a.tif");
             service.Round();
-            Assert.Equal(1L, Scalar("select count(*) from File"));
+            Assert.Equal(1L, _database.Sql("select count(*) from File"));
         }
 
         // A file whose type and name the workflow takes, but whose colour space it does not, is not recognised
@@ -138,8 +123,8 @@ namespace QUARORIO.Tests
             var service = new HotfolderService(_database.ConnectionString);
             service.Round();
             service.Round();
-            Assert.Equal((long)FileStatus.Error, Scalar("select Status from File where URL like '%proof_a.tif'"));
-            Assert.Equal(0L, Scalar("select count(*) from Frame"));
+            Assert.Equal((long)FileStatus.Error, _database.Sql("select Status from File where URL like '%proof_a.tif'"));
+            Assert.Equal(0L, _database.Sql("select count(*) from Frame"));
         }
 
         // A PDF whose first page is blank (it uses no colour space) and whose second fills in RGB is typed by the file's
@@ -154,8 +139,8 @@ namespace QUARORIO.Tests
             var service = new HotfolderService(_database.ConnectionString);
             service.Round();
             service.Round();
-            Assert.Equal((long)FileStatus.Combined, Scalar("select Status from File where URL like '%proof_b.pdf'"));
-            Assert.Equal(2L, Scalar("select count(*) from Frame where ImageDefXml like '%proof_b.pdf%'"));
+            Assert.Equal((long)FileStatus.Combined, _database.Sql("select Status from File where URL like '%proof_b.pdf'"));
+            Assert.Equal(2L, _database.Sql("select count(*) from Frame where ImageDefXml like '%proof_b.pdf%'"));
         }
 
         // The system as the workflow dialog reaches it, its printer pool holding a printer added as Add printer stores it
@@ -189,7 +174,7 @@ namespace QUARORIO.Tests
         public void CombinedImagesOfARunningWorkflowAreNestedOnAJobOfItsPrinter()
         {
             // The job creator's default job template lies below the program folder, which DbSetup's finalize stores as *FileSystem*.
-            Scalar("update InfoDetails set Info = @p0 where DetailsKey = '*FileSystem*'", AppDomain.CurrentDomain.BaseDirectory);
+            _database.Sql("update InfoDetails set Info = @p0 where DetailsKey = '*FileSystem*'", AppDomain.CurrentDomain.BaseDirectory);
             var productInfo = (IProductInfo)new WorkflowCommandTests.Answering(typeof(IProductInfo), true).GetTransparentProxy();
             PrinterBase printer;
             ICPSystem system = SystemWithPrinter(productInfo, out printer);
@@ -229,10 +214,10 @@ namespace QUARORIO.Tests
                 }
                 finally { if (old == null) key.DeleteValue("DBInit"); else key.SetValue("DBInit", old); }
             }
-            Assert.Equal(6L, Scalar("select count(*) from Frame f join Job j on j.ID = f.JobID where j.Printer = @p0", printer.PrinterID.ToString()));
-            Assert.Equal(2L, Scalar("select count(*) from Frame where ImageDefXml like '%proof_b.pdf%<Width>105.83%<PageNo>1</PageNo>%'"));
-            Assert.Equal(2L, Scalar("select count(*) from Frame where ImageDefXml like '%proof_b.pdf%<Width>70.55%<PageNo>2</PageNo>%'"));
-            Assert.Equal((long)FileStatus.Error, Scalar("select Status from File where URL like '%proof_c.tif'"));
+            Assert.Equal(6L, _database.Sql("select count(*) from Frame f join Job j on j.ID = f.JobID where j.Printer = @p0", printer.PrinterID.ToString()));
+            Assert.Equal(2L, _database.Sql("select count(*) from Frame where ImageDefXml like '%proof_b.pdf%<Width>105.83%<PageNo>1</PageNo>%'"));
+            Assert.Equal(2L, _database.Sql("select count(*) from Frame where ImageDefXml like '%proof_b.pdf%<Width>70.55%<PageNo>2</PageNo>%'"));
+            Assert.Equal((long)FileStatus.Error, _database.Sql("select Status from File where URL like '%proof_c.tif'"));
         }
     }
 }

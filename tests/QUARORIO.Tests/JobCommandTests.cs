@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -27,7 +26,7 @@ namespace QUARORIO.Tests
         public JobCommandTests()
         {
             // The state row as JobDbUtil.WriteJob inserts it: no progress, no last update.
-            Sql("insert into JobState (ID, Job, State, WaitForUserActionState, PutJobOnHold) values ('" + Guid.NewGuid() + "', '" + _job + "', 'Waiting', '', 'False')");
+            _database.Sql("insert into JobState (ID, Job, State, WaitForUserActionState, PutJobOnHold) values ('" + Guid.NewGuid() + "', '" + _job + "', 'Waiting', '', 'False')");
         }
 
         public void Dispose()
@@ -35,27 +34,12 @@ namespace QUARORIO.Tests
             _database.Dispose();
         }
 
-        private object Sql(string sql, params object[] values)
-        {
-            using (var connection = new SQLiteConnection("Data Source=" + _database.File))
-            {
-                connection.Open();
-                using (var command = connection.CreateCommand())
-                {
-                    command.CommandText = sql;
-                    for (int i = 0; i < values.Length; i++)
-                        command.Parameters.AddWithValue("@p" + i, values[i]);
-                    return command.ExecuteScalar();
-                }
-            }
-        }
-
         [Fact]
         public void CanceledJobIsCanceled()
         {
             IDbGUI db = new DbLocalGUI(_database.ConnectionString);
             Assert.True(db.CancelJob(_job));
-            Assert.Equal("Canceled", Sql("select State from JobState where Job = '" + _job + "'"));
+            Assert.Equal("Canceled", _database.Sql("select State from JobState where Job = '" + _job + "'"));
         }
     
         [Fact]
@@ -64,7 +48,7 @@ namespace QUARORIO.Tests
             // Save as job reads the job as JobActionHandler.SaveJobAs does; the export writes its frames.
             IJobTreeAccessor accessor = JobTreeAccessorFactory.CreateJobTreeAccessor();
             Guid printer = Guid.NewGuid();
-            Sql("insert into Printer (ID, Name, Type, Paper) values (@p0, 'P', (select ID from PrinterType limit 1), '')", printer.ToString());
+            _database.Sql("insert into Printer (ID, Name, Type, Paper) values (@p0, 'P', (select ID from PrinterType limit 1), '')", printer.ToString());
             var job = new QUARORIO.Caching.JobElements.Job { Name = "Job_S", Printer = printer, Layout = new QUARORIO.Caching.JobElements.Layout() };
             var frame = new QUARORIO.Caching.JobElements.Frame();
             frame.AddChild(new QUARORIO.Caching.JobElements.ImageDef { Name = "proof", ColorProcess = new QUARORIO.CP.Standard.ColorProcessStandard() });
@@ -85,7 +69,7 @@ namespace QUARORIO.Tests
             // the dialog disposes its pages (the profile page's children measure text with its font while they go).
             IJobTreeAccessor accessor = JobTreeAccessorFactory.CreateJobTreeAccessor();
             Guid printer = Guid.NewGuid();
-            Sql("insert into Printer (ID, Name, Type, Paper) values ('" + printer + "', 'P', (select ID from PrinterType limit 1), '')");
+            _database.Sql("insert into Printer (ID, Name, Type, Paper) values ('" + printer + "', 'P', (select ID from PrinterType limit 1), '')");
             var job = new QUARORIO.Caching.JobElements.Job { Name = "Job_P", Printer = printer, Layout = new QUARORIO.Caching.JobElements.Layout() };
             var frame = new QUARORIO.Caching.JobElements.Frame();
             frame.AddChild(new QUARORIO.Caching.JobElements.ImageDef { Name = "proof", ColorProcess = new QUARORIO.CP.Standard.ColorProcessStandard() });
@@ -118,7 +102,7 @@ namespace QUARORIO.Tests
             controller.MenuController.ExecuteCommand("Image", "Image.Properties");
             Application.Idle -= pressOk;
             Assert.True(shown);
-            Assert.Equal(1L, Sql("select count(*) from Frame where JobID = '" + job.ID + "'"));
+            Assert.Equal(1L, _database.Sql("select count(*) from Frame where JobID = '" + job.ID + "'"));
         }
 
         [Fact]
@@ -137,7 +121,7 @@ namespace QUARORIO.Tests
                 .DoJobsDelete(new List<Guid> { job }, false, out jobNames, out fileNames, out ripFolders, null);
             Assert.True(db.GetHistoryList(null, true, ref history));
             Assert.DoesNotContain(job.ToString(), history);
-            Assert.Equal(0L, Sql("select count(*) from Job where ID = @p0", job.ToString()));
+            Assert.Equal(0L, _database.Sql("select count(*) from Job where ID = @p0", job.ToString()));
         }
 
         [Fact]
@@ -156,23 +140,23 @@ namespace QUARORIO.Tests
         [Fact]
         public void HeldWaitingJobIsHeldUntilPrinted()
         {
-            Sql("update JobState set Message = '' where Job = '" + _job + "'");
+            _database.Sql("update JobState set Message = '' where Job = '" + _job + "'");
             IDbGUI db = new DbLocalGUI(_database.ConnectionString);
             Assert.True(db.HoldJob(_job));
-            Assert.Equal("Held|True", Sql("select State || '|' || PutJobOnHold from JobState where Job = '" + _job + "'"));
+            Assert.Equal("Held|True", _database.Sql("select State || '|' || PutJobOnHold from JobState where Job = '" + _job + "'"));
             Assert.True(db.PrintJob(_job));
-            Assert.Equal("Waiting|False", Sql("select State || '|' || PutJobOnHold from JobState where Job = '" + _job + "'"));
+            Assert.Equal("Waiting|False", _database.Sql("select State || '|' || PutJobOnHold from JobState where Job = '" + _job + "'"));
         }
 
         // A stored job in the given state, and the job commands (JobActionHandler) on a system whose selection holds it.
         private Guid StoredJob(string state, int priority)
         {
             Guid printer = Guid.NewGuid();
-            Sql("insert into Printer (ID, Name, Type, Paper) values (@p0, 'P', (select ID from PrinterType limit 1), '')", printer.ToString());
+            _database.Sql("insert into Printer (ID, Name, Type, Paper) values (@p0, 'P', (select ID from PrinterType limit 1), '')", printer.ToString());
             var job = new QUARORIO.Caching.JobElements.Job { Name = "Job_" + state, Printer = printer, Layout = new QUARORIO.Caching.JobElements.Layout(), Priority = priority };
             Assert.True(((IDbGUI)new DbLocalGUI(_database.ConnectionString)).WriteJobAndFrames(job));
-            Sql("insert into JobState (ID, Job, State, WaitForUserActionState, PutJobOnHold) select @p0, @p1, '', '', 'False' where not exists (select 1 from JobState where Job = @p1)", Guid.NewGuid().ToString(), job.ID.ToString());
-            Sql("update JobState set State = @p0 where Job = @p1", state, job.ID.ToString());
+            _database.Sql("insert into JobState (ID, Job, State, WaitForUserActionState, PutJobOnHold) select @p0, @p1, '', '', 'False' where not exists (select 1 from JobState where Job = @p1)", Guid.NewGuid().ToString(), job.ID.ToString());
+            _database.Sql("update JobState set State = @p0 where Job = @p1", state, job.ID.ToString());
             return job.ID;
         }
 
@@ -198,11 +182,11 @@ namespace QUARORIO.Tests
             Guid job = StoredJob("Waiting", 9);
             var controller = JobCommands(job);
             controller.MenuController.ExecuteCommand("JobToolbar", "Job.PrioUp");
-            Assert.Equal(10L, Sql("select cast(Priority as integer) from Job where ID = @p0", job.ToString()));
+            Assert.Equal(10L, _database.Sql("select cast(Priority as integer) from Job where ID = @p0", job.ToString()));
             controller.MenuController.ExecuteCommand("JobToolbar", "Job.PrioUp");
-            Assert.Equal(10L, Sql("select cast(Priority as integer) from Job where ID = @p0", job.ToString()));
+            Assert.Equal(10L, _database.Sql("select cast(Priority as integer) from Job where ID = @p0", job.ToString()));
             controller.MenuController.ExecuteCommand("JobToolbar", "Job.PrioDown");
-            Assert.Equal(9L, Sql("select cast(Priority as integer) from Job where ID = @p0", job.ToString()));
+            Assert.Equal(9L, _database.Sql("select cast(Priority as integer) from Job where ID = @p0", job.ToString()));
         }
 
         [Fact]
@@ -213,8 +197,8 @@ namespace QUARORIO.Tests
             Application.Idle += pressOk;
             JobCommands(waiting).MenuController.ExecuteCommand("HistoryToolbar", "Job.ClearHistory");
             Application.Idle -= pressOk;
-            Assert.Equal(0L, Sql("select count(*) from Job where ID = @p0", history.ToString()));
-            Assert.Equal(1L, Sql("select count(*) from Job where ID = @p0", waiting.ToString()));
+            Assert.Equal(0L, _database.Sql("select count(*) from Job where ID = @p0", history.ToString()));
+            Assert.Equal(1L, _database.Sql("select count(*) from Job where ID = @p0", waiting.ToString()));
         }
 
         [Fact]
@@ -223,7 +207,7 @@ namespace QUARORIO.Tests
             // Print of the history toolbar runs MenuActionController.PrintJobs on a worker thread.
             Guid job = StoredJob("InHistory", 5);
             JobCommands(job).MenuActionController.PrintJobs(new List<Guid> { job });
-            Assert.Equal("Waiting", Sql("select State from JobState where Job = @p0", job.ToString()));
+            Assert.Equal("Waiting", _database.Sql("select State from JobState where Job = @p0", job.ToString()));
         }
 
         [Fact]
@@ -250,7 +234,7 @@ namespace QUARORIO.Tests
             // Image > Duplicate with two copies (JobDetailsBaseInfo.Multiply): the job manager clones the job with its frame.
             IJobTreeAccessor accessor = JobTreeAccessorFactory.CreateJobTreeAccessor();
             Guid printer = Guid.NewGuid();
-            Sql("insert into Printer (ID, Name, Type, Paper) values ('" + printer + "', 'P', (select ID from PrinterType limit 1), '')");
+            _database.Sql("insert into Printer (ID, Name, Type, Paper) values ('" + printer + "', 'P', (select ID from PrinterType limit 1), '')");
             var job = new QUARORIO.Caching.JobElements.Job { Name = "Job_D", Printer = printer, Layout = new QUARORIO.Caching.JobElements.Layout() };
             var frame = new QUARORIO.Caching.JobElements.Frame();
             frame.AddChild(new QUARORIO.Caching.JobElements.ImageDef { Name = "proof", ColorProcess = new QUARORIO.CP.Standard.ColorProcessStandard() });
@@ -265,8 +249,8 @@ namespace QUARORIO.Tests
             parts[3] = new JobManagerObject(system);
             QUARORIO.CP.GUIElements.JobDetailsBaseInfo.Multiply(system, null, job.ID, 2);
 
-            Assert.Equal(3L, Sql("select count(*) from Job"));
-            Assert.Equal(3L, Sql("select count(distinct JobID) from Frame"));
+            Assert.Equal(3L, _database.Sql("select count(*) from Job"));
+            Assert.Equal(3L, _database.Sql("select count(distinct JobID) from Frame"));
         }
 
         // A cached job whose load takes a while, as a job read from the database does.

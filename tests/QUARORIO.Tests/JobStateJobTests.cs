@@ -21,27 +21,12 @@ namespace QUARORIO.Tests
         // A stored job's state row as JobDbUtil.WriteJob leaves it (a whole job needs a job tree built from printer pools).
         private void AddJobState(Guid job, string state)
         {
-            Sql("insert into JobState (ID, Job, State, Progress, LastUpdate, PutJobOnHold) values (@p0, @p1, @p2, 0, 0, 'False')", Guid.NewGuid().ToString(), job.ToString(), state);
+            _database.Sql("insert into JobState (ID, Job, State, Progress, LastUpdate, PutJobOnHold) values (@p0, @p1, @p2, 0, 0, 'False')", Guid.NewGuid().ToString(), job.ToString(), state);
         }
 
         public void Dispose()
         {
             _database.Dispose();
-        }
-
-        private object Sql(string sql, params object[] values)
-        {
-            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _database.File))
-            {
-                connection.Open();
-                using (var command = connection.CreateCommand())
-                {
-                    command.CommandText = sql;
-                    for (int i = 0; i < values.Length; i++)
-                        command.Parameters.AddWithValue("@p" + i, values[i]);
-                    return command.ExecuteScalar();
-                }
-            }
         }
 
         [Fact]
@@ -57,12 +42,12 @@ namespace QUARORIO.Tests
         public void HoldFlagOfAnEarlierJobDoesNotDivertTheNextJob()
         {
             var db = new DbLocalGUI(_database.ConnectionString);
-            Sql("update JobState set PutJobOnHold = 'True' where Job = @p0", _job.ToString());
+            _database.Sql("update JobState set PutJobOnHold = 'True' where Job = @p0", _job.ToString());
             Assert.True(db.SetJobState(_job, (int)PrintStatus.Ready, string.Empty));
             var next = Guid.NewGuid();
             AddJobState(next, "Processing");
             db.SetJobState(next, (int)PrintStatus.Drying, string.Empty);
-            Assert.Equal("Drying", Sql("select State from JobState where Job = @p0", next.ToString()));
+            Assert.Equal("Drying", _database.Sql("select State from JobState where Job = @p0", next.ToString()));
         }
     }
 }

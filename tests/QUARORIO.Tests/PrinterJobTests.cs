@@ -52,23 +52,10 @@ namespace QUARORIO.Tests
         private Guid AddJob(Guid printer, string state)
         {
             Guid job = Guid.NewGuid();
-            Sql("insert into Job (ID, UsedMediaSize, Name, Printer, PaperSize, Copies, Priority, AutoPlacement, AutoFinish, Created, NestingTemplateID, PaperTintSimulation)"
+            _database.Sql("insert into Job (ID, UsedMediaSize, Name, Printer, PaperSize, Copies, Priority, AutoPlacement, AutoFinish, Created, NestingTemplateID, PaperTintSimulation)"
                 + " values ('" + job + "', 0, 'Job T', '" + printer + "', '" + Guid.Empty + "', 1, 5, 0, 1, '2026-01-01 10:00:00.000', '" + Guid.Empty + "', 1)");
-            Sql("insert into JobState (ID, Job, State, WaitForUserActionState, PutJobOnHold) values ('" + Guid.NewGuid() + "', '" + job + "', '" + state + "', '', 'False')");
+            _database.Sql("insert into JobState (ID, Job, State, WaitForUserActionState, PutJobOnHold) values ('" + Guid.NewGuid() + "', '" + job + "', '" + state + "', '', 'False')");
             return job;
-        }
-
-        private object Sql(string sql)
-        {
-            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _database.File))
-            {
-                connection.Open();
-                using (var command = connection.CreateCommand())
-                {
-                    command.CommandText = sql;
-                    return command.ExecuteScalar();
-                }
-            }
         }
 
         private PrinterTypePool TypePool(out PrinterPoolEnvironment environment)
@@ -269,9 +256,9 @@ namespace QUARORIO.Tests
         {
             Guid job = AddJob(Guid.NewGuid(), "Held");
             _system.JobReassignPrinterManager.PrintFirstAsync(job);
-            for (int i = 0; i < 50 && !"Waiting".Equals(Sql("select State from JobState where Job = '" + job + "'")); i++)
+            for (int i = 0; i < 50 && !"Waiting".Equals(_database.Sql("select State from JobState where Job = '" + job + "'")); i++)
                 System.Threading.Thread.Sleep(100);
-            Assert.Equal("Waiting", Sql("select State from JobState where Job = '" + job + "'"));
+            Assert.Equal("Waiting", _database.Sql("select State from JobState where Job = '" + job + "'"));
         }
 
         // Printer > Hold stores Lock (OutputActionHandler; continue is offered for Lock and Paused): the printer list
