@@ -22,6 +22,13 @@ namespace QUARORIO.PrnShared.Printer
         private Dictionary<string, List<int>> _papersAndPrintModes;
         private IEnumerable<ICapOption> _options = new ICapOption[0];
 
+        /// <summary>
+        /// The first instance to read each configuration, by printing type, configuration file and
+        /// model. The printer models hand every caller its own instance for its installed options;
+        /// those instances take the configuration from here instead of reading the file again.
+        /// </summary>
+        private static readonly Dictionary<Tuple<Type, Guid, string>, Printing> s_loaded = new Dictionary<Tuple<Type, Guid, string>, Printing>();
+
         protected Printing(Guid configFileId)
             : this(null, configFileId)
         {
@@ -180,7 +187,8 @@ namespace QUARORIO.PrnShared.Printer
         }
 
         /// <summary>
-        /// Reads the configuration on first use.
+        /// Reads the configuration on first use; an instance of the same type, file and model that
+        /// has read it already lends it its manufacturer and model.
         /// </summary>
         private void Load()
         {
@@ -189,23 +197,42 @@ namespace QUARORIO.PrnShared.Printer
                 if (_model != null)
                     return;
 
-                Manufacturer manufacturer;
-                using (Stream stream = ExternalFileReader.ReadFile(new ExternalFile(_configFileId).Id))
-                {
-                    manufacturer = (Manufacturer)new XmlSerializer(ManufacturerType).Deserialize(stream);
-                }
-                manufacturer.FinalizeDeserialization();
-
-                Model[] models = manufacturer.Models ?? new Model[0];
                 string modelName = ModelName;
-                Model model = modelName == null
-                    ? (models.Length > 0 ? models[0] : null)
-                    : Array.Find(models, m => string.Equals(m.Name, modelName, StringComparison.OrdinalIgnoreCase));
-                if (model == null)
-                    throw new InvalidDataException(string.Format("Printer configuration {0} has no model {1}", _configFileId, modelName));
+                Tuple<Type, Guid, string> key = Tuple.Create(GetType(), _configFileId, modelName);
+                Printing loaded;
+                lock (s_loaded)
+                {
+                    s_loaded.TryGetValue(key, out loaded);
+                }
 
-                _manufacturer = manufacturer;
-                _model = model;
+                if (loaded != null)
+                {
+                    _manufacturer = loaded._manufacturer;
+                    _model = loaded._model;
+                }
+                else
+                {
+                    Manufacturer manufacturer;
+                    using (Stream stream = ExternalFileReader.ReadFile(new ExternalFile(_configFileId).Id))
+                    {
+                        manufacturer = (Manufacturer)new XmlSerializer(ManufacturerType).Deserialize(stream);
+                    }
+                    manufacturer.FinalizeDeserialization();
+
+                    Model[] models = manufacturer.Models ?? new Model[0];
+                    Model model = modelName == null
+                        ? (models.Length > 0 ? models[0] : null)
+                        : Array.Find(models, m => string.Equals(m.Name, modelName, StringComparison.OrdinalIgnoreCase));
+                    if (model == null)
+                        throw new InvalidDataException(string.Format("Printer configuration {0} has no model {1}", _configFileId, modelName));
+
+                    _manufacturer = manufacturer;
+                    _model = model;
+                    lock (s_loaded)
+                    {
+                        s_loaded[key] = this;
+                    }
+                }
                 FinishDeserialization();
                 _papersAndPrintModes = InitPapersAndPrintModes();
             }
