@@ -6,9 +6,8 @@ namespace Fd9
     public class Fd9Base
     {
         /// <summary>
-        /// Matches the SizeConst of 50 on every area, layout and rectangle array and the 0x32
-        /// allocations below. They must all change together, or the marshalled layout no longer
-        /// lines up.
+        /// Length of every area, layout and clip rectangle array, used both for their SizeConst and
+        /// for the allocations below, so the arrays always match the marshalled layout.
         /// </summary>
         public const int AREA_MAX = 50;
         private string _applicationName = "QUARORIO Application";
@@ -144,7 +143,7 @@ namespace Fd9
             pChartCoordinate.clipImage = new FD9_ImageClass();
             pChartCoordinate.clipImage.pImage = new byte[0];
             pChartCoordinate.clipRects = new FD9_ClipRectsClass();
-            pChartCoordinate.clipRects.rect = new FD9_RectClass[0x32];
+            pChartCoordinate.clipRects.rect = new FD9_RectClass[AREA_MAX];
             FD9_PatchColorsClass pPatchColors = new FD9_PatchColorsClass();
             pPatchColors.patches = new PatchColorClass();
             pPatchColors.patches.color = new float[PatchColorClass.PATCH_COLOR_LEN];
@@ -547,8 +546,8 @@ namespace Fd9
             pChartCoordinate.clipImage = new FD9_Image();
             pChartCoordinate.clipImage.pImage = new byte[0];
             pChartCoordinate.clipRects = new FD9_ClipRects();
-            pChartCoordinate.clipRects.rect = new FD9_Rect[0x32];
-            for (int m = 0; m < 50; m++)
+            pChartCoordinate.clipRects.rect = new FD9_Rect[AREA_MAX];
+            for (int m = 0; m < AREA_MAX; m++)
             {
                 pChartCoordinate.clipRects.rect[m] = new FD9_Rect();
             }
@@ -666,7 +665,7 @@ namespace Fd9
         public class FD9_ClipRectsClass
         {
             public uint rectCount;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=50)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=AREA_MAX)]
             public FD9_RectClass[] rect;
         }
         [StructLayout(LayoutKind.Sequential)]
@@ -808,7 +807,7 @@ namespace Fd9
         public struct FD9_ClipRects
         {
             public uint rectCount;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst=50)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst=AREA_MAX)]
             public FD9_Rect[] rect;
         }
 
