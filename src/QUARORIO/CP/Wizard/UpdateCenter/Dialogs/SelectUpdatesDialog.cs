@@ -565,7 +565,7 @@ namespace QUARORIO.CP.Wizard.UpdateCenter.Dialogs
                     // Uses the same layout as the error labels: each label is 15 px, the panel is
                     // n × 15 + 10, and the group box is the panel plus 28. Two names give a 40 px
                     // panel and a 68 px box. No boxes are moved, since this is the last one.
-                    label.Width = (panelLabels.Width) - INITIAL_DEPENDENCIES_LABEL_HEIGHT;
+                    label.Width = (panelLabels.Width) - 15;
                     label.Height = INITIAL_DEPENDENCIES_LABEL_HEIGHT;
                     label.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right;
                     label.AutoEllipsis = true;
