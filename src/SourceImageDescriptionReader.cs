@@ -1061,60 +1061,20 @@ public class SourceImageDescriptionReader
             }
         }
 
-        // Check whether order of components corresponds to CMYK workspace 
-        for (int chIdx = 0; chIdx < channelList.Count; chIdx++)
+        // Check whether order of components corresponds to CMYK workspace: the first channel
+        // should contain cyan, the second magenta, the third yellow and the fourth black.
+        for (int chIdx = 0; chIdx < channelList.Count && chIdx < processColorsReorderedIfMissing.Length; chIdx++)
         {
-            var chInfo = channelList[chIdx];
-            switch (chIdx)
+            int pos = FindChannelIndex(channelList, ChannelType.CYAN + chIdx);
+            int slot = processColorsReorderedIfMissing[chIdx];
+            if (pos != slot && pos >= 0)
             {
-                case 0: //First channel should contain "cyan"
-                    if (chInfo.ChannelType != ChannelType.CYAN)
-                    {
-                        int pos = FindChannelIndex(channelList, ChannelType.CYAN);
-                        if (pos >= 0)
-                        {
-                            // The target slot comes from the shifted table, not from chIdx. With
-                            // gaps, the swap can therefore write into an index the loop has
-                            // already passed.
-                            IFileInfo swapWith = channelList[processColorsReorderedIfMissing[0]];
-                            channelList[processColorsReorderedIfMissing[0]] = channelList[pos];
-                            channelList[pos] = swapWith;
-                        }
-                    }
-                    break;
-                case 1: //Second channel should contain "magenta"
-                    {
-                        int pos = FindChannelIndex(channelList, ChannelType.MAGENTA);
-                        if (pos != processColorsReorderedIfMissing[1] && pos >= 0)
-                        {
-                            IFileInfo swapWith = channelList[processColorsReorderedIfMissing[1]];
-                            channelList[processColorsReorderedIfMissing[1]] = channelList[pos];
-                            channelList[pos] = swapWith;
-                        }
-                    }
-                    break;
-                case 2: //Third channel should contain "yellow"
-                    {
-                        int pos = FindChannelIndex(channelList, ChannelType.YELLOW);
-                        if (pos != processColorsReorderedIfMissing[2] && pos >= 0)
-                        {
-                            IFileInfo swapWith = channelList[processColorsReorderedIfMissing[2]];
-                            channelList[processColorsReorderedIfMissing[2]] = channelList[pos];
-                            channelList[pos] = swapWith;
-                        }
-                    }
-                    break;
-                case 3: //Fourth channel should contain "black"
-                    {
-                        int pos = FindChannelIndex(channelList, ChannelType.BLACK);
-                        if (pos != processColorsReorderedIfMissing[3] && pos >= 0)
-                        {
-                            IFileInfo swapWith = channelList[processColorsReorderedIfMissing[3]];
-                            channelList[processColorsReorderedIfMissing[3]] = channelList[pos];
-                            channelList[pos] = swapWith;
-                        }
-                    }
-                    break;
+                // The target slot comes from the shifted table, not from chIdx. With
+                // gaps, the swap can therefore write into an index the loop has
+                // already passed.
+                IFileInfo swapWith = channelList[slot];
+                channelList[slot] = channelList[pos];
+                channelList[pos] = swapWith;
             }
         }
 
