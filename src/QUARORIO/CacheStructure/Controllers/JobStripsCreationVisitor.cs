@@ -178,14 +178,12 @@ namespace QUARORIO.CacheStructure.Controllers
             {
                 return innerRes;
             }
-            List<Guid> colorProcessStdsInImageCollection = new List<Guid>();
             Dictionary<Guid, QUARORIO.CPTypes.ColorProcessing.IColorProcessStandard> colorProcessStdsDictionary = new Dictionary<Guid, QUARORIO.CPTypes.ColorProcessing.IColorProcessStandard>();
             // The dictionary keeps the first image's colour process for each StandardDetailID.
             foreach (IImage img in this.m_rootImages)
             {
-                if (!colorProcessStdsInImageCollection.Contains(img.ColorProcess.StandardDetailID))
+                if (!colorProcessStdsDictionary.ContainsKey(img.ColorProcess.StandardDetailID))
                 {
-                    colorProcessStdsInImageCollection.Add(img.ColorProcess.StandardDetailID);
                     colorProcessStdsDictionary.Add(img.ColorProcess.StandardDetailID, img.ColorProcess);
                 }
             }
@@ -215,7 +213,7 @@ namespace QUARORIO.CacheStructure.Controllers
 
                 // A Custom strip must have a standard that one of the images uses, and that
                 // standard must have a default control strip for the strip's measurement device.
-                if (m_proofStrips[i].StripDefaultType == StripDefaultType.Custom && !colorProcessStdsInImageCollection.Contains(m_proofStrips[i].ColorProcess.StandardDetailID))
+                if (m_proofStrips[i].StripDefaultType == StripDefaultType.Custom && !colorProcessStdsDictionary.ContainsKey(m_proofStrips[i].ColorProcess.StandardDetailID))
                     continue;
                 if (m_proofStrips[i].StripDefaultType == StripDefaultType.Custom)
                 {
@@ -235,7 +233,7 @@ namespace QUARORIO.CacheStructure.Controllers
                 }
                 // Image-reference wedges and vignette wedges are never kept; they are removed and
                 // then rebuilt.
-                if (m_proofStrips[i].TypeOfStrip != StripType.CMYKContoneWedgeImageRef && m_proofStrips[i].TypeOfStrip != StripType.SpotColorWedgeImageRef && m_proofStrips[i].TypeOfStrip != StripType.VignetteWedge && colorProcessStdsInImageCollection.Contains(m_proofStrips[i].ColorProcess.StandardDetailID))
+                if (m_proofStrips[i].TypeOfStrip != StripType.CMYKContoneWedgeImageRef && m_proofStrips[i].TypeOfStrip != StripType.SpotColorWedgeImageRef && m_proofStrips[i].TypeOfStrip != StripType.VignetteWedge && colorProcessStdsDictionary.ContainsKey(m_proofStrips[i].ColorProcess.StandardDetailID))
                 {
                     CompareImageWithJobProofStrip(colorProcessStdsDictionary, indexOfAppropriateJobProofStripCollection, i);
                 }
