@@ -2,7 +2,6 @@ namespace BasicTools.URL
 {
     using System;
     using System.Linq;
-    using System.Text;
 
     public static class UrlCheck
     {
@@ -41,13 +40,7 @@ namespace BasicTools.URL
                 path = pathStart < 0 ? path + ":8080" : path.Insert(pathStart, ":8080");
             }
 
-            var sb = new StringBuilder();
-            if (addHttp)
-            {
-                sb.Append("http://");
-            }
-            sb.Append(path);
-            return sb.ToString();
+            return addHttp ? "http://" + path : path;
         }
     }
 }
