@@ -1241,4 +1241,4 @@ namespace QUARORIO.Shared.Measurement
         }//MakeTestChartImage 
         #endregion
     }
-}//QUARORIO.Shared.Measurement500
+}
