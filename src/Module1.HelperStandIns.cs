@@ -1,4 +1,4 @@
-// Stand-ins for the native module's own helpers that the piece in Module1.cs calls.
+// Stand-ins for the native module's own helpers that the piece in Module1.RuntimeLibrary.cs calls.
 using System;
 using System.Runtime.InteropServices;
 
