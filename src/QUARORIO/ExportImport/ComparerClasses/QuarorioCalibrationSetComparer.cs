@@ -195,7 +195,6 @@ namespace QUARORIO.ExportImport.ComparerClasses
                             }
                             // A match on ID ends the search for this binding, whether or not its
                             // contents were equal.
-                            found = true;
                             break;
                         }
                     }
