@@ -182,13 +182,8 @@ namespace QUARORIO.Db
         {
             locked = false;
 
-            // Returns before the try so ReleaseMutex never runs for a wait that did not succeed.
-            // Releasing a mutex this thread does not own throws.
-            if (!AccessMutex())
-            {
-                return QuarorioResultFactory.GetCustomError(FAILED_TO_ACQUIRE_MUTEX_ERROR_MESSAGE);
-            }
-
+            // The caller, ExclusivelyLockResource, holds the mutex for the whole transaction, so
+            // the check and the inserts below run under it and no other acquire is needed here.
             IQuarorioResult result = QuarorioResultFactory.GetSuccess();
             try
             {
@@ -208,10 +203,10 @@ namespace QUARORIO.Db
 
                 if (!alreadylocked)
                 {
-                    // LockResourcesInternal takes the same mutex again while this method still
+                    // LockResourcesInternal takes the same mutex again while the caller still
                     // owns it. A Mutex is re-entrant for its owning thread, so this does not
                     // block. Each successful AccessMutex is matched by its own ReleaseMutex, and
-                    // the mutex is freed only when the outer finally runs.
+                    // the mutex is freed only when the caller's finally runs.
                     result = this.LockResourcesInternal(accessor, sessionID, resourceIDs, consumerID, comment, out locked);
                 }
             }
@@ -219,10 +214,6 @@ namespace QUARORIO.Db
             {
                 IQuarorioResult dbErrorRes = QuarorioResultFactory.GetErrorFromException(ex);
                 result = QuarorioResultFactory.GetCustomError(FAILED_TO_LOCK_RESOURCES_ERROR_MESSAGE, dbErrorRes);
-            }
-            finally
-            {
-                ReleaseMutex();
             }
 
             return result;
