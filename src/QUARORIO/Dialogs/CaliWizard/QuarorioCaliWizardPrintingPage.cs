@@ -143,8 +143,7 @@ namespace QUARORIO.Dialogs.CaliWizard
                             QuarorioCaliWizardResources.CalibrationPrintModeMismatch,
                             QuarorioCaliWizardResources.SelectAnotherPrintMode));
                         _hasPrintmodeCalibrationMismatch = true;
-                        btnStartPrinting.Enabled = false;
-                        btnPrintAll.Enabled = false;
+                        CheckMeasureStepHasPrint();
                     }
                 }
                 
