@@ -243,9 +243,8 @@ namespace QUARORIO.Controls.ImageLayout
         {
             if (_dbValue != null)
             {
-                // Removing the handler before adding it stops a second subscription when the same
-                // item is set again.
-                _dbValue.ChangeImageState -= _dbValue_ChangeImageState;
+                // A new wrapper has no subscription yet, and the DbValue setter has already
+                // removed this handler, even when the same item is set again, so it is added once.
                 _dbValue.ChangeImageState += _dbValue_ChangeImageState;
             }
         }
