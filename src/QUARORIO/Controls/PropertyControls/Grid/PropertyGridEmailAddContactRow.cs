@@ -67,7 +67,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
 			// push the text to the property.
 			control.HostRow = this;
             _editControl = control;			
-			control.EmailContacts.KeyUp += editControl_KeyPress;
+			control.EmailContacts.KeyUp += editControl_KeyUp;
 			control.AddContactClick += editControl_AddContactClick;
 		}
 
@@ -90,7 +90,7 @@ namespace QUARORIO.Controls.PropertyControls.Grid
 			base.SetPropertyValue(value);
 		}
 		
-		private void editControl_KeyPress(object sender, System.EventArgs e)
+		private void editControl_KeyUp(object sender, System.EventArgs e)
 		{
 			UpdateValue();
 		}
