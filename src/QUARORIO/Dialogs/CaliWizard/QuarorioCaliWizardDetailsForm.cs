@@ -119,15 +119,7 @@ namespace QUARORIO.Dialogs.CaliWizard
                         for (int j = 0; j < nrColumns; j++)
                         {
                             Cell c = source.GetTableData(position, j);
-
-                            if (c != null)
-                            {
-                                singleRow[j] = c.Value;
-                            }
-                            else
-                            {
-                                singleRow[j] = null;
-                            }
+                            singleRow[j] = c != null ? c.Value : null;
                         }
 
                         rowValues.Add(i, singleRow);
