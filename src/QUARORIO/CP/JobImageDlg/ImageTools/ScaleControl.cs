@@ -984,18 +984,19 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 							// current one. Example: OrgWidth 200, OrgHeight 100, val 50 gives a
 							// height of 100 / 200 * 50 = 25. Nothing is queued if the width or the
 							// derived height already matches.
-							if (elem.Layout.Width == val || elem.Layout.Height == elem.Layout.OrgHeight / elem.Layout.OrgWidth * val)
+							double linkedHeight = elem.Layout.OrgHeight / elem.Layout.OrgWidth * val;
+							if (elem.Layout.Width == val || elem.Layout.Height == linkedHeight)
 								break;
-						
-								SetLinkedSize(elem, val, elem.Layout.OrgHeight / elem.Layout.OrgWidth * val, ref setSizeArg1, ref setSizeArg2);
-							
+
+							SetLinkedSize(elem, val, linkedHeight, ref setSizeArg1, ref setSizeArg2);
 						}
 						else
 						{
-							if (elem.Layout.Width == val || elem.Layout.Height == elem.Layout.OrgWidth / elem.Layout.OrgHeight * val)
+							double linkedHeight = elem.Layout.OrgWidth / elem.Layout.OrgHeight * val;
+							if (elem.Layout.Width == val || elem.Layout.Height == linkedHeight)
 								break;
 
-							SetLinkedSize(elem, val, elem.Layout.OrgWidth / elem.Layout.OrgHeight * val, ref setSizeArg1, ref setSizeArg2);
+							SetLinkedSize(elem, val, linkedHeight, ref setSizeArg1, ref setSizeArg2);
 						}
 						break;
 					case ScaleDirection.Height:
@@ -1004,16 +1005,18 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
 							// The guard here needs both the height and the derived width to
 							// differ. In the width branch above, either one matching is enough to
 							// skip.
-							if (elem.Layout.Height != val && elem.Layout.Width != elem.Layout.OrgWidth / elem.Layout.OrgHeight * val)
+							double linkedWidth = elem.Layout.OrgWidth / elem.Layout.OrgHeight * val;
+							if (elem.Layout.Height != val && elem.Layout.Width != linkedWidth)
 							{
-								SetLinkedSize(elem, elem.Layout.OrgWidth / elem.Layout.OrgHeight * val, val, ref setSizeArg1, ref setSizeArg2);
+								SetLinkedSize(elem, linkedWidth, val, ref setSizeArg1, ref setSizeArg2);
 							}
 						}
 						else
 						{
-							if (elem.Layout.Height != val && elem.Layout.Width != elem.Layout.OrgHeight / elem.Layout.OrgWidth * val)
+							double linkedWidth = elem.Layout.OrgHeight / elem.Layout.OrgWidth * val;
+							if (elem.Layout.Height != val && elem.Layout.Width != linkedWidth)
 							{
-								SetLinkedSize(elem, elem.Layout.OrgHeight / elem.Layout.OrgWidth * val, val, ref setSizeArg1, ref setSizeArg2);
+								SetLinkedSize(elem, linkedWidth, val, ref setSizeArg1, ref setSizeArg2);
 							}
 						}
 						break;
