@@ -16,7 +16,7 @@ using Xunit;
 namespace QUARORIO.Tests
 {
     // The job commands of the main window: File > Open reads the default job template's elements; Image > Cancel
-    // on a stored job (JobActionHandler -> IDbGUI).
+    // on a stored job (JobActionHandler -> IDbGUI); an imported job is validated with its frames.
     [Collection("DbSetup")]
     public class JobCommandTests : IDisposable
     {
@@ -103,6 +103,29 @@ namespace QUARORIO.Tests
             Application.Idle -= pressOk;
             Assert.True(shown);
             Assert.Equal(1L, _database.Sql("select count(*) from Frame where JobID = '" + job.ID + "'"));
+        }
+
+        // Answers for each interface property of the type, each answering in turn with defaults.
+        private static object Answers(Type type, params object[] values)
+        {
+            object[] pools = type.GetInterfaces().Concat(new[] { type }).SelectMany(t => t.GetProperties()).Where(p => p.PropertyType.IsInterface).Select(p => new WorkflowCommandTests.Answering(p.PropertyType).GetTransparentProxy()).ToArray();
+            return new WorkflowCommandTests.Answering(type, values.Concat(pools).ToArray()).GetTransparentProxy();
+        }
+
+        [Fact]
+        public void ImportedJobWithAFrameThatHoldsNothingIsValidated()
+        {
+            // A new or imported job is validated (NewJobsStarter) with every frame it holds.
+            var job = new QUARORIO.Caching.JobElements.Job { Name = "Job_E", Layout = new QUARORIO.Caching.JobElements.Layout() };
+            Assert.True(JobTreeAccessorFactory.CreateJobTreeAccessor().AddFrameToJob(job, new QUARORIO.Caching.JobElements.Frame()).Succeeded);
+            // The strips validator takes its profile info from the wrapper factory that the main window registers.
+            QUARORIO.CPTypes.WrapperFactorySingleton.CreateFactory(QUARORIO.CPTypes.WrapperFactoryInstance.CreateFactory((QUARORIO.CPTypes.ProductInfo.IProductInfo)null, new QUARORIO.CPInterop.HFTools()));
+            var system = (IValidationSystem)Answers(typeof(IValidationSystem), Answers(typeof(IWorkflowPools)));
+            IList<QUARORIO.CP.Validation.Interfaces.IValidatorResult<IJobElement>> results = new List<QUARORIO.CP.Validation.Interfaces.IValidatorResult<IJobElement>>();
+
+            var result = new QUARORIO.CacheStructure.Validator.CompleteValidator(job, system).Validate(job, ref results);
+
+            Assert.True(result.Succeeded, result.UserMessage);
         }
 
         [Fact]

@@ -1,16 +1,26 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using QUARORIO.BasicTypes.Types;
+using QUARORIO.CacheStructure.Controllers;
+using QUARORIO.CacheStructure.Controllers.Channels;
 using QUARORIO.Caching.Interfaces;
 using QUARORIO.Caching.JobElements;
+using QUARORIO.CP.Standard;
 using QUARORIO.CPTypes.Layers;
 using QUARORIO.Tools.XML;
+using QUARORIO.Types;
+using QUARORIO.Workflow;
 using Xunit;
 
 namespace QUARORIO.Tests
 {
-    // Job elements as a job holds them: layer jobs ordered for printing, and images written to and read back from
-    // the job's XML.
+    // Job elements as a job holds them: layer jobs ordered for printing, images written to and read back from the
+    // job's XML, a channel's print order after its colour is redefined, the strips of a frame being nested and a
+    // workflow's settings mapped onto an image.
     public class JobElementsTests
     {
         [Fact]
@@ -30,6 +40,59 @@ namespace QUARORIO.Tests
 
             int[] orders = new[] { first, related1, related2, second, third }.Select(l => l.LayerOrder).ToArray();
             Assert.Equal(new[] { 10, 11, 12, 13, 14 }, orders);
+        }
+
+        private static Channel ChannelAt(ChannelType color, int printOrder)
+        {
+            var channel = new Channel { ColorDefinition = new QUARORIO.CPTypes.ColorDefinition.ColorDefinition() };
+            channel.ColorDefinition.ChannelColor = color;
+            channel.ColorDefinition.PrintOrder = printOrder;
+            return channel;
+        }
+
+        // A channel redefined to a profile colour in an image without profile colours goes to the end of the print order.
+        [Fact]
+        public void ChannelRedefinedToAProfileColourWithoutOthersPrintsLast()
+        {
+            var image = new ImageDef();
+            Channel cyan = ChannelAt(ChannelType.Cyan, 0), magenta = ChannelAt(ChannelType.Magenta, 1), yellow = ChannelAt(ChannelType.Yellow, 2);
+            image.Channels = new List<IChannel> { cyan, magenta, yellow };
+            var visitor = FormatterServices.GetUninitializedObject(typeof(OpenColorChannelsRedefinitionVisitor));
+
+            typeof(OpenColorChannelsRedefinitionVisitor).GetMethod("AddColorToMXNBlockIfNeeded", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(visitor, new object[] { cyan, image });
+
+            Assert.Equal(new[] { 2, 0, 1 }, new[] { cyan, magenta, yellow }.Select(c => c.ColorDefinition.PrintOrder).ToArray());
+        }
+
+        // Nesting a frame of three strips on a job whose workflow measures two strips.
+        [Fact]
+        public void FrameWithMoreStripsThanTheWorkflowMeasuresIsVisited()
+        {
+            var job = new Job();
+            job.ColorProcess.PrinterAdvanced = "<PrinterAdvanced />";
+            var frame = new Frame();
+            for (int i = 0; i < 3; i++)
+                frame.AddChild(new Strip());
+            var visitor = new PrinterMeasurementDeviceChangeStripVisitor(job, new List<Guid> { Guid.Empty, Guid.Empty }, null, null, null, null);
+
+            Assert.True(visitor.VisitFrame(frame).Succeeded);
+        }
+
+        // A workflow's settings mapped onto an image of process and spot channels, which has no preprocessing set.
+        [Fact]
+        public void WorkflowSettingsMapOntoAnImageWithASpotChannel()
+        {
+            string defaults = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", "WorkflowDefaults.xml");
+            var workflow = (IWorkflow)WorkflowStructureFactory.Create(File.ReadAllText(defaults));
+            var image = new ImageDef { ColorProcess = new ColorProcessStandard(), SourceImageDescription = new SourceImageDescription { FileName = "spot.pdf", NumberOfPages = 1 } };
+            image.Channels = new List<IChannel> { ChannelAt(ChannelType.Cyan, 0), ChannelAt(ChannelType.DeviceN, 1) };
+            var frame = new Frame();
+            frame.AddChild(image);
+
+            var result = WorkflowToJobPropertiesMappingVisitor.Create(workflow, null).Start(frame);
+
+            Assert.True(result.Succeeded, result.UserMessage);
+            Assert.Null(image.ColorPreprocess);
         }
 
         [Fact]

@@ -718,24 +718,24 @@ namespace QUARORIO.Types
                 // Apply. This is applied along the whole chain.
                 if (string.IsNullOrEmpty(image.SourceImageDescription.EmbeddedProfileName))
                 {
-                    if (image.ColorPreprocess.UseEmbedded == EmbeddedICCProfile.Embedded)
+                    if (image.ColorPreprocess != null && image.ColorPreprocess.UseEmbedded == EmbeddedICCProfile.Embedded)
                     {
                         this.SetUseEmbededProperty(image.ColorPreprocess, EmbeddedICCProfile.AsIs);
                     }
 
-                    if (image.ColorPreprocessForLW.UseEmbedded == EmbeddedICCProfile.Embedded)
+                    if (image.ColorPreprocessForLW != null && image.ColorPreprocessForLW.UseEmbedded == EmbeddedICCProfile.Embedded)
                     {
                         this.SetUseEmbededProperty(image.ColorPreprocessForLW, EmbeddedICCProfile.AsIs);
                     }
                 }
                 else
                 {
-                    if (image.ColorPreprocess.UseEmbedded == EmbeddedICCProfile.Embedded)
+                    if (image.ColorPreprocess != null && image.ColorPreprocess.UseEmbedded == EmbeddedICCProfile.Embedded)
                     {
                         this.SetUseEmbededProperty(image.ColorPreprocess, EmbeddedICCProfile.Apply);
                     }
 
-                    if (image.ColorPreprocessForLW.UseEmbedded == EmbeddedICCProfile.Embedded)
+                    if (image.ColorPreprocessForLW != null && image.ColorPreprocessForLW.UseEmbedded == EmbeddedICCProfile.Embedded)
                     {
                         this.SetUseEmbededProperty(image.ColorPreprocessForLW, EmbeddedICCProfile.Apply);
                     }

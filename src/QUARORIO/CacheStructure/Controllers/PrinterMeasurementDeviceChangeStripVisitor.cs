@@ -160,10 +160,9 @@ namespace QUARORIO.CacheStructure.Controllers
 					}
 				}
 			}
-			else if (_measDevicesFromWf != null && _measDevicesFromWf.Count == 2)
+			else if (_measDevicesFromWf != null && _measDevicesFromWf.Count == 2 && _stripCounter < _measDevicesFromWf.Count)
 			{
-				// A frame with more than two strips makes the counter reach 2, which is outside
-				// the list of two.
+				// Only the first two strips of a frame have a device in the list of two.
 				var measurementDevice = _measDevicesFromWf[_stripCounter];
 				if (!measurementDevice.Equals(Guid.Empty) &&_mainPools.MeasurementDevicePool.IsInternalMeasurementDevice(measurementDevice))
 				{

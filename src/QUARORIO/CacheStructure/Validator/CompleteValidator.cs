@@ -88,9 +88,9 @@ namespace QUARORIO.CacheStructure.Validator
                 if (frameElement is IFrame)
                 {
                     TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Verbose, "***************************");
-                    // Reads the first child without a count check, even when tracing is off, so a
-                    // frame with no children throws here.
-                    TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Verbose, ((IChilds)frameElement).ReadOnlyChildsList[0].ToString());
+                    // The first child is traced only when the frame has one.
+                    if (((IChilds)frameElement).ReadOnlyChildsList.Count > 0)
+                        TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Verbose, ((IChilds)frameElement).ReadOnlyChildsList[0].ToString());
                     TraceIf(DEBUG_COMPLETE_VALIDATOR, TraceLevels.Verbose, "***************************");
 
                     foreach (UpdateGroup updateGroup in _frameValList.Values)

@@ -187,11 +187,11 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
                 }
             }
 
-            // With no MultiICC channel at all, the channel is moved to the end of the order; it
-            // stays put if its order is already 0.
+            // With no MultiICC channel at all, the channel is moved from the start of the order,
+            // where the loop above left it, to its end.
             if (!mxnBlockHit)
             {
-                while (redefinedChannel.ColorDefinition.PrintOrder != 0)
+                while (true)
                 {
                     var next = GetChannelByPrintOrder(image.Channels, redefinedChannel.ColorDefinition.PrintOrder + 1);
                     if (next != null)
