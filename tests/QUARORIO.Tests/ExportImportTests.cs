@@ -37,5 +37,24 @@ namespace QUARORIO.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        // The import of several exported files at once: a first file that fails and a later one that imports leave the
+        // error standing, so OK aborts and cleans up instead of saving every file.
+        [Fact]
+        public void FailedFileOfAMultipleImportStaysAnError()
+        {
+            const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            Type type = typeof(QUARORIO.CP.ExportImportGUI.General.ExportImportMultiselectProgresDialog);
+            object dialog = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
+            GC.SuppressFinalize(dialog);
+            type.GetField("_buttonOK", Private).SetValue(dialog, new System.Windows.Forms.Button());
+            type.GetField("_backgroundWorkerSaveInColorProofResetEvent", Private).SetValue(dialog, new AutoResetEvent(false));
+            var finishTask = type.GetMethod("FinishTask", Private);
+
+            finishTask.Invoke(dialog, new object[] { true });
+            finishTask.Invoke(dialog, new object[] { false });
+
+            Assert.True((bool)type.GetField("_errorOccurred", Private).GetValue(dialog));
+        }
     }
 }

@@ -908,6 +908,35 @@ namespace QUARORIO.Tests
             Assert.Equal(1, tiles);
         }
 
+        // Calibrate printer, scheduled on two printers: each printer runs the first of its queued triggers. A finished wizard of
+        // a printer without queued triggers leaves the queue as it is, and the second printer's finished wizard removes its own
+        // trigger, leaving the first printer's running one queued and not started again.
+        [Fact]
+        public void FinishedCalibrationWizardRemovesOnlyItsPrintersTrigger()
+        {
+            var support = new QUARORIO.CP.CaliWizardTools.AutoCaliWizardSupport();
+            FieldInfo queueField = support.GetType().GetField("_scheduledAutoCaliProcessingQueue", BindingFlags.NonPublic | BindingFlags.Instance);
+            Type itemType = support.GetType().GetNestedType("ScheduledAutoCaliQueueItem", BindingFlags.NonPublic);
+            Guid[] printerIDs = { Guid.NewGuid(), Guid.NewGuid() };
+            foreach (Guid printerID in printerIDs)
+            {
+                var printer = (PrinterBase)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(PrinterBase).Assembly.GetType("QUARORIO.Printers.ESC_P20500"));
+                GC.SuppressFinalize(printer);
+                printer.PrinterID = printerID;
+                object item = Activator.CreateInstance(itemType, printer, new QUARORIO.CP.CaliContainers.CaliContainer(), Guid.NewGuid());
+                object queue = queueField.GetValue(support);
+                queue.GetType().GetMethod("Enqueue").Invoke(queue, new[] { item });
+            }
+            MethodInfo finished = support.GetType().GetMethod("wizard_OnFinished", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            finished.Invoke(support, new object[] { null, new QUARORIO.Shared.Measurement.Events.CaliWizardFinishedEventArgs(false, Guid.NewGuid(), Guid.NewGuid()) });
+            finished.Invoke(support, new object[] { null, new QUARORIO.Shared.Measurement.Events.CaliWizardFinishedEventArgs(false, printerIDs[1], Guid.NewGuid()) });
+
+            var left = ((System.Collections.IEnumerable)queueField.GetValue(support)).Cast<object>()
+                .Select(x => ((PrinterBase)itemType.GetField("Printer").GetValue(x)).PrinterID);
+            Assert.Equal(new[] { printerIDs[0] }, left);
+        }
+
         private sealed class JobListSource : QUARORIO.CPTypes.Interfaces.IListSource
         {
             private readonly string _xml;

@@ -477,5 +477,65 @@ namespace QUARORIO.Tests
                 factory.SetValue(null, null);
             }
         }
+
+        // The Workflows tab's counts per folder: a count of a workflow that is not among the folder's rows (filtered out or
+        // removed) leaves the other rows' counts and the folder's total in place.
+        [Fact]
+        public void OverviewCountsSkipAWorkflowNotInTheFolder()
+        {
+            const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var overview = (QUARORIO.CP.GUIElements.WorkflowOverViewController)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(QUARORIO.CP.GUIElements.WorkflowOverViewController));
+            var container = new QUARORIO.Controls.WorkflowView.DataModel.HfWfUpdateContainer();
+            var hotfolder = new QUARORIO.Controls.WorkflowView.DataModel.HotfolderContainer(Guid.NewGuid());
+            var workflow = new QUARORIO.Controls.WorkflowView.DataModel.WorkflowContainer { ID = Guid.NewGuid() };
+            hotfolder.Workflows.Add(workflow);
+            container.Hotfolders.Add(hotfolder);
+            typeof(QUARORIO.CP.GUIElements.WorkflowOverViewController).GetField("_hfWfUpdateContainer", Private).SetValue(overview, container);
+            typeof(QUARORIO.CP.GUIElements.WorkflowOverViewController).GetField("_workflowView", Private).SetValue(overview, new Answering(typeof(QUARORIO.Controls.WorkflowView.Interfaces.IWorkflowView)).GetTransparentProxy());
+            Guid printer = Guid.NewGuid();
+            var counts = new[]
+            {
+                new QUARORIO.Db.WorkflowPrinterFileCount { HotfolderID = hotfolder.ID, WorkflowID = Guid.NewGuid(), PrinterID = printer, FileCount = 2 },
+                new QUARORIO.Db.WorkflowPrinterFileCount { HotfolderID = hotfolder.ID, WorkflowID = workflow.ID, PrinterID = printer, FileCount = 3 }
+            };
+
+            overview.GetType().GetMethod("ResetImageCountUI", Private).Invoke(overview, new object[] { hotfolder.ID, counts });
+
+            Assert.Equal("3", workflow.CellValues[printer]);
+            Assert.Equal(3, workflow.Total);
+            Assert.Equal("3", hotfolder.CellValues[printer]);
+        }
+
+        // Workflow > Properties, RIP output: a channel screened in lines per inch keeps the common 150 lpi within its range,
+        // one in lines per centimetre its 60 lpcm.
+        [Fact]
+        public void RipOutputScreenRangesFitTheChannelUnit()
+        {
+            using (var page = new QUARORIO.CP.Workflow.OutputRipPrinterSettingsWFCtrl())
+            {
+                var update = page.GetType().GetMethod("UpdateScreenSetListViewItem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                foreach (var channel in new[] { new QUARORIO.Caching.JobElements.ScreenSetChannel { Unit = QUARORIO.BasicTypes.Types.ScreenSizeUnit.lpi, NominalScreenFrequency = 150 },
+                                                new QUARORIO.Caching.JobElements.ScreenSetChannel { Unit = QUARORIO.BasicTypes.Types.ScreenSizeUnit.lpcm, NominalScreenFrequency = 60 } })
+                {
+                    var item = new QUARORIO.Controls.ScreenSetListViewItem();
+                    update.Invoke(page, new object[] { new System.Collections.ArrayList(), channel, item });
+                    Assert.InRange(channel.NominalScreenFrequency, item.MinFormatValue, item.MaxFormatValue);
+                    Assert.True(item.MaxFormatValue < 400, channel.Unit + " up to " + item.MaxFormatValue);
+                }
+            }
+        }
+
+        // The spot set box of a workflow's print settings: a newly chosen input file rebuilds the sets and is reported once.
+        [Fact]
+        public void ChosenSpotSetFileIsReportedOnce()
+        {
+            using (var box = new QUARORIO.CP.SpotColors.SpotSetImportCtrl())
+            {
+                int reported = 0;
+                box.InputPathChanged += (s, e) => reported++;
+                box.InputPath = Path.Combine(Path.GetTempPath(), "spots.db3");
+                Assert.Equal(1, reported);
+            }
+        }
     }
 }

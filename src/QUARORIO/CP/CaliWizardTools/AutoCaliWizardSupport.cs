@@ -45,9 +45,9 @@ namespace QUARORIO.CP.CaliWizardTools
 
         /// <summary>
         /// Holds scheduled triggers for printers whose first maintenance entry calibrates all
-        /// calibrations for the media. The head item is the one whose wizard is running;
-        /// wizard_OnFinished dequeues it and starts the next. This queue is touched without a lock,
-        /// from the calling thread and from the finish handler.
+        /// calibrations for the media. The first item of each printer is the one whose wizard is
+        /// running; wizard_OnFinished removes it and starts that printer's next. This queue is
+        /// touched without a lock, from the calling thread and from the finish handler.
         /// </summary>
         private Queue<ScheduledAutoCaliQueueItem> _scheduledAutoCaliProcessingQueue;
         /// <summary>
@@ -768,18 +768,19 @@ namespace QUARORIO.CP.CaliWizardTools
                 }
             }
 
-            // Pick the next triggered scheduled calibration, if any
-            if (_scheduledAutoCaliProcessingQueue.Count > 0)
+            // Pick the next triggered scheduled calibration of the finished printer, if any
+            var finishedInQueue = _scheduledAutoCaliProcessingQueue.FirstOrDefault(x => x.Printer.PrinterID.Equals(e.printerID));
+            if (finishedInQueue != null)
             {
-                // Removes the trigger for the wizard that just finished, which is assumed to be
-                // the head. Any non-scheduled wizard finishing while the queue is non-empty also
-                // removes an item.
-                _scheduledAutoCaliProcessingQueue.Dequeue();
+                // Removes the trigger for the wizard that just finished: the first one queued for
+                // its printer, which is the one running there. A wizard of a printer without queued
+                // triggers removes nothing.
+                _scheduledAutoCaliProcessingQueue = new Queue<ScheduledAutoCaliQueueItem>(_scheduledAutoCaliProcessingQueue.Where(x => x != finishedInQueue));
 
-                // Start next AutoCali if enqueued. Peek() will return the next element
-                if (_scheduledAutoCaliProcessingQueue.Count > 0)
+                // Start the printer's next AutoCali if enqueued
+                var nextInQueue = _scheduledAutoCaliProcessingQueue.FirstOrDefault(x => x.Printer.PrinterID.Equals(e.printerID));
+                if (nextInQueue != null)
                 {
-                    var nextInQueue = _scheduledAutoCaliProcessingQueue.Peek();
                     // The start result is ignored. If the next trigger fails to start, nothing
                     // advances the queue until another wizard finishes.
                     StartAutomaticCalibration(nextInQueue.Printer, nextInQueue.CaliContainer, nextInQueue.CaliID);

@@ -1949,11 +1949,11 @@ namespace QUARORIO.CP.GUIElements
                         return x.ID == entry.WorkflowID;
                     }
                    );
-                // A count for a workflow not in this folder's rows returns false before the rows
-                // are pushed to the view, so the cleared cells stay unsent until the next reset.
+                // A count for a workflow not in this folder's rows is skipped, so the other rows
+                // are still filled, pushed to the view and totalled.
                 if (lWorkflow == null)
                 {
-                    return false;
+                    continue;
                 }
                 lWorkflow.CellValues[entry.PrinterID] = entry.FileCount.ToString();
                     }

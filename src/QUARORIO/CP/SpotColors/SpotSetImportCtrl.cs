@@ -184,7 +184,6 @@ namespace QUARORIO.CP.SpotColors
 			labelSetSpotColor.Visible = false;
 
 			_ofbInputFile.fileName = string.Empty;
-			_ofbInputFile.FileNameChanged += OnChangeInputPath;
 		}
 
 		public SpotSetImportCtrl(bool readOnly)
@@ -195,7 +194,6 @@ namespace QUARORIO.CP.SpotColors
 			labelSetSpotColor.Visible = false;
 
 			_ofbInputFile.fileName = string.Empty;
-			_ofbInputFile.FileNameChanged += OnChangeInputPath;
 
 			if (readOnly)
 			{

@@ -349,9 +349,9 @@ namespace QUARORIO.CP.Workflow
             iScreenSetListViewItem.DotShape = iScreenSetChannel.DotForm;
             iScreenSetListViewItem.FormatUnit = iScreenSetChannel.Unit;
 
-            // Lpi items get the 5 to 120 range. Any other unit has both bounds multiplied by 2.54,
+            // Lpcm items get the 5 to 120 range. Any other unit has both bounds multiplied by 2.54,
             // giving 12.7 to 304.8.
-            if (iScreenSetListViewItem.FormatUnit == ScreenSizeUnit.lpi)
+            if (iScreenSetListViewItem.FormatUnit == ScreenSizeUnit.lpcm)
             {
                 iScreenSetListViewItem.MinFormatValue = MIN_FORMAT_VALUE;
                 iScreenSetListViewItem.MaxFormatValue = MAX_FORMAT_VALUE;

@@ -525,8 +525,8 @@ namespace QUARORIO.CP.ExportImportGUI.General
 
         private void FinishTask(bool errorOccurred)
         {
-            _errorOccurred = errorOccurred;
-            SetBtnOkImage(errorOccurred);
+            _errorOccurred |= errorOccurred;
+            SetBtnOkImage(_errorOccurred);
             // Releases Import to start the next file. Without this the loop would stay blocked on
             // WaitOne.
             _backgroundWorkerSaveInColorProofResetEvent.Set();
