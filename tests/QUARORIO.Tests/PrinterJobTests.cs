@@ -182,6 +182,25 @@ namespace QUARORIO.Tests
             Assert.Equal(PaperOrientation.Portrait, controller.PaperOrientation);
         }
 
+        // Advanced papers (ControllerFactory.GetAdvancedMedia): asked read-only, the dialog shows the paper's settings in
+        // read-only rows.
+        [Fact]
+        public void AdvancedMediaAskedReadOnlyShowsReadOnlyRows()
+        {
+            PrinterBase printer = AddPrinter("Proof 4900 V");
+            PrinterPoolEnvironment environment;
+            TypePool(out environment);
+            var pools = new WorkflowCommandTests.Answering(typeof(ICPSystemPools), environment.PrinterTypePool, environment.PrinterPaperPool).GetTransparentProxy();
+            var productInfo = new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.ProductInfo.IProductInfo)).GetTransparentProxy();
+            var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), pools, productInfo).GetTransparentProxy();
+            var factory = new QUARORIO.CP.Controller.ControllerFactory(system);
+            using (var dialog = new QUARORIO.CP.SystemSettings.AdvancedMediaProperties())
+            {
+                dialog.Init(factory.GetAdvancedMedia(printer.PrinterTypeID, printer.Media.PaperType, "Proof paper", true, QUARORIO.CPTypes.Enums.DialogAccessLevel.FullAccess));
+                Assert.True(((QUARORIO.Controls.PropertyControls.PropertyEditor)dialog.Controls.Find("_propertyEditor", true)[0]).PropertyRowsReadOnly);
+            }
+        }
+
         // Change paper (PaperChangeDialog): the media list offers only the papers the printer takes (the controller's
         // IsPaperTypeSupported; an adapter printer does not take a user's paper), so no pick is dropped unsaid.
         [Fact]

@@ -116,6 +116,34 @@ namespace QUARORIO.Tests
             }
         }
 
+        // Database > Consistency check, its spot colour check: a spot colour detail whose calibration set is missing
+        // is counted and handed to the dialog's list like the other inconsistencies.
+        [Fact]
+        public void SpotColourCheckCountsADetailWithoutItsCalibrationSet()
+        {
+            var spot = new QUARORIO.CP.SpotColors.SpotColor { Name = "Red" };
+            spot.AddDetail(new QUARORIO.CP.SpotColors.SpotColorDetail(), null);
+            var notFound = new QUARORIO.CPTypes.QuarorioResult.QuarorioResult(QUARORIO.CPTypes.QuarorioResult.QuarorioResultCategory.Error,
+                QUARORIO.CPTypes.QuarorioResult.QuarorioResultType.NotFound) { UserMessage = "Calibration set not found" };
+            var spots = new WorkflowCommandTests.Answering(typeof(ISpotColorPool), (object)new[] { spot }).GetTransparentProxy();
+            var spotActivation = new WorkflowCommandTests.Answering(typeof(ISpotColorActivation), notFound).GetTransparentProxy();
+            var activation = new WorkflowCommandTests.Answering(typeof(QUARORIO.CP.IEntityActivation), spotActivation).GetTransparentProxy();
+            var environment = (QUARORIO.CP.ConsistencyCheck.IConsistencyCheckEnvironment)new WorkflowCommandTests.Answering(
+                typeof(QUARORIO.CP.ConsistencyCheck.IConsistencyCheckEnvironment), spots, activation).GetTransparentProxy();
+
+            var check = new QUARORIO.CP.ConsistencyCheck.SpotcolorCheck(environment);
+            int inconsistencies = 0;
+            var messages = new List<string>();
+            var finished = new System.Threading.ManualResetEventSlim();
+            check.InconsistentChanged += (s, e) => { inconsistencies = e.NumberOfInconsistentItems; messages.AddRange(e.InfoItems.ConvertAll(item => item.ShortMessage)); };
+            check.CheckFinished += (s, e) => finished.Set();
+            check.StartCheck();
+
+            Assert.True(finished.Wait(60000));
+            Assert.Equal(1, inconsistencies);
+            Assert.Equal(new[] { "Calibration set not found" }, messages);
+        }
+
         // Database > Consistency check, its database check as the dialog starts it (ConsistencyCheckDlg: DatabaseCheck on
         // the started system's environment) on a database that DbSetup set up: its version step, the first, gives no
         // message (the repository step after it stops on this database's unset update folder).

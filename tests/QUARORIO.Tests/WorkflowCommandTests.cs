@@ -537,5 +537,38 @@ namespace QUARORIO.Tests
                 Assert.Equal(1, reported);
             }
         }
+
+        // The screen sets the engine lists, two of them.
+        private sealed class ScreenSetEngine : QUARORIO.CPInterop.IInteropScreenSet
+        {
+            public void GetScreenSetList(string path, out string xmlList)
+            {
+                const string set = "<Screenset><CLSID>{0}</CLSID><channel><NominalScreenCount>{1}</NominalScreenCount><DotForm>Euclidian</DotForm></channel></Screenset>";
+                xmlList = "<Screensets>" + string.Format(set, Guid.NewGuid(), 150) + string.Format(set, Guid.NewGuid(), 175) + "</Screensets>";
+            }
+        }
+
+        // The RIP settings of a workflow list the pool's screen sets: a reload waits until a list being read is done
+        // instead of clearing it under the reader.
+        [Fact]
+        public void ScreenSetReloadWaitsForTheListBeingRead()
+        {
+            var translator = new QUARORIO.Util.PathTranslate(new Dictionary<string, string> { { "*FileSystem*", Path.GetTempPath() } }, new Dictionary<string, string>());
+            // The default screen unit is the read channels' own (Microns), so no conversion runs.
+            var defaults = new Answering(typeof(QUARORIO.CPTypes.System.ICPSystemDefaults), QUARORIO.BasicTypes.Types.ScreenSizeUnit.Microns).GetTransparentProxy();
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), translator, defaults).GetTransparentProxy();
+            var interop = (QUARORIO.CPInterop.IInterop)new Answering(typeof(QUARORIO.CPInterop.IInterop), new ScreenSetEngine()).GetTransparentProxy();
+            var pool = new QUARORIO.CP.ScreenSets.ScreenSetPool(system, interop);
+            var reload = new System.Threading.Thread(() => pool.ResetScreenSets());
+            using (IEnumerator<string> names = pool.ScreenSetNameList.GetEnumerator())
+            {
+                Assert.True(names.MoveNext());
+                reload.Start();
+                System.Threading.Thread.Sleep(500);
+                Assert.False(names.MoveNext());
+            }
+            reload.Join();
+            Assert.Equal(2, pool.ScreenSetNameList.Count());
+        }
     }
 }

@@ -31,9 +31,8 @@ namespace QUARORIO.CP.ConsistencyCheck
 
 					//spot database error
 					var spotDBError = Environment.EntityUpdate.SpotActivation.CheckCaliContainers(detail);
-					// A database error skips the file and type checks, and also the inconsistency
-					// count and termination check below, so such details add items but no
-					// inconsistency.
+					// A database error skips the file and type checks; it is counted below as an
+					// inconsistency like the others.
 					if (!spotDBError.Succeeded)
 					{
 						string errorDescription = spotDBError.UserMessage;
@@ -97,16 +96,16 @@ namespace QUARORIO.CP.ConsistencyCheck
 							AddItem(ti);
 							numberOfFailed++;
 						}
+					}
 
-						if (numberOfFailed > 0)
-						{
-							Inconsistencies++;
-							OnInconsistentChanged();
-						}
-						if (IsTerminated)
-						{
-							break;
-						}
+					if (numberOfFailed > 0)
+					{
+						Inconsistencies++;
+						OnInconsistentChanged();
+					}
+					if (IsTerminated)
+					{
+						break;
 					}
 				}
 

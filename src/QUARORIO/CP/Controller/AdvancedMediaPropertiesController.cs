@@ -17,6 +17,7 @@ namespace QUARORIO.CP.Controller
         private string _paperName;
         private string _printerTypeName;
         private IPrinterPaper _printerPaper;
+        private bool _isAdvancedSettingsReadonly;
 
         #region constructors
         /// <summary>
@@ -24,9 +25,11 @@ namespace QUARORIO.CP.Controller
         /// </summary>
         /// <param name="factory"><see cref="ControllerFactory"/> instance. </param>
         /// <param name="dlgAccessLevel"><see cref="DialogAccessLevel"/>  instance.</param>
-        internal AdvancedMediaPropertiesController(ControllerFactory factory, DialogAccessLevel dlgAccessLevel)
+        /// <param name="isAdvancedSettingsReadonly">True if the advanced settings are only shown, not edited.</param>
+        internal AdvancedMediaPropertiesController(ControllerFactory factory, DialogAccessLevel dlgAccessLevel, bool isAdvancedSettingsReadonly)
             : base(factory, dlgAccessLevel, false)
         {
+            _isAdvancedSettingsReadonly = isAdvancedSettingsReadonly;
         }
         #endregion
 
@@ -51,6 +54,17 @@ namespace QUARORIO.CP.Controller
             get
             {
                 return _printerTypeName;
+            }
+        }
+
+        /// <summary>
+        /// Gets whether the advanced settings are read-only.
+        /// </summary>
+        public bool IsAdvancedSettingsReadonly
+        {
+            get
+            {
+                return _isAdvancedSettingsReadonly;
             }
         }
 

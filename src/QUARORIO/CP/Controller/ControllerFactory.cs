@@ -232,7 +232,7 @@ namespace QUARORIO.CP.Controller
         /// <returns></returns>
         public IAdvancedMediaDialogController GetAdvancedMedia(Guid printerTypeId, Guid paperTypeID, string origName, bool isadvacedSettingsReadonly, QUARORIO.CPTypes.Enums.DialogAccessLevel dlgAccessLevel)
         {
-            AdvancedMediaPropertiesController advancedMediaPropertiesController = new AdvancedMediaPropertiesController(this, dlgAccessLevel);
+            AdvancedMediaPropertiesController advancedMediaPropertiesController = new AdvancedMediaPropertiesController(this, dlgAccessLevel, isadvacedSettingsReadonly);
             advancedMediaPropertiesController.Init(printerTypeId, paperTypeID, origName);
             return advancedMediaPropertiesController;
         }

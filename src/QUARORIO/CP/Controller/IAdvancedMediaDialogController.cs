@@ -8,6 +8,7 @@ namespace QUARORIO.CP.Controller
         IPrinterPaper PrinterPaper { get; }
         string PrinterTypeName { get; }
         string OrigName { get; }
+        bool IsAdvancedSettingsReadonly { get; }
 
         void ResetAdvancedPaperSettings();
         /// <summary>

@@ -185,10 +185,7 @@ namespace QUARORIO.CP.ScreenSets
 		{
 			bool ok = true;
 
-			// Cleared before the writer lock is taken, so readers may briefly see an empty list
-			// before the reload holds the lock.
 			_init = false;
-			_screenSetList.Clear();
 			// Without the engine the pool stays uninitialised and every getter returns null or
 			// nothing.
 			if (_interop == null)
@@ -197,6 +194,8 @@ namespace QUARORIO.CP.ScreenSets
 			_lock.AcquireWriterLock(_timeOut);
 			try
 			{
+				// Cleared under the writer lock, so no reader enumerates the list while it changes.
+				_screenSetList.Clear();
 				string path = String.Empty;
 				PathType dummy = PathType.Absolute;
 				// The placeholder path is resolved through the path translator; an empty result

@@ -28,6 +28,7 @@ namespace QUARORIO.CP.SystemSettings
             _controller = controller;
             Icon = controller.ProductIcon;
             Text = string.Format("{0} - {1}", controller.PrinterTypeName, controller.OrigName);
+            _propertyEditor.PropertyRowsReadOnly = controller.IsAdvancedSettingsReadonly;
             _propertyEditor.PropertyObject = controller.PrinterPaper;
         }
 
