@@ -38,6 +38,25 @@ namespace QUARORIO.Tests
             Assert.Equal(new[] { _job }, ((IDbJobAccessManaged)db).GetAllReadyJobIds());
         }
 
+        // The job log entry of a printed job (JobStateObserver.MakeLog): the media used, stored in square metres, is
+        // logged in the system's area unit under that unit's name.
+        [Fact]
+        public void LoggedMediaUsageIsInTheDefaultAreaUnit()
+        {
+            var job = new QUARORIO.Caching.JobElements.Job { Name = "Job_L", Layout = new QUARORIO.Caching.JobElements.Layout() };
+            _database.Sql("insert into JobAccounting (ID, JobID, MediaUsage_sqrm, InkUsage_ml) values (@p0, @p1, 0.9290304, 3)", Guid.NewGuid().ToString(), job.ID.ToString());
+            var pools = new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPSystemPools),
+                new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.IPrinterPool)).GetTransparentProxy(),
+                new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.INestingTemplatePool)).GetTransparentProxy()).GetTransparentProxy();
+            var defaults = new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPSystemDefaults), QUARORIO.BasicTypes.Types.AreaUnit.FeetSq).GetTransparentProxy();
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPSystem),
+                new QUARORIO.CP.SystemImpl.CPSystemDB(_database.ConnectionString), pools, defaults).GetTransparentProxy();
+
+            var info = new QUARORIO.CP.Logger.LogJobInfo(system, job);
+
+            Assert.Equal("Media usage: 10 sqrft", info.MediaUsagePerJob);
+        }
+
         [Fact]
         public void HoldFlagOfAnEarlierJobDoesNotDivertTheNextJob()
         {

@@ -367,8 +367,9 @@ namespace QUARORIO.CP.Amazon
                         {
                             mr.Light = tmpNode.FirstChild.Value;
                         }
-                        // All three values stay 0 when their element is missing.
-                        int spectrumRange = 0;
+                        // The start and step stay 0 when their element is missing; without a range the
+                        // samples are kept as they are (range 1).
+                        int spectrumRange = 1;
                         int increment = 0;
                         int startNm = 0;
                         tmpNode = xDoc.SelectSingleNode(@"MeasurementData/SpectrumRange");

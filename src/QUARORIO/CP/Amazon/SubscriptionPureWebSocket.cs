@@ -361,8 +361,8 @@ namespace QUARORIO.CP.Amazon
             int timeout, CancellationToken token) 
             where T : Acknowledgement
         {
-            // A single receive of at most 1024 bytes; larger messages are not reassembled, and the
-            // truncated text then fails to deserialize and ends the loop.
+            // The first receive takes at most 1024 bytes; the rest of a larger message, or of one
+            // split over several frames, is received below and joined to it.
             var buffer = new byte[1024];
             var receiveTask = socket.ReceiveAsync(new ArraySegment<byte>(buffer), token);
             // The delay is not cancelled, and on timeout the pending receive is left running.
@@ -381,7 +381,15 @@ namespace QUARORIO.CP.Amazon
                 var exc = new SocketClosingException();
                 throw exc;
             }
-            var message = System.Text.Encoding.UTF8.GetString(buffer, 0, receiveTask.Result.Count);
+            var received = new System.IO.MemoryStream();
+            var result = receiveTask.Result;
+            received.Write(buffer, 0, result.Count);
+            while (!result.EndOfMessage)
+            {
+                result = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), token);
+                received.Write(buffer, 0, result.Count);
+            }
+            var message = System.Text.Encoding.UTF8.GetString(received.ToArray());
             Trace(TraceLevels.Verbose, "Receive: " + message);
 
             return DeserializeResponse(message);

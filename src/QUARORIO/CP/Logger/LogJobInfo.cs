@@ -266,7 +266,7 @@ namespace QUARORIO.CP.Logger
 
             if (isUsageRecorded)
             {
-                CPTypes.StaticFct.UnitConverter.Convert(mediaSize, AreaUnit.MeterSq, _cpSystem.SystemDefaults.DefaultAreaUnit);
+                mediaSize = CPTypes.StaticFct.UnitConverter.Convert(mediaSize, AreaUnit.MeterSq, _cpSystem.SystemDefaults.DefaultAreaUnit);
                 // The unit label follows the system's default area unit. Any unit other than sqrm
                 // is labelled as square feet.
                 string areaUnitName = _cpSystem.SystemDefaults.DefaultAreaUnit == AreaUnit.MeterSq

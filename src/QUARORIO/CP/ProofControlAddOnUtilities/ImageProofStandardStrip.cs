@@ -67,7 +67,15 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
                 QUARORIO.CP.Standard.Standard standard = GetUsedStandard(job, image);
                 if (standard != null)
                 {
-                    this.SetProofControlStandardName(standard, cpSystem.ProofControlOutputSettings.ISONormVersion2016);
+                    try
+                    {
+                        this.SetProofControlStandardName(standard, cpSystem.ProofControlOutputSettings.ISONormVersion2016);
+                    }
+                    catch (System.Exception exception)
+                    {
+                        ProofControlStandardName = null;
+                        Logging.Log(exception);
+                    }
                 }
             }
             try
@@ -207,8 +215,8 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities
                 var standardDocument = new XmlDocument();
                 standardDocument.Load(allProofControlStandards[i].FilePathName);
                 // Load throws if a file is missing, and InnerText throws if there is no
-                // Standard/Name node. The constructor does not catch this, so it ends the whole
-                // export for the job.
+                // Standard/Name node. The constructor logs this and leaves the name empty, so the
+                // caller skips the strip.
                 string name = standardDocument.SelectSingleNode("Standard/Name").InnerText;
                 if (!string.IsNullOrEmpty(name))
                 {

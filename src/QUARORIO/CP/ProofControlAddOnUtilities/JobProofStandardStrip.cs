@@ -51,18 +51,24 @@ namespace QUARORIO.CP.ProofControlAddOnUtilities {
                     }
 
                     // Names are joined with ";" and not appended to an empty name; a standard file
-                    // that is missing or lacks Standard/Name throws out of the constructor.
-                    for (int i = 0; i < standardsPC.Count; i++) {
-                        XmlDocument xmlDoc = new XmlDocument();
-                        xmlDoc.Load(standardsPC[i].FilePathName);
-                        string tmp = xmlDoc.SelectSingleNode("Standard/Name").InnerText;
-                        if (!string.IsNullOrEmpty(tmp)) {
-                            // ProofControlStandardName stays null when the detail ID is empty or
-                            // no standard is found.
-                            ProofControlStandardName += tmp;
-                            if (i < standardsPC.Count - 1)
-                                ProofControlStandardName += ";";
+                    // that is missing or lacks Standard/Name is logged and leaves the name empty.
+                    try {
+                        for (int i = 0; i < standardsPC.Count; i++) {
+                            XmlDocument xmlDoc = new XmlDocument();
+                            xmlDoc.Load(standardsPC[i].FilePathName);
+                            string tmp = xmlDoc.SelectSingleNode("Standard/Name").InnerText;
+                            if (!string.IsNullOrEmpty(tmp)) {
+                                // ProofControlStandardName stays null when the detail ID is empty or
+                                // no standard is found.
+                                ProofControlStandardName += tmp;
+                                if (i < standardsPC.Count - 1)
+                                    ProofControlStandardName += ";";
+                            }
                         }
+                    }
+                    catch (Exception ex) {
+                        ProofControlStandardName = null;
+                        Logging.LogException(ex);
                     }
                 }
             }
