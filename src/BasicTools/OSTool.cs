@@ -106,8 +106,8 @@ namespace BasicTools
 							return WindowsVersion.Windows_8;
 					}
 				}
-				// Unrecognised versions throw rather than returning a default, so this property
-				// and WindowsVersionString throw on any OS not listed above.
+				// Unrecognised versions throw rather than returning a default; WindowsVersionString
+				// answers them with the system's own version string.
 				throw new NotImplementedException();
 			}
 		}
@@ -124,8 +124,8 @@ namespace BasicTools
 				switch(Platform)
 				{
 					case Platform.Windows:
-						// This can throw NotImplementedException on Windows versions not listed in
-						// WindowsVersion.
+						// Windows versions not listed in WindowsVersion give the system's own
+						// version string.
 						platform = WindowsVersionString;
 						break;
 
@@ -160,7 +160,16 @@ namespace BasicTools
 		{
 			get
 			{
-				switch(WindowsVersion)
+				WindowsVersion windowsVersion;
+				try
+				{
+					windowsVersion = WindowsVersion;
+				}
+				catch (NotImplementedException)
+				{
+					return Environment.OSVersion.VersionString;
+				}
+				switch(windowsVersion)
 				{					
 					case WindowsVersion.Windows_98:
 						return "Windows 98";					

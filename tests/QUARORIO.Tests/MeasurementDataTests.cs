@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using QUARORIO.Shared.Colors;
 using QUARORIO.Shared.Measurement;
 using QUARORIO.Shared.Measurement.Controls;
+using QUARORIO.Measurement;
 using Xunit;
 
 namespace QUARORIO.Tests
@@ -29,6 +30,35 @@ namespace QUARORIO.Tests
 
             Assert.Equal(new double[] { 0.2, 0.2, 0.2 }, data.GetSpectrum(0));
             Assert.Equal(55, data.GetLab(0)[0]);
+        }
+
+        // A measured strip of one cyan patch, as the strip list hands it to the proof-control standard check.
+        private static QUARORIO.CP.Dialogs.MeasuredStripsGUIContainer CyanStrip(double lightness)
+        {
+            var data = new MeasurementDataWrapper((ushort)0, (ushort)0, 0, 0, true);
+            data.InitData(1);
+            data.SetCmykResults(0, 100, 0, 0, 0);
+            data.SetLabResults(0, lightness, -37, -50);
+            return new QUARORIO.CP.Dialogs.MeasuredStripsGUIContainer("1", "Job", "Image", "Profile", data.GetXml());
+        }
+
+        // Standards: measured strips are checked against the standard's cyan target (CheckMeasurementData); a strip
+        // close to it passes, one far from it fails, and the standard keeps its target.
+        [Fact]
+        public void StripIsCheckedAgainstTheStandardsTargetWhichStays()
+        {
+            var standard = new QUARORIO.CP.Standard.StandardProofControlWrapper();
+            var patch = new QUARORIO.CP.Standard.PatchOfStandard();
+            patch.Ink.Cyan = 100;
+            patch.Ink.Magenta = 0;
+            patch.Ink.Yellow = 0;
+            patch.Ink.Black = 0;
+            patch.ChangeTargetLab(new QUARORIO.BasicTypes.Definitions.Lab(55, -37, -50));
+            standard.Patches.Add(patch);
+
+            Assert.True(global::CPTools.Controller.MeasurementData.CheckMeasurementData(new List<QUARORIO.CP.Dialogs.MeasuredStripsGUIContainer> { CyanStrip(56) }, standard));
+            Assert.False(global::CPTools.Controller.MeasurementData.CheckMeasurementData(new List<QUARORIO.CP.Dialogs.MeasuredStripsGUIContainer> { CyanStrip(75) }, standard));
+            Assert.Equal(55, standard.Patches[0].Target.L);
         }
 
         [Fact]

@@ -232,6 +232,32 @@ namespace QUARORIO.Tests
             }
         }
 
+        // Standards > Upload with "save credentials" ticked: closing the wizard stores the password, not in plain text,
+        // and the next upload wizard is filled with it again.
+        [Fact]
+        public void SavedUploadPasswordIsStoredUnreadableAndFillsTheNextWizard()
+        {
+            var upload = new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.Interfaces.EntityUpdateSystem.IUploadController)).GetTransparentProxy();
+            var entityUpdate = new WorkflowCommandTests.Answering(typeof(QUARORIO.CP.IEntityUpdate), upload).GetTransparentProxy();
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), _db, entityUpdate).GetTransparentProxy();
+            var factory = new QUARORIO.CP.Controller.ControllerFactory(system);
+            var model = new QUARORIO.CPTypes.UploadContainerWizard.UploadContainerWizardModel();
+            var wizard = new global::CPTools.Controller.Upload.UploadControllerUI(factory);
+            wizard.Init(model);
+            model.SaveCredentials = true;
+            model.UploadUserName = "proofer";
+            model.UploadPassword = "Secret-42";
+            wizard.SaveCredentialsToDB();
+
+            string stored;
+            Assert.True(_db.DBCommon.ReadDbInfo("Upload", "UploadPassword", out stored));
+            Assert.DoesNotContain("Secret-42", stored);
+            var next = new QUARORIO.CPTypes.UploadContainerWizard.UploadContainerWizardModel();
+            new global::CPTools.Controller.Upload.UploadControllerUI(factory).Init(next);
+            Assert.Equal("proofer", next.UploadUserName);
+            Assert.Equal("Secret-42", next.UploadPassword);
+        }
+
         // What the hotfolder engine stores its strips through (the program's own database here).
         private sealed class StripDatabase : QUARORIO.Db.IDbForHfTools
         {

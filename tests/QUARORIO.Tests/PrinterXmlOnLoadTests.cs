@@ -21,5 +21,18 @@ namespace QUARORIO.Tests
             Assert.Equal(hardware, loaded.GetHardwareXml());
             Assert.Equal(settings, loaded.GetSettingsXml());
         }
+
+        // A printer's dates (last calibration, maintenance runs) are written to its XML and read back whole, seconds
+        // and fractions included.
+        [Fact]
+        public void PrinterDateIsReadBackAsWritten()
+        {
+            var calibrated = new System.DateTime(2026, 3, 14, 13, 45, 30, 250, System.DateTimeKind.Local);
+            string text = QUARORIO.Tools.XML.QUARORIOXmlSerializePropertyAttribute.GetPropertyString(calibrated, typeof(System.DateTime));
+
+            object read = QUARORIO.Tools.XML.QUARORIOXmlSerializePropertyAttribute.GetPropertyObject(text, typeof(System.DateTime));
+            Assert.Equal(calibrated, read);
+            Assert.Equal(System.DateTimeKind.Local, ((System.DateTime)read).Kind);
+        }
     }
 }

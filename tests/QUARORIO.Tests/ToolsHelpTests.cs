@@ -102,5 +102,12 @@ namespace QUARORIO.Tests
                 Assert.Contains(QUARORIO.Localized.Resources.Properties.Resources.About_CPU_SIMD_capabilities, rows);
             }
         }
+
+        // The name of a system that the list of Windows versions doesn't know (this one) is its own version string.
+        [Fact]
+        public void UnlistedSystemIsNamedByItsVersionString()
+        {
+            Assert.Equal(Environment.OSVersion.VersionString, global::BasicTools.OSTool.WindowsVersionString);
+        }
     }
 }

@@ -41,16 +41,12 @@ namespace CPTools.Controller
 						double[] tempcmyk = measurementConversion.GetCmyk(j);
 						Cmyk ss = new Cmyk(tempcmyk[0], tempcmyk[1], tempcmyk[2], tempcmyk[3]);
 
-						// When the same ink occurs several times in a strip, the last match wins
-						// both as the compared value and as the new target.
-						if (standard.Patches[i].Ink.Equals(ss))
+						// When the same ink occurs several times in a strip, the last match is
+						// the compared value; the standard's target stays as it is.
+						if (ss.Equals(new Cmyk(standard.Patches[i].Ink.Cyan, standard.Patches[i].Ink.Magenta, standard.Patches[i].Ink.Yellow, standard.Patches[i].Ink.Black)))
 						{
 							double[] templab = measurementConversion.GetLab(j);
 							sum = new Lab(templab[0], templab[1], templab[2]);
-							// The target is replaced with the measured value before the delta is
-							// taken, so the delta below compares the patch with the last match
-							// found.
-							standard.Patches[i].ChangeTargetLab(sum);
 						}
 					}
 					if (sum == null)
@@ -100,7 +96,7 @@ namespace CPTools.Controller
 						Cmyk cmyk = new Cmyk(tempcmyk[0], tempcmyk[1], tempcmyk[2], tempcmyk[3]);
 
 						//if the i-th patch is the same as the i-th patchest in the measurement data -> works correctly!
-						if (standard.Patches[i].Ink.Equals(cmyk))
+						if (cmyk.Equals(new Cmyk(standard.Patches[i].Ink.Cyan, standard.Patches[i].Ink.Magenta, standard.Patches[i].Ink.Yellow, standard.Patches[i].Ink.Black)))
 						{
 							double[] templab = measurementConversion.GetLab(i);
 							//setting lab value of the actual patch to the actual value in the standard
@@ -116,7 +112,7 @@ namespace CPTools.Controller
 								tempcmyk = measurementConversion.GetCmyk(j);
 								cmyk = new Cmyk(tempcmyk[0], tempcmyk[1], tempcmyk[2], tempcmyk[3]);
 
-								if (standard.Patches[i].Ink.Equals(cmyk))
+								if (cmyk.Equals(new Cmyk(standard.Patches[i].Ink.Cyan, standard.Patches[i].Ink.Magenta, standard.Patches[i].Ink.Yellow, standard.Patches[i].Ink.Black)))
 								{
 									double[] templab = measurementConversion.GetLab(j);
 									Lab sum = new Lab(templab[0], templab[1], templab[2]);
@@ -152,7 +148,7 @@ namespace CPTools.Controller
 						Cmyk cmyk = new Cmyk(tempcmyk[0], tempcmyk[1], tempcmyk[2], tempcmyk[3]);
 
 						//if the i-th patch is the same as the i-th patchest in the measurement data -> works correctly!
-						if (standard.Patches[i].Ink.Equals(cmyk))
+						if (cmyk.Equals(new Cmyk(standard.Patches[i].Ink.Cyan, standard.Patches[i].Ink.Magenta, standard.Patches[i].Ink.Yellow, standard.Patches[i].Ink.Black)))
 						{
 							double[] templab = measurementConversion.GetLab(i);
 							Lab lab = new Lab(templab[0], templab[1], templab[2]);
@@ -170,7 +166,7 @@ namespace CPTools.Controller
 								tempcmyk = measurementConversion.GetCmyk(j);
 								cmyk = new Cmyk(tempcmyk[0], tempcmyk[1], tempcmyk[2], tempcmyk[3]);
 
-								if (standard.Patches[i].Ink.Equals(cmyk))
+								if (cmyk.Equals(new Cmyk(standard.Patches[i].Ink.Cyan, standard.Patches[i].Ink.Magenta, standard.Patches[i].Ink.Yellow, standard.Patches[i].Ink.Black)))
 								{
 									double[] templab = measurementConversion.GetLab(j);
 									Lab lab = new Lab(templab[0], templab[1], templab[2]);

@@ -236,7 +236,7 @@ namespace CPTools.Updates
             {
                 get
                 {
-                    return _state != DownloadState.NotChecked && _state != DownloadState.Successful;
+                    return _state != DownloadState.NotChecked && _state != DownloadState.Successful && _state != DownloadState.Done;
                 }
             }
 

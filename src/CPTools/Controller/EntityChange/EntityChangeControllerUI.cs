@@ -3,6 +3,8 @@ using QUARORIO.CPTypes.Enums;
 using QUARORIO.CPTypes.Interfaces.Controller.EntityChange;
 using QUARORIO.CPTypes.UploadContainerWizard;
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using QUARORIO.CPTypes.Interfaces.FileLoadService;
 
 namespace CPTools.Controller.EntityChange
@@ -76,7 +78,7 @@ namespace CPTools.Controller.EntityChange
                 {
                     ////save credentials
                     CPSystem.SystemDB.DBCommon.WriteDbInfo(Upload_TitleKey, InfoDetails_UploadUserName, Model.UploadUserName);
-                    CPSystem.SystemDB.DBCommon.WriteDbInfo(Upload_TitleKey, InfoDetails_UploadPassword, Model.UploadPassword);
+                    CPSystem.SystemDB.DBCommon.WriteDbInfo(Upload_TitleKey, InfoDetails_UploadPassword, Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(Model.UploadPassword), null, DataProtectionScope.CurrentUser)));
                 }
                 else
                 {
@@ -110,6 +112,7 @@ namespace CPTools.Controller.EntityChange
                 {
                     CPSystem.SystemDB.DBCommon.ReadDbInfo(Upload_TitleKey, InfoDetails_UploadUserName, out userName);
                     CPSystem.SystemDB.DBCommon.ReadDbInfo(Upload_TitleKey, InfoDetails_UploadPassword, out userPass);
+                    userPass = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(userPass), null, DataProtectionScope.CurrentUser));
                     
                 }
 

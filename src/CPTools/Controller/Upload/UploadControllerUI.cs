@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Security.Cryptography;
+using System.Text;
 
 using BasicTools.Logging;
 using CP = QUARORIO.CP.Controller;
@@ -100,7 +102,7 @@ namespace CPTools.Controller.Upload
         if(saveCredentials)
         {
             CPSystem.SystemDB.DBCommon.WriteDbInfo(Upload_TitleKey, InfoDetails_UploadUserName, Model.UploadUserName);
-            CPSystem.SystemDB.DBCommon.WriteDbInfo(Upload_TitleKey, InfoDetails_UploadPassword, Model.UploadPassword);
+            CPSystem.SystemDB.DBCommon.WriteDbInfo(Upload_TitleKey, InfoDetails_UploadPassword, Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(Model.UploadPassword), null, DataProtectionScope.CurrentUser)));
         }
         else
         {
@@ -153,6 +155,7 @@ namespace CPTools.Controller.Upload
         {
           this.CPSystem.SystemDB.DBCommon.ReadDbInfo(Upload_TitleKey, InfoDetails_UploadUserName, out userNameDb);
           this.CPSystem.SystemDB.DBCommon.ReadDbInfo(Upload_TitleKey, InfoDetails_UploadPassword, out userPasswordDb);
+          userPasswordDb = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(userPasswordDb), null, DataProtectionScope.CurrentUser));
         }
         Model.SaveCredentials = saveCredentials;
         Model.UploadUserName = userNameDb;

@@ -171,9 +171,9 @@ namespace QUARORIO.Tools.XML
 
           return "false";
         }
-        // The short "g" pattern drops seconds, so a value read back loses its seconds and smaller
-        // parts, e.g. 13:45:30 returns as 13:45.
-        if (t.Equals(typeof(DateTime))) return ((DateTime)value).ToString("g", DateTimeFormatInfo.InvariantInfo); // "g" short date/time pattern, InvariantInfo for short digits - compatible across locales
+        // The round-trip "o" pattern keeps seconds, fractions and the kind, so a value reads back
+        // unchanged, e.g. 13:45:30.5 returns as 13:45:30.5.
+        if (t.Equals(typeof(DateTime))) return ((DateTime)value).ToString("o", DateTimeFormatInfo.InvariantInfo); // "o" round-trip pattern, InvariantInfo - compatible across locales
         if (t.Equals(typeof(Int32)) || t.Equals(typeof(Byte)) || t.Equals(typeof(Int64)) || t.Equals(typeof(UInt32)) || t.Equals(typeof(UInt64)) || t.Equals(typeof(SByte)) || t.Equals(typeof(Int16)) || t.Equals(typeof(UInt16)) || t.Equals(typeof(int)) || t.Equals(typeof(uint)) || t.Equals(typeof(long)) || t.Equals(typeof(ulong)) || t.Equals(typeof(byte)) || t.Equals(typeof(sbyte))) return value.ToString();
 
       }
@@ -231,9 +231,9 @@ namespace QUARORIO.Tools.XML
         }
         if (t.Equals(typeof(DateTime)))
         {
-          // "g" short date/time pattern, InvariantInfo for short digits - compatible across locales
+          // "o" round-trip pattern (and the older "g" short pattern), InvariantInfo - compatible across locales
           DateTime result;
-          if (!DateTime.TryParse(text, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out result))
+          if (!DateTime.TryParse(text, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.RoundtripKind, out result))
           {
             System.Diagnostics.Trace.TraceError(string.Format("{0}: {1}: {2}", "QUARORIOXmlSerializePropertyAttribute", "GetPropertyObject", "Wrong DateTime string in Xml"));
             return null;
