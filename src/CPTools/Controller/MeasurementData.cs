@@ -20,6 +20,14 @@ namespace CPTools.Controller
 		private const double HighDiffernceTreshold = 5;
 
 		/// <summary>
+		/// The patch's ink as CMYK, so that it compares with a measured patch through Cmyk.Equals.
+		/// </summary>
+		private static Cmyk InkCmyk(PCIMultiColorIndex ink)
+		{
+			return new Cmyk(ink.Cyan, ink.Magenta, ink.Yellow, ink.Black);
+		}
+
+		/// <summary>
 		/// Returns false as soon as any standard patch has no matching CMYK patch in a strip, or
 		/// differs from it by more than the threshold.
 		/// </summary>
@@ -43,7 +51,7 @@ namespace CPTools.Controller
 
 						// When the same ink occurs several times in a strip, the last match is
 						// the compared value; the standard's target stays as it is.
-						if (ss.Equals(new Cmyk(standard.Patches[i].Ink.Cyan, standard.Patches[i].Ink.Magenta, standard.Patches[i].Ink.Yellow, standard.Patches[i].Ink.Black)))
+						if (ss.Equals(InkCmyk(standard.Patches[i].Ink)))
 						{
 							double[] templab = measurementConversion.GetLab(j);
 							sum = new Lab(templab[0], templab[1], templab[2]);
@@ -96,7 +104,7 @@ namespace CPTools.Controller
 						Cmyk cmyk = new Cmyk(tempcmyk[0], tempcmyk[1], tempcmyk[2], tempcmyk[3]);
 
 						//if the i-th patch is the same as the i-th patchest in the measurement data -> works correctly!
-						if (cmyk.Equals(new Cmyk(standard.Patches[i].Ink.Cyan, standard.Patches[i].Ink.Magenta, standard.Patches[i].Ink.Yellow, standard.Patches[i].Ink.Black)))
+						if (cmyk.Equals(InkCmyk(standard.Patches[i].Ink)))
 						{
 							double[] templab = measurementConversion.GetLab(i);
 							//setting lab value of the actual patch to the actual value in the standard
@@ -112,7 +120,7 @@ namespace CPTools.Controller
 								tempcmyk = measurementConversion.GetCmyk(j);
 								cmyk = new Cmyk(tempcmyk[0], tempcmyk[1], tempcmyk[2], tempcmyk[3]);
 
-								if (cmyk.Equals(new Cmyk(standard.Patches[i].Ink.Cyan, standard.Patches[i].Ink.Magenta, standard.Patches[i].Ink.Yellow, standard.Patches[i].Ink.Black)))
+								if (cmyk.Equals(InkCmyk(standard.Patches[i].Ink)))
 								{
 									double[] templab = measurementConversion.GetLab(j);
 									Lab sum = new Lab(templab[0], templab[1], templab[2]);
@@ -148,7 +156,7 @@ namespace CPTools.Controller
 						Cmyk cmyk = new Cmyk(tempcmyk[0], tempcmyk[1], tempcmyk[2], tempcmyk[3]);
 
 						//if the i-th patch is the same as the i-th patchest in the measurement data -> works correctly!
-						if (cmyk.Equals(new Cmyk(standard.Patches[i].Ink.Cyan, standard.Patches[i].Ink.Magenta, standard.Patches[i].Ink.Yellow, standard.Patches[i].Ink.Black)))
+						if (cmyk.Equals(InkCmyk(standard.Patches[i].Ink)))
 						{
 							double[] templab = measurementConversion.GetLab(i);
 							Lab lab = new Lab(templab[0], templab[1], templab[2]);
@@ -166,7 +174,7 @@ namespace CPTools.Controller
 								tempcmyk = measurementConversion.GetCmyk(j);
 								cmyk = new Cmyk(tempcmyk[0], tempcmyk[1], tempcmyk[2], tempcmyk[3]);
 
-								if (cmyk.Equals(new Cmyk(standard.Patches[i].Ink.Cyan, standard.Patches[i].Ink.Magenta, standard.Patches[i].Ink.Yellow, standard.Patches[i].Ink.Black)))
+								if (cmyk.Equals(InkCmyk(standard.Patches[i].Ink)))
 								{
 									double[] templab = measurementConversion.GetLab(j);
 									Lab lab = new Lab(templab[0], templab[1], templab[2]);
