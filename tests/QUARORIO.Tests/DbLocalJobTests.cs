@@ -3,6 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using CPTools.Pools;
 using QUARORIO.CPTypes.Classes;
+using QUARORIO.CPTypes.GalvaFen.DTO;
 using QUARORIO.CPTypes.QuarorioResult;
 using QUARORIO.Db;
 using QUARORIO.Workflow;
@@ -137,6 +138,45 @@ namespace QUARORIO.Tests
                 id.ToString(), Guid.NewGuid().ToString(), Guid.NewGuid().ToString(), Guid.NewGuid().ToString());
             Assert.True(_db.GetEntityConversionRelationRules(out string xml));
             Assert.Contains("<ID>" + id + "</ID>", xml);
+        }
+
+        // The GalvaFen download lists: the container list reads the stored containers, not the workflows.
+        [Fact]
+        public void GalvaFenContainerListHoldsTheStoredContainer()
+        {
+            IDbGalvaFen galvaFen = new QUARORIO.Db.GalvaFen.DbGalvaFen(new DbAccessFactory(_database.ConnectionString), null, null);
+            var container = new DTOGalvaFenContainer { ID = Guid.NewGuid(), ContainerId = Guid.NewGuid(), Name = "Coated" };
+            Assert.True(galvaFen.AddOrUpdateGalvaFenItem(container));
+            Assert.True(galvaFen.AddOrUpdateGalvaFenItem(new DTOGalvaFenWorkflow { ID = Guid.NewGuid(), WorkflowId = Guid.NewGuid(), Name = "Proofs" }));
+
+            Assert.True(galvaFen.GetGalvaFenContainers(out var containers));
+            Assert.Equal(container.ContainerId, Assert.IsType<DTOGalvaFenContainer>(Assert.Single(containers)).ContainerId);
+        }
+
+        // A read access left undisposed is cleaned up by its finalizer; a cleanup that fails there (its pool refuses the
+        // connection back) is logged and does not leave the finalizer, where it would end the program.
+        [Fact]
+        public void FinalizerOfAnUndisposedReadAccessWhoseCleanupFailsDoesNotThrow()
+        {
+            Type readonlyType = typeof(DbAccessFactory).GetNestedType("Readonly", System.Reflection.BindingFlags.NonPublic);
+            var access = (IDbCustomizeableReadonly)Activator.CreateInstance(readonlyType, QUARORIO.BasicTools.Diagnostics.ColorProofProductProcess.Any, new RefusingPool(_database.ConnectionString));
+            Assert.NotNull(access.Select(("SELECT 1", new System.Data.Common.DbParameter[0])));
+
+            readonlyType.GetMethod("Finalize", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(access, null);
+        }
+
+        // The database's pool, except that it refuses the connections given back.
+        private sealed class RefusingPool : QUARORIO.CPTypes.Interfaces.Db.IDbConnectionPool
+        {
+            private readonly QUARORIO.CPTypes.Interfaces.Db.IDbConnectionPool _pool;
+            public RefusingPool(QUARORIO.CPTypes.DB.ConnectionStringBase connectionString) { _pool = QUARORIO.CPTypes.DB.DbConnectionPoolManager.GetPool(connectionString); }
+            public string DataSource => _pool.DataSource;
+            public QUARORIO.CPTypes.Interfaces.Db.IDbAdaption Adaption => _pool.Adaption;
+            public System.Data.Common.DbConnection GetConnection() => _pool.GetConnection();
+            public void ReleaseConnection(System.Data.Common.DbConnection connection) => throw new InvalidOperationException("The pool is closed.");
+            public void DisposeConnection(System.Data.Common.DbConnection connection) => _pool.DisposeConnection(connection);
+            public System.Data.Common.DbDataAdapter CreateDataAdapter(EventHandler<System.Data.Common.RowUpdatedEventArgs> handlerRowUpdated) => _pool.CreateDataAdapter(handlerRowUpdated);
+            public System.Data.Common.DbCommand CreateCommand() => _pool.CreateCommand();
         }
     }
 }

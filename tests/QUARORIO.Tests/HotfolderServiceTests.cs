@@ -219,5 +219,17 @@ namespace QUARORIO.Tests
             Assert.Equal(2L, _database.Sql("select count(*) from Frame where ImageDefXml like '%proof_b.pdf%<Width>70.55%<PageNo>2</PageNo>%'"));
             Assert.Equal((long)FileStatus.Error, _database.Sql("select Status from File where URL like '%proof_c.tif'"));
         }
+
+        // Resetting the file type flag of a hotfolder file whose params have no flag leaves them as they are.
+        [Fact]
+        public void ResettingTheFileTypeFlagOfParamsWithoutOneKeepsThem()
+        {
+            string paramsXml = "<Properties><page><id>" + Guid.NewGuid() + "</id></page></Properties>";
+            var file = new QUARORIO.Db.Entities.HFCombineFile { paramsStr = paramsXml };
+
+            file.ResetFileTypeFlag();
+
+            Assert.Equal(paramsXml, file.paramsStr);
+        }
     }
 }

@@ -220,7 +220,14 @@ namespace QUARORIO.Db
 			{
 				// Cleanup still runs from the finalizer as a last resort for undisposed accessors.
 				_log.TraceIf(!_disposed, TraceLevels.Error, "Finalizing undisposed database accessor"); // test flag: literature states this should never happen and is faulty
-				CallCleanUp();
+				// A failed cleanup is logged by CallCleanUp; thrown on from here it would end the process.
+				try
+				{
+					CallCleanUp();
+				}
+				catch (Exception)
+				{
+				}
 			}
 
 

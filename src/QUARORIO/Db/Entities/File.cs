@@ -86,8 +86,8 @@ namespace QUARORIO.Db.Entities
         }
 
         /// <summary>
-        /// Sets Properties/fileTypeFlag to 1. Unparseable XML leaves paramsStr unchanged, and a
-        /// missing node throws NullReferenceException, which none of the catches handle.
+        /// Sets Properties/fileTypeFlag to 1. Unparseable XML or a missing node leaves paramsStr
+        /// unchanged.
         /// </summary>
         public void ResetFileTypeFlag()
         {
@@ -98,7 +98,10 @@ namespace QUARORIO.Db.Entities
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(this.paramsStr);
 
-                doc.SelectSingleNode("Properties/fileTypeFlag").InnerXml = "1";
+                XmlNode flag = doc.SelectSingleNode("Properties/fileTypeFlag");
+                if (flag == null)
+                    return;
+                flag.InnerXml = "1";
                 this.paramsStr = doc.InnerXml;
             }
             catch (FormatException) { }

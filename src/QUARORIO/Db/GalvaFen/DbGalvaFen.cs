@@ -522,10 +522,6 @@ namespace QUARORIO.Db.GalvaFen
             });
         }
 
-        /// <summary>
-        /// Containers are read through the same workflows query, so this returns exactly what
-        /// GetGalvaFenWorkflows returns.
-        /// </summary>
         bool IDbGalvaFen.GetGalvaFenContainers(out List<DTOGalvaFenItem> galvaFenContainers)
         {
             Trace(TraceLevels.Verbose, "GetGalvaFenContainers");
@@ -534,7 +530,7 @@ namespace QUARORIO.Db.GalvaFen
             {
                 using (IDbCustomizeableReadonly ts = this.Factory.BeginReadOnlyAccess())
                 {
-                    return this.GalvaFenAccess.GetGalvaFenWorkflows(ts, out localGalvaFenContainers);
+                    return this.GalvaFenAccess.GetGalvaFenContainers(ts, out localGalvaFenContainers);
                 }
             });
         }

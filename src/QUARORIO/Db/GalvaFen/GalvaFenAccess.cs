@@ -781,7 +781,7 @@ namespace QUARORIO.Db.GalvaFen
                     workflow = new DTOGalvaFenWorkflow();
                 }
 
-                workflow.ID = (Guid)dRow["ID"];
+                workflow.ID = new Guid(dRow["ID"].ToString());
                 if (!string.IsNullOrEmpty(dRow["ItemID"].ToString()))
                 {
                     if (itemType == GalvaFenItemType.Container)
@@ -916,7 +916,7 @@ namespace QUARORIO.Db.GalvaFen
                 {
 
                     DTOGalvaFenWorkflow wflow = new DTOGalvaFenWorkflow();
-                    wflow.ID = (Guid)dRow["ID"];
+                    wflow.ID = new Guid(dRow["ID"].ToString());
                     if (!string.IsNullOrEmpty(dRow["ItemID"].ToString()))
                     {
                         wflow.WorkflowId = new Guid(dRow["ItemID"].ToString());
@@ -967,7 +967,7 @@ namespace QUARORIO.Db.GalvaFen
                 {
 
                     DTOGalvaFenContainer container = new DTOGalvaFenContainer();
-                    container.ID = (Guid)dRow["ID"];
+                    container.ID = new Guid(dRow["ID"].ToString());
                     if (!string.IsNullOrEmpty(dRow["ItemID"].ToString()))
                     {
                         container.ContainerId = new Guid(dRow["ItemID"].ToString());
@@ -1020,7 +1020,7 @@ namespace QUARORIO.Db.GalvaFen
             {
 
                 galvaFenWorkflow = new DTOGalvaFenWorkflow();
-                galvaFenWorkflow.ID = (Guid)dRow["ID"];
+                galvaFenWorkflow.ID = new Guid(dRow["ID"].ToString());
                 ((DTOGalvaFenWorkflow)galvaFenWorkflow).WorkflowId = new Guid(dRow["ItemID"].ToString());
                 galvaFenWorkflow.Name = dRow["Name"].ToString().Trim();
                 galvaFenWorkflow.Attribute = dRow["Attribute"].ToString().Trim();
@@ -1063,7 +1063,7 @@ namespace QUARORIO.Db.GalvaFen
             {
 
                 galvaFenWorkflow = new DTOGalvaFenWorkflow();
-                galvaFenWorkflow.ID = (Guid)dRow["ID"];
+                galvaFenWorkflow.ID = new Guid(dRow["ID"].ToString());
                 ((DTOGalvaFenWorkflow)galvaFenWorkflow).WorkflowId = new Guid(dRow["ItemID"].ToString());
                 galvaFenWorkflow.Name = dRow["Name"].ToString().Trim();
                 galvaFenWorkflow.Attribute = dRow["Attribute"].ToString().Trim();
