@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using DbSetup.Cmd;
 using Xunit;
 
@@ -28,6 +29,25 @@ namespace QUARORIO.Tests
                 Assert.Equal(0, new SetupConsole().Run(new[] { "restore", "-name", name, "-b" }));
                 File.Delete(backup);
                 Assert.True(File.Exists(db.File));
+            }
+        }
+
+        // Encoding a file (the console's encode step) writes the ".upd" file beside it and ends with the success code.
+        [Fact]
+        public void EncodeWritesTheUpdateFileAndReturnsSuccess()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            File.WriteAllText(file, "abc");
+            try
+            {
+                object code = typeof(SetupConsole).GetMethod("Encode", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new SetupConsole(), new object[] { file });
+                Assert.Equal(0, code);
+                Assert.True(File.Exists(file + ".upd"));
+            }
+            finally
+            {
+                File.Delete(file);
+                File.Delete(file + ".upd");
             }
         }
     }

@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Concurrent;
 using System.Data.SQLite;
+using System.Reflection;
 using System.Threading;
 using DbUpdatesLib;
 using Microsoft.Win32;
@@ -95,6 +97,33 @@ namespace QUARORIO.Tests
                     system.DeactivateColorProofSystem();
                     system.CleanUp();
                     system.DisposeForTest();
+                    if (old == null) key.DeleteValue("DBInit"); else key.SetValue("DBInit", old);
+                }
+            }
+        }
+
+        // The job creator's updates collector (JCSystem.Init starts it, CleanUp stops it) watches none of its tables once
+        // stopped. It watches the database DbSetup names in DBInit; the value is put back after.
+        [Fact]
+        public void StoppedJobCreatorCollectorWatchesNoTable()
+        {
+            using (var database = new DbSetupDatabase("j"))
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\QUARORIO\System"))
+            {
+                object old = key.GetValue("DBInit");
+                key.SetValue("DBInit", "Data Source=" + database.File + ";");
+                try
+                {
+                    var collector = new QUARORIO.JobCreator.Controllers.JCUpdatesCollector();
+                    Assert.True(collector.Start());
+                    Assert.True(collector.Stop());
+
+                    const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+                    object engine = collector.GetType().GetField("_updatesEngine", Private).GetValue(collector);
+                    Assert.Empty((IDictionary)typeof(UpdatesEngineBase).GetField("_observers", Private).GetValue(engine));
+                }
+                finally
+                {
                     if (old == null) key.DeleteValue("DBInit"); else key.SetValue("DBInit", old);
                 }
             }

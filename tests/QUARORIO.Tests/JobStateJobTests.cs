@@ -68,5 +68,19 @@ namespace QUARORIO.Tests
             db.SetJobState(next, (int)PrintStatus.Drying, string.Empty);
             Assert.Equal("Drying", _database.Sql("select State from JobState where Job = @p0", next.ToString()));
         }
+
+        // A side job's state set through the side job state machine (as DbCommonForPrintService.SetSideJobState sets it): a
+        // side job can be cancelled, and a cancelled one can be set back to its initial state.
+        [Fact]
+        public void CanceledSideJobCanBeSetAgain()
+        {
+            SideJobStatus stored = SideJobStatus.Initial;
+            var machine = new QUARORIO.Db.StateMachines.Frame.SideJobStateMachine((selector, id) => stored);
+            machine.SetState(null, SideJobStatus.Canceled, _job);
+            Assert.Equal(SideJobStatus.Canceled, machine.GetState());
+            stored = SideJobStatus.Canceled;
+            machine.SetState(null, SideJobStatus.Initial, _job);
+            Assert.Equal(SideJobStatus.Initial, machine.GetState());
+        }
     }
 }

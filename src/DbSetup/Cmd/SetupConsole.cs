@@ -565,15 +565,16 @@ namespace DbSetup.Cmd
                 // output file is overwritten.
                 string updateFileContent = Rot13.Transform(System.IO.File.ReadAllText(file));
                 System.IO.File.WriteAllText(file + ".upd", updateFileContent);
+                rval = new CommandLineReturnValue();
             }
             else
             {
                 setupstatus.AddInfo("File not found");
+                rval = new CommandLineErrorCode();
             }
 
             // Unsubscribe so this status object no longer holds a reference to the console.
             setupstatus.NotifyInfoChangeEvent -= this.status_NotifyInfoChangeEvent;
-            // rval is never assigned here, so EvalReturnValue receives null.
             return this.EvalReturnValue(rval, setupstatus.FlushToText());
         }
         /// <summary>

@@ -108,7 +108,7 @@ namespace QUARORIO.Db.Workflow
             do
             {
                 _thisRoundSwitch = string.Empty;
-                int randomIndex = s_random.Next(0, c_characters.Length - 1);
+                int randomIndex = s_random.Next(0, c_characters.Length);
                 _thisRoundSwitch += c_characters[randomIndex];
             } while (_thisRoundSwitch == lastRoundSwitch);
 

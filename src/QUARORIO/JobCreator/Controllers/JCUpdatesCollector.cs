@@ -15,7 +15,7 @@ namespace QUARORIO.JobCreator.Controllers
     internal class JCUpdatesCollector : IJCUpdatesCollector, ISpotUpdatesCollector
     {
         /// <summary>
-        /// Built once in the constructor and shared by Start and Stop, so both register on the same
+        /// Built once in the constructor and shared by Start and Stop, so both work on the same
         /// engine.
         /// </summary>
         private UpdatesEngine _updatesEngine;
@@ -91,8 +91,7 @@ namespace QUARORIO.JobCreator.Controllers
                 return false;
             }
             
-            // Frame is registered with the Padding column, while Stop registers it with no column
-            // list.
+            // Frame is registered with the Padding column.
             if (!_updatesEngine.LogInForUpdates(TableName.Frame, ColumnName.Padding))
             {
                 return false;
@@ -140,69 +139,74 @@ namespace QUARORIO.JobCreator.Controllers
         /// </summary>
         public bool Stop()
         {
-            // Stop repeats the LogInForUpdates calls rather than logging out, and a failure here
-            // returns false before the engine's own Stop is called.
-            if (!_updatesEngine.LogInForUpdates(TableName.Printer))
+            // Stop logs out every table that Start registered, and a failure here returns false
+            // before the engine's own Stop is called.
+            if (!_updatesEngine.LogOutFromUpdates(TableName.Printer))
             {
                 return false;
             }
 
-            if (!_updatesEngine.LogInForUpdates(TableName.PrinterCali))
+            if (!_updatesEngine.LogOutFromUpdates(TableName.PrinterCali))
             {
                 return false;
             }
 
-            if (!_updatesEngine.LogInForUpdates(TableName.Standard))
+            if (!_updatesEngine.LogOutFromUpdates(TableName.Standard))
             {
                 return false;
             }
 
-            if (!_updatesEngine.LogInForUpdates(TableName.StandardDetails))
+            if (!_updatesEngine.LogOutFromUpdates(TableName.StandardDetails))
             {
                 return false;
             }
 
-            if (!_updatesEngine.LogInForUpdates(TableName.Strip))
+            if (!_updatesEngine.LogOutFromUpdates(TableName.Strip))
             {
                 return false;
             }
 
-            if (!_updatesEngine.LogInForUpdates(TableName.Workflow))
+            if (!_updatesEngine.LogOutFromUpdates(TableName.Workflow))
             {
                 return false;
             }
 
-            if (!_updatesEngine.LogInForUpdates(TableName.File))
+            if (!_updatesEngine.LogOutFromUpdates(TableName.File))
             {
                 return false;
             }
 
-            if (!_updatesEngine.LogInForUpdates(TableName.Frame))
+            if (!_updatesEngine.LogOutFromUpdates(TableName.Frame))
             {
                 return false;
             }
 
-            if (!_updatesEngine.LogInForUpdates(TableName.JobState, ColumnName.Job, ColumnName.State))
+            if (!_updatesEngine.LogOutFromUpdates(TableName.JobState))
             {
                 return false;
             }
 
-            if (!_updatesEngine.LogInForUpdates(TableName.LabelTemplate))
+            if (!_updatesEngine.LogOutFromUpdates(TableName.LabelTemplate))
             {
                 return false;
             }
 
-            if (!_updatesEngine.LogInForUpdates(TableName.SpotColor))
+            if (!_updatesEngine.LogOutFromUpdates(TableName.RemoteSite))
             {
                 return false;
             }
 
-            if (!_updatesEngine.LogInForUpdates(TableName.SpotColorDetails))
+            if (!_updatesEngine.LogOutFromUpdates(TableName.SpotColor))
             {
                 return false;
             }
 
-            if (!_updatesEngine.LogInForUpdates(TableName.RemoteJob))
+            if (!_updatesEngine.LogOutFromUpdates(TableName.SpotColorDetails))
+            {
+                return false;
+            }
+
+            if (!_updatesEngine.LogOutFromUpdates(TableName.RemoteJob))
             {
                 return false;
             }

@@ -112,8 +112,8 @@ namespace QUARORIO.Db.StateMachines.Frame
         }
 
         /// <summary>
-        /// Transition table. Reset can reach every other state. Closed can only go back to Reset.
-        /// Error can only reach Reset or Closed. Canceled has no entry of its own here.
+        /// Transition table. Reset can reach every other state. Closed and Canceled can only go back
+        /// to Reset. Error can only reach Reset or Closed.
         /// </summary>
         private Machine<SideJobStatusAction, SideJobStatus, int, int> InitStateMachine()
         {
@@ -173,6 +173,10 @@ namespace QUARORIO.Db.StateMachines.Frame
                                 SideJobStatusAction.Close, SideJobStatus.Closed)),
 
                     new Machine<SideJobStatusAction, SideJobStatus, int, int>.State(SideJobStatus.Closed,
+                            new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
+                                SideJobStatusAction.Reset, SideJobStatus.Initial)),
+
+                    new Machine<SideJobStatusAction, SideJobStatus, int, int>.State(SideJobStatus.Canceled,
                             new Machine<SideJobStatusAction, SideJobStatus, int, int>.Rule(
                                 SideJobStatusAction.Reset, SideJobStatus.Initial)),
 
