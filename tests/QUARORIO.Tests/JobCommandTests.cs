@@ -305,5 +305,24 @@ namespace QUARORIO.Tests
             Assert.True(cache.GetCacheItem(id, null).Loaded);
             queue.Join();
         }
+
+        // Job list > Gamut viewer with a viewer file that exists but cannot be started: the failed start is logged and
+        // the command ends without an error.
+        [Fact]
+        public void GamutViewerThatCannotBeStartedEndsTheCommand()
+        {
+            string viewer = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + "GamutViewer");
+            File.WriteAllText(viewer, "no program");
+            var parts = new object[] { null, new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.ProductInfo.IProductInfo)).GetTransparentProxy(),
+                new WorkflowCommandTests.Answering(typeof(ICPSystemPools), new WorkflowCommandTests.Answering(typeof(IInfoTablePool)).GetTransparentProxy()).GetTransparentProxy() };
+            var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), parts).GetTransparentProxy();
+            var settings = new QUARORIO.CPTypes.GamutViewer.GamutViewerSettings(system);
+            parts[0] = settings;
+            settings.GamutViewerApplicationPath = viewer;
+            var job = new QUARORIO.Caching.JobElements.Job { ColorProcess = (QUARORIO.CPTypes.ColorProcessing.IColorProcessCalibration)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.ColorProcessing.IColorProcessCalibration), true).GetTransparentProxy() };
+
+            Assert.Null(Record.Exception(() => settings.StartGamutViewerApp(job)));
+            File.Delete(viewer);
+        }
     }
 }

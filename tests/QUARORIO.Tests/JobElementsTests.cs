@@ -124,5 +124,32 @@ namespace QUARORIO.Tests
             Assert.Empty(read.SrcCh2DestChMap[1]);
             Assert.Equal(new[] { 0, 2 }, read.SrcCh2DestChMap[2][5]);
         }
+
+        // An image's XMP with MatchMyColor channels in two descriptions gives the channels of the later one, the
+        // description it also hands back as the colour node.
+        [Fact]
+        public void XmpWithChannelsInTwoDescriptionsGivesTheLaterOnes()
+        {
+            const string ns = "http://www.w3.org/2001/XMLSchema-instance";
+            var description = new XMPSourceImageDescription
+            {
+                XMP = "<x:xmpmeta xmlns:x='" + ns + "' xmlns:rdf='" + ns + "' xmlns:mmcPrint='" + ns + "'><rdf:RDF>"
+                    + "<rdf:Description><mmcPrint:channels><rdf:Seq><rdf:li><mmcPrint:name>Cyan</mmcPrint:name></rdf:li></rdf:Seq></mmcPrint:channels></rdf:Description>"
+                    + "<rdf:Description><mmcPrint:channels><rdf:Seq><rdf:li><mmcPrint:name>Spot 1</mmcPrint:name></rdf:li></rdf:Seq></mmcPrint:channels></rdf:Description>"
+                    + "</rdf:RDF></x:xmpmeta>"
+            };
+
+            QUARORIO.CPTypes.StaticFct.ImageXMPUtilities.GetXmpColorDefinition(description, out var colours, out string colourNode);
+
+            Assert.Equal(new[] { "Spot 1" }, colours[QUARORIO.CPTypes.StaticFct.ImageXMPUtilities.XMPVendor.MatchMyColor].Keys);
+            Assert.Contains("Spot 1", colourNode);
+        }
+
+        // An image's resolution in dots per centimetre is compared with the profile's in dots per inch: 100 dpcm is 254 dpi.
+        [Fact]
+        public void ResolutionInDotsPerCentimetreConvertsToDotsPerInch()
+        {
+            Assert.Equal(254, QUARORIO.CPTypes.StaticFct.UnitConverter.Convert(100, ResolutionUnit.DotPerCentimeter, ResolutionUnit.dpi), 2);
+        }
     }
 }

@@ -45,5 +45,14 @@ namespace QUARORIO.Tests
         {
             Assert.True(double.IsNaN(DeltaE(new Lab(50, 0, 0), new Lab { L = 50, A = 0 }, AnalysisType.dE2000)));
         }
+
+        // An evaluation asked for without its configuration answers with the input error, as an error message.
+        [Fact]
+        public void EvaluationWithoutConfigurationAnswersWithTheInputError()
+        {
+            string results = string.Empty, bitmap = string.Empty, error = string.Empty;
+            Assert.False(new QUARORIO.Evaluation.StandardEvaluation(null).Evaluate(string.Empty, string.Empty, "<Reference/>", "<Measurement/>", ref results, ref bitmap, ref error));
+            Assert.Contains(QUARORIO.Evaluation.Properties.Resources.ProofControlEvaluation_Evaluate_InputParameters_Error, error);
+        }
     }
 }

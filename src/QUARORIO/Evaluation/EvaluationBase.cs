@@ -405,10 +405,9 @@ namespace QUARORIO.Evaluation
                 }
             }
 
-            // Unlike the steps around it, this is not guarded by result, so it also runs after a
-            // failed input check; when the measurement was never created (empty input XML) this
-            // dereferences null.
-            if (measurement.ProfileTypeBase == ProfileBaseType.Profile)
+            // Like the steps around it, this runs only after the inputs were accepted; after a
+            // failed input check the measurement may never have been created.
+            if (result && measurement.ProfileTypeBase == ProfileBaseType.Profile)
             {
                 try
                 {
@@ -490,27 +489,31 @@ namespace QUARORIO.Evaluation
                 xmlStripReferencesNode.InnerXml = xmlStripReferences.DocumentElement.InnerXml;
             }
 
-            // measurementXmlDoc may be left over from an earlier call, or null if this call
-            // rejected its inputs before loading it.
-            XmlNode measurementDataXml = newXmlDoc.CreateNode(XmlNodeType.Element, measurementXmlDoc.DocumentElement.Name, string.Empty);
-
-            if (removePCIProperty)
+            // measurementXmlDoc may be left over from an earlier call, or null (or without a root)
+            // if this call rejected its inputs before loading it; then no measurement is added.
+            XmlNode measurementDataXml = null;
+            if (measurementXmlDoc != null && measurementXmlDoc.DocumentElement != null)
             {
-                XmlNode additionalInfoNode = measurementXmlDoc.DocumentElement.SelectSingleNode("AdditionalInfo");
+                measurementDataXml = newXmlDoc.CreateNode(XmlNodeType.Element, measurementXmlDoc.DocumentElement.Name, string.Empty);
 
-                if (additionalInfoNode != null)
+                if (removePCIProperty)
                 {
-                    XmlNode pciConformanceLevelStringNode = additionalInfoNode.SelectSingleNode("PCIConformanceLevelString");
-                    if (pciConformanceLevelStringNode != null)
+                    XmlNode additionalInfoNode = measurementXmlDoc.DocumentElement.SelectSingleNode("AdditionalInfo");
+
+                    if (additionalInfoNode != null)
                     {
-                        pciConformanceLevelStringNode.InnerXml = string.Empty;
+                        XmlNode pciConformanceLevelStringNode = additionalInfoNode.SelectSingleNode("PCIConformanceLevelString");
+                        if (pciConformanceLevelStringNode != null)
+                        {
+                            pciConformanceLevelStringNode.InnerXml = string.Empty;
+                        }
                     }
                 }
-            }
 
-            // The copy happens after the PCI blanking so that the blanked value is what goes into
-            // the result.
-            measurementDataXml.InnerXml = measurementXmlDoc.DocumentElement.InnerXml; //Measurement.xml
+                // The copy happens after the PCI blanking so that the blanked value is what goes
+                // into the result.
+                measurementDataXml.InnerXml = measurementXmlDoc.DocumentElement.InnerXml; //Measurement.xml
+            }
 
             XmlNode evaluationDataXml = null;
             if (!string.IsNullOrEmpty(resultsDataXml))
@@ -534,7 +537,10 @@ namespace QUARORIO.Evaluation
                 newXmlDoc.DocumentElement.AppendChild(xmlStripReferencesNode);
             }
 
-            newXmlDoc.DocumentElement.AppendChild(measurementDataXml);
+            if (measurementDataXml != null)
+            {
+                newXmlDoc.DocumentElement.AppendChild(measurementDataXml);
+            }
 
             if (evaluationDataXml != null)
             {

@@ -130,6 +130,7 @@ namespace QUARORIO.CPTypes.GamutViewer
         /// </summary>
         private void StartGamutViewerApp(List<JobGamutViewerObject> filesToOpenInGamut, bool useDifferenceMode)
         {
+            bool started = false;
             try
             {
                 if (!CheckGamutConnection()) return;
@@ -158,13 +159,14 @@ namespace QUARORIO.CPTypes.GamutViewer
                     _gamutViewerProcess = new Process();
                 }
                 _gamutViewerProcess.StartInfo = processStartInfo;
-                _gamutViewerProcess.Start();
+                started = _gamutViewerProcess.Start();
                 UiHelper.GetAppInForeground(_gamutViewerProcess);
             }
             catch (Exception ex)
             {
                 Logging.LogException(ex);
-                _gamutViewerProcess.Kill();
+                if (started)
+                    _gamutViewerProcess.Kill();
             }
         }
 
@@ -505,6 +507,7 @@ namespace QUARORIO.CPTypes.GamutViewer
         /// </summary>
         public void StartGamutViewerApp(string fileToOpenInGamut, bool useDifferenceMode, bool showDeltaECloud = false)
         {
+            bool started = false;
             try
             {
                 if (!CheckGamutConnection()) return;
@@ -529,13 +532,14 @@ namespace QUARORIO.CPTypes.GamutViewer
                     _gamutViewerProcess = new Process();
                 }
                 _gamutViewerProcess.StartInfo = processStartInfo;
-                _gamutViewerProcess.Start();
+                started = _gamutViewerProcess.Start();
                 UiHelper.GetAppInForeground(_gamutViewerProcess);
             }
             catch (Exception ex)
             {
                 Logging.LogException(ex);
-                _gamutViewerProcess.Kill();
+                if (started)
+                    _gamutViewerProcess.Kill();
             }
         }
 
@@ -546,6 +550,7 @@ namespace QUARORIO.CPTypes.GamutViewer
         /// </summary>
         public void StartGamutViewerApp(List<string> filesToOpenInGamut, bool useDifferenceMode)
         {
+            bool started = false;
             try
             {
                 if (!CheckGamutConnection()) return;
@@ -583,13 +588,14 @@ namespace QUARORIO.CPTypes.GamutViewer
                     _gamutViewerProcess = new Process();
                 }
                 _gamutViewerProcess.StartInfo = processStartInfo;
-                _gamutViewerProcess.Start();
+                started = _gamutViewerProcess.Start();
                 UiHelper.GetAppInForeground(_gamutViewerProcess);
             }
             catch (Exception ex)
             {
                 Logging.LogException(ex);
-                _gamutViewerProcess.Kill();
+                if (started)
+                    _gamutViewerProcess.Kill();
             }
         }
 

@@ -193,7 +193,7 @@ namespace QUARORIO.CPTypes.StaticFct
                                 global::System.Xml.XmlNodeList colorNameNodeList = matchMyColorChannelsNode.SelectNodes("rdf:Seq/rdf:li", xmlNsManagerForThumbnailImage);
                                 if (null != colorNameNodeList)
                                 {
-                                    xmpColorDefinitionsByVendorLut.Add(new KeyValuePair<XMPVendor, IDictionary<string, string>>(XMPVendor.MatchMyColor, new Dictionary<string, string>()));
+                                    xmpColorDefinitionsByVendorLut[XMPVendor.MatchMyColor] = new Dictionary<string, string>();
 
                                     foreach (global::System.Xml.XmlNode pageColorNode in colorNameNodeList)
                                     {
@@ -325,7 +325,7 @@ namespace QUARORIO.CPTypes.StaticFct
                                 global::System.Xml.XmlNodeList colorNameNodeList = xmlNodeDeviceTransition.SelectNodes("rdf:Seq/rdf:li", xmlNsManagerForThumbnailImage);
                                 if (null != colorNameNodeList)
                                 {
-                                    xmpColorDefinitionsByVendorLut.Add(new KeyValuePair<XMPVendor, IDictionary<string, string>>(XMPVendor.MatchMyColor, new Dictionary<string, string>()));
+                                    xmpColorDefinitionsByVendorLut[XMPVendor.MatchMyColor] = new Dictionary<string, string>();
 
                                     foreach (global::System.Xml.XmlNode pageColorNode in colorNameNodeList)
                                     {

@@ -30,7 +30,7 @@ namespace QUARORIO.CPTypes.StaticFct
                     switch(convertUnit)
                     {
                         case ResolutionUnit.dpi:
-                            result = result * 25.4d;
+                            result = result * 2.54d;
                             break;
                     }
                     break;
@@ -42,7 +42,7 @@ namespace QUARORIO.CPTypes.StaticFct
                             break;
 
                         case ResolutionUnit.DotPerCentimeter:
-                            result = result / 25.4d;
+                            result = result / 2.54d;
                             break;
                     }
                     break;
