@@ -549,8 +549,9 @@ namespace QUARORIO.Controls
 
     public void ThreadProcInt()
     {
-      // Passing this makes the control the dialog's owner.
-      if (openFileDlg.ShowDialog(this) != DialogResult.OK)
+      // Runs on the dialog's own thread, while the control belongs to the thread that made it:
+      // the dialog gets no owner, and the text is set on the control's thread.
+      if (openFileDlg.ShowDialog() != DialogResult.OK)
       {
         thrCaller = null;
         thrEvent.Set();
@@ -568,7 +569,7 @@ namespace QUARORIO.Controls
         thrEvent.Set();
         return;
       }
-      editBox.Text = openFileDlg.FileName;
+      Invoke(new MethodInvoker(() => editBox.Text = openFileDlg.FileName));
       WriteRegistryFolder(openFileDlg.FileName);
       thrCaller = null;
       thrEvent.Set();

@@ -669,6 +669,7 @@ namespace QUARORIO.CP.Asynchronous
 
 				}
 			}
+			e.Result = QuarorioResultFactory.GetErrorFromException(new NotSupportedException("Calculation of screeninfo not possible"));
 
 		}
 
