@@ -338,7 +338,7 @@ namespace QUARORIO.Db
 		/// <param name="colName">Column name</param>
 		/// <param name="colValue">Value to compare</param>
 		/// <param name="colComp">Comparation</param>
-		/// <param name="bAnd">true - column should be combined with prev. column by AND; otherwise - by OR</param>
+		/// <param name="bAnd">true - column should be combined with the next column by AND; otherwise - by OR</param>
 		/// <returns>bool - successfull</returns>
 		public bool AddNumericCondition(string colName, int? colValue, Comparasion colComp = Comparasion.equal, bool bAnd = true)
 		{
@@ -358,7 +358,7 @@ namespace QUARORIO.Db
 		/// <param name="colName">Column name</param>
 		/// <param name="colValue">Value to compare</param>
 		/// <param name="colComp">Comparation</param>
-		/// <param name="bAnd">true - column should be combined with prev. column by AND; otherwise - by OR</param>
+		/// <param name="bAnd">true - column should be combined with the next column by AND; otherwise - by OR</param>
 		/// <returns>bool - successfull</returns>
 		public bool AddDoubleCondition(string colName, double? colValue, Comparasion colComp = Comparasion.equal, bool bAnd = true)
 		{
@@ -385,7 +385,7 @@ namespace QUARORIO.Db
 		/// <param name="colName">Column name</param>
 		/// <param name="colValue">Value to compare</param>
 		/// <param name="colComp">Comparation</param>
-		/// <param name="bAnd">true - column should be combined with prev. column by AND; otherwise - by OR</param>
+		/// <param name="bAnd">true - column should be combined with the next column by AND; otherwise - by OR</param>
 		/// <returns>bool - successfull</returns>
 		public bool AddStringCondition(string colName, string colValue, Comparasion colComp = Comparasion.equal, bool bAnd = true)
 		{
@@ -402,7 +402,7 @@ namespace QUARORIO.Db
 		/// <param name="colName">Column name</param>
 		/// <param name="colValue">Value to compare</param>
 		/// <param name="colComp">Comparation</param>
-		/// <param name="bAnd">true - column should be combined with prev. column by AND; otherwise - by OR</param>
+		/// <param name="bAnd">true - column should be combined with the next column by AND; otherwise - by OR</param>
 		/// <returns>bool - successfull</returns>
 		public bool AddStringCondition(string colName, bool colValue, Comparasion colComp, bool bAnd)
 		{
@@ -419,7 +419,7 @@ namespace QUARORIO.Db
 		/// <param name="colName">Column name</param>
 		/// <param name="colValue">Value to compare</param>
 		/// <param name="colComp">Comparation</param>
-		/// <param name="bAnd">true - column should be combined with prev. column by AND; otherwise - by OR</param>
+		/// <param name="bAnd">true - column should be combined with the next column by AND; otherwise - by OR</param>
 		/// <returns>bool - successfull</returns>
 		public bool AddStringCondition(string colName, System.Enum colValue, Comparasion colComp = Comparasion.equal, bool bAnd = true)
 		{
@@ -436,7 +436,7 @@ namespace QUARORIO.Db
 		/// <param name="colName">Column name</param>
 		/// <param name="colValue">Value to compare</param>
 		/// <param name="colComp">Comparation</param>
-		/// <param name="bAnd">true - column should be combined with prev. column by AND; otherwise - by OR</param>
+		/// <param name="bAnd">true - column should be combined with the next column by AND; otherwise - by OR</param>
 		/// <returns>bool - successfull</returns>
 		public bool AddGuidCondition(string colName, Guid? colValue, Comparasion colComp = Comparasion.equal, bool bAnd = true)
 		{
@@ -453,7 +453,7 @@ namespace QUARORIO.Db
 		/// <param name="colName">Column name</param>
 		/// <param name="colValue">Value to compare</param>
 		/// <param name="colComp">Comparation</param>
-		/// <param name="bAnd">true - column should be combined with prev. column by AND; otherwise - by OR</param>
+		/// <param name="bAnd">true - column should be combined with the next column by AND; otherwise - by OR</param>
 		/// <returns>bool - successfull</returns>
 		public bool AddDateTimeCondition(string colName, DateTime? colValue, Comparasion colComp = Comparasion.equal, bool bAnd = true)
 		{
@@ -469,7 +469,7 @@ namespace QUARORIO.Db
 		/// </summary>
 		/// <param name="colName">Column name</param>
 		/// <param name="subQuery">Subquery</param>
-		/// <param name="bAnd">true - column should be combined with prev. column by AND; otherwise - by OR</param>
+		/// <param name="bAnd">true - column should be combined with the next column by AND; otherwise - by OR</param>
 		/// <returns>bool - successfull</returns>
 		public bool AddInSubqueryCondition(string colName, QUARORIOTable subQuery, bool bAnd)
 		{
