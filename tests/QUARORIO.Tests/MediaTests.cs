@@ -67,6 +67,60 @@ namespace QUARORIO.Tests
             }
         }
 
+        // Standard dialog, proof control wedge: a wedge patch is matched to the standard patch of the same ink, and the
+        // wedge is painted also with a patch whose ink the standard lacks.
+        [Fact]
+        public void WedgePatchIsMatchedByInkAndOneTheStandardLacksIsStillPainted()
+        {
+            var standard = new QUARORIO.CP.Standard.StandardProofControlWrapper();
+            var patch = new QUARORIO.CP.Standard.PatchOfStandard();
+            patch.Ink.Cyan = 100;
+            standard.Patches.Add(patch);
+            var wedge = new QUARORIO.CPTypes.Strip.WedgeProofControlWrapper { RowsPerWedge = 1, PatchesPerRow = 2 };
+            wedge.Patches.Add(new QUARORIO.CPTypes.Strip.PatchOfWedge());
+            wedge.Patches[0].Ink.Cyan = 100;
+            wedge.Patches.Add(new QUARORIO.CPTypes.Strip.PatchOfWedge());
+            wedge.Patches[1].Ink.Magenta = 100;
+            using (var control = new QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard.WedgeControl { Size = new System.Drawing.Size(100, 50) })
+            using (var bitmap = new System.Drawing.Bitmap(100, 50))
+            using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                control.SetStandardAndWedge(standard, wedge);
+                Assert.Equal(0, control.GetPatchStandardIndex(0, 0));
+                Assert.Equal(-1, control.GetPatchStandardIndex(1, 0));
+                // Off Windows the Lab to RGB conversion tells so in a message box, answered here.
+                EventHandler answerOk = (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.DialogResult = DialogResult.OK);
+                Application.Idle += answerOk;
+                typeof(Control).GetMethod("OnPaint", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(control, new object[] { new PaintEventArgs(graphics, control.ClientRectangle) });
+                Application.Idle -= answerOk;
+            }
+        }
+
+        // Spot colours > Optimize, choosing the colours: a colour whose db3 file is missing is listed as not supported,
+        // and like the other unsupported colours it is disabled and not selected.
+        [Fact]
+        public void SpotColourWithoutItsDb3FileIsListedDisabledAndUnselected()
+        {
+            const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var cp = typeof(QUARORIO.CP.Controller.SpotColorIteration.Helper.SpotColorItem).Assembly;
+            Type controllerType = cp.GetType("QUARORIO.CP.Controller.SpotColorIteration.SpotColorIterationController");
+            object controller = Activator.CreateInstance(controllerType, Private, null, new object[] { null }, null);
+            ((QUARORIO.CP.Controller.SpotColorIteration.SpotColorIterationParams)controllerType.GetField("_parameters", Private).GetValue(controller)).ChartID = 0;
+            controllerType.GetField("_spotColorDetail", Private).SetValue(controller, new QUARORIO.CP.SpotColors.SpotColorDetail());
+            var page = (QUARORIO.Shared.Measurement.IDetailedChartPage)new WorkflowCommandTests.Answering(typeof(QUARORIO.Shared.Measurement.IDetailedChartPage), (int?)0).GetTransparentProxy();
+            controllerType.GetField("_chart", Private).SetValue(controller, new WorkflowCommandTests.Answering(typeof(QUARORIO.Shared.Measurement.IMeasureableChart),
+                new System.Collections.Generic.List<QUARORIO.Shared.Measurement.IDetailedChartPage> { page }, new QUARORIO.CPTypes.CustomStrip4PrinterMeasureDevice.ChartTemplate()).GetTransparentProxy());
+            object loader = Activator.CreateInstance(cp.GetType("QUARORIO.CP.Controller.SpotColorIteration.SpotColorLoader"), controller);
+            var colour = new QUARORIO.CP.Controller.SpotColorIteration.Helper.SpotColorItem(
+                (QUARORIO.Caching.Interfaces.IColorDefinitionAdmin)new WorkflowCommandTests.Answering(typeof(QUARORIO.Caching.Interfaces.IColorDefinitionAdmin), "/missing/red.db3").GetTransparentProxy(), 0, 0);
+
+            cp.GetType("QUARORIO.CP.Controller.SpotColorIteration.ISpotColorLoaderThreadParams").GetMethod("ReloadFilteredSpotColorsIntern")
+                .Invoke(loader, new object[] { new System.Collections.Generic.List<QUARORIO.CP.Controller.SpotColorIteration.Helper.SpotColorItem> { colour }, true });
+            Assert.True(colour.IsDisabled);
+            Assert.False(colour.IsSelected);
+        }
+
         [Fact]
         public void SizeAddedWithAPaperSelectedIsAssignedToIt()
         {

@@ -309,5 +309,18 @@ namespace QUARORIO.Tests
                 Assert.Contains("<LabelContentType>" + element + "</LabelContentType>", templates.Saved.LabelTemplateXml);
             }
         }
+
+        // Exchange of the OpenColor server address in the multi-device standards: a connection written as host and port
+        // gets the new address, and one that is empty or missing stays as it is instead of ending the whole exchange.
+        [Fact]
+        public void ServerAddressIsExchangedInAHostAndPortConnectionAndAnEmptyOneStays()
+        {
+            using (var dialog = new OCBatchIpUpdateDlg())
+            {
+                Assert.Equal("10.0.0.7:8080", dialog.ReplaceIpAddressInConnection("192.168.1.5:8080", "192.168.1.5", "10.0.0.7"));
+                Assert.Equal("", dialog.ReplaceIpAddressInConnection("", "192.168.1.5", "10.0.0.7"));
+                Assert.Null(dialog.ReplaceIpAddressInConnection(null, "192.168.1.5", "10.0.0.7"));
+            }
+        }
     }
 }

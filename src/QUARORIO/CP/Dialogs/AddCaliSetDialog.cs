@@ -123,6 +123,13 @@ namespace QUARORIO.CP.Dialogs
         private GuiComboItem _installedPrinterItem;
         private GuiComboItem _quarorioCaliSetItem;
         private GuiComboItem _customCaliSetItem;
+        /// <summary>
+        /// The filter entries the grid was last built with. A refused filter change puts the
+        /// changed combo back to its entry here.
+        /// </summary>
+        private GuiComboItem _shownPaperItem;
+        private GuiComboItem _shownPrinterItem;
+        private GuiComboItem _shownFilterItem;
         private string _foundCaliSetsTxt;
 
         /// <summary>
@@ -541,6 +548,9 @@ namespace QUARORIO.CP.Dialogs
             GuiComboItem selectedPaper = _paperTypeCb.SelectedItem as GuiComboItem;
             GuiComboItem selectedPrintertype = _printerTypeCb.SelectedItem as GuiComboItem;
             GuiComboItem selectedItem = _customFilterCb.SelectedItem as GuiComboItem;
+            _shownPaperItem = selectedPaper;
+            _shownPrinterItem = selectedPrintertype;
+            _shownFilterItem = selectedItem;
 
             // The filter object comes from the controller and is reused on every update, so it is
             // reset before the new criteria are added.
@@ -819,6 +829,10 @@ namespace QUARORIO.CP.Dialogs
             {
                 UpdateUI();
             }
+            else
+            {
+                ShowFilterOfGrid(_customFilterCb, _customFilterCb_SelectedIndexChanged, _shownFilterItem);
+            }
         }
 
         private void _printerTypeCb_SelectedIndexChanged(object sender, EventArgs e)
@@ -826,6 +840,10 @@ namespace QUARORIO.CP.Dialogs
             if (IsFilterChangeAllowed())
             {
                 UpdateUI();
+            }
+            else
+            {
+                ShowFilterOfGrid(_printerTypeCb, _printerTypeCb_SelectedIndexChanged, _shownPrinterItem);
             }
         }
 
@@ -835,6 +853,21 @@ namespace QUARORIO.CP.Dialogs
             {
                 UpdateUI();
             }
+            else
+            {
+                ShowFilterOfGrid(_paperTypeCb, _paperTypeCb_SelectedIndexChanged, _shownPaperItem);
+            }
+        }
+
+        /// <summary>
+        /// After a refused filter change, puts the combo back to the entry the grid still shows,
+        /// without asking again.
+        /// </summary>
+        private void ShowFilterOfGrid(ComboBox comboBox, EventHandler handler, GuiComboItem shownItem)
+        {
+            comboBox.SelectedIndexChanged -= handler;
+            comboBox.SelectedItem = shownItem;
+            comboBox.SelectedIndexChanged += handler;
         }
         #endregion
         

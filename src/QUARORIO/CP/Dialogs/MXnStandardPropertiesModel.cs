@@ -191,8 +191,8 @@ namespace QUARORIO.CP.Dialogs
         public bool UseDotProofProject
         {
             // The result is true only when both this flag and the selected project's flag are set.
-            // When the flag is set, a project must be selected before this is read.
-            get { return _useDotProofProject && _selectedProject.DotProof;}
+            // With no project selected it is false.
+            get { return _useDotProofProject && _selectedProject != null && _selectedProject.DotProof;}
             set { _useDotProofProject = value; }
         }
 

@@ -375,13 +375,16 @@ namespace QUARORIO.CP.Dialogs
 
         public string ReplaceIpAddressInConnection(string connection, string oldIpAddress, string newIpAddress)
         {
+            // A missing connection holds no address to exchange.
             if (connection == null)
             {
-                throw new ArgumentNullException("connection");
+                return connection;
             }
 
-            Uri result = new Uri(connection);
-            string host = result.Host.ToLowerInvariant().Trim();
+            // Only a connection that is an absolute URI has a host to compare with localhost. Any
+            // other text, such as "192.168.1.5:8080" or an empty one, is searched as it is.
+            Uri result;
+            string host = Uri.TryCreate(connection, UriKind.Absolute, out result) ? result.Host.ToLowerInvariant().Trim() : string.Empty;
 
             Regex localHost = new Regex(@"^(localhost)$", RegexOptions.IgnoreCase);
             if (oldIpAddress == "127.0.0.1" && localHost.IsMatch(host))

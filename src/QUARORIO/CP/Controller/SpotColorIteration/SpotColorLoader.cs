@@ -243,12 +243,13 @@ namespace QUARORIO.CP.Controller.SpotColorIteration
                     }
                     else
                     {
-                        // Colours with no db3 file, or of unknown type, stay enabled and selected.
+                        // Colours with no db3 file, or of unknown type, are not supported, so like
+                        // the other unsupported colours they are disabled and not selected.
                         // The error is traced only when the file is missing.
                         TraceIf(!isDb3File, TraceLevels.Error, "DB3 File does not exist: " + colorDef.SpotColorDbPath);
                         spotColorItem.Patches = string.Format(Localized.Resources.Properties.Resources.SciwSpotColorNotSupportedType, Localized.Resources.Properties.Resources.SciwSpotColorUnknownType);
-                        spotColorItem.IsDisabled = false;
-                        spotColorItem.IsSelected = true;
+                        spotColorItem.IsDisabled = true;
+                        spotColorItem.IsSelected = false;
                     }
 
                     // The filter is compared against lower-cased names, so it only matches if it

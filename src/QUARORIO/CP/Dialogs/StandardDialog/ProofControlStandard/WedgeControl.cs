@@ -215,7 +215,7 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
 			PCIMultiColorIndex wedgeInk = this._wedge.Patches[index].Ink; 
 			for( int i = 0; i < this._standard.Patches.Count; i++ )
 			{
-				if(  this._standard.Patches[i].Ink.Equals(wedgeInk.InkValues)  )
+				if(  this._standard.Patches[i].Ink.Equals(wedgeInk)  )
 					return i;
 			}
 			return -1;
@@ -392,9 +392,14 @@ namespace QUARORIO.CP.Dialogs.StandardDialog.ProofControlStandard
 
 						if( this._standard!=null && this._wedge!=null )
 						{
-							Lab lab = this._standard.Patches[this.GetPatchStandardIndex(j, i)].Target;
-							Color fillColor = global::BasicTools.ColorTool.Lab2Color(lab.L, lab.a, lab.b);
-							pe.Graphics.FillRectangle(new SolidBrush(fillColor), x, y, _patchSize + 1,_patchSize + 1);
+							// A wedge patch whose ink the standard lacks (index -1) keeps its outline only.
+							int standardIndex = this.GetPatchStandardIndex(j, i);
+							if( standardIndex >= 0 )
+							{
+								Lab lab = this._standard.Patches[standardIndex].Target;
+								Color fillColor = global::BasicTools.ColorTool.Lab2Color(lab.L, lab.a, lab.b);
+								pe.Graphics.FillRectangle(new SolidBrush(fillColor), x, y, _patchSize + 1,_patchSize + 1);
+							}
 						}
 					}
 				}
