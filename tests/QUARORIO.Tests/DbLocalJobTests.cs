@@ -153,6 +153,19 @@ namespace QUARORIO.Tests
             Assert.Equal(container.ContainerId, Assert.IsType<DTOGalvaFenContainer>(Assert.Single(containers)).ContainerId);
         }
 
+        // A GalvaFen ticket stored by the cloud exchange is read back with its id and creation time.
+        [Fact]
+        public void GalvaFenTicketIsReadBackAsStored()
+        {
+            IDbGalvaFen galvaFen = new QUARORIO.Db.GalvaFen.DbGalvaFen(new DbAccessFactory(_database.ConnectionString), null, null);
+            var ticket = new DTOGalvaFenCancelTicket { ID = Guid.NewGuid(), Created = new DateTime(2026, 3, 4, 5, 6, 7, DateTimeKind.Local) };
+            Assert.True(galvaFen.AddOrUpdateGalvaFenTicket(ticket));
+
+            Assert.True(galvaFen.GetGalvaFenTicket(ticket.ID, out DTOGalvaFenTicket stored));
+            Assert.Equal(ticket.ID, stored.ID);
+            Assert.Equal(ticket.Created, stored.Created);
+        }
+
         // A read access left undisposed is cleaned up by its finalizer; a cleanup that fails there (its pool refuses the
         // connection back) is logged and does not leave the finalizer, where it would end the program.
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Globalization;
 using System.Linq;
 using BasicTools;
 using BasicTools.Logging;
@@ -206,8 +207,8 @@ namespace QUARORIO.Db.GalvaFen
 
                 // The Created column is stored in UTC, because AddOrUpdateGalvaFenTicket writes
                 // ToUniversalTime. It is converted back to local time here for callers.
-                ticket.ID = (Guid)dRow["ID"];
-                ticket.Created = ((DateTime)dRow["Created"]).ToLocalTime();
+                ticket.ID = new Guid(dRow["ID"].ToString());
+                ticket.Created = Convert.ToDateTime(dRow["Created"], CultureInfo.InvariantCulture).ToLocalTime();
             }
 
             return ticket;
@@ -324,13 +325,13 @@ namespace QUARORIO.Db.GalvaFen
                     DTOGalvaFenJobTicket.DTOGalvaFenJobTicketContext context = new DTOGalvaFenJobTicket.DTOGalvaFenJobTicketContext();
                     context.SetXml(dRow["Context"].ToString().Trim());
 
-                    ticket.ID = (Guid)dRow["ID"];
+                    ticket.ID = new Guid(dRow["ID"].ToString());
 
                     ticket.Context = context;
                     JobTicketState state = (JobTicketState)Enum.Parse(typeof(JobTicketState), dRow["State"].ToString().Trim(), true);
 
                     ticket.State = state;
-                    ticket.Created = ((DateTime)dRow["Created"]).ToLocalTime();
+                    ticket.Created = Convert.ToDateTime(dRow["Created"], CultureInfo.InvariantCulture).ToLocalTime();
 
                     tickets.Tickets.Add(ticket);
                 }
@@ -433,8 +434,8 @@ namespace QUARORIO.Db.GalvaFen
             foreach (DataRow dRow in ds.Tables[0].Rows)
             {
                 DTOGalvaFenFile f = new DTOGalvaFenFile();
-                f.ID = (Guid)dRow["ID"];
-                f.FileId = (Guid)dRow["FileId"];
+                f.ID = new Guid(dRow["ID"].ToString());
+                f.FileId = new Guid(dRow["FileId"].ToString());
                 // GalvaFenTicketId is parsed from text here, while other readers cast it to Guid
                 // directly.
                 f.GalvaFenTicketId = new Guid(dRow["GalvaFenTicketId"].ToString());
@@ -582,7 +583,7 @@ namespace QUARORIO.Db.GalvaFen
             {
                 f = new DTOGalvaFenFile();
 
-                f.ID = (Guid)dRow["ID"];
+                f.ID = new Guid(dRow["ID"].ToString());
 
                 // A DataRow cell holding a database NULL is DBNull and not null, so this check
                 // always passes. The string emptiness check below is what actually skips NULL.
@@ -597,7 +598,7 @@ namespace QUARORIO.Db.GalvaFen
 
                 f.Context.SetXml(dRow["Context"].ToString());
 
-                f.GalvaFenTicketId = (Guid)dRow["GalvaFenTicketId"];
+                f.GalvaFenTicketId = new Guid(dRow["GalvaFenTicketId"].ToString());
                 f.Checksum = dRow["Checksum"].ToString().Trim();
                 f.TotalSize = long.Parse(dRow["TotalSize"].ToString().Trim());
                 f.FileName = dRow["FileName"].ToString().Trim();
@@ -645,7 +646,7 @@ namespace QUARORIO.Db.GalvaFen
             {
                 f = new DTOGalvaFenFile();
 
-                f.ID = (Guid)dRow["ID"];
+                f.ID = new Guid(dRow["ID"].ToString());
 
                 if (dRow["FileId"] != null)
                 {
@@ -656,7 +657,7 @@ namespace QUARORIO.Db.GalvaFen
                     }
                 }
 
-                f.GalvaFenTicketId = (Guid)dRow["GalvaFenTicketId"];
+                f.GalvaFenTicketId = new Guid(dRow["GalvaFenTicketId"].ToString());
                 f.Checksum = dRow["Checksum"].ToString().Trim();
                 f.TotalSize = long.Parse(dRow["TotalSize"].ToString().Trim());
                 f.FileName = dRow["FileName"].ToString().Trim();
@@ -1486,10 +1487,10 @@ namespace QUARORIO.Db.GalvaFen
             {
                 f = new DTOFile();
 
-                f.ID = (Guid)dRow["ID"];
+                f.ID = new Guid(dRow["ID"].ToString());
                 f.Url = dRow["Url"].ToString();
-                f.Created = ((DateTime)dRow["Created"]).ToLocalTime();
-                f.LastModified = ((DateTime)dRow["LastModified"]).ToLocalTime();
+                f.Created = Convert.ToDateTime(dRow["Created"], CultureInfo.InvariantCulture).ToLocalTime();
+                f.LastModified = Convert.ToDateTime(dRow["LastModified"], CultureInfo.InvariantCulture).ToLocalTime();
                 f.Status = int.Parse(dRow["Status"].ToString());
                 if (!string.IsNullOrEmpty(dRow["Workflow"].ToString()))
                 {
@@ -1668,24 +1669,24 @@ namespace QUARORIO.Db.GalvaFen
         {
             DTOGalvaFenImage image = new DTOGalvaFenImage();
 
-            image.ID = (Guid)dRow["ID"];
-            image.GalvaFenTicketId = (Guid)dRow["GalvaFenTicketId"];
+            image.ID = new Guid(dRow["ID"].ToString());
+            image.GalvaFenTicketId = new Guid(dRow["GalvaFenTicketId"].ToString());
             image.State = dRow["State"].ToString().Trim();
             if (!string.IsNullOrEmpty(dRow["FrameId"].ToString()))
             {
-                image.FrameId = (Guid)dRow["FrameId"];
+                image.FrameId = new Guid(dRow["FrameId"].ToString());
             }
 
             image.ShadowState = dRow["ShadowState"].ToString().Trim();
             if (!string.IsNullOrEmpty(dRow["ShadowTimestamp"].ToString()))
             {
-                image.ShadowTimestamp = ((DateTime)dRow["ShadowTimestamp"]).ToLocalTime();
+                image.ShadowTimestamp = Convert.ToDateTime(dRow["ShadowTimestamp"], CultureInfo.InvariantCulture).ToLocalTime();
             }
 
             image.TransmittedState = dRow["TransmittedState"].ToString().Trim();
             if (!string.IsNullOrEmpty(dRow["TransmittedTimestamp"].ToString()))
             {
-                image.TransmittedTimestamp = ((DateTime)dRow["TransmittedTimestamp"]).ToLocalTime();
+                image.TransmittedTimestamp = Convert.ToDateTime(dRow["TransmittedTimestamp"], CultureInfo.InvariantCulture).ToLocalTime();
             }
 
             image.Message = dRow["Message"].ToString().Trim();
@@ -1745,7 +1746,7 @@ namespace QUARORIO.Db.GalvaFen
             {
                 DTOGalvaFenFile file = new DTOGalvaFenFile();
 
-                Guid id = (Guid)dRow["ID"];
+                Guid id = new Guid(dRow["ID"].ToString());
                 file.ID = id;
 
                 if (dRow["FileId"] != null)
@@ -1846,8 +1847,8 @@ namespace QUARORIO.Db.GalvaFen
                     }
 
 
-                    ticket.ID = (Guid)dRow["ID"];
-                    ticket.Created = ((DateTime)dRow["Created"]).ToLocalTime();
+                    ticket.ID = new Guid(dRow["ID"].ToString());
+                    ticket.Created = Convert.ToDateTime(dRow["Created"], CultureInfo.InvariantCulture).ToLocalTime();
                     tickets.Add(ticket);
                 }
                 catch (Exception ex)
