@@ -1,7 +1,11 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Xml.Serialization;
+using QUARORIO.PrnService.Common.CpAction;
+using QUARORIO.PrnShared.Common.CpAction;
 using QUARORIO.PrnShared.Common.Db;
 using QUARORIO.PrnShared.HP.L25500.Capabilities;
 using QUARORIO.PrnShared.Mutoh;
@@ -10,7 +14,7 @@ using Xunit;
 namespace QUARORIO.Tests
 {
     // The printer side shared by the program and the RIP service: the action pool's sync loop, printer status words and
-    // the media settings sent to the printer.
+    // the media settings sent to the printer, and a job's measure job.
     public class PrnSharedTests
     {
         // The pool's sync loop (DbSyncThread) keeps running while its database work fails; closing the printer subsystem
@@ -52,6 +56,18 @@ namespace QUARORIO.Tests
             {
                 Thread.CurrentThread.CurrentCulture = culture;
             }
+        }
+
+        // A job's measure job may come without any Chart element; taking over the job settings (in inches here) keeps
+        // it without charts, and it then needs no label.
+        [Fact]
+        public void MeasureJobWithoutChartsTakesOverTheJobSettings()
+        {
+            var measureJob = (CpMeasureJob)new XmlSerializer(typeof(CpMeasureJob)).Deserialize(new StringReader("<MeasureJob />"));
+            var jobXml = new Cp05PrintJobDeserialized { ImageSerialized = new Cp05PrintJobDeserialized.CpImage[0], usedUnit = "inch" };
+            measureJob.UpdateFrom(jobXml);
+            Assert.Empty(measureJob.ValidCharts);
+            Assert.False(measureJob.NeedsLabel);
         }
     }
 }

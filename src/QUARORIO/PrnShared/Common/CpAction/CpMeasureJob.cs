@@ -53,6 +53,8 @@ namespace QUARORIO.PrnShared.Common.CpAction {
 			get 
 			{
 				// Lazily evaluated, so Charts is read only when enumeration starts.
+				if (Charts == null)
+					yield break;
 				foreach (IcpMeasureChart c in Charts)
 				{
 					if (c.Valid)
@@ -64,14 +66,14 @@ namespace QUARORIO.PrnShared.Common.CpAction {
 		[XmlIgnore]
 		public bool NeedsLabel
 		{
-			get { return Array.Exists<CpMeasureChart>(MeasureCharts, x => x.NeedsVerification); }
+			get { return MeasureCharts != null && Array.Exists<CpMeasureChart>(MeasureCharts, x => x.NeedsVerification); }
 		}
 
 		public void UpdateFrom(ICp05PrintJobXml cp05SpreadSettings)
 		{
 			// Offsets in inches are turned into millimetres, e.g. 2 in becomes 50.8; calling this
 			// twice would scale them again.
-			if (cp05SpreadSettings.PageSizeUnit == BT.LengthUnit.inch) 
+			if (cp05SpreadSettings.PageSizeUnit == BT.LengthUnit.inch && MeasureCharts != null) 
 			{
 				IcpMeasureChart[] _charts = this.MeasureCharts;
 
@@ -122,6 +124,8 @@ namespace QUARORIO.PrnShared.Common.CpAction {
 		private void SortCharts()
 		{
 			// Sorts by descending OffsetY, so the chart with the largest Y offset comes first.
+			if (MeasureCharts == null)
+				return;
 			Array.Sort<CpMeasureChart>(MeasureCharts, (CpMeasureChart x, CpMeasureChart y) => 
 			{
 				return x.OffsetY < y.OffsetY ? 1 : x.OffsetY > y.OffsetY ? -1 : 0;

@@ -324,10 +324,10 @@ namespace QUARORIO.Shared.Measurement.Devices
         private static extern QUARORIODeviceConstants.I1_ResultType x64_I1_SetSubstrate(IntPtr devHndl, [In] float[] spectrum);
 
         [DllImport("i1Pro.dll", EntryPoint = "I1_SetReferenceChartLine", CallingConvention = CallingConvention.Cdecl)]
-        private static extern QUARORIODeviceConstants.I1_ResultType x86_I1_SetReferenceChartLine(IntPtr devHndl, out float referenceChartLine, long lineSize);
+        private static extern QUARORIODeviceConstants.I1_ResultType x86_I1_SetReferenceChartLine(IntPtr devHndl, [In] float[] referenceChartLine, long lineSize);
 
         [DllImport("i1Pro64.dll", EntryPoint = "I1_SetReferenceChartLine", CallingConvention = CallingConvention.Cdecl)]
-        private static extern QUARORIODeviceConstants.I1_ResultType x64_I1_SetReferenceChartLine(IntPtr devHndl, out float referenceChartLine, long lineSize);
+        private static extern QUARORIODeviceConstants.I1_ResultType x64_I1_SetReferenceChartLine(IntPtr devHndl, [In] float[] referenceChartLine, long lineSize);
 
         [DllImport("i1Pro.dll", EntryPoint = "I1_RegisterDeviceEventHandler", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
         private static extern QUARORIOBaseDllWrapperEyeOne.I1_EventHandler x86_I1_RegisterDeviceEventHandler(IntPtr eventHandler, IntPtr context);
@@ -637,15 +637,15 @@ namespace QUARORIO.Shared.Measurement.Devices
             }
         }
 
-        public static QUARORIODeviceConstants.I1_ResultType I1_SetReferenceChartLine(IntPtr devHndl, out float referenceChartLine, long lineSize)
+        public static QUARORIODeviceConstants.I1_ResultType I1_SetReferenceChartLine(IntPtr devHndl, [In] float[] referenceChartLine, long lineSize)
         {
             if (!Is64)
             {
-                return x86_I1_SetReferenceChartLine(devHndl, out referenceChartLine, lineSize);
+                return x86_I1_SetReferenceChartLine(devHndl, referenceChartLine, lineSize);
             }
             else
             {
-                return x64_I1_SetReferenceChartLine(devHndl, out referenceChartLine, lineSize);
+                return x64_I1_SetReferenceChartLine(devHndl, referenceChartLine, lineSize);
             }
         }
 

@@ -196,8 +196,8 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
                         break;
                     }
 
-                    // Advanced only after a successful read, so a failed pass rereads the same
-                    // range.
+                    // Advanced only after a successful read; a failed read ends the measurement
+                    // above.
                     lastMeasuredPatch = (int)status.measuredCounts;
                 }
 
@@ -390,12 +390,12 @@ namespace QUARORIO.Shared.Measurement.Devices.KonicaMinolta
                 float[] tristimulus = null;
                 float[] spectrum = null;
 
-                // Both calls must succeed; on the first failure the loop stops and the remaining
-                // patches are left for the next pass, while true is still returned.
+                // Both calls must succeed; the first failure is reported as a measurement error,
+                // since the caller moves past every patch of this pass.
                 if( _fd9.GetTriStimulus(i, out tristimulus, out row, out col) != KmResult.Success ||
                     _fd9.GetSpectrum(i, out spectrum, out row, out col) != KmResult.Success)
                 {
-                    break;
+                    return false;
                 }
 
                 _userInterface.SetMeasuringRow(row);
