@@ -2,11 +2,16 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Xml.Serialization;
 using QUARORIO.PrnService.Driver.CanoniPF;
 using QUARORIO.PrnService.Driver.Common.Gradations;
 using QUARORIO.PrnService.Driver.Epson.Measurement;
 using QUARORIO.PrnService.Driver.Hp.Measurement;
+using QUARORIO.PrnService.Driver.FileOut;
+using QUARORIO.PrnService.Driver.HP.LFP.WebAccess;
 using QUARORIO.PrnService.Driver.Roland;
+using QUARORIO.PrnShared.Common.CpAction;
 using Xunit;
 
 namespace QUARORIO.Tests
@@ -78,6 +83,29 @@ namespace QUARORIO.Tests
             byte[] data = null;
             RlPrinterJobLanguageBase.ResetJob(ref data);
             Assert.Equal(new byte[] { 0x1B, (byte)'E', 0x1B, (byte)'%' }, data.Take(4));
+        }
+
+        [Fact]
+        public void LayerJobKnowsItPrintsTheLastLayer()
+        {
+            using (var job = new FileOutHwPrintJob())
+            {
+                job.InitLayer(new CpLayerJob { LastLayer = true });
+                Assert.True(job.LastLayer);
+            }
+        }
+
+        [Fact]
+        public void HpAlertKeepsEveryParameter()
+        {
+            const string xml = "<Alert><AlertID>1</AlertID><Parameters>"
+                + "<Parameter name=\"a\">1</Parameter><Parameter name=\"b\">2</Parameter></Parameters></Alert>";
+            var serializer = new XmlSerializer(typeof(Alert));
+            var alert = (Alert)serializer.Deserialize(new StringReader(xml));
+
+            var written = new StringWriter();
+            serializer.Serialize(written, alert);
+            Assert.Equal(2, Regex.Matches(written.ToString(), "<Parameter ").Count);
         }
     }
 }

@@ -17,6 +17,7 @@ namespace QUARORIO.PrnService.Driver.Common
 		public virtual void InitLayer( IcpLayerJob layerJob )
 		{
 			_layerJob = layerJob;
+			_lastLayer = layerJob != null && layerJob.LastLayer;
 		}
 
 		public override void StartJob( IcpPrintJob job )

@@ -266,10 +266,10 @@ namespace QUARORIO.PrnService.Driver.HP.LFP.WebAccess
 	[XmlRoot(ElementName="Parameters")]
 	public class Parameters {
 		/// <summary>
-		/// A single-valued property: the type holds one Parameter, not a collection of them.
+		/// Every Parameter child of the element, in document order.
 		/// </summary>
 		[XmlElement(ElementName="Parameter")]
-		public Parameter Parameter { get; set; }
+		public List<Parameter> Parameter { get; set; }
 	}
 
 	[XmlRoot(ElementName="Alert", IsNullable = true)]
