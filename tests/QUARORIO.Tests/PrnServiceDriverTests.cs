@@ -4,12 +4,15 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
+using QUARORIO.CP.Printer;
 using QUARORIO.PrnService.Driver.CanoniPF;
 using QUARORIO.PrnService.Driver.Common.Gradations;
 using QUARORIO.PrnService.Driver.Epson.Measurement;
+using QUARORIO.PrnService.Driver.Epson.Status;
 using QUARORIO.PrnService.Driver.Hp.Measurement;
 using QUARORIO.PrnService.Driver.FileOut;
 using QUARORIO.PrnService.Driver.HP.LFP.WebAccess;
+using QUARORIO.PrnService.Driver.Mimaki;
 using QUARORIO.PrnService.Driver.Roland;
 using QUARORIO.PrnShared.Common.CpAction;
 using Xunit;
@@ -61,6 +64,13 @@ namespace QUARORIO.Tests
         }
 
         [Fact]
+        public void EpsonMatteBlackCartridgeIsReported()
+        {
+            var ink = new EpStatusItemInk(0x00, 0x00, 80, 100);
+            Assert.Equal(InkColorEnum.MatteBlack, ink.Color);
+        }
+
+        [Fact]
         public void HpMeasurementWithOtherSetCountIsRejected()
         {
             string raw = string.Join("\n",
@@ -106,6 +116,14 @@ namespace QUARORIO.Tests
             var written = new StringWriter();
             serializer.Serialize(written, alert);
             Assert.Equal(2, Regex.Matches(written.ToString(), "<Parameter ").Count);
+        }
+
+        [Fact]
+        public void MimakiImagePositionSendsTheDirectionLetter()
+        {
+            var stream = new MemoryStream();
+            MiCommands.ImagePosition(new BinaryWriter(stream), "X", true, 1);
+            Assert.Equal(new byte[] { (byte)'Q', (byte)'X', 0x05, 0x00, 1, 0, 0, 0 }, stream.ToArray());
         }
     }
 }

@@ -129,11 +129,9 @@ namespace QUARORIO.PrnService.Driver.Mimaki
             [MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 1)]
             byte[] _command = Encoding.ASCII.GetBytes("Q");
              /// <summary>
-             /// The direction string is marshaled into one byte, so only its first character is
-             /// sent.
+             /// The direction character is sent as one byte.
              /// </summary>
-             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1)]            
-            public string direction;
+            public byte direction;
             /// <summary>
             /// Payload after the length is 1 + 4 = 5 bytes: the absolute flag and the coordinate.
             /// </summary>

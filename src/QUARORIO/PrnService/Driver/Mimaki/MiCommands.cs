@@ -35,7 +35,7 @@ namespace QUARORIO.PrnService.Driver.Mimaki
         public static void ImagePosition(BinaryWriter writer, string direction, bool isabsolute, int coordinate)
         {
             var cImagePosition = new MiCommandStructure.ImagePosition();
-            cImagePosition.direction = direction;
+            cImagePosition.direction = (byte)direction[0];
             // The flag is inverted on the wire: true (absolute) is sent as 0x0 and false
             // (relative) as 0x1.
             cImagePosition.isabsolute = isabsolute ? (byte)0x0 : (byte)0x1;

@@ -113,8 +113,7 @@ namespace QUARORIO.PrnService.Driver.Epson.SCP5300
             xwFormat.WriteElementString("InputResolutionH", ept.HorizontalResolution.ToString());
             xwFormat.WriteElementString("InputResolutionV", ept.VerticalResolution.ToString());
 
-            // Both ResolutionH and ResolutionV take HtResolutionV.
-            xwFormat.WriteElementString("ResolutionH", ept.HtResolutionV.ToString());
+            xwFormat.WriteElementString("ResolutionH", ept.HtResolutionH.ToString());
             xwFormat.WriteElementString("ResolutionV", ept.HtResolutionV.ToString());
 
             xwFormat.WriteElementString("PaperSizeX", XmlConvert.ToString(page.HwPageSettings.PaperSize.Width));

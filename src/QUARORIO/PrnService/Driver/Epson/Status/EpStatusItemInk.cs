@@ -36,7 +36,7 @@ namespace QUARORIO.PrnService.Driver.Epson.Status
         {
             switch (inkName)
             {
-                case 0x00: _color = InkColorEnum.Unknown; break;		// Matte Black 1
+                case 0x00: _color = InkColorEnum.MatteBlack; break;		// Matte Black 1
                 case 0x01: _color = InkColorEnum.PhotoBlack; break;		// Photo Black 1
                 case 0x03: _color = InkColorEnum.Cyan; break;		// C2
                 case 0x04: _color = InkColorEnum.Magenta; break;		// M2
@@ -53,7 +53,7 @@ namespace QUARORIO.PrnService.Driver.Epson.Status
                 case 0x12: _color = InkColorEnum.Violet; break;		// Violet
                 case 0x13: _color = InkColorEnum.Gray; break;		// LK2
                 case 0x14: _color = InkColorEnum.LightGray; break;	// MK2
-                // Codes that are not listed map to UNKNOWN, and so does 0x00; the caller drops
+                // Codes that are not listed map to UNKNOWN; the caller drops
                 // UNKNOWN entries, which makes these cartridges vanish from the list.
                 default: _color = InkColorEnum.Unknown; break;		// Unknown (not supported)
             }
