@@ -166,6 +166,47 @@ namespace QUARORIO.Tests
             Assert.Equal(ticket.Created, stored.Created);
         }
 
+        // Workflows published to GalvaFen that the service does not accept are not stored as published, so they are sent again.
+        [Fact]
+        public void GalvaFenWorkflowsTheServiceRefusesAreNotStored()
+        {
+            const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            IDbGalvaFen galvaFen = new QUARORIO.Db.GalvaFen.DbGalvaFen(new DbAccessFactory(_database.ConnectionString), null, null);
+            var controller = new QUARORIO.Cz.Publisher.Controller.CzSubControllerWorkflow();
+            typeof(QUARORIO.Cz.Publisher.Controller.CzSubControllerBase<QUARORIO.Cz.Publisher.Dispatcher.CzWorkflowTask>).GetField("_env", Private)
+                .SetValue(controller, new WorkflowCommandTests.Answering(typeof(QUARORIO.Cz.Publisher.Interfaces.IControllerEnvironment), galvaFen).GetTransparentProxy());
+            var workflow = new DTOGalvaFenWorkflow { ID = Guid.NewGuid(), WorkflowId = Guid.NewGuid(), Name = "Proofs" };
+            controller.GetType().GetField("_updatedWorkflows", Private).SetValue(controller, new System.Collections.Generic.List<DTOGalvaFenWorkflow> { workflow });
+
+            controller.GetType().GetMethod("Postprocessing", Private).Invoke(controller, new object[] { null, new QUARORIO.Cz.Network.Data.CzResultData { Result = QUARORIO.Cz.Network.Data.CzResult.LOGIN } });
+
+            Assert.True(galvaFen.GetGalvaFenWorkflowByWorkflowID(workflow.WorkflowId, out DTOGalvaFenItem stored));
+            Assert.Null(stored);
+        }
+
+        // A GalvaFen job ticket whose files are uploading stays so when one file is processed and another is not yet.
+        [Fact]
+        public void GalvaFenTicketWithAFileNotProcessedStaysUploading()
+        {
+            IDbGalvaFen galvaFen = new QUARORIO.Db.GalvaFen.DbGalvaFen(new DbAccessFactory(_database.ConnectionString), null,
+                (QUARORIO.Util.Interfaces.IPathTranslate)new WorkflowCommandTests.Answering(typeof(QUARORIO.Util.Interfaces.IPathTranslate)).GetTransparentProxy());
+            var ticket = new DTOGalvaFenJobTicket { ID = Guid.NewGuid(), State = QUARORIO.CPTypes.GalvaFen.JobTicketState.FilesUploading };
+            Assert.True(galvaFen.AddOrUpdateGalvaFenTicket(ticket));
+            var files = new System.Collections.Generic.List<Guid>();
+            foreach (int status in new[] { 7, 1 })  // processed, still uploading
+            {
+                var file = new DTOFile { ID = Guid.NewGuid(), Url = "a" + status + ".tif", Created = DateTime.Now, LastModified = DateTime.Now, Status = status };
+                Assert.True(galvaFen.AddDownloadedGalvaFenFileToDataBase(file));
+                Assert.True(galvaFen.AddOrUpdateGalvaFenFile(new DTOGalvaFenFile { ID = Guid.NewGuid(), FileId = file.ID, GalvaFenTicketId = ticket.ID }));
+                files.Add(file.ID);
+            }
+
+            var handler = new QUARORIO.Cz.Publisher.Dispatcher.FileTableChangedHandler(new[] { new QUARORIO.CPTypes.System.UpdateItem(files[0], QUARORIO.CPTypes.System.UpdatesCollectorConsts.cUpdateStatus) }, galvaFen);
+            handler.ProcessUpdateItems();
+
+            Assert.Empty(handler.UpdatedJobtickets);
+        }
+
         // A read access left undisposed is cleaned up by its finalizer; a cleanup that fails there (its pool refuses the
         // connection back) is logged and does not leave the finalizer, where it would end the program.
         [Fact]

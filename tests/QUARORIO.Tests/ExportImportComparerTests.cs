@@ -6,7 +6,7 @@ using Xunit;
 
 namespace QUARORIO.Tests
 {
-    // Import of filter templates (ComparerFactory's filter template comparer): an imported template is offered
+    // Import of filter templates and spot colours (ComparerFactory's comparers): an imported item is offered
     // as changed only when it differs from the installed one.
     public class ExportImportComparerTests
     {
@@ -29,6 +29,18 @@ namespace QUARORIO.Tests
             imported.ID = installed.ID;
 
             Assert.Equal(0, comparer.CompareTo(installed, imported));
+        }
+
+        // An imported spot colour compared with no installed one is a difference (the comparison that lists the
+        // differences says so too); two missing ones are equal.
+        [Fact]
+        public void SpotColorAgainstNoSpotColorIsADifference()
+        {
+            var comparer = ComparerFactory.Instance.CreateSpotColorVersion523Comparer();
+
+            Assert.Equal(1, comparer.CompareTo(new QUARORIO.CP.SpotColors.SpotColor(), null));
+            Assert.Equal(1, comparer.CompareTo(null, new QUARORIO.CP.SpotColors.SpotColor()));
+            Assert.Equal(0, comparer.CompareTo(null, null));
         }
     }
 }

@@ -558,6 +558,31 @@ namespace QUARORIO.Tests
             Assert.Equal(type, NewPrinterPool().GetPrinter(printer.PrinterID).Media.PaperType);
         }
 
+        // Job import naming a target printer (load balancing of received proof jobs): a job made for a Canon W6400 and
+        // sent to a 4900 takes the 4900's printer type and job settings.
+        [Fact]
+        public void ImportedJobForAPrinterOfAnotherTypeTakesItsType()
+        {
+            PrinterBase printer = AddPrinter("Proof 4900 W");
+            PrinterPoolEnvironment environment;
+            TypePool(out environment);
+            var pools = new WorkflowCommandTests.Answering(typeof(QUARORIO.Caching.Interfaces.IWorkflowPools), NewPrinterPool(), environment.PaperPool, environment.UnitPool).GetTransparentProxy();
+            var failed = QUARORIO.CPTypes.QuarorioResult.QuarorioResultFactory.GetErrorFromException(new ArgumentException());
+            var system = (QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportSystem)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.Interfaces.ExportImport.IExportImportSystem),
+                pools, new WorkflowCommandTests.Answering(typeof(QUARORIO.Caching.Interfaces.IJobTreeAccessor), failed).GetTransparentProxy()).GetTransparentProxy();
+            QUARORIO.Caching.Interfaces.IJob job = new QUARORIO.Caching.Factories.JobElementFactory().GetJob();
+            job.ColorProcess.PrinterTypeID = new Guid("78f188e4-7ede-4ff8-871e-f55506630c25");
+            job.ColorProcess.PrinterAdvanced = "<Extra />";
+            job.Layout = new QUARORIO.Caching.JobElements.Layout { UnitID = new Guid("316a57fc-eb02-4396-b56a-c7ece96b9617") };  // mm
+            job.PaperSizeID = printer.Media.PaperSize;
+
+            Assert.Empty(new QUARORIO.ExportImport.RemoteProofingLoadingBalancing.QuarorioLoadingBalancingEngine(system, null).DoLoadBalancing(job, printer.PrinterName));
+
+            Assert.Equal(printer.PrinterID, job.Printer);
+            Assert.Equal(Epson4900, job.ColorProcess.PrinterTypeID);
+            Assert.Equal(printer.GetJobSettingsXml(), job.ColorProcess.PrinterAdvanced);
+        }
+
         // Add printer, type CanonW6400: the new printer gets the Canon W parts, whose environment CreateNewPrinter sets.
         [Fact]
         public void CanonWPrinterIsCreatedWithItsOwnParts()

@@ -27,11 +27,11 @@ namespace QUARORIO.ExportImport.ComparerClasses
         /// <returns>Return the difference count between a and b.</returns>
         public int CompareTo(SpotColor a, SpotColor b)
         {
-            // This overload treats one null side as equal and returns 0, while the overload with
-            // differences returns 1 for the same case.
+            // Two null spot colours are equal; exactly one null side is a difference, as in the
+            // overload with differences.
             if (a == null || b == null)
             {
-                return 0;
+                return a == null && b == null ? 0 : 1;
             }
             // The default case repeats Full, so any unlisted context uses the strictest check.
             int retval = 1;

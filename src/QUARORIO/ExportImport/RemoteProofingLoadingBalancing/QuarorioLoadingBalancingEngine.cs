@@ -77,9 +77,9 @@ namespace QUARORIO.ExportImport.RemoteProofingLoadingBalancing
 
             if (printerInstance != null)
             {
-                // A fixed printer is treated as the same printer type even when its type differs
-                // from the job's, so the stricter binding match is applied.
-                loadBalancingDataList.AddRange(CheckPrinterLoadBalancingData(job, printerInstance, true, jobPrinterTypeId));
+                // A fixed printer is checked with its own printer type; only when that is the job's
+                // type is the stricter binding match applied.
+                loadBalancingDataList.AddRange(CheckPrinterLoadBalancingData(job, printerInstance, printerInstance.PrinterTypeID == jobPrinterTypeId, printerInstance.PrinterTypeID));
             }
             else
             {

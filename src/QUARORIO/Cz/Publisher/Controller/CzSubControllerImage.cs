@@ -91,6 +91,10 @@ namespace QUARORIO.Cz.Publisher.Controller
 
         protected override bool Postprocessing(CzFrameTask task, CzResultData result)
         {
+            if (result.Result != CzResult.Success)
+            {
+                return false;
+            }
             foreach (DTOGalvaFenImage galvaFenImage in _updatedGalvaFenImages)
             {
                 // Only images reported as NotStarted get a fresh TransmittedTimestamp.

@@ -100,11 +100,15 @@ namespace QUARORIO.Cz.Publisher.Controller
         }
 
         /// <summary>
-        /// Persists results after publishing: changed checksums are written first, then rows
-        /// without a workflow id are removed.
+        /// Persists results after a successful publish: changed checksums are written first, then
+        /// rows without a workflow id are removed. Any other answer fails the task, so it is sent again.
         /// </summary>
         protected override bool Postprocessing(CzWorkflowTask task, QUARORIO.Cz.Network.Data.CzResultData result)
         {
+            if (result.Result != CzResult.Success)
+            {
+                return false;
+            }
             // save changes in the database
             if (_updatedWorkflows != null)
             {

@@ -88,7 +88,7 @@ namespace QUARORIO.Cz.Publisher.Dispatcher
             foreach (DTOGalvaFenFile galvaFenFile in files)
             {
                 DTOFile file = null;
-                _db.GetFile(fileId, out file);
+                _db.GetFile(galvaFenFile.FileId, out file);
                 
                 // check the files
                 if (file == null || file.Status != FileStatusProcessed)
