@@ -82,5 +82,13 @@ namespace QUARORIO.Tests
             Assert.Equal(PaperFeedAdjustmentMode.MeasureWithRuler, to.PaperFeedAdjustmentMode);
             Assert.True(to.IsEqualTo(from));
         }
+
+        // The HP L25500 paper: Clone runs CopyData through the copying constructor.
+        [Fact]
+        public void HpL25500CloneKeepsTheAdvanceFactor()
+        {
+            var paper = new QUARORIO.Printers.HP.HPL25500AdvancedPaper(Guid.Empty) { AdvanceFactor = -4 };
+            Assert.Equal(-4, ((QUARORIO.Printers.HP.HPL25500AdvancedPaper)paper.Clone()).AdvanceFactor);
+        }
     }
 }

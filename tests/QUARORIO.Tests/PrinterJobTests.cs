@@ -591,6 +591,24 @@ namespace QUARORIO.Tests
             Assert.IsType<QUARORIO.Printers.Canon.CanonWBase.PrintmodeConfigurationForCaliset>(printer.CurrentPrintmodeConfigurationForCaliset);
         }
 
+        // A Canon iPF6350 that synchronises with the paper in the printer (Canon_iPF_series.PaperType_Changed) is told
+        // of a paper whose type has no sizes for this printer type: the paper size stays as it was.
+        [Fact]
+        public void CanonPaperOfATypeWithoutSizesKeepsThePaperSize()
+        {
+            PrinterPoolEnvironment environment;
+            TypePool(out environment);
+            Guid canon = new Guid("e1a5e9e0-6b2f-4142-bd29-343b4b9d7329"), type = Guid.NewGuid(), size = Guid.NewGuid();
+            Assert.True(environment.PaperPool.AddPaper("Proof paper T no size", type, Guid.Empty));
+            Assert.True(environment.PrinterPaperPool.AssignPrinterTypesToPaperWithAdvSettingsAndUpdatePrinterPaperPool(new[] { new PrinterTypePaperAssignment(Guid.NewGuid(), canon, type, string.Empty) }, null));
+            PrinterBase printer = new PrinterPool(environment, false, null, false).CreateNewPrinter(canon, false);
+            printer.Media.PaperType = type;
+            printer.Media.PaperSize = size;
+            var reported = new PaperSizeSettings(Guid.Empty, string.Empty, true, 914, 0, new Guid("316a57fc-eb02-4396-b56a-c7ece96b9617"));
+            typeof(QUARORIO.Printers.Canon.Canon_iPF_series).GetMethod("UpdatePaperSize", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(PaperSizeSettings) }, null).Invoke(printer, new object[] { reported });
+            Assert.Equal(size, printer.Media.PaperSize);
+        }
+
         // A stored HP DesignJet Z9 paper whose parent paper is not among the printer's papers is edited: setting the
         // parent keeps the stored media type id.
         [Fact]

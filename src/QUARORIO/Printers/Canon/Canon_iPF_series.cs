@@ -190,10 +190,10 @@ namespace QUARORIO.Printers.Canon
                     alt = size;
             }
 
-            // If the filtered list is empty, both bestFit and alt stay null, and the next line
-            // dereferences null.
+            // If the filtered list is empty, both bestFit and alt stay null, and the paper size
+            // is left unchanged.
             if (bestFit == null) bestFit = alt;
-            if (Media.PaperSize != bestFit.ID)
+            if (bestFit != null && Media.PaperSize != bestFit.ID)
             {
                 Media.PaperSize = bestFit.ID;
                 NeedsUpdate = true;

@@ -382,7 +382,8 @@ namespace QUARORIO.Printers.HP
 
 		/// <summary>
 		/// Base data is always copied. The fields below are copied only when the source implements
-		/// IHpCpAdvancedPaperProperties. Any other source leaves them unchanged.
+		/// IHpCpAdvancedPaperProperties, the advance factor only from a paper of this type. Any other
+		/// source leaves them unchanged.
 		/// </summary>
 		public override void CopyData(IAdvancedPaperLegacy from)
 		{
@@ -407,6 +408,9 @@ namespace QUARORIO.Printers.HP
 			_dryCoolDownOffsetTemp = hd_from.DryCoolDownOffsetTemp;
 			_dryPowerMin = hd_from.DryPowerMin;
 			_heatAirFlow = hd_from.HeatAirFlow;
+
+			HPL25500AdvancedPaper typedFrom = from as HPL25500AdvancedPaper;
+			if (typedFrom != null) _advanceFactor = typedFrom.AdvanceFactor;
 		}
 
 		/// <summary>
