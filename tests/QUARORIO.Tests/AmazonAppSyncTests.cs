@@ -68,6 +68,19 @@ namespace QUARORIO.Tests
             Assert.Equal(new[] { 7.5f, 8.25f }, results[1].Colors[0].Spectrum.Values);
         }
 
+        // The printer sync compares each local printer with the portal's (read from its printer list): a portal printer
+        // without a paper size but with another name differs, so the local printer is sent as an update.
+        [Fact]
+        public void PortalPrinterWithoutPaperSizeDiffersByName()
+        {
+            Guid id = Guid.NewGuid();
+            var portal = Newtonsoft.Json.JsonConvert.DeserializeObject<QUARORIO.CP.Amazon.Interfaces.AmazonPrinter>(
+                "{\"printerId\":\"" + id + "\",\"name\":\"Proofer\",\"status\":\"Idle\",\"site\":\"PC\",\"media\":\"Gloss\",\"mediaSize\":null}");
+            var local = new QUARORIO.CP.Amazon.Interfaces.AmazonPrinter { printerId = id, name = "Proofer 2", status = "Idle", site = "PC", media = "Gloss", mediaSize = "" };
+
+            Assert.False(local.Equals(portal));
+        }
+
         private class Settings : IWebSocketSettings
         {
             public string AmazonRegion => "eu-west-1";

@@ -64,6 +64,34 @@ namespace QUARORIO.Tests
             Assert.Equal(new[] { 2, 0, 1 }, new[] { cyan, magenta, yellow }.Select(c => c.ColorDefinition.PrintOrder).ToArray());
         }
 
+        // A colour redefined in a job of one image and two plate strips (ChannelsManager starts the redefinition on
+        // the job): both strips take the image's background channels.
+        [Fact]
+        public void TwoPlateStripsOfOneImageTakeItsBackgroundChannels()
+        {
+            var image = new ImageDef { ColorProcess = new ColorProcessStandard(), Channels = new List<IChannel>() };
+            image.BackgroundChannels.Channels.Add(ChannelAt(ChannelType.Spot, 0));
+            var job = new Job();
+            var frame = new Frame();
+            frame.AddChild(image);
+            job.AddChild(frame);
+            var strips = new[] { new JobStrip(), new JobStrip() };
+            foreach (JobStrip strip in strips)
+            {
+                strip.TypeOfStrip = QUARORIO.CPTypes.Types.StripType.Plate;
+                strip.ColorProcess = new ColorProcessStandard();
+                var stripFrame = new Frame();
+                stripFrame.AddChild(strip);
+                job.AddChild(stripFrame);
+            }
+            var pools = new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPSystemPools)).GetTransparentProxy();
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), pools).GetTransparentProxy();
+
+            Assert.True(ChannelsRedefinitionVisitor.Create(new List<IChannel> { ChannelAt(ChannelType.Cyan, 0) }, job, system).Start(job).Succeeded);
+
+            Assert.All(strips, s => Assert.Single(s.BackgroundChannels.Channels));
+        }
+
         // Nesting a frame of three strips on a job whose workflow measures two strips.
         [Fact]
         public void FrameWithMoreStripsThanTheWorkflowMeasuresIsVisited()
@@ -76,6 +104,37 @@ namespace QUARORIO.Tests
             var visitor = new PrinterMeasurementDeviceChangeStripVisitor(job, new List<Guid> { Guid.Empty, Guid.Empty }, null, null, null, null);
 
             Assert.True(visitor.VisitFrame(frame).Succeeded);
+        }
+
+        // The strip check started on a job whose settings name no measuring device, after the visitor was made for a
+        // job that named one: the job's internally measured strip keeps its device.
+        [Fact]
+        public void JobNamingNoDeviceKeepsItsStripsDevice()
+        {
+            var named = new Job();
+            named.ColorProcess.PrinterAdvanced = "<PrinterAdvanced><JobSettings><ExpectedMeasurementDevice><MeasurementDevice>CM_20</MeasurementDevice>"
+                + "</ExpectedMeasurementDevice></JobSettings></PrinterAdvanced>";
+            var job = new Job();
+            job.ColorProcess.PrinterAdvanced = "<PrinterAdvanced />";
+            Guid device = Guid.NewGuid();
+            var strip = new Strip { Enable = true, MeasureInternal = true, Name = "Control", MeasurementDevice = device };
+            var frame = new Frame();
+            frame.AddChild(strip);
+            job.AddChild(frame);
+            var stripTypes = new[] { new QUARORIO.CPTypes.Types.StripCacheItem(Guid.NewGuid(), Guid.NewGuid(), "Control", "", "", 10, 10, LengthUnit.mm,
+                QUARORIO.CPTypes.Types.StripType.Control, false, "", "", null, null) };
+            var pools = (QUARORIO.CPTypes.System.IMainPools)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.IMainPools),
+                new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.IMeasurementDevicePool), Guid.NewGuid()).GetTransparentProxy(),
+                new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.IStripPool), new object[] { stripTypes }).GetTransparentProxy()).GetTransparentProxy();
+            var visitor = new PrinterMeasurementDeviceChangeStripVisitor(named, null, pools,
+                (IVisitorLauncher<IFrame>)new WorkflowCommandTests.Answering(typeof(IVisitorLauncher<IFrame>)).GetTransparentProxy(),
+                (IVisitorLauncher<IJobElement>)new WorkflowCommandTests.Answering(typeof(IVisitorLauncher<IJobElement>)).GetTransparentProxy(), null);
+
+            bool changed;
+            Assert.True(visitor.Start(job, out changed).Succeeded);
+            Assert.False(changed);
+            Assert.Equal(device, strip.MeasurementDevice);
+            Assert.True(strip.MeasureInternal);
         }
 
         // A workflow's settings mapped onto an image of process and spot channels, which has no preprocessing set.

@@ -20,12 +20,13 @@ namespace QUARORIO.Db
         {
         }
         /// <summary>
-        /// Copies each table listed in QUARORIOTables, each in its own transaction. Any failure in
-        /// a table is swallowed, so that table is skipped or left partly copied while the method
-        /// still returns true. progress fires once after opening and once per table.
+        /// Copies each table listed in QUARORIOTables, each in its own transaction. A failure in
+        /// a table moves on to the next table, and the method then returns false. progress fires
+        /// once after opening and once per table.
         /// </summary>
         public override bool CopyTables(Action progress)
         {
+            bool allCopied = true;
             using (DbConnection sourceConn = sourceProvider.CreateConnection())
             using (DbConnection targetConn = targetProvider.CreateConnection())
             {
@@ -102,6 +103,7 @@ namespace QUARORIO.Db
                     }
                     catch (Exception)
                     {
+                        allCopied = false;
                     }                    
                     if(progress != null)
                     {
@@ -110,7 +112,7 @@ namespace QUARORIO.Db
                 }
             }
 
-            return true;
+            return allCopied;
         }
         /// <summary>
         /// Creates the target database, runs every table and index script, and only then runs all

@@ -308,6 +308,7 @@ namespace QUARORIO.CacheStructure.Controllers
 		void ReadMeasurementDeviceTypeFromJobSettings()
 		{
 			_device = InternalMeasurementDevices.NoDevice;
+			_doVisiting = false;
 			var doc = new XmlDocument();
 			doc.LoadXml(_job.ColorProcess.PrinterAdvanced);
 			var node = doc.DocumentElement.SelectSingleNode("JobSettings/ExpectedMeasurementDevice/MeasurementDevice");

@@ -166,18 +166,17 @@ namespace QUARORIO.CP.Amazon.Interfaces
         public Dictionary<string, string> GetKeyValues()
         {
             // Double quotes are escaped so the values can be embedded in a quoted message string.
-            // name, status, site, media and mediaSize must not be null, or Replace throws.
-            // errorMessage is the only value guarded against null.
+            // A null value stays null and is dropped below like an empty one.
             var keyMap = new Dictionary<string, string>
             {
                 { "printerId", printerId.ToString() },
-                { "name", name.Replace("\"", "\\\"") },
-                { "status", status.Replace("\"", "\\\"") },
-                { "site", site.Replace("\"", "\\\"") },
-                { "media", media.Replace("\"", "\\\"") },
+                { "name", name?.Replace("\"", "\\\"") },
+                { "status", status?.Replace("\"", "\\\"") },
+                { "site", site?.Replace("\"", "\\\"") },
+                { "media", media?.Replace("\"", "\\\"") },
                 { "isCalibrated", isCalibrated.ToString() },
                 { "lastCalibrationDate", lastCalibrationDate },
-                { "mediaSize", mediaSize.Replace("\"", "\\\"") },
+                { "mediaSize", mediaSize?.Replace("\"", "\\\"") },
                 { "errorMessage", !string.IsNullOrEmpty(errorMessage)? errorMessage.Replace("\"", "\\\""): errorMessage},
                 { "printerType", printerType},
                 { "inkSet", inkSet},
@@ -273,8 +272,8 @@ namespace QUARORIO.CP.Amazon.Interfaces
             }
             catch(Exception e)
             {
-                // If building either map throws, for example on a null string field, the error is
-                // logged and the printers are treated as equal.
+                // If building either map throws, for example on a size id repeated within a media,
+                // the error is logged and the printers are treated as equal.
                 global::BasicTools.Logging.Logging.Log(e);
                 return true;
             }
@@ -383,7 +382,7 @@ namespace QUARORIO.CP.Amazon.Interfaces
                 var keyMap = new Dictionary<string, string>
                 {
                     { "id",  id.ToString()},
-                    { "Name", Name.ToString()},
+                    { "Name", Name?.ToString()},
                 };
                 // Size keys combine the size id with the field name, so duplicate size ids inside
                 // one media would throw on Add.

@@ -38,10 +38,10 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
 
         private List<IImage> _rootImages = new List<IImage>();
         /// <summary>
-        /// Maps a root image's background channels to the job strip background channels that must
-        /// be made identical to them once the job is visited.
+        /// Pairs a root image's background channels with the job strip background channels that must
+        /// be made identical to them once the job is visited; one image may feed several job strips.
         /// </summary>
-        private IDictionary<IBackgroundChannels, IBackgroundChannels> _imageToJobStripBgChannelCollection = new Dictionary<IBackgroundChannels, IBackgroundChannels>();
+        private IList<KeyValuePair<IBackgroundChannels, IBackgroundChannels>> _imageToJobStripBgChannelCollection = new List<KeyValuePair<IBackgroundChannels, IBackgroundChannels>>();
 
         private ISpotSetTool _spotSetTool;
         private IDb3Connector _spotColorPool;
@@ -292,8 +292,7 @@ namespace QUARORIO.CacheStructure.Controllers.Channels
 
             if (rootsDest != null)
             {
-                // Add throws if the same image background channels are mapped twice within one
-                // job.
+                // Several plate strips of one job may take the background channels of the same image.
                 _imageToJobStripBgChannelCollection.Add(new KeyValuePair<IBackgroundChannels, IBackgroundChannels>(rootsDest, jobStrip.BackgroundChannels));                
             }
                        

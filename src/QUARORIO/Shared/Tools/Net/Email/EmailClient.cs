@@ -147,7 +147,7 @@ namespace QUARORIO.Shared.Tools.Net.Email
                 string mailMessageRecipientsAddresses = GetRecipientsString(to);
 
                 // The MailMessage is built on every path. The token path sends from the raw arrays
-                // instead and does not use it.
+                // instead and does not use it, so it disposes its attachments at once to release their files.
                 mailMessage = new MailMessage(mailMessageFromAddress, mailMessageRecipientsAddresses, subject, body);
 
                 AddAddresses(mailMessage.CC, cc);
@@ -158,6 +158,7 @@ namespace QUARORIO.Shared.Tools.Net.Email
 
                 if (OAuth2?.tokenResponse != null && OAuth2.tokenResponse?.Provider != EmailProviders.None)
                 {
+                    mailMessage.Attachments.Dispose();
                     OAuth2.SendEmailByToken(OAuth2.tokenResponse.AccessToken, to, subject, body, isHtml, cc, bcc, attachmentPaths);
                 }
                 else if (_useCredentials)
@@ -270,6 +271,9 @@ namespace QUARORIO.Shared.Tools.Net.Email
 
                 if (OAuth2?.tokenResponse != null && OAuth2.tokenResponse?.Provider != EmailProviders.None)
                 {
+                    // The provider sends from the raw arrays, so the unused message's attachments are
+                    // disposed at once to release their files.
+                    mailMessage.Attachments.Dispose();
                     // This blocks until the provider send finishes. The provider's returned string
                     // becomes this method's result.
                     errorMessage = Task.Run(() => OAuth2.SendEmailByToken(OAuth2.tokenResponse.AccessToken, to, subject, body, isHtml, cc, bcc, attachmentPaths)).GetAwaiter().GetResult();
