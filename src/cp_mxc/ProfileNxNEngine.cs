@@ -46,12 +46,9 @@ namespace cp_mxc
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			// Native objects are released only on the finalizer path. An explicit Dispose
-			// suppresses finalization, so they are not freed then.
-			if (disposing == false)
-			{
-				this.Delete();
-			}
+			// Native objects are released on both paths: an explicit Dispose suppresses
+			// finalization, so they are freed here.
+			this.Delete();
 		}
 
 		public void Dispose()

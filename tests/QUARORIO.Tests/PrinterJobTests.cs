@@ -621,6 +621,39 @@ namespace QUARORIO.Tests
             Assert.Equal(7, paper.MediaTypeId);
         }
 
+        // HP Z6200 ink status (HPZSeriesBase.UpdateInkInfo): the printer flags bit 7, its cartridge 8, as out of ink; the
+        // status of that cartridge's ink is out.
+        [Fact]
+        public void HpZ6200CartridgeEightFlaggedOutIsOut()
+        {
+            PrinterBase printer = NewPrinterPool().CreateNewPrinter(new Guid("6B63CA8C-4CAF-4589-A487-8BD84C59C24A"), false);
+            var ink = new InkBiDirItem { Status = InkStatus.OK };
+            ink.Color = (InkColorEnum)typeof(QUARORIO.Printers.HPZ6200).GetMethod("GetColorOfCartridge", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(printer, new object[] { 8 });
+            typeof(QUARORIO.Printers.HPZSeriesBase).GetMethod("SetInkStatus", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(printer, new object[] { new List<InkBiDirItem> { ink }, InkStatus.InkOut, 1 << 7 });
+            Assert.Equal(InkStatus.InkOut, ink.Status);
+        }
+
+        // Printer > Maintenance, Align Heads - Simple, on a new Canon iPF6400 whose printer driver is not made yet (no
+        // connection set): the alignment fails, and the failure is logged.
+        [Fact]
+        public void FailedCanonHeadAlignmentIsLogged()
+        {
+            PrinterMaintenanceBase maintenance = NewPrinterPool().CreateNewPrinter(new Guid("CA640007-91BF-4546-B9BF-F7E9DA19F226"), false).MaintenanceList[0];
+            var log = new System.IO.StringWriter();
+            var listener = new System.Diagnostics.TextWriterTraceListener(log);
+            System.Diagnostics.Trace.Listeners.Add(listener);
+            try
+            {
+                maintenance.GetType().GetProperty("HeadAlignSimple").SetValue(maintenance, "Q");
+            }
+            finally
+            {
+                System.Diagnostics.Trace.Listeners.Remove(listener);
+            }
+            listener.Flush();
+            Assert.Contains("CanoniPFx400Maintenance.HeadAlignSimple", log.ToString());
+        }
+
         // Add printer > Edit (SystemActivationController.EditPrinterSettings): the printer dialog edits a clone of the new
         // printer, which offers the chosen paper before it is activated; an address typed into the dialog's grid becomes
         // the printer's address when the grid commits it (under Mono the cell parses it, without the CellParsing event).

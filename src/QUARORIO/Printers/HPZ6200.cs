@@ -85,15 +85,15 @@ namespace QUARORIO.Printers
         }
 
         /// <summary>
-        /// Maps colours to ink bits 0 to 7. icLtLtGray gets bit 7 even though no cartridge index
-        /// maps to it. Any other colour returns -1.
+        /// Maps colours to ink bits 0 to 7; LightGray, the ink of cartridge 8, gets bit 7. Any
+        /// other colour returns -1.
         /// </summary>
         protected override Int32 GetBitValOfColor(InkColorEnum col)
         {
             Int32 retVal = -1;
             switch (col)
             {
-                case InkColorEnum.icLtLtGray:
+                case InkColorEnum.LightGray:
                     retVal = 7;
                     break;
                 case InkColorEnum.LightLightMagenta:
@@ -161,12 +161,12 @@ namespace QUARORIO.Printers
                     break;
 
                 case 7:
-                    retVal.Add(InkColorEnum.icLtLtGray);
+                    retVal.Add(InkColorEnum.LightGray);
                     retVal.Add(InkColorEnum.Gray);
                     break;
 
                 case 8:
-                    retVal.Add(InkColorEnum.icLtLtGray);
+                    retVal.Add(InkColorEnum.LightGray);
                     retVal.Add(InkColorEnum.Gray);
                     break;
 

@@ -113,7 +113,7 @@ namespace QUARORIO.Printers
                     if (Media.PaperSize != Guid.Empty && !((PrinterFactoryUtil.IPrinterModelCapabilitiesEnvironment)Environment).PaperPool.IsPaperSizeRoll(Media.PaperSize))
                         return PaperPath.ManualFeed;
 
-                    return PaperPath.Roll;
+                    return Media.PaperSize == Guid.Empty ? _paperPath : PaperPath.Roll;
                 }
                 set
                 {

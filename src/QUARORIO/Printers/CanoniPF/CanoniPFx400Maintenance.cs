@@ -96,7 +96,7 @@ namespace QUARORIO.Printers.CanoniPF
 					IInstalledPrinter iprinter = _adapter.InstalledPrinter;
 
 					// Head alignment reads HeadAlign from the capabilities cast to the 6000S type.
-					// Any exception here is swallowed without logging.
+					// Any exception here is logged by the catch below.
 					CanoniPF6000SMaintenanceCapabilities printerCapabilities = ((IConfiguredPrinter)iprinter).GetMaintenanceCapabilities() as CanoniPF6000SMaintenanceCapabilities;
 					ICapAvailableMaintenance capability = printerCapabilities.HeadAlign;
 
@@ -107,8 +107,9 @@ namespace QUARORIO.Printers.CanoniPF
 					iprinter.BeginExecute(job);
 					Trace.WriteLine(string.Format("Reached state '{0}'", job.State));
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					Logger.LogException(ex, "CanoniPFx400Maintenance.HeadAlignSimple");
 				}
 			}
 		}
@@ -145,8 +146,9 @@ namespace QUARORIO.Printers.CanoniPF
 					iprinter.BeginExecute(job);
 					Trace.WriteLine(string.Format("Reached state '{0}'", job.State));
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					Logger.LogException(ex, "CanoniPFx400Maintenance.HeadAlignStandard");
 				}
 			}
 		}
@@ -183,8 +185,9 @@ namespace QUARORIO.Printers.CanoniPF
 					iprinter.BeginExecute(job);
 					Trace.WriteLine(string.Format("Reached state '{0}'", job.State));
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					Logger.LogException(ex, "CanoniPFx400Maintenance.HeadAlignIntial");
 				}
 			}
 		}

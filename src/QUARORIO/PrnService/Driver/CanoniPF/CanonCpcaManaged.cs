@@ -84,9 +84,9 @@ namespace QUARORIO.PrnService.Driver.CanoniPF
 
         private unsafe void DisposeNative()
         {
-            // The delete size passed here is 8, while 512 was allocated. _cpca is then nulled so
+            // The delete size is the 512 bytes allocated in the constructor. _cpca is then nulled so
             // GetUnmanaged returns null after disposal.
-            Module1.delete(_cpca, 8ul);
+            Module1.delete(_cpca, 512ul);
             _cpca = (ICanonCpcaUnmanaged*) null;
         }
         
