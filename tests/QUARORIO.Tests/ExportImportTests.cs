@@ -56,5 +56,44 @@ namespace QUARORIO.Tests
 
             Assert.True((bool)type.GetField("_errorOccurred", Private).GetValue(dialog));
         }
+
+        // The view of an import beside the installed workflow: the LW conversion page of a workflow whose LW takes CT's
+        // settings shows them without writing the LW entries' values over the CT entries.
+        [Fact]
+        public void ConversionViewLeavesTheCtSettingsOfALwAsCtWorkflow()
+        {
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", "WorkflowDefaults.xml");
+            var workflow = (QUARORIO.Types.IWorkflow)QUARORIO.Workflow.WorkflowStructureFactory.Create(File.ReadAllText(file));
+            workflow.ColorManagementSettings.UseLWasCT = true;
+            workflow.ColorManagementSettings.LWPreprocessSet.CMYK.InUse = true;
+            workflow.ColorManagementSettings.CTPreprocessSet.CMYK.InUse = false;
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPSystem)).GetTransparentProxy();
+
+            using (new QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement.WFConversionViewControl(workflow, true, system))
+                Assert.False(workflow.ColorManagementSettings.CTPreprocessSet.CMYK.InUse);
+        }
+
+        // Filter templates come with workflow imports and environment restores and are kept as files: two whose names
+        // differ only after a dot keep a file each, so both are there at the next start.
+        [Fact]
+        public void FilterTemplatesDifferingAfterADotKeepAFileEach()
+        {
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new WorkflowCommandTests.Answering(typeof(QUARORIO.CPTypes.System.ICPSystem)).GetTransparentProxy();
+            var pool = new QUARORIO.CP.SystemImpl.FilterTemplatePool(system);
+            string name = "Filter" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                Assert.True(pool.UpdateFilterTemplatePool(new QUARORIO.Workflow.FilterTemplate { ID = Guid.NewGuid(), Name = name + ".v1" }).Succeeded);
+                Assert.True(pool.UpdateFilterTemplatePool(new QUARORIO.Workflow.FilterTemplate { ID = Guid.NewGuid(), Name = name + ".v2" }).Succeeded);
+                var started = new QUARORIO.CP.SystemImpl.FilterTemplatePool(system);
+                Assert.NotNull(started.GetFilterTemplate(name + ".v1"));
+                Assert.NotNull(started.GetFilterTemplate(name + ".v2"));
+            }
+            finally
+            {
+                pool.RemoveFilterTemplate(name + ".v1");
+                pool.RemoveFilterTemplate(name + ".v2");
+            }
+        }
     }
 }

@@ -105,6 +105,40 @@ namespace QUARORIO.Tests
             Assert.Equal(1L, _database.Sql("select count(*) from Frame where JobID = '" + job.ID + "'"));
         }
 
+        // The engine's image analysis of a PDF: its art box, in points.
+        private sealed class ArtBoxTools : QUARORIO.CPInterop.HFTools, QUARORIO.CPInterop.IInteropHFTools
+        {
+            void QUARORIO.CPInterop.IInteropHFTools.ImageGetParams(string inXml, out string outXml)
+            {
+                outXml = "<ImageInfo><page><info><PDFoutParams><BBoxes><ArtBox><x0>36.5</x0><y0>36</y0><x1>144</x1><y1>144</y1></ArtBox></BBoxes></PDFoutParams></info></page></ImageInfo>";
+            }
+        }
+
+        // The crop pages' bounding box choice (job image and workflow image processing): the PDF box the engine reports
+        // gives the same margins under a locale that writes a decimal comma.
+        [Fact]
+        public void CropBoxIsReadUnderACommaLocale()
+        {
+            var units = new Dictionary<LengthUnit, Guid> { { LengthUnit.mm, Guid.NewGuid() } };
+            var image = new QUARORIO.Caching.JobElements.ImageDef { FilePathName = "proof.pdf", Layout = new QUARORIO.Caching.JobElements.Layout { OrgWidth = 100, OrgHeight = 100, ScaleX = 100, ScaleY = 100 } };
+            image.Layout.SetLayoutUnit(units, LengthUnit.mm);
+            var pools = new WorkflowCommandTests.Answering(typeof(ICPSystemPools), new WorkflowCommandTests.Answering(typeof(IUnitPool), units).GetTransparentProxy()).GetTransparentProxy();
+            var interop = new WorkflowCommandTests.Answering(typeof(QUARORIO.CPInterop.IInterop), new ArtBoxTools()).GetTransparentProxy();
+            var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), pools, interop).GetTransparentProxy();
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                using (var crop = new QUARORIO.CP.JobImageDlg.ImageTools.CropBoundingBoxControl())
+                    crop.SetBoundingBoxForElement(image, system);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal(12.88, image.Layout.Left, 2);
+        }
+
         // Answers for each interface property of the type, each answering in turn with defaults.
         private static object Answers(Type type, params object[] values)
         {

@@ -13,6 +13,7 @@ namespace QUARORIO.Tests
     // Nesting (NestingFrameTiler and JobFinalizer ask JobNestingInformation.IsNestingComplete): a nesting job whose
     // template has been deleted since the job was made is answered with an error result, which the callers add to
     // the job's protocol, and the job is not complete.
+    [Collection("DbSetup")]
     public class NestingTests
     {
         [Fact]
@@ -43,6 +44,25 @@ namespace QUARORIO.Tests
             strategy.GetLayoutRequirements(out original);
             strategy.GetCopy(strategy).GetLayoutRequirements(out copied);
             Assert.Equal(original, copied);
+        }
+
+        // Nesting templates (the management dialog, import and restore store them through the pool): a template the
+        // database did not store is answered with an error and is not handed out by the pool either.
+        [Fact]
+        public void TemplateTheDatabaseDidNotStoreIsNotInThePool()
+        {
+            using (var database = new DbSetupDatabase("nest"))
+            {
+                var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), new QUARORIO.CP.SystemImpl.CPSystemDB(database.ConnectionString)).GetTransparentProxy();
+                var pool = new QUARORIO.CP.SystemImpl.NestingTemplatePool(system);
+                INestingTemplate template = pool.CreateEmptyNestingTemplate();
+                template.ID = Guid.NewGuid();
+                // The database can no longer take the template.
+                database.Sql("drop table Templates");
+
+                Assert.False(pool.UpdateNestingTemplatePool(template).Succeeded);
+                Assert.Null(pool.GetNestingTemplate(template.ID));
+            }
         }
     }
 }

@@ -166,9 +166,8 @@ namespace QUARORIO.CP.SystemImpl
             {
                 return QuarorioResultFactory.GetCustomError(Locale.FilterTemplatePoolSerializationFailed);
             }
-            // The template name becomes the file name, with its extension changed to "filter". For
-            // example, "Draft.v2" is saved as "Draft.filter", so two names that differ only after
-            // their last dot overwrite the same file.
+            // The template name becomes the file name, with "filter" appended as its extension. For
+            // example, "Draft.v2" is saved as "Draft.v2.filter", apart from "Draft.v1.filter".
             if (!SaveFilterTemplateToFileSystem(filterTemplate.Name, templateXml))
             {
                 return QuarorioResultFactory.GetCustomError(Locale.FilterTemplatePoolWriteToFileSystemFailed);
@@ -315,7 +314,7 @@ namespace QUARORIO.CP.SystemImpl
                 doc.LoadXml(templateXml);
                 // Saving through an XmlDocument reparses the serialized string, so malformed XML
                 // fails here and is reported as a write failure.
-                doc.Save(System.IO.Path.ChangeExtension(System.IO.Path.Combine(System.IO.Path.Combine(SoftwareSuiteEnvironment.GetAppDataPathForSuite(), FILTER_TEMPLATE_DIRECTORY_NAME), filterTemplateFileName), FILTER_TEMPLATE_FILE_EXSTENSION));
+                doc.Save(System.IO.Path.Combine(System.IO.Path.Combine(SoftwareSuiteEnvironment.GetAppDataPathForSuite(), FILTER_TEMPLATE_DIRECTORY_NAME), filterTemplateFileName + "." + FILTER_TEMPLATE_FILE_EXSTENSION));
             }
             catch (Exception)
             {
@@ -329,7 +328,7 @@ namespace QUARORIO.CP.SystemImpl
             bool retSuccess = true;
             try
             {
-                File.Delete(System.IO.Path.ChangeExtension(System.IO.Path.Combine(System.IO.Path.Combine(SoftwareSuiteEnvironment.GetAppDataPathForSuite(), FILTER_TEMPLATE_DIRECTORY_NAME), filterTemplateFileName), FILTER_TEMPLATE_FILE_EXSTENSION));
+                File.Delete(System.IO.Path.Combine(System.IO.Path.Combine(SoftwareSuiteEnvironment.GetAppDataPathForSuite(), FILTER_TEMPLATE_DIRECTORY_NAME), filterTemplateFileName + "." + FILTER_TEMPLATE_FILE_EXSTENSION));
             }
             catch (Exception)
             {

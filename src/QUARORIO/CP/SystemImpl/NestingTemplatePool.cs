@@ -72,18 +72,18 @@ namespace QUARORIO.CP.SystemImpl
             if (_CPSystem == null)
                 return QuarorioResultFactory.GetErrorFromException(new NullReferenceException("NestingTemplatePool: No System"));
 
+            if (!_CPSystem.SystemDB.Entities.NestingTemplate.Set(nestingTemplate))
+                return QuarorioResultFactory.GetCustomError(Resources.NestingTemplatePoolWriteToDbFailed);
+
             lock (_list)
             {
-                // The cache is updated before the database write and is not rolled back if Set
-                // fails, so cache and database can differ.
+                // The cache is updated only after the database write succeeded, so a template that
+                // was not stored is not shown.
                 if (_list.ContainsKey(nestingTemplate.ID))
                     _list[nestingTemplate.ID] = nestingTemplate;
                 else
                     _list.Add(nestingTemplate.ID, nestingTemplate);
             }
-
-            if (!_CPSystem.SystemDB.Entities.NestingTemplate.Set(nestingTemplate))
-                return QuarorioResultFactory.GetCustomError(Resources.NestingTemplatePoolWriteToDbFailed);
 
             return QuarorioResultFactory.GetSuccess();
         }

@@ -75,14 +75,16 @@ namespace QUARORIO.CP.Workflow
        }
 
         /// <summary>
-        /// The logout from the error pool comes first, so that no pool notification reaches
-        /// controls that are being disposed.
+        /// The logout from the error pool and from the menu UI updates comes first, so that no pool
+        /// notification or menu update reaches controls that are being disposed.
         /// </summary>
         private void CleanUp()
         {
             if (_dialogController == null) return;
 
             _dialogController.ErrorPool.LogOut(this);
+            foreach (string itemID in new[] { ACTIVATE_ALL, DEACTIVATE_ALL, DISTRIBUTE_SPOT_COLOR_LIST, COPY_SPOT_COLOR_LIST, PASTE_SPOT_COLOR_LIST })
+                AppForm.Controller.MenuController.RegisterForUpdateUI(itemID, null);
             _dialogController.CleanUp();
 
             foreach (Control ctr in this.Controls)

@@ -110,13 +110,13 @@ namespace QUARORIO.CP.JobImageDlg.ImageTools
                 // PDF coordinates are in points, 72 per inch, so dividing by 72 gives inches
                 // before converting to the layout unit; x0 = 36 gives 0.5 in, which is 12.7 in
                 // millimetres.
-                double left = (Convert.ToDouble(boundingBoxNode.SelectSingleNode("x0").InnerText) / 72.0);
+                double left = (XmlConvert.ToDouble(boundingBoxNode.SelectSingleNode("x0").InnerText) / 72.0);
                 left = UnitConverter.Convert(left, LengthUnit.inch, lengthUnit);
-                double right = (Convert.ToDouble(boundingBoxNode.SelectSingleNode("x1").InnerText) / 72.0);
+                double right = (XmlConvert.ToDouble(boundingBoxNode.SelectSingleNode("x1").InnerText) / 72.0);
                 right = UnitConverter.Convert(right, LengthUnit.inch, lengthUnit);
-                double top = (Convert.ToDouble(boundingBoxNode.SelectSingleNode("y0").InnerText) / 72.0);
+                double top = (XmlConvert.ToDouble(boundingBoxNode.SelectSingleNode("y0").InnerText) / 72.0);
                 top = UnitConverter.Convert(top, LengthUnit.inch, lengthUnit);
-                double bottom = (Convert.ToDouble(boundingBoxNode.SelectSingleNode("y1").InnerText) / 72.0);
+                double bottom = (XmlConvert.ToDouble(boundingBoxNode.SelectSingleNode("y1").InnerText) / 72.0);
                 bottom = UnitConverter.Convert(bottom, LengthUnit.inch, lengthUnit);
 
                 // y0 becomes Top and y1 becomes Bottom as taken from the node, with no flip of the

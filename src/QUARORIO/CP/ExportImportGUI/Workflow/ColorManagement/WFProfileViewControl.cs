@@ -122,12 +122,15 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
         /// <summary>
         /// Loads the controls from the entries. With two entries (UseLWasCT), each pass overwrites
         /// the controls, so the CT entry's values are the ones shown. Setting Checked and
-        /// SelectedValue here raises their change handlers, which write the same values back to all
-        /// entries. The panel always ends read-only, even if the list is empty.
+        /// SelectedValue here raises their change handlers; Workflow is null meanwhile, so they
+        /// write nothing back to the entries. The panel always ends read-only, even if the list is
+        /// empty.
         /// </summary>
         public void FillControlFromEntity()
         {
             IList<IColorPreprocess> entityCollection = GetCurrentColorPreprocessCollection();
+            IWorkflow workflow = _workflow;
+            _workflow = null;
 
             foreach (IColorPreprocess entity in entityCollection)
             {
@@ -178,6 +181,7 @@ namespace QUARORIO.CP.ExportImportGUI.Workflow.ColorManagement
                 _isManual = _checkBoxColourDomain.Checked;
             }
 
+            _workflow = workflow;
             SetControlReadOnly();
         }
 
