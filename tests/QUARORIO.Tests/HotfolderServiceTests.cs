@@ -127,6 +127,33 @@ namespace QUARORIO.Tests
             Assert.Equal(0L, _database.Sql("select count(*) from Frame"));
         }
 
+        // The filter combining applies to a workflow's frames: a frame holding no image is refused by the colour filter,
+        // without an error.
+        [Fact]
+        public void FrameWithoutAnImageIsRefusedByTheColourFilter()
+        {
+            var template = new FilterTemplate();
+            template.AddColorSpaceFilter(WorkflowColorSpace.RGB);
+            template.AddColorDepthFilter(WorkflowColorDepth.EightSixteenBit);
+            IFilterJobElementTree filter;
+            Assert.True(FilterJobElementTreeFactory.Create(template, null, out filter).Succeeded);
+            bool accepted;
+            Assert.True(filter.AcceptJobElementTree(new QUARORIO.Caching.Factories.JobElementFactory().GetFrame(), out accepted).Succeeded);
+            Assert.False(accepted);
+        }
+
+        // Combining builds that filter from the workflow's own template, each round again: the template keeps its file formats.
+        [Fact]
+        public void BuildingTheFilterOfAOneBitWorkflowLeavesItsFileFormats()
+        {
+            var template = new FilterTemplate();
+            template.AddColorDepthFilter(WorkflowColorDepth.OneBit);
+            IFilterJobElementTree filter;
+            FilterJobElementTreeFactory.Create(template, null, out filter);
+            FilterJobElementTreeFactory.Create(template, null, out filter);
+            Assert.Empty(template.FileFormatFilterCollection);
+        }
+
         // A PDF whose first page is blank (it uses no colour space) and whose second fills in RGB is typed by the file's
         // RGB, so the RGB workflow combines both pages.
         [Fact]

@@ -81,6 +81,41 @@ namespace QUARORIO.Tests
             Assert.All(errors, e => Assert.Equal(MsgRank.Error, e.Rank));
         }
 
+        // Workflow dialog, strip check: a printer proofing to an ISO norm with a strip on gets the strip warning, also when the
+        // last printer of the workflow has no colour process.
+        [Fact]
+        public void IsoStripWarningStaysWhenTheLastPrinterHasNoColourProcess()
+        {
+            QUARORIO.CPTypes.WrapperFactorySingleton.CreateFactory(QUARORIO.CPTypes.WrapperFactoryInstance.CreateFactory((QUARORIO.CPTypes.ProductInfo.IProductInfo)null, new QUARORIO.CPInterop.HFTools()));
+            var strips = new Answering(typeof(QUARORIO.CPTypes.System.IStripPool), (object)new QUARORIO.CPTypes.Types.StripCacheItem[0]).GetTransparentProxy();
+            var pools = new Answering(typeof(QUARORIO.Caching.Interfaces.IWorkflowPools), strips).GetTransparentProxy();
+            var workflowSystem = new Answering(typeof(QUARORIO.Caching.Interfaces.IWorkflowSystem), pools).GetTransparentProxy();
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), workflowSystem).GetTransparentProxy();
+            IWorkflow workflow = DefaultWorkflow();
+            workflow.PrerequisiteJobElements.DefaultStripList.Add(new QUARORIO.Caching.JobElements.Strip { Enable = true });
+            var iso = new QUARORIO.CP.Standard.ColorProcessStandard { ISONormVersion = QUARORIO.Types.Enums.ISONormVersionEnum.ISO12647_7_3 };
+            workflow.WFPrinterSettings.Add(Guid.NewGuid(), new WFPrinterProperties { InUse = false, RelatedColorProcess = iso });
+            workflow.WFPrinterSettings.Add(Guid.NewGuid(), new WFPrinterProperties { InUse = false, RelatedColorProcess = null });
+            IList<IValidatorResult<IWorkflowElement>> results = new List<IValidatorResult<IWorkflowElement>>();
+
+            Assert.True(new WorkflowStructureValidatorFactory(system).GetValidator(workflow, UpdateGroup.WF_STRIP).Validate(workflow, ref results).Succeeded);
+            Assert.Contains(results.SelectMany(r => r.errors), e => e.Description == QUARORIO.Localized.Resources.Properties.Resources.WrnMsg_CmykControlStripNotEnabled);
+        }
+
+        // Workflow dialog, filter page: a workflow converting its files to one bit is checked also when its hotfolder is gone.
+        [Fact]
+        public void OneBitFilterOfAWorkflowWithoutItsHotfolderIsChecked()
+        {
+            var hotfolders = (QUARORIO.CPTypes.System.IHotfolderPool)new Answering(typeof(QUARORIO.CPTypes.System.IHotfolderPool)).GetTransparentProxy();
+            var pools = (QUARORIO.CPTypes.System.ICPSystemPools)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystemPools), hotfolders).GetTransparentProxy();
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), pools).GetTransparentProxy();
+            IWorkflow workflow = DefaultWorkflow();
+            workflow.Filter.AddColorDepthFilter(WorkflowColorDepth.ConvertFileToOneBit);
+            IList<IValidatorResult<IWorkflowElement>> results = new List<IValidatorResult<IWorkflowElement>>();
+
+            Assert.True(new WorkflowStructureValidatorFactory(system).GetValidator(workflow, UpdateGroup.WF_INTERMEDIATE_PROFILE).Validate(workflow, ref results).Succeeded);
+        }
+
         // Workflow > Properties and Duplicate work on a copy: it keeps the default label and frame, so the stored
         // workflow can be read back.
         [Fact]
@@ -538,12 +573,13 @@ namespace QUARORIO.Tests
             }
         }
 
-        // The screen sets the engine lists, two of them.
+        // The screen sets the engine lists, two of them, four channels each.
         private sealed class ScreenSetEngine : QUARORIO.CPInterop.IInteropScreenSet
         {
             public void GetScreenSetList(string path, out string xmlList)
             {
-                const string set = "<Screenset><CLSID>{0}</CLSID><channel><NominalScreenCount>{1}</NominalScreenCount><DotForm>Euclidian</DotForm></channel></Screenset>";
+                const string channel = "<channel><NominalScreenCount>{1}</NominalScreenCount><DotForm>Euclidian</DotForm></channel>";
+                const string set = "<Screenset><CLSID>{0}</CLSID>" + channel + channel + channel + channel + "</Screenset>";
                 xmlList = "<Screensets>" + string.Format(set, Guid.NewGuid(), 150) + string.Format(set, Guid.NewGuid(), 175) + "</Screensets>";
             }
         }
@@ -569,6 +605,25 @@ namespace QUARORIO.Tests
             }
             reload.Join();
             Assert.Equal(2, pool.ScreenSetNameList.Count());
+        }
+
+        // Workflows brought in line after a database update: an empty one-bit screen set takes the channels of the pool's
+        // set it names.
+        [Fact]
+        public void EmptyOneBitScreenSetTakesTheChannelsOfTheSetItNames()
+        {
+            var translator = new QUARORIO.Util.PathTranslate(new Dictionary<string, string> { { "*FileSystem*", Path.GetTempPath() } }, new Dictionary<string, string>());
+            var defaults = new Answering(typeof(QUARORIO.CPTypes.System.ICPSystemDefaults), QUARORIO.BasicTypes.Types.ScreenSizeUnit.Microns).GetTransparentProxy();
+            var interop = (QUARORIO.CPInterop.IInterop)new Answering(typeof(QUARORIO.CPInterop.IInterop), new ScreenSetEngine()).GetTransparentProxy();
+            var pool = new QUARORIO.CP.ScreenSets.ScreenSetPool((QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), translator, defaults).GetTransparentProxy(), interop);
+            var pools = new Answering(typeof(QUARORIO.CPTypes.System.ICPSystemPools), pool).GetTransparentProxy();
+            var system = (QUARORIO.CPTypes.System.ICPSystem)new Answering(typeof(QUARORIO.CPTypes.System.ICPSystem), pools).GetTransparentProxy();
+            IWorkflow workflow = DefaultWorkflow();
+            ((ScreenSet)workflow.OneBitSearchModes.ScreenSetOneBit).SetID = pool.ScreenSetList.Last().SetID;
+            IWorkflowElement element = workflow;
+
+            Assert.True(QUARORIO.WorkflowStructure.Controllers.WorkflowManager.Create(system).Update1BitScreenSet(ref element).Succeeded);
+            Assert.Equal(new[] { 175.0, 175, 175, 175 }, workflow.OneBitSearchModes.ScreenSetOneBit.ScreenChannelList.Select(c => c.NominalScreenFrequency));
         }
     }
 }

@@ -195,7 +195,6 @@ namespace QUARORIO.Db
             image.Channels = colors.Select(c => (IChannel)new Channel { ColorDefinition = new ColorDefinition((ChannelType)Enum.Parse(typeof(ChannelType), c), 0) }).ToList();
             IFrame frame = factory.GetFrame();
             frame.AddChild(image);
-            // A copy: the factory adds the one-bit file format to the template it is given.
             IFilterJobElementTree combineFilter;
             bool accepted = FilterJobElementTreeFactory.Create(new FilterTemplate(filter), _service, out combineFilter).Succeeded;
             if (accepted && combineFilter != null)

@@ -55,8 +55,8 @@ namespace QUARORIO.Types
         { }
         public WorkflowFilterValidator(ICPSystem cpSystem)
         {
-            // A null system is only traced, not rejected, so the hotfolder lookup for the one-bit
-            // depth check will throw later.
+            // A null system is only traced, not rejected; the one-bit depth check then shows no
+            // message.
             if (cpSystem == null)
                 Trace.TraceError(String.Format("{0}: {1}: {2}", GetType().ToString(), "WorkflowBackgroundChannelValidator", "Variable cpSystem is null."));
             _cpSystem = cpSystem;
@@ -205,12 +205,12 @@ namespace QUARORIO.Types
             }
             else
             {
-                // The cast assumes newParent is a workflow; when a template's parent is not an
-                // IWorkflow this throws, and a missing hotfolder makes GetHotfolder's result null
-                // here. The message only shows for Normal hotfolders.
+                // The message only shows for a workflow whose hotfolder is found and Normal; a
+                // template whose parent is not a workflow, a missing hotfolder or a validator
+                // without a system shows none.
                 if (filterTemplate.ColorDepthFilterCollection.Contains(WorkflowColorDepth.ConvertFileToOneBit))
                 {
-                    if (_cpSystem.SystemPools.HotfolderPool.GetHotfolder(((IWorkflow)newParent).Hotfolder).HotfolderType == HotfolderType.Regular)
+                    if (newParent is IWorkflow && _cpSystem != null && _cpSystem.SystemPools.HotfolderPool.GetHotfolder(((IWorkflow)newParent).Hotfolder)?.HotfolderType == HotfolderType.Regular)
                     {
                         WorkflowFilterError<IWorkflowElement> wfFilterError1 = new WorkflowFilterError<IWorkflowElement>(newParent)
                         {

@@ -103,8 +103,8 @@ namespace QUARORIO.Types
             if( iWorkflow.OneBitSearchModes.ScreenSetOneBit.ScreenChannelList.Count == 0 )
             {
                 IScreenSet oSet = mCpSystem.SystemPools.ScreenSetPool.GetScreenSet( iWorkflow.OneBitSearchModes.ScreenSetOneBit.SetID );
-                // Even when the referenced set exists in the pool, nothing is copied; channels are
-                // only added when that lookup fails.
+                // The channels come from the referenced set when the pool has it, else from a
+                // fallback set.
                 if( oSet == null )
                 {
                     // The first pooled set is used as a fallback; the loop only takes the first
@@ -124,15 +124,15 @@ namespace QUARORIO.Types
                         oSet.AddScreenChannel( new ScreenSetChannel() );
                         oSet.AddScreenChannel( new ScreenSetChannel() );
                     }
-                    AddScreenSetChannels( iWorkflow, oSet );
-                    // Without a bundler the channels are still added, but no sync or change
-                    // notification is sent.
-                    if( mBundler != null )
-                    {
-                        SyncReflector.DoSync( iWorkflow );
-                        ProxyArgs arg = new ProxyArgs( iWorkflow, UpdateGroup.OneBitSearchMode, (int)WorkflowDef.OneBitSearchModesPropertyKeys.ScreenSetOneBit );
-                        mBundler.ParameterChange( this, arg );
-                    }
+                }
+                AddScreenSetChannels( iWorkflow, oSet );
+                // Without a bundler the channels are still added, but no sync or change
+                // notification is sent.
+                if( mBundler != null )
+                {
+                    SyncReflector.DoSync( iWorkflow );
+                    ProxyArgs arg = new ProxyArgs( iWorkflow, UpdateGroup.OneBitSearchMode, (int)WorkflowDef.OneBitSearchModesPropertyKeys.ScreenSetOneBit );
+                    mBundler.ParameterChange( this, arg );
                 }
             }
             return QuarorioResultFactory.GetSuccess();

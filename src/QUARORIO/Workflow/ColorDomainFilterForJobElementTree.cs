@@ -107,9 +107,9 @@ namespace QUARORIO.Workflow
                     }
                 }
 
-              // This runs before the null check further down. If no image child was found,
-              // rootImage is null here and the call ends in the catch block as an error result.
-              CGTypes.ColorSpace rootImageColorSpace = ColorspaceFromChannels.GetColorSpace(rootImage.Channels);
+              // If no image child was found, the colour space stays unknown and the tree is
+              // rejected below.
+              CGTypes.ColorSpace rootImageColorSpace = rootImage == null ? CGTypes.ColorSpace.csUnknown : ColorspaceFromChannels.GetColorSpace(rootImage.Channels);
 
 
                 List<ChannelType> channelTypesFromCollection = null;
@@ -236,11 +236,10 @@ namespace QUARORIO.Workflow
                     }
                 }
           
-                // The message text dereferences rootImage whether or not the condition holds.
-                TraceIf(rootImage != null, BsTools.Logging.TraceLevels.Info, "accepted: " + acceptedByFilter.ToString() + "root image file:" + rootImage.FilePathName);
+                TraceIf(rootImage != null, BsTools.Logging.TraceLevels.Info, "accepted: " + acceptedByFilter.ToString() + "root image file:" + rootImage?.FilePathName);
 
                 //pdf files should be accepted always
-                if (rootImage.SourceImageDescription.FileTypeEnum == QUARORIO.CPTypes.ImageTypes.FileType.pdfV1_3)
+                if (rootImage != null && rootImage.SourceImageDescription.FileTypeEnum == QUARORIO.CPTypes.ImageTypes.FileType.pdfV1_3)
                 {
                     acceptedByFilter = true;
                 }

@@ -63,12 +63,11 @@ namespace QUARORIO.Workflow
                 }
 
                 //-----------------------------------2. Filter Mime Type
-                var mimeFilterCollection =  filterTemplate.FileFormatFilterCollection;
+                var mimeFilterCollection =  filterTemplate.FileFormatFilterCollection?.ToList();
 
                 // If ColorDepthFilterCollection is null, this throws and the whole build ends as
                 // an error result. When 1 bit per channel is selected, one fixed format ID is
-                // added to the list read from the template itself, so the template's list is
-                // changed each time the factory runs.
+                // added to a copy of the template's list, so the template itself stays as it is.
                 if (filterTemplate.ColorDepthFilterCollection.Contains(T.WorkflowColorDepth.OneBit))
                 {
                     mimeFilterCollection.Add(new Guid("96BD8F49-7857-432E-8955-2068BF821D1A"));

@@ -617,8 +617,9 @@ namespace QUARORIO.CP.Validation
 				}
 
 				// relatedColorProcess holds the colour process of the last printer in the loop. So
-				// the profile-type conditions here test that printer only.
-				if (spotColorControlStripNotActiveWarningNeed && relatedColorProcess.TypeOfProfile == ProfileType.MxImpl)
+				// the profile-type conditions here test that printer only, and none when it has no
+				// colour process.
+				if (spotColorControlStripNotActiveWarningNeed && relatedColorProcess != null && relatedColorProcess.TypeOfProfile == ProfileType.MxImpl)
 				{
 					// suggest to the user to enable Spot Color Control Strip for QUARORIO ColorProof DeviceProfiles
 					var stripWarnError = new StripError<IWorkflowElement>(wf);
@@ -628,7 +629,7 @@ namespace QUARORIO.CP.Validation
 					spotColorControlStripNotActiveWarningNeed = false;
 				}
 
-				if (openColorControlStripNotActiveWarningNeed && relatedColorProcess.TypeOfProfile == ProfileType.MxnProfile)
+				if (openColorControlStripNotActiveWarningNeed && relatedColorProcess != null && relatedColorProcess.TypeOfProfile == ProfileType.MxnProfile)
 				{
 					// suggest to the user to enable Open Color Control Strip for Open Color workflows
 					var stripWarnError = new StripError<IWorkflowElement>(wf);
