@@ -61,6 +61,37 @@ namespace QUARORIO.Tests
             Assert.Equal(55, standard.Patches[0].Target.L);
         }
 
+        // Standards from measured strips (SetStandardAndCalculateAverageOfTargetValuesForPatches): a later strip that holds
+        // the cyan patch twice, away from its place in the standard, counts once in the average of the strips.
+        [Fact]
+        public void PatchTwiceInALaterStripCountsOnceInTheAverage()
+        {
+            string template = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(template, "<Standard><Patch><Ink><C>100</C><M>0</M><Y>0</Y><K>0</K></Ink><L>55</L><a>-37</a><b>-50</b></Patch></Standard>");
+            var data = new MeasurementDataWrapper((ushort)0, (ushort)0, 0, 0, true);
+            data.InitData(3);
+            data.SetCmykResults(0, 0, 0, 0, 0);
+            data.SetLabResults(0, 95, 0, 0);
+            for (int i = 1; i < 3; i++)
+            {
+                data.SetCmykResults(i, 100, 0, 0, 0);
+                data.SetLabResults(i, 52, -37, -50);
+            }
+            var second = new QUARORIO.CP.Dialogs.MeasuredStripsGUIContainer("2", "Job", "Image", "Profile", data.GetXml());
+            string error = null;
+            try
+            {
+                var standard = global::CPTools.Controller.MeasurementData.SetStandardAndCalculateAverageOfTargetValuesForPatches(
+                    new List<QUARORIO.CP.Dialogs.MeasuredStripsGUIContainer> { CyanStrip(50), second }, template, template, ref error);
+
+                Assert.Equal(51, standard.Patches[0].Target.L, 5);
+            }
+            finally
+            {
+                System.IO.File.Delete(template);
+            }
+        }
+
         [Fact]
         public void TabSeparatedMeasurementTextWithSampleNamesIsRead()
         {

@@ -1032,6 +1032,26 @@ namespace QUARORIO.Tests
             Assert.Equal(new[] { printerIDs[0] }, left);
         }
 
+        // Calibrate printer with pre-linearisation: a step that fails to set up, here on a paper size the paper pool
+        // doesn't know, comes back as the error without a step.
+        [Fact]
+        public void PreLinearisationStepThatFailsToSetUpIsNotHandedOut()
+        {
+            var printer = (PrinterBase)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(PrinterBase).Assembly.GetType("QUARORIO.Printers.ESC_P20500"));
+            GC.SuppressFinalize(printer);
+            var profile = (QUARORIO.Shared.Measurement.IProfile)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(QUARORIO.MeasureStep.MXC));
+            GC.SuppressFinalize(profile);
+            var pools = new WorkflowCommandTests.Answering(typeof(ICPSystemPools), new WorkflowCommandTests.Answering(typeof(ICaliContainerPool)).GetTransparentProxy(),
+                new WorkflowCommandTests.Answering(typeof(IPaperPool)).GetTransparentProxy()).GetTransparentProxy();
+            var system = (ICPSystem)new WorkflowCommandTests.Answering(typeof(ICPSystem), pools).GetTransparentProxy();
+            QUARORIO.CP.AutoCaliWizard.IAutoCaliPreLinearizationStep step;
+
+            var result = QUARORIO.CP.AutoCaliWizard.Ex900PreLinearisationStep.Create(printer, new PrinterCalisetBinding(printer.GetType()), Guid.NewGuid(), profile, profile, out step, system);
+
+            Assert.False(result.Succeeded);
+            Assert.Null(step);
+        }
+
         private sealed class JobListSource : QUARORIO.CPTypes.Interfaces.IListSource
         {
             private readonly string _xml;

@@ -29,6 +29,15 @@ namespace QUARORIO.Tests
             }
         }
 
+        // The pool status that the cloud uploads read their account from (PoolStatusMonitor) while no pool process runs:
+        // no status, as the status monitor reports one it can't get, not an exception.
+        [Fact]
+        public void PoolStatusWithoutAPoolProcessIsNone()
+        {
+            Assert.Empty(Process.GetProcessesByName("Pool"));
+            Assert.Null(new QUARORIO.ServiceTools.PoolStatusMonitor().GetStatus());
+        }
+
         // A multi-instance monitor with the default start-up timeout of 3 s waits up to 2 s for a standby server that
         // opens its status pipe a moment after it is found.
         [Fact]

@@ -169,6 +169,7 @@ namespace CPTools.Controller
 						{
 							//if the i-th patch is nt the same with i-th patch in the measurement data, then we have to loop and search for the correct patch
 							bool isSameColorPatchWasFound = false;
+							Lab lab = null;
 							for (int j = 0; j < measurementConversion.GetSize(); j++)
 							{
 								tempcmyk = measurementConversion.GetCmyk(j);
@@ -177,8 +178,8 @@ namespace CPTools.Controller
 								if (cmyk.Equals(InkCmyk(standard.Patches[i].Ink)))
 								{
 									double[] templab = measurementConversion.GetLab(j);
-									Lab lab = new Lab(templab[0], templab[1], templab[2]);
-									standard.Patches[i].ChangeTargetLab(standard.Patches[i].Target + lab);
+									// As in the first strip, the last match of the strip is the one that counts.
+									lab = new Lab(templab[0], templab[1], templab[2]);
 									isSameColorPatchWasFound = true;
 								}
 							}
@@ -188,6 +189,7 @@ namespace CPTools.Controller
 								errorMessage = Resources.Dialog_Standard_MeasurementTemplateMismatch;
 								return null;
 							}
+							standard.Patches[i].ChangeTargetLab(standard.Patches[i].Target + lab);
 						}
 					}
 				}
@@ -198,8 +200,7 @@ namespace CPTools.Controller
 				//calculate the average of the patches colors in the strips -> to be consistent
 				if (standard.Patches[i].Target.IsInitialized())
 				{
-					// A patch matched more than once in a strip is summed more than once but still
-					// divided by the strip count.
+					// Each strip adds one match of the patch, so the sum is divided by the strip count.
 					standard.Patches[i].ChangeTargetLab(standard.Patches[i].Target / selectedMeasuredStrips.Count);
 				}
 			}

@@ -12,10 +12,10 @@ namespace QUARORIO.ServiceTools
 
 		public string GetStatus()
 		{
-			// This throws when no process named "Pool" is running, and when several are running
-			// only the first one returned is queried.
+			// Null when no process named "Pool" is running, as the status monitor reports a status
+			// it can't get; when several are running only the first one returned is queried.
 			Process[] pool = Process.GetProcessesByName("Pool");
-			return _statusMonitor.GetStatus("Pool.exe", pool[0].Id);
+			return pool.Length == 0 ? null : _statusMonitor.GetStatus("Pool.exe", pool[0].Id);
 		}
 	}
 }

@@ -96,6 +96,11 @@ namespace QUARORIO.CP.AutoCaliWizard
             set { _isScheduledCalibration = value; }
         }
 
+        /// <summary>
+        /// Where this calibration was started from, as its report names it.
+        /// </summary>
+        public QUARORIO.CP.Calibration.CallSource CallSource { get; set; }
+
         public bool IsCaliOutdated
         {
             get { return _isCaliOutdated; }

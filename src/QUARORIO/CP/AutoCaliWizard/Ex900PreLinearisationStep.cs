@@ -18,7 +18,7 @@ namespace QUARORIO.CP.AutoCaliWizard
 
         /// <summary>
         /// Both profiles are cast to IProfileAccess, so a profile without it throws
-        /// InvalidCastException. preLinStep stays null until construction succeeds.
+        /// InvalidCastException. preLinStep stays null unless construction and Init succeed.
         /// </summary>
         public static IQuarorioResult Create(PrinterBase printer, PrinterCalisetBinding printerCS, Guid caliContID, IProfile preLinProfile, IProfile caliProfile, out IAutoCaliPreLinearizationStep preLinStep, ICPSystem system)
         {
@@ -28,7 +28,7 @@ namespace QUARORIO.CP.AutoCaliWizard
             step = new Ex900PreLinearisationStep(printer, printerCS, caliContID, (IProfileAccess)preLinProfile, (IProfileAccess)caliProfile, system);
 
             IQuarorioResult result = step.Init();
-            preLinStep = step;
+            preLinStep = result.Succeeded ? step : null;
 
             return result;
         }

@@ -41,7 +41,7 @@ namespace QUARORIO.CP.AutoCaliWizard
             step = new HPZ3100PreLinearisationStep(printer, printerCS, caliContID, (IProfileAccess)preLinProfile, (IProfileAccess)caliProfile, system);
 
             IQuarorioResult result = step.Init();
-            preLinStep = step;
+            preLinStep = result.Succeeded ? step : null;
 
             return result;
         }

@@ -86,14 +86,6 @@ namespace QUARORIO.CP.CaliWizardTools
 
         #endregion        
 
-        /// <summary>
-        /// Written on every AutoCalibratePrinter call and read later by the finish and report
-        /// paths. A second call while a wizard is still open changes the call source reported for
-        /// the earlier wizard.
-        /// </summary>
-        private CallSource _callSource = CallSource.CI;
-
-
         #region IAutoCalibration interface implementation
 
         public AutoCaliWizardSupport()
@@ -123,9 +115,6 @@ namespace QUARORIO.CP.CaliWizardTools
         /// </summary>
         IQuarorioResult IAutoCalibrationWizardSupport.AutoCalibratePrinter(PrinterBase printer, CaliContainer caliContainer, Guid caliID, CallSource callSource)
         {
-            // initialise CallSource with local variable 
-            _callSource = callSource;
-
             // make base checks
             if (printer == null || printer.PrinterInstanceMeasDev == MeasurementDeviceType.MaxNumber)
             {
@@ -173,7 +162,7 @@ namespace QUARORIO.CP.CaliWizardTools
             // Non-scheduled calls, and scheduled calls for printers without queueing, start right
             // away. The trigger that was just queued and is first for its printer also starts
             // here.
-            return StartAutomaticCalibration(printer, caliContainer, caliID);
+            return StartAutomaticCalibration(printer, caliContainer, caliID, callSource);
         }
 
         /// <summary>
@@ -181,10 +170,10 @@ namespace QUARORIO.CP.CaliWizardTools
         /// after locking releases the session's locks, is logged and returned as an error, like
         /// lock and process-creation failures.
         /// </summary>
-        private IQuarorioResult StartAutomaticCalibration(PrinterBase printer, CaliContainer caliContainer, Guid caliID)
+        private IQuarorioResult StartAutomaticCalibration(PrinterBase printer, CaliContainer caliContainer, Guid caliID, CallSource callSource)
         {
             Guid sessionID = Guid.NewGuid();
-            if (_callSource == CallSource.ColorProofGo)
+            if (callSource == CallSource.ColorProofGo)
             {
                 _cpSystem.SystemDB.DBCommon.WriteApplicationEvent("Cloud Event", Properties.Resources.ACW_CallSource_CPGo);
             }
@@ -224,7 +213,7 @@ namespace QUARORIO.CP.CaliWizardTools
                     , caliID
                     , serviceCPSystem
                     , out process
-                    , _callSource == CallSource.Scheduler);
+                    , callSource == CallSource.Scheduler);
 
                 if (quarorioResult.Succeeded == false)
                 {
@@ -250,12 +239,13 @@ namespace QUARORIO.CP.CaliWizardTools
                 lStateMachine.AutoCaliWizardData.SessionID = sessionID;
                 // Wizards started from CP_GO always close on success, whatever the user's view
                 // setting is.
-                lStateMachine.AutoCaliWizardData.AutoCloseOnSuccess = _cpSystem.DefaultViewSettings.CloseAutoCaliWizardOnSuccess || _callSource == CallSource.ColorProofGo;
+                lStateMachine.AutoCaliWizardData.AutoCloseOnSuccess = _cpSystem.DefaultViewSettings.CloseAutoCaliWizardOnSuccess || callSource == CallSource.ColorProofGo;
                 #endregion
 
                 var wizardManager = new AutoCaliWizardManager(lStateMachine.AutoCaliWizardData);
+                wizardManager.CallSource = callSource;
 
-                if (_callSource == CallSource.Scheduler)
+                if (callSource == CallSource.Scheduler)
                 {
                     wizardManager.IsScheduledCalibration = true;
                 }
@@ -530,7 +520,7 @@ namespace QUARORIO.CP.CaliWizardTools
                 DateTime time = DateTime.Now;
 
                 string callSource = string.Empty;
-                switch (_callSource)
+                switch (((AutoCaliWizardManager)wizardForm.WizardManager).CallSource)
                 {
                     case CallSource.Scheduler:
                         callSource = Properties.Resources.ACW_CallSource_Scheduled;
@@ -783,7 +773,7 @@ namespace QUARORIO.CP.CaliWizardTools
                 {
                     // The start result is ignored. If the next trigger fails to start, nothing
                     // advances the queue until another wizard finishes.
-                    StartAutomaticCalibration(nextInQueue.Printer, nextInQueue.CaliContainer, nextInQueue.CaliID);
+                    StartAutomaticCalibration(nextInQueue.Printer, nextInQueue.CaliContainer, nextInQueue.CaliID, CallSource.Scheduler);
                 }
             }
         }

@@ -165,9 +165,10 @@ namespace QUARORIO.CP.CaliWizardTools
                 // thread takes over unlocking.
                 _cpSystem.SystemResourceManager.UnLockResources(sessionID);
                 Logging.LogException(e);
+                return QuarorioResultFactory.GetCustomError(e.Message);
             }
 
-            // Reached both after a normal start and after an exception caught above.
+            // Returned after a normal start; an exception caught above returns an error instead.
             return QUARORIO.CPTypes.QuarorioResult.QuarorioResultFactory.GetSuccess();
         }
 
