@@ -142,7 +142,7 @@ namespace QUARORIO.Tests
             Assert.False(accepted);
         }
 
-        // Combining builds that filter from the workflow's own template, each round again: the template keeps its file formats.
+        // Combining builds that filter from the workflow's own template, each time again: the template keeps its file formats.
         [Fact]
         public void BuildingTheFilterOfAOneBitWorkflowLeavesItsFileFormats()
         {
